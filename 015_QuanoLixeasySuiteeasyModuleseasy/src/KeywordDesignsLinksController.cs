@@ -1,0 +1,162 @@
+using System.Data;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Microsoft.VisualBasic.FileIO;
+
+using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.Views.StatusBarView;
+
+namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
+{
+    /// <summary>
+    /// Links designs to keywords through the ModuleItemKeywords table, keeping the links in
+    /// currentDataTable until Save.
+    /// </summary>
+    public class KeywordDesignsLinksController : ILinksController
+    {
+        private const string MODULENAME = "KeywordDesignsLinksController.cs";
+
+        /// <summary>
+        /// currentmodule is dereferenced right away, so passing null fails here even though later
+        /// menu calls check for null.
+        /// </summary>
+        public KeywordDesignsLinksController(SuiteStatusBar suitestatusbar, easyModule currentmodule)
+        {
+            charDelimiter = delimiter.ToCharArray();
+            suiteStatusBar = suitestatusbar;
+            currentModule = currentmodule;
+            currentModuleID = currentmodule.currentModuleID;
+        }
+
+        public string CurrentAssociationName
+        {
+            get
+            {
+                string tableName = "";
+                if (this.CurrentLinkPanel != null)
+                {
+                    CommonFormatFunctions convert = new CommonFormatFunctions();
+                    if (this.CurrentLinkPanel != null)
+                    {
+                        tableName = convert.FormatStringForDisplay(this.CurrentLinkPanel.Text);
+                    }
+                    convert = null;
+                }
+                return tableName;
+            }
+        }
+
+        public override void InitializeVariables()
+        {
+            programDirectory = GetProgramDirectory();
+        }
+
+        public override void InitializeDataTable()
+        {
+            // Loads the keyword links only on the first call, so edits made in memory are not
+            // thrown away by a reload.
+            if (currentDataTable == null)
+            {
+                QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords commentsdao = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
+                currentDataTable = commentsdao.Load();
+                commentsdao = null;
+            }
+        }
+
+        public override void EnableMenuItems_File()
+        {
+            bool _new = true;
+            bool _open = false;
+            bool _save = true;
+            bool _saveas = false;
+            bool _import = true;
+            bool _export = true;
+            bool _upload = false;
+            bool _pstprint = true;
+            bool _exit = false;
+
+            // In the Base Class, check to see if the MainMenuStrip is not null!
+            if (currentModule != null)
+            {
+                currentModule.EnableMenuItems_File(_new, _open, _save, _saveas, _import, _export, _upload, _pstprint, _exit);
+            }
+        }
+
+        public override void EnableMenuItems_Tools()
+        {
+            // The system table items are set first, and the switches below are applied afterwards.
+            EnableMenuItems_Tools_SystemTables();
+
+            bool _categories = true;
+            bool _companies = true;
+            bool _colorbrands = true;
+            bool _formats = true;
+            bool _comments = true;
+            bool _designs = true;
+            bool _designcategories = true;
+            bool _designkeywords = true;
+            bool _machinetables = true;
+            bool _tagsandnames = false;
+            bool _createunderlay = false;
+            bool _createthumbnail = true;
+            bool _createprintpages = false;
+            bool _createbackup = true;
+
+            if (currentModule != null)
+            {
+                // This call passes fourteen switches and leaves out the
+                // rename-associated-documents switch that the category item controller sends.
+                currentModule.EnableMenuItems_Tools(_categories, _companies, _colorbrands, _formats, _comments, _designs, _designcategories, _designkeywords, _machinetables, _tagsandnames, _createunderlay, _createthumbnail, _createprintpages, _createbackup);
+            }
+        }
+
+        public override bool Save(DataTable datatable)
+        {
+            bool result = false;
+
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords keywordlinksdao = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
+            // Only the keyword links in currentDataTable are saved; the datatable argument is
+            // ignored and designs are not written here.
+            result = keywordlinksdao.Save(currentDataTable);
+            keywordlinksdao = null;
+
+            return result;
+        }
+
+        /// <summary>
+        /// categoryItemID carries the keyword item ID here; the DAO gets it, then the module ID,
+        /// then the design ID.
+        /// </summary>
+        public override bool Add(int categoryItemID, int embroideryDesignID)
+        {
+            bool result = false;
+
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords detail = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
+            // Unlike the category item controller, the DAO result is returned unchanged, so a
+            // failed add reports false.
+            result = detail.Add(currentDataTable, categoryItemID, currentModuleID, embroideryDesignID);
+            detail = null;
+
+            return result;
+        }
+
+        public override bool Delete(int categoryItemID, int embroideryDesignID)
+        {
+            bool result = false;
+
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords detail = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
+            // Argument order is module, design, then keyword item, which differs from this
+            // method's own parameter order.
+            result = detail.Remove(currentDataTable, currentModuleID, embroideryDesignID, categoryItemID);
+            detail = null;
+
+            return result;
+        }
+
+        public override string GetDeleteMessage(string linkName)
+        {
+            string deleteMessage = "Are you sure you want to delete the " + linkName + " link?";
+            return deleteMessage;
+        }
+    }
+}

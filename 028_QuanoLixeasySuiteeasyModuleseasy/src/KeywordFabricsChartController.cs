@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.IControllers;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.ModuleView;
+
+namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController
+{
+    /// <summary>
+    /// Keyword fabrics chart. It adds no behaviour of its own and keeps the base defaults for the
+    /// virtual data methods.
+    /// </summary>
+    public class KeywordFabricsChartController : IChartController
+    {
+        #region "Constant"
+        private const string MODULENAME = "KeywordFabricsChartController.cs";
+        #endregion
+        #region "Constructor"
+        public KeywordFabricsChartController(int paneltoolbarheight, SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule, int charttypeid)
+        {
+            this.panelToolBarHeight = paneltoolbarheight;
+            this.suiteStatusBar = suitestatusbar;
+            this.mdiParent = mdiparent;
+            this.currentModule = currentmodule;
+            this.currentChartTypeID = charttypeid;
+        }
+                
+        #endregion
+    }
+}

@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+using QuanoLix.easySuite.Views.StatusBarView;
+
+namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController
+{
+    /// <summary>
+    /// Line chart. It fills the shared fields, and data and placement handling come from
+    /// IChartController.
+    /// </summary>
+    public class LineChartController : IChartController
+    {                
+        #region "Constant"
+        private const string MODULENAME = "LineChartController.cs";
+        #endregion
+        #region "Constructor"
+        public LineChartController(int paneltoolbarheight,  SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule, int charttypeid)
+        {
+            this.panelToolBarHeight = paneltoolbarheight;
+            this.suiteStatusBar = suitestatusbar;
+            this.mdiParent = mdiparent;
+            this.currentModule = currentmodule;
+            this.currentChartTypeID = charttypeid;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,1572 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Windows.Forms;
+
+using QuanoLix.easySuite;
+using QuanoLix.easySuite.easyModules;
+using QuanoLix.easySuite.easyModules.zalteRex;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemController;
+using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
+using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
+
+namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
+{
+	public class IAddEditItemView : System.Windows.Forms.Form
+	{
+		#region Private/Protected Member Variables ******************************
+		private const string MODULENAME = "IAddEditItemView.cs";
+		public ErrorLogger errorLogger = new ErrorLogger();
+		public CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+		#endregion
+			
+		#region Public Member Variables *****************************************
+		public IAddEditItemController addEditItemController;
+		
+		public PictureForm pictureForm;
+		public CategoryItemAddEditItemView categoryItemAddEditItemView;
+		public KeywordAddEditItemView keywordAddEditItemView;
+
+		public DataRow currentDataRow;
+
+		public DataTable categoriesDataTable;
+		public DataTable categoryItemsDataTable;
+		public DataTable projectsDataTable;
+		public DataTable keywordsDataTable;
+		public DataTable ratingsDataTable;
+
+		public easyModule currentModule;
+		public bool setFocus = false;
+		
+		public IAddEditItemView.Mode currentMode;
+		public string itemName = "";
+
+		private string tableName;
+
+		public int currentID = 0;
+		public int currentCategoryItemID;
+		public int currentKeywordID;
+		public int currentRatingID;
+
+		public int currentModuleID = 0;
+		public int parentID = 0;
+
+		public int currentProjectID;
+		public int currentProjectSizeID = 0;
+		public string currentProjectName;
+		public string currentProjectDescription;
+		public string currentProjectRating;
+		public int[] currentProjectCategoryItems;
+		public int currentProjectKeywords;
+
+		public int margin = 8;
+		public int labelOffset = 4;
+
+		public string currentRatingName = "";
+		public string currentRatingValue = "";
+		public string currentLastUpdated = "";
+
+		public string currentImageFileName = "";
+		public string currentEmbeddedImage = "";
+
+		public System.Windows.Forms.Form mdiParent;
+
+		public System.Windows.Forms.Label labelNameRequired;
+		public System.Windows.Forms.Label labelName;
+		public System.Windows.Forms.TextBox textBoxName;
+		public System.Windows.Forms.Label labelDisplayNameRequired;
+		public System.Windows.Forms.Label labelDisplayName;
+		public System.Windows.Forms.TextBox textBoxDisplayName;
+		public System.Windows.Forms.Label labelFileNameRequired;
+		public System.Windows.Forms.Label labelFileName;
+		public System.Windows.Forms.TextBox textBoxFileName;
+
+		public System.Windows.Forms.ListBox listBoxProjectCategoryItems;
+
+		public System.Windows.Forms.Label labelProjectRatingRequired;
+		public System.Windows.Forms.Label labelProjectRating;
+		public ComboBoxExView comboBoxProjectRating;
+
+		public System.Windows.Forms.ListBox listBoxProjectKeywords;
+
+		public System.Windows.Forms.Label labelDescription;
+		public System.Windows.Forms.TextBox textBoxDescription;
+
+		public System.Windows.Forms.Label labelRequiredText;
+		public System.Windows.Forms.PictureBox pictureBoxProject;
+
+		public System.Windows.Forms.Button buttonOK;
+		public System.Windows.Forms.Button buttonCancel;
+
+		public System.Windows.Forms.GroupBox groupBoxProject;
+		public System.Windows.Forms.GroupBox groupBoxDetails;
+
+		public System.Windows.Forms.Label labelImageFileName;
+		public System.Windows.Forms.Label labelEmbeddedImage;
+
+		public System.Windows.Forms.TextBox firstTextBox;
+		public System.Windows.Forms.NumericUpDown firstNumericUpDown;
+
+		public System.Windows.Forms.ComboBox comboBoxColorFamily;
+		public System.Windows.Forms.Label labelColorFamilyRequired;
+		public System.Windows.Forms.Label labelColorFamily;
+
+		public System.Windows.Forms.Label labelSwatchRequired;
+		public System.Windows.Forms.Label labelSwatch;
+		public System.Windows.Forms.Panel panelSwatch;
+		public System.Windows.Forms.Label labelRed;
+		public System.Windows.Forms.Label labelGreen;
+		public System.Windows.Forms.Label labelBlue;
+		public System.Windows.Forms.CheckBox checkBoxIsVariegated;
+		public System.Windows.Forms.ColorDialog colorDialog1;
+		
+		public System.Windows.Forms.NumericUpDown numericUpDownRed;
+		public System.Windows.Forms.NumericUpDown numericUpDownGreen;
+		public System.Windows.Forms.NumericUpDown numericUpDownBlue;
+		public System.Windows.Forms.Button buttonPickColor;
+		public System.Windows.Forms.CheckBox checkBoxIsIncluded;
+
+		public System.Windows.Forms.TextBox textBoxInventoryLocation;
+		public System.Windows.Forms.Label labelInventoryLocation;
+		public System.Windows.Forms.TextBox textBoxAmount;
+		public System.Windows.Forms.Label labelAmount;
+		public System.Windows.Forms.CheckBox checkBoxIsInInventory;
+
+		public System.Windows.Forms.TextBox textBoxNotes;
+		public System.Windows.Forms.Label labelNotes;
+
+		public System.Windows.Forms.ComboBox comboBoxParent;
+		public System.Windows.Forms.Label labelParent;
+
+		public System.Windows.Forms.TextBox textBoxLastUpdated;
+		public System.Windows.Forms.Label labelLastUpdated;
+
+		public System.Windows.Forms.Button buttonPicture;
+
+		public System.Windows.Forms.Label labelProjectRequired;
+		public System.Windows.Forms.Label labelProject;
+		public System.Windows.Forms.ListBox listBoxProjects;
+		public System.Windows.Forms.PictureBox pictureBox;
+
+		public System.Windows.Forms.ComboBox comboBoxProject;
+		public System.Windows.Forms.NumericUpDown numericUpDownAmount;
+		public System.Windows.Forms.Label labelProjectSize;
+		public System.Windows.Forms.ComboBox comboBoxProjectSize;
+
+		public System.Windows.Forms.Label labelProjectCategoryItemsRequired;
+		public System.Windows.Forms.Label linkLabelProjectCategoryItems;
+		public System.Windows.Forms.CheckedListBox checkedListBoxProjectCategoryItems;
+
+		public System.Windows.Forms.CheckedListBox checkedListBoxProjectKeywords;
+		public System.Windows.Forms.Label linkLabelProjectKeywords;
+
+		public string[,] pageHeaderRows;
+		public string[,] pageDataLabelRows;
+		public string[,] pageDataValueRows;
+		#endregion
+			
+		#region Private Member Variables ****************************************
+		private System.ComponentModel.IContainer components = null;
+
+		public int pageHeaderRowsCount = 0;
+		public int pageDataRowsCount = 0;
+
+		public double largeMultiplier = 1.5;
+		public double mediumLargeMultiplier = 1.2;
+		public double mediumMultiplier = 1.1;
+		public double smallMultiplier = 0.75;
+
+		public int currentParentID = 0;
+
+		private string currentParentDisplayName;
+		/// <summary>
+		/// isDirty is a flag to track whether there is unsaved record changes in effect.
+		/// </summary>
+		private bool isDirty = false;
+		#endregion
+
+		#region Public Properties ***********************************************
+		public string TableName
+		{
+			get
+			{
+				return tableName;
+			}
+			set
+			{
+				tableName = value;
+			}
+		}
+
+		public bool IsDirty
+		{
+			get
+			{
+				return isDirty;
+			}
+			set
+			{
+				isDirty = value;
+			}
+		}
+		public string CurrentParentDisplayName
+		{
+			get
+			{
+				return currentParentDisplayName;
+			}
+			set
+			{
+				currentParentDisplayName = value;
+			}
+		}
+		#endregion
+
+		#region Constructors ****************************************************
+		/// <summary>
+		/// Default constructor
+		/// </summary>
+		public IAddEditItemView() 
+		{
+			addEditItemController = new IAddEditItemController();
+		}
+
+		public IAddEditItemView(easyModule currentmodule) 
+		{
+			this.currentModule = currentmodule;
+			this.addEditItemController = new IAddEditItemController(this.currentModule);
+		}
+		#endregion
+			
+		#region OnControlled Methods ********************************************
+
+		#region Dispose()
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				if(components!=null)
+				{
+					components.Dispose();
+				}
+				// The cached tables are only released here. ratingsDataTable and the other tables
+				// stay referenced until the form itself is collected.
+				categoriesDataTable = null;
+				categoryItemsDataTable = null;
+			}
+			
+			base.Dispose(disposing);
+		}
+		#endregion
+
+		#region InitializeComponent()
+		public virtual void InitializeComponent()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(IAddEditItemView));
+			this.labelName = new System.Windows.Forms.Label();
+			this.textBoxName = new System.Windows.Forms.TextBox();
+			this.labelDisplayName = new System.Windows.Forms.Label();
+			this.textBoxDisplayName = new System.Windows.Forms.TextBox();
+			this.labelFileNameRequired = new System.Windows.Forms.Label();
+			this.labelFileName = new System.Windows.Forms.Label();
+			this.textBoxFileName = new System.Windows.Forms.TextBox();
+			this.labelProjectRating = new System.Windows.Forms.Label();
+			this.listBoxProjectKeywords = new System.Windows.Forms.ListBox();
+			this.labelDescription = new System.Windows.Forms.Label();
+			this.textBoxDescription = new System.Windows.Forms.TextBox();
+			this.labelRequiredText = new System.Windows.Forms.Label();
+			this.buttonOK = new System.Windows.Forms.Button();
+			this.buttonCancel = new System.Windows.Forms.Button();
+			this.labelImageFileName = new System.Windows.Forms.Label();
+			this.labelEmbeddedImage = new System.Windows.Forms.Label();
+			this.listBoxProjectCategoryItems = new System.Windows.Forms.ListBox();
+			this.checkBoxIsIncluded = new System.Windows.Forms.CheckBox();
+			this.comboBoxColorFamily = new System.Windows.Forms.ComboBox();
+			this.labelColorFamily = new System.Windows.Forms.Label();
+			this.labelSwatch = new System.Windows.Forms.Label();
+			this.panelSwatch = new System.Windows.Forms.Panel();
+			this.labelRed = new System.Windows.Forms.Label();
+			this.labelGreen = new System.Windows.Forms.Label();
+			this.labelBlue = new System.Windows.Forms.Label();
+			this.checkBoxIsVariegated = new System.Windows.Forms.CheckBox();
+			this.colorDialog1 = new System.Windows.Forms.ColorDialog();
+			this.numericUpDownRed = new System.Windows.Forms.NumericUpDown();
+			this.numericUpDownGreen = new System.Windows.Forms.NumericUpDown();
+			this.numericUpDownBlue = new System.Windows.Forms.NumericUpDown();
+			this.buttonPickColor = new System.Windows.Forms.Button();
+			this.textBoxInventoryLocation = new System.Windows.Forms.TextBox();
+			this.labelInventoryLocation = new System.Windows.Forms.Label();
+			this.textBoxAmount = new System.Windows.Forms.TextBox();
+			this.labelAmount = new System.Windows.Forms.Label();
+			this.checkBoxIsInInventory = new System.Windows.Forms.CheckBox();
+			this.textBoxNotes = new System.Windows.Forms.TextBox();
+			this.labelNotes = new System.Windows.Forms.Label();
+			this.comboBoxParent = new System.Windows.Forms.ComboBox();
+			this.labelParent = new System.Windows.Forms.Label();
+			this.textBoxLastUpdated = new System.Windows.Forms.TextBox();
+			this.labelLastUpdated = new System.Windows.Forms.Label();
+			this.buttonPicture = new System.Windows.Forms.Button();
+			this.comboBoxProjectRating = new QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView.ComboBoxExView();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDownRed)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDownGreen)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDownBlue)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// labelName
+			// 
+			this.labelName.Location = new System.Drawing.Point(8, 10);
+			this.labelName.Name = "labelName";
+			this.labelName.Size = new System.Drawing.Size(80, 17);
+			this.labelName.TabIndex = 2;
+			this.labelName.Text = "Name:";
+			this.labelName.Visible = false;
+			// 
+			// textBoxName
+			// 
+			this.textBoxName.Location = new System.Drawing.Point(88, 8);
+			this.textBoxName.Name = "textBoxName";
+			this.textBoxName.Size = new System.Drawing.Size(240, 20);
+			this.textBoxName.TabIndex = 3;
+			this.textBoxName.Visible = false;
+			// 
+			// labelDisplayName
+			// 
+			this.labelDisplayName.Location = new System.Drawing.Point(8, 40);
+			this.labelDisplayName.Name = "labelDisplayName";
+			this.labelDisplayName.Size = new System.Drawing.Size(80, 17);
+			this.labelDisplayName.TabIndex = 4;
+			this.labelDisplayName.Text = "Display Name:";
+			this.labelDisplayName.Visible = false;
+			// 
+			// textBoxDisplayName
+			// 
+			this.textBoxDisplayName.Location = new System.Drawing.Point(88, 40);
+			this.textBoxDisplayName.Name = "textBoxDisplayName";
+			this.textBoxDisplayName.Size = new System.Drawing.Size(240, 20);
+			this.textBoxDisplayName.TabIndex = 5;
+			this.textBoxDisplayName.Visible = false;
+			// 
+			// labelFileNameRequired
+			// 
+			this.labelFileNameRequired.Location = new System.Drawing.Point(0, 0);
+			this.labelFileNameRequired.Name = "labelFileNameRequired";
+			this.labelFileNameRequired.Size = new System.Drawing.Size(100, 23);
+			this.labelFileNameRequired.TabIndex = 0;
+			// 
+			// labelFileName
+			// 
+			this.labelFileName.Location = new System.Drawing.Point(8, 75);
+			this.labelFileName.Name = "labelFileName";
+			this.labelFileName.Size = new System.Drawing.Size(80, 17);
+			this.labelFileName.TabIndex = 6;
+			this.labelFileName.Text = "File Name:";
+			this.labelFileName.Visible = false;
+			// 
+			// textBoxFileName
+			// 
+			this.textBoxFileName.Location = new System.Drawing.Point(88, 73);
+			this.textBoxFileName.Name = "textBoxFileName";
+			this.textBoxFileName.Size = new System.Drawing.Size(240, 20);
+			this.textBoxFileName.TabIndex = 7;
+			this.textBoxFileName.Visible = false;
+			// 
+			// labelProjectRating
+			// 
+			this.labelProjectRating.Location = new System.Drawing.Point(0, 0);
+			this.labelProjectRating.Name = "labelProjectRating";
+			this.labelProjectRating.Size = new System.Drawing.Size(100, 23);
+			this.labelProjectRating.TabIndex = 0;
+			// 
+			// listBoxProjectKeywords
+			// 
+			this.listBoxProjectKeywords.Location = new System.Drawing.Point(88, 168);
+			this.listBoxProjectKeywords.Name = "listBoxProjectKeywords";
+			this.listBoxProjectKeywords.Size = new System.Drawing.Size(240, 17);
+			this.listBoxProjectKeywords.TabIndex = 15;
+			this.listBoxProjectKeywords.Visible = false;
+			// 
+			// labelDescription
+			// 
+			this.labelDescription.Location = new System.Drawing.Point(8, 200);
+			this.labelDescription.Name = "labelDescription";
+			this.labelDescription.Size = new System.Drawing.Size(80, 17);
+			this.labelDescription.TabIndex = 8;
+			this.labelDescription.Text = "Description:";
+			this.labelDescription.Visible = false;
+			// 
+			// textBoxDescription
+			// 
+			this.textBoxDescription.Location = new System.Drawing.Point(88, 200);
+			this.textBoxDescription.Multiline = true;
+			this.textBoxDescription.Name = "textBoxDescription";
+			this.textBoxDescription.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+			this.textBoxDescription.Size = new System.Drawing.Size(240, 40);
+			this.textBoxDescription.TabIndex = 9;
+			this.textBoxDescription.Visible = false;
+			// 
+			// labelRequiredText
+			// 
+			this.labelRequiredText.Location = new System.Drawing.Point(0, 0);
+			this.labelRequiredText.Name = "labelRequiredText";
+			this.labelRequiredText.Size = new System.Drawing.Size(100, 23);
+			this.labelRequiredText.TabIndex = 0;
+			// 
+			// buttonOK
+			// 
+			this.buttonOK.Location = new System.Drawing.Point(176, 576);
+			this.buttonOK.Name = "buttonOK";
+			this.buttonOK.Size = new System.Drawing.Size(75, 23);
+			this.buttonOK.TabIndex = 0;
+			this.buttonOK.Text = "&OK";
+			this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
+			// 
+			// buttonCancel
+			// 
+			this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.buttonCancel.Location = new System.Drawing.Point(256, 576);
+			this.buttonCancel.Name = "buttonCancel";
+			this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+			this.buttonCancel.TabIndex = 1;
+			this.buttonCancel.Text = "&Cancel";
+			this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+			// 
+			// labelImageFileName
+			// 
+			this.labelImageFileName.Location = new System.Drawing.Point(8, 10);
+			this.labelImageFileName.Name = "labelImageFileName";
+			this.labelImageFileName.Size = new System.Drawing.Size(80, 17);
+			this.labelImageFileName.TabIndex = 2;
+			this.labelImageFileName.Visible = false;
+			// 
+			// labelEmbeddedImage
+			// 
+			this.labelEmbeddedImage.Location = new System.Drawing.Point(8, 10);
+			this.labelEmbeddedImage.Name = "labelEmbeddedImage";
+			this.labelEmbeddedImage.Size = new System.Drawing.Size(80, 17);
+			this.labelEmbeddedImage.TabIndex = 2;
+			this.labelEmbeddedImage.Visible = false;
+			// 
+			// listBoxProjectCategoryItems
+			// 
+			this.listBoxProjectCategoryItems.Location = new System.Drawing.Point(88, 104);
+			this.listBoxProjectCategoryItems.Name = "listBoxProjectCategoryItems";
+			this.listBoxProjectCategoryItems.Size = new System.Drawing.Size(240, 17);
+			this.listBoxProjectCategoryItems.TabIndex = 13;
+			this.listBoxProjectCategoryItems.Visible = false;
+			// 
+			// checkBoxIsIncluded
+			// 
+			this.checkBoxIsIncluded.Location = new System.Drawing.Point(8, 336);
+			this.checkBoxIsIncluded.Name = "checkBoxIsIncluded";
+			this.checkBoxIsIncluded.Size = new System.Drawing.Size(104, 24);
+			this.checkBoxIsIncluded.TabIndex = 16;
+			this.checkBoxIsIncluded.Text = "Included?";
+			this.checkBoxIsIncluded.Visible = false;
+			// 
+			// comboBoxColorFamily
+			// 
+			this.comboBoxColorFamily.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.comboBoxColorFamily.ItemHeight = 13;
+			this.comboBoxColorFamily.Location = new System.Drawing.Point(88, 280);
+			this.comboBoxColorFamily.Name = "comboBoxColorFamily";
+			this.comboBoxColorFamily.Size = new System.Drawing.Size(240, 21);
+			this.comboBoxColorFamily.TabIndex = 18;
+			this.comboBoxColorFamily.Visible = false;
+			// 
+			// labelColorFamily
+			// 
+			this.labelColorFamily.Location = new System.Drawing.Point(8, 280);
+			this.labelColorFamily.Name = "labelColorFamily";
+			this.labelColorFamily.Size = new System.Drawing.Size(80, 17);
+			this.labelColorFamily.TabIndex = 17;
+			this.labelColorFamily.Text = "Color Family:";
+			this.labelColorFamily.Visible = false;
+			// 
+			// labelSwatch
+			// 
+			this.labelSwatch.Location = new System.Drawing.Point(8, 248);
+			this.labelSwatch.Name = "labelSwatch";
+			this.labelSwatch.Size = new System.Drawing.Size(80, 17);
+			this.labelSwatch.TabIndex = 19;
+			this.labelSwatch.Text = "Swatch:";
+			this.labelSwatch.Visible = false;
+			// 
+			// panelSwatch
+			// 
+			this.panelSwatch.Location = new System.Drawing.Point(88, 248);
+			this.panelSwatch.Name = "panelSwatch";
+			this.panelSwatch.Size = new System.Drawing.Size(240, 24);
+			this.panelSwatch.TabIndex = 20;
+			// 
+			// labelRed
+			// 
+			this.labelRed.Location = new System.Drawing.Point(8, 312);
+			this.labelRed.Name = "labelRed";
+			this.labelRed.Size = new System.Drawing.Size(40, 17);
+			this.labelRed.TabIndex = 21;
+			this.labelRed.Text = "Red:";
+			this.labelRed.Visible = false;
+			// 
+			// labelGreen
+			// 
+			this.labelGreen.Location = new System.Drawing.Point(120, 312);
+			this.labelGreen.Name = "labelGreen";
+			this.labelGreen.Size = new System.Drawing.Size(40, 17);
+			this.labelGreen.TabIndex = 23;
+			this.labelGreen.Text = "Green:";
+			this.labelGreen.Visible = false;
+			// 
+			// labelBlue
+			// 
+			this.labelBlue.Location = new System.Drawing.Point(240, 312);
+			this.labelBlue.Name = "labelBlue";
+			this.labelBlue.Size = new System.Drawing.Size(40, 17);
+			this.labelBlue.TabIndex = 25;
+			this.labelBlue.Text = "Blue:";
+			this.labelBlue.Visible = false;
+			// 
+			// checkBoxIsVariegated
+			// 
+			this.checkBoxIsVariegated.Location = new System.Drawing.Point(8, 368);
+			this.checkBoxIsVariegated.Name = "checkBoxIsVariegated";
+			this.checkBoxIsVariegated.Size = new System.Drawing.Size(104, 24);
+			this.checkBoxIsVariegated.TabIndex = 27;
+			this.checkBoxIsVariegated.Text = "Variegated?";
+			this.checkBoxIsVariegated.Visible = false;
+			// 
+			// numericUpDownRed
+			// 
+			this.numericUpDownRed.Location = new System.Drawing.Point(56, 312);
+			this.numericUpDownRed.Maximum = new decimal(new int[] {
+																	  255,
+																	  0,
+																	  0,
+																	  0});
+			this.numericUpDownRed.Name = "numericUpDownRed";
+			this.numericUpDownRed.Size = new System.Drawing.Size(48, 20);
+			this.numericUpDownRed.TabIndex = 28;
+			this.numericUpDownRed.Visible = false;
+			// 
+			// numericUpDownGreen
+			// 
+			this.numericUpDownGreen.Location = new System.Drawing.Point(168, 312);
+			this.numericUpDownGreen.Maximum = new decimal(new int[] {
+																		255,
+																		0,
+																		0,
+																		0});
+			this.numericUpDownGreen.Name = "numericUpDownGreen";
+			this.numericUpDownGreen.Size = new System.Drawing.Size(48, 20);
+			this.numericUpDownGreen.TabIndex = 29;
+			this.numericUpDownGreen.Visible = false;
+			// 
+			// numericUpDownBlue
+			// 
+			this.numericUpDownBlue.Location = new System.Drawing.Point(280, 312);
+			this.numericUpDownBlue.Maximum = new decimal(new int[] {
+																	   255,
+																	   0,
+																	   0,
+																	   0});
+			this.numericUpDownBlue.Name = "numericUpDownBlue";
+			this.numericUpDownBlue.Size = new System.Drawing.Size(48, 20);
+			this.numericUpDownBlue.TabIndex = 30;
+			this.numericUpDownBlue.Visible = false;
+			// 
+			// buttonPickColor
+			// 
+			this.buttonPickColor.Location = new System.Drawing.Point(256, 344);
+			this.buttonPickColor.Name = "buttonPickColor";
+			this.buttonPickColor.Size = new System.Drawing.Size(75, 23);
+			this.buttonPickColor.TabIndex = 31;
+			this.buttonPickColor.Text = "&Pick Color...";
+			this.buttonPickColor.Click += new System.EventHandler(this.buttonPickColor_Click);
+			// 
+			// textBoxInventoryLocation
+			// 
+			this.textBoxInventoryLocation.Location = new System.Drawing.Point(88, 432);
+			this.textBoxInventoryLocation.Name = "textBoxInventoryLocation";
+			this.textBoxInventoryLocation.Size = new System.Drawing.Size(240, 20);
+			this.textBoxInventoryLocation.TabIndex = 33;
+			this.textBoxInventoryLocation.Visible = false;
+			this.textBoxInventoryLocation.TextChanged += new System.EventHandler(this.textBoxInventoryLocation_TextChanged);
+			// 
+			// labelInventoryLocation
+			// 
+			this.labelInventoryLocation.Location = new System.Drawing.Point(8, 432);
+			this.labelInventoryLocation.Name = "labelInventoryLocation";
+			this.labelInventoryLocation.Size = new System.Drawing.Size(80, 17);
+			this.labelInventoryLocation.TabIndex = 32;
+			this.labelInventoryLocation.Text = "Location:";
+			this.labelInventoryLocation.Visible = false;
+			// 
+			// textBoxAmount
+			// 
+			this.textBoxAmount.Location = new System.Drawing.Point(88, 400);
+			this.textBoxAmount.Name = "textBoxAmount";
+			this.textBoxAmount.Size = new System.Drawing.Size(240, 20);
+			this.textBoxAmount.TabIndex = 35;
+			this.textBoxAmount.Visible = false;
+			this.textBoxAmount.TextChanged += new System.EventHandler(this.textBoxAmount_TextChanged);
+			// 
+			// labelAmount
+			// 
+			this.labelAmount.Location = new System.Drawing.Point(8, 400);
+			this.labelAmount.Name = "labelAmount";
+			this.labelAmount.Size = new System.Drawing.Size(80, 17);
+			this.labelAmount.TabIndex = 34;
+			this.labelAmount.Text = "Amount:";
+			this.labelAmount.Visible = false;
+			// 
+			// checkBoxIsInInventory
+			// 
+			this.checkBoxIsInInventory.Location = new System.Drawing.Point(120, 336);
+			this.checkBoxIsInInventory.Name = "checkBoxIsInInventory";
+			this.checkBoxIsInInventory.Size = new System.Drawing.Size(104, 24);
+			this.checkBoxIsInInventory.TabIndex = 36;
+			this.checkBoxIsInInventory.Text = "In Inventory?";
+			this.checkBoxIsInInventory.Visible = false;
+			// 
+			// textBoxNotes
+			// 
+			this.textBoxNotes.Location = new System.Drawing.Point(88, 464);
+			this.textBoxNotes.Multiline = true;
+			this.textBoxNotes.Name = "textBoxNotes";
+			this.textBoxNotes.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+			this.textBoxNotes.Size = new System.Drawing.Size(240, 40);
+			this.textBoxNotes.TabIndex = 38;
+			this.textBoxNotes.Visible = false;
+			this.textBoxNotes.TextChanged += new System.EventHandler(this.textBoxNotes_TextChanged);
+			// 
+			// labelNotes
+			// 
+			this.labelNotes.Location = new System.Drawing.Point(8, 464);
+			this.labelNotes.Name = "labelNotes";
+			this.labelNotes.Size = new System.Drawing.Size(80, 17);
+			this.labelNotes.TabIndex = 37;
+			this.labelNotes.Text = "Notes:";
+			this.labelNotes.Visible = false;
+			// 
+			// comboBoxParent
+			// 
+			this.comboBoxParent.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.comboBoxParent.ItemHeight = 13;
+			this.comboBoxParent.Location = new System.Drawing.Point(88, 512);
+			this.comboBoxParent.Name = "comboBoxParent";
+			this.comboBoxParent.Size = new System.Drawing.Size(240, 21);
+			this.comboBoxParent.TabIndex = 40;
+			this.comboBoxParent.Visible = false;
+			// 
+			// labelParent
+			// 
+			this.labelParent.Location = new System.Drawing.Point(8, 512);
+			this.labelParent.Name = "labelParent";
+			this.labelParent.Size = new System.Drawing.Size(80, 17);
+			this.labelParent.TabIndex = 39;
+			this.labelParent.Text = "Parent:";
+			this.labelParent.Visible = false;
+			// 
+			// textBoxLastUpdated
+			// 
+			this.textBoxLastUpdated.Location = new System.Drawing.Point(88, 544);
+			this.textBoxLastUpdated.Name = "textBoxLastUpdated";
+			this.textBoxLastUpdated.Size = new System.Drawing.Size(240, 20);
+			this.textBoxLastUpdated.TabIndex = 42;
+			this.textBoxLastUpdated.Visible = false;
+			// 
+			// labelLastUpdated
+			// 
+			this.labelLastUpdated.Location = new System.Drawing.Point(8, 544);
+			this.labelLastUpdated.Name = "labelLastUpdated";
+			this.labelLastUpdated.Size = new System.Drawing.Size(80, 17);
+			this.labelLastUpdated.TabIndex = 41;
+			this.labelLastUpdated.Text = "Last Updated:";
+			this.labelLastUpdated.Visible = false;
+			// 
+			// buttonPicture
+			// 
+			this.buttonPicture.Location = new System.Drawing.Point(8, 576);
+			this.buttonPicture.Name = "buttonPicture";
+			this.buttonPicture.Size = new System.Drawing.Size(75, 23);
+			this.buttonPicture.TabIndex = 43;
+			this.buttonPicture.Text = "&Picture...";
+			this.buttonPicture.Visible = false;
+			this.buttonPicture.Click += new System.EventHandler(this.buttonPicture_Click);
+			// 
+			// comboBoxProjectRating
+			// 
+			this.comboBoxProjectRating.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
+			this.comboBoxProjectRating.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.comboBoxProjectRating.ImageList = null;
+			this.comboBoxProjectRating.ItemHeight = 13;
+			this.comboBoxProjectRating.Location = new System.Drawing.Point(88, 136);
+			this.comboBoxProjectRating.Name = "comboBoxProjectRating";
+			this.comboBoxProjectRating.Size = new System.Drawing.Size(240, 19);
+			this.comboBoxProjectRating.TabIndex = 14;
+			this.comboBoxProjectRating.Visible = false;
+			// 
+			// IAddEditItemView
+			// 
+			this.AcceptButton = this.buttonOK;
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.CancelButton = this.buttonCancel;
+			this.ClientSize = new System.Drawing.Size(336, 605);
+			this.Controls.Add(this.buttonPicture);
+			this.Controls.Add(this.textBoxLastUpdated);
+			this.Controls.Add(this.textBoxNotes);
+			this.Controls.Add(this.textBoxAmount);
+			this.Controls.Add(this.textBoxInventoryLocation);
+			this.Controls.Add(this.textBoxDescription);
+			this.Controls.Add(this.textBoxFileName);
+			this.Controls.Add(this.textBoxDisplayName);
+			this.Controls.Add(this.textBoxName);
+			this.Controls.Add(this.labelLastUpdated);
+			this.Controls.Add(this.comboBoxParent);
+			this.Controls.Add(this.labelParent);
+			this.Controls.Add(this.labelNotes);
+			this.Controls.Add(this.checkBoxIsInInventory);
+			this.Controls.Add(this.labelAmount);
+			this.Controls.Add(this.labelInventoryLocation);
+			this.Controls.Add(this.buttonPickColor);
+			this.Controls.Add(this.numericUpDownBlue);
+			this.Controls.Add(this.numericUpDownGreen);
+			this.Controls.Add(this.numericUpDownRed);
+			this.Controls.Add(this.checkBoxIsVariegated);
+			this.Controls.Add(this.labelBlue);
+			this.Controls.Add(this.labelGreen);
+			this.Controls.Add(this.labelRed);
+			this.Controls.Add(this.panelSwatch);
+			this.Controls.Add(this.labelSwatch);
+			this.Controls.Add(this.checkBoxIsIncluded);
+			this.Controls.Add(this.listBoxProjectKeywords);
+			this.Controls.Add(this.comboBoxProjectRating);
+			this.Controls.Add(this.listBoxProjectCategoryItems);
+			this.Controls.Add(this.labelDescription);
+			this.Controls.Add(this.labelFileName);
+			this.Controls.Add(this.labelDisplayName);
+			this.Controls.Add(this.labelName);
+			this.Controls.Add(this.buttonCancel);
+			this.Controls.Add(this.buttonOK);
+			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Name = "IAddEditItemView";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.Text = "Add/Edit Information";
+			this.Activated += new System.EventHandler(this.AddEditItemView_Activated);
+			this.Load += new System.EventHandler(this.AddEditItemView_Load);
+			this.Resize += new System.EventHandler(this.AddEditItemView_Resize);
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDownRed)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDownGreen)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDownBlue)).EndInit();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+
+		}
+		#endregion
+
+		#region AddEditItemView_Load()
+		public virtual void AddEditItemView_Load(object sender, System.EventArgs e)
+		{
+			try
+			{		
+				if( this.currentMode == Mode.Add )
+				{
+					this.Text = "Add ";
+				}
+				else
+				{
+					this.Text = "Edit ";
+				}
+				// The title comes out as "Add  Item" or "Edit  Item", with two spaces, because of
+				// the trailing space in the first part and the leading space here.
+				this.Text += " Item";
+
+				this.SetLocation();
+				this.SetFields();
+
+				// firstTextBox is set after SetFields has run, so the base form always focuses the
+				// Name box unless a subclass changes it afterwards.
+				this.firstTextBox = textBoxName;
+
+				// The resize handler is called directly so that subclasses lay out their controls
+				// once before the first focus is set.
+				AddEditItemView_Resize( sender, e );
+				this.SetFirstFocus();				
+			}
+			catch(Exception exc)
+			{
+				errorLogger.LogError( MODULENAME, "AddEditItemView_Load()", exc.Message, exc.StackTrace, exc );
+			}
+		}
+		#endregion
+		
+		#region AddEditItemView_Activated()
+		public virtual void AddEditItemView_Activated(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+		
+		#region AddEditItemView_Resize
+		public virtual void AddEditItemView_Resize(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region buttonOK_Click()
+		public virtual void buttonOK_Click(object sender, System.EventArgs e)
+		{
+			bool validForm = this.ValidateForm();
+			if( validForm == true )
+			{
+				this.DialogResult = DialogResult.OK;
+				this.Close();
+			}
+		}
+		#endregion
+
+		#region buttonCancel_Click()
+		public virtual void buttonCancel_Click(object sender, System.EventArgs e)
+		{			
+			this.DialogResult = DialogResult.Cancel;
+			this.Close();
+		}
+		#endregion
+
+		#region buttonPickColor_Click()
+		public virtual void buttonPickColor_Click(object sender, System.EventArgs e)
+		{
+			this.colorDialog1 = new ColorDialog();
+
+			colorDialog1.AnyColor = true;
+			colorDialog1.FullOpen = true;
+			if((numericUpDownRed!=null) && (numericUpDownGreen!=null) && (numericUpDownBlue!=null))
+			{
+				// Seeds the colour dialog with the current RGB spinner values. The spinners are
+				// limited to 0 to 255, which is the range Color.FromArgb accepts.
+				colorDialog1.Color = Color.FromArgb(Convert.ToInt32(numericUpDownRed.Value), Convert.ToInt32(numericUpDownGreen.Value), Convert.ToInt32(numericUpDownBlue.Value));
+				// The result of ShowDialog is not checked. On Cancel, Color keeps the seeded
+				// value, so the spinners and swatch stay the same.
+				colorDialog1.ShowDialog();
+
+				numericUpDownRed.Value = Convert.ToInt32(colorDialog1.Color.R);
+				numericUpDownGreen.Value = Convert.ToInt32(colorDialog1.Color.G);
+				numericUpDownBlue.Value = Convert.ToInt32(colorDialog1.Color.B);
+
+				panelSwatch.BackColor = Color.FromArgb(Convert.ToInt32(numericUpDownRed.Value), Convert.ToInt32(numericUpDownGreen.Value), Convert.ToInt32(numericUpDownBlue.Value));
+				// The swatch Tag keeps the colour as "R,G,B" text. For example, pure orange is
+				// stored as "255,165,0".
+				panelSwatch.Tag = "" + numericUpDownRed.Value.ToString() + "," + numericUpDownGreen.Value.ToString() + "," + numericUpDownBlue.Value.ToString();
+			}
+		}
+		#endregion
+		
+		#region buttonPicture_Click()
+		public virtual void buttonPicture_Click(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region textBoxAmount_TextChanged()
+		public virtual void textBoxAmount_TextChanged(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+		
+		#region textBoxInventoryLocation_TextChanged()
+		public virtual void textBoxInventoryLocation_TextChanged(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region textBoxNotes_TextChanged()
+		public virtual void textBoxNotes_TextChanged(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+		
+		#region listBox_SelectedIndexChanged()
+		public virtual void listBox_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region linkLabelProjectCategoryItems_Click()
+		public virtual void linkLabelProjectCategoryItems_Click(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+		
+		#region linkLabelProjectKeywords_Click()
+		public virtual void linkLabelProjectKeywords_Click(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region comboBoxProject_SelectedIndexChanged()
+		public virtual void comboBoxProject_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			this.control_Changed(sender, e);
+		}
+		#endregion
+		
+		#region numericUpDownAmount_ValueChanged()
+		public virtual void numericUpDownAmount_ValueChanged(object sender, System.EventArgs e)
+		{
+			this.control_Changed(sender, e);
+		}
+		#endregion
+
+		#region comboBoxProjectSize_SelectedIndexChanged()
+		public virtual void comboBoxProjectSize_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			this.control_Changed(sender, e);
+		}
+		#endregion
+
+		#region control_Changed()
+		/// <summary>
+		/// Changes the Dirty flag to True, and enables the Save button.
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		public virtual void control_Changed(object sender, System.EventArgs e)
+		{
+			// Any change to a tracked control marks the record as having unsaved changes. The
+			// controller is then asked to update its menu items.
+			this.IsDirty = true;
+			if(addEditItemController != null)
+			{
+				addEditItemController.EnableMenuItems();
+			}
+		}
+		#endregion
+
+		#region checkedListBoxProjectKeywords_MouseUp()
+		public virtual void checkedListBoxProjectKeywords_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+		}
+		#endregion
+		
+		#region checkedListBoxProjectKeywords_ItemCheck()
+		public virtual void checkedListBoxProjectKeywords_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
+		{
+			this.control_Changed(sender, e);
+		}
+		#endregion
+
+		#region checkedListBoxProjectCategoryItems_MouseUp()
+		public virtual void checkedListBoxProjectCategoryItems_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+		}		
+		#endregion
+
+		#region checkedListBoxProjectCategoryItems_ItemCheck()
+		public virtual void checkedListBoxProjectCategoryItems_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
+		{
+			this.control_Changed(sender, e);
+		}
+		#endregion
+
+		#region comboBoxProjectRating_SelectedIndexChanged()
+		/// <summary>
+		/// Calls the control_Changed method to set up the Dirty flag and enable the Save button.
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		public virtual void comboBoxProjectRating_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			this.control_Changed(sender, e);
+		}
+		#endregion
+
+		#region textBoxDescription_TextChanged()
+		public virtual void textBoxDescription_TextChanged(object sender, System.EventArgs e)
+		{
+			this.control_Changed(sender, e);
+		}
+		#endregion
+		
+		#region groupBoxProject_Resize()
+		public virtual void groupBoxProject_Resize(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region groupBoxDetails_Resize()
+		public virtual void groupBoxDetails_Resize(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+		#endregion
+			
+		#region SetFirstFocus() *************************************************
+		public virtual void SetFirstFocus()
+		{
+			// Focus is given only once per form instance. setFocus stops later calls from moving
+			// the cursor away from where the user is.
+			if( setFocus == false )
+			{
+				if(firstTextBox != null)
+				{
+					firstTextBox.Focus();
+					// Select(0,0) puts the caret at the start without selecting the existing text.
+					firstTextBox.Select(0,0);
+					setFocus = true;
+				}
+				// If both a first text box and a first numeric box are set, the numeric box is
+				// focused second, so it ends up with focus.
+				if(firstNumericUpDown != null)
+				{
+					firstNumericUpDown.Focus();
+					firstNumericUpDown.Select(0,0);
+					setFocus = true;
+				}
+			}
+		}
+		#endregion
+		
+		#region SetData() *******************************************************
+		public virtual bool SetData()
+		{
+			bool success = true;
+			return success;
+		}
+		#endregion
+
+		#region SetMode() *******************************************************
+		public void SetMode( string modeText )
+		{
+			// The mode text is compared in lower case, so "Add", "ADD" and "add" all select Add.
+			// Any other text, including an empty string, gives Edit. A null modeText throws.
+			if( modeText.ToLower() == "add" )
+			{
+				this.currentMode = Mode.Add;
+			}
+			else
+			{
+				this.currentMode = Mode.Edit;
+			}
+		}
+		public void SetMode( string modeText, int currentid )
+		{
+			if( modeText.ToLower() == "add" )
+			{
+				this.currentMode = Mode.Add;
+				// In Add mode the ID passed in is ignored and currentID is reset to 0, so a new
+				// record never keeps a previous record's ID.
+				currentID = 0;
+			}
+			else
+			{
+				this.currentMode = Mode.Edit;
+				this.currentID = currentid;
+			}
+		}
+		#endregion
+		
+		#region SetFields() *****************************************************
+		public virtual bool SetFields()
+		{
+			bool success = true;
+			return success;
+		}
+		#endregion
+
+		#region LoadProjectRatingComboBox() *************************************
+		public virtual void LoadProjectRatingComboBox()
+		{
+		}
+		#endregion
+
+		#region LoadProjectSizeComboBox() ***************************************
+		public virtual void LoadProjectSizeComboBox()
+		{
+		}
+		#endregion
+
+		#region ValidateForm() **************************************************
+		public virtual bool ValidateForm()
+		{
+			return true;
+		}
+		
+		public bool IsDuplicateName( int categoryID, string categoryName )
+		{
+			bool isDuplicate = false;
+			// Without a controller, every name is reported as not a duplicate.
+			if(addEditItemController != null)
+			{
+				isDuplicate = addEditItemController.IsDuplicateName( categoryID, categoryName );
+			}
+			return isDuplicate;
+		}
+		public virtual bool IsDuplicateName( string newName )
+		{
+			bool isDuplicate = false;
+			if(addEditItemController != null)
+			{
+				isDuplicate = addEditItemController.IsDuplicateName( newName );
+			}
+			return isDuplicate;
+		}
+		#endregion
+
+		#region UpdatePicture()
+		public virtual void UpdatePicture( string embeddedImage, string imageFileName )
+		{
+		}
+		#endregion
+
+		#region OpenPictureForm()
+		public void OpenPictureForm( string imageFileName, string embeddedImage )
+		{
+			// The picture form is shown modeless and owned by the MDI parent. The local reference
+			// is dropped at once, so this form does not keep track of it.
+			PictureForm pictureForm = new PictureForm( imageFileName, embeddedImage, this.mdiParent, currentModule );
+			pictureForm.Show( this.mdiParent );
+			pictureForm = null;
+		}
+		#endregion
+
+		#region SetLocation() ***************************************************
+		public void SetLocation()
+		{
+			if( this.mdiParent == null )
+			{
+				// With no MDI parent, the form falls back to a fixed spot at 50,50.
+				this.Location = new Point(50,50);			
+			}
+			else
+			{
+				// Centres the form inside the parent's client area. For example, a 1000x800 parent
+				// and this 336x605 form give (332, 97). A form larger than the parent gets a
+				// negative offset.
+				int width = (mdiParent.ClientSize.Width - this.ClientSize.Width)/2;
+				int height = (mdiParent.ClientSize.Height - this.ClientSize.Height)/2;
+
+				this.Location = new Point(width,height);
+			}
+		}
+		#endregion
+
+		#region GetMode() *******************************************************
+		public Mode GetMode( string modeName )
+		{
+			Mode mode = Mode.Add;
+
+			if( modeName.ToLower() == "add" )
+			{
+				mode = Mode.Add;
+			}
+			else
+			{
+				mode = Mode.Edit;
+			}
+			return mode;
+		}
+		#endregion
+
+		#region SetText() *******************************************************
+		public void SetText()
+		{
+			if( this.currentMode == Mode.Add )
+			{
+				this.Text = "Add ";
+			}
+			else
+			{
+				this.Text = "Edit ";
+			}
+			// Produces a title with a double space, for example "Edit  Keyword".
+			this.Text = this.Text + " " + this.itemName;
+		}
+		/// <summary>
+		/// In Add mode the last-updated box is filled with the current local date and time, and the
+		/// method always returns true. In Edit mode the result comes from SetData, which subclasses
+		/// override.
+		/// </summary>
+		public bool SetText(string name)
+		{
+			bool success = false;
+
+			if(this.currentMode == Mode.Add)
+			{
+				this.Text = "Add";
+
+				if(textBoxLastUpdated != null)
+				{
+					textBoxLastUpdated.Text = System.DateTime.Now.ToShortDateString() + " " + System.DateTime.Now.ToShortTimeString();
+				}
+				success = true;
+			}
+			else
+			{
+				this.Text = "Edit";
+
+				success = this.SetData();
+			}
+			this.Text = this.Text + " " + name;
+
+			return success;
+		}
+		#endregion
+
+		#region SetCategoryItemsData() ******************************************
+		public virtual void SetCategoryItemsData()
+		{
+		}
+		#endregion
+
+		#region SetKeywordsData() ***********************************************
+		public virtual void SetKeywordsData()
+		{
+		}
+		#endregion
+
+		#region LoadParentComboBox() ********************************************
+		public virtual void LoadParentComboBox()
+		{
+		}
+		#endregion
+
+		#region LoadProjectComboBox() *******************************************
+		public virtual void LoadProjectComboBox()
+		{
+		}
+		#endregion
+
+		#region LoadRatingsComboBox() *******************************************
+		public virtual void LoadRatingsComboBox( ComboBoxExView comboBox, int ratingID )
+		{
+			// Saves the dirty flag so that filling the combo box does not count as a user edit:
+			// selecting an item can fire SelectedIndexChanged, which sets IsDirty through
+			// control_Changed. The flag is put back after loading.
+			bool tempFlag = this.isDirty;
+
+			CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+			Ratings ratings = new Ratings();
+			
+			// Ratings are loaded from the store only once per form. Later calls reuse the cached
+			// table, so rows added elsewhere after the first load are not seen here.
+			if( this.ratingsDataTable == null )
+			{
+				this.ratingsDataTable = ratings.Load();
+			}
+			if(this.addEditItemController != null)
+			{
+				System.Windows.Forms.ImageList ratingsImageList = this.addEditItemController.LoadRatingsImageList( this.ratingsDataTable );
+				
+				if( ratingsImageList != null )
+				{
+					// ImageList is cleared before the new list is assigned, so the combo box
+					// always takes up the freshly built list.
+					comboBox.ImageList = null;
+					comboBox.ImageList = ratingsImageList;
+					comboBox.ItemHeight = ratingsImageList.ImageSize.Height;
+					// The width is the image width plus 18 pixels, which leaves room for the
+					// drop-down arrow. For example, a 100-pixel-wide rating image gives a
+					// 118-pixel combo box.
+					comboBox.Width = ratingsImageList.ImageSize.Width + 18;
+					// MaxDropDownItems is only set when there is at least one image, because a
+					// count of zero is not a valid value for that property.
+					if( ratingsImageList.Images.Count > 0 )
+					{
+						comboBox.MaxDropDownItems = ratingsImageList.Images.Count;
+					}
+				}
+				
+				comboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+							
+				string tableName		= ratings.TABLE_NAME;
+				// Ratings are listed from the highest rating value down, so item index i follows
+				// that order and not the table's row order.
+				string sortExpression	= ratings.FIELD_RATINGVALUE + " DESC";
+				// The deleted flag is converted to Boolean inside the filter, so the filter still
+				// works if the column is not typed as Boolean. Only rows not marked deleted are
+				// listed.
+				string filterExpression = "Convert(" + ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false";
+				DataView dataView = new DataView( this.ratingsDataTable, filterExpression, sortExpression, DataViewRowState.CurrentRows );
+
+				if( dataView != null )
+				{
+					for( int i = 0; i < dataView.Count; i++ )
+					{	
+						DataRow dataRow			= dataView[i].Row;
+						string dataRowString	= dataRow[ ratings.FIELD_RATINGNAME ].ToString().Trim();
+						// Each item stores its position i in the sorted view as its image index.
+						// This assumes the image list from LoadRatingsImageList is built in the
+						// same order.
+						comboBox.Items.Add( new ComboBoxExItemView( dataRowString, i ) );
+						int compRatingID		= Convert.ToInt32( dataRow[ ratings.FIELD_RATINGID ].ToString() );
+
+						// The item whose ID matches ratingID is selected as it is added. If no row
+						// matches, or ratingID is 0, nothing is selected.
+						if( compRatingID == ratingID )
+						{
+							comboBox.SelectedIndex = comboBox.Items.Count - 1;
+						}
+					}
+				}
+				dataView = null;
+			}
+			this.isDirty = tempFlag;
+			ratings = null;
+			commonFormFunctions = null;
+		}			
+		#endregion
+		
+		#region Save() **********************************************************
+		public virtual bool Save()
+		{
+			bool success = false;
+			return success;
+		}
+		#endregion
+
+		#region ValidateRequiredFields() ****************************************
+		/// <summary>
+		/// Checks whether required fields contain valid data.
+		/// </summary>
+		/// <returns></returns>
+		public virtual bool ValidateRequiredFields()
+		{
+			return true;
+		}
+		#endregion
+
+		#region Print() *********************************************************
+		public virtual void Print( object sender, PrintPageEventArgs e,	PageSetupDialog pageSetupDialog, PrintPreviewDialog printPreviewDialog, PrintDialog printDialog, PrinterSettings printerSettings)
+		{
+		}
+		#endregion
+		
+		#region setHeaderInfo()
+		public virtual void setHeaderInfo()
+		{
+		}
+		#endregion
+		
+		#region setPageDataInfo()
+		public virtual void setPageDataInfo()
+		{
+		}
+		#endregion
+
+		#region EnableMenuItems() ***********************************************
+		public virtual void EnableMenuItems()
+		{
+			if(addEditItemController!=null)
+			{
+				addEditItemController.EnableMenuItems( this.isDirty );
+			}
+		}
+		#endregion
+
+		#region GetCategoryID()
+		public int GetCategoryID( string categoryName )
+		{
+			int categoryId = 0;
+			// Returns 0 when there is no controller or the category is not found by the
+			// controller.
+			if(addEditItemController != null)
+			{
+				categoryId = addEditItemController.GetCategoryID( categoryName );
+			}
+			return categoryId;
+		}
+		#endregion
+
+		#region OpenCategoryItemAddEditItemViewForm()
+		public DialogResult OpenCategoryItemAddEditItemViewForm( System.Windows.Forms.CheckedListBox categoryItemsCheckedListBox )
+		{
+			DialogResult	result;
+			// A sub-form already held in the field is not shown again. Its stored DialogResult is
+			// read instead. Either way the field is cleared afterwards, so the next call always
+			// opens a new dialog.
+			if( categoryItemAddEditItemView == null )
+			{
+				int currentModuleId = 0;
+				if( addEditItemController != null )
+				{
+					// The sub-dialog is given the ID of the category named "Projects", not
+					// currentModuleID. It gets 0 when there is no controller.
+					currentModuleId = addEditItemController.GetCategoryID( "Projects" ); 
+				}
+				categoryItemAddEditItemView = new CategoryItemAddEditItemView("Add", currentModuleId, mdiParent, this.currentModule);
+				categoryItemAddEditItemView.ShowDialog( this.mdiParent );
+				result = categoryItemAddEditItemView.DialogResult;
+				if( result == System.Windows.Forms.DialogResult.OK )
+				{
+					string categoryName						= "";
+					// The parent category may be left unselected, and then an empty category name
+					// is passed to SaveCategoryItem.
+					if( categoryItemAddEditItemView.comboBoxParent.SelectedItem != null )
+					{
+						categoryName						= categoryItemAddEditItemView.comboBoxParent.SelectedItem.ToString();
+					}
+
+					string newCategoryItemName				= categoryItemAddEditItemView.textBoxName.Text;
+					string newCategoryItemDescription		= categoryItemAddEditItemView.textBoxDescription.Text;
+					string newCategoryItemImageFileName		= categoryItemAddEditItemView.labelImageFileName.Text;
+					string newCategoryItemEmbeddedImage		= categoryItemAddEditItemView.labelEmbeddedImage.Text;
+
+					bool success							= false;
+					if( addEditItemController != null )
+					{
+						success								= addEditItemController.SaveCategoryItem( categoryName, newCategoryItemName, newCategoryItemDescription,	newCategoryItemImageFileName, newCategoryItemEmbeddedImage );
+					}
+					if( success == true )
+					{
+						// The new item is added to the list only after the save succeeds, so the
+						// list never shows an item that was not stored.
+						categoryItemsCheckedListBox.Items.Add( newCategoryItemName );
+
+						// Update the available module panel with the correct counts
+						if(this.currentModule != null)
+						{
+							// After a successful save, the module's available panel is refreshed
+							// so its counts include the new item.
+							this.currentModule.UpdateAvailablePanel();
+						}
+					}
+				}
+				this.categoryItemAddEditItemView = null;
+			}
+			else
+			{
+				this.categoryItemAddEditItemView.BringToFront();
+				result = this.categoryItemAddEditItemView.DialogResult;
+				if( result == System.Windows.Forms.DialogResult.OK )
+				{
+					// This path reads SelectedItem without a null check, unlike the first path.
+					string categoryName						= this.categoryItemAddEditItemView.comboBoxParent.SelectedItem.ToString();
+					string newCategoryItemName				= this.categoryItemAddEditItemView.textBoxName.Text;
+					string newCategoryItemDescription		= this.categoryItemAddEditItemView.textBoxDescription.Text;
+					string newCategoryItemImageFileName		= this.categoryItemAddEditItemView.labelImageFileName.Text;
+					string newCategoryItemEmbeddedImage		= this.categoryItemAddEditItemView.labelEmbeddedImage.Text;
+
+					bool success							= false;
+					if( addEditItemController != null )
+					{
+						success								= addEditItemController.SaveCategoryItem( categoryName, newCategoryItemName, newCategoryItemDescription,	newCategoryItemImageFileName, newCategoryItemEmbeddedImage );
+					}
+					if( success == true )
+					{
+						categoryItemsCheckedListBox.Items.Add( newCategoryItemName );
+
+						// Update the available module panel with the correct counts
+						if(this.currentModule != null)
+						{
+							this.currentModule.UpdateAvailablePanel();
+						}
+					}
+				}
+				this.categoryItemAddEditItemView = null;
+			}
+			return result;
+		}
+
+		public DialogResult OpenKeywordAddEditItemViewForm( System.Windows.Forms.CheckedListBox keywordsCheckedListBox )
+		{
+			DialogResult result;
+			if( this.keywordAddEditItemView == null )
+			{
+				// Keywords are added under currentModuleID, which stays 0 unless a subclass or
+				// caller sets it.
+				this.keywordAddEditItemView = new KeywordAddEditItemView( "Add", currentModuleID, this.mdiParent, this.currentModule );
+				try
+				{
+					this.keywordAddEditItemView.ShowDialog( this.mdiParent );
+					result = this.keywordAddEditItemView.DialogResult;
+					if( result == System.Windows.Forms.DialogResult.OK )
+					{
+						string newKeywordName = this.keywordAddEditItemView.textBoxName.Text;
+
+						bool success = false;
+						if( this.addEditItemController != null )
+						{
+							success = this.addEditItemController.SaveKeyword( newKeywordName );
+						}
+						if( success == true )
+						{
+							keywordsCheckedListBox.Items.Add( newKeywordName );
+						}
+					}
+				}
+				finally
+				{
+					// The finally block disposes the modal keyword dialog even if reading it or
+					// saving throws, then clears the field so the next call builds a new one.
+					if(this.keywordAddEditItemView != null) 
+						((IDisposable)this.keywordAddEditItemView).Dispose();
+					this.keywordAddEditItemView = null;
+				}
+			}
+			else
+			{
+				this.keywordAddEditItemView.BringToFront();
+				result = this.keywordAddEditItemView.DialogResult;
+				if( result == System.Windows.Forms.DialogResult.OK )
+				{
+					string newKeywordName = this.keywordAddEditItemView.textBoxName.Text;
+
+					bool success = false;
+					if( this.addEditItemController != null )
+					{
+						success = this.addEditItemController.SaveKeyword( newKeywordName );
+					}
+					if( success == true )
+					{
+						keywordsCheckedListBox.Items.Add( newKeywordName );
+					}
+				}
+				this.keywordAddEditItemView = null;
+			}
+			return result;
+		}
+		public DialogResult DisplayMessage( string message, string caption )
+		{
+			CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+			DialogResult result = commonFormFunctions.MsgBox( this, message, caption, MessageBoxButtons.OK );
+			commonFormFunctions = null;
+			return result;
+		}
+
+		public virtual Image GetDecodedImage( string embeddedImage )
+		{			
+			Image decodedImage = null;
+			// Returns null when there is no controller, so callers must handle a missing image.
+			if(this.addEditItemController != null)
+			{
+				decodedImage = this.addEditItemController.GetDecodedImage( embeddedImage );
+			}
+			return decodedImage;
+		}
+		public bool isNumber( string strNumber )
+		{
+			bool isNumber = false;
+			// Reports false when there is no controller, so every input is treated as not a
+			// number.
+			if(this.addEditItemController != null)
+			{
+				isNumber = this.addEditItemController.isNumber( strNumber );
+			}
+			return isNumber;
+		}
+
+		#endregion
+		
+		#region Enum's ***********************************************************
+		public enum Mode
+		{
+			Add,
+			Edit
+		}
+		#endregion
+	}
+}

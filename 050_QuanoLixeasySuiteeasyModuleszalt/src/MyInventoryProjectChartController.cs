@@ -1,0 +1,38 @@
+using System.Windows.Forms;
+
+using QuanoLix.easySuite.CommonControls;
+using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.Views.StatusBarView;
+
+namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ChartController
+{
+    /// <summary>
+    /// Controller for the inventory project chart. It adds no behaviour and only fills the base
+    /// fields, so the base-class hooks and placement rules apply unchanged.
+    /// </summary>
+    public class MyInventoryProjectChartController : IChartController
+    {
+        #region Private Constants
+
+        private const string MODULENAME = "MyInventoryProjectChartController.cs";
+
+        #endregion
+
+        #region Public Constructors
+
+        public MyInventoryProjectChartController(int paneltoolbarheight,
+                                    SuiteStatusBar suitestatusbar,
+                                    Form mdiparent,
+                                    easyModule currentmodule,
+                                    int charttypeid)
+        {
+            panelToolBarHeight = paneltoolbarheight;
+            suiteStatusBar = suitestatusbar;
+            mdiParent = mdiparent;
+            currentModule = currentmodule;
+            currentChartTypeID = charttypeid;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,34 @@
+using System.Windows.Forms;
+
+using QuanoLix.easySuite.CommonControls;
+using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.Views.StatusBarView;
+
+namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ChartController
+{
+    /// <summary>
+    /// Controller for the projects chart; it only fills the base fields and inherits every hook and
+    /// placement rule.
+    /// </summary>
+    public class ProjectsChartController : IChartController
+    {
+        #region Private Constants
+
+        private const string MODULENAME = "ProjectsChartController.cs";
+
+        #endregion
+
+        #region Public Constructors
+
+        public ProjectsChartController(int paneltoolbarheight, SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule, int charttypeid)
+        {
+            panelToolBarHeight = paneltoolbarheight;
+            suiteStatusBar = suitestatusbar;
+            mdiParent = mdiparent;
+            currentModule = currentmodule;
+            currentChartTypeID = charttypeid;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,135 @@
+using System.Data;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
+using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.Logger;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
+
+namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
+    {
+    /// <summary>
+    /// Controller for keyword links; each link is identified by the keyword, the current module and
+    /// the project.
+    /// </summary>
+    public class KeywordProjectsLinksController : ILinksController
+        {
+        private const string MODULENAME = "KeywordProjectsLinksController.cs";
+        //-- Construction
+        public KeywordProjectsLinksController(SuiteStatusBar suitestatusbar, easyModule currentmodule)
+            {
+            // delimiter must already be set when this constructor runs.
+            charDelimiter = delimiter.ToCharArray();
+            suiteStatusBar = suitestatusbar;
+            currentModule = currentmodule;
+            currentModuleID = currentmodule.currentModuleID;
+            }
+        //-- Properties
+        public string CurrentAssociationName
+            {
+            get
+                {
+                string currentAssociationName = "";
+                CommonFormatFunctions commonFormatFunctions;
+
+                // Gives an empty string when no link panel is set.
+                if (CurrentLinkPanel != null)
+                    {
+                    commonFormatFunctions = new CommonFormatFunctions();
+                    if (CurrentLinkPanel != null)
+                        {
+                        currentAssociationName = commonFormatFunctions.FormatStringForDisplay(CurrentLinkPanel.Text);
+                        }
+                    commonFormatFunctions = null;
+                    }
+                return currentAssociationName;
+                }
+            }
+        //-- Methods
+        public override void InitializeVariables()
+            {
+            programDirectory = GetProgramDirectory();
+            }
+        /// <summary>
+        /// Loads the keyword links only once; an existing table is kept.
+        /// </summary>
+        public override void InitializeDataTable()
+            {
+            if (currentDataTable == null)
+                {
+                ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+                currentDataTable = moduleItemKeywords.Load();
+                moduleItemKeywords = null;
+                }
+            }
+        public override void EnableMenuItems_File()
+            {
+            bool newDataEnabled = true;
+            // Unlike ProjectsLinksController, Save is enabled only while there are unsaved
+            // changes.
+            bool saveEnabled = IsDirty;
+            bool approveEnabled = true;
+            bool rejectEnabled = false;
+            bool emailEnabled = true;
+            bool printEnabled = true;
+            bool initiateReportEnabled = false;
+            bool initiateSwapEnabled = true;
+            bool manageImagesEnabled = false;
+
+            // Without a module the menu state stays unchanged.
+            if (currentModule != null)
+                {
+                currentModule.EnableMenuItems_File(newDataEnabled,
+                                                    saveEnabled,
+                                                    approveEnabled,
+                                                    rejectEnabled,
+                                                    emailEnabled,
+                                                    printEnabled,
+                                                    initiateReportEnabled,
+                                                    initiateSwapEnabled,
+                                                    manageImagesEnabled);
+                }
+            }
+        /// <summary>
+        /// The datatable argument is ignored; currentDataTable is saved.
+        /// </summary>
+        public override bool Save(DataTable datatable)
+            {
+            bool save = false;
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+
+            save = moduleItemKeywords.Save(currentDataTable);
+            moduleItemKeywords = null;
+            return save;
+            }
+        /// <summary>
+        /// Needs currentDataTable to be loaded first, since no table is passed in; the module ID
+        /// comes from the constructor.
+        /// </summary>
+        public override bool Add(int keywordID, int projectID)
+            {
+            bool add = false;
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+
+            add = moduleItemKeywords.Add(currentDataTable, keywordID, currentModuleID, projectID);
+
+            moduleItemKeywords = null;
+            return add;
+            }
+        public override bool Delete(int keywordID, int projectID)
+            {
+            bool delete = false;
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+
+            // The Remove argument order is module, project, keyword, which is not the same as the
+            // order in Add.
+            delete = moduleItemKeywords.Remove(currentDataTable, currentModuleID, projectID,keywordID);
+            moduleItemKeywords = null;
+            return delete;
+            }
+        public override string GetDeleteMessage(string linkName)
+            {
+            string message = "Are you sure you want to delete the " + linkName + " link?";
+            return message;
+            }
+        }
+    }

@@ -1,0 +1,92 @@
+using System;
+using System.Windows.Forms;
+
+
+using QuanoLix.easySuite;
+using QuanoLix.easySuite.SuiteCommonFunctions.CommonFunctions;
+
+using QuanoLix.easySuite.Views.StatusBarView;
+
+using QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+
+namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ChartController
+{
+    /// <summary>
+    /// Controller for the threads within a thread set: builds its header info panel and its data
+    /// grid.
+    /// </summary>
+    public class ThreadSetThreadChartController : IChartController
+    {
+        private const string MODULENAME = "ThreadSetThreadChartController.cs";
+
+        public ThreadSetThreadChartController(
+            int paneltoolbarheight,
+            SuiteStatusBar suitestatusbar,
+            Form mdiparent,
+            easyModule currentmodule)
+        {
+            panelToolBarHeight = paneltoolbarheight;
+
+            suiteStatusBar = suitestatusbar;
+
+            mdiParent = mdiparent;
+            currentModule = currentmodule;
+
+            // Parsing the enum's own name back gives the same value as a direct cast; the result
+            // is stored as an int ID.
+            currentChartTypeID = (int)Enum.Parse(typeof(ChartTypes), ChartTypes.ThreadSetThreads.ToString());
+        }
+
+        public override IInfoPanelView SetInfoPanelView(int width)
+        {
+            // The grid passed here is whatever SetGrid last built, so it is null if SetGrid has
+            // not run yet.
+            currentInfoPanelView = new ThreadSetThreadInfoPanelView(
+                                        suiteStatusBar,
+                                        currentDatagridView,
+                                        currentModule,
+                                        parentToolBarPanel);
+            currentInfoPanelView.mdiParent = mdiParent;
+            currentInfoPanelView.InitializePanel(panelToolBarHeight);
+
+            int locationtop = 0;
+
+            // The panel is placed at the top of the parent, with a top offset of zero.
+            currentInfoPanelView.ResizePanel(width, locationtop);
+
+            return currentInfoPanelView;
+        }
+
+        public override IDatagridView SetGrid(int chartIndex)
+        {
+            // Only TABLE_NAME is read from this object; it names the table the grid loads.
+            SystemUserDAO.ThreadSetThreads systemUserThreadSetThread = new SystemUserDAO.ThreadSetThreads();
+
+
+            currentDatagridView = new ThreadSetThreadDatagridView(
+                systemUserThreadSetThread.TABLE_NAME,
+                suiteStatusBar,
+                currentModule);
+
+            // Stores the mode's enum name rather than its number, so the grid sees it before Load
+            // runs.
+            currentDatagridView.CurrentEditionTypeName = Enum.Format(typeof(Mode), (int)CurrentMode, "g");
+            currentDatagridView.mdiParent = mdiParent;
+            currentDatagridView.Load();
+
+            if (currentInfoPanelView != null)
+            {
+                // The grid is stacked directly under the info panel only if the panel was built
+                // first; otherwise its Top is left unchanged.
+                currentDatagridView.Top = currentInfoPanelView.Top + currentInfoPanelView.Height;
+            }
+
+            currentDatagridView.Left = 0;
+
+            systemUserThreadSetThread = null;
+
+            return currentDatagridView;
+        }
+    }
+}

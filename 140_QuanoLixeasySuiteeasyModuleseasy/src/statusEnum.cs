@@ -1,0 +1,14 @@
+using System.Windows.Forms;
+using QuanoLix;
+
+using QuanoLix.easySuite.CommonFunctions;
+using QuanoLix.easySuite.easyThreadsSystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.DataObjects.Dao.EasyThreadsSystemUserDAO;
+
+namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImageController
+{
+    /// <summary>
+    /// States of an image source; NotOpen is the default value, and only Ready means usable.
+    /// </summary>
+    public enum statusEnum { NotOpen, IOError, ReadError, ParseError, Ready}; 
+}

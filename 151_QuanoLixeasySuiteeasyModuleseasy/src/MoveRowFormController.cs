@@ -1,0 +1,432 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+
+namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowController
+{
+    public class MoveRowFormController
+    {
+        private const string MODULENAME = "MoveRowFormController.cs";
+        public OpenChartsManager openChartsManager;
+        public ErrorLogger errorLogger = new ErrorLogger();
+        private int toRowIndex = 0;
+        private int[] currentSelectedRowIndexes;
+
+        // Constructors
+        public MoveRowFormController() { }
+
+        public MoveRowFormController
+            (
+                OpenChartsManager openchartsmanager
+            )
+        { openChartsManager = openchartsmanager; }
+
+        /// <summary>
+        /// This returns true whatever the copy or move reports. targetRowIndex is stored in
+        /// toRowIndex so the helpers can advance it as they place rows.
+        /// </summary>
+        public bool PerformMove
+            (
+                string chartName, 
+                int targetRowIndex, 
+                bool moveRow
+            )
+        {
+            bool result = false;
+            toRowIndex = targetRowIndex;
+
+            // moveRow false copies rows and leaves the source rows untouched.
+            if (!moveRow)
+            {
+                CopyRows(chartName);
+            }
+            else
+            {
+                MoveRows(chartName);
+            }
+            result = true;
+
+            return result;
+        }
+
+        private bool CopyRows(string chartName)
+        {
+            bool result = false;
+            IChartView chartView = GetSelectedChart(chartName);
+            // This resolves the target list by chartName, the same text used to look up the chart.
+            int targetListID = GetSelectedListID(chartName);
+            string listIDFieldName = "";
+
+            if (chartView != null) 
+            { 
+                listIDFieldName = getListIDFieldName(chartView.currentChartType); 
+            }
+
+            if (openChartsManager != null)
+            {
+                if (openChartsManager.currentChartView != null)
+                {
+                    IDatagridView currentDataGridView = openChartsManager.currentChartView.currentDatagridView;
+                    if (currentDataGridView != null)
+                    {
+                        currentDataGridView.SetCurrentSelectedRows();
+                        currentSelectedRowIndexes = currentDataGridView.currentSelectedRowIndexes;
+                        if (currentSelectedRowIndexes != null)
+                        {
+                            for (int i = 0; i < currentSelectedRowIndexes.Length; i++)
+                            {
+                                // The row has to be made current first, because CurrentDataRow
+                                // reads whichever row is current, not the loop index.
+                                currentDataGridView.SetCurrentRow(currentSelectedRowIndexes[i]);
+                                DataRow currentDataRow = currentDataGridView.CurrentDataRow;
+                                if (currentDataRow != null)
+                                {
+                                    // The values are copied through ItemArray into a row from the
+                                    // same table, so the column layout matches.
+                                    object[] itemArray = currentDataRow.ItemArray;
+
+                                    if (currentDataGridView.CurrentDataView != null)
+                                    {
+                                        DataRow newRow = currentDataGridView.CurrentDataView.Table.NewRow();
+                                        newRow.ItemArray = itemArray;
+
+                                        if (currentDataGridView.CurrentDataView.Table.Columns.Contains(currentDataGridView.COLUMNNAME_ID))
+                                        {
+                                            // The ID is set to the row count before the insert. A
+                                            // table holding 10 rows gives the copy the ID 10.
+                                            newRow[currentDataGridView.COLUMNNAME_ID] = currentDataGridView.CurrentDataView.Table.Rows.Count;
+                                        }
+
+                                        if (chartView != null)
+                                        {
+                                            // Only inventory and favourites charts carry a list ID
+                                            // column. Other chart types keep the copied value.
+                                            if (chartView.currentChartType == IChartView.ChartTypes.InventoryThreadsChart || 
+                                                chartView.currentChartType == IChartView.ChartTypes.FavoriteThreadsChart)
+                                            {
+                                                // listIDFieldName is empty for other chart types or
+                                                // when chartView is null, so this check also guards
+                                                // those cases.
+                                                if (currentDataGridView.CurrentDataView.Table.Columns.Contains(listIDFieldName))
+                                                {
+                                                    // A targetListID of 0 means no list matched the
+                                                    // name, and 0 is still written.
+                                                    newRow[listIDFieldName] = targetListID;
+                                                }
+                                            }
+                                        }                                        
+
+                                        // Inserting at toRowIndex and then incrementing keeps the
+                                        // copies in their selection order. For example, a target
+                                        // of 5 with three selected rows puts them at 5, 6 and 7.
+                                        currentDataGridView.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
+                                    }
+                                }
+                                toRowIndex++;
+                            }
+                        }
+                    }
+                    // This steps back from one past the last insert, so toRowIndex ends on the
+                    // last row placed. In the example above it ends on 7. It is decremented even
+                    // when nothing was selected.
+                    toRowIndex--;
+                    result = true;
+                }
+            }
+            return result;
+        }      
+
+        private bool MoveRows(string chartName)
+        {
+            bool result = false;
+            // chartView is null when no open chart matches chartName. The loop below dereferences
+            // it whenever a row is selected.
+            IChartView chartView = GetSelectedChart(chartName);
+
+            if (openChartsManager != null)
+            {
+                if (openChartsManager.currentChartView != null)
+                {
+                    IDatagridView currentDataGridView = openChartsManager.currentChartView.currentDatagridView;
+                    if (currentDataGridView != null)
+                    {
+                        currentDataGridView.SetCurrentSelectedRows();
+                        currentSelectedRowIndexes = currentDataGridView.currentSelectedRowIndexes;
+                        if (currentSelectedRowIndexes != null)
+                        {
+                            for (int i = 0; i < currentSelectedRowIndexes.Length; i++)
+                            {
+                                // When the named chart is the one on screen, rows are reordered in
+                                // place. Otherwise they are copied into the current grid and the
+                                // originals are deleted.
+                                if (chartView.currentChartViewTitle == chartName)
+                                {
+                                    if (chartView == openChartsManager.currentChartView)
+                                    {
+                                        // Each selected row goes to toRowIndex, and the index then
+                                        // advances so the rows keep their relative order.
+                                        chartView.currentDatagridView.MoveRow(
+                                            currentSelectedRowIndexes[i], 
+                                            toRowIndex);
+                                    }
+                                    else
+                                    {
+                                        result = CopyRows(chartName);
+                                        result = RemoveRows();
+                                    }
+                                }
+                                else
+                                {
+                                    result = CopyRows(chartName);
+                                    result = RemoveRows();
+                                }
+
+                                toRowIndex++;
+                            }
+                        }
+                    }
+                    // As in CopyRows, this leaves toRowIndex on the last target position.
+                    toRowIndex--;
+                    result = true;
+                }
+            }
+            return result;
+        }
+
+        private bool RemoveRows()
+        {
+            bool result = false;
+            if (openChartsManager != null)
+            {
+                if (openChartsManager.currentChartView != null)
+                {
+                    IDatagridView currentDataGridView = openChartsManager.currentChartView.currentDatagridView;
+                    if (currentDataGridView != null)
+                    {
+                        int removedRows = 0;
+                        if (currentSelectedRowIndexes != null)
+                        {
+                            // The selection is walked from the end, so that when the indexes run
+                            // in ascending order each deletion leaves the earlier indexes pointing
+                            // at the same rows.
+                            for (int i = currentSelectedRowIndexes.Length - 1; i >= 0; i--)
+                            {
+                                // This relies on currentSelectedRowIndexes having been filled by a
+                                // preceding CopyRows or MoveRows call.
+                                currentDataGridView.DeleteRow(currentSelectedRowIndexes[i] + removedRows);
+                            }
+                        }
+                        currentDataGridView.Refresh();
+                        result = true;
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Clearing the selection before scrolling and setting the row leaves only the target row
+        /// highlighted and visible.
+        /// </summary>
+        public void SetCurrentRow
+            (
+                int rowIndex,
+                string chartName
+                )
+        {
+            IChartView chartView = GetSelectedChart(chartName);
+            if (chartView != null)
+            {
+                if (chartView.currentDatagridView != null)
+                {
+                    chartView.currentDatagridView.UnselectAllRows();
+                    chartView.currentDatagridView.ScrollToRow(rowIndex);
+                    chartView.currentDatagridView.SetCurrentRow(rowIndex);
+                    // Both the chart and its grid are refreshed so the new current row is drawn.
+                    chartView.Refresh();
+                    chartView.currentDatagridView.Refresh();
+                }
+            }
+        }
+
+        /// <summary>
+        /// A chart matches either by its title or, for inventory and favourites charts, by a list
+        /// name in its combo box. The first match in openedCharts wins, and null is returned when
+        /// nothing matches or no charts are open.
+        /// </summary>
+        public IChartView GetSelectedChart(string chartName)
+        {
+            IChartView Result = null;
+            if (openChartsManager != null)
+            {
+                if (openChartsManager.openedCharts != null)
+                {
+                    for (int i = 0; i < openChartsManager.openedCharts.Length; i++)
+                    {
+                        IChartView openedChart = openChartsManager.openedCharts[i];
+                        if (openedChart != null)
+                        {
+                            if (openedChart.currentChartViewTitle == chartName)
+                            {
+                                Result = openedChart;
+                                break;
+                            }
+                            else if (openedChart.currentChartType == IChartView.ChartTypes.InventoryThreadsChart || 
+                                     openedChart.currentChartType == IChartView.ChartTypes.FavoriteThreadsChart)
+                            {
+                                if (openedChart.currentInfoPanelView != null)
+                                {
+                                    if (openedChart.currentInfoPanelView.comboBox != null)
+                                    {
+                                        foreach (object comboItem in openedChart.currentInfoPanelView.comboBox.Items)
+                                        {
+                                            // The combo items are compared by ToString, so the
+                                            // names must match exactly, including case.
+                                            if (comboItem.ToString() == chartName)
+                                            {
+                                                Result = openedChart;
+                                                break;
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// This returns 0 when no inventory or favourites chart lists the name, or when the lookup
+        /// finds no row.
+        /// </summary>
+        public int GetSelectedListID(string listName)
+        {
+            int Result = 0;
+            if (openChartsManager != null)
+            {
+                if (openChartsManager.openedCharts != null)
+                {
+                    for (int i = 0; i < openChartsManager.openedCharts.Length; i++)
+                    {
+                        IChartView openedChart = openChartsManager.openedCharts[i];
+                        if (openedChart != null)
+                        {
+                            if (openedChart.currentChartType == IChartView.ChartTypes.InventoryThreadsChart || 
+                                openedChart.currentChartType == IChartView.ChartTypes.FavoriteThreadsChart)
+                            {
+                                if (openedChart.currentInfoPanelView != null)
+                                {
+                                    if (openedChart.currentInfoPanelView.comboBox != null)
+                                    {
+                                        foreach (object comboItem in openedChart.currentInfoPanelView.comboBox.Items)
+                                        {
+                                            if (comboItem.ToString() == listName)
+                                            {
+                                                // The chart type decides which table the name is
+                                                // looked up in, because the same name could exist in
+                                                // both.
+                                                if (openedChart.currentChartType == IChartView.ChartTypes.InventoryThreadsChart)
+                                                {
+                                                    Result = getInventoryListID(listName); 
+                                                }
+                                                else if (openedChart.currentChartType == IChartView.ChartTypes.FavoriteThreadsChart)
+                                                {
+                                                    Result = getFavoriteListID(listName);
+                                                }
+                                                break;
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            return Result;
+        }
+
+        private int getInventoryListID(string listName)
+        {
+            int Result = 0;
+            Inventories inventoryManager = new Inventories();
+            DataRow inventoryDataRow = inventoryManager.Find(listName);
+            if (inventoryDataRow != null)
+            {
+                // Going through ToString before Convert.ToInt32 accepts whatever type the ID
+                // column holds, but it throws if the value is not numeric text.
+                Result = Convert.ToInt32(inventoryDataRow[inventoryManager.FIELD_INVENTORYID].ToString());
+            }
+            inventoryManager = null;
+
+            return Result;
+        }
+
+        private int getFavoriteListID(string listName)
+        {
+            int Result = 0;
+            Favorites favoriteManager = new Favorites();
+            DataRow favoriteDataRow = favoriteManager.Find(listName);
+            if (favoriteDataRow != null)
+            {
+                // As with inventories, a non-numeric ID value throws here.
+                Result = Convert.ToInt32(favoriteDataRow[favoriteManager.FIELD_FAVORITEID].ToString());
+            }
+            favoriteManager = null;
+
+            return Result;
+        }
+
+        /// <summary>
+        /// This gives the column that links a thread row to its list for the given chart type. It
+        /// returns an empty string for any other type.
+        /// </summary>
+        private string getListIDFieldName(IChartView.ChartTypes chartType)
+        {
+            string Result = "";
+            if (chartType == IChartView.ChartTypes.InventoryThreadsChart)
+            {
+                InventoryThreads inventoryThreadManager = new InventoryThreads();
+                Result = inventoryThreadManager.FIELD_INVENTORYTHREADINVENTORYID;
+                inventoryThreadManager = null;
+            }
+            else if (chartType == IChartView.ChartTypes.FavoriteThreadsChart)
+            {
+                FavoriteThreads favoriteThreadManager = new FavoriteThreads();
+                Result = favoriteThreadManager.FIELD_FAVORITETHREADFAVORITEID;
+                favoriteThreadManager = null;
+            }
+
+            return Result;
+        }
+
+        /// <summary>
+        /// This shows the message in an OK-only box with a fixed caption and no exception object
+        /// attached.
+        /// </summary>
+        public void DisplayMessage(string message)
+        {
+            CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+            string captionName = "Move Row(s)";
+
+            commonFormFunctions.MsgBox(
+                exceptionerClass: null,
+                erromessage: message,
+                captionname: captionName,
+                messageBoxButtons: MessageBoxButtons.OK);
+
+            commonFormFunctions = null;
+        }
+
+    }
+}

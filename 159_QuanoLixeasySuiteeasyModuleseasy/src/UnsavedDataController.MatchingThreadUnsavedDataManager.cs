@@ -1,0 +1,73 @@
+using System.Threading;
+using System.Windows.Forms;
+
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Utilities.CommonFunctions;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.Utilities.Logger.ExceptionLogger;
+
+namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataController
+{
+    /// <summary>
+    /// Spreads pending matching-thread edits to every other open chart: brand, thread, category
+    /// item and inventory thread.
+    /// </summary>
+    public class MatchingThreadUnsavedDataManager : IUnsavedDataManager
+    {
+        private const string MODULENAME = "MatchingThreadUnsavedDataManager.cs";
+        #region Constructor
+        public MatchingThreadUnsavedDataManager(OpenChartsManager openchartsmanager, SuiteStatusBar suitestatusbar, IDatagridView availablethreadscurrentgrid)
+        {
+            this.openChartsManager = openchartsmanager;
+            this.suiteStatusBar = suitestatusbar;
+            this.availableThreadsCurrentGrid = availablethreadscurrentgrid;
+        }
+        #endregion Constructor
+        #region recursive public method
+        /// <summary>
+        /// Update the other opened charts with the unsaved data of the IChartView.ChartTypes.MatchingThread chart. 
+        /// </summary>
+        /// <returns>bool</returns>
+        public override bool UpdateUnsavedDataInChart()
+        {
+            bool isSuccess = false;
+            IChartView availableMatchingThreadChartView = GetOpenedChart(IChartView.ChartTypes.MatchingThread);
+            // The MatchingThread type ID tells each target manager which chart type to read its
+            // source data from.
+            int currentChartTypeID = GetChartTypeID(IChartView.ChartTypes.MatchingThread);
+            IChartView brandChartView = GetOpenedChart(IChartView.ChartTypes.Brand);
+            if (brandChartView != null)
+            {
+                // availableThreadsCurrentInformationPanel is not set by this class's constructor.
+                // It is passed on as whatever the base class holds.
+                BrandUnsavedDataManager brandchartunsaveddatamanager = new BrandUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
+                isSuccess = brandchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
+            }
+            IChartView threadChartView = GetOpenedChart(IChartView.ChartTypes.Thread);
+            if (threadChartView != null)
+            {
+                ThreadUnsavedDataManager threadchartunsaveddatamanager = new ThreadUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
+                isSuccess = threadchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
+            }
+            IChartView categoryItemChartView = GetOpenedChart(IChartView.ChartTypes.CategoryItem);
+            if (categoryItemChartView != null)
+            {
+                CategoryItemUnsavedDataManager categoryitemchartunsaveddatamanager = new CategoryItemUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid);
+                isSuccess = categoryitemchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
+            }
+            IChartView inventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.InventoryThread);
+            if (inventoryThreadChartView != null)
+            {
+                InventoryUnsavedDataManager inventorychartunsaveddatamanager = new InventoryUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
+                // isSuccess is overwritten by each open chart. The result returned is that of the
+                // last chart updated, or false when none of the four is open.
+                isSuccess = inventorychartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
+            }
+            return isSuccess;
+        }
+        #endregion recursive public method
+    }
+}

@@ -1,0 +1,554 @@
+using System;
+using System.Windows.Forms;
+using System.Data;
+using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
+using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ChartController;
+using QuanoLix.easySuite.easyModules.easyWebsites.Models.ChartModel;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;
+using QuanoLix.easySuite.Tools;
+
+namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManager
+{
+    public class RedoHandler : IRedoHandler
+    {
+        #region Local Variables
+
+        #region Class Objects
+
+        private OpenChartsManager openChartsManager = null;
+        public UndoRedoHandler moduleUndoRedoHandler = null;
+
+        #endregion //Class Objects
+
+        #region Other Variables
+
+        private int numberOfRows = 0;
+        private int chartTypeID = 0;
+        private int chartIndex = 0;
+
+        #endregion /Other Variables
+
+        #endregion //Local Variables
+
+        #region Constructors
+
+        /// <summary>
+        /// The redo list holds up to maxActions entries, each with an action column and a detail
+        /// column.
+        /// </summary>
+        public RedoHandler(OpenChartsManager openchartsmanager, UndoRedoHandler moduleundoredohandler)
+        {
+            this.redoArrayList = new string[this.maxActions, 2];
+            this.openChartsManager = openchartsmanager;
+            this.moduleUndoRedoHandler = moduleundoredohandler;
+        }
+
+        #endregion //Constructors
+        #region Method Overrides
+
+        public override void Redo(object sender, EventArgs e)
+        {
+            this.performRedoAction();
+        }
+
+        private void performRedoAction()
+        {
+            this.isRedoing = true;
+            // A negative action index means the redo list is empty, and a negative detail column
+            // index means the list is not set up; either way nothing is replayed and isRedoing is
+            // reset before returning.
+            if (redoCurrentActionIndex < 0 || listIndex_Detail < 0)
+            {
+                if (this.openChartsManager != null)
+                {
+                    if (this.openChartsManager.currentModule != null)
+                    {
+                        int controlIndex = this.openChartsManager.currentModule.getControlIndex("findTextBox");
+                        if (this.openChartsManager.currentModule.mdiParent != null)
+                        {
+                            TextBox txtBox = (TextBox)this.openChartsManager.currentModule.mdiParent.Controls[controlIndex];
+                        }
+                    }
+                }
+                isRedoing = false;
+                return;
+            }
+
+            string[] currentDetailArray;
+            // A missing detail string is turned into a single empty element, so every redo method
+            // can test element 0 against "" instead of handling null.
+            if (this.redoArrayList[redoCurrentActionIndex, listIndex_Detail] == null)
+            {
+                string empty = "";
+                currentDetailArray = empty.Split(this.moduleUndoRedoHandler.charDelimiter);
+            }
+            else
+            {
+                currentDetailArray = this.redoArrayList[redoCurrentActionIndex, listIndex_Detail].Split(this.moduleUndoRedoHandler.charDelimiter);
+            }
+            // The action column holds the numeric value of an UndoRedoActionTypes member as text;
+            // a non-numeric value throws here, after isRedoing was already set to true.
+            int actionType = Convert.ToInt32(this.redoArrayList[redoCurrentActionIndex, listIndex_Action]);
+
+            // This is reset before the dispatch, and none of the redo methods shown sets it to
+            // true, so the entry stays in the list unless another member sets the flag.
+            this.performRemoveFromRedoList = false;
+            switch (actionType)
+            {
+                case (int)UndoRedoActionTypes.TextChange:
+                    this.redo_Text(currentDetailArray);
+                    break;
+                case (int)UndoRedoActionTypes.AddRow:
+                    this.redo_AddRow(currentDetailArray);
+                    break;
+                case (int)UndoRedoActionTypes.DeleteRow:
+                    this.redo_DeleteRow(currentDetailArray);
+                    break;
+                case (int)UndoRedoActionTypes.AddMatch:
+                    this.redo_AddMatch(currentDetailArray);
+                    break;
+                case (int)UndoRedoActionTypes.RemoveMatch:
+                    this.redo_RemoveMatch(currentDetailArray);
+                    break;
+                case (int)UndoRedoActionTypes.ClearRows:
+                    this.redo_ClearRows(currentDetailArray);
+                    break;
+                case (int)UndoRedoActionTypes.ConvertChart:
+                    this.redo_Convert(currentDetailArray);
+                    break;
+                case (int)UndoRedoActionTypes.Accept:
+                    this.redo_Accept(currentDetailArray);
+                    break;
+                // Action types with no case here, including MoveRow, only show this message and
+                // leave the redo list unchanged.
+                default:
+                    QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormFunctions cff = new QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormFunctions();
+                    cff.MsgBox(null, "Redo is not available for this action.", "", MessageBoxButtons.OK);
+                    cff = null;
+                    break;
+            }
+
+            if (this.performRemoveFromRedoList)
+            {
+                this.RemoveFromRedoList();
+            }
+            isRedoing = false;
+        }
+
+        #region redo
+
+        private void redo_Text(string[] currentRedoArrayListDetail)
+        {
+            this.moduleUndoRedoHandler.SetCurrentControl();
+        }
+
+        private void redo_AddRow(string[] currentRedoArrayListDetail)
+        {
+            if (currentRedoArrayListDetail[0] != "")
+            {
+                setVariables(currentRedoArrayListDetail);
+                int currentRowIndex = 0;
+                IDatagridView datagridView = null;
+
+                if (this.openChartsManager != null)
+                {
+                    if (this.openChartsManager.currentChart != null)
+                    {
+                        if (this.openChartsManager.currentChart.currentGrid != null)
+                        {
+                            datagridView = this.openChartsManager.currentChart.currentGrid;
+                        }
+                    }
+                }
+                // datagridView stays null when there is no current chart or grid, so this call
+                // needs an open chart with a grid.
+                datagridView.unselectAllRows();
+                
+                // Detail entries from index 3 onward each describe one row; entries 0 to 2 hold
+                // the row count, chart type name and chart index read by setVariables. The loop
+                // walks backwards so rows are re-added from the last recorded entry to the first.
+                for (int i = currentRedoArrayListDetail.Length - 1; i > 2; i--)
+                {
+                    if (currentRedoArrayListDetail[i] != "")
+                    {
+                        string[] detailData = currentRedoArrayListDetail[i].Split(this.moduleUndoRedoHandler.charParameterDelimiter);
+                        // The last parameter of each row entry is the grid row index the row is
+                        // re-inserted at; the fields before it are looked up by the current grid's
+                        // column positions, so the recorded field order must match the grid's
+                        // column order.
+                        currentRowIndex = Convert.ToInt32(detailData[detailData.Length - 1]);
+                        switch (this.openChartsManager.currentChart.CurrentChartType)
+                        {
+                            case IChartView.ChartTypes._CategoryItemsGrid:
+                                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.CategoryItems ciDAO = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.CategoryItems();
+                                int columnIndex_CategoryItem_CategoryID = Convert.ToInt32(detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMCATEGORYID)]);
+                                string columnIndex_CategoryItem_Name = detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMNAME)];
+                                string columnIndex_CategoryItem_Description = detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMDESCRIPTION)];
+                                int columnIndex_CategoryItem_ParentID = Convert.ToInt32(detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMPARENTID)]);
+                                string columnIndex_CategoryItem_ImageFileName = detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMIMAGEFILENAME)];
+                                string columnIndex_CategoryItem_EmbeddedImage = detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMEMBEDDEDIMAGE)];
+                                ciDAO = null;
+                                datagridView.AddRow(currentRowIndex, columnIndex_CategoryItem_CategoryID, columnIndex_CategoryItem_Name, columnIndex_CategoryItem_Description, columnIndex_CategoryItem_ParentID, columnIndex_CategoryItem_ImageFileName, columnIndex_CategoryItem_EmbeddedImage);
+                                break;
+                            case IChartView.ChartTypes._KeywordsGrid:
+                                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Keywords k = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Keywords();
+                                int columnIndex_Keyword_ModuleID = Convert.ToInt32(detailData[datagridView.getColumnIndexByName(k.FIELD_KEYWORDMODULEID)]);
+                                string columnIndex_Keyword_Keyword = detailData[datagridView.getColumnIndexByName(k.FIELD_KEYWORDNAME)];
+                                datagridView.AddRow(currentRowIndex, columnIndex_Keyword_ModuleID, columnIndex_Keyword_Keyword);
+                                k = null;
+                                break;
+                            case IChartView.ChartTypes._RatingsGrid:
+                                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Ratings r = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Ratings();
+                                int columnIndex_Rating_ModuleID = Convert.ToInt32(detailData[datagridView.getColumnIndexByName(r.FIELD_MODULERATINGMODULEID)]);
+                                string columnIndex_Rating_RatingName = detailData[datagridView.getColumnIndexByName(r.FIELD_RATINGNAME)];
+                                string columnIndex_Rating_RatingValue = detailData[datagridView.getColumnIndexByName(r.FIELD_RATINGVALUE)];
+                                string columnIndex_Rating_ImageFileName = detailData[datagridView.getColumnIndexByName(r.FIELD_RATINGIMAGEFILENAME)];
+                                string columnIndex_Rating_EmbeddedImage = detailData[datagridView.getColumnIndexByName(r.FIELD_RATINGEMBEDDEDIMAGE)];
+                                datagridView.AddRow(currentRowIndex, columnIndex_Rating_ModuleID, columnIndex_Rating_RatingName, columnIndex_Rating_RatingValue, columnIndex_Rating_ImageFileName, columnIndex_Rating_EmbeddedImage);
+                                r = null;
+                                break;
+                        }
+                    }
+
+                    // This runs for every entry, even an empty one, so an empty entry moves the
+                    // current row to the index of the last non-empty entry handled, or to 0 if
+                    // none has been handled yet.
+                    datagridView.SetCurrentRow(currentRowIndex);
+                }
+            }
+            this.moduleUndoRedoHandler.SetRedoEnabled(true);
+        }
+
+        private void redo_DeleteRow(string[] currentRedoArrayListDetail)
+        {
+            if (currentRedoArrayListDetail[0] != "")
+            {
+                setVariables(currentRedoArrayListDetail);
+                int currentRowIndex = 0;
+
+                this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
+                int[] selectedRowIndexes = this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes;
+
+                // Deleting from the highest selected index down keeps the lower indexes valid
+                // while rows are removed.
+                for (int i = selectedRowIndexes.Length - 1; i >= 0; i--)
+                {
+                    this.openChartsManager.currentChart.currentGrid.DeleteRow(selectedRowIndexes[i]);
+                }
+
+                // currentRowIndex is still 0 here, so the row after index -1 is requested.
+                int rowCount = this.moduleUndoRedoHandler.GetNextRowIndex(currentRowIndex - 1);
+
+                this.openChartsManager.currentChart.currentGrid.SetCurrentRow(rowCount);
+            }
+            this.moduleUndoRedoHandler.SetRedoEnabled(true);
+        }
+
+        private void redo_AddMatch(string[] currentRedoArrayListDetail)
+        {
+            if (currentRedoArrayListDetail[0] != "")
+            {
+                setVariables(currentRedoArrayListDetail);
+                this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
+
+                // Nothing is replayed on an empty grid, but redo stays enabled.
+                if (this.openChartsManager.currentChart.currentGrid.CurrentDataView.Count > 0)
+                {
+                    for (int i = currentRedoArrayListDetail.Length - 1; i > 2; i--)
+                    {
+                        if (currentRedoArrayListDetail[i] != "")
+                        {
+                            string[] detailData = currentRedoArrayListDetail[i].Split(this.moduleUndoRedoHandler.charParameterDelimiter);
+                        }
+                    }
+                }
+            }
+            this.moduleUndoRedoHandler.SetRedoEnabled(true);
+        }
+
+        /// <summary>
+        /// Remove the match from the selected rows
+        /// </summary>
+        private void redo_RemoveMatch(string[] currentRedoArrayListDetail)
+        {
+            if (currentRedoArrayListDetail[0] != "")
+            {
+                setVariables(currentRedoArrayListDetail);
+                int currentRowIndex = 0;
+                if (this.openChartsManager.currentChart.currentGrid.CurrentDataView.Count > 0)
+                {
+                    this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
+                    int[] selectedRowIndexes = this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes;
+
+                    // Selected rows are handled from the last one back, so after the loop
+                    // currentRowIndex holds the first selected index and that row becomes current.
+                    for (int i = selectedRowIndexes.Length - 1; i >= 0; i--)
+                    {
+                        currentRowIndex = selectedRowIndexes[i];
+                        this.openChartsManager.currentChart.currentGrid.RemoveMatch(currentRowIndex);
+                    }
+
+                    this.openChartsManager.currentChart.currentGrid.unselectAllRows();
+                    this.openChartsManager.currentChart.currentGrid.SetCurrentRow(currentRowIndex);
+                }
+            }
+            this.moduleUndoRedoHandler.SetRedoEnabled(true);
+        }
+
+        /// <summary>
+        /// Clear all rows of the current grid
+        /// </summary>
+        private void redo_ClearRows(string[] currentRedoArrayListDetail)
+        {
+            this.openChartsManager.currentChart.currentGrid.ClearRows();
+            this.moduleUndoRedoHandler.SetRedoEnabled(true);
+        }
+
+        /// <summary>
+        /// Redo is ignored for a convert chart
+        /// </summary>
+        /// <remarks>Redo for convert chart is meaningless</remarks>
+        private void redo_Convert(string[] currentRedoArrayListDetail)
+        {
+            int[] viewIndexes = new int[1];
+            int[] tableIndexes = new int[1];
+
+            // Element 2 is the chart index and element 4 is read as a table index, so a convert
+            // entry needs at least five detail elements.
+            viewIndexes[0] = Convert.ToInt32(currentRedoArrayListDetail[2]);
+            tableIndexes[0] = Convert.ToInt32(currentRedoArrayListDetail[4]);
+
+            // The flag keeps the convert entry in the redo list.
+            this.performRemoveFromRedoList = false;
+        }
+
+        private void redo_Accept(string[] currentRedoArrayListDetail)
+        {
+            if (currentRedoArrayListDetail[0] != "")
+            {
+                setVariables(currentRedoArrayListDetail);
+                int currentRowIndex = 0;
+                if (this.openChartsManager.currentChart.currentGrid.CurrentDataView.Count > 0)
+                {
+                    this.openChartsManager.currentChart.currentGrid.unselectAllRows();
+                    for (int i = currentRedoArrayListDetail.Length - 1; i > 2; i--)
+                    {
+                        if (currentRedoArrayListDetail[i] != "")
+                        {
+                            string[] detailData = currentRedoArrayListDetail[i].Split(this.moduleUndoRedoHandler.charParameterDelimiter);
+                            currentRowIndex = Convert.ToInt32(detailData[detailData.Length - 1]);
+                        }
+                    }
+                }
+            }
+            this.moduleUndoRedoHandler.SetRedoEnabled(true);
+        }
+
+        private void redo_MoveRow(string[] currentRedoArrayListDetail)
+        {
+            if (currentRedoArrayListDetail[0] != "")
+            {
+                setVariables(currentRedoArrayListDetail);
+                int currentRowIndex_0 = 0;
+                int currentRowIndex_1 = 0;
+                if (this.openChartsManager.currentChart.currentGrid.CurrentDataView.Count > 0)
+                {
+                    this.openChartsManager.currentChart.currentGrid.unselectAllRows();
+                    for (int i = currentRedoArrayListDetail.Length - 1; i > 2; i--)
+                    {
+                        if (currentRedoArrayListDetail[i] != "")
+                        {
+                            string[] detailData = currentRedoArrayListDetail[i].Split(this.moduleUndoRedoHandler.charParameterDelimiter);
+                            // Each move entry ends with two row indexes, and the row is moved from
+                            // the last index back to the one before it.
+                            currentRowIndex_0 = Convert.ToInt32(detailData[detailData.Length - 2]);
+                            currentRowIndex_1 = Convert.ToInt32(detailData[detailData.Length - 1]);
+                            this.openChartsManager.currentChart.currentGrid.MoveRow(currentRowIndex_1, currentRowIndex_0);
+                        }
+                    }
+                }
+            }
+            this.moduleUndoRedoHandler.SetRedoEnabled(true);
+        }
+
+        #endregion#End of redo
+
+        /// <summary>
+        /// Clears the entry at the current index and moves the index back by one. Redo is disabled
+        /// once slot 0 is empty, which means the list holds no entries.
+        /// </summary>
+        public override void RemoveFromRedoList()
+        {
+            if (this.redoCurrentActionIndex >= 0)
+            {
+                this.redoArrayList[this.redoCurrentActionIndex, this.listIndex_Action] = null;
+                this.redoArrayList[this.redoCurrentActionIndex, this.listIndex_Detail] = null;
+                // Entries are stored from slot 0 upward, so an empty first slot means the list is
+                // empty.
+                if (redoArrayList[0, 0] == null)
+                {
+                    moduleUndoRedoHandler.SetRedoEnabled(false);
+                }
+
+                DecrementRedoCurrentActionIndex();
+            }
+        }
+
+        /// <summary>
+        /// Clear out the redo list
+        /// </summary>
+        public override void ClearRedoList()
+        {
+            // Entries are stored contiguously from slot 0, so the loop stops at the first empty
+            // action slot.
+            for (int i = 0; i < this.redoArrayList.GetLength(0); i++)
+            {
+                if (this.redoArrayList[i, this.listIndex_Action] == null)
+                {
+                    break;
+                }
+                this.redoArrayList[i, this.listIndex_Action] = null;
+                this.redoArrayList[i, this.listIndex_Detail] = null;
+            }
+            this.moduleUndoRedoHandler.SetRedoEnabled(false);
+            // The index is set to 0 rather than -1, so the caller has to keep the index in line
+            // with the list.
+            this.redoCurrentActionIndex = 0;
+        }
+
+        public override void IncrementRedoCurrentActionIndex()
+        {
+            this.redoCurrentActionIndex++;
+        }
+
+        public override void DecrementRedoCurrentActionIndex()
+        {
+            this.redoCurrentActionIndex--;
+        }
+
+        #endregion //Method Overrides
+        #region Variable setters
+
+        /// <summary>
+        /// Reads the header of a detail array: element 0 is the row count, element 1 is a
+        /// ChartTypes member name, parsed case-sensitively, and element 2 is the chart index. A
+        /// name that is not a member makes Enum.Parse throw.
+        /// </summary>
+        private void setVariables(string[] currentRedoArrayListDetail)
+        {
+            if (currentRedoArrayListDetail[0] != "")
+            {
+                this.numberOfRows = Convert.ToInt32(currentRedoArrayListDetail[0]);
+                this.chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), currentRedoArrayListDetail[1].ToString());
+                this.chartIndex = Convert.ToInt32(currentRedoArrayListDetail[2]);
+            }
+        }
+
+        #endregion //Variable setters
+
+        #region Overriden Functions
+
+        /// <summary>
+        /// These helpers pass calls on to the module handler and return null, false, OK, 0 or a
+        /// comma delimiter when there is no handler.
+        /// </summary>
+        private easyModule getCurrentModule()
+        {
+            easyModule curEasyModule = null;
+            if (this.moduleUndoRedoHandler != null)
+            {
+                curEasyModule = this.moduleUndoRedoHandler.GetCurrentModule();
+            }
+            return curEasyModule;
+        }
+
+        private DataView getDataView()
+        {
+            DataView curDataView = null;
+            if (this.moduleUndoRedoHandler != null)
+            {
+                curDataView = this.moduleUndoRedoHandler.GetDataView();
+            }
+            return curDataView;
+        }
+        private IChartView getChartView()
+        {
+            IChartView curChartView = null;
+            if (this.moduleUndoRedoHandler != null)
+            {
+                curChartView = this.moduleUndoRedoHandler.GetChartView();
+            }
+            return curChartView;
+        }
+        private IDatagridView getDatagridView()
+        {
+            IDatagridView curDatagridView = null;
+            if (this.moduleUndoRedoHandler != null)
+            {
+                curDatagridView = this.moduleUndoRedoHandler.GetDatagridView();
+            }
+            return curDatagridView;
+        }
+
+        private Boolean IsNumber(string numberText)
+        {
+            bool isNumber = false;
+            if (this.moduleUndoRedoHandler != null)
+            {
+                isNumber = this.moduleUndoRedoHandler.IsNumber(numberText);
+            }
+            return isNumber;
+        }
+
+        private DialogResult displayMessage(string message, string caption, MessageBoxButtons messageBoxButtons)
+        {
+            DialogResult messageReturn = DialogResult.OK;
+            if (this.moduleUndoRedoHandler != null)
+            {
+                messageReturn = this.moduleUndoRedoHandler.DisplayMessage(message, caption, messageBoxButtons);
+            }
+            return messageReturn;
+        }
+
+        /// <summary>
+        /// Get the numeric portion of the string that is passed in the numberText value
+        /// </summary>
+        /// <param name="numberText">The numberText</param>
+        private int getNumber(string numberText)
+        {
+            int number = 0;
+            if (this.moduleUndoRedoHandler != null)
+            {
+                number = this.moduleUndoRedoHandler.GetNumber(numberText);
+            }
+            return number;
+        }
+
+        /// <summary>
+        /// A comma is used only when there is no module handler; otherwise the handler's delimiter
+        /// is used, so recorded strings must be split with the same one.
+        /// </summary>
+        private char[] getCharDelimiter()
+        {
+            char[] charDelimiter = ",".ToCharArray();
+            if (this.moduleUndoRedoHandler != null)
+            {
+                charDelimiter = this.moduleUndoRedoHandler.charDelimiter;
+            }
+            return charDelimiter;
+        }
+        private char[] getCharParameterDelimiter()
+        {
+            char[] charParameterDelimiter = ",".ToCharArray();
+            if (this.moduleUndoRedoHandler != null)
+            {
+                charParameterDelimiter = this.moduleUndoRedoHandler.charParameterDelimiter;
+            }
+            return charParameterDelimiter;
+        }
+
+        #endregion //Overriden Functions
+    }
+}
