@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
-using QuanoLix.easySuite.LoggerFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 

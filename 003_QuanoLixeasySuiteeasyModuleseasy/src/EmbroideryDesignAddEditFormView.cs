@@ -5,14 +5,13 @@ using System.Data;
 using System.Drawing.Printing;
 using System.Resources;
 using System.Windows.Forms;
-using QuanoLix.easySuite.Controllers.ErrorLogger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.AddEditFormController;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormController;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
 {

@@ -7,17 +7,13 @@ using System.IO;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.ConfigurationManagerFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormController;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.DAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleController;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Models.ControlModel;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyEmbFile.SuiteConfigDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
 {

@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 
-using easySuite.Logger;
-using easySuite.CommonFunctions;
 using QuanoLix.easySuite.easyModules;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemController

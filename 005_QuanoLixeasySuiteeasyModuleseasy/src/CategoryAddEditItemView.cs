@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.GenericController;
 using QuanoLix.easySuite.easyModules.easyEmbFile;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemController;

@@ -3,9 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 
-using QuanoLix.easySuite.Resource;
-using QuanoLix.easySuite.Logger;
-using QuanoLix.easySuite.CommonFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;

@@ -5,10 +5,7 @@ using System.IO;
 using System.Data;
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.easyEmbFile;
-using QuanoLix.easySuite.LoggerController;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Views.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 

@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using System.Resources;
 
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemController;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Common;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView

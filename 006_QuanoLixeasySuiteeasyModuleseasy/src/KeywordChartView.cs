@@ -10,11 +10,6 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ChartController;
-using QuanoLix.easySuite.easyModules.easyEmbFile.IStateImplementations;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.DatasetController;
-using QuanoLix.easySuite.MenuUtility;
-using QuanoLix.easySuite.Logger;
-using QuanoLix.easySuite.Utilities;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
 {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using QuanoLix.Globals;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertController
 {

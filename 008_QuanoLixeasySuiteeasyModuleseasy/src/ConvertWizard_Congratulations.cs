@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using QuanoLix.easySuite.easyCommon.Controllers;
-using QuanoLix.easySuite.easyCommon.Models;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Models;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.OpenChartsController;
 

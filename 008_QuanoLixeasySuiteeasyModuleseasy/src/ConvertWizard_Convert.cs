@@ -2,11 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using QuanoLix.easySuite.easyCommon.Controllers;
-using QuanoLix.easySuite.easyCommon.Models;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.OpenChartsController;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Models;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
 {

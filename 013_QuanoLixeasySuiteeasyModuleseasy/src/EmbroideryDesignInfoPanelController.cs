@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using System.Drawing;
-using QuanoLix.easySuite.Controllers.Database;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.EmbFileController;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.EmbFileController;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController
 {

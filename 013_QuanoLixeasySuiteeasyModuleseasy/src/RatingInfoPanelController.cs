@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.Database;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.EmbFileController;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController
 {

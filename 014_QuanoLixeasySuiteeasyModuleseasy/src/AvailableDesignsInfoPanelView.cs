@@ -14,7 +14,7 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
-using QuanoLix.easySuite.easyModules.Utility;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView {
 	/// <summary>

@@ -10,12 +10,12 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
-using QuanoLix.easySuite.easyModules.Views.MenuView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 #endregion
 

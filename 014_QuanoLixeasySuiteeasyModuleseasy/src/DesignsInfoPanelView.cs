@@ -16,7 +16,7 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewController;
-using QuanoLix.easySuite.easyModules.MenuUtility.Controllers.MenuController;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
-using QuanoLix.easySuite.Views.DatagridView;
 
 using QuanoLix.easySuite.Views.StatusBarView;
 using System.IO;

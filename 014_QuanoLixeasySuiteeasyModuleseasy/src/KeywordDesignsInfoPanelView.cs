@@ -4,12 +4,8 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Constants;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Properties;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Expiments;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ModuleView;
 
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
@@ -19,8 +15,7 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Classes;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Interfaces;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
 {

@@ -2,17 +2,14 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Controllers.CommandManager;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.StatusBarController;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Utilities.MenuUtility;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules;
 
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
 {

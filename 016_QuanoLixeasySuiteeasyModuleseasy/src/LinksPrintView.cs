@@ -1,14 +1,12 @@
 using System;
 using System.Windows.Forms;
-using QuanoLix.Logger;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController;
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using System.Data;
 using System.Drawing;
 using QuanoLix.easySuite.IOFunctions;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
 {

@@ -14,13 +14,16 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.SortView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.MoveRowView;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.FindReplaceController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.CustomizeColumnsView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
 {

@@ -17,7 +17,6 @@ using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.PanelView;
-using QuanoLix.easySuite.Views.SAExpiredView;
 using QuanoLix.easySuite.Views.LinkView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.OpenChartsController;
@@ -32,6 +31,7 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Views.ThreadedSplashView;
+using QuanoLix.easySuite.UpdateDAO;
 
 #endregion
 

@@ -5,15 +5,8 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Data;
 
-using QuanoLix.easySuite.Controllers.ErrorReporting;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Controllers.Module;
-using QuanoLix.easySuite.Controllers.TableSchema;
-using QuanoLix.easySuite.UserControls;
-using QuanoLix.easySuite.Views.MessageView;
-using QuanoLix.easySuite.Views.PanelSplitterView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Views.ToolBarView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;

@@ -5,19 +5,13 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Data;
 
-using QuanoLix.easySuite.Controllers.ErrorReporting;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Controllers.Module;
-using QuanoLix.easySuite.Controllers.TableSchema;
-using QuanoLix.easySuite.UserControls;
-using QuanoLix.easySuite.Views.MessageView;
-using QuanoLix.easySuite.Views.PanelSplitterView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Views.ToolBarView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.PanelController;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView
 {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Models.IOFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO

@@ -2,11 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers;
-using QuanoLix.easySuite.Controllers.FileSystem;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.ConfigurationController;
-using QuanoLix.easySuite.Controllers.DataAccessController.StandardDataHandler;
-using QuanoLix.easySuite.Controllers.Sessions;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO

@@ -4,7 +4,6 @@ using System.Drawing; // for Point
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using QuanoLix.easySuite.easyModules.Properties;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 
 using QuanoLix.easySuite.Controllers.Logger;
@@ -16,7 +15,6 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
-using QuanoLix.easySuite.easyModules.easyFabrics.Resources;
 
 using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;

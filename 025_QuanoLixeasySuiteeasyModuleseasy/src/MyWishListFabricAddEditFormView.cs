@@ -2,13 +2,13 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using QuanoLix.ModuleCoreDefinitions.easyTools.easyModules;
 using System.Data;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 {

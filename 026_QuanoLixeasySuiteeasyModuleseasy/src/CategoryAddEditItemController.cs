@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.System;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 

@@ -2,8 +2,6 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using System.Data;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.System;
-using QuanoLix.easySuite.easySuiteConfigDAO;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 

@@ -3,8 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.System;
-using QuanoLix.easySuite.easySuiteConfigDAO;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.System;
 using QuanoLix.easySuite.easyModules;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemController

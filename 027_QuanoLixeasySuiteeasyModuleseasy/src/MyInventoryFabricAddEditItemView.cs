@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using D = System.Diagnostics;
 
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemController;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyLoggers.Logger;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 

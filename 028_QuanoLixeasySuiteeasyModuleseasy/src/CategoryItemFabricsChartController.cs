@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.IControllers;
-using QuanoLix.easySuite.easyModules.easyFabrics.Views.ModuleView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController
 {

@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
-using QuanoLix.easySuite.easyLibraries.easySuiteLibrary.Logger;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView;
-using QuanoLix.easySuite.Views.DocumentView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView;
@@ -14,7 +12,6 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
-using QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 {

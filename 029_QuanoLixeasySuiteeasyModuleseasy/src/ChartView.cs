@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView;

@@ -1,19 +1,14 @@
 using System;
-using QuanoLix.easySuite.easyLibraries.easySuiteLibrary.Logger;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView;
-using QuanoLix.easySuite.Views.DocumentView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
-using QuanoLix.easySuite.easyModules.easyFabrics.Reports.FabricReport1;
-using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.Module;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
-using QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 {

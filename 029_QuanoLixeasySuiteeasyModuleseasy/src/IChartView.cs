@@ -9,10 +9,7 @@ using System.Diagnostics;
 using System.Data;
 using System.Data.OleDb;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Models.WindowsStructureDatabase;
-using QuanoLix.easySuite.easyModules.menuUtility;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Views.CommonFieldsView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView;
@@ -20,10 +17,9 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.GlobalVariables;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
-using QuanoLix.easySuite.Views.ImageView;
-using QuanoLix.easySuite.easyModules.easySuite;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 {

@@ -3,13 +3,9 @@ using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Views.EditView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController;
-using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportExportController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 

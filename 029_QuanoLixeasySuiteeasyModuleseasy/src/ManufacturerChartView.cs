@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyContainer.DatagridController;
-using QuanoLix.easySuite.ThreadedProgress;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridController
 {

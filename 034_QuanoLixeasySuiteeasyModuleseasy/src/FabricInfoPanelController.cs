@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Controllers.StringFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 

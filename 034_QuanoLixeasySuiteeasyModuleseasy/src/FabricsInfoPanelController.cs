@@ -8,14 +8,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
     using System.Data;
     using System.Data.Common;
     
-    using QuanoLix.easySuite.Data;
-    using QuanoLix.easySuite.Data.DBFactory;
     using QuanoLix.easySuite.Controllers.CommonFunctions;
 
     using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
-    using QuanoLix.easySuite.easyModules.easyFabrics.Data;
 
-    using QuanoLix.easySuite.Views.LiveChatPanel;
     using QuanoLix.easySuite.Views.StatusBarView;
 
     /// <summary>

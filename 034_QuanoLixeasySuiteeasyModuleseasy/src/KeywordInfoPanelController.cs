@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Controllers.StringFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 using QuanoLix.easySuite.Views.StatusBarView;

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Controllers.StringFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 using QuanoLix.easySuite.Views.StatusBarView;

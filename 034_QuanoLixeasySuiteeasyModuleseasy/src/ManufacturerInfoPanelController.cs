@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Controllers.StringFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 using QuanoLix.easySuite.Views.StatusBarView;

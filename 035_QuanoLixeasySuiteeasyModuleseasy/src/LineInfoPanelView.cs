@@ -9,7 +9,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyModules.MenuUtility;
-using QuanoLix.easySuite.Logger.BusinessRules;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 #endregion
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView

@@ -8,9 +8,8 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
-using QuanoLix.easySuite.Models.DAO.SuiteConfigDAO;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.IDataAccessLayer.SuiteConfigDAO;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView

@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 {

@@ -5,12 +5,11 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.IOFunctions;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.easyFabrics.AppConfigDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 {

@@ -9,7 +9,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Security.Principal;
 using System.Data;
-using easyModulesConfigDAO;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 
 namespace QuanoLix.easySuite.easyModules

@@ -5,10 +5,8 @@ using System.Drawing.Printing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Controllers.AppFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
-using QuanoLix.easySuite.Controllers.LogFunctions;
 
 using QuanoLix.easySuite.Views.StatusBarView;
 

@@ -1,14 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyModules.Recipes;
-using QuanoLix.easySuite.easyModules.Websites;
-using QuanoLix.easySuite.easyPreferences;
-using QuanoLix.easySuite.easyModules.Notes;
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.easyModules.Books;
-using QuanoLix.easySuite.easyModules.Magazines;
-using QuanoLix.easySuite.CommonFunctions;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.ComponentModel;
 using System.ComponentModel.Design;

@@ -1,12 +1,6 @@
 using System;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyModules.Recipes;
-using QuanoLix.easySuite.easyModules.Websites;
-using QuanoLix.easySuite.easyPreferences;
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.easyModules.Books;
-using QuanoLix.easySuite.easyModules.Magazines;
-using QuanoLix.easySuite.CommonFunctions;
 
 
 namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using QuanoLix.easySuite.easySuiteLogger;
 
 namespace QuanoLix.easySuite.easyModules.ConfigDAO
 {

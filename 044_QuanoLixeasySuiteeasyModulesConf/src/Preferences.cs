@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 
-using QuanoLix.easySuite.easyModules.DALController;
-using QuanoLix.easySuite.easyModules.Logger;
 
 namespace QuanoLix.easySuite.easyModules.ConfigDAO
 {

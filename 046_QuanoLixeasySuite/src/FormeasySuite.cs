@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Security.Principal;
 using System.Windows.Forms;
-using System.Windows.Controls.Ribbon;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -17,9 +16,7 @@ using QuanoLix.easySuite.Controllers.ModuleController;
 using QuanoLix.easySuite.Controllers.MenuUtility;
 using QuanoLix.easySuite.Views.ActivationWizard;
 using QuanoLix.easySuite.Controllers.Logger;
-using D7DiscIO;
 using QuanoLix.easySuite.Views.CheckForUpdatesWizard;
-using QuanoLix.easySuite.Views.CheckForUpdatesWizard.Controllers;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModulesIoC;
@@ -28,6 +25,7 @@ using QuanoLix.easySuite.Views.ModuleSelecterView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.UnhandledExceptionView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.UpdateDAO;
 
 namespace QuanoLix.easySuite
 {

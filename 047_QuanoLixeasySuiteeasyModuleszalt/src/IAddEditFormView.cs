@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 {

@@ -4,12 +4,12 @@ using System.Windows.Forms;
 using System.Data;
 using System.Resources;
 using System.Drawing.Printing;
-using QuanoLix.easySuite.ErrorLogger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 {
     /// <summary>

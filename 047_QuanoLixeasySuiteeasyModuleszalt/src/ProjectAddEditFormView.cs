@@ -1,3 +1,4 @@
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 {
     using System;

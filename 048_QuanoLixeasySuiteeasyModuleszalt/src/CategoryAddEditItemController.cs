@@ -7,7 +7,6 @@ using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.FormatFunctions;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemController
 {

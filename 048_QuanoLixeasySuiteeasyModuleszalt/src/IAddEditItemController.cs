@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
-using easyModules;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;

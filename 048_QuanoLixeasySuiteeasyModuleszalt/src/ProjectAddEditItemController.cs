@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.LogFunctions;
 using QuanoLix.easySuite.IOFunctions;
 
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;

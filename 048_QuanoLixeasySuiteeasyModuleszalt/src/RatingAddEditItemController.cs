@@ -3,8 +3,6 @@ using System.Data;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.LogFunctions;
 using QuanoLix.easySuite.IOFunctions;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemController

@@ -4,7 +4,6 @@ using System.Resources;
 using System.Drawing;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Logs;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.zalteRex.PictureView;

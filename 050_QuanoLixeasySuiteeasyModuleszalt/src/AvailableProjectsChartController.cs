@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Data;
 
-using QuanoLix.easySuite.CommonControls;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 

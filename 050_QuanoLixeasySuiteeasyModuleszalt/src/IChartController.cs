@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Drawing.Printing;
 
-using QuanoLix.easySuite.CommonControls;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.CommonControls;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 

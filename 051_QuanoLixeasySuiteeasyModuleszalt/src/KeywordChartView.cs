@@ -3,25 +3,15 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.ComponentModel;
-using QuanoLix.UnhandledExceptionHandler;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ChartController;
-using QuanoLix.easySuite.easyModules.zalteRex.Controllers.CriteriaController;
-using QuanoLix.easySuite.easyModules.zalteRex.Enumerations;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.InformativeForm;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.FilterPanel;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.AttachmentsView;
 using QuanoLix.easySuite.Views;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Views.HtmlView;
-using QuanoLix.easySuite.easyModules.LanguageManagerController;
-using QuanoLix.easySuite.easyModules.zalteRex.SystemDataObjects.Utilities.Search;
-using QuanoLix.easySuite.CommonFunctions;
 #endregion
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 	///----------------------------------------------------------------------

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using QuanoLix.easySuite.Logger;
-using QuanoLix.easySuite.Tools;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;

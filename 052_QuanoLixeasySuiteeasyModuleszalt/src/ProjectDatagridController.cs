@@ -4,14 +4,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Security.Principal;
 using System.Drawing.Drawing2D;
-using QuanoLix.easySuite.Logger;
-using QuanoLix.easySuite.Tools;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
-using QuanoLix.easySuite.Database;
-using QuanoLix.easySuite.Configurator;
-using QuanoLix.easySuite.Security;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.CommonDialogFunctions;
-using QuanoLix.easySuite.Config;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.Logger;

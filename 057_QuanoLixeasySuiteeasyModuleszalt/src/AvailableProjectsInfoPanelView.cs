@@ -7,8 +7,6 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.zalteRex.Settings.AppSettings;
-using QuanoLix.easySuite.Settings.AppSettings;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
@@ -16,11 +14,10 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView; 
 using QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView; 
-using QuanoLix.easySuite.easyModules.MenuUtility; 
 using QuanoLix.easySuite.Views.StatusBarView; 
 
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions; 
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView {
     /// <summary>

@@ -16,7 +16,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView;
-using QuanoLix.easySuite.easyModules.MenuUtility;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView

@@ -2,7 +2,6 @@ using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController

@@ -2,12 +2,10 @@ using System;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using easyModules;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;

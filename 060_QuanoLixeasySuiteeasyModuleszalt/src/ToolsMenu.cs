@@ -21,7 +21,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
   using QuanoLix.easySuite.easyModules.zalteRex.Views.PreferencesView;
   using QuanoLix.easySuite.easyModules.zalteRex.Views.ImportWizard;
   using QuanoLix.easySuite.easyModules.zalteRex.Views.ExportWizard;
-  using QuanoLix.easySuite.easyModules.zalteRex.Views.UndoRedoManager;
   using QuanoLix.easySuite.easyModules.zalteRex.Views.FindReplaceView;
   using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
   using QuanoLix.easySuite.easyModules.zalteRex.Controllers.FindReplaceController;
@@ -33,6 +32,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
   using QuanoLix.easySuite.Views.ActivationWizard;
   using QuanoLix.easySuite.Views.CheckForUpdatesWizard;
   using QuanoLix.easySuite.Views.AboutView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
   //</AddReferenceNamespaces>
 
 

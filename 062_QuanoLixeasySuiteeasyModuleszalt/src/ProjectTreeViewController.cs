@@ -8,7 +8,6 @@ using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.zalteRex;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController;
-using QuanoLix.easySuite.Logger;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController {
   /// <summary>

@@ -11,13 +11,10 @@ using System.Resources;
 
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
-using QuanoLix.easySuite.Views.DatagridView;
-using QuanoLix.easySuite.Views.DialogView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 //Logging
-using log4net;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 {

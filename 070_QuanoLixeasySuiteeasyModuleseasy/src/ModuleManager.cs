@@ -16,7 +16,6 @@ using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.PanelView;
 using QuanoLix.easySuite.Views.LinkView;
-using QuanoLix.easySuite.Views.SAExpiredView;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleController;
@@ -27,6 +26,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
+using QuanoLix.easySuite.UpdateDAO;
 #endregion
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleController

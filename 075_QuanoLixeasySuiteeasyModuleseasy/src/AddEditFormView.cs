@@ -11,7 +11,6 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers;
-using QuanoLix.easySuite.Controllers.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView
 {

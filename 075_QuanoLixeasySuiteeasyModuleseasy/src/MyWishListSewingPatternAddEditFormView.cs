@@ -12,10 +12,6 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.CommonFunctionsDAO;
-using easySuiteConfigDAO;
-using easySuite.Logger;
-using easyModules;
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView
 {
     /// <summary>

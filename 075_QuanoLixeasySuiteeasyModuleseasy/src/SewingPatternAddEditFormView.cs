@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyLogger;
 using QuanoLix.easySuite.easyModules.easySewingPatterns;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;

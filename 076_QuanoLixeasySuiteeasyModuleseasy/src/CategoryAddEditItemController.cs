@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.IOFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;

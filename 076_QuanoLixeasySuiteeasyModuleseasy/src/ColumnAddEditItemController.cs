@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditItemController

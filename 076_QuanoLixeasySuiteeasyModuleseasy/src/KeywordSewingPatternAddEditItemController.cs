@@ -1,7 +1,6 @@
 using System.Data;
 using System.Windows.Forms;
 
-using easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.IOFunctions;
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 

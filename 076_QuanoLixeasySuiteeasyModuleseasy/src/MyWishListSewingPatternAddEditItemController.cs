@@ -2,13 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Data; 
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.easySuiteLogger; 
 using QuanoLix.easySuite.easyModules.easySewingPatterns;
-using QuanoLix.easySuite.easyModules.frmSewPatterns;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easySysterns.easySysternsConfigDAO;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.easySewingPatternsConfigDAO;
 using IO = QuanoLix.easySuite.IOFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditItemController

@@ -3,9 +3,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 
-using QuanoLix.easySuite.CommonFunctions.BaseExceptionFunctions;
-using QuanoLix.easySuite.CommonFunctions.CommonGeneralFunctions;
-using QuanoLix.easySuite.Logger.MD;
 
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditItemController;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Models;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView

@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditItemController;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Models;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView

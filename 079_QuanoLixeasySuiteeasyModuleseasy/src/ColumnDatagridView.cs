@@ -3,11 +3,11 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.DatagridController;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Data.Odbc;
 using System.Drawing;
 using System.Drawing.Printing;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 	/// <summary>

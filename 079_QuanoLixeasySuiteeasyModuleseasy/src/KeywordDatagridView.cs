@@ -7,11 +7,10 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Application;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.DatagridController;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 {

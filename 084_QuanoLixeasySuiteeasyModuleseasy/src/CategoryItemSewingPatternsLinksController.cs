@@ -1,3 +1,4 @@
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksController { 
 	using System;
     using System.Collections.Generic;

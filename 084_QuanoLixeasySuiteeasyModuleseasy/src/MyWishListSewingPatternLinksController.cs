@@ -4,10 +4,10 @@ using System.Windows.Forms;
 using System.Data;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.CommonFunctions.File;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksController
 {

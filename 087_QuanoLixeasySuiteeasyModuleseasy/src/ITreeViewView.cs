@@ -1,3 +1,5 @@
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 {
 	using System;

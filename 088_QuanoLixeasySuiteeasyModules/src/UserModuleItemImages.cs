@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.DALController;
 
 namespace
     QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO

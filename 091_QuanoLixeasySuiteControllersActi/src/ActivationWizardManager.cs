@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Forms;
 
 using Microsoft.Win32;
-using easySuiteConfigDAO;
 using QuanoLix.easySuite;
 using QuanoLix.easySuite.Controllers;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
@@ -15,11 +14,9 @@ using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.ConfigDAO;
 
 using System.Data;
-using easyThreadsConfigDAO;
 using System.Net;
 using System.Net.Sockets;
-using QuanoLix.easySuite.UIControls;
-using easyModulesConfigDAO;
+using QuanoLix.easySuite.UpdateDAO;
 
 #endregion
 

@@ -3,6 +3,7 @@ using QuanoLix.easySuite.ConfigDAO;
 using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using QuanoLix.easySuite.UpdateDAO;
 
 namespace QuanoLix.easySuite.Controllers.ActivationController
 {

@@ -7,6 +7,7 @@ using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Controllers;
 using QuanoLix.easySuite.Controllers.ActivationController;
 using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.UpdateDAO;
 
 namespace QuanoLix.easySuite.Views.ActivationWizard
 {

@@ -4,9 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.ActivationController;
 using QuanoLix.easySuite.Controllers.EmailController;
-using QuanoLix.easySuite.Common.Functions.DetermineOS;
-using QuanoLix.easySuite.Loggers.Logger;
-using QuanoLix.easySuite.Managers.ConfigurationManager;
 
 namespace QuanoLix.easySuite.Views.ActivationWizard
 {

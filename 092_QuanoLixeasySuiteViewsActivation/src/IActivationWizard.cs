@@ -15,6 +15,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 
 using QuanoLix.easySuite.ConfigDAO;
+using QuanoLix.easySuite.UpdateDAO;
 
 #endregion easySuite Project Resources
 

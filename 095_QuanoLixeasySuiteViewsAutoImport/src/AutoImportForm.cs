@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Controllers.AutoImportController;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
@@ -22,7 +21,6 @@ using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.ThreadedSplashView;
 using QuanoLix.easySuite.Views.UnhandledExceptionView;
 
-using D7DiscIO;
 
 namespace QuanoLix.easySuite.Views.AutoImportView
 {

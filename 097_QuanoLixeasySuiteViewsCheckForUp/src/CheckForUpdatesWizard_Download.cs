@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.Controllers.Module;
 using QuanoLix.easySuite.Controllers.CheckForUpdatesController;
-using QuanoLix.easySuite.Controllers.LoggerController;
 
 namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using QuanoLix.easySuite.Controllers.Module;
 using QuanoLix.easySuite.Controllers.CheckForUpdatesController;
-using QuanoLix.easySuite.Controllers.LoggerController;
 
 namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.Models.SystemConfig;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 

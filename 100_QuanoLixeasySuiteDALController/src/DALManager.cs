@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.OleDb;
-using Microsoft.Office.Interop.Access.Dao;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.IOFunctions.EncryptDecrypt;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using QuanoLix.easySuite.Controllers.IOFunctions;
+using QuanoLix.easySuite.Controllers.ImageController;
 
 namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 {

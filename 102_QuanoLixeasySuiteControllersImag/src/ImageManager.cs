@@ -13,6 +13,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Views.EmbroideryDesignView;
 using QuanoLix.easySuite.Controllers.IOFunctions;
+using QuanoLix.easySuite.UpdateDAO;
 
 namespace QuanoLix.easySuite.Controllers.ImageController
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite;
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.Utilities;
 using QuanoLix.easySuite.Views.LinkView;
 using QuanoLix.easySuite.Controllers.LinkController;
 using QuanoLix.easySuite.Views.StatusBarView;

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Views.InfoPanelView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules;
 

@@ -5,7 +5,6 @@ using System.Drawing.Printing;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Views.InfoPanelView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules;
 

@@ -2,9 +2,7 @@ using System;
 using System.Data;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.DALController.Classes;
 
-using QuanoLix.easySuite.Controllers.IOController;
 
 namespace QuanoLix.easySuite.UpdateDAO
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.DALController;
-using QuanoLix.easySuite.CommonFunctions;
 
 namespace QuanoLix.easySuite.UpdateDAO
 {

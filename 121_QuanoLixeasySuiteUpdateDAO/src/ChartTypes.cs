@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using QuanoLix.easySuite.DALController;
-using QuanoLix.easySuite.CommonFunctions;
 
 namespace QuanoLix.easySuite.UpdateDAO
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using QuanoLix.easySuite.DALC;
 using System.Data;
-using QuanoLix.easySuite.CommonFunctions;
 
 namespace QuanoLix.easySuite.UpdateDAO
 {

@@ -1,7 +1,5 @@
 using System;
-using QuanoLix.easySuite.DALC;
 using System.Data;
-using QuanoLix.easySuite.CommonFunctions;
 
 namespace QuanoLix.easySuite.UpdateDAO
 {

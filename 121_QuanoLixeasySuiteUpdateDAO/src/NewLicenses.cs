@@ -4,7 +4,6 @@ using System.Data.OleDb;
 using System.Xml;
 using QuanoLix.easySuite.IOFunctions.EncryptDecrypt;
 using QuanoLix.easySuite.DALController;
-using QuanoLix.easySuite.CommonController;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 
 namespace QuanoLix.easySuite.UpdateDAO

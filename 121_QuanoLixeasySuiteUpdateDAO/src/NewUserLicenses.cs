@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Data;
 using QuanoLix.easySuite.IOFunctions.EncryptDecrypt;
 using QuanoLix.easySuite.IOFunctions;
-using QuanoLix.easySuite.DBDataAccess;
 
 namespace QuanoLix.easySuite.UpdateDAO
 {

@@ -12,11 +12,9 @@ using System.Data.SqlClient;
 
 using System.Windows.Forms;
 
-using QuanoLix.CommonFunctions;
 
 using QuanoLix.easySuite.DALController;
 using QuanoLix.easySuite.UpdateDAO;
-using QuanoLix.easySuite.IOController;
 #endregion
 
 namespace QuanoLix.easySuite.UpdateDAO

@@ -2,10 +2,8 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 
-using QuanoLix.easySuite.Controllers.DataFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
-using QuanoLix.easySuite.DAO;
 
 namespace QuanoLix.easySuite.UpdateDAO
 {

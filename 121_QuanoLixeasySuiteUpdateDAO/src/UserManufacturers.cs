@@ -1,6 +1,5 @@
 using System;
 
-using QuanoLix.easySuite.Controllers.UpdateDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 using System.Data;

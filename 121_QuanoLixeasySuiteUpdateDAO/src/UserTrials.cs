@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Odbc;
 using System.Windows.Forms;
-using QuanoLix.easySuite.CommonFunctions;
 using QuanoLix.easySuite.IOFunctions;
 
 namespace QuanoLix.easySuite.UpdateDAO

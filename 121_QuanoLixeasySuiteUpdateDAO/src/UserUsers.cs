@@ -6,7 +6,6 @@ using System.IO;
 
 using QuanoLix.easySuite.IOFunctions;
 using QuanoLix.easySuite.DALController;
-using QuanoLix.easySuite.CommonFunctions;
 #endregion
 
 namespace QuanoLix.easySuite.UpdateDAO

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using QuanoLix.easySuite.UpdateDAO;
-using QuanoLix.easySuite.CommonFunctions;
 
 namespace QuanoLix.easySuite.UpdateDAO
 {

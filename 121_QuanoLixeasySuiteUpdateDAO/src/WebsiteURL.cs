@@ -3,7 +3,6 @@ using System;
 using System.Data.OleDb;
 
 using QuanoLix.easySuite.DALController;
-using QuanoLix.easySuite.CommonFunctions;
 #endregion
 
 namespace QuanoLix.easySuite.UpdateDAO

@@ -5,7 +5,6 @@ using System.Data.OleDb;
 using System.Data.Odbc;
 
 using QuanoLix.easySuite.DALController;
-using QuanoLix.easySuite.CommonFunctions;
 using System.Windows.Forms;
 #endregion
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Reflection;
 using System.Data.SqlTypes;
-using QuanoLix.easySuite.CommonFunctions;
 using QuanoLix.easySuite.DALController;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;

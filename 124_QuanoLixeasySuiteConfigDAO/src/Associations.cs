@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using easySuite.CommonFunctions;
-using easySuite.DALController;
 
 namespace QuanoLix.easySuite.ConfigDAO
 {

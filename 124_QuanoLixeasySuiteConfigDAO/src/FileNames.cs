@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using easySuite.CommonFunctions;
-using easySuite.DALController;
 
 namespace QuanoLix.easySuite.ConfigDAO
 {

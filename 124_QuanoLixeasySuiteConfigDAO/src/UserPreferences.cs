@@ -4,7 +4,6 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using QuanoLix.easySuite.IOFunctions;
-using QuanoLix.easySuite.CommonFunctions;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.DALController;
 

@@ -1,6 +1,5 @@
 using System.Data;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyModules.easyThreads.AddEditItemForms;
 using QuanoLix.easySuite.easyModules;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.AddEditItemController

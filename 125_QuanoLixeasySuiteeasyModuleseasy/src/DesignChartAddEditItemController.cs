@@ -1,7 +1,6 @@
 using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
-using QuanoLix.easySuite.easyModules.easyThreads.AddEditItemForms;
 using QuanoLix.easySuite.easyModules;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.AddEditItemController

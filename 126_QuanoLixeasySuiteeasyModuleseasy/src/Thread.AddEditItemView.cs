@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
 
-using QuanoLix.easySuite.CommonFunctions;
 
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.AddEditItemController;

@@ -9,8 +9,6 @@ using QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView;
-using QuanoLix.easySuite.Logger;
-using QuanoLix.easySuite.easyCommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView {
 	/// <summary>

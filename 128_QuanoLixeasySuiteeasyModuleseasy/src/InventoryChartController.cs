@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.SuiteCommonFunctions.CommonFunctions;
 
 using QuanoLix.easySuite.Views.StatusBarView;
 

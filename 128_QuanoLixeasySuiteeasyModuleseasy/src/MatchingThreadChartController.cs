@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.SuiteCommonFunctions.CommonFunctions;
 
 using QuanoLix.easySuite.Views.StatusBarView;
 

@@ -3,7 +3,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Views.ConvertView;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ChartController;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView

@@ -8,17 +8,13 @@ using QuanoLixEntities = QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLixControllers = QuanoLix.easySuite.Controllers;
 using QuanoLixViews=QuanoLix.easySuite.Views;
 using simpleConfigDAO=QuanoLix.easySuite.Models.easySuiteConfigDAO;
-using QuanoLix.easySuite.Models.easySuiteConfigDAO;
 
 
 using logger=QuanoLix.easySuite.Controllers.Logger;
 using moduleConfigDAO=QuanoLix.easySuite.easyModules.easyModulesConfigDAO;
 using threadConfigDAO=QuanoLix.easySuite.easyModules.easyThreadsConfigDAO;
-using QuanoLix.easySuite.easyModules.easyModules;
-using QuanoLix.easySuite.easyModules.easyThreadsConfigDAO;
 using CommonFunctions=QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easyThreadsSystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController
 {

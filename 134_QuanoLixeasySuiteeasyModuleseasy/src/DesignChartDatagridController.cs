@@ -8,16 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.SuiteCommonFunctions;
-using QuanoLix.easySuite.easyModules.easyThreads.Controller;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.DGSortController;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ConfigController;
 
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.TimerController;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.BackgroundWorkerController;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.BarcodeController;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.DGFindController;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.DGTableStyleController;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController {

@@ -7,9 +7,7 @@ using System.Threading;
 
 using QuanoLix.easySuite;
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.easyModules.easyThreads.Configuration;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
-using QuanoLix.easySuite.Logger;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController {
     public class FavoritesDatagridController : IDatagridController {

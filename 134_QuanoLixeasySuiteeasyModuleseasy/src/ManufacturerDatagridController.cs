@@ -3,8 +3,6 @@ using System.IO;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 

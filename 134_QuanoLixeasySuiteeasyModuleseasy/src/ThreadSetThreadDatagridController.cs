@@ -7,8 +7,6 @@ using System.Drawing;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 
-using QuanoLix.easySuite.easyModules.easyThreads.Logic.CommonFunctions;
-using QuanoLix.easySuite.easySuiteConfigDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController
 {

@@ -2,12 +2,8 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using QuanoLix.easySuite.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Logger;
-using easyModules;
-using easyModules.MenuUtility;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController
 {

@@ -7,7 +7,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 	using System.Drawing.Printing;
 	using System.Resources;
 	using System.Windows.Forms;
-	using QuanoLix.easySuite.CommonFunctions;
 	using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 
 	/// <summary>

@@ -4,9 +4,7 @@
  using QuanoLix.easySuite.Views.StatusBarView;
  using QuanoLix.easySuite.Controllers;
  using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.XmlManager;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.FormView;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView

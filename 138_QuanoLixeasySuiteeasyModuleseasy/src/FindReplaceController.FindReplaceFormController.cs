@@ -7,7 +7,6 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
-using QuanoLix.easySuite.easyModules.easyThreads.Models.ModulePreference;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceController
 {

@@ -1,9 +1,6 @@
 using System.Windows.Forms;
 using QuanoLix;
 
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.easyThreadsSystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.DataObjects.Dao.EasyThreadsSystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImageController
 {

@@ -8,7 +8,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImageViewerView
 
     using QuanoLix.easySuite.Controllers.Logger;
     using QuanoLix.easySuite.Controllers.CommonFunctions;
-    using QuanoLix.easySuite.Controllers.CommonFiles;
     using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImageViewerController;
     #endregion
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data;
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules;

@@ -5,7 +5,6 @@ using System.Data;
 
 using QuanoLix.easySuite;
 using QuanoLix.easySuite.ConfigDAO;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules;

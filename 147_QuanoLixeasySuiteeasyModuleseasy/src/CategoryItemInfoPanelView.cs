@@ -7,7 +7,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
     using System.Drawing.Drawing2D;
     using System.Windows.Forms;
     using QuanoLix.easySuite.Controllers.CommonFunctions;
-    using QuanoLix.easySuite.easyModuleConfigDAO;
     using QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelController;
     using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
     using QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Views.IndexView;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView;

@@ -3,9 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
 
-using easyThreads.Properties;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelController;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.EasyThreadsController;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;

@@ -16,6 +16,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.PreferencesView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 {

@@ -17,15 +17,14 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ViewSwatchesView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.SortView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.ShoppingListView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ImportThreadSetView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView;
 
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility

@@ -11,7 +11,6 @@ using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Controllers.ImageController;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
-using QuanoLix.easySuite.Views.SAExpiredView;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleController;
@@ -22,6 +21,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
+using QuanoLix.easySuite.UpdateDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleController
 {

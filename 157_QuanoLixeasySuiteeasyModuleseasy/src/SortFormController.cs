@@ -6,7 +6,6 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.easyModules.easyModulesDAO.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.DatagridViewWidget;
 using QuanoLix.easySuite.easyModules.easyThreads.InfoPanelView;
 #endregion
 

@@ -2,10 +2,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
 {
     using System;
     using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
-    using QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridManager;
     using QuanoLix.easySuite.easyModules.easyThreads.Controllers.Datagrid;
     using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
-    using QuanoLix.easySuite.easyModules.easyThreads.Models.Mappings;
     using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
     using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 

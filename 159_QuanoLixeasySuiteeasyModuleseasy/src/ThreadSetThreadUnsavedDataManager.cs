@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using QuanoLix.easySuite.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataController

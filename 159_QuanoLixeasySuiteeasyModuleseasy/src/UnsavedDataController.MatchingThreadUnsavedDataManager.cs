@@ -3,11 +3,9 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.Utilities.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Utilities.Logger.ExceptionLogger;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataController
 {

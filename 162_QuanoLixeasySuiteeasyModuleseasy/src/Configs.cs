@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyModules.easyThreads.DAL;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyModules.easyThreads.DAL;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
 {

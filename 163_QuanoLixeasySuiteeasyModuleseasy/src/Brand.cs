@@ -2,11 +2,8 @@ using System.Data.OleDb;
 using System.Data.Odbc;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Applications;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;  // used for functions in modCommonFormatFunctions module
-using QuanoLix.easySuite.Controllers.DataControl;
-using QuanoLix.easySuite.Controllers.FileControl;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 {

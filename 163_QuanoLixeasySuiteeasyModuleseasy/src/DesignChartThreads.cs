@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Xml;
-using QuanoLix.easySuite.easyCommonFunctions;
-using QuanoLix.easySuite.easyDALController;
-using QuanoLix.easySuite.easyIOFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 {

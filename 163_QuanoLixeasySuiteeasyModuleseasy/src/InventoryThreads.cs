@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using QuanoLix.easySuite.easyModules.easyThreads.GlobalDAO;
 using System.Windows.Forms;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO

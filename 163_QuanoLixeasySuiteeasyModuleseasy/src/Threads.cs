@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using QuanoLix.easySuite.easyModules.easyThreads.Common;
 using System.Data.OleDb;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.DALController;
 using QuanoLix.easySuite.IOFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO

@@ -5,9 +5,6 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 
 using QuanoLix.easySuite.Controllers.IOFunctions;
-using QuanoLix.easySuite.Controllers.DatabaseController;
-using QuanoLix.easySuite.Controllers.LogProcessing.LogProcessingController;
-using QuanoLix.easySuite.Controllers.LogProcessing.LogProcessingModel;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO

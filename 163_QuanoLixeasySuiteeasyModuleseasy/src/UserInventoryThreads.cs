@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using QuanoLix.easySuite.IO;
 using QuanoLix.easySuite.Controllers;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 

@@ -3,9 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 
 using System.Windows.Forms;
-using QuanoLix.easySuite.Controllers.IOControllers.IOFunctions;
-using QuanoLix.easySuite.Controllers.DALControllers.BizObjectCollectionControllers.TableObjectController;
-using QuanoLix.easySuite.Controllers.DALControllers.BizObjectCollectionControllers.CollectionController;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 

@@ -1,9 +1,7 @@
 using System.Data;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.easyLogger.ErrorProvider;
 
-using QuanoLix.easySuite.easyModules.easyWebsites.ClassFactory;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditItemController
 {

@@ -7,7 +7,6 @@ using QuanoLix.easySuite;
 using QuanoLix.easySuite.easyModules.easyWebsites;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
-using QuanoLix.easySuite.Controllers.ListBoxControllers;
 using QuanoLix.easySuite.easyModules.easyWebsites.PictureView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView

@@ -1,10 +1,8 @@
 using System;
 using System.Data;
 
-using QuanoLix.easySuite.Library;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridController;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views;
 using QuanoLix.easySuite.Views.StatusBarView;
 

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Resources;
 using System.ComponentModel;
 
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridController;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 
-using QuanoLix.easySuite.Library;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridController;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridController

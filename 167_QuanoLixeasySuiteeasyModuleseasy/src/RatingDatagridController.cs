@@ -2,10 +2,8 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Library;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridController;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
-using QuanoLix.easySuite.Logger;
 using QuanoLix.easySuite.Views;
 using QuanoLix.easySuite.Views.StatusBarView;
 

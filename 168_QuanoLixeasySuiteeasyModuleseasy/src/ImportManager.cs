@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using System.Data;
-using System.Data.SQLite;
 using System.Drawing;
 
 using QuanoLix.easySuite;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 //suite objects
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.XMLAccessLayer;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 using QuanoLix.easySuite.easyModules;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 //suite objects
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.XMLAccessLayer;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 using QuanoLix.easySuite.easyModules;

@@ -5,7 +5,6 @@ using System.Drawing;
 //suite objects
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.XMLAccessLayer;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 

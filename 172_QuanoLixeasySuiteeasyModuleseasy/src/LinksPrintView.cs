@@ -6,7 +6,7 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.easyCommonFunctions;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView

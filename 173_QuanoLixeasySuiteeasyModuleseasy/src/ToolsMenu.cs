@@ -14,7 +14,10 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.CustomizeColumnsView;
-using QuanoLix.easySuite.easyModules.easyWebsites.Views.BackupRecoveryView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.CustomizeColumnsView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
 {

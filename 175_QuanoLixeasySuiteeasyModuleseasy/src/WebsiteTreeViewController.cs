@@ -4,9 +4,6 @@ using System.Threading;                                         //Thread
 using System.Diagnostics;                                       //Stopwatch
 using System.Data;                                              //DataTable
 using QuanoLix.easySuite.Views.StatusBarView;                    //SuiteStatusBar
-using QuanoLix.easySuite.CommonFunctions;
-using QuanoLix.easySuite.easyModules.SuiteConfig.SystemLogDAO;   //System Log
-using QuanoLix.easySuite.ThreadedProgressView;                   //ProgressBar
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO; //Websites
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewController

@@ -1,8 +1,6 @@
 using System;
 using System.Data.OleDb;
 using System.Data;
-using QuanoLix.easySuite.Controllers.IOFunctions.FileRead;
-using QuanoLix.easySuite.Controllers.IOFunctions.FileWrite;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.DALController;
 

@@ -2,7 +2,6 @@
 using System;                          
 using System.Data;                     
 using System.Data.OleDb;               
-using QuanoLix.easySuite.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 {

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using QuanoLix.easySuite.Controller;
-using QuanoLix.easySuite.easyFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
 
-using QuanoLix.easySuite.Controllers.DALController;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 

@@ -2,12 +2,8 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using QuanoLix.easySuite.Controllers.FormFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.DataFunctions;
-using QuanoLix.easySuite.Controllers.Database;
 using QuanoLix.easySuite.Controllers.IOFunctions;
-using QuanoLix.easySuite.Models;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 {

@@ -4,7 +4,6 @@ using System.Data.OleDb;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.DALController;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO

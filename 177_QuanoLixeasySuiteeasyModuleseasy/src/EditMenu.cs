@@ -13,6 +13,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView;
 using IUndoRedoHandler = QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager.IUndoRedoHandler;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility
 {

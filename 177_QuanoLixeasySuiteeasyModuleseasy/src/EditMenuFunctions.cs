@@ -3,28 +3,15 @@ using System.Windows.Forms;
 using System.Data;
 using System.Reflection;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.EasyQuiltPatternsFormInterface;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.BackupRecovery;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.LinksController;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.PrintController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoManager;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.Main;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.Toolbar;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditForm;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportWizard;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ExportWizard;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.FindReplace;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.DatagridView;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditForm;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.TreeViewController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.PanelController;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.PanelInfoController;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.Preferences;
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility {
 	public class EditMenuFunctions{
 		private const string MODULENAME="EditMenuFunctions.cs";

@@ -17,6 +17,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView;
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility
 {

@@ -2,9 +2,6 @@ using System;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers;
 using QuanoLix.easySuite.easyModules.Controllers;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
-using QuanoLix.easySuite.easyModules.Controllers.Support_Classes;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Properties;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.Support_Classes;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Views.StatusBarView;
 

@@ -18,6 +18,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility
 {

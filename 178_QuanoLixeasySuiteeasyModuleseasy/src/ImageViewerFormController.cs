@@ -1,8 +1,4 @@
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.DAO;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Models;
-using QuanoLix.easySuite.easyModules.utilitys;
-using QuanoLix.easySuite.easyModules.BootEasyModules;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImageViewerController
 {

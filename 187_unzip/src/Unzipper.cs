@@ -1,5 +1,4 @@
 using System;
-using Shell32;
 namespace unzip
 {
 	/// <summary>

@@ -8,9 +8,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.PanelController;
 using QuanoLix.easySuite.Views.StatusBarView; 
-using QuanoLix.easySuite.Controllers.DatabaseController;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Models.ProjectFrameworkRecord; 
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView
 {

@@ -13,10 +13,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.PanelController;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Controllers.DatabaseController;
-using QuanoLix.easySuite.Models.DataRowRecord;
-using QuanoLix.easySuite.Models.ProjectFrameworkRecord;
-using QuanoLix.easySuite.Models.SettingsRecord;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView
 {

@@ -4,10 +4,9 @@ using System.Data;
 using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ChartController;
-using QuanoLix.easySuite.easyModules.easyWebsites.Models.ChartModel;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;
-using QuanoLix.easySuite.Tools;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManager
 {

@@ -5,6 +5,8 @@ using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;
+using QuanoLix.easySuite.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManager
 {

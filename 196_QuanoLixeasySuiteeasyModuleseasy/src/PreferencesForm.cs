@@ -5,13 +5,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView;
-using QuanoLix.easySuite.easyModules.easyWebsites.SystemDAO;
 using QuanoLix.easySuite.easyModules.easyWebsites;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PreferencesController;
-using QuanoLix.easySuite.easyModules.easyWebsites.Models;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.PreferencesController;
 
 #endregion
 

@@ -1,8 +1,3 @@
-using easySuiteConfigDAO;
-using QuanoLix.easySuite.easyModules.Core.easyDBLib;
-using QuanoLix.easySuite.easyModules.Core.easyConsoleLib;
-using QuanoLix.Cores;
-using QuanoLix.easySuite.easyModules.easyWebsites.Core.easyImageVxLib;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImageViewerController
 {

@@ -5,7 +5,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
     using System.Linq;
     using System.Data;
     using System.Data.OleDb;
-    using QuanoLix.easySuite.CommonFunctions;
     using QuanoLix.easySuite.IOFunctions;
     using QuanoLix.easySuite.DALController;
 

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyCommonFunctions;
-using QuanoLix.easySuite.easyModules.easyFabrics.ModuleProperties;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 {

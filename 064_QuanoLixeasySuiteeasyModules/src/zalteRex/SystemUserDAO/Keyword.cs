@@ -1,8 +1,6 @@
 using System.Data.OleDb;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.DataController;
-using QuanoLix.easySuite.Controllers.IOController;
 
 // Using directives for attributes
 using System.Diagnostics;  // for debugger

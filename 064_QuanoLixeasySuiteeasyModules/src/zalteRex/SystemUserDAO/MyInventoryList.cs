@@ -1,7 +1,6 @@
 using System;
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.SystemLog;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 {

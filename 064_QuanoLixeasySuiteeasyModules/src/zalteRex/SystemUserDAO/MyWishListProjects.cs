@@ -3,12 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.SystemPath;
-using QuanoLix.easySuite.SystemUser;
-using QuanoLix.easySuite.SystemLog;
-using QuanoLix.easySuite.easyModules.zalteRex.Lookups;
-using QuanoLix.easySuite.easyModules.zalteRex.DataModel;
-using QuanoLix.easySuite.easyModules.zalteRex.SystemUser;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 {

@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.DataController;
-using QuanoLix.easySuite.Controllers.IOController;
 
 // Using directives for attributes
 using System.Diagnostics;  // for debugger

@@ -5,7 +5,6 @@ using System.Xml.Xsl;
 using System.Xml.XPath;
 using System.Xml.Serialization;
 
-using QuanoLix.easySuite.easyCommonDAO.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyMyInventoryQuiltPatterns.SystemUserDAO
 {

@@ -5,7 +5,6 @@ using System.Data.OleDb;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
-using QuanoLix.easySuite.IOFunctions.UserTypesManager;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 

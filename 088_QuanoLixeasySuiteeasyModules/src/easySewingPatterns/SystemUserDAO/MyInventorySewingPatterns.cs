@@ -7,7 +7,6 @@ using System.Data.SqlTypes;
 using System.Resources;
 using System.Collections;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.DAO;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.DataAccessLayerController;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 {

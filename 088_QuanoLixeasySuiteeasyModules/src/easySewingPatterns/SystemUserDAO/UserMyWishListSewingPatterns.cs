@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
-using QuanoLix.easySuite.Controllers.DALController;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 

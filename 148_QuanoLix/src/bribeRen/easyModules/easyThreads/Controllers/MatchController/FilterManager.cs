@@ -1,8 +1,6 @@
 using System;
 using System.Data;
-using QuanoLix.bribeRen.easyModules.easyThreads.SystemUserDAO;
-using QuanoLix.bribeRen.easyModules.easyThreads.ConfigDAO;
-using QuanoLix.bribeRen.Controllers.Logger;
+using QuanoLix.easySuite.Controllers.Logger;
 
 namespace QuanoLix.bribeRen.easyModules.easyThreads.Controllers.MatchController
 {

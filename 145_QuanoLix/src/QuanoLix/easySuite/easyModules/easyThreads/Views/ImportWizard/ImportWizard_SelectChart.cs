@@ -11,8 +11,6 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 
-using easyLogger;
-using easySuiteEngine;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 {

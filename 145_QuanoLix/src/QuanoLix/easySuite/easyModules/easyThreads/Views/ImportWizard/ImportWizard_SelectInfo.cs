@@ -1,12 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using QuanoLix.Logger;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
-using CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 {

@@ -5,24 +5,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
 using QuanoLix;
-using QuanoLix.Generic.DataObject;
-using QuanoLix.Generic.Database;
-using QuanoLix.Generic;
-using QuanoLix.IO;
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.Controllers.Admin;
-using QuanoLix.easySuite.Controllers.Login;
-using QuanoLix.easySuite.Controllers.Setting;
 using QuanoLix.easySuite.Controllers.Logger;
 
-using QuanoLix.easySuite.LogicDataObjects.RelationalControllers.Control.DataManager;
-using QuanoLix.easySuite.LogicDataObjects.RelationalControllers.Control.UI;
-using QuanoLix.easySuite.LogicDataObjects.RelationalControllers.Framework;
-using QuanoLix.easySuite.LogicDataObjects.FunctionalControllers.Setting;
-using QuanoLix.easySuite.LogicDataObjects.FunctionalControllers.Control.UI;
-using QuanoLix.easySuite.LogicDataObjects.FunctionalControllers.Data;
-using QuanoLix.easySuite.LogicDataObjects.RelationalControllers.DataObject;
 
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportController;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using quanoLix.core;
 
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportController;
 
