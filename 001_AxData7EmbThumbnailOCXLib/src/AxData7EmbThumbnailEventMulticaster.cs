@@ -1,5 +1,6 @@
 using System;
 using AxData7EmbThumbnailOCXLib;
+using Data7EmbThumbnailOCXLib = Interop.D7Thumbnail;
 
 namespace AxData7EmbThumbnailOCXLib
 {

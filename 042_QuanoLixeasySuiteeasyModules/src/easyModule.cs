@@ -84,7 +84,7 @@ namespace QuanoLix.easySuite.easyModules
         public int autoSaveMinutes;
 
         public QuanoLix.easySuite.ConfigDAO.Preference systemPreference;
-        public QuanoLix.easySuite.ConfigDAO.Config_System systemConfig_System;
+        public QuanoLix.easySuite.UpdateDAO.Config_System systemConfig_System;
 
         public QuanoLix.easySuite.easyModules.ConfigDAO.Preference modulePreference;
         public QuanoLix.easySuite.easyModules.ConfigDAO.Config_Module moduleConfig_Module;

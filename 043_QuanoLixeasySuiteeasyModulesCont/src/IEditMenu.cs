@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Resources;
 
 using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 {

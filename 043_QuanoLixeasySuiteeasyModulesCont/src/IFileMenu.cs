@@ -9,6 +9,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 {

@@ -5,6 +5,8 @@ using System.Data;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Views.ActivationWizard;
 using QuanoLix.easySuite.Views.CheckForUpdatesWizard;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
+using QuanoLix.easySuite.UpdateDAO;
 
 
 namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility

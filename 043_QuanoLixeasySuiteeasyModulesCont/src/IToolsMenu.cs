@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Reflection;
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 {

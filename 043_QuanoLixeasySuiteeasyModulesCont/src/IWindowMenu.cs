@@ -5,6 +5,7 @@ using QuanoLix.easySuite.easyModules;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.ComponentModel;
 using System.ComponentModel.Design;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 {

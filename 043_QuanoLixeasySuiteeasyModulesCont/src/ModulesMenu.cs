@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 
 namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility

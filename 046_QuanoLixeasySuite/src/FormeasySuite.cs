@@ -25,7 +25,8 @@ using QuanoLix.easySuite.Views.ModuleSelecterView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.UnhandledExceptionView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.UpdateDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 namespace QuanoLix.easySuite
 {

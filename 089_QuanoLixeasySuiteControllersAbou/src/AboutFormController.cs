@@ -5,6 +5,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 namespace QuanoLix.easySuite.Controllers.AboutController {
     /// <summary>

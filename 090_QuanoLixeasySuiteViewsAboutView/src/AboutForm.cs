@@ -11,6 +11,7 @@ using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Views.ActivationWizard;
 using QuanoLix.easySuite.Controllers.AboutController;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 #endregion
 

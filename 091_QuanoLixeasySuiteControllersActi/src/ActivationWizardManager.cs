@@ -16,7 +16,8 @@ using QuanoLix.easySuite.ConfigDAO;
 using System.Data;
 using System.Net;
 using System.Net.Sockets;
-using QuanoLix.easySuite.UpdateDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 #endregion
 

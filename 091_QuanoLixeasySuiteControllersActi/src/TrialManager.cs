@@ -3,7 +3,7 @@ using QuanoLix.easySuite.ConfigDAO;
 using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
-using QuanoLix.easySuite.UpdateDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 
 namespace QuanoLix.easySuite.Controllers.ActivationController
 {

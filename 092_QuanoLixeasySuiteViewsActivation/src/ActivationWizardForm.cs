@@ -7,7 +7,7 @@ using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Controllers;
 using QuanoLix.easySuite.Controllers.ActivationController;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.UpdateDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 
 namespace QuanoLix.easySuite.Views.ActivationWizard
 {

@@ -15,7 +15,8 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 
 using QuanoLix.easySuite.ConfigDAO;
-using QuanoLix.easySuite.UpdateDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 #endregion easySuite Project Resources
 

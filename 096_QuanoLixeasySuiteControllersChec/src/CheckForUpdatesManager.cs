@@ -9,6 +9,8 @@ using QuanoLix.easySuite.Controllers.InternetController;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.ConfigDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
 {
@@ -57,7 +59,7 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
 
         public bool isCancelling=false;
 
-        public ConfigDAO.Config_System config_System;
+        public UpdateDAO.Config_System config_System;
 
         public ConfigDAO.Preference systemPreference;
 
@@ -85,7 +87,7 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
             internetManager = new InternetManager();
         }
 
-        public CheckForUpdatesManager(int moduleid, ConfigDAO.Config_System config_system, ConfigDAO.Preference systempreference,
+        public CheckForUpdatesManager(int moduleid, UpdateDAO.Config_System config_system, ConfigDAO.Preference systempreference,
             DataTable licensesdatatable, DataTable usersdatatable)
         {
             currentModuleID = moduleid;

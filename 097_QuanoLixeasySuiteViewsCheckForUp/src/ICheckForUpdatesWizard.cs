@@ -63,7 +63,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
 
         public CheckForUpdatesWizard_Problem problemForm;
 
-        public ConfigDAO.Config_System config_System;
+        public UpdateDAO.Config_System config_System;
         public ConfigDAO.Preference systemPreference;
         public DataTable licensesDataTable;
         public DataTable usersDataTable;
@@ -177,7 +177,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
         public ICheckForUpdatesWizard(
             int moduleid,
             Form mdiparent,
-            ConfigDAO.Config_System config_system,
+            UpdateDAO.Config_System config_system,
             ConfigDAO.Preference systempreference,
             DataTable licensesdatatable,
             DataTable usersdatatable

@@ -5,6 +5,7 @@ using System.Data.OleDb;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.IOFunctions.EncryptDecrypt;
+using Microsoft.Office.Interop.Access.Dao;
 
 namespace QuanoLix.easySuite.DALController
 {

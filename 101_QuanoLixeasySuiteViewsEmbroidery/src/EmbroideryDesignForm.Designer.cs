@@ -756,7 +756,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 
 				string filename = System.IO.Path.GetFileName( filePath ).Replace( currentextension, "." + extension );
 
-				newFilePath = directory + @"\" + filename;
+				newFilePath = System.IO.Path.Combine( directory, filename );
 			}
 
 			newFilePath = this.ConvertFile(
@@ -1036,6 +1036,10 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 			QuanoLix.easySuite.Controllers.IOFunctions.FileFunctions
 				filefunctions
 				= new QuanoLix.easySuite.Controllers.IOFunctions.FileFunctions();
+
+			if ( !this.IsExistingDirectory( this._tempDirectory ) ) {
+				this.CreateDirectory( this._tempDirectory );
+			}
 
 			do {
 				randomnumber = GetRandomNumber();

@@ -1,5 +1,4 @@
 using QuanoLix.easySuite.Controllers.Logger;
-using easySuite.EmbroideryDesignView;
 
 namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 {

@@ -1,6 +1,5 @@
 using System;
 using QuanoLix.easySuite.Controllers.Logger;
-using easySuite.EmbroideryDesignView;
 
 namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 {

@@ -13,7 +13,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Views.EmbroideryDesignView;
 using QuanoLix.easySuite.Controllers.IOFunctions;
-using QuanoLix.easySuite.UpdateDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 
 namespace QuanoLix.easySuite.Controllers.ImageController
 {

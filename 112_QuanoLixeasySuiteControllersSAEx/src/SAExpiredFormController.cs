@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 namespace QuanoLix.easySuite.Controllers.SAExpiredController
 {

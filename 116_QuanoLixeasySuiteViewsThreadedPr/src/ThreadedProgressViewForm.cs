@@ -710,7 +710,7 @@ namespace QuanoLix.easySuite.Views.ThreadedProgressView
 		private string getFriendlyFullProgramName()
 		{
 			string returnValue="";
-			easySuite.ConfigDAO.Config_System m_config_system = new easySuite.ConfigDAO.Config_System();
+			easySuite.UpdateDAO.Config_System m_config_system = new easySuite.UpdateDAO.Config_System();
 			bool m_bool_success=false;
 			m_bool_success = m_config_system.Load();
 									

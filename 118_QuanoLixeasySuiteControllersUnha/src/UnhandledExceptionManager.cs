@@ -6,6 +6,8 @@ using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.ConfigDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 
 namespace QuanoLix.easySuite.Controllers.UnhandledExceptionController

@@ -5,6 +5,7 @@ using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using QuanoLix.easySuite.UpdateDAO;
 
 namespace QuanoLix.easySuite.Controllers.UnhandledExceptionController
 {

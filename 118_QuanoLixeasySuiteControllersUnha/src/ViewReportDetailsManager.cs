@@ -4,6 +4,7 @@ using System.Drawing;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.ConfigDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 
 
 namespace QuanoLix.easySuite.Controllers.UnhandledExceptionController

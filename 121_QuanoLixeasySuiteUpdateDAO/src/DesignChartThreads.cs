@@ -3,7 +3,6 @@ using System . Data;
 using System . Xml;
 using System . Collections;
 using QuanoLix . easySuite . DALController;
-using QuanoLix . easySuite . CommonFunctions;
 using ion = QuanoLix . easySuite . IOFunctions;
 
 namespace QuanoLix . easySuite . UpdateDAO

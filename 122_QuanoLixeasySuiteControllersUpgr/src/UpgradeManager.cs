@@ -18,6 +18,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.InternetController;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.UpdateDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 
 
 namespace QuanoLix.easySuite.Controllers.UpgradeController

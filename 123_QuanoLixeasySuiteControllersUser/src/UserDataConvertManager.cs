@@ -4,6 +4,7 @@ using System.Xml;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 
 namespace QuanoLix.easySuite.Controllers.UserDataConvertController
 {
@@ -282,7 +283,7 @@ namespace QuanoLix.easySuite.Controllers.UserDataConvertController
 			// when the file was empty, so nothing is read again.
 			if (configFileLoaded == false)
 			{
-				ConfigDAO.Config_System config= new Config_System();
+				UpdateDAO.Config_System config= new Config_System();
 				result = config.Load();
 
 				string baseDir = AppDomain.CurrentDomain.BaseDirectory;

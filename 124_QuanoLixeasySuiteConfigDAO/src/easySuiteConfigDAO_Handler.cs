@@ -5,6 +5,7 @@ using QuanoLix.easySuite.DALController;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using System.Windows.Forms;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 
 namespace QuanoLix.easySuite.ConfigDAO
 {

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 
 using System.Windows.Forms;
+using QuanoLix.easySuite.Views.SplashView;
 
 namespace QuanoLix.easySuite.Controllers.SplashController
 {

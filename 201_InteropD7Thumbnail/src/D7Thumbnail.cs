@@ -480,7 +480,7 @@ namespace Interop.D7Thumbnail
 
         public void Dispose()
         {
-            this.Finalize();
+            this.releaseConnectionPoint();
             GC.SuppressFinalize(this);
         }
 

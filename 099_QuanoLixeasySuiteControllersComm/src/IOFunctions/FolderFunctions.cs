@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+
+namespace QuanoLix.easySuite.Controllers.IOFunctions
+{
+	/// <summary>
+	/// Folder checks, creation and removal for the suite's data, backup and download folders.
+	/// </summary>
+	public class FolderFunctions
+	{
+		// ---------------------------------------------------------------------------
+		#region "Constructor"
+		public FolderFunctions()
+		{}
+		#endregion
+		// ---------------------------------------------------------------------------
+		#region "class methods"
+		public bool IsExistingDirectory(string folderPath)
+		{
+			if (String.IsNullOrEmpty(folderPath))
+			{
+				return false;
+			}
+			return Directory.Exists(folderPath);
+		}
+
+		/// <summary>
+		/// Makes the folder and its parents; an existing folder is returned as it is.
+		/// </summary>
+		public DirectoryInfo CreateDirectory(string folderPath)
+		{
+			return Directory.CreateDirectory(folderPath);
+		}
+
+		public DirectoryInfo GetFolder(string folderPath)
+		{
+			return new DirectoryInfo(folderPath);
+		}
+
+		public bool DeleteFolder(string folderPath)
+		{
+			if (!IsExistingDirectory(folderPath))
+			{
+				return false;
+			}
+			Directory.Delete(folderPath, true);
+			return true;
+		}
+		#endregion
+	}
+}
