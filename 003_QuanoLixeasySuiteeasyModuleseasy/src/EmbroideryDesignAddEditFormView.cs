@@ -11,7 +11,6 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormController;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
 {

@@ -67,7 +67,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemCont
                // The design category ID is looked up by its fixed key each time this runs.
                int designCategoryID = GetCategoryID("DESIGNS");
 
-               easyEmbFile.SystemUserDAO.CategoryItems categoryItems = new easyEmbFile.SystemUserDAO.CategoryItems();
+               QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.CategoryItems categoryItems = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.CategoryItems();
 
                // Both columns are converted inside the expression, so the comparison is numeric
                // and boolean whatever type the columns hold. With a category ID of 7, the text

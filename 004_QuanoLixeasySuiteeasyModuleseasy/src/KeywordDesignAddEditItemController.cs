@@ -242,7 +242,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemCont
             {
                ClearListBox(listBox);
 
-               easyEmbFile.SystemUserDAO.Designs designs = new easyEmbFile.SystemUserDAO.Designs();
+               QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designs = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
                DataTable designList = designs.Load();
                // The table name is set both on the loaded table and on the controller's TableName,
                // so later code that goes by TableName refers to the same source as this list.

@@ -6,7 +6,6 @@ using System.Data;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyEmbFile.PictureView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemController;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView

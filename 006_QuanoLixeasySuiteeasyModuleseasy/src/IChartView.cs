@@ -15,8 +15,6 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using System.Drawing.Printing;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 
 

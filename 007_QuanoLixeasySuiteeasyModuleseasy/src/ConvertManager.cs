@@ -890,7 +890,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertControll
         /// The model carries no designer, rating, description or import flag, so these are stored
         /// as "", 0, "" and false.
         /// </summary>
-        public bool AddEmbroideryDesign(ConfigDAO.EmbroideryDesignModel embroideryDesign)
+        public bool AddEmbroideryDesign(QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel embroideryDesign)
         {
             string designedBy = "";
             int ratingID = 0;

@@ -688,9 +688,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard {
 
         public virtual void radioButtonSourceType_FromFolder_CheckedChanged(object sender, EventArgs e) {
             if (radioButtonSourceType_FromFolder.Checked == true) {
-                sourceType = ConvertManager.SourceType.Folder;
+                sourceType = ConvertManager.SourceType.FromFolder;
                 if (convertWizard != null) {
-                    convertWizard.sourceType = ConvertManager.SourceType.Folder;
+                    convertWizard.sourceType = ConvertManager.SourceType.FromFolder;
                 }
             }
         }
@@ -702,9 +702,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard {
         public virtual void radioButtonSourceType_FromFile_CheckedChanged(object sender, EventArgs e) {
             if (radioButtonSourceType_FromFile != null) {
                 if (radioButtonSourceType_FromFile.Checked == true) {
-                    sourceType = ConvertManager.SourceType.File;
+                    sourceType = ConvertManager.SourceType.FromFile;
                     if (convertWizard != null) {
-                        convertWizard.sourceType = ConvertManager.SourceType.File;
+                        convertWizard.sourceType = ConvertManager.SourceType.FromFile;
                     }
                 }
             }
@@ -842,9 +842,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard {
         public virtual void SetSourceType() {
             if (radioButtonSourceType_FromFolder != null && radioButtonSourceType_FromFile != null) {				
                 if (radioButtonSourceType_FromFolder.Checked == true) {
-                    sourceType = ConvertManager.SourceType.Folder;
+                    sourceType = ConvertManager.SourceType.FromFolder;
                 } else if (radioButtonSourceType_FromFile.Checked == true) {
-                    sourceType = ConvertManager.SourceType.File;
+                    sourceType = ConvertManager.SourceType.FromFile;
                 }
             }
         }
@@ -1026,7 +1026,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard {
                         } else {
                             // Only the first matching slot is cleared, so a duplicate entry
                             // survives one removal.
-                            embroideryDesignFormats[i] = ConvertManager.EmbroideryDesignFormat.None;
+                            embroideryDesignFormats[i] = ConvertManager.EmbroideryDesignFormat.NONE;
                             break;
                         }
                     }
@@ -1035,7 +1035,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard {
                 // add
                 if (shouldAdd == true && isFormatFound == false) {
                     for (int i = 0; i < embroideryDesignFormats.Length; i++) {
-                        if (embroideryDesignFormats[i] == ConvertManager.EmbroideryDesignFormat.None) {
+                        if (embroideryDesignFormats[i] == ConvertManager.EmbroideryDesignFormat.NONE) {
                             embroideryDesignFormats[i] = currentEmbroideryDesignFormat;
                             break;
                         }

@@ -5,11 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Diagnostics;
 using System.IO;
 
-using logger = QuanoLix.easySuite.easyLogger.Logger;
-using commonFunctions = QuanoLix.easySuite.easyCommonFunctions.CommonFunctions;
-using locale = QuanoLix.easySuite.easyModules.easyEmbFile.Locale.ConvertWizard;
-using config = QuanoLix.easySuite.easyConfigDAO.ConfigDAO;
-using modules = QuanoLix.easySuite.easyModules.ModulesConfig;
 
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertController;
 
@@ -397,11 +392,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
 
 
             // Step 2: Set the Selected File Embroidery Design Format
-            ConvertManager.EmbroideryDesignFormat selectedFileEmbroideryDesignFormat = ConvertManager.EmbroideryDesignFormat.Unknown;
+            ConvertManager.EmbroideryDesignFormat selectedFileEmbroideryDesignFormat = ConvertManager.EmbroideryDesignFormat.NONE;
             // A known format comes only from a file source, and only the first name in
             // fileNamesList is read, so that file's format decides the disabled box for the whole
-            // list. For other sources or an empty list the value stays Unknown.
-            if (this.sourceType == ConvertManager.SourceType.file)
+            // list. For other sources or an empty list the value stays NONE.
+            if (this.sourceType == ConvertManager.SourceType.FromFile)
             {
                 if (fileNamesList != null)
                 {

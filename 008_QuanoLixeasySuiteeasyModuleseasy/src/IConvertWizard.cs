@@ -652,7 +652,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
             {
                 if (radioButtonSourceType_FromFolder.Checked)
                 {
-                    this.sourceType = ConvertManager.SourceType.Folder;
+                    this.sourceType = ConvertManager.SourceType.FromFolder;
                 }
             }
         }
@@ -663,7 +663,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
             {
                 if (radioButtonSourceType_FromFile.Checked)
                 {
-                    this.sourceType = ConvertManager.SourceType.File;
+                    this.sourceType = ConvertManager.SourceType.FromFile;
                 }
             }
         }
@@ -773,11 +773,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
             {
                 if (radioButtonSourceType_FromFolder.Checked)
                 {
-                    sourceType = ConvertManager.SourceType.Folder;
+                    sourceType = ConvertManager.SourceType.FromFolder;
                 }
                 else if (radioButtonSourceType_FromFile.Checked)
                 {
-                    sourceType = ConvertManager.SourceType.File;
+                    sourceType = ConvertManager.SourceType.FromFile;
                 }
             }
         }
@@ -1280,10 +1280,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
             string sourceName = "";
             switch (sourcetype)
             {
-                case ConvertManager.SourceType.Folder:
+                case ConvertManager.SourceType.FromFolder:
                     sourceName = "FromFolder";
                     break;
-                case ConvertManager.SourceType.File:
+                case ConvertManager.SourceType.FromFile:
                     sourceName = "FromFile";
                     break;
                 default:
@@ -1362,16 +1362,16 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
             this.currentSourceType = sourceType;
             switch (this.currentSourceType)
             {
-                case ConvertManager.SourceType.Folder:
+                case ConvertManager.SourceType.FromFolder:
                     isSuccessful = ConvertEmbroideryDesign_FromFolder(folderPath, embroiderydesignformats_FROM, embroiderydesignformats_TO);
                     break;
-                case ConvertManager.SourceType.File:
+                case ConvertManager.SourceType.FromFile:
                     isSuccessful = ConvertEmbroideryDesign_FromFile(fileNamesList, embroiderydesignformats_FROM, embroiderydesignformats_TO);
                     break;
                 default:
                     break;
             }
-            if (this.currentSourceType == ConvertManager.SourceType.Folder)
+            if (this.currentSourceType == ConvertManager.SourceType.FromFolder)
             {
                 if (isSuccessful)
                 {
@@ -1607,7 +1607,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
             {
                 foreach (ConvertManager.EmbroideryDesignFormat selectedEmbroideryDesignFormat in embroiderydesignformats_FROM)
                 {
-                    if (selectedEmbroideryDesignFormat != ConvertManager.EmbroideryDesignFormat.None)
+                    if (selectedEmbroideryDesignFormat != ConvertManager.EmbroideryDesignFormat.NONE)
                     {
                         ConvertManager.EmbroideryDesignFormat currentEmbroideryDesignFormat = GetExtensionEmbroideryDesignFormat(extension);
                         if (selectedEmbroideryDesignFormat == currentEmbroideryDesignFormat)

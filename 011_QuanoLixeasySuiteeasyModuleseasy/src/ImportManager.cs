@@ -61,7 +61,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		private char[] charDelimiter;
 		public string[] infoArray;
 
-		public QuanoLix.easySuite.ConfigDAO.Config_System config_System;
+		public QuanoLix.easySuite.UpdateDAO.Config_System config_System;
 		public EmbroideryDesignFormat[] selectedEmbroideryDesignFormats;
         public System.Windows.Forms.ImageList currentImageList = new ImageList();
 
@@ -456,12 +456,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		{
 			bool successful = false;
 
-			easyEmbFile.SystemUserDAO.CategoryItems categoryItemsDAO =
-				 new easyEmbFile.SystemUserDAO.CategoryItems();
-			easyEmbFile.SystemUserDAO.ModuleItemCategoryItems moduleItemCategoryItemsDAO =
-				 new easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
-			easyEmbFile.SystemUserDAO.Designs designsDAO =
-				 new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.CategoryItems categoryItemsDAO =
+				 new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.CategoryItems();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems moduleItemCategoryItemsDAO =
+				 new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designsDAO =
+				 new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 
 			categoryItemsDataTable = categoryItemsDAO.LoadByCategory(currentCategoryID);
 			userCategoryItemsDataTable = categoryItemsDAO.userDataTable;
@@ -772,7 +772,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public int GetCategoryID(string categoryName)
 		{
 			int categoryID = 0;
-			easyEmbFile.SystemUserDAO.Categories categoriesDAO = new easyEmbFile.SystemUserDAO.Categories();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Categories categoriesDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Categories();
 			if (categoriesDataTable == null)
 			{
 				categoriesDataTable = categoriesDAO.Load();
@@ -1081,7 +1081,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public int GetChartTypeID(string chartTypeName)
 		{
 			int chartTypeID = 0;
-			easyEmbFile.ConfigDAO.ChartTypes chartTypesDAO = new easyEmbFile.ConfigDAO.ChartTypes();
+			QuanoLix.easySuite.easyModules.easyEmbFile.ConfigDAO.ChartTypes chartTypesDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.ConfigDAO.ChartTypes();
 			if (chartTypesDataTable == null)
 			{
 				chartTypesDataTable = chartTypesDAO.Load();
@@ -1105,7 +1105,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public int GetKeywordID(string keywordName)
 		{
 			int keywordID = 0;
-			easyEmbFile.SystemUserDAO.Keywords keywordsDAO = new easyEmbFile.SystemUserDAO.Keywords();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Keywords keywordsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Keywords();
 			if (keywordsDataTable == null)
 			{
 				keywordsDataTable = keywordsDAO.Load();
@@ -1172,7 +1172,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 			string description, bool needsToBeImported)
 		{
 			bool successful = false;
-			easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 			// A duplicate file location is not added, but true is still returned. designsDataTable
 			// is then replaced by the DAO's current table.
 			DataRow embroideryDesignRow = this.GetEmbroideryDesign(filelocation);
@@ -1197,7 +1197,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public int GetDesignID(string designFileLocation)
 		{
 			int designID = 0;
-			easyEmbFile.SystemUserDAO.Designs designsDAO = new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 			DataRow designRow = designsDAO.FindByFileLocation(designFileLocation);
 			if (designRow != null)
 			{
@@ -1217,7 +1217,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public string GetEmbeddedImage(int designID)
 		{
 			string embeddedImage = "";
-			easyEmbFile.SystemUserDAO.Designs designsDAO = new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 			DataRow designRow = designsDAO.Find(designID);
 			if (designRow != null)
 			{
@@ -1239,7 +1239,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public int FindEmbroideryDesign(string embroideryDesignFileLocation)
 		{
 			int embroideryDesignID = 0;
-			easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 			DataRow embroideryDesignRow = embroideryDesignsDAO.FindByFileLocation(designsDataTable, embroideryDesignFileLocation);
 			if (embroideryDesignRow != null)
 			{
@@ -1265,7 +1265,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public int FindEmbroideryDesign(int categoryItemID, string embroideryDesignName)
 		{
 			int embroideryDesignID = 0;
-			easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 			DataRow[] moduleItemRows = embroideryDesignsDAO.FindByCategoryItem(designsDataTable, categoryItemID);
 			if (moduleItemRows != null)
 			{
@@ -1290,7 +1290,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public DataRow GetEmbroideryDesign(string embroideryDesignFileLocation)
 		{
 			DataRow embroideryDesignRow = null;
-			easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 			embroideryDesignRow = embroideryDesignsDAO.FindByFileLocation(designsDataTable, embroideryDesignFileLocation);
 			if (embroideryDesignRow != null)
 			{
@@ -1312,7 +1312,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public DataRow GetEmbroideryDesign(int categoryItemID, string embroideryDesignFileLocation)
 		{
 			DataRow embroideryDesignRow = null;
-			easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 			DataRow[] embroideryDesignRows = embroideryDesignsDAO.FindAllByFileLocation(designsDataTable, embroideryDesignFileLocation);
 			if (embroideryDesignRows != null && embroideryDesignRows.Length > 0)
 			{
@@ -1487,7 +1487,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public bool SaveEmbroideryDesigns()
 		{
 			bool successful = false;
-			easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new easyEmbFile.SystemUserDAO.Designs();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs embroideryDesignsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 			embroideryDesignsDAO.Save(this.designsDataTable);
 			embroideryDesignsDAO = null;
 			return successful;
@@ -1656,7 +1656,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 		public int GetRatingID(string ratingName)
 		{
 			int ratingID = 0;
-			easyEmbFile.SystemUserDAO.Ratings ratingsDAO = new easyEmbFile.SystemUserDAO.Ratings();
+			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings ratingsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings();
 			if (ratingsDataTable == null)
 			{
 				ratingsDataTable = ratingsDAO.Load();
@@ -1985,7 +1985,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 			switch (sourceType)
 			{
 				case SourceType.FromFolder:
-					easyEmbFile.SystemUserDAO.Designs designsDAO = new easyEmbFile.SystemUserDAO.Designs();
+					QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designsDAO = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 					DataRow rowInfoMTB = designsDAO.Find(name);
 					if (rowInfoMTB == null)
 					{

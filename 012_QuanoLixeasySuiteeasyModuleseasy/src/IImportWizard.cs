@@ -1442,7 +1442,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 			bool passed						= false;
 			String embeddedImage				= "";
 			currentCategoryItemID				= categoryItemID;
-			ConfigDAO.EmbroideryDesignModel embroideryDesign = null;
+			QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel embroideryDesign = null;
 
 			if(!(importManager == null))
 			{
@@ -1544,7 +1544,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 				{
 					String extension		= System.IO.Path.GetExtension(fileName);
 					bool selectedExtension	= IsSelectedExtension(extension);
-					ConfigDAO.EmbroideryDesignModel embroideryDesign	= null;
+					QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel embroideryDesign	= null;
 					if(selectedExtension)
 					{
 						if(!importManager.EmbroideryDesignExists(filePath))
@@ -1613,7 +1613,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 			{
 				foreach(ImportManager.EmbroideryDesignFormat embroideryDesignFormat in embroideryDesignFormats)
 				{
-					if(!(embroideryDesignFormat == ImportManager.EmbroideryDesignFormat.None))
+					if(!(embroideryDesignFormat == ImportManager.EmbroideryDesignFormat.NONE))
 					{
 						try
 						{
@@ -1630,16 +1630,16 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 							String stacktrace	= e.StackTrace;
 							break;
 						}
-					} // End if(!(embroideryDesignFormat == ImportManager.EmbroideryDesignFormat.None))
+					} // End if(!(embroideryDesignFormat == ImportManager.EmbroideryDesignFormat.NONE))
 				} // End foreach(ImportManager.EmbroideryDesignFormat embroideryDesignFormat in embroideryDesignFormats)
 			} // End if(!(embroideryDesignFormats == null))
 
 			return passed;
 		}
 
-		public ConfigDAO.EmbroideryDesignModel GetEmbroideryDesign(System.IO.FileInfo objFile)
+		public QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel GetEmbroideryDesign(System.IO.FileInfo objFile)
 		{
-			ConfigDAO.EmbroideryDesignModel embroideryDesign		= GetEmbroideryDesign(objFile.FullName);
+			QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel embroideryDesign		= GetEmbroideryDesign(objFile.FullName);
 			return embroideryDesign;
 		}
 
@@ -1647,9 +1647,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 		/// Returns null when the path is empty or no module is set. The design form is created once
 		/// and reused for every file.
 		/// </summary>
-		public ConfigDAO.EmbroideryDesignModel GetEmbroideryDesign(String filePath)
+		public QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel GetEmbroideryDesign(String filePath)
 		{
-			ConfigDAO.EmbroideryDesignModel embroideryDesign		= null;
+			QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel embroideryDesign		= null;
 			
 			if(!String.IsNullOrEmpty(filePath))
 			{
@@ -1734,7 +1734,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 						else
 						{
 							// Only the first matching slot is cleared.
-							embroideryDesignFormats[i]	= ImportManager.EmbroideryDesignFormat.None;
+							embroideryDesignFormats[i]	= ImportManager.EmbroideryDesignFormat.NONE;
 							break;
 						} // End else
 					} // End if(embroideryDesignFormats[i] == currentEmbroideryDesignFormat)
@@ -1745,11 +1745,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 				{
 					for(int i = 0; i < embroideryDesignFormats.Length; i++)
 					{
-						if(embroideryDesignFormats[i] == ImportManager.EmbroideryDesignFormat.None)
+						if(embroideryDesignFormats[i] == ImportManager.EmbroideryDesignFormat.NONE)
 						{
 							embroideryDesignFormats[i]	= currentEmbroideryDesignFormat;
 							break;
-						} // End if(embroideryDesignFormats[i] == ImportManager.EmbroideryDesignFormat.None)
+						} // End if(embroideryDesignFormats[i] == ImportManager.EmbroideryDesignFormat.NONE)
 					} // End for(int i = 0; i < embroideryDesignFormats.Length; i++)
 				} // End if(shouldAdd)
 			} // End if(!(importManager == null))

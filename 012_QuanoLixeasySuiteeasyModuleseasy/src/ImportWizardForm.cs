@@ -764,11 +764,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
             // only the checked one updates sourceType.
             if (radioButtonSourceType_FromFolder.Checked)
             {
-                sourceType = ImportManager.SourceType.Folder;
+                sourceType = ImportManager.SourceType.FromFolder;
 
                 if (importWizard != null)
                 {
-                    importWizard.sourceType = ImportManager.SourceType.Folder;
+                    importWizard.sourceType = ImportManager.SourceType.FromFolder;
                 }
             }
         }
@@ -778,11 +778,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
             {
                 if (radioButtonSourceType_FromFile.Checked)
                 {
-                    sourceType = ImportManager.SourceType.File;
+                    sourceType = ImportManager.SourceType.FromFile;
 
                     if (importWizard != null)
                     {
-                        importWizard.sourceType = ImportManager.SourceType.File;
+                        importWizard.sourceType = ImportManager.SourceType.FromFile;
                     }
                 }
             }
@@ -959,11 +959,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
             {
                 if (radioButtonSourceType_FromFolder.Checked)
                 {
-                    sourceType = ImportManager.SourceType.Folder;
+                    sourceType = ImportManager.SourceType.FromFolder;
                 }
                 else if (radioButtonSourceType_FromFile.Checked)
                 {
-                    sourceType = ImportManager.SourceType.File;
+                    sourceType = ImportManager.SourceType.FromFile;
                 }
             }
         }
@@ -1151,7 +1151,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
                         }
                         else
                         {
-                            importWizard.embroideryDesignFormats[i] = ImportManager.EmbroideryDesignFormat.None;
+                            importWizard.embroideryDesignFormats[i] = ImportManager.EmbroideryDesignFormat.NONE;
                             break;
                         }
                     }
@@ -1162,7 +1162,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
                     // If no slot holds None, the format is not added and no error is raised.
                     for (int i = 0; i < importWizard.embroideryDesignFormats.Length; i++)
                     {
-                        if (importWizard.embroideryDesignFormats[i] == ImportManager.EmbroideryDesignFormat.None)
+                        if (importWizard.embroideryDesignFormats[i] == ImportManager.EmbroideryDesignFormat.NONE)
                         {
                             importWizard.embroideryDesignFormats[i] = currentEmbroideryDesignFormat;
                             break;

@@ -117,7 +117,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
                         tempPath = filePath;
                         // A folder source reports folderPath. Every other source type reports
                         // filePath.
-                        if (sourceType == Controllers.ImportController.ImportManager.SourceType.Folder)
+                        if (sourceType == Controllers.ImportController.ImportManager.SourceType.FromFolder)
                         {
                             tempPath = folderPath;
                         }

@@ -150,7 +150,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
         {
             try
             {
-                sourceType = Controllers.ImportController.ImportManager.SourceType.Folder;
+                sourceType = Controllers.ImportController.ImportManager.SourceType.FromFolder;
 
                 InitializeVariables();
 
@@ -269,11 +269,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 
                     if (success)
                     {
-                        if (tempSourceType == Controllers.ImportController.ImportManager.SourceType.Folder)
+                        if (tempSourceType == Controllers.ImportController.ImportManager.SourceType.FromFolder)
                         {
                             OpenSelectFolder(tempSourceType);
                         }
-                        else if (tempSourceType == Controllers.ImportController.ImportManager.SourceType.File)
+                        else if (tempSourceType == Controllers.ImportController.ImportManager.SourceType.FromFile)
                         {
                             OpenSelectFile(tempSourceType);
                         }
@@ -291,14 +291,14 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
         {
             switch (sourceType)
             {
-                case Controllers.ImportController.ImportManager.SourceType.Folder:
+                case Controllers.ImportController.ImportManager.SourceType.FromFolder:
                     if (radioButtonSourceType_FromFolder != null)
                     {
                         radioButtonSourceType_FromFolder.Checked = true;
                     }
                     break;
 
-                case Controllers.ImportController.ImportManager.SourceType.File:
+                case Controllers.ImportController.ImportManager.SourceType.FromFile:
                     if (radioButtonSourceType_FromFile != null)
                     {
                         radioButtonSourceType_FromFile.Checked = true;

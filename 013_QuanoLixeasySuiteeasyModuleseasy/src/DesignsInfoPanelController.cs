@@ -15,7 +15,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
     {
         private const string MODULENAME = "DesignsInfoPanelController.cs";
 
-        public DesignsInfoPanelController(Views.StatusBarView.SuiteStatusBar suitestatusbar)
+        public DesignsInfoPanelController(QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar)
         {
             this.suiteStatusBar = suitestatusbar;
         }      
@@ -40,7 +40,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
             CommonFormatFunctions commonFormatFunctionsController = new CommonFormatFunctions();
 
             // Instantiate New DAO
-            easyEmbFile.SystemUserDAO.CategoryItems categoryItemsObject = new easyEmbFile.SystemUserDAO.CategoryItems();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.CategoryItems categoryItemsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.CategoryItems();
 
             // Refresh ParentDataTable
             if (this.parentDataTable == null)
@@ -102,7 +102,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.ModuleItemCategoryItems mICIObject = new easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems mICIObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
 
             // The link is added to currentDataTable under currentModuleID, so both must be set
             // beforehand.
@@ -141,7 +141,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.Designs designsObject = new easyEmbFile.SystemUserDAO.Designs();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 
             // Every field is passed through as given, so the caller must supply all of them,
             // including the values that did not change.
@@ -169,7 +169,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.ModuleItemCategoryItems mICIObject = new easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems mICIObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
 
             // The link to remove is matched by category item, module and design ID, mirroring Add.
             returnFlag = mICIObject.Remove(this.currentDataTable, categoryItemID, this.currentModuleID, embroideryDesignID);

@@ -15,31 +15,31 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
     {
         private const string MODULENAME = "EmbroideryDesignInfoPanelController.cs";
 
-        public EmbroideryDesignInfoPanelController(Views.StatusBarView.SuiteStatusBar suitestatusbar)
+        public EmbroideryDesignInfoPanelController(QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar)
         {
             this.suiteStatusBar = suitestatusbar;
         }
 
-        public EmbroideryDesignInfoPanelController(Views.StatusBarView.SuiteStatusBar suitestatusbar, int chartnumber)
+        public EmbroideryDesignInfoPanelController(QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, int chartnumber)
         {
             this.suiteStatusBar = suitestatusbar;
             this.currentChartNumber = chartnumber;
         }
 
-        public EmbroideryDesignInfoPanelController(int currentid, Views.StatusBarView.SuiteStatusBar suitestatusbar, int chartnumber)
+        public EmbroideryDesignInfoPanelController(int currentid, QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, int chartnumber)
         {
             this.currentID = currentid;
             this.suiteStatusBar = suitestatusbar;
             this.currentChartNumber = chartnumber;
         }
 
-        public EmbroideryDesignInfoPanelController(Views.StatusBarView.SuiteStatusBar suitestatusbar, Form mdiparent)
+        public EmbroideryDesignInfoPanelController(QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, Form mdiparent)
         {
             this.suiteStatusBar = suitestatusbar;
             this.mdiParent = mdiparent;
         }
 
-        public EmbroideryDesignInfoPanelController(int currentid, Views.StatusBarView.SuiteStatusBar suitestatusbar, int chartnumber, easyModule currentmodule)
+        public EmbroideryDesignInfoPanelController(int currentid, QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, int chartnumber, easyModule currentmodule)
         {
             this.currentID = currentid;
             this.suiteStatusBar = suitestatusbar;
@@ -60,7 +60,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
             // If no row is selected, currentID keeps whatever value it had before.
             if (this.currentDataRow != null)
             {             
-                easyEmbFile.SystemUserDAO.Designs designsObject = new easyEmbFile.SystemUserDAO.Designs();
+                QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 
                 this.currentID = Convert.ToInt32(this.currentDataRow[designsObject.FIELD_DESIGNID].ToString());
 
@@ -74,7 +74,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         /// <param name="name"></param>
         public override void SetCurrentDataRow(string name)
         {
-            easyEmbFile.SystemUserDAO.Designs designsObject = new easyEmbFile.SystemUserDAO.Designs();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 
             // The design is looked up by name in the current table, and the row becomes the
             // current row even if it is marked deleted.
@@ -110,7 +110,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             Image image = null;
 
-            easyEmbFile.SystemUserDAO.Designs designObject = new easyEmbFile.SystemUserDAO.Designs();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
             CommonFormFunctions commonFormFunctionsObject = new CommonFormFunctions();
 
             // The row lookup by name comes first, so the picture is written to the design with
@@ -138,7 +138,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.Designs designsObject = new easyEmbFile.SystemUserDAO.Designs();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs designsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 
             // If no table is loaded yet, only the current design is loaded, so currentID must be
             // set beforehand.

@@ -15,7 +15,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
     {
         private const string MODULENAME = "KeywordDesignsInfoPanelController.cs";
 
-        public KeywordDesignsInfoPanelController(Views.StatusBarView.SuiteStatusBar suitestatusbar)
+        public KeywordDesignsInfoPanelController(QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar)
         {
             this.suiteStatusBar = suitestatusbar;
         }
@@ -27,7 +27,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         /// <param name="currentmodule"></param>
         /// <param name="embroideryDesigncharttypeid"></param>
         /// <param name="currentid"></param>
-        public KeywordDesignsInfoPanelController(Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule, int embroideryDesigncharttypeid, int currentid)
+        public KeywordDesignsInfoPanelController(QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule, int embroideryDesigncharttypeid, int currentid)
         {
             // Used when the panel must preselect a keyword, so currentid is compared against
             // keyword IDs in LoadComboBox.
@@ -60,7 +60,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
             int designsCategoryID = base.GetCategoryID("DESIGNS");
 
             // Instantiate New DAO
-            easyEmbFile.SystemUserDAO.Keywords keywordsObject = new easyEmbFile.SystemUserDAO.Keywords();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Keywords keywordsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Keywords();
 
             // Refresh ParentDataTable
             if (this.parentDataTable == null)
@@ -110,7 +110,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.Keywords keywordsObject = new easyEmbFile.SystemUserDAO.Keywords();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Keywords keywordsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Keywords();
 
             // With no keyword table loaded there is nothing to write, so Save returns false
             // without contacting the database.
@@ -139,7 +139,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.ModuleItemKeywords mIKObject = new easyEmbFile.SystemUserDAO.ModuleItemKeywords();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords mIKObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
 
             // The link is written into currentDataTable under currentModuleID, so both must be set
             // before Add is called.
@@ -160,7 +160,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.ModuleItemKeywords mIKObject = new easyEmbFile.SystemUserDAO.ModuleItemKeywords();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords mIKObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
 
             // The same keyword, module and design triple used by Add identifies the link to
             // remove.

@@ -12,7 +12,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
     {
         private const string MODULENAME = "KeywordInfoPanelController.cs";
 
-        public KeywordInfoPanelController(Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule)
+        public KeywordInfoPanelController(QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule)
         {
             this.suiteStatusBar = suitestatusbar;
             this.currentModule = currentmodule;
@@ -33,7 +33,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
             if (this.currentDataRow != null)
             {
 
-                easyEmbFile.SystemUserDAO.Keywords kywrdObject = new easyEmbFile.SystemUserDAO.Keywords();
+                QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Keywords kywrdObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Keywords();
 
                 returnFlag = kywrdObject.Remove(this.currentDataTable, Convert.ToInt32(this.currentDataRow[kywrdObject.FIELD_KEYWORDID].ToString()));
 

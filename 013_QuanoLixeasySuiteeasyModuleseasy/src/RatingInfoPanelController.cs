@@ -12,7 +12,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
     {
         private const string MODULENAME = "RatingInfoPanelController.cs";
 
-        public RatingInfoPanelController(Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule)
+        public RatingInfoPanelController(QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule)
         {
             this.suiteStatusBar = suitestatusbar;
             this.currentModule = currentmodule;
@@ -33,7 +33,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.Ratings ratingsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings ratingsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings();
 
             // The rating is stamped with the local time at which it is added.
             returnFlag = ratingsObject.Add(this.currentDataTable, name, description, imageFileName, embeddedImage, DateTime.Now);
@@ -56,7 +56,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
         {
             bool returnFlag = false;
 
-            easyEmbFile.SystemUserDAO.Ratings ratingsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings ratingsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings();
 
             // The edit time is stamped again with the local clock, so every edit refreshes it.
             returnFlag = ratingsObject.Change(this.currentDataTable, id, name, description, imageFileName, embeddedImage, DateTime.Now);
@@ -78,7 +78,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
             if (this.currentDataRow != null)
             {
 
-                easyEmbFile.SystemUserDAO.Ratings ratingsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings();
+                QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings ratingsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Ratings();
 
                 // The rating ID is read from the selected row, so that row must belong to
                 // currentDataTable for the removal to match.

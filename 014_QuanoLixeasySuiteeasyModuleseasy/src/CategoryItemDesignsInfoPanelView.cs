@@ -1,12 +1,10 @@
 #region Using Directives
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
@@ -15,7 +13,6 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 #endregion
 

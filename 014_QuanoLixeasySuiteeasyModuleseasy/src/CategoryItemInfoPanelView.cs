@@ -13,7 +13,6 @@ using QuanoLix.easySuite.Views.StatusBarView;
 
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
 {

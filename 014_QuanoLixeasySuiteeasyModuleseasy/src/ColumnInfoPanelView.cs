@@ -10,7 +10,6 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 #endregion
 

@@ -10,13 +10,11 @@ using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewController;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
 {

@@ -10,7 +10,6 @@ using System.IO;
 using QuanoLix.easySuite.easyModules.easyEmbFile;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewController;
 using QuanoLix.easySuite.Controllers.CommonFunctions;

@@ -7,7 +7,6 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController;
 
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView;
@@ -15,7 +14,6 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
 {

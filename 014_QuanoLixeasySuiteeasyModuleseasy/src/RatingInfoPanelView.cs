@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using easyModulesMenuUtility = QuanoLix.easySuite.easyModules.MenuUtility;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;

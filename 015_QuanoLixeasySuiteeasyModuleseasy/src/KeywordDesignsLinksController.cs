@@ -5,7 +5,6 @@ using Microsoft.VisualBasic.FileIO;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
 {
@@ -23,7 +22,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                 string value = "";
                 if (CurrentLinkPanel != null)
                 {
-                    Controllers.CommonFunctions.CommonFormatFunctions com = new Controllers.CommonFunctions.CommonFormatFunctions();
+                    QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormatFunctions com = new QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormatFunctions();
                     value = com.FormatStringForDisplay(CurrentLinkPanel.Text);
                     com = null;
                 }
@@ -107,7 +106,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
         public void LoadDesigns(int width, int height)
         {
             SystemUserDAO.Designs currDataDesigns = new SystemUserDAO.Designs();
-            Controllers.CommonFunctions.CommonFormatFunctions formatCom = new Controllers.CommonFunctions.CommonFormatFunctions();
+            QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormatFunctions formatCom = new QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormatFunctions();
 
             bool filldatatable = false;
             if (dataTable == null)

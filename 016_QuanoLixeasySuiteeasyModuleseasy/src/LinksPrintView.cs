@@ -6,7 +6,6 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using System.Data;
 using System.Drawing;
 using QuanoLix.easySuite.IOFunctions;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
 {

@@ -9,21 +9,17 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.OpenChartsControlle
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard;
 using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.UndoRedoManager;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PreferencesView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.SortView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.FindReplaceController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.CustomizeColumnsView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Views.BackupRecoveryView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
 {
@@ -247,7 +243,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             this.contextMenuItemToolsHideColumn = new System.Windows.Forms.MenuItem();
             this.contextMenuItemToolsSort = new System.Windows.Forms.MenuItem();
             this._moduleMenuImages = new MenuImage(this.components);
-            this._moduleMenuImages.setImages();
+            this._moduleMenuImages.SetImages();
 
             // 
             // menuItemToolsConvert
@@ -1070,7 +1066,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                 {
                     // Parsing the name of a known enum member yields that member's numeric value;
                     // the same pattern is used in every chart opener below.
-                    int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignData.ToString());
+                    int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.EmbroideryDesignChart.ToString());
                     // Zero means no category. It selects the OpenChart overload that takes no
                     // category ID.
                     int categoryItemID = 0;
@@ -1149,7 +1145,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                                     {
                                         Designs designs = new Designs();
 
-                                        int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignData.ToString());
+                                        int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.EmbroideryDesignChart.ToString());
                                         int designID = System.Convert.ToInt32(row[designs.FIELD_DESIGNID].ToString());
 
                                         //if the chart is opened, then bring it to front instead of opening another one
@@ -1236,7 +1232,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                         {
                             // Deletion from a chart applies only to link charts. Other chart types
                             // are left untouched.
-                            if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.LinkData)
+                            if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemDesignsChart)
                             {
                                 int parentID = 0;
                                 if (this.openChartsManager.currentChart.currentLinksView != null)
@@ -1365,7 +1361,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             {
                 int categoryItemID = 0;
                 // By-category views are link charts, keyed by category ID.
-                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.LinkData.ToString());
+                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItemDesignsChart.ToString());
 
                 if (this.availableDesignsPanelView != null && this.availableDesignsPanelView.currentTreeViewView != null &&
                     this.availableDesignsPanelView.currentTreeViewView.CurrentTreeNode != null)
@@ -1416,7 +1412,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
 
             if (IsMenuItemAvailable(this.menuItemToolsViewKeywordDesigns) == true)
             {
-                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ViewDesignsByKeywordData.ToString());
+                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.KeywordDesignsChart.ToString());
 
                 //if the chart is opened, then bring it to front instead of opening another one
                 int openChartIndex = this.isOpenChart(chartTypeID, 0);
@@ -1715,7 +1711,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             mdiParentRefresh();
             if (IsMenuItemAvailable(this.menuItemToolsSystemTablesCategoryItems) == true)
             {
-                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItemData.ToString());
+                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItems.ToString());
                 if (this.openChartsManager != null)
                 {
                     // System-table charts open with an empty key and the module's default window
@@ -1735,7 +1731,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             mdiParentRefresh();
             if (this.IsMenuItemAvailable(this.menuItemToolsSystemTablesRatings) == true)
             {
-                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.RatingsData.ToString());
+                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Ratings.ToString());
 
                 if (this.openChartsManager != null)
                 {
@@ -1755,7 +1751,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             mdiParentRefresh();
             if (IsMenuItemAvailable(this.menuItemToolsSystemTablesKeywords) == true)
             {
-                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.KeywordData.ToString());
+                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Keywords.ToString());
                 if (this.openChartsManager != null)
                 {
                     this.openChartsManager.OpenChart(chartTypeID, "", this.defaultWindowLocation, this.defaultWindowSize, this.defaultWindowState);
@@ -1773,7 +1769,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             mdiParentRefresh();
             if (IsMenuItemAvailable(this.menuItemToolsSystemTablesColumns) == true)
             {
-                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ColumnData.ToString());
+                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Columns.ToString());
                 if (this.openChartsManager != null)
                 {
                     this.openChartsManager.OpenChart(chartTypeID, "", this.defaultWindowLocation, this.defaultWindowSize, this.defaultWindowState);
@@ -1852,8 +1848,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                 if (this.currentModule != null)
                 {
                     // The caller's Convert value is ignored whenever a module is set. Convert is
-                    // enabled only in Embroidery mode.
-                    if (this.currentModule.currentMode == easyModule.Mode.Embroidery)
+                    // enabled only in Pro mode.
+                    if (this.currentModule.currentMode == easyModule.Mode.Pro)
                     {
                         enableToolsConvert = true;
                     }
@@ -2032,11 +2028,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
         /// <param name="enableToolsSystemTablesColumns"></param>
         public override void EnableMenuItems(bool enableToolsSystemTablesCategoryItems, bool enableToolsSystemTablesRatings, bool enableToolsSystemTablesKeywords, bool enableToolsSystemTablesColumns)
         {
-            // Outside Embroidery mode, every system-table item is disabled, whatever the caller
+            // Outside Pro mode, every system-table item is disabled, whatever the caller
             // passed.
             if (this.currentModule != null)
             {
-                if (this.currentModule.currentMode != easyModule.Mode.Embroidery)
+                if (this.currentModule.currentMode != easyModule.Mode.Pro)
                 {
                     enableToolsSystemTablesCategoryItems = false;
                     enableToolsSystemTablesRatings = false;
@@ -2090,7 +2086,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                 {
                     // Same rule as the larger overload: the mode, not the caller, decides whether
                     // Convert is enabled.
-                    if (this.currentModule.currentMode == easyModule.Mode.Embroidery)
+                    if (this.currentModule.currentMode == easyModule.Mode.Pro)
                     {
                         enableToolsConvert = true;
                     }
@@ -2210,7 +2206,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
         public override void EnableMenuItems_SystemTables()
         {
             // Asks for all three to be enabled. The four-flag overload still disables them outside
-            // Embroidery mode, and Columns is always off.
+            // Pro mode, and Columns is always off.
             bool enableToolsSystemTablesCategoryItems = true;
             bool enableToolsSystemTablesRatings = true;
             bool enableToolsSystemTablesKeywords = true;

@@ -31,7 +31,10 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Views.ThreadedSplashView;
-using QuanoLix.easySuite.UpdateDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
+using Preference = QuanoLix.easySuite.easyModules.ConfigDAO.Preference;
+using QuanoLix.easySuite.Views.SAExpiredView;
 
 #endregion
 
@@ -1045,9 +1048,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 			bool menuItemFileImport = false;
 			bool menuItemFileExport = false;
 
-			// Import needs the ShowPattern mode; Export also needs the design tree to have a node
+			// Import needs the Pro mode; Export also needs the design tree to have a node
 			// collection.
-			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.ShowPattern))
+			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.Pro))
 			{
 				menuItemFileImport = true;
 
@@ -1108,12 +1111,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
 		/// <summary>
 		/// Same rules as the overload without arguments, but starting from values the caller
-		/// supplies. The tree view is read here without null checks, so in ShowPattern mode the
+		/// supplies. The tree view is read here without null checks, so in Pro mode the
 		/// designs panel and its tree must exist.
 		/// </summary>
 		public void EnableMenuItems_File(bool blnEnableFileClose, bool blnEnableFileSave, bool blnEnableFileSaveAll, bool blnEnableFileSaveAs, bool blnEnableFilePrintPreview, bool blnEnableFilePrint, bool blnEnableFileInformation, bool blnEnableFileImport, bool blnEnableFileExport)
 		{
-			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.ShowPattern))
+			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.Pro))
 			{
 				blnEnableFileImport = true;
 
@@ -1201,8 +1204,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 				}
 				else
 				{
-					// Reordering color stops does not apply to a ShowPattern chart.
-					if(openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern)
+					// Reordering color stops does not apply to an embroidery design chart.
+					if(openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart)
 					{     
 						menuItemEditReorderColorStops = false;
 					}
@@ -1252,7 +1255,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 			bool menuItemToolsSystemTablesRatings = false;
 			bool menuItemToolsSystemTablesColumns = false;
 
-			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.ShowPattern))
+			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.Pro))
 			{
 				menuItemToolsSystemTablesCategoryItems = true;
 				menuItemToolsSystemTablesRatings = true;
@@ -1275,8 +1278,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 				{
 					// Grid row and column tools are disabled for the design-form and design-list
 					// chart types, which have no editable grid.
-					if(	openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern	
-						|| openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ShowPatternList)
+					if(	openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart	
+						|| openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.DesignsChart)
 					{
 						menuItemToolsDeleteRow = false;
 						menuItemToolsReorderColorStops = false;
@@ -1338,7 +1341,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 		{
 			if(openChartsManager != null)
 			{
-				if(currentModeNumber == Convert.ToInt32(IChartView.Mode.ShowPattern))
+				if(currentModeNumber == Convert.ToInt32(IChartView.Mode.Pro))
 				{
 					enableToolsConvert = true;
 				}
@@ -1358,7 +1361,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 				}
 				else
 				{
-					if(openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern || openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ShowPatternList)
+					if(openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart || openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.DesignsChart)
 					{
 						enableToolsDeleteRow = false;
 						enableToolsReorderColorStops = false;
@@ -1414,7 +1417,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 		}
 
 		/// <summary>
-		/// This 19-flag overload also turns on the system-table items in ShowPattern mode. It never
+		/// This 19-flag overload also turns on the system-table items in Pro mode. It never
 		/// turns them off, so values the caller passes in otherwise stay as they are.
 		/// </summary>
 		public void EnableMenuItems_Tools(bool enableToolsConvert, bool enableToolsAddCategory, bool enableToolsEditCategory, bool enableToolsDeleteCategory, bool enableToolsAddEmbroideryDesign, bool enableToolsEditEmbroideryDesign, bool enableToolsDeleteEmbroideryDesign, bool blnEnableToolsViewCategoryItemDesigns, bool blnEnableToolsViewKeywordDesigns, bool blnEnableToolsDeleteRow, bool blnEnableToolsReorderColorStops, bool blnEnableToolsMoveThreads, bool blnEnableToolsCustomizeColumns, bool blnEnableToolsHideColumn, bool blnEnableToolsSort, bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns)
@@ -1432,7 +1435,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 				}
 				else
 				{
-					if(openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern || openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ShowPatternList)
+					if(openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart || openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.DesignsChart)
 					{
 						blnEnableToolsDeleteRow = false;
 						blnEnableToolsReorderColorStops = false;
@@ -1444,7 +1447,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 				}
 			}
 
-			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.ShowPattern))
+			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.Pro))
 			{
 				blnEnableToolsSystemTablesCategoryItems = true;
 				blnEnableToolsSystemTablesRatings = true;
@@ -1493,12 +1496,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 		}
 
 		/// <summary>
-		/// Like the four-flag overload, this only raises flags in ShowPattern mode and otherwise
+		/// Like the four-flag overload, this only raises flags in Pro mode and otherwise
 		/// passes the caller's values through.
 		/// </summary>
 		public void EnableMenuItems_Tools(bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings)
 		{
-			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.ShowPattern))
+			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.Pro))
 			{
 				blnEnableToolsSystemTablesCategoryItems = true;
 				blnEnableToolsSystemTablesRatings = true;
@@ -1513,7 +1516,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
 		public void EnableMenuItems_Tools(bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns)
 		{
-			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.ShowPattern))
+			if(currentModeNumber == Convert.ToInt32(IChartView.Mode.Pro))
 			{
 				blnEnableToolsSystemTablesCategoryItems = true;
 				blnEnableToolsSystemTablesRatings = true;
@@ -1869,32 +1872,32 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
             // chart types keep the name given.
             switch ((IChartView.ChartTypes)Enum.Parse(typeof(IChartView.ChartTypes), mruChartTypeID.ToString()))
             {
-                case IChartView.ChartTypes.ShowPattern:
+                case IChartView.ChartTypes.EmbroideryDesignChart:
                     break;
-                case IChartView.ChartTypes.BreakDownPattern:
+                case IChartView.ChartTypes.CategoryItems:
                     if (currentModule != null)
                         if (currentModule.moduleConfig_Module != null)
                     {
                         mruFileName = directory_UserData + currentModule.moduleConfig_Module.File_UserCategoryItemsData;
                     }
                     break;
-                case IChartView.ChartTypes.Rating:
+                case IChartView.ChartTypes.Ratings:
                     if (currentModule != null)
                         if (currentModule.moduleConfig_Module != null)
                     {
                         mruFileName = directory_UserData + currentModule.moduleConfig_Module.File_UserRatingsData;
                     }
                     break;
-                case IChartView.ChartTypes.Keyword:
+                case IChartView.ChartTypes.Keywords:
                     if (currentModule != null)
                         if (currentModule.moduleConfig_Module != null)
                     {
                         mruFileName = directory_UserData + currentModule.moduleConfig_Module.File_UserKeywordsData;
                     }
                     break;
-                case IChartView.ChartTypes.ShowPatternList:
+                case IChartView.ChartTypes.DesignsChart:
                     break;
-                case IChartView.ChartTypes.Geometry:
+                case IChartView.ChartTypes.Columns:
                     break;
             }
 
@@ -1981,7 +1984,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 				{
 					if(currentChart != null)
 					{
-						if(currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern)
+						if(currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart)
 						{
 							// The category list and keyword list of each design form are rebuilt
 							// from the database so they show edits made elsewhere. Setting the
@@ -2002,7 +2005,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 							blnDone = true;
 						}
 
-						if(currentChart.CurrentChartType == IChartView.ChartTypes.ShowPatternList)
+						if(currentChart.CurrentChartType == IChartView.ChartTypes.DesignsChart)
 						{
 							// Design-list charts re-run their filter for the same ID so deleted or
 							// renamed designs are refreshed.
@@ -2034,7 +2037,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 					if(currentChart != null)
 					{	
 						// A design form open on the deleted design is closed.
-						if(currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern)
+						if(currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart)
 						{
 							if(currentChart.currentForm != null)
 							{
@@ -2045,7 +2048,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 							}
 						}
 
-						if(currentChart.CurrentChartType == IChartView.ChartTypes.ShowPatternList)
+						if(currentChart.CurrentChartType == IChartView.ChartTypes.DesignsChart)
 						{
 							if(currentChart.currentLinksView != null)
 							{
@@ -2090,7 +2093,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 			{
 				switch(chartTypeID)
 				{
-					case (int)IChartView.ChartTypes.ShowPattern:
+					case (int)IChartView.ChartTypes.EmbroideryDesignChart:
 						Designs designsDAO = new Designs();
 						currentDataRow = designsDAO.Find(id);
 						currentTableName = designsDAO.TABLE_NAME;
@@ -2100,7 +2103,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 						designsDAO = null;
 
 						break;
-					case (int)IChartView.ChartTypes.BreakDownPattern:
+					case (int)IChartView.ChartTypes.CategoryItems:
 						CategoryItems categoryItemsDAO = new CategoryItems();
 						currentDataRow = categoryItemsDAO.Find(id);
 						currentTableName = categoryItemsDAO.TABLE_NAME;
@@ -2158,7 +2161,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 			{
 				switch(chartTypeID)
 				{
-					case (int)IChartView.ChartTypes.ShowPattern:
+					case (int)IChartView.ChartTypes.EmbroideryDesignChart:
 						Designs designsDAO = new Designs();
 						currentTableName = designsDAO.TABLE_NAME;
 						
@@ -2167,7 +2170,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 						designsDAO = null;
 
 						break;
-					case (int)IChartView.ChartTypes.BreakDownPattern:
+					case (int)IChartView.ChartTypes.CategoryItems:
 						CategoryItems categoryItemsDAO = new CategoryItems();
 						currentTableName = categoryItemsDAO.TABLE_NAME;
 						
@@ -2198,7 +2201,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
 						if(currentTreeNodeParent != null)
 						{
-							if(chartTypeID == (int)IChartView.ChartTypes.BreakDownPattern)
+							if(chartTypeID == (int)IChartView.ChartTypes.CategoryItems)
 							{
 								// For a new category item, its parent is expanded so the new node
 								// is visible.
@@ -2261,12 +2264,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 			{
 				switch(chartTypeID)
 				{
-					case (int)IChartView.ChartTypes.ShowPattern:
+					case (int)IChartView.ChartTypes.EmbroideryDesignChart:
 						Designs designsDAO = new Designs();
 						currentDataRow = designsDAO.Find(id);
 						designsDAO = null;
 						break;
-					case (int)IChartView.ChartTypes.BreakDownPattern:
+					case (int)IChartView.ChartTypes.CategoryItems:
 						CategoryItems categoryItemsDAO = new CategoryItems();
 						currentDataRow = categoryItemsDAO.Find(id);
 						categoryItemsDAO = null;
@@ -2303,12 +2306,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 			{
 				switch(chartTypeID)
 				{
-					case (int)IChartView.ChartTypes.ShowPattern:
+					case (int)IChartView.ChartTypes.EmbroideryDesignChart:
 						Designs designsDAO = new Designs();
 						currentDataRow = designsDAO.Find(id);
 						designsDAO = null;
 						break;
-					case (int)IChartView.ChartTypes.BreakDownPattern:
+					case (int)IChartView.ChartTypes.CategoryItems:
 						CategoryItems categoryItemsDAO = new CategoryItems();
 						currentDataRow = categoryItemsDAO.Find(id);
 						categoryItemsDAO = null;
@@ -2350,7 +2353,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 			{
 				switch(chartTypeID)
 				{
-					case (int)IChartView.ChartTypes.ShowPattern:
+					case (int)IChartView.ChartTypes.EmbroideryDesignChart:
 						if(dataRow != null)
 						{
 							Designs designsDAO = new Designs();
@@ -2386,7 +2389,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 							moduleItemCategoryItemsDAO = null;
 						}
 						break;
-					case (int)IChartView.ChartTypes.BreakDownPattern:
+					case (int)IChartView.ChartTypes.CategoryItems:
 						if(dataRow != null)
 						{
 							CategoryItems categoryItemsDAO = new CategoryItems();
@@ -2677,8 +2680,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 		/// <param name="id"></param>
 		public void OpenChart(int id)
 		{
-			// This gives the integer value of ShowPattern.
-			int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.ShowPattern).ToString());
+			// This gives the integer value of EmbroideryDesignChart.
+			int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.EmbroideryDesignChart).ToString());
 
 			OpenChart(chartTypeID, id);
 		}
@@ -2926,7 +2929,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
                         if (currentChart != null)
                         {
-                            if (currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern)
+                            if (currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart)
                             {
                                 currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems);
                                 int categoryID = currentChart.currentForm.GetCategoryID("Designs");
@@ -2984,7 +2987,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
                         if (currentChart != null)
                         {
-                            if (currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern)
+                            if (currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart)
                             {
                                 currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxEmbroideryDesignKeywords);
 
@@ -3003,7 +3006,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
                             }
                             else
                             {
-                                if (currentChart.CurrentChartType == IChartView.ChartTypes.Keyword)
+                                if (currentChart.CurrentChartType == IChartView.ChartTypes.Keywords)
                                 {
                                     // Other open keyword grids reload to show the change. The
                                     // current chart is skipped because it is assumed to have made
@@ -3051,7 +3054,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
                         if (currentChart != null)
                         {
-                            if (currentChart.CurrentChartType == IChartView.ChartTypes.ShowPattern)
+                            if (currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart)
                             {
                                 currentChart.currentForm.ClearComboBox(currentChart.currentForm.comboBoxEmbroideryDesignRating);
 

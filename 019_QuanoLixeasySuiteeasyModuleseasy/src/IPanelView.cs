@@ -11,7 +11,6 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.PanelController;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView
 {

@@ -4341,7 +4341,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 		public TreeViewController.ITreeViewController.ImageSizeType GetImageSizeType()
 		{
 			TreeViewController.ITreeViewController.ImageSizeType imageSizeType
-				= TreeViewController.ITreeViewController.ImageSizeType.UNSET;
+				= TreeViewController.ITreeViewController.ImageSizeType.None;
 			
 			if(treeViewController != null)
 			{

@@ -11,7 +11,6 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 using System.Drawing.Printing;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 {

@@ -14,7 +14,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 	using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;//KeywordAddEditItemView
 	using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;//CategoryItemAddEditItemView
 	using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;//Ratings
-	using QuanoLix.easySuite.easyModule;//QuanoLix.easySuite.easyModule.easyModule
+	using QuanoLix.easySuite.easyModules;//QuanoLix.easySuite.easyModules.easyModule
 
 	/// <summary>
 	/// VSPUserComment
@@ -534,7 +534,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 		/// Constructor.
 		/// </summary>
 		/// </summary>
-		public IAddEditFormView(QuanoLix.easySuite.easyModule.easyModule currentmodule)
+		public IAddEditFormView(QuanoLix.easySuite.easyModules.easyModule currentmodule)
 		{
 			//VSPUserComment
 			//<Init IAddEditFormController controller>

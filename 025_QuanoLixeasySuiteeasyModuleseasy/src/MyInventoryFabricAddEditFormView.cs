@@ -7,7 +7,6 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyFabrics;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 {

@@ -4,7 +4,6 @@ using System.Data;
 
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
-using DataTools = QuanoLix.easySuite.CommonFunctions.DataTools;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemController
 {

@@ -25,7 +25,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController
         /// <summary>
         /// var for the main parent statusbar
         /// </summary>
-        public Views.StatusBarView.SuiteStatusBar suiteStatusBar;
+        public QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suiteStatusBar;
         /// <summary>
         /// var for the main parent form's toolbar
         /// </summary>
@@ -132,7 +132,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController
         /// <param name="mdiparent">a ref of the mdi parent form</param>
         /// <param name="currentmodule">a ref of the parent module</param>
         /// <param name="charttypeid">the current chart type id </param>
-        public IChartController(int paneltoolbarheight, Views.StatusBarView.SuiteStatusBar suitestatusbar, System.Windows.Forms.Form mdiparent, easyModule currentmodule, int charttypeid)
+        public IChartController(int paneltoolbarheight, QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, System.Windows.Forms.Form mdiparent, easyModule currentmodule, int charttypeid)
         {
             this.panelToolBarHeight = paneltoolbarheight; 
             this.suiteStatusBar = suitestatusbar;

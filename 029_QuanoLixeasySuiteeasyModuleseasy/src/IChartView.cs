@@ -18,8 +18,6 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 {

@@ -1,5 +1,5 @@
 using System;
-using QuanoLix.easySuite.easyModules.easyContainer.DatagridController;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridController;
 using System.Windows.Forms;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridController

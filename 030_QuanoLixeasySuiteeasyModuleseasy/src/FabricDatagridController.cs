@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.easyContainer.DatagridController;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridController;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridController
 {

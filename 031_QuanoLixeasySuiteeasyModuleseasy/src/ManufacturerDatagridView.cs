@@ -7,7 +7,6 @@ using QuanoLix.easySuite.easyModules.easyFabrics;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 {

@@ -8,8 +8,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelController;
-using QuanoLix.easySuite.easyModules.easyModules.MenuUtility;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 #endregion
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView

@@ -10,7 +10,6 @@ using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyFabrics;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 #endregion
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController

@@ -6,7 +6,6 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 {

@@ -29,6 +29,13 @@ namespace QuanoLix.easySuite.easyModules
             Demo=3,
             ProUpgrade=4,
             Special=5,
+            TrialExpired=6,
+            // The names the module manager and the menus set the mode under
+            FreeTrial=Trial,
+            Personal=Standard,
+            Professional=Pro,
+            ProfessionalMode=Pro,
+            SpecialEdition=Special,
         }
 
         /// <summary>

@@ -12,7 +12,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 {

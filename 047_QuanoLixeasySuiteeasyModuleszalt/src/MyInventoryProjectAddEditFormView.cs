@@ -9,7 +9,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 {
     /// <summary>

@@ -15,7 +15,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 {

@@ -1,4 +1,3 @@
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 {
     using System;
@@ -78,7 +77,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
             this.labelDescription = new System.Windows.Forms.Label();
             this.textBoxDescription = new System.Windows.Forms.TextBox();
             this.labelProjectRating = new System.Windows.Forms.Label();
-            this.comboBoxProjectRating = new QuanoLix.easySuite.ComboBoxExView();
+            this.comboBoxProjectRating = new QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView.ComboBoxExView();
             this.labelProjectCategoryItemsRequired = new System.Windows.Forms.Label();
             this.linkLabelProjectCategoryItems = new System.Windows.Forms.LinkLabel();
             this.checkedListBoxProjectCategoryItems = new System.Windows.Forms.CheckedListBox();

@@ -15,7 +15,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemController;
-using QuanoLix.easySuite.easyModules.zalteRex.PictureView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView

@@ -17,7 +17,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView;
 using QuanoLix.easySuite.Views.StatusBarView; 
 
 using QuanoLix.easySuite.Controllers.CommonFunctions; 
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView {
     /// <summary>

@@ -2116,11 +2116,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
 		}
 
 		/// <summary>
-		/// Falls back to ExtraLarge when there is no controller.
+		/// Falls back to XLarge when there is no controller.
 		/// </summary>
 		public ILinksController.ImageSizeType GetImageSizeType()
 		{
-			ILinksController.ImageSizeType imageSizeType = ILinksController.ImageSizeType.ExtraLarge;
+			ILinksController.ImageSizeType imageSizeType = ILinksController.ImageSizeType.XLarge;
 			if(linksController != null)
 			{
 				imageSizeType = linksController.GetImageSizeType();

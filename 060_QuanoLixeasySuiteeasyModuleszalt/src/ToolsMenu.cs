@@ -11,6 +11,7 @@ using QuanoLix.easySuite.Controllers;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 using QuanoLix.easySuite.easyModules.zalteRex;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsController;
@@ -18,12 +19,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
   //<AddReferenceNamespaces>
-  using QuanoLix.easySuite.easyModules.zalteRex.Views.PreferencesView;
-  using QuanoLix.easySuite.easyModules.zalteRex.Views.ImportWizard;
-  using QuanoLix.easySuite.easyModules.zalteRex.Views.ExportWizard;
-  using QuanoLix.easySuite.easyModules.zalteRex.Views.FindReplaceView;
   using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
-  using QuanoLix.easySuite.easyModules.zalteRex.Controllers.FindReplaceController;
   using QuanoLix.easySuite.Views.StatusBarView;
   using QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView;
   using QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView;
@@ -32,7 +28,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
   using QuanoLix.easySuite.Views.ActivationWizard;
   using QuanoLix.easySuite.Views.CheckForUpdatesWizard;
   using QuanoLix.easySuite.Views.AboutView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
   //</AddReferenceNamespaces>
 
 
@@ -227,7 +222,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 
       //menu images
       this._moduleMenuImages = new MenuImage(components);
-      this._moduleMenuImages.setImages();
+      this._moduleMenuImages.SetImages();
       
       //Add Category
       this.menuItemToolsAddCategory.Index = 7;
@@ -1616,7 +1611,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
             {
                 // Demo mode enables every system-table item; otherwise they are always disabled.
                 // The caller's flags for these four count only when no module is set.
-                if (this.currentModule.currentMode == easyModule.Mode.demo)
+                if (this.currentModule.currentMode == easyModule.Mode.Demo)
                 {
                     //in demo mode, they can't have anything disabled
                     enableToolsSystemTablesProjects = true;
@@ -1683,7 +1678,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
         {
             if (this.currentModule != null)
             {
-                if (this.currentModule.currentMode == easyModule.Mode.demo)
+                if (this.currentModule.currentMode == easyModule.Mode.Demo)
                 {
                     //in demo mode, they can't have anything disabled
                     enableToolsSystemTablesProjects = true;
@@ -1721,7 +1716,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
         {
             if (this.currentModule != null)
             {
-                if (this.currentModule.currentMode == easyModule.Mode.demo)
+                if (this.currentModule.currentMode == easyModule.Mode.Demo)
                 {
                     //in demo mode, they can't have anything disabled
                     enableToolsSystemTablesProjects = true;

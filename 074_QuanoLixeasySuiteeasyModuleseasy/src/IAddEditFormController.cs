@@ -1397,7 +1397,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
         {
             int result = 0;
 
-            QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes chartTypesDAO = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes();
+            QuanoLix.easySuite.UpdateDAO.ChartTypes chartTypesDAO = new QuanoLix.easySuite.UpdateDAO.ChartTypes();
             DataRow dataRow = chartTypesDAO.Find(chartName);
 
             if (dataRow != null)

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 
-using easyModule = QuanoLix.easySuite.easyModules.easyModules.easyModule;
+using easyModule = QuanoLix.easySuite.easyModules.easyModule;
 using dao_UserFunctions = QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns;
 
 using AddEditFormPrintController = QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditFormController.AddEditFormPrintController;

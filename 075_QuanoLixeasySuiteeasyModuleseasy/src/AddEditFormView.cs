@@ -1259,7 +1259,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 		public System.Windows.Forms.CheckedListBox checkedListBoxSewingPatternKeywords;
 		public System.Windows.Forms.Label linkLabelSewingPatternKeywords;
 
-		public Controls.ComboController.ComboBoxExView comboBoxSewingPatternRating;
+		public ComboBoxExView comboBoxSewingPatternRating;
 		public System.Windows.Forms.ComboBox comboBoxSewingPatternManufacturer;
 
 		public System.Windows.Forms.Label labelDescription;

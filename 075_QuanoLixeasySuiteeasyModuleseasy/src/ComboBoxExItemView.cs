@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using com_helper = QuanoLix.easySuite.easyModules.easyModules.CommonHelperModule;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView
 {

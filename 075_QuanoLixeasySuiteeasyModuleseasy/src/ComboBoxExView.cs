@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using com_helper = QuanoLix.easySuite.easyModules.easyModules.CommonHelperModule;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView
 {

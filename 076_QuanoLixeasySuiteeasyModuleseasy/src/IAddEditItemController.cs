@@ -1507,7 +1507,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
         {
             int chartTypeID = 0;
 
-            QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes chartTypes = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes();
+            QuanoLix.easySuite.UpdateDAO.ChartTypes chartTypes = new QuanoLix.easySuite.UpdateDAO.ChartTypes();
             DataRow dataRow = chartTypes.Find(chartName);
 
             if (dataRow != null)

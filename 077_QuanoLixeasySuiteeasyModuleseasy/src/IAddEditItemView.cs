@@ -15,7 +15,6 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView
 {

@@ -6,7 +6,7 @@ using System.Resources;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.PictureView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditItemController;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView

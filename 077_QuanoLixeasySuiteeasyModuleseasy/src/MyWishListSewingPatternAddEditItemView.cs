@@ -5,9 +5,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using errorLogger = QuanoLix.easySuite.Controllers.errorLogger.ErrorLogger;
+using errorLogger = QuanoLix.easySuite.Controllers.Logger.ErrorLogger;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditItemController;
-using PictureView = QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView.PictureView;
+using PictureView = QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView

@@ -1565,12 +1565,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             {
                 int charttypeid = 0;
                 string name = "";
-                QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes chartTypes;
+                QuanoLix.easySuite.UpdateDAO.ChartTypes chartTypes;
                 DataRow dataRow;
 
                 if (currentChartType == ChartTypes.SewingPatterns)
                 {
-                    chartTypes = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes();
+                    chartTypes = new QuanoLix.easySuite.UpdateDAO.ChartTypes();
                     if (chartTypesDataTable == null)
                     {
                         chartTypesDataTable = chartTypes.Load();
@@ -1908,7 +1908,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
 
             if (currentChartTypeID == 0)
             {
-                QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes chartTypes = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes();
+                QuanoLix.easySuite.UpdateDAO.ChartTypes chartTypes = new QuanoLix.easySuite.UpdateDAO.ChartTypes();
                 if (chartTypesDataTable == null)
                     chartTypesDataTable = chartTypes.Load();
                 dataRow = chartTypes.Find(chartTypesDataTable, currentChartType.ToString());
@@ -2230,7 +2230,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
         {
             int charttypeid = 0;
 
-            QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes chartTypes = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes();
+            QuanoLix.easySuite.UpdateDAO.ChartTypes chartTypes = new QuanoLix.easySuite.UpdateDAO.ChartTypes();
             System.Data.DataRow dataRow = chartTypes.Find(chartName);
 
             if (dataRow != null)

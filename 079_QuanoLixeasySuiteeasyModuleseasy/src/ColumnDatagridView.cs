@@ -7,7 +7,6 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.DatagridController;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 {
@@ -158,7 +157,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
         }
         public override DataTable GetParentDataTable()
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes charttypes = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes();
+            QuanoLix.easySuite.UpdateDAO.ChartTypes charttypes = new QuanoLix.easySuite.UpdateDAO.ChartTypes();
 
             parentDataTable = charttypes.Load();
             parentDataTable.TableName = charttypes.TABLE_NAME;
@@ -389,7 +388,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
         /// </summary>
         public override void ApplyFilter(int id, bool showDeleted)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes charttypes = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.ChartTypes();
+            QuanoLix.easySuite.UpdateDAO.ChartTypes charttypes = new QuanoLix.easySuite.UpdateDAO.ChartTypes();
             SystemUserDAO.Columns columns = new SystemUserDAO.Columns();
             CommonFormatFunctions formatFunctions = new CommonFormatFunctions();
 

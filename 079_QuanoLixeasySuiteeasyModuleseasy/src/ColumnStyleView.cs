@@ -6,7 +6,6 @@ using System.Data;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.DatagridController;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 {

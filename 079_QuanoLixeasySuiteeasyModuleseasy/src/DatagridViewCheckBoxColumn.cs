@@ -9,7 +9,6 @@ using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.DatagridController;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 {

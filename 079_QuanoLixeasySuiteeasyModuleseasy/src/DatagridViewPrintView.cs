@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data.Odbc;
 using System.Drawing;
 using System.Drawing.Printing;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 	/// <summary>

@@ -5,7 +5,6 @@ using System.Data;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.DatagridController;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView

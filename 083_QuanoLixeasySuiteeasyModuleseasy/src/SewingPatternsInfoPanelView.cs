@@ -10,7 +10,6 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.InfoPanelCon
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView {
 	/// <summary>

@@ -1,4 +1,3 @@
-using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksController { 
 	using System;
     using System.Collections.Generic;

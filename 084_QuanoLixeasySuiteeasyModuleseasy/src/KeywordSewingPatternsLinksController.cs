@@ -6,7 +6,6 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksController
 {

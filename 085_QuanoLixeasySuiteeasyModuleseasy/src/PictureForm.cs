@@ -11,7 +11,6 @@ using System.Data;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.PictureController;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
 {

@@ -1,5 +1,3 @@
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 {
 	using System;
@@ -3866,7 +3864,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 		{ 
 			int chartTypeID = 0;
 
-			ConfigDAO.ChartTypes chartTypeDAO = new ConfigDAO.ChartTypes();
+			QuanoLix.easySuite.UpdateDAO.ChartTypes chartTypeDAO = new QuanoLix.easySuite.UpdateDAO.ChartTypes();
 			DataRow chartTypeDataRow = chartTypeDAO.Find(chartName);
 			
 			if (chartTypeDataRow != null)

@@ -857,7 +857,7 @@ namespace QuanoLix.easySuite.Views.AboutView
             {
                 if(currentModule != null)
                 {
-                    activationWizardForm.currentMode = currentModule.currentMode;
+                    activationWizardForm.currentMode = (IActivationWizard.Mode)currentModule.currentMode;
                 }
 
                 // Always use the ChangeLicenseInfo view if you're accessing 

@@ -30,6 +30,7 @@ namespace QuanoLix.easySuite.Controllers.ActivationController
 			Pro = 2,
 			ProVersion = 2,
 			ServiceAgreement = 3,
+			ActivateServiceAgreement = 3,
 			EditionUpgrade = 4,
 			ProUpgrade = 4,
 			ProVersion_Upgrade = 4,

@@ -272,7 +272,13 @@ namespace QuanoLix.easySuite.Views.ActivationWizard
             ConfirmationCodeActivation = 6,
             Congratulations = 7,
             DeActivation = 8,
-            Problem = 9
+            Problem = 9,
+            // The names the menus and the About box open the wizard with
+            ActivationWizardForm = Welcome,
+            ActivationWizard_EditionUpgradeForm = Welcome,
+            AboutToActivateProOrServiceAgreement = Welcome,
+            ActivationWizard_EditionForm = EditionUpgrade,
+            ActivationWizard_ServiceAgreementForm = ServiceAgreement
         }
 
         /// <summary>
@@ -285,7 +291,14 @@ namespace QuanoLix.easySuite.Views.ActivationWizard
             Pro = 2,
             Demo = 3,
             ProUpgrade = 4,
-            Special = 5
+            Special = 5,
+            TrialExpired = 6,
+            None = -1,
+            // The names the module manager reads the mode under
+            FreeTrial = Trial,
+            Personal = Standard,
+            Professional = Pro,
+            SpecialEdition = Special
         }
 
         /// <summary>
@@ -305,7 +318,9 @@ namespace QuanoLix.easySuite.Views.ActivationWizard
         public enum WorkingMode
         {
             Activate = 0,
-            Edit = 1
+            Edit = 1,
+            Trial = Activate,
+            ChangeLicenseInfo = Edit
         }
 
         #endregion Windows Generated Code

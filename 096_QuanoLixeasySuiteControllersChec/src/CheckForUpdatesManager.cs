@@ -210,7 +210,7 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
         {
             string queryString = "";
 
-            ConfigDAO.Licenses licenses = new ConfigDAO.Licenses();
+            UpdateDAO.Licenses licenses = new UpdateDAO.Licenses();
 
             DataRow dataRow = this.getLicenseDataRow(currentModuleID);
 
@@ -355,7 +355,7 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
         {
             DataRow dataRow = null;
 
-            ConfigDAO.Licenses licenses = new ConfigDAO.Licenses();
+            UpdateDAO.Licenses licenses = new UpdateDAO.Licenses();
 
             dataRow = licenses.FindByModule(this.licensesDataTable, moduleID);
 
@@ -512,7 +512,7 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
         {
             string servicePackage = "";
 
-            ConfigDAO.Licenses licenses = new ConfigDAO.Licenses();
+            UpdateDAO.Licenses licenses = new UpdateDAO.Licenses();
 
             DataRow dataRow=licenses.Find(moduleID);
             if (dataRow != null)
@@ -530,7 +530,7 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
         {
             string serviceActivationKey = "";
 
-            ConfigDAO.Licenses licenses = new ConfigDAO.Licenses();
+            UpdateDAO.Licenses licenses = new UpdateDAO.Licenses();
 
             DataRow dataRow = licenses.Find(moduleID);
             if (dataRow != null)
@@ -623,7 +623,7 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
         {										// subscription expiration
             int daysSinceActivation = neverActivated;
 
-            ConfigDAO.Licenses licenses = new ConfigDAO.Licenses();
+            UpdateDAO.Licenses licenses = new UpdateDAO.Licenses();
             DataRow dataRow = licenses.Find(moduleID);
             if (dataRow != null)
             {

@@ -800,7 +800,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
             //  service agreement
             if (this.checkForUpdatesManager != null)
             {
-                mServiceAgreementType = this.checkForUpdatesManager.GetServiceAgreementType(this.currentModuleID);
+                mServiceAgreementType = (ServiceAgreementType)this.checkForUpdatesManager.GetServiceAgreementType(this.currentModuleID);
             }
 
             // None is returned when no manager exists, so callers must treat None as "no

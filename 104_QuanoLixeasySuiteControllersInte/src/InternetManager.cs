@@ -6,6 +6,7 @@ using System.Xml;
 using System.Net;
 
 using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.Controllers.InternetController.com.easyorganizersuite.www;
 
 
 namespace QuanoLix.easySuite.Controllers.InternetController

@@ -6,6 +6,7 @@ using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
+using Preference = QuanoLix.easySuite.UpdateDAO.Preference;
 
 namespace QuanoLix.easySuite.Controllers.SAExpiredController
 {

@@ -234,7 +234,7 @@ namespace QuanoLix.easySuite.Controllers.SendEmailController
 
             // The Users table is loaded here only to pass to the Licenses constructor.
             // currentModule must be non-null at this point.
-            QuanoLix.easySuite.ConfigDAO.Licenses license = new QuanoLix.easySuite.ConfigDAO.Licenses(this.currentModule.systemConfig_System, dtUsers);
+            QuanoLix.easySuite.UpdateDAO.Licenses license = new QuanoLix.easySuite.UpdateDAO.Licenses(this.currentModule.systemConfig_System, dtUsers);
             System.Data.DataTable dtLicenses = license.Load();
             if (dtLicenses != null)
             {

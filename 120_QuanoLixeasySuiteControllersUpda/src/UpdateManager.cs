@@ -14,7 +14,7 @@ using QuanoLix.easySuite.Controllers.InternetController;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.UserDataConvertController;
 using QuanoLix.easySuite.UpdateDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using DesignChartColumns = QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignChartColumns;
 
 namespace QuanoLix.easySuite.Controllers.UpdateController
 {

@@ -48,6 +48,18 @@ public class Licenses
 	{
     }
 
+    /// <summary>
+    /// The licences are read from the database alone, so the config and the users table that
+    /// some callers pass are not needed.
+    /// </summary>
+    public Licenses(Config_System config_system)
+    {
+    }
+
+    public Licenses(Config_System config_system, DataTable usersdatatable)
+    {
+    }
+
     #endregion
 
     #region Methods

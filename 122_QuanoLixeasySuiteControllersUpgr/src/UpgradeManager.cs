@@ -18,7 +18,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.InternetController;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.UpdateDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using DesignChartColumns = QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignChartColumns;
 
 
 namespace QuanoLix.easySuite.Controllers.UpgradeController

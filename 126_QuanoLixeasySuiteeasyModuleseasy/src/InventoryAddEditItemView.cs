@@ -7,7 +7,6 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView;
-using QuanoLix.easySuite.Views.AddEditItemView;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView
 {

@@ -4,11 +4,8 @@ using System.Windows.Forms;
 using QuanoLixEntities = QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLixControllers = QuanoLix.easySuite.Controllers;
 using QuanoLixViews=QuanoLix.easySuite.Views;
-using simpleConfigDAO=QuanoLix.easySuite.Models.easySuiteConfigDAO;
 
 using logger=QuanoLix.easySuite.Controllers.Logger;
-using moduleConfigDAO=QuanoLix.easySuite.easyModules.easyModulesConfigDAO;
-using threadConfigDAO=QuanoLix.easySuite.easyModules.easyThreadsConfigDAO;
 using CommonFunctions=QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController
@@ -28,7 +25,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 
 		#region Constructors
 
-		public AvailableThreadsDatagridController(string tablename, Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule)
+		public AvailableThreadsDatagridController(string tablename, QuanoLixViews.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule)
 		{
 			TableName = tablename;
 			suiteStatusBar = suitestatusbar;		

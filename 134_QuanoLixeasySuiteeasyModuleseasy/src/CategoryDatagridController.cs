@@ -7,12 +7,9 @@ using System.Windows.Forms;
 using QuanoLixEntities = QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLixControllers = QuanoLix.easySuite.Controllers;
 using QuanoLixViews=QuanoLix.easySuite.Views;
-using simpleConfigDAO=QuanoLix.easySuite.Models.easySuiteConfigDAO;
 
 
 using logger=QuanoLix.easySuite.Controllers.Logger;
-using moduleConfigDAO=QuanoLix.easySuite.easyModules.easyModulesConfigDAO;
-using threadConfigDAO=QuanoLix.easySuite.easyModules.easyThreadsConfigDAO;
 using CommonFunctions=QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
@@ -33,7 +30,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 
 		#region Constructors
 
-		public CategoryDatagridController(string tableName, Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule)
+		public CategoryDatagridController(string tableName, QuanoLixViews.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule)
 		{
 			TableName = tableName;
 			suiteStatusBar = suitestatusbar;		

@@ -13,7 +13,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
     public class FavoritesDatagridController : IDatagridController {
         private const string MODULENAME = "FavoritesDatagridController.cs";
 
-        public FavoritesDatagridController (string tableName, Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule) {
+        public FavoritesDatagridController (string tableName, QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar, easyModule currentmodule) {
             this.TableName = tableName;
             this.suiteStatusBar = suitestatusbar;
             this.currentModule = currentmodule;

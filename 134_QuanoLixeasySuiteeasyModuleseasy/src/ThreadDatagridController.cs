@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 using QuanoLix.easySuite.easyModules;
-using DataUtility = QuanoLix.easySuite.easyModules.clsDataUtility;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceController

@@ -37,7 +37,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         #endregion
         private const string MODULENAME = "CategoryItemInfoPanelView.cs";
 
-        public CategoryItemInfoPanelView(SuiteStatusBar suitestatusbar, QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.IDatagridView currentdatagrid, easyModulesConfigDAO.easyModule currentmodule)
+        public CategoryItemInfoPanelView(SuiteStatusBar suitestatusbar, QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.IDatagridView currentdatagrid, easyModule currentmodule)
             : base()
         {
             this.InitializeComponent();
@@ -49,7 +49,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
             base.infoPanelController = new CategoryItemInfoPanelController(suitestatusbar, currentdatagrid, currentModule);
         }
 
-        public CategoryItemInfoPanelView(SuiteStatusBar suitestatusbar, QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.IDatagridView currentdatagrid, int moduleid, easyModulesConfigDAO.easyModule currentmodule, Panel parenttoolbarpanel)
+        public CategoryItemInfoPanelView(SuiteStatusBar suitestatusbar, QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.IDatagridView currentdatagrid, int moduleid, easyModule currentmodule, Panel parenttoolbarpanel)
             : base()
         {
             this.InitializeComponent();

@@ -11,6 +11,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyThreads.Views;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
@@ -115,7 +116,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
             this.toolBarButtonEditFind = moduleHandler.FindToolBarButton(this.parentToolBar, "EditFind");
 
             _moduleMenuImages = new MenuImage(components);
-            _moduleMenuImages.setImages();
+            _moduleMenuImages.SetImages();
         }
         #endregion
 

@@ -15,8 +15,8 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.PreferencesView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 {
@@ -182,7 +182,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
             //Create a class of images that contains this menu's images
             _moduleMenuImages = new MenuImage(components);
-            _moduleMenuImages.setImages();
+            _moduleMenuImages.SetImages();
         }
         #endregion
 

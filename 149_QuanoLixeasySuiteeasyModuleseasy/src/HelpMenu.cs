@@ -1,3 +1,4 @@
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 {
 using System;
@@ -136,7 +137,7 @@ public class HelpMenu : IHelpMenu
 														, 16);
 
 		_moduleMenuImages							= new MenuImage(this.components);
-		_moduleMenuImages.setImages					();
+		_moduleMenuImages.SetImages					();
 	}
 
 	public override void InitializeHandler		()

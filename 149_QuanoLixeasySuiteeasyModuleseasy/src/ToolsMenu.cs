@@ -23,8 +23,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
@@ -303,7 +302,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
 			// Create the ImageList object and load the icon images.
 			_moduleMenuImages						= new MenuImage(components);
-			_moduleMenuImages.setImages();
+			_moduleMenuImages.SetImages();
 			
 			// 
 			// menuItemToolsConvert

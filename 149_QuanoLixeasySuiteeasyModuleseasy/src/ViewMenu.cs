@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility {
     /// <summary>
@@ -111,7 +112,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility {
             menuItemViewToolbars_Tools = new MenuItem();
 
             _moduleMenuImages = new MenuImage(components);
-            _moduleMenuImages.setImages();
+            _moduleMenuImages.SetImages();
 
             // menuItemViewInventory
             menuItemViewInventory.Checked = false;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility {
     /// <summary>
@@ -72,7 +73,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility {
             menuItemWindowArrangeIcons = moduleHandler.FindMenuItem(parentMenuItem, "Arrange &Icons");
 
             _moduleMenuImages = new MenuImage(components);
-            _moduleMenuImages.setImages();
+            _moduleMenuImages.SetImages();
         }//InitializeComponent
 
         public override void InitializeHandler() {

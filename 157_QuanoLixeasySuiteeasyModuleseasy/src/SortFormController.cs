@@ -4,9 +4,8 @@ using System;
 using System.Text.RegularExpressions;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.easyModules.easyModulesDAO.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.InfoPanelView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView;
 #endregion
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.SortController

@@ -2,7 +2,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
 {
     using System;
     using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
-    using QuanoLix.easySuite.easyModules.easyThreads.Controllers.Datagrid;
+    using QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController;
     using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
     using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
     using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;

@@ -4,7 +4,6 @@ using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using System.Windows.Forms;
 using System.Drawing;
-using QuanoLix.bribeRen.easyModules.easyThreads.Controllers.MatchController;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ViewSwatchesController
 {

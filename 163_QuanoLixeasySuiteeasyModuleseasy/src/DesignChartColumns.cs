@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Xml;
-using QuanoLix.easySuite.UpdateDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 {

@@ -19,6 +19,7 @@ using ConfigDAO = QuanoLix.easySuite.ConfigDAO;
 using IWSUDAO = QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 using MCDAO = QuanoLix.easySuite.ConfigDAO;
 using MCCDAO = QuanoLix.easySuite.ConfigDAO;
+using System.Data.SQLite;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportController
 {

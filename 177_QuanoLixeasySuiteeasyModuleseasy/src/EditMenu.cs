@@ -6,6 +6,7 @@ using QuanoLix.easySuite;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.Controllers;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.FindReplaceView;

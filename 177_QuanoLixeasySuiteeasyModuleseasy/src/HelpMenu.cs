@@ -1,6 +1,7 @@
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility
 {
     using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
+    using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 
     /// <summary>
     /// Help menu controller that wires existing Help items to their actions. It shows or hides the

@@ -6,6 +6,7 @@ using System.Resources;
 using System.Threading;
 using QuanoLix.easySuite;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;

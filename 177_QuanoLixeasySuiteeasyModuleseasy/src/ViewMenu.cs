@@ -5,6 +5,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 	using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 	using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.PanelView;
 	using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
+	using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 	using System;
 	using System.ComponentModel;
 	using System.Windows.Forms;

@@ -5,7 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsController;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridView;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 

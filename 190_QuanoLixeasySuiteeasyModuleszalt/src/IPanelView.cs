@@ -13,7 +13,6 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.PanelController;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView
 {

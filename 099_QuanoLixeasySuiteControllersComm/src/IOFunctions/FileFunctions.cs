@@ -27,6 +27,11 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 			return File.Exists(filePath);
 		}
 
+		public string OpenFile(string filePath, bool isEncrypted)
+		{
+			return OpenFile(filePath, isEncrypted, true);
+		}
+
 		/// <summary>
 		/// Returns the text of the file. An encrypted file whose text can't be decoded throws
 		/// InvalidQueryStringException when alertOfBadQueryString is set, and gives "" otherwise.

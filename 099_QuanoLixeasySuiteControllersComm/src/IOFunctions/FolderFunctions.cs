@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 
 namespace QuanoLix.easySuite.Controllers.IOFunctions
 {
@@ -35,6 +36,24 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 		public DirectoryInfo GetFolder(string folderPath)
 		{
 			return new DirectoryInfo(folderPath);
+		}
+
+		/// <summary>
+		/// Lets the user pick a folder, starting at folderPath; returns the folder chosen, or ""
+		/// when the dialog is cancelled.
+		/// </summary>
+		public string GetFolder(string folderPath, string title)
+		{
+			using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog())
+			{
+				folderBrowserDialog.Description = title;
+				folderBrowserDialog.SelectedPath = folderPath;
+				if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+				{
+					return folderBrowserDialog.SelectedPath;
+				}
+			}
+			return "";
 		}
 
 		public bool DeleteFolder(string folderPath)

@@ -294,7 +294,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             if (dataTable != null)
             {
                 UserFabrics userFabrics = new UserFabrics();
-                dataTable = userFabrics.LoadByManufacturer(dataTable, lineID);
+                dataTable = userFabrics.LoadByLine(dataTable, lineID);
                 dataTable.TableName = TABLE_NAME;
                 currentDataTable = dataTable;
                 currentDataTable.AcceptChanges();

@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
+// evriTix_Handler is the module's data access handler under another name.
+using evriTix_Handler = QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.zalteRexSystemUserDAO_Handler;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 {

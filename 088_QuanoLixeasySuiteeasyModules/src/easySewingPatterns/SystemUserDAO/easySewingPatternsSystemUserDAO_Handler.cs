@@ -1907,8 +1907,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void AddDataTable_Manufacturer(DataTable dataTable)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Manufacturers DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Manufacturers();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Manufacturers DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Manufacturers();
 
             if (dataTable != null)
             {
@@ -1934,8 +1934,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public string AddRelation_Manufacturer(DataTable dataTable, string childIDFieldName)
         {
             string relationName = "";
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Manufacturers DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Manufacturers();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Manufacturers DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Manufacturers();
 
             if (dataTable != null)
             {
@@ -1987,8 +1987,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void AddDataTable_CategoryItem(DataTable dataTable)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.CategoryItems DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.CategoryItems();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.CategoryItems DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.CategoryItems();
 
             if (dataTable != null)
             {
@@ -2022,8 +2022,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public string AddRelation_CategoryItem(DataTable dataTable, string childIDFieldName)
         {
             string relationName = "";
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.CategoryItems DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.CategoryItems();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.CategoryItems DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.CategoryItems();
 
             if (dataTable != null)
             {
@@ -2071,8 +2071,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void AddDataTable_SewingPattern(DataTable dataTable)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.SewingPatterns DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.SewingPatterns();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns();
 
             if (dataTable != null)
             {
@@ -2096,8 +2096,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public string AddRelation_SewingPattern(DataTable dataTable, string childIDFieldName)
         {
             string relationName = "";
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.SewingPatterns DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.SewingPatterns();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns();
 
             if (dataTable != null)
             {
@@ -2148,8 +2148,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void AddDataTable_ModuleItemImage(DataTable dataTable)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.ModuleItemImages DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.ModuleItemImages();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleItemImages DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleItemImages();
 
             if (dataTable != null)
             {
@@ -2174,8 +2174,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public string AddRelation_ModuleItemImage(DataTable dataTable, string childIDFieldName)
         {
             string relationName = "";
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.ModuleItemImages DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.ModuleItemImages();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleItemImages DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleItemImages();
 
             if (dataTable != null)
             {
@@ -2225,8 +2225,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void AddDataTable_Rating(DataTable dataTable)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Ratings DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Ratings();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Ratings DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Ratings();
 
             if (dataTable != null)
             {
@@ -2250,8 +2250,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public string AddRelation_Rating(DataTable dataTable, string childIDFieldName)
         {
             string relationName = "";
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Ratings DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Ratings();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Ratings DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Ratings();
 
             if (dataTable != null)
             {
@@ -2289,8 +2289,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void SetExpression_Manufacturer(DataTable dataTable, string childNameFieldName, string relationName)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Manufacturers DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Manufacturers();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Manufacturers DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Manufacturers();
 
             if (dataTable != null)
             {
@@ -2306,8 +2306,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void SetExpression_CategoryItem(DataTable dataTable, string childNameFieldName, string relationName)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.CategoryItems DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.CategoryItems();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.CategoryItems DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.CategoryItems();
 
             if (dataTable != null)
             {
@@ -2321,8 +2321,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void SetExpression_SewingPattern(DataTable dataTable, string childNameFieldName,  string relationName)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.SewingPatterns DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.SewingPatterns();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns();
 
             if (dataTable != null)
             {
@@ -2336,8 +2336,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void SetExpression_SewingPattern(DataTable dataTable, string childNameFieldName, string parentNameFieldName, string relationName)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.SewingPatterns DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.SewingPatterns();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.SewingPatterns();
 
             if (dataTable != null)
             {
@@ -2356,8 +2356,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void SetExpression_ModuleItemImage(DataTable dataTable, string childNameFieldName, string relationName)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.ModuleItemImages DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.ModuleItemImages();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleItemImages DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleItemImages();
 
             if (dataTable != null)
             {
@@ -2371,8 +2371,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void SetExpression_ModuleItemImage(DataTable dataTable, string childNameFieldName, string parentNameFieldName, string relationName)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.ModuleItemImages DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.ModuleItemImages();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleItemImages DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleItemImages();
 
             if (dataTable != null)
             {
@@ -2387,8 +2387,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
         public void SetExpression_Rating(DataTable dataTable, string childNameFieldName, string relationName)
         {
-            QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Ratings DAL =
-                new QuanoLix.easySuite.easyModules.easySewingPatterns.DataAccessLayer.Ratings();
+            QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Ratings DAL =
+                new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.Ratings();
 
             if (dataTable != null)
             {

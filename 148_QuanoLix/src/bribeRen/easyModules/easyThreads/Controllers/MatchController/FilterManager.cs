@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using QuanoLix.easySuite.Controllers.Logger;
 
-namespace QuanoLix.bribeRen.easyModules.easyThreads.Controllers.MatchController
+namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 {
 	#region Documentation
 	//*****************************************************************
@@ -420,7 +420,7 @@ namespace QuanoLix.bribeRen.easyModules.easyThreads.Controllers.MatchController
 		private string[] getValidBrandIDs()
 		{
 			string[] returnValue = null;
-			QuanoLix.bribeRen.ConfigDAO.Licenses licenses = new QuanoLix.bribeRen.ConfigDAO.Licenses();
+			QuanoLix.easySuite.UpdateDAO.Licenses licenses = new QuanoLix.easySuite.UpdateDAO.Licenses();
 			DataTable dt = licenses.Load(currentModuleID);
 
 			string delim = ",";

@@ -2,7 +2,6 @@ using System.Data;
 using System;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
-using QuanoLix.bribeRen.easyModules.easyThreads.Controllers.MatchController;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 {

@@ -7,7 +7,6 @@ using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.bribeRen.easyModules.easyThreads.Controllers.MatchController;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 {

@@ -34,7 +34,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard {
         /// <summary>
         /// Starts as csv to match the radio button checked in the designer.
         /// </summary>
-        public ExportManager.FileType fileType = ExportManager.FileType.csv;
+        public ExportManager.FileType fileType = ExportManager.FileType.CSV;
         public string defaultFileName = "easyEmbFileData";
         public IExportWizard.ExportWizardFormType currentFormType;
         public ExportWizard_SelectFile selectFileForm;
@@ -491,7 +491,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard {
         /// </summary>
         public virtual void radioButtonFileType_CSV_CheckedChanged(object sender, EventArgs e) {
             if (radioButtonFileType_CSV.Checked) {
-                fileType = ExportManager.FileType.csv;
+                fileType = ExportManager.FileType.CSV;
             }
         }
         public virtual void radioButtonFileType_TabDelimited_CheckedChanged(object sender, EventArgs e) {

@@ -1,0 +1,11 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+
+namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
+{
+	// SKELETON
+	public class HelpMenu : QuanoLix.easySuite.easyModules.Controllers.MenuUtility.IHelpMenu
+	{
+	}
+}

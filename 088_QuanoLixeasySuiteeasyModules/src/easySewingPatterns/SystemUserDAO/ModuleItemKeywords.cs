@@ -1,0 +1,9 @@
+using System;
+using System.Data;
+
+namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
+{
+    public class ModuleItemKeywords
+    {
+    }
+}

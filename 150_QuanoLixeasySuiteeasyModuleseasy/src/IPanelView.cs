@@ -1,0 +1,9 @@
+using System;
+using System.Windows.Forms;
+
+namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PanelView
+{
+    public class IPanelView : Panel
+    {
+    }
+}

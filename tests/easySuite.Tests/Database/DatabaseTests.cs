@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using QuanoLix.easySuite.DALController;
+using ActivationKeyFormats = QuanoLix.easySuite.ConfigDAO.ActivationKeyFormats;
+using Associations = QuanoLix.easySuite.ConfigDAO.Associations;
+using UserAssociations = QuanoLix.easySuite.ConfigDAO.UserAssociations;
+using UserPreferences = QuanoLix.easySuite.ConfigDAO.UserPreferences;
+using Threads = QuanoLix.easySuite.UpdateDAO.Threads;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.Database
+{
+	/// <summary>
+	/// The database jobs through the suite's own DAO classes, on databases made from schema/*.sql: a saved query
+	/// called by name with positional parameters, a row added, changed and deleted through a DAO class's save path,
+	/// a statement the code builds with TOP and IIF, and compaction.
+	/// </summary>
+	[Collection("Database")]
+	public class DatabaseTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public DatabaseTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void SavedQueryCalledByNameBindsItsParametersByPosition()
+		{
+			// ACTIVATIONKEYFORMAT_SELECT_BYPACK takes the pack type, then the pack (module) id.
+			ActivationKeyFormats formats = new ActivationKeyFormats();
+
+			DataTable easyEmbFile = formats.LoadByModule(1, 2);
+			Assert.Equal(2, easyEmbFile.Rows.Count);
+			foreach (DataRow row in easyEmbFile.Rows)
+			{
+				Assert.Equal(1, row[formats.FIELD_ACTIVATIONKEYFORMATPACKTYPEID]);
+				Assert.Equal(2, row[formats.FIELD_ACTIVATIONKEYFORMATPACKID]);
+			}
+
+			DataTable bundle = formats.LoadByModule(2, 1);
+			List<int> keyTypes = new List<int>();
+			foreach (DataRow row in bundle.Rows)
+			{
+				keyTypes.Add((int)row[formats.FIELD_ACTIVATIONKEYFORMATKEYTYPEID]);
+			}
+			Assert.Equal(new[] { 4, 5, 6 }, keyTypes.ToArray());
+		}
+
+		[Fact]
+		public void RowIsAddedChangedAndDeletedThroughTheSavePath()
+		{
+			UserAssociations userAssociations = new UserAssociations();
+			DataTable associations = new Associations().Load();
+			const int id = 501;
+
+			DataRow row = associations.NewRow();
+			row[userAssociations.FIELD_ASSOCIATIONID] = id;
+			row[userAssociations.FIELD_ASSOCIATIONPARENTMODULEID] = 1;
+			row[userAssociations.FIELD_ASSOCIATIONPARENTMODULEITEMID] = 10;
+			row[userAssociations.FIELD_ASSOCIATIONCHILDMODULEID] = 2;
+			row[userAssociations.FIELD_ASSOCIATIONCHILDMODULEITEMID] = 20;
+			row[userAssociations.FIELD_ASSOCIATIONLASTUPDATED] = new DateTime(2024, 5, 6, 7, 8, 9);
+			row[userAssociations.FIELD_ASSOCIATIONISDELETED] = false;
+			associations.Rows.Add(row);
+			userAssociations.Save(associations);
+
+			DataRow saved = userAssociations.Find(id);
+			Assert.NotNull(saved);
+			Assert.Equal(20, saved[userAssociations.FIELD_ASSOCIATIONCHILDMODULEITEMID]);
+			Assert.Equal(false, saved[userAssociations.FIELD_ASSOCIATIONISDELETED]);
+
+			associations.AcceptChanges();
+			row[userAssociations.FIELD_ASSOCIATIONCHILDMODULEITEMID] = 21;
+			userAssociations.Save(associations);
+			Assert.Equal(21, userAssociations.Find(id)[userAssociations.FIELD_ASSOCIATIONCHILDMODULEITEMID]);
+
+			associations.AcceptChanges();
+			row.Delete();
+			userAssociations.Save(associations);
+			Assert.False(userAssociations.Exists(id));
+		}
+
+		[Fact]
+		public void ThreadMatchWithTopAndIifGivesTheClosestThreadsOfIncludedBrands()
+		{
+			// Red (200, 10, 30): the code builds SELECT TOP 2 ... CDbl(IIF(ISNULL(...), 0, ...)) >= 0.85 over THREAD,
+			// BRAND, MANUFACTURER and the colour families. Threads 2, 5 and 6 are close enough and of included
+			// brands; 1 is the thread itself, 7 is variegated, 8 is white and 9 is of a brand not included.
+			Threads threads = new Threads();
+			DataTable matches = threads.Load(1, "200,10,30", 0.85m, 0, false, 1, false, "", 2, true);
+
+			Assert.Equal(2, matches.Rows.Count);
+			foreach (DataRow match in matches.Rows)
+			{
+				Assert.Contains((int)match[threads.FIELD_THREADID], new[] { 2, 5, 6 });
+				Assert.True(Convert.ToDouble(match[threads.FIELD_THREADPERCENTAGEMATCH]) >= 0.85);
+			}
+		}
+
+		[Fact]
+		public void CompactingTheUserDatabaseKeepsItsRowsAndSavedQueries()
+		{
+			UserPreferences preferences = new UserPreferences();
+			int before = preferences.Load(null).Rows.Count;
+			Assert.True(before > 0);
+
+			new DALManager().CompactDatabase();
+
+			Assert.Equal(before, preferences.Load(null).Rows.Count);
+			Assert.NotNull(preferences.Find("DEFAULTMODULEID"));
+		}
+	}
+}
