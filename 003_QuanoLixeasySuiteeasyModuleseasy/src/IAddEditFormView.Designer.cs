@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormController;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleController;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;

@@ -82,7 +82,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
 		#endregion
 
 		#region Views and controllers
-		public IInfoPanelController infoPanelController;
+		/// <summary>
+		/// The panel's controller; a plain one until the panel makes its own, so lookups such as
+		/// GetCategoryID work from the start.
+		/// </summary>
+		public IInfoPanelController infoPanelController = new IInfoPanelController();
 		public IDatagridView currentDatagridView;
 		public ITreeViewView currentTreeViewView;
 		public ILinksView currentLinksView;

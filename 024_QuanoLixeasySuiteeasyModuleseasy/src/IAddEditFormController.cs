@@ -2,6 +2,11 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Collections.Generic;
+using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormController
 {
@@ -14,11 +19,20 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
 		{
 		}
 
-		public virtual string GetDeleteMessage(string fabricName)
-		{ return null; }
+        public virtual string GetDeleteMessage(string fabricName)
+        {
+            string result = "";
 
-		public virtual bool LoadCategoryItemData(int id)
-		{ return false; }
+            return result;
+        }
+
+        public virtual bool LoadCategoryItemData(int id)
+        {
+            bool result = false;
+
+
+            return result;
+        }
 
 		public virtual ComboBox LoadColorFamiliesComboBox(ComboBox comboBox)
 		{ return null; }
@@ -26,14 +40,24 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
 		public virtual void LoadFabricCategoryItemsListBox(CheckedListBox checkedListBoxFabricCategoryItems)
 		{ }
 
-		public virtual bool LoadFabricData(int id)
-		{ return false; }
+        public virtual bool LoadFabricData(int id)
+        {
+            bool result = false;
+
+
+            return result;
+        }
 
 		public virtual void LoadFabricKeywordsListBox(CheckedListBox checkedListBoxFabricKeywords)
 		{ }
 
-		public virtual bool LoadKeywordData(int id)
-		{ return false; }
+        public virtual bool LoadKeywordData(int id)
+        {
+            bool result = false;
+
+
+            return result;
+        }
 
 		public virtual ComboBox LoadLinesComboBox(ComboBox comboBox, int manufacturerID)
 		{ return null; }

@@ -1041,7 +1041,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
                 if (addEditItemController != null)
                 {
-                    retVal = addEditItemController.Save(fabricName, amount, measurementName, precutName, ratingName, notesStr, checkedListBoxFabricCategoryItems, checkedListBoxFabricKeywords, comboBoxFabric, comboBoxMeasurement, comboBoxPreCut, comboBoxFabricRating);
+                    retVal = addEditItemController.Save(fabricName, amount, measurementName, precutName, ratingName, currentParentID, notesStr, checkedListBoxFabricCategoryItems, checkedListBoxFabricKeywords, comboBoxFabric, comboBoxMeasurement, comboBoxPreCut, comboBoxFabricRating);
                 }
 
                 if (retVal)

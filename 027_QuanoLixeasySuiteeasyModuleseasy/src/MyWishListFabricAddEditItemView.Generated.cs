@@ -1083,7 +1083,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
 				if (addEditItemController != null)
 				{
-					status = addEditItemController.Save(fabricName, amount, measurementName, preCutName, fabricRatingName, notes, checkedListBoxFabricCategoryItems, checkedListBoxFabricKeywords, comboBoxFabric, comboBoxMeasurement, comboBoxPreCut, comboBoxFabricRating);
+					status = addEditItemController.Save(fabricName, amount, measurementName, preCutName, fabricRatingName, currentParentID, notes, checkedListBoxFabricCategoryItems, checkedListBoxFabricKeywords, comboBoxFabric, comboBoxMeasurement, comboBoxPreCut, comboBoxFabricRating);
 				}
 
 				// Handle a successfull or failed save.

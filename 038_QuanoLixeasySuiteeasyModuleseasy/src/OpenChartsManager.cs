@@ -136,7 +136,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 			// For types other than FabricChart, a chart of the same type that is already open is
 			// brought forward instead of a second one being created. The id is passed as the
 			// category item used to pick that chart's combo box entry.
-			bool						switchToExistingChart	= switchToExistingChart(chartType, id);
+			bool						switchToExistingChart	= this.switchToExistingChart(chartType, id);
 			if (switchToExistingChart)
 			{
 				// This early return leaves the wait cursor and the "Opening Chart..." status text
@@ -250,7 +250,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 
 			// Passes 0 as the category item, so a reused CategoryItemFabrics chart gets an empty
 			// combo selection.
-			bool						switchToExistingChart	= switchToExistingChart(chartType, 0);
+			bool						switchToExistingChart	= this.switchToExistingChart(chartType, 0);
 			if (switchToExistingChart)
 			{
 				return true;
@@ -685,31 +685,31 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 		{
 			switch(chartType)
 			{
-				case IChartView.ChartTypes.FabricChart:
+				case IChartView.ChartTypes.Fabric:
 					currentChart	= GetCurrentChart_FabricChartView(id);
 					break;
 				case IChartView.ChartTypes.Fabrics:
 					currentChart	= GetCurrentChart_FabricsChart();
 					break;
-				case IChartView.ChartTypes.CategoryItem:
+				case IChartView.ChartTypes.CategoryItems:
 					currentChart	= GetCurrentChart_CategoryItems();
 					break;
-				case IChartView.ChartTypes.CategoryItemFabrics_Chart:
+				case IChartView.ChartTypes.CategoryItemFabricsChart:
 					currentChart	= GetCurrentChart_CategoryItemFabrics();
 					break;
-				case IChartView.ChartTypes.KeywordFabrics_Chart:
+				case IChartView.ChartTypes.KeywordFabricsChart:
 					currentChart	= GetCurrentChart_KeywordFabrics();
 					break;
 				case IChartView.ChartTypes.Columns:
 					currentChart	= GetCurrentChart_Columns();
 					break;
-				case IChartView.ChartTypes.Keyword:
+				case IChartView.ChartTypes.Keywords:
 					currentChart	= GetCurrentChart_Keywords();
 					break;
-				case IChartView.ChartTypes.Manufacturer:
+				case IChartView.ChartTypes.Manufacturers:
 					currentChart	= GetCurrentChart_Manufacturers();
 					break;
-				case IChartView.ChartTypes.Line:
+				case IChartView.ChartTypes.Lines:
 					currentChart	= GetCurrentChart_Lines();
 					break;
 				case IChartView.ChartTypes.MyInventoryFabric:
@@ -730,7 +730,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 		{
 			switch(chartType)
 			{
-				case IChartView.ChartTypes.FabricChart:
+				case IChartView.ChartTypes.Fabric:
 					currentChart	= GetCurrentChart_FabricChartView();
 					break;
 				case IChartView.ChartTypes.Fabrics:
@@ -742,25 +742,25 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 				case IChartView.ChartTypes.MyWishListFabric:
 					currentChart	= GetCurrentChart_MyWishListFabric();
 					break;
-				case IChartView.ChartTypes.CategoryItemFabrics_Chart:
+				case IChartView.ChartTypes.CategoryItemFabricsChart:
 					currentChart	= GetCurrentChart_CategoryItemFabricsChart();
 					break;
-				case IChartView.ChartTypes.CategoryItem:
+				case IChartView.ChartTypes.CategoryItems:
 					currentChart	= GetCurrentChart_CategoryItems();
 					break;
-				case IChartView.ChartTypes.Keyword:
+				case IChartView.ChartTypes.Keywords:
 					currentChart	= GetCurrentChart_Keywords();
 					break;
-				case IChartView.ChartTypes.Rating:
+				case IChartView.ChartTypes.Ratings:
 					currentChart	= GetCurrentChart_Ratings();
 					break;
 				case IChartView.ChartTypes.Columns:
 					currentChart	= GetCurrentChart_Columns();
 					break;
-				case IChartView.ChartTypes.Manufacturer:
+				case IChartView.ChartTypes.Manufacturers:
 					currentChart	= GetCurrentChart_Manufacturers();
 					break;
-				case IChartView.ChartTypes.Line:
+				case IChartView.ChartTypes.Lines:
 					currentChart	= GetCurrentChart_Lines();
 					break;
 			}
@@ -1062,7 +1062,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 			if(fileName == "")
 			{
 				// The file name is blank, so look the chart up by its type
-				if(chartType != IChartView.ChartTypes.FabricChart)
+				if(chartType != IChartView.ChartTypes.Fabric)
 				{
 					if(isExistingOpenChart(chartType))
 					{
@@ -1143,32 +1143,32 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 
 			switch(chartType)
 			{
-				case IChartView.ChartTypes.FabricChart:
-					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.FabricChart.ToString()));
+				case IChartView.ChartTypes.Fabric:
+					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Fabric.ToString()));
 					break;
 				case IChartView.ChartTypes.Fabrics:
 					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Fabrics.ToString()));
 					break;
-				case IChartView.ChartTypes.CategoryItemFabrics_Chart:
-					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItemFabrics_Chart.ToString()));
+				case IChartView.ChartTypes.CategoryItemFabricsChart:
+					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItemFabricsChart.ToString()));
 					break;
-				case IChartView.ChartTypes.CategoryItem:
-					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItem.ToString()));
+				case IChartView.ChartTypes.CategoryItems:
+					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItems.ToString()));
 					break;
-				case IChartView.ChartTypes.Keyword:
-					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Keyword.ToString()));
+				case IChartView.ChartTypes.Keywords:
+					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Keywords.ToString()));
 					break;
-				case IChartView.ChartTypes.Rating:
-					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Rating.ToString()));
+				case IChartView.ChartTypes.Ratings:
+					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Ratings.ToString()));
 					break;
 				case IChartView.ChartTypes.Columns:
 					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Columns.ToString()));
 					break;
-				case IChartView.ChartTypes.Manufacturer:
-					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Manufacturer.ToString()));
+				case IChartView.ChartTypes.Manufacturers:
+					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Manufacturers.ToString()));
 					break;
-				case IChartView.ChartTypes.Line:
-					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Line.ToString()));
+				case IChartView.ChartTypes.Lines:
+					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Lines.ToString()));
 					break;
 				case IChartView.ChartTypes.MyInventoryFabric:
 					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.MyInventoryFabric.ToString()));
@@ -1176,14 +1176,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 				case IChartView.ChartTypes.MyWishListFabric:
 					chartTypeID		= Convert.ToInt32(System.Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.MyWishListFabric.ToString()));
 					break;
-				// The following charts should not be opened and should not need to be returned by this method
-				case IChartView.ChartTypes.AddNewFabricLink:
-					break;
-				case IChartView.ChartTypes.AddNewFormLink:
-					break;
-				case IChartView.ChartTypes.FabricFormsChart:
-					break;
-				case IChartView.ChartTypes.KeywordFabrics_Chart:
+				// The following chart should not be opened and should not need to be returned by this method
+				case IChartView.ChartTypes.KeywordFabricsChart:
 					break;
 			}
 
@@ -1201,13 +1195,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 			{
 				switch(chart.CurrentChartType)
 				{
-					case IChartView.ChartTypes.FabricChart:
+					case IChartView.ChartTypes.Fabric:
 						path			= "";
 						break;
 					case IChartView.ChartTypes.Fabrics:
 						path			= "";
 						break;
-					case IChartView.ChartTypes.CategoryItem:
+					case IChartView.ChartTypes.CategoryItems:
 						path			= "";
 						break;
 					case IChartView.ChartTypes.Columns:
@@ -1298,7 +1292,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 							fileSave	= true;
 						}
 						if(
-							(currentChart.CurrentChartType == IChartView.ChartTypes.FabricChart) ||
+							(currentChart.CurrentChartType == IChartView.ChartTypes.Fabric) ||
 							(currentChart.CurrentChartType == IChartView.ChartTypes.Fabrics))
 						{
 							fileAddNewFabricLink	= true;
@@ -1562,13 +1556,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 			if(currentChart != null)
 			{
 				if(
-					(currentChart.CurrentChartType == IChartView.ChartTypes.FabricChart) ||
+					(currentChart.CurrentChartType == IChartView.ChartTypes.Fabric) ||
 					(currentChart.CurrentChartType == IChartView.ChartTypes.Fabrics)) 
 				{
 					addToFabric		= true;
 				}
 				if(
-					(currentChart.CurrentChartType == IChartView.ChartTypes.FabricChart) ||
+					(currentChart.CurrentChartType == IChartView.ChartTypes.Fabric) ||
 					(currentChart.CurrentChartType == IChartView.ChartTypes.Fabrics)) 
 				{
 					addToForm		= true;
@@ -1598,9 +1592,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 			if(currentChart != null)
 			{
 				if(
-					(currentChart.CurrentChartType == IChartView.ChartTypes.FabricChart) ||
+					(currentChart.CurrentChartType == IChartView.ChartTypes.Fabric) ||
 					(currentChart.CurrentChartType == IChartView.ChartTypes.Fabrics) ||
-					(currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItem))
+					(currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItems))
 				{
 					success = true;
 				}
@@ -1622,7 +1616,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 				{
 					if(chart != null)
 					{
-						if(chart.CurrentChartType == IChartView.ChartTypes.CategoryItem)
+						if(chart.CurrentChartType == IChartView.ChartTypes.CategoryItems)
 						{
 							chart.currentInfoPanelView.LoadComboBox(true);
 						}
@@ -1660,7 +1654,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 			bool		success			= false;
 			
 			bool		addToMRU		= true;
-			if(chartType == IChartView.ChartTypes.FabricChart)
+			if(chartType == IChartView.ChartTypes.Fabric)
 			{
 				addToMRU		= false;
 			}
@@ -1996,7 +1990,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 		{
 			bool										success		= false;
 
-			if(chartType == IChartView.ChartTypes.FabricChart)
+			if(chartType == IChartView.ChartTypes.Fabric)
 			{
 				success									= loadFabricChartView(location, size, windowState, id);
 			}
@@ -2091,7 +2085,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 		private bool switchToExistingChart(IChartView.ChartTypes chartType, int categoryItemID)
 		{
 			bool						success		= false;
-			if(chartType != IChartView.ChartTypes.FabricChart)
+			if(chartType != IChartView.ChartTypes.Fabric)
 			{
 				if(isExistingOpenChart(chartType))
 				{
@@ -2106,7 +2100,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 						}
 						else
 						{
-							if(chartType == IChartView.ChartTypes.CategoryItemFabrics_Chart)
+							if(chartType == IChartView.ChartTypes.CategoryItemFabricsChart)
 							{
 								string			tempCategoryItem		= "";
 								// An id with no name gives an empty text, and the combo box

@@ -18,6 +18,14 @@ namespace QuanoLix.easySuite.easyModules
         private const string MODULENAME = "easyModules.cs";
 		
         /// <summary>
+        /// Module numbers, as the modules table has them.
+        /// </summary>
+        public enum Modules
+        {
+            easyEMBFile=2,
+        }
+
+        /// <summary>
         /// The numbers are fixed explicitly, so stored or compared mode values stay stable if
         /// members are reordered.
         /// </summary>

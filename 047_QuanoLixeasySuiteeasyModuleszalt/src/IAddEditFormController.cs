@@ -601,14 +601,56 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
         #region Save Record
 
 
-        public virtual bool Save(string projectName, decimal amount, string sewingSizeName, string ratingName, string description, System.Windows.Forms.CheckedListBox categoryItemsCheckedListBox, System.Windows.Forms.CheckedListBox keywordCheckedListBox, System.Windows.Forms.ComboBox comboBoxProject, System.Windows.Forms.ComboBox comboBoxSewingSize, System.Windows.Forms.ComboBox comboBoxProjectRating)
+        #region Project Sizes
+        /// <summary>
+        /// The project sizes are the category items of the PROJECTSIZES category. Returns 0 when
+        /// the name is not one of them.
+        /// </summary>
+        public int GetProjectSizeID(string projectSizeName)
+        {
+            return GetCategoryItemID(GetCategoryID("PROJECTSIZES"), projectSizeName);
+        }
+
+        public string GetProjectSizeName(int projectSizeID)
+        {
+            return GetCategoryItemName(projectSizeID);
+        }
+
+        /// <summary>
+        /// Fills the combo box with the project sizes that are not deleted, sorted by name.
+        /// </summary>
+        public System.Windows.Forms.ComboBox LoadProjectSizesComboBox(System.Windows.Forms.ComboBox comboBox)
+        {
+            QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.CategoryItems categoryItemsDAO = new QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.CategoryItems();
+            int categoryID = GetCategoryID("PROJECTSIZES");
+            DataTable dataTable = categoryItemsDAO.LoadByCategory(categoryID);
+            if (dataTable != null)
+            {
+                string rowFilter = "Convert(" + categoryItemsDAO.FIELD_CATEGORYITEMISDELETED + ", 'System.Boolean') = false";
+                System.Data.DataView dataView = new System.Data.DataView(dataTable, rowFilter, categoryItemsDAO.FIELD_CATEGORYITEMNAME, DataViewRowState.CurrentRows);
+                LoadComboBox(comboBox, dataView, categoryItemsDAO.FIELD_CATEGORYITEMNAME);
+            }
+            categoryItemsDAO = null;
+            return comboBox;
+        }
+        #endregion
+
+        /// <summary>
+        /// Saves a project's own record with its category items and keywords.
+        /// </summary>
+        public virtual bool Save(string name, string imageFileName, string embeddedImage, string ratingName, string description, System.Windows.Forms.CheckedListBox categoryItemsCheckedListBox, System.Windows.Forms.CheckedListBox keywordCheckedListBox, System.Windows.Forms.ComboBox comboBoxProjectRating)
+        {
+            return false;
+        }
+
+        public virtual bool Save(string projectName, decimal amount, string projectSizeName, string ratingName, string description, System.Windows.Forms.CheckedListBox categoryItemsCheckedListBox, System.Windows.Forms.CheckedListBox keywordCheckedListBox, System.Windows.Forms.ComboBox comboBoxProject, System.Windows.Forms.ComboBox comboBoxProjectSize, System.Windows.Forms.ComboBox comboBoxProjectRating)
         {
             bool result = true;
 
             return result;
         }
 
-        public virtual bool Save(string projectName, decimal amount, string sewingSizeName, string ratingName, int mylistid, string description, System.Windows.Forms.CheckedListBox categoryItemsCheckedListBox, System.Windows.Forms.CheckedListBox keywordCheckedListBox, System.Windows.Forms.ComboBox comboBoxProject, System.Windows.Forms.ComboBox comboBoxSewingSize, System.Windows.Forms.ComboBox comboBoxProjectRating)
+        public virtual bool Save(string projectName, decimal amount, string projectSizeName, string ratingName, int mylistid, string description, System.Windows.Forms.CheckedListBox categoryItemsCheckedListBox, System.Windows.Forms.CheckedListBox keywordCheckedListBox, System.Windows.Forms.ComboBox comboBoxProject, System.Windows.Forms.ComboBox comboBoxProjectSize, System.Windows.Forms.ComboBox comboBoxProjectRating)
         {
             bool result = true;
 
@@ -967,30 +1009,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
         #region Manufacturers
 
 
-        public string GetManufacturerName(int manufacturerID)
-        {
-            string result = "";
-
-            // A local formatter shadows the field, so this method does not depend on the field
-            // being set.
-            QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormatFunctions commonFormatFunctions = new QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormatFunctions();
-            QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.Manufacturers manufacturersDAO = new QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.Manufacturers();
-            if (manufacturersDataTable == null)
-            {
-                manufacturersDataTable = manufacturersDAO.Load();
-            }
-            DataRow dataRow = manufacturersDAO.Find(manufacturersDataTable, manufacturerID);
-
-            if (dataRow != null)
-            {
-                result = commonFormatFunctions.FormatStringForDisplay(dataRow[manufacturersDAO.FIELD_MANUFACTURERNAME].ToString());
-            }
-
-            manufacturersDAO = null;
-            commonFormatFunctions = null;
-
-            return result;
-        }
         #endregion
         #region Sewing Patterns
 

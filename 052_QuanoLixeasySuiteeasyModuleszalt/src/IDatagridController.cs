@@ -95,6 +95,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
         public PropertyDescriptorCollection pcol = null;
 
         public DataSet dataSet;
+        /// <summary>
+        /// The category item a project added in the grid is filed under.
+        /// </summary>
+        public readonly string DEFAULTCATEGORYITEMNAME = "My Projects";
+
         public DataTable dataTable;
         public DataTable parentDataTable;
 
@@ -951,7 +956,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 
         /// <summary>
         /// Looks up a project by number or name. The search text may use ? and * as single
-        /// and multi character wildcards. The result is the first exact match on number or name,
+        /// and multi character wildcards. The result is the first exact match on the name,
         /// else the first name that starts with or contains the text, else the first row the filter
         /// returned. Returns null when nothing matched or the filter failed.
         /// </summary>
@@ -985,7 +990,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
                 }
             }
 
-            filterText = "(" + projects.FIELD_PROJECTNUMBER + " LIKE '" + filterText + "'  Or " + projects.FIELD_PROJECTNAME + " LIKE '" + filterText + "')";
+            filterText = "(" + projects.FIELD_PROJECTNAME + " LIKE '" + filterText + "')";
 
             sortText = "";
             if (CurrentDataView != null)
@@ -1011,7 +1016,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
                     // This test uses the raw findText, not the converted filterText, so a search
                     // that contains wildcards never matches exactly and falls through to the later
                     // tests.
-                    if (dataRow[projects.FIELD_PROJECTNUMBER].ToString().ToLower() == findText.ToLower() || dataRow[projects.FIELD_PROJECTNAME].ToString().ToLower() == findText.ToLower())
+                    if (dataRow[projects.FIELD_PROJECTNAME].ToString().ToLower() == findText.ToLower())
                     {
                         foundDataRow = dataRow;
                         break;
@@ -1434,34 +1439,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 
         }
 
-        /// <summary>
-        /// Returns "" when the maker is unknown. When there is no module, the lookup runs against a
-        /// null table.
-        /// </summary>
-        public string GetManufacturerName(int manufacturerID)
-        {
-            string manufacturerName = "";
-
-            QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.Manufacturers manufacturers = new QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.Manufacturers();
-            DataRow dataRow;
-
-            if (manufacturersDataTable == null)
-            {
-                if (currentModule != null)
-                {
-                    manufacturersDataTable = manufacturers.LoadByModule(currentModule.currentModuleID);
-                }
-            }
-
-            dataRow = manufacturers.Find(manufacturersDataTable, manufacturerID);
-            if (dataRow != null)
-            {
-                manufacturerName = dataRow[manufacturers.FIELD_MANUFACTURERNAME].ToString();
-            }
-            manufacturers = null;
-
-            return manufacturerName;
-        }
 
         /// <summary>
         /// Resolves the chart type's database ID from the enum name. It runs only while the ID is

@@ -883,7 +883,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 			this.Cursor = cursor;
 			if (suiteStatusBar != null)
 			{
-				suiteStatusBar.UpdateCurrentProcess(currentProcessText);
+				suiteStatusBar.UpdateCurrentProcessPanel(currentProcessText);
 			}
 		}
 		#endregion
@@ -922,6 +922,19 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 			{
 				infoPanelController.LoadComboBox(comboBox);
 			}
+		}
+
+		/// <summary>
+		/// With reload, the list is read from the database again instead of from the controller's
+		/// table.
+		/// </summary>
+		public virtual void LoadComboBox(bool reload)
+		{
+			if (reload && infoPanelController != null)
+			{
+				infoPanelController.parentDataTable = null;
+			}
+			LoadComboBox();
 		}
 
 		public void ClearComboBox(ComboBox combobox)

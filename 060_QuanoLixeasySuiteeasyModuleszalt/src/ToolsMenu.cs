@@ -36,6 +36,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
   public class ToolsMenu : IToolsMenu
   {
     #region Member Variables
+      // The size of the Tools toolbar's buttons: a 16 pixel image with 3 pixels around it.
+      public const int ToolbarButtonDefaultHeight = 22;
+      public const int ToolbarButtonDefaultWidth = 23;
       public MenuImage _moduleMenuImages;
       public MenuUtility_Handler moduleHandler;
       //control variables

@@ -1549,6 +1549,197 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
             categoryItems = null;
             return currentTreeNode;
         }
+        /// <summary>
+        /// Returns every node in the tree for the given pattern id, compacted without nulls. If
+        /// nothing is found the result is null, not an empty array, because CleanTreeNode returns
+        /// null when the count is zero.
+        /// </summary>
+        public TreeNode[] FindTreeNodes(TreeNodeCollection nodes, int projectID)
+        {
+            TreeNode[] treeNodes = null;
+            if (nodes != null)
+            {
+                if (nodes.Count > 0)
+                {
+                    int count = getTreeNodeCount(nodes);
+                    // Sized from the count of the whole tree, so it holds up to that many matches
+                    // before any null slots are removed.
+                    treeNodes = new TreeNode[count];
+
+                    int index = 0;
+                    if (nodes != null)
+                    {
+                        foreach (TreeNode treeNode in nodes)
+                        {
+                            TreeNode[] foundTreeNodes = findTreeNodes(treeNode, projectID);
+                            if ((foundTreeNodes != null) && (foundTreeNodes.Length > 0))
+                            {
+                                foreach (TreeNode foundTreeNode in foundTreeNodes)
+                                {
+                                    treeNodes[index] = foundTreeNode;
+                                    index++;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            treeNodes = CleanTreeNode(treeNodes);
+
+            return treeNodes;
+        }
+
+        /// <summary>
+        /// Finds the node for pattern id under category parentid. A PROJECT match needs both
+        /// the pattern id and the row's module-item category-item id to equal the arguments,
+        /// because the same pattern can appear under several categories. Nodes from other tables
+        /// are not compared but are descended into. Nodes with a null Tag are skipped entirely,
+        /// including their children.
+        /// </summary>
+        public TreeNode FindTreeNode(TreeNodeCollection nodes, string tableName, int id, int parentid)
+        {
+            TreeNode currentTreeNode = null;
+
+            Projects projects = new Projects();
+            CategoryItems categoryItems = new CategoryItems();
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+
+            if (nodes != null)
+            {
+                foreach (TreeNode objnode in nodes)
+                {
+                    TreeNode treeNode = (TreeNode)objnode;
+
+                    DataRow dataRow = (DataRow)treeNode.Tag;
+                    if (dataRow != null)
+                    {
+                        if (dataRow.Table.TableName == tableName)
+                        {
+                            switch (tableName)
+                            {
+                                case "PROJECT":
+                                        if (dataRow.Table.Columns.Contains(projects.FIELD_PROJECTID))
+                                        {
+                                            // This reads the module-item category-item column
+                                            // without checking that it exists, so PROJECT
+                                            // rows reaching this point must have that column or
+                                            // the indexer throws.
+                                            if ((Convert.ToInt32(dataRow[projects.FIELD_PROJECTID].ToString()) == id)
+                                                && (Convert.ToInt32(dataRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString()) == parentid))
+                                            {
+                                                currentTreeNode = treeNode;
+                                            }
+                                            else
+                                            {
+                                                currentTreeNode = FindTreeNode(treeNode.Nodes, tableName, parentid);
+                                            }
+                                        }
+                                    break;
+                                case "CATEGORYITEM":
+                                        if (dataRow.Table.Columns.Contains(categoryItems.FIELD_CATEGORYITEMID))
+                                        {
+                                            if (Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()) == parentid)
+                                            {
+                                                currentTreeNode = treeNode;
+                                            }
+                                            else
+                                            {
+                                                currentTreeNode = FindTreeNode(treeNode.Nodes, tableName, parentid);
+                                            }
+                                        }
+                                    break;
+                            }
+                        }
+                        else
+                        {
+                            currentTreeNode = FindTreeNode(treeNode.Nodes, tableName, parentid);
+                        }
+                        if (currentTreeNode != null)
+                        {
+                            break;
+                        }
+                    }
+                }
+            }
+            projects = null;
+            categoryItems = null;
+            moduleItemCategoryItems = null;
+
+            return currentTreeNode;
+        }
+
+        /// <summary>
+        /// Collects the nodes in this subtree whose id equals parentid. The buffer holds at least
+        /// 100 entries, and CleanTreeNode trims away the unused null slots before the result is
+        /// returned.
+        /// </summary>
+        private TreeNode[] findTreeNodes(TreeNode node, int parentid)
+        {
+            int count = 0;
+            if (node != null)
+            {
+                count = getTreeNodeCount(node.Nodes);
+                if (count < 100)
+                {
+                    //treeNode count may need to be higher
+                    count = 100;
+                }
+            }
+            TreeNode[] currentTreeNode = new TreeNode[count];
+            int index = 0;
+            if (node != null)
+            {
+                DataRow dataRow = (DataRow)node.Tag;
+                if (dataRow != null)
+                {
+                    string nodeTableName = dataRow.Table.TableName;
+                    switch (nodeTableName)
+                    {
+                        case "PROJECT":
+                            {
+                                Projects projects = new Projects();
+                                if (dataRow.Table.Columns.Contains(projects.FIELD_PROJECTID))
+                                {
+                                    if (Convert.ToInt32(dataRow[projects.FIELD_PROJECTID].ToString()) == parentid)
+                                    {
+                                        currentTreeNode[index] = node;
+                                        index++;
+                                    }
+                                    else
+                                    {
+                                        // The recursive result replaces the whole buffer, so it
+                                        // holds only the matches found among the children.
+                                        currentTreeNode = FindTreeNodes(node.Nodes, parentid);
+                                    }
+                                }
+                                projects = null;
+                                break;
+                            }
+                        case "CATEGORYITEM":
+                            {
+                                CategoryItems categoryItems = new CategoryItems();
+                                if (dataRow.Table.Columns.Contains(categoryItems.FIELD_CATEGORYITEMID))
+                                {
+                                    if (Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()) == parentid)
+                                    {
+                                        currentTreeNode[index] = node;
+                                        index++;
+                                    }
+                                    else
+                                    {
+                                        currentTreeNode = FindTreeNodes(node.Nodes, parentid);
+                                    }
+                                }
+                                categoryItems = null;
+                                break;
+                            }
+                    }
+                }
+            }
+            currentTreeNode = CleanTreeNode(currentTreeNode);
+            return currentTreeNode;
+        }
+
 
         /// <summary>
         /// Searches each root node and then each of its direct children. The deeper levels are

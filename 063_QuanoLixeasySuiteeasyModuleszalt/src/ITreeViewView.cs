@@ -1255,21 +1255,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 							{
 								String text = commonFormatFunctions.FormatStringForDisplay(projectDataRow[projectDAO.FIELD_PROJECTNAME].ToString());
 								
-								String manufacturerName = commonFormatFunctions.FormatStringForDisplay(projectDataRow[projectDAO.FIELD_MANUFACTURERNAME].ToString());
-								// When the pattern row has no manufacturer name, the controller
-								// looks it up by the manufacturer ID.
-								if (string.IsNullOrEmpty(manufacturerName))
-									manufacturerName = treeViewController.GetManufacturerName(System.Convert.ToInt32(projectDataRow[projectDAO.FIELD_PROJECTMANUFACTURERID].ToString()));
-								// The tooltip is the manufacturer name plus the trimmed pattern
-								// number, for example "Acme 1234".
-								String toolTipText = manufacturerName + " " + commonFormatFunctions.FormatStringForDisplay(projectDataRow[projectDAO.FIELD_PROJECTNUMBER].ToString().Trim());
+								// The tooltip is the project's description.
+								String toolTipText = commonFormatFunctions.FormatStringForDisplay(projectDataRow[projectDAO.FIELD_PROJECTDESCRIPTION].ToString().Trim());
 								
-                                String embeddedImage = projectDataRow[projectDAO.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();                                                                
-                                // The embedded image is cleared on purpose, so pattern nodes are
+                                String embeddedImage = projectDataRow[projectDAO.FIELD_PROJECTEMBEDDEDIMAGE].ToString();                                                                
+                                // The embedded image is cleared on purpose, so project nodes are
                                 // built from the image file name or from the default icon.
                                 embeddedImage = "";
 
-								String imageFileName = projectDataRow[projectDAO.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
+								String imageFileName = projectDataRow[projectDAO.FIELD_PROJECTIMAGEFILENAME].ToString();
 		
 
 								TreeNode treeNode = CreateTreeNode(projectDataRow, text, toolTipText, embeddedImage, imageFileName, false);
@@ -2277,6 +2271,169 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 			SetCurrentRow(rowIndex);
 			DeleteTreeNode();
 		}
+		/// <summary>
+		/// Only the view's references are cleared here. The controller keeps its own copies until
+		/// Reload clears them too.
+		/// </summary>
+		public Boolean ClearTables()
+		{
+			Boolean isCleared = false;
+			
+			projectsDataTable = null;
+			categoryItemsDataTable = null;
+			
+			isCleared = true;
+
+			return isCleared;
+		}
+
+		/// <summary>
+		/// Builds a node for a pattern or category row and places it under the root node whose
+		/// category ID matches categoryItemID, or at the root when there is none. Any other table
+		/// name produces a node with empty text.
+		/// </summary>
+		public virtual TreeNode AddTreeNode(DataRow dataRow, int categoryItemID)
+		{
+			TreeNode treeNode = null;
+			String text = "", toolTipText = "", embeddedImage = "", imageFileName = "";
+            Boolean useDefaultImage = false; 
+			
+			if (dataRow != null)
+			{
+				switch (dataRow.Table.TableName.ToUpper())
+				{
+					case "PROJECT":
+						SystemUserDAO.Projects projectDAO = new SystemUserDAO.Projects();
+						text = dataRow[projectDAO.FIELD_PROJECTNAME].ToString();
+						toolTipText = dataRow[projectDAO.FIELD_PROJECTNAME].ToString();
+						imageFileName = dataRow[projectDAO.FIELD_PROJECTIMAGEFILENAME].ToString();
+						embeddedImage = dataRow[projectDAO.FIELD_PROJECTEMBEDDEDIMAGE].ToString();
+						useDefaultImage = false;
+						projectDAO = null;
+						break;
+
+					case "CATEGORYITEM":
+						SystemUserDAO.CategoryItems categoryItemDAO = new SystemUserDAO.CategoryItems();
+						text = dataRow[categoryItemDAO.FIELD_CATEGORYITEMNAME].ToString();
+						toolTipText = dataRow[categoryItemDAO.FIELD_CATEGORYITEMNAME].ToString();
+						imageFileName = dataRow[categoryItemDAO.FIELD_CATEGORYITEMIMAGEFILENAME].ToString();
+						embeddedImage = dataRow[categoryItemDAO.FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString();
+						useDefaultImage = true;
+						categoryItemDAO = null;
+						break;
+
+					default:
+						break;
+				}
+				
+				treeNode = CreateTreeNode(dataRow, text, toolTipText, embeddedImage, imageFileName, useDefaultImage);
+
+				TreeNode parentTreeNode = treeViewController.FindTreeNode(Nodes, "CATEGORYITEM", categoryItemID);
+
+				if (parentTreeNode != null)
+				{
+					// The parent's Index is used to address it in the root collection, so the
+					// parent is expected to be a root node.
+					int parentNodeIndex = parentTreeNode.Index;
+					if (Nodes[parentNodeIndex] == null)
+					{
+						for (int i = parentNodeIndex ; i >= 0;  i--)
+						{
+							if (Nodes[i] != null)
+							{
+								parentNodeIndex = i;
+								break;
+							}
+						}
+					}
+					
+					if (Nodes[parentNodeIndex] != null)
+					{
+						Nodes[parentNodeIndex].Nodes.Add(treeNode);
+					}
+					else
+					{
+						Nodes.Add(treeNode);
+					}
+				}
+				else
+				{
+					Nodes.Add(treeNode);
+				}
+			}
+			
+			return treeNode;
+		}
+
+		/// <summary>
+		/// Deletes one given node from the root collection and records it for undo with the same
+		/// layout as above. The metadata count still comes from the current selection, not from
+		/// this node.
+		/// </summary>
+		public virtual void DeleteTreeNode(TreeNode treeNode)
+		{
+			if (treeNode != null)
+			{
+				DataRow dataRow = (DataRow)treeNode.Tag;
+				String undoData = getUndoData(dataRow);
+				
+				Nodes.Remove(treeNode);
+
+				if (undoData != "")
+				{
+					undoData = getUndoMetaData() + undoData;
+					String undoRedoData = undoData;
+					if (treeViewController != null)
+					{
+						treeViewController.AddToUndoRedoList(undoRedo_ActionIndex_DeleteRow, undoData, undoRedoData);
+					}
+				}
+
+				IsDirty = true;
+
+				if (Nodes != null)
+				{
+					if (Nodes.Count > 0)
+					{
+						SelectedNode = Nodes[0];
+					}
+				}				
+				EnableMenuItems();
+			}
+		}
+
+		/// <summary>
+		/// Same as UpdateRow, but the node is found by pattern ID, so it still works after a
+		/// rename.
+		/// </summary>
+		public virtual void UpdateTreeNode(int rowIndex, int projectid, int categoryItemid, 
+            string name, string url, string imagefilename, string embeddedimage, string description)
+		{
+			SystemUserDAO.Projects projectDAO = new SystemUserDAO.Projects();
+			
+			if (treeViewController != null)
+			{
+				TreeNode treeNode = treeViewController.FindTreeNode(Nodes, projectid);
+				DataRow dataRow = null;
+					
+				if (treeNode != null)
+				{
+					dataRow = projectDAO.Find(projectid);
+					if (dataRow != null)
+					{
+						string text = dataRow[projectDAO.FIELD_PROJECTNAME].ToString();
+						string toolTipText = dataRow[projectDAO.FIELD_PROJECTNAME].ToString();
+						string embeddedImage = dataRow[projectDAO.FIELD_PROJECTEMBEDDEDIMAGE].ToString();
+						string imageFilename = dataRow[projectDAO.FIELD_PROJECTIMAGEFILENAME].ToString();
+						Boolean useDefaultImage = false;
+						UpdateTreeNode(treeNode, dataRow, text, toolTipText, embeddedImage, imageFilename, useDefaultImage);
+					}
+				}
+			}
+
+			projectDAO = null;
+		}
+
 
 		/// <summary>
 		/// Captures undo data before the nodes are removed, because it needs their Tag rows and
@@ -3021,8 +3178,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 						if (tagDataRow.Table.TableName == "PROJECT")
 						{
-							imageFileName = tagDataRow[projects.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
-							embeddedImage = tagDataRow[projects.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
+							imageFileName = tagDataRow[projects.FIELD_PROJECTIMAGEFILENAME].ToString();
+							embeddedImage = tagDataRow[projects.FIELD_PROJECTEMBEDDEDIMAGE].ToString();
 							useDefaultImage = false;
 						}						
 						
@@ -3069,8 +3226,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 						if (tagDataRow.Table.TableName == "PROJECT")
 						{
-							imageFileName = tagDataRow[projects.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
-							embeddedImage = tagDataRow[projects.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
+							imageFileName = tagDataRow[projects.FIELD_PROJECTIMAGEFILENAME].ToString();
+							embeddedImage = tagDataRow[projects.FIELD_PROJECTEMBEDDEDIMAGE].ToString();
 							useDefaultImage = false;
 						}						
 						
@@ -3152,47 +3309,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 			}
         }
 
-        public virtual void AddRow(int rowIndex, int manufacturerid, string name, string url, string description, int ratingid)
-		{
-		}
-		
 		/// <summary>
-		/// Adds a pattern by ID under the root node whose name equals the pattern's manufacturer
-		/// name. The node is only added when such a root exists, but the view is still marked
-		/// dirty. The row limit is checked by the controller.
-		/// </summary>
-		public virtual void AddRow(int rowIndex, int categoryItemID, int projectID)
-		{
-			if (treeViewController != null)
-			{
-				if (treeViewController.AddRowPermitted(System.Convert.ToInt32(rowLimit)))
-				{
-					SystemUserDAO.Projects projectDAO = new SystemUserDAO.Projects();
-					DataRow dataRow = projectDAO.Find(projectID);
-				
-					if (dataRow != null)
-					{
-						TreeNode treeNode = new TreeNode();
-	
-						treeNode.Tag = dataRow;
-						treeNode.Text = dataRow[projectDAO.FIELD_PROJECTNAME].ToString();
-						TreeNode categoryTreeNode = treeViewController.FindTreeNode(Nodes, dataRow[projectDAO.FIELD_MANUFACTURERNAME].ToString());
-
-						if (categoryTreeNode != null)
-						{
-							Nodes[categoryTreeNode.Index].Nodes.Add(treeNode);	
-						}
-						IsDirty = true;
-					}
-					EnableMenuItems();
-
-					projectDAO = null;
-				}
-			}
-		}
-		
-		/// <summary>
-		/// Adds a node for a new pattern row under its category's root node. Without that root the
+		/// Adds a node for a new project row under its category's root node. Without that root the
 		/// node is not placed, but the view is still marked dirty.
 		/// </summary>
 		public virtual void AddRow(DataRow dataRowNew)
@@ -3211,8 +3329,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 					
 						string text = dataRowNew[projectDAO.FIELD_PROJECTNAME].ToString();
 						string toolTipText = dataRowNew[projectDAO.FIELD_PROJECTNAME].ToString();
-						string imageFileName = dataRowNew[projectDAO.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
-						string embeddedImage = dataRowNew[projectDAO.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
+						string imageFileName = dataRowNew[projectDAO.FIELD_PROJECTIMAGEFILENAME].ToString();
+						string embeddedImage = dataRowNew[projectDAO.FIELD_PROJECTEMBEDDEDIMAGE].ToString();
 						TreeNode treeNode = CreateTreeNode(dataRowNew, text, toolTipText, embeddedImage, imageFileName, false);
 						
 						TreeNode categoryTreeNode = treeViewController.FindTreeNode(Nodes, "CATEGORYITEM", categoryItemID);
@@ -3255,8 +3373,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 					{
 						string text = dataRow[projectDAO.FIELD_PROJECTNAME].ToString();
 						string toolTipText = dataRow[projectDAO.FIELD_PROJECTNAME].ToString();
-						string embeddedImage = dataRow[projectDAO.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
-						string imageFilename = dataRow[projectDAO.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
+						string embeddedImage = dataRow[projectDAO.FIELD_PROJECTEMBEDDEDIMAGE].ToString();
+						string imageFilename = dataRow[projectDAO.FIELD_PROJECTIMAGEFILENAME].ToString();
 						Boolean useDefaultImage = false;
 						UpdateTreeNode(treeNode, dataRow, text, toolTipText, embeddedImage, imageFilename, useDefaultImage);
 					}
@@ -3650,7 +3768,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 		public ITreeViewController.ImageSizeType GetImageSizeType()
 		{
-			ITreeViewController.ImageSizeType imageSizeType = ITreeViewController.ImageSizeType.Unknown;
+			ITreeViewController.ImageSizeType imageSizeType = ITreeViewController.ImageSizeType.None;
 
 			if (treeViewController != null)
 			{

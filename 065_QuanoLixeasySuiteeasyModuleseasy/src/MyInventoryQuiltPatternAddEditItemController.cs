@@ -108,7 +108,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditIt
             DataView categoryitemsDataView = new DataView(this.categoryItemsDataTable, rowFilter, categoryitems.FIELD_CATEGORYITEMNAME, DataViewRowState.CurrentRows);
             this.LoadListBox(checkedListBoxQuiltPatternCategoryItems, categoryitemsDataView, rowFilter, categoryitems.FIELD_CATEGORYITEMNAME);
             // Now set data
-            this.SetCategoryItemsData();
+            this.SetCategoryItemsData(checkedListBoxQuiltPatternCategoryItems);
         }
 
 
@@ -753,7 +753,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditIt
             DataView categoryitemsDataView = new DataView(this.categoryItemsDataTable, rowFilter, categoryitems.FIELD_CATEGORYITEMNAME, DataViewRowState.CurrentRows);
             this.LoadListBox(checkedListBoxQuiltPatternCategoryItems, categoryitemsDataView, rowFilter, categoryitems.FIELD_CATEGORYITEMNAME);
             // Now set data
-            this.SetCategoryItemsData();
+            this.SetCategoryItemsData(checkedListBoxQuiltPatternCategoryItems);
         }
 
 

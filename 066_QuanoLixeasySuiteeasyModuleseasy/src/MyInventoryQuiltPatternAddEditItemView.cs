@@ -938,7 +938,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
                 if (this.addEditItemController != null)
                 {
                     // THIS IS THE CALL TO SAVE THE DATA
-                    success = this.addEditItemController.Save(quiltpatternname, amount, quiltsizename, rating, itemdescription, checkedListBoxQuiltPatternCategoryItems, checkedListBoxQuiltPatternKeywords, comboBoxQuiltPattern, comboBoxQuiltSize, comboBoxQuiltPatternRating);
+                    success = this.addEditItemController.Save(quiltpatternname, amount, quiltsizename, rating, this.currentParentID, itemdescription, checkedListBoxQuiltPatternCategoryItems, checkedListBoxQuiltPatternKeywords, comboBoxQuiltPattern, comboBoxQuiltSize, comboBoxQuiltPatternRating);
                 }
 
                 if (success)

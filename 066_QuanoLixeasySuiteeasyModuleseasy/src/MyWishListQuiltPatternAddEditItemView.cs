@@ -7,7 +7,6 @@ using System.Resources;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.PictureController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
 
@@ -1091,7 +1090,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 				if (addEditItemController != null)
 				{
 					//save the quiltPattern
-					retVal = addEditItemController.Save(quiltPatternName, amount, quiltSizeName, quiltPatternRatingName, notes,
+					retVal = addEditItemController.Save(quiltPatternName, amount, quiltSizeName, quiltPatternRatingName, currentParentID, notes,
 														checkedListBoxQuiltPatternCategoryItems, checkedListBoxQuiltPatternKeywords, comboBoxQuiltPattern, comboBoxQuiltSize, comboBoxQuiltPatternRating);
 				}
 

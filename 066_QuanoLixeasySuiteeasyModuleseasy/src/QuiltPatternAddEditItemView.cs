@@ -10,7 +10,7 @@ using Microsoft.Win32;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditItemController;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.PictureView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView;
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 {

@@ -8,7 +8,6 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView {
 	/// <summary>

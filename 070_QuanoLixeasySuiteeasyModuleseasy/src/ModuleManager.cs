@@ -26,7 +26,10 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
-using QuanoLix.easySuite.UpdateDAO;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
+using Modules = QuanoLix.easySuite.UpdateDAO.Modules;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
+using QuanoLix.easySuite.Views.SAExpiredView;
 #endregion
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleController

@@ -14,7 +14,6 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.LinksView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 
 

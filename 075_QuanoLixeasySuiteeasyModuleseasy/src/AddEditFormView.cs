@@ -87,7 +87,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 			this.buttonVisit = new System.Windows.Forms.Button();
 			this.labelSewingPatternRating = new System.Windows.Forms.Label();
 			this.labelSewingPatternManufacturer = new System.Windows.Forms.Label();
-			this.comboBoxSewingPatternRating = new Controls.ComboController.ComboBoxExView();
+			this.comboBoxSewingPatternRating = new ComboBoxExView();
 			this.comboBoxSewingPatternManufacturer = new System.Windows.Forms.ComboBox();
 			this.linkLabelSewingPatternKeywords = new System.Windows.Forms.LinkLabel();
 			this.checkedListBoxSewingPatternKeywords = new System.Windows.Forms.CheckedListBox();

@@ -111,7 +111,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 			this.labelSewingSize = new System.Windows.Forms.Label();
 			this.comboBoxSewingSize = new System.Windows.Forms.ComboBox();
 			this.labelSewingPatternRating = new System.Windows.Forms.Label();
-			this.comboBoxSewingPatternRating = new QuanoLix.easySuite.Controllers.CommonFunctions.ComboBoxExView();
+			this.comboBoxSewingPatternRating = new ComboBoxExView();
 			this.labelSewingPatternCategoryItemsRequired = new System.Windows.Forms.Label();
 			this.linkLabelSewingPatternCategoryItems = new System.Windows.Forms.LinkLabel();
 			this.checkedListBoxSewingPatternCategoryItems = new System.Windows.Forms.CheckedListBox();
@@ -423,6 +423,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 					// because they read the controller's current row to pick the saved size and
 					// rating.
 					rtn = addEditFormController.LoadSewingPatternData(currentID);
+					addEditFormController.LoadSewingPatternsComboBox(comboBoxSewingPattern);
                     LoadSewingSizeComboBox();
                     LoadSewingPatternRatingComboBox();
 					addEditFormController.LoadSewingPatternCategoryItemsListBox(checkedListBoxSewingPatternCategoryItems);

@@ -356,6 +356,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 					// The entry is loaded before the combo and list boxes are filled, because each
 					// loader reads controller.currentDataRow to choose its preselected item.
 					bSetData = addEditFormController.LoadSewingPatternData(currentID);
+					addEditFormController.LoadSewingPatternsComboBox(comboBoxSewingPattern);
 
 					LoadSewingSizeComboBox();
 					LoadSewingPatternRatingComboBox();

@@ -2462,7 +2462,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
         public bool isBrandEligible(int brandID)
         {
             bool returnValue = false;
-            QuanoLix.easySuite.ConfigDAO.Licenses licenses;
+            QuanoLix.easySuite.UpdateDAO.Licenses licenses;
             System.Data.DataTable specialEditionTable;
             string specialEditionIDList;
 
@@ -2470,7 +2470,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             {
                 if (currentModule.currentMode == easyModule.Mode.SpecialEdition)
                 {
-                    licenses = new QuanoLix.easySuite.ConfigDAO.Licenses();
+                    licenses = new QuanoLix.easySuite.UpdateDAO.Licenses();
 
                     specialEditionTable = licenses.Load(currentModule.currentModuleID);
                     if (specialEditionTable != null)
@@ -2506,7 +2506,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
 
             if (currentModule != null)
             {
-                QuanoLix.easySuite.ConfigDAO.Licenses licenses = new QuanoLix.easySuite.ConfigDAO.Licenses();
+                QuanoLix.easySuite.UpdateDAO.Licenses licenses = new QuanoLix.easySuite.UpdateDAO.Licenses();
                 System.Data.DataTable specialEditionTable = licenses.Load(currentModule.currentModuleID);
                 if (specialEditionTable != null)
                 {

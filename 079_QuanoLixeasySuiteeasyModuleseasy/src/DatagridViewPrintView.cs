@@ -972,7 +972,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 				if (this.currentDatagridView != null) {
 					if (this.currentDatagridView.dgTableStyle != null) {
 						returnValue = this.datagridController.GetMaxColumnTextWidth(columnIndex,
-							this.currentDatagridView.dgTableStyle.GridColumnStyles, this.currentDatagridView.CurrentChartType,
+							this.currentDatagridView.dgTableStyle.GridColumnStyles, (Controllers.DatagridController.IDatagridController.ChartTypes)this.currentDatagridView.CurrentChartType,
 							this.currentDatagridView.CurrentDataView, this.currentDatagridView.CreateGraphics());
 					}
 				}

@@ -37,7 +37,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
         // DATABINDING
         //
 		public IDatagridController datagridController;
-		public IDatagridController chartDatagridController;
 
 		public System.Data.DataSet								dataSet;
 		public DataTable										dataTable;
@@ -58,8 +57,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
         //
 		public ThreadedProgressViewForm threadedProgressView	= new ThreadedProgressViewForm();
 		public bool												isCancellingProgress	= false;
+		public bool												shouldShowDeleted					= false;
 		public int												previouslySelectedRowIndex = 0;
-		public bool												m_blnDisplayInventoryMessage = false;
+
 		public bool												isLoading				= false;
 		public int												spacerLeft				= 0;
 
@@ -69,14 +69,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		public DataTable										categoriesDataTable;
 		public DataTable										categoryItemsDataTable;
 		public DataTable										brandsDataTable;
-		public DataTable										threadsDataTable;
-		public DataTable										chartTypesDataTable;
 
-		public DataTable										dtThreadBrandType;
-		public DataTable										dtThreadBrandWeight;
-		public DataTable										dtThreadBrandSpool;
-		public DataTable										dtColorFamily;
-		public DataTable										dtParentCategoryItems;
+		public DataTable										chartTypesDataTable;
 
         //
         // COLORS
@@ -138,10 +132,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		public string[]											columnNames;
 		public int[]											readOnlyColumnIndexes;
 
-        //
-        // DRAG DROP
-        //
-		public int[]											m_arrRed, m_arrGreen, m_arrBlue;
 		public int												rowIndexUnderMouseToDrag;
 		public int												rowIndexUnderMouseToDrop;
 		public Rectangle										dragBoxFromMouseDown;
@@ -179,6 +169,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		public int												undoRedo_ActionIndex_Convert				= 7;
 		public int												undoRedo_ActionIndex_Accept					= 8;
 		public int												undoRedo_ActionIndex_MoveRow				= 9;
+		public int												undoRedo_ActionIndex_UpdateRow				= 10;
 
         //
         // CURRENT STATE
@@ -186,7 +177,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		private int												currentID;
 		private int												currentParentID;
 		private int												currentGrandparentID;
-		public int												currentChartViewID;
+
 		private string											currentParentDisplayName;
 		private bool											currentShowDeleted;
 		private string											gridCaptionText;
@@ -239,12 +230,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 			get { return currentGrandparentID; }
 			set { currentGrandparentID = value; }
-		}
-
-		public int CurrentChartID
-		{
-			get { return currentChartViewID; }
-			set { currentChartViewID = value; }
 		}
 
 		public string CurrentChildIDFieldName
@@ -481,12 +466,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			this.ParentTableName	= tableName;
 			this.suiteStatusBar		= suitestatusbar;
 			this.currentModule		= currentmodule;
-			this.CurrentChartType	= IDatagridView.ChartTypes.ThreadSetThreads;			// default
+			this.CurrentChartType	= IDatagridView.ChartTypes.SewingPatterns;			// default
 
 			//
 			// Create DatagridView Object
 			//
-			InitializeDatagridView();
+			InitializeDataGrid();
 			InitializeToolTip();
 
 			//
@@ -715,27 +700,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 		// -------------------------------------------------------------
 
-		// SET USER COLUMNS default
-
-		/// <summary>
-		/// Sets the user columns.
-		/// </summary>
-		/// <param name="dataRows">The data rows.</param>
-		/// <param name="gridColumnStyles">The grid column styles.</param>
-		/// <returns></returns>
-		public virtual bool SetUserColumns(DataRow[] dataRows, GridColumnStylesCollection gridColumnStyles)
-		{
-			bool	isSet				= false;
-
-			if (this.datagridController != null)
-			{
-				isSet				= this.datagridController.SetUserColumns(dataRows, gridColumnStyles);
-				this.dgTableStyle	= this.datagridController.dgTableStyle;
-			}
-
-			return isSet;
-		}
-
 		// -------------------------------------------------------------
 
 		// GET HORIZONTAL ALIGNMENT FROM NAME
@@ -890,35 +854,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		/// <param name="e">The <see cref="T:System.EventArgs"></see> instance containing the event data.</param>
 		public virtual void dataGrid_DoubleClick(object sender, System.EventArgs e)
 		{
-			// if user double-clicked on a color edit window for a matched thread, don't open the color chooser dialog
-			int						currentRowIndex;
 			DataGridCell			dataGridCell;
 
-			switch (this.currentChartType)
+			// A double-click on the column headings sizes the columns to their contents.
+			dataGridCell				= this.CurrentCell;
+			if (this.HitTest(this.PointToClient(Control.MousePosition)).Type == DataGrid.HitTestType.ColumnHeader)
 			{
-				case IDatagridView.ChartTypes.AvailableThreads:
-					dataGridCell				= this.CurrentCell;
-
-					if (dataGridCell.RowNumber == -1)
-					{
-						SizeColumnsToContent();
-					}
-					else if (this.currentChartsDatagridView != null)
-					{
-						this.currentChartsDatagridView.AddRow(this.CurrentID);
-					}
-					break;
-				case IDatagridView.ChartTypes.MatchingThread:
-					currentRowIndex				= GetCurrentRowIndex();
-					break;
-				default:
-					//	if double-clicked on a thread in design chart or threads in set view mode, display color chooser for the thread
-					if (this.currentModule != null)
-					{
-						this.currentModule.menuItemToolsViewSwatches_Click(sender, e);
-					}
-					break;
-
+				SizeColumnsToContent();
 			}
 
 			dataGridCell				= this.CurrentCell;
@@ -946,13 +888,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 				{
 					canClick						= false;
 
-					if	(CurrentChartType != IDatagridView.ChartTypes.MatchingThread)
+					this.Focus();
+					if (this.currentModule != null)
 					{
-						this.Focus();
-						if (this.currentModule != null)
-						{
-							this.currentModule.SetCurrentMdiChild(CurrentChartIndex);
-						}
+						this.currentModule.SetCurrentMdiChild(CurrentChartIndex);
 					}
 
 					currentColumnIndex				= this.GetCurrentColumnIndex();
@@ -960,26 +899,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 				if (canClick)
 				{
-					this.SetCurrentSelectedRows();
+					this.setCurrentSelectedRows();
 
 					rowIndexUnderMouseToDrag	= this.CurrentRowIndex; 
 
-					if (CurrentChartType == IDatagridView.ChartTypes.AvailableThreads)
-					{
-						SetCurrentRow();
-						currentDragID					= this.CurrentID;
-						currentParentDragID				= this.CurrentParentID;
-						if (this.currentChartsDatagridView != null)
-						{
-							this.currentChartsDatagridView.currentDragID		= this.CurrentID;
-							this.currentChartsDatagridView.currentParentDragID	= this.CurrentParentID;
-						}
-					}
-					else
-					{
-						currentDragID					= this.CurrentID;
-						currentParentDragID				= this.CurrentParentID;
-					}
+					currentDragID					= this.CurrentID;
+					currentParentDragID				= this.CurrentParentID;
 					if	(this.currentModule != null)
 					{
 						this.currentModule.SetDragIDs(currentParentDragID, currentDragID);
@@ -993,17 +918,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 							Rectangle		cellBounds		= this.GetCellBounds(currentSelectedRowIndexes[0], 0);
 							Point			cellPoint		= this.PointToClient(new Point(cellBounds.X, cellBounds.Y));
 							dragBoxFromMouseDown = new Rectangle
-								(0, cellPoint.Y, this.RowHeaderWidth, this.PreferredRowHeight);
-						}
-					}
-					else
-					{
-						if (CurrentChartType == IDatagridView.ChartTypes.AvailableThreads)
-						{
-							//Set the drag rectangle over the row header of the row under the mouse
-							Rectangle		cellBounds		= this.GetCellBounds(rowIndexUnderMouseToDrag, 0);
-							Point			cellPoint		= this.PointToClient(new Point(cellBounds.X, cellBounds.Y));
-							dragBoxFromMouseDown = new Rectangle 
 								(0, cellPoint.Y, this.RowHeaderWidth, this.PreferredRowHeight);
 						}
 					}
@@ -1047,15 +961,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 						setCursors();
 						screenOffset					= SystemInformation.WorkingArea.Location;
 				
-						if (CurrentChartType == IDatagridView.ChartTypes.AvailableThreads)
-						{
-							// Drags from Available Threads carry the row index as a string, which
-							// DragOver maps to Copy. Other grids carry an Int32, which maps to
-							// Move. DragDrop relies on this type difference.
-							dropEffect					= 
-								this.DoDragDrop(Convert.ToString(this.rowIndexUnderMouseToDrag), DragDropEffects.Copy);
-						}
-						else if (currentSelectedRowIndexes != null)
+						// Rows dragged within a grid carry the row index as an Int32, which
+						// DragOver maps to Move.
+						if (currentSelectedRowIndexes != null)
 						{
 							if (currentSelectedRowIndexes.Length > 0)
 							{
@@ -1172,7 +1080,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		}
 		// -------------------------------------------------------------
 
-
 		/// <summary>
 		/// Handles the dataGrid_DragDrop event.
 		/// </summary>
@@ -1184,28 +1091,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			{
 				if (e.Data.GetDataPresent(typeof(String)) || e.Data.GetDataPresent(typeof(Int32)))
 				{
-					if (CurrentChartType != IDatagridView.ChartTypes.AvailableThreads)
+					// Only rows dragged within the grid (Move) are dropped here: they are re-ordered.
 					{
-						if (e.Effect == DragDropEffects.Copy)
-						{
-							int				rowIndex				= this.GetCurrentRowIndex(e.X, e.Y);
-							int				colIndex				= this.GetCurrentColumnIndex(e.X, e.Y);
-							
-							// A drop on or to the left of the spacer swatch column adds a new row.
-							// A drop to its right adds a match to the row under the cursor. A
-							// spacer index of 0 means there is no spacer column, so the drop
-							// always adds a row.
-							if (colIndex <= spacerSwatchColumnIndex || spacerSwatchColumnIndex == 0)
-							{
-								AddRow(rowIndex, currentParentDragID, currentDragID);
-							}
-							else
-							{
-								AddMatch(rowIndex, currentDragID, currentParentDragID);
-							}
-							currentDragID						= 0;
-						}
-						else if (e.Effect == DragDropEffects.Move)
+						if (e.Effect == DragDropEffects.Move)
 						{
 							// re-order rows
 							rowIndexUnderMouseToDrop				= GetCurrentRowIndex(e.X, e.Y);
@@ -1261,31 +1149,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		public virtual void dataGrid_Scroll(object sender, System.EventArgs e)
 		{
 		}
-
-		// -------------------------------------------------------------
 		#endregion
-
 		#region EDIT EVENT HANDLERS
-		/// <summary>
-		/// Handles the dataGrid_EndEdit event.
-		/// </summary>
-		/// <param name="sender">The source of the event.</param>
-		/// <param name="e">The <see cref="T:System.EventArgs"></see> instance containing the event data.</param>
-		public virtual void dataGrid_EndEdit(object sender, System.EventArgs e)
-		{
-        }
 
 		#endregion
-
         #region DISPOSE EVENT HANDLERS
-		/// <summary>
-		/// Handles the dataGrid_Dispose event.
-		/// </summary>
-		/// <param name="sender">The source of the event.</param>
-		/// <param name="e">The <see cref="T:System.EventArgs"></see> instance containing the event data.</param>
-		private void dataGrid_Dispose(object sender, System.EventArgs e)
-		{
-		}
+
 		#endregion
 
 		// INITIALIZE TOOL TIP
@@ -1304,7 +1173,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 		// INITIALIZE DATAGRID_VIEW
 
-		public void InitializeDatagridView()
+		public void InitializeDataGrid()
 		{
 			initializeDataTable();
 
@@ -1376,10 +1245,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		public virtual void InitializeVariables()
 		{
 			InitializeCategoryInfo();
+			this.SetProgramDirectory();
 			if (this.datagridController != null)
 			{
-				this.programDirectory	= this.datagridController.SetProgramDirectory();
-				this.rowLimit = this.datagridController.SetRowLimit();
+				this.datagridController.SetRowLimit();
+				this.rowLimit = this.datagridController.rowLimit;
 			}
 
 			// Enum.Parse throws unless the edition name is exactly Trial, Standard or Pro.
@@ -1443,16 +1313,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		#endregion
 		#region INITIALIZE PREFERENCES
 
-		/// <summary>
-		/// Initializes the preferences.
-		/// </summary>
-		public void InitializePreferences()
-		{
-			if (this.datagridController != null)
-			{
-				this.datagridController.InitializePreferences();
-			}
-		}
 		#endregion
 		#region SET CURSORS
 
@@ -1527,50 +1387,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}
 		}
 		#endregion
-
 		#region DATAGRID_VIEW
 
-		// SET DEFAULT SETTINGS
-
-		public void SetDefaultSettings(string titleText)
-		{
-			// set grid defaults
-			//
-			this.colorGray				= System.Drawing.Color.FromArgb(200, 200, 200);
-			this.colorBlack				= System.Drawing.Color.FromArgb(0, 0, 0);
-			this.colorWhite				= System.Drawing.Color.FromArgb(255, 255, 255);
-
-			// setup pens for left and right side selection fade
-			//
-			this.grayPen				= new Pen(this.colorGray);
-			this.blackPen				= new Pen(this.colorBlack);
-			this.whitePen				= new Pen(this.colorWhite);
-
-			// set the title bar text of the new grid
-			this.CaptionText			= titleText;
-			this.GridCaptionText		= titleText;
-			this.CaptionText			= titleText;
-
-			// hide the caption bar since window title will be displayed instead 
-			// and gives more space for the grid window.
-			this.CaptionVisible			= false;
-
-			// set default dock
-			this.Dock					= DockStyle.None;
-
-			// lastly, get an array of PropertyDescriptor objects from the data source 
-			// and the table to set.
-			if (this.BindingContext != null)
-			{
-				this.pcol					= this.BindingContext[dataSet, this.TableName].GetItemProperties();
-			}
-		}
 		#endregion
 
 		/// <summary>
 		/// Sets the current selected rows.
 		/// </summary>
-		public virtual void SetCurrentSelectedRows()
+		public virtual void setCurrentSelectedRows()
 		{
 			int					count				= this.getNumberOfSelectedRows();
 			string				exceptionMessage;
@@ -1630,13 +1454,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 			if (datagridController != null)
 			{
-				datagridController.CurrentSelectedRowIndexes	= this.currentSelectedRowIndexes;
+				datagridController.currentSelectedRowIndexes	= this.currentSelectedRowIndexes;
 			}
 		}
 
 		public void resetCurrentSelectedRows()
 		{
-			this.UnselectAllRows();
+			this.unselectAllRows();
 			if (this.currentSelectedRowIndexes != null)
 			{
 				for (int i = 0; i < this.currentSelectedRowIndexes.Length; i++)
@@ -1672,10 +1496,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 			if (datagridController != null)
 			{
-				datagridController.CurrentSelectedRowIndexes	= this.currentSelectedRowIndexes;
+				datagridController.currentSelectedRowIndexes	= this.currentSelectedRowIndexes;
 			}
 		}
-
 
 		#region CURSOR
 
@@ -1728,10 +1551,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 				this.Size				= dataGridSize;
 			}
 
-			if (this.datagridController != null)
-			{
-				this.datagridController.SetSpacerLeft();
-			}
 			this.setRowsToMinimumHeight();
 		}
 
@@ -1848,36 +1667,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 					this.PreferredRowHeight					= newRowHeight;
 					isRowHeightSet							= setRowToHeight(datagridViewRows, rowIndex, newRowHeight);
-				}
-			}
-
-			this.Refresh();
-			return isRowHeightSet;
-		}
-
-		// RESIZE ROWS TO HEIGHT
-
-		/// <summary>
-		/// Sets the rows to height.
-		/// </summary>
-		/// <param name="datagridViewRows">The datagrid view rows.</param>
-		/// <param name="rowHeight">Height of the row.</param>
-		/// <returns></returns>
-		public bool setRowsToHeight(System.Collections.ArrayList datagridViewRows, int rowHeight)
-		{
-			bool				isRowHeightSet			= false;
-
-			int					preferredRowHeight		= this.PreferredRowHeight;
-
-			if (datagridViewRows != null)
-			{
-
-				for (int i = 0; i < datagridViewRows.Count; i++)
-				{
-					if (datagridViewRows[i] != null)
-					{
-						isRowHeightSet					= setRowToHeight(datagridViewRows, i, rowHeight);
-					}
 				}
 			}
 
@@ -2134,7 +1923,34 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			{
 				undoData							= this.getUndoDataForSelectedRows();
 
-				this.datagridController.DeleteRow();
+				// The selected rows are flagged deleted (the row filter then hides them) and each
+				// id is handed to the controller, which removes what the chart links to the row.
+				setCurrentSelectedRows();
+				if (this.CurrentSelectedRowIndexes != null && this.CurrentDataView != null)
+				{
+					System.Collections.ArrayList	dataRows	= new System.Collections.ArrayList();
+					foreach (int rowIndex in this.CurrentSelectedRowIndexes)
+					{
+						if (rowIndex >= 0 && rowIndex < this.CurrentDataView.Count)
+						{
+							dataRows.Add(this.CurrentDataView[rowIndex].Row);
+						}
+					}
+					foreach (System.Data.DataRow dataRow in dataRows)
+					{
+						int		id					= 0;
+						if (dataRow.Table.Columns.Contains(this.COLUMNNAME_ID))
+						{
+							int.TryParse(dataRow[this.COLUMNNAME_ID].ToString(), out id);
+						}
+						if (dataRow.Table.Columns.Contains(this.COLUMNNAME_ISDELETED))
+						{
+							dataRow[this.COLUMNNAME_ISDELETED]	= true;
+						}
+						this.datagridController.Delete(id);
+						this.datagridController.DeleteRow(id);
+					}
+				}
 
 				if (undoData != "")
 				{
@@ -2151,39 +1967,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 		// -------------------------------------------------------------
 
-		// DELETE INVENTORY THREAD IN CHART
-
-		public void DeleteInventoryThread(int threadid)
-		{
-			SystemUserDAO.Threads				threads				= new SystemUserDAO.Threads();
-			CommonConvertFunctions				commonConvertFunctions	= new CommonConvertFunctions();
-
-			int									threadbrandid		= 0;
-			bool								isinventory			= false;
-	
-			if (this.CurrentDataRow  != null)
-			{
-				if	(this.CurrentDataRow.Table.Columns.Contains(threads.FIELD_THREADBRANDID))
-				{
-					threadbrandid				= Convert.ToInt32(this.CurrentDataRow[threads.FIELD_THREADBRANDID].ToString());
-				}
-				if	(this.CurrentDataRow.Table.Columns.Contains(threads.FIELD_ISININVENTORY))
-				{
-					isinventory					= commonConvertFunctions.ConvertStringToBoolean(this.CurrentDataRow[threads.FIELD_ISININVENTORY].ToString());
-				}
-			}
-
-			if (datagridController		!= null)
-			{
-				this.datagridController.DeleteInventoryThread(threadbrandid, threadid, isinventory);
-			}
-
-			threads								= null;
-			commonConvertFunctions				= null;
-		}
-
-		// -------------------------------------------------------------
-
 		// DELETE SELECTED ROWS
 
 		public virtual void DeleteSelectedRows()
@@ -2194,7 +1977,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			// gone from the view and could no longer be serialized.
 			string			undoData							= this.getUndoDataForSelectedRows();
 
-			SetCurrentSelectedRows();
+			setCurrentSelectedRows();
 			int[]			selectedRows						= this.CurrentSelectedRowIndexes;
 
 			if (selectedRows != null)
@@ -2206,7 +1989,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 						if	(this.CurrentRowIndex != -1 && this.CurrentRowIndex >= 0 && this.CurrentRowIndex < this.CurrentDataView.Count)
 						{
 							this.Select(this.CurrentRowIndex);
-							this.SetCurrentSelectedRows();
+							this.setCurrentSelectedRows();
 							selectedRows					= this.CurrentSelectedRowIndexes;
 						}
 					}
@@ -2237,7 +2020,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 				// stands.
 				this.SetCurrentRow(startIndex - length);
 				this.SetCurrentRow(startIndex - length);
-				this.UnselectAllRows();
+				this.unselectAllRows();
 		
 				this.EnableMenuItems();
 			}
@@ -2259,7 +2042,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 			string				data;
 
-			SetCurrentSelectedRows();
+			setCurrentSelectedRows();
 			// The metadata is the count of selected rows, the chart type and the chart index,
 			// joined by the undo/redo delimiter ";". With 3 rows selected in a DesignChart at
 			// index 0 it reads "3;DesignChart;0;". This call reselects rows, so it has to run
@@ -2279,7 +2062,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			System.Data.DataRow				dataRow;
 			string							data			= "";
 
-			SetCurrentSelectedRows();
+			setCurrentSelectedRows();
 			if (this.CurrentSelectedRowIndexes != null)
 			{
 				// Rows are written last-selected first. Each entry is the row's field values, then
@@ -2291,7 +2074,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 					if (this.datagridController != null)
 					{
-						dataRow						= this.datagridController.GetDataRow(this.CurrentSelectedRowIndexes[i]);
+						dataRow						= this.datagridController.GetDataFromRow(this.CurrentSelectedRowIndexes[i]);
 					}
 					if (dataRow != null)
 					{
@@ -2299,7 +2082,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 						{
 							if (this.datagridController != null)
 							{
-								data					= data + this.datagridController.GetDataFromRow(dataRow) + Delimiter;
+								data					= data + this.datagridController.getDataFromRow(dataRow) + Delimiter;
 								data					= data + this.getRowIndex(dataRow) + undoRedoDelimiter;
 							}
 						}
@@ -2316,9 +2099,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 		public void AddToUndoRedoList(int actionIndex, string undoData, string redoData)
 		{
-			if (this.datagridController != null)
+			if (this.currentModule != null)
 			{
-				this.datagridController.AddToUndoRedoList(actionIndex, undoData, redoData);
+				this.currentModule.AddToUndoRedoList(actionIndex, undoData, redoData);
 			}
 		}
 		#endregion
@@ -2330,7 +2113,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 		}
 
-		
 		/// <summary>
 		/// Adds the column.
 		/// </summary>
@@ -2438,7 +2220,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 						{
 							this.datagridController.SetChartTypeID();
 							this.CurrentChartTypeID			= this.datagridController.CurrentChartTypeID;
-							gotData						= this.datagridController.SetUserColumns(this.dgTableStyle.GridColumnStyles);
+							this.datagridController.dgTableStyle	= this.dgTableStyle;
+							gotData						= this.datagridController.SetUserColumns();
 						}
 					}
 				}
@@ -2457,18 +2240,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		public void SetColumnStyle(System.Type dataType, string columnName, string caption, bool isReadOnly, int width, HorizontalAlignment horizontalAlignment)
 		{
 			Manufacturers						manufacturers;
-			Brands								brands;
 			CategoryItems						categoryitems;
-			ThreadSets							threadsets;
-			SystemUserDAO.Threads					threads;
-			int									categoryID			= 0;
+			SewingPatterns						sewingpatterns;
 			DataGridColumnStyle					dataGridColumnStyle;
 			DataGridTextBoxColumn				dataGridTextBoxColumn;
-			DatagridCheckBoxColumnView			dataGridCheckBoxColumn;
-			DataTable							categoryDataTable;
+			DatagridViewCheckBoxColumn			dataGridCheckBoxColumn;
 			DataTable							comboBoxDataTable;
 			DataGridColumnStyle					removeDataGridColumnStyle;
-			DataRow								categoryDataRow;
 			
 			if (this.datagridController != null)
 			{
@@ -2476,11 +2254,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}
 
 			manufacturers			= new Manufacturers();
-			brands					= new Brands();
 			categoryitems			= new CategoryItems();
-			threadsets				= new ThreadSets();
-			threads					= new SystemUserDAO.Threads();
-			categoryID				= 0;
+			sewingpatterns			= new SewingPatterns();
 			dataGridColumnStyle		= null;
 			dataGridTextBoxColumn	= null;
 			dataGridCheckBoxColumn	= null;
@@ -2489,149 +2264,39 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			{
 				this.dgTableStyle.MappingName	= this.TableName;
 			}
-			// Any column whose name contains "Swatch" is drawn by ColumnStyleView, whatever its
-			// type.
-			if (columnName.IndexOf("Swatch") != -1)
+			if (dataType == System.Type.GetType("System.Boolean"))			// bit fields to make them a check box
 			{
-				dataGridColumnStyle				= new ColumnStyleView(this, isReadOnly);
-			}
-			else if (dataType == System.Type.GetType("System.Boolean"))			// bit fields to make them a check box
-			{
-				dataGridCheckBoxColumn			= new DatagridCheckBoxColumnView(columnName, caption, this, this.currentModule);
+				dataGridCheckBoxColumn			= new DatagridViewCheckBoxColumn(columnName, caption, this, this.currentModule);
 			}
 			else if (isReadOnly == true)
 			{
 				dataGridColumnStyle				= new ColumnStyleView(this, isReadOnly);
 			}
-			else if ((columnName == brands.FIELD_BRANDMANUFACTURERID) && (CurrentChartType == IDatagridView.ChartTypes.Brands))
+			else if ((columnName == sewingpatterns.FIELD_SEWINGPATTERNMANUFACTURERID) && (CurrentChartType == IDatagridView.ChartTypes.SewingPatterns))
 			{
-				if (manufacturers != null)
-				{
-					dataGridColumnStyle				= new DatagridComboBoxColumnView(manufacturers.TABLE_NAME, parentDataTable, manufacturers.FIELD_MANUFACTURERNAME, manufacturers.FIELD_MANUFACTURERID, this);
-					dataGridColumnStyle.NullText	= "1";
-				}
+				// The pattern's maker is picked from the makers (the grid's parent table).
+				dataGridColumnStyle				= new DatagridViewComboBoxColumn(manufacturers.TABLE_NAME, parentDataTable, manufacturers.FIELD_MANUFACTURERNAME, manufacturers.FIELD_MANUFACTURERID, this);
+				dataGridColumnStyle.NullText	= "0";
 			}
-			else if ((columnName == threadsets.FIELD_THREADSETBRANDID) && (CurrentChartType == IDatagridView.ChartTypes.ThreadSets))
+			else if ((columnName == categoryitems.FIELD_CATEGORYITEMPARENTID) && (CurrentChartType == IDatagridView.ChartTypes.CategoryItems))
 			{
-				if (brands != null)
+				// The parent is picked from the items of the same category.
+				comboBoxDataTable					= this.getCategoryComboBoxTable(CurrentParentID);
+				comboBoxDataTable.TableName			= "ParentCategoryItems";
+
+				dataGridColumnStyle				= new DatagridViewComboBoxColumn("ParentCategoryItems", comboBoxDataTable, "Name", "ID", this);
+				dataGridColumnStyle.NullText		= "0";
+
+				if (this.dgTableStyle != null)
 				{
-					dataGridColumnStyle				= new DatagridComboBoxColumnView(brands.TABLE_NAME, parentDataTable, brands.FIELD_BRANDNAME, brands.FIELD_BRANDID, this);
-					dataGridColumnStyle.NullText	= "1";
-				}
-			}
-			else if ((columnName == brands.FIELD_BRANDTYPEID) && (CurrentChartType == IDatagridView.ChartTypes.Brands))
-			{
-				if (this.datagridController != null)
-				{
-					categoryDataRow					= this.datagridController.categories.Find("ThreadType");										// get category info from database
-					if (categoryDataRow != null)
+					if (this.dgTableStyle.GridColumnStyles != null)
 					{
-						if (this.datagridController.categories != null)
+						// The combo style replaces an existing style for the same column.
+						// Otherwise the Add guard below would keep the old style.
+						if	(this.dgTableStyle.GridColumnStyles[columnName] != null)
 						{
-							categoryID						= Convert.ToInt32(categoryDataRow[this.datagridController.categories.FIELD_CATEGORYID].ToString());
-						}
-
-						comboBoxDataTable				= this.datagridController.GetCategoryComboBoxTable(categoryID);
-						if (comboBoxDataTable != null)
-						{
-							comboBoxDataTable.TableName		= "ThreadBrandType";
-
-							dataGridColumnStyle				= new DatagridComboBoxColumnView("Type", comboBoxDataTable, "Name", "ID", this);
-							dataGridColumnStyle.NullText	= "0";
-						}
-					}
-				}
-			}
-			else if ((columnName == brands.FIELD_BRANDWEIGHTID) && (CurrentChartType == IDatagridView.ChartTypes.Brands))
-			{
-				if (this.datagridController != null)
-				{
-					categoryDataRow					= this.datagridController.categories.Find("ThreadWeight");										// get category info from database
-					if (categoryDataRow != null)
-					{
-						if (this.datagridController.categories != null)
-						{
-							categoryID						= Convert.ToInt32(categoryDataRow[this.datagridController.categories.FIELD_CATEGORYID].ToString());
-						}
-
-						comboBoxDataTable				= this.datagridController.GetCategoryComboBoxTable(categoryID);
-						comboBoxDataTable.TableName		= "ThreadBrandWeight";
-
-						dataGridColumnStyle			= new DatagridComboBoxColumnView("Weight", comboBoxDataTable, "Name", "ID", this);
-						dataGridColumnStyle.NullText	= "0";
-					}
-				}
-			}
-			else if ((columnName == brands.FIELD_BRANDSPOOLID) && (CurrentChartType == IDatagridView.ChartTypes.Brands))
-			{
-				if (this.datagridController != null)
-				{
-					categoryDataRow					= this.datagridController.categories.Find("ThreadSpool");										// get category info from database
-					if (categoryDataRow != null)
-					{
-						if (this.datagridController.categories != null)
-						{
-							categoryID						= Convert.ToInt32(categoryDataRow[this.datagridController.categories.FIELD_CATEGORYID].ToString());
-						}
-
-						comboBoxDataTable				= this.datagridController.GetCategoryComboBoxTable(categoryID);
-						comboBoxDataTable.TableName		= "ThreadBrandSpool";
-
-						dataGridColumnStyle			= new DatagridComboBoxColumnView("Spool", comboBoxDataTable, "Name", "ID", this);
-						dataGridColumnStyle.NullText	= "0";
-					}
-				}
-			}
-			else if ((columnName == threads.FIELD_THREADCOLORFAMILYID) && (CurrentChartType == IDatagridView.ChartTypes.Threads))
-			{
-				if (this.datagridController != null)
-				{
-					if (this.datagridController.categories != null)
-					{
-						categoryDataRow					= this.datagridController.categories.Find("ColorFamily");										// get category info from database
-						categoryID						= Convert.ToInt32(categoryDataRow[this.datagridController.categories.FIELD_CATEGORYID].ToString());
-
-						categoryDataTable				= this.datagridController.GetCategoryComboBoxTable(categoryID);
-						categoryDataTable.TableName		= "ColorFamily";
-
-						dataGridColumnStyle			= new DatagridComboBoxColumnView("ColorFamily", categoryDataTable, "Name", "ID", this);
-						dataGridColumnStyle.NullText	= "0";
-					}
-				}
-			}
-			else if ((columnName == this.datagridController.categories.FIELD_CATEGORYPARENTID) && (CurrentChartType == IDatagridView.ChartTypes.Categories))
-			{
-				if (this.datagridController != null)
-				{
-					if (this.datagridController.categories != null)
-					{
-						dataGridColumnStyle = new DatagridComboBoxColumnView("ParentCategories", this.datagridController.categoriesDataTable, this.datagridController.categories.FIELD_CATEGORYNAME, this.datagridController.categories.FIELD_CATEGORYID, this);
-						dataGridColumnStyle.NullText	= "0";
-					}
-				}
-			}
-			else if ((columnName == categoryitems.FIELD_CATEGORYITEMPARENTNAME) && (CurrentChartType == IDatagridView.ChartTypes.CategoryItems))
-			{
-				categoryID							= CurrentParentID;
-				if (this.datagridController != null)
-				{
-					comboBoxDataTable					= this.datagridController.GetCategoryComboBoxTable(categoryID);
-					comboBoxDataTable.TableName			= "ParentCategoryItems";
-
-					dataGridColumnStyle				= new DatagridComboBoxColumnView("ParentCategoryItems", comboBoxDataTable, "Name", "ID", this);
-					dataGridColumnStyle.NullText		= "0";
-
-					if (this.dgTableStyle != null)
-					{
-						if (this.dgTableStyle.GridColumnStyles != null)
-						{
-							// The combo style replaces an existing style for the same column.
-							// Otherwise the Add guard below would keep the old style.
-							if	(this.dgTableStyle.GridColumnStyles[columnName] != null)
-							{
-								removeDataGridColumnStyle	= this.dgTableStyle.GridColumnStyles[columnName];
-								this.dgTableStyle.GridColumnStyles.Remove(removeDataGridColumnStyle);
-							}
+							removeDataGridColumnStyle	= this.dgTableStyle.GridColumnStyles[columnName];
+							this.dgTableStyle.GridColumnStyles.Remove(removeDataGridColumnStyle);
 						}
 					}
 				}
@@ -2719,189 +2384,25 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}
 
 			manufacturers							= null;
-			brands									= null;
 			categoryitems							= null;
-			threadsets								= null;
-			threads									= null;
+			sewingpatterns							= null;
 		}
 
 		/// <summary>
-		/// Gets the combo box table.
+		/// The ID/Name table of the category's items, with a leading "none" row, for a combo box
+		/// column.
 		/// </summary>
 		/// <param name="categoryID">The category ID.</param>
 		/// <returns></returns>
-		public DataTable GetCategoryComboBoxTable(int categoryID)
+		public DataTable getCategoryComboBoxTable(int categoryID)
 		{
-			SystemUserDAO.CategoryItems		categoryItems		= new SystemUserDAO.CategoryItems();
-			System.Data.DataTable			dataTable			= new System.Data.DataTable();
-			int								tag;
-			System.Data.DataRow[]			dataRows;
-
-			if (this.categoryItemsDataTable == null)
+			DataTable		dataTable		= null;
+			if (this.datagridController != null)
 			{
-				// All category items are loaded once and cached. The category is filtered out on
-				// each call.
-				this.categoryItemsDataTable						= categoryItems.Load();		// all category items
-				this.categoryItemsDataTable.AcceptChanges();
-				if (this.datagridController != null)
-				{
-					tag											= this.datagridController.GetChartTypeID("CATEGORYITEMS");		// get category item id from database
-					if	(this.currentModule != null)
-					{
-						this.currentModule.UpdateUnsavedData(tag, this.categoryItemsDataTable);
-					}
-				}
+				dataTable					= this.datagridController.getCategoryComboBoxTable(categoryID);
 			}
-			dataRows										= this.categoryItemsDataTable.Select
-				("Convert(" + categoryItems.FIELD_CATEGORYITEMCATEGORYID + ", 'System.Int32') = " + categoryID);		// just one category
-
-			dataTable.Columns.Add(new System.Data.DataColumn("ID",	typeof(int)));													// add columns
-			dataTable.Columns.Add(new System.Data.DataColumn("Name", typeof(string)));
-
-			// The combo table always starts with a row of ID 0 and empty text. This gives null or
-			// 0 foreign keys a blank choice, matching the NullText of "0".
-			dataTable.Rows.Add(new object[] { System.Convert.ToInt32(0), "" });
-			if (dataRows != null)
-			{
-				for (int i = 0; i < dataRows.Length; i++)
-				{
-					dataTable.Rows.Add(new object[] {System.Convert.ToInt32(dataRows[i][categoryItems.FIELD_CATEGORYITEMID].ToString()),
-						dataRows[i][categoryItems.FIELD_CATEGORYITEMNAME].ToString()});
-				}
-			}															// get rid of categories not pertinent to this struct
-			
-			categoryItems												= null;
 			return dataTable;
 		}
-		/// <summary>
-		/// Rejects the read only column change.
-		/// </summary>
-		/// <param name="e">The <see cref="T:System.Data.DataColumnChangeEventArgs"></see> instance containing the event data.</param>
-		/// <returns></returns>
-		public bool RejectReadOnlyColumnChange(System.Data.DataColumnChangeEventArgs e)
-		{
-			if (e != null)
-			{
-				if (e.Row != null)
-				{
-					if (e.Row.RowState != DataRowState.Detached)
-					{
-						if	(this.isLoading == false)
-						{
-							System.Data.DataRow			dataRow;
-							string						MsgText	= string.Empty;
-
-							dataRow						= this.currentDataRow;
-
-							if (dataTable != null)
-							{
-								for (int i = 0; i < dataTable.Columns.Count; i++)
-								{
-									if (dataRow != null)
-									{
-										if (dataRow[i] != e.Row[i])
-										{
-											MsgText		= ("This field cannot be edited.");
-											MsgBox(MsgText, "", MessageBoxButtons.OK);
-											return true;
-										}
-									}
-								}
-							}
-						}
-					}
-				}
-			}
-			return false;
-		}
-
-		/// <summary>
-		/// Gets the index of the column by name.
-		/// </summary>
-		/// <param name="columnName">Name of the column.</param>
-		/// <returns></returns>
-		public int GetColumnIndexByName(string columnName)
-		{
-			int				columnIndex			= 0;
-
-			if (dataTable != null)
-			{
-				for(int i = 0; i < dataTable.Columns.Count; i++)
-				{
-					if (dataTable.Columns[i].ColumnName == columnName)
-					{
-						columnIndex				= i;
-						break;
-					}
-				}
-			}
-
-			return columnIndex;
-		}
-
-		/// <summary>
-		/// Gets the spacer column location.
-		/// </summary>
-		/// <returns></returns>
-		public System.Drawing.Point GetSpacerColumnLocation()
-		{
-			System.Drawing.Point			point		= new System.Drawing.Point(0, 0);
-			int								spacerLeft	= 0;
-			bool							foundSpacer	= false;
-
-			if (dgTableStyle != null)
-			{
-				System.Windows.Forms.GridColumnStylesCollection			columnStyles	= dgTableStyle.GridColumnStyles;
-				for (int i = FirstVisibleColumn; i < columnStyles.Count; i++)
-				{
-					if (columnStyles[i].MappingName.ToUpper() == this.COLUMNNAME_SPACERSWATCH.ToUpper())
-					{
-						foundSpacer						= true;
-						break;
-					}
-					else
-					{
-						spacerLeft						= spacerLeft + columnStyles[i].Width;
-					}
-				}
-			}
-
-			if (foundSpacer)
-			{
-				// The spacer's x position is the sum of the widths of the visible columns before
-				// it plus the row header width. If there is no spacer, the result is (0,0).
-				point				= new Point(spacerLeft + this.RowHeaderWidth, 0);
-			}
-
-			return point;
-		}
-
-		/// <summary>
-		/// Gets the spacer column size.
-		/// </summary>
-		/// <returns></returns>
-		public System.Drawing.Size GetSpacerColumnSize()
-		{
-			int				width				= 0;
-
-			if (dgTableStyle != null)
-			{
-				if (dgTableStyle.GridColumnStyles != null)
-				{
-					if	(dgTableStyle.GridColumnStyles[this.COLUMNNAME_SPACERSWATCH] != null)
-					{
-						width					= dgTableStyle.GridColumnStyles[this.COLUMNNAME_SPACERSWATCH].Width;
-					}
-				}
-			}
-			
-			int				height				= this.PreferredRowHeight;
-			Size			size				= new Size(width, height);
-			return size;
-		}
-		#endregion
-
-		// GET DATA FROM ROW
 
 		/// <summary>
 		/// Gets the data from the current row.
@@ -2913,7 +2414,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 			if (this.datagridController != null)
 			{
-				data						= datagridController.GetDataFromRow(this.CurrentDataRow);
+				data						= datagridController.getDataFromRow(this.CurrentDataRow);
 			}
 			return data;
 			
@@ -2993,7 +2494,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		/// </summary>
 		/// <param name="dataRow">The data row.</param>
 		/// <returns></returns>
-		public string GetDataFromRowWithoutRowIndex(System.Data.DataRow dataRow)
+		public string getDataFromRowWithoutRowIndex(System.Data.DataRow dataRow)
 		{
 			string				data;
 
@@ -3007,7 +2508,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		/// </summary>
 		/// <param name="dataRowView">The data row view.</param>
 		/// <returns></returns>
-		public string GetDataFromRowWithoutRowIndex(System.Data.DataRowView dataRowView)
+		public string getDataFromRowWithoutRowIndex(System.Data.DataRowView dataRowView)
 		{
 			string				data;
 
@@ -3088,6 +2589,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 		}
 
+		#endregion
 		#region SET CURRENT ROWS
 		/// <summary>
 		/// Sets the current row.
@@ -3112,7 +2614,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			SetCurrentColumn(colCounter);
 
 		}
-
 
 		/// <summary>
 		/// Sets the current row.
@@ -3176,9 +2677,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		/// <param name="findText">The find text.</param>
 		public void SetCurrentRow(string findText)
 		{
-			SystemUserDAO.Threads		threads					= new SystemUserDAO.Threads();
-			SetCurrentSelectedRows();
-			UnselectAllRows();
+			setCurrentSelectedRows();
+			unselectAllRows();
 			System.Data.DataRow			dataRow					= null;
 			try
 			{
@@ -3218,148 +2718,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 				}
 			}
 			this.EnableMenuItems();
-			threads								= null;
 		}
 
 		// -------------------------------------------------------------
 
-		// FIND DATAROW
 
-		/// <summary>
-		/// Finds the data row.
-		/// </summary>
-		/// <param name="findText">The find text.</param>
-		/// <returns></returns>
-		public System.Data.DataRow FindDataRow(string findText)
-		{
-			// note that findText can contain * and ? wildcards, so in this datagrid
-			//		you can find "green" by entering * in the field.
-			System.Data.DataRow			dataRow					= null;
-			Threads						threads					= new Threads();
-
-			// INITIALIZE STRING
-
-			string filterExpression		= findText;
-
-			// WILDCARDS
-
-			filterExpression			= filterExpression.Replace("?", "_");
-			filterExpression			= filterExpression.Replace("*", "%");
-
-			// PROTECT AGAINST SINGLE QUOTE
-
-			filterExpression			= filterExpression.Replace("'", "");
-
-			// IF FIRST LETTER <> PERCENTAGE, INSERT PERCENTAGE
-
-			if	(filterExpression.Length > 0)
-			{
-				if (filterExpression.Substring(0, 1) != "%")
-				{
-					filterExpression	= "%" + filterExpression;
-				}
-		
-				// IF LAST LETTER <> PERCENTAGE, INSERT PERCENTAGE
-
-				if (filterExpression.Substring(filterExpression.Length - 1, 1) != "%")
-				{
-					filterExpression	= filterExpression + "%";
-				}
-			}
-
-			// CREATE FILTER EXPRESSION
-
-			filterExpression			= "Convert(" + threads.FIELD_THREADBRANDID + ", 'System.Int32') = " + this.CurrentParentID +
-										  " And (" + threads.FIELD_THREADCOLOR + " LIKE '" + filterExpression + "'" +
-										  "  Or " + threads.FIELD_THREADNAME + " LIKE '" + filterExpression + "')";
-
-			// CREATE FILTER SORT
-
-			string sort					= "";
-			if (this.CurrentDataView != null)
-			{
-				sort					= this.CurrentDataView.Sort;
-
-			}
-
-			// EXECUTE SELECT
-
-			System.Data.DataRow[]		dataRows			= null;
-			try
-			{
-				if (this.CurrentDataView != null)
-				{
-					dataRows				= CurrentDataView.Table.Select(filterExpression, sort);
-				}
-			}
-			catch(System.Exception excep)
-			{
-				this.errorLogger.LogError(MODULENAME, "FindDataRow(string findText)", excep.Message, excep.StackTrace, excep);
-			}
-
-			// FIND EXACT MATCH
-
-			if (dataRows != null)
-			{
-				for (int i = 0; i < dataRows.Length; i++)
-				{
-					System.Data.DataRow		foobar			= dataRows[i];
-
-					// The first pass takes a case-insensitive exact match on color or name.
-					// Failing that, it takes a prefix match or a case-sensitive substring match.
-					// If every row fails, the first returned row is used.
-					if (dataRows[i][threads.FIELD_THREADCOLOR].ToString().ToLower() == findText.ToLower() ||
-						dataRows[i][threads.FIELD_THREADNAME].ToString().ToLower() == findText.ToLower())
-					{
-						dataRow						= dataRows[i];
-					}
-					else
-					{
-						if (dataRows[i][threads.FIELD_THREADCOLOR].ToString().Length >= findText.Length)
-						{
-							if (dataRows[i][threads.FIELD_THREADCOLOR].ToString().Substring(0, findText.Length).ToLower() == findText.ToLower())
-							{
-								dataRow						= dataRows[i];
-							}
-							else if (dataRows[i][threads.FIELD_THREADCOLOR].ToString().IndexOf(findText) != -1)
-							{
-								dataRow						= dataRows[i];
-							}
-						}
-						if (dataRow == null && dataRows[i][threads.FIELD_THREADNAME].ToString().Length >= findText.Length)
-						{
-							string			subString		= dataRows[i][threads.FIELD_THREADNAME].ToString().Substring(0, findText.Length).ToLower();
-							if (dataRows[i][threads.FIELD_THREADNAME].ToString().Substring(0, findText.Length).ToLower() == findText.ToLower())
-							{
-								dataRow						= dataRows[i];
-							}
-							else if (dataRows[i][threads.FIELD_THREADNAME].ToString().IndexOf(findText) != -1)
-							{
-								dataRow						= dataRows[i];
-							}
-						}
-					}
-
-					if (dataRow != null)
-					{
-						break;
-					}
-				}
-
-				// OTHERWISE FIND ANY MATCH
-
-				if (dataRow == null)
-				{
-					if (dataRows.Length > 0)
-					{
-						dataRow						= dataRows[0];
-					}
-				}
-			}
-
-			threads								= null;
-			return dataRow;
-		}
 
 		/// <summary>
 		/// Sets the current IDs from the current row.
@@ -3461,7 +2824,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 					if (this.datagridController != null)
 					{
-						data				= this.datagridController.GetDataFromRow(dataRow);
+						data				= this.datagridController.getDataFromRow(dataRow);
 					}
 
 					if (currentDataView != null)
@@ -3472,7 +2835,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 							string							data2			= "";
 							if (this.datagridController != null)
 							{
-								data2						= this.datagridController.GetDataFromRow(foobar);
+								data2						= this.datagridController.getDataFromRow(foobar);
 							}
 
 							if (data == data2)
@@ -3500,7 +2863,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			
 			if (this.datagridController != null)
 			{
-				data						= this.datagridController.GetDataFromRowWithoutRowIndex(dataRow);
+				data						= this.datagridController.getDataFromRowWithoutRowIndex(dataRow);
 			}
 			
 			if	(CurrentDataView != null)
@@ -3512,7 +2875,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 					if (this.datagridController != null)
 					{
-						data2							= this.datagridController.GetDataFromRowWithoutRowIndex(foobar);
+						data2							= this.datagridController.getDataFromRowWithoutRowIndex(foobar);
 					}
 
 					if (data == data2)
@@ -3672,7 +3035,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 					}
 					currentMouseButton						= MouseButtons.Left;
 					this.dataGrid_Click(new Object(), new EventArgs());
-					this.UnselectAllRows();
+					this.unselectAllRows();
 					this.SetCurrentRow(rowIndexMoveTo);
 
 					this.Refresh();
@@ -3803,18 +3166,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}
 		}
 
-		public void SetRedGreenBlue(string redGreenBlueValues)
-		{
-			if (this.datagridController != null)
-			{
-				this.datagridController.SetRedGreenBlue(redGreenBlueValues);
-				this.m_arrRed				= this.datagridController.m_arrRed;
-				this.m_arrGreen				= this.datagridController.m_arrGreen;
-				this.m_arrBlue				= this.datagridController.m_arrBlue;
-			}
-		}
-
-
 		#endregion
 
 		#region MATCH METHODS
@@ -3885,30 +3236,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 
 		}
-
 		#endregion
-
-		// CLEAR ROWS
-
-		public virtual void ClearRows()
-		{
-			this.SelectAllRows();
-			// The matching-thread grid records no undo entry for clear.
-			if (this.GetType() != System.Type.GetType("QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.MatchingThreadDatagridView"))
-			{
-				string			undoData				= this.getUndoMetaData() + this.getUndoDataForSelectedRows();
-				string			redoData				= undoData;
-				this.AddToUndoRedoList(this.undoRedo_ActionIndex_ClearRows, undoData, redoData);
-			}
-			this.IsDirty				= true;
-			this.EnableMenuItems();
-
-			if (this.dataTable != null)
-			{
-				this.dataTable.Clear();
-			}
-
-		}
 
 		// ADD TABLE STYLE
 
@@ -3922,167 +3250,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 				}
 			}
 		}
-
 		#region SET STYLE
-		/// <summary>
-		/// Sets the column style.
-		/// </summary>
-		/// <param name="dataType">Type of the data.</param>
-		/// <param name="columnName">Name of the column.</param>
-		/// <param name="captionText">The caption text.</param>
-		/// <param name="width">The width.</param>
-		/// <param name="horizontalAlignment">The horizontal alignment.</param>
-		private void setColumnStyle(System.Type dataType, string columnName, string captionText, bool isReadOnly, int width, HorizontalAlignment horizontalAlignment)
-		{
-			DataGridColumnStyle		dataGridColumnStyle					= null;
-			DataGridTextBoxColumn	dataGridTextBoxColumn				= null;
-			DataGridBoolColumn		dataGridCheckBoxColumn				= null;
 
-			if (this.dgTableStyle != null)
-			{
-				this.dgTableStyle.MappingName	= this.TableName;
-			}
-			if (columnName.IndexOf("Swatch") != -1)
-			{
-				dataGridColumnStyle				= new ColumnStyleView(this);
-			}
-			else if (dataType == System.Type.GetType("System.Boolean"))			// bit fields to make them a check box
-			{
-				dataGridCheckBoxColumn			= new DataGridBoolColumn();
-			}
-			else
-			{
-				dataGridColumnStyle				= new ColumnStyleView(this);
-			}
-
-			if (dataGridTextBoxColumn != null)
-			{
-				dataGridTextBoxColumn.MappingName	= columnName;
-				dataGridTextBoxColumn.HeaderText	= captionText;
-				dataGridTextBoxColumn.Width		= width;
-				dataGridTextBoxColumn.Alignment	= horizontalAlignment;
-				dataGridTextBoxColumn.TextBox.TextAlign	= horizontalAlignment;
-
-				if (columnName.IndexOf("Percent") != -1)
-				{
-					dataGridTextBoxColumn.Format				= "p";
-					dataGridTextBoxColumn.Format				= "##0.00%";
-				}
-				this.dgTableStyle.GridColumnStyles.Add(dataGridTextBoxColumn);
-			}
-			else if (dataGridCheckBoxColumn != null)
-			{
-				dataGridCheckBoxColumn.MappingName			= columnName;
-				dataGridCheckBoxColumn.HeaderText			= captionText;
-				dataGridCheckBoxColumn.Width				= width;
-				dataGridCheckBoxColumn.Alignment			= horizontalAlignment;
-				dataGridCheckBoxColumn.AllowNull			= false;
-				this.dgTableStyle.GridColumnStyles.Add(dataGridCheckBoxColumn);
-			}
-			else
-			{
-				dataGridColumnStyle.MappingName	= columnName;
-				dataGridColumnStyle.HeaderText	= captionText;
-				dataGridColumnStyle.Width		= width;
-				dataGridColumnStyle.Alignment	= horizontalAlignment;
-				this.dgTableStyle.GridColumnStyles.Add(dataGridColumnStyle);
-			}
-		}
-
-		/// <summary>
-		/// Sets the column style NEW.
-		/// </summary>
-		/// <param name="dataType">Type of the data.</param>
-		/// <param name="tableName">Name of the table.</param>
-		/// <param name="columnName">Name of the column.</param>
-		/// <param name="captionText">The caption text.</param>
-		/// <param name="isReadOnly">if set to <c>true</c> [is read only].</param>
-		/// <param name="width">The width.</param>
-		/// <param name="horizontalAlignment">The horizontal alignment.</param>
-		public void setColumnStyleNEW(System.Type dataType, string tableName, string columnName, string captionText, bool isReadOnly, int width, HorizontalAlignment horizontalAlignment)
-		{
-			DataGridColumnStyle		dataGridColumnStyle					= null;
-			DataGridTextBoxColumn	dataGridTextBoxColumn				= null;
-			DatagridCheckBoxColumnView		dataGridCheckBoxColumn				= null;
-
-			if (this.dgTableStyle != null)
-			{
-				this.dgTableStyle.MappingName = tableName;
-			}
-			if (columnName.IndexOf("Swatch") != -1)
-			{
-				dataGridColumnStyle				= new ColumnStyleView(this);
-			}
-			else if ((dataType	!= System.Type.GetType("System.Boolean")))
-			{
-				if (isReadOnly == true)
-				{
-					dataGridColumnStyle				= new ColumnStyleView(this);
-				}
-			}
-
-			if (dataGridTextBoxColumn != null)
-			{
-				dataGridTextBoxColumn.MappingName	= columnName;
-				dataGridTextBoxColumn.HeaderText	= captionText;
-				dataGridTextBoxColumn.Width		= width;
-				dataGridTextBoxColumn.Alignment	= horizontalAlignment;
-				dataGridTextBoxColumn.TextBox.TextAlign	= horizontalAlignment;
-				dataGridTextBoxColumn.ReadOnly		= isReadOnly;
-
-				if (columnName.IndexOf("Percent") != -1)
-				{
-					dataGridTextBoxColumn.Format				= "p";
-					dataGridTextBoxColumn.Format				= "##0.00";
-				}
-				if (this.dgTableStyle != null)
-				{
-					if (this.dgTableStyle.GridColumnStyles != null)
-					{
-						if	(this.dgTableStyle.GridColumnStyles[columnName] == null)
-						{
-							this.dgTableStyle.GridColumnStyles.Add(dataGridTextBoxColumn);
-						}
-					}
-				}
-			}
-			else if (dataGridCheckBoxColumn != null)
-			{
-				dataGridCheckBoxColumn.MappingName					= columnName;
-				dataGridCheckBoxColumn.HeaderText					= captionText;
-				dataGridCheckBoxColumn.Width						= width;
-				dataGridCheckBoxColumn.Alignment					= horizontalAlignment;
-				dataGridCheckBoxColumn.ReadOnly						= isReadOnly;
-				if (this.dgTableStyle != null)
-				{
-					if (this.dgTableStyle.GridColumnStyles != null)
-					{
-						if	(this.dgTableStyle.GridColumnStyles[columnName] == null)
-						{
-							this.dgTableStyle.GridColumnStyles.Add(dataGridCheckBoxColumn);
-						}
-					}
-				}
-			}
-			else
-			{
-				dataGridColumnStyle.MappingName		= columnName;
-				dataGridColumnStyle.HeaderText		= captionText;
-				dataGridColumnStyle.Width			= width;
-				dataGridColumnStyle.Alignment		= horizontalAlignment;
-				dataGridColumnStyle.ReadOnly		= isReadOnly;
-				if (this.dgTableStyle != null)
-				{
-					if (this.dgTableStyle.GridColumnStyles != null)
-					{
-						if	(this.dgTableStyle.GridColumnStyles[columnName] == null)
-						{
-							this.dgTableStyle.GridColumnStyles.Add(dataGridColumnStyle);
-						}
-					}
-				}
-			}
-		}
 		#endregion
 
 		#region SIZE TO CONTENT
@@ -4148,68 +3317,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}
 		}
 		#endregion
-
 		#region SET READONLY
-		/// <summary>
-		/// Sets the column readonly.
-		/// </summary>
-		/// <param name="columnIndex">Index of the column.</param>
-		/// <param name="blnReadOnly">if set to <c>true</c> [BLN read only].</param>
-		public virtual void SetColumnReadOnly(int columnIndex, bool blnReadOnly)
-		{
-			if (dataTable != null)
-			{
-				if (this.dataTable.Columns[columnIndex].ReadOnly != blnReadOnly)
-				{
-					// Computed (expression) columns are left alone, because changing ReadOnly on
-					// them is rejected.
-					if	(this.dataTable.Columns[columnIndex].Expression == "")
-					{
-						this.dataTable.Columns[columnIndex].ReadOnly				= blnReadOnly;
-					}
-				}
-			}
-		}
 
-		/// <summary>
-		/// Sets the column readonly.
-		/// </summary>
-		/// <param name="columnName">Name of the column.</param>
-		/// <param name="blnReadOnly">if set to <c>true</c> [BLN read only].</param>
-		public virtual void SetColumnReadOnly(string columnName, bool blnReadOnly)
-		{
-			if (dataTable != null)
-			{
-				if (this.dataTable.Columns[columnName].ReadOnly != blnReadOnly)
-				{
-					if	(this.dataTable.Columns[columnName].Expression == "")
-					{
-						this.dataTable.Columns[columnName].ReadOnly				= blnReadOnly;
-					}
-				}
-			}
-		}
-
-		/// <summary>
-		/// Sets all columns are read only.
-		/// </summary>
-		/// <param name="blnReadOnly">if set to <c>true</c> [BLN read only].</param>
-		public virtual void SetAllColumnsReadOnly(bool blnReadOnly)
-		{
-			if (dataTable != null)
-			{
-				for (int i = 0; i < this.dataTable.Columns.Count; i++)
-				{
-					if (this.dataTable.Columns[i].ReadOnly != blnReadOnly)
-					{
-						if	(this.dataTable.Columns[i].Expression == "")
-						{
-							this.dataTable.Columns[i].ReadOnly	= blnReadOnly;
-						}
-					}
-				}
-			}
-		}
 		#endregion
 
 		#region DATABINDING EVENT HANDLERS
@@ -4230,8 +3339,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		public void dataTable_ColumnChanged(object sender, System.Data.DataColumnChangeEventArgs e)
 		{
 			if	(e.Column.ColumnName != COLUMNNAME_NAME &&
-				 e.Column.ColumnName != COLUMNNAME_THREADNAME &&
-				 e.Column.ColumnName != COLUMNNAME_THREADCOLOR &&
 				 e.Column.ColumnName != COLUMNNAME_DISPLAYNAME)
 			{
 				SetStatusBar();
@@ -4288,65 +3395,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}	
 		}
 
-		// SCROLL TO COLUMN
-		/// <summary>
-		/// Scrolls to column.
-		/// </summary>
-		/// <param name="theColumn">The column.</param>
-		public void ScrollToColumn(int theColumn)
-		{
-			int				columnIndex		= 0;
-
-			if (this.datagridController != null)
-			{
-				if (dgTableStyle != null)
-				{
-					if (dgTableStyle.GridColumnStyles != null)
-					{
-						// The scroll offset is the cumulative width up to the target column minus
-						// that column's own width, which is the column's left edge. The scroll
-						// happens only when this offset is within the scrollbar's range.
-						columnIndex		= this.datagridController.GetColumnWidths(theColumn) - dgTableStyle.GridColumnStyles[theColumn].Width;
-					}
-				}
-			}
-			
-			try
-			{
-				if	((columnIndex >= this.HorizScrollBar.Minimum) && (columnIndex <= this.HorizScrollBar.Maximum))
-				{
-					this.GridHScrolled(this, new System.Windows.Forms.ScrollEventArgs(System.Windows.Forms.ScrollEventType.LargeIncrement, columnIndex));
-				}
-			}
-			catch(System.Exception excep)
-			{
-				string			exception		= excep.Message;
-				string			stackTrace		= excep.StackTrace;
-			}	
-		}
 		#endregion
-
 		#region SELECTION
 
-		// UNSELECT ROW
-
-		public void UnselectRow(int rowIndex)
-		{
-			if (CurrentDataView != null)
-			{
-				if (rowIndex >= CurrentDataView.Count)
-				{
-					rowIndex					= CurrentDataView.Count - 1;
-				}
-				UnSelect(rowIndex);
-			}
-		}
-	
 		// UNSELECT ALL ROWS
 		/// <summary>
 		/// Unselects all rows.
 		/// </summary>
-		public void UnselectAllRows()
+		public void unselectAllRows()
 		{
 			this.ResetSelection();
 		}
@@ -4355,7 +3411,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		/// Unselects all rows except the given one.
 		/// </summary>
 		/// <param name="rowIndex">Index of the row.</param>
-		public void UnselectAllRows(int rowIndex)
+		public void unselectAllRows(int rowIndex)
 		{
 			if (CurrentDataView != null)
 			{
@@ -4374,82 +3430,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}
 		}
 
-		/// <summary>
-		/// Selects all rows.
-		/// </summary>
-		public void SelectAllRows()
-		{
-			if (CurrentDataView != null)
-			{
-				for (int i = 0; i < CurrentDataView.Count; i++)
-				{
-					Select(i);
-				}
-			}
-		}
-
 		#endregion
-		/// <summary>
-		/// Resets the datagrid_ complete.
-		/// </summary>
-		/// <returns></returns>
-		public bool resetDatagridComplete()
-		{
-			bool				datagridReset			= false;
-			int					startIndex				= 0;
-			System.Data.DataTable	dataTable				= new System.Data.DataTable("Threads");
-			DataGridCell		dataGridCell			= CurrentCell;
-
-			if (currentDataView != null)
-			{
-				for (int i = 0; i < currentDataView.Count; i++)
-				{
-					if (this.IsSelected(i))
-					{
-						startIndex						= i;
-					}
-
-					dataGridCell.RowNumber				= i;
-					CurrentCell							= dataGridCell;						// select row that has been moved
-
-					System.Data.DataRow		dataRow							= this.currentDataRow;
-					if (dataTable != null)
-					{
-						dataTable.ImportRow(dataRow);
-					}
-				}
-			}
-
-			this.dataTable							= dataTable;
-			if (this.dataSet != null)
-			{
-				this.dataSet.Tables.Clear();
-				this.dataSet.Tables.Add(this.dataTable);
-			}
-			datagridReset							= true;
-			return datagridReset;
-		}
-
-		/// <summary>
-		/// Resets the datagrid.
-		/// </summary>
-		/// <returns></returns>
-		public bool resetDatagrid()
-		{
-			bool				datagridReset			= false;
-			
-			if (this.currentChartType == IDatagridView.ChartTypes.AvailableThreads)
-			{
-				datagridReset							= true;
-			}
-			else if (dataTable != null)
-			{
-				this.currentDataView					= new DataView(this.dataTable, "", this.currentIDFieldName, DataViewRowState.CurrentRows);
-				System.Data.DataTable			dataTable	= this.currentDataView.Table;
-				datagridReset							= true;
-			}
-			return datagridReset;
-		}
 
 		#region COLOR
 		/// <summary>
@@ -4698,31 +3679,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		/// <param name="id">The id.</param>
 		public virtual void ApplyFilter(int id)
 		{
-			if (this.datagridController != null)
-			{
-				this.datagridController.ApplyFilter(id);
-				this.dataTable						= this.datagridController.dataTable;
-				this.CurrentDataView				= this.datagridController.CurrentDataView;
-				this.SetDataBinding(this.CurrentDataView, "");
-			}
-
-			try
-			{
-				if (this.CurrentDataView != null)
-				{
-					if (this.CurrentDataView.Count > 0)
-					{
-						this.SetCurrentRow(0);
-						this.ScrollToRow(0);
-						this.SetStatusBar();
-						this.setRowsToMinimumHeight();
-					}
-				}
-			}
-			catch (System.Exception excep)
-			{
-				this.errorLogger.LogError(MODULENAME, "ApplyFilter(int id)", excep.Message, excep.StackTrace, excep);
-			}
+			this.ApplyFilter(id, this.shouldShowDeleted);
 		}
 		
 		/// <summary>
@@ -4732,12 +3689,33 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		/// <param name="showDeleted">if set to <c>true</c> [show deleted].</param>
 		public virtual void ApplyFilter(int id, bool showDeleted)
 		{
+			// The rows of the parent with this id; the rows flagged deleted only when asked for.
+			this.CurrentParentID					= id;
+			this.shouldShowDeleted					= showDeleted;
+			this.rowFilter							= "";
+			if (this.dataTable != null)
+			{
+				if (this.dataTable.Columns.Contains(this.COLUMNNAME_PARENTID) == true)
+				{
+					this.rowFilter					= "Convert(" + this.COLUMNNAME_PARENTID + ", 'System.Int32') = " + id;
+				}
+				if (!showDeleted && this.dataTable.Columns.Contains(this.COLUMNNAME_ISDELETED) == true)
+				{
+					if (this.rowFilter != "")
+					{
+						this.rowFilter				+= " and ";
+					}
+					this.rowFilter					+= "Convert(" + this.COLUMNNAME_ISDELETED + ", 'System.Boolean') = false";
+				}
+			}
+			if (this.CurrentDataView != null)
+			{
+				this.CurrentDataView.RowFilter		= this.rowFilter;
+			}
 			if (this.datagridController != null)
 			{
-				this.datagridController.ApplyFilter(id, showDeleted);
-				this.dataTable						= this.datagridController.dataTable;
-				this.CurrentDataView				= this.datagridController.CurrentDataView;
-				this.SetDataBinding(this.CurrentDataView, "");
+				this.datagridController.CurrentParentID	= id;
+				this.datagridController.CurrentShowDeleted	= showDeleted;
 			}
 
 			try
@@ -4835,7 +3813,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 			if (this.datagridController != null)
 			{
-				this.datagridController.EnableMenuItems_Edit();
+				this.datagridController.EnableMenuItems_Edit(this.CurrentDataView);
 			}
 		}
 
@@ -4929,10 +3907,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 				{
 					if (this.currentModule.currentMode == easyModule.Mode.Trial)
 					{
-						if ((this.currentChartType == IDatagridView.ChartTypes.DesignChart) ||
-							(this.currentChartType == IDatagridView.ChartTypes.Favorites))
+						if ((this.currentChartType == IDatagridView.ChartTypes.CategoryItems) ||
+							(this.currentChartType == IDatagridView.ChartTypes.SewingPatterns))
 						{
-							// The check uses "greater than", so a trial Design Chart or Favorites
+							// The check uses "greater than", so a trial Category Items or Sewing Patterns
 							// grid accepts adds until it already holds more than rowLimit rows. A
 							// rowLimit of 0 means unlimited.
 							if (this.dataTable.Rows.Count	> rowLimit)
@@ -5004,7 +3982,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		public virtual string GetDeleteMessage()
 		{
 			string				message					= "";
-			SetCurrentSelectedRows();
+			setCurrentSelectedRows();
 
 			if	(datagridController	!= null)
 			{
@@ -5015,12 +3993,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		}
 		#endregion
 		#region SUMMARY
-
-		public void SetVertScrollBar(bool enable)
-		{
-			VertScrollBar.Visible						= enable;
-			VertScrollBar.Enabled						= enable;
-		}
 
 		/// <summary>
 		/// Gets the deleted row count.
@@ -5054,15 +4026,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			return deletedRowCount;
 		}
 		#endregion
-
 		#region COLOR
-		public void ChangeImageColor(int oldThreadID, int newThreadID)
-		{
-			if (this.datagridController  != null)
-			{
-				this.datagridController.ChangeImageColor(oldThreadID, newThreadID);
-			}
-		}
+
 		#endregion
 
 		#region PROGRAM DIRECTORY
@@ -5070,7 +4035,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 			if (this.datagridController !=	null)
 			{
-				this.programDirectory	= this.datagridController.SetProgramDirectory();
+				this.datagridController.SetProgramDirectory();
+				this.programDirectory	= this.datagridController.programDirectory;
 			}
 		}
 		#endregion
@@ -5116,68 +4082,38 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		// FIELD NAMES
 		public string				COLUMNNAME_ROWID						= "ROWID";
 		public string				COLUMNNAME_ROWNUMBER					= "ROWNUMBER";
-		public string				COLUMNNAME_THREADID						= "THREADID";
-		public string				COLUMNNAME_THREADTYPEID					= "THREADTYPEID";
-		public string				COLUMNNAME_THREADBRANDDISPLAYNAME		= "BRANDDISPLAYNAME";
-		public string				COLUMNNAME_THREADSWATCH					= "THREADSWATCH";
-		public string				COLUMNNAME_THREADCOLOR					= "THREADCOLOR";
-		public string				COLUMNNAME_THREADNAME					= "THREADNAME";
-		public string				COLUMNNAME_THREADRED					= "THREADRED";
-		public string				COLUMNNAME_THREADGREEN					= "THREADGREEN";
-		public string				COLUMNNAME_THREADBLUE					= "THREADBLUE";
-		public string				COLUMNNAME_THREADCOLORFAMILYID			= "COLORFAMILYID";
-		public string				COLUMNNAME_THREADCOLORFAMILYDISPLAYNAME	= "COLORFAMILYDISPLAYNAME";
-		public string				COLUMNNAME_THREADISVARIEGATED			= "ISVARIEGATED";
-		public string				COLUMNNAME_SPACERSWATCH					= "SPACERSWATCH";
-		public string				COLUMNNAME_MATCHTHREADID				= "MATCHTHREADID";
-		public string				COLUMNNAME_MATCHTHREADTYPEID			= "MATCHTHREADTYPEID";
-		/// <summary>
-		/// This holds the same string as MATCHTHREADTYPEID.
-		/// </summary>
-		public string				COLUMNNAME_MATCHBRANDID					= "MATCHTHREADTYPEID";
-		public string				COLUMNNAME_MATCHTHREADBRANDDISPLAYNAME	= "MATCHTYPEDISPLAYNAME";
-		public string				COLUMNNAME_MATCHSWATCH					= "MATCHSWATCH";
-		public string				COLUMNNAME_MATCHTHREADCOLOR				= "MATCHCOLOR";
-		public string				COLUMNNAME_MATCHTHREADNAME				= "MATCHNAME";
-		public string				COLUMNNAME_MATCHCOLORFAMILYID			= "MATCHCOLORFAMILYID";
-		public string				COLUMNNAME_MATCHCOLORFAMILYDISPLAYNAME	= "MATCHCOLORFAMILYDISPLAYNAME";
-		public string				COLUMNNAME_ISININVENTORY				= "ISININVENTORY";
-		public string				COLUMNNAME_INVENTORYAMOUNT				= "INVENTORYAMOUNT";
-		public string				COLUMNNAME_INVENTORYLOCATION				= "INVENTORYLOCATION";
-		public string				COLUMNNAME_INVENTORYNOTES				= "INVENTORYNOTES";
 
-		// TEMP
-		public string				COLUMNNAME_ID							= "MANUFACTURERID";
-		public string				COLUMNNAME_NAME							= "MANUFACTURERNAME";
-		public string				COLUMNNAME_DISPLAYNAME					= "MANUFACTURERDISPLAYNAME";
-		public string				COLUMNNAME_FILENAME						= "MANUFACTURERFILENAME";
-		public string				COLUMNNAME_DESCRIPTION					= "MANUFACTURERDESCRIPTION";
+		// Generic names each chart's view sets to its own table's columns in InitializeVariables.
+		public string				COLUMNNAME_ID							= "SEWINGPATTERNID";
+		public string				COLUMNNAME_NAME							= "SEWINGPATTERNNAME";
+		public string				COLUMNNAME_DISPLAYNAME					= "SEWINGPATTERNDISPLAYNAME";
+		public string				COLUMNNAME_DESCRIPTION					= "SEWINGPATTERNDESCRIPTION";
+		public string				COLUMNNAME_VALUE						= "RATINGVALUE";
 		public string				COLUMNNAME_WEBSITEURL					= "MANUFACTURERWEBSITEURL";
-		public string				COLUMNNAME_ISDELETED					= "MANUFACTURERISDELETED";
-		public string				COLUMNNAME_PARENTID						= "BRANDMANUFACTURERID";
-		public string				COLUMNNAME_PARENTNAME					= "MANUFACTURERNAME";
-		public string				COLUMNNAME_TYPEID						= "BRANDTYPEID";
-		public string				COLUMNNAME_WEIGHTID						= "BRANDWEIGHTID";
-		public string				COLUMNNAME_SPOOLSIZEID					= "BRANDSPOOLID";
-		public string				COLUMNNAME_ISINCLUDED					= "BRANDISINCLUDED";
-		public string				COLUMNNAME_IMAGEFILENAME				= "CATEGORYITEMIMAGEFILENAME";
-		public string				COLUMNNAME_EMBEDDEDIMAGE				= "CATEGORYITEMEMBEDDEDIMAGE";
-		public string				COLUMNNAME_LASTUPDATED					= "CATEGORYITEMLASTUPDATED";
+		public string				COLUMNNAME_ISDELETED					= "SEWINGPATTERNISDELETED";
+		public string				COLUMNNAME_PARENTID						= "CATEGORYITEMPARENTID";
+		public string				COLUMNNAME_IMAGEFILENAME				= "MODULEITEMIMAGEIMAGEFILENAME";
+		public string				COLUMNNAME_EMBEDDEDIMAGE				= "MODULEITEMIMAGEEMBEDDEDIMAGE";
+		public string				COLUMNNAME_LASTUPDATED					= "SEWINGPATTERNLASTUPDATED";
 		public string				COLUMNNAME_MAPPINGNAME					= "COLUMNMAPPINGNAME";
 		public string				COLUMNNAME_WIDTH						= "COLUMNWIDTH";
 		public string				COLUMNNAME_ALIGNMENT					= "COLUMNALIGNMENT";
-		public string				COLUMNNAME_BRANDID						= "THREADBRANDID";
-		public string				COLUMNNAME_BRANDDISPLAYNAME				= "BRANDDISPLAYNAME";
-		public string				COLUMNNAME_THREADSETTHREADAMOUNT		= "AMOUNT";
-		public string				COLUMNNAME_THREADSETTHREADLOCATION		= "LOCATION";
-		public string				COLUMNNAME_COLORID						= "COLORID";
-		public string				COLUMNNAME_COLORSWATCH					= "ColorSwatch";
-		public string				COLUMNNAME_COLORCOLORFAMILYID			= "COLORCOLORFAMILYID";
-		public string				COLUMNNAME_COLORCOLORFAMILYDISPLAYNAME	= "COLORFAMILYDISPLAYNAME";
-		public string				COLUMNNAME_COLORRED						= "COLORRED";
-		public string				COLUMNNAME_COLORGREEN					= "COLORGREEN";
-		public string				COLUMNNAME_COLORBLUE					= "COLORBLUE";
-		public string				COLUMNNAME_MATCHTHREADPERCENTAGEMATCH	= "PERCENTAGEMATCH";
+
+		// Sewing patterns
+		public string				COLUMNNAME_MANUFACTURERID				= "SEWINGPATTERNMANUFACTURERID";
+		public string				COLUMNNAME_SEWINGPATTERNNUMBER			= "SEWINGPATTERNNUMBER";
+		public string				COLUMNNAME_SEWINGPATTERNRATINGID		= "SEWINGPATTERNRATINGID";
+		public string				COLUMNNAME_RATINGID						= "SEWINGPATTERNRATINGID";
+		public string				COLUMNNAME_RATINGNAME					= "RATINGNAME";
+
+		// Category items
+		public string				COLUMNNAME_CATEGORYITEMCATEGORYID		= "CATEGORYITEMCATEGORYID";
+		public string				COLUMNNAME_CATEGORYITEMNAME				= "CATEGORYITEMNAME";
+		public string				COLUMNNAME_CATEGORYITEMDESCRIPTION		= "CATEGORYITEMDESCRIPTION";
+		public string				COLUMNNAME_CATEGORYITEMPARENTID			= "CATEGORYITEMPARENTID";
+		public string				COLUMNNAME_CATEGORYITEMIMAGEFILENAME	= "CATEGORYITEMIMAGEFILENAME";
+		public string				COLUMNNAME_CATEGORYITEMEMBEDDEDIMAGE	= "CATEGORYITEMEMBEDDEDIMAGE";
+
 		#endregion
 	}
 }

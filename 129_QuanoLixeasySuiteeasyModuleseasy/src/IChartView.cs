@@ -81,7 +81,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
             CategoryItems,
             Columns,
             MatchingThread,
-            AvailableThreads
+            AvailableThreads,
+            // Names no chart: no view of the module is of this type
+            Unknown
         }
 
         public ChartTypes currentChartType;

@@ -9,6 +9,7 @@ using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ConvertController
 {
     /// <summary>
@@ -1843,9 +1844,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ConvertControll
         {
             bool isEligible = false;
 
-            // In the standard edition, a brand is eligible only when its ID appears in the
+            // In the special edition, a brand is eligible only when its ID appears in the
             // licence's special-edition ID list. Every other mode accepts all brands.
-            if (this.currentChartsDatagridView.currentModule.currentMode == easyModule.Mode.StandardEdition)
+            if (this.currentChartsDatagridView.currentModule.currentMode == easyModule.Mode.SpecialEdition)
             {
                 Licenses licensesDao = new Licenses();
                 DataTable licensesDataTable = licensesDao.Load(this.currentChartsDatagridView.currentModule.currentModuleID);

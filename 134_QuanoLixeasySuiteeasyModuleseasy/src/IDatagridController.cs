@@ -12,6 +12,7 @@ using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using CommonConfigDAO = QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 #endregion
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridController 
@@ -76,6 +77,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 		#endregion
 
 		#region "Variables"
+		public const string EMPTYSTRING = "";
 		public int mode_Pro = 2;
 		public bool doResizeHeadingColumn = false;
 		public int rowLimit = 10;
@@ -2529,7 +2531,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 			bool isBrandEligible = false;
 			if (currentModule != null)
 			{
-				if (currentModule.currentMode == easyModule.Mode.Federal)
+				if (currentModule.currentMode == easyModule.Mode.SpecialEdition)
 				{
 					Licenses licenses = new Licenses();
 					System.Data.DataTable dataTable = licenses.Load(currentModule.currentModuleID);

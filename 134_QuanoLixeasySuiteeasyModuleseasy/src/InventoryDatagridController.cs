@@ -469,8 +469,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
             //
             int rowIndexOne = 0;
             // Title and detail sizes are the default size scaled by the shared multipliers.
-            string fontsizeOne = Convert.ToString(fontsize * (decimal)IDatagridController.largeMultiplier);
-            string fontsizeTwo = Convert.ToString(fontsize * (decimal)IDatagridController.mediumMultiplier);
+            string fontsizeOne = Convert.ToString(fontsize * (decimal)largeMultiplier);
+            string fontsizeTwo = Convert.ToString(fontsize * (decimal)mediumMultiplier);
 
             Inventories inventories = new Inventories();
             // With no inventory found, the title, notes and date rows stay blank but keep their

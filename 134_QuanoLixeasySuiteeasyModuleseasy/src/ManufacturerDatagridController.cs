@@ -252,7 +252,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
             // Title
             //
             int rowIndexOne = 0;
-            string fontsizeOne = Convert.ToString(fontsize * (decimal)IDatagridController.largeMultiplier);
+            string fontsizeOne = Convert.ToString(fontsize * (decimal)largeMultiplier);
 
             pageHeaderRows[rowIndexOne, columnHeaderText] = uselessColumn;
             rowIndexOne++;

@@ -129,8 +129,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 					threadID = System.Convert.ToInt32(dataRow[threadIDColumnName].ToString());
 
 					// differentiate with internal threads in case there are duplicates
-					if (currentChartTypeID == IDatagridController.ChartTypes.Matches.GetHashCode() ||
-						currentChartTypeID == IDatagridController.ChartTypes.Blends.GetHashCode())
+					if (currentChartTypeID == IDatagridController.ChartTypes.DesignChart.GetHashCode() ||
+						currentChartTypeID == IDatagridController.ChartTypes.Favorites.GetHashCode())
 					{
 						brandID = System.Convert.ToInt32(dataRow[matchBrandIDColumnName].ToString());
 						threadID = System.Convert.ToInt32(dataRow[matchThreadIDColumnName].ToString());

@@ -925,7 +925,7 @@ if(currentDatagridView != null)
 if(currentDatagridView.dgTableStyle != null)
 {
 returnValue = datagridController.GetMaxColumnTextWidth(columnIndex, currentDatagridView.dgTableStyle.GridColumnStyles,
-		currentDatagridView.CurrentChartType, currentDatagridView.CurrentDataView, currentDatagridView.CreateGraphics());
+		(IDatagridController.ChartTypes)currentDatagridView.CurrentChartType, currentDatagridView.CurrentDataView, currentDatagridView.CreateGraphics());
 
 }
 }

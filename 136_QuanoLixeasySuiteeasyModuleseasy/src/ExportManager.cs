@@ -298,7 +298,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ExportControlle
 
             switch (chartType)
             {
-                case IChartView.ChartTypes.ThreadChart:
+                case IChartView.ChartTypes.DesignChart:
                     convertedText = ConvertText_ThreadChart();
                     break;
 

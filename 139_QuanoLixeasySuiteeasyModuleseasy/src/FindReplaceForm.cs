@@ -434,17 +434,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView
                 // Replace and Replace All stay disabled for every chart type listed here. The
                 // check runs once at load against the chart captured at construction, so switching
                 // charts later does not change it.
-                if (currentChartView.currentChartType == IChartView.ChartTypes.NotAValidChart ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.GridChart ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.DATAVIEWER ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.TEXTVIEWER ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.XYScatter ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.Pie ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.Cartesian ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.Bar ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.Column ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.IMAGEVIEWER ||
-                    currentChartView.currentChartType == IChartView.ChartTypes.Line)
+                if (currentChartView.currentChartType == IChartView.ChartTypes.AvailableThreads ||
+                    currentChartView.currentChartType == IChartView.ChartTypes.MatchingThread)
                 {
                     if (buttonReplace != null)
                     {

@@ -70,10 +70,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         #endregion
         public override void InitializeChartInformation()
         {
-            this.panelChartInformation.Location = new Point(2, panelToolBarHeight + IInfoPanelView.heightMargin);
+            this.panelChartInformation.Location = new Point(2, panelToolBarHeight + heightMargin);
             // The chart information panel is as tall as the whole control. Later controls are
             // placed below its bottom edge.
-            this.panelChartInformation.Size = new Size(this.Width - IInfoPanelView.widthMargin * 2, this.Height);
+            this.panelChartInformation.Size = new Size(this.Width - widthMargin * 2, this.Height);
             
             // Initialize chart title.
             this.InitializeChartTitle();
@@ -95,8 +95,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
             Categories categoryDAO = new Categories();
 
             this.labelChartTitle.Visible = true;
-            this.labelChartTitle.Location = new Point(IInfoPanelView.widthMargin, IInfoPanelView.heightMargin);
-            this.labelChartTitle.Size = new Size(this.Width - this.labelChartTitle.Left - IInfoPanelView.widthMargin, 23);
+            this.labelChartTitle.Location = new Point(widthMargin, heightMargin);
+            this.labelChartTitle.Size = new Size(this.Width - this.labelChartTitle.Left - widthMargin, 23);
             
             if (this.currentDataRow != null)
             {
@@ -109,10 +109,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
 
             // Intialize panel line
             this.panelLine.Visible = true;
-            this.panelLine.Location = new Point(IInfoPanelView.widthMargin, this.labelChartTitle.Top + this.labelChartTitle.Height + IInfoPanelView.heightMargin);
+            this.panelLine.Location = new Point(widthMargin, this.labelChartTitle.Top + this.labelChartTitle.Height + heightMargin);
             // The line fills the width from its left edge to the right margin, just below the
             // title.
-            this.panelLine.Size = new Size(this.Width - this.panelLine.Left - IInfoPanelView.widthMargin, 4);
+            this.panelLine.Size = new Size(this.Width - this.panelLine.Left - widthMargin, 4);
             this.panelLine.BringToFront();
             categoryDAO = null;
         }
@@ -135,10 +135,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         public override void InitializeInformationData()
         {
             this.labelChartInformationData.Visible = true;
-            this.labelChartInformationData.Location = new Point(this.labelChartInformationTitles.Left + this.labelChartInformationTitles.Width + IInfoPanelView.widthMargin, this.panelLine.Top + this.panelLine.Height + IInfoPanelView.heightMargin);
+            this.labelChartInformationData.Location = new Point(this.labelChartInformationTitles.Left + this.labelChartInformationTitles.Width + widthMargin, this.panelLine.Top + this.panelLine.Height + heightMargin);
             // The data label fills the width left of the line after the titles label, and the
             // height from its top to the bottom of the control.
-            this.labelChartInformationData.Size = new Size(this.panelLine.Width - this.labelChartInformationData.Left - IInfoPanelView.widthMargin, this.Height - this.labelChartInformationData.Top);
+            this.labelChartInformationData.Size = new Size(this.panelLine.Width - this.labelChartInformationData.Left - widthMargin, this.Height - this.labelChartInformationData.Top);
             this.SetChartInformationDataBounds();
         }
 
@@ -159,10 +159,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         #endregion
         public override void InitializeFilters()
         {
-            this.panelFilteringObjects.Location = new Point(2, this.panelChartInformation.Top + this.panelChartInformation.Height + IInfoPanelView.heightMargin);
+            this.panelFilteringObjects.Location = new Point(2, this.panelChartInformation.Top + this.panelChartInformation.Height + heightMargin);
             // The filter panel takes half of the width that is left after one margin. For example,
             // a width of 400 with a margin of 4 gives (400 - 4) / 2 = 198.
-            this.panelFilteringObjects.Size = new Size((this.Width - IInfoPanelView.widthMargin) / 2, 40);
+            this.panelFilteringObjects.Size = new Size((this.Width - widthMargin) / 2, 40);
 
             // Set the size of the label to the width of the button
             this.labelComboBox.Size = new Size(75, 23);
@@ -174,7 +174,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
             this.labelComboBox.Visible = true;
 
             // Initialize the combobox
-            this.comboBox.Location = new Point(this.labelComboBox.Left + this.labelComboBox.Width, IInfoPanelView.heightMargin);
+            this.comboBox.Location = new Point(this.labelComboBox.Left + this.labelComboBox.Width, heightMargin);
             // The combo box stretches from just after the label to the right edge of the filter
             // panel.
             this.comboBox.Size = new Size(this.panelFilteringObjects.Width - this.comboBox.Left, 23);
@@ -192,19 +192,19 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         public override void InitializeButtons()
         {
             // Initialize the button panel
-            this.panelButtons.Location = new Point(this.panelFilteringObjects.Left + this.panelFilteringObjects.Width + IInfoPanelView.widthMargin, this.panelChartInformation.Top + this.panelChartInformation.Height + IInfoPanelView.heightMargin);
+            this.panelButtons.Location = new Point(this.panelFilteringObjects.Left + this.panelFilteringObjects.Width + widthMargin, this.panelChartInformation.Top + this.panelChartInformation.Height + heightMargin);
             // The button panel sits to the right of the filter panel, at the same top, and is
             // about half the width.
-            this.panelButtons.Size = new Size((this.Width - IInfoPanelView.widthMargin * 2) / 2, 40);
+            this.panelButtons.Size = new Size((this.Width - widthMargin * 2) / 2, 40);
 
             // Buttons are placed from right to left. Delete is anchored to the right edge, then
             // Edit and Add are each placed one margin to the left of the previous button. Moving
             // Delete first would shift the other two as well.
-            this.buttonDelete.Location = new Point(this.panelButtons.Width - (IInfoPanelView.widthMargin * 2) - this.buttonDelete.Width, IInfoPanelView.heightMargin);
+            this.buttonDelete.Location = new Point(this.panelButtons.Width - (widthMargin * 2) - this.buttonDelete.Width, heightMargin);
 
-            this.buttonEdit.Location = new Point(this.buttonDelete.Left - IInfoPanelView.widthMargin - this.buttonEdit.Width, IInfoPanelView.heightMargin);
+            this.buttonEdit.Location = new Point(this.buttonDelete.Left - widthMargin - this.buttonEdit.Width, heightMargin);
 
-            this.buttonAdd.Location = new Point(this.buttonEdit.Left - IInfoPanelView.widthMargin - this.buttonAdd.Width, IInfoPanelView.heightMargin);
+            this.buttonAdd.Location = new Point(this.buttonEdit.Left - widthMargin - this.buttonAdd.Width, heightMargin);
 
             this.buttonAdd.Visible = true;
             this.buttonEdit.Visible = true;
@@ -224,17 +224,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
             // height.
             int width = 0, height = 0, spacer = 0;
 
-            this.panelGroupColumnHeadings.Location = new Point(2, this.panelFilteringObjects.Top + this.panelFilteringObjects.Height + IInfoPanelView.heightMargin);
+            this.panelGroupColumnHeadings.Location = new Point(2, this.panelFilteringObjects.Top + this.panelFilteringObjects.Height + heightMargin);
             this.panelGroupColumnHeadings.Size = new Size(width + width + spacer, height);
 
             this.panelSource.Size = new Size(width, height);
             this.panelSource.Location = new Point(0, 0);
 
             this.panelSpacer.Size = new Size(spacer, height);
-            this.panelSpacer.Location = new Point(this.panelSource.Left + this.panelSource.Width, IInfoPanelView.heightMargin);
+            this.panelSpacer.Location = new Point(this.panelSource.Left + this.panelSource.Width, heightMargin);
 
             this.panelMatch.Size = new Size(width, height);
-            this.panelMatch.Location = new Point(this.panelSpacer.Left + this.panelSpacer.Width, IInfoPanelView.heightMargin);
+            this.panelMatch.Location = new Point(this.panelSpacer.Left + this.panelSpacer.Width, heightMargin);
 
             this.panelGroupColumnHeadings.BringToFront();
         }
@@ -534,7 +534,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                 this.SetFiltersBounds();
 
                 // Resize the height - The height should match the height of the control objects in the panel
-                this.Height = this.panelFilteringObjects.Top + this.panelFilteringObjects.Height + IInfoPanelView.heightMargin + IInfoPanelView.heightMargin;
+                this.Height = this.panelFilteringObjects.Top + this.panelFilteringObjects.Height + heightMargin + heightMargin;
 
                 this.panelChartInformation.BringToFront();
                 this.panelButtons.BringToFront();
@@ -612,46 +612,46 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         {
             // The filter panel is placed one margin below the button panel. Each property is only
             // assigned when it differs, which avoids needless layout updates.
-            if (this.panelFilteringObjects.Top != this.panelButtons.Top + this.panelButtons.Height + IInfoPanelView.heightMargin)
-                this.panelFilteringObjects.Top = this.panelButtons.Top + this.panelButtons.Height + IInfoPanelView.heightMargin;
+            if (this.panelFilteringObjects.Top != this.panelButtons.Top + this.panelButtons.Height + heightMargin)
+                this.panelFilteringObjects.Top = this.panelButtons.Top + this.panelButtons.Height + heightMargin;
 
-            if (this.panelFilteringObjects.Left != IInfoPanelView.heightMargin) 
-				this.panelFilteringObjects.Left = IInfoPanelView.heightMargin;
+            if (this.panelFilteringObjects.Left != heightMargin) 
+				this.panelFilteringObjects.Left = heightMargin;
                 
-            if (this.panelFilteringObjects.Width != this.Width - this.panelFilteringObjects.Left - IInfoPanelView.widthMargin) 
-				this.panelFilteringObjects.Width = this.Width - this.panelFilteringObjects.Left - IInfoPanelView.widthMargin;
+            if (this.panelFilteringObjects.Width != this.Width - this.panelFilteringObjects.Left - widthMargin) 
+				this.panelFilteringObjects.Width = this.Width - this.panelFilteringObjects.Left - widthMargin;
 
             // Adjust the checkboxshowdeleted position so that the checkbox is on the right side of the panel
-            if (this.checkBoxShowDeleted.Left != this.panelFilteringObjects.Width - this.checkBoxShowDeleted.Width - IInfoPanelView.widthMargin)
-                this.checkBoxShowDeleted.Left = this.panelFilteringObjects.Width - this.checkBoxShowDeleted.Width - IInfoPanelView.widthMargin;
+            if (this.checkBoxShowDeleted.Left != this.panelFilteringObjects.Width - this.checkBoxShowDeleted.Width - widthMargin)
+                this.checkBoxShowDeleted.Left = this.panelFilteringObjects.Width - this.checkBoxShowDeleted.Width - widthMargin;
 
             this.checkBoxShowDeleted.Visible = true;
             this.checkBoxShowDeleted.BringToFront();
 
-            if (this.labelComboBox.Top != IInfoPanelView.heightMargin * 2)
-                this.labelComboBox.Top = IInfoPanelView.heightMargin * 2;
+            if (this.labelComboBox.Top != heightMargin * 2)
+                this.labelComboBox.Top = heightMargin * 2;
 
-            if (this.labelComboBox.Left != IInfoPanelView.heightMargin)
-                this.labelComboBox.Left = IInfoPanelView.heightMargin;
+            if (this.labelComboBox.Left != heightMargin)
+                this.labelComboBox.Left = heightMargin;
 
             this.labelComboBox.Visible = true;
             this.labelComboBox.BringToFront();
 
-            if (this.comboBox.Top != IInfoPanelView.heightMargin)
-                this.comboBox.Top = IInfoPanelView.heightMargin;
+            if (this.comboBox.Top != heightMargin)
+                this.comboBox.Top = heightMargin;
 
-            if (this.comboBox.Left != this.labelComboBox.Left + this.labelComboBox.Width + IInfoPanelView.widthMargin)
-                this.comboBox.Left = this.labelComboBox.Left + this.labelComboBox.Width + IInfoPanelView.widthMargin;
+            if (this.comboBox.Left != this.labelComboBox.Left + this.labelComboBox.Width + widthMargin)
+                this.comboBox.Left = this.labelComboBox.Left + this.labelComboBox.Width + widthMargin;
 
             // The combo box fills the space between the label and the check box, with one margin
             // of gap on each side.
-            if (this.comboBox.Width != this.checkBoxShowDeleted.Left - IInfoPanelView.widthMargin - this.comboBox.Left)
-                this.comboBox.Width = this.checkBoxShowDeleted.Left - IInfoPanelView.widthMargin - this.comboBox.Left;
+            if (this.comboBox.Width != this.checkBoxShowDeleted.Left - widthMargin - this.comboBox.Left)
+                this.comboBox.Width = this.checkBoxShowDeleted.Left - widthMargin - this.comboBox.Left;
 
             int filteringitemsheight = this.GetHeightOfPanelControls(this.panelFilteringObjects);
             // The panel height is the height of its contents plus one margin above and one below.
-            if (this.panelFilteringObjects.Height != IInfoPanelView.heightMargin + filteringitemsheight + IInfoPanelView.heightMargin)
-                this.panelFilteringObjects.Height = IInfoPanelView.heightMargin + filteringitemsheight + IInfoPanelView.heightMargin;
+            if (this.panelFilteringObjects.Height != heightMargin + filteringitemsheight + heightMargin)
+                this.panelFilteringObjects.Height = heightMargin + filteringitemsheight + heightMargin;
 
             this.panelFilteringObjects.BringToFront();
             this.panelFilteringObjects.Visible = true;

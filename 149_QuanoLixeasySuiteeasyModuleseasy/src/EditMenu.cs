@@ -558,7 +558,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             // Find opens as a non-modal window, so the chart stays usable while it
                             // is shown.
                             findReplace = new FindReplaceForm(openChartsManager, mdiParent, currentModule);
-                            findReplace.CurrentMode = FindReplaceForm.Mode.FIND;
+                            findReplace.CurrentMode = FindReplaceForm.Mode.Find;
                             findReplace.Show();
                             findReplace.Focus();
                             findReplace.BringToFront();
@@ -600,7 +600,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             // ShowDialog returns.
                             using (findReplace = new FindReplaceForm(openChartsManager, mdiParent, currentModule))
                             {
-                                findReplace.CurrentMode = FindReplaceForm.Mode.REPLACE;
+                                findReplace.CurrentMode = FindReplaceForm.Mode.Replace;
                                 findReplace.ShowDialog();
                             }
                         }

@@ -369,7 +369,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
 			if (openChartsManager != null)
 				if (openChartsManager.currentChartView != null)
-					if (openChartsManager.currentChartView.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.COLORCHART)
+					if (openChartsManager.currentChartView.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.DesignChart)
 						if (openChartsManager.currentChartView.currentDatagridView != null)
 						{
 							strIDColumnName	=	openChartsManager.currentChartView.currentDatagridView.COLUMNNAME_ID;

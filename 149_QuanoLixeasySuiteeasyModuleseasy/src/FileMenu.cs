@@ -503,7 +503,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
             {
                 // The enum is round-tripped through its name to get its integer value; the result
                 // equals (int)IChartView.ChartTypes.ThreadChart.
-                int chartTypeThreadChart = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ThreadChart.ToString());
+                int chartTypeThreadChart = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignChart.ToString());
 
                 //Tell the ChartsManager to open a new chart.
                 if (openChartsManager != null)
@@ -547,7 +547,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                         if (_fileName != "")
                         {
                             //Make sure that we're looking for threadchart files
-                            int chartTypeThreadChart = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ThreadChart.ToString());
+                            int chartTypeThreadChart = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignChart.ToString());
 
                             if (openChartsManager != null)
                             {
@@ -653,7 +653,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             {
                                 // Only thread charts ask the user for a name; other chart types
                                 // get their fixed path from the manager.
-                                if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.ThreadChart)
+                                if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.DesignChart)
                                 {
                                     if (openChartsManager.currentChartView.currentInfoPanelView != null)
                                     {
@@ -711,7 +711,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             }
 
                             //Reset the data for the Manufacturers, Brands and Store combo boxes.
-                            if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.AvailableBrands)
+                            if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.Brands)
                             {
                                 bool wasReset = openChartsManager.ResetBrandComboBoxes();
                             }
@@ -827,7 +827,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                                 if (_openedChart.currentFilePath == "")
                                 {
                                     //Create a temp file.
-                                    if (_openedChart.currentChartType == IChartView.ChartTypes.ThreadChart)
+                                    if (_openedChart.currentChartType == IChartView.ChartTypes.DesignChart)
                                     {
                                         // During auto save a never-saved thread chart is written
                                         // to a random temp file instead of prompting the user.
@@ -941,7 +941,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     {
                         // Only thread charts can be saved under a new name; other charts show a
                         // message.
-                        if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.ThreadChart)
+                        if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.DesignChart)
                         {
                             //We are saving Thread Charts only.
                             string previousFileName = getFileName(openChartsManager.currentChartView.currentFilePath);
@@ -1353,7 +1353,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     {
                     
                         //Create the Preferences Form
-                        preferencesForm = new PreferencesForm(base.SelectedTabName, mdiParent, currentModule.currentModeNumber, currentModule.currentModuleID, currentModule);
+                        preferencesForm = new PreferencesForm(base.SelectedTabName, mdiParent, currentModule.currentModuleID, currentModule);
                         // The form reports which groups of settings changed through its
                         // applyChanges flags, and only those parts of the display are refreshed.
                         DialogResult dgrPreferencesResult = preferencesForm.ShowDialog();
@@ -1550,11 +1550,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
             if (currentModule != null)
             {
                 //Import and Export menu items are only available in this module when we are
-                //in System mode.
+                //in Pro mode.
 
-                if (currentModule.currentMode != easyModule.Mode.System)
+                if (currentModule.currentMode != easyModule.Mode.Pro)
                 {
-                    // Import and Export are turned off outside System mode, whatever the caller
+                    // Import and Export are turned off outside Pro mode, whatever the caller
                     // passed in.
                     enableFileImport = false;
                     enableFileExport = false;

@@ -1,4 +1,6 @@
 using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
+using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 {
 using System;
@@ -351,7 +353,7 @@ public class HelpMenu : IHelpMenu
 			{
 				activationWizard_Welcome = new ActivationWizardForm(this.currentModuleID
 																		, this.mdiParent
-																		, ActivationWizardForm.ActivationWizardFormType.easyThreadsLicensing
+																		, IActivationWizard.ActivationWizardFormType.Welcome
 																		, modulesDataTable
 																		, licensesDataTable
 																		, usersDataTable);
@@ -363,8 +365,8 @@ public class HelpMenu : IHelpMenu
 					// Mode is switched only on OK; a cancelled wizard leaves the module unchanged.
 					if (currentModule != null)
 					{
-						currentModule.currentMode		= easyModule.Mode.StandardMode;
-						currentModule.currentModeNumber	= Convert.ToInt32(easyModule.Mode.StandardMode);
+						currentModule.currentMode		= easyModule.Mode.Standard;
+						currentModule.currentModeNumber	= Convert.ToInt32(easyModule.Mode.Standard);
 						currentModule.EnableMenuItems	();
 					}
 				}
@@ -389,22 +391,22 @@ public class HelpMenu : IHelpMenu
 			if (currentModule != null)
 			{
 				// Demo installs get the plain licensing wizard; any other mode gets the
-				// edition-upgrade wizard. Both end in ProMode on OK.
-				if (currentModule.currentMode == easyModule.Mode.DemoMode)
+				// edition-upgrade wizard. Both end in Pro mode on OK.
+				if (currentModule.currentMode == easyModule.Mode.Demo)
 				{
 					if (activationWizard_Welcome == null)
 					{
 						activationWizard_Welcome = new ActivationWizardForm(this.currentModuleID
 																				, this.mdiParent
-																				, ActivationWizardForm.ActivationWizardFormType.easyThreadsLicensing
+																				, IActivationWizard.ActivationWizardFormType.Welcome
 																				, modulesDataTable
 																				, licensesDataTable
 																				, usersDataTable);
 						res										=	activationWizard_Welcome.ShowDialog(this.mdiParent);
 						if (res									==	DialogResult.OK)
 						{
-							currentModule.currentMode				= easyModule.Mode.ProMode;
-							currentModule.currentModeNumber			= Convert.ToInt32(easyModule.Mode.ProMode);
+							currentModule.currentMode				= easyModule.Mode.Pro;
+							currentModule.currentModeNumber			= Convert.ToInt32(easyModule.Mode.Pro);
 							currentModule.EnableMenuItems			();
 						}
 						activationWizard_Welcome				= null;
@@ -421,15 +423,15 @@ public class HelpMenu : IHelpMenu
 					{
 						activationWizard_EditionUpgrade = new ActivationWizardForm(this.currentModuleID
 																						, this.mdiParent
-																						, ActivationWizardForm.ActivationWizardFormType.easyThreadsLicensing_EditionUpgrade
+																						, IActivationWizard.ActivationWizardFormType.EditionUpgrade
 																						, modulesDataTable
 																						, licensesDataTable
 																						, usersDataTable);
 						res										=	activationWizard_EditionUpgrade.ShowDialog(this.mdiParent);
 						if (res									==	DialogResult.OK)
 						{
-							currentModule.currentMode				= easyModule.Mode.ProMode;
-							currentModule.currentModeNumber			= Convert.ToInt32(easyModule.Mode.ProMode);
+							currentModule.currentMode				= easyModule.Mode.Pro;
+							currentModule.currentModeNumber			= Convert.ToInt32(easyModule.Mode.Pro);
 							currentModule.EnableMenuItems			();
 						}
 						activationWizard_EditionUpgrade			= null;

@@ -24,6 +24,9 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ShoppingListView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.BackupRecoveryView;
 
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
@@ -1210,7 +1213,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 						{
 							// Parsing the enum's own name gives back the same value, so index is
 							// just the integer value of Matches.
-							int index = (int)Enum.Parse(typeof(IChartView.ChartTypes),IChartView.ChartTypes.Matches.ToString());
+							int index = (int)Enum.Parse(typeof(IChartView.ChartTypes),IChartView.ChartTypes.MatchingThread.ToString());
 							// The empty string and the default window settings from the NewChart
 							// preferences are passed for every chart opened from this menu.
 							openChartsManager.OpenChart(index, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
@@ -1303,7 +1306,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 										// In a Matches chart, the child grid is the swatch source
 										// and the main grid is the target. doSaveWork is set only
 										// in this case.
-										if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.Matches)
+										if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.MatchingThread)
 										{
 											sourceCurrentDatagridView	= openChartsManager.currentChartView.currentChildDatagridView;
 											doSaveWork					= true;
@@ -1844,7 +1847,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 				// This refreshes the parent form directly, so mdiParent must not be null when this
 				// handler runs.
 				mdiParent.Refresh();
-				int index = (int)Enum.Parse(typeof(IChartView.ChartTypes),IChartView.ChartTypes.ThreadBrands.ToString());	// 3 = threadbrands
+				int index = (int)Enum.Parse(typeof(IChartView.ChartTypes),IChartView.ChartTypes.Manufacturers.ToString());	// 3 = threadbrands
 				if (openChartsManager != null)
 				{
 					openChartsManager.OpenChart(index, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
@@ -1901,7 +1904,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 			
 			if (isMenuItemAvailable(menuItemToolsSystemTablesThreadTypes))
 			{
-				int index = (int)Enum.Parse(typeof(IChartView.ChartTypes),IChartView.ChartTypes.ThreadBrandThreads.ToString());	// 4 = threadbrands
+				int index = (int)Enum.Parse(typeof(IChartView.ChartTypes),IChartView.ChartTypes.Brands.ToString());	// 4 = threadbrands
 				if (openChartsManager != null)
 				{
 					openChartsManager.OpenChart(index, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
@@ -1977,7 +1980,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 			
 			if (isMenuItemAvailable(menuItemToolsSystemTablesColumns))
 			{
-				int index = (int)Enum.Parse(typeof(IChartView.ChartTypes),IChartView.ChartTypes.SystemColumns.ToString());	// 10 = system columns
+				int index = (int)Enum.Parse(typeof(IChartView.ChartTypes),IChartView.ChartTypes.Columns.ToString());	// 10 = system columns
 				if (openChartsManager != null)
 				{
 					openChartsManager.OpenChart(index, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
@@ -2044,16 +2047,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 												bool enableToolsSystemTablesCategories, bool enableToolsSystemTablesCategoryItems,
 												bool enableToolsSystemTablesColumns)
 		{
-			// Import Into My Favorites is enabled only in INVENTORY mode, whatever the caller
+			// Import Into My Favorites is enabled only in Pro mode, whatever the caller
 			// passes for the other items.
 			bool enableToolsImportIntoMyFavorites = false;
 
 			if (currentModule != null)
 			{
-				if (currentModule.currentMode == easyModule.Mode.INVENTORY)
+				if (currentModule.currentMode == easyModule.Mode.Pro)
 				{
 					enableToolsImportIntoMyFavorites = true;
-				} // END if (currentModule.currentMode == easyModule.Mode.INVENTORY)
+				} // END if (currentModule.currentMode == easyModule.Mode.Pro)
 			} // END if (currentModule != null)
 
 			if (moduleHandler != null)
@@ -2154,10 +2157,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
 			if (currentModule != null)
 			{
-				if (currentModule.currentMode == easyModule.Mode.INVENTORY)
+				if (currentModule.currentMode == easyModule.Mode.Pro)
 				{
 					enableToolsImportIntoMyFavorites = true;
-				} // END if (currentModule.currentMode == easyModule.Mode.INVENTORY)
+				} // END if (currentModule.currentMode == easyModule.Mode.Pro)
 			} // END if (currentModule != null)
 
 			if (moduleHandler != null)
@@ -2590,7 +2593,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 					{
 						// This follows the same rules as getInventoryListID: the open favorites
 						// chart first, then the first stored list, then a new list.
-						if (openChart.currentChartType	== IChartView.ChartTypes.MyFavorites)
+						if (openChart.currentChartType	== IChartView.ChartTypes.Favorites)
 						{
 							if (openChart.currentInfoPanelView != null)
 							{
@@ -3004,7 +3007,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 					{
 						if (openChart != null)
 						{
-							if (openChart.currentChartType == IChartView.ChartTypes.MyFavorites)
+							if (openChart.currentChartType == IChartView.ChartTypes.Favorites)
 							{
 								if (openChart.IsDisposed == false)
 								{
@@ -3106,7 +3109,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 			{
 				if (openChartsManager.currentChartView != null)
 				{
-					if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.MyFavorites)
+					if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.Favorites)
 					{
 						doSaveWork = true;
 					} // END if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.MyFavorites)
@@ -3172,7 +3175,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 						// inventory import, favorites for a favorites import. The loop stops at
 						// the first match.
 						if ((openChart.currentChartType == IChartView.ChartTypes.Inventory && isMyFavoritesOpen == false) ||
-							(openChart.currentChartType == IChartView.ChartTypes.MyFavorites && isMyFavoritesOpen == true))
+							(openChart.currentChartType == IChartView.ChartTypes.Favorites && isMyFavoritesOpen == true))
 						{
 							// Only a chart that is also the current view is marked dirty and moved
 							// to its first row. If the target chart is open but not current, it is

@@ -22,6 +22,8 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.UpdateDAO;
+using QuanoLix.easySuite.Views.SAExpiredView;
+using Modules = QuanoLix.easySuite.ConfigDAO.Modules;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleController
 {
@@ -756,7 +758,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 								}
 								break;
 
-							case ((int)IChartView.ChartTypes.MatchingThreads):
+							case ((int)IChartView.ChartTypes.MatchingThread):
 								if (openedChartsDelimited.IndexOf(currentChartPath + openedChartsDelimiter) == -1)
 								{
 									configureModule = true;
@@ -772,7 +774,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 								// the cast, namely the MatchingThreads type ID. Matching-threads
 								// charts are never reopened, and a new default chart is opened in
 								// their place.
-								int matchingThreadsChartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.MatchingThreads).ToString());
+								int matchingThreadsChartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.MatchingThread).ToString());
 								if (currentModuleItemID != matchingThreadsChartTypeID)
 								{
 									success = openChartsManager.OpenChart(
@@ -1490,9 +1492,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 
 			bool fileClose = false; //do not enable 'close' until a chart has been selected
 
-			// Undo and Close are offered only in Research mode, and Close only for design,
+			// Undo and Close are offered only in Pro mode, and Close only for design,
 			// inventory and favorites charts.
-			if (currentModeNumber == System.Convert.ToInt32(IChartView.Mode.Research))
+			if (currentModeNumber == System.Convert.ToInt32(IChartView.Mode.Pro))
 			{
 				fileUndo = true;
 
@@ -1638,9 +1640,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 			bool toolsResearchOption6 = false;
 			bool toolsResearchOption7 = false;
 
-			// The research-only tools are turned on by mode alone, even with no chart open. Update
+			// The Pro-only tools are turned on by mode alone, even with no chart open. Update
 			// Manually and Options stay enabled regardless.
-			if (currentModeNumber == System.Convert.ToInt32(IChartView.Mode.Research))
+			if (currentModeNumber == System.Convert.ToInt32(IChartView.Mode.Pro))
 			{
 				toolsFindReplaceTextInChart = true;
 				toolsFindNextTextInChart = true;
@@ -2524,7 +2526,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 
 						break;
 
-					case ((int)IChartView.ChartTypes.MatchingThreads):
+					case ((int)IChartView.ChartTypes.MatchingThread):
 						unsavedDataManager = new MatchingThreadUnsavedDataManager(openChartsManager,
 							suiteStatusBar,
 							availableThreadsPanelView.currentDatagridView);
@@ -3352,7 +3354,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 				{
 					// Matching-threads charts never take over as current. mdiParent must be set
 					// here, because it is read with no null check.
-					if (openChartsManager.currentChartView.currentChartType != IChartView.ChartTypes.MatchingThreads)
+					if (openChartsManager.currentChartView.currentChartType != IChartView.ChartTypes.MatchingThread)
 					{
 						if (mdiParent.ActiveMdiChild != openChartsManager.currentChartView)
 						{

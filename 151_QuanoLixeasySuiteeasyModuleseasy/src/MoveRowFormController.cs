@@ -107,8 +107,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                         {
                                             // Only inventory and favourites charts carry a list ID
                                             // column. Other chart types keep the copied value.
-                                            if (chartView.currentChartType == IChartView.ChartTypes.InventoryThreadsChart || 
-                                                chartView.currentChartType == IChartView.ChartTypes.FavoriteThreadsChart)
+                                            if (chartView.currentChartType == IChartView.ChartTypes.Inventory || 
+                                                chartView.currentChartType == IChartView.ChartTypes.Favorites)
                                             {
                                                 // listIDFieldName is empty for other chart types or
                                                 // when chartView is null, so this check also guards
@@ -278,8 +278,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                 Result = openedChart;
                                 break;
                             }
-                            else if (openedChart.currentChartType == IChartView.ChartTypes.InventoryThreadsChart || 
-                                     openedChart.currentChartType == IChartView.ChartTypes.FavoriteThreadsChart)
+                            else if (openedChart.currentChartType == IChartView.ChartTypes.Inventory || 
+                                     openedChart.currentChartType == IChartView.ChartTypes.Favorites)
                             {
                                 if (openedChart.currentInfoPanelView != null)
                                 {
@@ -321,8 +321,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                         IChartView openedChart = openChartsManager.openedCharts[i];
                         if (openedChart != null)
                         {
-                            if (openedChart.currentChartType == IChartView.ChartTypes.InventoryThreadsChart || 
-                                openedChart.currentChartType == IChartView.ChartTypes.FavoriteThreadsChart)
+                            if (openedChart.currentChartType == IChartView.ChartTypes.Inventory || 
+                                openedChart.currentChartType == IChartView.ChartTypes.Favorites)
                             {
                                 if (openedChart.currentInfoPanelView != null)
                                 {
@@ -335,11 +335,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                                 // The chart type decides which table the name is
                                                 // looked up in, because the same name could exist in
                                                 // both.
-                                                if (openedChart.currentChartType == IChartView.ChartTypes.InventoryThreadsChart)
+                                                if (openedChart.currentChartType == IChartView.ChartTypes.Inventory)
                                                 {
                                                     Result = getInventoryListID(listName); 
                                                 }
-                                                else if (openedChart.currentChartType == IChartView.ChartTypes.FavoriteThreadsChart)
+                                                else if (openedChart.currentChartType == IChartView.ChartTypes.Favorites)
                                                 {
                                                     Result = getFavoriteListID(listName);
                                                 }
@@ -394,13 +394,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
         private string getListIDFieldName(IChartView.ChartTypes chartType)
         {
             string Result = "";
-            if (chartType == IChartView.ChartTypes.InventoryThreadsChart)
+            if (chartType == IChartView.ChartTypes.Inventory)
             {
                 InventoryThreads inventoryThreadManager = new InventoryThreads();
                 Result = inventoryThreadManager.FIELD_INVENTORYTHREADINVENTORYID;
                 inventoryThreadManager = null;
             }
-            else if (chartType == IChartView.ChartTypes.FavoriteThreadsChart)
+            else if (chartType == IChartView.ChartTypes.Favorites)
             {
                 FavoriteThreads favoriteThreadManager = new FavoriteThreads();
                 Result = favoriteThreadManager.FIELD_FAVORITETHREADFAVORITEID;
@@ -420,10 +420,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
             string captionName = "Move Row(s)";
 
             commonFormFunctions.MsgBox(
-                exceptionerClass: null,
-                erromessage: message,
-                captionname: captionName,
-                messageBoxButtons: MessageBoxButtons.OK);
+                null,
+                message,
+                captionName,
+                MessageBoxButtons.OK);
 
             commonFormFunctions = null;
         }

@@ -191,7 +191,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MultipleChartCo
             }
             // Round-tripping the enum through its name yields the ThreadChart enum's integer
             // value, which OpenChart takes as its chart type.
-            threadChartChartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ThreadChart.ToString());
+            threadChartChartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignChart.ToString());
         }
 
         public bool IsExistingThreadCombo(

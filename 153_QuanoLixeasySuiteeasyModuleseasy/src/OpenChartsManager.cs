@@ -171,7 +171,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                         IChartView chartView = openedCharts[chartIndex];
 
                         //Do not save MatchingThreadsChart, because its not saved in MRU menu!!!
-                        if (chartView.currentChartType != IChartView.ChartTypes.MatchingThreadsChart)
+                        if (chartView.currentChartType != IChartView.ChartTypes.MatchingThread)
                         {
                             // These three return values are overwritten and none of them stops the
                             // close.
@@ -587,45 +587,45 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         {
             switch (chartType)
             {
-                case IChartView.ChartTypes.DesignSampleChart:
+                case IChartView.ChartTypes.DesignChart:
                     currentChartView = GetCurrentChart_DesignChart(fileName);
                     break;
-                case IChartView.ChartTypes.InventoryChart:
+                case IChartView.ChartTypes.Inventory:
                     currentChartView = GetCurrentChart_Inventory();
                     break;
 
-                case IChartView.ChartTypes.FavoritesChart:
+                case IChartView.ChartTypes.Favorites:
                     currentChartView = GetCurrentChart_Favorites();
                     break;
 
-                case IChartView.ChartTypes.MatchingThreadsChart:
+                case IChartView.ChartTypes.MatchingThread:
                     currentChartView = GetCurrentChart_MatchingThread();
                     break;
 
-                case IChartView.ChartTypes.ManufacturersChart:
+                case IChartView.ChartTypes.Manufacturers:
                     currentChartView = GetCurrentChart_Manufacturers();
                     break;
 
-                case IChartView.ChartTypes.BrandsChart:
+                case IChartView.ChartTypes.Brands:
                     currentChartView = GetCurrentChart_Brands();
                     break;
 
-                case IChartView.ChartTypes.ThreadsChart:
+                case IChartView.ChartTypes.Threads:
                     currentChartView = GetCurrentChart_Threads();
                     break;
-                case IChartView.ChartTypes.ThreadSetsChart:
+                case IChartView.ChartTypes.ThreadSets:
                     currentChartView = GetCurrentChart_ThreadSets();
                     break;
-                case IChartView.ChartTypes.ThreadSetThreadsChart:
+                case IChartView.ChartTypes.ThreadSetThreads:
                     currentChartView = GetCurrentChart_ThreadSetThreads();
                     break;
-                case IChartView.ChartTypes.CategoriesChart:
+                case IChartView.ChartTypes.Categories:
                     currentChartView = GetCurrentChart_Categories();
                     break;
-                case IChartView.ChartTypes.CategoryItemsChart:
+                case IChartView.ChartTypes.CategoryItems:
                     currentChartView = GetCurrentChart_CategoryItems();
                     break;
-                case IChartView.ChartTypes.ColumnsChart:
+                case IChartView.ChartTypes.Columns:
                     currentChartView = GetCurrentChart_Columns();
                     break;
 
@@ -948,7 +948,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
 
             if (fileName == "")
             {
-                if (chartType != IChartView.ChartTypes.DesignSampleChart)
+                if (chartType != IChartView.ChartTypes.DesignChart)
                 {
                     //Check to see if a chart of the same type already exists in the global IChartView[]...
                     if (isExistingOpenChart(chartType))
@@ -1075,38 +1075,38 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
 
             switch (chart.currentChartType)
             {
-                case IChartView.ChartTypes.DesignSampleChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignSampleChart.ToString());
+                case IChartView.ChartTypes.DesignChart:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignChart.ToString());
                     break;
-                case IChartView.ChartTypes.InventoryChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.InventoryChart.ToString());
+                case IChartView.ChartTypes.Inventory:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Inventory.ToString());
                     break;
-                case IChartView.ChartTypes.FavoritesChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.FavoritesChart.ToString());
+                case IChartView.ChartTypes.Favorites:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Favorites.ToString());
                     break;
-                case IChartView.ChartTypes.ManufacturersChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ManufacturersChart.ToString());
+                case IChartView.ChartTypes.Manufacturers:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Manufacturers.ToString());
                     break;
-                case IChartView.ChartTypes.BrandsChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.BrandsChart.ToString());
+                case IChartView.ChartTypes.Brands:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Brands.ToString());
                     break;
-                case IChartView.ChartTypes.ThreadsChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ThreadsChart.ToString());
+                case IChartView.ChartTypes.Threads:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Threads.ToString());
                     break;
-                case IChartView.ChartTypes.ThreadSetsChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ThreadSetsChart.ToString());
+                case IChartView.ChartTypes.ThreadSets:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ThreadSets.ToString());
                     break;
-                case IChartView.ChartTypes.ThreadSetThreadsChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ThreadSetThreadsChart.ToString());
+                case IChartView.ChartTypes.ThreadSetThreads:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ThreadSetThreads.ToString());
                     break;
-                case IChartView.ChartTypes.CategoriesChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoriesChart.ToString());
+                case IChartView.ChartTypes.Categories:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Categories.ToString());
                     break;
-                case IChartView.ChartTypes.CategoryItemsChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItemsChart.ToString());
+                case IChartView.ChartTypes.CategoryItems:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItems.ToString());
                     break;
-                case IChartView.ChartTypes.ColumnsChart:
-                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ColumnsChart.ToString());
+                case IChartView.ChartTypes.Columns:
+                    returnValue = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.Columns.ToString());
                     break;
             }
             return returnValue;
@@ -1136,10 +1136,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                 {
                     switch (chart.currentChartType)
                     {
-                        case IChartView.ChartTypes.DesignSampleChart:
+                        case IChartView.ChartTypes.DesignChart:
                             returnValue = "";
                             break;
-                        case IChartView.ChartTypes.InventoryChart:
+                        case IChartView.ChartTypes.Inventory:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1154,7 +1154,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.FavoritesChart:
+                        case IChartView.ChartTypes.Favorites:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1169,7 +1169,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.ManufacturersChart:
+                        case IChartView.ChartTypes.Manufacturers:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1184,7 +1184,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.BrandsChart:
+                        case IChartView.ChartTypes.Brands:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1199,7 +1199,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.ThreadsChart:
+                        case IChartView.ChartTypes.Threads:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1214,7 +1214,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.ThreadSetsChart:
+                        case IChartView.ChartTypes.ThreadSets:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1229,7 +1229,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.ThreadSetThreadsChart:
+                        case IChartView.ChartTypes.ThreadSetThreads:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1244,7 +1244,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.CategoriesChart:
+                        case IChartView.ChartTypes.Categories:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1259,7 +1259,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.CategoryItemsChart:
+                        case IChartView.ChartTypes.CategoryItems:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1274,7 +1274,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                 }
                             }
                             break;
-                        case IChartView.ChartTypes.ColumnsChart:
+                        case IChartView.ChartTypes.Columns:
                             if (currentModule != null)
                             {
                                 if (currentModule.systemConfig_System != null)
@@ -1368,7 +1368,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
 
                     // Save All is shown only for the chart types that hold user files: design
                     // sample, inventory and favorites.
-                    if (currentChartView.currentChartType == IChartView.ChartTypes.DesignSampleChart || currentChartView.currentChartType == IChartView.ChartTypes.InventoryChart || currentChartView.currentChartType == IChartView.ChartTypes.FavoritesChart)
+                    if (currentChartView.currentChartType == IChartView.ChartTypes.DesignChart || currentChartView.currentChartType == IChartView.ChartTypes.Inventory || currentChartView.currentChartType == IChartView.ChartTypes.Favorites)
                     {
                         showSaveAll = true;
                     }
@@ -1555,7 +1555,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         }
 
         /// <summary>
-        /// The advanced system table tools are enabled and shown only in Authority mode. Every
+        /// The advanced system table tools are enabled and shown only in Pro mode. Every
         /// other mode switches them all off.
         /// </summary>
         public void EnableMenuItems_Tools_SystemTables()
@@ -1572,7 +1572,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
 
             if (currentModule != null)
             {
-                if (currentModule.currentMode == easyModule.Mode.Authority)
+                if (currentModule.currentMode == easyModule.Mode.Pro)
                 {
                     enableChangeDatabase = true;
                     enableChangeForeignValue = true;
@@ -1601,12 +1601,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
             bool enableRemoveThreadButton = false;
             if (currentChartView != null)
             {
-                if (currentChartView.currentChartType == IChartView.ChartTypes.DesignSampleChart || currentChartView.currentChartType == IChartView.ChartTypes.InventoryChart || currentChartView.currentChartType == IChartView.ChartTypes.FavoritesChart || currentChartView.currentChartType == IChartView.ChartTypes.ThreadSetThreadsChart)
+                if (currentChartView.currentChartType == IChartView.ChartTypes.DesignChart || currentChartView.currentChartType == IChartView.ChartTypes.Inventory || currentChartView.currentChartType == IChartView.ChartTypes.Favorites || currentChartView.currentChartType == IChartView.ChartTypes.ThreadSetThreads)
                 {
                     enableAddThreadButtons = true;
                 }
 
-                if (currentChartView.currentChartType == IChartView.ChartTypes.DesignSampleChart || currentChartView.currentChartType == IChartView.ChartTypes.FavoritesChart)
+                if (currentChartView.currentChartType == IChartView.ChartTypes.DesignChart || currentChartView.currentChartType == IChartView.ChartTypes.Favorites)
                 {
                     if (currentChartView.currentDatagridView != null)
                     {
@@ -1644,7 +1644,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
 
             if (currentChartView != null)
             {
-                if (currentChartView.currentChartType != IChartView.ChartTypes.MatchingThreadsChart && currentChartView.currentChartType != IChartView.ChartTypes.DesignSampleChart && currentChartView.currentChartType != IChartView.ChartTypes.FavoritesChart)
+                if (currentChartView.currentChartType != IChartView.ChartTypes.MatchingThread && currentChartView.currentChartType != IChartView.ChartTypes.DesignChart && currentChartView.currentChartType != IChartView.ChartTypes.Favorites)
                 {
                     // The Replace Next should not be available if we are in Panel clicked and these charts or only open charts
                     //    - Matching Threads
@@ -1673,7 +1673,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                 {
                     if (chart != null)
                     {
-                        if (chart.currentChartType == IChartView.ChartTypes.ThreadsChart || chart.currentChartType == IChartView.ChartTypes.ThreadSetsChart || chart.currentChartType == IChartView.ChartTypes.Unknown)
+                        if (chart.currentChartType == IChartView.ChartTypes.Threads || chart.currentChartType == IChartView.ChartTypes.ThreadSets || chart.currentChartType == IChartView.ChartTypes.Unknown)
                         {
                             if (chart.currentInfoPanelView != null)
                             {
@@ -1806,12 +1806,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
             bool validChart = true;
 
             //Prevent duplicate chat of the same type from being placed on the MRU menu
-            if (chartType == IChartView.ChartTypes.MatchingThreadsChart)
+            if (chartType == IChartView.ChartTypes.MatchingThread)
             {
                 validChart = false;
             }
 
-            if (chartType == IChartView.ChartTypes.DesignSampleChart && fileName == "")
+            if (chartType == IChartView.ChartTypes.DesignChart && fileName == "")
             {
                 validChart = false;
             }
@@ -2085,7 +2085,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                     if (chart != null)
                     {
 
-                        if (chart.currentChartType != IChartView.ChartTypes.InventoryChart)
+                        if (chart.currentChartType != IChartView.ChartTypes.Inventory)
                         {
                             if (chart.currentDatagridView != null)
                             {
@@ -2332,7 +2332,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
             {
                 if (chart != null)
                 {
-                    if (chart.currentChartType == IChartView.ChartTypes.InventoryChart)
+                    if (chart.currentChartType == IChartView.ChartTypes.Inventory)
                     {
                         if (chart.currentDatagridView != null)
                         {
@@ -2361,7 +2361,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         private FormWindowState getWindowState(IChartView.ChartTypes chartType)
         {
             FormWindowState returnValue = getDefaultWindowState();
-            if (chartType != IChartView.ChartTypes.MatchingThreadsChart)
+            if (chartType != IChartView.ChartTypes.MatchingThread)
             {
                 if (currentChartView != null)
                 {
@@ -2395,7 +2395,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         {
             bool returnValue = false;
 
-            if (chartType != IChartView.ChartTypes.MatchingThreadsChart)
+            if (chartType != IChartView.ChartTypes.MatchingThread)
             {
                 if (currentChartView != null)
                 {
@@ -2420,7 +2420,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
             {
                 if (currentChartView != null)
                 {
-                    if (currentChartView.currentChartType == IChartView.ChartTypes.MatchingThreadsChart)
+                    if (currentChartView.currentChartType == IChartView.ChartTypes.MatchingThread)
                     {
                         currentChartView.WindowState = FormWindowState.Normal;
                     }
@@ -2442,7 +2442,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         {
             bool returnValue = false;
 
-            if (chartType != IChartView.ChartTypes.MatchingThreadsChart)
+            if (chartType != IChartView.ChartTypes.MatchingThread)
             {
                 if (mdiParent.IsMdiContainer)
                 {
@@ -2468,7 +2468,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         private bool loadChart(IChartView.ChartTypes chartType, string fileName, string location, string size, string windowState)
         {
             bool returnValue = false;
-            if (chartType == IChartView.ChartTypes.DesignSampleChart)
+            if (chartType == IChartView.ChartTypes.DesignChart)
             {
                 returnValue = loadDesignChart(fileName, location, size, windowState);
             }
@@ -2619,7 +2619,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
             bool returnValue = false;
 
             //Do not allow duplicate chart if the chart type is a design chart
-            if (chartType != IChartView.ChartTypes.DesignSampleChart)
+            if (chartType != IChartView.ChartTypes.DesignChart)
             {
                 //Check to see if a chart of the same type already exists in the global IChartView[]...
                 if (isExistingOpenChart(chartType))

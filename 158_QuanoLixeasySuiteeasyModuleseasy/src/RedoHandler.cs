@@ -217,13 +217,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                 // keeps a place for per-chart behaviour.
                                 switch (chartView.currentChartType)
                                 {
-                                    case IChartView.ChartTypes.Histogram:
+                                    case IChartView.ChartTypes.DesignChart:
                                         datagridView.AddRow(rowIndex, threadID);
                                         break;
-                                    case IChartView.ChartTypes.BarChart:
+                                    case IChartView.ChartTypes.Inventory:
                                         datagridView.AddRow(rowIndex, threadID);
                                         break;
-                                    case IChartView.ChartTypes.SPCChart:
+                                    case IChartView.ChartTypes.Favorites:
                                         datagridView.AddRow(rowIndex, threadID);
                                         break;
                                     default:

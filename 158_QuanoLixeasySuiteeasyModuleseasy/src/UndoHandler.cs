@@ -408,7 +408,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                     {
                                         switch (chartView.currentChartType)
                                         {
-                                            case IChartView.ChartTypes.ThreadChart:
+                                            case IChartView.ChartTypes.DesignChart:
                                                 // A thread chart row is rebuilt in full and moved
                                                 // back to its old position by AddRow_ThreadChart,
                                                 // which also sets the row ID. The row ID block below
@@ -417,11 +417,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                                 rowIDText = "";
                                                 break;
 
-                                            case IChartView.ChartTypes.QuiltsFabricsChart:
+                                            case IChartView.ChartTypes.Inventory:
                                                 datagridView.AddRow(Number1, Number2);
                                                 break;
 
-                                            case IChartView.ChartTypes.TapestryYarnChart:
+                                            case IChartView.ChartTypes.Favorites:
                                                 datagridView.AddRow(Number1, Number2);
                                                 // A yarn chart also gets its match back, from values
                                                 // 2 and 3 of the entry.
@@ -628,16 +628,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                 {
                                     switch (chartView.currentChartType)
                                     {
-                                        case IChartView.ChartTypes.ThreadChart:
+                                        case IChartView.ChartTypes.DesignChart:
                                             AddRow_ThreadChart(undoArrayListDetail, rowIndex);
                                             rowIDText = "";
                                             break;
 
-                                        case IChartView.ChartTypes.QuiltsFabricsChart:
+                                        case IChartView.ChartTypes.Inventory:
                                             datagridView.AddRow(Number1, Number2);
                                             break;
 
-                                        case IChartView.ChartTypes.TapestryYarnChart:
+                                        case IChartView.ChartTypes.Favorites:
                                             datagridView.AddRow(Number1, Number2);
                                             datagridView.AddMatch(getNumber(undoArrayListDetail[2]),
                                                 getNumber(undoArrayListDetail[3]));

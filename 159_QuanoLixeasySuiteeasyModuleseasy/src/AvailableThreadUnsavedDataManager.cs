@@ -38,7 +38,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             }
 
             // Thread chart
-            QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView threadChart = GetOpenedChart(QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Thread);
+            QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView threadChart = GetOpenedChart(QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Threads);
             if (threadChart != null)
             {
                 ThreadUnsavedDataManager unsavedThreadManager = new ThreadUnsavedDataManager(this.openChartsManager, this.suiteStatusBar,
@@ -47,7 +47,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             }
 
             // Category item chart
-            QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView categoryItemChart = GetOpenedChart(QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.CategoryItem);
+            QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView categoryItemChart = GetOpenedChart(QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.CategoryItems);
             if (categoryItemChart != null)
             {
                 // Uses the three-argument constructor, so this manager gets no info panel.

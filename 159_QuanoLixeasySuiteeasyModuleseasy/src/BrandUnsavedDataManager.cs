@@ -59,9 +59,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             bool _result = false;
             // The brand chart's type ID is passed to the other managers so that they push their
             // unsaved rows into the brand chart.
-            int _chartypeid = GetChartTypeID(IChartView.ChartTypes.BRAND);
-            IChartView _openbrandchart = GetOpenedChart(IChartView.ChartTypes.BRAND);
-            IChartView _openmanufacturerchart = GetOpenedChart(IChartView.ChartTypes.MANUFACTURER);
+            int _chartypeid = GetChartTypeID(IChartView.ChartTypes.Brands);
+            IChartView _openbrandchart = GetOpenedChart(IChartView.ChartTypes.Brands);
+            IChartView _openmanufacturerchart = GetOpenedChart(IChartView.ChartTypes.Manufacturers);
 
             // Brands refer to manufacturers, so pending manufacturer edits are copied into the
             // brand chart first and its selection lists are reloaded.
@@ -77,7 +77,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 }
             }
 
-            IChartView _opencategoryitemchart = GetOpenedChart(IChartView.ChartTypes.CATEGORYITEM);
+            IChartView _opencategoryitemchart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
             // Pending category item edits are then pushed into the brand chart as well. The return
             // value reflects only the last manager that ran.
             if (_opencategoryitemchart != null)
@@ -98,7 +98,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             bool _result = false;
 
-            IChartView _openchart = GetOpenedChart(IChartView.ChartTypes.BRAND);
+            IChartView _openchart = GetOpenedChart(IChartView.ChartTypes.Brands);
 
             if (_openchart != null)
             {
@@ -173,13 +173,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                     {
                         // These chart types hold a brand table of their own. Every other chart
                         // type is skipped.
-                        if (_availablechart.currentChartType == IChartView.ChartTypes.MASTER ||
-                            _availablechart.currentChartType == IChartView.ChartTypes.STASH ||
-                            _availablechart.currentChartType == IChartView.ChartTypes.CATEGORYITEMTHREAD ||
-                            _availablechart.currentChartType == IChartView.ChartTypes.CONVERSION ||
-                            _availablechart.currentChartType == IChartView.ChartTypes.CATEGORYITEMSPEC ||
-                            _availablechart.currentChartType == IChartView.ChartTypes.GREASE ||
-                            _availablechart.currentChartType == IChartView.ChartTypes.THREAD)
+                        if (_availablechart.currentChartType == IChartView.ChartTypes.Threads ||
+                            _availablechart.currentChartType == IChartView.ChartTypes.ThreadSets ||
+                            _availablechart.currentChartType == IChartView.ChartTypes.ThreadSetThreads ||
+                            _availablechart.currentChartType == IChartView.ChartTypes.MatchingThread ||
+                            _availablechart.currentChartType == IChartView.ChartTypes.Inventory ||
+                            _availablechart.currentChartType == IChartView.ChartTypes.Favorites ||
+                            _availablechart.currentChartType == IChartView.ChartTypes.DesignChart)
                         {
                             targetDataTable = this.GetDataTable(_availablechart, TABLENAME_BRAND);
                             _result = this.UpdateUnsavedData();
@@ -187,8 +187,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                             // Of these charts, only the master and stash charts show brand
                             // selection lists in their information panels, so only those are
                             // reloaded.
-                            if (_availablechart.currentChartType == IChartView.ChartTypes.MASTER ||
-                                _availablechart.currentChartType == IChartView.ChartTypes.STASH)
+                            if (_availablechart.currentChartType == IChartView.ChartTypes.Threads ||
+                                _availablechart.currentChartType == IChartView.ChartTypes.ThreadSets)
                             {
                                 _availablechart.currentInfoPanelView.ReloadComboBox();
                             }
@@ -211,7 +211,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             // The source is replaced only when a brand chart with a grid is open. The method
             // always returns true.
-            IChartView _brandschart = GetOpenedChart(IChartView.ChartTypes.BRAND);
+            IChartView _brandschart = GetOpenedChart(IChartView.ChartTypes.Brands);
 
             if (_brandschart != null)
             {
@@ -582,7 +582,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
 
             // The category chart is the only source for category edits. A clean or closed category
             // chart leaves every other table untouched.
-            IChartView _openchart = GetOpenedChart(IChartView.ChartTypes.CATEGORY);
+            IChartView _openchart = GetOpenedChart(IChartView.ChartTypes.Categories);
 
             if (_openchart != null)
             {
@@ -645,7 +645,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                     {
                         // Only category item charts carry a category table that must follow these
                         // edits.
-                        if (_availablechart.currentChartType == IChartView.ChartTypes.CATEGORYITEM)
+                        if (_availablechart.currentChartType == IChartView.ChartTypes.CategoryItems)
                         {
                             targetDataTable = this.GetDataTable(_availablechart, TABLENAME_CATEGORY);
                             _result = this.UpdateUnsavedData();
@@ -666,7 +666,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             // If the category chart or its grid is not open, the source keeps its previous value.
             // The method always returns true.
-            IChartView _categorychart = GetOpenedChart(IChartView.ChartTypes.CATEGORY);
+            IChartView _categorychart = GetOpenedChart(IChartView.ChartTypes.Categories);
 
             if (_categorychart != null)
             {

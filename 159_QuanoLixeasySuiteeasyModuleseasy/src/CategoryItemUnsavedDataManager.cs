@@ -36,7 +36,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             bool results = false;
             // Everything here keys off the settings view: if it is not open, nothing is copied and
             // the method returns false.
-            IChartView settingsChart = GetOpenedChart(IChartView.ChartTypes.SETTINGS);
+            IChartView settingsChart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
 
             if (settingsChart != null)
             {
@@ -123,13 +123,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                     {
                         // SETTINGS is left out of this list, so the source view is never copied
                         // into itself.
-                        if (chart.currentChartType == IChartView.ChartTypes.PRODUCT ||
-                            chart.currentChartType == IChartView.ChartTypes.INVENTORY ||
-                            chart.currentChartType == IChartView.ChartTypes.PALETTE ||
-                            chart.currentChartType == IChartView.ChartTypes.INFORMATION ||
-                            chart.currentChartType == IChartView.ChartTypes.COSTANALYSIS ||
-                            chart.currentChartType == IChartView.ChartTypes.WISHLIST ||
-                            chart.currentChartType == IChartView.ChartTypes.DESIGN)
+                        if (chart.currentChartType == IChartView.ChartTypes.Brands ||
+                            chart.currentChartType == IChartView.ChartTypes.Inventory ||
+                            chart.currentChartType == IChartView.ChartTypes.MatchingThread ||
+                            chart.currentChartType == IChartView.ChartTypes.ThreadSetThreads ||
+                            chart.currentChartType == IChartView.ChartTypes.Threads ||
+                            chart.currentChartType == IChartView.ChartTypes.Favorites ||
+                            chart.currentChartType == IChartView.ChartTypes.DesignChart)
                         {
                             targetDataTable = GetDataTable(chart, TABLENAME_CATEGORYITEM, categoryID);
 
@@ -174,7 +174,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             // If the settings view or its grid is missing, sourceDataTable keeps its previous
             // value. The method still returns true either way.
-            IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.SETTINGS);
+            IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
 
             if (currentChart != null)
             {

@@ -46,7 +46,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
 
             // The column chart is always the source. The chartypeid argument only picks the target
             // chart that receives the edits.
-            IChartView columnChart = GetOpenedChart(IChartView.ChartTypes.COLUMNS);
+            IChartView columnChart = GetOpenedChart(IChartView.ChartTypes.Columns);
             if (columnChart != null)
             {
                 // This local shadows the hasChanges member that add, change and remove set.
@@ -102,7 +102,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             // If no column chart is open, or it has no grid, sourceDataTable keeps its earlier
             // value. The method still returns true.
-            IChartView openedChart = (IChartView)GetOpenedChart(IChartView.ChartTypes.COLUMNS);
+            IChartView openedChart = (IChartView)GetOpenedChart(IChartView.ChartTypes.Columns);
             if (openedChart != null)
             {
                 if (openedChart.currentDatagridView != null)

@@ -33,12 +33,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         public override bool UpdateUnsavedDataInChart()
         {
             bool results = false;
-            IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.DESIGN);
+            IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.DesignChart);
             // Every manager below receives the design chart's type id, so each one copies into the
             // design chart.
-            int chartypeid = GetChartTypeID(IChartView.ChartTypes.DESIGN);
+            int chartypeid = GetChartTypeID(IChartView.ChartTypes.DesignChart);
 
-            IChartView brandChart = GetOpenedChart(IChartView.ChartTypes.PRODUCT);
+            IChartView brandChart = GetOpenedChart(IChartView.ChartTypes.Brands);
 
             if (brandChart != null)
             {
@@ -51,7 +51,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 results = threadbranddatamanager.UpdateUnsavedDataInChart(chartypeid);
             }
 
-            IChartView threadsChart = GetOpenedChart(IChartView.ChartTypes.INVENTORY);
+            IChartView threadsChart = GetOpenedChart(IChartView.ChartTypes.Threads);
 
             if (threadsChart != null)
             {
@@ -62,7 +62,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 results = threaddatamanager.UpdateUnsavedDataInChart(chartypeid);
             }
 
-            IChartView categoryitemsChart = GetOpenedChart(IChartView.ChartTypes.SETTINGS);
+            IChartView categoryitemsChart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
 
             if (categoryitemsChart != null)
             {
@@ -74,7 +74,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 results = categoryitemsmanager.UpdateUnsavedDataInChart(chartypeid);
             }
 
-            IChartView inventoryChart = GetOpenedChart(IChartView.ChartTypes.INFORMATION);
+            IChartView inventoryChart = GetOpenedChart(IChartView.ChartTypes.Inventory);
 
             if (inventoryChart != null)
             {

@@ -46,33 +46,33 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             // dependent chart. It stays false when none is open.
             bool ret = false;
 
-            IChartView brandChart = GetOpenedChart(IChartView.ChartTypes.FAVORITS);
+            IChartView brandChart = GetOpenedChart(IChartView.ChartTypes.Favorites);
             // Every dependent manager receives the favourites type id. That id is resolved back to
             // the favourites chart as their target.
-            int chartTypeID = GetChartTypeID(IChartView.ChartTypes.FAVORITS);
+            int chartTypeID = GetChartTypeID(IChartView.ChartTypes.Favorites);
 
             // The favourite threads chart being open is what triggers the brand manager, not the
             // brand chart itself.
-            IChartView threadChart = GetOpenedChart(IChartView.ChartTypes.FAVORITETHREADS);          
+            IChartView threadChart = GetOpenedChart(IChartView.ChartTypes.Brands);          
             if (threadChart != null)
             {
                 BrandUnsavedDataManager brandUnsavedDataManager = new BrandUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 ret = brandUnsavedDataManager.UpdateUnsavedDataInChart(chartTypeID);
             }
-            IChartView matchChart = GetOpenedChart(IChartView.ChartTypes.MATCHES);
+            IChartView matchChart = GetOpenedChart(IChartView.ChartTypes.Threads);
             if (matchChart != null)
             {
                 ThreadUnsavedDataManager threadUnsavedDataManager = new ThreadUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 ret = threadUnsavedDataManager.UpdateUnsavedDataInChart(chartTypeID);
             }
-            IChartView categoryItemChart = GetOpenedChart(IChartView.ChartTypes.FAVORITECATEGORYITEMS);
+            IChartView categoryItemChart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
             if (categoryItemChart != null)
             {
                 // This manager is built without the information panel, unlike the others.
                 CategoryItemUnsavedDataManager categoryItemUnsavedDataManager = new CategoryItemUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid);
                 ret = categoryItemUnsavedDataManager.UpdateUnsavedDataInChart(chartTypeID);
             }
-            IChartView inventoryChart = GetOpenedChart(IChartView.ChartTypes.INVENTORY);
+            IChartView inventoryChart = GetOpenedChart(IChartView.ChartTypes.Inventory);
             if (inventoryChart != null)
             {
                 InventoryUnsavedDataManager inventoryUnsavedDataManager = new InventoryUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
@@ -92,7 +92,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             // copying anything.
             bool ret = false;
 
-            IChartView favoritesChart = GetOpenedChart(IChartView.ChartTypes.FAVORITS);
+            IChartView favoritesChart = GetOpenedChart(IChartView.ChartTypes.Favorites);
             if (favoritesChart != null)
             {
                 bool hasChanges = IsChartDirty(favoritesChart);
@@ -129,7 +129,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             // If no favourites chart or grid is open, the earlier source table stays in use and
             // the method still returns true.
-            IChartView openedChart = (IChartView)GetOpenedChart(IChartView.ChartTypes.FAVORITS);
+            IChartView openedChart = (IChartView)GetOpenedChart(IChartView.ChartTypes.Favorites);
             if (openedChart != null)
             {
                 if (openedChart.currentDatagridView != null)

@@ -258,16 +258,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             if (chart != null)
             {
                 if ((chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Brands && tableName == TABLENAME_MANUFACTURER)
-                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Thread && tableName == TABLENAME_BRAND)
-                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.ThreadSet && tableName == TABLENAME_BRAND)
-                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.ThreadSetThread && tableName == TABLENAME_THREADSET))
+                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Threads && tableName == TABLENAME_BRAND)
+                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.ThreadSets && tableName == TABLENAME_BRAND)
+                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.ThreadSetThreads && tableName == TABLENAME_THREADSET))
                 {
                     if (chart.currentInfoPanelView != null)
                     {
                         currentDataTable = chart.currentInfoPanelView.parentDataTable;
                     }
                 }
-                else if (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Thread && tableName == TABLENAME_CATEGORYITEM)
+                else if (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Threads && tableName == TABLENAME_CATEGORYITEM)
                 {
                     if (chart.currentDatagridView != null)
                     {
@@ -357,11 +357,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                         }
                     }
                 }
-                else if ((chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Designs && tableName == TABLENAME_CATEGORYITEM)
-                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Favorite && tableName == TABLENAME_CATEGORYITEM)
+                else if ((chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.DesignChart && tableName == TABLENAME_CATEGORYITEM)
+                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Favorites && tableName == TABLENAME_CATEGORYITEM)
                     || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.Inventory && tableName == TABLENAME_CATEGORYITEM)
                     || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.MatchingThread && tableName == TABLENAME_CATEGORYITEM)
-                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.ThreadSetThread && tableName == TABLENAME_CATEGORYITEM))
+                    || (chart.currentChartType == QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.ThreadSetThreads && tableName == TABLENAME_CATEGORYITEM))
 
                 {
                     if (categoryID == 1)

@@ -63,7 +63,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 doneflag = threadunsaveddatamanager.UpdateUnsavedDataInChart(availablethreadsviewid);
             }
 
-            IChartView threaditemprefixview = GetOpenedChart(IChartView.ChartTypes.ItemPrefixes);
+            IChartView threaditemprefixview = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
             if (threaditemprefixview != null)
             {
                 CategoryItemUnsavedDataManager categoryitemunsaveddatamanager = new CategoryItemUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid);

@@ -35,8 +35,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         public override bool UpdateUnsavedDataInChart()
         {
             bool output = false;
-            IChartView thisForm = GetOpenedChart(IChartView.ChartTypes.ThreadSetSets);
-            int threadSetChartTypeID = GetChartTypeID(IChartView.ChartTypes.ThreadSetSets);
+            IChartView thisForm = GetOpenedChart(IChartView.ChartTypes.ThreadSets);
+            int threadSetChartTypeID = GetChartTypeID(IChartView.ChartTypes.ThreadSets);
 
             IChartView availableThreadsForm = GetOpenedChart(IChartView.ChartTypes.AvailableThreads);
             if (availableThreadsForm != null)
@@ -53,7 +53,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             bool output = false;
 
-            IChartView thisForm = GetOpenedChart(IChartView.ChartTypes.ThreadSetSets);
+            IChartView thisForm = GetOpenedChart(IChartView.ChartTypes.ThreadSets);
             if (thisForm != null)
             {
                 bool isChartDirty = IsChartDirty(thisForm);
@@ -100,7 +100,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                     if (openedChart != null)
                     {
                         // Thread sets reach only browser charts; other chart types are skipped.
-                        if (openedChart.currentChartType == IChartView.ChartTypes.Browser)
+                        if (openedChart.currentChartType == IChartView.ChartTypes.ThreadSetThreads)
                         {
                             targetDataTable = GetDataTable(openedChart, TABLENAME_THREADSET);
                             output = UpdateUnsavedData();
@@ -119,7 +119,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         }
         public override bool SetSourceDataTable()
         {
-            IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.ThreadSetSets);
+            IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.ThreadSets);
             if (currentChart != null)
             {
                 if (currentChart.currentDatagridView != null)

@@ -60,7 +60,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 }
             }
 
-            IChartView itemsForm = GetOpenedChart(IChartView.ChartTypes.AvailableCategoryItems);
+            IChartView itemsForm = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
             if (itemsForm != null)
             {
                 CategoryItemUnsavedDataManager categoryItemUnsavedDataManager = new CategoryItemUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid);
@@ -137,11 +137,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                     {
                         // Only these chart types hold a thread table; each gets the same source
                         // edits, and output keeps the last chart's result.
-                        if (openedChart.currentChartType == IChartView.ChartTypes.Projects ||
-                            openedChart.currentChartType == IChartView.ChartTypes.Browser ||
+                        if (openedChart.currentChartType == IChartView.ChartTypes.DesignChart ||
+                            openedChart.currentChartType == IChartView.ChartTypes.ThreadSetThreads ||
                             openedChart.currentChartType == IChartView.ChartTypes.Inventory ||
-                            openedChart.currentChartType == IChartView.ChartTypes.ShoppingList ||
-                            openedChart.currentChartType == IChartView.ChartTypes.TestArea ||
+                            openedChart.currentChartType == IChartView.ChartTypes.Favorites ||
+                            openedChart.currentChartType == IChartView.ChartTypes.MatchingThread ||
                             openedChart.currentChartType == IChartView.ChartTypes.Unknown)
                         {
                             targetDataTable = GetDataTable(openedChart, TABLENAME_THREAD);

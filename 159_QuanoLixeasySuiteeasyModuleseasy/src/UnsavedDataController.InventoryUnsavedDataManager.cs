@@ -41,11 +41,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             bool isSuccess = false;
             // This lookup is not used further in this method. Propagation depends only on which
             // target charts are open.
-            IChartView availableInventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.InventoryThread);
+            IChartView availableInventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.Inventory);
             // The InventoryThread type ID is passed to each target manager, so that manager knows
             // which chart type's table to read from its own data.
-            int currentChartTypeID = GetChartTypeID(IChartView.ChartTypes.InventoryThread);
-            IChartView brandChartView = GetOpenedChart(IChartView.ChartTypes.Brand);
+            int currentChartTypeID = GetChartTypeID(IChartView.ChartTypes.Inventory);
+            IChartView brandChartView = GetOpenedChart(IChartView.ChartTypes.Brands);
             if (brandChartView != null)
             {
                 BrandUnsavedDataManager brandchartunsaveddatamanager = new BrandUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
@@ -54,13 +54,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 // the three is open.
                 isSuccess = brandchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
-            IChartView threadChartView = GetOpenedChart(IChartView.ChartTypes.Thread);
+            IChartView threadChartView = GetOpenedChart(IChartView.ChartTypes.Threads);
             if (threadChartView != null)
             {
                 ThreadUnsavedDataManager threadchartunsaveddatamanager = new ThreadUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 isSuccess = threadchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
-            IChartView categoryItemChartView = GetOpenedChart(IChartView.ChartTypes.CategoryItem);
+            IChartView categoryItemChartView = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
             if (categoryItemChartView != null)
             {
                 // This manager is built without the information panel, unlike the brand and thread
@@ -82,7 +82,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             // Returns false when the InventoryThread chart is not open, or when the chart with the
             // given type ID is not open. Returns true when there is nothing unsaved to copy.
             bool isSuccess = false;
-            IChartView availableInventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.InventoryThread);
+            IChartView availableInventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.Inventory);
             if (availableInventoryThreadChartView != null)
             {
                 // Copying happens only while the inventory chart has unsaved edits. Otherwise the
@@ -120,7 +120,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         /// <returns>bool : True</returns>
         public override bool SetSourceDataTable()
         {
-            IChartView availableInventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.InventoryThread);
+            IChartView availableInventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.Inventory);
             #region Validate chart for null reference exception
             if (availableInventoryThreadChartView != null)
             {

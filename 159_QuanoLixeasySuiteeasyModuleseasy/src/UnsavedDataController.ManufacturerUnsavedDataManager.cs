@@ -39,7 +39,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             // Returns false when the manufacturer chart or the target chart is not open. Returns
             // true when the manufacturer chart has no unsaved edits.
             bool isSuccess = false;
-            IChartView availableManufacturerChartView = GetOpenedChart(IChartView.ChartTypes.Manufacturer);
+            IChartView availableManufacturerChartView = GetOpenedChart(IChartView.ChartTypes.Manufacturers);
             if (availableManufacturerChartView != null)
             {
                 bool ismodified = IsChartDirty(availableManufacturerChartView);
@@ -70,11 +70,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         public override bool UpdateUnsavedDataInOpenCharts()
         {
             bool isSuccess = false;
-            IChartView availableManufacturerChartView = GetOpenedChart(IChartView.ChartTypes.Manufacturer);
+            IChartView availableManufacturerChartView = GetOpenedChart(IChartView.ChartTypes.Manufacturers);
             if (availableManufacturerChartView != null)
             {
                 SetSourceDataTable();
-                IChartView availableBrandChartView = GetOpenedChart(IChartView.ChartTypes.Brand);
+                IChartView availableBrandChartView = GetOpenedChart(IChartView.ChartTypes.Brands);
                 if (availableBrandChartView != null)
                 {
                     #region Validate datagridcurrent for null reference exception
@@ -111,7 +111,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         /// <returns>bool : True</returns>
         public override bool SetSourceDataTable()
         {
-            IChartView availableManufacturerChartView = GetOpenedChart(IChartView.ChartTypes.Manufacturer);
+            IChartView availableManufacturerChartView = GetOpenedChart(IChartView.ChartTypes.Manufacturers);
             #region Validate chart for null reference exception
             if (availableManufacturerChartView != null)
             {

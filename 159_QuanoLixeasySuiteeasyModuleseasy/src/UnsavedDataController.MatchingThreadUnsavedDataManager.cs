@@ -36,7 +36,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             // The MatchingThread type ID tells each target manager which chart type to read its
             // source data from.
             int currentChartTypeID = GetChartTypeID(IChartView.ChartTypes.MatchingThread);
-            IChartView brandChartView = GetOpenedChart(IChartView.ChartTypes.Brand);
+            IChartView brandChartView = GetOpenedChart(IChartView.ChartTypes.Brands);
             if (brandChartView != null)
             {
                 // availableThreadsCurrentInformationPanel is not set by this class's constructor.
@@ -44,19 +44,19 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 BrandUnsavedDataManager brandchartunsaveddatamanager = new BrandUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 isSuccess = brandchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
-            IChartView threadChartView = GetOpenedChart(IChartView.ChartTypes.Thread);
+            IChartView threadChartView = GetOpenedChart(IChartView.ChartTypes.Threads);
             if (threadChartView != null)
             {
                 ThreadUnsavedDataManager threadchartunsaveddatamanager = new ThreadUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 isSuccess = threadchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
-            IChartView categoryItemChartView = GetOpenedChart(IChartView.ChartTypes.CategoryItem);
+            IChartView categoryItemChartView = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
             if (categoryItemChartView != null)
             {
                 CategoryItemUnsavedDataManager categoryitemchartunsaveddatamanager = new CategoryItemUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid);
                 isSuccess = categoryitemchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
-            IChartView inventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.InventoryThread);
+            IChartView inventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.Inventory);
             if (inventoryThreadChartView != null)
             {
                 InventoryUnsavedDataManager inventorychartunsaveddatamanager = new InventoryUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);

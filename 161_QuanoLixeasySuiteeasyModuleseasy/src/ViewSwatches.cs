@@ -626,9 +626,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ViewSwatchesView {
 				if (dataGrid.CurrentDataRow != null) {
 					threadID = Convert.ToInt32(dataGrid.CurrentDataRow[threadIDColumnName].ToString());
 
-					// For BrandThreads charts the rows carry no brand column, so the grid's parent
+					// For Threads charts the rows carry no brand column, so the grid's parent
 					// display name is used instead.
-					if (dataGrid.CurrentChartType == IDatagridView.ChartTypes.BrandThreads) {
+					if (dataGrid.CurrentChartType == IDatagridView.ChartTypes.Threads) {
 						brandDisplayName = dataGrid.CurrentParentDisplayName;
 					}
 					else {
@@ -764,9 +764,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ViewSwatchesView {
 
 			if (dataGrid != null) {
 				if (dataGrid.CurrentDataRow != null) {
-					// A MatchedThreads grid holds match threads in its plain thread columns; other
+					// A MatchingThread grid holds match threads in its plain thread columns; other
 					// chart types keep the match in separate MATCH columns on the same row.
-					if (dataGrid.CurrentChartType == IDatagridView.ChartTypes.MatchedThreads) {
+					if (dataGrid.CurrentChartType == IDatagridView.ChartTypes.MatchingThread) {
 						threadColor = dataGrid.CurrentDataRow[dataGrid.COLUMNNAME_THREADCOLOR].ToString();
 						threadName = dataGrid.CurrentDataRow[dataGrid.COLUMNNAME_THREADNAME].ToString();
 						rgbValue = dataGrid.CurrentDataRow[dataGrid.COLUMNNAME_THREADSWATCH].ToString();

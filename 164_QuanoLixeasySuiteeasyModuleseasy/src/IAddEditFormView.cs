@@ -10,7 +10,6 @@ using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 {

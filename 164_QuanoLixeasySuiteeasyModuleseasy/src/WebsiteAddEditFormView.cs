@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 {

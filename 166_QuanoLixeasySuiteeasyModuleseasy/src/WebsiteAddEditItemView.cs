@@ -7,7 +7,7 @@ using QuanoLix.easySuite;
 using QuanoLix.easySuite.easyModules.easyWebsites;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyWebsites.PictureView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.PictureView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 {

@@ -15,7 +15,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 	using QuanoLix.easySuite.Views.ThreadedProgressView;
 	using QuanoLix.easySuite.Controllers.Logger;
 	using QuanoLix.easySuite.Controllers.CommonFunctions;
-	using Licenses = QuanoLix.easySuite.ConfigDAO.Licenses;
+	using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 	public class IDatagridController
 	{
@@ -2015,8 +2015,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 			return errorString;
 		}
 		/// <summary>
-		/// Outside Evaluation mode every brand is eligible. In Evaluation mode the brand must
-		/// appear in the license's comma list. Commas are added to both ends so that id 1 does not
+		/// Outside the special edition every brand is eligible. In the special edition (the first
+		/// commit named it Evaluation mode) the brand must appear in the license's special edition
+		/// comma list. Commas are added to both ends so that id 1 does not
 		/// match inside "11".
 		/// </summary>
 		public bool isBrandEligible(int brandID)
@@ -2024,7 +2025,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 			bool returnValue = false;
 			if(currentModule != null)
 			{
-				if(currentModule.currentMode == easyModule.Mode.Evaluation)
+				if(currentModule.currentMode == easyModule.Mode.SpecialEdition)
 				{
 					Licenses licenses = new Licenses();
 					DataTable dataTable = licenses.Load(currentModule.currentModuleID);

@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksController
 {

@@ -6,7 +6,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite;
-using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView

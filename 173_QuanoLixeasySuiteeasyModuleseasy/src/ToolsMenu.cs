@@ -5,6 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsController;
@@ -14,10 +15,7 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.CustomizeColumnsView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.CustomizeColumnsView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.BackupRecoveryView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
 {
@@ -34,6 +32,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
         /// </summary>
         public MenuImage _moduleMenuImages;
         public MenuUtility_Handler moduleHandler;
+
+        /// <summary>
+        /// Declared nowhere in the first commit. The handler (IMenuUtility_Handler.SetToolBarSize)
+        /// reads the pair passed with it as (buttons, separators) and widens the shared toolbar by
+        /// them; the two tools buttons sit on the toolbar the other menus have already sized, so
+        /// 0 leaves its width as it is.
+        /// </summary>
+        private const int TOOLBARHEIGHT = 0;
         
         #region Constructors
         public ToolsMenu()
@@ -229,7 +235,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
             this.contextMenuItemToolsHideColumn = new System.Windows.Forms.MenuItem();
             this.contextMenuItemToolsSort = new System.Windows.Forms.MenuItem();
             this._moduleMenuImages = new MenuImage(this.components);
-            this._moduleMenuImages.setImages();
+            this._moduleMenuImages.SetImages();
             // 
             // menuItemToolsAddCategory
             // 

@@ -14,7 +14,6 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView;
 using IUndoRedoHandler = QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager.IUndoRedoHandler;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility
 {
@@ -133,7 +132,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
             }
 
             _moduleMenuImages = new MenuImage(components);
-            this._moduleMenuImages.setImages();
+            this._moduleMenuImages.SetImages();
         }
 
         /// <summary>
@@ -352,7 +351,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                                     if (moduleEditMenuFunctions.currentControl_DataRow != null)
                                     {
                                         IDatagridView currentDataGrid = openChartsManager.currentChart.currentGrid;
-                                        currentDataGrid.setCurrentSelectedRows();
+                                        currentDataGrid.SetCurrentSelectedRows();
 
                                         int numberOfSelectedRows = currentDataGrid.getNumberOfSelectedRows();
 
@@ -453,7 +452,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                                         if (moduleEditMenuFunctions.currentControl_DataRow != null)
                                         {
                                             IDatagridView currentDataGrid = openChartsManager.currentChart.currentGrid;
-                                            currentDataGrid.setCurrentSelectedRows();
+                                            currentDataGrid.SetCurrentSelectedRows();
 
                                             int numberOfSelectedRows = currentDataGrid.getNumberOfSelectedRows();
                                             int clipboardRowCounter = 0;

@@ -4,10 +4,8 @@ using System.Data;
 using System.Reflection;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChartsController;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.LinksController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.DatagridView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.TreeViewController;
@@ -100,7 +98,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 										// has no data view, and Paste skips null slots.
 										int intNumberOfSelectedRows=this.openChartsManager.currentChart.currentGrid.getNumberOfSelectedRows();
 										this.copyRowDetailArray=new String[intNumberOfSelectedRows];
-										this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
+										this.openChartsManager.currentChart.currentGrid.SetCurrentSelectedRows();
 										for(int k=0; k<this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes.Length;k++){
 											if (this.openChartsManager.currentChart.currentGrid.CurrentDataView!=null){
 												DataRow dr=this.openChartsManager.currentChart.currentGrid.CurrentDataView[this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes[k]].Row;

@@ -9,7 +9,6 @@ using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
-using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.PreferencesView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.SortView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.MoveRowView;
@@ -112,7 +111,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                 this.toolBarButtonFilePrint = this.moduleHandler.FindToolBarButton(this.parentToolBar, "FilePrint");
             }
             this._moduleMenuImages = new MenuImage(this.components);
-            this._moduleMenuImages.setImages();
+            this._moduleMenuImages.SetImages();
         }
 
         //Initializes the module handler.

@@ -93,7 +93,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 
             _moduleMenuImages = new MenuImage(components);
 
-            _moduleMenuImages.setImages();
+            _moduleMenuImages.SetImages();
         }
 
         public override void InitializeHandler()
@@ -510,7 +510,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 
                 // FindByModule may return null when this module has no licence row. Every branch
                 // below handles that case.
-                ConfigDAO.Licenses licensesDAO_Licenses = new easySuite.ConfigDAO.Licenses();
+                QuanoLix.easySuite.UpdateDAO.Licenses licensesDAO_Licenses = new QuanoLix.easySuite.UpdateDAO.Licenses();
                 System.Data.DataRow licensedatarow = licensesDAO_Licenses.FindByModule(licensesDataTable, currentModuleID);
 
                 if (moduleHandler != null)

@@ -19,7 +19,6 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility
 {
@@ -235,9 +234,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 			this.contextMenuItemToolsCustomizeColumns = new System.Windows.Forms.MenuItem();
 			this.contextMenuItemToolsHideColumn = new System.Windows.Forms.MenuItem();
 			this.contextMenuItemToolsSort = new System.Windows.Forms.MenuItem();
-			this._moduleMenuImages = new QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility.MenuImage(this.components);
+			this._moduleMenuImages = new QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib.MenuImage(this.components);
 			//Create images for menu items
-			_moduleMenuImages.setImages();
+			_moduleMenuImages.SetImages();
 			// 
 			// menuItemToolsAddCategory
 			// 

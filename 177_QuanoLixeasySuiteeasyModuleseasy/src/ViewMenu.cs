@@ -180,7 +180,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 			}
 
 			_moduleMenuImages = new MenuImage(components);
-			this._moduleMenuImages.setImages();
+			this._moduleMenuImages.SetImages();
 
 			// 
 			// menuItemViewErrorLog

@@ -68,8 +68,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 			this.menuItemWindowCascade = moduleHandler.FindMenuItem(parentMenuItem, "&Cascade");
 			this.menuItemWindowArrangeIcons = moduleHandler.FindMenuItem(parentMenuItem, "Arrange &Icons");
 
-			_moduleMenuImages = new QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility.MenuImage(this.components);
-			_moduleMenuImages.setImages();
+			_moduleMenuImages = new QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib.MenuImage(this.components);
+			_moduleMenuImages.SetImages();
 		} //end InitializeComponent()
 		#endregion InitializeComponent
 

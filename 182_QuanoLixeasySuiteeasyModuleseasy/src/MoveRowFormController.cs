@@ -1,9 +1,241 @@
-using System;
+using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
+using System.Windows.Forms;
 using System.Data;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MoveRowController
 {
-    public class MoveRowFormController
+   public class MoveRowFormController
     {
+        private const string MODULENAME = "MoveRowFormController.cs";
+        public ErrorLogger errorLogger = new ErrorLogger();
+
+        public OpenChartsManager openChartsManager = null;
+        private int[] currentSelectedRowIndexes = null;
+        private int toRowIndex = 0;
+
+        public MoveRowFormController()
+        {
+        }
+
+        public MoveRowFormController(OpenChartsManager openchartsmanager)
+        {
+            openChartsManager = openchartsmanager;
+        }
+
+        public bool  PerformMove(string chartName, int targetRowIndex, bool moveRow )
+        {
+            bool result = false;
+            // The target index is stored in a field because CopyRows and MoveRows advance it row
+            // by row and read it after the loop.
+            toRowIndex = targetRowIndex;
+            if (! moveRow)
+            {
+                CopyRows(chartName);
+            }
+            else
+            {
+                MoveRows(chartName);
+            }
+            // Always returns true; the result of CopyRows or MoveRows is not passed on.
+            result = true;
+            return result;
+        }
+        private bool CopyRows(string chartName)
+        {
+            bool result = false;
+
+            IChartView selectedChart = GetSelectedChart(chartName);
+            if (openChartsManager != null)
+            {
+                if (openChartsManager.currentChart != null)
+                {
+                    IDatagridView currentGrid = openChartsManager.currentChart.currentGrid;
+                    if (currentGrid != null)
+                    {
+                        currentGrid.setCurrentSelectedRows();
+                        currentSelectedRowIndexes = currentGrid.currentSelectedRowIndexes;
+                        if (currentSelectedRowIndexes != null)
+                        {
+                            for (int index = 0; index < currentSelectedRowIndexes.Length; index++)
+                            {
+                                // Each selected row is made current first so CurrentDataRow yields
+                                // its values; a null current row is skipped but still advances the
+                                // target position.
+                                currentGrid.SetCurrentRow(currentSelectedRowIndexes[index]);
+                                DataRow currentRow = currentGrid.CurrentDataRow;
+                                if (currentRow != null)
+                                {
+                                    object[] rowValues = currentRow.ItemArray;
+                                    if (currentGrid.CurrentDataView != null)
+                                    {
+                                        DataRow newRow = currentGrid.CurrentDataView.Table.NewRow();
+                                        newRow.ItemArray = rowValues;
+                                        // The copied row gets an ID equal to the table's row count
+                                        // before insertion, e.g. a table with 12 rows gives the
+                                        // copy ID 12.
+                                        newRow[currentGrid.COLUMNNAME_ID] = currentGrid.CurrentDataView.Table.Rows.Count;
+                                        currentGrid.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
+                                    }
+                                }
+                                    // Copies are inserted one after another, so selected rows keep
+                                    // their relative order starting at the target index.
+                                    toRowIndex++;
+                            }
+                        }
+                    }
+                    // After the loop toRowIndex points one past the last inserted row; stepping
+                    // back leaves it on the last copy. With no grid or no selection it ends one
+                    // below the target.
+                    toRowIndex--;
+                    result = true;
+                }
+            }
+
+            return result;
+        }
+        private bool MoveRows(string chartName)
+        {
+            bool result = false;
+
+            IChartView selectedChart = GetSelectedChart(chartName);
+            if (openChartsManager != null)
+            {
+                if (openChartsManager.currentChart != null)
+                {
+                    IDatagridView currentGrid = openChartsManager.currentChart.currentGrid;
+                    if (currentGrid != null)
+                    {
+                        currentGrid.setCurrentSelectedRows();
+                        currentSelectedRowIndexes = currentGrid.currentSelectedRowIndexes;
+                        if (currentSelectedRowIndexes != null)
+                        {
+                            for (int index = 0; index < currentSelectedRowIndexes.Length; index++)
+                            {
+                                 // Only when the named chart is the current chart are rows moved
+                                 // in place; otherwise the whole selection is copied and then
+                                 // removed.
+                                 if (selectedChart == openChartsManager.currentChart)
+                                {
+                                    // Each selected index is moved to the advancing target, so the
+                                    // moved rows end up consecutive from the target index.
+                                    selectedChart.currentGrid.MoveRow(currentSelectedRowIndexes[index], toRowIndex);
+                                }
+                                else
+                                {
+                                    // CopyRows works on openChartsManager.currentChart, the same
+                                    // grid RemoveRows deletes from.
+                                    result = CopyRows(chartName);
+                                    result = RemoveRows();
+                                }
+                                toRowIndex++;
+                            }
+                        }
+                    }
+                    toRowIndex--;
+                    result = true;
+                }
+            }
+
+            return result;
+        }
+
+
+        /// <summary>
+        /// Deletes the rows listed in currentSelectedRowIndexes, which CopyRows or MoveRows must
+        /// have filled beforehand.
+        /// </summary>
+        private bool RemoveRows()
+        {
+            bool result = false;
+
+               if (openChartsManager != null)
+            {
+                if (openChartsManager.currentChart != null)
+                {
+                    IDatagridView currentGrid = openChartsManager.currentChart.currentGrid;
+                    if (currentGrid != null)
+                    {
+                        int rowDiff = 0;
+                        if (currentSelectedRowIndexes != null)
+                        {
+                            // Deleting from the highest index down keeps the lower indexes still
+                            // to be deleted pointing at the same rows.
+                            for (int index = currentSelectedRowIndexes.Length-1; index >= 0; index--)
+                            {
+                                 currentGrid.DeleteRow(currentSelectedRowIndexes[index] + rowDiff);
+                            }
+                        }
+                        ((Control)currentGrid).Refresh();
+                        result = true;
+
+                    }
+                }
+            }
+
+            return result;
+
+        }
+
+        /// <summary>
+        /// Clears the selection in the named chart, scrolls to the row and makes it current, then
+        /// repaints both chart and grid; an unknown chart name does nothing.
+        /// </summary>
+        public void SetCurrentRow(int rowIndex, string chartName)
+        {
+            IChartView selectedChart = GetSelectedChart(chartName);
+            if (selectedChart != null)
+            {
+                if (selectedChart.currentGrid != null)
+                {
+                    selectedChart.currentGrid.unselectAllRows();
+                    selectedChart.currentGrid.ScrollToRow(rowIndex);
+                    selectedChart.currentGrid.SetCurrentRow(rowIndex);
+                    ((Control)selectedChart).Refresh();
+                    ((Control)selectedChart.currentGrid).Refresh();
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Returns the first open chart whose title equals chartName exactly, or null if none
+        /// matches or the chart list is missing.
+        /// </summary>
+        public IChartView GetSelectedChart(string chartName)
+        {
+            IChartView result = null;
+            if (openChartsManager != null)
+            {
+                if (openChartsManager.openedCharts != null)
+                {
+                    for (int index = 0; index < openChartsManager.openedCharts.Length; index++)
+                    {
+                        if (openChartsManager.openedCharts[index] != null)
+                        {
+                            if (openChartsManager.openedCharts[index].currentChartTitle == chartName)
+                            {
+                                result = openChartsManager.openedCharts[index];
+                                break; // we find the chart, then exit
+                            }
+                        }
+                    }
+                }
+            }
+            return result;
+        }
+
+        public void  DisplayMessage(string message)
+        {
+            CommonFormFunctions commonFormFunc = new CommonFormFunctions();
+            // Every message from this controller is shown with the same caption and only an OK
+            // button.
+            string caption = "Move Row(s)";
+            commonFormFunc.MsgBox(null, message, caption, MessageBoxButtons.OK);
+            commonFormFunc = null;
+        }
     }
 }

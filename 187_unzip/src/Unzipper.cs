@@ -1,4 +1,5 @@
 using System;
+using Shell32;
 namespace unzip
 {
 	/// <summary>

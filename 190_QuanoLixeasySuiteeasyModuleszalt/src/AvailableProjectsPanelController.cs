@@ -74,7 +74,7 @@ const string METHODNAME = "AvailableProjectsPanelController.setData()";
 const string METHODNAME = "AvailableProjectsPanelController.getRowIDColumnName(int panelIndex)";
             string retVal = "";
             Projects f = new Projects();
-            retVal = f.FIELD_QUILTPATTERNID;
+            retVal = f.FIELD_PROJECTID;
             f = null;
             return retVal;
         }

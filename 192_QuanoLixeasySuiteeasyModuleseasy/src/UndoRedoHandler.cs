@@ -6,7 +6,6 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsControll
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;
 using QuanoLix.easySuite.Controllers.MenuUtility;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManager
 {

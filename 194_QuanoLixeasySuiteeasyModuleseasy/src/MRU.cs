@@ -379,7 +379,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
         {
             if (systemDataRow != null)
             {
-                string currentChangeCodeText = easyWebsitesConfigDAO_Handler.ChangeCode.DELETE.ToString("G").ToUpper();
+                string currentChangeCodeText = QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO.easyWebsitesConfigDAO_Handler.ChangeCode.DELETE.ToString("G").ToUpper();
 
                 // Reading the number from a Deleted row throws, because only original values can
                 // be read from such a row.

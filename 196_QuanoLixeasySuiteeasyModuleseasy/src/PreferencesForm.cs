@@ -10,7 +10,6 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PreferencesControl
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
-using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.PreferencesController;
 
 #endregion
 

@@ -13,7 +13,6 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PanelController
 {

@@ -8,6 +8,21 @@ namespace QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager
 	/// </summary>
 	public class IRedoHandler
 	{
+		/// <summary>
+		/// The action numbers the redo list holds, as the grids record them.
+		/// </summary>
+		public enum UndoRedoActionTypes
+		{
+			TextChange = 0,
+			AddRow = 1,
+			AddMatch = 2,
+			DeleteRow = 3,
+			RemoveMatch = 4,
+			ClearRows = 6,
+			ConvertChart = 7,
+			Accept = 8
+		}
+
 		public int maxActions = 10000;
 		public string[,] redoArrayList;
 		public int redoCurrentActionIndex = -1;

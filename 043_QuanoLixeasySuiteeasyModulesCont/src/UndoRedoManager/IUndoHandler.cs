@@ -9,6 +9,22 @@ namespace QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager
 	/// </summary>
 	public class IUndoHandler
 	{
+		/// <summary>
+		/// The action numbers the undo list holds, as the grids record them.
+		/// </summary>
+		public enum UndoActions
+		{
+			Text = 0,
+			AddRow = 1,
+			Link = 2,
+			Delete = 3,
+			UnLink = 4,
+			ClearList = 6,
+			Convert = 7,
+			Accept = 8,
+			MoveRow = 9
+		}
+
 		public int maxActions = 10000;
 		public string[,] undoArrayList;
 		public int undoCurrentActionIndex = -1;

@@ -457,6 +457,17 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
             return loaded;
         }
 
+        /// <summary>
+        /// Loads a chart that keeps its own number among the charts of its type.
+        /// </summary>
+        public virtual bool LoadChart(int chartIndex, int chartNumber, int currentid, string location, string size, string windowState)
+        {
+            bool loaded = LoadChart(chartIndex, currentid, location, size, windowState);
+            this.currentChartNumber = chartNumber;
+
+            return loaded;
+        }
+
         public virtual bool LoadChart(string fileName)
         {
             return true;
@@ -533,6 +544,55 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
             }
 
             return saved;
+        }
+
+        /// <summary>
+        /// Puts the chart's info panel at the top and its grid below it, loads the grid, titles
+        /// the window and shows both. The info panel works on the grid. Returns false, after
+        /// closing the window, when either view is missing.
+        /// </summary>
+        public bool LoadGridChart(int chartIndex, IInfoPanelView infoPanelView, IDatagridView grid, string title)
+        {
+            bool result = false;
+
+            this.currentChartIndex = chartIndex;
+            this.currentInfoPanelView = infoPanelView;
+            this.currentGrid = grid;
+
+            if ((currentInfoPanelView != null) && (currentGrid != null))
+            {
+                currentGrid.mdiParent = this.mdiParent;
+                currentGrid.CurrentEditionTypeName = Enum.Format(typeof(IChartView.Mode), (this.CurrentMode == Mode.MULTI_THREAD_CHART_MODE) ? Mode.Trial : this.CurrentMode, "g");
+                currentGrid.Load();
+                this.Controls.Add(currentGrid);
+
+                currentInfoPanelView.mdiParent = this.mdiParent;
+                currentInfoPanelView.currentDatagridView = currentGrid;
+                currentInfoPanelView.labelChartTitle.Text = title;
+                currentInfoPanelView.InitializePanel(this.panelToolBarHeight);
+                this.Controls.Add(currentInfoPanelView);
+
+                this.currentChartTitle = title;
+                this.Text = title;
+
+                currentInfoPanelView.ResizePanel(this.ClientSize.Width - 8, 0, currentGrid.spacerLeft + currentGrid.RowHeaderWidth);
+                currentGrid.resizeGrid(this.ClientSize.Width - 8, this.ClientSize.Height, currentInfoPanelView.Top + currentInfoPanelView.Height);
+                currentGrid.ApplyFilter(currentGrid.CurrentParentID, false);
+                currentInfoPanelView.EnableEditButtons();
+                currentInfoPanelView.SetStatusBar();
+
+                currentGrid.Visible = true;
+                currentInfoPanelView.Visible = true;
+                this.Visible = true;
+                result = true;
+            }
+
+            if (result == false)
+            {
+                this.Close();
+            }
+
+            return result;
         }
 
         public virtual bool SaveChartAs(string newFilePath)
@@ -780,6 +840,21 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
             }
 
             return windowState;
+        }
+
+        /// <summary>
+        /// Keeps a normal window's bottom above the main window's status bar.
+        /// </summary>
+        public void SetHeight()
+        {
+            if (chartController != null)
+            {
+                int height = chartController.GetHeight(this.WindowState, this.ClientSize.Width, this.ClientSize.Height, this.Top);
+                if (height > 0)
+                {
+                    this.Height = height;
+                }
+            }
         }
 
         public virtual string getRowIDColumnName()

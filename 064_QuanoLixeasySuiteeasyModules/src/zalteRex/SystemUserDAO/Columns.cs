@@ -16,8 +16,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public readonly string TABLE_NAME = "COLUMN";
         public readonly string PLURAL_TABLE_NAME = "COLUMNS";
 
-        public readonly string CHARTTYPE_TABLE_NAME = "CHARTTYPE";
-
         public readonly string FIELD_COLUMNID = "COLUMNID";
         public readonly string FIELD_COLUMNCHARTTYPEID = "COLUMNCHARTTYPEID";
         public readonly string FIELD_CHARTTYPENAME = "CHARTTYPENAME";
@@ -179,29 +177,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 currentDataTable.AcceptChanges();
 
                 userColumns = null;
-            }
-            rentetiaHandler = null;
-
-            return dataTable;
-        }
-
-        /// <summary>
-        /// Reads the rows for a chart type straight from the database without passing them through
-        /// UserColumns, unlike LoadByChartType.
-        /// </summary>
-        public DataTable LoadDefault(int id)
-        {
-            zalteRexSystemUserDAO_Handler rentetiaHandler = new zalteRexSystemUserDAO_Handler();
-            OleDbParameter[] parameters = new OleDbParameter[1] 
-            { 
-                new OleDbParameter(COLUMNCHARTTYPEID_PARAMETERNAME, id)
-            };
-            DataTable dataTable = rentetiaHandler.GetSystemDataTable(SP_SELECT_BYCHARTTYPE, parameters, TABLE_NAME);
-            if (dataTable != null)
-            {
-                dataTable.TableName = TABLE_NAME;
-                currentDataTable = dataTable;
-                currentDataTable.AcceptChanges();
             }
             rentetiaHandler = null;
 

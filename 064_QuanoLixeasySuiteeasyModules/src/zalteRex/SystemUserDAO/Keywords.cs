@@ -26,7 +26,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		/// </summary>
 		public readonly string TABLE_NAME = "KEYWORD";
 		public readonly string PLURAL_TABLE_NAME = "KEYWORDS";
-		public readonly string MODULEKEYWORDS_TABLE_NAME = "MODULEKEYWORD";
 		public readonly string MODULE_TABLE_NAME = "MODULE";
 
 		// fields from static database

@@ -46,7 +46,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		public readonly int     MODULEITEMCATEGORYITEMID_INDEX           = 0;
 		public readonly int     MODULEITEMCATEGORYITEMMODULEID_INDEX     = 1;
 		public readonly int     MODULEITEMCATEGORYITEMMODULEITEMID_INDEX = 2;
-		public readonly int     MODULEITEMCATEGORYITEMCATEGORYID_INDEX   = 3;
 		public readonly int     MODULEITEMCATEGORYITEMLASTUPDATED_INDEX  = 4;
 		public readonly int     MODULEITEMCATEGORYITEMISDELETED_INDEX    = 5;
 		public readonly int     MODULEITEMCATEGORYITEMCHANGECODE_INDEX   = 6;
@@ -54,7 +53,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		public readonly string  MODULEITEMCATEGORYITEMID_PARAMETERNAME                    = "@ModuleItemCategoryItemID";
 		public readonly string  MODULEITEMCATEGORYITEMMODULEID_PARAMETERNAME              = "@ModuleItemCategoryItemModuleID";
 		public readonly string  MODULEITEMCATEGORYITEMMODULEITEMID_PARAMETERNAME          = "@ModuleItemCategoryItemModuleItemID";
-		public readonly string  MODULEITEMCATEGORYITEMCATEGORYID_PARAMETERNAME            = "@ModuleItemCategoryItemCategoryID";
 		public readonly string  MODULEITEMCATEGORYITEMLASTUPDATED_PARAMETERNAME           = "@ModuleItemCategoryItemLastUpdated";
 		public readonly string  MODULEITEMCATEGORYITEMISDELETED_PARAMETERNAME             = "@ModuleItemCategoryItemIsDeleted";
 		public readonly string  MODULEITEMCATEGORYITEMCHANGECODE_PARAMETERNAME            = "@ModuleItemCategoryItemChangeCode";

@@ -50,7 +50,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public readonly int MODULEITEMKEYWORDID_INDEX = 0;
         public readonly int MODULEITEMKEYWORDMODULEID_INDEX = 1;
         public readonly int MODULEITEMKEYWORDMODULEITEMID_INDEX = 2;
-        public readonly int MODULEITEMKEYWORDCATEGORYID_INDEX = 3;
         public readonly int MODULEITEMKEYWORDLASTUPDATED_INDEX = 4;
         public readonly int MODULEITEMKEYWORDISDELETED_INDEX = 5;
         public readonly int MODULEITEMKEYWORDCHANGECODE_INDEX = 6;
@@ -58,7 +57,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public readonly string MODULEITEMKEYWORDID_PARAMETERNAME = "@ModuleItemKeywordID";
         public readonly string MODULEITEMKEYWORDMODULEID_PARAMETERNAME = "@ModuleItemKeywordModuleID";
         public readonly string MODULEITEMKEYWORDMODULEITEMID_PARAMETERNAME = "@ModuleItemKeywordModuleItemID";
-        public readonly string MODULEITEMKEYWORDCATEGORYID_PARAMETERNAME = "@ModuleItemKeywordCategoryID";
         public readonly string MODULEITEMKEYWORDLASTUPDATED_PARAMETERNAME = "@ModuleItemKeywordLastUpdated";
         public readonly string MODULEITEMKEYWORDISDELETED_PARAMETERNAME = "@ModuleItemKeywordIsDeleted";
         public readonly string MODULEITEMKEYWORDCHANGECODE_PARAMETERNAME = "@ModuleItemKeywordChangeCode";

@@ -26,18 +26,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
         private int myWishListListID;
         private string myWishListListName;
-        private int myWishListListModuleID;
         private string myWishListListImageFileName;
-        private string myWishListListEmbeddedImage;
-        /// <summary>
-        /// Defaults to DateTime.MinValue when never set, which a database date column may not
-        /// accept.
-        /// </summary>
-        private DateTime myWishListListLastUpdated;
-        /// <summary>
-        /// True marks a soft-deleted list; the row itself is kept.
-        /// </summary>
-        private bool myWishListListIsDeleted;
         private string myWishListListNotes;
         private string myWishListListSort;
 
@@ -49,64 +38,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         {
             return;
         }
-
         #endregion
-
         #region Properties
 
-        public int MyWishListListID
-        {
-            set { myWishListListID = value; }
-            get { return myWishListListID; }
-        }
-
-        public string MyWishListListName
-        {
-            set { myWishListListName = value; }
-            get { return myWishListListName; }
-        }
-
-        public int MyWishListListModuleID
-        {
-            set { myWishListListModuleID = value; }
-            get { return myWishListListModuleID; }
-        }
-
-        public string MyWishListListImageFileName
-        {
-            set { myWishListListImageFileName = value; }
-            get { return myWishListListImageFileName; }
-        }
-
-        public string MyWishListListEmbeddedImage
-        {
-            set { myWishListListEmbeddedImage = value; }
-            get { return myWishListListEmbeddedImage; }
-        }
-
-        public DateTime MyWishListListLastUpdated
-        {
-            set { myWishListListLastUpdated = value; }
-            get { return myWishListListLastUpdated; }
-        }
-
-        public string MyWishListListNotes
-        {
-            set { myWishListListNotes = value; }
-            get { return myWishListListNotes; }
-        }
-
-        public string MyWishListListSort
-        {
-            set { myWishListListSort = value; }
-            get { return myWishListListSort; }
-        }
-
-        public bool MyWishListListIsDeleted
-        {
-            set { myWishListListIsDeleted = value; }
-            get { return myWishListListIsDeleted; }
-        }
 
         #endregion
 

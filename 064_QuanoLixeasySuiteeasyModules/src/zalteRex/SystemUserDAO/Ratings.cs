@@ -21,7 +21,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		// Data Element Names
 		public readonly string TABLE_NAME = "RATING";
 		public readonly string PLURAL_TABLE_NAME = "RATINGS";
-        public readonly string MODULERATINGS_TABLE_NAME = "MODULERATING";
         public readonly string MODULE_TABLE_NAME = "MODULE";
 		public readonly string FIELD_RATINGID = "RATINGID";
         public readonly string FIELD_RATINGNAME = "RATINGNAME";
@@ -33,8 +32,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
 		public readonly string FIELD_MODULERATINGMODULEID = "MODULERATINGMODULEID";
 		public readonly string FIELD_MODULERATINGRATINGID = "MODULERATINGRATINGID";
-
-		public readonly string FIELD_RATINGMODULEID = "RATINGMODULEID";
 
 		// Stored Procedure Names
         public readonly string SP_SELECT = "RATING_SELECT";
@@ -48,10 +45,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		// Stored Procedure Parameter Indexes
         public readonly int RATINGID_INDEX = 0;
         public readonly int RATINGNAME_INDEX = 1;
-        /// <summary>
-        /// The name is spelled RATINVALUE, so any reference to it must use that spelling.
-        /// </summary>
-        public readonly int RATINVALUE_INDEX = 2;
         public readonly int RATINGIMAGEFILENAME_INDEX = 3;
         public readonly int RATINGEMBEDDEDIMAGE_INDEX = 4;
         public readonly int RATINGLASTUPDATED_INDEX = 5;
@@ -64,7 +57,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		public readonly string RATINGNAME_PARAMETERNAME = "@RatingName";
 		public readonly string RATINGVALUE_PARAMETERNAME = "@RatingValue";
 		public readonly string RATINGIMAGEFILENAME_PARAMETERNAME = "@RatingImageFileName";
-		public readonly string RATINGNEMBEDDEDIMAGE_PARAMETERNAME = "@RatingEmbeddedImage";
 		public readonly string RATINGLASTUPDATED_PARAMETERNAME = "@RatingLastUpdated";
 		public readonly string RATINGISDELETED_PARAMETERNAME = "@RatingIsDeleted";
 		public readonly string RATINGCHANGECODE_PARAMETERNAME = "@RatingChangeCode";

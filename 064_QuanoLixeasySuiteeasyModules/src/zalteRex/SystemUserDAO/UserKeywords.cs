@@ -19,7 +19,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		//DATABASE TABLE AND FIELD NAMES
 		public readonly string TABLE_NAME = "KEYWORD";
 		public readonly string PLURAL_TABLE_NAME = "KEYWORDS";
-		public readonly string MODULEKEYWORD_TABLE_NAME = "MODULEKEYWORD";
 
 		public readonly string FIELD_KEYWORDID = "KEYWORDID";
 		public readonly string FIELD_KEYWORDNAME = "KEYWORDNAME";

@@ -444,28 +444,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 			}
 			return exists;
 		}
-
-		public bool Exists(int moduleID, int moduleItemID, int categoryItemID)
-		{
-			bool exists = false;
-			DataRow systemDataRow = Find(moduleID, moduleItemID, categoryItemID);
-			if (systemDataRow != null)
-			{
-				exists = true;
-			}
-			return exists;
-		}
-
-		public bool Exists(DataTable userdatatable, int moduleID, int moduleItemID, int categoryItemID)
-		{
-			bool exists = false;
-			DataRow systemDataRow = Find(userdatatable, moduleID, moduleItemID, categoryItemID);
-			if (systemDataRow != null)
-			{
-				exists = true;
-			}
-			return exists;
-		}
 		#endregion
 
 		#region IsChanged

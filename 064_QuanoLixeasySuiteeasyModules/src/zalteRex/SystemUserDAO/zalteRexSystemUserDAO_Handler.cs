@@ -173,36 +173,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             return (booleanInt);
         }
 
-        public DataTable GetSystemDataTable(string sqlScript, string tableName)
-        {
-            DataTable dataTable = null;
-
-            DALManager dalManager = new DALManager();
-            dataTable = dalManager.GetSystemDataTable(sqlScript, tableName);
-
-            dalManager = null;
-
-            return (dataTable);
-        }
-
         public DataTable GetSystemDataTable(string sprocName, OleDbParameter[] parameters, string tableName)
         {
             DataTable dataTable = null;
 
             DALManager dalManager = new DALManager();
             dataTable = dalManager.GetSystemDataTable(sprocName, parameters, tableName);
-
-            dalManager = null;
-
-            return (dataTable);
-        }
-
-        public DataTable GetUserDataTable(string sqlScript, string tableName)
-        {
-            DataTable dataTable = null;
-
-            DALManager dalManager = new DALManager();
-            dataTable = dalManager.GetUserDataTable(sqlScript, tableName);
 
             dalManager = null;
 
@@ -810,93 +786,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         }
 
         /// <summary>
-        /// Uses every non-empty matching field. If the first and second matching fields are both
-        /// empty, no search runs and the result is false.
-        /// </summary>
-        private bool exists(DataTable systemDataTable, DataRow userDataRow, string idFieldName, string matchingFieldName, string secondmatchingFieldName)
-        {
-            bool exists = false;
-
-            DataRow[] matchingDataRows = null;
-
-            if (!string.IsNullOrEmpty(userDataRow[matchingFieldName].ToString()) && !string.IsNullOrEmpty(userDataRow[secondmatchingFieldName].ToString()))
-            {
-                matchingDataRows = systemDataTable.Select(idFieldName + " = '" + userDataRow[idFieldName].ToString() + "' AND " + matchingFieldName + " = '" + userDataRow[matchingFieldName].ToString() + "' AND "+ secondmatchingFieldName + " = '" + userDataRow[secondmatchingFieldName].ToString() + "'");
-            }
-            else
-            {
-                if (!string.IsNullOrEmpty(userDataRow[matchingFieldName].ToString()))
-                {
-                    matchingDataRows = systemDataTable.Select(idFieldName + " = '" + userDataRow[idFieldName].ToString() + "' AND " + matchingFieldName + " = '" + userDataRow[matchingFieldName].ToString() + "'");
-                }
-                else
-                {
-                    if (!string.IsNullOrEmpty(userDataRow[secondmatchingFieldName].ToString()))
-                    {
-                        matchingDataRows = systemDataTable.Select(idFieldName + " = '" + userDataRow[idFieldName].ToString() + "' AND " + secondmatchingFieldName + " = '" + userDataRow[secondmatchingFieldName].ToString() + "'");
-                    }
-                }
-            }
-
-            if (matchingDataRows != null)
-            {
-                if (matchingDataRows.Length > 0)
-                {
-                    exists = true;
-                }
-            }
-
-            return (exists);
-        }
-
-        /// <summary>
-        /// Narrows from all three matching fields down to one, keyed on which fields are non-empty.
-        /// A blank first field with blank second field gives false whatever the third holds.
-        /// </summary>
-        private bool exists(DataTable systemDataTable, DataRow userDataRow, string idFieldName, string matchingFieldName, string secondmatchingFieldName, string thirdmatchingFieldName)
-        {
-            bool exists = false;
-
-            DataRow[] matchingDataRows = null;
-
-            if (!string.IsNullOrEmpty(userDataRow[matchingFieldName].ToString()) && !string.IsNullOrEmpty(userDataRow[secondmatchingFieldName].ToString()) && !string.IsNullOrEmpty(userDataRow[thirdmatchingFieldName].ToString()))
-            {
-                matchingDataRows = systemDataTable.Select(idFieldName + " = '" + userDataRow[idFieldName].ToString() + "' AND " + matchingFieldName + " = '" + userDataRow[matchingFieldName].ToString() + "' AND " + secondmatchingFieldName + " = '" + userDataRow[secondmatchingFieldName].ToString() + "' AND " + thirdmatchingFieldName + " = '" + userDataRow[thirdmatchingFieldName].ToString() + "'");
-            }
-            else
-            {
-                if (!string.IsNullOrEmpty(userDataRow[matchingFieldName].ToString()) && !string.IsNullOrEmpty(userDataRow[secondmatchingFieldName].ToString()))
-                {
-                    matchingDataRows = systemDataTable.Select(idFieldName + " = '" + userDataRow[idFieldName].ToString() + "' AND " + matchingFieldName + " = '" + userDataRow[matchingFieldName].ToString() + "' AND " + secondmatchingFieldName + " = '" + userDataRow[secondmatchingFieldName].ToString() + "'");
-                }
-                else
-                {
-                    if (!string.IsNullOrEmpty(userDataRow[matchingFieldName].ToString()))
-                    {
-                        matchingDataRows = systemDataTable.Select(idFieldName + " = '" + userDataRow[idFieldName].ToString() + "' AND " + matchingFieldName + " = '" + userDataRow[matchingFieldName].ToString() + "'");
-                    }
-                    else
-                    {
-                        if (!string.IsNullOrEmpty(userDataRow[secondmatchingFieldName].ToString()))
-                        {
-                            matchingDataRows = systemDataTable.Select(idFieldName + " = '" + userDataRow[idFieldName].ToString() + "' AND " + secondmatchingFieldName + " = '" + userDataRow[secondmatchingFieldName].ToString() + "'");
-                        }
-                    }
-                }
-            }
-
-            if (matchingDataRows != null)
-            {
-                if (matchingDataRows.Length > 0)
-                {
-                    exists = true;
-                }
-            }
-
-            return (exists);
-        }
-
-        /// <summary>
         /// Returns the first row whose ID matches. The int is quoted, so "ID = '42'" compares after
         /// Select converts it to the column type.
         /// </summary>
@@ -961,23 +850,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 }
             }
             return (true);
-        }
-
-        /// <summary>
-        /// Saves with true as the third argument, the setting GetChartXML counterparts expect when
-        /// reading the file back.
-        /// </summary>
-        public bool SaveFile(string filePath, string chartXML)
-        {
-            bool success = false;
-
-            FileFunctions fileFunctions = new FileFunctions();
-
-            success = fileFunctions.SaveFile(filePath, chartXML, true);
-
-            fileFunctions = null;
-
-            return (success);
         }
 
         public void displayMessage(string message, string caption, MessageBoxButtons buttons)
@@ -1309,21 +1181,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             }
 
             categoryItems = null;
-        }
-
-        public void SetExpression_Project(DataTable dataTable, string childNameFieldName, string relationName)
-        {
-            Projects projects = new Projects();
-
-            if (dataTable != null)
-            {
-                if (dataTable.Columns.Contains(childNameFieldName))
-                {
-                    dataTable.Columns[childNameFieldName].Expression = "Parent(" + relationName + ")." + projects.FIELD_PROJECTNAME;
-                }
-            }
-
-            projects = null;
         }
 
         /// <summary>

@@ -1,9 +1,106 @@
 using System;
 using System.Data;
+using System.Data.OleDb;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 {
+    /// <summary>
+    /// The user's wish lists the wished-for sewing patterns are kept in. Read only here: the
+    /// rows of the system database with the user's rows merged over them.
+    /// </summary>
     public class MyWishListLists
     {
+        // variables
+        public DataTable currentDataTable;
+
+        // table names
+        public readonly string TABLE_NAME = "MYWISHLISTLIST";
+        public readonly string PLURAL_TABLE_NAME = "MYWISHLISTLISTS";
+        public readonly string FIELD_MYWISHLISTLISTID = "MYWISHLISTLISTID";
+        public readonly string FIELD_MYWISHLISTLISTNAME = "MYWISHLISTLISTNAME";
+        public readonly string FIELD_MYWISHLISTLISTMODULEID = "MYWISHLISTLISTMODULEID";
+        public readonly string FIELD_MYWISHLISTLISTIMAGEFILENAME = "MYWISHLISTLISTIMAGEFILENAME";
+        public readonly string FIELD_MYWISHLISTLISTEMBEDDEDIMAGE = "MYWISHLISTLISTEMBEDDEDIMAGE";
+        public readonly string FIELD_MYWISHLISTLISTLASTUPDATED = "MYWISHLISTLISTLASTUPDATED";
+        public readonly string FIELD_MYWISHLISTLISTNOTES = "MYWISHLISTLISTNOTES";
+        public readonly string FIELD_MYWISHLISTLISTSORT = "MYWISHLISTLISTSORT";
+        public readonly string FIELD_MYWISHLISTLISTISDELETED = "MYWISHLISTLISTISDELETED";
+
+        // sp's
+        public readonly string SP_SELECT_ALL = "MYWISHLISTLIST_SELECT_ALL";
+
+        public MyWishListLists()
+        {
+        }
+
+        /// <summary>
+        /// Loads every list, with the user's rows merged in.
+        /// </summary>
+        public DataTable Load()
+        {
+            easySewingPatternsSystemUserDAO_Handler dbFunctions = new easySewingPatternsSystemUserDAO_Handler();
+            DataTable queryTable = dbFunctions.GetSystemDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+
+            if (queryTable != null)
+            {
+                DataTable userTable = dbFunctions.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+                if (userTable != null && queryTable.Columns.Contains(FIELD_MYWISHLISTLISTID))
+                {
+                    queryTable = dbFunctions.LoadUserData(queryTable, userTable, FIELD_MYWISHLISTLISTID, FIELD_MYWISHLISTLISTISDELETED);
+                }
+                queryTable.TableName = TABLE_NAME;
+                currentDataTable = queryTable;
+                currentDataTable.AcceptChanges();
+            }
+
+            dbFunctions = null;
+            return (queryTable);
+        }
+
+        /// <summary>
+        /// The list with this id, or null. An empty working table is loaded first.
+        /// </summary>
+        public DataRow Find(int id)
+        {
+            DataRow datarow = null;
+
+            if (currentDataTable == null)
+            {
+                currentDataTable = Load();
+            }
+
+            if (currentDataTable != null && currentDataTable.Columns.Contains(FIELD_MYWISHLISTLISTID))
+            {
+                DataRow[] datarows = currentDataTable.Select("Convert(" + FIELD_MYWISHLISTLISTID + ", 'System.Int32') = " + id);
+                if (datarows.Length > 0)
+                {
+                    datarow = datarows[0];
+                }
+            }
+
+            return (datarow);
+        }
+
+        /// <summary>
+        /// The list with this name, or null. An empty working table is loaded first.
+        /// </summary>
+        public DataRow Find(string name)
+        {
+            DataRow datarow = null;
+
+            if (currentDataTable == null)
+            {
+                currentDataTable = Load();
+            }
+
+            if (currentDataTable != null)
+            {
+                easySewingPatternsSystemUserDAO_Handler dbFunctions = new easySewingPatternsSystemUserDAO_Handler();
+                datarow = dbFunctions.Find(currentDataTable, name, FIELD_MYWISHLISTLISTNAME);
+                dbFunctions = null;
+            }
+
+            return (datarow);
+        }
     }
 }

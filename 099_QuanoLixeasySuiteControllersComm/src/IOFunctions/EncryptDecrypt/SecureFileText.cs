@@ -22,8 +22,15 @@ namespace QuanoLix.easySuite.IOFunctions.EncryptDecrypt
 		public SecureFileText()
 		{}
 
+		/// <summary>
+		/// An empty text holds no pairs.
+		/// </summary>
 		public SecureFileText(string encodedText)
 		{
+			if (String.IsNullOrEmpty(encodedText))
+			{
+				return;
+			}
 			string queryString;
 			try
 			{

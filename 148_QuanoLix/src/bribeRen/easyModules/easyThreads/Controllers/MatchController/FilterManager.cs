@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 {

@@ -50,7 +50,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
 		public string filePath = "";
 		public string fileName;
 		public string fileExtension;
-		public ExportManager.FileType fileType = ExportManager.FileType.None;
+		public ExportManager.FileType fileType = ExportManager.FileType.CSV;
 		public string defaultFileName = "easythreadsData";
 
 		public IExportWizard.ExportWizardFormType currentFormType = IExportWizard.ExportWizardFormType.None;

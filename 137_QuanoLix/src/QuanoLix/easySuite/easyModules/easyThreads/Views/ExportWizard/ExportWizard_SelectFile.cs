@@ -305,7 +305,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
                                     }
 
                                     //Export the chart
-                                    filetype = ExportManager.FileType.Standard;
+                                    filetype = ExportManager.FileType.CSV;
                                     // The format is decided from the file name alone.
                                     filetype = exportManager.GetFileType(fileName);
                                     result = exportManager.ExportFile(openChartsManager.currentChartView.currentChartType, fileName, filetype);

@@ -1243,13 +1243,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 				// The first checked option wins in this order. If none is checked, chartType keeps
 				// its previous value.
 				if (this.radioButtonChartType_ChartThread.Checked == true)
-					this.chartType = IChartView.ChartTypes.Chart;
+					this.chartType = IChartView.ChartTypes.DesignChart;
 				else if (this.radioButtonChartType_Inventory.Checked == true)
 					this.chartType = IChartView.ChartTypes.Inventory;
 				else if (this.radioButtonChartType_Favorites.Checked == true)
 					this.chartType = IChartView.ChartTypes.Favorites;
 				else if (this.radioButtonChartType_SystemThreadChart.Checked == true)
-					this.chartType = IChartView.ChartTypes.SystemThreadChart;
+					this.chartType = IChartView.ChartTypes.Threads;
 			}
 		}
 
@@ -1384,11 +1384,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					if (openchart != null)
 					{
 						//drop the search and info charts
-						if ((openchart.currentChartType.Equals(IChartView.ChartTypes.Chart)) ||
+						if ((openchart.currentChartType.Equals(IChartView.ChartTypes.DesignChart)) ||
 							(openchart.currentChartType.Equals(IChartView.ChartTypes.Inventory)) ||
 							(openchart.currentChartType.Equals(IChartView.ChartTypes.Favorites)))
 						{
-							if (openchart.currentChartType.Equals(IChartView.ChartTypes.Chart))
+							if (openchart.currentChartType.Equals(IChartView.ChartTypes.DesignChart))
 							{
 								string chartViewTitle = this.commonFormatFunctions.FormatStringForDisplay(openchart.currentChartViewTitle);
 								// The same title goes into both brand lists, so From and To offer

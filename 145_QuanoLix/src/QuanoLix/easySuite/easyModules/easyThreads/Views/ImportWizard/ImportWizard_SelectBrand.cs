@@ -86,7 +86,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 		{
 			switch (chartType)
 			{
-				case IChartView.ChartTypes.ExcelFile:
+				case IChartView.ChartTypes.DesignChart:
 					if (labelBrandFrom != null)
 					{
 						labelBrandFrom.Visible = true;
@@ -149,10 +149,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					}
 					break;
 
-				case IChartView.ChartTypes.ChartThreadFile:
+				case IChartView.ChartTypes.Inventory:
 					break;
 
-				case IChartView.ChartTypes.EasyThreadsFile:
+				case IChartView.ChartTypes.Favorites:
 					// Starts with "brands are in the file" checked, so the manufacturer and To
 					// Brand controls below start disabled. Unchecking it through the radio
 					// handlers enables them.
@@ -216,7 +216,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 
 				// No locations are set here, so these controls keep their designer positions until
 				// Form_Resize.
-				case IChartView.ChartTypes.PlainTextfile:
+				case IChartView.ChartTypes.Threads:
 					if (labelFileName != null)
 					{
 						labelFileName.Visible = true;
@@ -267,7 +267,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 
 			switch (chartType)
 			{
-				case IChartView.ChartTypes.ExcelFile:
+				case IChartView.ChartTypes.DesignChart:
 					if (labelCurrentProcess != null)
 					{
 						labelCurrentProcess.Text = "Select the brands you would like the threads to be imported with.  "
@@ -292,14 +292,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					}
 					break;
 
-				case IChartView.ChartTypes.ChartThreadFile:
+				case IChartView.ChartTypes.Inventory:
 					if (labelCurrentProcess != null)
 					{
 						labelCurrentProcess.Text = "";
 					}
 					break;
 
-				case IChartView.ChartTypes.EasyThreadsFile:
+				case IChartView.ChartTypes.Favorites:
 					if (labelCurrentProcess != null)
 					{
 						labelCurrentProcess.Text = "Select where the brands are located.";
@@ -308,7 +308,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					LoadBrandToComboBox();
 					break;
 
-				case IChartView.ChartTypes.PlainTextfile:
+				case IChartView.ChartTypes.Threads:
 					if (labelCurrentProcess != null)
 					{
 						labelCurrentProcess.Text = "Select a manufacturer and brand to import the file into.";
@@ -351,7 +351,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 		{
 			switch (chartType)
 			{
-				case IChartView.ChartTypes.ExcelFile:
+				case IChartView.ChartTypes.DesignChart:
 					labelBrandTo.Visible = false;
 					comboBoxBrandTo.Visible = false;
 					labelBrandFrom.Visible = false;
@@ -360,10 +360,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					checkBoxUseColorFile.Visible = false;
 					break;
 
-				case IChartView.ChartTypes.ChartThreadFile:
+				case IChartView.ChartTypes.Inventory:
 					break;
 
-				case IChartView.ChartTypes.EasyThreadsFile:
+				case IChartView.ChartTypes.Favorites:
 					radioButtonChartType_ChartThread.Visible = false;
 					radioButtonChartType_SystemThreadChart.Visible = false;
 					labelFileName.Visible = false;
@@ -372,7 +372,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					comboBoxBrandTo.Visible = false;
 					break;
 
-				case IChartView.ChartTypes.PlainTextfile:
+				case IChartView.ChartTypes.Threads:
 					labelFileName.Visible = false;
 					comboBoxManufacturer.Visible = false;
 					buttonBrowse.Visible = false;
@@ -632,13 +632,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 		{
 			switch (chartType)
 			{
-				case IChartView.ChartTypes.ExcelFile:
+				case IChartView.ChartTypes.DesignChart:
 					break;
 
-				case IChartView.ChartTypes.ChartThreadFile:
+				case IChartView.ChartTypes.Inventory:
 					break;
 
-				case IChartView.ChartTypes.EasyThreadsFile:
+				case IChartView.ChartTypes.Favorites:
 					// In EasyThreadsFile mode this combo holds the from brand, so the selection
 					// goes to selectedFromBrand and not to selectedManufacturer.
 					this.selectedFromBrand = "";
@@ -648,7 +648,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					}
 					break;
 
-				case IChartView.ChartTypes.PlainTextfile:
+				case IChartView.ChartTypes.Threads:
 					this.selectedManufacturer = "";
 					if (comboBoxManufacturer.SelectedItem != null)
 					{
@@ -756,8 +756,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 								{
                                     // Only PlainTextfile and FromChartThreadFile charts get the
                                     // new brand in their info panel list.
-                                    if (chart.currentChartType == IChartView.ChartTypes.PlainTextfile ||
-                                        chart.currentChartType == IChartView.ChartTypes.FromChartThreadFile)
+                                    if (chart.currentChartType == IChartView.ChartTypes.Threads ||
+                                        chart.currentChartType == IChartView.ChartTypes.ThreadSets)
 									{
 										if (chart.currentInfoPanelView != null)
 										{
@@ -866,10 +866,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 
 			switch (this.chartType)
 			{
-				case IChartView.ChartTypes.ExcelFile:
+				case IChartView.ChartTypes.DesignChart:
 					break;
 
-				case IChartView.ChartTypes.PlainTextfile:
+				case IChartView.ChartTypes.Threads:
 					// The manual-choice check only applies when the "not in file" radio is
 					// checked.
 					if (radioButtonChartType_SystemThreadChart != null)
@@ -898,10 +898,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					}
 					break;
 
-				case IChartView.ChartTypes.ChartThreadFile:
+				case IChartView.ChartTypes.Inventory:
 					break;
 
-				case IChartView.ChartTypes.EasyThreadsFile:
+				case IChartView.ChartTypes.Favorites:
 					if (radioButtonChartType_SystemThreadChart != null)
 					{
 						if (radioButtonChartType_SystemThreadChart.Checked)
@@ -960,7 +960,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 
 			switch (chartType)
 			{
-				case IChartView.ChartTypes.ExcelFile:
+				case IChartView.ChartTypes.DesignChart:
 					defaultbrandname = "";
 					if (this.importManager != null)
 					{
@@ -1031,10 +1031,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					}
 					break;
 
-				case IChartView.ChartTypes.ChartThreadFile:
+				case IChartView.ChartTypes.Inventory:
 					break;
 
-				case IChartView.ChartTypes.EasyThreadsFile:
+				case IChartView.ChartTypes.Favorites:
 					// Nothing chosen yet means brands are taken from the file. Once either brand
 					// is set, the manual radio is checked and both names are selected again.
 					if (String.IsNullOrEmpty(this.selectedFromBrand) &&
@@ -1066,7 +1066,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					}
 					break;
 
-				case IChartView.ChartTypes.PlainTextfile:
+				case IChartView.ChartTypes.Threads:
 					if (String.IsNullOrEmpty(this.selectedManufacturer))
 					{
 						labelBrandTo.Enabled = false;

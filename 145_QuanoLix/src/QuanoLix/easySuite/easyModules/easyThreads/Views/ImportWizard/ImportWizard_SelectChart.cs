@@ -73,7 +73,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 
             switch (this.chartType)
             {
-                case IChartView.ChartTypes.ListOfCharts:
+                case IChartView.ChartTypes.DesignChart:
                     if (this.radioButtonChartType_ChartThread != null)
                     {
                         this.radioButtonChartType_ChartThread.Visible = true;
@@ -127,7 +127,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                     break;
-                case IChartView.ChartTypes.ListOfInventoryLists:
+                case IChartView.ChartTypes.Inventory:
                     if (this.radioButtonChartType_ChartThread != null)
                     {
                         this.radioButtonChartType_ChartThread.Visible = true;
@@ -162,7 +162,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                     }
                     LoadInventoryListComboBox();
                     break;
-                case IChartView.ChartTypes.ListOfFavoriteLists:
+                case IChartView.ChartTypes.Favorites:
                     if (this.radioButtonChartType_ChartThread != null)
                     {
                         this.radioButtonChartType_ChartThread.Visible = true;
@@ -202,7 +202,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                     break;
                 // Manufacturers have no target to choose, so only the process text is cleared and
                 // no radio buttons or combo box are set up.
-                case IChartView.ChartTypes.ListOfManufacturers:
+                case IChartView.ChartTypes.Threads:
                     if (this.labelCurrentProcess != null)
                     {
                         this.labelCurrentProcess.Text = "";
@@ -468,7 +468,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                                 {
                                     // Only open charts that list threads get the new entry; other
                                     // chart types are left alone.
-                                    if (chartView.currentChartType == IChartView.ChartTypes.ListOfThreads)
+                                    if (chartView.currentChartType == IChartView.ChartTypes.Threads)
                                     {
                                         if (chartView.currentInfoPanelView != null)
                                         {
@@ -495,7 +495,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
         {
             switch (this.chartType)
             {
-                case IChartView.ChartTypes.ListOfCharts:
+                case IChartView.ChartTypes.DesignChart:
                     // The selection is cleared first, so an empty or null SelectedItem leaves it
                     // blank rather than stale.
                     this.selectedChartName = "";
@@ -513,7 +513,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfInventoryLists:
+                case IChartView.ChartTypes.Inventory:
                     this.selectedInventoryList = "";
                     if (this.comboBoxBrandFrom != null)
                     {
@@ -527,7 +527,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfFavoriteLists:
+                case IChartView.ChartTypes.Favorites:
                     this.selectedFavoritesList = "";
                     if (this.comboBoxBrandFrom != null)
                     {
@@ -541,7 +541,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfManufacturers:
+                case IChartView.ChartTypes.Threads:
                         break;
                 default:
                         //Exit
@@ -556,7 +556,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
         {
             switch (this.chartType)
             {
-                case IChartView.ChartTypes.ListOfCharts:
+                case IChartView.ChartTypes.DesignChart:
                     // Cleared first, so a null selection leaves no stale name behind.
                     this.selectedChartName = "";
                     if (this.comboBoxBrandTo != null)
@@ -571,7 +571,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfInventoryLists:
+                case IChartView.ChartTypes.Inventory:
                     this.selectedInventoryList = "";
                     if (this.comboBoxBrandTo != null)
                     {
@@ -585,7 +585,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfFavoriteLists:
+                case IChartView.ChartTypes.Favorites:
                     this.selectedFavoritesList = "";
                     if (this.comboBoxBrandTo != null)
                     {
@@ -599,7 +599,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfManufacturers:
+                case IChartView.ChartTypes.Threads:
                         break;
                 default:
                         //Exit
@@ -672,7 +672,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                 //Start the import
                 switch (this.chartType)
                 {
-                    case IChartView.ChartTypes.ListOfCharts:
+                    case IChartView.ChartTypes.DesignChart:
                         // Binary thread chart files go through brand selection first. Text files
                         // are imported at once.
                         if (fileType == ImportManager.FileType.Binary)
@@ -684,13 +684,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                             OpenImport();
                         }
                         break;
-                    case IChartView.ChartTypes.ListOfManufacturers:
+                    case IChartView.ChartTypes.Threads:
                         OpenImport();
                         break;
-                    case IChartView.ChartTypes.ListOfInventoryLists:
+                    case IChartView.ChartTypes.Inventory:
                         OpenImport();
                         break;
-                    case IChartView.ChartTypes.ListOfFavoriteLists:
+                    case IChartView.ChartTypes.Favorites:
                         // Favorite lists always go to brand selection, whatever their file type.
                         OpenSelectBrand();
                         break;
@@ -724,7 +724,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
             // a new target always passes, and manufacturers always pass.
             switch (this.chartType)
             {
-                case IChartView.ChartTypes.ListOfCharts:
+                case IChartView.ChartTypes.DesignChart:
                     if (this.radioButtonChartType_Inventory != null)
                     {
                         if (this.radioButtonChartType_Inventory.Checked == true)
@@ -740,9 +740,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfManufacturers:
+                case IChartView.ChartTypes.Threads:
                         break;
-                case IChartView.ChartTypes.ListOfInventoryLists:
+                case IChartView.ChartTypes.Inventory:
                     if (this.radioButtonChartType_Inventory != null)
                     {
                         if (this.radioButtonChartType_Inventory.Checked == true)
@@ -758,7 +758,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfFavoriteLists:
+                case IChartView.ChartTypes.Favorites:
                     if (this.radioButtonChartType_Inventory != null)
                     {
                         if (this.radioButtonChartType_Inventory.Checked == true)
@@ -805,7 +805,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
         {
             switch (this.chartType)
             {
-                case IChartView.ChartTypes.ListOfCharts:
+                case IChartView.ChartTypes.DesignChart:
                     //Select a prior selected thread chart if not empty
                     if (string.IsNullOrEmpty(this.selectedChartName))
                     {
@@ -831,7 +831,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfInventoryLists:
+                case IChartView.ChartTypes.Inventory:
                     //Select a prior selected inventory list if not empty
                     if (!string.IsNullOrEmpty(this.selectedInventoryList))
                     {
@@ -841,7 +841,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfFavoriteLists:
+                case IChartView.ChartTypes.Favorites:
                     //Select a prior selected favorite list if not empty
                     if (!string.IsNullOrEmpty(this.selectedFavoritesList))
                     {
@@ -851,7 +851,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                         }
                     }
                         break;
-                case IChartView.ChartTypes.ListOfManufacturers:
+                case IChartView.ChartTypes.Threads:
                         break;
                 default:
                         //Exit

@@ -342,10 +342,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                 // chart page, and a type outside these four does nothing.
                 switch (this.chartType)
                 {
-                    case (IChartView.ChartTypes.ThreadChart):
+                    case (IChartView.ChartTypes.DesignChart):
                         OpenSelectChart();
                         break;
-                    case (IChartView.ChartTypes.SystemThreadChart):
+                    case (IChartView.ChartTypes.Threads):
                         OpenSelectBrand();
                         break;
                     case (IChartView.ChartTypes.Inventory):
@@ -375,7 +375,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                 // cleared, so only the checked one may set chartType.
                 if (radioButtonChartType_ChartThread.Checked)
                 {
-                    chartType = IChartView.ChartTypes.ThreadChart;
+                    chartType = IChartView.ChartTypes.DesignChart;
                 }
             }
         }
@@ -417,7 +417,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
             {
                 if (radioButtonChartType_SystemThreadChart.Checked)
                 {
-                    chartType = IChartView.ChartTypes.SystemThreadChart;
+                    chartType = IChartView.ChartTypes.Threads;
                 }
             }
         }
@@ -438,13 +438,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
             // A chartType outside the four listed cases leaves all radio buttons as they are.
             switch (this.chartType)
             {
-                case (IChartView.ChartTypes.ThreadChart):
+                case (IChartView.ChartTypes.DesignChart):
                     if (radioButtonChartType_ChartThread != null)
                     {
                         radioButtonChartType_ChartThread.Checked = true;
                     }
                     break;
-                case (IChartView.ChartTypes.SystemThreadChart):
+                case (IChartView.ChartTypes.Threads):
                     if (radioButtonChartType_SystemThreadChart != null)
                     {
                         radioButtonChartType_SystemThreadChart.Checked = true;

@@ -552,11 +552,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ImportWizard
 		{
 			if (radioButtonBrowserType_InternetExplorer.Checked == true)
 			{
-				browserType= ImportManager.BrowserType.IE;
+				browserType= ImportManager.BrowserType.InternetExplorer;
 
 				if (importWizard != null)
 				{
-					importWizard.browserType= ImportManager.BrowserType.IE;
+					importWizard.browserType= ImportManager.BrowserType.InternetExplorer;
 				}
 			}
 		}
@@ -647,7 +647,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ImportWizard
 		{
 			if (radioButtonBrowserType_InternetExplorer.Checked == true)
 			{
-				browserType= ImportManager.BrowserType.IE;
+				browserType= ImportManager.BrowserType.InternetExplorer;
 				return;
 			}
 			

@@ -436,12 +436,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ImportWizard
 
                                         extension = importManager.GetExtension(fileNamesList[0]);
 
-                                        fileType = ImportManager.FileType.TextFile;
+                                        fileType = ImportManager.FileType.TabDelimited;
                                         // Any legal extension other than csv, in any letter case,
                                         // is imported as a plain text file.
                                         if (extension.ToLower() == "csv")
                                         {
-                                            fileType = ImportManager.FileType.CSVFile;
+                                            fileType = ImportManager.FileType.CSV;
                                         }
 
 

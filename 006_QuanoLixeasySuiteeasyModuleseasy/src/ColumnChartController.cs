@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+using QuanoLix.easySuite.Views.StatusBarView;
+
+namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ChartController
+{
+	/// <summary>
+	/// The columns table's chart. It fills the shared fields; placement and preferences come from IChartController.
+	/// </summary>
+	public class ColumnChartController : IChartController
+	{
+		private const string MODULENAME = "ColumnChartController.cs";
+
+		public ColumnChartController(int paneltoolbarheight, SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule, int charttypeid)
+			: base(paneltoolbarheight, suitestatusbar, mdiparent, currentmodule, charttypeid)
+		{
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Data;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easyEmbFile
+{
+	/// <summary>
+	/// easyEmbFile's designs through the module's own DAO class (022 Designs), on databases made from schema/*.sql: a
+	/// design added and saved is read back by its id, and, filed under a category item, with that item's designs.
+	/// </summary>
+	[Collection("Database")]
+	public class DesignsTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public DesignsTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void DesignIsSavedAndReadBack()
+		{
+			Designs designs = new Designs();
+			DataTable table = designs.Load();
+
+			Assert.True(designs.Add(table, "Rose Garland", "/designs/rose-garland.pes", 12345, 4.5m, 3.25m, "inches",
+				"A. Designer", "Bluebell Designs", 203, "", "A garland of roses", false));
+			DataRow added = table.Rows[table.Rows.Count - 1];
+			int id = Convert.ToInt32(added[designs.FIELD_DESIGNID]);
+			// Filed under "Flowers" (category item 2001 of the DESIGNS category).
+			added[designs.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID] = 2002;
+
+			Assert.True(designs.Save(table));
+
+			DataRow saved = new Designs().Find(id);
+			Assert.NotNull(saved);
+			Assert.Equal("Rose Garland", saved[designs.FIELD_DESIGNNAME].ToString());
+			Assert.Equal(12345, Convert.ToInt32(saved[designs.FIELD_DESIGNSTITCHCOUNT]));
+			Assert.Equal(4.5, Convert.ToDouble(saved[designs.FIELD_DESIGNDESIGNSIZE_WIDTH]));
+			Assert.Equal(203, Convert.ToInt32(saved[designs.FIELD_DESIGNRATINGID]));
+			Assert.False(Convert.ToBoolean(saved[designs.FIELD_DESIGNISDELETED]));
+
+			DataTable flowers = new Designs().LoadByCategoryItem(2002, false);
+			Assert.Single(flowers.Select(designs.FIELD_DESIGNID + " = " + id));
+			Assert.Empty(new Designs().LoadByCategoryItem(2001, false).Select(designs.FIELD_DESIGNID + " = " + id));
+		}
+	}
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Data;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
+using QuanoLix.easySuite.Tests.Database;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
+{
+	/// <summary>
+	/// easyQuiltPatterns' data through its own DAO class (073 QuiltPatterns), on databases made from schema/*.sql: a
+	/// pattern the user adds is saved to the user database and read back, merged with the shipped patterns; a change
+	/// to it and its removal are saved and read back the same way; a change to a shipped pattern is kept in the user
+	/// database and shows over the shipped row.
+	/// </summary>
+	[Collection("Database")]
+	public class QuiltPatternTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public QuiltPatternTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void QuiltPatternIsSavedAndReadBackThroughQuiltPatterns()
+		{
+			QuiltPatterns quiltPatterns = new QuiltPatterns();
+			DataTable patterns = quiltPatterns.Load();
+			Assert.NotNull(quiltPatterns.Find(patterns, 1));
+
+			Assert.True(quiltPatterns.Add(patterns, 0, "Flying Geese", "http://127.0.0.1:8790/quiltpatterns/flying-geese", "Triangles in rows", 0, "", ""));
+			DataRow added = patterns.Rows[patterns.Rows.Count - 1];
+			int id = Convert.ToInt32(added[quiltPatterns.FIELD_QUILTPATTERNID]);
+			Assert.True(id > 500000);
+			Assert.True(quiltPatterns.Save(patterns));
+
+			DataRow saved = new QuiltPatterns().Find(id);
+			Assert.NotNull(saved);
+			Assert.Equal("Flying Geese", saved[quiltPatterns.FIELD_QUILTPATTERNNAME].ToString());
+			Assert.Equal("http://127.0.0.1:8790/quiltpatterns/flying-geese", saved[quiltPatterns.FIELD_QUILTPATTERNURL].ToString());
+			Assert.Equal("Triangles in rows", saved[quiltPatterns.FIELD_QUILTPATTERNDESCRIPTION].ToString());
+			Assert.False(Convert.ToBoolean(saved[quiltPatterns.FIELD_QUILTPATTERNISDELETED]));
+
+			QuiltPatterns all = new QuiltPatterns();
+			DataTable merged = all.Load();
+			Assert.NotNull(all.Find(merged, id));
+			Assert.NotNull(all.Find(merged, 2));
+
+			Assert.True(quiltPatterns.Change(patterns, id, 0, "Flying Geese Runner", "", "Triangles in one row", 0, "", ""));
+			Assert.True(quiltPatterns.Save(patterns));
+			Assert.Equal("Flying Geese Runner", new QuiltPatterns().Find(id)[quiltPatterns.FIELD_QUILTPATTERNNAME].ToString());
+
+			Assert.True(quiltPatterns.Remove(patterns, id));
+			Assert.True(quiltPatterns.Save(patterns));
+			Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(id)[quiltPatterns.FIELD_QUILTPATTERNISDELETED]));
+		}
+
+		[Fact]
+		public void ChangeToAShippedQuiltPatternIsKeptInTheUserDatabase()
+		{
+			QuiltPatterns quiltPatterns = new QuiltPatterns();
+			DataTable patterns = quiltPatterns.Load();
+
+			Assert.True(quiltPatterns.Change(patterns, 2, 0, "Nine Patch", "", "Nine squares, light and dark", 0, "", ""));
+			Assert.True(quiltPatterns.Save(patterns));
+
+			QuiltPatterns reread = new QuiltPatterns();
+			DataRow row = reread.Find(reread.Load(), 2);
+			Assert.NotNull(row);
+			Assert.Equal("Nine squares, light and dark", row[quiltPatterns.FIELD_QUILTPATTERNDESCRIPTION].ToString());
+		}
+	}
+}
