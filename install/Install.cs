@@ -236,7 +236,10 @@ namespace QuanoLix.easySuite.Install
 				{
 					connection.Open();
 					HashSet<string> existing = ExistingObjects(connection);
-					foreach (SchemaStatement statement in statements)
+					// The tables of every file are made first, so a file's rows can go into a table that a later file makes.
+					List<SchemaStatement> ordered = statements.FindAll(s => s.Sql.TrimStart().StartsWith("CREATE TABLE", StringComparison.OrdinalIgnoreCase));
+					ordered.AddRange(statements.FindAll(s => !s.Sql.TrimStart().StartsWith("CREATE TABLE", StringComparison.OrdinalIgnoreCase)));
+					foreach (SchemaStatement statement in ordered)
 					{
 						if (statement.Database != database && statement.Database != "both")
 						{

@@ -1,11 +1,347 @@
 using System;
-using System.Data;
 using System.Windows.Forms;
+using System.Data;
+
+using QuanoLix.easySuite.easyModules;
+using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormController
 {
-	// SKELETON
-	public class MyInventoryFabricAddEditFormController : IAddEditFormController
-	{
-	}
+    /// <summary>
+    /// Controller of the form for a fabric on the user's inventory: the list boxes, combo boxes and
+    /// Save all work on the item held in currentID. The list the fabric is filed in stays as it
+    /// is stored.
+    /// </summary>
+    public class MyInventoryFabricAddEditFormController : IAddEditFormController
+    {
+        private const string MODULENAME = "MyInventoryFabricAddEditFormController.cs";
+
+        public string delimStr = ",";
+
+        /// <summary>
+        /// A currentid of zero opens the screen in Add mode; any other value loads the stored
+        /// fabric, its category items and its keywords, then switches to Edit mode.
+        /// </summary>
+        public MyInventoryFabricAddEditFormController(int currentid, Form mdiparent, easyModule currentmodule)
+        {
+            mdiParent = mdiparent;
+            if (currentmodule != null)
+            {
+                currentModule = currentmodule;
+                currentModuleID = currentmodule.currentModuleID;
+            }
+            // Add is set before currentID is examined, so the mode is defined even if a load step
+            // below throws.
+            currentMode = Mode.Add;
+
+            currentID = currentid;
+
+            if (currentID == 0)
+            {
+                currentMode = Mode.Add;
+            }
+            else
+            {
+                LoadFabricData(currentID);
+                LoadCategoryItemData(currentID);
+                LoadKeywordData(currentID);
+                // Edit is set here even when LoadFabricData found no row, so a missing id still
+                // opens the screen in Edit mode.
+                currentMode = Mode.Edit;
+            }
+        }
+
+        /// <summary>
+        /// Shows only the items of the FABRICS category that are not flagged deleted, sorted by
+        /// name.
+        /// </summary>
+        public override void LoadFabricCategoryItemsListBox(CheckedListBox checkedListBoxFabricCategoryItems)
+        {
+            ClearListBox(checkedListBoxFabricCategoryItems);
+
+            int fabricsId = GetCategoryID("FABRICS");
+
+            CategoryItems catItems = new CategoryItems();
+
+            // Convert() is used because the DataView filter compares typed values, and the stored
+            // columns may not already be Int32 or Boolean.
+            string displayFilter = "Convert(" + catItems.FIELD_CATEGORYITEMCATEGORYID + ", 'System.Int32') = " + fabricsId + " and Convert(" + catItems.FIELD_CATEGORYITEMISDELETED + ", 'System.Boolean') = false";
+            // The category item table is loaded once per controller and then reused, so items
+            // added elsewhere after the first load are not seen.
+            if (categoryItemsDataTable == null)
+                categoryItemsDataTable = catItems.Load();
+            string tableName = catItems.TABLE_NAME;
+            string sortColumn = catItems.FIELD_CATEGORYITEMNAME;
+            DataView categoryItemView = new DataView(categoryItemsDataTable, displayFilter, sortColumn, DataViewRowState.CurrentRows);
+
+            LoadListBox(checkedListBoxFabricCategoryItems, categoryItemView, displayFilter, catItems.FIELD_CATEGORYITEMNAME);
+            // The overload with no arguments is used here; the checks on this box depend on what
+            // that overload does.
+            SetCategoryItemsData();
+        }
+
+        /// <summary>
+        /// Ticks the entries whose names match the category items stored for this fabric; items are
+        /// matched by name, not by id.
+        /// </summary>
+        public override void SetCategoryItemsData(CheckedListBox checkedListBoxFabricCategoryItems)
+        {
+            CategoryItems catItems = new CategoryItems();
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+            moduleItemCategoryItemsDataTable = moduleItemCategoryItems.LoadByModuleItem(currentModuleID, currentID);
+
+            if (moduleItemCategoryItemsDataTable != null)
+            {
+                foreach (DataRow currentrow in moduleItemCategoryItemsDataTable.Rows)
+                {
+                    int catItemId = System.Convert.ToInt32(currentrow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString());
+
+                    // If Find returns null for an id that is missing from the cached table, the
+                    // indexer on the next line throws.
+                    DataRow categoryItemRow = catItems.Find(categoryItemsDataTable, catItemId);
+                    string categoryItemName = categoryItemRow[catItems.FIELD_CATEGORYITEMNAME].ToString();
+
+                    if (checkedListBoxFabricCategoryItems != null)
+                    {
+                        for (int i = 0; i < checkedListBoxFabricCategoryItems.Items.Count; i++)
+                        {
+                            // The break ticks only the first entry with the matching name, so
+                            // duplicate names leave later entries unchecked.
+                            if (checkedListBoxFabricCategoryItems.Items[i].ToString() == categoryItemName)
+                            {
+                                checkedListBoxFabricCategoryItems.SetItemChecked(i, true);
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            catItems = null;
+            moduleItemCategoryItems = null;
+        }
+
+        /// <summary>
+        /// Fills the keyword box, reloads this fabric's keywords and ticks the matching entries, in
+        /// that order, so the ticks land on freshly loaded items.
+        /// </summary>
+        public override void LoadFabricKeywordsListBox(CheckedListBox checkedListBoxFabricKeywords)
+        {
+            ClearListBox(checkedListBoxFabricKeywords);
+
+            int fabricsId = GetCategoryID("Fabrics");
+
+            Keywords keywords = new Keywords();
+            string displayFilter = "Convert(" + keywords.FIELD_KEYWORDISDELETED + ", 'System.Boolean') = false";
+            // The keyword table is cached per controller, as with the category items.
+            if (keywordsDataTable == null)
+                keywordsDataTable = keywords.LoadByModule(currentModuleID);
+            string tableName = keywords.TABLE_NAME;
+            string sortColumn = keywords.FIELD_KEYWORDNAME;
+            DataView keywordsView = new DataView(keywordsDataTable, displayFilter, sortColumn, DataViewRowState.CurrentRows);
+
+            LoadKeywordListBox(checkedListBoxFabricKeywords);
+            LoadKeywordData(currentID);
+            SetKeywordsData(checkedListBoxFabricKeywords);
+        }
+
+        /// <summary>
+        /// The same name-matching rule is used for keywords as for category items; a keyword id
+        /// missing from keywordsDataTable makes the lookup below throw.
+        /// </summary>
+        public override void SetKeywordsData(CheckedListBox checkedListBoxFabricKeywords)
+        {
+            Keywords keywords = new Keywords();
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+            moduleItemKeywordsDataTable = moduleItemKeywords.LoadByModuleItem(currentModuleID, currentID);
+
+            if (moduleItemKeywordsDataTable != null)
+            {
+                foreach (DataRow currentrow in moduleItemKeywordsDataTable.Rows)
+                {
+                    int keywordId = Convert.ToInt32(currentrow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString());
+                    DataRow keywordRow = keywords.Find(keywordsDataTable, keywordId);
+                    string keywordName = keywordRow[keywords.FIELD_KEYWORDNAME].ToString();
+
+                    if (checkedListBoxFabricKeywords != null)
+                    {
+                        for (int i = 0; i < checkedListBoxFabricKeywords.Items.Count; i++)
+                        {
+                            if (checkedListBoxFabricKeywords.Items[i].ToString() == keywordName)
+                            {
+                                checkedListBoxFabricKeywords.SetItemChecked(i, true);
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            keywords = null;
+            moduleItemKeywords = null;
+        }
+
+        /// <summary>
+        /// "-- None --" is added before the category items, so the placeholder stays at index 0.
+        /// </summary>
+        public override ComboBox LoadMeasurementsComboBox(ComboBox comboBox)
+        {
+            ClearComboBox(comboBox);
+
+            comboBox.Items.Add("-- None --");
+            int categoryId = GetCategoryID("MEASUREMENTS");
+            LoadComboBox(comboBox, categoryId);
+
+            return comboBox;
+        }
+
+        /// <summary>
+        /// Same layout as measurements, with "-- None --" first and then the PRECUTS items.
+        /// </summary>
+        public override ComboBox LoadPreCutsComboBox(ComboBox comboBox)
+        {
+            ClearComboBox(comboBox);
+            
+            comboBox.Items.Add("-- None --");
+            int categoryId = GetCategoryID("PRECUTS");
+            LoadComboBox(comboBox, categoryId);
+
+            return comboBox;
+        }
+
+        /// <summary>
+        /// Loads the fabric data.
+        /// </summary>
+        /// <param name="myInventoryFabricID">The my inventory fabric ID.</param>
+        /// <returns></returns>
+        public override bool LoadFabricData(int myInventoryFabricID)
+        {
+            bool result = false;
+            MyInventoryFabrics myInventoryFabrics = new MyInventoryFabrics();
+            DataTable fabricDataTable = myInventoryFabrics.Load(myInventoryFabricID);
+            if (fabricDataTable != null)
+            {
+                if (fabricDataTable.Rows.Count > 0)
+                {
+                    currentDataRow = fabricDataTable.Rows[0];
+                    currentMode = Mode.Edit;
+                }
+            }
+
+            myInventoryFabrics = null;
+
+            result = true;
+            return result;
+        }
+
+        /// <summary>
+        /// Saves the specified fabric data.
+        /// </summary>
+        /// <param name="description">The description.</param>
+        /// <param name="categoryItemsCheckedListBox">The category items checked list box.</param>
+        /// <param name="keywordCheckedListBox">The keyword checked list box.</param>
+        /// <returns></returns>
+        public override bool Save(string fabricName, decimal amount, string measurementName, string preCutName, string ratingName,
+                                    string description, 
+                                    CheckedListBox categoryItemsCheckedListBox, CheckedListBox keywordCheckedListBox,
+                                    ComboBox comboBoxFabric, ComboBox comboBoxMeasurement, ComboBox comboBoxPreCut, ComboBox comboBoxFabricRating)
+        {
+            bool result = false;
+            MyInventoryFabrics myInventoryFabrics = new MyInventoryFabrics();
+
+            // The list the fabric is filed in is kept as stored; a new fabric is filed in none.
+            int myinventorylistid = 0;
+            if (currentDataRow != null && currentDataRow.Table.Columns.Contains(myInventoryFabrics.FIELD_MYINVENTORYFABRICMYINVENTORYLISTID) && isNumber(currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICMYINVENTORYLISTID].ToString()))
+            {
+                myinventorylistid = Convert.ToInt32(currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICMYINVENTORYLISTID].ToString());
+            }
+
+            // Get ID for fabrics name
+            DataTable currentDataTable;
+
+            int fabricId = 0;
+            if (comboBoxFabric != null)
+            {
+                if (comboBoxFabric.SelectedItem != null)
+                {
+                    fabricName = comboBoxFabric.SelectedItem.ToString();
+                    fabricId = GetFabricID(fabricName);
+                }
+            }
+
+            int measurementId = 0;
+            if (comboBoxMeasurement != null)
+            {
+                if (comboBoxMeasurement.SelectedItem != null)
+                {
+                    measurementName = comboBoxMeasurement.SelectedItem.ToString();
+                    measurementId = GetMeasurementID(measurementName);
+                }
+            }
+
+            int preCutId = 0;
+            if (comboBoxPreCut != null)
+            {
+                if (comboBoxPreCut.SelectedItem != null)
+                {
+                    preCutName = comboBoxPreCut.SelectedItem.ToString();
+                    preCutId = GetPreCutID(preCutName);
+                }
+            }
+
+            int ratingId = 0;
+            if (comboBoxFabricRating != null)
+            {
+                if (comboBoxFabricRating.SelectedItem != null)
+                {
+                    ratingName = comboBoxFabricRating.SelectedItem.ToString();
+                    ratingId = GetRatingID(ratingName);
+                }
+            }
+
+            // A currentID of zero adds a new row; any other value changes the stored row with that
+            // id.
+            if (currentID == 0)
+            {
+                currentDataTable = myInventoryFabrics.Load();
+                result = myInventoryFabrics.Add(myInventoryFabrics.currentDataTable, fabricId, amount, measurementId, preCutId, ratingId, myinventorylistid, description);
+            }
+            else
+            {
+                currentDataTable = myInventoryFabrics.Load(currentID);
+                result = myInventoryFabrics.Change(currentID, fabricId, amount, measurementId, preCutId, ratingId, myinventorylistid, description);
+            }
+
+            // Each step runs only if the one before it succeeded, and the first failure is what
+            // gets returned.
+            if (result == true)
+                result = myInventoryFabrics.Save();
+
+            if (result == true)
+            {
+                // After an add, this looks up currentID, which is still 0, and replaces it with
+                // the stored id whenever a row comes back.
+                DataRow savedRow = myInventoryFabrics.Find(currentID);
+                if (savedRow != null)
+                    currentID = Convert.ToInt32(savedRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICID].ToString());
+            
+                // Save Category Items for this type.
+                result = SaveModuleItemCategoryItems("Fabrics", categoryItemsCheckedListBox);
+
+                // Save Keywords for this type
+                if (result == true)
+                    result = SaveModuleItemKeywords(keywordCheckedListBox);
+            }
+
+            myInventoryFabrics = null;
+            return result;
+        }
+
+        /// <summary>
+        /// The name is inserted exactly as given, so an empty name yields "the  fabric".
+        /// </summary>
+        public override string GetDeleteMessage(string fabricName)
+        {
+            string result = "Are you sure you want to delete the " + fabricName + " fabric?";
+            return result;
+        }
+    }
 }

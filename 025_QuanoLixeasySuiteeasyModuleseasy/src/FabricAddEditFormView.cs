@@ -9,6 +9,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
 
 using System.Drawing.Printing;
 

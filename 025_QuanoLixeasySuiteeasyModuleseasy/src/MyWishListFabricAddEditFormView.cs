@@ -8,6 +8,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 {

@@ -43,7 +43,13 @@ namespace QuanoLix.easySuite.easyModules
             Personal=Standard,
             Professional=Pro,
             ProfessionalMode=Pro,
+            AdministratorMode=Standard,
+            DemonstrationMode=Demo,
             SpecialEdition=Special,
+            // The working modes some modules' menus test for: the trial runs with all of them
+            Normal=Trial,
+            Edit=Trial,
+            easyModuleController=Trial,
         }
 
         /// <summary>

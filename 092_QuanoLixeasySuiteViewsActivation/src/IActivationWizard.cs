@@ -275,6 +275,8 @@ namespace QuanoLix.easySuite.Views.ActivationWizard
             Problem = 9,
             // The names the menus and the About box open the wizard with
             ActivationWizardForm = Welcome,
+            OrderForm = Welcome,
+            EditionUpgradeForm = EditionUpgrade,
             ActivationWizard_EditionUpgradeForm = Welcome,
             AboutToActivateProOrServiceAgreement = Welcome,
             ActivationWizard_EditionForm = EditionUpgrade,

@@ -641,7 +641,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImportWizard
             {
                 if (importWizard != null)
                 {
-                    importWizard.sourceType = ImportManager.SourceType.MyWishlistSewingPatterns;
+                    importWizard.sourceType = ImportManager.SourceType.MyWishListSewingPatterns;
                 }
             }
         }

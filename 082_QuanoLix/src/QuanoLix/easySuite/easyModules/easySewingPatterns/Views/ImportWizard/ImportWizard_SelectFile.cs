@@ -343,15 +343,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImportWizard
                                             // set the file type
                                             string extension = importManager.GetExtension(fileNamesList[0]);
                                             // Any legal extension other than csv or zip is treated
-                                            // as sizing. The comparison ignores case.
-                                            fileType = ImportManager.FileType.sizing;
+                                            // as TXT. The comparison ignores case.
+                                            fileType = ImportManager.FileType.TXT;
                                             if (extension.ToLower() == "csv")
                                             {
-                                                fileType = ImportManager.FileType.csv;
+                                                fileType = ImportManager.FileType.CSV;
                                             }
                                             else if (extension.ToLower() == "zip")
                                             {
-                                                fileType = ImportManager.FileType.zip;
+                                                fileType = ImportManager.FileType.ZIP;
                                             }
 
                                             // import the file(s) - open the import form
@@ -360,16 +360,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImportWizard
                                         else
                                         {
                                             // The accepted types are built from the enum names,
-                                            // giving "csv, sizing, zip", so the message follows
+                                            // giving "CSV, TXT, ZIP", so the message follows
                                             // any renaming of those members.
                                             string acceptabletypes =
-                                                Enum.GetName(typeof(ImportManager.FileType), ImportManager.FileType.csv);
+                                                Enum.GetName(typeof(ImportManager.FileType), ImportManager.FileType.CSV);
                                             acceptabletypes = acceptabletypes + ", " +
                                                               Enum.GetName(typeof(ImportManager.FileType),
-                                                                  ImportManager.FileType.sizing);
+                                                                  ImportManager.FileType.TXT);
                                             acceptabletypes = acceptabletypes + ", " +
                                                               Enum.GetName(typeof(ImportManager.FileType),
-                                                                  ImportManager.FileType.zip);
+                                                                  ImportManager.FileType.ZIP);
                                             string message = "This file is not an acceptable file type for importing.  Please select a file with an extension of " +
                                                              acceptabletypes + ".";
                                             importManager.DisplayMessage(message, MessageBoxButtons.OK);

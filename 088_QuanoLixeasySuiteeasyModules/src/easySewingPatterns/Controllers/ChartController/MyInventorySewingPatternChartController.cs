@@ -1,0 +1,23 @@
+using System.Windows.Forms;
+using QuanoLix.easySuite.Views.StatusBarView;
+
+namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ChartController
+{
+    /// <summary>
+    /// Controller for the inventory sewing pattern chart. It adds no behaviour and only stores its
+    /// context in the inherited fields.
+    /// </summary>
+    public class MyInventorySewingPatternChartController : IChartController
+    {
+        private const string MODULENAME = "MyInventorySewingPatternChartController.cs"; 
+       
+        public MyInventorySewingPatternChartController(int paneltoolbarheight, SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule, int charttypeid)
+        {
+            panelToolBarHeight = paneltoolbarheight;
+            suiteStatusBar = suitestatusbar;
+            mdiParent = mdiparent;
+            currentModule = currentmodule;
+            currentChartTypeID = charttypeid;
+        }        
+    }
+}

@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
+
+namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedoManager
+{
+    /// <summary>
+    /// Undo and redo of the row actions of the module's chart grids. The grids record each action
+    /// with the data of the rows it touched ("count;chart type;chart index;" followed by each
+    /// row's values, its first value being the row's id). Undoing an added row marks it deleted
+    /// again, undoing a deletion brings the rows back, and undoing an edit puts the edited row
+    /// back as it was loaded; redo does the reverse. A new action empties the redo list.
+    /// </summary>
+    public class UndoRedoHandler : IUndoRedoHandler
+    {
+        private const string MODULENAME = "UndoRedoHandler.cs";
+
+        /// <summary>
+        /// One recorded action: what was done and the data of the rows it touched.
+        /// </summary>
+        private class UndoRedoAction
+        {
+            public ActionType actionType;
+            public string undoData;
+            public string redoData;
+        }
+
+        public OpenChartsManager openChartsManager;
+        public ErrorLogger errorLogger = new ErrorLogger();
+
+        private List<UndoRedoAction> undoList = new List<UndoRedoAction>();
+        private List<UndoRedoAction> redoList = new List<UndoRedoAction>();
+
+        public UndoRedoHandler(OpenChartsManager openchartsmanager)
+        {
+            openChartsManager = openchartsmanager;
+        }
+
+        #region lists
+        /// <summary>
+        /// Records a new action; whatever could be redone before is dropped.
+        /// </summary>
+        public override void AddToUndoList(ActionType actionType, string detail)
+        {
+            UndoRedoAction action = new UndoRedoAction();
+            action.actionType = actionType;
+            action.undoData = detail;
+            action.redoData = detail;
+
+            undoList.Add(action);
+            redoList.Clear();
+        }
+
+        public override void AddToUndoList(int currentActionIndex, string detail)
+        {
+            AddToUndoList((ActionType)currentActionIndex, detail);
+        }
+
+        /// <summary>
+        /// Keeps the redo data of the action just recorded.
+        /// </summary>
+        public override void AddToRedoList(ActionType actionType, string detail)
+        {
+            if ((undoList.Count > 0) && (undoList[undoList.Count - 1].actionType == actionType))
+            {
+                undoList[undoList.Count - 1].redoData = detail;
+            }
+        }
+
+        public override void AddToRedoList(int currentActionIndex, string detail)
+        {
+            AddToRedoList((ActionType)currentActionIndex, detail);
+        }
+        #endregion
+
+        #region undo and redo
+        public override void Undo(object sender, EventArgs e)
+        {
+            if (undoList.Count > 0)
+            {
+                UndoRedoAction action = undoList[undoList.Count - 1];
+                undoList.RemoveAt(undoList.Count - 1);
+
+                if (apply(action.actionType, action.undoData, true))
+                {
+                    redoList.Add(action);
+                }
+            }
+        }
+
+        public override void Redo(object sender, EventArgs e)
+        {
+            if (redoList.Count > 0)
+            {
+                UndoRedoAction action = redoList[redoList.Count - 1];
+                redoList.RemoveAt(redoList.Count - 1);
+
+                if (apply(action.actionType, action.redoData, false))
+                {
+                    undoList.Add(action);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Undoes (or redoes) the action on the rows of the current chart's grid whose ids the
+        /// data lists. Returns false when there is no grid to act on.
+        /// </summary>
+        private bool apply(ActionType actionType, string data, bool isUndo)
+        {
+            IDatagridView grid = getCurrentGrid();
+            if ((grid == null) || (grid.dataTable == null))
+            {
+                return false;
+            }
+
+            try
+            {
+                foreach (DataRow dataRow in findRows(grid, data))
+                {
+                    switch (actionType)
+                    {
+                        case ActionType.AddRow:
+                            setDeleted(grid, dataRow, isUndo);
+                            break;
+
+                        case ActionType.DeleteRow:
+                        case ActionType.ClearRows:
+                            setDeleted(grid, dataRow, !isUndo);
+                            break;
+
+                        case ActionType.Text:
+                            if (isUndo && (dataRow.RowState == DataRowState.Modified))
+                            {
+                                dataRow.RejectChanges();
+                            }
+                            break;
+                    }
+                }
+
+                grid.IsDirty = true;
+                grid.ApplyFilter(grid.CurrentParentID, grid.CurrentShowDeleted);
+                grid.Refresh();
+            }
+            catch (Exception applyEx)
+            {
+                errorLogger.LogError(MODULENAME, "apply()", applyEx.Message, "HANDLED ERROR - " + applyEx.StackTrace, applyEx);
+                return false;
+            }
+
+            return true;
+        }
+
+        private void setDeleted(IDatagridView grid, DataRow dataRow, bool isDeleted)
+        {
+            if (dataRow.Table.Columns.Contains(grid.COLUMNNAME_ISDELETED))
+            {
+                dataRow[grid.COLUMNNAME_ISDELETED] = isDeleted;
+            }
+        }
+
+        /// <summary>
+        /// The grid rows whose ids the recorded data names. Each row's entry starts with its id, so
+        /// the data "2;Chart;1;5,Name,...,0;7,Name,...,1;" names rows 5 and 7.
+        /// </summary>
+        private List<DataRow> findRows(IDatagridView grid, string data)
+        {
+            List<DataRow> rows = new List<DataRow>();
+
+            if (string.IsNullOrEmpty(data) || !grid.dataTable.Columns.Contains(grid.COLUMNNAME_ID))
+            {
+                return rows;
+            }
+
+            string[] entries = data.Split(grid.undoRedoDelimiter.ToCharArray());
+            for (int i = 3; i < entries.Length; i++)
+            {
+                string[] values = entries[i].Split(grid.delimiter.ToCharArray());
+                int id;
+                if ((values.Length > 0) && int.TryParse(values[0].Trim(), out id))
+                {
+                    foreach (DataRow dataRow in grid.dataTable.Rows)
+                    {
+                        if ((dataRow.RowState != DataRowState.Deleted) && (dataRow[grid.COLUMNNAME_ID].ToString() == id.ToString()) && !rows.Contains(dataRow))
+                        {
+                            rows.Add(dataRow);
+                        }
+                    }
+                }
+            }
+
+            return rows;
+        }
+
+        private IDatagridView getCurrentGrid()
+        {
+            IDatagridView grid = null;
+
+            if ((openChartsManager != null) && (openChartsManager.currentChart != null))
+            {
+                grid = openChartsManager.currentChart.currentGrid;
+            }
+
+            return grid;
+        }
+        #endregion
+    }
+}

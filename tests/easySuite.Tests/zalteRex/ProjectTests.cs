@@ -1,0 +1,61 @@
+using System;
+using System.Data;
+using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
+using QuanoLix.easySuite.Tests.Database;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.zalteRex
+{
+	/// <summary>
+	/// zalteRex's data through its own DAO class (064 Projects), on databases made from schema/*.sql: a project the
+	/// user adds is saved to the user database and read back, merged with the shipped projects; a change to it and
+	/// its removal are saved and read back the same way.
+	/// </summary>
+	[Collection("Database")]
+	public class ProjectTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public ProjectTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void ProjectIsSavedAndReadBackThroughProjects()
+		{
+			Projects projects = new Projects();
+			DataTable table = projects.Load();
+			// The sample project schema/zalteRex.sql ships.
+			Assert.NotNull(projects.Find(table, 301));
+
+			Assert.True(projects.Add(table, "Baby quilt", "Pastel squares for a cot", 303, "", ""));
+			DataRow added = table.Rows[table.Rows.Count - 1];
+			int id = Convert.ToInt32(added[projects.FIELD_PROJECTID]);
+			Assert.True(id > 500000);
+			Assert.True(projects.Save(table));
+
+			DataRow saved = new Projects().Find(id);
+			Assert.NotNull(saved);
+			Assert.Equal("Baby quilt", saved[projects.FIELD_PROJECTNAME].ToString());
+			Assert.Equal("Pastel squares for a cot", saved[projects.FIELD_PROJECTDESCRIPTION].ToString());
+			Assert.Equal(303, Convert.ToInt32(saved[projects.FIELD_PROJECTRATINGID]));
+			Assert.False(Convert.ToBoolean(saved[projects.FIELD_PROJECTISDELETED]));
+
+			Projects all = new Projects();
+			DataTable merged = all.Load();
+			Assert.NotNull(all.Find(merged, id));
+			Assert.NotNull(all.Find(merged, 301));
+
+			Assert.True(projects.Change(table, id, "Baby quilt, blue", "Blue squares for a cot", 304, "", ""));
+			Assert.True(projects.Save(table));
+			DataRow changed = new Projects().Find(id);
+			Assert.Equal("Baby quilt, blue", changed[projects.FIELD_PROJECTNAME].ToString());
+			Assert.Equal(304, Convert.ToInt32(changed[projects.FIELD_PROJECTRATINGID]));
+
+			Assert.True(projects.Remove(table, id));
+			Assert.True(projects.Save(table));
+			Assert.True(Convert.ToBoolean(new Projects().Find(id)[projects.FIELD_PROJECTISDELETED]));
+		}
+	}
+}
