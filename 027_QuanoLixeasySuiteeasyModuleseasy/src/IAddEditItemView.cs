@@ -8,6 +8,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
@@ -593,9 +594,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			return success;
 		}
 
+		/// <summary>
+		/// The check OK makes before closing the form. By default it is validateForm, which the
+		/// simple item forms override.
+		/// </summary>
 		public virtual bool ValidateForm()
 		{
-			return true;
+			return validateForm();
 		}
 
 		/// <summary>
@@ -1059,5 +1064,79 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		{
 			this.control_Changed(sender, e);
 		}
+
+        /// <summary>
+        /// The default accepts every input. Subclasses override this to check required fields
+        /// before OK closes the form.
+        /// </summary>
+        public virtual bool validateForm()
+        {
+            return true;
+        }
+
+        public PictureForm pictureForm;
+
+        public DataTable categoryItemsDataTable = null;
+
+        public DataTable keywordsDataTable = null;
+
+        public int currentCategoryItemID = 0;
+
+        public int currentKeywordID = 0;
+
+        public System.Windows.Forms.Label labelNameRequired;
+
+        public int parentID = 0;
+
+        /// <summary>
+        /// Any name other than "add", in any case, maps to Edit, and that includes misspellings. A
+        /// null modeName throws.
+        /// </summary>
+        public IAddEditItemView.Mode GetMode(string modeName)
+        {
+            Mode mode = Mode.Add;
+            if (modeName.ToLower() == "add")
+            {
+                mode = Mode.Add;
+            }
+            else
+            {
+                mode = Mode.Edit;
+            }
+            return mode;
+        }
+
+    /// <summary>
+    /// In Add mode the form fills the Last Updated box with the current local date and time, and
+    /// the result is always true. In Edit mode the result is whatever SetData returns. Either way
+    /// the title becomes "Add &lt;name&gt;" or "Edit &lt;name&gt;".
+    /// </summary>
+    public bool SetText(string name)
+    {
+        bool success = false;
+        if (currentMode == IAddEditItemView.Mode.Add)
+        {
+            this.Text = "Add";
+            if (textBoxLastUpdated != null)
+            {
+                textBoxLastUpdated.Text = DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString();
+            }
+            success = true;
+        }
+        else
+        {
+            this.Text = "Edit";
+            success = SetData();
+        }
+        this.Text += " " + name;
+        return success;
+        }
+
+
+
+
+
+		public System.Windows.Forms.Label labelURL;
+		public System.Windows.Forms.TextBox textBoxURL;
 	}
 }

@@ -1804,5 +1804,72 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 		private int currentChartIndex = 0;
 
 
+
+        public virtual void Add(int moduleid, string name) { }
+
+        public virtual void Add(int moduleid, string name, string value, string imagefilename, string embeddedimage) { }
+
+        public virtual DataTable Update(int keywordid, int moduleid, string name)
+        {
+            return dataTable;
+        }
+
+        public DataTable moduleItemKeywordsDataTable;
+
+        public string COLUMNNAME_IMAGEFILENAME = "MODULEITEMIMAGEIMAGEFILENAME";
+
+        public string COLUMNNAME_EMBEDDEDIMAGE = "MODULEITEMIMAGEEMBEDDEDIMAGE";
+
+        public string COLUMNNAME_VALUE = "FABRICVALUE";
+
+        /// <summary>
+        /// If the table was never loaded, it is loaded now and then saved, which saves whatever the
+        /// load returned. currentModule must not be null on that path.
+        /// </summary>
+        public virtual bool SaveModuleItemKeywordData()
+        {
+            bool returnValue = false;
+
+            if (moduleItemKeywordsDataTable == null)
+            {
+                QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.ModuleItemKeywords moduleItemKeywords = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.ModuleItemKeywords();
+                moduleItemKeywordsDataTable = moduleItemKeywords.LoadByModule(currentModule.currentModuleID);
+                moduleItemKeywords = null;
+            }
+
+            if (moduleItemKeywordsDataTable != null)
+            {
+                QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.ModuleItemKeywords moduleItemKeywords = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.ModuleItemKeywords();
+                returnValue = moduleItemKeywords.Save(moduleItemKeywordsDataTable);
+            }
+            else
+            {
+                returnValue = true;
+            }
+
+            return returnValue;
+        }
+
+
+
+		/// <summary>
+		/// The name of the line with this id, formatted for display; "" when there is none.
+		/// </summary>
+		public string GetLineName(int lineID)
+		{
+			string lineName = "";
+
+			Lines lines = new Lines();
+			DataRow dataRow = lines.Find(lines.Load(), lineID);
+			if (dataRow != null)
+			{
+				CommonFormatFunctions commonFormatFunctions = new CommonFormatFunctions();
+				lineName = commonFormatFunctions.FormatStringForDisplay(dataRow[lines.FIELD_LINENAME].ToString());
+				commonFormatFunctions = null;
+			}
+			lines = null;
+
+			return lineName;
+		}
 	}
 }

@@ -3054,5 +3054,108 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 				this.suiteStatusBar.UpdateCurrentChildPanel(statusText);
 			}
 		}
+
+		/// <summary>
+		/// Prints a page of the grid with the page header rows the grid sets up for itself.
+		/// </summary>
+		public void Print(object sender, System.Drawing.Printing.PrintPageEventArgs e, System.Windows.Forms.PageSetupDialog pageSetupDialog,
+			System.Windows.Forms.PrintPreviewDialog printPreviewDialog, System.Windows.Forms.PrintDialog printDialog, System.Drawing.Printing.PrinterSettings printerSettings,
+			bool printSourceMatchHeading)
+		{
+			if (this.dataGridPrint == null)
+			{
+				this.setHeaderInfo();
+			}
+			this.Print(sender, e, pageSetupDialog, printPreviewDialog, printDialog, printerSettings, printSourceMatchHeading, this.pageHeaderRows);
+		}
+
+		/// <summary>
+		/// Adds the row (category items).
+		/// </summary>
+		public virtual void AddRow(int rowIndex, int categoryid, string name, string description, int parentid, string imagefilename, string embeddedimage)
+		{
+		}
+
+		/// <summary>
+		/// Adds the row (columns).
+		/// </summary>
+		public virtual void AddRow(int rowIndex, int charttypeid, string mappingname, string name, int width, string alignment)
+		{
+		}
+
+		/// <summary>
+		/// Adds the row (keywords).
+		/// </summary>
+		public virtual void AddRow(int rowIndex, int moduleid, string name)
+		{
+		}
+
+		/// <summary>
+		/// Adds the row (ratings).
+		/// </summary>
+		public virtual void AddRow(int rowIndex, int moduleid, string name, string value, string imagefilename, string embeddedimage)
+		{
+		}
+
+		/// <summary>
+		/// Updates the row (category items and ratings).
+		/// </summary>
+		public virtual void UpdateRow(int rowIndex, int id, int parentid, string name, string value, int grandparentid, string imagefilename, string embeddedimage)
+		{
+		}
+
+		/// <summary>
+		/// Updates the row (keywords).
+		/// </summary>
+		public virtual void UpdateRow(int rowIndex, int keywordid, int moduleid, string name)
+		{
+		}
+
+		public bool												shouldShowDeleted					= false;
+
+		public string				COLUMNNAME_VALUE						= "RATINGVALUE";
+
+		public string				COLUMNNAME_IMAGEFILENAME				= "MODULEITEMIMAGEIMAGEFILENAME";
+
+		public string				COLUMNNAME_EMBEDDEDIMAGE				= "MODULEITEMIMAGEEMBEDDEDIMAGE";
+
+		public string				COLUMNNAME_MAPPINGNAME					= "COLUMNMAPPINGNAME";
+
+		public string				COLUMNNAME_WIDTH						= "COLUMNWIDTH";
+
+		public string				COLUMNNAME_ALIGNMENT					= "COLUMNALIGNMENT";
+
+		// Category items
+		public string				COLUMNNAME_CATEGORYITEMCATEGORYID		= "CATEGORYITEMCATEGORYID";
+
+		public string				COLUMNNAME_CATEGORYITEMNAME				= "CATEGORYITEMNAME";
+
+		public string				COLUMNNAME_CATEGORYITEMDESCRIPTION		= "CATEGORYITEMDESCRIPTION";
+
+		public string				COLUMNNAME_CATEGORYITEMPARENTID			= "CATEGORYITEMPARENTID";
+
+		public string				COLUMNNAME_CATEGORYITEMIMAGEFILENAME	= "CATEGORYITEMIMAGEFILENAME";
+
+		public string				COLUMNNAME_CATEGORYITEMEMBEDDEDIMAGE	= "CATEGORYITEMEMBEDDEDIMAGE";
+
+
+
+		public string				COLUMNNAME_URL							= "FABRICURL";
+		public string				COLUMNNAME_RATINGID						= "FABRICRATINGID";
+
+		/// <summary>
+		/// Adds a fabric at the row index; the fabrics grid does the work.
+		/// </summary>
+		public virtual bool AddRow(int rowIndex, int lineid, string name, string url, string description, int ratingid, int colorfamilyid, string imagefilename, string embeddedimage)
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// Changes the fabric at the row index; the fabrics grid does the work.
+		/// </summary>
+		public virtual void UpdateRow(int rowIndex, int fabricID, int lineid, string name, string url, string description, int ratingid, int colorfamilyid, string imagefilename, string embeddedimage)
+		{
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 
 //easyDataSuite
 using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
+using ChartTypes = QuanoLix.easySuite.UpdateDAO.ChartTypes;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using System.Data;
 using System.Windows.Forms;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 //easyDataSuite
 using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
+using ChartTypes = QuanoLix.easySuite.UpdateDAO.ChartTypes;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using System.Data;

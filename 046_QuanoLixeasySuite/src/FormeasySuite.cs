@@ -27,6 +27,8 @@ using QuanoLix.easySuite.Views.UnhandledExceptionView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
+using D7DiscIO;
+using System.Windows.Controls.Ribbon;
 
 namespace QuanoLix.easySuite
 {

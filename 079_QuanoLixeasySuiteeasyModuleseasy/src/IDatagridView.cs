@@ -3430,6 +3430,63 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}
 		}
 
+
+		// SELECT ALL ROWS
+		/// <summary>
+		/// Selects every row of the current view.
+		/// </summary>
+		public void SelectAllRows()
+		{
+			if (CurrentDataView != null)
+			{
+				for (int i = 0; i < CurrentDataView.Count; i++)
+				{
+					Select(i);
+				}
+			}
+		}
+
+		#endregion
+
+		#region CLEAR ROWS
+		/// <summary>
+		/// Empties the grid: every row is removed, and the removal is recorded for undo.
+		/// </summary>
+		public virtual void ClearRows()
+		{
+			this.SelectAllRows();
+			string			undoData				= this.getUndoMetaData() + this.getUndoDataForSelectedRows();
+			string			redoData				= undoData;
+			this.AddToUndoRedoList(this.undoRedo_ActionIndex_ClearRows, undoData, redoData);
+			this.IsDirty				= true;
+			this.EnableMenuItems();
+
+			if (this.dataTable != null)
+			{
+				this.dataTable.Clear();
+			}
+		}
+
+		/// <summary>
+		/// Position of the named column in a row copied with GetDataFromRow once its first field
+		/// (the row's own id) is dropped, as the Edit menu keeps copied rows; -1 for a column the
+		/// grid does not have.
+		/// </summary>
+		public int getColumnIndexByName(string columnName)
+		{
+			int				columnIndex			= -1;
+
+			if (this.dataTable != null)
+			{
+				int			tableIndex			= this.dataTable.Columns.IndexOf(columnName);
+				if (tableIndex > 0)
+				{
+					columnIndex					= tableIndex - 1;
+				}
+			}
+			return columnIndex;
+		}
+
 		#endregion
 
 		#region COLOR

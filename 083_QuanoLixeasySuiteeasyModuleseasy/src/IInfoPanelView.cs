@@ -53,6 +53,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
         public DataTable parentDataTable;
         public DataTable moduleItemImagesDataTable;
 
+        public string COLUMNNAME_SORT = "SORT";
+
         public int currentID = 0;
         public int currentModuleID = 0;
         public int currentChartIndex = 0;
@@ -882,6 +884,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
             IsDirty = isdirty;
         }
 
+        public virtual void SetStatusBar()
+        {
+            SetStatusBar(labelChartTitle.Text);
+        }
+
         public virtual void SetStatusBar(string title)
         {
             if (suiteStatusBar != null)
@@ -893,6 +900,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
         #endregion
 
         #region Event handlers
+
+        /// <summary>
+        /// The chart holding the panel came to the front: its buttons follow its current data.
+        /// </summary>
+        public virtual void Form_Activated(object sender, EventArgs e)
+        {
+            EnableButtons();
+        }
 
         public virtual void buttonAdd_Click(object sender, EventArgs e)
         {

@@ -62,6 +62,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.TreeView
         public enum ImageSizeType
         {
             /// <summary>
+            /// Not known (no controller to ask)
+            /// </summary>
+            Unknown = -1,
+            /// <summary>
             /// None
             /// </summary>
             None = 0,
@@ -1447,6 +1451,27 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.TreeView
         }
 
         #region CategoryItem
+        /// <summary>
+        /// Returns "" for id 0 or an unknown manufacturer.
+        /// </summary>
+        public string GetManufacturerName(int manufacturerID)
+        {
+            string manufacturerName = "";
+            if (manufacturerID != 0)
+            {
+                SystemUserDAO.Manufacturers manufacturers = new SystemUserDAO.Manufacturers();
+
+                DataRow manufacturerRow = manufacturers.Find(manufacturerID);
+                if (manufacturerRow != null)
+                {
+                    manufacturerName = manufacturerRow[manufacturers.FIELD_MANUFACTURERNAME].ToString();
+                }
+                manufacturers = null;
+                manufacturerRow = null;
+            }
+            return manufacturerName;
+        }
+
 
         /// <summary>
         /// Returns 0 when the name is not found or the table is empty. Quotes are doubled so names

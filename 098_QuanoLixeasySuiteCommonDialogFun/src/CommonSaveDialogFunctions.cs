@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.Controllers.Logger;

@@ -70,7 +70,7 @@ namespace QuanoLix.easySuite.Controllers.ModuleController
 
         public configDAO.Preference systemPreference;
         public moduleConfigDAO.Preference modulePreference;
-        public configDAO.Config_System config_System;
+        public UpdateDAO.Config_System config_System;
         public DataTable licensesDataTable;
         public DataTable usersDataTable;
         public DataTable chartTypesDataTable;
@@ -277,7 +277,7 @@ namespace QuanoLix.easySuite.Controllers.ModuleController
                 modulePreference = new moduleConfigDAO.Preference();
                 blnResult = modulePreference.Load();
 
-                config_System = new configDAO.Config_System();
+                config_System = new UpdateDAO.Config_System();
                 blnResult = config_System.Load();
 
                 configDAO.Users users = new configDAO.Users();
@@ -1254,7 +1254,7 @@ namespace QuanoLix.easySuite.Controllers.ModuleController
             // whatever an unloaded instance holds.
             if (config_System == null)
             {
-                config_System = new configDAO.Config_System();
+                config_System = new UpdateDAO.Config_System();
             }
 
             if (config_System != null)

@@ -502,7 +502,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
             if (isMenuItemAvailable(menuItemFileNew))
             {
                 // The enum is round-tripped through its name to get its integer value; the result
-                // equals (int)IChartView.ChartTypes.ThreadChart.
+                // equals (int)IChartView.ChartTypes.DesignChart.
                 int chartTypeThreadChart = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignChart.ToString());
 
                 //Tell the ChartsManager to open a new chart.
@@ -1550,11 +1550,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
             if (currentModule != null)
             {
                 //Import and Export menu items are only available in this module when we are
-                //in Pro mode.
+                //in the working mode, the one the trial runs in.
 
-                if (currentModule.currentMode != easyModule.Mode.Pro)
+                if (currentModule.currentMode != easyModule.Mode.Trial)
                 {
-                    // Import and Export are turned off outside Pro mode, whatever the caller
+                    // Import and Export are turned off outside the working mode, whatever the caller
                     // passed in.
                     enableFileImport = false;
                     enableFileExport = false;

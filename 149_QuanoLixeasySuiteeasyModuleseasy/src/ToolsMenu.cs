@@ -2047,16 +2047,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 												bool enableToolsSystemTablesCategories, bool enableToolsSystemTablesCategoryItems,
 												bool enableToolsSystemTablesColumns)
 		{
-			// Import Into My Favorites is enabled only in Pro mode, whatever the caller
+			// Import Into My Favorites is enabled only in the working mode (the trial's), whatever the caller
 			// passes for the other items.
 			bool enableToolsImportIntoMyFavorites = false;
 
 			if (currentModule != null)
 			{
-				if (currentModule.currentMode == easyModule.Mode.Pro)
+				if (currentModule.currentMode == easyModule.Mode.Trial)
 				{
 					enableToolsImportIntoMyFavorites = true;
-				} // END if (currentModule.currentMode == easyModule.Mode.Pro)
+				} // END if (currentModule.currentMode == easyModule.Mode.Trial)
 			} // END if (currentModule != null)
 
 			if (moduleHandler != null)
@@ -2157,10 +2157,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
 			if (currentModule != null)
 			{
-				if (currentModule.currentMode == easyModule.Mode.Pro)
+				if (currentModule.currentMode == easyModule.Mode.Trial)
 				{
 					enableToolsImportIntoMyFavorites = true;
-				} // END if (currentModule.currentMode == easyModule.Mode.Pro)
+				} // END if (currentModule.currentMode == easyModule.Mode.Trial)
 			} // END if (currentModule != null)
 
 			if (moduleHandler != null)
@@ -2602,7 +2602,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 							
 							foundOpenFavorites		= true;
 							break;
-						} // END if (openChart.currentChartType	== IChartView.ChartTypes.MyFavorites)
+						} // END if (openChart.currentChartType	== IChartView.ChartTypes.Favorites)
 					} // END if (openChart != null)
 				} // END foreach(IChartView openChart in openChartsManager.openedCharts)
 			} // END if (openChartsManager != null)
@@ -3014,7 +3014,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 									foundOpenMyFavorites = true;
 									break;
 								} // END if (openChart.IsDisposed == false)
-							} // END if (openChart.currentChartType == IChartView.ChartTypes.MyFavorites)
+							} // END if (openChart.currentChartType == IChartView.ChartTypes.Favorites)
 						} // END if (openChart != null)
 					} // END foreach(IChartView openChart in openChartsManager.openedCharts)
 				} // END if (openChartsManager.openedCharts != null)
@@ -3112,7 +3112,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 					if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.Favorites)
 					{
 						doSaveWork = true;
-					} // END if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.MyFavorites)
+					} // END if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.Favorites)
 				} // END if (openChartsManager.currentChartView != null)
 			} // END if (openChartsManager.currentChartView != null)
 

@@ -771,7 +771,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 							if (openChartsManager != null)
 							{
 								// This round trip through Enum.Parse yields the same integer as
-								// the cast, namely the MatchingThreads type ID. Matching-threads
+								// the cast, namely the MatchingThread type ID. Matching-threads
 								// charts are never reopened, and a new default chart is opened in
 								// their place.
 								int matchingThreadsChartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.MatchingThread).ToString());
@@ -1492,9 +1492,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 
 			bool fileClose = false; //do not enable 'close' until a chart has been selected
 
-			// Undo and Close are offered only in Pro mode, and Close only for design,
+			// Undo and Close are offered only in the working mode (the trial's), and Close only for design,
 			// inventory and favorites charts.
-			if (currentModeNumber == System.Convert.ToInt32(IChartView.Mode.Pro))
+			if (currentModeNumber == System.Convert.ToInt32(IChartView.Mode.Trial))
 			{
 				fileUndo = true;
 
@@ -1640,9 +1640,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 			bool toolsResearchOption6 = false;
 			bool toolsResearchOption7 = false;
 
-			// The Pro-only tools are turned on by mode alone, even with no chart open. Update
+			// The working mode's tools are turned on by mode alone, even with no chart open. Update
 			// Manually and Options stay enabled regardless.
-			if (currentModeNumber == System.Convert.ToInt32(IChartView.Mode.Pro))
+			if (currentModeNumber == System.Convert.ToInt32(IChartView.Mode.Trial))
 			{
 				toolsFindReplaceTextInChart = true;
 				toolsFindNextTextInChart = true;

@@ -189,7 +189,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MultipleChartCo
                     defaultWindowState = currentModule.modulePreference.NewChart_Window_WindowState;
                 }
             }
-            // Round-tripping the enum through its name yields the ThreadChart enum's integer
+            // Round-tripping the enum through its name yields the DesignChart enum's integer
             // value, which OpenChart takes as its chart type.
             threadChartChartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.DesignChart.ToString());
         }

@@ -170,7 +170,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
 
                         IChartView chartView = openedCharts[chartIndex];
 
-                        //Do not save MatchingThreadsChart, because its not saved in MRU menu!!!
+                        //Do not save a MatchingThread chart, because its not saved in MRU menu!!!
                         if (chartView.currentChartType != IChartView.ChartTypes.MatchingThread)
                         {
                             // These three return values are overwritten and none of them stops the
@@ -1067,7 +1067,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
 
         /// <summary>
         /// Maps the chart type to its numeric enum value; the Parse round trip gives the same
-        /// result as a plain cast. MatchingThreadsChart and Unknown have no case and return 0.
+        /// result as a plain cast. MatchingThread, AvailableThreads and Unknown have no case and return 0.
         /// </summary>
         public int GetChartTypeID(IChartView chart)
         {
@@ -1555,7 +1555,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         }
 
         /// <summary>
-        /// The advanced system table tools are enabled and shown only in Pro mode. Every
+        /// The advanced system table tools are enabled and shown only in the working mode (the trial's). Every
         /// other mode switches them all off.
         /// </summary>
         public void EnableMenuItems_Tools_SystemTables()
@@ -1572,7 +1572,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
 
             if (currentModule != null)
             {
-                if (currentModule.currentMode == easyModule.Mode.Pro)
+                if (currentModule.currentMode == easyModule.Mode.Trial)
                 {
                     enableChangeDatabase = true;
                     enableChangeForeignValue = true;

@@ -184,7 +184,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                             targetDataTable = this.GetDataTable(_availablechart, TABLENAME_BRAND);
                             _result = this.UpdateUnsavedData();
 
-                            // Of these charts, only the master and stash charts show brand
+                            // Of these charts, only the Threads and ThreadSets charts show brand
                             // selection lists in their information panels, so only those are
                             // reloaded.
                             if (_availablechart.currentChartType == IChartView.ChartTypes.Threads ||

@@ -10,7 +10,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
 {
     /// <summary>
     /// Syncs the dropdown tables (colour family and thread brand type, weight and spool), which
-    /// hold only ID and Name, from the settings view's category item rows.
+    /// hold only ID and Name, from the category items chart's category item rows.
     /// </summary>
     public class CategoryItemDropdownUnsavedDataManager:IUnsavedDataManager
     {

@@ -9,7 +9,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView;
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataController
 {
     /// <summary>
-    /// Copies unsaved category item edits from the settings view's table into other open views.
+    /// Copies unsaved category item edits from the category items chart's table into other open views.
     /// Four table names are handed to the dropdown manager, which only syncs ID and Name; any other
     /// category item table gets the full column copy below.
     /// </summary>
@@ -34,13 +34,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         public override bool UpdateUnsavedDataInChart(int chartypeid)
         {
             bool results = false;
-            // Everything here keys off the settings view: if it is not open, nothing is copied and
+            // Everything here keys off the category items chart: if it is not open, nothing is copied and
             // the method returns false.
             IChartView settingsChart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
 
             if (settingsChart != null)
             {
-                // A settings view with no pending edits counts as success, so the caller sees true
+                // A category items chart with no pending edits counts as success, so the caller sees true
                 // even though nothing was copied.
                 bool resultdirty = IsChartDirty(settingsChart);
 
@@ -100,7 +100,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         }
 
         /// <summary>
-        /// Pushes the settings view's pending edits into the available threads grid first, then
+        /// Pushes the category items chart's pending edits into the available threads grid first, then
         /// into every open chart of the listed types that has a category item table for categoryID.
         /// results holds only the outcome of the last chart handled.
         /// </summary>
@@ -121,7 +121,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 {
                     if (chart != null)
                     {
-                        // SETTINGS is left out of this list, so the source view is never copied
+                        // CategoryItems is left out of this list, so the source view is never copied
                         // into itself.
                         if (chart.currentChartType == IChartView.ChartTypes.Brands ||
                             chart.currentChartType == IChartView.ChartTypes.Inventory ||
@@ -172,7 +172,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         /// </summary>
         public override bool SetSourceDataTable()
         {
-            // If the settings view or its grid is missing, sourceDataTable keeps its previous
+            // If the category items chart or its grid is missing, sourceDataTable keeps its previous
             // value. The method still returns true either way.
             IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
 

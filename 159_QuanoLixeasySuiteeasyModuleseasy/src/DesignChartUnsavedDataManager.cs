@@ -66,7 +66,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
 
             if (categoryitemsChart != null)
             {
-                // The category item manager returns without copying when the settings view has no
+                // The category item manager returns without copying when the category items chart has no
                 // pending edits.
                 CategoryItemUnsavedDataManager categoryitemsmanager = new CategoryItemUnsavedDataManager(openChartsManager
                      , suiteStatusBar

@@ -51,8 +51,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             // the favourites chart as their target.
             int chartTypeID = GetChartTypeID(IChartView.ChartTypes.Favorites);
 
-            // The favourite threads chart being open is what triggers the brand manager, not the
-            // brand chart itself.
+            // An open Brands chart triggers the brand manager, which copies its edits into the
+            // favourites chart.
             IChartView threadChart = GetOpenedChart(IChartView.ChartTypes.Brands);          
             if (threadChart != null)
             {

@@ -10,7 +10,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsControlle
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataController
 {
     /// <summary>
-    /// Copies unsaved thread set edits from the thread set sets chart into browser charts, and
+    /// Copies unsaved thread set edits from the thread sets chart into thread set thread charts, and
     /// pulls brand edits back into it.
     /// </summary>
     public class ThreadSetUnsavedDataManager : IUnsavedDataManager
@@ -99,7 +99,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 {
                     if (openedChart != null)
                     {
-                        // Thread sets reach only browser charts; other chart types are skipped.
+                        // Thread sets reach only thread set thread charts; other chart types are skipped.
                         if (openedChart.currentChartType == IChartView.ChartTypes.ThreadSetThreads)
                         {
                             targetDataTable = GetDataTable(openedChart, TABLENAME_THREADSET);
@@ -107,7 +107,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
 
                             if (openedChart.currentInfoPanelView != null)
                             {
-                                // The combo box is reloaded for every browser chart so its list
+                                // The combo box is reloaded for every such chart so its list
                                 // matches the updated table.
                                 openedChart.currentInfoPanelView.ReloadComboBox();
                             }

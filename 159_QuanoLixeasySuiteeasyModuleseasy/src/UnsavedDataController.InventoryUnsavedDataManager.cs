@@ -33,7 +33,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         #endregion Constructor
         #region recursive public method
         /// <summary>
-        /// Update the other opened charts with the unsaved data of the IChartView.ChartTypes.InventoryThread chart. 
+        /// Update the other opened charts with the unsaved data of the IChartView.ChartTypes.Inventory chart. 
         /// </summary>
         /// <returns>bool</returns>
         public override bool UpdateUnsavedDataInChart()

@@ -147,7 +147,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
             if (Exists(id))
             {
-                OleDbParameter[] updateParameters = new OleDbParameter[] { parameters[CATEGORYNAME_INDEX], parameters[CATEGORYDESCRIPTION_INDEX], parameters[CATEGORYPARENTID_INDEX], parameters[CATEGORYID_INDEX] };
+                OleDbParameter[] updateParameters = new OleDbParameter[] { parameters[CATEGORYNAME_INDEX], parameters[CATEGORYDESCRIPTION_INDEX], parameters[CATEGORYPARENTID_INDEX],
+                    new OleDbParameter(CATEGORYISDELETED_PARAMETERNAME, userDataClass.ConvertStringToBoolean(systemDataRow[FIELD_CATEGORYISDELETED].ToString())), parameters[CATEGORYID_INDEX] };
                 userDataClass.ExecuteSproc(SP_UPDATE, updateParameters, userDataClass.UserConnectionString);
             }
             else

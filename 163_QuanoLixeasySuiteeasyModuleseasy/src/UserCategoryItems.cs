@@ -38,12 +38,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         /// </summary>
         public readonly int CATEGORYITEMID_INDEX = 0;
         public readonly int CATEGORYITEMCATEGORYID_INDEX = 1;
-        public readonly int CATEGORYITEMPARENTID_INDEX = 2;
-        public readonly int CATEGORYITEMNAME_INDEX = 3;
-        public readonly int CATEGORYITEMDESCRIPTION_INDEX = 4;
+        public readonly int CATEGORYITEMNAME_INDEX = 2;
+        public readonly int CATEGORYITEMDESCRIPTION_INDEX = 3;
+        public readonly int CATEGORYITEMPARENTID_INDEX = 4;
         public readonly int CATEGORYITEMIMAGEFILENAME_INDEX = 5;
         public readonly int CATEGORYITEMEMBEDDEDIMAGE_INDEX = 6;
-        public readonly int CATEGORYITEMLASTUPDATED_INDEX = 7;
+        public readonly int CATEGORYITEMISDELETED_INDEX = 7;
 
         public readonly string CATEGORYITEMID_PARAMETERNAME = "@CategoryItemID";
         public readonly string CATEGORYITEMCATEGORYID_PARAMETERNAME = "@CategoryItemCategoryID";
@@ -52,7 +52,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         public readonly string CATEGORYITEMDESCRIPTION_PARAMETERNAME = "@CategoryItemDescription";
         public readonly string CATEGORYITEMIMAGEFILENAME_PARAMETERNAME = "@CategoryItemImageFileName";
         public readonly string CATEGORYITEMEMBEDDEDIMAGE_PARAMETERNAME = "@CategoryItemEmbeddedImage";
-        public readonly string CATEGORYITEMLASTUPDATED_PARAMETERNAME = "@CategoryItemLastUpdated";
+        public readonly string CATEGORYITEMISDELETED_PARAMETERNAME = "@CategoryItemIsDeleted";
         #endregion
 
         private int nextID = 0;
@@ -151,11 +151,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             CommonFormatFunctions formatFunctions = new CommonFormatFunctions();
 
             int id = Convert.ToInt32(systemDataRow[FIELD_CATEGORYITEMID].ToString());
-            DateTime lastUpdated = DateTime.Now;
-            if (systemDataRow[FIELD_CATEGORYITEMLASTUPDATED] is DateTime)
-            {
-                lastUpdated = (DateTime)systemDataRow[FIELD_CATEGORYITEMLASTUPDATED];
-            }
 
             OleDbParameter[] parameters = new OleDbParameter[8];
             parameters[CATEGORYITEMID_INDEX] = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, id);
@@ -165,7 +160,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             parameters[CATEGORYITEMDESCRIPTION_INDEX] = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, formatFunctions.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
             parameters[CATEGORYITEMIMAGEFILENAME_INDEX] = new OleDbParameter(CATEGORYITEMIMAGEFILENAME_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMIMAGEFILENAME].ToString());
             parameters[CATEGORYITEMEMBEDDEDIMAGE_INDEX] = new OleDbParameter(CATEGORYITEMEMBEDDEDIMAGE_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString());
-            parameters[CATEGORYITEMLASTUPDATED_INDEX] = new OleDbParameter(CATEGORYITEMLASTUPDATED_PARAMETERNAME, lastUpdated);
+            parameters[CATEGORYITEMISDELETED_INDEX] = new OleDbParameter(CATEGORYITEMISDELETED_PARAMETERNAME, userDataClass.ConvertStringToBoolean(systemDataRow[FIELD_CATEGORYITEMISDELETED].ToString()));
 
             if (Exists(id))
             {

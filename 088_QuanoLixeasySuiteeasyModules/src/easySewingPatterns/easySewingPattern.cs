@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Views.PanelView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.ThreadedSplashView;
 
@@ -25,7 +24,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
     /// its menus, and that opens the module's charts. Most members forward to the module's
     /// ModuleManager.
     /// </summary>
-    public class easySewingPattern : easyModule
+    public partial class easySewingPattern : easyModule
     {
         #region constants
         private const string MODULENAME = "easySewingPattern.cs";
@@ -40,7 +39,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
 
         #region views
         public AvailableSewingPatternsPanelView availableSewingPatternsPanelView;
-        public AvailableAssociationsPanelView availableAssociationsPanel;
         #endregion
 
         #region data access objects
@@ -339,22 +337,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
             }
         }
 
-        public override void panelAssociations_Resize(object sender, EventArgs e)
-        {
-            if ((availableAssociationsPanel != null) && (mdiParent != null))
-            {
-                int intControlIndex = getControlIndex("panelAssociations");
-                int toolBarHeight = (parentToolBarPanel != null) ? parentToolBarPanel.Height : 0;
-                int statusBarHeight = (suiteStatusBar != null) ? suiteStatusBar.Height : 0;
-                Size sizeNow = new Size(mdiParent.Controls[intControlIndex].Width, mdiParent.Controls[intControlIndex].Height - toolBarHeight - statusBarHeight);
-
-                if (availableAssociationsPanel.Size != sizeNow)
-                {
-                    availableAssociationsPanel.Size = sizeNow;
-                }
-            }
-        }
-
         /// <summary>
         /// Saves the preferences, and the charts left open, when the module closes.
         /// </summary>
@@ -398,43 +380,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
                 panelOptions.Controls.Add(availableSewingPatternsPanelView);
                 availableSewingPatternsPanelView.LoadPanel(panelOptions.Width, Math.Max(panelOptions.Height - toolBarHeight, 0));
                 panelOptions.Resize += new EventHandler(this.panelOptions_Resize);
-                blnSuccess = true;
-            }
-
-            return blnSuccess;
-        }
-
-        /// <summary>
-        /// Puts the suite's associations panel, showing this module's links, into the main
-        /// window's associations panel.
-        /// </summary>
-        public override bool LoadAssociationsPanel()
-        {
-            bool blnSuccess = false;
-
-            if (parentToolBarPanel == null && moduleManager != null)
-            {
-                parentToolBarPanel = moduleManager.FindParentToolBarPanel(mdiParent);
-            }
-
-            availableAssociationsPanel = new AvailableAssociationsPanelView(suiteStatusBar, mdiParent, this, parentToolBarPanel);
-            if (moduleManager != null)
-            {
-                moduleManager.availableAssociationsPanel = availableAssociationsPanel;
-            }
-
-            int panelAssociationsIndex = getControlIndex("panelAssociations");
-            if ((mdiParent != null) && (panelAssociationsIndex < mdiParent.Controls.Count))
-            {
-                Control panelAssociations = mdiParent.Controls[panelAssociationsIndex];
-                int toolBarHeight = (parentToolBarPanel != null) ? parentToolBarPanel.Height : 0;
-
-                availableAssociationsPanel.LoadPanel(panelAssociations.Width, panelAssociations.Height, toolBarHeight);
-                if (availableAssociationsPanel.currentLinkView != null)
-                {
-                    availableAssociationsPanel.currentLinkView.CurrentModuleID = currentModuleID;
-                }
-                panelAssociations.Resize += new EventHandler(this.panelAssociations_Resize);
                 blnSuccess = true;
             }
 

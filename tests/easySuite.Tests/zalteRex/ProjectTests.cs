@@ -9,7 +9,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 	/// <summary>
 	/// zalteRex's data through its own DAO class (064 Projects), on databases made from schema/*.sql: a project the
 	/// user adds is saved to the user database and read back, merged with the shipped projects; a change to it and
-	/// its removal are saved and read back the same way.
+	/// its removal are saved and read back the same way; the projects filed under a category item are read with it.
 	/// </summary>
 	[Collection("Database")]
 	public class ProjectTests
@@ -56,6 +56,19 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			Assert.True(projects.Remove(table, id));
 			Assert.True(projects.Save(table));
 			Assert.True(Convert.ToBoolean(new Projects().Find(id)[projects.FIELD_PROJECTISDELETED]));
+		}
+
+		[Fact]
+		public void ProjectsOfACategoryItemAreReadWithIt()
+		{
+			Projects projects = new Projects();
+			// My Projects (category item 301) holds the sample project in schema/zalteRex.sql.
+			DataTable table = projects.LoadByCategoryItem(301);
+			Assert.NotNull(table);
+			DataRow row = projects.Find(table, 301);
+			Assert.NotNull(row);
+			Assert.Equal("Sample project", row[projects.FIELD_PROJECTNAME].ToString());
+			Assert.Equal("My Projects", row[projects.FIELD_CATEGORYITEMNAME].ToString());
 		}
 	}
 }

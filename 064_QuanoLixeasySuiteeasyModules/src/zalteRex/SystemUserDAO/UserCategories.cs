@@ -522,26 +522,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
 				if(isChanged)
 				{
+					// The slots follow the shared saved query CATEGORY_UPDATE (schema/easyThreads.sql): name,
+					// description, parent id, id. A category is marked deleted by CATEGORY_DELETE.
 					OleDbParameter[]
-						parameters = new OleDbParameter[5];
-					
-					OleDbParameter
-						parameter = new OleDbParameter(CATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYID]);
-					parameters[CATEGORYISDELETED_INDEX] = parameter;
-					
-					parameter = new OleDbParameter(CATEGORYNAME_PARAMETERNAME, objConvertData.FormatStringForSave(systemDataRow[FIELD_CATEGORYNAME].ToString()));
-					parameters[CATEGORYID_INDEX] = parameter;
-
-					parameter = new OleDbParameter(CATEGORYDESCRIPTION_PARAMETERNAME, objConvertData.FormatStringForSave(systemDataRow[FIELD_CATEGORYDESCRIPTION].ToString()));
-					parameters[CATEGORYNAME_INDEX] = parameter;
-
-					parameter = new OleDbParameter(CATEGORYPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYPARENTID]);
-					parameters[CATEGORYDESCRIPTION_INDEX] = parameter;
-					
-					// The flag is normalised from its text form to a boolean, then to an integer,
-					// and sent as that integer's text.
-					parameter = new OleDbParameter(CATEGORYISDELETED_PARAMETERNAME, objDAOHandler.ConvertBooleanToInt(objDAOHandler.ConvertStringToBoolean(systemDataRow[FIELD_CATEGORYISDELETED].ToString())).ToString());
-					parameters[CATEGORYPARENTID_INDEX] = parameter;
+						parameters = new OleDbParameter[4];
+					parameters[0] = new OleDbParameter(CATEGORYNAME_PARAMETERNAME, objConvertData.FormatStringForSave(systemDataRow[FIELD_CATEGORYNAME].ToString()));
+					parameters[1] = new OleDbParameter(CATEGORYDESCRIPTION_PARAMETERNAME, objConvertData.FormatStringForSave(systemDataRow[FIELD_CATEGORYDESCRIPTION].ToString()));
+					parameters[2] = new OleDbParameter(CATEGORYPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYPARENTID]);
+					parameters[3] = new OleDbParameter(CATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYID]);
 					
 					bool
 					success = objDAOHandler.ExecuteSproc(SP_UPDATE, parameters, objDAOHandler.UserConnectionString);

@@ -353,31 +353,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
             else
             {
+                // The slots follow the shared saved query CATEGORYITEM_INSERT (schema/easyThreads.sql):
+                // id, category id, parent id, name, description, image file name, embedded image, last
+                // updated.
                 OleDbParameter[] parameters = new OleDbParameter[8];
-
-                OleDbParameter parameter = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMID]);
-                parameters[CATEGORYITEMID_INDEX] = parameter;
-
-                parameter = new OleDbParameter(CATEGORYITEMCATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMCATEGORYID]);
-                parameters[CATEGORYITEMCATEGORYID_INDEX] = parameter;
-
-                parameter = new OleDbParameter(CATEGORYITEMNAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMNAME].ToString()));
-                parameters[CATEGORYITEMNAME_INDEX] = parameter;
-
-                parameter = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
-                parameters[CATEGORYITEMDESCRIPTION_INDEX] = parameter;
-
-                parameter = new OleDbParameter(CATEGORYITEMPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMPARENTID]);
-                parameters[CATEGORYITEMPARENTID_INDEX] = parameter;
-
-                parameter = new OleDbParameter(CATEGORYITEMIMAGEFILENAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMIMAGEFILENAME].ToString()));
-                parameters[CATEGORYITEMLASTUPDATED_INDEX] = parameter;
-
-                parameter = new OleDbParameter(CATEGORYITEMEMBEDDEDIMAGE_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString()));
-                parameters[CATEGORYITEMIMAGEFILENAME_INDEX] = parameter;
-
-                parameter = new OleDbParameter(CATEGORYITEMISDELETED_PARAMETERNAME, dalhandler.ConvertBooleanToInt(dalhandler.ConvertStringToBoolean(systemDataRow[FIELD_CATEGORYITEMISDELETED].ToString())).ToString());
-                parameters[CATEGORYITEMEMBEDDEDIMAGE_INDEX] = parameter;
+                parameters[0] = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMID]);
+                parameters[1] = new OleDbParameter(CATEGORYITEMCATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMCATEGORYID]);
+                parameters[2] = new OleDbParameter(CATEGORYITEMPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMPARENTID]);
+                parameters[3] = new OleDbParameter(CATEGORYITEMNAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMNAME].ToString()));
+                parameters[4] = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
+                parameters[5] = new OleDbParameter(CATEGORYITEMIMAGEFILENAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMIMAGEFILENAME].ToString()));
+                parameters[6] = new OleDbParameter(CATEGORYITEMEMBEDDEDIMAGE_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString()));
+                parameters[7] = new OleDbParameter(CATEGORYITEMLASTUPDATED_PARAMETERNAME, DateTime.Now);
 
                 // The stored procedure's result is kept in a local but not checked.
                 Boolean updated = dalhandler.ExecuteSproc(SP_INSERT, parameters, dalhandler.UserConnectionString);
@@ -438,31 +425,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
                 if (isChanged == true)
                 {
+                    // The slots follow the shared saved query CATEGORYITEM_UPDATE (schema/easyThreads.sql):
+                    // category id, parent id, name, description, image file name, embedded image, last
+                    // updated, id.
                     OleDbParameter[] parameters = new OleDbParameter[8];
-
-                    OleDbParameter parameter = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMID]);
-                    parameters[CATEGORYITEMEMBEDDEDIMAGE_INDEX] = parameter;
-
-                    parameter = new OleDbParameter(CATEGORYITEMCATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMCATEGORYID]);
-                    parameters[CATEGORYITEMID_INDEX] = parameter;
-
-                    parameter = new OleDbParameter(CATEGORYITEMNAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMNAME].ToString()));
-                    parameters[CATEGORYITEMCATEGORYID_INDEX] = parameter;
-
-                    parameter = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
-                    parameters[CATEGORYITEMNAME_INDEX] = parameter;
-
-                    parameter = new OleDbParameter(CATEGORYITEMPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMPARENTID]);
-                    parameters[CATEGORYITEMDESCRIPTION_INDEX] = parameter;
-
-                    parameter = new OleDbParameter(CATEGORYITEMIMAGEFILENAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMIMAGEFILENAME].ToString()));
-                    parameters[CATEGORYITEMPARENTID_INDEX] = parameter;
-
-                    parameter = new OleDbParameter(CATEGORYITEMEMBEDDEDIMAGE_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString()));
-                    parameters[CATEGORYITEMLASTUPDATED_INDEX] = parameter;
-
-                    parameter = new OleDbParameter(CATEGORYITEMISDELETED_PARAMETERNAME, dalhandler.ConvertBooleanToInt(dalhandler.ConvertStringToBoolean(systemDataRow[FIELD_CATEGORYITEMISDELETED].ToString())).ToString());
-                    parameters[CATEGORYITEMIMAGEFILENAME_INDEX] = parameter;
+                    parameters[0] = new OleDbParameter(CATEGORYITEMCATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMCATEGORYID]);
+                    parameters[1] = new OleDbParameter(CATEGORYITEMPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMPARENTID]);
+                    parameters[2] = new OleDbParameter(CATEGORYITEMNAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMNAME].ToString()));
+                    parameters[3] = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
+                    parameters[4] = new OleDbParameter(CATEGORYITEMIMAGEFILENAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMIMAGEFILENAME].ToString()));
+                    parameters[5] = new OleDbParameter(CATEGORYITEMEMBEDDEDIMAGE_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString()));
+                    parameters[6] = new OleDbParameter(CATEGORYITEMLASTUPDATED_PARAMETERNAME, DateTime.Now);
+                    parameters[7] = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMID]);
 
                     Boolean updated = dalhandler.ExecuteSproc(SP_UPDATE, parameters, dalhandler.UserConnectionString);
                 }

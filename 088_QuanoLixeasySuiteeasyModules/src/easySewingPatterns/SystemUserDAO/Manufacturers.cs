@@ -204,6 +204,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         }
 
         /// <summary>
+        /// Makes the given table the working table, then adds the maker to it.
+        /// </summary>
+        public bool Add(DataTable dataTable, string name, string websiteurl, string description)
+        {
+            currentDataTable = dataTable;
+
+            return Add(name, websiteurl, description);
+        }
+
+        /// <summary>
         /// Adds a maker to the working table in memory only; nothing is written until Save.
         /// </summary>
         public bool Add(string name, string websiteurl, string description)

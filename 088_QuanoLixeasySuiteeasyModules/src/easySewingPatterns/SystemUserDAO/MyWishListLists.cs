@@ -5,13 +5,14 @@ using System.Data.OleDb;
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 {
     /// <summary>
-    /// The user's wish lists the wished-for sewing patterns are kept in. Read only here: the
-    /// rows of the system database with the user's rows merged over them.
+    /// The user's wish lists the wished-for sewing patterns are kept in. The rows of the
+    /// system database with the user's rows merged over them; new lists go to the user database.
     /// </summary>
     public class MyWishListLists
     {
         // variables
         public DataTable currentDataTable;
+        private int nextID = 0;
 
         // table names
         public readonly string TABLE_NAME = "MYWISHLISTLIST";
@@ -101,6 +102,84 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             }
 
             return (datarow);
+        }
+
+        /// <summary>
+        /// The list with this name in the given table, or null.
+        /// </summary>
+        public DataRow Find(DataTable dataTable, string name)
+        {
+            currentDataTable = dataTable;
+
+            return Find(name);
+        }
+
+        /// <summary>
+        /// Adds a list to the given table with the next free id; nothing is written until Save.
+        /// </summary>
+        public bool Add(DataTable dataTable, string name, int moduleid, string imagefilename, string embeddedimage, DateTime lastupdated, string notes, string sort)
+        {
+            bool success = false;
+
+            currentDataTable = dataTable;
+            if (currentDataTable == null)
+            {
+                currentDataTable = Load();
+            }
+
+            if (currentDataTable != null)
+            {
+                DataRow newRow = currentDataTable.NewRow();
+                newRow[FIELD_MYWISHLISTLISTID] = GetNextID();
+                newRow[FIELD_MYWISHLISTLISTNAME] = name;
+                newRow[FIELD_MYWISHLISTLISTMODULEID] = moduleid;
+                newRow[FIELD_MYWISHLISTLISTIMAGEFILENAME] = imagefilename;
+                newRow[FIELD_MYWISHLISTLISTEMBEDDEDIMAGE] = embeddedimage;
+                newRow[FIELD_MYWISHLISTLISTLASTUPDATED] = lastupdated;
+                newRow[FIELD_MYWISHLISTLISTNOTES] = notes;
+                newRow[FIELD_MYWISHLISTLISTSORT] = sort;
+                newRow[FIELD_MYWISHLISTLISTISDELETED] = false;
+                try
+                {
+                    currentDataTable.Rows.Add(newRow);
+                    success = true;
+                }
+                catch (Exception exception)
+                {
+                    string message = exception.Message;
+                    success = false;
+                }
+            }
+
+            return success;
+        }
+
+        /// <summary>
+        /// Writes the added, changed and removed lists of the table to the user database.
+        /// </summary>
+        public bool Save(DataTable dataTable)
+        {
+            UserMyWishListLists objDAO = new UserMyWishListLists();
+            bool success = objDAO.Save(dataTable);
+            objDAO = null;
+
+            return success;
+        }
+
+        /// <summary>
+        /// The next free id: above the highest id in the working table and in the user database.
+        /// </summary>
+        public int GetNextID()
+        {
+            easySewingPatternsSystemUserDAO_Handler dbFunctions = new easySewingPatternsSystemUserDAO_Handler();
+            int highestID = dbFunctions.GetCurrentHighestID(currentDataTable, FIELD_MYWISHLISTLISTID);
+            dbFunctions = null;
+
+            UserMyWishListLists objDAO = new UserMyWishListLists();
+            nextID = objDAO.GetNextID(Math.Max(nextID, highestID));
+            objDAO = null;
+
+            return nextID;
         }
     }
 }

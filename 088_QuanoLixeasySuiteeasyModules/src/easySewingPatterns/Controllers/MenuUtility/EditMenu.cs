@@ -9,7 +9,6 @@ using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedoManager;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.FindReplaceView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormView;
@@ -30,7 +29,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
         public OpenChartsManager openChartsManager;
         public EditMenuFunctions moduleEditMenuFunctions;
         public UndoRedoHandler moduleUndoRedoHandler;
-        public FindReplaceForm findReplace;
 
         #region EditMenu
         public EditMenu()
@@ -240,16 +238,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                     this.menuItemEditSelectAll.Click += new System.EventHandler(this.menuItemEditSelectAll_Click);
                 }
 
-                if (menuItemEditFind != null)
-                {
-                    this.menuItemEditFind.Click += new System.EventHandler(this.menuItemEditFind_Click);
-                }
-
-                if (menuItemEditReplace != null)
-                {
-                    this.menuItemEditReplace.Click += new System.EventHandler(this.menuItemEditReplace_Click);
-                }
-
                 if (menuItemEditGoTo != null)
                 {
                     this.menuItemEditGoTo.Click += new System.EventHandler(this.menuItemEditGoTo_Click);
@@ -351,7 +339,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                                     if (moduleEditMenuFunctions.currentControl_DataRow != null)
                                     {
                                         IDatagridView currentDataGrid = openChartsManager.currentChart.currentGrid;
-                                        currentDataGrid.SetCurrentSelectedRows();
+                                        currentDataGrid.setCurrentSelectedRows();
 
                                         int numberOfSelectedRows = currentDataGrid.getNumberOfSelectedRows();
 
@@ -452,7 +440,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                                         if (moduleEditMenuFunctions.currentControl_DataRow != null)
                                         {
                                             IDatagridView currentDataGrid = openChartsManager.currentChart.currentGrid;
-                                            currentDataGrid.SetCurrentSelectedRows();
+                                            currentDataGrid.setCurrentSelectedRows();
 
                                             int numberOfSelectedRows = currentDataGrid.getNumberOfSelectedRows();
                                             int clipboardRowCounter = 0;
@@ -692,101 +680,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             }
         }
 
-        public override void menuItemEditFind_Click(object sender, EventArgs e)
-        {
-            mdiParentRefresh();
-            if (isMenuItemAvailable(menuItemEditFind))
-            {
-                if (openChartsManager != null)
-                {
-                    if (openChartsManager.currentChart != null)
-                    {
-                        // Find is modeless. Each click creates a new form and stores it in
-                        // findReplace, where Replace later reads its text lists.
-                        findReplace = new FindReplaceForm(openChartsManager, mdiParent, currentModule);
-
-                        findReplace.CurrentMode = FindReplaceForm.Mode.FindMode;
-                        findReplace.Show();
-                        findReplace.Focus();
-                        findReplace.BringToFront();
-                    }
-                    else
-                    {
-                        string message = "You must have a chart opened to use Find.";
-                        string caption = "Find";
-                        msgBox(message, caption, MessageBoxButtons.OK);
-                    }
-                }
-                moduleEnableMenuItems();
-            }
-        }
-
-        public override void menuItemEditReplace_Click(object sender, EventArgs e)
-        {
-            mdiParentRefresh();
-            if (isMenuItemAvailable(menuItemEditReplace))
-            {
-                if (openChartsManager != null)
-                {
-                    if (openChartsManager.currentModule != null)
-                    {
-                        // The panel options click state is read before the chart check, but only a
-                        // chart being open decides whether the dialog opens.
-                        bool isPanelOptionsClick = openChartsManager.currentModule.IsPanelOptionsClick();
-
-                        if (openChartsManager.currentChart != null)
-                        {
-                            if (isPanelOptionsClick == true || openChartsManager.currentChart != null)
-                            {
-                                string[] currentSearchTexts = new string[0];
-                                string[] currentReplaceTexts = new string[0];
-
-                                if (findReplace != null)
-                                {
-                                    if (findReplace.findReplaceFormController != null)
-                                    {
-                                        currentSearchTexts = findReplace.findReplaceFormController.currentSearchTextList;
-                                        currentReplaceTexts = findReplace.findReplaceFormController.currentReplaceTextList;
-                                        // The old form is dropped here, and its lists are kept
-                                        // only in the locals above.
-                                        findReplace = null;
-                                    }
-                                }
-
-                                // Replace is modal, and the using block disposes the form when the
-                                // dialog closes. The search and replace text lists from the
-                                // previous form are carried into the new one, so earlier entries
-                                // stay available.
-                                using (findReplace = new FindReplaceForm(openChartsManager, mdiParent, currentModule))
-                                {
-                                    findReplace.CurrentMode = FindReplaceForm.Mode.ReplaceMode;
-
-                                    // An empty or null list leaves the new form's own lists in
-                                    // place.
-                                    if (currentSearchTexts != null && currentSearchTexts.Length > 0)
-                                    {
-                                        if (findReplace.findReplaceFormController != null)
-                                        {
-                                            findReplace.findReplaceFormController.currentSearchTextList = currentSearchTexts;
-                                            findReplace.findReplaceFormController.currentReplaceTextList = currentReplaceTexts;
-                                        }
-                                    }
-                                    findReplace.ShowDialog();
-                                }
-                            }
-                            else
-                            {
-                                string message = "You must have a chart opened to use Replace.";
-                                string caption = "Replace";
-                                msgBox(message, caption, MessageBoxButtons.OK);
-                            }
-                        }
-                    }
-                }
-                moduleEnableMenuItems();
-            }
-        }
-
         public override void menuItemEditGoTo_Click(object sender, EventArgs e)
         {
             mdiParentRefresh();
@@ -829,10 +722,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 
                             case "EditPaste":
                                 menuItemEditPaste_Click(sender, new EventArgs());
-                                break;
-
-                            case "EditFind":
-                                menuItemEditFind_Click(sender, new EventArgs());
                                 break;
                         }
                     }

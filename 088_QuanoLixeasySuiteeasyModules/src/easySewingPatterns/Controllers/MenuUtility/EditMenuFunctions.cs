@@ -98,7 +98,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 										// has no data view, and Paste skips null slots.
 										int intNumberOfSelectedRows=this.openChartsManager.currentChart.currentGrid.getNumberOfSelectedRows();
 										this.copyRowDetailArray=new String[intNumberOfSelectedRows];
-										this.openChartsManager.currentChart.currentGrid.SetCurrentSelectedRows();
+										this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
 										for(int k=0; k<this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes.Length;k++){
 											if (this.openChartsManager.currentChart.currentGrid.CurrentDataView!=null){
 												DataRow dr=this.openChartsManager.currentChart.currentGrid.CurrentDataView[this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes[k]].Row;
@@ -107,7 +107,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 												// ';' is then dropped. Example: "12;Cotton;5"
 												// becomes "12;Cotton;5;" and is stored as
 												// "Cotton;5;".
-												string s=this.openChartsManager.currentChart.currentGrid.getDataFromRow(dr)+this.delimiter;
+												string s=this.openChartsManager.currentChart.currentGrid.GetDataFromRow(dr)+this.delimiter;
 												if (s!=""){
 													int intSemiColon=s.IndexOf(";")+1;
 													if (intSemiColon!=-1){

@@ -9,15 +9,12 @@ using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChartsController;
-using QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtility
 {
@@ -35,7 +32,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
         public easyModule currentModule = null;
         public OpenChartsManager openChartsManager = null;
         public AvailableSewingPatternsPanelView availableSewingPatternsPanelView = null;
-        public PreferencesForm preferencesForm = null;
         public ImportWizardForm importWizard = null;
         public ExportWizardForm exportWizard = null;
         public char[] delimiter;
@@ -277,8 +273,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                     this.menuItemFilePrintPreview.Click += new EventHandler(this.menuItemFilePrintPreview_Click);
                 if (this.menuItemFilePrint != null)
                     this.menuItemFilePrint.Click += new EventHandler(this.menuItemFilePrint_Click);
-                if (this.menuItemFilePreferences != null)
-                    this.menuItemFilePreferences.Click += new EventHandler(this.menuItemFilePreferences_Click);
                 if (this.menuItemFileExit != null)
                     this.menuItemFileExit.Click += new EventHandler(this.menuItemFileExit_Click);
 
@@ -798,106 +792,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 
                     this.moduleEnableMenuItems();
                 }
-            }
-        }
-
-        //Handler for the event of clicking on Preferences on the File Menu.  It uses a  
-        //Modal dialog to create the Preferences window.
-        //File->Preferences
-        /// <summary>This is the click event method for the menu File -> Preferences.
-        /// </summary>
-        public override void menuItemFilePreferences_Click(object sender, System.EventArgs e)
-        {
-            this.mdiParentRefresh();
-            if (this.isMenuItemAvailable(this.menuItemFilePreferences) == true)
-            {
-                // currentModule must be set here. Its ID and the parent form are passed to the
-                // preferences dialog.
-                using (this.preferencesForm = new PreferencesForm(this.SelectedTabName, this.mdiParent, this.currentModule.currentModuleID, this.currentModule))
-                {
-                    DialogResult result = this.preferencesForm.ShowDialog();
-                    if (result == DialogResult.OK)
-                    {
-                        // Each applyChanges flag triggers only the refresh tied to that group of
-                        // settings.
-                        if (this.preferencesForm.applyChanges_AvailableBrands == true)
-                        {
-                            if (this.openChartsManager != null)
-                            {
-                                bool refreshed = this.openChartsManager.ResetBrandComboBoxes();
-                            }
-                        }
-
-                        if (this.preferencesForm.applyChanges_Fonts == true)
-                        {
-                            if (this.openChartsManager != null)
-                            {
-                                // openedCharts may hold empty slots, and those are skipped.
-                                foreach (IChartView chart in this.openChartsManager.openedCharts)
-                                {
-                                    if (chart != null)
-                                    {
-                                        if (chart.currentGrid != null)
-                                        {
-                                            chart.currentGrid.Refresh();
-                                        }
-                                        if (chart.currentLinksView != null)
-                                        {
-                                            chart.currentLinksView.Refresh();
-                                        }
-                                    }
-                                }
-                                if (this.openChartsManager.availableSewingPatternsPanelView != null)
-                                {
-                                    if (this.openChartsManager.availableSewingPatternsPanelView.currentTreeViewView != null)
-                                    {
-                                        this.openChartsManager.availableSewingPatternsPanelView.currentTreeViewView.Refresh();
-                                    }
-                                }
-                            }
-                        }
-
-                        if (this.preferencesForm.applyChanges_File == true)
-                        {
-                            if (this.openChartsManager != null)
-                            {
-                                if (this.openChartsManager.currentModule != null)
-                                {
-                                    if (this.openChartsManager.currentModule.systemPreference != null)
-                                    {
-                                        // A changed auto-save interval is copied from the saved
-                                        // preferences into the module.
-                                        this.openChartsManager.currentModule.autoSaveMinutes = this.openChartsManager.currentModule.systemPreference.AutoSaveMinutes;
-                                    }
-                                }
-                            }
-                        }
-
-                        if (this.preferencesForm.applyChanges_ImageSizes == true)
-                        {
-                            if (this.currentModule != null)
-                            {
-                                this.currentModule.UpdateAvailablePanel();
-                            }
-
-                            // After image sizes change, the available panel and every open chart's
-                            // links view are rebuilt.
-                            foreach (IChartView chart in this.openChartsManager.openedCharts)
-                            {
-                                if (chart != null)
-                                {
-                                    if (chart.currentLinksView != null)
-                                    {
-                                        chart.currentLinksView.Reload();
-                                    }
-                                }
-                            }
-                        }
-
-                    }
-                }
-
-                this.moduleEnableMenuItems();
             }
         }
 

@@ -13,10 +13,8 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PanelView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
 using QuanoLix.easySuite.Views.StatusBarView;
 
@@ -41,10 +39,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 		public MenuUtility_Handler moduleHandler = null;
 		public easyModule currentModule = null;
 		public QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChartsController.OpenChartsManager openChartsManager = null;
-		public QuanoLix.easySuite.easyModules.easySewingPatterns.Views.CustomizeColumnsView.CustomizeColumnsForm customizeColumns = null;
 		public QuanoLix.easySuite.easyModules.easySewingPatterns.Views.SortView.SortForm sortForm = null;
 		public QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView.MoveRowForm moveRow = null;
-		public QuanoLix.easySuite.easyModules.easySewingPatterns.Views.BackupRecoveryView.BackupRecoveryForm backupRecoverForm = null;
 		public QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PanelView.AvailableSewingPatternsPanelView availableSewingPatternsPanelView = null;
         #endregion
         
@@ -64,9 +60,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 		public System.Windows.Forms.MenuItem menuItemToolsSeparator4;
 		public System.Windows.Forms.MenuItem menuItemToolsReorderColorStops;
 		public System.Windows.Forms.MenuItem menuItemToolsSeparator5;
-		public System.Windows.Forms.MenuItem menuItemToolsBackupRecover;
 		public System.Windows.Forms.MenuItem menuItemToolsSeparator6;
-        public System.Windows.Forms.MenuItem menuItemToolsCustomizeColumns;
         public System.Windows.Forms.MenuItem menuItemToolsHideColumn;
 		public System.Windows.Forms.MenuItem menuItemToolsSort;
         public System.Windows.Forms.MenuItem menuItemToolsSeparator8;
@@ -98,7 +92,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
         public System.Windows.Forms.MenuItem contextMenuItemToolsDeleteRow;
         public System.Windows.Forms.MenuItem contextMenuItemToolsSeparator3;
         public System.Windows.Forms.MenuItem contextMenuItemToolsReorderColorStops;
-        public System.Windows.Forms.MenuItem contextMenuItemToolsCustomizeColumns;
         public System.Windows.Forms.MenuItem contextMenuItemToolsHideColumn;
 		public System.Windows.Forms.MenuItem contextMenuItemToolsSort;
         public System.Windows.Forms.MenuItem contextMenuItemToolsSeparator4;
@@ -198,9 +191,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			this.menuItemToolsSeparator4 = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsReorderColorStops = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSeparator5 = new System.Windows.Forms.MenuItem();
-			this.menuItemToolsBackupRecover = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSeparator6 = new System.Windows.Forms.MenuItem();
-			this.menuItemToolsCustomizeColumns = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsHideColumn = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSort = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSeparator8 = new System.Windows.Forms.MenuItem();
@@ -231,7 +222,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			this.contextMenuItemToolsSeparator5 = new System.Windows.Forms.MenuItem();
 			this.contextMenuItemToolsMoveRow = new System.Windows.Forms.MenuItem();
 			this.contextMenuItemToolsSeparator6 = new System.Windows.Forms.MenuItem();
-			this.contextMenuItemToolsCustomizeColumns = new System.Windows.Forms.MenuItem();
 			this.contextMenuItemToolsHideColumn = new System.Windows.Forms.MenuItem();
 			this.contextMenuItemToolsSort = new System.Windows.Forms.MenuItem();
 			this._moduleMenuImages = new QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib.MenuImage(this.components);
@@ -329,12 +319,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			this.menuItemToolsSeparator8.OwnerDraw = true;
 			this.menuItemToolsSeparator8.Text = "-";
 			// 
-			// menuItemToolsCustomizeColumns
 			// 
-			this.menuItemToolsCustomizeColumns.Index = 13;
-			this._moduleMenuImages.SetMenuImage(this.menuItemToolsCustomizeColumns, null);
-			this.menuItemToolsCustomizeColumns.OwnerDraw = true;
-			this.menuItemToolsCustomizeColumns.Text = "C&ustomize Columns...";
 			// 
 			// menuItemToolsHideColumn
 			// 
@@ -364,12 +349,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			this.menuItemToolsSeparator6.OwnerDraw = true;
 			this.menuItemToolsSeparator6.Text = "-";
 			// 
-			// menuItemToolsBackupRecover
 			// 
-			this.menuItemToolsBackupRecover.Index = 18;
-			this._moduleMenuImages.SetMenuImage(this.menuItemToolsBackupRecover, null);
-			this.menuItemToolsBackupRecover.OwnerDraw = true;
-			this.menuItemToolsBackupRecover.Text = "&Backup/Recover...";
 			// 
 			// menuItemToolsSystemTables
 			// 
@@ -545,12 +525,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			this.contextMenuItemToolsReorderColorStops.OwnerDraw = true;
 			this.contextMenuItemToolsReorderColorStops.Text = "Reorder Rows";
 			// 
-			// contextMenuItemToolsCustomizeColumns
 			// 
-			this.contextMenuItemToolsCustomizeColumns.Index = 13;
-			this._moduleMenuImages.SetMenuImage(this.contextMenuItemToolsCustomizeColumns, null);
-			this.contextMenuItemToolsCustomizeColumns.OwnerDraw = true;
-			this.contextMenuItemToolsCustomizeColumns.Text = "Customize Columns...";
 			// 
 			// contextMenuItemToolsHideColumn
 			// 
@@ -626,11 +601,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 										  menuItemToolsSeparator4,
 										  menuItemToolsMoveRow,
 										  menuItemToolsSeparator8,
-										  menuItemToolsCustomizeColumns,
 		                                  menuItemToolsHideColumn,
 										  menuItemToolsSort,
 										  menuItemToolsSeparator5,
-										  menuItemToolsBackupRecover,
 										  menuItemToolsSystemTables};
 
 			//event handlers for the menu item click events
@@ -690,7 +663,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 													contextMenuItemToolsSeparator5,
 													contextMenuItemToolsMoveRow,
 													contextMenuItemToolsSeparator6,
-													contextMenuItemToolsCustomizeColumns,
                                                     contextMenuItemToolsHideColumn,
 													contextMenuItemToolsSort
 			                                      } ;
@@ -733,8 +705,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				if(menuItemToolsMoveRow != null)
 					menuItemToolsMoveRow.Click += new EventHandler(this.menuItemToolsMoveRow_Click);
 
-				if(menuItemToolsCustomizeColumns != null)
-					menuItemToolsCustomizeColumns.Click += new EventHandler(this.menuItemToolsCustomizeColumns_Click);
 
                 if (menuItemToolsHideColumn != null)
                     menuItemToolsHideColumn.Click += new EventHandler(this.menuItemToolsHideColumn_Click);
@@ -742,8 +712,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                 if (menuItemToolsSort != null)
                     menuItemToolsSort.Click += new EventHandler(this.menuItemToolsSort_Click);
 
-				if(menuItemToolsBackupRecover != null)
-					menuItemToolsBackupRecover.Click += new EventHandler(this.menuItemToolsBackupRecover_Click);
 
 				if(menuItemToolsSystemTablesCategoryItems != null)
 					menuItemToolsSystemTablesCategoryItems.Click += new EventHandler(this.menuItemToolsSystemTablesCategoryItems_Click);
@@ -798,8 +766,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				if (contextMenuItemToolsMoveRow != null)
 					contextMenuItemToolsMoveRow.Click += new EventHandler(this.menuItemToolsMoveRow_Click);
 
-				if (contextMenuItemToolsCustomizeColumns != null)
-					contextMenuItemToolsCustomizeColumns.Click += new EventHandler(this.menuItemToolsCustomizeColumns_Click);
 
                 if (contextMenuItemToolsHideColumn != null)
                     contextMenuItemToolsHideColumn.Click += new EventHandler(this.menuItemToolsHideColumn_Click);
@@ -1321,40 +1287,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				moduleEnableMenuItems();  
 			} 
 		}
-
-        /// <summary>
-        /// Open a optional window where users can select which columns to hide 
-        /// and show.
-        /// </summary>
-        public void menuItemToolsCustomizeColumns_Click(object sender, System.EventArgs e)
-        {
-            mdiParentRefresh();
-            if (isMenuItemAvailable(menuItemToolsCustomizeColumns) == true)
-            {
-                if (openChartsManager != null)
-                {
-                    if (openChartsManager.currentChart == null)
-                    {
-                        string message = "You must have a chart opened to use Customize Columns.";
-                        string caption = "Customize Columns";
-                        msgBox(message, caption, System.Windows.Forms.MessageBoxButtons.OK);
-                    }
-                    else
-                    {
-                        // The modal form is disposed when the using block ends, but the field
-                        // still refers to it afterwards.
-                        using (customizeColumns =
-                                  new CustomizeColumnsForm(openChartsManager.currentChart,
-                                                           mdiParent))
-                        {
-                            customizeColumns.ShowDialog();
-                        }
-                    }
-                }
-                moduleEnableMenuItems();
-            }
-        }
-
         /// <summary>
         /// Hide the currently selected column
         /// </summary>
@@ -1437,27 +1369,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                 moduleEnableMenuItems();
             }
         }
-
-		/// <summary>
-		/// Open a optional window for users can backup/export the data
-		/// and recover any data backups. 
-		/// </summary>
-		public void menuItemToolsBackupRecover_Click(object sender, System.EventArgs e)
-		{
-			mdiParentRefresh();
-			if (isMenuItemAvailable(menuItemToolsBackupRecover) == true)
-			{								
-				// Backup/Recover does not depend on an open chart. The form is modal and is
-				// disposed when it closes.
-				using(backupRecoverForm = 
-						  new BackupRecoveryForm(mdiParent, currentModule))
-				{
-					backupRecoverForm.ShowDialog();
-				}
-				moduleEnableMenuItems(); 
-			} 
-		}
- 
 		/// <summary>
 		/// Opens the edit window to System Options where
 		/// users can view and edt the Categories.
@@ -1838,7 +1749,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				 moduleHandler.EnableMenuItem(menuItemToolsDeleteRow, enableToolsDeleteRow);
 				moduleHandler.EnableMenuItem(menuItemToolsReorderColorStops, enableToolsReorderColorStops);
 				moduleHandler.EnableMenuItem(menuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableMenuItem(menuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
 				moduleHandler.EnableMenuItem(menuItemToolsHideColumn, enableToolsHideColumn);
 				moduleHandler.EnableMenuItem(menuItemToolsSort, enableToolsSort);
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesManufacturers, enableToolsSystemTablesManufacturers);
@@ -1867,7 +1777,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 					moduleHandler.EnableContextMenuItem( contextMenuItemToolsReorderColorStops, enableToolsReorderColorStops);
 				}
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsHideColumn, enableToolsHideColumn);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsSort, enableToolsSort);
 
@@ -1936,7 +1845,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				moduleHandler.EnableMenuItem(menuItemToolsDeleteRow, enableToolsDeleteRow);
 				moduleHandler.EnableMenuItem(menuItemToolsReorderColorStops, enableToolsReorderColorStops);
 				moduleHandler.EnableMenuItem(menuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableMenuItem(menuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
 				moduleHandler.EnableMenuItem(menuItemToolsHideColumn, enableToolsHideColumn);
 				moduleHandler.EnableMenuItem(menuItemToolsSort, enableToolsSort);
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesManufacturers, enableToolsSystemTablesManufacturers);
@@ -1957,7 +1865,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 					moduleHandler.EnableContextMenuItem( contextMenuItemToolsReorderColorStops, enableToolsReorderColorStops);
 				}
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsHideColumn, enableToolsHideColumn);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsSort, enableToolsSort);
 
@@ -2122,7 +2029,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				moduleHandler.EnableMenuItem(menuItemToolsDeleteRow, enableToolsDeleteRow);
 				moduleHandler.EnableMenuItem(menuItemToolsReorderColorStops, enableToolsReorderColorStops);
 				moduleHandler.EnableMenuItem(menuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableMenuItem(menuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
 				moduleHandler.EnableMenuItem(menuItemToolsHideColumn, enableToolsHideColumn);
 				moduleHandler.EnableMenuItem(menuItemToolsSort, enableToolsSort);
 						
@@ -2142,7 +2048,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				// others.
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsReorderColorStops, enableToolsReorderColorStops);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsHideColumn, enableToolsHideColumn);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsSort, enableToolsSort);
 			}

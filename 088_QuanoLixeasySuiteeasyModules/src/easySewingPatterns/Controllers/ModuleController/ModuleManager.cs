@@ -14,8 +14,6 @@ using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Views.ThreadedSplashView;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Views.PanelView;
-using QuanoLix.easySuite.Views.LinkView;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleController;
@@ -40,8 +38,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
     /// open charts. Most members check every reference for null, so any view or menu helper may be
     /// left unassigned.
     /// </summary>
-    public class ModuleManager
+    public partial class ModuleManager
     {
+        #region associations panel
+        // The associations panel (AvailableAssociationsPanelView) is part of the shell's top; its
+        // part of this class is in ModuleManager.Associations.cs and joins the build with it.
+        partial void checkAssociationsPanel();
+        partial void enableAssociationsEditButtons();
+        partial void updateAssociationsPanel(int moduleItemID);
+        #endregion
+
         private const string MODULENAME = "ModuleManager.cs";
         private ErrorLogger errorLogger = new ErrorLogger();
 
@@ -55,7 +61,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         public OpenChartsManager openChartsManager;
 
         public AvailableSewingPatternsPanelView availableSewingPatternsPanelView;
-        public AvailableAssociationsPanelView availableAssociationsPanel;
 
         private DateTime timer_AutoSave;
         private int autoSaveMinutes = 0;
@@ -575,13 +580,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                     this.availableSewingPatternsPanelView.Width = 20;
                 }
             }
-            if (this.availableAssociationsPanel != null)
-            {
-                if (this.availableAssociationsPanel.Width <= 0)
-                {
-                    this.availableAssociationsPanel.Width = 20;
-                }
-            }
+            checkAssociationsPanel();
             blnCheckPanels = true;
 
             return blnCheckPanels;
@@ -958,10 +957,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 }
             }
 
-            if (this.availableAssociationsPanel != null)
-            {
-                this.availableAssociationsPanel.EnableEditButtons();
-            }
+            enableAssociationsEditButtons();
         }
         #endregion
         #endregion
@@ -2107,7 +2103,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             {
                 switch (chartTypeID)
                 {
-                    case 22:
+                    case (int)IChartView.ChartTypes.SewingPattern:
                         SewingPatterns sewingPatterns = new SewingPatterns();
                         dataRow = sewingPatterns.Find(id);
                         tableName = sewingPatterns.TABLE_NAME;
@@ -2305,7 +2301,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             DataRow dataRow = null;
             switch (chartTypeID)
             {
-                case 22:
+                case (int)IChartView.ChartTypes.SewingPattern:
                     SewingPatterns sewingPatterns = new SewingPatterns();
                     dataRow = sewingPatterns.Find(id);
 
@@ -2351,14 +2347,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             {
                 int categoryItemID;
                 string name;
-                string url;
+                string number;
                 string imageFileName;
                 string embeddedImage;
                 string description;
 
                 switch (chartTypeID)
                 {
-                    case 22:
+                    case (int)IChartView.ChartTypes.SewingPattern:
                         if (dataRow != null)
                         {
                             SewingPatterns sewingPatterns = new SewingPatterns();
@@ -2371,9 +2367,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 int treeNodeIndex = treeNode.Index;
                                 categoryItemID = Convert.ToInt32(dataRowX[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString());
                                 name = dataRow[sewingPatterns.FIELD_SEWINGPATTERNNAME].ToString();
-                                url = dataRow[sewingPatterns.FIELD_SEWINGPATTERNURL].ToString();
-                                imageFileName = dataRow[sewingPatterns.FIELD_SEWINGPATTERNIMAGEFILENAME].ToString();
-                                embeddedImage = dataRow[sewingPatterns.FIELD_SEWINGPATTERNEMBEDDEDIMAGE].ToString();
+                                number = dataRow[sewingPatterns.FIELD_SEWINGPATTERNNUMBER].ToString();
+                                imageFileName = dataRow[sewingPatterns.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
+                                embeddedImage = dataRow[sewingPatterns.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
                                 description = dataRow[sewingPatterns.FIELD_SEWINGPATTERNDESCRIPTION].ToString();
                                 // The deleted flag must read as "True" or "False"; other text
                                 // throws.
@@ -2390,7 +2386,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                         }
                                         else
                                         {
-                                            this.availableSewingPatternsPanelView.currentTreeViewView.UpdateTreeNode(treeNodeIndex, id, categoryItemID, name, url, imageFileName, embeddedImage, description);
+                                            this.availableSewingPatternsPanelView.currentTreeViewView.UpdateTreeNode(treeNodeIndex, id, categoryItemID, name, number, imageFileName, embeddedImage, description);
                                         }
                                     }
                                 }
@@ -2473,17 +2469,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         public bool UpdateAssociationsPanel(int moduleItemID)
         {
             bool blnReturnValue = false;
-            if (this.availableAssociationsPanel != null)
-            {
-                if (this.availableAssociationsPanel.currentLinkView != null)
-                {
-                    if (this.availableAssociationsPanel.currentLinkView.currentModuleItemID != moduleItemID)
-                    {
-                        this.availableAssociationsPanel.currentLinkView.ApplyFilter(this.currentModuleID, moduleItemID);
-                    }
-                }
-                this.availableAssociationsPanel.Focus();
-            }
+            updateAssociationsPanel(moduleItemID);
             blnReturnValue = true;
             return blnReturnValue;
         }

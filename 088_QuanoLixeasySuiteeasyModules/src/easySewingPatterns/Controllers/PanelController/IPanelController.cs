@@ -346,7 +346,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.PanelCon
             // With no grid attached, nothing is drawn and the page is left blank.
             if (currentGrid != null)
             {
-                currentGrid.Print(sender, e, pageSetupDialog, printPreviewDialog, printDialog, printerSettings, printSourceMatchHeading);
+                currentGrid.Print(sender, e, pageSetupDialog, printPreviewDialog, printDialog, printerSettings, printSourceMatchHeading, currentGrid.pageHeaderRows);
             }
         }
         #endregion Data Handling Methods

@@ -51,25 +51,27 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
             Keywords = 18,
             Keyword = 18,
             KeywordsChart = 18,
-            SewingPatterns = 30,
-            SewingPattern = 30,
-            SewingPatternChart = 30,
-            SewingPatternLinksChart = 30,
-            SewingPatternsListChart = 30,
-            Default = 30,
-            SewingPatternsChart = 31,
-            AvailableSewingPatterns = 32,
-            CategoryItemSewingPatterns = 33,
-            CategoryItemSewingPatternsChart = 33,
-            SewingPatternsByCategory = 33,
-            KeywordSewingPatterns = 34,
-            KeywordSewingPatternsChart = 34,
-            MyInventorySewingPattern = 35,
-            MyInventory = 35,
-            MyInventoryChartmySewingPatterns = 35,
-            MyWishListSewingPattern = 36,
-            MyWishList = 36,
-            MyWishListChartsmySewingPatterns = 36,
+            SewingPatterns = 44,
+            SewingPattern = 44,
+            SewingPatternChart = 44,
+            SewingPatternLinksChart = 44,
+            SewingPatternsListChart = 44,
+            Default = 44,
+            SewingPatternsChart = 45,
+            AvailableSewingPatterns = 46,
+            CategoryItemSewingPatterns = 47,
+            CategoryItemSewingPatternsChart = 47,
+            SewingPatternsByCategory = 47,
+            KeywordSewingPatterns = 48,
+            KeywordSewingPatternsChart = 48,
+            MyInventorySewingPattern = 49,
+            MyInventory = 49,
+            MyInventoryChartmySewingPatterns = 49,
+            MyWishListSewingPattern = 50,
+            MyWishList = 50,
+            MyWishListChartsmySewingPatterns = 50,
+            // The suite's thread chart of a design file (CHARTTYPE 0); no chart of this module.
+            File = 0,
             // Kinds of chart the module names but never opens; they only keep menu code apart.
             Blocks = 90,
             Controllers = 91,
@@ -676,11 +678,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
 
             if (currentGrid != null)
             {
-                currentGrid.Print(sender, e, pageSetupDialog, printPreviewDialog, printDialog, printerSettings, printSourceMatchHeading);
+                currentGrid.Print(sender, e, pageSetupDialog, printPreviewDialog, printDialog, printerSettings, printSourceMatchHeading, currentGrid.pageHeaderRows);
             }
             else if (currentForm != null)
             {
-                currentForm.Print(sender, e);
+                currentForm.Print(sender, e, pageSetupDialog, printPreviewDialog, printDialog, printerSettings);
             }
             else if (currentLinksView != null)
             {

@@ -54,7 +54,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		private DataTable manufacturersDataTable;
 		private DataTable moduleManufacturersDataTable;
 		private DataTable ratingsDataTable;
-		private DataTable moduleRatingsDataTable;
 		private DataTable myInventorySewingPatternsDataTable;
 		private DataTable myInventoryListsDataTable;
 		private DataTable myWishListSewingPatternsDataTable;
@@ -1263,7 +1262,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			{
 				keywordsDataTable = keywords.LoadByModule(currentModuleID);
 			}
-			dataRow = keywords.Find(keywordsDataTable, currentModuleID, keywordName);
+			dataRow = keywords.Find(keywordsDataTable, keywordName);
 			if (dataRow != null)
 			{
 				keywordID = Convert.ToInt32(dataRow[keywords.FIELD_KEYWORDID].ToString());
@@ -1601,36 +1600,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			ratings = null;
 
-			if (valid)
-			{
-				saveModuleRatings();
-			}
-
 			return valid;
 		}
-
-		private bool saveModuleRatings()
-		{
-			bool valid = false;
-
-			UpdateProgressBar("Saving Module Item Ratings ... ");
-
-			ModuleRatings moduleRatings = new ModuleRatings();
-
-			if (moduleRatingsDataTable != null)
-			{
-				valid = moduleRatings.Save(moduleRatingsDataTable);
-			}
-			else
-			{
-				valid = true;
-			}
-
-			moduleRatings = null;
-
-			return valid;
-		}
-
 		private bool saveMyInventoryLists()
 		{
 			bool valid = false;
@@ -2677,7 +2648,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 				string ratingValue = "";
 				string ratingImageFileName = "";
 				string ratingEmbeddedImage = "";
-				bool valid = ratings.Add(ratingsDataTable, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage, System.DateTime.Now);
+				bool valid = ratings.Add(ratingsDataTable, currentModuleID, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage);
 				if (valid)
 				{
 					ratingID = getRatingID(ratingName);
@@ -2705,7 +2676,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			}
 			if (!isExistingRating(ratingName))
 			{
-				bool valid = ratings.Add(ratingsDataTable, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage, System.DateTime.Now);
+				bool valid = ratings.Add(ratingsDataTable, currentModuleID, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage);
 				if (valid)
 				{
 					ratingID = getRatingID(ratingName);
@@ -2714,13 +2685,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			else
 			{
 				ratingID = getRatingID(ratingName);
-			}
-
-			// Only ratings that resolved to an ID are linked to the module. The link result is not
-			// returned.
-			if (ratingID != 0)
-			{
-				bool valid = AddModuleRating(ratingID);
 			}
 
 			ratings = null;
@@ -2810,69 +2774,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			return valid;
 		}
-
-		public bool AddModuleRating(int ratingID)
-		{
-			bool valid = false;
-
-			valid = AddModuleRating(currentModuleID, ratingID);
-
-			return valid;
-		}
-
-		public bool AddModuleRating(int moduleID, int ratingID)
-		{
-			bool valid = false;
-
-			if (ratingID != 0)
-			{
-				ModuleRatings mmrs = new ModuleRatings();
-
-				if (moduleRatingsDataTable == null)
-				{
-					moduleRatingsDataTable = mmrs.LoadByModule(moduleID);
-				}
-				if (!isExistingModuleRating(ratingID))
-				{
-					valid = mmrs.Add(moduleRatingsDataTable, moduleID, ratingID);
-				}
-				else
-				{
-					valid = true;
-				}
-
-				mmrs = null;
-			}
-
-			return valid;
-		}
-
-		/// <summary>
-		/// The Find call receives a rating ID here, so the duplicate check is by rating.
-		/// </summary>
-		private bool isExistingModuleRating(int moduleRatingID)
-		{
-			bool valid = false;
-
-			ModuleRatings moduleRatings = new ModuleRatings();
-			DataRow dataRow;
-
-			if (moduleRatingsDataTable == null)
-			{
-				moduleRatingsDataTable = moduleRatings.Load();
-			}
-			dataRow = moduleRatings.Find(moduleRatingsDataTable, moduleRatingID);
-			if (dataRow != null)
-			{
-				valid = true;
-			}
-
-			dataRow = null;
-			moduleRatings = null;
-
-			return valid;
-		}
-
 		public int AddColorFamily(string colorFamilyName)
 		{
 			int colorFamilyID = 0;

@@ -14,7 +14,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 {
 	/// <summary>
 	/// Wizard step that collects the brand, or manufacturer and brand, for the file being imported.
-	/// Which controls it shows, loads and validates depends on chartType, and ChartThreadFile has
+	/// Which controls it shows, loads and validates depends on chartType, and Inventory has
 	/// no settings on this step.
 	/// </summary>
 	public class ImportWizard_SelectBrand : IImportWizard
@@ -66,7 +66,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 			SetDelimiters();
 
 			// Only this overload sets openChartsManager, which buttonAddBrand_Click needs to add a
-			// new brand to open PlainTextfile and FromChartThreadFile charts.
+			// new brand to open Threads and ThreadSets charts.
 			importManager = new ImportManager(openChartsManager,
 				currentModuleID,
 				progressBar,
@@ -602,7 +602,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 
 						this.comboBoxManufacturer.Items.Add(addeditmanufacturerview.textBoxName.Text.ToString());
 						// Setting SelectedItem raises comboBoxManufacturer_SelectedIndexChanged.
-						// In PlainTextfile mode that loads and enables the brand list for this
+						// For a Threads chart that loads and enables the brand list for this
 						// manufacturer before its id is stored below.
 						this.comboBoxManufacturer.SelectedItem = addeditmanufacturerview.textBoxName.Text.ToString();
 
@@ -639,7 +639,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					break;
 
 				case IChartView.ChartTypes.Favorites:
-					// In EasyThreadsFile mode this combo holds the from brand, so the selection
+					// For Favorites this combo holds the from brand, so the selection
 					// goes to selectedFromBrand and not to selectedManufacturer.
 					this.selectedFromBrand = "";
 					if (comboBoxManufacturer.SelectedItem != null)
@@ -754,7 +754,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 							{
 								if (chart != null)
 								{
-                                    // Only PlainTextfile and FromChartThreadFile charts get the
+                                    // Only Threads and ThreadSets charts get the
                                     // new brand in their info panel list.
                                     if (chart.currentChartType == IChartView.ChartTypes.Threads ||
                                         chart.currentChartType == IChartView.ChartTypes.ThreadSets)
@@ -856,8 +856,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 		}
 
 		/// <summary>
-		/// Returns false and shows one message when a required choice is missing. ExcelFile and
-		/// ChartThreadFile always pass.
+		/// Returns false and shows one message when a required choice is missing. DesignChart and
+		/// Inventory always pass.
 		/// </summary>
 		public override bool ValidateForm()
 		{
@@ -1050,7 +1050,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					{
 						if (radioButtonChartType_SystemThreadChart != null)
 						{
-							// Check the SystemThreadChart radio button.
+							// Check the system thread chart radio button.
 							radioButtonChartType_SystemThreadChart.Checked = true;
 						}
 

@@ -62,7 +62,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
         {
             // The chart type is saved here and restored near the end of this method, because
             // checking the Thread Chart button below fires its CheckedChanged handler, which
-            // overwrites chartType with ThreadChart.
+            // overwrites chartType with DesignChart.
             IChartView.ChartTypes holdcharttype = chartType;
 
             //This method can be called to refresh the labels and ensure they contain the desired value
@@ -338,7 +338,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
             bool valid = ValidateForm();
             if (valid)
             {
-                // Only SystemThreadChart leads to the brand page; the other three types go to the
+                // Only Threads (the system thread chart) leads to the brand page; the other three types go to the
                 // chart page, and a type outside these four does nothing.
                 switch (this.chartType)
                 {

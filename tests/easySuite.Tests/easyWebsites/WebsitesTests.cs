@@ -1,0 +1,86 @@
+using System;
+using System.Data;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easyWebsites
+{
+	/// <summary>
+	/// easyWebsites' websites through the module's own DAO class (176 Websites), on databases made from schema/*.sql:
+	/// a website added and saved the way the add form saves it is read back by its id, filed under a folder, changed
+	/// and read back again; the website the program ships is found under its folder.
+	/// </summary>
+	[Collection("Database")]
+	public class WebsitesTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public WebsitesTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void WebsiteIsSavedChangedAndReadBack()
+		{
+			// The add form loads the top website (for the columns and the highest id), adds to it and saves.
+			Websites websites = new Websites();
+			DataTable top = websites.LoadTop(1);
+			Assert.NotNull(top);
+
+			Assert.True(websites.Add(top, "Quilters Guild", "http://127.0.0.1:8790/guild", 704, "", "", "The guild's pages"));
+			DataRow added = top.Rows[top.Rows.Count - 1];
+			int id = Convert.ToInt32(added[websites.FIELD_WEBSITEID]);
+			// The user's own rows are numbered above 500000, clear of what the program ships.
+			Assert.True(id > 500000);
+			Assert.True(websites.Save());
+
+			DataRow saved = new Websites().Find(id);
+			Assert.NotNull(saved);
+			Assert.Equal("Quilters Guild", saved[websites.FIELD_WEBSITENAME].ToString());
+			Assert.Equal("http://127.0.0.1:8790/guild", saved[websites.FIELD_WEBSITEURL].ToString());
+			Assert.Equal("The guild's pages", saved[websites.FIELD_WEBSITEDESCRIPTION].ToString());
+			Assert.Equal(704, Convert.ToInt32(saved[websites.FIELD_WEBSITERATINGID]));
+			Assert.False(Convert.ToBoolean(saved[websites.FIELD_WEBSITEISDELETED]));
+
+			// The form then files the website under the folders checked: here "Sewing and Quilting" (7002).
+			ModuleItemCategoryItems filing = new ModuleItemCategoryItems();
+			Assert.True(filing.Add(filing.LoadByModuleItem(7, id), 7002, 7, id));
+			Assert.True(filing.Save());
+			DataTable sewing = new Websites().LoadByCategoryItem(7002, false);
+			DataRow[] filed = sewing.Select(websites.FIELD_WEBSITEID + " = " + id);
+			Assert.Single(filed);
+			Assert.Equal("Sewing and Quilting", filed[0][websites.FIELD_CATEGORYITEMNAME].ToString());
+			Assert.Empty(new Websites().LoadByCategoryItem(7001, false).Select(websites.FIELD_WEBSITEID + " = " + id));
+
+			// The edit form loads the website by its id, changes it and saves.
+			Websites editing = new Websites();
+			DataTable one = editing.Load(id);
+			Assert.True(editing.Change(one, id, "Quilters Guild of Bluebell", "http://127.0.0.1:8790/guild/", 705, "", "", "The guild's pages"));
+			Assert.True(editing.Save());
+
+			DataRow changed = new Websites().Find(id);
+			Assert.Equal("Quilters Guild of Bluebell", changed[websites.FIELD_WEBSITENAME].ToString());
+			Assert.Equal("http://127.0.0.1:8790/guild/", changed[websites.FIELD_WEBSITEURL].ToString());
+			Assert.Equal(705, Convert.ToInt32(changed[websites.FIELD_WEBSITERATINGID]));
+
+			// The whole list has the shipped website and the user's.
+			DataTable all = new Websites().Load();
+			Assert.Single(all.Select(websites.FIELD_WEBSITEID + " = " + id));
+			Assert.NotEmpty(all.Select(websites.FIELD_WEBSITEID + " = 701"));
+		}
+
+		[Fact]
+		public void ShippedWebsiteIsFoundUnderItsFolder()
+		{
+			Websites websites = new Websites();
+			// 7001 is "My Websites" of the module's Websites category.
+			DataTable myWebsites = websites.LoadByCategoryItem(7001, false);
+			DataRow[] rows = myWebsites.Select(websites.FIELD_WEBSITEID + " = 701");
+			Assert.Single(rows);
+			Assert.Equal("Easy Organizer Suite", rows[0][websites.FIELD_WEBSITENAME].ToString());
+			Assert.Equal("My Websites", rows[0][websites.FIELD_CATEGORYITEMNAME].ToString());
+		}
+	}
+}
