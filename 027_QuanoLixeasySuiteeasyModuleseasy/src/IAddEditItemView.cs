@@ -1138,5 +1138,88 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
 		public System.Windows.Forms.Label labelURL;
 		public System.Windows.Forms.TextBox textBoxURL;
+
+        public virtual void listBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+        }
+
+        public int currentRatingID = 0;
+
+        public string currentRatingName = "";
+
+        public string currentRatingValue = "";
+
+        public string currentLastUpdated = "";
+
+        public string currentImageFileName = "";
+
+        public string currentEmbeddedImage = "";
+
+        public PictureBox pictureBox;
+
+
+
+
+
+
+
+        public DataTable fabricsDataTable = null;
+
+        public string currentFabricName = "";
+
+        public ListBox listBoxFabrics;
+
+
+
+
+
+
+
+        public  string itemName = "";
+
+        /// <summary>
+        /// Any text other than "add", in any letter case, selects Edit. A null modeText throws.
+        /// </summary>
+        public void SetMode(string modeText)
+        {
+            if (modeText.ToLower() == "add")
+            {
+                currentMode = Mode.Add;
+            }
+            else
+            {
+                currentMode = Mode.Edit;
+            }
+        }
+
+        /// <summary>
+        /// Add always resets currentID to 0, whatever id is passed in, so only Edit keeps the
+        /// caller's id.
+        /// </summary>
+        public void SetMode(string modeText, int currentid)
+        {
+            if (modeText.ToLower() == "add")
+            {
+                currentMode = Mode.Add;
+                currentID   = 0;
+            }
+            else
+            {
+                currentMode = Mode.Edit;
+                currentID   = currentid;
+            }
+        }
+
+        public bool IsDuplicateName(string newName)
+        {
+            bool isDuplicate = false;
+            if (addEditItemController != null)
+            {
+                isDuplicate = addEditItemController.IsDuplicateName(newName);
+            }
+            return isDuplicate;
+        }
+
+
 	}
 }

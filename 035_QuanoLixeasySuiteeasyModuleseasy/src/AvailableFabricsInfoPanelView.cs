@@ -218,7 +218,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 			}
 
 			if (currentDatagridView != null) {
-				currentDatagridView.ApplyFilter(currentparentid);
+				currentDatagridView.ApplyFilter(currentparentid, false);
 				currentDatagridView.CurrentParentID = currentparentid;
 
 				// After the filter changes, the first row of the filtered view becomes current.
@@ -276,7 +276,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 						dr = currentTreeViewView.FindDataRow(findBox.Text);
 						if (dr == null) {
 							strMsg = "Not Found";
-							strMsg1 = "That embroidery file does not exist.";
+							strMsg1 = "That fabric does not exist.";
 							infoPanelController.DisplayMessage(strMsg1, strMsg);
 
 						} else {
@@ -311,61 +311,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 			}
 		}
 
-		public override void buttonAddThreadToChart_Click(object sender, EventArgs e) {
-			if (currentDatagridView != null) {
-				if (currentDatagridView.currentChartsDataGrid != null) {
-					// A CurrentID of 0 means no row is current, so the first row is selected
-					// before anything else.
-					if (currentDatagridView.CurrentID == 0) {
-						currentDatagridView.SetCurrentRow(0);
-					}
 
-					if (currentModule != null) {
-						if (currentModule.modulePreference != null) {
-							// When find-threads is off, non-empty find text picks the row here
-							// rather than through the tree search.
-							if (currentModule.modulePreference.FindThreadsEnabled == false) {
-								if (findBox.Text != "") {
-									currentDatagridView.SetCurrentRow(findBox.Text);
-								}
-							}
-						}
-					}
-				}
-			}
-		}
-
-		public override void buttonAddMatchToChart_Click(object sender, EventArgs e) {
-			int intRow;
-
-			if (currentDatagridView != null) {
-				if (currentDatagridView.currentChartsDataGrid != null) {
-					if (currentDatagridView.CurrentID == 0) {
-						currentDatagridView.SetCurrentRow(0);
-					}
-
-					if (currentModule != null) {
-						if (currentModule.modulePreference != null) {
-							if (currentModule.modulePreference.FindThreadsEnabled == false) {
-								if (findBox.Text != "") {
-									currentDatagridView.SetCurrentRow(findBox.Text);
-								}
-							}
-						}
-					}
-
-					// The selected row indexes are refreshed first, so the loop works on the
-					// current selection.
-					currentDatagridView.currentChartsDataGrid.setCurrentSelectedRows();
-					// Each selected row is matched against the same CurrentID, so a selection of
-					// three rows adds three matches to one item.
-					foreach (int intOrdinalRow in currentDatagridView.currentChartsDataGrid.currentSelectedRowIndexes) {
-						intRow = intOrdinalRow;
-						currentDatagridView.currentChartsDataGrid.AddMatch(intRow, currentDatagridView.CurrentID);
-					}
-				}
-			}
-		}
 
 		public override void buttonAdd_Click(object sender, EventArgs e) {
 			// The form opens only while the button is both enabled and visible.
@@ -545,10 +491,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 		}
 
 		/// <summary>
-		/// This overload keeps the current width. Filters are sized before expand/collapse here,
-		/// while the other overload does it the other way round.
+		/// The available fabrics chart passes its own width here. Filters are sized before
+		/// expand/collapse here, while the other overload does it the other way round.
 		/// </summary>
-		public override void ResizePanel(int paneltoolbarheight) {
+		public override void ResizePanel(int width) {
+			this.Width = width;
+
 			SetChartInformationBounds();
 			SetButtonsBounds(0);
 			SetFiltersBounds();

@@ -6,6 +6,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
+using ChartTypes = QuanoLix.easySuite.UpdateDAO.ChartTypes;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;

@@ -470,40 +470,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             if (currentDataTable != null)
             {
                 // When no fabric exists yet, a record is added with the given name and blank or
-                // zero fields. The unit of measure is taken, in lower case, from the module
-                // preference.
+                // zero fields.
                 if (currentDataTable.Rows.Count == 0)
                 {
                     SystemUserDAO.Fabrics fabricDAO = new SystemUserDAO.Fabrics();
-
-                    string rootEmbFileName = "";
-                    int chartIndex = 0;
-                    decimal decStitchWidth = 0;
-                    decimal decStitchHeight = 0;
-                    string threadSpecs = "";
-                    string measurement = "";
-
-                    string timeUpdated = "";
-
-                    string embeddedImage = "";
-                    int defaultNumberOfColors = 0;
-
-                    string notes = "";
-                    bool toDelete = false;
-
-                    if (currentModule != null)
-                    {
-                        if (currentModule.modulePreference != null)
-                        {
-                            measurement = currentModule.modulePreference.Measurement.ToString().ToLower();
-                        }
-                    }
-
-                    fabricDAO.Add(defaultName, rootEmbFileName, chartIndex,
-                       decStitchWidth,
-                        decStitchHeight, measurement, threadSpecs,
-                        embeddedImage, defaultNumberOfColors,
-                        timeUpdated, notes, toDelete);
+                    fabricDAO.Add(currentDataTable, 0, defaultName, "", "", 0, 0, "", "");
                     fabricDAO = null;
                 }
                 // Rows[0] is read whether or not the add ran.

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using QuanoLix.easySuite.Controllers.Logger;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
@@ -52,6 +53,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 		public virtual void InitializeInformationData() { }
 
 		public virtual void InitializeInformationLabel() { }
+
+		/// <summary>
+		/// Lays the panel out with the toolbar height it already has.
+		/// </summary>
+		public virtual void InitializePanel()
+		{
+			InitializePanel(panelToolBarHeight);
+		}
 
 		public virtual void InitializePanel(int paneltoolbarheight)
 		{
@@ -571,7 +580,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 			}
 		}
 
-		public virtual void ResizePanel(int paneltoolbarheight) { }
+		public virtual void ResizePanel(int width) { }
 
 		public virtual void SetChartInformationDataBounds(Image image) { }
 
@@ -911,5 +920,35 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 		}
 
 
+
+		/// <summary>
+		/// Shows the picture held in an embedded image string; an empty string clears it.
+		/// </summary>
+		public void SetImage(string embeddedImage)
+		{
+			if (pictureBoxDesignImage == null)
+			{
+				return;
+			}
+			if (string.IsNullOrEmpty(embeddedImage))
+			{
+				pictureBoxDesignImage.Image = null;
+			}
+			else
+			{
+				CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+				pictureBoxDesignImage.Image = commonFormFunctions.GetDecodedImage(embeddedImage);
+				commonFormFunctions = null;
+			}
+			if (linkLabelEnlargePicture != null)
+			{
+				linkLabelEnlargePicture.Enabled = (pictureBoxDesignImage.Image != null);
+			}
+		}
+
+		/// <summary>
+		/// The host's tool bar panel the panel lines itself up with.
+		/// </summary>
+		public System.Windows.Forms.Panel parentToolBarPanel;
 	}
 }

@@ -24,8 +24,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
         (
             QuanoLix.easySuite.Views.StatusBarView.SuiteStatusBar suitestatusbar,
             IDatagridView currentdatagrid,
-            easyModule currentmodule,
-            System.Windows.Forms.Panel parenttoolbarpanel
+            easyModule currentmodule
         )
         {
             // Controls must exist before the fields below are assigned and before any Initialize
@@ -37,11 +36,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             suiteStatusBar = suitestatusbar;
             currentDatagridView = currentdatagrid;
             currentModule = currentmodule;
-            parentToolBarPanel = parenttoolbarpanel;
 
 
             //Create the InfoPanelController object
-            infoPanelController = new ManufacturerInfoPanelController(suitestatusbar, currentdatagrid, currentModule);
+            infoPanelController = new ManufacturerInfoPanelController(suitestatusbar, currentModule);
         }
 
 
@@ -233,7 +231,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                             this.currentDatagridView.IsDirty = true;
                             // Add appends, so the last row of the current view is selected on the
                             // assumption that it is the new manufacturer.
-                            this.currentDatagridView.UnselectAllRows();
+                            this.currentDatagridView.unselectAllRows();
                             if (this.currentDatagridView.CurrentDataView != null)
                             {
                                 // If the view is empty, Count - 1 is -1 and these calls receive an

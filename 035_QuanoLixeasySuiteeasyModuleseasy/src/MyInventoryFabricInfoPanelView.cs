@@ -25,7 +25,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 	{
 		private const string MODULENAME = "MyInventoryFabricInfoPanelView.cs";
 		#region Constructors and Initializers
-		public MyInventoryFabricInfoPanelView (SuiteStatusBar suitestatusbar, ILinksView currentlinksview, easyModule currentmodule, Panel paneltoolbarpanel)
+		public MyInventoryFabricInfoPanelView (SuiteStatusBar suitestatusbar, ILinksView currentlinksview, easyModule currentmodule)
 		{
 			//
 			// Required for Windows Form Designer support
@@ -35,7 +35,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 			suiteStatusBar = suitestatusbar;
 			currentLinksView = currentlinksview;
 			currentModule = currentmodule;
-			panelToolBarPanel = paneltoolbarpanel;
 			infoPanelController = new QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelController.MyInventoryFabricInfoPanelController(suitestatusbar, currentmodule);
 		}
 

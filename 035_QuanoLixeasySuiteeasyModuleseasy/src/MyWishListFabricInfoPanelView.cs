@@ -23,13 +23,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
         /// The controller is created with the same status bar and module as the view, so that both
         /// report to the same place.
         /// </summary>
-        public MyWishListFabricInfoPanelView(SuiteStatusBar suitestatusbar, ILinksView currentlinksview, easyModule currentmodule, Panel paneltoolbarpanel)
+        public MyWishListFabricInfoPanelView(SuiteStatusBar suitestatusbar, ILinksView currentlinksview, easyModule currentmodule)
         {
             InitializeComponent();
             suiteStatusBar = suitestatusbar;
             currentLinksView = currentlinksview;
             currentModule = currentmodule;
-            panelToolBarPanel = paneltoolbarpanel;
             infoPanelController = new MyWishListFabricInfoPanelController(suitestatusbar, currentmodule);
         }        
         #endregion //Constructors

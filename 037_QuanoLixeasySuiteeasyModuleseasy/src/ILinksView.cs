@@ -1589,5 +1589,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 			}
 			return panel;
 		}
+
+		/// <summary>
+		/// Lays the links out again for the given size, then reloads them.
+		/// </summary>
+		public virtual void Reload(int width, int height)
+		{
+			resizeLinksView(width, height, this.Top);
+			Reload();
+		}
 	}
 }

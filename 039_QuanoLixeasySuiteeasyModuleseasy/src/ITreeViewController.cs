@@ -1466,5 +1466,124 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
         }
 
 
+
+        public int searchLoopCount = 0;
+
+        /// <summary>
+        /// Caps how many times FindNextTreeNode may restart from the top after a search finds no
+        /// further match.
+        /// </summary>
+        public int maxSearchLoopCount = 1;
+
+        /// <summary>
+        /// Finds the next node after currentTreeNode whose text contains nextNodeName
+        /// (case-insensitive) or whose pattern carries a matching keyword. Every node it returns is
+        /// recorded in foundTreeNodeNames, wrapped in delimiters, so repeated calls move forward
+        /// through the matches instead of returning the same node again. A null currentTreeNode
+        /// means the search starts from the first root node.
+        /// </summary>
+        public TreeNode FindNextTreeNode(TreeNodeCollection nodes, TreeNode currentTreeNode, string nextNodeName)
+        {
+            TreeNode nextTreeNode = null;
+            bool found = false;
+            if (nodes != null)
+            {
+                // With no starting node the search is anchored on the first root node. Because
+                // found then turns true on i = 0, the whole top level is searched from the
+                // beginning.
+                if (currentTreeNode == null)
+                {
+                    if (nodes.Count > 0)
+                    {
+                        currentTreeNode = nodes[0];
+                    }
+                }
+                for (int i = 0; i < nodes.Count; i++)
+                {
+                    TreeNode treeNode = nodes[i];
+                    if(!found && treeNode == currentTreeNode)
+                    {
+                        found = true;
+                    }
+                    if (found)
+                    {
+                        if (treeNode.Text.ToLower().IndexOf(nextNodeName.ToLower()) != -1)
+                        {
+                            // Names are stored as delimiter + name + delimiter. For example,
+                            // ",Star," guards against "Star" also matching inside ",Lone Star,".
+                            // Here the text is stored with its original case.
+                            if (foundTreeNodeNames.IndexOf(delimiter + treeNode.Text + delimiter) == -1)
+                            {
+                                foundTreeNodeNames = foundTreeNodeNames + delimiter + treeNode.Text + delimiter;
+                                nextTreeNode = treeNode;
+                                break;
+                            }
+                        }
+                        else
+                        {
+                            bool hasKeyword;
+                            hasKeyword = this.hasKeyword(treeNode, nextNodeName);
+                            if (hasKeyword)
+                            {
+                                nextTreeNode = treeNode;
+                            }
+                            else
+                            {
+                                nextTreeNode = FindTreeNode(currentTreeNode, treeNode, nextNodeName);
+                            }
+                            if (nextTreeNode != null)
+                            {
+                                foundTreeNodeNames = foundTreeNodeNames + delimiter + nextTreeNode.Text + delimiter;
+                                break;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        if (treeNode == currentTreeNode)
+                        {
+                            // Stepping i back one makes the next pass of the loop revisit this
+                            // same node with found already set, so the node where the search
+                            // starts is tested against the search text before moving on to its
+                            // later siblings.
+                            i--;
+                            found = true;
+                        }
+                        else
+                        {
+                            foreach (TreeNode childNode in treeNode.Nodes)
+                            {
+                                if (childNode == currentTreeNode)
+                                {
+                                    // The current node is a child of this top-level node. Stepping
+                                    // i back one makes the loop re-enter this top-level node with
+                                    // found set, so the search resumes within its subtree and then
+                                    // continues to the siblings that follow it.
+                                    i--;
+                                    found = true;
+                                    break;
+                                }
+                            }
+                        }
+
+                    }
+                }
+            }
+            // Nothing matched after the starting point, so the search wraps around. It clears the
+            // list of names already returned and restarts from the first node. searchLoopCount
+            // caps how often this happens: with maxSearchLoopCount at 1 there is one wrap per run
+            // until a caller resets the counter, which stops endless recursion when nothing in the
+            // tree matches.
+            if (nextTreeNode == null)
+            {
+                if (searchLoopCount < maxSearchLoopCount)
+                {
+                    foundTreeNodeNames = "";
+                    searchLoopCount = searchLoopCount + 1;
+                    nextTreeNode = FindNextTreeNode(nodes, null, nextNodeName);
+                }
+            }
+            return nextTreeNode;
+        }
 	}
 }

@@ -2969,5 +2969,65 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 		private int currentChartTypeID = 0;
 
 
+
+		public ITreeViewView currentChartsTreeViewView;
+
+		/// <summary>
+		/// The grid and links view of the chart in front (set by the options panel as charts are
+		/// activated). Delete pressed while the options panel has the click goes to them.
+		/// </summary>
+		public QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView.IDatagridView currentChartsDataGrid;
+		public QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView.ILinksView currentChartsLinksView;
+
+		/// <summary>
+		/// Routes Delete to the links view, then to the grid of the chart in front, when the
+		/// module reports the click was on the options panel; otherwise the key is handled here.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, System.Windows.Forms.Keys keyData)
+		{
+			if (keyData == System.Windows.Forms.Keys.Delete && currentModule != null && currentModule.IsPanelOptionsClick())
+			{
+				if (currentChartsLinksView != null)
+				{
+					return currentChartsLinksView.PreProcessMessage(ref msg);
+				}
+				if (currentChartsDataGrid != null)
+				{
+					return currentChartsDataGrid.PreProcessMessage(ref msg);
+				}
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
+		/// <summary>
+		/// The names the find box has already stepped through. The list lives on the controller,
+		/// which does the searching, so clearing it here starts the next search over.
+		/// </summary>
+		public string foundTreeNodeNames
+		{
+			get { return treeViewController != null ? treeViewController.foundTreeNodeNames : ""; }
+			set { if (treeViewController != null) { treeViewController.foundTreeNodeNames = value; } }
+		}
+
+		/// <summary>
+		/// How often the current search has wrapped around to the first node (kept on the controller).
+		/// </summary>
+		public int searchLoopCount
+		{
+			get { return treeViewController != null ? treeViewController.searchLoopCount : 0; }
+			set { if (treeViewController != null) { treeViewController.searchLoopCount = value; } }
+		}
+
+		public DataRow FindDataRow(string findText)
+		{
+			DataRow dataRow = null;
+
+			if (treeViewController != null)
+			{
+				dataRow = treeViewController.FindDataRow(findText);
+			}
+
+			return dataRow;
+		}
 	}
 }

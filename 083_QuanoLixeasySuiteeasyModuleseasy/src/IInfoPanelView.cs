@@ -14,6 +14,7 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImageViewerView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 {
@@ -45,12 +46,19 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 
         public IAddEditFormView currentForm;
         public IDatagridView currentDatagridView;
+        public ILinksView currentLinksView;
         public SewingPatternAddEditItemView addEditItem;
         public PictureForm pictureForm;
 
         public DataTable currentDataTable;
         public DataRow currentDataRow;
         public DataTable parentDataTable;
+        /// <summary>
+        /// Id and name columns of parentDataTable, which the combo box lists; a panel over a links
+        /// view picks the list, category item or keyword whose sewing patterns it shows.
+        /// </summary>
+        public string parentIDFieldName;
+        public string parentNameFieldName;
         public DataTable moduleItemImagesDataTable;
 
         public string COLUMNNAME_SORT = "SORT";
@@ -116,6 +124,36 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 
         public IInfoPanelView()
         {
+        }
+
+        /// <summary>
+        /// A panel over a grid of the module: its buttons add, edit and delete the grid's rows.
+        /// </summary>
+        public IInfoPanelView(SuiteStatusBar suitestatusbar, IDatagridView currentdatagrid, easyModule currentmodule)
+        {
+            InitializeComponent();
+            suiteStatusBar = suitestatusbar;
+            currentDatagridView = currentdatagrid;
+            currentModule = currentmodule;
+            if (currentmodule != null)
+            {
+                currentModuleID = currentmodule.currentModuleID;
+            }
+        }
+
+        /// <summary>
+        /// A panel over a links view: its buttons add, edit and delete the links.
+        /// </summary>
+        public IInfoPanelView(SuiteStatusBar suitestatusbar, ILinksView currentlinksview, easyModule currentmodule)
+        {
+            InitializeComponent();
+            suiteStatusBar = suitestatusbar;
+            currentLinksView = currentlinksview;
+            currentModule = currentmodule;
+            if (currentmodule != null)
+            {
+                currentModuleID = currentmodule.currentModuleID;
+            }
         }
 
         #endregion
@@ -416,9 +454,21 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 
         #region Initialize (overridden by each panel)
 
+        /// <summary>
+        /// The title at the top, the buttons under it, and under them the filters: the combo box of
+        /// parents when the panel has a parent table, and Show Deleted over a grid.
+        /// </summary>
         public virtual void InitializePanel(int paneltoolbarheight)
         {
             panelToolBarHeight = paneltoolbarheight;
+
+            InitializeData();
+            InitializeChartInformation();
+            InitializeButtons();
+            SetButtonsBounds(0);
+            InitializeFilters();
+            SetFiltersBounds();
+            Height = getPanelsBottom() + heightMargin;
         }
 
         public virtual void InitializePanel(int paneltoolbarheight, int currentchartindex, int currentchartnumber)
@@ -434,6 +484,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 
         public virtual void InitializeChartInformation()
         {
+            panelChartInformation.Visible = true;
+            panelChartInformation.Location = new Point(2, 2);
+            labelChartTitle.Visible = true;
+            labelChartInformationTitles.Visible = false;
+            labelChartInformationData.Visible = false;
+            panelChartInformation.Height = panelLine.Top + panelLine.Height + heightMargin;
+            panelDesignImage.Visible = false;
+            linkLabelEnlargePicture.Visible = false;
+            buttonPrevImage.Visible = false;
+            buttonNextImage.Visible = false;
+            panelGroupColumnHeadings.Visible = false;
         }
 
         public virtual void InitializeChartTitle()
@@ -469,10 +530,26 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 
         public virtual void InitializeFilters()
         {
+            bool hasParents = (parentDataTable != null) && !string.IsNullOrEmpty(parentNameFieldName);
+
+            labelComboBox.Visible = hasParents;
+            comboBox.Visible = hasParents;
+            checkBoxShowDeleted.Visible = (currentDatagridView != null);
+            panelFilteringObjects.Visible = hasParents || (currentDatagridView != null);
+
+            if (hasParents)
+            {
+                LoadComboBox();
+            }
         }
 
         public virtual void InitializeButtons()
         {
+            panelButtons.Visible = true;
+            buttonAdd.Visible = true;
+            buttonEdit.Visible = true;
+            buttonDelete.Visible = true;
+            enableThreadButtons();
         }
 
         public virtual void InitializeGroupHeadings()
@@ -524,6 +601,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
             {
                 Width = chartWidth;
             }
+
+            panelChartInformation.Width = Math.Max(chartWidth - 4, 120);
+            labelChartTitle.Width = Math.Max(panelChartInformation.Width - widthMargin * 2, 100);
+            panelLine.Width = labelChartTitle.Width;
+            SetButtonsBounds(0);
+            SetFiltersBounds();
+            Height = getPanelsBottom() + heightMargin;
         }
 
         public virtual void ResizePanel(int chartWidth, int top, int spacerLeft)
@@ -560,10 +644,40 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 
         public virtual void SetFiltersBounds()
         {
+            int top = panelButtons.Visible ? (panelButtons.Top + panelButtons.Height) : (panelChartInformation.Top + panelChartInformation.Height);
+            panelFilteringObjects.Location = new Point(2, top + heightMargin);
+            panelFilteringObjects.Size = new Size(Math.Max(Width - 4, 120), 40);
+
+            labelComboBox.Location = new Point(widthMargin, 10);
+            comboBox.Location = new Point(labelComboBox.Left + labelComboBox.Width + widthMargin, 8);
+            int checkBoxLeft = comboBox.Visible ? (comboBox.Left + comboBox.Width + widthMargin) : widthMargin;
+            checkBoxShowDeleted.Location = new Point(checkBoxLeft, 2);
         }
 
         public virtual void SetButtonsBounds(int intLeft)
         {
+            panelButtons.Location = new Point(2, panelChartInformation.Top + panelChartInformation.Height + heightMargin);
+            panelButtons.Size = new Size(Math.Max(Width - 4, 120), 40);
+
+            buttonAdd.Location = new Point(intLeft + widthMargin, 8);
+            buttonEdit.Location = new Point(buttonAdd.Left + buttonAdd.Width + widthMargin, 8);
+            buttonDelete.Location = new Point(buttonEdit.Left + buttonEdit.Width + widthMargin, 8);
+        }
+
+        /// <summary>
+        /// The bottom of the lowest panel shown, which the panel's own height follows.
+        /// </summary>
+        protected int getPanelsBottom()
+        {
+            int bottom = panelChartInformation.Top + panelChartInformation.Height;
+            foreach (Control control in new Control[] { panelButtons, panelFilteringObjects, panelGroupColumnHeadings })
+            {
+                if (control.Visible)
+                {
+                    bottom = Math.Max(bottom, control.Top + control.Height);
+                }
+            }
+            return bottom;
         }
 
         public virtual void SetGroupColumnsBounds()
@@ -599,8 +713,25 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
             EnableEditButtons();
         }
 
+        /// <summary>
+        /// Edit and Delete need a row of the grid, or a link of the links view, to act on.
+        /// </summary>
         public virtual void EnableEditButtons()
         {
+            bool hasItem = false;
+
+            if (currentDatagridView != null)
+            {
+                hasItem = (currentDatagridView.CurrentDataRow != null);
+            }
+            else if (currentLinksView != null)
+            {
+                hasItem = (currentLinksView.CurrentID != 0);
+            }
+
+            buttonAdd.Enabled = (currentDatagridView != null) || (currentLinksView != null);
+            buttonEdit.Enabled = hasItem;
+            buttonDelete.Enabled = hasItem;
         }
 
         /// <summary>
@@ -909,24 +1040,165 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
             EnableButtons();
         }
 
+        /// <summary>
+        /// Over a grid a new row is appended for the user to fill in; over a links view the add
+        /// dialog of a link opens.
+        /// </summary>
         public virtual void buttonAdd_Click(object sender, EventArgs e)
         {
+            if (currentDatagridView != null)
+            {
+                currentDatagridView.AddRowToChart();
+                currentDatagridView.Focus();
+                SetDirtyFlags(currentDatagridView.IsDirty);
+                currentDatagridView.EnableMenuItems();
+            }
+            else if (currentLinksView != null)
+            {
+                currentLinksView.OpenAddEditItem("Add");
+            }
+            EnableEditButtons();
         }
 
+        /// <summary>
+        /// Over a grid the selected row goes into editing; over a links view the edit dialog of the
+        /// selected link opens.
+        /// </summary>
         public virtual void buttonEdit_Click(object sender, EventArgs e)
         {
+            if ((currentDatagridView != null) && (currentDatagridView.CurrentDataRow != null))
+            {
+                currentDatagridView.Focus();
+                if ((currentDatagridView.TableStyles.Count > 0) && (currentDatagridView.TableStyles[0].GridColumnStyles.Count > 1))
+                {
+                    currentDatagridView.BeginEdit(currentDatagridView.TableStyles[0].GridColumnStyles[1], currentDatagridView.CurrentRowIndex);
+                }
+            }
+            else if (currentLinksView != null)
+            {
+                currentLinksView.OpenAddEditItem("Edit");
+            }
         }
 
+        /// <summary>
+        /// Marks the selected row deleted once the user confirms; a link is deleted by its links
+        /// view, which asks itself.
+        /// </summary>
         public virtual void buttonDelete_Click(object sender, EventArgs e)
         {
+            if ((currentDatagridView != null) && (currentDatagridView.CurrentDataRow != null))
+            {
+                CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+                DialogResult result = commonFormFunctions.MsgBox(mdiParent, currentDatagridView.GetDeleteMessage(), "Confirm Delete", MessageBoxButtons.YesNo);
+
+                if (result == DialogResult.Yes)
+                {
+                    currentDatagridView.DeleteRow();
+                    SetDirtyFlags(true);
+                    currentDatagridView.EnableMenuItems();
+                }
+                commonFormFunctions = null;
+            }
+            else if (currentLinksView != null)
+            {
+                currentLinksView.Delete();
+            }
+            EnableEditButtons();
         }
 
+        /// <summary>
+        /// The parent picked in the combo box becomes the panel's current id, and the links view
+        /// or grid under the panel shows that parent's rows.
+        /// </summary>
         public virtual void comboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if ((parentDataTable != null) && (comboBox.SelectedItem != null) && !string.IsNullOrEmpty(parentIDFieldName))
+            {
+                string name = comboBox.SelectedItem.ToString();
+                foreach (DataRow dataRow in parentDataTable.Rows)
+                {
+                    if ((dataRow.RowState != DataRowState.Deleted) && (dataRow[parentNameFieldName].ToString() == name))
+                    {
+                        currentDataRow = dataRow;
+                        currentID = Convert.ToInt32(dataRow[parentIDFieldName].ToString());
+                        break;
+                    }
+                }
+
+                if (currentLinksView != null)
+                {
+                    currentLinksView.CurrentParentID = currentID;
+                    currentLinksView.ApplyFilter(currentID);
+                }
+                else if (currentDatagridView != null)
+                {
+                    currentDatagridView.ApplyFilter(currentID, checkBoxShowDeleted.Checked);
+                }
+
+                SetStatusBar(name);
+                EnableEditButtons();
+            }
+        }
+
+        /// <summary>
+        /// The rows of a table shared by the modules that belong to this module.
+        /// </summary>
+        protected DataTable selectModuleRows(DataTable dataTable, string moduleIDFieldName)
+        {
+            DataTable moduleDataTable = dataTable.Clone();
+
+            if (dataTable.Columns.Contains(moduleIDFieldName))
+            {
+                foreach (DataRow dataRow in dataTable.Rows)
+                {
+                    if ((dataRow.RowState != DataRowState.Deleted) && (dataRow[moduleIDFieldName].ToString() == currentModuleID.ToString()))
+                    {
+                        moduleDataTable.ImportRow(dataRow);
+                    }
+                }
+            }
+
+            return moduleDataTable;
+        }
+
+        /// <summary>
+        /// Lists the names of the parents that are not deleted.
+        /// </summary>
+        public virtual void LoadComboBox()
+        {
+            comboBox.Items.Clear();
+
+            if ((parentDataTable != null) && !string.IsNullOrEmpty(parentNameFieldName))
+            {
+                foreach (DataRow dataRow in parentDataTable.Rows)
+                {
+                    if (dataRow.RowState == DataRowState.Deleted)
+                    {
+                        continue;
+                    }
+                    bool isDeleted = false;
+                    foreach (DataColumn dataColumn in parentDataTable.Columns)
+                    {
+                        if (dataColumn.ColumnName.EndsWith("ISDELETED"))
+                        {
+                            bool.TryParse(dataRow[dataColumn].ToString(), out isDeleted);
+                            break;
+                        }
+                    }
+                    if (!isDeleted)
+                    {
+                        comboBox.Items.Add(dataRow[parentNameFieldName].ToString());
+                    }
+                }
+            }
         }
 
         public virtual void checkBoxShowDeleted_CheckedChanged(object sender, EventArgs e)
         {
+            if (currentDatagridView != null)
+            {
+                currentDatagridView.ApplyFilter(currentDatagridView.CurrentParentID, checkBoxShowDeleted.Checked);
+            }
         }
 
         private void buttonPrevious_Click(object sender, EventArgs e)

@@ -1212,6 +1212,61 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         #endregion SYSTEM FUNCTIONS
 
         #region GET ITEM FUNCTIONS
+        /// <summary>
+        /// Returns 0 when the sewing pattern is not found.
+        /// </summary>
+        public int GetSewingPatternID(string sewingPatternName)
+        {
+            int sewingPatternID = 0;
+
+            SewingPatterns oSewingPatterns = new SewingPatterns();
+            // Loads the table only once and caches it. Later lookups use this copy even if the
+            // source data changes.
+            if (sewingPatternsDataTable == null)
+            {
+                sewingPatternsDataTable = oSewingPatterns.Load();
+            }
+            DataRow sewingPatternRow = oSewingPatterns.Find(sewingPatternsDataTable, sewingPatternName);
+            if (sewingPatternRow != null)
+            {
+                sewingPatternID = Convert.ToInt32(sewingPatternRow[oSewingPatterns.FIELD_SEWINGPATTERNID].ToString());
+            }
+            oSewingPatterns = null;
+
+            return sewingPatternID;
+        }
+
+        public string GetSewingPatternName(int sewingPatternID)
+        {
+            string sewingPatternName = "";
+
+            SewingPatterns oSewingPatterns = new SewingPatterns();
+            if (sewingPatternsDataTable == null)
+            {
+                sewingPatternsDataTable = oSewingPatterns.Load();
+            }
+            DataRow sewingPatternRow = oSewingPatterns.Find(sewingPatternsDataTable, sewingPatternID);
+            if (sewingPatternRow != null)
+            {
+                sewingPatternName = sewingPatternRow[oSewingPatterns.FIELD_SEWINGPATTERNNAME].ToString();
+            }
+
+            oSewingPatterns = null;
+
+            return sewingPatternName;
+        }
+
+        public int GetSewingPatternSizeID(string sewingPatternSizeName)
+        {
+            int sewingPatternSizeID = 0;
+            // Sewing pattern sizes are kept as items of the category named "SEWINGPATTERNSIZES".
+            // Returns 0 if the category or the item is missing.
+            int categoryID = GetCategoryID("SEWINGPATTERNSIZES");
+            sewingPatternSizeID = GetCategoryItemID(categoryID, sewingPatternSizeName);
+
+            return sewingPatternSizeID;
+        }
+
         public int GetCategoryID(string categoryName)
         {
             int categoryID = 0;

@@ -42,7 +42,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         private bool printVariablesInitialized = false;
         private bool printingInitialized = false;
 
-
 		#endregion
 
 		#region constructors
@@ -144,7 +143,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        }
         }
 
-
         /// <summary>
         /// Initilaized printer variables. Gets variables from preferences.
         /// MUST be called before beginning printing.
@@ -221,7 +219,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        }
         }
 
-
         /// <summary>
         /// Sets margins from int values gather from 'marginText' value.
         /// marginText must contain 4 values separated by spaces.
@@ -263,7 +260,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 		        }
 	        }
         }
-
 
         /// <summary>
         /// Writes the header for first page only.
@@ -404,7 +400,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 
 	        stringFormatHeader = null;
         }
-
 
         /// <summary>
         /// Writes the image stored in string 'embeddedImageText' at current y position.
@@ -551,9 +546,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        stringFormatHeader = null;
         }
 
-
-
-
         /// <summary>
         /// Writes the initial column header row to print.  Determines which columns will be visible 
         /// from the column header text.  If text is blank, then do not print this column.
@@ -643,7 +635,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        }
 	        IncrementCurrentY();
         }
-
 
         /// <summary>
         /// If the grid contains vendor columns and we need to print two headers, then write 
@@ -806,7 +797,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 		        }
 	        }
 
-
 	        if (e != null)
 	        {
 		        if (e.Graphics != null)
@@ -828,7 +818,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        grayBrush = null;
 	        gradyPen = null;
         }
-
 
         /// <summary>
         /// writes a text row to print.  Print the text horizontally with the stringFormat alignment specified by
@@ -1162,7 +1151,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        commonFormatFunctions = null;
         }
 
-
         /// <summary>
         /// Writes a row for a color column.
         /// </summary>
@@ -1213,7 +1201,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        }
         }
 
-
         /// <summary>
         /// Writes checkbox.
         /// </summary>
@@ -1247,7 +1234,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 
 	        WriteBorderColumn(rectangle, new Pen(colorBlack), e);
         }
-
 
         /// <summary>
         /// Writes a border around a cell.
@@ -1345,7 +1331,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        WriteLeftBorderColumn(rec, pen, e);
         }
 
-
         /// <summary>
         /// Writes footer.
         /// </summary>
@@ -1407,7 +1392,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        SetCurrentY();
 	        stringFormatFooter = null;
         }
-
 
         /// <summary>
         /// Sets font size and returns font, then returns font.
@@ -1786,8 +1770,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        return System.Convert.ToInt32(maxMeasureStringWidth);
         }
 
-
-
         /// <summary>
         /// Sets current y position for primary vertical printer usage.
         /// </summary>
@@ -1893,7 +1875,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        return (System.Drawing.Image)decodeResource(resource, "System.Drawing.Image");
         }
 
-		
         /// <summary>
         /// Gets fontsize from method parameter, common variable fontSize, or defaults to 8.
         /// </summary>
@@ -1955,7 +1936,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 
 		#endregion
 
-		
 	}
 
 }

@@ -263,7 +263,7 @@ namespace QuanoLix.easySuite.Controllers.LinkController
 			{
 				// Only exact Panel instances are disposed; subclasses of Panel and other controls
 				// stay in place.
-				if (parentPanel.Controls[i].GetType() == Type.GetType("System.Windows.Forms.Panel"))
+				if (parentPanel.Controls[i].GetType() == typeof(System.Windows.Forms.Panel))
 				{
 					parentPanel.Controls[i].Dispose();
 				}
@@ -467,7 +467,7 @@ namespace QuanoLix.easySuite.Controllers.LinkController
 			// find panel
 			foreach (Control control in parentPanel.Controls)
 			{
-				if (control.GetType() == Type.GetType("System.Windows.Forms.Panel"))
+				if (control.GetType() == typeof(System.Windows.Forms.Panel))
 				{
 					Panel currentPanel = (Panel)control;
 					// Throws if any Panel child has a null Tag before a match is found.
@@ -525,7 +525,7 @@ namespace QuanoLix.easySuite.Controllers.LinkController
 			// currentPanel is first or is absent. When absent, the last visible panel is returned.
 			foreach (Control control in parentPanel.Controls)
 			{
-				if (control.GetType() == Type.GetType("System.Windows.Forms.Panel"))
+				if (control.GetType() == typeof(System.Windows.Forms.Panel))
 				{
 					if (control.Visible == true)
 					{
@@ -641,7 +641,7 @@ namespace QuanoLix.easySuite.Controllers.LinkController
 		{
 			foreach (Control control in parentPanel.Controls)
 			{
-				if (control.GetType() == Type.GetType("System.Windows.Forms.Panel"))
+				if (control.GetType() == typeof(System.Windows.Forms.Panel))
 				{
 					int topLeft = control.Left;
 					int bottomRight = control.Left + control.Width;
@@ -1254,22 +1254,22 @@ namespace QuanoLix.easySuite.Controllers.LinkController
 					{
 						case (int)(easySuiteObjects.Threads):
 							chartTypeID = (int)(QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes)
-								Enum.Parse(typeof(QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes), QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.ThreadProfile.ToString());
+								Enum.Parse(typeof(QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes), QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.DesignChart.ToString());
 							break;
 
 						case (int)(easySuiteObjects.Attachments):
 							chartTypeID = (int)(QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView.IChartView.ChartTypes)
-								Enum.Parse(typeof(QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView.IChartView.ChartTypes), QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView.IChartView.ChartTypes.EmbFile.ToString());
+								Enum.Parse(typeof(QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView.IChartView.ChartTypes), QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView.IChartView.ChartTypes.EmbroideryDesignChart.ToString());
 							break;
 
 						case (int)(easySuiteObjects.Projects):
 							chartTypeID = (int)(QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView.IChartView.ChartTypes)
-								Enum.Parse(typeof(QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView.IChartView.ChartTypes), QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView.IChartView.ChartTypes.ProjectProfile.ToString());
+								Enum.Parse(typeof(QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView.IChartView.ChartTypes), QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView.IChartView.ChartTypes.Project.ToString());
 							break;
 
 						case (int)(easySuiteObjects.Websites):
 							chartTypeID = (int)(QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView.IChartView.ChartTypes)
-								Enum.Parse(typeof(QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView.IChartView.ChartTypes), QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView.IChartView.ChartTypes.WebsiteProfile.ToString());
+								Enum.Parse(typeof(QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView.IChartView.ChartTypes), QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView.IChartView.ChartTypes.WebsiteChart.ToString());
 							break;
 					}
 

@@ -825,7 +825,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 
         public void labelType_Click(object sender, System.EventArgs e)
         {
-            if (sender.GetType() == System.Type.GetType("System.Windows.Forms.Label"))
+            if (sender.GetType() == typeof(System.Windows.Forms.Label))
             {
                 Label labelType = (Label)sender;
                 // The type label sits directly on the tile, so its parent is the tile to select.
@@ -839,14 +839,14 @@ namespace QuanoLix.easySuite.Views.LinkView
             PictureBox picturebox = null;
             Panel designPanel = null;
 			Panel linkPanel = null;
-            if (sender.GetType() == System.Type.GetType("System.Windows.Forms.PictureBox"))
+            if (sender.GetType() == typeof(System.Windows.Forms.PictureBox))
             {
                 picturebox = (PictureBox)sender;
                 designPanel = (Panel)picturebox.Parent;
             }
             else
             {
-                if (sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+                if (sender.GetType() == typeof(System.Windows.Forms.Panel))
                 {
                     designPanel = (Panel)sender;
                 }
@@ -867,7 +867,7 @@ namespace QuanoLix.easySuite.Views.LinkView
             string[] splits = new string[0];
             if (sender != null)
             {
-                if (sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+                if (sender.GetType() == typeof(System.Windows.Forms.Panel))
                 {
                     panel = (Panel)sender;
                     if (panel != null)
@@ -884,7 +884,7 @@ namespace QuanoLix.easySuite.Views.LinkView
                 }
                 else 
                 {
-                    if (sender.GetType() == System.Type.GetType("System.Windows.Forms.PictureBox"))
+                    if (sender.GetType() == typeof(System.Windows.Forms.PictureBox))
 					{
 						PictureBox pictureBox = (PictureBox)sender;
 						if (pictureBox.Parent != null)
@@ -893,7 +893,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 							{
 								// Reads the Tag of the picture box's immediate parent, the image
 								// panel. The tile is the grandparent.
-								if (pictureBox.Parent.Parent.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+								if (pictureBox.Parent.Parent.GetType() == typeof(System.Windows.Forms.Panel))
 								{
 									panel = (Panel)pictureBox.Parent;
 									if (panel != null)
@@ -955,7 +955,7 @@ namespace QuanoLix.easySuite.Views.LinkView
         public void linkPanel_Click(object sender, System.EventArgs e)
         {
             Panel panel;
-            if (sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+            if (sender.GetType() == typeof(System.Windows.Forms.Panel))
             {
                 panel = (Panel)sender;
                 SetCurrentPanel(panel);
@@ -977,7 +977,7 @@ namespace QuanoLix.easySuite.Views.LinkView
         public void linkLabelTitle_Click(object sender, System.EventArgs e)
         {
             LinkLabel label;
-            if (sender.GetType() == System.Type.GetType("System.Windows.Forms.LinkLabel"))
+            if (sender.GetType() == typeof(System.Windows.Forms.LinkLabel))
             {
                 label = (LinkLabel)sender;
                 if (label.Tag != null)
@@ -1149,7 +1149,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 
 				// This is an exact type match, so controls derived from Panel are not laid out.
 				// The same holds for the other GetType comparisons in this class.
-				if (control.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+				if (control.GetType() == typeof(System.Windows.Forms.Panel))
 				{
 					if (control.Name.StartsWith("linkPanel"))
 					{
@@ -1340,7 +1340,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 			foreach (Control control in this.Controls)
 			{
 				// Only direct Panel children are reset to the unselected look.
-				if (control.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+				if (control.GetType() == typeof(System.Windows.Forms.Panel))
 				{
 					panel = (Panel)control;
 					panel.BorderStyle = BorderStyle.Fixed3D;
@@ -1364,7 +1364,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 			string panelCompareTag;
 			foreach (Control control in this.Controls)
 			{
-				if (control.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+				if (control.GetType() == typeof(System.Windows.Forms.Panel))
 				{
 					panel = (Panel)control;
 					// Only tags that parse as a whole number can match. Tags in the "a,b,c" form
@@ -1387,7 +1387,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 			Panel panel;
 			foreach (Control control in this.Controls)
 			{
-				if (control.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+				if (control.GetType() == typeof(System.Windows.Forms.Panel))
 				{
 					panel = (Panel)control;
 					// Matches on TabIndex, and the first match wins.

@@ -27,7 +27,7 @@ using configDAO = QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.ConfigDAO;
 using moduleConfigDAO = QuanoLix.easySuite.easyModules.ConfigDAO;
-using easyOpenedCharts = QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO.OpenedCharts;
+using easyOpenedCharts = QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO.OpenedCharts;
 using easyChartTypes = QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO.ChartTypes;
 
 using ActivationWizardForm = QuanoLix.easySuite.Views.ActivationWizard.ActivationWizardForm;
@@ -286,7 +286,7 @@ namespace QuanoLix.easySuite.Controllers.ModuleController
 
                 // Licenses is built from config_System and usersDataTable, so those two must be
                 // loaded first; moving this block above them would hand it unloaded data.
-                configDAO.Licenses licenses = new configDAO.Licenses(config_System, usersDataTable);
+                UpdateDAO.Licenses licenses = new UpdateDAO.Licenses(config_System, usersDataTable);
                 licensesDataTable = licenses.Load();
                 licenses = null;
 
@@ -571,7 +571,7 @@ namespace QuanoLix.easySuite.Controllers.ModuleController
         public easyModule.Mode GetCurrentMode(int moduleID)
         {
             easyModule.Mode currentMode = easyModule.Mode.FreeTrial;
-            configDAO.Licenses licenses = new configDAO.Licenses();
+            UpdateDAO.Licenses licenses = new UpdateDAO.Licenses();
             DataRow row = licenses.FindByModule(licensesDataTable, moduleID);
 
             if (row != null)

@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.easyModules;
+using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
 
 namespace QuanoLix.easySuite.Controllers.ModuleSelecterController
 {

@@ -7,6 +7,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules;
+using QuanoLix.easySuite.Views.InfoPanelView;
 
 
 namespace QuanoLix.easySuite.Controllers.PanelController

@@ -49,15 +49,21 @@ public class Licenses
     }
 
     /// <summary>
-    /// The licences are read from the database alone, so the config and the users table that
-    /// some callers pass are not needed.
+    /// The system config and the users table that callers hand in; the licences themselves are
+    /// read from the database.
     /// </summary>
+    public Config_System config_System = null;
+    public DataTable usersDataTable;
+
     public Licenses(Config_System config_system)
     {
+        this.config_System = config_system;
     }
 
     public Licenses(Config_System config_system, DataTable usersdatatable)
     {
+        this.config_System = config_system;
+        usersDataTable = usersdatatable;
     }
 
     #endregion

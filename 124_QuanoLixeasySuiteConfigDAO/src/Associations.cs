@@ -742,9 +742,11 @@ namespace QuanoLix.easySuite.ConfigDAO
                     currentDataTable = Load();
                 }
 
-                // The highest ID is taken from the cached table, so a cache narrowed by an earlier
-                // Load(id) or filtered load gives a lower seed than the full table would.
-                nextID = configDAO_Handler.GetCurrentHighestID(currentDataTable, FIELD_ASSOCIATIONID);
+                // The highest ID is taken from the cached table and from all the stored links, so a
+                // cache narrowed by an earlier Load(id) or filtered load (one item's links) still
+                // seeds above the IDs the other items' links hold.
+                nextID = Math.Max(configDAO_Handler.GetCurrentHighestID(currentDataTable, FIELD_ASSOCIATIONID),
+                    configDAO_Handler.GetCurrentHighestID(new Associations().Load(), FIELD_ASSOCIATIONID));
 
                 configDAO_Handler = null;
             }

@@ -519,28 +519,33 @@ namespace QuanoLix.easySuite.ConfigDAO
          /// <summary>
          /// Marks the in-memory row as deleted, then removes the link by number. A link that is not
          /// stored yet is inserted first under the delete change code, so the delete procedure
-         /// always has a row to act on.
+         /// always has a row to act on. A row already removed from its table is only deleted by number.
          /// </summary>
          private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
          {
              easySuiteConfigDAO_Handler handler = new easySuiteConfigDAO_Handler();
              string currentChangeCodeText = Enum.GetName(typeof(easySuiteConfigDAO_Handler.ChangeCode), easySuiteConfigDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-             int id = Convert.ToInt32(systemDataRow[FIELD_ASSOCIATIONID].ToString());
+             // A row removed from its table (RowState Deleted) keeps only its original values.
+             bool isRemovedRow = (systemDataRow.RowState == DataRowState.Deleted);
+             int id = Convert.ToInt32(systemDataRow[FIELD_ASSOCIATIONID, isRemovedRow ? DataRowVersion.Original : DataRowVersion.Default].ToString());
              
-             // Sets the flag on the caller's row before anything is written. The insert made for a
-             // missing link therefore already carries the deleted flag.
-             systemDataRow[FIELD_ASSOCIATIONISDELETED] = true;
-
-             bool exists = Exists(id);
-             if (!exists)
+             if (!isRemovedRow)
              {
-                 // add instead of delete
-                 userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
+                 // Sets the flag on the caller's row before anything is written. The insert made for a
+                 // missing link therefore already carries the deleted flag.
+                 systemDataRow[FIELD_ASSOCIATIONISDELETED] = true;
+
+                 bool exists = Exists(id);
+                 if (!exists)
+                 {
+                     // add instead of delete
+                     userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
+                 }
              }
              
              // Delete
              OleDbParameter[] parameters = new OleDbParameter[1];
-             OleDbParameter associationIDParameter = new OleDbParameter(ASSOCIATIONID_PARAMETERNAME, systemDataRow[FIELD_ASSOCIATIONID]);
+             OleDbParameter associationIDParameter = new OleDbParameter(ASSOCIATIONID_PARAMETERNAME, id);
              parameters[ASSOCIATIONID_INDEX] = associationIDParameter;
              bool result = handler.ExecuteSproc(SP_DELETE, parameters, handler.UserConnectionString);
                  

@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.SqlTypes;
 using System.Diagnostics;
 using System.Windows;
+using MessageBox = System.Windows.Forms.MessageBox;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Data.OleDb;

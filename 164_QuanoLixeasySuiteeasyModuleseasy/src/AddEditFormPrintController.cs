@@ -279,7 +279,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
             // least once.
             writeTextLine(GetFriendlyFullProgramName(), fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
             writeTextLine(GetFriendlyFullModuleName(), fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
-            writeTextLine("Embroidery File Chart", fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
+            writeTextLine("Website", fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
             writeTextLine("", fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
             stringFormat = null;
         }

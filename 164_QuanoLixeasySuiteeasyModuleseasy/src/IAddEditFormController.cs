@@ -1140,42 +1140,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
         {
         }
 
-        public string GetFilePath()
-        {
-            string fileName = "";
-            // Extension_EmbroideryFiles is a comma-separated list of extensions without dots. For
-            // example, "pes,dst" gives the filter "Embroidery Files (*.pes, *.dst)|*.pes;*.dst|All
-            // files (*.*)|*.*".
-            string extensionDelimeter = ",";
-            char[] delimiters = extensionDelimeter.ToCharArray(); 
-
-            CommonOpenDialogFunctions commonopendialog = new CommonOpenDialogFunctions(currentModule);
-            DialogHelper dialogHelper = new DialogHelper(currentModule);
-            FileFunctions fileFunctions = new FileFunctions();
-
-            string extension_EmbroideryFiles = "";
-            if (currentModule != null)
-            {
-                if (currentModule.systemConfig_System != null)
-                {
-                    extension_EmbroideryFiles = currentModule.systemConfig_System.Extension_EmbroideryFiles;
-                }
-            }
-            string[] filesExtensions = extension_EmbroideryFiles.Split(delimiters);
-            
-            string title = @"Open Website";
-            string lastDirectory = GetLastDirectory();
-            // The first extension in the list is what gets passed as the preferred directory
-            // argument.
-            string preferredDirectory = filesExtensions[0];
-            string extensions = @"Embroidery Files (*." + extension_EmbroideryFiles.Replace(extensionDelimeter, ", *.") + ")|*." + extension_EmbroideryFiles.Replace(extensionDelimeter, ";*.") + "|All files (*.*)|*.*";
-            bool isWebsiteFile = false;
-            fileName = commonopendialog.OpenAFileDialog(title, preferredDirectory, lastDirectory, extensions, isWebsiteFile);
-            commonopendialog = null;
-            dialogHelper = null;
-            return fileName;
-        }
-
         public string GetLastDirectory()
         {
             string lastDirectory = "";

@@ -403,52 +403,21 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.PictureView
                     // dot, so "a.bmp" is checked as "bmp".
                     if (isLegalImageFileExtension)
                     {
-                        //check to see if it is an embroidery file
-                        bool isEmbroideryFileExtension = this.pictureFormController.IsEmbroideryFileExtension(extension);
-
-                        // Embroidery files cannot be read by Image.FromFile; the controller
-                        // renders them into an Image instead.
-                        if (isEmbroideryFileExtension)
+                        try
                         {
-                            try
-                            {
-                                Image embImage = this.pictureFormController.GetImage(fileName);
-
-                                // A null render leaves the previous preview in place.
-                                if (embImage != null)
-                                {
-                                    this.pictureBoxDesignImage.Image = embImage;
-                                }
-                            }
-                            catch (Exception ex)
-                            {
-                                string msg = "This image is too large or too complex.  Please use a different image.  Generally, an image smaller than 64KB works best.";
-                                this.pictureFormController.DisplayMessage(msg);
-                                this.textBoxFileName.Text = "";
-                                this.Refresh();
-                                this.errorLogger.LogError(PictureForm.MODULENAME, "buttonBrowse_Click()", "FileName = " + fileName + Environment.NewLine + ex.Message, ex.StackTrace, ex);
-                                return;
-                            }
+                            // GDI+ reports an unsupported or corrupt image file as
+                            // OutOfMemoryException, which is why that is the only exception
+                            // caught here.
+                            this.pictureBoxDesignImage.Image = Image.FromFile(fileName);
                         }
-
-                        else
+                        catch (System.OutOfMemoryException ex)
                         {
-                            try
-                            {
-                                // GDI+ reports an unsupported or corrupt image file as
-                                // OutOfMemoryException, which is why that is the only exception
-                                // caught here.
-                                this.pictureBoxDesignImage.Image = Image.FromFile(fileName);
-                            }
-                            catch (System.OutOfMemoryException ex)
-                            {
-                                string msg = "This image is too large or too complex.  Please use a different image.  Generally, an image smaller than 64KB works best.";
-                                this.pictureFormController.DisplayMessage(msg);
-                                this.textBoxFileName.Text = "";
-                                this.Refresh();
-                                this.errorLogger.LogError(PictureForm.MODULENAME, "buttonBrowse_Click()", "FileName = " + fileName + Environment.NewLine + ex.Message, ex.StackTrace, ex);
-                                return;
-                            }
+                            string msg = "This image is too large or too complex.  Please use a different image.  Generally, an image smaller than 64KB works best.";
+                            this.pictureFormController.DisplayMessage(msg);
+                            this.textBoxFileName.Text = "";
+                            this.Refresh();
+                            this.errorLogger.LogError(PictureForm.MODULENAME, "buttonBrowse_Click()", "FileName = " + fileName + Environment.NewLine + ex.Message, ex.StackTrace, ex);
+                            return;
                         }
                     }
                     else

@@ -51,7 +51,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PictureControl
         #endregion
 
         #region common dialog boxes
-        //display an open file dialog for images and embroidery files...
+        //display an open file dialog for images...
         public string GetFilePath()
         {
             string retVal = "";
@@ -70,12 +70,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PictureControl
                 filesExtensions_images = currentModule.systemConfig_System.Extension_ImageFiles;
             }
             string[] arrImageExts = filesExtensions_images.Split(delimiters);
-            string filesExtensions_embroidery = "";
-            if (currentModule != null && currentModule.systemConfig_System != null)
-            {
-                filesExtensions_embroidery = currentModule.systemConfig_System.Extension_EmbroideryFiles;
-            }
-            string[] arrEmbroideryExts = filesExtensions_embroidery.Split(delimiters);
             string fDialogTitle = "Open Image";
             // Split always returns at least one element, so index 0 exists even when no image
             // extensions are configured. In that case it is "".
@@ -89,8 +83,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PictureControl
 			// files" always comes last.
 			string filters = "Images (*." + filesExtensions_images.Replace(del, ", *.")
 				+ ")|*." + filesExtensions_images.Replace(del, ";*.")
-				+ "|Embroidery Files (*." + filesExtensions_embroidery.Replace(del, ", *.")
-				+ ")|*." + filesExtensions_embroidery.Replace(del, ";*.")
 				+ "|All files (*.*)|*.*";
         //display the common dialog box...
         retVal = dlg.OpenAFileDialog(fDialogTitle,
@@ -151,13 +143,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PictureControl
         {
             bool retVal = false;
 
-            //check if this is an embroidery file..
-            retVal = IsEmbroideryFileExtension(fileExtension);
-
-            if (retVal == false)
+            //get list of image extensions ..
+            string[] arr_validImageExtensions = getImageExtensions();
+            if (arr_validImageExtensions != null)
             {
-                //get list of image extensions ..
-                string[] arr_validImageExtensions = getImageExtensions();
                 foreach (string strValidExt in arr_validImageExtensions)
                 {
                     // The match ignores case. The argument must look like the configured entries,
@@ -172,56 +161,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PictureControl
             return retVal;
         }
 
-        public bool IsEmbroideryFileExtension(string fileExtension)
-        {
-            bool retVal = false;
-
-            //get list of extensions ..
-            string[] arr_validExtensions = getEmbroideryExtensions();
-            foreach (string strValidExt in arr_validExtensions)
-            {
-                if (fileExtension.ToLower() == strValidExt.ToLower())
-                {
-                    retVal = true;
-                    break;
-                }
-            }
-            return retVal;
-        }
-        
-        private string getEmbroideryExtensionList()
-        {
-            string retVal = "";
-
-            //get list of extensions ..
-            string[] arr_validExtensions = getEmbroideryExtensions();
-            foreach (string ext in arr_validExtensions)
-            {
-                // For example, "pes,dst" builds "*.pes;*.dst;", and the trailing ";" is cut below
-                // to give "*.pes;*.dst".
-                retVal += "*." + ext + ";";
-            }
-
-            //finally, remove the last ";" character from the sequence...
-            retVal = retVal.Substring(0, (retVal.Length - 1));
-
-            return retVal;
-        }
-
         #region getters
-        private string[] getEmbroideryExtensions()
-        {
-            string[] arr_validExtensions = null;
-
-            string del = ",";
-            char[] delimiters = del.ToCharArray();
-            if (currentModule != null && currentModule.systemConfig_System != null)
-            {
-                arr_validExtensions = currentModule.systemConfig_System.Extension_EmbroideryFiles.Split(delimiters);
-            }
-            return arr_validExtensions;
-        }
-
         private string[] getImageExtensions()
         {
             string[] arr_validExtensions = null;
@@ -252,7 +192,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PictureControl
             {
                 // Any failure while loading shows this fixed text to the user, logs the path, and
                 // returns null, so callers must check for null.
-                string message = "This embroidery file is too large or too complex.  Please use a different image.  Generally, an image smaller than 64KB works best.";
+                string message = "This image is too large or too complex.  Please use a different image.  Generally, an image smaller than 64KB works best.";
                 this.DisplayMessage(message);
 
                 errorLogger.LogError(MODULENAME, "GetImage(string filePath)", "FileName = " + filePath + System.Environment.NewLine + ex.Message,

@@ -78,7 +78,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
                 this.labelWebsite.Name = "labelWebsite";
                 this.labelWebsite.Size = new System.Drawing.Size(200, 17);
                 this.labelWebsite.TabIndex = 0;
-                this.labelWebsite.Text = "Embroidery File Charts:";
+                this.labelWebsite.Text = "Websites:";
                 this.labelWebsite.Visible = true;
                 //
                 // listBoxWebsites
@@ -145,7 +145,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
                 this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
                 this.Name = "CategoryItemWebsiteAddEditItemView";
                 this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-                this.Text = "Add Embroidery File Chart";
+                this.Text = "Add Website";
                 this.Load += new EventHandler(AddEditItemView_Load);
                 this.Activated += new EventHandler(AddEditItemView_Activated);
                 this.Resize += new EventHandler(AddEditItemView_Resize);
@@ -177,7 +177,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
                         }
                     }
 
-                    itemFound = SetText("Embroidery File Chart");
+                    itemFound = SetText("Website");
                     SetLocation();
 
                     if(this.listBoxWebsites != null)

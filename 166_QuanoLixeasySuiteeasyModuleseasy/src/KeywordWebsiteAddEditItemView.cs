@@ -12,7 +12,7 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Views.PictureView;
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 {
 	/// <summary>
-	/// Dialog for linking an embroidery website to a keyword: lists the websites, previews the
+	/// Dialog for linking a website to a keyword: lists the websites, previews the
 	/// selected one and requires a selection before saving.
 	/// </summary>
 	public class KeywordWebsiteAddEditItemView : IAddEditItemView
@@ -174,7 +174,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 			this.labelWebsite.Name = "labelWebsite";
 			this.labelWebsite.Size = new System.Drawing.Size(200, 17);
 			this.labelWebsite.TabIndex = 0;
-			this.labelWebsite.Text = "Embroidery File Charts:";
+			this.labelWebsite.Text = "Websites:";
 			this.labelWebsite.Visible = true;
 			// 
 			// listBoxWebsites
@@ -241,7 +241,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "KeywordWebsiteAddEditItemView";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Add Embroidery File Chart";
+			this.Text = "Add Website";
 			this.Load += new System.EventHandler(this.AddEditItemView_Load);
 			this.Activated += new System.EventHandler(this.AddEditItemView_Activated);
 			this.Resize += new System.EventHandler(this.AddEditItemView_Resize);
@@ -264,7 +264,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 				}
 
 				//	Set the text for the Label
-				blnResult = SetText("Embroidery File Chart");
+				blnResult = SetText("Website");
 				
 				//	Get the Last used form location, if any, and set it
 				SetLocation();
@@ -326,10 +326,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 					// Clears the old preview first, so a website with no stored image shows an
 					// empty box instead of the previous picture.
 					pictureBox.Image = null;
-					QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites embroiderywebsites = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites();
+					QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites websitesDAO = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites();
 					string selectedWebsitesName = listBoxWebsites.SelectedItem.ToString();
 
-					DataRow websiteDatarow = embroiderywebsites.Find(
+					DataRow websiteDatarow = websitesDAO.Find(
 						websitesDataTable, selectedWebsitesName);
 
 					string data = "";
@@ -337,11 +337,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 					{
 						// currentID changes only when the name matches a row in websitesDataTable.
 						currentID = Convert.ToInt32(websiteDatarow[
-							embroiderywebsites.FIELD_WEBSITEID].ToString());
+							websitesDAO.FIELD_WEBSITEID].ToString());
 
 						//	Get the encoded image data from the Datarow
 						data = websiteDatarow[
-							embroiderywebsites.FIELD_WEBSITEEMBEDDEDIMAGE].ToString();
+							websitesDAO.FIELD_WEBSITEEMBEDDEDIMAGE].ToString();
 					}
 
 					Image myImage = null;
@@ -360,7 +360,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 					{
 						pictureBox.Image = myImage;
 					}
-					embroiderywebsites = null;
+					websitesDAO = null;
 				}
 			}
 		}
@@ -374,7 +374,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 		public override bool SetData()
 		{
 			bool result = true;
-			QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites embroiderywebsites = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites();
+			QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites websitesDAO = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites();
 			//
 			//	We have to initialize the datarow that was not passed to our
 			//	constructor
@@ -383,7 +383,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 			{
 				// Loads the websites for this keyword when no row was passed in. The first row
 				// becomes current only if the table has any rows.
-				websitesDataTable = embroiderywebsites.Load(currentKeywordID);
+				websitesDataTable = websitesDAO.Load(currentKeywordID);
 				if (websitesDataTable != null)
 				{
 					if (websitesDataTable.Rows.Count > 0)
@@ -395,15 +395,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 			else
 			{
 				currentWebsiteID = Convert.ToInt32(currentDataRow[
-					embroiderywebsites.FIELD_WEBSITEID].ToString());
+					websitesDAO.FIELD_WEBSITEID].ToString());
 
 				currentWebsiteName = currentDataRow[
-					embroiderywebsites.FIELD_WEBSITENAME].ToString();
+					websitesDAO.FIELD_WEBSITENAME].ToString();
 				// Selecting by name raises SelectedIndexChanged, which loads the preview. If the
 				// name is not in the list, the selection does not change.
 				listBoxWebsites.SelectedItem = currentWebsiteName;
 			}
-			embroiderywebsites = null;
+			websitesDAO = null;
 			return result;
 		}
 		#endregion

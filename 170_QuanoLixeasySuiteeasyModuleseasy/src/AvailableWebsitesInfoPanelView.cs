@@ -467,8 +467,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView {
 		public override void SetChartInformationDataBounds() {
 			string strResult = "";
 
-			// After a delete the title reads "Available Websites", which differs from the initial
-			// "Available Embroidery Files".
+			// After a delete the title reads "Available Websites" again.
 			labelChartTitle.Text = "Available Websites";
 			this.Text = "Available Websites";
 			if (this.Parent != null) {

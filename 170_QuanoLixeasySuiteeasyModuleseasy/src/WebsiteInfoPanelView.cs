@@ -18,7 +18,7 @@ using QuanoLix.easySuite.Controllers.Logger;
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
 {
     /// <summary>
-    /// Header panel for one embroidery website. It shows the title, the preview picture and the Add,
+    /// Header panel for one website. It shows the title, the preview picture and the Add,
     /// Edit Image and Delete buttons, and keeps the status bar, the tool menu and the form's
     /// unsaved state in step with that website. Each constructor builds the matching controller
     /// overload, so the fields it sets decide which controller state is available later.
@@ -709,7 +709,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
 
         /// <summary>
         /// The title comes from the website name in the row first, then from the form's name box,
-        /// and finally from "Embroidery File " plus the chart number. It is copied to this panel
+        /// and finally from "Website " plus the chart number. It is copied to this panel
         /// and to its parent's caption. The information text is always empty, so the data label is
         /// cleared.
         /// </summary>
@@ -722,7 +722,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
             // must exist when this is called.
             if (infoPanelController.currentDataRow == null)
             {
-                title = "Embroidery File " + currentChartNumber;
+                title = "Website " + currentChartNumber;
                 if (currentForm != null)
                 {
                     if (currentForm.textBoxName != null)
@@ -745,7 +745,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
 
                 if (title == "")
                 {
-                    title = "Embroidery File " + currentChartNumber;
+                    title = "Website " + currentChartNumber;
                     if (currentForm != null)
                     {
                         if (currentForm.textBoxName != null)

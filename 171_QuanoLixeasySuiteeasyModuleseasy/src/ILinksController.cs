@@ -1095,11 +1095,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
             return Success;
         }
 
-        public virtual bool AddModuleItemCategoryItem(int categoryItemID, int sewingPatternID)
+        public virtual bool AddModuleItemCategoryItem(int categoryItemID, int websiteID)
         {
             bool Success = false;
             ModuleItemCategoryItems oModuleItemCategoryItems = new ModuleItemCategoryItems();
-            Success = oModuleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, sewingPatternID); 
+            Success = oModuleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, websiteID); 
             oModuleItemCategoryItems = null;
             // Success is set to true whatever the Add call returned, so callers of this method
             // always see true.

@@ -1039,7 +1039,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 			if(linksController != null)
 			{
 				string programDirectory = linksController.GetProgramDirectory();
-				if(!string.IsNullOrEmpty(programDirectory))
+				// The spacer stays null when the picture is missing from the program's images folder.
+				if(!string.IsNullOrEmpty(programDirectory) && System.IO.File.Exists(programDirectory + "/images/clearpixel.gif"))
 				{
 					spacerImage = System.Drawing.Image.FromFile(programDirectory + "/images/clearpixel.gif");
 				}

@@ -436,7 +436,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
             pageHeaderRows[i2, iText] = local;
             i2 += 1;
-            pageHeaderRows[i2, iText] = "Fabrics By Keywords";
+            pageHeaderRows[i2, iText] = "Websites By Keywords";
             pageHeaderRows[i2, iFontSize] = bigfontsize;
             pageHeaderRows[i2, iFontStyle] = System.Convert.ToString(FontStyle.Bold);
             i2 += 1;

@@ -534,7 +534,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                 {
                     if (this.openChartsManager.currentChart != null)
                     {
-                        // Only quilt pattern charts offer Save As. Other chart types get a message
+                        // Only website charts offer Save As. Other chart types get a message
                         // instead.
                         if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.WebsiteChart)
                         {
@@ -556,7 +556,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                         }
                         else
                         {
-                            string message = "Save As is only allowed for Thread Charts.";
+                            string message = "Save As is only allowed for website charts.";
                             this.msgBox(message);
                         }
                     }

@@ -211,7 +211,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.MoveRowView
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "MoveRowForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-            this.Text = "Copy/Move Thread";
+            this.Text = "Copy/Move Row";
             this.TopMost = true;
             this.Load += new System.EventHandler(this.MoveRowForm_Load);
             this.Resize += new System.EventHandler(this.MoveRowForm_Resize);

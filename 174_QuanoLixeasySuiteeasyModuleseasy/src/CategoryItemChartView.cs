@@ -236,6 +236,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 
             CategoryItems daoCategoryItem = new CategoryItems();
             this.currentGrid = new CategoryItemDatagridView(daoCategoryItem.TABLE_NAME, this.suiteStatusBar, this.currentModule);
+            // The undo entries of the grid carry the slot of its chart.
+            this.currentGrid.CurrentChartIndex = this.currentChartIndex;
             if (this.currentGrid != null)
             {
                 if (this.currentInfoPanelView != null)

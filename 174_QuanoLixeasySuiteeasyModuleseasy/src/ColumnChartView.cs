@@ -187,6 +187,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 
             Columns daoColumn = new Columns();
             this.currentGrid = new ColumnDatagridView(daoColumn.TABLE_NAME, this.suiteStatusBar, this.currentModule);
+            // The undo entries of the grid carry the slot of its chart.
+            this.currentGrid.CurrentChartIndex = this.currentChartIndex;
             if (this.currentGrid != null)
             {
                 if (this.currentInfoPanelView != null)

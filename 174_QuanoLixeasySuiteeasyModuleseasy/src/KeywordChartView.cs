@@ -184,6 +184,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
             Keywords datalayer = new Keywords();
             // The data layer is used only for its table name.
             this.currentGrid = new KeywordDatagridView(datalayer.TABLE_NAME, suiteStatusBar, currentModule);
+            // The undo entries of the grid carry the slot of its chart.
+            this.currentGrid.CurrentChartIndex = this.currentChartIndex;
             if (this.currentGrid != null)
             {
                 if (this.currentInfoPanelView != null)

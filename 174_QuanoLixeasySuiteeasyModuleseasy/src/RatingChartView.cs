@@ -198,6 +198,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
             // grid shows.
             Ratings datalayer = new Ratings();
             this.currentGrid = new RatingDatagridView(datalayer.TABLE_NAME, suiteStatusBar, currentModule);
+            // The undo entries of the grid carry the slot of its chart.
+            this.currentGrid.CurrentChartIndex = this.currentChartIndex;
             if (this.currentGrid != null)
             {
                 if (currentInfoPanelView != null)

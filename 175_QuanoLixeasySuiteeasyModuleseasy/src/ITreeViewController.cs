@@ -493,7 +493,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 		/// <summary>
 		/// Image index order is part of the contract: 0 is blank, 1 is a closed folder, 2 is an
 		/// open folder, and 3 and 4 are the same icon. Nodes pick images by these indexes. With no
-		/// program directory the list stays empty. A missing file throws from FromFile.
+		/// program directory the list stays empty. A missing file gives a blank picture.
 		/// </summary>
 		public virtual void InitializeImageList()
 		{
@@ -502,17 +502,39 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 
 			if (!string.IsNullOrEmpty(programDirectory))
 			{
-				System.Drawing.Image i = System.Drawing.Image.FromFile(programDirectory + "/images/clearpixel.gif");
-				currentImageList.Images.Add(i);
-				i = System.Drawing.Image.FromFile(programDirectory + "/images/CLSDFOLD.ICO");
-				currentImageList.Images.Add(i);
-				i = System.Drawing.Image.FromFile(programDirectory + "/images/OPENFOLD.ICO");
-				currentImageList.Images.Add(i);
-				i = System.Drawing.Image.FromFile(programDirectory + "/images/ie.ico");
-				currentImageList.Images.Add(i);
-				i = System.Drawing.Image.FromFile(programDirectory + "/images/ie.ico");
-				currentImageList.Images.Add(i);
+				// A picture missing from the program's images folder is replaced by a blank one, so
+				// the indexes stay in place.
+				currentImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/clearpixel.gif"));
+				currentImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/CLSDFOLD.ICO"));
+				currentImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/OPENFOLD.ICO"));
+				currentImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/ie.ico"));
+				currentImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/ie.ico"));
 			}
+		}
+
+		/// <summary>
+		/// The picture in the file, or a blank one of the image list's size when the file is
+		/// missing or cannot be read.
+		/// </summary>
+		private System.Drawing.Image loadImageOrBlank(string fileName)
+		{
+			System.Drawing.Image image = null;
+			try
+			{
+				if (System.IO.File.Exists(fileName))
+				{
+					image = System.Drawing.Image.FromFile(fileName);
+				}
+			}
+			catch (Exception)
+			{
+				image = null;
+			}
+			if (image == null)
+			{
+				image = new System.Drawing.Bitmap(Math.Max(1, currentImageList.ImageSize.Width), Math.Max(1, currentImageList.ImageSize.Height));
+			}
+			return image;
 		}
 
 		/// <summary>
@@ -2051,56 +2073,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 			}
 
 			return extension;
-		}
-
-		/// <summary>
-		/// Decides by extension alone whether a file counts as a website. Pass the extension without
-		/// its dot, as GetExtension returns it.
-		/// </summary>
-		public bool IsWebsite(string extension)
-		{
-			bool isWebsite = false;
-			string extensionList = GetEmbroideryExtensionList();
-			//	hus, vip, art are not a part of the embroidery extension list supported
-			extensionList = extensionList + ";*.hus;*.vip;*.art";
-
-			// This is a substring test on the joined pattern list, so a short extension can match
-			// the start of a longer one. For example "pe" matches inside "*.pes". An empty
-			// extension matches any "*." entry.
-			if (extensionList.Contains("*." + extension.ToLower()))
-			{
-				isWebsite = true;
-			}
-
-			return isWebsite;
-		}
-
-		public string GetEmbroideryExtensionList()
-		{
-			string patterns = "";
-			string extensionList = "";
-			if (this.currentModule != null)
-			{
-				if (this.currentModule.systemConfig_System != null)
-				{
-					extensionList = this.currentModule.systemConfig_System.Extension_EmbroideryFiles;
-				}
-			}
-
-			// The setting is comma separated and becomes a semicolon separated file-dialog mask.
-			// For example "pes,dst" gives "*.pes;*.dst".
-			string mask = ",";
-			char[] separators = mask.ToCharArray();
-			string[] words = extensionList.Split(separators);
-			foreach (string word in words)
-			{
-				patterns = patterns + "*." + word + ";";
-			}
-
-			// Drops the trailing ';' left by the loop. An empty or missing setting still yields
-			// one pattern, "*.", because Split on "" returns a single empty word.
-			patterns = patterns.Substring(0, patterns.Length - 1);
-			return patterns;
 		}
 
 		#endregion

@@ -3696,9 +3696,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 		/// <summary>
 		/// Replaces the image list, so every key added by SetTreeNodeImage is gone afterwards. The
 		/// load order fixes the indexes SetDefaultTreeNodeImage uses: 0 clear pixel, 1 closed
-		/// folder, 2 open folder, 3 and 4 the same hoop icon twice, so websites look the same
-		/// selected or not. With no program directory nothing is loaded. Image.FromFile throws
-		/// FileNotFoundException when a file is missing.
+		/// folder, 2 open folder, 3 and 4 the same website icon twice, so websites look the same
+		/// selected or not. With no program directory nothing is loaded; a missing picture gives a
+		/// blank one.
 		/// </summary>
 		public void ResetImageList()
 		{
@@ -3716,40 +3716,42 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 				programDirectory = treeViewController.GetProgramDirectory();
 			}
 			
-			System.Drawing.Image image = null;
-			
+			// The load order fixes the indexes SetDefaultTreeNodeImage uses; a picture missing from
+			// the program's images folder is replaced by a blank one of the list's size, so the
+			// indexes stay in place.
 			if(!string.IsNullOrEmpty(programDirectory))
 			{
-				image = Image.FromFile(programDirectory + "/images/clearpixel.gif");
-				if(image != null)
+				ImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/clearpixel.gif", imageSize));
+				ImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/CLSDFOLD.ICO", imageSize));
+				ImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/OPENFOLD.ICO", imageSize));
+				ImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/ie.ico", imageSize));
+				ImageList.Images.Add(loadImageOrBlank(programDirectory + "/images/ie.ico", imageSize));
+			}
+		}
+
+		/// <summary>
+		/// The picture in the file, or a blank (transparent) one of the given size when the file is
+		/// missing or cannot be read.
+		/// </summary>
+		private System.Drawing.Image loadImageOrBlank(string fileName, Size imageSize)
+		{
+			System.Drawing.Image image = null;
+			try
+			{
+				if(System.IO.File.Exists(fileName))
 				{
-					ImageList.Images.Add(image);
-				}
-							
-				image = Image.FromFile(programDirectory + "/images/CLSDFOLD.ICO");
-				if(image != null)
-				{
-					ImageList.Images.Add(image);
-				}
-				
-				image = Image.FromFile(programDirectory + "/images/OPENFOLD.ICO");
-				if(image != null)
-				{
-					ImageList.Images.Add(image);
-				}
-				
-				image = Image.FromFile(programDirectory + "/images/embroideryhoop.ico");
-				if(image != null)
-				{
-					ImageList.Images.Add(image);
-				}
-				
-				image = Image.FromFile(programDirectory + "/images/embroideryhoop.ico");
-				if(image != null)
-				{
-					ImageList.Images.Add(image);
+					image = Image.FromFile(fileName);
 				}
 			}
+			catch(Exception)
+			{
+				image = null;
+			}
+			if(image == null)
+			{
+				image = new Bitmap(Math.Max(1, imageSize.Width), Math.Max(1, imageSize.Height));
+			}
+			return image;
 		}
 		#endregion
 

@@ -99,6 +99,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
         /// </summary>
         public int currentColumnIndex;
 
+        /// <summary>
+        /// True when the last FindNext stopped on a match (currentRowIndex and currentColumnIndex
+        /// then hold its cell).
+        /// </summary>
+        public bool IsFound
+        {
+            get { return currentRowIndex != unfoundRowIndex && currentColumnIndex != unfoundColumnIndex; }
+        }
+
         private string currentColumnName;
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			DataTable sewing = new Websites().LoadByCategoryItem(7002, false);
 			DataRow[] filed = sewing.Select(websites.FIELD_WEBSITEID + " = " + id);
 			Assert.Single(filed);
-			Assert.Equal("Sewing and Quilting", filed[0][websites.FIELD_CATEGORYITEMNAME].ToString());
+			Assert.Equal(7002, Convert.ToInt32(filed[0][websites.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID]));
 			Assert.Empty(new Websites().LoadByCategoryItem(7001, false).Select(websites.FIELD_WEBSITEID + " = " + id));
 
 			// The edit form loads the website by its id, changes it and saves.

@@ -69,6 +69,29 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         }
 
         /// <summary>
+        /// Loads the keyword with this id, with the user's row for it merged in.
+        /// </summary>
+        public DataTable Load(int id)
+        {
+            easySewingPatternsSystemUserDAO_Handler dbFunctions = new easySewingPatternsSystemUserDAO_Handler();
+
+            OleDbParameter[] parameterArray = new OleDbParameter[1];
+            parameterArray[KEYWORDID_INDEX] = new OleDbParameter(KEYWORDID_PARAMETERNAME, id);
+            DataTable queryTable = dbFunctions.GetSystemDataTable(SP_SELECT, parameterArray, TABLE_NAME);
+
+            if (queryTable != null)
+            {
+                UserKeywords userTable = new UserKeywords();
+                queryTable = userTable.Load(queryTable, id);
+                SetCurrentDataTable(queryTable);
+                userTable = null;
+            }
+
+            dbFunctions = null;
+            return (queryTable);
+        }
+
+        /// <summary>
         /// Loads the keywords of the module, with the user's keywords of the module merged in.
         /// </summary>
         public DataTable LoadByModule(int moduleID)

@@ -28,7 +28,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public readonly string FIELD_MYINVENTORYLISTISDELETED = "MYINVENTORYLISTISDELETED";
 
         // sp's
+        public readonly string SP_SELECT = "MYINVENTORYLIST_SELECT";
         public readonly string SP_SELECT_ALL = "MYINVENTORYLIST_SELECT_ALL";
+        public readonly string MYINVENTORYLISTID_PARAMETERNAME = "@MyInventoryListID";
 
         public MyInventoryLists()
         {
@@ -56,6 +58,41 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
             dbFunctions = null;
             return (queryTable);
+        }
+
+        /// <summary>
+        /// Loads the list with this id, with the user's row for it merged in.
+        /// </summary>
+        public DataTable Load(int id)
+        {
+            easySewingPatternsSystemUserDAO_Handler dbFunctions = new easySewingPatternsSystemUserDAO_Handler();
+
+            OleDbParameter[] parameterArray = new OleDbParameter[1];
+            parameterArray[0] = new OleDbParameter(MYINVENTORYLISTID_PARAMETERNAME, id);
+            DataTable queryTable = dbFunctions.GetSystemDataTable(SP_SELECT, parameterArray, TABLE_NAME);
+
+            if (queryTable != null)
+            {
+                UserMyInventoryLists userTable = new UserMyInventoryLists();
+                queryTable = userTable.Load(queryTable, id);
+                queryTable.TableName = TABLE_NAME;
+                currentDataTable = queryTable;
+                currentDataTable.AcceptChanges();
+                userTable = null;
+            }
+
+            dbFunctions = null;
+            return (queryTable);
+        }
+
+        /// <summary>
+        /// The list with this id in the given table, or null.
+        /// </summary>
+        public DataRow Find(DataTable dataTable, int id)
+        {
+            currentDataTable = dataTable;
+
+            return Find(id);
         }
 
         /// <summary>

@@ -28,7 +28,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public readonly string FIELD_MYWISHLISTLISTISDELETED = "MYWISHLISTLISTISDELETED";
 
         // sp's
+        public readonly string SP_SELECT = "MYWISHLISTLIST_SELECT";
         public readonly string SP_SELECT_ALL = "MYWISHLISTLIST_SELECT_ALL";
+        public readonly string MYWISHLISTLISTID_PARAMETERNAME = "@MyWishListListID";
 
         public MyWishListLists()
         {
@@ -56,6 +58,41 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
             dbFunctions = null;
             return (queryTable);
+        }
+
+        /// <summary>
+        /// Loads the list with this id, with the user's row for it merged in.
+        /// </summary>
+        public DataTable Load(int id)
+        {
+            easySewingPatternsSystemUserDAO_Handler dbFunctions = new easySewingPatternsSystemUserDAO_Handler();
+
+            OleDbParameter[] parameterArray = new OleDbParameter[1];
+            parameterArray[0] = new OleDbParameter(MYWISHLISTLISTID_PARAMETERNAME, id);
+            DataTable queryTable = dbFunctions.GetSystemDataTable(SP_SELECT, parameterArray, TABLE_NAME);
+
+            if (queryTable != null)
+            {
+                UserMyWishListLists userTable = new UserMyWishListLists();
+                queryTable = userTable.Load(queryTable, id);
+                queryTable.TableName = TABLE_NAME;
+                currentDataTable = queryTable;
+                currentDataTable.AcceptChanges();
+                userTable = null;
+            }
+
+            dbFunctions = null;
+            return (queryTable);
+        }
+
+        /// <summary>
+        /// The list with this id in the given table, or null.
+        /// </summary>
+        public DataRow Find(DataTable dataTable, int id)
+        {
+            currentDataTable = dataTable;
+
+            return Find(id);
         }
 
         /// <summary>

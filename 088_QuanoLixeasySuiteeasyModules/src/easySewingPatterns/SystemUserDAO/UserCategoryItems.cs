@@ -270,25 +270,28 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             return parameters;
         }
 
+        /// <summary>
+        /// The insert procedure takes categoryitemid, categoryitemcategoryid, categoryitemname, categoryitemdescription, categoryitemparentid, categoryitemimagefilename, categoryitemembeddedimage, categoryitemisdeleted.
+        /// </summary>
         private bool Create(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            bool success = handler.ExecuteSproc(SP_INSERT, GetParameters(systemDataRow, changeCode), handler.UserConnectionString);
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[CATEGORYITEMID_INDEX], all[CATEGORYITEMCATEGORYID_INDEX], all[CATEGORYITEMNAME_INDEX], all[CATEGORYITEMDESCRIPTION_INDEX], all[CATEGORYITEMPARENTID_INDEX], all[CATEGORYITEMIMAGEFILENAME_INDEX], all[CATEGORYITEMEMBEDDEDIMAGE_INDEX], all[CATEGORYITEMISDELETED_INDEX] };
+            bool success = handler.ExecuteSproc(SP_INSERT, parameters, handler.UserConnectionString);
             handler = null;
             return success;
         }
 
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes categoryitemcategoryid, categoryitemname, categoryitemdescription, categoryitemparentid, categoryitemimagefilename, categoryitemembeddedimage, categoryitemisdeleted, categoryitemid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[CATEGORYITEMID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[CATEGORYITEMCATEGORYID_INDEX], all[CATEGORYITEMNAME_INDEX], all[CATEGORYITEMDESCRIPTION_INDEX], all[CATEGORYITEMPARENTID_INDEX], all[CATEGORYITEMIMAGEFILENAME_INDEX], all[CATEGORYITEMEMBEDDEDIMAGE_INDEX], all[CATEGORYITEMISDELETED_INDEX], all[CATEGORYITEMID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

@@ -258,15 +258,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes columncharttypeid, columnmappingname, columnname, columnwidth, columnalignment, columnid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[COLUMNID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[COLUMNCHARTTYPEID_INDEX], all[COLUMNMAPPINGNAME_INDEX], all[COLUMNNAME_INDEX], all[COLUMNWIDTH_INDEX], all[COLUMNALIGNMENT_INDEX], all[COLUMNID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

@@ -262,10 +262,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             return parameters;
         }
 
+        /// <summary>
+        /// The insert procedure takes keywordid, keywordname.
+        /// </summary>
         private bool Create(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            bool success = handler.ExecuteSproc(SP_INSERT, GetParameters(systemDataRow, changeCode), handler.UserConnectionString);
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[KEYWORDID_INDEX], all[KEYWORDNAME_INDEX] };
+            bool success = handler.ExecuteSproc(SP_INSERT, parameters, handler.UserConnectionString);
             handler = null;
             if (success && changeCode == easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD)
             {
@@ -301,15 +306,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes keywordname, keywordisdeleted, keywordid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[KEYWORDID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[KEYWORDNAME_INDEX], all[KEYWORDISDELETED_INDEX], all[KEYWORDID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

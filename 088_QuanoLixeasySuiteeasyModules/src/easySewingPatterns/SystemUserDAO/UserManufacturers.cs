@@ -215,15 +215,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         }
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes manufacturername, manufacturerdescription,
+        /// manufacturerwebsiteurl, manufacturerisdeleted, manufacturerid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[MANUFACTURERID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[MANUFACTURERNAME_INDEX], all[MANUFACTURERDESCRIPTION_INDEX], all[MANUFACTURERWEBSITEURL_INDEX], all[MANUFACTURERISDELETED_INDEX], all[MANUFACTURERID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

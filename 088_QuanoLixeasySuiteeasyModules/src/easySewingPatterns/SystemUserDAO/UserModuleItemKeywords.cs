@@ -284,25 +284,28 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             return parameters;
         }
 
+        /// <summary>
+        /// The insert procedure takes moduleitemkeywordid, moduleitemkeywordmoduleid, moduleitemkeywordmoduleitemid, moduleitemkeywordkeywordid.
+        /// </summary>
         private bool Create(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            bool success = handler.ExecuteSproc(SP_INSERT, GetParameters(systemDataRow, changeCode), handler.UserConnectionString);
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[MODULEITEMKEYWORDID_INDEX], all[MODULEITEMKEYWORDMODULEID_INDEX], all[MODULEITEMKEYWORDMODULEITEMID_INDEX], all[MODULEITEMKEYWORDKEYWORDID_INDEX] };
+            bool success = handler.ExecuteSproc(SP_INSERT, parameters, handler.UserConnectionString);
             handler = null;
             return success;
         }
 
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes moduleitemkeywordmoduleid, moduleitemkeywordmoduleitemid, moduleitemkeywordkeywordid, moduleitemkeywordisdeleted, moduleitemkeywordid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[MODULEITEMKEYWORDID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[MODULEITEMKEYWORDMODULEID_INDEX], all[MODULEITEMKEYWORDMODULEITEMID_INDEX], all[MODULEITEMKEYWORDKEYWORDID_INDEX], all[MODULEITEMKEYWORDISDELETED_INDEX], all[MODULEITEMKEYWORDID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

@@ -245,25 +245,28 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             return parameters;
         }
 
+        /// <summary>
+        /// The insert procedure takes modulemanufacturerid, modulemanufacturermoduleid, modulemanufacturermanufacturerid.
+        /// </summary>
         private bool Create(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            bool success = handler.ExecuteSproc(SP_INSERT, GetParameters(systemDataRow, changeCode), handler.UserConnectionString);
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[MODULEMANUFACTURERID_INDEX], all[MODULEMANUFACTURERMODULEID_INDEX], all[MODULEMANUFACTURERMANUFACTURERID_INDEX] };
+            bool success = handler.ExecuteSproc(SP_INSERT, parameters, handler.UserConnectionString);
             handler = null;
             return success;
         }
 
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes modulemanufacturermoduleid, modulemanufacturermanufacturerid, modulemanufacturerisdeleted, modulemanufacturerid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[MODULEMANUFACTURERID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[MODULEMANUFACTURERMODULEID_INDEX], all[MODULEMANUFACTURERMANUFACTURERID_INDEX], all[MODULEMANUFACTURERISDELETED_INDEX], all[MODULEMANUFACTURERID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

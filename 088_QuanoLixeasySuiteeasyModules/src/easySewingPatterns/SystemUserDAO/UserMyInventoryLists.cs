@@ -255,15 +255,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes myinventorylistname, myinventorylistmoduleid, myinventorylistimagefilename, myinventorylistembeddedimage, myinventorylistlastupdated, myinventorylistnotes, myinventorylistsort, myinventorylistid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[MYINVENTORYLISTID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[MYINVENTORYLISTNAME_INDEX], all[MYINVENTORYLISTMODULEID_INDEX], all[MYINVENTORYLISTIMAGEFILENAME_INDEX], all[MYINVENTORYLISTEMBEDDEDIMAGE_INDEX], all[MYINVENTORYLISTLASTUPDATED_INDEX], all[MYINVENTORYLISTNOTES_INDEX], all[MYINVENTORYLISTSORT_INDEX], all[MYINVENTORYLISTID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

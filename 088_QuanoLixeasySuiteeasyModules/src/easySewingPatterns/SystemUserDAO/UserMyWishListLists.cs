@@ -255,15 +255,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes mywishlistlistname, mywishlistlistmoduleid, mywishlistlistimagefilename, mywishlistlistembeddedimage, mywishlistlistlastupdated, mywishlistlistnotes, mywishlistlistsort, mywishlistlistid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[MYWISHLISTLISTID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[MYWISHLISTLISTNAME_INDEX], all[MYWISHLISTLISTMODULEID_INDEX], all[MYWISHLISTLISTIMAGEFILENAME_INDEX], all[MYWISHLISTLISTEMBEDDEDIMAGE_INDEX], all[MYWISHLISTLISTLASTUPDATED_INDEX], all[MYWISHLISTLISTNOTES_INDEX], all[MYWISHLISTLISTSORT_INDEX], all[MYWISHLISTLISTID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

@@ -274,10 +274,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             return parameters;
         }
 
+        /// <summary>
+        /// The insert procedure takes ratingid, ratingname, ratingvalue, ratingimagefilename, ratingembeddedimage, ratinglastupdated.
+        /// </summary>
         private bool Create(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            bool success = handler.ExecuteSproc(SP_INSERT, GetParameters(systemDataRow, changeCode), handler.UserConnectionString);
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[RATINGID_INDEX], all[RATINGNAME_INDEX], all[RATINGVALUE_INDEX], all[RATINGIMAGEFILENAME_INDEX], all[RATINGEMBEDDEDIMAGE_INDEX], all[RATINGLASTUPDATED_INDEX] };
+            bool success = handler.ExecuteSproc(SP_INSERT, parameters, handler.UserConnectionString);
             handler = null;
             if (success && changeCode == easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD)
             {
@@ -313,15 +318,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
 
         /// <summary>
-        /// The update procedure takes the values in the insert order with the id last.
+        /// The update procedure takes ratingname, ratingvalue, ratingimagefilename, ratingembeddedimage, ratingisdeleted, ratingid.
         /// </summary>
         private bool Update(DataRow systemDataRow, easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode)
         {
             easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
-            OleDbParameter[] insertParameters = GetParameters(systemDataRow, changeCode);
-            OleDbParameter[] parameters = new OleDbParameter[insertParameters.Length];
-            Array.Copy(insertParameters, 1, parameters, 0, insertParameters.Length - 1);
-            parameters[parameters.Length - 1] = insertParameters[RATINGID_INDEX];
+            OleDbParameter[] all = GetParameters(systemDataRow, changeCode);
+            OleDbParameter[] parameters = new OleDbParameter[] { all[RATINGNAME_INDEX], all[RATINGVALUE_INDEX], all[RATINGIMAGEFILENAME_INDEX], all[RATINGEMBEDDEDIMAGE_INDEX], all[RATINGISDELETED_INDEX], all[RATINGID_INDEX] };
 
             bool success = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
             handler = null;

@@ -18,7 +18,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ChartCon
     {
         private const string MODULENAME = "IChartController.cs";        
         public SuiteStatusBar suiteStatusBar;
-        public Panel panelToolBar;
+
         public int optionsPanelWidth;
         public int panelToolBarHeight;
         public string currentFilePath;
@@ -29,7 +29,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ChartCon
         public int widthMargin = 10;
         public int heightMargin = 2;
 
-        public int previousChartIndex;
         public int currentChartIndex;
         public int currentChartNumber;
         public int currentChartTypeID;
@@ -40,7 +39,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ChartCon
 
         public Form mdiParent;
 
-        public bool previouslyMaximized = false;
         public string currentChartTitle;
 
         public ErrorLogger errorLogger = new ErrorLogger();
@@ -81,8 +79,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ChartCon
 
             return isSetInfoData; 
         }
-
-        public virtual bool setButtonPanel() { return true; }
 
         /// <summary>
         /// Unknown text falls back to Normal, and the lowercase comparison makes "Maximized" and
@@ -240,34 +236,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ChartCon
             {
                 return false;
             }                
-        }
-
-        /// <summary>
-        /// With no parent the window goes to (50, 50). Otherwise it is centred, for example parent
-        /// 800x600 and window 400x300 gives (200, 150). A window larger than the parent gets a
-        /// negative position.
-        /// </summary>
-        public Point GetLocation(Point currentLocation, int clientSizeWidth, int clientSizeHeight)
-        {
-            Point location = currentLocation;
-
-            if (mdiParent == null)
-            {
-                location = new Point(50, 50);
-            }
-            else
-            {
-                // center the window
-                int left = (mdiParent.ClientSize.Width - clientSizeWidth) / 2;
-                int top = (mdiParent.ClientSize.Height - clientSizeHeight) / 2;
-
-                if (location != new Point(left, top))
-                {
-                    location = new Point(left, top);
-                }
-            }
-
-            return location;
         }
 
         /// <summary>

@@ -259,7 +259,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                 {
                     if (findTextBox.Focused == true)
                     {
-                        IInfoPanelView availableSewingPatternsPanel = getAvailableSewingPatternsPanel();
+                        AvailableSewingPatternsInfoPanelView availableSewingPatternsPanel = getAvailableSewingPatternsPanel();
 
                         if (availableSewingPatternsPanel != null)
                         {
@@ -295,7 +295,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                 {
                     if (findTextBox.Focused == true)
                     {
-                        IInfoPanelView availableSewingPatternsPanel = getAvailableSewingPatternsPanel();
+                        AvailableSewingPatternsInfoPanelView availableSewingPatternsPanel = getAvailableSewingPatternsPanel();
 
                         if (availableSewingPatternsPanel != null)
                         {
@@ -769,9 +769,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
         /// class stops it being found. Returns null when any step is missing, and returns the first
         /// match when there are several.
         /// </summary>
-        private IInfoPanelView getAvailableSewingPatternsPanel()
+        private AvailableSewingPatternsInfoPanelView getAvailableSewingPatternsPanel()
         {
-            IInfoPanelView retval = null;
+            AvailableSewingPatternsInfoPanelView retval = null;
 
             if (openChartsManager != null)
             {
@@ -794,7 +794,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                                     {
                                         if (c.GetType().FullName == "QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView.AvailableSewingPatternsInfoPanelView")
                                         {
-                                            retval = (IInfoPanelView)c;
+                                            retval = (AvailableSewingPatternsInfoPanelView)c;
                                             break;
                                         }
                                     }
@@ -816,7 +816,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
         {
             TextBox retval = null;
 
-            IInfoPanelView sewingPatternsInfoPanel = getAvailableSewingPatternsPanel();
+            AvailableSewingPatternsInfoPanelView sewingPatternsInfoPanel = getAvailableSewingPatternsPanel();
             if (sewingPatternsInfoPanel != null)
             {
                 foreach (Control control in ((Control)sewingPatternsInfoPanel).Controls)

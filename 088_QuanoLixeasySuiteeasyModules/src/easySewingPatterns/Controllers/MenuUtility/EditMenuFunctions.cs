@@ -26,13 +26,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 		public Control currentControl_Unknown=null;
 
 		private string[] copyRowDetailArray;
-		private int previousRowNumber=0;
-		private int previousColumnNumber=0;
 
 		public string delimiter=";";
-
-		private int m_intPreviousRowNumber=0;
-		private int m_intPreviousColumnNumber=0;
 
 		public char[] charDelimiter;
 
@@ -281,48 +276,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 					this.editMenu.menuItemEditGoTo.Enabled);
 			}
 		}
-		/// <summary>
-		/// Same pattern as setPasteEnabled; only Undo changes.
-		/// </summary>
-		public void setUndoEnabled(bool blnUndoEnabled){
-			if (this.editMenu!=null){
-				this.editMenu.EnableMenuItems(blnUndoEnabled, 
-					this.editMenu.menuItemEditRedo.Enabled, 
-					this.editMenu.menuItemEditSeparator1.Enabled, 
-					this.editMenu.menuItemEditCut.Enabled, 
-					this.editMenu.menuItemEditCopy.Enabled, 
-					this.editMenu.menuItemEditPaste.Enabled, 
-					this.editMenu.menuItemEditPasteSpecial.Enabled, 
-					this.editMenu.menuItemEditSeparator2.Enabled, 
-					this.editMenu.menuItemEditClear.Enabled, 
-					this.editMenu.menuItemEditSelectAll.Enabled, 
-					this.editMenu.menuItemEditSeparator3.Enabled, 
-					this.editMenu.menuItemEditFind.Enabled, 
-					this.editMenu.menuItemEditReplace.Enabled, 
-					this.editMenu.menuItemEditGoTo.Enabled);
-			}
-		}
-		/// <summary>
-		/// Same pattern as setPasteEnabled; only Redo changes.
-		/// </summary>
-		public void setRedoEnabled(bool blnRedoEnabled){
-			if (this.editMenu!=null){
-				this.editMenu.EnableMenuItems(this.editMenu.menuItemEditUndo.Enabled, 
-					blnRedoEnabled, 
-					this.editMenu.menuItemEditSeparator1.Enabled, 
-					this.editMenu.menuItemEditCut.Enabled, 
-					this.editMenu.menuItemEditCopy.Enabled, 
-					this.editMenu.menuItemEditPaste.Enabled, 
-					this.editMenu.menuItemEditPasteSpecial.Enabled, 
-					this.editMenu.menuItemEditSeparator2.Enabled, 
-					this.editMenu.menuItemEditClear.Enabled, 
-					this.editMenu.menuItemEditSelectAll.Enabled, 
-					this.editMenu.menuItemEditSeparator3.Enabled, 
-					this.editMenu.menuItemEditFind.Enabled, 
-					this.editMenu.menuItemEditReplace.Enabled, 
-					this.editMenu.menuItemEditGoTo.Enabled);
-			}
-		}
+
 		/// <summary>
 		/// Returns an empty string unless the current chart is a PieceItems chart with a grid.
 		/// </summary>
@@ -383,26 +337,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 				}
 			}
 		}
-        /// <summary>
-        /// Moves the grid's current cell to the given row and column, first recording the cell that
-        /// was current, then takes that cell's editing box as the paste target.
-        /// </summary>
-        public void SetControl(int rowNumber, int columnNumber){
-			if (this.openChartsManager!=null){
-				if (this.openChartsManager.currentChart!=null){
-					if (this.openChartsManager.currentChart.currentGrid!=null){
-						IDatagridView currentGridInterface=this.openChartsManager.currentChart.currentGrid;
-						DataGridCell cell = ((DataGrid)currentGridInterface).CurrentCell;
-						this.previousRowNumber=((DataGrid)currentGridInterface).CurrentCell.RowNumber;
-						this.previousColumnNumber=((DataGrid)currentGridInterface).CurrentCell.ColumnNumber;
-						cell.RowNumber =  rowNumber;
-						cell.ColumnNumber = columnNumber;
-						((DataGrid)currentGridInterface).CurrentCell = cell;
-						this.currentControl_DataGridTextBox=getCurrentDataGridTextBox(this.openChartsManager.currentChart);
-					}
-				}
-			}
-		}
+
 		/// <summary>
 		/// Called at the end of every Cut, Copy and Paste so a stale target is not reused by the
 		/// next action.
@@ -451,29 +386,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 			}
 			return t;
 		}
-		/// <summary>
-		/// Stored only in currentControl_Unknown; Cut, Copy and Paste do not read it.
-		/// </summary>
-		public void setExplicitCurrentControl(Control objControl){
-			this.currentControl_Unknown=objControl;
-		}
-		/// <summary>
-		/// Restores the grid's current cell from m_intPreviousRowNumber and
-		/// m_intPreviousColumnNumber.
-		/// </summary>
-		private void resetCurrentControl(){
-			if (this.openChartsManager!=null){
-				if (this.openChartsManager.currentChart!=null){
-					if (this.openChartsManager.currentChart.currentGrid!=null){
-						DataGridCell cell = ((DataGrid)this.openChartsManager.currentChart.currentGrid).CurrentCell;
-						cell.RowNumber = this.m_intPreviousRowNumber;
-						cell.ColumnNumber = this.m_intPreviousColumnNumber;
-						((DataGrid)this.openChartsManager.currentChart.currentGrid).CurrentCell = cell;
-					}
-				}
 
-			}
-		}
 		/// <summary>
 		/// Searches the form's controls depth first and returns the first focused control whose
 		/// exact type is TextBox, or null. Subclasses do not match because the comparison is by
@@ -505,33 +418,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 			}
 			return this.currentControl_TextBox;
 		}
-		/// <summary>
-		/// Same depth-first search as getCurrentTextBox, limited to the grid's child controls.
-		/// </summary>
-		public DataGridTextBox getCurrentTextBox_DataGrid(DataGrid objCurrentGrid){
-			currentControl_DataGridTextBox=null;
-			if (objCurrentGrid!=null){
-				for(int k=0;k<objCurrentGrid.Controls.Count;k++){
-					if (objCurrentGrid.Controls[k].GetType()==this.typeTextBox){
-						this.currentControl_DataGridTextBox=(DataGridTextBox)objCurrentGrid.Controls[k];
-						if (this.currentControl_DataGridTextBox.Focused){
-							break;
-						} else{
-							this.currentControl_DataGridTextBox=null;
-						}
-					} else{
-						this.currentControl_DataGridTextBox=null;
-						if (objCurrentGrid.Controls[k].Controls.Count>0){
-							this.currentControl_DataGridTextBox=getTextBox_DataGrid(objCurrentGrid.Controls[k]);
-							if (this.currentControl_DataGridTextBox!=null){
-								break;
-							}
-						}
-					}
-				}
-			}
-			return this.currentControl_DataGridTextBox;
-		}
+
 		/// <summary>
 		/// Recursive helper for getCurrentTextBox; the first focused match ends the search at every
 		/// level.
@@ -559,31 +446,6 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 			}
 			return this.currentControl_TextBox;
 		}
-		/// <summary>
-		/// Recursive helper for getCurrentTextBox_DataGrid, with the same stopping rule.
-		/// </summary>
-		private DataGridTextBox getTextBox_DataGrid(Control objControl){
-			currentControl_DataGridTextBox=null;
-			if (objControl!=null){
-				for(int k=0;k<objControl.Controls.Count;k++){
-					if (objControl.Controls[k].GetType()==this.typeTextBox){
-						this.currentControl_DataGridTextBox=(DataGridTextBox)objControl.Controls[k];
-						if (this.currentControl_DataGridTextBox.Focused){
-							break;
-						} else{
-							this.currentControl_DataGridTextBox=null;
-						}
-					} else{
-						if (objControl.Controls[k].Controls.Count>0){
-							this.currentControl_DataGridTextBox=getTextBox_DataGrid(objControl.Controls[k]);
-							if (this.currentControl_DataGridTextBox!=null){
-								break;
-							}
-						}
-					}
-				}
-			}
-			return this.currentControl_DataGridTextBox;
-		}
+
 	}
 }

@@ -363,7 +363,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             {
                 bool isNewRecord = false;
 
-
                 if (this.openChartsManager != null)
                 {
 		            if (this.openChartsManager.currentChart != null)
@@ -935,7 +934,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             }
         }
 
-
         //Applies to the File -> Most Recently Used Files
         /// <summary>Sets up the Most Recently Used items on the File menu
         /// </summary>
@@ -1445,25 +1443,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             }
 
             return mruItems;
-        }
-
-        //Retrieves the first MRU menu item in the File -> Most Recently Used Menu.
-        /// <summary>This method retrieves the first Most Recently Used File menu item from the File -> MRU Menu.
-        /// </summary>
-        private string getFirstMRUMenuName()
-        {
-            string firstMenuName = "";
-
-            foreach (MenuItem menuItem in this.parentMenuItem.MenuItems)
-            {
-                if (menuItem.Tag.ToString() == "mruMenuItem")
-                {
-                    firstMenuName = menuItem.Text.ToString();
-                    break;
-                }
-            }
-
-            return firstMenuName;
         }
 
         //Retrieves the last MRU menu item name in the File -> Most Recently Used Menu.

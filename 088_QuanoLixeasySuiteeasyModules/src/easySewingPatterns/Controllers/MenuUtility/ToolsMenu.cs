@@ -32,8 +32,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 		/// container, so they exist only after CreateMenuItems.
 		/// </summary>
 		public MenuImage _moduleMenuImages;
-		
-		
+
 		#region Class Variables
 		//holds reference to controller which holds all menu item handling methods
 		public MenuUtility_Handler moduleHandler = null;
@@ -43,8 +42,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 		public QuanoLix.easySuite.easyModules.easySewingPatterns.Views.MoveRowView.MoveRowForm moveRow = null;
 		public QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PanelView.AvailableSewingPatternsPanelView availableSewingPatternsPanelView = null;
         #endregion
-        
-        
+
         #region controls
 		//menu items
 		public System.Windows.Forms.MenuItem menuItemToolsAddCategory;
@@ -77,7 +75,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 		public System.Windows.Forms.ToolBarButton toolBarButtonToolsDeleteRow; 
 		public System.Windows.Forms.ToolBarButton toolBarButtonToolsMoveRow;
 
-		
 		//context menu items
 		public System.Windows.Forms.MenuItem contextMenuItemToolsAddCategory;
 		public System.Windows.Forms.MenuItem contextMenuItemToolsEditCategory;
@@ -562,7 +559,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			this.contextMenuItemToolsSeparator6.OwnerDraw = true;
 			this.contextMenuItemToolsSeparator6.Text = "-";
 
-			
 		}
 		#endregion
 	
@@ -705,13 +701,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				if(menuItemToolsMoveRow != null)
 					menuItemToolsMoveRow.Click += new EventHandler(this.menuItemToolsMoveRow_Click);
 
-
                 if (menuItemToolsHideColumn != null)
                     menuItemToolsHideColumn.Click += new EventHandler(this.menuItemToolsHideColumn_Click);
 
                 if (menuItemToolsSort != null)
                     menuItemToolsSort.Click += new EventHandler(this.menuItemToolsSort_Click);
-
 
 				if(menuItemToolsSystemTablesCategoryItems != null)
 					menuItemToolsSystemTablesCategoryItems.Click += new EventHandler(this.menuItemToolsSystemTablesCategoryItems_Click);
@@ -731,8 +725,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				if(menuItemToolsSystemTablesSewingPatterns != null)
 					menuItemToolsSystemTablesSewingPatterns.Click += new EventHandler(this.menuItemToolsSystemTablesSewingPatterns_Click);
 
-
-				
 				// The context items reuse the main menu handlers. Each handler tests the main menu
 				// item with isMenuItemAvailable, not the context item, so a context click only
 				// acts while the matching main item is enabled and visible.
@@ -766,7 +758,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				if (contextMenuItemToolsMoveRow != null)
 					contextMenuItemToolsMoveRow.Click += new EventHandler(this.menuItemToolsMoveRow_Click);
 
-
                 if (contextMenuItemToolsHideColumn != null)
                     contextMenuItemToolsHideColumn.Click += new EventHandler(this.menuItemToolsHideColumn_Click);
 
@@ -774,8 +765,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                     contextMenuItemToolsSort.Click += new EventHandler(this.menuItemToolsSort_Click);
 			}
 		}
-
-		
 
 		/// <summary>
 		/// Set/change all properties values to the defaults for where the chart window
@@ -1513,7 +1502,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			}
 		}
 
-
         /// <summary>
         /// Opens the edit window to System Options where 
         /// users can view and edit the Columns.
@@ -1915,7 +1903,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesCategoryItems, enableToolsSystemTablesCategoryItems);
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesRatings, enableToolsSystemTablesRatings);
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesKeywords, enableToolsSystemTablesKeywords);
-				
 
 				//This hides the system column menu item from users, but we can't automatically remove it
 				//from the database file because it could cause errors in charts that are referencing it.

@@ -46,7 +46,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				this.currentModule = openChartsManager.currentModule;
 			} //end if( openChartsManager!=null)
 
-
 			#region Initialize Menu Utility Handler
 			// The handler is built from currentModule, so it must be created after currentModule
 			// is copied from the manager above.
@@ -190,7 +189,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			} //end if(this.isMenuItemAvailable(this.menuItemWindowArrangeIcons))
 		} //end menuItemWindowArrangeIcons_Click( object sender, System.EventArgs e)
 
-
 		/// <summary>
 		/// Arrange Icons is not covered here; its enabled state is left unchanged.
 		/// </summary>
@@ -223,7 +221,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				} //end foreach( IChartView tmp_chartview in openChartsManager.openedCharts )
 			} //if(openChartsManager!=null && openChartsManager.openedCharts!=null)
 		} //end resizeCurrentChart
-
 
 		private void mdiParentRefresh() {
 			if(openChartsManager!=null) {

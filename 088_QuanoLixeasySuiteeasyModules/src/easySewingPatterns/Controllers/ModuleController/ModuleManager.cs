@@ -70,8 +70,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         public int currentSessionID;
         public easyModule currentModule;
         public int currentModeNumber = 0;
-        private string commaDelimiter = ",";
-        private char[] charCommaDelimiter;
 
         public DataTable modulesDataTable;
         public DataTable licensesDataTable;
@@ -1750,92 +1748,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         }
         #endregion
         #region Included Brands
-        public bool CheckIncludedBrandsLimit()
-        {
-            bool returnValue = true;
 
-            return returnValue;
-        }
         #endregion
-
         #region MainWindow_PanelSize
-        /// <summary>
-        /// Reads the width from the stored panel size and returns 25 when it is missing, not
-        /// numeric, or 0.
-        /// </summary>
-        private int getMainWindow_PanelSize_Width()
-        {
-            int panelSize = 0;
 
-            string widthText = "{Width=";
-
-            if (this.currentModule != null)
-            {
-                if (this.currentModule.systemPreference != null)
-                {
-                    string preferenceValue = this.currentModule.systemPreference.MainWindow_PanelSize;
-                    string[] array = preferenceValue.Split(this.charCommaDelimiter);
-                    if (array.Length > 0)
-                    {
-                        if (array[0].StartsWith(widthText) == true)
-                        {
-                            string newPanelSize = array[0].Substring(widthText.Length);
-                            bool blnIsNumber = this.isNumber(newPanelSize);
-                            if (blnIsNumber == true)
-                            {
-                                panelSize = Convert.ToInt32(newPanelSize);
-                            }
-                        }
-                    }
-                }
-            }
-
-            if (panelSize == 0)
-            {
-                panelSize = 25;
-            }
-
-            return panelSize;
-        }
-
-        /// <summary>
-        /// Returns 25 whenever no height is read from the stored panel size, or it is 0.
-        /// </summary>
-        private int getMainWindow_PanelSize_Height()
-        {
-            int panelSize = 0;
-
-            string heightText = "Height=";
-
-            if (this.currentModule != null)
-            {
-                if (this.currentModule.systemPreference != null)
-                {
-                    string preferenceValue = this.currentModule.systemPreference.MainWindow_PanelSize;
-
-                    string[] array = preferenceValue.Split(this.charCommaDelimiter);
-                    if (array.Length > 1)
-                    {
-                        if (array[1].StartsWith(heightText) == true)
-                        {
-                            string newPanelSize = array[0].Substring(heightText.Length, (array[1]).Length - 1);
-                            bool blnIsNumber = this.isNumber(newPanelSize);
-                            if (blnIsNumber == true)
-                            {
-                                panelSize = Convert.ToInt32(newPanelSize);
-                            }
-                        }
-                    }
-                }
-            }
-
-            if (panelSize == 0)
-            {
-                panelSize = 25;
-            }
-
-            return panelSize;
-        }
         #endregion
 
         #region UndoRedo
@@ -2510,19 +2426,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 this.openChartsManager.currentChart.currentInfoPanelView.EnableButtons();
                             }
                         }
-                    }
-                }
-            }
-        }
-        public void AddBrandToAvailableThreads(string brandName)
-        {
-            if (this.availableSewingPatternsPanelView != null)
-            {
-                if (this.availableSewingPatternsPanelView.currentInfoPanelView != null)
-                {
-                    if (this.availableSewingPatternsPanelView.currentInfoPanelView.comboBox != null)
-                    {
-                        this.availableSewingPatternsPanelView.currentInfoPanelView.comboBox.Items.Add(brandName);
                     }
                 }
             }

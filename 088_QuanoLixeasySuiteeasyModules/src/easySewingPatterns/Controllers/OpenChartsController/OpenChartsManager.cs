@@ -978,35 +978,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
         }
 
         /// <summary>
-        /// Moves the open charts to the front and keeps their order, for example slots [null, A,
-        /// null, B] become [A, B, null, null]. The index each chart carries, and
-        /// nextOpenedChartIndex, are not changed.
-        /// </summary>
-        public void ResetOpenedCharts()
-        {
-            IChartView[] tempOpenedCharts;
-            int index;
-            int chartCount;
-
-            if (openedCharts != null)
-            {
-                tempOpenedCharts = new IChartView[openedCharts.Length];
-                index = 0;
-
-                for (chartCount = 0; chartCount < openedCharts.Length; chartCount++)
-                {
-                    if (openedCharts[chartCount] != null)
-                    {
-                        tempOpenedCharts[index] = openedCharts[chartCount];
-                        index = index + 1;
-                    }
-                }
-
-                openedCharts = tempOpenedCharts;
-            }
-        }
-
-        /// <summary>
         /// With an empty file name, the check is by chart type, and SewingPatterns always gives
         /// false because any number of them may be open. A non-empty name is matched against
         /// currentFilePath.
@@ -1141,35 +1112,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
                 case IChartView.ChartTypes.Controllers: break;
             }
             return chartTypeID;
-        }
-
-        /// <summary>
-        /// Throws on a null chart. Every branch keeps an empty path empty, so the result is always
-        /// the chart's own currentFilePath.
-        /// </summary>
-        public string GetChartCurrentFilePath(IChartView chart)
-        {
-            string filePath = chart.currentFilePath;
-
-            if (filePath == "")
-            {
-                switch (chart.CurrentChartType)
-                {
-                    case IChartView.ChartTypes.SewingPatterns:
-                        filePath = "";
-                        break;
-                    case IChartView.ChartTypes.SewingPatternsChart:
-                        filePath = "";
-                        break;
-                    case IChartView.ChartTypes.CategoryItems:
-                        filePath = "";
-                        break;
-                    case IChartView.ChartTypes.Columns:
-                        filePath = "";
-                        break;
-                }
-            }
-            return filePath;
         }
 
         #endregion
@@ -1491,66 +1433,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
             return enableButtons;
         }
 
+        /// <summary>
+        /// The module has no find and replace window, so no open chart takes Edit -> Find or
+        /// Replace.
+        /// </summary>
         public bool findReplaceEligibleOpenCharts()
         {
             bool findAndReplace = false;
 
-            if (this.currentChart != null)
-            {
-                if (this.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatterns
-                    || this.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart
-                    || this.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItems)
-                {
-                    findAndReplace = true;
-                }
-            }
-
             return findAndReplace;
-        }
-
-        #endregion
-
-        #region Maintenance Methods
-        //------------------------------------Maintenance methods------------------------------------
-        //-------------------------------------------------------------------------------------------
-        //-------------------------------------------------------------------------------------------
-        public bool ResetBrandComboBoxes()
-        {
-            bool success = false;
-
-            easySewingPatternsSystemUserDAO.CategoryItems categoryItems;
-
-            if (openedCharts != null)
-            {
-                foreach (IChartView chart in openedCharts)
-                {
-                    if (chart != null)
-                    {
-                        if (chart.CurrentChartType == IChartView.ChartTypes.CategoryItems)
-                        {
-                            // Throws if a CategoryItems chart has no info panel.
-                            chart.currentInfoPanelView.LoadComboBox(true);
-                        }
-                    }
-                }
-            }
-
-            categoryItems = new easySewingPatternsSystemUserDAO.CategoryItems();
-
-            if (availableSewingPatternsPanelView != null)
-            {
-                if (availableSewingPatternsPanelView.currentInfoPanelView != null)
-                {
-                    availableSewingPatternsPanelView.currentInfoPanelView.categoryItemsDataTable = categoryItems.Load();
-                    availableSewingPatternsPanelView.currentInfoPanelView.LoadComboBox();
-                }
-            }
-
-            categoryItems = null;
-
-            success = true;
-
-            return success;
         }
 
         #endregion
@@ -1888,20 +1779,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
             categoryItems = null;
 
             return categoryItemName;
-        }
-
-        private bool setMdiParent(IChartView.ChartTypes chartType)
-        {
-            bool success = false;
-
-            if (currentChart != null)
-            {
-                currentChart.MdiParent = mdiParent;
-            }
-
-            success = true;
-
-            return success;
         }
 
         /// <summary>

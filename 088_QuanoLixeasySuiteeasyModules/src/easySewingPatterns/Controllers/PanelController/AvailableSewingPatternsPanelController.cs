@@ -1,41 +1,18 @@
 using System.Windows.Forms;
-using System.Data;
-using QuanoLix.easySuite.Controllers.Logger;
-using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
-using QuanoLix.easySuite.easyModules.easySewingPatterns;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.PanelController
 {
     /// <summary>
-    /// Controller for the available-patterns panel. Apart from construction, its only override with
-    /// real behaviour is the name of the row-ID column.
+    /// Controller for the available-patterns panel.
     /// </summary>
     public class AvailableSewingPatternsPanelController : IPanelController
     {
-const string MODULENAME = "AvailableSewingPatternsPanelController.cs";
+        const string MODULENAME = "AvailableSewingPatternsPanelController.cs";
 
         #region Constructors
 
-        /// <summary>
-        /// Unlike the base overloads, this one takes no file path, so currentFilePath stays null.
-        /// </summary>
-        public AvailableSewingPatternsPanelController(int parentToolBarPanelheight, DataTable currentdatatable, SuiteStatusBar suitestatusbar,
-                                       Form mdiparent, easyModule currentmodule)
-        {
-            parentToolBarPanelHeight = parentToolBarPanelheight;
-            currentDataTable = currentdatatable;
-            suiteStatusBar = suitestatusbar;
-            mdiParent = mdiparent;
-            currentModule = currentmodule;
-        }
-        /// <summary>
-        /// This is the only constructor that sets parentToolBarPanel. It leaves
-        /// parentToolBarPanelHeight at zero and currentDataTable null.
-        /// </summary>
         public AvailableSewingPatternsPanelController(SuiteStatusBar suitestatusbar, Form mdiparent,
                                                     easyModule currentmodule, Panel parenttoolbarpanel)
         {
@@ -43,42 +20,8 @@ const string MODULENAME = "AvailableSewingPatternsPanelController.cs";
             mdiParent = mdiparent;
             currentModule = currentmodule;
             parentToolBarPanel = parenttoolbarpanel;
-
         }
 
         #endregion Constructors
-
-        #region Data Handling Method Implementations
-        /// <summary>
-        /// Does nothing and always reports success, the same as the base version.
-        /// </summary>
-        public override bool setInfoData()
-        {
-const string METHODNAME = "AvailableSewingPatternsPanelController.setInfoData()";
-            bool retVal = true;
-            return retVal;
-        }
-
-        public override bool setData()
-        {
-const string METHODNAME = "AvailableSewingPatternsPanelController.setData()";
-            return true;
-        }
-
-        /// <summary>
-        /// Takes the ID field name from a SewingPatterns instance, so the grid's key column follows
-        /// that class's field constant.
-        /// </summary>
-        public override string getRowIDColumnName()
-        {
-const string METHODNAME = "AvailableSewingPatternsPanelController.getRowIDColumnName(int panelIndex)";
-            string retVal = "";
-            SewingPatterns f = new SewingPatterns();
-            retVal = f.FIELD_SEWINGPATTERNID;
-            f = null;
-            return retVal;
-        }
-        #endregion Data Handling Methods
-
     }
 }

@@ -136,12 +136,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
             set { isDirty = value; }
         }
 
-        public int CurrentModeNumber
-        {
-            get { return currentModeNumber; }
-            set { currentModeNumber = value; }
-        }
-
         public Mode CurrentMode
         {
             get { return currentMode; }
@@ -597,6 +591,79 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
             return result;
         }
 
+        /// <summary>
+        /// Puts the chart's info panel at the top and its links view below it, loads the links,
+        /// titles the window and shows both. The info panel picks the parent (list, category item
+        /// or keyword) whose links are shown: the chart's currentID when it is one of them, else
+        /// the first. Returns false, after closing the window, when either view is missing.
+        /// </summary>
+        public bool LoadLinksChart(int chartIndex, IInfoPanelView infoPanelView, ILinksView linksView, string title)
+        {
+            bool result = false;
+
+            this.currentChartIndex = chartIndex;
+            this.currentInfoPanelView = infoPanelView;
+            this.currentLinksView = linksView;
+
+            if ((currentInfoPanelView != null) && (currentLinksView != null))
+            {
+                currentLinksView.mdiParent = this.mdiParent;
+                currentLinksView.Load();
+                this.Controls.Add(currentLinksView);
+
+                currentInfoPanelView.mdiParent = this.mdiParent;
+                currentInfoPanelView.currentLinksView = currentLinksView;
+                currentInfoPanelView.labelChartTitle.Text = title;
+                currentInfoPanelView.InitializePanel(this.panelToolBarHeight);
+                this.Controls.Add(currentInfoPanelView);
+
+                this.currentChartTitle = title;
+                this.Text = title;
+
+                currentInfoPanelView.ResizePanel(this.ClientSize.Width - 8, 0, currentLinksView.spacerLeft);
+                currentLinksView.resizeLinksView(this.ClientSize.Width - 8, this.ClientSize.Height, currentInfoPanelView.Top + currentInfoPanelView.Height);
+
+                // Selecting a parent in the combo box filters the links view to it.
+                ComboBox comboBox = currentInfoPanelView.comboBox;
+                if (comboBox.Visible && (comboBox.Items.Count > 0))
+                {
+                    int index = 0;
+                    if ((currentID != 0) && (currentInfoPanelView.parentDataTable != null))
+                    {
+                        foreach (DataRow dataRow in currentInfoPanelView.parentDataTable.Rows)
+                        {
+                            if ((dataRow.RowState != DataRowState.Deleted) && (dataRow[currentInfoPanelView.parentIDFieldName].ToString() == currentID.ToString()))
+                            {
+                                index = Math.Max(comboBox.Items.IndexOf(dataRow[currentInfoPanelView.parentNameFieldName].ToString()), 0);
+                                break;
+                            }
+                        }
+                    }
+                    comboBox.SelectedIndex = index;
+                    this.currentID = currentInfoPanelView.currentID;
+                }
+                else
+                {
+                    currentLinksView.ApplyFilter(this.currentID);
+                }
+
+                currentInfoPanelView.EnableEditButtons();
+                currentInfoPanelView.SetStatusBar();
+
+                currentLinksView.Visible = true;
+                currentInfoPanelView.Visible = true;
+                this.Visible = true;
+                result = true;
+            }
+
+            if (result == false)
+            {
+                this.Close();
+            }
+
+            return result;
+        }
+
         public virtual bool SaveChartAs(string newFilePath)
         {
             bool saved = false;
@@ -726,21 +793,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
             }
 
             return blnResult;
-        }
-
-        public virtual bool setInfoPanelView()
-        {
-            return true;
-        }
-
-        public virtual bool setGrid(int chartIndex)
-        {
-            return true;
-        }
-
-        public virtual bool setForm(int chartIndex, int id)
-        {
-            return true;
         }
 
         /// <summary>

@@ -346,20 +346,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			this.HorizontalScroll.Visible = true;
 			this.VerticalScroll.Visible = true;
 		}
-			
-		//View
-
-		private void linkView_ItemDrag(object sender, System.Windows.Forms.ItemDragEventArgs e)
-		{
-			if(e.Button == System.Windows.Forms.MouseButtons.Left)
-			{
-				DoDragDrop(e.Item, System.Windows.Forms.DragDropEffects.Move);
-			}
-			else if(e.Button == System.Windows.Forms.MouseButtons.Right)
-			{
-				DoDragDrop(e.Item, System.Windows.Forms.DragDropEffects.Copy);
-			}
-		}
 
 		private void linkView_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
@@ -542,7 +528,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			designPanel.Size = new System.Drawing.Size(width, height);
 			return designPanel;
 		}
-
 
 		/// <summary>
 		/// Same tile as the overload above, with two differences. The title's Tag is subid while
@@ -845,7 +830,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
-		
 		public virtual void linkView_GotFocus(object sender, System.EventArgs e)
 		{
 		    if(linksController != null) linksController.EnableMenuItems();
@@ -853,24 +837,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 		    {
 		    	currentModule.EnableEditButtons();
 		    }
-		}
-
-		public virtual void linkView_Scroll(object sender, System.EventArgs e)
-		{
-		}
-
-		private void linkView_Dispose(object sender, System.EventArgs e)
-		{
-		}
-
-		public void	labelType_Click(object sender, System.EventArgs e)
-		{
-			if(sender.GetType() == System.Type.GetType("System.Windows.Forms.Label"))
-			{
-				System.Windows.Forms.Label labelSender = (System.Windows.Forms.Label)sender;
-				System.Windows.Forms.Panel targetPanel = (System.Windows.Forms.Panel)labelSender.Parent;
-				SetCurrentPanel(targetPanel);
-			}
 		}
 
 		public void	panelDesignImage_Click(object sender, System.EventArgs e)
@@ -1271,31 +1237,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			}
 		}
 
-		/// <summary>
-		/// Compares Tag text with currentID, so it only finds tiles whose Tag is the single sewingPattern
-		/// id. A Panel child with a null Tag throws here.
-		/// </summary>
-		public System.Windows.Forms.Panel GetCurrentLinkPanel()
-		{
-			System.Windows.Forms.Panel FoundPanel = null;
-			string findID = currentID.ToString();
-
-			foreach (System.Windows.Forms.Control control in this.Controls)
-			{
-				if(control.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
-				{
-					System.Windows.Forms.Panel theControl = (System.Windows.Forms.Panel)control;
-					if(theControl.Tag.ToString() == findID)
-					{
-						FoundPanel = theControl;
-						break;
-					}
-				}
-			}
-
-			return FoundPanel;
-		}
-
 		public System.Drawing.Point getMousePositionPoint()
 		{
 			int mouseX = System.Windows.Forms.Control.MousePosition.X;
@@ -1319,38 +1260,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			{
 				currentMouseButton = MouseButtons.Left;
 			}
-		}
-
-		public virtual void DeleteLinkPanel()
-		{
-			Delete();
-		}
-
-		/// <summary>
-		/// Returns the last visible Panel before currentPanel in Controls order. Returns null when
-		/// currentPanel is the first one, and the last visible one when currentPanel is not
-		/// present.
-		/// </summary>
-		public System.Windows.Forms.Panel FindPreviousPanel(System.Windows.Forms.Panel currentPanel)
-		{
-			System.Windows.Forms.Panel previousPanel = null;
-			foreach (System.Windows.Forms.Control control in this.Controls)
-			{
-				if(control.GetType() == System.Type.GetType("System.Windows.Forms.Panel") && control.Visible == true)
-				{
-					System.Windows.Forms.Panel theControl = (System.Windows.Forms.Panel)control;
-					if(theControl == currentPanel)
-					{
-						break;
-					}
-					else
-					{
-						previousPanel = theControl;
-					}
-				}
-			}
-
-			return previousPanel;
 		}
 
 		//Undo/Redo
@@ -1508,7 +1417,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			return result;
 		}
 
-		
 		/// <summary>
 		/// Tags that are not numeric are skipped, so tiles with multi-part tags never match.
 		/// </summary>
@@ -1733,12 +1641,21 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 		{
 		}
 
+		/// <summary>
+		/// Shows the links of the parent with this id, deleted ones as ShowDeleted says.
+		/// </summary>
 		public virtual void ApplyFilter(int id)
 		{
+			ApplyFilter(id, ShowDeleted);
 		}
 		
+		/// <summary>
+		/// Shows the links of the current parent, with or without the deleted ones.
+		/// </summary>
 		public virtual void ApplyFilter(bool showDeleted)
 		{
+			ShowDeleted = showDeleted;
+			ApplyFilter(CurrentParentID, showDeleted);
 		}
 		
 		public virtual void ApplyFilter(int id, bool showDeleted)
@@ -2013,58 +1930,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			return programDirectory;
 		}
 
-		/// <summary>
-		/// When a different module is requested, it is opened through its menu item, found by the
-		/// name loaded for moduleID. When the module is already current, the chart for moduleItemID
-		/// is opened instead. Always returns true.
-		/// </summary>
-		private bool openModule(int moduleID, int moduleItemID)
-		{
-			bool result = false;
-			int currentModuleID = 0;
-
-			if(currentModule != null)
-			{
-				currentModuleID = currentModule.currentModuleID;
-			}
-
-			if(currentModuleID != moduleID)
-			{
-				string moduleName = "";
-				//Get module name based on id
-				Modules modulesDAO = new Modules();
-				System.Data.DataTable dataTable = modulesDAO.Load(moduleID);
-				if(dataTable != null)
-				{
-					if(dataTable.Rows.Count > 0)
-					{
-						moduleName = dataTable.Rows[0][modulesDAO.FIELD_MODULENAME].ToString();
-					}
-				}
-
-				if(currentModule != null)
-				{
-					//Open module
-					System.Windows.Forms.MenuItem menuItem = currentModule.getMenuItem(moduleName);
-					menuItem.PerformClick();
-				}
-			}
-			else
-			{
-				if(currentModule != null)
-				{
-					int deleteThis = 0;
-					if(currentModule != null)
-					{
-						currentModule.OpenChart(deleteThis, moduleItemID);
-					}
-				}
-			}
-
-			result = true;
-			return result;
-		}
-
 		public virtual void OpenAddEditItem(string modeName)
 		{
 		}
@@ -2188,7 +2053,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 									System.Drawing.Printing.PrintPageEventArgs e)
 		{
 		}
-
 
 		/// <summary>
 		/// Saves the bitmap to a file with a random name and encodes that file. A name that is

@@ -105,7 +105,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 
             DataRow sewingPatternRow;
             Panel panel;
-            
 
             // The cached table is reused and only reloaded when it is null or has no table name.
             // ApplyFilter nulls it to force a fresh load, while Add appends to it so the new link
@@ -157,7 +156,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                             imageFileName = dr[systemSewingPatterns.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
                             embeddedImage = dr[systemSewingPatterns.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
                         }
-
 
                         panel = this.CreatePanel(
                             System.Convert.ToInt32(dr[systemSewingPatterns.FIELD_SEWINGPATTERNID].ToString()),
@@ -393,7 +391,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             // with a multiplier of 1.5 gives "15.0".
             string largeSize = System.Convert.ToString(fontSize * System.Convert.ToDecimal(largeMultiplier));
             string mediumLargeSize = System.Convert.ToString(fontSize * System.Convert.ToDecimal(mediumLargeMultiplier));
-
 
             Keywords keywords = new Keywords();
 

@@ -250,7 +250,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             {   
                 dataTable = myInventorySewingPatterns.Load();
 
-
                 // currentModuleID is read from the module only once, while it is still zero, and
                 // is then passed to SetForeignKeys.
                 if (currentModuleID == 0)
@@ -341,8 +340,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                             this.HorizontalScroll.Enabled = true;
                         }
                     }
-
-
 
                 }
             }

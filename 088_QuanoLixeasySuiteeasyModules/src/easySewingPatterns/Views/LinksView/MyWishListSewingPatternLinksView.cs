@@ -251,7 +251,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                 }
             }
 
-            
             // Send the dataview to the sewing pattern controller and to the sewing pattern edit view.
             // The filter and sort will stay persistent
             if (linksController != null)
@@ -263,7 +262,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             int nexttop = 0;
             int nextpanelverticalmargin = 2;
             int offset = 32;
-
 
             // Load Panels.
             if (CurrentDataView != null)
@@ -809,7 +807,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                 }
             }
 
-
             string mywishlistlistname = "";
             string notes = "";
             string dateandtimelastupdated = "";
@@ -864,7 +861,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 
             pageHeaderRows[headerindex, headerstringtext] = space;
             headerindex = headerindex + 1;
-
 
             mywishlistlist = null;
         }

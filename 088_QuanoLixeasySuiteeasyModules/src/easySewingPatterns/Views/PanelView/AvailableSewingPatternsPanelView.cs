@@ -26,7 +26,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PanelView
         public ErrorLogger errorLogger = new ErrorLogger();
         public AvailableSewingPatternsPanelController panelController;
         public ITreeViewView currentTreeViewView;
-        public IInfoPanelView currentInfoPanelView;
+        public AvailableSewingPatternsInfoPanelView currentInfoPanelView;
         public IDatagridView currentGrid;
         public SuiteStatusBar suiteStatusBar;
         public Form mdiParent;
@@ -43,10 +43,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PanelView
             panelController = new AvailableSewingPatternsPanelController(suitestatusbar, mdiparent, currentmodule, parenttoolbarpanel);
 
             SewingPatterns sewingPatterns = new SewingPatterns();
-            SewingPatternTreeViewController treeViewController = new SewingPatternTreeViewController(sewingPatterns.TABLE_NAME, suitestatusbar, currentmodule, mdiparent);
+            currentTreeViewView = new SewingPatternTreeViewView(sewingPatterns.TABLE_NAME, suitestatusbar, currentmodule, mdiparent);
             sewingPatterns = null;
 
-            currentTreeViewView = new ITreeViewView(treeViewController, suitestatusbar, currentmodule, mdiparent);
             currentInfoPanelView = new AvailableSewingPatternsInfoPanelView(suitestatusbar, currentTreeViewView, mdiparent, currentmodule);
 
             panelController.currentTreeViewView = currentTreeViewView;

@@ -21,7 +21,6 @@ using QuanoLix.easySuite.CommonDialogFunctions;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 
-
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportController
 {
 	/// <summary>
@@ -32,7 +31,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 	public class ImportManager
 	{
 		private const string MODULENAME = "ImportManager.cs";
-		private readonly string DEFAULT_CATEGORYITEMNAME = "Imported SewingPatterns";
+
 		private readonly string CATEGORYNAME_SEWINGPATTERNS = "SewingPatterns";
 		private readonly string CATEGORYNAME_SEWINGPATTERNSIZES = "SEWINGPATTERNSIZES";
 
@@ -59,8 +58,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		private DataTable myWishListSewingPatternsDataTable;
 		private DataTable myWishListListsDataTable;
 
-		public bool displayColumnHeadings = true;
-
 		public easyModule currentModule;
 		/// <summary>
 		/// This stays 0 unless the four-argument constructor is used. Every LoadByModule call and
@@ -81,7 +78,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		public string[] infoArray;
 
 		public string folderPath = "";
-
 
 		/// <summary>
 		/// A MANUFACTURER line in a data pack sets this. The int overload of AddSewingPattern then
@@ -112,7 +108,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			MyWishListSewingPatterns,
 			SewingPatternDataPack
 		}
-
 
 		/// <summary>
 		/// With no progress bar or label, every progress call only pumps the message loop.
@@ -579,18 +574,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			return valid;
 		}
 
-		public bool IsExistingFolder(string filePath)
-		{
-			bool valid = false;
-
-			FolderFunctions fileFunctions = new FolderFunctions();
-			valid = fileFunctions.IsExistingDirectory(filePath);
-
-			fileFunctions = null;
-
-			return valid;
-		}
-
 		/// <summary>
 		/// GetExtension lowercases and this uppercases, so comparison against enum names is
 		/// case-insensitive. Example: "a.Csv" gives "CSV", which is legal.
@@ -611,30 +594,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			}
 
 			return valid;
-		}
-
-		/// <summary>
-		/// The last forward slash is preferred, and a backslash is tried only when there is no
-		/// forward slash. A bare name with no separator returns "".
-		/// </summary>
-		public string GetFileName(string filePath)
-		{
-			string fileName = "";
-
-			if (!String.IsNullOrEmpty(filePath))
-			{
-				int startLocation = filePath.LastIndexOf("/");
-				if (startLocation == -1)
-				{
-					startLocation = filePath.LastIndexOf("\\");
-				}
-				if (startLocation >= 0)
-				{
-					fileName = filePath.Substring(startLocation + 1);
-				}
-			}
-
-			return fileName;
 		}
 
 		public string GetFileNameFromTable(string valueName)
@@ -747,29 +706,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			}
 
 			return extension;
-		}
-
-		/// <summary>
-		/// Empty lines are counted as rows.
-		/// </summary>
-		private int getNumberOfRowsInFile(string filePath)
-		{
-			int rows = 0;
-
-			FileInfo fileInfo = new FileInfo(filePath);
-
-			StreamReader streamReader = fileInfo.OpenText();
-
-			while (!streamReader.EndOfStream)
-			{
-				string textLine = streamReader.ReadLine();
-				rows++;
-			}
-
-			streamReader.Close();
-			streamReader = null;
-
-			return rows;
 		}
 
 		/// <summary>
@@ -1132,7 +1068,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			return valid;
 		}
 
-
 		/// <summary>
 		/// The categoryID argument is not used in the find, so the first row with this name in the
 		/// module table wins. Returns 0 when nothing is found.
@@ -1271,20 +1206,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			keywords = null;
 
 			return keywordID;
-		}
-
-		public bool LoadMyInventorySewingPatterns()
-		{
-			bool valid = false;
-
-			MyInventorySewingPatterns myInventorySewingPatterns = new MyInventorySewingPatterns();
-			myInventorySewingPatternsDataTable = myInventorySewingPatterns.Load();
-
-			myInventorySewingPatterns = null;
-
-			valid = true;
-
-			return valid;
 		}
 
 		/// <summary>
@@ -1699,20 +1620,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			{
 				valid = saveModuleItemImages();
 			}
-
-			return valid;
-		}
-
-		public bool LoadMyWishListSewingPatterns()
-		{
-			bool valid = false;
-
-			MyWishListSewingPatterns myWishListSewingPatterns = new MyWishListSewingPatterns();
-			myWishListSewingPatternsDataTable = myWishListSewingPatterns.Load();
-
-			myWishListSewingPatterns = null;
-
-			valid = true;
 
 			return valid;
 		}
@@ -2166,32 +2073,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			return valid;
 		}
 
-		/// <summary>
-		/// The lookup uses the local name, which starts as "", not manufacturerID.
-		/// </summary>
-		private string getManufacturerName(int manufacturerID)
-		{
-			string manufacturerName = "";
-
-			Manufacturers manufacturers = new Manufacturers();
-			DataRow dataRow;
-
-			if (manufacturersDataTable == null)
-			{
-				manufacturersDataTable = manufacturers.Load();
-			}
-			dataRow = manufacturers.Find(manufacturersDataTable, manufacturerName);
-			if (dataRow != null)
-			{
-				manufacturerName = dataRow[manufacturers.FIELD_MANUFACTURERNAME].ToString();
-			}
-
-			dataRow = null;
-			manufacturers = null;
-
-			return manufacturerName;
-		}
-
 		private int getManufacturerID(string manufacturerName)
 		{
 			int manufacturerID = 0;
@@ -2480,32 +2361,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			return valid;
 		}
 
-
-		/// <summary>
-		/// When the named item is missing, the default item is created instead, and the link is
-		/// then made to the requested name.
-		/// </summary>
-		private bool AddSewingPatternToCategoryItem(string categoryItemName, int sewingPatternID)
-		{
-			bool valid = false;
-
-			if (!CategoryItemExists(categoryItemName))
-			{
-				string description = "";
-				string imageFileName = "";
-				string embeddedImage = "";
-				string categoryName = CATEGORYNAME_SEWINGPATTERNS;
-
-				valid = AddCategoryItem(DEFAULT_CATEGORYITEMNAME, description, imageFileName, embeddedImage, categoryName);
-			}
-
-			int categoryID = GetCategoryID(CATEGORYNAME_SEWINGPATTERNS);
-			int categoryItemID = GetCategoryItem(categoryID, categoryItemName);
-			valid = AddModuleItemCategoryItem(sewingPatternID, categoryItemID);
-
-			return valid;
-		}
-
 		private bool isExistingSewingPattern(string sewingPatternName)
 		{
 			bool valid = false;
@@ -2762,47 +2617,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			return valid;
 		}
 
-		public bool SaveRatings()
-		{
-			bool valid = false;
-
-			UpdateProgressBar("Saving Ratings ... ");
-
-			Ratings ratings = new Ratings();
-			valid = ratings.Save(ratingsDataTable);
-			ratings = null;
-
-			return valid;
-		}
-		public int AddColorFamily(string colorFamilyName)
-		{
-			int colorFamilyID = 0;
-
-			string description = "";
-			string embeddedImage = "";
-			string imageFileName = "";
-
-			bool valid = AddCategoryItem(colorFamilyName, description, imageFileName, embeddedImage, "COLORFAMILY");
-
-			if (valid)
-			{
-				int colorFamilyCategoryID = GetCategoryID("COLORFAMILY");
-				colorFamilyID = GetCategoryItem(colorFamilyCategoryID, colorFamilyName);
-			}
-
-			return colorFamilyID;
-		}
-
-		private int getColorFamilyID(string colorFamilyName)
-		{
-			int colorFamilyID = 0;
-
-			int colorFamilyCategoryID = GetCategoryID("COLORFAMILY");
-			colorFamilyID = GetCategoryItem(colorFamilyCategoryID, colorFamilyName);
-
-			return colorFamilyID;
-		}
-
 		//My Inventory List Methods
 
 		public int AddMyInventoryList(string myInventoryListName)
@@ -2918,19 +2732,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			myInventoryLists = null;
 
 			return myInventoryListID;
-		}
-
-		public bool SaveMyInventoryLists()
-		{
-			bool valid = false;
-
-			UpdateProgressBar("Saving MyInventoryLists ... ");
-
-			MyInventoryLists myInventoryLists = new MyInventoryLists();
-			valid = myInventoryLists.Save(myInventoryListsDataTable);
-			myInventoryLists = null;
-
-			return valid;
 		}
 
 		//My Wishlist List Methods
@@ -3118,39 +2919,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		}
 
 		/// <summary>
-		/// Decodes the image and adds it to currentImageList to test it. A valid image stays in
-		/// that list as a side effect.
-		/// </summary>
-		private bool isValidImage(string embeddedImage)
-		{
-			bool valid = false;
-
-			if (embeddedImage == "")
-			{
-				return false;
-			}
-			else
-			{
-				CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
-				System.Drawing.Image image = commonFormFunctions.GetDecodedImage(embeddedImage);
-				try
-				{
-					currentImageList.Images.Add(image);
-					valid = true;
-				}
-				catch (Exception ex)
-				{
-					string message = ex.Message;
-					string stackTrace = ex.StackTrace;
-					valid = false;
-				}
-				commonFormFunctions = null;
-
-				return valid;
-			}
-		}
-
-		/// <summary>
 		/// Only the first pair of double quotes is handled. Its commas are swapped for a marker,
 		/// the text is split, and the commas are restored. Example: a,"b,c",d gives a | b,c | d. A
 		/// single unmatched quote gives a negative length and throws.
@@ -3179,21 +2947,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			}
 
 			return fixedTextArray;
-		}
-
-		/// <summary>
-		/// Every item is followed by the delimiter, including the last one.
-		/// </summary>
-		private string getTextFromArray(string[] textArray)
-		{
-			string text = "";
-
-			foreach (string textItem in textArray)
-			{
-				text = text + textItem.Replace("\"", "").Replace(@"\,", "x;x") + delimiter;
-			}
-
-			return text;
 		}
 
 		public virtual string GetDefaultDirectory()
@@ -3321,20 +3074,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			dialogHelper = null;
 
 			return selectedFileName;
-		}
-
-		/// <summary>
-		/// No zero padding is used, and the order is month/day/year. Example: month 3, day 7 gives
-		/// "3/7/" followed by the year.
-		/// </summary>
-		public string formatDate(System.DateTime dateTime)
-		{
-			string month = dateTime.Month.ToString();
-			string day = dateTime.Day.ToString();
-			string year = dateTime.Year.ToString();
-			string updatedDate = month + "/" + day + "/" + year;
-
-			return updatedDate;
 		}
 
 		/// <summary>
