@@ -351,7 +351,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                     if (moduleEditMenuFunctions.currentControl_DataRow != null)
                                     {
                                         IDatagridView currentDataGrid = openChartsManager.currentChart.currentGrid;
-                                        currentDataGrid.SetCurrentSelectedRows();
+                                        currentDataGrid.setCurrentSelectedRows();
 
                                         int numberOfSelectedRows = currentDataGrid.getNumberOfSelectedRows();
 
@@ -452,7 +452,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                         if (moduleEditMenuFunctions.currentControl_DataRow != null)
                                         {
                                             IDatagridView currentDataGrid = openChartsManager.currentChart.currentGrid;
-                                            currentDataGrid.SetCurrentSelectedRows();
+                                            currentDataGrid.setCurrentSelectedRows();
 
                                             int numberOfSelectedRows = currentDataGrid.getNumberOfSelectedRows();
                                             int clipboardRowCounter = 0;
@@ -875,7 +875,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 
         #region private methods
         /// <summary>
-        /// Finds the available-patterns info panel inside the "IPanel" control of the main window's
+        /// Finds the available-fabrics info panel inside the "IPanel" control of the main window's
         /// "panelOptions" panel. The match is by full type name string, so renaming or moving that
         /// class stops it being found. Returns null when any step is missing, and returns the first
         /// match when there are several.

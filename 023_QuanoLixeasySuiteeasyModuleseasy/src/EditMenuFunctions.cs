@@ -97,7 +97,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility {
 										// has no data view, and Paste skips null slots.
 										int intNumberOfSelectedRows=this.openChartsManager.currentChart.currentGrid.getNumberOfSelectedRows();
 										this.copyRowDetailArray=new String[intNumberOfSelectedRows];
-										this.openChartsManager.currentChart.currentGrid.SetCurrentSelectedRows();
+										this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
 										for(int k=0; k<this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes.Length;k++){
 											if (this.openChartsManager.currentChart.currentGrid.CurrentDataView!=null){
 												DataRow dr=this.openChartsManager.currentChart.currentGrid.CurrentDataView[this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes[k]].Row;
@@ -281,7 +281,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 			}
 		}
 		/// <summary>
-		/// Same pattern as setPasteEnabled; only Undo changes.
+		/// Same fabric as setPasteEnabled; only Undo changes.
 		/// </summary>
 		public void setUndoEnabled(bool blnUndoEnabled){
 			if (this.editMenu!=null){
@@ -302,7 +302,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 			}
 		}
 		/// <summary>
-		/// Same pattern as setPasteEnabled; only Redo changes.
+		/// Same fabric as setPasteEnabled; only Redo changes.
 		/// </summary>
 		public void setRedoEnabled(bool blnRedoEnabled){
 			if (this.editMenu!=null){
@@ -321,22 +321,6 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 					this.editMenu.menuItemEditReplace.Enabled, 
 					this.editMenu.menuItemEditGoTo.Enabled);
 			}
-		}
-		/// <summary>
-		/// Returns an empty string unless the current chart is a PieceItems chart with a grid.
-		/// </summary>
-		public string getRowIDColumnName(){
-			string t="";
-			if (this.openChartsManager!=null){
-				if (this.openChartsManager.currentChart!=null){
-					if (this.openChartsManager.currentChart.CurrentChartType==IChartView.ChartTypes.PieceItems){
-						if (this.openChartsManager.currentChart.currentGrid!=null){
-							t=this.openChartsManager.currentChart.currentGrid.COLUMNNAME_ID;
-						}
-					}
-				}
-			}
-			return t;
 		}
 		public void unselectAllRows(){
 			if (this.openChartsManager!=null){

@@ -11,6 +11,8 @@ using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ExportController;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportController;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 {
@@ -28,9 +30,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         public easyModule currentModule = null;
         public OpenChartsManager openChartsManager = null;
         public AvailableFabricsPanelView availableFabricsPanelView = null;
-        public PreferencesForm preferencesForm = null;
-        public ImportWizardForm importWizard = null;
-        public ExportWizardForm exportWizard = null;
         public char[] delimiter;
         public string delimStr = ",";
 
@@ -289,7 +288,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
             {
                 // Parsing the numeric string gives back the same enum value, so chartTypeID is
                 // simply the integer value of FabricChart.
-                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.FabricChart).ToString());
+                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.Fabric).ToString());
 
                 if (this.openChartsManager != null)
                 {
@@ -314,7 +313,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                 // currentModule must be set here. Its selected record in the available panel
                 // decides which chart opens.
                 int initialiRecordID = this.currentModule.GetAvailablePanelSelectedID();
-                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.FabricChart).ToString());
+                int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.Fabric).ToString());
 
                 if (this.openChartsManager != null)
                 {
@@ -530,7 +529,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                     {
                         // Only fabric charts offer Save As. Other chart types get a message
                         // instead.
-                        if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricChart)
+                        if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.Fabric)
                         {
                             string initialFileName = this.getFileName(this.openChartsManager.currentChart.currentFilePath);
                             if (this.moduleHandler != null)
@@ -561,32 +560,66 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         }
 
         //Handler for the event of clicking on File -> Import
-        /// <summary>This is the click event methd for the menu File -> Import.
+        /// <summary>This is the click event method for the menu File -> Import. A fabric data pack
+        /// (.zip) adds fabrics; a .csv or .txt file adds fabrics to My Inventory or My Wish List.
         /// </summary>
         public override void menuItemFileImport_Click(object sender, System.EventArgs e)
         {
             this.mdiParentRefresh();
             if (this.isMenuItemAvailable(this.menuItemFileImport) == true)
             {
-                int _moduleID = 0;
-                if (this.currentModule != null)
+                string filePath = "";
+                using (OpenFileDialog openFileDialog = new OpenFileDialog())
                 {
-                    _moduleID = this.currentModule.currentModuleID;
+                    openFileDialog.Title = "Import Fabrics";
+                    openFileDialog.Filter = "Fabric files (*.csv;*.txt;*.zip)|*.csv;*.txt;*.zip|All files (*.*)|*.*";
+                    openFileDialog.RestoreDirectory = true;
+                    if (openFileDialog.ShowDialog(this.mdiParent) == DialogResult.OK)
+                    {
+                        filePath = openFileDialog.FileName;
+                    }
                 }
 
-                // The using block disposes the wizard when it closes. The field still refers to
-                // that disposed form afterwards.
-                using (this.importWizard = new ImportWizardForm(_moduleID, this.mdiParent, this.currentModule))
+                if (filePath != "")
                 {
-                    DialogResult result = DialogResult.None;
-                    result = this.importWizard.ShowDialog();
+                    ImportManager importManager = new ImportManager(null, null, (this.currentModule != null) ? this.currentModule.currentModuleID : easyFabricsModuleID, this.currentModule);
+                    string extension = importManager.GetExtension(filePath);
+                    ImportManager.FileType fileType = ImportManager.FileType.None;
+                    ImportManager.SourceType sourceType = ImportManager.SourceType.None;
 
-                    if (this.currentModule != null)
+                    if (extension.ToLower() == "zip")
                     {
-                        // The available panel is cleared and rebuilt whatever result the wizard
-                        // returned.
-                        this.currentModule.ClearAvailablePanelTables();
-                        this.currentModule.UpdateAvailablePanel();
+                        fileType = ImportManager.FileType.ZIP;
+                        sourceType = ImportManager.SourceType.FabricDataPack;
+                    }
+                    else if (importManager.IsLegalFileType(filePath))
+                    {
+                        fileType = importManager.GetFileType(filePath, extension);
+                        switch (this.askList("Import"))
+                        {
+                            case DialogResult.Yes: sourceType = ImportManager.SourceType.MyInventoryFabrics; break;
+                            case DialogResult.No: sourceType = ImportManager.SourceType.MyWishlistFabrics; break;
+                            default: break;
+                        }
+                    }
+                    else
+                    {
+                        this.msgBox("Only .csv, .txt and .zip files can be imported.");
+                    }
+
+                    if (sourceType != ImportManager.SourceType.None)
+                    {
+                        if (importManager.Import(filePath, fileType, sourceType) == false)
+                        {
+                            this.msgBox("The file could not be imported. " + importManager.errorMessage);
+                        }
+
+                        if (this.currentModule != null)
+                        {
+                            // The available panel is cleared and rebuilt whatever the result.
+                            this.currentModule.ClearAvailablePanelTables();
+                            this.currentModule.UpdateAvailablePanel();
+                        }
                     }
                 }
 
@@ -595,45 +628,65 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         }
 
         //Handler for the event of clicking on File -> Export
-        /// <summary>This is the click event method for the menu File -> Export.
+        /// <summary>This is the click event method for the menu File -> Export. My Inventory or
+        /// My Wish List is written to a .csv (comma separated) or .txt (tab delimited) file.
         /// </summary>
         public override void menuItemFileExport_Click(object sender, System.EventArgs e)
         {
             this.mdiParentRefresh();
             if (this.isMenuItemAvailable(this.menuItemFileExport) == true)
             {
-                int _moduleID = 0;
-                if (this.currentModule != null)
+                ExportManager.SourceType sourceType;
+                bool chosen = true;
+                // The list of the chart in front is exported; otherwise the user picks one.
+                IChartView.ChartTypes chartType = IChartView.ChartTypes.Fabric;
+                if ((this.openChartsManager != null) && (this.openChartsManager.currentChart != null))
                 {
-                    _moduleID = this.currentModule.currentModuleID;
+                    chartType = this.openChartsManager.currentChart.CurrentChartType;
+                }
+                if (chartType == IChartView.ChartTypes.MyInventoryFabric)
+                {
+                    sourceType = ExportManager.SourceType.MyInventoryFabrics;
+                }
+                else if (chartType == IChartView.ChartTypes.MyWishListFabric)
+                {
+                    sourceType = ExportManager.SourceType.MyWishListFabrics;
+                }
+                else
+                {
+                    DialogResult answer = this.askList("Export");
+                    sourceType = (answer == DialogResult.No) ? ExportManager.SourceType.MyWishListFabrics : ExportManager.SourceType.MyInventoryFabrics;
+                    chosen = (answer == DialogResult.Yes || answer == DialogResult.No);
                 }
 
-                if (this.openChartsManager != null)
-               {
-                   if (this.openChartsManager.availableFabricsPanelView != null)
-                   {
-                       if (this.openChartsManager.availableFabricsPanelView.currentTreeViewView != null)
-                       {
-                           this.exportWizard = new ExportWizardForm(this.mdiParent, this.currentModule);
-                       }
-
-                   }
-               }
-
-                DialogResult result = this.exportWizard.ShowDialog(this.mdiParent);
-                // The panel is reloaded only when the export wizard returns OK.
-                if (result == DialogResult.OK)
+                if (chosen)
                 {
-                    if (this.currentModule != null)
+                    ExportManager exportManager = new ExportManager(this.currentModule);
+                    string fileName = (sourceType == ExportManager.SourceType.MyWishListFabrics) ? "MyWishListFabrics.csv" : "MyInventoryFabrics.csv";
+                    string filePath = exportManager.OpenSaveFileDialog("Export Fabrics", "Comma separated (*.csv)|*.csv|Tab delimited (*.txt)|*.txt", fileName);
+                    if (!string.IsNullOrEmpty(filePath))
                     {
-                        this.currentModule.UpdateAvailablePanel();
+                        if (exportManager.ExportFile(filePath, exportManager.GetFileType(filePath), sourceType) == false)
+                        {
+                            this.msgBox("The fabrics could not be exported to " + filePath + ".");
+                        }
                     }
                 }
-                // The field is cleared so the next click builds a new wizard.
-                this.exportWizard = null;
 
                 this.moduleEnableMenuItems();
             }
+        }
+
+        /// <summary>
+        /// Yes for My Inventory, No for My Wish List, Cancel for neither.
+        /// </summary>
+        private DialogResult askList(string action)
+        {
+            CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+            DialogResult answer = commonFormFunctions.MsgBox(this.mdiParent, action + " My Inventory fabrics?" + System.Environment.NewLine
+                + "Yes: My Inventory.  No: My Wish List.", action + " Fabrics", MessageBoxButtons.YesNoCancel);
+            commonFormFunctions = null;
+            return answer;
         }
 
         //File Page Set Up Window
@@ -794,106 +847,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
             }
         }
 
-        //Handler for the event of clicking on Preferences on the File Menu.  It uses a  
-        //Modal dialog to create the Preferences window.
-        //File->Preferences
-        /// <summary>This is the click event method for the menu File -> Preferences.
-        /// </summary>
-        public override void menuItemFilePreferences_Click(object sender, System.EventArgs e)
-        {
-            this.mdiParentRefresh();
-            if (this.isMenuItemAvailable(this.menuItemFilePreferences) == true)
-            {
-                // currentModule must be set here. Its ID and the parent form are passed to the
-                // preferences dialog.
-                using (this.preferencesForm = new PreferencesForm(this.SelectedTabName, this.mdiParent, this.currentModule.currentModuleID, this.currentModule))
-                {
-                    DialogResult result = this.preferencesForm.ShowDialog();
-                    if (result == DialogResult.OK)
-                    {
-                        // Each applyChanges flag triggers only the refresh tied to that group of
-                        // settings.
-                        if (this.preferencesForm.applyChanges_AvailableBrands == true)
-                        {
-                            if (this.openChartsManager != null)
-                            {
-                                bool refreshed = this.openChartsManager.ResetBrandComboBoxes();
-                            }
-                        }
-
-                        if (this.preferencesForm.applyChanges_Fonts == true)
-                        {
-                            if (this.openChartsManager != null)
-                            {
-                                // openedCharts may hold empty slots, and those are skipped.
-                                foreach (IChartView chart in this.openChartsManager.openedCharts)
-                                {
-                                    if (chart != null)
-                                    {
-                                        if (chart.currentGrid != null)
-                                        {
-                                            chart.currentGrid.Refresh();
-                                        }
-                                        if (chart.currentLinksView != null)
-                                        {
-                                            chart.currentLinksView.Refresh();
-                                        }
-                                    }
-                                }
-                                if (this.openChartsManager.availableFabricsPanelView != null)
-                                {
-                                    if (this.openChartsManager.availableFabricsPanelView.currentTreeViewView != null)
-                                    {
-                                        this.openChartsManager.availableFabricsPanelView.currentTreeViewView.Refresh();
-                                    }
-                                }
-                            }
-                        }
-
-                        if (this.preferencesForm.applyChanges_File == true)
-                        {
-                            if (this.openChartsManager != null)
-                            {
-                                if (this.openChartsManager.currentModule != null)
-                                {
-                                    if (this.openChartsManager.currentModule.systemPreference != null)
-                                    {
-                                        // A changed auto-save interval is copied from the saved
-                                        // preferences into the module.
-                                        this.openChartsManager.currentModule.autoSaveMinutes = this.openChartsManager.currentModule.systemPreference.AutoSaveMinutes;
-                                    }
-                                }
-                            }
-                        }
-
-                        if (this.preferencesForm.applyChanges_ImageSizes == true)
-                        {
-                            if (this.currentModule != null)
-                            {
-                                this.currentModule.UpdateAvailablePanel();
-                            }
-
-                            // After image sizes change, the available panel and every open chart's
-                            // links view are rebuilt.
-                            foreach (IChartView chart in this.openChartsManager.openedCharts)
-                            {
-                                if (chart != null)
-                                {
-                                    if (chart.currentLinksView != null)
-                                    {
-                                        chart.currentLinksView.Reload();
-                                    }
-                                }
-                            }
-                        }
-
-                    }
-                }
-
-                this.moduleEnableMenuItems();
-            }
-        }
-
         //Handler for the event of clicking on one of the Most Recently Used Files
         /// <summary>This is the click event method for the selecting a previous opened chart.
         /// </summary>
@@ -974,9 +927,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         /// </summary>
         public override void EnableMenuItems(bool enableFileClose, bool enableFileSave, bool enableFileSaveAll, bool enableFileSaveAs, bool enableFilePrintPreview, bool enableFilePrint, bool enableFileInformation, bool enableFileImport, bool enableFileExport)
         {
-            // Page Setup and Preferences are always enabled.
+            // Page Setup is always enabled. The module has no preferences window of its own, so
+            // Preferences stays off.
             bool enableFilePageSetup = true;
-            bool enableFilePreferences = true;
+            bool enableFilePreferences = false;
 
             if (this.currentModule != null)
             {
@@ -1383,7 +1337,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         /// </summary>
         public override string GetMRUMenuName(string mruFileName)
         {
-            // Worked example for "C:\Quilts\Winter\Star.etc" (25 chars). The prefix is "C:\...".
+            // Worked example for "C:\Fabrics\Winter\Star.etc" (25 chars). The prefix is "C:\...".
             // The last backslash is at 16, and 25 - 16 = 9 is not over 20, so the text from the
             // backslash before it (index 9) is appended. The result is "C:\...\Winter\Star.etc".
             // Paths under 20 chars are used whole.
@@ -1788,7 +1742,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                 }
                 else
                 {
-                    // A forward slash is checked before a backslash. "C:\Quilts\Star.etc" gives
+                    // A forward slash is checked before a backslash. "C:\Fabrics\Star.etc" gives
                     // "Star.etc", and a path with neither separator gives "".
                     int lastSlashLocation = filePath.LastIndexOf("/");
                     if (lastSlashLocation >= 0)

@@ -48,8 +48,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                         char[] delimiters = separators.ToCharArray();
                         string[] arraySendFilePath = newDirectoryName.Split(delimiters);
 
-                        // Only the first comma-separated path is kept, so "C:\Quilts,C:\Old"
-                        // stores "C:\Quilts". A name without a comma is stored unchanged.
+                        // Only the first comma-separated path is kept, so "C:\Fabrics,C:\Old"
+                        // stores "C:\Fabrics". A name without a comma is stored unchanged.
                         testThisDirectoryName = arraySendFilePath[0];
                     }
 

@@ -215,43 +215,43 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             switch (chartTypeID)
                             {
-                                case (int)IChartView.ChartTypes.CategoryItemsChart:
+                                case (int)IChartView.ChartTypes.CategoryItems:
                                     if (this.toolsMenuUtility != null)
                                     {
                                         this.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems.Checked = true;
                                     }
                                     break;
-                                case (int)IChartView.ChartTypes.ColumnsChart:
+                                case (int)IChartView.ChartTypes.Columns:
                                     if (this.toolsMenuUtility != null)
                                     {
                                         this.toolsMenuUtility.menuItemToolsSystemTablesColumns.Checked = true;
                                     }
                                     break;
-                                case (int)IChartView.ChartTypes.ManufacturersChart:
+                                case (int)IChartView.ChartTypes.Manufacturers:
                                     if (this.toolsMenuUtility != null)
                                     {
                                         this.toolsMenuUtility.menuItemToolsSystemTablesManufacturers.Checked = true;
                                     }
                                     break;
-                                case (int)IChartView.ChartTypes.RatingsChart:
+                                case (int)IChartView.ChartTypes.Ratings:
                                     if (this.toolsMenuUtility != null)
                                     {
                                         this.toolsMenuUtility.menuItemToolsSystemTablesRatings.Checked = true;
                                     }
                                     break;
-                                case (int)IChartView.ChartTypes.KeywordsChart:
+                                case (int)IChartView.ChartTypes.Keywords:
                                     if (this.toolsMenuUtility != null)
                                     {
                                         this.toolsMenuUtility.menuItemToolsSystemTablesKeywords.Checked = true;
                                     }
                                     break;
-                                case (int)IChartView.ChartTypes.MyInventoryChartmyFabrics:
+                                case (int)IChartView.ChartTypes.MyInventoryFabric:
                                     if (this.viewMenuUtility != null)
                                     {
                                         this.viewMenuUtility.menuItemViewMyInventoryFabric.Checked = true;
                                     }
                                     break;
-                                case (int)IChartView.ChartTypes.MyWishListChartsmyFabrics:
+                                case (int)IChartView.ChartTypes.MyWishListFabric:
                                     if (this.viewMenuUtility != null)
                                     {
                                         this.viewMenuUtility.menuItemViewMyWishListFabric.Checked = true;
@@ -988,7 +988,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             bool blnEnableFileImport = false;
             bool blnEnableFileExport = false;
 
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if ((this.currentModule != null && this.currentModule.currentMode == easyModule.Mode.Admin))
             {
                 blnEnableFileImport = true;
 
@@ -1045,7 +1045,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         /// </summary>
         public void EnableMenuItems_File(bool blnEnableFileClose, bool blnEnableFileSave, bool blnEnableFileSaveAll, bool blnEnableFileSaveAs, bool blnEnableFilePrintPreview, bool blnEnableFilePrint, bool blnEnableFileInformation, bool blnEnableFileImport, bool blnEnableFileExport)
         {
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if ((this.currentModule != null && this.currentModule.currentMode == easyModule.Mode.Admin))
             {
                 blnEnableFileImport = true;
 
@@ -1158,7 +1158,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
                 else
                 {
-                    if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricsChart)
+                    if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.Fabric)
                     {
                         blnEnableEditRefresh = false;
                     }
@@ -1190,7 +1190,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         }
 
         /// <summary>
-        /// Row and column tools need an open chart that is not a single pattern or links chart. The
+        /// Row and column tools need an open chart that is not a single fabric or links chart. The
         /// system tables are offered only in multi-chart mode.
         /// </summary>
         public void EnableMenuItems_Tools()
@@ -1215,15 +1215,18 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             bool blnEnableToolsSystemTablesRatings = false;
             bool blnEnableToolsSystemTablesColumns = false;
             bool enableToolsSystemTablesManufacturers = false;
+            bool enableToolsSystemTablesLines = false;
             bool enableToolsSystemTablesFabrics = false;
 
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            // The system tables are open to an administrator only.
+            if ((this.currentModule != null && this.currentModule.currentMode == easyModule.Mode.Admin))
             {
                 blnEnableToolsSystemTablesCategoryItems = true;
                 blnEnableToolsSystemTablesRatings = true;
                 blnEnableToolsSystemTablesKeywords = true;
                 blnEnableToolsSystemTablesColumns = true;
                 enableToolsSystemTablesManufacturers = true;
+                enableToolsSystemTablesLines = true;
                 enableToolsSystemTablesFabrics = true;
             }
 
@@ -1240,7 +1243,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
                 else
                 {
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricLinksChart))
+                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.Fabric) || (this.openChartsManager.currentChart.currentLinksView != null))
                     {
                         blnEnableToolsDeleteRow = false;
                         blnEnableToolsReorderColorStops = false;
@@ -1265,9 +1268,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             if (dataRow.Table != null)
                             {
                                 // The selected tree node's tag is the data row. A row from the
-                                // "QUILTPATTERN" table, in any case, enables pattern editing; any
+                                // "FABRIC" table, in any case, enables fabric editing; any
                                 // other table enables category editing.
-                                if (dataRow.Table.TableName.ToUpper() == "QUILTPATTERN")
+                                if (dataRow.Table.TableName.ToUpper() == "FABRIC")
                                 {
                                     blnEnableToolsEditFabric = true;
                                     blnEnableToolsDeleteFabric = true;
@@ -1298,11 +1301,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                                         , blnEnableToolsViewCategoryItemFabrics, blnEnableToolsViewKeywordFabrics
                                                         , blnEnableToolsDeleteRow, blnEnableToolsReorderColorStops, blnEnableToolsMoveThreads
                                                         , blnEnableToolsCustomizeColumns, blnEnableToolsHideColumn, blnEnableToolsSort
-                                                        , blnEnableToolsSystemTablesCategoryItems, blnEnableToolsSystemTablesKeywords, blnEnableToolsSystemTablesRatings, blnEnableToolsSystemTablesColumns, enableToolsSystemTablesManufacturers, enableToolsSystemTablesFabrics);
+                                                        , blnEnableToolsSystemTablesCategoryItems, blnEnableToolsSystemTablesRatings, blnEnableToolsSystemTablesKeywords, blnEnableToolsSystemTablesColumns, enableToolsSystemTablesManufacturers, enableToolsSystemTablesLines, enableToolsSystemTablesFabrics);
             }
         }
         /// <summary>
-        /// This overload also blocks row tools for category-item and keyword pattern charts, and
+        /// This overload also blocks row tools for category-item and keyword fabric charts, and
         /// takes its defaults from the caller.
         /// </summary>
         public void EnableMenuItems_Tools(bool enableToolsAddCategory, bool enableToolsEditCategory, bool enableToolsDeleteCategory, bool enableToolsAddFabric, bool enableToolsEditFabric, bool enableToolsDeleteFabric,
@@ -1322,7 +1325,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
                 else
                 {
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemFabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.KeywordFabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricLinksChart))
+                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.Fabric) || (this.openChartsManager.currentChart.currentLinksView != null))
                     {
                         blnEnableToolsDeleteRow = false;
                         blnEnableToolsReorderColorStops = false;
@@ -1338,7 +1341,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             {
                 if (this.openChartsManager.currentChart != null)
                 {
-                    // In category-item and keyword pattern charts, Edit and Delete pattern follow
+                    // In category-item and keyword fabric charts, Edit and Delete fabric follow
                     // the selected link. A CurrentID of 0 means none is selected, and both stay
                     // off.
                     if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemFabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.KeywordFabricsChart))
@@ -1369,7 +1372,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                     {
                                         if (dataRow.Table != null)
                                         {
-                                            if (dataRow.Table.TableName.ToUpper() == "QUILTPATTERN")
+                                            if (dataRow.Table.TableName.ToUpper() == "FABRIC")
                                             {
                                                 enableToolsEditFabric = true;
                                                 enableToolsDeleteFabric = true;
@@ -1398,18 +1401,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         }
                     }
 
-                    // In a links chart, a selected link turns Delete on again after the tree rules
-                    // above.
-                    if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricLinksChart)
-                    {
-                        if (this.openChartsManager.currentChart.currentLinksView != null)
-                        {
-                            if (this.openChartsManager.currentChart.currentLinksView.CurrentID != 0)
-                            {
-                                enableToolsDeleteFabric = true;
-                            }
-                        }
-                    }
                 }
             }
 
@@ -1424,13 +1415,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             }
         }
         /// <summary>
-        /// This is the full overload; it also sets the system-table items, which are forced on in
-        /// multi-chart mode.
+        /// This is the full overload; it also sets the system-table items, which are forced on for
+        /// an administrator.
         /// </summary>
         public void EnableMenuItems_Tools(bool enableToolsAddCategory, bool enableToolsEditCategory, bool enableToolsDeleteCategory, bool enableToolsAddFabric, bool enableToolsEditFabric, bool enableToolsDeleteFabric,
                                             bool blnEnableToolsViewCategoryItemFabrics, bool blnEnableToolsViewKeywordFabrics,
                                             bool blnEnableToolsDeleteRow, bool blnEnableToolsReorderColorStops, bool blnEnableToolsMoveThreads, bool blnEnableToolsCustomizeColumns, bool blnEnableToolsHideColumn, bool blnEnableToolsSort,
-                                            bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns, bool enableToolsSystemTablesManufacturers, bool enableToolsSystemTablesFabrics)
+                                            bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns, bool enableToolsSystemTablesManufacturers, bool enableToolsSystemTablesLines, bool enableToolsSystemTablesFabrics)
         {
             if (this.openChartsManager != null)
             {
@@ -1445,7 +1436,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
                 else
                 {
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.FabricLinksChart))
+                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.Fabric) || (this.openChartsManager.currentChart.currentLinksView != null))
                     {
                         blnEnableToolsDeleteRow = false;
                         blnEnableToolsReorderColorStops = false;
@@ -1457,13 +1448,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
             }
 
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if ((this.currentModule != null && this.currentModule.currentMode == easyModule.Mode.Admin))
             {
                 blnEnableToolsSystemTablesCategoryItems = true;
                 blnEnableToolsSystemTablesRatings = true;
                 blnEnableToolsSystemTablesKeywords = true;
                 blnEnableToolsSystemTablesColumns = true;
                 enableToolsSystemTablesManufacturers = true;
+                enableToolsSystemTablesLines = true;
                 enableToolsSystemTablesFabrics = true;
             }
 
@@ -1479,7 +1471,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             if (dataRow.Table != null)
                             {
-                                if (dataRow.Table.TableName.ToUpper() == "QUILTPATTERN")
+                                if (dataRow.Table.TableName.ToUpper() == "FABRIC")
                                 {
                                     enableToolsEditFabric = true;
                                     enableToolsDeleteFabric = true;
@@ -1512,46 +1504,48 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                                         , blnEnableToolsDeleteRow, blnEnableToolsReorderColorStops
                                                         , blnEnableToolsMoveThreads, blnEnableToolsCustomizeColumns
                                                         , blnEnableToolsHideColumn, blnEnableToolsSort
-                                                        , blnEnableToolsSystemTablesCategoryItems, blnEnableToolsSystemTablesKeywords
-                                                        , blnEnableToolsSystemTablesRatings, blnEnableToolsSystemTablesColumns, enableToolsSystemTablesManufacturers, enableToolsSystemTablesFabrics);
+                                                        , blnEnableToolsSystemTablesCategoryItems, blnEnableToolsSystemTablesRatings
+                                                        , blnEnableToolsSystemTablesKeywords, blnEnableToolsSystemTablesColumns, enableToolsSystemTablesManufacturers, enableToolsSystemTablesLines, enableToolsSystemTablesFabrics);
             }
         }
 
         /// <summary>
         /// These two overloads change only the system-table items: they pass the caller's values,
-        /// or true in multi-chart mode.
+        /// or true for an administrator. The first leaves the Columns item as it is.
         /// </summary>
-        public void EnableMenuItems_Tools(bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool enableToolsSystemTablesManufacturers, bool enableToolsSystemTablesFabrics)
+        public void EnableMenuItems_Tools(bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool enableToolsSystemTablesManufacturers, bool enableToolsSystemTablesLines, bool enableToolsSystemTablesFabrics)
         {
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if ((this.currentModule != null && this.currentModule.currentMode == easyModule.Mode.Admin))
             {
                 blnEnableToolsSystemTablesCategoryItems = true;
                 blnEnableToolsSystemTablesRatings = true;
                 blnEnableToolsSystemTablesKeywords = true;
                 enableToolsSystemTablesManufacturers = true;
+                enableToolsSystemTablesLines = true;
                 enableToolsSystemTablesFabrics = true;
             }
 
             if (this.toolsMenuUtility != null)
             {
-                this.toolsMenuUtility.EnableMenuItems(blnEnableToolsSystemTablesCategoryItems, blnEnableToolsSystemTablesKeywords, blnEnableToolsSystemTablesRatings, enableToolsSystemTablesManufacturers, enableToolsSystemTablesFabrics);
+                this.toolsMenuUtility.EnableMenuItems(blnEnableToolsSystemTablesCategoryItems, blnEnableToolsSystemTablesRatings, blnEnableToolsSystemTablesKeywords, enableToolsSystemTablesManufacturers, enableToolsSystemTablesLines, enableToolsSystemTablesFabrics);
             }
         }
-        public void EnableMenuItems_Tools(bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns, bool enableToolsSystemTablesManufacturers, bool enableToolsSystemTablesFabrics)
+        public void EnableMenuItems_Tools(bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns, bool enableToolsSystemTablesManufacturers, bool enableToolsSystemTablesLines, bool enableToolsSystemTablesFabrics)
         {
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if ((this.currentModule != null && this.currentModule.currentMode == easyModule.Mode.Admin))
             {
                 blnEnableToolsSystemTablesCategoryItems = true;
                 blnEnableToolsSystemTablesRatings = true;
                 blnEnableToolsSystemTablesKeywords = true;
                 blnEnableToolsSystemTablesColumns = true;
                 enableToolsSystemTablesManufacturers = true;
+                enableToolsSystemTablesLines = true;
                 enableToolsSystemTablesFabrics = true;
             }
 
             if (this.toolsMenuUtility != null)
             {
-                this.toolsMenuUtility.EnableMenuItems(blnEnableToolsSystemTablesCategoryItems, blnEnableToolsSystemTablesKeywords, blnEnableToolsSystemTablesRatings, blnEnableToolsSystemTablesColumns, enableToolsSystemTablesManufacturers, enableToolsSystemTablesFabrics);
+                this.toolsMenuUtility.EnableMenuItems(blnEnableToolsSystemTablesCategoryItems, blnEnableToolsSystemTablesRatings, blnEnableToolsSystemTablesKeywords, blnEnableToolsSystemTablesColumns, enableToolsSystemTablesManufacturers, enableToolsSystemTablesLines, enableToolsSystemTablesFabrics);
             }
         }
 
@@ -1649,10 +1643,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
 
             DataTable dataTable = openedCharts.LoadByModule(this.currentModuleID);
 
-            // Old rows are cleared before the table is loaded again, so Add works on a table that
-            // no longer holds this module's earlier rows.
+            // The module's earlier rows are marked removed, and the charts open now are added to
+            // the same table; Save deletes the one and inserts the other.
             bool blnReturnValue = openedCharts.Clear(this.currentModuleID);
-            dataTable = openedCharts.Load();
 
             if (this.mdiParent != null)
             {
@@ -1845,14 +1838,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         /// </summary>
         public void AddToUndoRedoList(int actionTypeNumber, string undoData, string redoData)
         {
-            IUndoRedoHandler.ActionType actionType = (IUndoRedoHandler.ActionType)Enum.Parse(typeof(IUndoRedoHandler.ActionType), actionTypeNumber.ToString());
+            
 
             if (this.undoRedoHandler == null)
             {
                 this.undoRedoHandler = new UndoRedoHandler(this.openChartsManager);
             }
-            this.undoRedoHandler.AddToUndoList(actionType, undoData);
-            this.undoRedoHandler.AddToRedoList(actionType, redoData);
+            // The grid's action number goes through as it is: moves (9) and row edits (10) have no
+            // name in the suite's ActionType.
+            this.undoRedoHandler.AddToUndoList(actionTypeNumber, undoData);
+            this.undoRedoHandler.AddToRedoList(actionTypeNumber, redoData);
 
             if (this.editMenuUtility != null)
             {
@@ -1895,9 +1890,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             // those fall to the default case.
             switch ((IChartView.ChartTypes)Enum.Parse(typeof(IChartView.ChartTypes), mruChartTypeID.ToString()))
             {
-                case IChartView.ChartTypes.FabricsChart:
+                case IChartView.ChartTypes.Fabric:
                     break;
-                case IChartView.ChartTypes.CategoryItemsChart:
+                case IChartView.ChartTypes.CategoryItems:
                     if (this.currentModule != null)
                     {
                         if (this.currentModule.moduleConfig_Module != null)
@@ -1906,7 +1901,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         }
                     }
                     break;
-                case IChartView.ChartTypes.RatingsChart:
+                case IChartView.ChartTypes.Ratings:
                     if (this.currentModule != null)
                     {
                         if (this.currentModule.moduleConfig_Module != null)
@@ -1915,7 +1910,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         }
                     }
                     break;
-                case IChartView.ChartTypes.KeywordsChart:
+                case IChartView.ChartTypes.Keywords:
                     if (this.currentModule != null)
                     {
                         if (this.currentModule.moduleConfig_Module != null)
@@ -1989,7 +1984,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
 
         #region Panel Methods
         /// <summary>
-        /// Pattern charts reload their category and keyword lists, and links charts apply their
+        /// Fabric charts reload their category and keyword lists, and links charts apply their
         /// filter again. The result is true when at least one chart was refreshed.
         /// </summary>
         public bool UpdateOpenCharts()
@@ -2001,9 +1996,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 {
                     if (chartView != null)
                     {
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.FabricsChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                         {
-                            int CategoryItemID = this.openChartsManager.GetCategoryID("QUILTPATTERNS");
+                            int CategoryItemID = this.openChartsManager.GetCategoryID("FABRICS");
 
                             chartView.currentForm.categoryItemsDataTable = null;
                             chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
@@ -2020,7 +2015,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             blnReturnValue = true;
                         }
 
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.FabricLinksChart)
+                        if (chartView.currentLinksView != null)
                         {
                             if (chartView.currentLinksView != null)
                             {
@@ -2037,7 +2032,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern and filters every links chart
+        /// Closes every fabric chart showing the deleted fabric and filters every links chart
         /// again. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int fabricID)
@@ -2049,7 +2044,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 {
                     if (chartView != null)
                     {
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.FabricsChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                         {
                             if (chartView.currentForm != null)
                             {
@@ -2060,7 +2055,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             }
                         }
 
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.FabricLinksChart)
+                        if (chartView.currentLinksView != null)
                         {
                             if (chartView.currentLinksView != null)
                             {
@@ -2137,7 +2132,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             return blnReturnValue;
         }
         /// <summary>
-        /// One node is added for each category the pattern belongs to. The result is true when at
+        /// One node is added for each category the fabric belongs to. The result is true when at
         /// least one node was added.
         /// </summary>
         public bool AddToAvailablePanel(DataRow dataRow, int chartTypeID, int id)
@@ -2170,7 +2165,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             {
                 switch (chartTypeID)
                 {
-                    case (int)IChartView.ChartTypes.FabricsChart:
+                    case (int)IChartView.ChartTypes.Fabrics:
                         Fabrics fabrics = new Fabrics();
                         tableName = fabrics.TABLE_NAME;
 
@@ -2178,7 +2173,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
 
                         fabrics = null;
                         break;
-                    case (int)IChartView.ChartTypes.FabricsListChart:
+                    case (int)IChartView.ChartTypes.Fabric:
                         fabrics = new Fabrics();
                         tableName = fabrics.TABLE_NAME;
 
@@ -2317,7 +2312,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         }
 
         /// <summary>
-        /// For a pattern, each category link either removes the matching node when the link is
+        /// For a fabric, each category link either removes the matching node when the link is
         /// marked deleted, or rewrites the node at the first node's index.
         /// </summary>
         public bool UpdateAvailablePanel(DataRow dataRow, int chartTypeID, int id)
@@ -2365,11 +2360,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 int treeNodeIndex = treeNode.Index;
                                 categoryItemID = Convert.ToInt32(dataRowX[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString());
-                                name = dataRow[fabrics.FIELD_QUILTPATTERNNAME].ToString();
-                                url = dataRow[fabrics.FIELD_QUILTPATTERNURL].ToString();
-                                imageFileName = dataRow[fabrics.FIELD_QUILTPATTERNIMAGEFILENAME].ToString();
-                                embeddedImage = dataRow[fabrics.FIELD_QUILTPATTERNEMBEDDEDIMAGE].ToString();
-                                description = dataRow[fabrics.FIELD_QUILTPATTERNDESCRIPTION].ToString();
+                                name = dataRow[fabrics.FIELD_FABRICNAME].ToString();
+                                url = dataRow[fabrics.FIELD_FABRICURL].ToString();
+                                imageFileName = dataRow[fabrics.FIELD_FABRICIMAGEFILENAME].ToString();
+                                embeddedImage = dataRow[fabrics.FIELD_FABRICEMBEDDEDIMAGE].ToString();
+                                description = dataRow[fabrics.FIELD_FABRICDESCRIPTION].ToString();
                                 // The deleted flag must read as "True" or "False"; other text
                                 // throws.
                                 bool isDeleted = Convert.ToBoolean(dataRowX[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString());
@@ -2528,12 +2523,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         }
 
         /// <summary>
-        /// The parse turns the enum's own number back into itself, so this always opens a quilt
-        /// pattern chart.
+        /// Opens the chart of one fabric.
         /// </summary>
         public void OpenChart(int id)
         {
-            int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.FabricsChart).ToString());
+            int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.Fabric).ToString());
 
             this.OpenChart(chartTypeID, id);
         }
@@ -2696,7 +2690,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             this.ReloadCategoryItemsInOpenCharts(null as DataView);
         }
         /// <summary>
-        /// A null view makes each pattern chart reload its categories itself; otherwise all charts
+        /// A null view makes each fabric chart reload its categories itself; otherwise all charts
         /// share the given view's table.
         /// </summary>
         public void ReloadCategoryItemsInOpenCharts(DataView currentDataView)
@@ -2712,7 +2706,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.FabricsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
                                 int categoryID = chartView.currentForm.GetCategoryID("Fabrics");
@@ -2760,7 +2754,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.FabricsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricKeywords);
                                 if (currentDataView == null)
@@ -2775,7 +2769,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                 chartView.currentForm.checkedListBoxFabricKeywords.Refresh();
                                 chartView.currentForm.Refresh();
                             }
-                            else if (chartView.CurrentChartType == IChartView.ChartTypes.KeywordsChart)
+                            else if (chartView.CurrentChartType == IChartView.ChartTypes.Keywords)
                             {
                                 if (chartView != this.openChartsManager.currentChart)
                                 {
@@ -2809,19 +2803,19 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.FabricsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
                                 if (chartView.currentForm != null)
                                 {
                                     chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxFabricRating);
                                     int ratingID = 0;
-                                    // The rating id from the pattern's current row is kept so the
+                                    // The rating id from the fabric's current row is kept so the
                                     // combo box can select it again after the reload; no current
                                     // row passes 0.
                                     if (chartView.currentForm.currentDataRow != null)
                                     {
                                         Fabrics qp = new Fabrics();
-                                        ratingID = Convert.ToInt32(chartView.currentForm.currentDataRow[qp.FIELD_QUILTPATTERNRATINGID].ToString());
+                                        ratingID = Convert.ToInt32(chartView.currentForm.currentDataRow[qp.FIELD_FABRICRATINGID].ToString());
                                         qp = null;
                                     }
                                     if (currentDataView == null)
@@ -2891,11 +2885,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             if (dataRow.Table != null)
                             {
-                                if (dataRow.Table.TableName.ToUpper() == "QUILTPATTERN")
+                                if (dataRow.Table.TableName.ToUpper() == "FABRIC")
                                 {
                                     Fabrics qp = new Fabrics();
 
-                                    id = Convert.ToInt32(dataRow[qp.FIELD_QUILTPATTERNID].ToString());
+                                    id = Convert.ToInt32(dataRow[qp.FIELD_FABRICID].ToString());
 
                                     qp = null;
                                 }
@@ -3043,7 +3037,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             bool blnReturnValue = false;
             if (this.currentModule != null)
             {
-                this.currentModule.modulePreference = new QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO.Preference();
+                this.currentModule.modulePreference = new QuanoLix.easySuite.easyModules.ConfigDAO.Preference(moduleID);
                 bool blnLoadByModule = true;
                 blnReturnValue = this.currentModule.modulePreference.LoadByModule(blnLoadByModule);
             }

@@ -129,6 +129,27 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO
         }
         #endregion
 
+        #region Clear
+        /// <summary>
+        /// Marks every row of the module in the current table removed; Save deletes them.
+        /// </summary>
+        public bool Clear(int moduleid)
+        {
+            bool result = false;
+
+            if (currentDataTable != null)
+            {
+                foreach (DataRow dataRow in currentDataTable.Select("Convert(" + FIELD_OPENEDCHARTMODULEID + ", 'System.Int32') = " + moduleid))
+                {
+                    dataRow.Delete();
+                }
+                result = true;
+            }
+
+            return result;
+        }
+        #endregion
+
         #region Add
         /// <summary>
         /// Makes dataTable the current table and appends an opened chart to it.

@@ -43,7 +43,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 		public QuanoLix.easySuite.easyModules.easyFabrics.Views.CustomizeColumnsView.CustomizeColumnsForm customizeColumns = null;
 		public QuanoLix.easySuite.easyModules.easyFabrics.Views.SortView.SortForm sortForm = null;
 		public QuanoLix.easySuite.easyModules.easyFabrics.Views.MoveRowView.MoveRowForm moveRow = null;
-		public QuanoLix.easySuite.easyModules.easyFabrics.Views.BackupRecoveryView.BackupRecoveryForm backupRecoverForm = null;
 		public QuanoLix.easySuite.easyModules.easyFabrics.Views.PanelView.AvailableFabricsPanelView availableFabricsPanelView = null;
         #endregion
         
@@ -63,7 +62,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 		public System.Windows.Forms.MenuItem menuItemToolsSeparator4;
 		public System.Windows.Forms.MenuItem menuItemToolsReorderColorStops;
 		public System.Windows.Forms.MenuItem menuItemToolsSeparator5;
-		public System.Windows.Forms.MenuItem menuItemToolsBackupRecover;
 		public System.Windows.Forms.MenuItem menuItemToolsSeparator6;
         public System.Windows.Forms.MenuItem menuItemToolsCustomizeColumns;
         public System.Windows.Forms.MenuItem menuItemToolsHideColumn;
@@ -76,6 +74,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         public System.Windows.Forms.MenuItem menuItemToolsSystemTablesColumns;
 		public System.Windows.Forms.MenuItem menuItemToolsSystemTablesManufacturers;
 		public System.Windows.Forms.MenuItem menuItemToolsSystemTablesFabrics;
+		public System.Windows.Forms.MenuItem menuItemToolsSystemTablesLines;
 		public System.Windows.Forms.MenuItem menuItemToolsSystemTablesSeparator1;
 	
 		//toolbar buttons
@@ -197,7 +196,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			this.menuItemToolsSeparator4 = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsReorderColorStops = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSeparator5 = new System.Windows.Forms.MenuItem();
-			this.menuItemToolsBackupRecover = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSeparator6 = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsCustomizeColumns = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsHideColumn = new System.Windows.Forms.MenuItem();
@@ -210,6 +208,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			this.menuItemToolsSystemTablesColumns = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSystemTablesManufacturers = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSystemTablesFabrics = new System.Windows.Forms.MenuItem();
+			this.menuItemToolsSystemTablesLines = new System.Windows.Forms.MenuItem();
 			this.menuItemToolsSystemTablesSeparator1 = new System.Windows.Forms.MenuItem();
 			this.toolBarButtonToolsDeleteRow = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButtonToolsMoveRow = new System.Windows.Forms.ToolBarButton();
@@ -363,19 +362,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			this.menuItemToolsSeparator6.OwnerDraw = true;
 			this.menuItemToolsSeparator6.Text = "-";
 			// 
-			// menuItemToolsBackupRecover
-			// 
-			this.menuItemToolsBackupRecover.Index = 18;
-			this._moduleMenuImages.SetMenuImage(this.menuItemToolsBackupRecover, null);
-			this.menuItemToolsBackupRecover.OwnerDraw = true;
-			this.menuItemToolsBackupRecover.Text = "&Backup/Recover...";
-			// 
 			// menuItemToolsSystemTables
 			// 
 			this.menuItemToolsSystemTables.Index = 20;
 			this._moduleMenuImages.SetMenuImage(this.menuItemToolsSystemTables, null);
 			this.menuItemToolsSystemTables.MenuItems.AddRange(
 				new System.Windows.Forms.MenuItem[] {this.menuItemToolsSystemTablesManufacturers,
+				this.menuItemToolsSystemTablesLines,
 				this.menuItemToolsSystemTablesFabrics,
 				this.menuItemToolsSystemTablesSeparator1,
 				this.menuItemToolsSystemTablesCategoryItems,
@@ -392,44 +385,51 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			this.menuItemToolsSystemTablesManufacturers.OwnerDraw = true;
 			this.menuItemToolsSystemTablesManufacturers.Text = "&Manufacturers";
 			// 
+			// menuItemToolsSystemTablesLines
+			// 
+			this.menuItemToolsSystemTablesLines.Index = 1;
+			this._moduleMenuImages.SetMenuImage(this.menuItemToolsSystemTablesLines, null);
+			this.menuItemToolsSystemTablesLines.OwnerDraw = true;
+			this.menuItemToolsSystemTablesLines.Text = "&Lines";
+			// 
 			// menuItemToolsSystemTablesFabrics
 			// 
-			this.menuItemToolsSystemTablesFabrics.Index = 1;
+			this.menuItemToolsSystemTablesFabrics.Index = 2;
 			this._moduleMenuImages.SetMenuImage(this.menuItemToolsSystemTablesFabrics, null);
 			this.menuItemToolsSystemTablesFabrics.OwnerDraw = true;
 			this.menuItemToolsSystemTablesFabrics.Text = "&Fabrics";
 			// 
 			// menuItemToolsSystemTablesSeparator1
 			// 
-			this.menuItemToolsSystemTablesSeparator1.Index = 2;
+			this.menuItemToolsSystemTablesSeparator1.Index = 3;
 			this._moduleMenuImages.SetMenuImage(this.menuItemToolsSystemTablesSeparator1, null);
 			this.menuItemToolsSystemTablesSeparator1.OwnerDraw = true;
 			this.menuItemToolsSystemTablesSeparator1.Text = "-";
 			// 
 			// menuItemToolsSystemTablesCategoryItems
 			// 
-			this.menuItemToolsSystemTablesCategoryItems.Index = 3;
+			this.menuItemToolsSystemTablesCategoryItems.Index = 4;
 			this._moduleMenuImages.SetMenuImage(this.menuItemToolsSystemTablesCategoryItems, null);
 			this.menuItemToolsSystemTablesCategoryItems.OwnerDraw = true;
 			this.menuItemToolsSystemTablesCategoryItems.Text = "&Categories";
 			// 
 			// menuItemToolsSystemTablesRatings
 			// 
-			this.menuItemToolsSystemTablesRatings.Index = 4;
+			this.menuItemToolsSystemTablesRatings.Index = 5;
 			this._moduleMenuImages.SetMenuImage(this.menuItemToolsSystemTablesRatings, null);
 			this.menuItemToolsSystemTablesRatings.OwnerDraw = true;
 			this.menuItemToolsSystemTablesRatings.Text = "&Ratings";
 			// 
 			// menuItemToolsSystemTablesKeywords
 			// 
-			this.menuItemToolsSystemTablesKeywords.Index = 5;
+			this.menuItemToolsSystemTablesKeywords.Index = 6;
 			this._moduleMenuImages.SetMenuImage(this.menuItemToolsSystemTablesKeywords, null);
 			this.menuItemToolsSystemTablesKeywords.OwnerDraw = true;
 			this.menuItemToolsSystemTablesKeywords.Text = "&Keywords";
 			// 
 			// menuItemToolsSystemTablesColumns
 			// 
-			this.menuItemToolsSystemTablesColumns.Index = 6;
+			this.menuItemToolsSystemTablesColumns.Index = 7;
 			this._moduleMenuImages.SetMenuImage(this.menuItemToolsSystemTablesColumns, null);
 			this.menuItemToolsSystemTablesColumns.OwnerDraw = true;
 			this.menuItemToolsSystemTablesColumns.Text = "Columns";
@@ -444,7 +444,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			// 
 			this.toolBarButtonToolsMoveRow.ImageIndex = 65;
 			this.toolBarButtonToolsMoveRow.Tag = "ToolsMoveRow";
-			this.toolBarButtonToolsMoveRow.ToolTipText = "Move Thread";
+			this.toolBarButtonToolsMoveRow.ToolTipText = "Move Rows";
 			// 
 			// contextMenuItemToolsAddCategory
 			// 
@@ -629,7 +629,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 		                                  menuItemToolsHideColumn,
 										  menuItemToolsSort,
 										  menuItemToolsSeparator5,
-										  menuItemToolsBackupRecover,
 										  menuItemToolsSystemTables};
 
 			//event handlers for the menu item click events
@@ -741,8 +740,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                 if (menuItemToolsSort != null)
                     menuItemToolsSort.Click += new EventHandler(this.menuItemToolsSort_Click);
 
-				if(menuItemToolsBackupRecover != null)
-					menuItemToolsBackupRecover.Click += new EventHandler(this.menuItemToolsBackupRecover_Click);
 
 				if(menuItemToolsSystemTablesCategoryItems != null)
 					menuItemToolsSystemTablesCategoryItems.Click += new EventHandler(this.menuItemToolsSystemTablesCategoryItems_Click);
@@ -761,6 +758,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 
 				if(menuItemToolsSystemTablesFabrics != null)
 					menuItemToolsSystemTablesFabrics.Click += new EventHandler(this.menuItemToolsSystemTablesFabrics_Click);
+
+				if(menuItemToolsSystemTablesLines != null)
+					menuItemToolsSystemTablesLines.Click += new EventHandler(this.menuItemToolsSystemTablesLines_Click);
 
 
 				
@@ -902,94 +902,35 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 		}
 
 		/// <summary>
-		/// Opens the edit window to AddFabric that 
-		/// allows users to add a new Fabric.
+		/// Opens a new fabric chart, placed in the category item selected in the tree when there
+		/// is one.
 		/// </summary>
 		public void menuItemToolsAddFabric_Click(object sender, System.EventArgs e)
 		{
 			mdiParentRefresh();
 			if(isMenuItemAvailable(menuItemToolsAddFabric) == true)
-			{	
-				if (openChartsManager != null &&
-					openChartsManager.currentChart != null)
+			{
+				if (openChartsManager != null)
 				{
-					// Matches, ColorStops and Patenes charts route Add to the chart's links view.
-					// Every other chart type opens a new default chart, seeded with the selected
-					// category when there is one.
-					bool saveChartFirst = false;
-
-					// Parsing the integer string of Default returns Default itself. The result
-					// always equals (int)IChartView.ChartTypes.Default.
-					int fabricTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.Default).ToString());
-					switch(openChartsManager.currentChart.CurrentChartTypeID)
-					{
-						case (int)IChartView.ChartTypes.Matches:					
-							saveChartFirst = true;
-							break;
-						case (int)IChartView.ChartTypes.ColorStops:
-							saveChartFirst = true;
-							break;
-						case (int)IChartView.ChartTypes.Patenes:
-							saveChartFirst = true;
-							break;
-						default:
-							break;
-					}
-					if (saveChartFirst == false)
-					{
+					int fabricTypeID = (int)IChartView.ChartTypes.Fabric;
 					// A zero ID means that no category was selected. The chart is then opened
 					// without a category.
 					int categoryItemID = 0;
-					CategoryItems cTable = new CategoryItems();
-					if (availableFabricsPanelView != null)
+					DataRow row = getSelectedTreeRow();
+					if (row != null && row.Table.TableName.ToUpper() == "CATEGORYITEM")
 					{
-						if (availableFabricsPanelView.currentTreeViewView != null)
-						{
-							TreeNode node = 
-								availableFabricsPanelView.currentTreeViewView.GetCurrentTreeNode();
-							if (node != null)
-							{
-								DataRow row = (DataRow) node.Tag;
-								if (row != null)
-								{
-									string tableName = row.Table.TableName;
-									// The ID is read only when the selected node's row comes from
-									// the CATEGORYITEM table; the comparison ignores case. Nodes
-									// from any other table leave the ID at 0.
-									if (tableName.ToUpper() == "CATEGORYITEM")
-									{
-										// The field value is converted through its string form, so
-										// a non-numeric value would throw here.
-										categoryItemID = Convert.ToInt32(row[cTable.FIELD_CATEGORYITEMID].ToString());
-									}
-								}
-							}
-							// Both OpenChart calls sit inside the tree-view null check. If no tree
-							// view exists, Add opens nothing for these chart types.
-							if (categoryItemID == 0)
-							{
-								openChartsManager.OpenChart(fabricTypeID, "", 
-									defaultWindowLocation, 
-									defaultWindowSize, 
-									defaultWindowState);
-							}
-							else
-							{
-								openChartsManager.OpenChart(fabricTypeID, "", categoryItemID, 
-									defaultWindowLocation, 
-									defaultWindowSize,
-									defaultWindowState);
-							}
-						}
-
+						CategoryItems cTable = new CategoryItems();
+						categoryItemID = Convert.ToInt32(row[cTable.FIELD_CATEGORYITEMID].ToString());
+						cTable = null;
 					}
+
+					if (categoryItemID == 0)
+					{
+						openChartsManager.OpenChart(fabricTypeID, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
 					}
 					else
 					{
-						// For link-style charts, "Add" asks the links view to open its own
-						// add/edit window instead of a new chart.
-						openChartsManager.currentChart.currentLinksView.OpenAddEditItem("Add");
+						openChartsManager.OpenChart(fabricTypeID, "", categoryItemID, defaultWindowLocation, defaultWindowSize, defaultWindowState);
 					}
 				}
 				moduleEnableMenuItems(); 
@@ -997,209 +938,98 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 		}
 
 		/// <summary>
-		/// Opens or switches to the fabric that 
-		/// is selected in the Treeview that is a table
-		/// quiltpattern.
+		/// Opens, or switches to, the chart of the fabric selected in the tree.
 		/// </summary>
 		public void menuItemToolsEditFabric_Click(object sender, System.EventArgs e)
 		{
 			mdiParentRefresh();
 			if(isMenuItemAvailable(menuItemToolsEditFabric) == true)
-			{	
-				if (openChartsManager != null &&
-					openChartsManager.currentChart != null)
+			{
+				DataRow currentRow = getSelectedTreeRow();
+				Fabrics qTable = new Fabrics();
+				// Only a node whose row belongs to the FABRIC table is opened. Category and
+				// other nodes are ignored.
+				if (currentRow != null && currentRow.Table.TableName.ToUpper() == qTable.TABLE_NAME)
 				{
-					// The same three chart types as in Add send Edit to the links view. Otherwise
-					// the fabric selected in the tree is opened or brought forward.
-					bool saveChartFirst = false;
-					int fabricTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.Default).ToString());
-					switch(openChartsManager.currentChart.CurrentChartTypeID)
-					{	
-						case (int)IChartView.ChartTypes.Matches:
-							saveChartFirst = true;
-							break;
-						case (int)IChartView.ChartTypes.ColorStops:
-							saveChartFirst = true;
-							break;
-						case (int)IChartView.ChartTypes.Patenes:
-							saveChartFirst = true;
-							break;
-						default:
-							break;
-					}
-					if (saveChartFirst == false)
+					int fabricTypeID = (int)IChartView.ChartTypes.Fabric;
+					int fabricId = Convert.ToInt32(currentRow[qTable.FIELD_FABRICID].ToString());
+
+					// A nonzero index switches to the chart that is already open instead of
+					// opening a second copy of the same fabric.
+					int chartIndex = isOpenChart(fabricTypeID, fabricId);
+					if (chartIndex != 0)
 					{
-						if(availableFabricsPanelView != null)
+						if (openChartsManager != null)
 						{
-							if (availableFabricsPanelView.currentTreeViewView != null)
-							{
-								if (availableFabricsPanelView.currentTreeViewView.CurrentTreeNode != null)
-								{
-									DataRow currentRow = 
-										(DataRow) availableFabricsPanelView.currentTreeViewView.CurrentTreeNode.Tag;
-
-									if (currentRow != null)
-									{
-										if (currentRow.Table != null)
-										{
-											// Only a node whose row belongs to the QUILTPATTERN
-											// table, compared without case, is opened. Category
-											// and other nodes are ignored.
-											if(currentRow.Table.TableName.ToUpper() == "QUILTPATTERN")
-											{
-											Fabrics qTable = new Fabrics();
-											fabricTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-												((int)IChartView.ChartTypes.Default).ToString());
-										
-											int fabricId = 
-												Convert.ToInt32(currentRow[qTable.FIELD_QUILTPATTERNID].ToString());
-
-											//is chart already opened
-											int chartIndex = isOpenChart(fabricTypeID, 
-												fabricId);
-											// A nonzero index switches to the chart that is
-											// already open instead of opening a second copy of the
-											// same pattern.
-											if (chartIndex != 0)
-											{
-												if (openChartsManager != null)
-												{
-													openChartsManager.SwitchToChart(chartIndex);
-												}
-											}
-											else
-											{
-												
-												if (availableFabricsPanelView != null)
-												{
-													if (availableFabricsPanelView.currentModule != null)
-													{
-														//no other chart was opened containing fabric ID
-														availableFabricsPanelView.currentModule.OpenChart(fabricTypeID, 
-															Convert.ToInt32(currentRow[qTable.FIELD_QUILTPATTERNID].ToString()));
-													}
-												}
-											} //end is fabric already open
-											qTable = null;
-												}
-										} //end table != null
-									}//end row != null
-
-								} //end current fabric selected != null
-
-							}//end current tree view != null
-
+							openChartsManager.SwitchToChart(chartIndex);
 						}
 					}
-
-					else
+					else if (currentModule != null)
 					{
-						// "Edit" makes the links view edit its selected item.
-						openChartsManager.currentChart.currentLinksView.OpenAddEditItem("Edit");
+						currentModule.OpenChart(fabricTypeID, fabricId);
 					}
 				}
+				qTable = null;
 				moduleEnableMenuItems(); 
 			}
 		}
 
 		/// <summary>
-		/// Opens the delete window to DeleteFabric for
-		/// the selected Fabric.
+		/// Deletes the fabric selected in the tree after a confirmation. The panel is reloaded
+		/// and any open chart of that fabric is closed.
 		/// </summary>
-		/// <remarks>
-		/// After the successful save of the changes, any open charts that
-		/// contain the deleted fabric are closed.
-		/// </remarks>
 		public void menuItemToolsDeleteFabric_Click(object sender, System.EventArgs e)
 		{
 			mdiParentRefresh();
 			if(isMenuItemAvailable(menuItemToolsDeleteFabric) == true)
 			{
-				// Delete needs an open current chart even for the tree path. With no chart open,
-				// nothing is deleted.
-				if (openChartsManager != null &&
-					openChartsManager.currentChart != null)
+				DataRow currentRow = getSelectedTreeRow();
+				Fabrics qTable = new Fabrics();
+				if (currentRow != null && currentRow.Table.TableName.ToUpper() == qTable.TABLE_NAME)
 				{
-					bool saveChartFirst = false;
-					int fabricTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.Default).ToString());
-					switch(openChartsManager.currentChart.CurrentChartTypeID)
-					{	
-						case (int)IChartView.ChartTypes.Matches:
-							saveChartFirst = true;
-							break;
-						case (int)IChartView.ChartTypes.ColorStops:
-							saveChartFirst = true;
-							break;
-						case (int)IChartView.ChartTypes.Patenes:
-							saveChartFirst = true;
-							break;
-						default:
-							break;
-					}
-					if (saveChartFirst == false)
+					string fabricName = currentRow[qTable.FIELD_FABRICNAME].ToString();
+					CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+					string title = "Are you sure you want to delete the " + fabricName + " fabric?";
+					System.Windows.Forms.DialogResult result = commonFormFunctions.MsgBox(null, title, "Confirm Delete",
+						System.Windows.Forms.MessageBoxButtons.YesNo);
+					// Any answer other than Yes leaves the data untouched.
+					if (result == DialogResult.Yes)
 					{
-				if (availableFabricsPanelView != null &&
-							availableFabricsPanelView.currentTreeViewView != null &&
-							availableFabricsPanelView.currentTreeViewView.CurrentTreeNode != null)
-						{
-							DataRow currentRow = 
-								(DataRow) availableFabricsPanelView.currentTreeViewView.CurrentTreeNode.Tag;
-							// Only rows from the QUILTPATTERN table can be deleted here. Other
-							// selections fall through silently, with no prompt.
-							if (currentRow != null && currentRow.Table != null && 
-								currentRow.Table.TableName.ToUpper() == "QUILTPATTERN")
-							{
-								Fabrics qTable = new Fabrics();
-								string fabricName = 
-									currentRow[qTable.FIELD_QUILTPATTERNNAME].ToString();
-								CommonFormFunctions commonFormFunctions = 
-									new CommonFormFunctions();
-								// The pattern name is read from the row so the user confirms the
-								// exact pattern being removed.
-								string title = "Are you sure you want to delete the " + 
-									fabricName +  " fabric?";
-								string caption = "Confirm Delete";
-								System.Windows.Forms.DialogResult result;
-								result = commonFormFunctions.MsgBox(null, title, caption,
-									System.Windows.Forms.MessageBoxButtons.YesNo);
-								// Any answer other than Yes leaves the data untouched.
-								if (result == DialogResult.Yes)
-								{
-									//delete fabric
-									int fabricId = 
-										Convert.ToInt32(currentRow[qTable.FIELD_QUILTPATTERNID].ToString());
-									//load Fabric so the changes can be saved
-									DataTable table = qTable.Load(fabricId);
-									//This will remove the fabric from the DB.
-									qTable.Remove(fabricId);
-									
-									//update db - save changes
-									qTable.Save(table);
+						int fabricId = Convert.ToInt32(currentRow[qTable.FIELD_FABRICID].ToString());
+						// The fabric is loaded so the deletion flag can be saved.
+						DataTable table = qTable.Load(fabricId);
+						qTable.Remove(table, fabricId);
+						qTable.Save(table);
 
-									// The panel is reloaded first so the tree no longer lists the
-									// pattern. Then every chart showing the deleted ID is closed.
-									if (currentModule != null)
-									{
-										currentModule.ReloadAvailablePanel();
-										currentModule.CloseDeletedCharts(fabricId);
-									}
-									qTable = null;
-								}
-							}
-							}
+						if (currentModule != null)
+						{
+							currentModule.ReloadAvailablePanel();
+							currentModule.CloseDeletedCharts(fabricId);
 						}
-					else
-					{
-						// For link-style charts, deletion goes to the links view, which handles
-						// its own selection.
-						openChartsManager.currentChart.currentLinksView.Delete();
 					}
-						
-					}
+				}
+				qTable = null;
 				moduleEnableMenuItems(); 
 			}
+		}
+
+		/// <summary>
+		/// The row of the node selected in the available fabrics tree, or null.
+		/// </summary>
+		private DataRow getSelectedTreeRow()
+		{
+			DataRow row = null;
+			if (availableFabricsPanelView != null &&
+				availableFabricsPanelView.currentTreeViewView != null &&
+				availableFabricsPanelView.currentTreeViewView.CurrentTreeNode != null)
+			{
+				row = availableFabricsPanelView.currentTreeViewView.CurrentTreeNode.Tag as DataRow;
+				if (row != null && row.Table == null)
+				{
+					row = null;
+				}
+			}
+			return row;
 		}
 
 		/// <summary>
@@ -1438,26 +1268,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         }
 
 		/// <summary>
-		/// Open a optional window for users can backup/export the data
-		/// and recover any data backups. 
-		/// </summary>
-		public void menuItemToolsBackupRecover_Click(object sender, System.EventArgs e)
-		{
-			mdiParentRefresh();
-			if (isMenuItemAvailable(menuItemToolsBackupRecover) == true)
-			{								
-				// Backup/Recover does not depend on an open chart. The form is modal and is
-				// disposed when it closes.
-				using(backupRecoverForm = 
-						  new BackupRecoveryForm(mdiParent, currentModule))
-				{
-					backupRecoverForm.ShowDialog();
-				}
-				moduleEnableMenuItems(); 
-			} 
-		}
- 
-		/// <summary>
 		/// Opens the edit window to System Options where
 		/// users can view and edt the Categories.
 		/// </summary>
@@ -1471,7 +1281,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				if (!menuItemToolsSystemTablesCategoryItems.Checked)
 				{
 					int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.CategoryItem).ToString());
+						((int)IChartView.ChartTypes.CategoryItems).ToString());
 					if(openChartsManager != null)
 					{
 						openChartsManager.OpenChart(chartTypeID, "", 
@@ -1488,7 +1298,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 					{
 						// The chart is closed by type, so any open Categories chart closes no
 						// matter how it was opened.
-						openChartsManager.CloseChart(IChartView.ChartTypes.CategoryItem);
+						openChartsManager.CloseChart(IChartView.ChartTypes.CategoryItems);
 					}
 					if(menuItemToolsSystemTablesCategoryItems != null)
 					{
@@ -1522,7 +1332,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				if (!menuItemToolsSystemTablesRatings.Checked)
 				{
 					int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.Rating).ToString());
+						((int)IChartView.ChartTypes.Ratings).ToString());
 					if(openChartsManager != null)
 					{
 						openChartsManager.OpenChart(chartTypeID, "", 
@@ -1537,7 +1347,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				{
 					if (openChartsManager != null)
 					{
-						openChartsManager.CloseChart(IChartView.ChartTypes.Rating);
+						openChartsManager.CloseChart(IChartView.ChartTypes.Ratings);
 					}	
 					if(menuItemToolsSystemTablesRatings != null)
 					{
@@ -1568,7 +1378,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				if (!menuItemToolsSystemTablesKeywords.Checked)
 				{
 					int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.Keyword).ToString());
+						((int)IChartView.ChartTypes.Keywords).ToString());
 					if(openChartsManager != null)
 					{
 						openChartsManager.OpenChart(chartTypeID, "", 
@@ -1583,7 +1393,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				{
 					if (openChartsManager != null)
 					{
-						openChartsManager.CloseChart(IChartView.ChartTypes.Keyword);
+						openChartsManager.CloseChart(IChartView.ChartTypes.Keywords);
 					}
 					if(menuItemToolsSystemTablesKeywords != null)
 					{
@@ -1661,7 +1471,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				if (!menuItemToolsSystemTablesManufacturers.Checked)
 				{
 					int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.Manufacturer).ToString());
+						((int)IChartView.ChartTypes.Manufacturers).ToString());
 					if(openChartsManager != null)
 					{
 						// Unlike the other system tables, this OpenChart call passes 0 instead of
@@ -1678,7 +1488,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				{
 					if (openChartsManager != null)
 					{
-						openChartsManager.CloseChart(IChartView.ChartTypes.Manufacturer);
+						openChartsManager.CloseChart(IChartView.ChartTypes.Manufacturers);
 					}
 					if(menuItemToolsSystemTablesManufacturers != null)
 					{
@@ -1700,6 +1510,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 		/// Opens the edit window to System Options where
 		/// users can view and edt the Fabrics.
 		/// </summary>
+		/// <summary>
+		/// Opens the Fabrics system table (every fabric in a grid), or closes it when it is open.
+		/// </summary>
 		public void menuItemToolsSystemTablesFabrics_Click(object sender, System.EventArgs e)
 		{
 			mdiParentRefresh();
@@ -1708,10 +1521,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				if (!menuItemToolsSystemTablesFabrics.Checked)
 				{
 					int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.Fabric).ToString());
+						((int)IChartView.ChartTypes.Fabrics).ToString());
 					if(openChartsManager != null)
 					{
-						// This call also passes 0, like Manufacturers.
 						openChartsManager.OpenChart(chartTypeID, 0,
 							defaultWindowLocation, defaultWindowSize, defaultWindowState);
 					}
@@ -1724,11 +1536,55 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				{
 					if (openChartsManager != null)
 					{
-						openChartsManager.CloseChart(IChartView.ChartTypes.Fabric);
+						openChartsManager.CloseChart(IChartView.ChartTypes.Fabrics);
 					}
 					if(menuItemToolsSystemTablesFabrics != null)
 					{
 						menuItemToolsSystemTablesFabrics.Checked = false;
+					}
+				}
+				if (this.currentModule != null)
+				{
+					if (this.currentModule.mdiParent != null)
+					{
+						this.currentModule.mdiParent.Refresh();
+					}
+				}	
+				moduleEnableMenuItems();
+			}
+		}
+		/// <summary>
+		/// Opens the Lines system table (the manufacturers' fabric lines), or closes it when it is
+		/// open.
+		/// </summary>
+		public void menuItemToolsSystemTablesLines_Click(object sender, System.EventArgs e)
+		{
+			mdiParentRefresh();
+			if(isMenuItemAvailable(menuItemToolsSystemTablesLines) == true)
+			{
+				if (!menuItemToolsSystemTablesLines.Checked)
+				{
+					int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
+						((int)IChartView.ChartTypes.Lines).ToString());
+					if(openChartsManager != null)
+					{
+						openChartsManager.OpenChart(chartTypeID, 0,
+							defaultWindowLocation, defaultWindowSize, defaultWindowState);
+					}
+					if(menuItemToolsSystemTablesLines != null)
+					{
+						menuItemToolsSystemTablesLines.Checked = true;
+					}
+				}
+				else
+				{
+					if (openChartsManager != null)
+					{
+						openChartsManager.CloseChart(IChartView.ChartTypes.Lines);
+					}
+					if(menuItemToolsSystemTablesLines != null)
+					{
+						menuItemToolsSystemTablesLines.Checked = false;
 					}
 				}
 				if (this.currentModule != null)
@@ -1780,28 +1636,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 
 		#region enable button/menu item methods
 		/// <summary>
-		/// Enables or disables the menu items for this chart window.
+		/// Enables or disables every item of the menu: the category and fabric items, the row and
+		/// column tools and the System Tables submenu.
 		/// </summary>
-		/// <param name="enableToolsAddCategory">Enable the menu option to add a new record to the Category Table.</param>
-		/// <param name="enableToolsEditCategory">Enable the menu option to edit the selected Category Table row.</param>
-		/// <param name="enableToolsDeleteCategory">Enable the menu option to delete the selected Category Table row.</param>
-		/// <param name="enableToolsAddFabric">Enable the menu option to add a new record to the Fabric Table.</param>
-		/// <param name="enableToolsEditFabric">Enable the menu option to edit the selected Fabric Table row.</param>
-		/// <param name="enableToolsDeleteFabric">Enable the menu option to delete the selected Fabric Table row.</param>
-		/// <param name="enableToolsViewCategoryItemFabrics">Enable the menu option to view all the fabrics that are associated with this category.</param>
-		/// <param name="enableToolsViewKeywordFabrics">Enable the menu option to view all the fabrics that are associated with this keyword.</param>
-		/// <param name="enableToolsDeleteRow">Enable the menu option to delete the selected chart's grid row.</param>
-		/// <param name="enableToolsReorderColorStops">Enable the menu option to reorder the ID column.</param>
-		/// <param name="enableToolsMoveRow">Enable the menu option to open the move row form.</param>
-        /// <param name="enableToolsCustomizeColumns">Enable the menu option to open the Customize Columns window.</param>
-        /// <param name="enableToolsHideColumn">Enable the menu option to hide the selected column.</param>
-		/// <param name="enableToolsSort">Enable the menu option to open the Sort window.</param>
-		/// <param name="enableToolsSystemTablesCategoryItems">Enable the menu option to open the Category System Table form.</param>
-		/// <param name="enableToolsSystemTablesRatings">Enable the menu option to open the Rating System Table form.</param>
-		/// <param name="enableToolsSystemTablesKeywords">Enable the menu option to open the Keyword System Table form.</param>
-		/// <param name="enableToolsSystemTablesColumns">Enable the menu option to open the Columns System Table form.</param>
-		/// <param name="enableToolsSystemTablesManufacturers">Enable the menu option to open the Manufacturer System Table form.</param>
-		/// <param name="enableToolsSystemTablesFabrics">Enable the menu option to open the Fabric System Table form.</param>
 		public override void EnableMenuItems( bool enableToolsAddCategory,
 			bool enableToolsEditCategory,
 			bool enableToolsDeleteCategory,
@@ -1821,277 +1658,61 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			bool enableToolsSystemTablesKeywords,
 			bool enableToolsSystemTablesColumns,
 			bool enableToolsSystemTablesManufacturers,
+			bool enableToolsSystemTablesLines,
 			bool enableToolsSystemTablesFabrics)
 		{
-		// Every change of enable state goes through the handler. With no handler, no item, button
-		// or context entry changes.
-		if(moduleHandler != null)
-			{
-				//enable menu items
-				moduleHandler.EnableMenuItem(menuItemToolsAddCategory, enableToolsAddCategory);
-				moduleHandler.EnableMenuItem(menuItemToolsEditCategory, enableToolsEditCategory);
-				moduleHandler.EnableMenuItem(menuItemToolsDeleteCategory, enableToolsDeleteCategory);
-				moduleHandler.EnableMenuItem(menuItemToolsAddFabric, enableToolsAddFabric);
-				moduleHandler.EnableMenuItem(menuItemToolsEditFabric, enableToolsEditFabric);
-				moduleHandler.EnableMenuItem(menuItemToolsDeleteFabric, enableToolsDeleteFabric);
-				 moduleHandler.EnableMenuItem(menuItemToolsDeleteRow, enableToolsDeleteRow);
-				moduleHandler.EnableMenuItem(menuItemToolsReorderColorStops, enableToolsReorderColorStops);
-				moduleHandler.EnableMenuItem(menuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableMenuItem(menuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
-				moduleHandler.EnableMenuItem(menuItemToolsHideColumn, enableToolsHideColumn);
-				moduleHandler.EnableMenuItem(menuItemToolsSort, enableToolsSort);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesManufacturers, enableToolsSystemTablesManufacturers);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesFabrics, enableToolsSystemTablesFabrics);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesCategoryItems, enableToolsSystemTablesCategoryItems);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesRatings, enableToolsSystemTablesRatings);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesKeywords, enableToolsSystemTablesKeywords);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesColumns, enableToolsSystemTablesColumns);
-						
-				//enable toolbar buttons
-				moduleHandler.EnableToolbarButton(toolBarButtonToolsDeleteRow, enableToolsDeleteRow);
-				moduleHandler.EnableToolbarButton(toolBarButtonToolsMoveRow, enableToolsMoveRow);
-
-				//enable context menu items
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsAddCategory, enableToolsAddCategory);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsEditCategory, enableToolsEditCategory);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteCategory, enableToolsDeleteCategory);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsAddFabric, enableToolsAddFabric);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsEditFabric, enableToolsEditFabric);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteFabric, enableToolsDeleteFabric);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
-				// Only the Reorder context item has a null check here; every other call passes the
-				// field straight to the handler.
-				if(contextMenuItemToolsReorderColorStops != null)
-				{
-					moduleHandler.EnableContextMenuItem( contextMenuItemToolsReorderColorStops, enableToolsReorderColorStops);
-				}
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsHideColumn, enableToolsHideColumn);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsSort, enableToolsSort);
-
-				//This hides the system column menu item from users, but we can't automatically remove it
-				//from the database file because it could cause errors in charts that are referencing it.
-				//The DBA would have to run a script to remove this column value from all of these types of data
-				//tables. Since it would be easier to just leave it we will just hide it from the user.
-				if(menuItemToolsSystemTablesColumns != null)
-				{
-					// The Columns system table item is always hidden and disabled, whatever the
-					// caller passes.
-					menuItemToolsSystemTablesColumns.Visible = false;
-					enableToolsSystemTablesColumns = false;
-					moduleHandler.EnableMenuItem(menuItemToolsSystemTablesColumns, enableToolsSystemTablesColumns);
-				}
-			}
+			EnableMenuItems(enableToolsAddCategory, enableToolsEditCategory, enableToolsDeleteCategory,
+				enableToolsAddFabric, enableToolsEditFabric, enableToolsDeleteFabric,
+				enableToolsViewCategoryItemFabrics, enableToolsViewKeywordFabrics,
+				enableToolsDeleteRow, enableToolsReorderColorStops, enableToolsMoveRow,
+				enableToolsCustomizeColumns, enableToolsHideColumn, enableToolsSort);
+			EnableMenuItems(enableToolsSystemTablesCategoryItems, enableToolsSystemTablesRatings, enableToolsSystemTablesKeywords,
+				enableToolsSystemTablesColumns, enableToolsSystemTablesManufacturers, enableToolsSystemTablesLines,
+				enableToolsSystemTablesFabrics);
 		}
 
 		/// <summary>
-		/// Enables or disables the menu items for this chart window.
+		/// Enables or disables the System Tables submenu only.
 		/// </summary>
-		/// <param name="enableToolsDeleteRow">Enable the menu option to delete the selected chart's grid row.</param>
-		/// <param name="enableToolsReorderColorStops">Enable the menu option to reorder the ID column.</param>
-		/// <param name="enableToolsMoveRow">Enable the menu option to open the move row form.</param>
-		/// <param name="enableToolsCustomizeColumns">Enable the menu option to open the Customize Columns window.</param>
-        /// <param name="enableToolsHideColumn">Enable the menu option to hide the selected column.</param>
-		/// <param name="enableToolsSort">Enable the menu option to open the Sort window.</param>
-		/// <param name="enableToolsSystemTablesCategoryItems">Enable the menu option to open the Category System Table form.</param>
-		/// <param name="enableToolsSystemTablesRatings">Enable the menu option to open the Rating System Table form.</param>
-		/// <param name="enableToolsSystemTablesKeywords">Enable the menu option to open the Keyword System Table form.</param>
-		/// <param name="enableToolsSystemTablesColumns">Enable the menu option to open the Columns System Table form.</param>
-		/// <param name="enableToolsSystemTablesManufacturers">Enable the menu option to open the Manufacturer System Table form.</param>
-		/// <param name="enableToolsSystemTablesFabrics">Enable the menu option to open the Fabric System Table form.</param>
-		public override void EnableMenuItems( bool enableToolsDeleteRow,
-			bool enableToolsReorderColorStops,
-			bool enableToolsMoveRow,
-			bool enableToolsCustomizeColumns,
-			bool enableToolsHideColumn,
-			bool enableToolsSort,
-			bool enableToolsSystemTablesCategoryItems,
-			bool enableToolsSystemTablesRatings,
-			bool enableToolsSystemTablesKeywords,
-			bool enableToolsSystemTablesColumns,
-			bool enableToolsSystemTablesManufacturers,
-			bool enableToolsSystemTablesFabrics)
-		{
-			
-		// This overload leaves the category and fabric items unchanged and sets only the
-		// row, column and system table items.
-		if(moduleHandler != null)
-			{
-				if (currentModule != null)
-				{
-					// When a module is present, the Manufacturers flag from the caller is
-					// replaced. The item is enabled only in Edit mode.
-					if (currentModule.currentMode == easyModule.Mode.Edit)
-					{
-						enableToolsSystemTablesManufacturers = true;
-					}
-					else
-					{
-						enableToolsSystemTablesManufacturers = false; 
-					}
-				}
-
-				moduleHandler.EnableMenuItem(menuItemToolsDeleteRow, enableToolsDeleteRow);
-				moduleHandler.EnableMenuItem(menuItemToolsReorderColorStops, enableToolsReorderColorStops);
-				moduleHandler.EnableMenuItem(menuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableMenuItem(menuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
-				moduleHandler.EnableMenuItem(menuItemToolsHideColumn, enableToolsHideColumn);
-				moduleHandler.EnableMenuItem(menuItemToolsSort, enableToolsSort);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesManufacturers, enableToolsSystemTablesManufacturers);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesFabrics, enableToolsSystemTablesFabrics);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesCategoryItems, enableToolsSystemTablesCategoryItems);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesRatings, enableToolsSystemTablesRatings);
-                moduleHandler.EnableMenuItem(menuItemToolsSystemTablesKeywords, enableToolsSystemTablesKeywords);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesColumns, enableToolsSystemTablesColumns);
-						
-				//enable toolbar buttons
-				moduleHandler.EnableToolbarButton(toolBarButtonToolsDeleteRow, enableToolsDeleteRow);
-				moduleHandler.EnableToolbarButton(toolBarButtonToolsMoveRow, enableToolsMoveRow);
-
-				//enable context menu items
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
-				if(contextMenuItemToolsReorderColorStops != null)
-				{
-					moduleHandler.EnableContextMenuItem( contextMenuItemToolsReorderColorStops, enableToolsReorderColorStops);
-				}
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsMoveRow, enableToolsMoveRow);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsHideColumn, enableToolsHideColumn);
-				moduleHandler.EnableContextMenuItem( contextMenuItemToolsSort, enableToolsSort);
-
-				//This hides the system column menu item from users, but we can't automatically remove it
-				//from the database file because it could cause errors in charts that are referencing it.
-				//The DBA would have to run a script to remove this column value from all of these types of data
-				//tables. Since it would be easier to just leave it we will just hide it from the user.
-				if(menuItemToolsSystemTablesColumns != null)
-				{
-					menuItemToolsSystemTablesColumns.Visible = false;
-					enableToolsSystemTablesColumns = false;
-					moduleHandler.EnableMenuItem(menuItemToolsSystemTablesColumns, enableToolsSystemTablesColumns);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Enables or disables the menu items for this chart window.
-		/// </summary>
-		/// <param name="enableToolsSystemTablesCategoryItems">Enable the menu option to open the Category System Table form.</param>
-		/// <param name="enableToolsSystemTablesRatings">Enable the menu option to open the Rating System Table form.</param>
-		/// <param name="enableToolsSystemTablesKeywords">Enable the menu option to open the Keyword System Table form.</param>
-		/// <param name="enableToolsSystemTablesManufacturers">Enable the menu option to open the Manufacturer System Table form.</param>
-		/// <param name="enableToolsSystemTablesFabrics">Enable the menu option to open the Fabric System Table form.</param>
-		public override void EnableMenuItems(bool enableToolsSystemTablesCategoryItems,
-			bool enableToolsSystemTablesRatings,
-			bool enableToolsSystemTablesKeywords,
-			bool enableToolsSystemTablesManufacturers,
-			bool enableToolsSystemTablesFabrics)
-		{
-			// This overload changes only the System Tables submenu. Rows, columns, toolbar and
-			// context items keep their current state.
-			if(moduleHandler != null)
-			{
-				if (currentModule != null)
-				{
-					if (currentModule.currentMode == easyModule.Mode.Edit)
-					{
-						enableToolsSystemTablesManufacturers = true;
-					}
-					else
-					{
-						enableToolsSystemTablesManufacturers = false; 
-					}
-				}
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesManufacturers, enableToolsSystemTablesManufacturers);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesFabrics, enableToolsSystemTablesFabrics);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesCategoryItems, enableToolsSystemTablesCategoryItems);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesRatings, enableToolsSystemTablesRatings);
-				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesKeywords, enableToolsSystemTablesKeywords);
-				
-
-				//This hides the system column menu item from users, but we can't automatically remove it
-				//from the database file because it could cause errors in charts that are referencing it.
-				//The DBA would have to run a script to remove this column value from all of these types of data
-				//tables. Since it would be easier to just leave it we will just hide it from the user.
-				if(menuItemToolsSystemTablesColumns != null)
-				{
-					menuItemToolsSystemTablesColumns.Visible = false;
-					// This overload has no Columns parameter, so a local false is used to keep the
-					// item disabled.
-					bool enableToolsSystemTablesColumns = false;
-					moduleHandler.EnableMenuItem(menuItemToolsSystemTablesColumns, enableToolsSystemTablesColumns);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Enables or disables the menu items for this chart window.
-		/// </summary>
-		/// <param name="enableToolsSystemTablesCategoryItems">Enable the menu option to open the Category System Table form.</param>
-		/// <param name="enableToolsSystemTablesRatings">Enable the menu option to open the Rating System Table form.</param>
-		/// <param name="enableToolsSystemTablesKeywords">Enable the menu option to open the Keyword System Table form.</param>
-		/// <param name="enableToolsSystemTablesColumns">Enable the menu option to open the Columns System Table form.</param>
-		/// <param name="enableToolsSystemTablesManufacturers">Enable the menu option to open the Manufacturer System Table form.</param>
-		/// <param name="enableToolsSystemTablesFabrics">Enable the menu option to open the Fabric System Table form.</param>
 		public override void EnableMenuItems(bool enableToolsSystemTablesCategoryItems,
 			bool enableToolsSystemTablesRatings,
 			bool enableToolsSystemTablesKeywords,
 			bool enableToolsSystemTablesColumns,
 			bool enableToolsSystemTablesManufacturers,
+			bool enableToolsSystemTablesLines,
 			bool enableToolsSystemTablesFabrics)
 		{
-			// Like the five-argument overload, this one ignores the caller's Columns value and
-			// replaces Manufacturers in Edit mode.
 			if(moduleHandler != null)
 			{
-				if (currentModule != null)
-				{
-					if (currentModule.currentMode == easyModule.Mode.Edit)
-					{
-						enableToolsSystemTablesManufacturers = true;
-					}
-					else
-					{
-						enableToolsSystemTablesManufacturers = false; 
-					}
-				}
-
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesManufacturers, enableToolsSystemTablesManufacturers);
+				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesLines, enableToolsSystemTablesLines);
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesFabrics, enableToolsSystemTablesFabrics);
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesCategoryItems, enableToolsSystemTablesCategoryItems);
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesRatings, enableToolsSystemTablesRatings);
 				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesKeywords, enableToolsSystemTablesKeywords);
-
-				//This hides the system column menu item from users, but we can't automatically remove it
-				//from the database file because it could cause errors in charts that are referencing it.
-				//The DBA would have to run a script to remove this column value from all of these types of data
-				//tables. Since it would be easier to just leave it we will just hide it from the user.
-				if(menuItemToolsSystemTablesColumns != null)
-				{
-					menuItemToolsSystemTablesColumns.Visible = false;
-					enableToolsSystemTablesColumns = false;
-					moduleHandler.EnableMenuItem(menuItemToolsSystemTablesColumns, enableToolsSystemTablesColumns);
-				}
+				moduleHandler.EnableMenuItem(menuItemToolsSystemTablesColumns, enableToolsSystemTablesColumns);
 			}
 		}
 
 		/// <summary>
-		/// Enables or disables the menu items for this chart window.
+		/// The System Tables submenu without the Columns item, which keeps its state.
 		/// </summary>
-		/// <param name="enableToolsAddCategory">Enable the menu option to add a new record to the Category Table.</param>
-		/// <param name="enableToolsEditCategory">Enable the menu option to edit the selected Category Table row.</param>
-		/// <param name="enableToolsDeleteCategory">Enable the menu option to delete the selected Category Table row.</param>
-		/// <param name="enableToolsAddFabric">Enable the menu option to add a new record to the Fabric Table.</param>
-		/// <param name="enableToolsEditFabric">Enable the menu option to edit the selected Fabric Table row.</param>
-		/// <param name="enableToolsDeleteFabric">Enable the menu option to delete the selected Fabric Table row.</param>
-		/// <param name="enableToolsViewCategoryItemFabrics">Enable the menu option to view all the fabrics that are associated with this category.</param>
-		/// <param name="enableToolsViewKeywordFabrics">Enable the menu option to view all the fabrics that are associated with this keyword.</param>
-		/// <param name="enableToolsDeleteRow">Enable the menu option to delete the selected chart's grid row.</param>
-		/// <param name="enableToolsReorderColorStops">Enable the menu option to reorder the ID column.</param>
-		/// <param name="enableToolsMoveRow">Enable the menu option to open the move row form.</param>
-		/// <param name="enableToolsCustomizeColumns">Enable the menu option to open the Customize Columns window.</param>
-        /// <param name="enableToolsHideColumn">Enable the menu option to hide the selected column.</param>
-		/// <param name="enableToolsSort">Enable the menu option to open the Sort window.</param>
+		public override void EnableMenuItems(bool enableToolsSystemTablesCategoryItems,
+			bool enableToolsSystemTablesRatings,
+			bool enableToolsSystemTablesKeywords,
+			bool enableToolsSystemTablesManufacturers,
+			bool enableToolsSystemTablesLines,
+			bool enableToolsSystemTablesFabrics)
+		{
+			bool enableToolsSystemTablesColumns = (menuItemToolsSystemTablesColumns != null) && menuItemToolsSystemTablesColumns.Enabled;
+			EnableMenuItems(enableToolsSystemTablesCategoryItems, enableToolsSystemTablesRatings, enableToolsSystemTablesKeywords,
+				enableToolsSystemTablesColumns, enableToolsSystemTablesManufacturers, enableToolsSystemTablesLines,
+				enableToolsSystemTablesFabrics);
+		}
+
+		/// <summary>
+		/// Enables or disables everything except the System Tables submenu.
+		/// </summary>
 		public override void EnableMenuItems( bool enableToolsAddCategory,
 			bool enableToolsEditCategory,
 			bool enableToolsDeleteCategory,
@@ -2107,8 +1728,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			bool enableToolsHideColumn,
 			bool enableToolsSort)
 		{
-			// This overload covers everything except the System Tables submenu, and it leaves the
-			// Columns item's visibility unchanged.
 			if(moduleHandler != null)
 			{
 				//enable menu items
@@ -2136,9 +1755,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsAddFabric, enableToolsAddFabric);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsEditFabric, enableToolsEditFabric);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteFabric, enableToolsDeleteFabric);
+				moduleHandler.EnableContextMenuItem( contextMenuItemToolsViewCategoryItemFabrics, enableToolsViewCategoryItemFabrics);
+				moduleHandler.EnableContextMenuItem( contextMenuItemToolsViewKeywordFabrics, enableToolsViewKeywordFabrics);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
-				// This overload makes no null check before the Reorder context item, unlike the
-				// others.
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsReorderColorStops, enableToolsReorderColorStops);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsMoveRow, enableToolsMoveRow);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsCustomizeColumns, enableToolsCustomizeColumns);
@@ -2204,8 +1823,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 
 		private IDatagridView getCurrentGrid()
 		{
-			// The current chart's grid is preferred. The available panel's grid is the fallback,
-			// and the result is null when neither exists.
+			// The current chart's grid, or null when no chart or no grid is in front.
 			IDatagridView currentGrid = null;
 			bool currentGridFound = false;
 			if (openChartsManager != null)
@@ -2222,15 +1840,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			if (currentGridFound == true)
 			{
 				currentGrid = openChartsManager.currentChart.currentGrid;
-			}
-			else
-			{
-				//grid not found yet
-				//look for grid on available panel
-				if (availableFabricsPanelView != null)
-				{
-					currentGrid = availableFabricsPanelView.currentGrid;
-				}
 			}
 			return currentGrid;
 		}

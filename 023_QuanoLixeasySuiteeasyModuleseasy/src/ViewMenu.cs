@@ -501,8 +501,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility {
 				// it when unticked and closes it when ticked.
 				if (!menuItemViewMyInventoryFabric.Checked) {
 					// Parsing the enum's own name gives back the same member, so chartTypeID
-					// equals (int)IChartView.ChartTypes.MyInventory.
-					int chartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.MyInventory.ToString());
+					// equals (int)IChartView.ChartTypes.MyInventoryFabric.
+					int chartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.MyInventoryFabric.ToString());
 					if (openChartsManager != null) {
 						// The new window takes the location, size and state read from the module
 						// preferences in SetDefaultWindowSettings.
@@ -515,7 +515,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility {
 					if (openChartsManager != null) {
 						// The chart is closed by type, so the window for this type is closed
 						// however it was opened.
-						openChartsManager.CloseChart(IChartView.ChartTypes.MyInventory);
+						openChartsManager.CloseChart(IChartView.ChartTypes.MyInventoryFabric);
 					}
 					if (menuItemViewMyInventoryFabric != null) {
 						menuItemViewMyInventoryFabric.Checked = false;
@@ -536,7 +536,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility {
 				mdiParentRefresh();
 				if (isMenuItemAvailable(menuItemViewMyWishListFabric)) {
 					if (!menuItemViewMyWishListFabric.Checked) {
-						int chartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.MyWishList.ToString());
+						int chartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.MyWishListFabric.ToString());
 						if (openChartsManager != null) {
 							openChartsManager.OpenChart(chartTypeID, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
 						}
@@ -545,7 +545,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility {
 						}
 					} else {
 						if (openChartsManager != null) {
-							openChartsManager.CloseChart(IChartView.ChartTypes.MyWishList);
+							openChartsManager.CloseChart(IChartView.ChartTypes.MyWishListFabric);
 						}
 						if (menuItemViewMyWishListFabric != null) {
 							menuItemViewMyWishListFabric.Checked = false;
@@ -566,7 +566,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility {
 			if (isMenuItemAvailable(menuItemViewFabricsByCategory)) {
 				mdiParentRefresh();
 				if (!menuItemViewFabricsByCategory.Checked) {
-					int chartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.FabricsByCategory.ToString());
+					int chartTypeID = (int) Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.CategoryItemFabricsChart.ToString());
 					if (openChartsManager != null) {
 						openChartsManager.OpenChart(chartTypeID, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
 					}
@@ -575,7 +575,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility {
 					}
 				} else {
 					if (openChartsManager != null) {
-						openChartsManager.CloseChart(IChartView.ChartTypes.FabricsByCategory);
+						openChartsManager.CloseChart(IChartView.ChartTypes.CategoryItemFabricsChart);
 					}
 					if (menuItemViewFabricsByCategory != null) {
 						menuItemViewFabricsByCategory.Checked = false;

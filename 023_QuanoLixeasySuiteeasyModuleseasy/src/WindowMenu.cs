@@ -9,7 +9,7 @@ using QuanoLix.easySuite.Controllers.MenuUtility.MenuImageLib;
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 {
 	/// <summary>
-	/// Window menu for the quilt-pattern module. Each action runs only when its item is enabled and
+	/// Window menu for the fabrics module. Each action runs only when its item is enabled and
 	/// visible and the MDI parent's Tag holds this module's ID, so clicks made while another module
 	/// is active do nothing here.
 	/// </summary>

@@ -746,7 +746,34 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			{
 				undoData							= this.getUndoDataForSelectedRows();
 
-				this.datagridController.DeleteRow();
+				// The selected rows are flagged deleted (the row filter then hides them; Save
+				// writes the flag) and each id is handed to the controller, which removes what the
+				// row links to.
+				setCurrentSelectedRows();
+				if (this.CurrentSelectedRowIndexes != null && this.CurrentDataView != null)
+				{
+					System.Collections.ArrayList	dataRows	= new System.Collections.ArrayList();
+					foreach (int rowIndex in this.CurrentSelectedRowIndexes)
+					{
+						if (rowIndex >= 0 && rowIndex < this.CurrentDataView.Count)
+						{
+							dataRows.Add(this.CurrentDataView[rowIndex].Row);
+						}
+					}
+					foreach (System.Data.DataRow dataRow in dataRows)
+					{
+						int		id					= 0;
+						if (dataRow.Table.Columns.Contains(this.COLUMNNAME_ID))
+						{
+							int.TryParse(dataRow[this.COLUMNNAME_ID].ToString(), out id);
+						}
+						if (dataRow.Table.Columns.Contains(this.COLUMNNAME_ISDELETED))
+						{
+							dataRow[this.COLUMNNAME_ISDELETED]	= true;
+						}
+						this.datagridController.DeleteRow(id);
+					}
+				}
 
 				if (undoData != "")
 				{
@@ -3156,6 +3183,113 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 		/// </summary>
 		public virtual void UpdateRow(int rowIndex, int fabricID, int lineid, string name, string url, string description, int ratingid, int colorfamilyid, string imagefilename, string embeddedimage)
 		{
+		}
+
+		public int												undoRedo_ActionIndex_ClearRows				= 5;
+
+		/// <summary>
+		/// The row's values as the grid records them for copying and undoing.
+		/// </summary>
+		public string getDataFromRow(System.Data.DataRow dataRow)
+		{
+			string data = "";
+			if (this.datagridController != null && dataRow != null)
+			{
+				data = this.datagridController.GetDataFromRow(dataRow);
+			}
+			return data;
+		}
+
+		/// <summary>
+		/// Resets the row ID's.
+		/// </summary>
+		public virtual void ResetRowIDs()
+		{
+			if (this.CurrentDataView != null)
+			{
+				this.CurrentDataView.Table.Columns[this.COLUMNNAME_ROWNUMBER].ReadOnly = false;
+				int				rowNumber				= 1;
+				for (int i = 0; i < this.CurrentDataView.Count; i++)
+				{
+					System.Data.DataRow			dataRow	= this.CurrentDataView[i].Row;
+					if (dataRow.RowState != DataRowState.Deleted)
+					{
+						if (System.DBNull.Value.Equals(dataRow[this.COLUMNNAME_ROWNUMBER]))
+						{
+							dataRow[this.COLUMNNAME_ROWNUMBER]		= rowNumber;
+						}
+						else if (System.Convert.ToInt32(dataRow[this.COLUMNNAME_ROWNUMBER]) != rowNumber)
+						{
+							dataRow[this.COLUMNNAME_ROWNUMBER]		= rowNumber;
+						}
+						rowNumber++;
+					}
+				}
+				this.CurrentDataView.Table.Columns[this.COLUMNNAME_ROWNUMBER].ReadOnly = true;
+			}
+		}
+
+		// SELECT ALL ROWS
+		/// <summary>
+		/// Selects every row of the current view.
+		/// </summary>
+		public void SelectAllRows()
+		{
+			if (CurrentDataView != null)
+			{
+				for (int i = 0; i < CurrentDataView.Count; i++)
+				{
+					Select(i);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Empties the grid: every row is flagged deleted, and the removal is recorded for undo.
+		/// </summary>
+		public virtual void ClearRows()
+		{
+			this.SelectAllRows();
+			string			undoData				= this.getUndoMetaData() + this.getUndoDataForSelectedRows();
+			string			redoData				= undoData;
+			this.AddToUndoRedoList(this.undoRedo_ActionIndex_ClearRows, undoData, redoData);
+			this.IsDirty				= true;
+
+			// Every row of the view is flagged deleted, as Delete Row does, so Save writes the
+			// flags and Undo can bring the rows back.
+			if (this.CurrentDataView != null && this.dataTable != null && this.dataTable.Columns.Contains(this.COLUMNNAME_ISDELETED))
+			{
+				System.Collections.ArrayList	dataRows	= new System.Collections.ArrayList();
+				foreach (DataRowView dataRowView in this.CurrentDataView)
+				{
+					dataRows.Add(dataRowView.Row);
+				}
+				foreach (System.Data.DataRow dataRow in dataRows)
+				{
+					dataRow[this.COLUMNNAME_ISDELETED]	= true;
+				}
+			}
+			this.EnableMenuItems();
+		}
+
+		/// <summary>
+		/// Position of the named column in a row copied with GetDataFromRow once its first field
+		/// (the row's own id) is dropped, as the Edit menu keeps copied rows; -1 for a column the
+		/// grid does not have.
+		/// </summary>
+		public int getColumnIndexByName(string columnName)
+		{
+			int				columnIndex			= -1;
+
+			if (this.dataTable != null)
+			{
+				int			tableIndex			= this.dataTable.Columns.IndexOf(columnName);
+				if (tableIndex > 0)
+				{
+					columnIndex					= tableIndex - 1;
+				}
+			}
+			return columnIndex;
 		}
 	}
 }

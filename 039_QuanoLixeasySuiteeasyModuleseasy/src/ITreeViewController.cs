@@ -1181,6 +1181,34 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
         /// Returns 0 when the row is null or its table has no pattern id column, so rows from other
         /// tables can be passed safely. A non-numeric value in that column throws.
         /// </summary>
+        /// <summary>
+        /// Every node of the tree whose row is the fabric with this id (a fabric can sit under
+        /// several category items); null when there is none.
+        /// </summary>
+        public TreeNode[] FindTreeNodes(TreeNodeCollection nodes, int fabricID)
+        {
+            System.Collections.Generic.List<TreeNode> found = new System.Collections.Generic.List<TreeNode>();
+            collectFabricTreeNodes(nodes, fabricID, found);
+            return (found.Count > 0) ? found.ToArray() : null;
+        }
+
+        private void collectFabricTreeNodes(TreeNodeCollection nodes, int fabricID, System.Collections.Generic.List<TreeNode> found)
+        {
+            if (nodes == null)
+            {
+                return;
+            }
+            foreach (TreeNode treeNode in nodes)
+            {
+                System.Data.DataRow dataRow = treeNode.Tag as System.Data.DataRow;
+                if ((dataRow != null) && (dataRow.Table != null) && (dataRow.Table.TableName.ToUpper() == "FABRIC") && (GetFabricID(dataRow) == fabricID))
+                {
+                    found.Add(treeNode);
+                }
+                collectFabricTreeNodes(treeNode.Nodes, fabricID, found);
+            }
+        }
+
         public int GetFabricID(System.Data.DataRow dataRow)
         {
             int result = 0;

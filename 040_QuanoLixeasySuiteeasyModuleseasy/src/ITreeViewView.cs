@@ -3029,5 +3029,189 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 
 			return dataRow;
 		}
+
+		/// <summary>
+		/// Only the view's references are cleared here. The controller keeps its own copies until
+		/// Reload clears them too.
+		/// </summary>
+		public Boolean ClearTables()
+		{
+			Boolean isCleared = false;
+			
+			fabricsDataTable = null;
+			dataTable = null;
+			parentDataTable = null;
+			categoryItemsDataTable = null;
+			
+			isCleared = true;
+
+			return isCleared;
+		}
+
+		/// <summary>
+		/// Builds a node for a fabric or category row and places it under the root node whose
+		/// category ID matches categoryItemID, or at the root when there is none. Any other table
+		/// name produces a node with empty text.
+		/// </summary>
+		public virtual TreeNode AddTreeNode(DataRow dataRow, int categoryItemID)
+		{
+			TreeNode treeNode = null;
+			String text = "", toolTipText = "", embeddedImage = "", imageFileName = "";
+            Boolean useDefaultImage = false; 
+			
+			if (dataRow != null)
+			{
+				switch (dataRow.Table.TableName.ToUpper())
+				{
+					case "FABRIC":
+						SystemUserDAO.Fabrics fabricDAO = new SystemUserDAO.Fabrics();
+						text = dataRow[fabricDAO.FIELD_FABRICNAME].ToString();
+						toolTipText = dataRow[fabricDAO.FIELD_FABRICNAME].ToString();
+						imageFileName = dataRow[fabricDAO.FIELD_FABRICIMAGEFILENAME].ToString();
+						embeddedImage = dataRow[fabricDAO.FIELD_FABRICEMBEDDEDIMAGE].ToString();
+						useDefaultImage = false;
+						fabricDAO = null;
+						break;
+
+					case "CATEGORYITEM":
+						SystemUserDAO.CategoryItems categoryItemDAO = new SystemUserDAO.CategoryItems();
+						text = dataRow[categoryItemDAO.FIELD_CATEGORYITEMNAME].ToString();
+						toolTipText = dataRow[categoryItemDAO.FIELD_CATEGORYITEMNAME].ToString();
+						imageFileName = dataRow[categoryItemDAO.FIELD_CATEGORYITEMIMAGEFILENAME].ToString();
+						embeddedImage = dataRow[categoryItemDAO.FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString();
+						useDefaultImage = true;
+						categoryItemDAO = null;
+						break;
+
+					default:
+						break;
+				}
+				
+				treeNode = CreateTreeNode(dataRow, text, toolTipText, embeddedImage, imageFileName, useDefaultImage);
+
+				TreeNode parentTreeNode = treeViewController.FindTreeNode(Nodes, "CATEGORYITEM", categoryItemID);
+
+				if (parentTreeNode != null)
+				{
+					// The parent's Index is used to address it in the root collection, so the
+					// parent is expected to be a root node.
+					int parentNodeIndex = parentTreeNode.Index;
+					if (Nodes[parentNodeIndex] == null)
+					{
+						for (int i = parentNodeIndex ; i >= 0;  i--)
+						{
+							if (Nodes[i] != null)
+							{
+								parentNodeIndex = i;
+								break;
+							}
+						}
+					}
+					
+					if (Nodes[parentNodeIndex] != null)
+					{
+						Nodes[parentNodeIndex].Nodes.Add(treeNode);
+					}
+					else
+					{
+						Nodes.Add(treeNode);
+					}
+				}
+				else
+				{
+					Nodes.Add(treeNode);
+				}
+			}
+			
+			return treeNode;
+		}
+
+		public virtual TreeNode UpdateTreeNode(TreeNode treeNode, DataRow dataRow, String text, string toolTipText, String embeddedImage, String imageFileName, Boolean useDefaultImage)
+		{
+			if (treeNode != null)
+			{
+				try
+				{
+					treeNode.Text = text;					
+					treeNode.Tag = dataRow;
+					treeNode.ToolTipText = toolTipText;
+					treeNode = SetTreeNodeImage(treeNode, embeddedImage, imageFileName, useDefaultImage);
+				}
+				catch(Exception exc)
+				{
+					string Message = exc.Message;
+					string StackTrace = exc.StackTrace;
+				}
+			}
+
+			return treeNode;
+		}
+
+		/// <summary>
+		/// Refreshes every node of the fabric (a fabric may sit under several category items)
+		/// from its saved row; the node is found by fabric ID, so it still works after a rename.
+		/// </summary>
+		public virtual void UpdateTreeNode(int rowIndex, int fabricID, int categoryItemid, 
+            string name, string url, string imagefilename, string embeddedimage, string description)
+		{
+			SystemUserDAO.Fabrics fabricDAO = new SystemUserDAO.Fabrics();
+			
+			if (treeViewController != null)
+			{
+				TreeNode[] treeNodes = treeViewController.FindTreeNodes(Nodes, fabricID);
+				DataRow dataRow = (treeNodes != null) ? fabricDAO.Find(fabricID) : null;
+				if (dataRow != null)
+				{
+					foreach (TreeNode treeNode in treeNodes)
+					{
+						string text = dataRow[fabricDAO.FIELD_FABRICNAME].ToString();
+						string toolTipText = dataRow[fabricDAO.FIELD_FABRICNAME].ToString();
+						string embeddedImage = dataRow[fabricDAO.FIELD_FABRICEMBEDDEDIMAGE].ToString();
+						string imageFilename = dataRow[fabricDAO.FIELD_FABRICIMAGEFILENAME].ToString();
+						UpdateTreeNode(treeNode, dataRow, text, toolTipText, embeddedImage, imageFilename, false);
+					}
+				}
+			}
+
+			fabricDAO = null;
+		}
+
+		/// <summary>
+		/// Deletes one given node from the tree and records it for undo with the same
+		/// layout as above. The metadata count still comes from the current selection, not from
+		/// this node.
+		/// </summary>
+		public virtual void DeleteTreeNode(TreeNode treeNode)
+		{
+			if (treeNode != null)
+			{
+				DataRow dataRow = (DataRow)treeNode.Tag;
+				String undoData = getUndoData(dataRow);
+				
+				treeNode.Remove();
+
+				if (undoData != "")
+				{
+					undoData = getUndoMetaData() + undoData;
+					String undoRedoData = undoData;
+					if (treeViewController != null)
+					{
+						treeViewController.AddToUndoRedoList(undoRedo_ActionIndex_DeleteRow, undoData, undoRedoData);
+					}
+				}
+
+				IsDirty = true;
+
+				if (Nodes != null)
+				{
+					if (Nodes.Count > 0)
+					{
+						SelectedNode = Nodes[0];
+					}
+				}				
+				EnableMenuItems();
+			}
+		}
+
 	}
 }

@@ -1,0 +1,59 @@
+using System;
+using System.Data;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
+using QuanoLix.easySuite.Tests.Database;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easySewingPatterns
+{
+	/// <summary>
+	/// easySewingPatterns' data through its own DAO class (088 SewingPatterns), on databases made from schema/*.sql: a
+	/// pattern the user adds is saved to the user database and read back, merged with the shipped pattern; a change to
+	/// it and its removal are saved and read back the same way.
+	/// </summary>
+	[Collection("Database")]
+	public class SewingPatternTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public SewingPatternTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void SewingPatternIsSavedAndReadBackThroughSewingPatterns()
+		{
+			SewingPatterns sewingPatterns = new SewingPatterns();
+			DataTable patterns = sewingPatterns.Load();
+			Assert.NotNull(sewingPatterns.Find(patterns, 1901));
+
+			Assert.True(sewingPatterns.Add(patterns, 1901, "S-1002", "Wrap Skirt", "A-line, knee length", 1903));
+			DataRow added = patterns.Rows[patterns.Rows.Count - 1];
+			int id = Convert.ToInt32(added[sewingPatterns.FIELD_SEWINGPATTERNID]);
+			Assert.True(id > 500000);
+			Assert.True(sewingPatterns.Save(patterns));
+
+			DataRow saved = new SewingPatterns().Find(id);
+			Assert.NotNull(saved);
+			Assert.Equal("S-1002", saved[sewingPatterns.FIELD_SEWINGPATTERNNUMBER].ToString());
+			Assert.Equal("Wrap Skirt", saved[sewingPatterns.FIELD_SEWINGPATTERNNAME].ToString());
+			Assert.Equal("A-line, knee length", saved[sewingPatterns.FIELD_SEWINGPATTERNDESCRIPTION].ToString());
+			Assert.Equal(1901, Convert.ToInt32(saved[sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID]));
+			Assert.False(Convert.ToBoolean(saved[sewingPatterns.FIELD_SEWINGPATTERNISDELETED]));
+
+			SewingPatterns all = new SewingPatterns();
+			DataTable merged = all.Load();
+			Assert.NotNull(all.Find(merged, id));
+			Assert.NotNull(all.Find(merged, 1901));
+
+			Assert.True(sewingPatterns.Change(patterns, id, 1901, "S-1002", "Wrap Skirt, Long", "A-line, ankle length", 1903));
+			Assert.True(sewingPatterns.Save(patterns));
+			Assert.Equal("Wrap Skirt, Long", new SewingPatterns().Find(id)[sewingPatterns.FIELD_SEWINGPATTERNNAME].ToString());
+
+			Assert.True(sewingPatterns.Remove(patterns, id));
+			Assert.True(sewingPatterns.Save(patterns));
+			Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)[sewingPatterns.FIELD_SEWINGPATTERNISDELETED]));
+		}
+	}
+}
