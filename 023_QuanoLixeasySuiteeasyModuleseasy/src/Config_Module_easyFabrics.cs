@@ -20,6 +20,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO
         private readonly int MODULEID = 5;
 
         public readonly string FIELD_FABRIC_WELCOME = "FABRIC_WELCOME";
+        public readonly string FIELD_FILE_USERRATINGSDATA = "FILE_USERRATINGSDATA";
+        public readonly string FIELD_FILE_USERKEYWORDSDATA = "FILE_USERKEYWORDSDATA";
         #endregion
 
         public Config_Module_easyFabrics()
@@ -49,6 +51,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO
                     if (keyName == FIELD_DIRECTORY_DATA) { this.Directory_Data = keyValue; }
                     if (keyName == FIELD_FILE_ERRORLOG) { this.File_ErrorLog = keyValue; }
                     if (keyName == FIELD_FILE_HELP) { this.File_Help = keyValue; }
+                    if (keyName == FIELD_FILE_USERMANUFACTURERSDATA) { this.File_UserManufacturersData = keyValue; }
+                    if (keyName == FIELD_FILE_USERCATEGORYITEMSDATA) { this.File_UserCategoryItemsData = keyValue; }
+                    if (keyName == FIELD_FILE_USERCOLUMNSDATA) { this.File_UserColumnsData = keyValue; }
+                    if (keyName == FIELD_FILE_USERRATINGSDATA) { this.File_UserRatingsData = keyValue; }
+                    if (keyName == FIELD_FILE_USERKEYWORDSDATA) { this.File_UserKeywordsData = keyValue; }
                     if (keyName == FIELD_EXTENSION_DATAFILES) { this.Extension_DataFiles = keyValue; }
                     if (keyName == FIELD_LICENSEFORMAT_STANDARD) { this.LicenseFormat_Standard = keyValue; }
                     if (keyName == FIELD_LICENSEFORMAT_PRO) { this.LicenseFormat_Pro = keyValue; }

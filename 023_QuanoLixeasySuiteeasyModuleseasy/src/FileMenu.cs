@@ -1337,9 +1337,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         /// </summary>
         public override string GetMRUMenuName(string mruFileName)
         {
-            // Worked example for "C:\Fabrics\Winter\Star.etc" (25 chars). The prefix is "C:\...".
-            // The last backslash is at 16, and 25 - 16 = 9 is not over 20, so the text from the
-            // backslash before it (index 9) is appended. The result is "C:\...\Winter\Star.etc".
+            // Worked example for "C:\Fabrics\Winter\Star.etc" (26 chars). The prefix is "C:\...".
+            // The last backslash is at 17, and 26 - 17 = 9 is not over 20, so the text from the
+            // backslash before it (index 10) is appended. The result is "C:\...\Winter\Star.etc".
             // Paths under 20 chars are used whole.
             string newMenuName = "";
             

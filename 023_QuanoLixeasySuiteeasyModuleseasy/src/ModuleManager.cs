@@ -14,7 +14,6 @@ using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Views.ThreadedSplashView;
 using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Views.StatusBarView;
-using QuanoLix.easySuite.Views.PanelView;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleController;
@@ -135,6 +134,39 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                                             , this.currentModule);
 
             return true;
+        }
+
+        /// <summary>
+        /// Puts the available fabrics panel (the category tree) into the main window's options
+        /// panel, under the tool bar panel, and keeps it sized to that panel.
+        /// </summary>
+        public bool LoadOptionPanel()
+        {
+            bool blnSuccess = false;
+
+            if (this.parentToolBarPanel == null)
+            {
+                this.parentToolBarPanel = this.FindParentToolBarPanel(this.mdiParent);
+            }
+
+            this.availableFabricsPanelView = new AvailableFabricsPanelView(this.suiteStatusBar, this.mdiParent, this.currentModule, this.parentToolBarPanel);
+
+            int panelOptionsIndex = this.GetControlIndex("panelOptions");
+            if ((this.mdiParent != null) && (panelOptionsIndex < this.mdiParent.Controls.Count) && (this.mdiParent.Controls[panelOptionsIndex].Name == "panelOptions"))
+            {
+                Control panelOptions = this.mdiParent.Controls[panelOptionsIndex];
+                int toolBarHeight = (this.parentToolBarPanel != null) ? this.parentToolBarPanel.Height : 0;
+
+                panelOptions.Controls.Add(this.availableFabricsPanelView);
+                this.availableFabricsPanelView.LoadPanel(panelOptions.Width, Math.Max(panelOptions.Height - toolBarHeight, 0));
+                if (this.currentModule != null)
+                {
+                    panelOptions.Resize += new EventHandler(this.currentModule.panelOptions_Resize);
+                }
+                blnSuccess = true;
+            }
+
+            return blnSuccess;
         }
 
         public bool LoadModuleStartOptions()
@@ -1176,16 +1208,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         /// </summary>
         public void EnableMenuItems_View()
         {
-            bool blnEnableViewToolBar = true;
-            bool blnEnableViewStatusBar = true;
+            bool blnEnableViewOptions = true;
+            bool blnEnableViewErrorLog = true;
+            bool blnEnableViewToolBars = true;
             bool blnEnableViewMyInventoryFabric = true;
             bool blnEnableViewMyWishListFabric = true;
-            bool blnEnableViewOptions = true;
-            bool blnEnableViewAvailable = true;
+            bool blnEnableViewFabricsByCategory = true;
 
             if (this.viewMenuUtility != null)
             {
-                this.viewMenuUtility.EnableMenuItems(blnEnableViewToolBar, blnEnableViewStatusBar, blnEnableViewMyInventoryFabric, blnEnableViewMyWishListFabric, blnEnableViewOptions, blnEnableViewAvailable);
+                this.viewMenuUtility.EnableMenuItems(blnEnableViewOptions, blnEnableViewErrorLog, blnEnableViewToolBars, blnEnableViewMyInventoryFabric, blnEnableViewMyWishListFabric, blnEnableViewFabricsByCategory);
             }
         }
 
@@ -2839,10 +2871,47 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             this.setCursor(Cursors.Default, "");
         }
 
+        public void ReloadLinesInOpenCharts()
+        {
+            this.ReloadLinesInOpenCharts(null as DataView);
+        }
+        /// <summary>
+        /// Every open fabric chart fills its Line list again, keeping the fabric's line selected.
+        /// A null view makes each chart read the lines itself; otherwise the view's table is used.
+        /// </summary>
+        public void ReloadLinesInOpenCharts(DataView currentDataView)
+        {
+            this.setCursor(Cursors.WaitCursor, "Reloading Lines ... ");
+
+            if (this.openChartsManager != null)
+            {
+                if (this.openChartsManager.openedCharts != null)
+                {
+                    for (int i = 0; i < this.openChartsManager.openedCharts.Length; i++)
+                    {
+                        IChartView chartView = this.openChartsManager.openedCharts[i];
+                        if ((chartView != null) && (chartView.CurrentChartType == IChartView.ChartTypes.Fabric) && (chartView.currentForm != null))
+                        {
+                            chartView.currentForm.linesDataTable = (currentDataView == null) ? null : currentDataView.Table;
+                            chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxFabricLine);
+                            chartView.currentForm.LoadFabricLineComboBox();
+                            chartView.currentForm.comboBoxFabricLine.Refresh();
+                        }
+                    }
+                }
+            }
+
+            this.setCursor(Cursors.Default, "");
+        }
+
         public void ReloadFabricsInOpenCharts()
         {
             this.ReloadFabricsInOpenCharts(null as DataView);
         }
+        /// <summary>
+        /// The charts that show fabrics as linked panels (by category, by keyword, My Inventory,
+        /// My Wish List) read them again, so an added or renamed fabric shows there too.
+        /// </summary>
         public void ReloadFabricsInOpenCharts(DataView currentDataView)
         {
             this.setCursor(Cursors.WaitCursor, "Reloading Fabrics ... ");
@@ -2855,9 +2924,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                     {
                         IChartView chartView = this.openChartsManager.openedCharts[i];
 
-                        if (chartView != null)
+                        if ((chartView != null) && (chartView.currentLinksView != null))
                         {
-
+                            chartView.currentLinksView.dataTable = null;
+                            chartView.currentLinksView.ApplyFilter(chartView.currentID);
                         }
                     }
                 }

@@ -27,10 +27,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO
         public readonly string FIELD_OPENEDCHARTSIZE = "SIZE";
         public readonly string FIELD_OPENEDCHARTWINDOWSTATE = "WINDOWSTATE";
         public readonly string FIELD_OPENEDCHARTSESSIONID = "SESSIONID";
-        public readonly string FIELD_MAXID = "MAXID";
 
         public readonly string SP_SELECT_BYMODULE = "OPENEDCHART_SELECT_BYMODULE";
-        public readonly string SP_SELECT_MAXID = "OPENEDCHART_SELECT_MAXID";
+        public readonly string SP_SELECT_ALL = "OPENEDCHART_SELECT_ALL";
         public readonly string SP_INSERT = "OPENEDCHART_INSERT";
         public readonly string SP_DELETE = "OPENEDCHART_DELETE";
 
@@ -195,12 +194,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO
             easyModulesConfigDAO_Handler handler = new easyModulesConfigDAO_Handler();
 
             int maxID = 0;
-            DataTable dataTable = handler.GetUserDataTable(SP_SELECT_MAXID, null, TABLE_NAME);
-            if (dataTable != null && dataTable.Rows.Count > 0 && dataTable.Columns.Contains(FIELD_MAXID))
+            DataTable dataTable = handler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+            if (dataTable != null && dataTable.Columns.Contains(FIELD_OPENEDCHARTID))
             {
-                if (!DBNull.Value.Equals(dataTable.Rows[0][FIELD_MAXID]))
+                foreach (DataRow dataRow in dataTable.Rows)
                 {
-                    maxID = Convert.ToInt32(dataTable.Rows[0][FIELD_MAXID]);
+                    int id;
+                    if (int.TryParse(dataRow[FIELD_OPENEDCHARTID].ToString(), out id) && id > maxID)
+                    {
+                        maxID = id;
+                    }
                 }
             }
 

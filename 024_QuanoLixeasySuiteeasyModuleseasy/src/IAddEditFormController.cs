@@ -10,7 +10,11 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormController
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the controllers behind the module's add/edit forms (a fabric, an inventory or
+	/// wish list entry): it loads the lookup lists the forms show (lines, manufacturers, colour
+	/// families, measurements, pre-cuts, ratings, categories, keywords) and saves the entry.
+	/// </summary>
 	public class IAddEditFormController
 	{
 		private const string MODULENAME = "IAddEditFormController.cs";

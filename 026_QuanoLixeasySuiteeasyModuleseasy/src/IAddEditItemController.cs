@@ -11,7 +11,11 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemController
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the controllers behind the small add/edit windows of the module (a category
+	/// item, keyword, rating, column, manufacturer, line, fabric, list): lookups for the windows'
+	/// lists and the checks they run before saving.
+	/// </summary>
 	public class IAddEditItemController
 	{
 		private const string MODULENAME = "IAddEditItemController.cs";

@@ -204,7 +204,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                 this.labelFabric.Name = "labelFabric";
                 this.labelFabric.Size = new System.Drawing.Size(200, 17);
                 this.labelFabric.TabIndex = 0;
-                this.labelFabric.Text = "Embroidery File Charts:";
+                this.labelFabric.Text = "Fabrics:";
                 this.labelFabric.Visible = true;
                 //
                 // listBoxFabrics
@@ -271,7 +271,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                 this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
                 this.Name = "CategoryItemFabricAddEditItemView";
                 this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-                this.Text = "Add Embroidery File Chart";
+                this.Text = "Add Fabric";
                 this.Load += new EventHandler(AddEditItemView_Load);
                 this.Activated += new EventHandler(AddEditItemView_Activated);
                 this.Resize += new EventHandler(AddEditItemView_Resize);
@@ -303,7 +303,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                         }
                     }
 
-                    itemFound = SetText("Embroidery File Chart");
+                    itemFound = SetText("Fabric");
                     SetLocation();
 
                     if(this.listBoxFabrics != null)

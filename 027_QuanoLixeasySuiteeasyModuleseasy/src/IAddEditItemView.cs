@@ -13,7 +13,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 {
-	// SKELETON
+	/// <summary>
+	/// The base window for adding or editing one item of the module; each subclass shows the
+	/// fields of its own kind of item and hands them to its controller.
+	/// </summary>
 	public class IAddEditItemView : System.Windows.Forms.Form
 	{
 		private const string MODULENAME = "IAddEditItemView.cs";

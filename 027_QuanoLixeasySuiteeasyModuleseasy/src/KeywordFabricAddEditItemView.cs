@@ -12,7 +12,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.PictureView;
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 {
 	/// <summary>
-	/// Dialog for linking an embroidery fabric to a keyword: lists the fabrics, previews the
+	/// Dialog for linking a fabric to a keyword: lists the fabrics, previews the
 	/// selected one and requires a selection before saving.
 	/// </summary>
 	public class KeywordFabricAddEditItemView : IAddEditItemView
@@ -174,7 +174,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			this.labelFabric.Name = "labelFabric";
 			this.labelFabric.Size = new System.Drawing.Size(200, 17);
 			this.labelFabric.TabIndex = 0;
-			this.labelFabric.Text = "Embroidery File Charts:";
+			this.labelFabric.Text = "Fabrics:";
 			this.labelFabric.Visible = true;
 			// 
 			// listBoxFabrics
@@ -241,7 +241,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "KeywordFabricAddEditItemView";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Add Embroidery File Chart";
+			this.Text = "Add Fabric";
 			this.Load += new System.EventHandler(this.AddEditItemView_Load);
 			this.Activated += new System.EventHandler(this.AddEditItemView_Activated);
 			this.Resize += new System.EventHandler(this.AddEditItemView_Resize);
@@ -264,7 +264,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 				}
 
 				//	Set the text for the Label
-				blnResult = SetText("Embroidery File Chart");
+				blnResult = SetText("Fabric");
 				
 				//	Get the Last used form location, if any, and set it
 				SetLocation();

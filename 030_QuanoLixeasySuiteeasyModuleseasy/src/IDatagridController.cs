@@ -13,7 +13,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridController
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the grid controllers: it holds the grid's table and view, filters and finds
+	/// rows, keeps the user's column layout and passes undo data and menu states to the module.
+	/// </summary>
 	public class IDatagridController
 	{
 		private const string MODULENAME = "IDatagridController.cs";

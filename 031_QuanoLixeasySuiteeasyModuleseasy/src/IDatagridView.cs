@@ -16,7 +16,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the module's grids: column styles, current and selected rows, adding, moving,
+	/// deleting (flagging rows deleted) and printing rows, with undo data for each change.
+	/// </summary>
 	public class IDatagridView : System.Windows.Forms.DataGrid
 	{
 		private const string MODULENAME = "IDatagridView.cs";
@@ -3205,7 +3208,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 		/// </summary>
 		public virtual void ResetRowIDs()
 		{
-			if (this.CurrentDataView != null)
+			// Only a grid whose table keeps a row number column has numbers to renumber.
+			if (this.CurrentDataView != null && this.CurrentDataView.Table.Columns.Contains(this.COLUMNNAME_ROWNUMBER))
 			{
 				this.CurrentDataView.Table.Columns[this.COLUMNNAME_ROWNUMBER].ReadOnly = false;
 				int				rowNumber				= 1;

@@ -2083,12 +2083,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             string imageFileName = "";
             string embeddedImage = "";
 
-            string categoryName = "PRECUT";
+            string categoryName = CATEGORYNAME_PRECUTS;
 
             bool returnValue = AddCategoryItem(preCutName, description, imageFileName, embeddedImage, categoryName);
             if (returnValue)
             {
-                int categoryID = GetCategoryID("PRECUT");
+                int categoryID = GetCategoryID(CATEGORYNAME_PRECUTS);
                 categoryItemID = GetCategoryItem(categoryID, preCutName);
             }
 

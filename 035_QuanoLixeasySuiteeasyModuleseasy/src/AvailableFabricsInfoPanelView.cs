@@ -104,7 +104,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 			labelChartTitle.Visible = true;
 			labelChartTitle.Location = new Point(2, 2);
 			labelChartTitle.Size = new Size(this.Width, 23);
-			labelChartTitle.Text = "Available Embroidery Files";
+			labelChartTitle.Text = "Available Fabrics";
 			labelChartTitle.BringToFront();
 			this.Refresh();
 		}
@@ -347,7 +347,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 			int currentcategoryitemid = 0;
 			string currentcategoryitemdisplayname = "";
 			CommonFormFunctions dc = new CommonFormFunctions();
-			string strMsg = "Are you sure you want to delete this Category or Embroidery Fabric?";
+			string strMsg = "Are you sure you want to delete this Category or Fabric?";
 			string strTitle;
 			DialogResult dMsg;
 			DataRow dr = null;
@@ -365,7 +365,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 			strTitle = "Confirm Delete";
 			dMsg = dc.MsgBox(null, strMsg, strTitle, MessageBoxButtons.YesNo);
 			if (dMsg == DialogResult.Yes) {
-				setCursor(Cursors.WaitCursor, "Deleting Category or Embroidery Fabric ... ");
+				setCursor(Cursors.WaitCursor, "Deleting Category or Fabric ... ");
 
 				if (currentTreeViewView != null) {
 					if (currentTreeViewView.CurrentTreeNode != null) {
@@ -376,7 +376,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 					currentid = 0;
 					// The row's table name decides whether a fabric or a category item is deleted.
 					// The name is compared in lower case, so the match ignores case.
-					if (dr.Table.TableName.ToLower() == "embroideryfabric") {
+					if (dr.Table.TableName.ToLower() == "fabric") {
 						dFabrics = new Fabrics();
 						// The id is converted through its string form, so a non-numeric value
 						// throws here.
@@ -538,7 +538,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 			string strResult = "";
 
 			// After a delete the title reads "Available Fabrics", which differs from the initial
-			// "Available Embroidery Files".
+			// "Available Fabrics".
 			labelChartTitle.Text = "Available Fabrics";
 			this.Text = "Available Fabrics";
 			if (this.Parent != null) {

@@ -709,7 +709,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
         /// <summary>
         /// The title comes from the fabric name in the row first, then from the form's name box,
-        /// and finally from "Embroidery File " plus the chart number. It is copied to this panel
+        /// and finally from "Fabric " plus the chart number. It is copied to this panel
         /// and to its parent's caption. The information text is always empty, so the data label is
         /// cleared.
         /// </summary>
@@ -722,7 +722,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             // must exist when this is called.
             if (infoPanelController.currentDataRow == null)
             {
-                title = "Embroidery File " + currentChartNumber;
+                title = "Fabric " + currentChartNumber;
                 if (currentForm != null)
                 {
                     if (currentForm.textBoxName != null)
@@ -745,7 +745,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
                 if (title == "")
                 {
-                    title = "Embroidery File " + currentChartNumber;
+                    title = "Fabric " + currentChartNumber;
                     if (currentForm != null)
                     {
                         if (currentForm.textBoxName != null)

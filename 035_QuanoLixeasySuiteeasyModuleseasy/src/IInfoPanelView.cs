@@ -17,7 +17,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the panels shown over a chart's grid or links, or over the available fabrics
+	/// tree: a title, the item's details, a category list and the Add/Edit/Delete buttons.
+	/// </summary>
 	public class IInfoPanelView : System.Windows.Forms.Panel
 	{
 		private const string MODULENAME = "IInfoPanelView.cs";
@@ -229,7 +232,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 			this.panelChartInformation.Controls.Add(this.labelChartInformationTitles);
 			this.panelChartInformation.Controls.Add(this.labelChartInformationData);
 
-			// Picture of the design (or item), with a link under it.
+			// Picture of the fabric (or item), with a link under it.
 			this.panelDesignImage = new System.Windows.Forms.Panel();
 			this.panelDesignImage.Name = "panelDesignImage";
 			this.panelDesignImage.BorderStyle = BorderStyle.FixedSingle;
@@ -315,7 +318,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 			this.panelButtons.Controls.Add(this.buttonAddThreadToChart);
 			this.panelButtons.Controls.Add(this.buttonAddMatchToChart);
 
-			// Expand/collapse of the design tree.
+			// Expand/collapse of the fabrics tree.
 			this.panelExpandCollapse = new System.Windows.Forms.Panel();
 			this.panelExpandCollapse.Name = "panelExpandCollapse";
 			this.panelExpandCollapse.Size = new Size(200, 30);
@@ -624,7 +627,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 		}
 
 		/// <summary>
-		/// Shows the expand/collapse buttons of the design tree.
+		/// Shows the expand/collapse buttons of the fabrics tree.
 		/// </summary>
 		public void InitializeExpandCollapse()
 		{
@@ -820,13 +823,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 		}
 
 		/// <summary>
-		/// Opens the category dialog to add a category of designs ("Add") or edit the given row
-		/// ("Edit"); on OK it is saved and shown in the design tree. True when it was saved.
+		/// Opens the category dialog to add a category of fabrics ("Add") or edit the given row
+		/// ("Edit"); on OK it is saved and shown in the fabrics tree. True when it was saved.
 		/// </summary>
 		public bool OpenCategoryItemAddEditItemViewForm(string mode, DataRow dataRow)
 		{
 			bool isSaved = false;
-			int categoryID = (infoPanelController != null) ? infoPanelController.GetCategoryID("DESIGNS") : 0;
+			int categoryID = (infoPanelController != null) ? infoPanelController.GetCategoryID("FABRICS") : 0;
 
 			using (CategoryItemAddEditItemView categoryItemView = (dataRow == null)
 				? new CategoryItemAddEditItemView(mode, categoryID, mdiParent, currentModule)

@@ -10,7 +10,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the controllers behind the links views, which show fabrics as picture panels:
+	/// adding and removing the links and enabling the module's menus for them.
+	/// </summary>
 	public class ILinksController
 	{
 		private const string MODULENAME = "ILinksController.cs";

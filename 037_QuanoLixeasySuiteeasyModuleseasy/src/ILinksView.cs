@@ -14,7 +14,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the links views: a scrolling list of picture panels, one per linked fabric,
+	/// with selection, drag and drop, printing and the Add/Edit/Delete operations.
+	/// </summary>
 	public class ILinksView : System.Windows.Forms.Panel
 	{
 		private const string MODULENAME = "ILinksView.cs";

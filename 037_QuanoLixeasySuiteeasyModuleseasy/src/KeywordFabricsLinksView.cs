@@ -104,7 +104,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
             }
             if (canContinue == true)
             {
-                dataTable = oFabrics.Load();
+                // The fabrics linked to the keyword; only these rows carry the KEYWORDID filtered
+                // on below.
+                dataTable = oFabrics.LoadByKeyword(CurrentParentID);
             }
 
             // This filters on the keyword ID. Convert keeps the match numeric; for example,

@@ -12,7 +12,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewController
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the tree controllers: finds nodes and rows of the available fabrics tree (by
+	/// category item, by fabric, by text or keyword) and supplies its images and lookups.
+	/// </summary>
 	public class ITreeViewController
 	{
 		private const string MODULENAME = "ITreeViewController.cs";

@@ -14,7 +14,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 {
-	// SKELETON
+	/// <summary>
+	/// The base of the module's tree views: the category items with their fabrics, with
+	/// selection, search, expansion state, node images and the undo data of deleted nodes.
+	/// </summary>
 	public class ITreeViewView : System.Windows.Forms.TreeView
 	{
 		private const string MODULENAME = "ITreeViewView.cs";

@@ -86,7 +86,7 @@ def main():
     parser = argparse.ArgumentParser()
     parser.add_argument('--port', type=int, default=8790)
     parser.add_argument('--latest-version', default='5.0')
-    parser.add_argument('--latest-build', default='5001')
+    parser.add_argument('--latest-build', default='5000')
     ARGS = parser.parse_args()
     ThreadingHTTPServer(('127.0.0.1', ARGS.port), Handler).serve_forever()
 

@@ -24,7 +24,7 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 			{
 				return false;
 			}
-			return File.Exists(filePath);
+			return File.Exists(FolderFunctions.LocalPath(filePath));
 		}
 
 		public string OpenFile(string filePath, bool isEncrypted)
@@ -33,12 +33,17 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 		}
 
 		/// <summary>
-		/// Returns the text of the file. An encrypted file whose text can't be decoded throws
-		/// InvalidQueryStringException when alertOfBadQueryString is set, and gives "" otherwise.
+		/// Returns the text of the file, or "" when there is no such file. An encrypted file whose
+		/// text can't be decoded throws InvalidQueryStringException when alertOfBadQueryString is
+		/// set, and gives "" otherwise.
 		/// </summary>
 		public string OpenFile(string filePath, bool isEncrypted, bool alertOfBadQueryString)
 		{
-			string fileText = File.ReadAllText(filePath, Encoding.UTF8);
+			if (!IsExistingFile(filePath))
+			{
+				return "";
+			}
+			string fileText = File.ReadAllText(FolderFunctions.LocalPath(filePath), Encoding.UTF8);
 			if (isEncrypted)
 			{
 				try
@@ -63,6 +68,7 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 		/// </summary>
 		public bool SaveFile(string filePath, string fileText, bool encrypt)
 		{
+			filePath = FolderFunctions.LocalPath(filePath);
 			createFolderOf(filePath);
 			File.WriteAllText(filePath, encode(fileText, encrypt), Encoding.UTF8);
 			return true;
@@ -70,6 +76,7 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 
 		public bool AppendToFile(string filePath, string fileText, bool encrypt)
 		{
+			filePath = FolderFunctions.LocalPath(filePath);
 			createFolderOf(filePath);
 			File.AppendAllText(filePath, encode(fileText, encrypt), Encoding.UTF8);
 			return true;
@@ -86,13 +93,13 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 		/// </summary>
 		public bool CopyTo(string sourceDirectory, string targetDirectory, string fileName, bool deleteExistingTargetFile)
 		{
-			string targetPath = targetDirectory + fileName;
+			string targetPath = FolderFunctions.LocalPath(targetDirectory + fileName);
 			createFolderOf(targetPath);
 			if (File.Exists(targetPath) && !deleteExistingTargetFile)
 			{
 				return false;
 			}
-			File.Copy(sourceDirectory + fileName, targetPath, true);
+			File.Copy(FolderFunctions.LocalPath(sourceDirectory + fileName), targetPath, true);
 			return true;
 		}
 
@@ -110,6 +117,7 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 			{
 				return false;
 			}
+			filePath = FolderFunctions.LocalPath(filePath);
 			if (removeReadOnly)
 			{
 				File.SetAttributes(filePath, FileAttributes.Normal);

@@ -18,6 +18,7 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 		#region "class methods"
 		public bool IsExistingDirectory(string folderPath)
 		{
+			folderPath = LocalPath(folderPath);
 			if (String.IsNullOrEmpty(folderPath))
 			{
 				return false;
@@ -30,12 +31,12 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 		/// </summary>
 		public DirectoryInfo CreateDirectory(string folderPath)
 		{
-			return Directory.CreateDirectory(folderPath);
+			return Directory.CreateDirectory(LocalPath(folderPath));
 		}
 
 		public DirectoryInfo GetFolder(string folderPath)
 		{
-			return new DirectoryInfo(folderPath);
+			return new DirectoryInfo(LocalPath(folderPath));
 		}
 
 		/// <summary>
@@ -47,7 +48,7 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 			using (FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog())
 			{
 				folderBrowserDialog.Description = title;
-				folderBrowserDialog.SelectedPath = folderPath;
+				folderBrowserDialog.SelectedPath = LocalPath(folderPath);
 				if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
 				{
 					return folderBrowserDialog.SelectedPath;
@@ -62,8 +63,23 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 			{
 				return false;
 			}
-			Directory.Delete(folderPath, true);
+			Directory.Delete(LocalPath(folderPath), true);
 			return true;
+		}
+		#endregion
+		// ---------------------------------------------------------------------------
+		#region "static methods"
+		/// <summary>
+		/// The path with the separators of the system it runs on: the callers build their paths
+		/// with Windows backslashes.
+		/// </summary>
+		public static string LocalPath(string path)
+		{
+			if (path == null || Path.DirectorySeparatorChar == '\\')
+			{
+				return path;
+			}
+			return path.Replace('\\', Path.DirectorySeparatorChar);
 		}
 		#endregion
 	}
