@@ -66,6 +66,8 @@ INSERT INTO CONFIG VALUES (705, 7, 'FILE_USERCATEGORYITEMSDATA', 'WebsiteCategor
 INSERT INTO CONFIG VALUES (706, 7, 'FILE_USERRATINGSDATA', 'WebsiteRatings.xml');
 INSERT INTO CONFIG VALUES (707, 7, 'FILE_USERKEYWORDSDATA', 'WebsiteKeywords.xml');
 INSERT INTO CONFIG VALUES (708, 7, 'DEFAULTIMAGE', '');
+-- The folder of the user's website charts (ModuleManager.CheckUserDirectories: under the user's Documents folder).
+INSERT INTO CONFIG VALUES (709, 7, 'DIRECTORY_USERDATA', '/My Documents/My Websites');
 
 INSERT INTO CATEGORY VALUES (701, 0, 'Websites', 'Folders of websites', false, NULL);
 INSERT INTO MODULECATEGORY VALUES (701, 7, 701, false, NULL);

@@ -46,6 +46,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.PanelView
 			this.Controls.Add(currentTreeViewView);
 			this.Controls.Add(currentInfoPanelView);
 			this.Resize += new EventHandler(this.panel_Resize);
+			// The info panel measures its visible controls, which read as hidden until the
+			// options panel is shown: lay it out again then.
+			this.VisibleChanged += new EventHandler(this.panel_Resize);
 			currentTreeViewView.AfterSelect += new TreeViewEventHandler(this.treeView_AfterSelect);
 		}
 
@@ -82,8 +85,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.PanelView
 			if (currentTreeViewView != null)
 			{
 				int top = (currentInfoPanelView != null) ? currentInfoPanelView.Bottom : 0;
-				currentTreeViewView.Location = new Point(0, top);
-				currentTreeViewView.Size = new Size(this.ClientSize.Width, Math.Max(this.ClientSize.Height - top, 0));
+				// The tree fills its host when loaded; this undocks it and puts it under the panel.
+				currentTreeViewView.resizeTreeViewView(this.ClientSize.Width + 4, Math.Max(this.ClientSize.Height, top), top);
 			}
 		}
 

@@ -244,7 +244,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                 if (currentModule.systemConfig_System != null)
                 {
                     programPath = currentModule.systemConfig_System.Directory_Program;
-                    imagesPath = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesPath = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 

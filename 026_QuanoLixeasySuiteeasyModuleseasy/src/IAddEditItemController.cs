@@ -317,7 +317,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
                 if (currentModule.systemConfig_System != null)
                 {
                     programDirectory = currentModule.systemConfig_System.Directory_Program;
-                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 

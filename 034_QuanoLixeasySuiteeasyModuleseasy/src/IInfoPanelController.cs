@@ -771,9 +771,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             {
                 if (currentModule.systemConfig_System != null)
                 {
-                    // Directory_Program is used with "images\\" appended directly, so it must
+                    // Directory_Program is used with "images/" appended directly, so it must
                     // already end in a separator.
-                    imagesdirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesdirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
             return imagesdirectory;

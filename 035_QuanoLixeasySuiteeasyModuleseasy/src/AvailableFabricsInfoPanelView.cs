@@ -29,12 +29,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 
 		#region Constructor...
 		public AvailableFabricsInfoPanelView() {
+			InitializeComponent();
+
 			infoPanelController = new AvailableFabricsInfoPanelController();
 
 			InitializeData();
 		}
 
 		public AvailableFabricsInfoPanelView(IDatagridView currentdatagrid, SuiteStatusBar suitestatusbar) {
+			InitializeComponent();
+
 			currentDatagridView = currentdatagrid;
 			suiteStatusBar = suitestatusbar;
 
@@ -44,6 +48,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 		}
 
 		public AvailableFabricsInfoPanelView(IDatagridView currentdatagrid, SuiteStatusBar suitestatusbar, Form mdiparent) {
+			InitializeComponent();
+
 			currentDatagridView = currentdatagrid;
 			suiteStatusBar = suitestatusbar;
 			mdiParent = mdiparent;
@@ -54,6 +60,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 		}
 
 		public AvailableFabricsInfoPanelView(ITreeViewView currenttreeview, SuiteStatusBar suitestatusbar, easyModule currentmodule, Form mdiparent) {
+			InitializeComponent();
+
 			currentTreeViewView = currenttreeview;
 			suiteStatusBar = suitestatusbar;
 			currentModule = currentmodule;
@@ -119,6 +127,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 			panelFilteringObjects.Location = new Point(2, panelChartInformation.Top + panelChartInformation.Height + heightMargin);
 
 			labelComboBox.Visible = false;
+			comboBox.Visible = false;
 
 			labelFindBox.Location = new Point(2, heightMargin);
 			labelFindBox.Text = "Find:";

@@ -279,7 +279,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
                 if (currentModule.systemConfig_System != null)
                 {
                     programPath = currentModule.systemConfig_System.Directory_Program;
-                    imagesPath = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesPath = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 

@@ -280,7 +280,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
                 if (currentModule.systemConfig_System != null)
                 {
                     programDirectory = currentModule.systemConfig_System.Directory_Program;
-                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 
@@ -1163,7 +1163,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
                 {
                     // The images folder is the program directory plus "images\". This assumes the
                     // program directory already ends with a separator.
-                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 

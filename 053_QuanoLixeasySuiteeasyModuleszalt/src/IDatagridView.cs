@@ -190,6 +190,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 			this.GridLineColor = SystemColors.ControlDark;
 			this.ReadOnly = false;
 			this.RowHeaderWidth = 20;
+
+			// The grids look at the table style's columns before they add their own.
+			this.dgTableStyle = new DataGridTableStyle();
+			this.dgTableStyle.MappingName = this.TableName;
+			this.dgTableStyle.RowHeaderWidth = this.RowHeaderWidth;
 		}
 
 		public void InitializeToolTip()
@@ -434,14 +439,19 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 		{
 			if (this.CurrentDataView != null && rowIndex >= 0 && rowIndex < this.CurrentDataView.Count)
 			{
-				try
+				// A grid that is not on screen yet has no current cell to move; its ids are
+				// taken all the same.
+				if (this.IsHandleCreated)
 				{
-					this.CurrentRowIndex = rowIndex;
-					this.Select(rowIndex);
-				}
-				catch (Exception ex)
-				{
-					errorLogger.LogError(MODULENAME, "SetCurrentRow(int rowIndex)", ex.Message, ex.StackTrace, ex);
+					try
+					{
+						this.CurrentRowIndex = rowIndex;
+						this.Select(rowIndex);
+					}
+					catch (Exception ex)
+					{
+						errorLogger.LogError(MODULENAME, "SetCurrentRow(int rowIndex)", ex.Message, ex.StackTrace, ex);
+					}
 				}
 				SetCurrentIDs(rowIndex);
 			}

@@ -503,7 +503,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelControlle
                 {
                     // Directory_Program is used with "images\\" appended directly, so it must
                     // already end in a separator.
-                    imagesdirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesdirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
             return imagesdirectory;

@@ -379,7 +379,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
                 int toolBarHeight = (parentToolBarPanel != null) ? parentToolBarPanel.Height : 0;
 
                 panelOptions.Controls.Add(availableProjectsPanelView);
-                availableProjectsPanelView.LoadPanel(panelOptions.Width, Math.Max(panelOptions.Height - toolBarHeight, 0));
+                availableProjectsPanelView.LoadPanel(panelOptions.Width, Math.Max(panelOptions.Height - toolBarHeight, 0), toolBarHeight + 2);
                 panelOptions.Resize += new EventHandler(this.panelOptions_Resize);
                 blnSuccess = true;
             }

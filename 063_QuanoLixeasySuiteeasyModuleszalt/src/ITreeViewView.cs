@@ -524,20 +524,20 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
         public enum ChartTypes
         {
-            Project = 44,
-            Projects = 45,
+            Project = 37,
+            Projects = 38,
             CategoryItems = 9,
             Columns = 10,
-            AvailableProjects = 46,
+            AvailableProjects = 39,
             Ratings = 17,
             Keywords = 18,
 
-            CategoryItemProjectsChart = 47,
-            KeywordProjectsChart = 48,
+            CategoryItemProjectsChart = 40,
+            KeywordProjectsChart = 26,
 
 			Manufacturers = 3,
-			MyInventoryProject = 49,
-			MyWishListProject = 50,
+			MyInventoryProject = 41,
+			MyWishListProject = 42,
         }
 
 
@@ -1698,8 +1698,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Opens the chart that belongs to the node: chart type 44 (Project) for a pattern,
-		/// or 19 for a category. Other chart types open the swatch view. Afterwards the node's
+		/// Opens the chart that belongs to the node: chart type 37 (Project) for a project,
+		/// or 40 (the category item's projects) for a category. Other chart types open the swatch view. Afterwards the node's
 		/// expanded state from before the clicks is restored, undoing the toggle a double click
 		/// makes.
 		/// </summary>
@@ -1733,7 +1733,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 								case "PROJECT":
 									SystemUserDAO.Projects projectDAO = new SystemUserDAO.Projects();
 									// The round trip through Enum.Parse yields the numeric value
-									// of ChartTypes.Project, which is 44.
+									// of ChartTypes.Project, which is 37.
 									int chartType = (int) Enum.Parse(typeof(ITreeViewView.ChartTypes), ((int)ITreeViewView.ChartTypes.Project).ToString());
 
 									if(currentModule != null)
@@ -1745,7 +1745,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 								
 								case "CATEGORYITEM":
 									SystemUserDAO.CategoryItems categoryItemDAO = new SystemUserDAO.CategoryItems();
-									int chartType2 = 19;
+									int chartType2 = (int)ITreeViewView.ChartTypes.CategoryItemProjectsChart;
 
 									if(currentModule != null)
 									{

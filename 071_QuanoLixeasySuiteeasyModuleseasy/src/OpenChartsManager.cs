@@ -257,8 +257,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
             }
             else
             {
+                // A quilt pattern chart's file path is its record id (the recent-file list and the
+                // opened charts keep it so), and the chart loads that record.
+                int id = 0;
+                int.TryParse(fileName, out id);
+
                 success = initializeChart(chartType);
-                success = loadChart(chartType, location, size, windowState, 0);
+                success = loadChart(chartType, location, size, windowState, id);
             }
 
             if (success)

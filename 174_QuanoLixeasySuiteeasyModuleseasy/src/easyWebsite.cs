@@ -454,12 +454,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites
 		}
 
 		/// <summary>
-		/// A new Preference is loaded with all records of the module.
+		/// A new Preference is loaded with all records; the per-module keys are taken from this
+		/// module's rows.
 		/// </summary>
 		public override bool LoadModulePreferences(int moduleID)
 		{
-			modulePreference = new Preference();
-			return modulePreference.LoadByModule(true);
+			modulePreference = new Preference(moduleID);
+			return modulePreference.Load(true);
 		}
 
 		public override bool LoadModuleConfig(int moduleID)

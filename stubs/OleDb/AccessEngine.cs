@@ -190,6 +190,10 @@ namespace System.Data.OleDb
 					{
 						types[i] = typeof(bool);
 					}
+					else if (statement.NumberColumns.ContainsKey(names[i]))
+					{
+						types[i] = statement.NumberColumns[names[i]];
+					}
 					else if (tables[i] != "")
 					{
 						types[i] = TypeOf(reader.GetDataTypeName(i));

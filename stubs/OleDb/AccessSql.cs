@@ -3,7 +3,9 @@
 //   TOP n                       -> LIMIT n at the end of that SELECT
 //   ISNULL(x) (one argument)    -> (CASE WHEN (x) IS NULL THEN -1 ELSE 0 END)
 //   true / false                -> -1 / 0, as Access stores Yes/No values ("false AS X" gives a Yes/No column X)
+//   a number given as a column ("0 AS X") types the column as Access does (Long, or Double), rows or none
 //   a / b                       -> a * 1.0 / b (Access always divides as floating point)
+//   a & b                       -> a || b (Access joins text with &)
 //   "text"                      -> 'text'
 //   DISTINCTROW                 -> DISTINCT
 //   ?, @name, [@name] and the names a PARAMETERS clause declares -> numbered parameters, bound by position:
@@ -81,6 +83,7 @@ namespace System.Data.OleDb
 		public string Sql;
 		public int ParameterCount;
 		public HashSet<string> BooleanColumns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+		public Dictionary<string, Type> NumberColumns = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 	}
 
 	/// <summary>
@@ -359,10 +362,28 @@ namespace System.Data.OleDb
 						}
 						break;
 
+					case AccessTokenKind.Number:
+						int numberAs = NextSignificant(tokens, i);
+						int numberBefore = PreviousSignificant(tokens, i);
+						if (numberAs >= 0 && tokens[numberAs].IsWord("AS") && numberBefore >= 0
+							&& (tokens[numberBefore].IsSymbol(",") || tokens[numberBefore].IsWord("SELECT")))
+						{
+							int alias = NextSignificant(tokens, numberAs);
+							if (alias >= 0 && tokens[alias].IsName)
+							{
+								statement.NumberColumns[tokens[alias].Name] = token.Text.Contains(".") ? typeof(double) : typeof(int);
+							}
+						}
+						break;
+
 					case AccessTokenKind.Symbol:
 						if (token.Text == "/")
 						{
 							replace[i] = "* 1.0 /";
+						}
+						else if (token.Text == "&")
+						{
+							replace[i] = "||";
 						}
 						break;
 

@@ -12,5 +12,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.ConfigDAO
         {
             this.currentModuleID = MODULEID;
         }
+
+        /// <summary>
+        /// Loads the preference rows; the per-module keys are taken from this module's rows
+        /// (setFields filters them by currentModuleID).
+        /// </summary>
+        public override bool LoadByModule(bool doSetFields)
+        {
+            return this.Load(doSetFields);
+        }
     }
 }

@@ -153,11 +153,24 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
         public virtual void control_Changed(object sender, EventArgs e)
         {
             IsDirty = true;
+            EnableMenuItems();
         }
 
         public virtual void checkedListBox_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             IsDirty = true;
+            EnableMenuItems();
+        }
+
+        /// <summary>
+        /// A change enables the module's Save for this form.
+        /// </summary>
+        public virtual void EnableMenuItems()
+        {
+            if (currentModule != null)
+            {
+                currentModule.EnableMenuItems();
+            }
         }
         #endregion
 

@@ -64,10 +64,15 @@ namespace QuanoLix.easySuite.Controllers.IOFunctions
 		}
 
 		/// <summary>
-		/// Writes the text to the file, replacing it, and makes its folder when missing.
+		/// Writes the text to the file, replacing it, and makes its folder when missing. A chart that
+		/// has no file yet (an empty path) is not written, and false is returned.
 		/// </summary>
 		public bool SaveFile(string filePath, string fileText, bool encrypt)
 		{
+			if (String.IsNullOrEmpty(filePath))
+			{
+				return false;
+			}
 			filePath = FolderFunctions.LocalPath(filePath);
 			createFolderOf(filePath);
 			File.WriteAllText(filePath, encode(fileText, encrypt), Encoding.UTF8);

@@ -265,22 +265,26 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard
                     DataRow quiltSize = findRow(categoryItemsTable, categoryItems.FIELD_CATEGORYITEMID, entry[fieldQuiltSizeID]);
                     DataRow list = findRow(lists, listFieldID, entry[fieldListID]);
 
+                    // The values stand where the import reads them (ImportManager.setMyInventoryQuiltPatternData):
+                    // the manufacturer's website before its description, the size's parent at 23, the list
+                    // from 24, the keyword and the category item from 29; the row is padded to the 40 headings.
                     string[] values = {
                         value(entry, fieldAmount), value(entry, fieldDescription), value(entry, fieldLastUpdated),
                         value(pattern, quiltPatterns.FIELD_QUILTPATTERNNAME), value(pattern, quiltPatterns.FIELD_QUILTPATTERNURL),
                         value(pattern, quiltPatterns.FIELD_QUILTPATTERNDESCRIPTION), value(pattern, quiltPatterns.FIELD_QUILTPATTERNIMAGEFILENAME),
                         value(pattern, quiltPatterns.FIELD_QUILTPATTERNEMBEDDEDIMAGE),
-                        value(manufacturer, manufacturers.FIELD_MANUFACTURERNAME), value(manufacturer, manufacturers.FIELD_MANUFACTURERDESCRIPTION),
-                        value(manufacturer, manufacturers.FIELD_MANUFACTURERWEBSITEURL),
+                        value(manufacturer, manufacturers.FIELD_MANUFACTURERNAME), value(manufacturer, manufacturers.FIELD_MANUFACTURERWEBSITEURL),
+                        value(manufacturer, manufacturers.FIELD_MANUFACTURERDESCRIPTION),
                         value(patternRating, ratings.FIELD_RATINGNAME), value(patternRating, ratings.FIELD_RATINGVALUE),
                         value(patternRating, ratings.FIELD_RATINGIMAGEFILENAME), value(patternRating, ratings.FIELD_RATINGEMBEDDEDIMAGE),
                         value(entryRating, ratings.FIELD_RATINGNAME), value(entryRating, ratings.FIELD_RATINGVALUE),
                         value(entryRating, ratings.FIELD_RATINGIMAGEFILENAME), value(entryRating, ratings.FIELD_RATINGEMBEDDEDIMAGE),
                         value(quiltSize, categoryItems.FIELD_CATEGORYITEMNAME), value(quiltSize, categoryItems.FIELD_CATEGORYITEMDESCRIPTION),
                         value(quiltSize, categoryItems.FIELD_CATEGORYITEMIMAGEFILENAME), value(quiltSize, categoryItems.FIELD_CATEGORYITEMEMBEDDEDIMAGE),
-                        "", "", "", "", "",
+                        "",
                         value(list, listFieldName), value(list, listFieldNotes), value(list, listFieldSort), "", "",
-                        "", "", "", "", "", "", "" };
+                        "", "", "", "", "", "", "",
+                        "", "", "", "" };
 
                     for (int i = 0; i < values.Length; i++)
                     {

@@ -88,9 +88,10 @@ namespace QuanoLix.easySuite.Tests.Database
 		{
 			// Red (200, 10, 30): the code builds SELECT TOP 2 ... CDbl(IIF(ISNULL(...), 0, ...)) >= 0.85 over THREAD,
 			// BRAND, MANUFACTURER and the colour families. Threads 2, 5 and 6 are close enough and of included
-			// brands; 1 is the thread itself, 7 is variegated, 8 is white and 9 is of a brand not included.
+			// brands; 1 is the thread itself (left out as notThreadID; a non-zero threadID would keep only that thread),
+			// 7 is variegated, 8 is white and 9 is of a brand not included.
 			Threads threads = new Threads();
-			DataTable matches = threads.Load(1, "200,10,30", 0.85m, 0, false, 1, false, "", 2, true);
+			DataTable matches = threads.Load(0, "200,10,30", 0.85m, 0, false, 1, false, "", 2, true);
 
 			Assert.Equal(2, matches.Rows.Count);
 			foreach (DataRow match in matches.Rows)

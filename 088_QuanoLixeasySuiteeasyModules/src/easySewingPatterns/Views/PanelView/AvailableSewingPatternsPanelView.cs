@@ -81,9 +81,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PanelView
 
             if (currentTreeViewView != null)
             {
+                // The tree docks to fill its host when it loads; resizeTreeViewView undocks it and
+                // puts it under the info panel.
                 int top = (currentInfoPanelView != null) ? currentInfoPanelView.Bottom : 0;
-                currentTreeViewView.Location = new Point(0, top);
-                currentTreeViewView.Size = new Size(this.ClientSize.Width, Math.Max(this.ClientSize.Height - top, 0));
+                currentTreeViewView.resizeTreeViewView(this.ClientSize.Width + 4, Math.Max(this.ClientSize.Height, top), top);
             }
         }
 
