@@ -59,8 +59,8 @@ INSERT INTO CONFIG VALUES (16, 0, 'EMAIL_ACTIVATION', 'activation@easyorganizers
 INSERT INTO CONFIG VALUES (17, 0, 'EMAIL_SALES', 'sales@easyorganizersuite.example');
 INSERT INTO CONFIG VALUES (18, 0, 'EMAIL_CUSTOMERSERVICE', 'customerservice@easyorganizersuite.example');
 INSERT INTO CONFIG VALUES (19, 0, 'EMAIL_UNKNOWN', 'unknown@easyorganizersuite.example');
-INSERT INTO CONFIG VALUES (20, 0, 'EXTENSION_IMAGEFILES', '*.bmp;*.gif;*.jpg;*.jpeg;*.png;*.tif;*.tiff');
-INSERT INTO CONFIG VALUES (21, 0, 'EXTENSION_EMBROIDERYFILES', '*.pes;*.dst;*.exp;*.hus;*.jef;*.vip;*.vp3;*.xxx');
+INSERT INTO CONFIG VALUES (20, 0, 'EXTENSION_IMAGEFILES', 'bmp,gif,jpg,jpeg,png,tif,tiff');
+INSERT INTO CONFIG VALUES (21, 0, 'EXTENSION_EMBROIDERYFILES', 'pes,dst,exp,hus,jef,vip,vp3,xxx');
 INSERT INTO CONFIG VALUES (22, 0, 'FILE_PROGRAM', 'easySuite.exe');
 INSERT INTO CONFIG VALUES (23, 0, 'FILE_HELP', 'Help/easySuite.chm');
 INSERT INTO CONFIG VALUES (24, 0, 'FILE_ERRORLOG', 'ErrorLog.txt');

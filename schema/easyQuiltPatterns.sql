@@ -132,7 +132,8 @@ INSERT INTO PREFERENCE VALUES (615, 6, 'LASTSORTORDERDIRECTION_2', '', false, 'A
 INSERT INTO PREFERENCE VALUES (616, 6, 'LASTSORTORDERDIRECTION_3', '', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (617, 6, 'ASKSAEXPIRED', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (618, 6, 'VIEWED_WELCOME', 'false', false, 'ADD');
-INSERT INTO PREFERENCE VALUES (619, 6, 'TREEIMAGESIZETYPE', 'Small', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (619, 6, 'TREEIMAGESIZETYPE', 'SMALL', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (620, 6, 'LINKPANELIMAGESIZETYPE', 'SMALL', false, 'ADD');
 
 -- The module's categories in the user database as well (without a CHANGECODE, so the merge over the system rows
 -- leaves them be): CategoryItems.LoadByModule reads the user's own category items joined with the user database's

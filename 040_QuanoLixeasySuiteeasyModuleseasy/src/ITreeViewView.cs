@@ -2875,6 +2875,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 			{
 				string message = exc.Message;
 				string stackTrace = exc.StackTrace;
+				errorLogger.LogError(MODULENAME, "GetFabricsTreeNodeByCategoryItem(int categoryItemID)", exc.Message, exc.StackTrace, exc);
 				return null;
 			}
 		}

@@ -995,10 +995,11 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
             }
             else
             {
-                OleDbParameter[] parameters = { new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID]),
-                    new OleDbParameter(MODULEID_PARAMETERNAME,systemDataRow[FIELD_MODULEID].ToString()),
+                // PREFERENCE_UPDATE takes the key id last, as the suite's Preference (124) passes it.
+                OleDbParameter[] parameters = { new OleDbParameter(MODULEID_PARAMETERNAME,systemDataRow[FIELD_MODULEID].ToString()),
                     new OleDbParameter(KEYNAME_PARAMETERNAME,systemDataRow[FIELD_KEYNAME].ToString()),
-                    new OleDbParameter(KEYVALUE_PARAMETERNAME, systemDataRow[FIELD_KEYVALUE].ToString())
+                    new OleDbParameter(KEYVALUE_PARAMETERNAME, systemDataRow[FIELD_KEYVALUE].ToString()),
+                    new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID])
                 };
 
                 result = easyModulesConfigDAOHandler.ExecuteSproc(SP_UPDATE, parameters, easyModulesConfigDAOHandler.UserConnectionString);//UserConnectionString is provided by the easyModulesConfigDAO_Handler class;

@@ -62,6 +62,26 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
             set { imageList = value; }
         }
 
+        /// <summary>
+        /// Setting an object the list does not hold leaves the selection as it is (as the
+        /// framework's ComboBox does on Windows; Mono's would clear it).
+        /// </summary>
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                if (value == null)
+                {
+                    SelectedIndex = -1;
+                }
+                else if (Items.IndexOf(value) != -1)
+                {
+                    SelectedIndex = Items.IndexOf(value);
+                }
+            }
+        }
+
         public ComboBoxExView()
         {
             DrawMode = DrawMode.OwnerDrawFixed;

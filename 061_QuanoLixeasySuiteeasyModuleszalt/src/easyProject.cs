@@ -741,6 +741,21 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
             }
         }
 
+        /// <summary>
+        /// The add/edit forms call this as their fields change; the manager works out Save from
+        /// the dirty flags of the current chart's parts.
+        /// </summary>
+        public override void EnableMenuItems_File(bool enableFileClose, bool enableFileSave, bool enableFileSaveAll, bool enableFileSaveAs,
+            bool enableFilePrintPreview, bool enableFilePrint, bool enableFileInformation, bool enableFileImport, bool enableFileExport)
+        {
+            if (moduleManager != null)
+            {
+                moduleManager.currentModeNumber = this.currentModeNumber;
+                moduleManager.EnableMenuItems_File(enableFileClose, enableFileSave, enableFileSaveAll, enableFileSaveAs,
+                    enableFilePrintPreview, enableFilePrint, enableFileInformation, enableFileImport, enableFileExport);
+            }
+        }
+
         public override void EnableMenuItems_Edit()
         {
             if (moduleManager != null)

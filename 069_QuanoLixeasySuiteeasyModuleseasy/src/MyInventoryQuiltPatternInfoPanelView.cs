@@ -135,7 +135,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
                     DataTable table = myInventoryLists.Load();
                     string name = dialog.textBoxName.Text.Trim();
 
-                    if (myInventoryLists.Add(table, name, currentModuleID, "", "", DateTime.Now, dialog.textBoxDescription.Text, "") && myInventoryLists.Save(table))
+                    if (myInventoryLists.Add(table, name, currentModuleID, "", "", DateTime.Now, dialog.textBoxDescription.Text, (table.Rows.Count + 1).ToString()) && myInventoryLists.Save(table))
                     {
                         LoadComboBox();
                         comboBox.SelectedItem = name;
@@ -155,6 +155,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
             {
                 if (dialog.ShowDialog(mdiParent) == DialogResult.OK)
                 {
+                    // The dialog only checks its fields; its Save writes the entry.
+                    dialog.Save();
                     reloadGrid();
                 }
             }
@@ -180,6 +182,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
             {
                 if (dialog.ShowDialog(mdiParent) == DialogResult.OK)
                 {
+                    // The dialog only checks its fields; its Save writes the entry.
+                    dialog.Save();
                     reloadGrid();
                 }
             }

@@ -135,7 +135,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
                     DataTable table = myWishListLists.Load();
                     string name = dialog.textBoxName.Text.Trim();
 
-                    if (myWishListLists.Add(table, name, currentModuleID, "", "", DateTime.Now, dialog.textBoxDescription.Text, "") && myWishListLists.Save(table))
+                    if (myWishListLists.Add(table, name, currentModuleID, "", "", DateTime.Now, dialog.textBoxDescription.Text, (table.Rows.Count + 1).ToString()) && myWishListLists.Save(table))
                     {
                         LoadComboBox();
                         comboBox.SelectedItem = name;
@@ -155,6 +155,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
             {
                 if (dialog.ShowDialog(mdiParent) == DialogResult.OK)
                 {
+                    // The dialog only checks its fields; its Save writes the entry.
+                    dialog.Save();
                     reloadGrid();
                 }
             }
@@ -180,6 +182,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
             {
                 if (dialog.ShowDialog(mdiParent) == DialogResult.OK)
                 {
+                    // The dialog only checks its fields; its Save writes the entry.
+                    dialog.Save();
                     reloadGrid();
                 }
             }

@@ -307,7 +307,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
                 if (currentModule.systemConfig_System != null)
                 {
                     programPath = currentModule.systemConfig_System.Directory_Program;
-                    imagesPath = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesPath = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 

@@ -433,7 +433,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
                     // The images directory is the program directory plus "images\\". This assumes
                     // Directory_Program ends with a backslash; the substring step below relies on
                     // the same thing.
-                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
             tableName = ratings.TABLE_NAME;
@@ -1387,7 +1387,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
             {
                 if (currentModule.systemConfig_System != null)
                 {
-                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 

@@ -161,7 +161,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
             {
                 if (currentModule.systemConfig_System != null)
                 {
-                    myEasyModuleDir = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    myEasyModuleDir = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 

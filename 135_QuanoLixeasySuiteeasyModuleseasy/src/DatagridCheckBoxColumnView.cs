@@ -46,7 +46,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             {
                 if (currentmodule.systemConfig_System != null)
                 {
-                    imageDirectory = currentmodule.systemConfig_System.Directory_Program + "images\\";
+                    imageDirectory = currentmodule.systemConfig_System.Directory_Program + "images/";
                 }
             }
             // The view is stored before the null checks below, but it is used without a check when

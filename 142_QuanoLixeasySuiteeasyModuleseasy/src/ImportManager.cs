@@ -158,8 +158,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportControlle
         }
 
         /// <summary>
-        /// The embroidery design patterns the suite reads, as the system config lists them (for
-        /// example "*.pes;*.dst").
+        /// The embroidery design patterns the suite reads: the system config lists the extensions
+        /// comma separated ("pes,dst"), which gives "*.pes;*.dst".
         /// </summary>
         public string GetEmbroideryExtensionList()
         {
@@ -168,11 +168,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportControlle
             {
                 extensions = currentModule.systemConfig_System.Extension_EmbroideryFiles;
             }
-            if (string.IsNullOrEmpty(extensions))
-            {
-                extensions = "*.pes;*.dst;*.exp;*.hus;*.jef;*.vip;*.vp3;*.xxx";
-            }
-            return extensions;
+            return "*." + extensions.Replace(",", ";*.");
         }
 
         /// <summary>

@@ -1007,10 +1007,15 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
 
         #region Image Methods
         /// <summary>
-        /// Shows an encoded image in the picture box; empty text clears it.
+        /// Shows an encoded image in the picture box; empty text clears it. A panel that shows a
+        /// swatch instead (the matching threads panel drops its picture box) has nothing to set.
         /// </summary>
         public void SetImage(string embeddedImage)
         {
+            if (pictureBoxDesignImage == null)
+            {
+                return;
+            }
             if (string.IsNullOrEmpty(embeddedImage))
             {
                 pictureBoxDesignImage.Image = null;

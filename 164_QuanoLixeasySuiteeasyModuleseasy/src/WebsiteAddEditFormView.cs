@@ -438,14 +438,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 			textBoxUrl.Left																	= textBoxName.Left;
 			textBoxUrl.Width 																= buttonVisit.Left - widthMargin - textBoxUrl.Left;
 
-			linkLabelWebsiteKeywords.Top													= textBoxName.Top + textBoxName.Height + heightMargin;
+			linkLabelWebsiteKeywords.Top													= textBoxUrl.Top + textBoxUrl.Height + heightMargin;
 			// The keywords label starts at the horizontal middle of the form. The categories list,
 			// on the left, stretches to one margin short of that point.
 			linkLabelWebsiteKeywords.Left													= (this.ClientSize.Width / 2) + widthMargin;
 
 			// AutoSize is switched off so the fixed height of 200 takes effect.
 			checkedListBoxWebsiteKeywords.AutoSize											= false;
-			checkedListBoxWebsiteKeywords.Top												= textBoxName.Top + textBoxName.Height + margin;
+			checkedListBoxWebsiteKeywords.Top												= textBoxUrl.Top + textBoxUrl.Height + margin;
 			checkedListBoxWebsiteKeywords.Left												= linkLabelWebsiteKeywords.Left + linkLabelWebsiteKeywords.Width + margin;
 			checkedListBoxWebsiteKeywords.Width												= this.ClientSize.Width - checkedListBoxWebsiteKeywords.Left - (margin * 2);
 			checkedListBoxWebsiteKeywords.Height											= 200;
@@ -458,7 +458,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 			linkLabelWebsiteCategoryItems.Left												= labelName.Left;
 
 			checkedListBoxWebsiteCategoryItems.AutoSize										= false;
-			checkedListBoxWebsiteCategoryItems.Top											= textBoxName.Top + textBoxName.Height + margin;
+			checkedListBoxWebsiteCategoryItems.Top											= textBoxUrl.Top + textBoxUrl.Height + margin;
 			checkedListBoxWebsiteCategoryItems.Left											= linkLabelWebsiteCategoryItems.Left + linkLabelWebsiteCategoryItems.Width + margin; 
 			checkedListBoxWebsiteCategoryItems.Width										= linkLabelWebsiteKeywords.Left - margin - checkedListBoxWebsiteCategoryItems.Left;
 			checkedListBoxWebsiteCategoryItems.Height										= 200;

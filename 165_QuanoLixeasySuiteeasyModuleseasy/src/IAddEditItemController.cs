@@ -279,7 +279,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditItemCon
                 if (currentModule.systemConfig_System != null)
                 {
                     programDirectory = currentModule.systemConfig_System.Directory_Program;
-                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 
@@ -1160,9 +1160,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditItemCon
             {
                 if (currentModule.systemConfig_System != null)
                 {
-                    // The images folder is the program directory plus "images\". This assumes the
+                    // The images folder is the program directory plus "images/". This assumes the
                     // program directory already ends with a separator.
-                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images\\";
+                    imagesDirectory = currentModule.systemConfig_System.Directory_Program + "images/";
                 }
             }
 

@@ -647,7 +647,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
         }
 
         /// <summary>
-        /// Directory_Program plus "images\"; empty when no module or system config is set.
+        /// Directory_Program plus "images/"; empty when no module or system config is set.
         /// </summary>
         public string GetImagesDirectory()
         {
@@ -656,7 +656,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
             {
                 if (currentModule.systemConfig_System != null)
                 {
-                    programdirectory = currentModule.systemConfig_System.Directory_Program + @"images\";
+                    programdirectory = currentModule.systemConfig_System.Directory_Program + @"images/";
                 }
             }
             return programdirectory;

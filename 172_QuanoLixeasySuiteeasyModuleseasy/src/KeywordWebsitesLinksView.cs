@@ -261,6 +261,36 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
         #endregion
 
+        #region OPEN ADD EDIT ITEM
+
+        /// <summary>
+        /// Add (the Tools menu's Add Website on this chart) asks for the website to link to the
+        /// keyword shown, as the info panel's Add button does; the link is made only on OK.
+        /// </summary>
+        public override void OpenAddEditItem(string modeName)
+        {
+            addEditItem = new QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView.KeywordWebsiteAddEditItemView(
+                null, modeName, CurrentParentID, currentModule.mdiParent, currentModule);
+            using (addEditItem)
+            {
+                if (addEditItem.ShowDialog(this) == DialogResult.OK)
+                {
+                    Add(CurrentParentID, addEditItem.currentID);
+                }
+            }
+            addEditItem = null;
+        }
+
+        /// <summary>
+        /// A website dropped on the chart is linked to the keyword shown.
+        /// </summary>
+        public override void OpenAddEditItem(string modeName, int websiteID)
+        {
+            Add(CurrentParentID, websiteID);
+        }
+
+        #endregion
+
         #region ADD - SAVE - DELETE METHODS
 
         public override bool Save()

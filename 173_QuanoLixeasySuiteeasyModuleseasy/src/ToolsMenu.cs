@@ -864,9 +864,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                     int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.Websites).ToString());
                     bool isRatingsTableToBeOpen = false;
 
-                    // currentChart is read here without a null check, unlike the delete handler,
-                    // which tests it first.
-                    int chartTypesRatings = this.openChartsManager.currentChart.CurrentChartTypeID;
+                    // With no chart open a new website window is opened.
+                    int chartTypesRatings = 0;
+                    if (this.openChartsManager.currentChart != null)
+                    { chartTypesRatings = this.openChartsManager.currentChart.CurrentChartTypeID; } //End If
                     // When the active chart is the per-category websites view, Add works on that
                     // chart's links list and does not open a new website window.
                     switch (chartTypesRatings)

@@ -215,7 +215,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
                     blnSuccess = moduleManager.CheckPanels();
 
                     StopTimer("Loading Data");
-                    Console.Error.WriteLine("DBGSEW info " + availableSewingPatternsPanelView.currentInfoPanelView.Bounds + " tree " + availableSewingPatternsPanelView.currentTreeViewView.Bounds + " panel " + availableSewingPatternsPanelView.Bounds + " " + availableSewingPatternsPanelView.Parent.Name + availableSewingPatternsPanelView.Parent.Bounds); foreach (MenuItem dbgTop in mdiParent.Menu.MenuItems) { Console.Error.WriteLine("DBGSEW " + dbgTop.Text + " " + dbgTop.MenuItems.Count); foreach (MenuItem dbgMi in dbgTop.MenuItems) Console.Error.WriteLine("DBGSEW    " + dbgMi.Text + " v=" + dbgMi.Visible + " e=" + dbgMi.Enabled); }
 
                     string[] arrVersionBuild = moduleManager.GetVersionAndBuild(this.currentModuleID);
 

@@ -354,17 +354,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             else
             {
                 // The slots follow the shared saved query CATEGORYITEM_INSERT (schema/easyThreads.sql):
-                // id, category id, parent id, name, description, image file name, embedded image, last
-                // updated.
+                // id, category id, name, description, parent id, image file name, embedded image,
+                // deleted flag.
                 OleDbParameter[] parameters = new OleDbParameter[8];
                 parameters[0] = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMID]);
                 parameters[1] = new OleDbParameter(CATEGORYITEMCATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMCATEGORYID]);
-                parameters[2] = new OleDbParameter(CATEGORYITEMPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMPARENTID]);
-                parameters[3] = new OleDbParameter(CATEGORYITEMNAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMNAME].ToString()));
-                parameters[4] = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
+                parameters[2] = new OleDbParameter(CATEGORYITEMNAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMNAME].ToString()));
+                parameters[3] = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
+                parameters[4] = new OleDbParameter(CATEGORYITEMPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMPARENTID]);
                 parameters[5] = new OleDbParameter(CATEGORYITEMIMAGEFILENAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMIMAGEFILENAME].ToString()));
                 parameters[6] = new OleDbParameter(CATEGORYITEMEMBEDDEDIMAGE_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString()));
-                parameters[7] = new OleDbParameter(CATEGORYITEMLASTUPDATED_PARAMETERNAME, DateTime.Now);
+                parameters[7] = new OleDbParameter(CATEGORYITEMISDELETED_PARAMETERNAME, dalhandler.ConvertStringToBoolean(systemDataRow[FIELD_CATEGORYITEMISDELETED].ToString()));
 
                 // The stored procedure's result is kept in a local but not checked.
                 Boolean updated = dalhandler.ExecuteSproc(SP_INSERT, parameters, dalhandler.UserConnectionString);
@@ -426,16 +426,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 if (isChanged == true)
                 {
                     // The slots follow the shared saved query CATEGORYITEM_UPDATE (schema/easyThreads.sql):
-                    // category id, parent id, name, description, image file name, embedded image, last
-                    // updated, id.
+                    // category id, name, description, parent id, image file name, embedded image,
+                    // deleted flag, id.
                     OleDbParameter[] parameters = new OleDbParameter[8];
                     parameters[0] = new OleDbParameter(CATEGORYITEMCATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMCATEGORYID]);
-                    parameters[1] = new OleDbParameter(CATEGORYITEMPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMPARENTID]);
-                    parameters[2] = new OleDbParameter(CATEGORYITEMNAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMNAME].ToString()));
-                    parameters[3] = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
+                    parameters[1] = new OleDbParameter(CATEGORYITEMNAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMNAME].ToString()));
+                    parameters[2] = new OleDbParameter(CATEGORYITEMDESCRIPTION_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMDESCRIPTION].ToString()));
+                    parameters[3] = new OleDbParameter(CATEGORYITEMPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMPARENTID]);
                     parameters[4] = new OleDbParameter(CATEGORYITEMIMAGEFILENAME_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMIMAGEFILENAME].ToString()));
                     parameters[5] = new OleDbParameter(CATEGORYITEMEMBEDDEDIMAGE_PARAMETERNAME, format.FormatStringForSave(systemDataRow[FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString()));
-                    parameters[6] = new OleDbParameter(CATEGORYITEMLASTUPDATED_PARAMETERNAME, DateTime.Now);
+                    parameters[6] = new OleDbParameter(CATEGORYITEMISDELETED_PARAMETERNAME, dalhandler.ConvertStringToBoolean(systemDataRow[FIELD_CATEGORYITEMISDELETED].ToString()));
                     parameters[7] = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMID]);
 
                     Boolean updated = dalhandler.ExecuteSproc(SP_UPDATE, parameters, dalhandler.UserConnectionString);

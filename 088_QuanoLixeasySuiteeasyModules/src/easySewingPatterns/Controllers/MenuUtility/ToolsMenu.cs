@@ -1608,10 +1608,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				if (!menuItemToolsSystemTablesSewingPatterns.Checked)
 				{
 					int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.SewingPattern).ToString());
+						((int)IChartView.ChartTypes.SewingPatternsChart).ToString());
 					if(openChartsManager != null)
 					{
-						// This call also passes 0, like Manufacturers.
+						// The system table of the sewing patterns is their grid chart; this call
+						// also passes 0, like Manufacturers.
 						openChartsManager.OpenChart(chartTypeID, 0,
 							defaultWindowLocation, defaultWindowSize, defaultWindowState);
 					}
@@ -1624,7 +1625,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				{
 					if (openChartsManager != null)
 					{
-						openChartsManager.CloseChart(IChartView.ChartTypes.SewingPattern);
+						openChartsManager.CloseChart(IChartView.ChartTypes.SewingPatternsChart);
 					}
 					if(menuItemToolsSystemTablesSewingPatterns != null)
 					{

@@ -987,7 +987,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             bool blnEnableFileImport = false;
             bool blnEnableFileExport = false;
 
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if (this.isMultiChartMode())
             {
                 blnEnableFileImport = true;
 
@@ -1044,7 +1044,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         /// </summary>
         public void EnableMenuItems_File(bool blnEnableFileClose, bool blnEnableFileSave, bool blnEnableFileSaveAll, bool blnEnableFileSaveAs, bool blnEnableFilePrintPreview, bool blnEnableFilePrint, bool blnEnableFileInformation, bool blnEnableFileImport, bool blnEnableFileExport)
         {
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if (this.isMultiChartMode())
             {
                 blnEnableFileImport = true;
 
@@ -1216,7 +1216,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             bool enableToolsSystemTablesManufacturers = false;
             bool enableToolsSystemTablesSewingPatterns = false;
 
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if (this.isMultiChartMode())
             {
                 blnEnableToolsSystemTablesCategoryItems = true;
                 blnEnableToolsSystemTablesRatings = true;
@@ -1456,7 +1456,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 }
             }
 
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if (this.isMultiChartMode())
             {
                 blnEnableToolsSystemTablesCategoryItems = true;
                 blnEnableToolsSystemTablesRatings = true;
@@ -1522,7 +1522,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         /// </summary>
         public void EnableMenuItems_Tools(bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool enableToolsSystemTablesManufacturers, bool enableToolsSystemTablesSewingPatterns)
         {
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if (this.isMultiChartMode())
             {
                 blnEnableToolsSystemTablesCategoryItems = true;
                 blnEnableToolsSystemTablesRatings = true;
@@ -1538,7 +1538,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         }
         public void EnableMenuItems_Tools(bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns, bool enableToolsSystemTablesManufacturers, bool enableToolsSystemTablesSewingPatterns)
         {
-            if (this.currentModeNumber == (int)IChartView.Mode.MULTI_THREAD_CHART_MODE)
+            if (this.isMultiChartMode())
             {
                 blnEnableToolsSystemTablesCategoryItems = true;
                 blnEnableToolsSystemTablesRatings = true;
@@ -2870,6 +2870,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 this.mdiParent.Cursor = cursor;
                 this.suiteStatusBar.UpdateCurrentProcessPanel(currentProcessText);
             }
+        }
+
+        /// <summary>
+        /// Import, export and the system tables are offered in the module's full working modes: the
+        /// trial and the bought editions, not the demonstration or an expired trial.
+        /// </summary>
+        private bool isMultiChartMode()
+        {
+            return this.currentModeNumber != (int)easyModule.Mode.Demo
+                && this.currentModeNumber != (int)easyModule.Mode.TrialExpired;
         }
 
         /// <summary>

@@ -54,7 +54,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
             infoPanelView.InitializePanel(panelToolBarHeight, chartIndex, currentChartNumber);
             this.currentInfoPanelView = infoPanelView;
 
-            form.SetData();
+            // Load fills the manufacturer, category, keyword and rating lists before it sets the
+            // pattern's data, which checks and selects their entries.
+            form.Load();
 
             string title = (form.textBoxName.Text != "") ? form.textBoxName.Text : "New SewingPattern";
             infoPanelView.labelChartTitle.Text = title;
