@@ -35,8 +35,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView
         }
 
         /// <summary>
-        /// This constructor also keeps the toolbar panel. LoadChart and setInfoPanelView read
-        /// panelToolBarPanel.Height.
+        /// This constructor also keeps the toolbar panel, which the info panel is given.
         /// </summary>
         public MyWishListProjectChartView(int paneltoolbarheight, SuiteStatusBar suitestatusbar, System.Windows.Forms.Form mdiparent, easyModule currentmodule, System.Windows.Forms.Panel paneltoolbarpanel)
             : base()
@@ -203,9 +202,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView
 
                 this.Visible = true;
 
-                // The panel top comes from the toolbar panel's actual height, not from
-                // panelToolBarHeight.
-                int panelTop = panelToolBarPanel.Height;
+                // The charts manager gives the toolbar's height (the four-argument constructor),
+                // not the toolbar panel.
+                int panelTop = this.panelToolBarHeight;
 
                 if (this.currentInfoPanelView != null && this.currentLinksView != null)
                 {
@@ -238,7 +237,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView
                     this.currentInfoPanelView.currentModuleID = this.currentModule.currentModuleID;
                 }
                 this.currentInfoPanelView.InitializePanel(this.panelToolBarHeight);
-                int panelTop = this.panelToolBarPanel.Height;
+                int panelTop = this.panelToolBarHeight;
                 this.currentInfoPanelView.ResizePanel(this.Width, panelTop);
 
                 this.Controls.Add(this.currentInfoPanelView);

@@ -1884,8 +1884,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
         {
 			Point mousePoint = this.PointToClient(new Point(e.X, e.Y));
 
-			// Set the node to the node at mousePoint
-			SelectedNode = this.GetNodeAt(mousePoint); 
+			// Set the node to the node at mousePoint. Over the empty part of the tree the
+			// selection stays: Mono's tree fails on its next mouse move when a drag has left it
+			// with no selected node.
+			TreeNode nodeAtMousePoint = this.GetNodeAt(mousePoint);
+			if (nodeAtMousePoint != null)
+			{
+				SelectedNode = nodeAtMousePoint;
+			}
         }
 
         private void treeView_DragDrop(System.Object sender, System.Windows.Forms.DragEventArgs e)

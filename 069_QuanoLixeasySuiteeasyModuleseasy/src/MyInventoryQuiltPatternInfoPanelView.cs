@@ -114,6 +114,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
 
         public override void checkBoxShowDeleted_CheckedChanged(object sender, EventArgs e)
         {
+            currentID = GetSelectedListID();
+
             if (currentDatagridView != null)
             {
                 currentDatagridView.ApplyFilter(currentID, checkBoxShowDeleted.Checked);

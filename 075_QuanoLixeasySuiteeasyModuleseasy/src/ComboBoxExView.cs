@@ -98,6 +98,26 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
             set { imageList = value; }
         }
 
+        /// <summary>
+        /// Setting an object the list does not hold leaves the selection as it is (as the
+        /// framework's ComboBox does on Windows; Mono's would clear it).
+        /// </summary>
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                if (value == null)
+                {
+                    SelectedIndex = -1;
+                }
+                else if (Items.IndexOf(value) != -1)
+                {
+                    SelectedIndex = Items.IndexOf(value);
+                }
+            }
+        }
+
         #endregion ///End Of Properties
 
     }

@@ -232,9 +232,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
             if (isMenuItemAvailable(menuItemEditUndo))
             {
                 // The find box takes priority. When it has focus, the action applies to its text
-                // and the chart rows are left alone.
+                // and the chart rows are left alone; otherwise the chart's edits are undone.
                 TextBox findTextBox = getFindTextBox();
-                if (findTextBox != null)
+                if (findTextBox != null && findTextBox.Focused)
                 {
                     if (findTextBox.Focused)
                     {
@@ -271,7 +271,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
             if (isMenuItemAvailable(menuItemEditRedo))
             {
                 TextBox findTextBox = getFindTextBox();
-                if (findTextBox != null)
+                if (findTextBox != null && findTextBox.Focused)
                 {
                     if (findTextBox.Focused)
                     {
@@ -545,6 +545,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
         public override void menuItemEditFind_Click(object sender, EventArgs e)
         {
+            Console.Error.WriteLine("DBGTHR find " + menuItemEditFind.Enabled + menuItemEditFind.Visible + mdiParent.Tag + "/" + easyThreadsModuleID + " " + isMenuItemAvailable(menuItemEditFind) + " " + (openChartsManager != null) + " " + (openChartsManager != null && openChartsManager.currentChartView != null) + " " + (findReplace != null));
             mdiParentRefresh();
             if (isMenuItemAvailable(menuItemEditFind))
             {
@@ -736,7 +737,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                                     // class is renamed or moved to another namespace, the lookup
                                     // returns null and the find box handling stops without any
                                     // error.
-                                    if (inner.GetType().FullName == "QuanoLix.easySuite.easyModules.easyThreads.Controllers.InformationPanel.AvailableThreadsInformationPanel")
+                                    if (inner.GetType().FullName == "QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView.AvailableThreadsInfoPanelView")
                                     {
                                         ipview = (IInfoPanelView)inner;
                                         break;

@@ -24,7 +24,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PanelView
         public AvailableThreadsPanelView(SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule, Panel parenttoolbarpanel)
             : base(suitestatusbar, mdiparent, currentmodule, parenttoolbarpanel)
         {
-            this.Name = "AvailableThreadsPanelView";
+            // The edit menu finds the panel by this name (EditMenu.getAvailableThreadsPanel).
+            this.Name = "IPanel";
             panelController = new AvailableThreadsPanelController(suitestatusbar, mdiparent, currentmodule, parenttoolbarpanel);
         }
         #endregion

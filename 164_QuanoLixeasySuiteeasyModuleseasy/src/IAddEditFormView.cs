@@ -666,9 +666,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
             Ratings ratingsDAO = new Ratings();
             // The ratings table is read once and cached in this field. Later calls reuse it until
             // the field is set back to null.
+            // Only the module's own ratings are offered.
             if (ratingsDataTable == null)
             {
-                ratingsDataTable = ratingsDAO.Load();
+                ratingsDataTable = ratingsDAO.LoadByModule(this.currentModuleID);
             }
 
             if (addEditFormController != null)

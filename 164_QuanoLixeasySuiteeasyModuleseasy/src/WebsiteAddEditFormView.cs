@@ -578,8 +578,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 					this.textBoxName.Text					= sName;
 					this.textBoxUrl.Text					= sUrl;
 					// The rating is selected by its name, so it only takes effect if
-					// LoadWebsiteRatingComboBox already added that exact text.
-					this.comboBoxWebsiteRating.SelectedItem	= sRating;
+					// LoadWebsiteRatingComboBox already added that exact text; any other name
+					// leaves the rating selected there.
+					if (this.comboBoxWebsiteRating.Items.Contains(sRating))
+					{
+						this.comboBoxWebsiteRating.SelectedItem	= sRating;
+					}
 					this.textBoxDescription.Text			= sDescription;
 					this.textBoxLastUpdated.Text			= sLastUpdated;
 					this.labelImageFileName.Text			= sImageFileName;

@@ -618,7 +618,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
         #region Display and Bounds
         /// <summary>
         /// A change in top only moves the panel. The layout is rebuilt only when the width changes.
-        /// The height is taken from the hidden group-headings panel plus two margins.
+        /// The height reaches one margin below the button row.
         /// </summary>
         public override void ResizePanel(int chartWidth, int top)
         {
@@ -639,8 +639,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
 
                 SetButtonsBounds(0);
                 SetFiltersBounds();
-                this.Height = panelGroupColumnHeadings.Top + panelGroupColumnHeadings.Height +
-                    heightMargin+heightMargin;
+                // The group headings are not used here, so the panel ends one margin below the
+                // button row.
+                this.Height = panelButtons.Top + panelButtons.Height + heightMargin;
 
                 panelChartInformation.BringToFront();
                 panelWebsiteImage.BringToFront();

@@ -293,7 +293,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 
             if (currentInfoPanelView != null)
             {
-                this.currentInfoPanelView.InitializePanel(panelToolBarHeight);
+                this.currentInfoPanelView.InitializePanel(panelToolBarHeight, chartIndex, currentChartNumber);
                
                 int heightadjustment = 0;
                 this.currentInfoPanelView.ResizePanel(this.Width, heightadjustment);
@@ -310,7 +310,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 
             if (currentInfoPanelView != null)
             {
-                this.currentInfoPanelView.InitializePanel(panelToolBarHeight);
+                this.currentInfoPanelView.InitializePanel(panelToolBarHeight, chartIndex, currentChartNumber);
 
                 int heightadjustment = 0;
                 this.currentInfoPanelView.ResizePanel(this.Width, heightadjustment);

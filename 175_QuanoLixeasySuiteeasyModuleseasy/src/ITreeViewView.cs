@@ -1254,7 +1254,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 			            {
 			            	if(Nodes != null)
 			            	{
-				            	if(currentTreeNode != null)
+				            	// A node already in the tree (found again by GetTreeNode) is not
+				            	// placed a second time: the framework refuses a node in two places.
+				            	if(currentTreeNode != null && currentTreeNode.TreeView == null)
 					            {
 									Nodes.Add(currentTreeNode);
 								}
@@ -1278,7 +1280,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 					            
 					            if(currentCategoryItemParentTreeNode != null)
 					            {
-					            	if(currentTreeNode != null)
+					            	if(currentTreeNode != null && currentTreeNode.TreeView == null)
 						            {
 										currentCategoryItemParentTreeNode.Nodes.Add(currentTreeNode);
 									}
@@ -1294,7 +1296,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 					            	
 					            	if(currentCategoryItemParentTreeNode != null && currentCategoryItemParentTreeNode.Nodes != null)
 					            	{
-					            		if(currentTreeNode != null)
+					            		if(currentTreeNode != null && currentTreeNode.TreeView == null)
 						            	{
 											currentCategoryItemParentTreeNode.Nodes.Add(currentTreeNode);
 										}

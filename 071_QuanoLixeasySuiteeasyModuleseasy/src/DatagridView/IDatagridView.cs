@@ -156,6 +156,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
             if (this.CurrentDataView != null)
             {
                 this.CurrentDataView.RowFilter = this.rowFilter;
+                // Bound again, as easyThreads' grid does after a filter, so the grid lays out the
+                // rows now shown and holds no edit on a row that went (the grid keeps its old rows
+                // when bound to the same view it has, so it lets go of it first).
+                this.SetDataBinding(null, "");
+                this.SetDataBinding(this.CurrentDataView, "");
                 if (this.CurrentDataView.Count > 0)
                 {
                     SetCurrentRow(0);
@@ -207,6 +212,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
                     undoData = this.getUndoMetaData() + undoData;
                     this.AddToUndoRedoList(this.undoRedo_ActionIndex_DeleteRow, undoData, undoData);
                 }
+
+                // The grid is bound again to the rows still shown.
+                this.ApplyFilter(this.CurrentParentID, this.CurrentShowDeleted);
 
                 this.IsDirty = true;
                 SetStatusBar();

@@ -72,6 +72,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 			
 
 		private int nextID = 0;
+
+		/// <summary>
+		/// easyFabrics' module id, whose ratings Load gives.
+		/// </summary>
+		private readonly int MODULEID = 5;
 		
 		public Ratings()
 		{
@@ -80,30 +85,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         #region Load Methods
 
 		/// <summary>
-		/// Loads every rating and makes it the working table. AcceptChanges clears the change state
-		/// so only later edits are saved.
+		/// Loads the ratings of this module and makes them the working table: the RATING table is
+		/// shared by the suite's modules, each linking its own through MODULERATING.
 		/// </summary>
 		public DataTable Load()
 		{
-            easyFabricsSystemUserDAO_Handler systemUserDAOHandler = new easyFabricsSystemUserDAO_Handler();
-            DataTable table = systemUserDAOHandler.GetSystemDataTable(this.SP_SELECT_ALL, null, this.TABLE_NAME);
-            if (table != null)
-            {
-                UserRatings dataAccess = new UserRatings();
-                table = dataAccess.Load(table);
-                table.TableName = this.TABLE_NAME;
-                this.currentDataTable = table;
-                this.currentDataTable.AcceptChanges();
-
-                // Free resources.
-                dataAccess = null;
-            }
-
-            // Free resources.
-            systemUserDAOHandler = null;
-
-            // Return the result.
-            return table;
+            return LoadByModule(MODULEID);
 		}
 
         /// <summary>

@@ -37,6 +37,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
         //From joins
         public readonly String FIELD_LINEMANUFACTURERID = "LINEMANUFACTURERID";
+        public readonly String FIELD_FABRICMANUFACTURERID = "FABRICMANUFACTURERID";
+        public readonly String FIELD_LINENAME = "LINENAME";
+        public readonly String FIELD_MANUFACTURERNAME = "MANUFACTURERNAME";
         public readonly String FIELD_MODULEITEMCATEGORYITEMID = "MODULEITEMCATEGORYITEMID";
         public readonly String FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID = "MODULEITEMCATEGORYITEMCATEGORYITEMID";
         public readonly String FIELD_MODULEITEMKEYWORDKEYWORDID = "MODULEITEMKEYWORDKEYWORDID";
@@ -103,13 +106,62 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         #region LOAD
 
         /// <summary>
+        /// Reads the user's fabrics through the procedure. A fabric of the user may be of a line of
+        /// the system database, which the user database's join can't reach: such a row gets its
+        /// line's name and maker from the module's merged lines.
+        /// </summary>
+        private DataTable getUserDataTable(easyFabricsSystemUserDAO_Handler systemUserDAO, String sprocName, OleDbParameter[] parameters, String tableName)
+        {
+            DataTable userDataTable = systemUserDAO.GetUserDataTable(sprocName, parameters, tableName);
+
+            if (userDataTable != null && userDataTable.Columns.Contains(FIELD_LINENAME) && userDataTable.Columns.Contains(FIELD_FABRICLINEID))
+            {
+                Lines lines = null;
+                DataTable linesDataTable = null;
+
+                foreach (DataRow dataRow in userDataTable.Rows)
+                {
+                    if (dataRow[FIELD_LINENAME] == DBNull.Value && dataRow[FIELD_FABRICLINEID] != DBNull.Value)
+                    {
+                        if (lines == null)
+                        {
+                            lines = new Lines();
+                            linesDataTable = lines.Load();
+                        }
+
+                        DataRow lineDataRow = lines.Find(linesDataTable, Convert.ToInt32(dataRow[FIELD_FABRICLINEID]));
+                        if (lineDataRow != null)
+                        {
+                            dataRow[FIELD_LINENAME] = lineDataRow[lines.FIELD_LINENAME];
+                            if (userDataTable.Columns.Contains(FIELD_LINEMANUFACTURERID))
+                            {
+                                dataRow[FIELD_LINEMANUFACTURERID] = lineDataRow[lines.FIELD_LINEMANUFACTURERID];
+                            }
+                            if (userDataTable.Columns.Contains(FIELD_FABRICMANUFACTURERID))
+                            {
+                                dataRow[FIELD_FABRICMANUFACTURERID] = lineDataRow[lines.FIELD_LINEMANUFACTURERID];
+                            }
+                            if (userDataTable.Columns.Contains(FIELD_MANUFACTURERNAME) && linesDataTable.Columns.Contains(FIELD_MANUFACTURERNAME))
+                            {
+                                dataRow[FIELD_MANUFACTURERNAME] = lineDataRow[FIELD_MANUFACTURERNAME];
+                            }
+                        }
+                    }
+                }
+                userDataTable.AcceptChanges();
+            }
+
+            return userDataTable;
+        }
+
+        /// <summary>
         /// Merges every stored fabric into systemDataTable, matched on FABRICID and also on the
         /// category join column. If the table has no FABRICID column, it is returned unmerged.
         /// </summary>
         public DataTable Load(DataTable systemDataTable)
         {
             easyFabricsSystemUserDAO_Handler systemUserDAO = new easyFabricsSystemUserDAO_Handler();
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_ALL, null, TABLE_NAME);
 
             if (systemDataTable.Columns.Contains(FIELD_FABRICID))
             {
@@ -129,7 +181,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         public DataTable Load_Domestic(DataTable systemDataTable)
         {
             easyFabricsSystemUserDAO_Handler systemUserDAO = new easyFabricsSystemUserDAO_Handler();
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_ALL_DOMESTIC, null, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_ALL_DOMESTIC, null, TABLE_NAME);
 
             if (systemDataTable.Columns.Contains(FIELD_FABRICID))
             {
@@ -151,7 +203,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             parameters[FABRICID_INDEX] = new OleDbParameter(FABRICID_PARAMETERNAME, id);
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT, parameters, TABLE_NAME);
 
             systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                 , FIELD_FABRICID, FIELD_FABRICISDELETED, id);
@@ -173,7 +225,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             parameters[FABRICID_INDEX] = new OleDbParameter(FABRICNAME_PARAMETERNAME, commonFunction.FormatStringForSave(name));
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_BYNAME, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_BYNAME, parameters, TABLE_NAME);
 
             systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                 , FIELD_FABRICID, FIELD_FABRICISDELETED, FIELD_FABRICNAME, name);
@@ -194,7 +246,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             parameters[FABRICID_INDEX] = new OleDbParameter(NUMBEROFROWS_PARAMETERNAME, numberOfRows);
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_TOP, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_TOP, parameters, TABLE_NAME);
 
             systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                 , FIELD_FABRICID, FIELD_FABRICISDELETED);
@@ -215,7 +267,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             parameters[FABRICID_INDEX] = new OleDbParameter(FABRICMANUFACTURERID_PARAMETERNAME, manufacturerID);
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_BYMANUFACTURER, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_BYMANUFACTURER, parameters, TABLE_NAME);
 
             systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                 , FIELD_FABRICID, FIELD_FABRICISDELETED, FIELD_LINEMANUFACTURERID, manufacturerID);
@@ -235,7 +287,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             parameters[FABRICID_INDEX] = new OleDbParameter(FABRICLINEID_PARAMETERNAME, lineID);
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_BYLINE, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_BYLINE, parameters, TABLE_NAME);
 
             systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                 , FIELD_FABRICID, FIELD_FABRICISDELETED, FIELD_FABRICLINEID, lineID);
@@ -255,7 +307,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             parameters[FABRICID_INDEX] = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, categoryItemID);
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_BYCATEGORYITEM, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_BYCATEGORYITEM, parameters, TABLE_NAME);
 
             systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                 , FIELD_FABRICID, FIELD_FABRICISDELETED, FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, categoryItemID);
@@ -293,7 +345,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             parameters[FABRICID_INDEX] = new OleDbParameter(KEYWORDID_PARAMETERNAME, keywordID);
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_BYKEYWORD, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_BYKEYWORD, parameters, TABLE_NAME);
 
             systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                 , FIELD_FABRICID, FIELD_FABRICISDELETED, FIELD_MODULEITEMKEYWORDKEYWORDID, keywordID);
@@ -329,7 +381,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             parameters[0] = new OleDbParameter(idParameterName, id);
             parameters[1] = new OleDbParameter(FABRICISDELETED_PARAMETERNAME, intDeleted);
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(sprocName, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, sprocName, parameters, TABLE_NAME);
 
             systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                 , FIELD_FABRICID, FIELD_FABRICISDELETED, isDeleted);
@@ -354,7 +406,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             easyFabricsSystemUserDAO_Handler systemUserDAO = new easyFabricsSystemUserDAO_Handler();
             // One snapshot is read before the loop. Update compares against it to skip rows whose
             // stored values already match.
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT_ALL, null, TABLE_NAME);
 
             if (systemDataTable != null)
             {
@@ -595,7 +647,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             parameters[FABRICID_INDEX] = new OleDbParameter(FABRICID_PARAMETERNAME, id);
 
-            DataTable userDataTable = systemUserDAO.GetUserDataTable(SP_SELECT, parameters, TABLE_NAME);
+            DataTable userDataTable = getUserDataTable(systemUserDAO, SP_SELECT, parameters, TABLE_NAME);
 
             DataRow[] userDataRows = null;
             if (userDataTable != null && userDataTable.Columns.Contains(FIELD_FABRICID))

@@ -45,6 +45,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public readonly string MODULERATINGMODULEID_PARAMETERNAME = "@ModuleRatingModuleID";
 
         private int nextID = 0;
+        private const int MODULEID = 19;
 
         public Ratings()
         {
@@ -53,23 +54,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         #region Load
 
         /// <summary>
-        /// Loads every rating, with the user's rows merged in.
+        /// Loads the ratings of the sewing patterns module, which its lists and forms offer (the
+        /// RATING table holds every module's ratings), with the user's rows merged in.
         /// </summary>
         public DataTable Load()
         {
-            easySewingPatternsSystemUserDAO_Handler dbFunctions = new easySewingPatternsSystemUserDAO_Handler();
-            DataTable queryTable = dbFunctions.GetSystemDataTable(SP_SELECT_ALL, null, TABLE_NAME);
-
-            if (queryTable != null)
-            {
-                UserRatings userTable = new UserRatings();
-                queryTable = userTable.Load(queryTable);
-                SetCurrentDataTable(queryTable);
-                userTable = null;
-            }
-
-            dbFunctions = null;
-            return (queryTable);
+            return LoadByModule(MODULEID);
         }
 
         /// <summary>

@@ -1157,7 +1157,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 }
                 else
                 {
-                    if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart)
+                    if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPattern)
                     {
                         blnEnableEditRefresh = false;
                     }
@@ -1239,7 +1239,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 }
                 else
                 {
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart))
+                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPattern) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart))
                     {
                         blnEnableToolsDeleteRow = false;
                         blnEnableToolsReorderColorStops = false;
@@ -1321,7 +1321,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 }
                 else
                 {
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemSewingPatternsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.KeywordSewingPatternsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart))
+                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPattern) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemSewingPatternsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.KeywordSewingPatternsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart))
                     {
                         blnEnableToolsDeleteRow = false;
                         blnEnableToolsReorderColorStops = false;
@@ -1444,7 +1444,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 }
                 else
                 {
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart))
+                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPattern) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart))
                     {
                         blnEnableToolsDeleteRow = false;
                         blnEnableToolsReorderColorStops = false;
@@ -1812,7 +1812,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             // those fall to the default case.
             switch ((IChartView.ChartTypes)Enum.Parse(typeof(IChartView.ChartTypes), mruChartTypeID.ToString()))
             {
-                case IChartView.ChartTypes.SewingPatternsChart:
+                case IChartView.ChartTypes.SewingPattern:
                     break;
                 case IChartView.ChartTypes.CategoryItemsChart:
                     if (this.currentModule != null)
@@ -1918,7 +1918,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 {
                     if (chartView != null)
                     {
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern)
                         {
                             int CategoryItemID = this.openChartsManager.GetCategoryID("SEWINGPATTERNS");
 
@@ -1966,7 +1966,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                 {
                     if (chartView != null)
                     {
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern)
                         {
                             if (chartView.currentForm != null)
                             {
@@ -2437,7 +2437,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         /// </summary>
         public void OpenChart(int id)
         {
-            int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.SewingPatternsChart).ToString());
+            int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.SewingPattern).ToString());
 
             this.OpenChart(chartTypeID, id);
         }
@@ -2616,8 +2616,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern)
                             {
+                                bool isDirty = chartView.currentForm.IsDirty;
+                                string[] checkedNames = this.getCheckedItems(chartView.currentForm.checkedListBoxSewingPatternCategoryItems);
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxSewingPatternCategoryItems);
                                 int categoryID = chartView.currentForm.GetCategoryID("SewingPatterns");
                                 if (currentDataView == null)
@@ -2629,6 +2631,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                     chartView.currentForm.categoryItemsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxSewingPatternCategoryItems, categoryID);
+                                this.setCheckedItems(chartView.currentForm.checkedListBoxSewingPatternCategoryItems, checkedNames);
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxSewingPatternCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
                             }
@@ -2638,6 +2642,31 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             }
 
             this.setCursor(Cursors.Default, "");
+        }
+
+        /// <summary>
+        /// The texts of the items checked in a chart's list, so that they can be checked again once
+        /// the list is filled anew.
+        /// </summary>
+        private string[] getCheckedItems(CheckedListBox listBox)
+        {
+            string[] names = new string[listBox.CheckedItems.Count];
+            for (int i = 0; i < names.Length; i++)
+            {
+                names[i] = listBox.CheckedItems[i].ToString();
+            }
+            return names;
+        }
+
+        private void setCheckedItems(CheckedListBox listBox, string[] names)
+        {
+            for (int i = 0; i < listBox.Items.Count; i++)
+            {
+                if (Array.IndexOf(names, listBox.Items[i].ToString()) != -1)
+                {
+                    listBox.SetItemChecked(i, true);
+                }
+            }
         }
 
         public void ReloadKeywordsInOpenCharts()
@@ -2664,8 +2693,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern)
                             {
+                                bool isDirty = chartView.currentForm.IsDirty;
+                                string[] checkedNames = this.getCheckedItems(chartView.currentForm.checkedListBoxSewingPatternKeywords);
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxSewingPatternKeywords);
                                 if (currentDataView == null)
                                 {
@@ -2676,6 +2707,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                     chartView.currentForm.keywordsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxSewingPatternKeywords, chartView.currentForm.keywordsDataTable);
+                                this.setCheckedItems(chartView.currentForm.checkedListBoxSewingPatternKeywords, checkedNames);
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxSewingPatternKeywords.Refresh();
                                 chartView.currentForm.Refresh();
                             }
@@ -2713,10 +2746,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern)
                             {
                                 if (chartView.currentForm != null)
                                 {
+                                    bool isDirty = chartView.currentForm.IsDirty;
+                                    object selectedRating = chartView.currentForm.comboBoxSewingPatternRating.SelectedItem;
+                                    string selectedRatingName = (selectedRating != null) ? selectedRating.ToString() : "";
                                     chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxSewingPatternRating);
                                     int ratingID = 0;
                                     // The rating id from the pattern's current row is kept so the
@@ -2737,6 +2773,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                         chartView.currentForm.ratingsDataTable = currentDataView.Table;
                                     }
                                     chartView.currentForm.LoadRatingsComboBox(chartView.currentForm.comboBoxSewingPatternRating, ratingID);
+                                    // The rating shown before the reload stays chosen.
+                                    for (int item = 0; item < chartView.currentForm.comboBoxSewingPatternRating.Items.Count; item++)
+                                    {
+                                        if (chartView.currentForm.comboBoxSewingPatternRating.Items[item].ToString() == selectedRatingName)
+                                        {
+                                            chartView.currentForm.comboBoxSewingPatternRating.SelectedIndex = item;
+                                            break;
+                                        }
+                                    }
+                                    chartView.currentForm.IsDirty = isDirty;
                                     chartView.currentForm.comboBoxSewingPatternRating.Refresh();
                                     chartView.currentForm.Refresh();
                                 }
