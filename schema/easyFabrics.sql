@@ -224,7 +224,7 @@ INSERT INTO PREFERENCE VALUES (503, 5, 'NEWCHART_WINDOW_LOCATION', '{X=0,Y=0}', 
 INSERT INTO PREFERENCE VALUES (504, 5, 'NEWCHART_WINDOW_WINDOWSTATE', 'Normal', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (505, 5, 'NEWCHARTONSTARTUP', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (506, 5, 'TITLE_DEFAULTCHART', 'Untitled Fabric', false, 'ADD');
-INSERT INTO PREFERENCE VALUES (507, 5, 'MEASUREMENT', 'yards', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (507, 5, 'MEASUREMENT', 'English', false, 'ADD');
 -- The rest of the module's preferences (Preference 044, module 5): the default charts folder (the system default until
 -- the first start makes it real: ModuleManager compares it with CONFIG DIRECTORY_DEFAULT_BACKUP), the find/replace
 -- texts, the last folders and sort, and the image sizes of the tree and the links. A preference saves only where its

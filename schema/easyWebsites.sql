@@ -107,6 +107,9 @@ INSERT INTO PREFERENCE VALUES (703, 7, 'NEWCHART_WINDOW_LOCATION', '{X=0,Y=0}', 
 INSERT INTO PREFERENCE VALUES (704, 7, 'NEWCHART_WINDOW_WINDOWSTATE', 'Maximized', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (705, 7, 'NEWCHARTONSTARTUP', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (706, 7, 'TITLE_DEFAULTCHART', 'Untitled Website', false, 'ADD');
+-- The size of the pictures of the tree and of the links charts (Preferences, Image Sizes).
+INSERT INTO PREFERENCE VALUES (707, 7, 'TREEIMAGESIZETYPE', 'Small', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (708, 7, 'LINKPANELIMAGESIZETYPE', 'Small', false, 'ADD');
 
 -- ==================================================================================================================
 -- FOR THE OWNER OF THE SHARED TABLES (not run: every line is a comment). Saved queries this module's classes call on

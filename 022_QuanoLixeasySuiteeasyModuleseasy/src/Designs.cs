@@ -195,7 +195,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
                 dataTable.TableName = TABLE_NAME;
 
                 this.currentDataTable = dataTable;
-                this.userDataTable = userDesigns.currentDataTable;
+                this.userDataTable = userDesigns.userDataTable;
 
                 // Marks every loaded row as Unchanged, so rows that were only read are not treated
                 // as additions or edits when the table is saved later.

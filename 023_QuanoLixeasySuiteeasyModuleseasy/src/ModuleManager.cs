@@ -1066,6 +1066,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
             }
 
+            System.Console.WriteLine("DBGFAB file save " + blnEnableFileSave + " chart " + (this.openChartsManager != null && this.openChartsManager.currentChart != null ? this.openChartsManager.currentChart.Text : "null") + " " + System.Environment.StackTrace.Split('\n')[2]);
             if (this.fileMenuUtility != null)
             {
                 this.fileMenuUtility.EnableMenuItems(blnEnableFileClose, blnEnableFileSave, blnEnableFileSaveAll, blnEnableFileSaveAs, blnEnableFilePrintPreview, blnEnableFilePrint, blnEnableFileInformation, blnEnableFileImport, blnEnableFileExport);
@@ -1142,6 +1143,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
             }
 
+            System.Console.WriteLine("DBGFAB file save " + blnEnableFileSave + " chart " + (this.openChartsManager != null && this.openChartsManager.currentChart != null ? this.openChartsManager.currentChart.Text : "null") + " " + System.Environment.StackTrace.Split('\n')[2]);
             if (this.fileMenuUtility != null)
             {
                 this.fileMenuUtility.EnableMenuItems(blnEnableFileClose, blnEnableFileSave, blnEnableFileSaveAll, blnEnableFileSaveAs, blnEnableFilePrintPreview, blnEnableFilePrint, blnEnableFileInformation, blnEnableFileImport, blnEnableFileExport);

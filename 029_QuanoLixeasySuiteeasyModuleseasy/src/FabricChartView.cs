@@ -229,6 +229,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 			{
 				// Other open charts are told this chart type's unsaved state may have changed.
 				currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
+				// The chart leaves the module's opened charts, so another one becomes current.
+				currentModule.CloseCurrentMdiChild(currentChartIndex);
 
 				if (currentModule.toolsMenuUtility != null)
 				{

@@ -113,6 +113,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 			if (currentModule != null)
 			{
 				currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
+				// The chart leaves the module's opened charts, so another one becomes current.
+				currentModule.CloseCurrentMdiChild(currentChartIndex);
 
 				if (currentModule.toolsMenuUtility != null)
 				{

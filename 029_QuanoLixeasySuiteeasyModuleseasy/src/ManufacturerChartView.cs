@@ -82,6 +82,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
             if(this.currentModule != null)
             {
                 this.currentModule.UpdateUnsavedDataInOpenCharts(this.currentChartTypeID);
+                // The chart leaves the module's opened charts, so another one becomes current.
+                this.currentModule.CloseCurrentMdiChild(this.currentChartIndex);
                 if(this.currentModule.toolsMenuUtility != null)
                 {
                     this.currentModule.toolsMenuUtility.SetCheckedStatus(MENU_ITEM_NAME, false);

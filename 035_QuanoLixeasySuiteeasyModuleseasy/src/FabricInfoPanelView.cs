@@ -113,6 +113,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
         #region Initialization
 
         /// <summary>
+        /// The fabric chart hands on only the toolbar height; the chart's index and number are the
+        /// ones given to the constructor.
+        /// </summary>
+        public override void InitializePanel(int paneltoolbarheight)
+        {
+            InitializePanel(paneltoolbarheight, currentChartIndex, currentChartNumber);
+        }
+
+        /// <summary>
         /// The order of these steps matters. The data is loaded first, so the title and picture
         /// steps can read the controller's row. The picture is placed before the buttons, because
         /// the buttons are positioned just below the enlarge-picture link that InitializePicture
@@ -798,8 +807,19 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             panelFilteringObjects.Visible = false;
         }
 
+        /// <summary>
+        /// A fabric chart has no group column headings: the empty strip sits under the buttons, so
+        /// the panel, whose height ends at the strip, takes in the picture and the buttons.
+        /// </summary>
         public virtual void SetGroupColumnsBounds()
         {
+            int top = Math.Max(panelButtons.Top + panelButtons.Height, linkLabelEnlargePicture.Top + linkLabelEnlargePicture.Height);
+
+            if (panelGroupColumnHeadings.Top != top)
+                panelGroupColumnHeadings.Top = top;
+            if (panelGroupColumnHeadings.Height != 0)
+                panelGroupColumnHeadings.Height = 0;
+            panelGroupColumnHeadings.Visible = false;
         }
 
         /// <summary>

@@ -1779,6 +1779,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 							{
 								currentChart.Size		= new Size(width, height);
 							}
+							System.Console.WriteLine("DBGFAB setWindow " + size + " -> " + width + "x" + height + " now " + currentChart.Size + " state " + currentChart.WindowState);
 						}
 					}
 				}

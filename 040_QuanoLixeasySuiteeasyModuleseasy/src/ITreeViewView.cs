@@ -2466,7 +2466,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 
 					if (treeViewController != null)
 					{
-						if (imageFileName.StartsWith("/"))
+						// A name from the program's folder starts with "/"; a whole path the user
+						// picked (which also does on Unix) is used as it is.
+						if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
 						{
 							imageDirectory = treeViewController.programDirectory;
 						}

@@ -951,70 +951,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
         /// <summary>
         /// Close, Save and Print stay off while no chart is open. Import and Export are offered
-        /// only in multi-chart mode, and Export also needs the tree's node collection.
+        /// only in multi-chart mode, and Export also needs the tree's node collection. Save is on
+        /// while any part of the current chart has unsaved changes.
         /// </summary>
         public void EnableMenuItems_File()
         {
-            bool blnEnableFileClose = true;
-            bool blnEnableFileSave = true;
-            bool blnEnableFileSaveAll = true;
-            bool blnEnableFileSaveAs = true;
-            bool blnEnableFilePrintPreview = true;
-            bool blnEnableFilePrint = true;
-            bool blnEnableFileInformation = true;
-            bool blnEnableFileImport = false;
-            bool blnEnableFileExport = false;
-
-            if (this.isFullMode())
-            {
-                blnEnableFileImport = true;
-
-                if (this.availableProjectsPanelView != null)
-                {
-                    if (this.availableProjectsPanelView.currentTreeViewView != null)
-                    {
-                        if (this.availableProjectsPanelView.currentTreeViewView.Nodes != null)
-                        {
-                            blnEnableFileExport = true;
-                        }
-                    }
-                }
-            }
-
-            if (this.openChartsManager != null)
-            {
-                if (this.openChartsManager.currentChart == null)
-                {
-                    blnEnableFileClose = false;
-                    blnEnableFileSave = false;
-                    blnEnableFileSaveAll = false;
-                    blnEnableFileSaveAs = false;
-                    blnEnableFilePrintPreview = false;
-                    blnEnableFilePrint = false;
-                    blnEnableFileInformation = false;
-                }
-                else
-                {
-                    if (this.openChartsManager.currentChart != null)
-                    {
-                        // Save follows the chart's form when the chart has one, and otherwise the
-                        // chart's own dirty flag.
-                        if (this.openChartsManager.currentChart.currentForm != null)
-                        {
-                            blnEnableFileSave = this.openChartsManager.currentChart.currentForm.IsDirty;
-                        }
-                        else
-                        {
-                            blnEnableFileSave = this.openChartsManager.currentChart.IsDirty;
-                        }
-                    }
-                }
-            }
-
-            if (this.fileMenuUtility != null)
-            {
-                this.fileMenuUtility.EnableMenuItems(blnEnableFileClose, blnEnableFileSave, blnEnableFileSaveAll, blnEnableFileSaveAs, blnEnableFilePrintPreview, blnEnableFilePrint, blnEnableFileInformation, blnEnableFileImport, blnEnableFileExport);
-            }
+            this.EnableMenuItems_File(true, true, true, true, true, true, true, false, false);
         }
         /// <summary>
         /// This overload takes starting states from the caller, and then overrides them with the

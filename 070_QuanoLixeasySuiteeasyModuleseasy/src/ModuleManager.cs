@@ -1127,6 +1127,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
         /// </summary>
         public void EnableMenuItems_Edit()
         {
+            bool blnEnableEditUndo = true;
+            bool blnEnableEditRedo = true;
             bool blnEnableEditSeparator1 = true;
             bool blnEnableEditCut = true;
             bool blnEnableEditCopy = true;
@@ -1146,6 +1148,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
             {
                 if (this.openChartsManager.currentChart == null)
                 {
+                    blnEnableEditUndo = false;
+                    blnEnableEditRedo = false;
                     blnEnableEditSeparator1 = false;
                     blnEnableEditCut = false;
                     blnEnableEditCopy = false;
@@ -1172,7 +1176,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
 
             if (this.editMenuUtility != null)
             {
-                this.editMenuUtility.EnableMenuItems(blnEnableEditSeparator1, blnEnableEditCut, blnEnableEditCopy, blnEnableEditPaste, blnEnableEditPasteSpecial, blnEnableEditSeparator2, blnEnableEditClear, blnEnableEditSelectAll, blnEnableEditSeparator3, blnEnableEditFind, blnEnableEditReplace, blnEnableEditGoTo, blnEnableEditRefresh, blnEnableEditSeparator4);
+                // The edit menu takes Undo and Redo first; it has no Refresh item.
+                this.editMenuUtility.EnableMenuItems(blnEnableEditUndo, blnEnableEditRedo, blnEnableEditSeparator1, blnEnableEditCut, blnEnableEditCopy, blnEnableEditPaste, blnEnableEditPasteSpecial, blnEnableEditSeparator2, blnEnableEditClear, blnEnableEditSelectAll, blnEnableEditSeparator3, blnEnableEditFind, blnEnableEditReplace, blnEnableEditGoTo);
             }
         }
 

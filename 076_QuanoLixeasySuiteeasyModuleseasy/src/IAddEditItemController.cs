@@ -1560,7 +1560,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
                 {
                     string filepath;
                     filepath = "";
-                    if (imageFileName.StartsWith("/"))
+                    // A full path to an existing file (as on Unix) is used as it is.
+                    if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
                     {
                         filepath = GetProgramDirectory();
                     }

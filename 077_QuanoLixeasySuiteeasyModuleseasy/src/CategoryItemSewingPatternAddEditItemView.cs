@@ -361,7 +361,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 					{
 						// Names starting with "/" are taken as relative to the program folder. Any
 						// other name is used as it stands.
-						if (imagefilename.StartsWith("/"))
+						// A full path to an existing file (as on Unix) is used as it is.
+						if (imagefilename.StartsWith("/") && !System.IO.File.Exists(imagefilename))
 						{
 							if (addEditItemController != null)
 							{

@@ -256,7 +256,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImageViewerVie
 					if (!String.IsNullOrEmpty(imageFileName))
 					{
 						string programdirectory = "";
-						if (imageFileName.StartsWith("/"))
+						// A full path to an existing file (as on Unix) is used as it is.
+						if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
 						{
 							if (this.imageViewerFormController != null)
 							{
@@ -540,7 +541,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImageViewerVie
 										// A name starting with "/" is treated as relative to the
 										// program directory. Any other name is passed to FromFile
 										// as it stands.
-										if (imagefilename.StartsWith("/"))
+										// A full path to an existing file (as on Unix) is used as it is.
+										if (imagefilename.StartsWith("/") && !System.IO.File.Exists(imagefilename))
 										{
 											// Unlike the load path, this has no null check on the
 											// controller. Every constructor sets it.

@@ -836,7 +836,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
                         else if (!String.IsNullOrEmpty(imageFileName.Trim()))
                         {
                             string programDirectory = "";
-                            if (imageFileName.StartsWith("/"))
+                            // A full path to an existing file (as on Unix) is used as it is.
+                            if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
                             {
                                 programDirectory = GetProgramDirectory();
                             }

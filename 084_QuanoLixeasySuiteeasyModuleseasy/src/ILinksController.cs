@@ -502,7 +502,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
                     // A leading "/" marks a path under the program directory. The directory is
                     // joined as is with the name, so it must end without a separator for "/x.png"
                     // to give a valid path. Other names are loaded as given.
-                    if (imageFileName.StartsWith("/"))
+                    // A full path to an existing file (as on Unix) is used as it is.
+                    if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
                     {
                         imageFile = GetProgramDirectory();
                     }
@@ -547,7 +548,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
                         string imageFile;
 
                         imageFile = "";
-                        if (imageFileName.StartsWith("/"))
+                        // A full path to an existing file (as on Unix) is used as it is.
+                        if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
                         {
                             imageFile = GetProgramDirectory();
                         }

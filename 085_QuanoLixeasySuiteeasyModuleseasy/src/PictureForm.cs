@@ -375,7 +375,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
                         string programDirectory = "";
                         // File names starting with "/" are taken as relative to the program
                         // directory, matching GetImage.
-                        if (this.imageFileName.StartsWith("/"))
+                        // A full path to an existing file (as on Unix) is used as it is.
+                        if (this.imageFileName.StartsWith("/") && !System.IO.File.Exists(this.imageFileName))
                         {
                             if (this.pictureFormController != null)
                             {
@@ -965,7 +966,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
                                     string programDirectory = "";
                                     // A name starting with "/" is relative to the program
                                     // directory; any other name is used as a full path.
-                                    if (imageFileName.StartsWith("/"))
+                                    // A full path to an existing file (as on Unix) is used as it is.
+                                    if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
                                     {
                                         programDirectory = this.pictureFormController.GetProgramDirectory();
                                     }

@@ -1423,7 +1423,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 
 					if (treeViewController != null)
 					{
-						if (imageFileName.StartsWith("/"))
+						// A full path to an existing file (as on Unix) is used as it is.
+						if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
 						{
 							imageDirectory = treeViewController.programDirectory;
 						}

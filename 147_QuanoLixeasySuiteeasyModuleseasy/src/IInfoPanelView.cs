@@ -648,9 +648,19 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         /// </summary>
         public virtual void InitializePicture()
         {
-            panelDesignImage.Visible = false;
-            pictureBoxDesignImage.Visible = false;
-            linkLabelEnlargePicture.Visible = false;
+            // Panels without a picture drop these controls (set them to null).
+            if (panelDesignImage != null)
+            {
+                panelDesignImage.Visible = false;
+            }
+            if (pictureBoxDesignImage != null)
+            {
+                pictureBoxDesignImage.Visible = false;
+            }
+            if (linkLabelEnlargePicture != null)
+            {
+                linkLabelEnlargePicture.Visible = false;
+            }
         }
 
         public virtual void InitializePicture(bool makeReallyTransparent)
@@ -661,7 +671,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         public virtual void InitializePicture(Image image)
         {
             InitializePicture();
-            pictureBoxDesignImage.Image = image;
+            if (pictureBoxDesignImage != null)
+            {
+                pictureBoxDesignImage.Image = image;
+            }
         }
 
         public virtual void InitializeFilters()
@@ -780,7 +793,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         public virtual void SetChartInformationBounds()
         {
             int right = this.Width - widthMargin;
-            if (panelDesignImage.Visible)
+            if (panelDesignImage != null && panelDesignImage.Visible)
             {
                 right = panelDesignImage.Left - widthMargin;
             }
@@ -907,7 +920,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
         public virtual void SetChartInformationDataBounds(Image image)
         {
             SetChartInformationDataBounds();
-            if (image != null)
+            if (image != null && pictureBoxDesignImage != null)
             {
                 pictureBoxDesignImage.Image = image;
             }
@@ -1027,7 +1040,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                 commonFormFunctions = null;
             }
 
-            linkLabelEnlargePicture.Enabled = (pictureBoxDesignImage.Image != null);
+            if (linkLabelEnlargePicture != null)
+            {
+                linkLabelEnlargePicture.Enabled = (pictureBoxDesignImage.Image != null);
+            }
         }
 
         /// <summary>

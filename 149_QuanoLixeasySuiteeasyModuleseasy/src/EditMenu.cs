@@ -545,7 +545,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
         public override void menuItemEditFind_Click(object sender, EventArgs e)
         {
-            Console.Error.WriteLine("DBGTHR find " + menuItemEditFind.Enabled + menuItemEditFind.Visible + mdiParent.Tag + "/" + easyThreadsModuleID + " " + isMenuItemAvailable(menuItemEditFind) + " " + (openChartsManager != null) + " " + (openChartsManager != null && openChartsManager.currentChartView != null) + " " + (findReplace != null));
             mdiParentRefresh();
             if (isMenuItemAvailable(menuItemEditFind))
             {

@@ -1583,22 +1583,20 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 
 			if (editMenuUtility != null)
 			{
-				// The edit menu takes each separator's state in its place; a separator goes with
-				// the items after it.
 				editMenuUtility.EnableMenuItems(editUndo,
 												editRedo,
-												editCut,
 												editCut,
 												editCopy,
 												editPaste,
 												editPasteSpecial,
-												editClear,
+												editPasteStatic,
 												editClear,
 												editSelectAll,
 												editFind,
-												editFind,
+												editFindNext,
 												editReplace,
-												editGoTo);
+												editGoTo,
+												editKeepUnique);
 			}
 		}
 

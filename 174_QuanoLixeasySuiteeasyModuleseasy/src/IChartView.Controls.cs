@@ -141,6 +141,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 			        // already pushed below the toolbar by Form_Move.
 			        if (WindowState == FormWindowState.Maximized) {
     			        if (panelToolBarPanel != null) panelToolBarHeight = panelToolBarPanel.Height;
+    			        else panelToolBarHeight = this.panelToolBarHeight;
             		} else {
             			panelToolBarHeight = 0;
             		}

@@ -3588,6 +3588,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 	
 			SetNodeImages(e.Node.Nodes);
 
+			// The tree moves the rows below after this handler has drawn them (Mono), so it is
+			// drawn again once the expansion is done.
+			this.BeginInvoke(new MethodInvoker(this.Invalidate));
+
 			if(treeViewController != null)
 			{
 				treeViewController.setCursor(Cursors.Default, "");

@@ -331,6 +331,19 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 				if ( null != results )
 					if ( 0 < results.Length )
 						returnDataRow = results[0];
+
+				// CHARTTYPE keeps the embroidery designs' names for the ids 14-20 that this
+				// module's own chart types (IChartView.ChartTypes) use, so one of those names
+				// finds the row of its id.
+				if ( null == returnDataRow && Enum.IsDefined ( typeof ( Views.ChartView.IChartView.ChartTypes ), name ) )
+				{
+					int id = (int) Enum.Parse ( typeof ( Views.ChartView.IChartView.ChartTypes ), name );
+					results = this.currentDataTable.Select ( "Convert(" + this.FIELD_CHARTTYPEID + ", 'System.Int32') = " + id );
+					if ( 0 == results.Length )
+						results = this.Load ( id ).Select ( );
+					if ( 0 < results.Length )
+						returnDataRow = results[0];
+				}
 			}
 		
 			// return results

@@ -1,5 +1,5 @@
 // Part of the stand-in for the Access database engine (see stubs/OleDb/OleDbConnection.cs): the engine's functions
-// that the suite's SQL calls and SQLite lacks, added to each connection: CDbl(x) and the First(x) aggregate.
+// that the suite's SQL calls and SQLite lacks, added to each connection: CDbl(x), Now() and the First(x) aggregate.
 using System.Data.SQLite;
 using System.Globalization;
 
@@ -11,6 +11,18 @@ namespace System.Data.OleDb
 		{
 			connection.BindFunction(new SQLiteFunctionAttribute("CDBL", 1, FunctionType.Scalar), new CDbl());
 			connection.BindFunction(new SQLiteFunctionAttribute("FIRST", 1, FunctionType.Aggregate), new First());
+			connection.BindFunction(new SQLiteFunctionAttribute("NOW", 0, FunctionType.Scalar), new NowFunction());
+		}
+
+		/// <summary>
+		/// Now(): the current date and time.
+		/// </summary>
+		private sealed class NowFunction : SQLiteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				return DateTime.Now;
+			}
 		}
 
 		/// <summary>

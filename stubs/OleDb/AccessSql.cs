@@ -3,7 +3,8 @@
 //   TOP n                       -> LIMIT n at the end of that SELECT
 //   ISNULL(x) (one argument)    -> (CASE WHEN (x) IS NULL THEN -1 ELSE 0 END)
 //   true / false                -> -1 / 0, as Access stores Yes/No values ("false AS X" gives a Yes/No column X)
-//   a number given as a column ("0 AS X") types the column as Access does (Long, or Double), rows or none
+//   a number given as a column ("0 AS X") or CDbl(...) AS X types the column as Access does (Long, or Double),
+//     rows or none
 //   a / b                       -> a * 1.0 / b (Access always divides as floating point)
 //   a & b                       -> a || b (Access joins text with &)
 //   "text"                      -> 'text'
@@ -408,6 +409,22 @@ namespace System.Data.OleDb
 						else if (token.IsWord("DISTINCTROW"))
 						{
 							replace[i] = "DISTINCT";
+						}
+						else if (token.IsWord("CDBL"))
+						{
+							int open = NextSignificant(tokens, i);
+							if (open >= 0 && tokens[open].IsSymbol("(") && match[open] > 0)
+							{
+								int convertedAs = NextSignificant(tokens, match[open]);
+								if (convertedAs >= 0 && tokens[convertedAs].IsWord("AS"))
+								{
+									int alias = NextSignificant(tokens, convertedAs);
+									if (alias >= 0 && tokens[alias].IsName)
+									{
+										statement.NumberColumns[tokens[alias].Name] = typeof(double);
+									}
+								}
+							}
 						}
 						else if (token.IsWord("ISNULL"))
 						{

@@ -128,9 +128,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
         #endregion
 
         #region properties
+        /// <summary>
+        /// The chart holds unsaved changes when it, its info panel, grid, links view or form does;
+        /// the module's Save follows it.
+        /// </summary>
         public bool IsDirty
         {
-            get { return isDirty; }
+            get { return isSaveNeeded(); }
             set { isDirty = value; }
         }
 

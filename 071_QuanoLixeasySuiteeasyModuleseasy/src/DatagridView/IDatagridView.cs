@@ -329,6 +329,49 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
         }
 
         /// <summary>
+        /// Adds a copy of a row cut or copied (Edit, Paste): the grid's data class gives it a new
+        /// id (AddCopy), the names shown beside the ids are taken from the row copied, and the add
+        /// is selected and recorded for undo.
+        /// </summary>
+        public override void AddRow(DataRow dataRowNew)
+        {
+            if ((dataRowNew != null) && (this.dataTable != null) && AddCopy(dataRowNew))
+            {
+                DataRow addedRow = this.dataTable.Rows[this.dataTable.Rows.Count - 1];
+                foreach (DataColumn column in this.dataTable.Columns)
+                {
+                    if (!column.ReadOnly && (addedRow[column] == DBNull.Value) && dataRowNew.Table.Columns.Contains(column.ColumnName))
+                    {
+                        addedRow[column] = dataRowNew[column.ColumnName];
+                    }
+                }
+
+                ApplyFilter(CurrentParentID, CurrentShowDeleted);
+                int rowIndex = -1;
+                if (CurrentDataView != null)
+                {
+                    for (int i = 0; i < CurrentDataView.Count; i++)
+                    {
+                        if (CurrentDataView[i].Row == addedRow)
+                        {
+                            rowIndex = i;
+                        }
+                    }
+                }
+                selectAddedRow(rowIndex);
+            }
+        }
+
+        /// <summary>
+        /// Adds to the grid's table a row with the values of the one given, under a new id; each
+        /// grid adds through its own data class. False where the grid takes no pasted rows.
+        /// </summary>
+        public virtual bool AddCopy(DataRow dataRow)
+        {
+            return false;
+        }
+
+        /// <summary>
         /// Selects the row just added at rowIndex (the last row for -1), marks the grid changed and
         /// records the add for undo.
         /// </summary>

@@ -84,6 +84,24 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
             return saved;
         }
 
+        /// <summary>
+        /// A pasted entry goes on the same list with the same pattern, amount, size, rating and notes.
+        /// </summary>
+        public override bool AddCopy(DataRow dataRow)
+        {
+            MyInventoryQuiltPatterns myInventoryQuiltPatterns = new MyInventoryQuiltPatterns();
+            bool added = myInventoryQuiltPatterns.Add(this.dataTable,
+                Convert.ToInt32(dataRow[myInventoryQuiltPatterns.FIELD_MYINVENTORYQUILTPATTERNQUILTPATTERNID].ToString()),
+                Convert.ToDecimal(dataRow[myInventoryQuiltPatterns.FIELD_MYINVENTORYQUILTPATTERNAMOUNT].ToString()),
+                Convert.ToInt32(dataRow[myInventoryQuiltPatterns.FIELD_MYINVENTORYQUILTPATTERNQUILTSIZEID].ToString()),
+                Convert.ToInt32(dataRow[myInventoryQuiltPatterns.FIELD_MYINVENTORYQUILTPATTERNRATINGID].ToString()),
+                Convert.ToInt32(dataRow[myInventoryQuiltPatterns.FIELD_MYINVENTORYQUILTPATTERNMYINVENTORYLISTID].ToString()),
+                dataRow[myInventoryQuiltPatterns.FIELD_MYINVENTORYQUILTPATTERNDESCRIPTION].ToString());
+            myInventoryQuiltPatterns = null;
+
+            return added;
+        }
+
         public override void AddDefaultColumns()
         {
             MyInventoryQuiltPatterns myInventoryQuiltPatterns = new MyInventoryQuiltPatterns();

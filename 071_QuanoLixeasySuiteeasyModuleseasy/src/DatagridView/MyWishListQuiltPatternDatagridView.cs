@@ -84,6 +84,24 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
             return saved;
         }
 
+        /// <summary>
+        /// A pasted entry goes on the same list with the same pattern, amount, size, rating and notes.
+        /// </summary>
+        public override bool AddCopy(DataRow dataRow)
+        {
+            MyWishListQuiltPatterns myWishListQuiltPatterns = new MyWishListQuiltPatterns();
+            bool added = myWishListQuiltPatterns.Add(this.dataTable,
+                Convert.ToInt32(dataRow[myWishListQuiltPatterns.FIELD_MYWISHLISTQUILTPATTERNQUILTPATTERNID].ToString()),
+                Convert.ToDecimal(dataRow[myWishListQuiltPatterns.FIELD_MYWISHLISTQUILTPATTERNAMOUNT].ToString()),
+                Convert.ToInt32(dataRow[myWishListQuiltPatterns.FIELD_MYWISHLISTQUILTPATTERNQUILTSIZEID].ToString()),
+                Convert.ToInt32(dataRow[myWishListQuiltPatterns.FIELD_MYWISHLISTQUILTPATTERNRATINGID].ToString()),
+                Convert.ToInt32(dataRow[myWishListQuiltPatterns.FIELD_MYWISHLISTQUILTPATTERNMYWISHLISTLISTID].ToString()),
+                dataRow[myWishListQuiltPatterns.FIELD_MYWISHLISTQUILTPATTERNDESCRIPTION].ToString());
+            myWishListQuiltPatterns = null;
+
+            return added;
+        }
+
         public override void AddDefaultColumns()
         {
             MyWishListQuiltPatterns myWishListQuiltPatterns = new MyWishListQuiltPatterns();

@@ -124,6 +124,27 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
             return filter;
         }
 
+        /// <summary>
+        /// A pasted quilt pattern is added with the same manufacturer, name, website, description,
+        /// rating and picture.
+        /// </summary>
+        public override bool AddCopy(DataRow dataRow)
+        {
+            QuiltPatterns quiltPatterns = new QuiltPatterns();
+            int manufacturerID = 0;
+            int ratingID = 0;
+            int.TryParse(dataRow[quiltPatterns.FIELD_QUILTPATTERNMANUFACTURERID].ToString(), out manufacturerID);
+            int.TryParse(dataRow[quiltPatterns.FIELD_QUILTPATTERNRATINGID].ToString(), out ratingID);
+
+            bool added = quiltPatterns.Add(this.dataTable, manufacturerID,
+                dataRow[quiltPatterns.FIELD_QUILTPATTERNNAME].ToString(), dataRow[quiltPatterns.FIELD_QUILTPATTERNURL].ToString(),
+                dataRow[quiltPatterns.FIELD_QUILTPATTERNDESCRIPTION].ToString(), ratingID,
+                dataRow[quiltPatterns.FIELD_QUILTPATTERNIMAGEFILENAME].ToString(), dataRow[quiltPatterns.FIELD_QUILTPATTERNEMBEDDEDIMAGE].ToString());
+            quiltPatterns = null;
+
+            return added;
+        }
+
         public override void AddDefaultColumns()
         {
             QuiltPatterns quiltPatterns = new QuiltPatterns();

@@ -740,6 +740,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
             }
         }
 
+        /// <summary>
+        /// The forms and grids hand their own states on; the module manager applies its rules
+        /// (no chart, mode, the dirty parts of the chart in front) over them.
+        /// </summary>
+        public override void EnableMenuItems_File(bool enableFileClose, bool enableFileSave, bool enableFileSaveAll, bool enableFileSaveAs,
+            bool enableFilePrintPreview, bool enableFilePrint, bool enableFileInformation, bool enableFileImport, bool enableFileExport)
+        {
+            if (moduleManager != null)
+            {
+                moduleManager.currentModeNumber = this.currentModeNumber;
+                moduleManager.EnableMenuItems_File(enableFileClose, enableFileSave, enableFileSaveAll, enableFileSaveAs, enableFilePrintPreview, enableFilePrint, enableFileInformation, enableFileImport, enableFileExport);
+            }
+        }
+
         public override void EnableMenuItems_Edit()
         {
             if (moduleManager != null)

@@ -753,7 +753,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                             string directory = "";
                             // A path starting with "/" is treated as relative to the program
                             // directory; any other path is used as it is.
-                            if (imageFileName.StartsWith(@"/"))
+                            // A full path to an existing file (as on Unix) is used as it is.
+                            if (imageFileName.StartsWith(@"/") && !System.IO.File.Exists(imageFileName))
                             {
                                 directory = this.linksController.GetProgramDirectory();
                             }
