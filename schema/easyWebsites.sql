@@ -9,7 +9,8 @@
 -- neither those tables nor their saved queries again (a second CREATE of either stops the install). 176's classes for
 -- them fill their parameters in the same order as 022's, for which those queries are written.
 -- The chart types: IChartView.ChartTypes (174) gives the websites' charts the ids 14-20, which CHARTTYPE already has
--- under the embroidery designs' names (core.sql, easyEmbFile.sql), so this file adds no CHARTTYPE rows.
+-- under the embroidery designs' names (core.sql, easyEmbFile.sql), so this file adds no CHARTTYPE rows: the module's
+-- ChartTypes (194) finds a name of its own chart types by the id that enumeration gives it.
 --
 -- Parameters are declared in the order the DAO class fills its OleDbParameter array (its *_INDEX slots).
 -- ==================================================================================================================
@@ -111,25 +112,7 @@ INSERT INTO PREFERENCE VALUES (706, 7, 'TITLE_DEFAULTCHART', 'Untitled Website',
 INSERT INTO PREFERENCE VALUES (707, 7, 'TREEIMAGESIZETYPE', 'Small', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (708, 7, 'LINKPANELIMAGESIZETYPE', 'Small', false, 'ADD');
 
--- ==================================================================================================================
--- FOR THE OWNER OF THE SHARED TABLES (not run: every line is a comment). Saved queries this module's classes call on
--- tables other files make, which no schema file has yet; each "-- | " line is SQL for the user database, parameters
--- in the order the named class fills them.
--- ==================================================================================================================
--- MRU (schema/easyThreads.sql; MRU 194): the recently used list's lookups and next number.
--- | CREATE PROCEDURE MRU_SELECT (@MruNumber LONG) AS SELECT MRU.* FROM MRU WHERE MRUNUMBER = @MruNumber;
--- | CREATE PROCEDURE MRU_SELECT_BYNAME (@MruFileName TEXT(255)) AS SELECT MRU.* FROM MRU WHERE MRUFILENAME = @MruFileName ORDER BY MRUNUMBER;
--- | CREATE PROCEDURE MRU_SELECT_BYCHARTTYPE (@MruChartTypeID LONG) AS SELECT MRU.* FROM MRU WHERE MRUCHARTTYPEID = @MruChartTypeID ORDER BY MRUNUMBER;
--- | CREATE PROCEDURE MRU_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(MRUNUMBER)), 0, MAX(MRUNUMBER)) AS MAXID FROM MRU;
--- OPENEDCHART (schema/easyThreads.sql; UsersOpenedCharts 194): the next id, which SetPreferences asks for when it
--- records the open charts.
--- | CREATE PROCEDURE OPENEDCHART_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(OPENEDCHARTID)), 0, MAX(OPENEDCHARTID)) AS MAXID FROM OPENEDCHART;
--- CONVERTOPTIONSELECTION (schema/core.sql; UserConvertOptionSelections 194):
--- | CREATE PROCEDURE CONVERTOPTIONSELECTION_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(KEYID)), 0, MAX(KEYID)) AS MAXID FROM CONVERTOPTIONSELECTION;
--- MODULERATING (schema/easyEmbFile.sql makes the table; ModuleRatings, UserModuleRatings 176): none of its saved
--- queries exist (MODULERATING_SELECT, _SELECT_ALL, _SELECT_BYMODULE, _SELECT_BYNAME, _SELECT_MAXID, _INSERT,
--- _UPDATE, _DELETE); the writes take MODULERATINGID, MODULERATINGMODULEID, MODULERATINGRATINGID in slots 0-2.
--- | CREATE PROCEDURE MODULERATING_SELECT_BYMODULE (@ModuleRatingModuleID LONG) AS SELECT * FROM MODULERATING WHERE MODULERATINGMODULEID = @ModuleRatingModuleID ORDER BY MODULERATINGID;
--- | CREATE PROCEDURE MODULERATING_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(MODULERATINGID)), 0, MAX(MODULERATINGID)) AS MAXID FROM MODULERATING;
--- Not reached by any caller of the module (left out): the CONFIG, CHARTTYPE and FILETYPE writes (Configs,
--- ChartTypes, FileTypes 194) and THIRDPARTYPROGRAM (ThirdPartyPrograms 194; no schema file makes that table).
+-- The saved queries this module's classes call on the tables other files make (MRU_*, CONVERTOPTIONSELECTION_SELECT_MAXID)
+-- are in schema/shared.sql. Not reached by any caller of the module (left out): the CONFIG, CHARTTYPE and FILETYPE
+-- writes (Configs, ChartTypes, FileTypes 194) and THIRDPARTYPROGRAM (ThirdPartyPrograms 194; no schema file makes that
+-- table).

@@ -19,3 +19,25 @@ CREATE PROCEDURE OPENEDCHART_UPDATE (@OpenedChartID LONG, @OpenedChartModuleID L
     LOCATION = @OpenedChartLocation, [SIZE] = @OpenedChartSize, WINDOWSTATE = @OpenedChartWindowState, SESSIONID = @OpenedChartSessionID,
     ISDELETED = @OpenedChartIsDeleted
   WHERE OPENEDCHARTID = @OpenedChartID;
+
+-- TRIAL (made by schema/core.sql): one row a module, as the program ships them: the trial of each module starts
+-- with the full period and not expired, its trial file (the module's MODULETRIALFILENAME) in the user's documents
+-- folder. TrialManager (091) finds the row by the module's id, so TRIALID is the module's id.
+INSERT INTO TRIAL VALUES (1, 1, 30, false, 'easyThreads.trl', false, false, 'ADD');
+INSERT INTO TRIAL VALUES (2, 2, 30, false, 'easyEmbFile.trl', false, false, 'ADD');
+INSERT INTO TRIAL VALUES (3, 3, 30, false, 'zalteRex.trl', false, false, 'ADD');
+INSERT INTO TRIAL VALUES (5, 5, 30, false, 'easyFabrics.trl', false, false, 'ADD');
+INSERT INTO TRIAL VALUES (6, 6, 30, false, 'easyQuiltPatterns.trl', false, false, 'ADD');
+INSERT INTO TRIAL VALUES (7, 7, 30, false, 'easyWebsites.trl', false, false, 'ADD');
+INSERT INTO TRIAL VALUES (19, 19, 30, false, 'easySewingPatterns.trl', false, false, 'ADD');
+
+-- @database user
+
+-- MRU (made by schema/easyThreads.sql): the recently used list's lookups and its highest number (the next number is
+-- one more; an empty list gives 0), as easyWebsites' MRU (194) calls them.
+CREATE PROCEDURE MRU_SELECT (@MruNumber LONG) AS SELECT MRU.* FROM MRU WHERE MRUNUMBER = @MruNumber;
+CREATE PROCEDURE MRU_SELECT_BYNAME (@MruFileName TEXT(255)) AS SELECT MRU.* FROM MRU WHERE MRUFILENAME = @MruFileName ORDER BY MRUNUMBER;
+CREATE PROCEDURE MRU_SELECT_BYCHARTTYPE (@MruChartTypeID LONG) AS SELECT MRU.* FROM MRU WHERE MRUCHARTTYPEID = @MruChartTypeID ORDER BY MRUNUMBER;
+CREATE PROCEDURE MRU_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(MRUNUMBER)), 0, MAX(MRUNUMBER)) AS MAXID FROM MRU;
+-- CONVERTOPTIONSELECTION (made by schema/core.sql): the highest id (easyWebsites' UserConvertOptionSelections 194).
+CREATE PROCEDURE CONVERTOPTIONSELECTION_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(KEYID)), 0, MAX(KEYID)) AS MAXID FROM CONVERTOPTIONSELECTION;

@@ -33,7 +33,7 @@ using QuanoLix.easySuite.Views.ThreadedProgressView;
 using QuanoLix.easySuite.Views.ThreadedSplashView;
 using Config_System = QuanoLix.easySuite.UpdateDAO.Config_System;
 using Licenses = QuanoLix.easySuite.UpdateDAO.Licenses;
-using Preference = QuanoLix.easySuite.easyModules.ConfigDAO.Preference;
+using Preference = QuanoLix.easySuite.easyModules.easyEmbFile.ConfigDAO.Preference;
 using QuanoLix.easySuite.Views.SAExpiredView;
 
 #endregion

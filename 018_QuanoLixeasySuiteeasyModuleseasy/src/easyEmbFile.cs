@@ -17,7 +17,7 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView;
 using AvailableAssociationsPanelView = QuanoLix.easySuite.Views.PanelView.AvailableAssociationsPanelView;
-using Preference = QuanoLix.easySuite.easyModules.ConfigDAO.Preference;
+using Preference = QuanoLix.easySuite.easyModules.easyEmbFile.ConfigDAO.Preference;
 
 #endregion
 
@@ -194,6 +194,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile
 					blnSuccess = LoadMenus();
 
 					moduleManager.EnableMenuItems();
+//DEBUGEMB
+foreach(MenuItem dbgTop in mdiParent.Menu.MenuItems){ string dbg = dbgTop.Text + " en=" + dbgTop.Enabled + " vis=" + dbgTop.Visible + " n=" + dbgTop.MenuItems.Count + ":"; foreach(MenuItem dbgItem in dbgTop.MenuItems){ dbg += " [" + dbgItem.Text + " " + dbgItem.Enabled + " " + dbgItem.Visible + "]"; } Console.WriteLine("DEBUGEMB " + dbg); }
 
 					// The tree view offers the module's context menu (the common actions, with
 					// their icons).

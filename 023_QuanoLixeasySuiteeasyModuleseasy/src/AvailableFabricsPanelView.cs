@@ -97,7 +97,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.PanelView
 		{
 			if (currentInfoPanelView != null)
 			{
-				currentInfoPanelView.EnableEditButtons();
+				// The info panel's own rule: Edit needs the node selected in the tree.
+				currentInfoPanelView.enableEditButtons();
 			}
 		}
 

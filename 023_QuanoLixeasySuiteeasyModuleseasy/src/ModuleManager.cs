@@ -1066,7 +1066,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
             }
 
-            System.Console.WriteLine("DBGFAB file save " + blnEnableFileSave + " chart " + (this.openChartsManager != null && this.openChartsManager.currentChart != null ? this.openChartsManager.currentChart.Text : "null") + " " + System.Environment.StackTrace.Split('\n')[2]);
             if (this.fileMenuUtility != null)
             {
                 this.fileMenuUtility.EnableMenuItems(blnEnableFileClose, blnEnableFileSave, blnEnableFileSaveAll, blnEnableFileSaveAs, blnEnableFilePrintPreview, blnEnableFilePrint, blnEnableFileInformation, blnEnableFileImport, blnEnableFileExport);
@@ -1143,7 +1142,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 }
             }
 
-            System.Console.WriteLine("DBGFAB file save " + blnEnableFileSave + " chart " + (this.openChartsManager != null && this.openChartsManager.currentChart != null ? this.openChartsManager.currentChart.Text : "null") + " " + System.Environment.StackTrace.Split('\n')[2]);
             if (this.fileMenuUtility != null)
             {
                 this.fileMenuUtility.EnableMenuItems(blnEnableFileClose, blnEnableFileSave, blnEnableFileSaveAll, blnEnableFileSaveAs, blnEnableFilePrintPreview, blnEnableFilePrint, blnEnableFileInformation, blnEnableFileImport, blnEnableFileExport);
@@ -3109,7 +3107,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             bool blnReturnValue = false;
             if (this.currentModule != null)
             {
-                this.currentModule.modulePreference = new QuanoLix.easySuite.easyModules.ConfigDAO.Preference(moduleID);
+                this.currentModule.modulePreference = new QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO.Preference();
                 bool blnLoadByModule = true;
                 blnReturnValue = this.currentModule.modulePreference.LoadByModule(blnLoadByModule);
             }

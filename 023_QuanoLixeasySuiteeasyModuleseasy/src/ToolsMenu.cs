@@ -681,6 +681,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 													contextMenuItemToolsAddFabric,
 													contextMenuItemToolsEditFabric,
 													contextMenuItemToolsDeleteFabric,
+													contextMenuItemToolsViewCategoryItemFabrics,
+													contextMenuItemToolsViewKeywordFabrics,
 													contextMenuItemToolsSeparator2,
 													contextMenuItemToolsDeleteRow,
 													contextMenuItemToolsSeparator4,
@@ -787,6 +789,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				if (contextMenuItemToolsDeleteFabric != null)
 					contextMenuItemToolsDeleteFabric.Click += 
 						new EventHandler(this.menuItemToolsDeleteFabric_Click);
+
+				if (contextMenuItemToolsViewCategoryItemFabrics != null)
+					contextMenuItemToolsViewCategoryItemFabrics.Click += new EventHandler(this.menuItemToolsViewCategoryItemFabrics_Click);
+
+				if (contextMenuItemToolsViewKeywordFabrics != null)
+					contextMenuItemToolsViewKeywordFabrics.Click += new EventHandler(this.menuItemToolsViewKeywordFabrics_Click);
 
 				if (contextMenuItemToolsDeleteRow != null)
 					contextMenuItemToolsDeleteRow.Click += new EventHandler(this.menuItemToolsDeleteRow_Click);
@@ -1011,6 +1019,46 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				qTable = null;
 				moduleEnableMenuItems(); 
 			}
+		}
+
+		/// <summary>
+		/// Opens the chart of the fabrics filed under a category item, the one selected in the tree
+		/// when there is one.
+		/// </summary>
+		public void menuItemToolsViewCategoryItemFabrics_Click(object sender, System.EventArgs e)
+		{
+			mdiParentRefresh();
+			if (openChartsManager != null)
+			{
+				int chartTypeID = (int)IChartView.ChartTypes.CategoryItemFabricsChart;
+				DataRow row = getSelectedTreeRow();
+				if (row != null && row.Table.TableName.ToUpper() == "CATEGORYITEM")
+				{
+					CategoryItems cTable = new CategoryItems();
+					int categoryItemID = Convert.ToInt32(row[cTable.FIELD_CATEGORYITEMID].ToString());
+					openChartsManager.OpenChart(chartTypeID, "", categoryItemID, defaultWindowLocation, defaultWindowSize, defaultWindowState);
+					cTable = null;
+				}
+				else
+				{
+					openChartsManager.OpenChart(chartTypeID, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
+				}
+			}
+			moduleEnableMenuItems();
+		}
+
+		/// <summary>
+		/// Opens the chart of the fabrics filed under a keyword.
+		/// </summary>
+		public void menuItemToolsViewKeywordFabrics_Click(object sender, System.EventArgs e)
+		{
+			mdiParentRefresh();
+			if (openChartsManager != null)
+			{
+				int chartTypeID = (int)IChartView.ChartTypes.KeywordFabricsChart;
+				openChartsManager.OpenChart(chartTypeID, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
+			}
+			moduleEnableMenuItems();
 		}
 
 		/// <summary>

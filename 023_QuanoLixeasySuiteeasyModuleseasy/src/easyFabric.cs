@@ -17,7 +17,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
 
 using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
-using Preference = QuanoLix.easySuite.easyModules.ConfigDAO.Preference;
+using Preference = QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO.Preference;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.PanelView;
 using QuanoLix.easySuite.Views.PanelView;

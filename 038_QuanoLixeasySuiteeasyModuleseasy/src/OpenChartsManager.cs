@@ -1779,7 +1779,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 							{
 								currentChart.Size		= new Size(width, height);
 							}
-							System.Console.WriteLine("DBGFAB setWindow " + size + " -> " + width + "x" + height + " now " + currentChart.Size + " state " + currentChart.WindowState);
 						}
 					}
 				}

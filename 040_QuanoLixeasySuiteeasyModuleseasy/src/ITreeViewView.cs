@@ -1325,8 +1325,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Opens the chart that belongs to the node: chart type 44 (Fabric) for a pattern,
-		/// or 19 for a category. Other chart types open the swatch view. Afterwards the node's
+		/// Opens the chart that belongs to the node: the fabric chart (22) for a fabric,
+		/// or the chart of a category item's fabrics (25) for a category. Other chart types open the swatch view. Afterwards the node's
 		/// expanded state from before the clicks is restored, undoing the toggle a double click
 		/// makes.
 		/// </summary>
@@ -1360,7 +1360,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 								case "FABRIC":
 									SystemUserDAO.Fabrics fabricDAO = new SystemUserDAO.Fabrics();
 									// The round trip through Enum.Parse yields the numeric value
-									// of ChartTypes.Fabric, which is 44.
+									// of ChartTypes.Fabric, which is 22.
 									int chartType = (int) Enum.Parse(typeof(ITreeViewView.ChartTypes), ((int)ITreeViewView.ChartTypes.Fabric).ToString());
 
 									if(currentModule != null)
@@ -1372,7 +1372,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 								
 								case "CATEGORYITEM":
 									SystemUserDAO.CategoryItems categoryItemDAO = new SystemUserDAO.CategoryItems();
-									int chartType2 = 19;
+									int chartType2 = (int)ITreeViewView.ChartTypes.CategoryItemFabricsChart;
 
 									if(currentModule != null)
 									{

@@ -824,7 +824,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 		{
 			if (this.datagridController != null)
 			{
-				this.datagridController.EnableMenuItems_File(isDirty);
+				// The controller sets the File menu from its own flag, so it is given the grid's.
+				this.datagridController.IsDirty = isDirty;
 				this.datagridController.EnableMenuItems(this.CurrentDataView);
 			}
 		}

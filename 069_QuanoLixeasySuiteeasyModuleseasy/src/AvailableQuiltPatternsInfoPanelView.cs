@@ -230,7 +230,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
         }
 
         /// <summary>
-        /// Opens the My Inventory dialog for the selected quilt pattern.
+        /// Opens the My Inventory dialog for the selected quilt pattern; OK saves the entry.
         /// </summary>
         public void buttonAddToMyInventory_Click(object sender, EventArgs e)
         {
@@ -243,7 +243,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
             using (MyInventoryQuiltPatternAddEditItemView dialog = new MyInventoryQuiltPatternAddEditItemView(0, mdiParent, currentModule))
             {
                 dialog.currentQuiltPatternID = Convert.ToInt32(patternRow[new QuiltPatterns().FIELD_QUILTPATTERNID].ToString());
-                if ((dialog.ShowDialog(mdiParent) == DialogResult.OK) && (currentModule != null))
+                if ((dialog.ShowDialog(mdiParent) == DialogResult.OK) && dialog.Save() && (currentModule != null))
                 {
                     currentModule.ReloadQuiltPatternsInOpenCharts();
                 }
@@ -251,7 +251,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
         }
 
         /// <summary>
-        /// Opens the My Wish List dialog for the selected quilt pattern.
+        /// Opens the My Wish List dialog for the selected quilt pattern; OK saves the entry.
         /// </summary>
         public void buttonAddToMyWishList_Click(object sender, EventArgs e)
         {
@@ -264,7 +264,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
             using (MyWishListQuiltPatternAddEditItemView dialog = new MyWishListQuiltPatternAddEditItemView(0, mdiParent, currentModule))
             {
                 dialog.currentQuiltPatternID = Convert.ToInt32(patternRow[new QuiltPatterns().FIELD_QUILTPATTERNID].ToString());
-                if ((dialog.ShowDialog(mdiParent) == DialogResult.OK) && (currentModule != null))
+                if ((dialog.ShowDialog(mdiParent) == DialogResult.OK) && dialog.Save() && (currentModule != null))
                 {
                     currentModule.ReloadQuiltPatternsInOpenCharts();
                 }

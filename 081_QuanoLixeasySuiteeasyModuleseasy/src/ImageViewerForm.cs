@@ -353,7 +353,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImageViewerVie
 		//--------------------------------------------------------------	
 		public void linkLabelCloseWindow_Click(object sender, EventArgs e)
 		{
-			Close();
+			// The window closes once the click has been handled: the link label (Mono's) still
+			// repaints itself after its Click, which a disposed label cannot.
+			BeginInvoke(new MethodInvoker(Close));
 		}
 
 		//------------------------------------------------

@@ -898,6 +898,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
                 pictureBoxDesignImage.Image = GetImage(currentImageIndex);
             }
 
+            // The picture's bounds follow the image shown, and with them the enlarge link and the
+            // previous and next buttons.
+            SetPictureBounds();
             EnablePictureControls(currentImageIndex);
         }
 

@@ -4803,6 +4803,18 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 
 		#region FILTER
 		/// <summary>
+		/// The grid is bound to the same view before and after a filter changes; Mono's grid keeps
+		/// its old rows until the binding is refreshed.
+		/// </summary>
+		private void RefreshBinding()
+		{
+			if (this.BindingContext != null && this.DataSource != null)
+			{
+				((CurrencyManager) this.BindingContext[this.DataSource, this.DataMember]).Refresh();
+			}
+		}
+
+		/// <summary>
 		/// Applies the filter.
 		/// </summary>
 		/// <param name="id">The id.</param>
@@ -4814,6 +4826,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				this.dataTable						= this.datagridController.dataTable;
 				this.CurrentDataView				= this.datagridController.CurrentDataView;
 				this.SetDataBinding(this.CurrentDataView, "");
+				this.RefreshBinding();
 			}
 
 			try
@@ -4848,6 +4861,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				this.dataTable						= this.datagridController.dataTable;
 				this.CurrentDataView				= this.datagridController.CurrentDataView;
 				this.SetDataBinding(this.CurrentDataView, "");
+				this.RefreshBinding();
 			}
 
 			try
@@ -4881,6 +4895,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				this.dataTable						= this.datagridController.dataTable;
 				this.CurrentDataView				= this.datagridController.CurrentDataView;
 				this.SetDataBinding(this.CurrentDataView, "");
+				this.RefreshBinding();
 			}
 
 			try

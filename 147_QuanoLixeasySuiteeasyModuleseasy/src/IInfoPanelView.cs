@@ -1140,8 +1140,26 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
             SetStatusBar();
         }
 
+        /// <summary>
+        /// The combo box chooses the chart's parent item (a brand, thread set, manufacturer or
+        /// category): its row and ID become current, and the grid shows the parent's rows, with
+        /// or without the deleted ones.
+        /// </summary>
         public virtual void comboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (comboBox != null && comboBox.SelectedIndex != -1 && comboBox.SelectedItem != null)
+            {
+                string name = comboBox.SelectedItem.ToString();
+                SetCurrentDataRow(name);
+                SetCurrentID(name);
+                SetChartInformationDataBounds();
+                if (currentDatagridView != null)
+                {
+                    currentDatagridView.ApplyFilter(currentID, (checkBoxShowDeleted != null) && checkBoxShowDeleted.Checked);
+                }
+                EnableEditButtons();
+                SetStatusBar();
+            }
         }
 
         public virtual void FindBox_KeyUp(object sender, KeyEventArgs e)

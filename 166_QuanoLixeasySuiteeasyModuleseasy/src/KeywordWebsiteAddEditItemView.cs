@@ -286,33 +286,33 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 
 		public override void AddEditItemView_Resize(object sender, System.EventArgs e)
 		{
-			// Cancel is pinned to the bottom-right corner. The OK and picture buttons are placed
-			// relative to it, so it must be positioned first.
+			// Cancel is pinned to the bottom-right corner. The OK button is placed relative to it,
+			// so it must be positioned first (this dialog has no picture button).
 			buttonCancel.Left = ClientSize.Width - margin - buttonCancel.Width;
 			buttonCancel.Top = ClientSize.Height - margin - buttonCancel.Height;
 			
 			buttonOK.Left = buttonCancel.Left - margin - buttonOK.Width;
 			buttonOK.Top = buttonCancel.Top;
-			
-			buttonPicture.Left = buttonOK.Left - margin - buttonOK.Width;
-			buttonPicture.Top = ClientSize.Height - margin - buttonPicture.Height;
 
-			// The list hangs off the required-text label's left edge and stretches down to just
-			// above the OK button.
-			listBoxWebsites.Left = labelRequiredText.Left + margin;
-			listBoxWebsites.Top = margin;
-			// Takes half the width left after the margins. For example, with a margin of 8 and the
-			// designer's left of 340+8=348 on a 670 wide client, the width is (670-16-348)/2 =
-			// 153.
-			listBoxWebsites.Width = (ClientSize.Width - margin * 2 - listBoxWebsites.Left) / 2;
-			listBoxWebsites.Height = buttonOK.Top - margin - listBoxWebsites.Top;
+			labelRequiredText.Left = margin;
+			labelRequiredText.Top = buttonOK.Top;
 
-			pictureBox.Top = listBoxWebsites.Top;
-			// The preview fills the rest of the client area to the right of the list, down to the
-			// bottom margin.
-			pictureBox.Left = listBoxWebsites.Left + listBoxWebsites.Width + margin;
+			// The list sits just above the buttons, with its caption above it, and the preview
+			// fills the space above the caption (as in the category's website dialog).
+			listBoxWebsites.Left = margin;
+			listBoxWebsites.Top = buttonOK.Top - margin - listBoxWebsites.Height;
+			listBoxWebsites.Width = ClientSize.Width - margin - listBoxWebsites.Left;
+
+			labelWebsiteRequired.Left = margin;
+			labelWebsiteRequired.Top = listBoxWebsites.Top - margin - labelWebsiteRequired.Height;
+
+			labelWebsite.Left = labelWebsiteRequired.Left + labelWebsiteRequired.Width + margin;
+			labelWebsite.Top = labelWebsiteRequired.Top;
+
+			pictureBox.Top = margin;
+			pictureBox.Left = margin;
 			pictureBox.Width = ClientSize.Width - margin - pictureBox.Left;
-			pictureBox.Height = ClientSize.Height - margin - pictureBox.Top;
+			pictureBox.Height = labelWebsite.Top - margin - pictureBox.Top;
 		}
 		#endregion
 		#region Controller Events

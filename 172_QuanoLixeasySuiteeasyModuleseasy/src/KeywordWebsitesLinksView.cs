@@ -72,9 +72,22 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
         /// </summary>
         public override void Reload()
         {
+            bool clearDataTables = true;
+            Reload(clearDataTables);
+        }
+
+        /// <summary>
+        /// Passing false keeps the links that Add put into dataTable, which are written only on
+        /// Save.
+        /// </summary>
+        public override void Reload(bool clearDataTables)
+        {
             setCursor(Cursors.WaitCursor, "Loading websites ... ");
             ClearPanel();
-            dataTable = null;
+            if (clearDataTables)
+            {
+                dataTable = null;
+            }
             LoadWebsites();
             SetStatusBar();
             SelectPanelByIndex(1);
@@ -310,6 +323,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
         public override bool Add(int categoryItemID, int websiteID)
         {
             bool success = false;
+Console.WriteLine("PROBE kwadd " + categoryItemID + " " + websiteID + " table=" + (dataTable==null?"null":""+dataTable.Rows.Count));
 
             if (linksController != null)
             {
@@ -334,7 +348,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                 }
             }
 
-            Reload();
+            // Keeps the table so the row added above stays in the list.
+            bool clearDataTables = false;
+            Reload(clearDataTables);
 
             data = null;
 

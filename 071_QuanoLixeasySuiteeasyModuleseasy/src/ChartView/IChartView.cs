@@ -84,7 +84,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
             Trial = 0,
             Standard = 1,
             Pro = 2,
-            MULTI_THREAD_CHART_MODE = 3
+            // The working mode the module manager's menus test for (several charts open at once);
+            // like easyModule.Mode's working modes (Normal, Edit) it is the mode the trial runs in.
+            MULTI_THREAD_CHART_MODE = Trial
         }
         #endregion
 
@@ -566,7 +568,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
             if ((currentInfoPanelView != null) && (currentGrid != null))
             {
                 currentGrid.mdiParent = this.mdiParent;
-                currentGrid.CurrentEditionTypeName = Enum.Format(typeof(IChartView.Mode), (this.CurrentMode == Mode.MULTI_THREAD_CHART_MODE) ? Mode.Trial : this.CurrentMode, "g");
+                // The grid knows the editions by name; the trial's value also names the working mode.
+                currentGrid.CurrentEditionTypeName = ((this.CurrentMode == Mode.Standard) || (this.CurrentMode == Mode.Pro)) ? Enum.Format(typeof(IChartView.Mode), this.CurrentMode, "g") : "Trial";
                 currentGrid.Load();
                 this.Controls.Add(currentGrid);
 

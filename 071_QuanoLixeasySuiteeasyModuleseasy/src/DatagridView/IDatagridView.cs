@@ -221,6 +221,18 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
             }
         }
 
+        /// <summary>
+        /// Renumbers the rows shown where the table keeps a row number. The module's tables keep
+        /// none (their rows show in the order of their names), so their rows stay as they are.
+        /// </summary>
+        public override void ResetRowIDs()
+        {
+            if ((this.CurrentDataView != null) && this.CurrentDataView.Table.Columns.Contains(this.COLUMNNAME_ROWNUMBER))
+            {
+                base.ResetRowIDs();
+            }
+        }
+
         public override string GetDeleteMessage()
         {
             string message = "Are you sure you want to delete the selected row?";

@@ -513,7 +513,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             row[this.FIELD_MODULERATINGID] = GetNextID();
             row[this.FIELD_MODULERATINGMODULEID] = moduleid;
             row[this.FIELD_MODULERATINGRATINGID] = ratingid;
-            row[this.FIELD_MODULERATINGLASTUPDATED] = System.DateTime.Now;
             row[this.FIELD_MODULERATINGISDELETED] = false;
 
             try

@@ -582,7 +582,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 if (!((!(userDataRow[FIELD_MODULERATINGID].ToString() != systemDataRow[FIELD_MODULERATINGID].ToString())) &&
                     (!(userDataRow[FIELD_MODULERATINGRATINGID].ToString() != systemDataRow[FIELD_MODULERATINGRATINGID].ToString())) &&
                     (!(userDataRow[FIELD_MODULERATINGMODULEID].ToString() != systemDataRow[FIELD_MODULERATINGMODULEID].ToString())) &&
-                    (!(userDataRow[FIELD_MODULERATINGLASTUPDATED].ToString() != systemDataRow[FIELD_MODULERATINGLASTUPDATED].ToString())) &&
                     (!(userDataRow[FIELD_MODULERATINGISDELETED].ToString() != systemDataRow[FIELD_MODULERATINGISDELETED].ToString())) &&
                     (!(userDataRow[FIELD_CHANGECODE].ToString() != systemDataRow[FIELD_CHANGECODE].ToString())))
                     )

@@ -98,6 +98,27 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         private void SetCurrentDataTable(DataTable queryTable)
         {
             queryTable.TableName = TABLE_NAME;
+
+            // The module keeps a rating's value as text (the ratings grid edits it in a text
+            // column), whatever type the database gives the column.
+            if (queryTable.Columns.Contains(FIELD_RATINGVALUE) && (queryTable.Columns[FIELD_RATINGVALUE].DataType != typeof(string)))
+            {
+                DataColumn valueColumn = queryTable.Columns[FIELD_RATINGVALUE];
+                int ordinal = valueColumn.Ordinal;
+                DataColumn textColumn = new DataColumn(FIELD_RATINGVALUE + "TEXT", typeof(string));
+                queryTable.Columns.Add(textColumn);
+                foreach (DataRow dataRow in queryTable.Rows)
+                {
+                    if ((dataRow.RowState != DataRowState.Deleted) && (dataRow[valueColumn] != DBNull.Value))
+                    {
+                        dataRow[textColumn] = dataRow[valueColumn].ToString();
+                    }
+                }
+                queryTable.Columns.Remove(valueColumn);
+                textColumn.ColumnName = FIELD_RATINGVALUE;
+                textColumn.SetOrdinal(ordinal);
+            }
+
             currentDataTable = queryTable;
             currentDataTable.AcceptChanges();
         }

@@ -2753,6 +2753,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                     bool isDirty = chartView.currentForm.IsDirty;
                                     object selectedRating = chartView.currentForm.comboBoxSewingPatternRating.SelectedItem;
                                     string selectedRatingName = (selectedRating != null) ? selectedRating.ToString() : "";
+                                    int ratingWidth = chartView.currentForm.comboBoxSewingPatternRating.Width;
                                     chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxSewingPatternRating);
                                     int ratingID = 0;
                                     // The rating id from the pattern's current row is kept so the
@@ -2773,7 +2774,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                         chartView.currentForm.ratingsDataTable = currentDataView.Table;
                                     }
                                     chartView.currentForm.LoadRatingsComboBox(chartView.currentForm.comboBoxSewingPatternRating, ratingID);
-                                    // The rating shown before the reload stays chosen.
+                                    // The rating shown before the reload stays chosen, in a box as wide as the form
+                                    // laid it out.
+                                    chartView.currentForm.comboBoxSewingPatternRating.Width = ratingWidth;
                                     for (int item = 0; item < chartView.currentForm.comboBoxSewingPatternRating.Items.Count; item++)
                                     {
                                         if (chartView.currentForm.comboBoxSewingPatternRating.Items[item].ToString() == selectedRatingName)

@@ -38,6 +38,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
             IInfoPanelView infoPanelView = new IInfoPanelView(suiteStatusBar, grid, currentModule);
             dataObject = null;
 
+            // The grid lists the items of the category the tree shows, the sewing patterns' folders.
+            if (grid.datagridController != null)
+            {
+                grid.CurrentParentID = grid.datagridController.GetCategoryID("SewingPatterns");
+            }
+
             return LoadGridChart(chartIndex, infoPanelView, grid, "Categories");
         }
 

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using QuanoLix.easySuite.Tests.Database;
+
+namespace QuanoLix.easySuite.Tests.Shell
+{
+	/// <summary>
+	/// The web and SMTP server stand-ins (stubs/servers/*.py) started by a test on free ports of its own, with the
+	/// website and e-mail settings in the test's system database (CONFIG) pointed at them; stopped on Dispose.
+	/// </summary>
+	public sealed class ServerStandIns : IDisposable
+	{
+		private readonly List<Process> servers = new List<Process>();
+
+		public int WebPort { get; private set; }
+		public int SmtpPort { get; private set; }
+		public string MailFolder { get; private set; }
+
+		public ServerStandIns(DatabaseFixture fixture, string latestBuild = "5000")
+		{
+			MailFolder = Path.Combine(fixture.Root, "mail-" + Guid.NewGuid().ToString("N"));
+			WebPort = FreePort();
+			SmtpPort = FreePort();
+			string servers = Path.Combine(RepositoryRoot(), "stubs", "servers");
+			Start(Path.Combine(servers, "webserver.py"), "--port " + WebPort + " --latest-version 5.0 --latest-build " + latestBuild, WebPort);
+			Start(Path.Combine(servers, "smtpserver.py"), "--port " + SmtpPort + " --folder \"" + MailFolder + "\"", SmtpPort);
+			PointConfigAt(fixture.SystemDatabase, "http://127.0.0.1:" + WebPort + "/", SmtpPort.ToString());
+		}
+
+		/// <summary>The messages the SMTP stand-in has stored, oldest first.</summary>
+		public string[] Mail()
+		{
+			if (!Directory.Exists(MailFolder))
+			{
+				return new string[0];
+			}
+			return Directory.GetFiles(MailFolder, "*.eml").OrderBy(f => f).Select(File.ReadAllText).ToArray();
+		}
+
+		/// <summary>Rewrites the CONFIG website addresses to the given base and the SMTP port.</summary>
+		public static void PointConfigAt(string systemDatabase, string webBase, string smtpPort)
+		{
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + systemDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "UPDATE CONFIG SET KEYVALUE = @base || substr(KEYVALUE, instr(substr(KEYVALUE, 8), '/') + 8) "
+						+ "WHERE MODULEID = 0 AND KEYNAME LIKE 'WEBSITE_%' AND KEYVALUE LIKE 'http://%'";
+					command.Parameters.AddWithValue("@base", webBase.TrimEnd('/'));
+					command.ExecuteNonQuery();
+					command.CommandText = "UPDATE CONFIG SET KEYVALUE = @port WHERE MODULEID = 0 AND KEYNAME = 'EMAIL_PORT'";
+					command.Parameters.AddWithValue("@port", smtpPort);
+					command.ExecuteNonQuery();
+				}
+			}
+		}
+
+		public static int FreePort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		private void Start(string script, string arguments, int port)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("python3", "\"" + script + "\" " + arguments);
+			start.UseShellExecute = false;
+			servers.Add(Process.Start(start));
+			for (int i = 0; i < 100; i++)
+			{
+				try
+				{
+					using (new TcpClient("127.0.0.1", port))
+					{
+						return;
+					}
+				}
+				catch (SocketException)
+				{
+					System.Threading.Thread.Sleep(100);
+				}
+			}
+			throw new InvalidOperationException(script + " did not start on port " + port);
+		}
+
+		public void Dispose()
+		{
+			foreach (Process server in servers)
+			{
+				try
+				{
+					server.Kill();
+					server.WaitForExit(5000);
+				}
+				catch (InvalidOperationException)
+				{
+				}
+			}
+		}
+
+		private static string RepositoryRoot()
+		{
+			DirectoryInfo directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+			while (directory != null && !Directory.Exists(Path.Combine(directory.FullName, "stubs", "servers")))
+			{
+				directory = directory.Parent;
+			}
+			return directory.FullName;
+		}
+	}
+
+	/// <summary>
+	/// Answers the dialogs a job opens as a user would: while the test's code waits in a dialog's modal loop, a
+	/// timer on the same thread finds the newest open form of the type asked for and runs the user's action on it
+	/// (each action once, in order).
+	/// </summary>
+	public sealed class DialogDriver : IDisposable
+	{
+		private readonly Timer timer = new Timer();
+		private readonly Queue<KeyValuePair<Func<Form, bool>, Action<Form>>> steps = new Queue<KeyValuePair<Func<Form, bool>, Action<Form>>>();
+
+		public List<string> Seen { get; private set; }
+
+		public DialogDriver()
+		{
+			Seen = new List<string>();
+			timer.Interval = 200;
+			timer.Tick += Tick;
+			timer.Start();
+		}
+
+		/// <summary>Runs the action on the next shown form of type T (and matching the test, if one is given).</summary>
+		public DialogDriver On<T>(Action<T> action, Func<T, bool> test = null) where T : Form
+		{
+			steps.Enqueue(new KeyValuePair<Func<Form, bool>, Action<Form>>(
+				form => form is T && (test == null || test((T)form)),
+				form => action((T)form)));
+			return this;
+		}
+
+		public int Pending
+		{
+			get { return steps.Count; }
+		}
+
+		private void Tick(object sender, EventArgs e)
+		{
+			if (steps.Count == 0)
+			{
+				return;
+			}
+			Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed).Reverse().ToArray();
+			KeyValuePair<Func<Form, bool>, Action<Form>> step = steps.Peek();
+			Form found = forms.FirstOrDefault(step.Key);
+			if (found != null)
+			{
+				steps.Dequeue();
+				Seen.Add(found.GetType().Name + ": " + found.Text);
+				// The timer goes on ticking while the action runs, so a dialog the action opens is answered too.
+				step.Value(found);
+			}
+		}
+
+		public void Dispose()
+		{
+			timer.Stop();
+			timer.Dispose();
+		}
+	}
+}

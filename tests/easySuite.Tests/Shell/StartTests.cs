@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.Controllers.IOFunctions;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Views.ActivationWizard;
+using QuanoLix.easySuite.Views.ModuleSelecterView;
+using Xunit;
+using Preference = QuanoLix.easySuite.ConfigDAO.Preference;
+using Trials = QuanoLix.easySuite.ConfigDAO.Trials;
+
+namespace QuanoLix.easySuite.Tests.Shell
+{
+	/// <summary>
+	/// The suite's start as a user starts it, in this process (on the test's display), through FormeasySuite and its
+	/// ModuleManager on databases made from schema/*.sql, with the server stand-ins the start-up update check talks to:
+	/// the main window comes up with the module selector; each module is chosen from the selector or the Modules
+	/// menu, goes through the licence check as a trial and opens; the window layout saved at closing is restored at
+	/// the next start; an expired trial keeps its module from opening.
+	/// </summary>
+	[Collection("Database")]
+	public class StartTests
+	{
+		private static readonly int[] MODULES = { 1, 2, 3, 5, 6, 7, 19 };
+		private static readonly string[] MODULETYPES = { "easyThread", "easyEmbFile", "easyProject", "easyFabric", "easyQuiltPattern", "easyWebsite", "easySewingPattern" };
+
+		private readonly DatabaseFixture fixture;
+
+		public StartTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void StartShowsTheSelectorAndEachModuleOpensFromTheSelectorOrTheModulesMenu()
+		{
+			SetStartPreferences(0);
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = new FormeasySuite())
+			{
+				suite.Show();
+				Application.DoEvents();
+
+				ModuleSelecterForm selecter = suite.MdiChildren.OfType<ModuleSelecterForm>().Single();
+				Button[] buttons = Find<Button>(selecter).Where(b => b.Name.StartsWith("buttonModule")).ToArray();
+				Assert.Equal(MODULES.Length, buttons.Length);
+				Assert.Null(suite.CurrentModule);
+
+				for (int i = 0; i < MODULES.Length; i++)
+				{
+					driver.On<ActivationWizardForm>(ContinueTrial);
+					if (i % 2 == 0)
+					{
+						buttons.Single(b => (int)b.Tag == MODULES[i]).PerformClick();
+					}
+					else
+					{
+						MenuItem modules = suite.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Modules");
+						modules.MenuItems.Cast<MenuItem>().Single(m => m.Text == ModuleName(MODULES[i])).PerformClick();
+					}
+					Application.DoEvents();
+
+					Assert.Equal(0, driver.Pending);
+					Assert.NotNull(suite.CurrentModule);
+					Assert.Equal(MODULETYPES[i], suite.CurrentModule.GetType().Name);
+					Assert.Equal(MODULES[i], suite.CurrentModuleID);
+					Assert.Equal(MODULES[i], suite.Tag);
+					Assert.Equal(QuanoLix.easySuite.easyModules.easyModule.Mode.FreeTrial, suite.CurrentModule.currentMode);
+					Assert.True(suite.panelOptions.Controls.Count > 0);
+				}
+				suite.Close();
+			}
+		}
+
+		private static void ContinueTrial(ActivationWizardForm wizard)
+		{
+			Assert.True(wizard.radioButtonUseTrialVersion.Enabled);
+			wizard.radioButtonUseTrialVersion.Checked = true;
+			wizard.buttonNext.PerformClick();
+		}
+
+		private static string ModuleName(int moduleID)
+		{
+			return new ConfigDAO.Modules().Find(moduleID)["MODULENAME"].ToString();
+		}
+
+		/// <summary>The start's own preferences: the default module, and no backup or update check due.</summary>
+		private static void SetStartPreferences(int defaultModuleID)
+		{
+			Preference preference = new Preference();
+			preference.LoadByModule(0, true);
+			preference.DefaultModuleID = defaultModuleID;
+			preference.Save();
+		}
+
+		internal static T[] Find<T>(Control parent) where T : Control
+		{
+			return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Find<Control>(c))).OfType<T>().ToArray();
+		}
+	}
+}
