@@ -444,7 +444,8 @@ INSERT INTO CONFIG VALUES (121, 1, 'DEFAULTIMAGE', '');
 
 -- The module's preferences in the user database (PREFERENCE, module 1; Preference 044/162): its new chart window,
 -- what it opens at start, the default thread-chart folder (the system default until the first start makes it real),
--- the default brand of the available-threads panel, chart titles, find/replace texts and the last folders and sort.
+-- the default brand of the available-threads panel, chart titles, find/replace texts, the last folders and the
+-- picture sizes of the tree and links panels (the preferences form shows them).
 -- @database user
 
 INSERT INTO PREFERENCE VALUES (101, 1, 'REMEMBEROPENEDCHARTSANDWINDOWPLACEMENT', 'true', false, 'ADD');
@@ -468,6 +469,8 @@ INSERT INTO PREFERENCE VALUES (118, 1, 'LASTDIRECTORY_IMPORTEXPORT', '', false, 
 INSERT INTO PREFERENCE VALUES (119, 1, 'ASKSAEXPIRED', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (120, 1, 'VIEWED_WELCOME', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (121, 1, 'ALTERIMAGECOLORS', 'true', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (122, 1, 'TREEIMAGESIZETYPE', 'SMALL', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (123, 1, 'LINKPANELIMAGESIZETYPE', 'SMALL', false, 'ADD');
 
 -- [COLUMN] rows carry the index of the design chart they belong to as well (DesignChartColumns 163 reads a chart's
 -- columns by COLUMNCHARTINDEX and falls back to the chart type's rows, which have none): the column is added here,

@@ -195,7 +195,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile
 
 					moduleManager.EnableMenuItems();
 //DEBUGEMB
-foreach(MenuItem dbgTop in mdiParent.Menu.MenuItems){ string dbg = dbgTop.Text + " en=" + dbgTop.Enabled + " vis=" + dbgTop.Visible + " n=" + dbgTop.MenuItems.Count + ":"; foreach(MenuItem dbgItem in dbgTop.MenuItems){ dbg += " [" + dbgItem.Text + " " + dbgItem.Enabled + " " + dbgItem.Visible + "]"; } Console.WriteLine("DEBUGEMB " + dbg); }
+foreach(MenuItem dbgTop in mdiParent.Menu.MenuItems){ if(dbgTop.Text=="&View"){ dbgTop.MenuItems.Add(new MenuItem("Plain test")); } if(dbgTop.Text=="&Window"){ dbgTop.MenuItems[0].OwnerDraw=false; } if(dbgTop.Text=="&Tools"){ foreach(MenuItem x in dbgTop.MenuItems) x.OwnerDraw=false; } }
 
 					// The tree view offers the module's context menu (the common actions, with
 					// their icons).

@@ -1055,8 +1055,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			mdiParentRefresh();
 			if (openChartsManager != null)
 			{
+				// The keyword chart is opened by id (the file-name variant does not build it); 0 is
+				// no keyword chosen yet.
 				int chartTypeID = (int)IChartView.ChartTypes.KeywordFabricsChart;
-				openChartsManager.OpenChart(chartTypeID, "", defaultWindowLocation, defaultWindowSize, defaultWindowState);
+				openChartsManager.OpenChart(chartTypeID, 0);
 			}
 			moduleEnableMenuItems();
 		}

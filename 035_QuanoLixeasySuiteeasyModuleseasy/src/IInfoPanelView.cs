@@ -76,8 +76,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
 		public virtual void ResizePanel(int chartWidth, int top, int spacerLeft) { }
 
+		/// <summary>
+		/// Saves what the panel's controller holds (an inventory or wish list, a maker); true when
+		/// there is nothing to save.
+		/// </summary>
 		public virtual bool Save()
 		{
+			if (infoPanelController != null)
+			{
+				return infoPanelController.Save();
+			}
 			return true;
 		}
 

@@ -1002,7 +1002,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView
 
 			Columns chartColumnTable = new Columns();
 			
-			DataTable dataTable = chartColumnTable.Load(this.currentChartTypeID);
+			DataTable dataTable = chartColumnTable.LoadByChartType(this.currentChartTypeID);
 
 			if(currentGrid != null) 
 			{
@@ -1017,9 +1017,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView
 
 							DataRow dataRow = chartColumnTable.Find( grdColumnStyle.MappingName );
 
-							dataRow[chartColumnTable.FIELD_COLUMNNAME] = grdColumnStyle.HeaderText;
-							dataRow[chartColumnTable.FIELD_COLUMNWIDTH] = grdColumnStyle.Width;
-							dataRow[chartColumnTable.FIELD_COLUMNALIGNMENT] = grdColumnStyle.Alignment;
+							// A column the chart type keeps no row for is shown as the grid sets it.
+							if (dataRow != null)
+							{
+								dataRow[chartColumnTable.FIELD_COLUMNNAME] = grdColumnStyle.HeaderText;
+								dataRow[chartColumnTable.FIELD_COLUMNWIDTH] = grdColumnStyle.Width;
+								dataRow[chartColumnTable.FIELD_COLUMNALIGNMENT] = grdColumnStyle.Alignment;
+							}
 						}
 
 						blnResult = chartColumnTable.Save();

@@ -681,7 +681,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 		/// </summary>
 		public virtual void ResetRowIDs()
 		{
-			if (this.CurrentDataView != null && this.COLUMNNAME_ROWID != "" && this.CurrentDataView.Table.Columns.Contains(this.COLUMNNAME_ROWID))
+			// A grid whose row id is the record's own key (the projects grid) has no row numbers
+			// to renumber: its keys stay as they are.
+			if (this.CurrentDataView != null && this.COLUMNNAME_ROWID != "" && this.COLUMNNAME_ROWID != this.COLUMNNAME_ID
+				&& this.CurrentDataView.Table.Columns.Contains(this.COLUMNNAME_ROWID))
 			{
 				DataRow[] rows = new DataRow[this.CurrentDataView.Count];
 				for (int i = 0; i < rows.Length; i++)

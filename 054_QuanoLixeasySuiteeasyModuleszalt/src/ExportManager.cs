@@ -608,6 +608,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
                         }
 
                         fileText += projectSizeArray[CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME] + delimiter;
+                        // The size parent's description, pictures and parent, which the heading
+                        // row names, are not kept: their cells stay empty.
+                        fileText += delimiter + delimiter + delimiter + delimiter;
                         fileText += myInventoryListArray[LISTINDEX_LISTNAME] + delimiter;
 
                         if (!includedInventoryListNames.Contains(myInventoryListArray[LISTINDEX_LISTNAME] + delimiter))
@@ -781,6 +784,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
                         }
 
                         fileText += projectSizeArray[CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME] + delimiter;
+                        // The size parent's description, pictures and parent, which the heading
+                        // row names, are not kept: their cells stay empty.
+                        fileText += delimiter + delimiter + delimiter + delimiter;
                         fileText += myWishListArray[LISTINDEX_LISTNAME] + delimiter;
 
                         // Wishlist list names are tracked apart from inventory list names, so the

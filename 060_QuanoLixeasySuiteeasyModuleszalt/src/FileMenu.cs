@@ -567,6 +567,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
                 if (filePath != "")
                 {
                     ImportManager importManager = new ImportManager(this.currentModule);
+                    // The rows are filed under this module's categories, ratings and lists.
+                    importManager.currentModuleID = this.currentModule.currentModuleID;
                     string extension = importManager.GetExtension(filePath);
 
                     ImportManager.SourceType sourceType = ImportManager.SourceType.MyInventoryProjects;

@@ -1157,7 +1157,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                 }
                 else
                 {
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ProjectsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ProjectChart))
+                    // The chart of one project is a form, not a grid: it has no rows to work on.
+                    if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ProjectChart)
                     {
                         blnEnableToolsDeleteRow = false;
                         blnEnableToolsReorderColorStops = false;

@@ -2616,6 +2616,18 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		}
 
 		/// <summary>
+		/// Selects a row. A grid that is not on screen yet has laid out no rows to select (Mono's
+		/// grid throws for them), so there the call selects nothing.
+		/// </summary>
+		public new void Select(int row)
+		{
+			if (this.IsHandleCreated)
+			{
+				base.Select(row);
+			}
+		}
+
+		/// <summary>
 		/// Sets the current row.
 		/// </summary>
 		/// <param name="rowIndex">Index of the row.</param>
@@ -3069,8 +3081,38 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		/// <summary>
 		/// Adds the row to chart.
 		/// </summary>
+		/// <summary>
+		/// Adds an empty row at the end of the chart's table, in the form the chart's own AddRow
+		/// takes (a rating or keyword of the module, an item of the category shown, a
+		/// manufacturer), and makes it the current row, for its cells to be typed in.
+		/// </summary>
 		public virtual void AddRowToChart()
 		{
+			int moduleID = (this.currentModule != null) ? this.currentModule.currentModuleID : 0;
+
+			switch (this.CurrentChartTypeID)
+			{
+				case (int)ChartTypes.Ratings:
+					this.AddRow(-1, moduleID, "", "", "", "");
+					break;
+				case (int)ChartTypes.Keywords:
+					this.AddRow(-1, moduleID, "");
+					break;
+				case (int)ChartTypes.CategoryItems:
+					this.AddRow(-1, this.CurrentParentID, "", "", 0, "", "");
+					break;
+				case (int)ChartTypes.Manufacturers:
+					this.AddRow(-1, "", "", "");
+					break;
+				default:
+					return;
+			}
+
+			if ((this.CurrentDataView != null) && (this.CurrentDataView.Count > 0))
+			{
+				this.SetCurrentRow(this.CurrentDataView.Count - 1);
+			}
+			this.IsDirty = true;
 		}
 
 		/// <summary>

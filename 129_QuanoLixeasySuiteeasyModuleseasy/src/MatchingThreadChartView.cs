@@ -92,13 +92,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                     }
                 }
 
-                // The buttons sit in a strip along the window's bottom edge: Accept Match, then
-                // Cancel (the base form's OK button has no use here).
+                // The buttons sit in a strip along the window's bottom edge: Accept Match, Filter
+                // Options, then Cancel (the base form's OK button has no use here).
                 panelButtons.Bounds = new System.Drawing.Rectangle(0, ClientSize.Height - 32, ClientSize.Width, 32);
                 panelButtons.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom;
                 buttonOK.Visible = false;
                 buttonAcceptMatch.Location = new System.Drawing.Point(4, 3);
-                buttonCancel.Location = new System.Drawing.Point(buttonAcceptMatch.Right + 6, 3);
+                buttonFilterOptions.Location = new System.Drawing.Point(buttonAcceptMatch.Right + 6, 3);
+                buttonCancel.Location = new System.Drawing.Point(buttonFilterOptions.Right + 6, 3);
                 panelButtons.Visible = true;
                 buttonAcceptMatch.Visible = true;
                 panelButtons.BringToFront();

@@ -2302,6 +2302,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 				{
 					// Create New One to Use
 					inventories.Add("New Inventory List", "", "", System.DateTime.Now, "", "");
+					// The new list is saved, so the threads added to it have a list to belong to.
+					inventories.Save();
 					DataRow inventoryList	= inventories.Find("New Inventory List");
 
 					if (inventoryList != null)
@@ -2616,6 +2618,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 				{
 					// Create New One to Use
 					favorites.Add("New My Favorites List", "", "", System.DateTime.Now, "", "");
+					// The new list is saved, so the threads added to it have a list to belong to.
+					favorites.Save();
 					// The new list is found again by the name it was just given, because Add does
 					// not hand back an ID here.
 					DataRow myFavoritesList	= favorites.Find("New My Favorites List");

@@ -446,7 +446,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                 // has rows, so an empty chart type leaves the previous selection state alone.
                 if (CurrentDataView.Count > 0)
                 {
-                    Select(0);
+                    // A grid not shown yet has no rows to select (it starts on the first).
+                    if (IsHandleCreated) Select(0);
                     ScrollToRow(0);
                     SetStatusBar();
                     this.setRowsToMinimumHeight();

@@ -682,7 +682,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 
 		public void ScrollToRow(int rowIndex)
 		{
-			if(CurrentDataView != null && rowIndex >= 0 && rowIndex < CurrentDataView.Count)
+			// A grid not shown yet has no current cell to move (setting it throws before the
+			// window exists); it starts at the first row.
+			if(IsHandleCreated && CurrentDataView != null && rowIndex >= 0 && rowIndex < CurrentDataView.Count)
 			{
 				this.CurrentRowIndex = rowIndex;
 			}

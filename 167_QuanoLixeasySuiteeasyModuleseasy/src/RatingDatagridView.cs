@@ -420,7 +420,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                 // leaves rows. An empty view keeps the old status text.
                 if (CurrentDataView.Count > 0)
                 {
-                    Select(0);
+                    // A grid not shown yet has no rows to select (it starts on the first).
+                    if (IsHandleCreated) Select(0);
                     ScrollToRow(0);
                     SetStatusBar();
                     setRowsToMinimumHeight();

@@ -162,30 +162,41 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         #region Execution functions
         /// <summary>
-        /// The passed table is saved through the websites DAO first, and the link table is saved
-        /// only if that succeeds, so a failed website save leaves the link changes unsaved. The
-        /// result reflects the last save attempted.
+        /// Writes the link table. The passed table holds the websites shown on the chart, which
+        /// are only read here (a website added to the category is already stored).
         /// </summary>
         public override bool Save(DataTable datatable)
         {
             bool saved = false;
 
-            QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites websites =
-                new SystemUserDAO.Websites();
-            saved = websites.Save(datatable);
+            QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
+                new SystemUserDAO.ModuleItemCategoryItems();
+            saved = moduleitemcategoryitems.Save(this.currentDataTable);
 
-            if (saved == true)
-            {
-                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
-                    new SystemUserDAO.ModuleItemCategoryItems();
-                saved = moduleitemcategoryitems.Save(this.currentDataTable);
-
-                moduleitemcategoryitems = null;
-            }
-
-            websites = null;
+            moduleitemcategoryitems = null;
 
             return saved;
+        }
+
+        /// <summary>
+        /// Adds a category item link for the current module and the given website to the in-memory
+        /// table; it is written only by Save.
+        /// </summary>
+        public override bool Add(int categoryItemID, int websiteID)
+        {
+            bool added = false;
+
+            QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
+                new SystemUserDAO.ModuleItemCategoryItems();
+            added = moduleitemcategoryitems.Add(
+                this.currentDataTable,
+                categoryItemID,
+                this.currentModuleID,
+                websiteID);
+
+            moduleitemcategoryitems = null;
+
+            return added;
         }
 
         /// <summary>

@@ -410,7 +410,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
             {
                 if (addEditItem.ShowDialog(this) == DialogResult.OK)
                 {
-                    Add(CurrentParentID, addEditItem.currentID);
+                    // The link is written on Save.
+                    if (Add(CurrentParentID, addEditItem.currentID))
+                    {
+                        SetIsDirtyFlags(true);
+                    }
                 }
             }
             addEditItem = null;
@@ -421,7 +425,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
         /// </summary>
         public override void OpenAddEditItem(string modeName, int websiteID)
         {
-            Add(CurrentParentID, websiteID);
+            if (Add(CurrentParentID, websiteID))
+            {
+                SetIsDirtyFlags(true);
+            }
         }
 
         #endregion

@@ -288,7 +288,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
             {
                 if (addEditItem.ShowDialog(this) == DialogResult.OK)
                 {
-                    Add(CurrentParentID, addEditItem.currentID);
+                    // The link is written on Save.
+                    if (Add(CurrentParentID, addEditItem.currentID))
+                    {
+                        SetIsDirtyFlags(true);
+                    }
                 }
             }
             addEditItem = null;
@@ -299,7 +303,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
         /// </summary>
         public override void OpenAddEditItem(string modeName, int websiteID)
         {
-            Add(CurrentParentID, websiteID);
+            if (Add(CurrentParentID, websiteID))
+            {
+                SetIsDirtyFlags(true);
+            }
         }
 
         #endregion
@@ -323,7 +330,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
         public override bool Add(int categoryItemID, int websiteID)
         {
             bool success = false;
-Console.WriteLine("PROBE kwadd " + categoryItemID + " " + websiteID + " table=" + (dataTable==null?"null":""+dataTable.Rows.Count));
 
             if (linksController != null)
             {

@@ -217,6 +217,35 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
             return true;
         }
 
+        /// <summary>
+        /// Saves the panel, then the grid; the dirty flags are
+        /// cleared only when both succeed.
+        /// </summary>
+        public override bool SaveChart()
+        {
+            bool returnValue = false;
+
+            if (this.currentInfoPanelView != null)
+            {
+                returnValue = this.currentInfoPanelView.Save();
+            }
+
+            if (returnValue)
+            {
+                if (this.currentGrid != null)
+                {
+                    returnValue = this.currentGrid.Save();
+                }
+            }
+
+            if (returnValue)
+            {
+                this.setAllDirtyFlag(false);
+            }
+
+            return returnValue;
+        }
+
         public override string getRowIDColumnName()
         {
             string returnValue = "";

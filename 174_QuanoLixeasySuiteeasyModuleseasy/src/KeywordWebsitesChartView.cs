@@ -285,6 +285,35 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
             return returnValue;
         }
 
+        /// <summary>
+        /// Saves the panel, then the links made or removed on this chart; the dirty flags are
+        /// cleared only when both succeed.
+        /// </summary>
+        public override bool SaveChart()
+        {
+            bool returnValue = false;
+
+            if (this.currentInfoPanelView != null)
+            {
+                returnValue = this.currentInfoPanelView.Save();
+            }
+
+            if (returnValue)
+            {
+                if (this.currentLinksView != null)
+                {
+                    returnValue = this.currentLinksView.Save();
+                }
+            }
+
+            if (returnValue)
+            {
+                this.setAllDirtyFlag(false);
+            }
+
+            return returnValue;
+        }
+
         public override string getRowIDColumnName()
         {
             string returnValue = "";

@@ -121,7 +121,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             AddColumn(Type.GetType("System.Int32"), false, ratings.FIELD_RATINGID, "ID", "0", 5, true, false, 40, HorizontalAlignment.Right);
             AddColumn(Type.GetType("System.String"), false, ratings.FIELD_RATINGNAME, "Rating", "", 255, false, false, 180, HorizontalAlignment.Left);
-            AddColumn(Type.GetType("System.String"), true, ratings.FIELD_RATINGVALUE, "Value", "", 50, false, false, 60, HorizontalAlignment.Right);
+            AddColumn(Type.GetType("System.Int32"), true, ratings.FIELD_RATINGVALUE, "Value", "0", 5, false, false, 60, HorizontalAlignment.Right);
             AddColumn(Type.GetType("System.Boolean"), true, ratings.FIELD_RATINGISDELETED, "", "false", 1, false, false, 0, HorizontalAlignment.Center);
             AddTableStyle();
 

@@ -31,6 +31,17 @@ namespace QuanoLix.easySuite.Tests.Database
 			string install = Path.Combine(RepositoryRoot(), "install", "install.sh");
 			RunInstall(install, "--program-dir", ProgramDirectory, "--user-dir", UserDirectory, "--fresh", "--no-registry");
 
+			// The pictures the program loads from its images/ folder, as beside easySuite.exe.
+			string images = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images");
+			if (Directory.Exists(images))
+			{
+				Directory.CreateDirectory(ProgramDirectory + "images");
+				foreach (string image in Directory.GetFiles(images))
+				{
+					File.Copy(image, ProgramDirectory + "images/" + Path.GetFileName(image), true);
+				}
+			}
+
 			// The values are written from this process, so the registry this process reads holds them.
 			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(REGISTRY_KEY))
 			{

@@ -52,7 +52,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 				connection.Open();
 				using (SQLiteCommand command = connection.CreateCommand())
 				{
-					command.CommandText = "UPDATE CONFIG SET KEYVALUE = @base || substr(KEYVALUE, instr(substr(KEYVALUE, 8), '/') + 8) "
+					command.CommandText = "UPDATE CONFIG SET KEYVALUE = @base || substr(KEYVALUE, instr(substr(KEYVALUE, 8), '/') + 7) "
 						+ "WHERE MODULEID = 0 AND KEYNAME LIKE 'WEBSITE_%' AND KEYVALUE LIKE 'http://%'";
 					command.Parameters.AddWithValue("@base", webBase.TrimEnd('/'));
 					command.ExecuteNonQuery();

@@ -49,6 +49,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 				Assert.Equal(MODULES.Length, buttons.Length);
 				Assert.Null(suite.CurrentModule);
 
+				NoNewErrors();
 				for (int i = 0; i < MODULES.Length; i++)
 				{
 					driver.On<ActivationWizardForm>(ContinueTrial);
@@ -64,6 +65,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 					Application.DoEvents();
 
 					Assert.Equal(0, driver.Pending);
+					NoNewErrors();
 					Assert.NotNull(suite.CurrentModule);
 					Assert.Equal(MODULETYPES[i], suite.CurrentModule.GetType().Name);
 					Assert.Equal(MODULES[i], suite.CurrentModuleID);
@@ -74,6 +76,25 @@ namespace QuanoLix.easySuite.Tests.Shell
 				suite.Close();
 			}
 		}
+
+		/// <summary>Fails with the errors the suite has logged since the last call, if any.</summary>
+		private void NoNewErrors()
+		{
+			string errors = NewErrors();
+			Assert.True(errors.Length == 0, errors);
+		}
+
+		private string NewErrors()
+		{
+			string log = fixture.UserDirectory + "Logs/EasyOrganizerSuite.log";
+			string text = File.Exists(log) ? File.ReadAllText(log) : "";
+			string errors = string.Join("\n", text.Substring(Math.Min(logLength, text.Length)).Split('\n')
+				.Where(line => line.Contains("ERROR - ") || line.Contains("DESCRIPTION:") || line.Contains(" at QuanoLix")).ToArray());
+			logLength = text.Length;
+			return errors.Contains("ERROR - ") ? errors : "";
+		}
+
+		private int logLength;
 
 		private static void ContinueTrial(ActivationWizardForm wizard)
 		{

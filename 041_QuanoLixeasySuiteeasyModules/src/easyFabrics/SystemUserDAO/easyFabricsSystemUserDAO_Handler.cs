@@ -1679,6 +1679,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
                         relationName = categoryItems.FIELD_CATEGORYITEMID + "_" + childIDFieldName + "_DataRelation";
 
+                        // A looked-up id the stored rows lack (a wish-list fabric's colour family)
+                        // is added empty, of the category item id's type.
+                        if (!dataTable.Columns.Contains(childIDFieldName))
+                        {
+                            dataTable.Columns.Add(childIDFieldName, categoryItemsTable.Columns[categoryItems.FIELD_CATEGORYITEMID].DataType);
+                        }
+
                         DataRelation dataRelation = new DataRelation(relationName, categoryItemsTable.Columns[categoryItems.FIELD_CATEGORYITEMID], dataTable.Columns[childIDFieldName], false);
 
                         if (!dataTable.DataSet.Relations.Contains(dataRelation.RelationName))
@@ -1850,12 +1857,32 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             mfgCountries = null;
         }
 
+        /// <summary>
+        /// The looked-up columns (a fabric's name, picture and colour family, a measurement's or a
+        /// rating's name) are not in the stored rows: the column is added, of the parent column's
+        /// type, for its expression to fill.
+        /// </summary>
+        private void addExpressionColumn(DataTable dataTable, string childNameFieldName, string relationName, string parentNameFieldName)
+        {
+            if (!dataTable.Columns.Contains(childNameFieldName) && dataTable.DataSet != null && dataTable.DataSet.Relations.Contains(relationName))
+            {
+                DataTable parentTable = dataTable.DataSet.Relations[relationName].ParentTable;
+                Type columnType = typeof(string);
+                if (parentTable.Columns.Contains(parentNameFieldName))
+                {
+                    columnType = parentTable.Columns[parentNameFieldName].DataType;
+                }
+                dataTable.Columns.Add(childNameFieldName, columnType);
+            }
+        }
+
         public void SetExpression_CategoryItem(DataTable dataTable, string childNameFieldName, string relationName)
         {
             CategoryItems categoryItems = new CategoryItems();
 
             if (dataTable != null)
             {
+                addExpressionColumn(dataTable, childNameFieldName, relationName, categoryItems.FIELD_CATEGORYITEMNAME);
                 if (dataTable.Columns.Contains(childNameFieldName))
                 {
                     dataTable.Columns[childNameFieldName].Expression = "Parent(" + relationName + ")." + categoryItems.FIELD_CATEGORYITEMNAME;
@@ -1890,6 +1917,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
             if (dataTable != null)
             {
+                addExpressionColumn(dataTable, childNameFieldName, relationName, parentNameFieldName);
                 if (dataTable.Columns.Contains(childNameFieldName))
                 {
                     dataTable.Columns[childNameFieldName].Expression = "Parent(" + relationName + ")." + parentNameFieldName;
@@ -1905,6 +1933,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
             if (dataTable != null)
             {
+                addExpressionColumn(dataTable, childNameFieldName, relationName, ratings.FIELD_RATINGNAME);
                 if (dataTable.Columns.Contains(childNameFieldName))
                 {
                     dataTable.Columns[childNameFieldName].Expression = "Parent(" + relationName + ")." + ratings.FIELD_RATINGNAME;

@@ -395,7 +395,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
 			row[this.FIELD_RATINGID] = GetNextID();
 			row[this.FIELD_RATINGNAME] = name;
-			row[this.FIELD_RATINGVALUE] = value;
+			// A rating given without a value (an imported row names a rating whose value came on
+			// an earlier row) keeps none.
+			row[this.FIELD_RATINGVALUE] = string.IsNullOrEmpty(value) ? (object)DBNull.Value : value;
 			row[this.FIELD_RATINGIMAGEFILENAME] = imagefilename;
 			row[this.FIELD_RATINGEMBEDDEDIMAGE] = embeddedimage;
 			row[this.FIELD_RATINGLASTUPDATED] = lastupdated;

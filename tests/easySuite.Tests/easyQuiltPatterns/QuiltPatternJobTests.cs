@@ -1,0 +1,309 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ImportWizard;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
+using QuanoLix.easySuite.Views.ActivationWizard;
+using Xunit;
+using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
+
+namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
+{
+	/// <summary>
+	/// easyQuiltPatterns' jobs as a user runs them: the suite starts on the module (as a trial), and the module's own
+	/// menu items, panel buttons and dialogs are used on its charts, on databases made from schema/*.sql; what a job
+	/// saves is read back through the module's data classes, and the files it writes are read.
+	/// </summary>
+	[Collection("Database")]
+	public class QuiltPatternJobTests
+	{
+		private readonly DatabaseFixture fixture;
+		private readonly string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
+
+		public QuiltPatternJobTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void QuiltPatternIsAddedFromANewChartReopenedFromTheRecentListAndDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				TreeNode blocks = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Traditional Blocks");
+				Assert.Equal(new[] { "Log Cabin", "Nine Patch" }, blocks.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+
+				module.viewMenuUtility.menuItemViewOptionsPanel.PerformClick();
+				Assert.False(suite.panelOptions.Visible);
+				module.viewMenuUtility.menuItemViewOptionsPanel.PerformClick();
+				Assert.True(suite.panelOptions.Visible);
+
+				// A pattern without a name is not saved: the form says so and stays open.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxDescription.Text = "Paws round a square";
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				driver.On<Form>(f => press(f, "OK"), isMessage);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, chart.currentForm.currentID);
+
+				string name = "Bear Paw " + unique;
+				chart.currentForm.textBoxName.Text = name;
+				CheckedListBox categories = chart.currentForm.checkedListBoxQuiltPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("My Quilt Patterns"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				QuiltPatterns quiltPatterns = new QuiltPatterns();
+				DataRow saved = quiltPatterns.Find(quiltPatterns.Load(), name);
+				int id = Convert.ToInt32(saved[quiltPatterns.FIELD_QUILTPATTERNID]);
+				Assert.Equal(id, chart.currentID);
+				Assert.Equal(1, new ModuleItemCategoryItems().LoadByModuleItem(6, id).Rows.Count);
+				TreeNode mine = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Quilt Patterns");
+				TreeNode node = mine.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				MenuItem recent = module.fileMenuUtility.parentMenuItem.MenuItems.Cast<MenuItem>().Single(m => m.Text == id.ToString());
+				recent.PerformClick();
+				Assert.Equal(id, module.openChartsManager.currentChart.currentID);
+				Assert.Equal(name, module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+
+				tree.SelectedNode = node;
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern.PerformClick();
+				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(id)[quiltPatterns.FIELD_QUILTPATTERNISDELETED]));
+				Assert.DoesNotContain(mine.TreeView.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()), n => n.Text == name);
+			});
+		}
+
+		[Fact]
+		public void InventoryEntryIsAddedDeletedUndonePastedAndSavedInItsChart()
+		{
+			run((suite, module, driver) =>
+			{
+				module.viewMenuUtility.menuItemViewMyInventoryQuiltPattern.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<MyInventoryQuiltPatternChartView>(chart);
+
+				string listName = "Shelf " + unique;
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = listName; d.buttonOK.PerformClick(); });
+				((easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView.MyInventoryQuiltPatternInfoPanelView)chart.currentInfoPanelView).buttonNewList.PerformClick();
+				DataRow list = new MyInventoryLists().Find(new MyInventoryLists().Load(), listName);
+				int listID = Convert.ToInt32(list["MYINVENTORYLISTID"]);
+
+				driver.On<MyInventoryQuiltPatternAddEditItemView>(d =>
+				{
+					d.comboBoxQuiltPatternManufacturer.SelectedItem = "Patchwork Press";
+					d.comboBoxQuiltPattern.SelectedItem = "Log Cabin";
+					d.comboBoxQuiltSize.SelectedItem = "Queen";
+					d.numericUpDownAmount.Value = 2;
+					d.buttonOK.PerformClick();
+				});
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(1, liveEntries(listID).Length);
+				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
+
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				module.toolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(0, chart.currentGrid.CurrentDataView.Count);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(0, chart.currentGrid.CurrentDataView.Count);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+
+				module.editMenuUtility.menuItemEditCopy.PerformClick();
+				module.editMenuUtility.menuItemEditPaste.PerformClick();
+				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(2, liveEntries(listID).Length);
+				Assert.All(liveEntries(listID), e => Assert.Equal(605, Convert.ToInt32(e["MYINVENTORYQUILTPATTERNQUILTSIZEID"])));
+
+				module.viewMenuUtility.menuItemViewMyWishListQuiltPattern.PerformClick();
+				Assert.IsType<MyWishListQuiltPatternChartView>(module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
+		public void ImportedInventoryListIsExportedWhereTheImportReadsIt()
+		{
+			string folder = Path.Combine(fixture.Root, "quilt-" + unique);
+			Directory.CreateDirectory(folder);
+			string[] row = new string[40];
+			for (int i = 0; i < row.Length; i++)
+			{
+				row[i] = "";
+			}
+			row[0] = "3"; row[3] = "Ohio Star " + unique; row[5] = "Star block"; row[8] = "Patchwork Press"; row[11] = "Good";
+			row[19] = "Twin"; row[24] = "Cupboard " + unique; row[26] = "1"; row[30] = "Traditional Blocks"; row[34] = "TRUE";
+			string import = Path.Combine(folder, "inventory.csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+			string export = Path.Combine(folder, "export.csv");
+
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; press(w, "Import"); });
+				driver.On<Form>(f => press(f, "OK"), isMessage);
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				QuiltPatterns quiltPatterns = new QuiltPatterns();
+				int patternID = Convert.ToInt32(quiltPatterns.Find(quiltPatterns.Load(), "Ohio Star " + unique)[quiltPatterns.FIELD_QUILTPATTERNID]);
+				int listID = Convert.ToInt32(new MyInventoryLists().Find(new MyInventoryLists().Load(), "Cupboard " + unique)["MYINVENTORYLISTID"]);
+				DataRow entry = liveEntries(listID).Single();
+				Assert.Equal(patternID, Convert.ToInt32(entry["MYINVENTORYQUILTPATTERNQUILTPATTERNID"]));
+				Assert.Equal(3m, Convert.ToDecimal(entry["MYINVENTORYQUILTPATTERNAMOUNT"]));
+				TreeNode blocks = module.availableQuiltPatternsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Traditional Blocks");
+				Assert.Contains(blocks.Nodes.Cast<TreeNode>(), n => n.Text == "Ohio Star " + unique);
+
+				driver.On<ExportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = export; press(w, "Export"); });
+				driver.On<Form>(f => press(f, "OK"), isMessage);
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+			});
+
+			string[] lines = File.ReadAllLines(export);
+			Assert.Equal(header(), lines[0]);
+			string[] exported = lines.Single(l => l.Contains("Ohio Star " + unique)).Split(',');
+			Assert.Equal("3", exported[0]);
+			Assert.Equal("Patchwork Press", exported[8]);
+			Assert.Equal("Twin", exported[19]);
+			Assert.Equal("Cupboard " + unique, exported[24]);
+		}
+
+		[Fact]
+		public void CategoriesAreAddedRenamedAndDeletedAndTheTablesOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				string name = "Modern " + unique;
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+				module.toolsMenuUtility.menuItemToolsAddCategory.PerformClick();
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " Quilts"; d.buttonOK.PerformClick(); });
+				module.toolsMenuUtility.menuItemToolsEditCategory.PerformClick();
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == name + " Quilts");
+				CategoryItems categoryItems = new CategoryItems();
+				DataRow item = categoryItems.LoadByModule(6).Select("CATEGORYITEMNAME = '" + name + " Quilts'").Single();
+
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				module.toolsMenuUtility.menuItemToolsDeleteCategory.PerformClick();
+				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>(), n => n.Text.StartsWith(name));
+				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByModule(6).Select("CATEGORYITEMID = " + item["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
+
+				MenuItem[] tables = { module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns, module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers,
+					module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems, module.toolsMenuUtility.menuItemToolsSystemTablesRatings,
+					module.toolsMenuUtility.menuItemToolsSystemTablesKeywords };
+				Type[] views = { typeof(QuiltPatternsChartView), typeof(ManufacturerChartView), typeof(CategoryItemChartView), typeof(RatingChartView), typeof(KeywordChartView) };
+				for (int i = 0; i < tables.Length; i++)
+				{
+					Assert.True(tables[i].Enabled);
+					tables[i].PerformClick();
+					Assert.IsType(views[i], module.openChartsManager.currentChart);
+					Assert.True(module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count > 0);
+				}
+
+				module.viewMenuUtility.menuItemViewQuiltPatternsByCategory.PerformClick();
+				IChartView byCategory = module.openChartsManager.currentChart;
+				Assert.IsType<CategoryItemQuiltPatternsChartView>(byCategory);
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
+				Assert.True(byCategory.currentGrid.CurrentDataView.Count >= 2);
+			});
+		}
+
+		[Fact]
+		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
+		{
+			string folder = Path.Combine(fixture.Root, "backup-" + unique);
+			Directory.CreateDirectory(folder);
+
+			run((suite, module, driver) =>
+			{
+				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; press(f, "OK"); });
+				driver.On<Form>(f => press(f, "OK"), isMessage);
+				module.toolsMenuUtility.menuItemToolsBackupRecover.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.fileMenuUtility.SetMargins();
+				Assert.Equal(50, module.fileMenuUtility.pageSetupDialog.PageSettings.Margins.Left);
+			});
+
+			Assert.True(new FileInfo(Path.Combine(folder, "EOSUser.accdb")).Length > 0);
+		}
+
+		/// <summary>
+		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
+		/// and closes the suite. Charts left open by an earlier start are not opened again.
+		/// </summary>
+		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
+		{
+			SystemPreference preference = new SystemPreference();
+			preference.LoadByModule(0, true);
+			preference.DefaultModuleID = 6;
+			preference.Save();
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 6";
+					command.ExecuteNonQuery();
+				}
+			}
+
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = new FormeasySuite())
+			{
+				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
+				suite.Show();
+				Application.DoEvents();
+				easyQuiltPattern module = Assert.IsType<easyQuiltPattern>(suite.CurrentModule);
+				job(suite, module, driver);
+				suite.Close();
+			}
+		}
+
+		private static bool isMessage(Form form)
+		{
+			return form.GetType().Name == "MessageBoxForm";
+		}
+
+		private static void press(Form form, string text)
+		{
+			StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text).PerformClick();
+		}
+
+		private static DataRow[] liveEntries(int listID)
+		{
+			return new MyInventoryQuiltPatterns().Load().Select("MYINVENTORYQUILTPATTERNMYINVENTORYLISTID = " + listID + " AND MYINVENTORYQUILTPATTERNISDELETED = false");
+		}
+
+		private static string header()
+		{
+			return "AMOUNT,DESCRIPTION,LASTUPDATED,QUILTPATTERNNAME,QUILTPATTERNURL,QUILTPATTERNDESCRIPTION,QUILTPATTERNIMAGEFILENAME,QUILTPATTERNEMBEDDEDIMAGE,"
+				+ "MANUFACTURERNAME,MANUFACTURERDESCRIPTION,MANUFACTURERWEBSITEURL,QUILTPATTERNRATINGNAME,QUILTPATTERNRATINGVALUE,QUILTPATTERNRATINGIMAGEFILENAME,"
+				+ "QUILTPATTERNRATINGEMBEDDEDIMAGE,MYINVENTORYQUILTPATTERNRATINGNAME,MYINVENTORYQUILTPATTERNRATINGVALUE,MYINVENTORYQUILTPATTERNRATINGIMAGEFILENAME,"
+				+ "MYINVENTORYQUILTPATTERNRATINGEMBEDDEDIMAGE,QUILTSIZENAME,QUILTSIZEDESCRIPTION,QUILTSIZEIMAGEFILENAME,QUILTSIZEEMBEDDEDIMAGE,QUILTSIZEPARENTNAME,"
+				+ "QUILTSIZEPARENTDESCRIPTION,QUILTSIZEPARENTIMAGEFILENAME,QUILTSIZEPARENTEMBEDDEDIMAGE,QUILTSIZEPARENTPARENTNAME,MYINVENTORYLISTNAME,MYINVENTORYLISTNOTES,"
+				+ "MYINVENTORYLISTSORT,MYINVENTORYLISTIMAGEFILENAME,MYINVENTORYLISTEMBEDDEDIMAGE,KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,"
+				+ "CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
+		}
+	}
+}
