@@ -194,8 +194,6 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile
 					blnSuccess = LoadMenus();
 
 					moduleManager.EnableMenuItems();
-//DEBUGEMB
-foreach(MenuItem dbgTop in mdiParent.Menu.MenuItems){ if(dbgTop.Text=="&View"){ dbgTop.MenuItems.Add(new MenuItem("Plain test")); } if(dbgTop.Text=="&Window"){ dbgTop.MenuItems[0].OwnerDraw=false; } if(dbgTop.Text=="&Tools"){ foreach(MenuItem x in dbgTop.MenuItems) x.OwnerDraw=false; } }
 
 					// The tree view offers the module's context menu (the common actions, with
 					// their icons).

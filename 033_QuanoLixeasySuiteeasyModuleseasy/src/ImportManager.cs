@@ -2108,7 +2108,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             SystemUserDAO.Ratings ratingsDAO = new SystemUserDAO.Ratings();
             if (ratingsDataTable == null)
                 ratingsDataTable = ratingsDAO.Load();
-            if (!isExistingRating(ratingName))
+            // As with the category items, a row without a rating adds none.
+            if (!string.IsNullOrEmpty(ratingName) && !isExistingRating(ratingName))
             {
                 string order = "";
                 string colorName = "";

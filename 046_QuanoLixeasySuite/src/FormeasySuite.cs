@@ -1519,6 +1519,14 @@ namespace QuanoLix.easySuite
 					// The module is given the MDI parent only after Form_Load, so the window is
 					// created with its settings already applied.
 					currentModule.SetMdiParent(this);
+
+					// The selector gives way to the module's windows. While a maximized window
+					// stays in front, Mono shows a copy of the menus taken when it was maximized,
+					// so the module's own menu items would not show.
+					if(moduleManager != null && moduleManager.moduleSelecter != null && !moduleManager.moduleSelecter.IsDisposed)
+					{
+						moduleManager.moduleSelecter.Close();
+					}
 				}
 
 				panelOptions.Visible = true;

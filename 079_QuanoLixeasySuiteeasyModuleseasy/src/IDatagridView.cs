@@ -3111,6 +3111,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			if ((this.CurrentDataView != null) && (this.CurrentDataView.Count > 0))
 			{
 				this.SetCurrentRow(this.CurrentDataView.Count - 1);
+
+				// The new row's name (the column after the id) is open for typing.
+				if ((this.TableStyles.Count > 0) && (this.TableStyles[0].GridColumnStyles.Count > 1))
+				{
+					this.Focus();
+					this.CurrentCell = new DataGridCell(this.CurrentDataView.Count - 1, 1);
+					this.BeginEdit(this.TableStyles[0].GridColumnStyles[1], this.CurrentDataView.Count - 1);
+				}
 			}
 			this.IsDirty = true;
 		}

@@ -84,6 +84,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
             bool isCategoryItem = (getSelectedRow("CATEGORYITEM") != null);
             buttonEdit.Enabled = isCategoryItem;
             buttonDelete.Enabled = isCategoryItem;
+
+            // A selected sewing pattern can be put on the user's lists.
+            enableAddThreadButtons(true, true);
         }
 
         /// <summary>

@@ -164,6 +164,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                 }
             }
 
+            // The matches are never saved, so closing asks nothing.
+            SetAllDirtyFlag(false);
+            Close();
+        }
+
+        public override void buttonCancel_Click(object sender, EventArgs e)
+        {
+            SetAllDirtyFlag(false);
             Close();
         }
     }

@@ -4804,14 +4804,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		#region FILTER
 		/// <summary>
 		/// The grid is bound to the same view before and after a filter changes; Mono's grid keeps
-		/// its old rows until the binding is refreshed.
+		/// its old rows until it is bound to the view anew.
 		/// </summary>
 		private void RefreshBinding()
 		{
-			if (this.BindingContext != null && this.DataSource != null)
-			{
-				((CurrencyManager) this.BindingContext[this.DataSource, this.DataMember]).Refresh();
-			}
+			this.SetDataBinding(null, "");
+			this.SetDataBinding(this.CurrentDataView, "");
 		}
 
 		/// <summary>

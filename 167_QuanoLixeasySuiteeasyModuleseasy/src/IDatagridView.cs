@@ -668,7 +668,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 		/// </summary>
 		public void SetCurrentRow(int rowIndex)
 		{
-			if(CurrentDataView != null && rowIndex >= 0 && rowIndex < CurrentDataView.Count)
+			// A grid not shown yet has no current cell to move (setting it throws before the
+			// window exists).
+			if(IsHandleCreated && CurrentDataView != null && rowIndex >= 0 && rowIndex < CurrentDataView.Count)
 			{
 				this.CurrentRowIndex = rowIndex;
 				this.Select(rowIndex);

@@ -32,34 +32,34 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
             suiteStatusBar = suitestatusbar;
             currentDatagridView = currentdatagrid;
             
-            currentID = infoPanelController.GetCategoryID("WEBSITES");
-
             infoPanelController = new CategoryItemInfoPanelController(suitestatusbar);
+
+            currentID = infoPanelController.GetCategoryID("WEBSITES");
         }
 
         public CategoryItemInfoPanelView(SuiteStatusBar suitestatusbar, IDatagridView currentdatagrid, int moduleid)
         {
             InitializeComponent();
 
-            currentID = infoPanelController.GetCategoryID("WEBSITES");
             suiteStatusBar = suitestatusbar;
             currentDatagridView = currentdatagrid;
             currentModuleID = moduleid;
 
             infoPanelController = new CategoryItemInfoPanelController(suitestatusbar, moduleid);
+            currentID = infoPanelController.GetCategoryID("WEBSITES");
         }
 
         public CategoryItemInfoPanelView(SuiteStatusBar suitestatusbar, IDatagridView currentdatagrid, int moduleid, Panel panelToolBarPanel)
         {
             InitializeComponent();
 
-            currentID = infoPanelController.GetCategoryID("WEBSITES");
             suiteStatusBar = suitestatusbar;
             currentDatagridView = currentdatagrid;
             currentModuleID = moduleid;
             this.panelToolBarPanel = panelToolBarPanel;
 
             infoPanelController = new CategoryItemInfoPanelController(suitestatusbar, moduleid);
+            currentID = infoPanelController.GetCategoryID("WEBSITES");
         }
 
         #region initializes panel

@@ -388,10 +388,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
             if (success)
             {
                 setAllDirtyFlag(false);
-                // The available panel is updated with the "WEBSITE" entry for the saved ID, then
-                // all open charts refresh; a failure at either step makes the save fail.
+                // The saved website is added to the available panel under its categories (or its
+                // entry there is updated), then all open charts refresh; a failure at either step
+                // makes the save fail.
                 int tabcharttype = (int)Enum.Parse(typeof(ChartTypes), ChartTypes.WebsiteChart.ToString());
-                success = currentModule.UpdateAvailablePanel(tabcharttype, "WEBSITE", currentForm.currentID);
+                success = currentModule.AddToAvailablePanel(tabcharttype, currentForm.currentID);
                 if (success)
                 {
                     success = currentModule.UpdateOpenCharts();

@@ -1938,7 +1938,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 				TreeNode treeNodeCategoryItem = treeViewController.FindTreeNode(Nodes, "CATEGORYITEM", categoryItemID);
 				if(treeNodeCategoryItem != null)
 				{
-					treeNodeCategoryItem.Nodes.Add(treeNode);
+					// A folder whose websites are not loaded yet (it holds the placeholder child)
+					// shows the new one with the others when it is expanded.
+					if(HaveWebsitesBeenAdded(treeNodeCategoryItem) || treeNodeCategoryItem.Nodes.Count == 0)
+					{
+						treeNodeCategoryItem.Nodes.Add(treeNode);
+					}
 				}
 				else
 				{

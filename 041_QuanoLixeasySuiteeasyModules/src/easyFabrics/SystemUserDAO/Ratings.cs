@@ -390,7 +390,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
 			row[this.FIELD_RATINGID] = GetNextID();
 			row[this.FIELD_RATINGNAME] = name;
-			row[this.FIELD_RATINGVALUE] = value;
+			// A rating imported by name comes without a value.
+			row[this.FIELD_RATINGVALUE] = string.IsNullOrEmpty(value) ? (object)DBNull.Value : value;
 			row[this.FIELD_RATINGIMAGEFILENAME] = imagefilename;
 			row[this.FIELD_RATINGEMBEDDEDIMAGE] = embeddedimage;
 			row[this.FIELD_RATINGLASTUPDATED] = lastupdated;

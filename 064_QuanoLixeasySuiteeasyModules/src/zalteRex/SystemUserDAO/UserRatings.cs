@@ -297,7 +297,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO {
 				paramArray[RATINGID_INDEX] = param;
 				param = new OleDbParameter(RATINGNAME_PARAMETERNAME, cff.FormatStringForSave(systemDataRow[FIELD_RATINGNAME].ToString()));
 				paramArray[RATINGNAME_INDEX] = param;
-				param = new OleDbParameter(RATINGVALUE_PARAMETERNAME, cff.FormatStringForSave(systemDataRow[FIELD_RATINGVALUE].ToString()));
+				param = new OleDbParameter(RATINGVALUE_PARAMETERNAME, systemDataRow[FIELD_RATINGVALUE]);
 				paramArray[RATINGVALUE_INDEX] = param;
 				param = new OleDbParameter(RATINGIMAGEFILENAME_PARAMETERNAME, cff.FormatStringForSave(systemDataRow[FIELD_RATINGIMAGEFILENAME].ToString()));
 				paramArray[RATINGIMAGEFILENAME_INDEX] = param;
@@ -353,7 +353,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO {
 					paramArray[RATINGLASTUPDATED_INDEX] = param;
 					param = new OleDbParameter(RATINGNAME_PARAMETERNAME, cff.FormatStringForSave(systemDataRow[FIELD_RATINGNAME].ToString()));
 					paramArray[RATINGID_INDEX] = param;
-					param = new OleDbParameter(RATINGVALUE_PARAMETERNAME, cff.FormatStringForSave(systemDataRow[FIELD_RATINGVALUE].ToString()));
+					param = new OleDbParameter(RATINGVALUE_PARAMETERNAME, systemDataRow[FIELD_RATINGVALUE]);
 					paramArray[RATINGNAME_INDEX] = param;
 					param = new OleDbParameter(RATINGIMAGEFILENAME_PARAMETERNAME, cff.FormatStringForSave(systemDataRow[FIELD_RATINGIMAGEFILENAME].ToString()));
 					paramArray[RATINGVALUE_INDEX] = param;

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ExportController;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportController;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
+using QuanoLix.easySuite.Tests.Database;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easyThreads
+{
+	/// <summary>
+	/// The import and export wizards' work through their managers (136, 142): a thread chart exported to a csv file
+	/// lists its threads and matches (T7); a thread list the test writes is read into thread pairs and brought into an
+	/// inventory list and a favourites list (T6); a file of no thread of the suite is refused.
+	/// </summary>
+	[Collection("Database")]
+	public class ImportExportTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public ImportExportTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void ExportedChartListsItsThreadsAndMatches()
+		{
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, "");
+			Assert.True(designCharts.Add(details, "Tulips", "", "", "", "", "", "", DateTime.Now, "", "", ""));
+			DesignChartThreads designChartThreads = new DesignChartThreads();
+			DataTable rows = designChartThreads.Load(0, 1, "", false);
+			Assert.True(designChartThreads.Add(rows, 0, 1, 1, 2, 6));
+			Assert.True(designChartThreads.Add(rows, 0, 1, 4, 0, 0));
+
+			string path = Path.Combine(fixture.UserDirectory, "Tulips.csv");
+			ExportManager exportManager = new ExportManager(details, rows);
+			Assert.True(exportManager.ExportFile(IChartView.ChartTypes.DesignChart, path, ExportManager.FileType.CSV));
+
+			string[] lines = File.ReadAllLines(path);
+			Assert.StartsWith("Tulips", lines[1]);
+			Assert.Contains(lines, l => l.Contains("1147,Red") && l.Contains("2013,Poppy"));
+			Assert.Contains(lines, l => l.Contains("1076,Blue"));
+		}
+
+		[Fact]
+		public void ThreadListIsReadAndBroughtIntoInventoryAndFavorites()
+		{
+			string path = Path.Combine(fixture.UserDirectory, "bag.csv");
+			File.WriteAllLines(path, new[]
+			{
+				"ROW,BRAND NAME,THREAD COLOR,THREAD NAME,MATCH BRAND NAME,MATCH THREAD COLOR,MATCH THREAD NAME",
+				"1,Madeira Rayon 40,1181,Dark Red,R-A Polyester 40,2011,Cherry",
+				"2,Madeira Rayon 40,1051,Green",
+				"3,Madeira Rayon 40,9999,No such thread"
+			});
+
+			ImportManager importManager = new ImportManager(1, null);
+			Assert.True(importManager.IsLegalFileExtension(path));
+			List<int[]> pairs = importManager.ReadThreads(new[] { path }, 1);
+			Assert.Equal(2, pairs.Count);
+			Assert.Equal(new[] { 2, 5 }, pairs[0]);
+			Assert.Equal(new[] { 3, 0 }, pairs[1]);
+
+			Assert.True(importManager.ImportIntoInventory("Bag", pairs));
+			Inventories inventories = new Inventories();
+			int inventoryID = Convert.ToInt32(inventories.Find(inventories.Load(), "Bag")[inventories.FIELD_INVENTORYID]);
+			DataTable dbg = new InventoryThreads().Load(inventoryID);
+			string d = ""; foreach (DataRow r in dbg.Rows) { foreach (DataColumn c in dbg.Columns) d += c.ColumnName + "=" + r[c] + ","; d += " | "; }
+			Assert.True(dbg.Rows.Count == 2, d);
+
+			Assert.True(importManager.ImportIntoFavorites("Bag favourites", pairs));
+			Favorites favorites = new Favorites();
+			int favoriteID = Convert.ToInt32(favorites.Find(favorites.Load(), "Bag favourites")[favorites.FIELD_FAVORITEID]);
+			DataTable favoriteThreads = new FavoriteThreads().Load(favoriteID);
+			Assert.Equal(2, favoriteThreads.Rows.Count);
+		}
+
+		[Fact]
+		public void FileWithNoThreadsOfTheSuiteIsRefused()
+		{
+			string path = Path.Combine(fixture.UserDirectory, "notes.txt");
+			File.WriteAllText(path, "shopping\nmilk, bread\n");
+			ImportManager importManager = new ImportManager(1, null);
+			Assert.False(importManager.IsLegalFileExtension(Path.Combine(fixture.UserDirectory, "picture.bmp")));
+			Assert.Empty(importManager.ReadThreads(new[] { path }, 1));
+		}
+	}
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyThreads;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.Tests.Database;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easyThreads
+{
+	/// <summary>
+	/// Thread charts through the grids the chart windows show (135) and the chart file they save (163): threads
+	/// added to a new chart and saved are in its .etc file when it is opened again (T3, T4, T12, T22); a system
+	/// table's grid shows the rows of the brand its info panel chose (T32, T34).
+	/// </summary>
+	[Collection("Database")]
+	public class ThreadChartTests
+	{
+		private readonly DatabaseFixture fixture;
+		// The module the chart windows belong to, as the module selector makes it (not shown).
+		private readonly easyThread module = new easyThread(null, null, 0, null, null, null, null, null);
+		private readonly List<Form> forms = new List<Form>();
+
+		public ThreadChartTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void ThreadsAddedToANewChartAreInItsFileWhenItIsOpenedAgain()
+		{
+			string path = Path.Combine(fixture.UserDirectory, "charts", "Roses.etc");
+
+			// The chart's details (its info panel) and its rows (its grid), as a new chart window saves them.
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Roses", "Spring", "Ann", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+
+			DesignChartDatagridView grid = OpenGrid(path);
+			grid.AddRow(1, 1);
+			grid.AddRow(1, 3);
+			grid.AddRow(2, 6);
+			grid.AddMatch(0, 6);
+			Assert.Equal(3, grid.CurrentDataView.Count);
+			Assert.True(grid.Save());
+			Assert.True(File.Exists(path));
+
+			DesignChartDatagridView reopened = OpenGrid(path);
+			Assert.Equal(3, reopened.CurrentDataView.Count);
+			DataRowView first = reopened.CurrentDataView[0];
+			Assert.Equal("Red", first[reopened.COLUMNNAME_THREADNAME].ToString());
+			Assert.Equal(6, Convert.ToInt32(first[reopened.COLUMNNAME_MATCHTHREADID]));
+			Assert.Equal("Roses", new DesignCharts().Load(0, 1, path).Rows[0][designCharts.FIELD_DESIGNCHARTNAME].ToString());
+
+			// A row deleted and the chart saved again is gone from the file.
+			reopened.CurrentRowIndex = 1;
+			reopened.DeleteRow();
+			Assert.True(reopened.Save());
+			Assert.Equal(2, OpenGrid(path).CurrentDataView.Count);
+		}
+
+		[Fact]
+		public void SystemTableGridShowsTheRowsOfTheChosenParent()
+		{
+			ThreadDatagridView threads = new ThreadDatagridView("THREAD", null, null);
+			threads.Load();
+			Show(threads);
+			threads.ApplyFilter(2, false);
+			Assert.Equal(4, threads.CurrentDataView.Count);
+			// The shown grid draws the filtered rows (its binding is refreshed after the filter changes).
+			Assert.True(threads.GetCellBounds(3, 0).Height > 0);
+
+			CategoryItemDatagridView colourFamilies = new CategoryItemDatagridView("CATEGORYITEM", null, null);
+			colourFamilies.Load();
+			Show(colourFamilies);
+			colourFamilies.ApplyFilter(1, false);
+			Assert.Equal(4, colourFamilies.CurrentDataView.Count);
+		}
+
+		private DesignChartDatagridView OpenGrid(string path)
+		{
+			DesignChartDatagridView grid = new DesignChartDatagridView("DESIGNCHARTTHREAD", null, module);
+			grid.currentFilePath = path;
+			grid.Load(0, 1);
+			Show(grid);
+			return grid;
+		}
+
+		private void Show(Control grid)
+		{
+			Form form = new Form();
+			forms.Add(form);
+			form.Controls.Add(grid);
+			form.Show();
+			Application.DoEvents();
+		}
+	}
+}

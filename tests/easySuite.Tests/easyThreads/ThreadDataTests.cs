@@ -1,0 +1,105 @@
+using System;
+using System.Data;
+using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.Tests.Database;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easyThreads
+{
+	/// <summary>
+	/// The data the easyThreads jobs rest on, through the module's own DAO classes (162, 163) on databases made from
+	/// schema/*.sql: the module's settings the start reads (T1), the available threads of one or more brands with
+	/// their inventory marks (T2, T15), and the closest threads of other brands (T19, T20).
+	/// </summary>
+	[Collection("Database")]
+	public class ThreadDataTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public ThreadDataTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void ModuleSettingsAndPreferencesAreReadForModuleOne()
+		{
+			Config_Module_easyThreads config = new Config_Module_easyThreads();
+			Assert.True(config.Load());
+			Assert.Equal("easyThreads™", config.ProgramName);
+			Assert.Equal("etc", config.Extension_ThreadCharts);
+			Assert.Equal("/My Documents/My Thread Charts", config.Directory_SystemDefaultThreadCharts);
+			Assert.Equal(25, config.RowLimit_Trial_DesignCharts);
+			Assert.Equal("Inventory.xml", config.File_Inventory);
+
+			Preference preference = new Preference();
+			Assert.True(preference.Load());
+			Assert.True(preference.RememberOpenedChartsAndWindowPlacement);
+			Assert.Equal("SMALL", preference.TreeImageSizeType);
+		}
+
+		[Fact]
+		public void ThreadsOfBrandsListedByIdAreRead()
+		{
+			// THREAD_SELECT_BYBRANDS joins the id list with Access's & (the stand-in runs it as ||).
+			Threads threads = new Threads();
+			DataTable table = threads.LoadByBrands("2,3");
+			Assert.Equal(new[] { 5, 6, 7, 8, 9 }, Ids(table, threads.FIELD_THREADID));
+			Assert.Equal("200,10,30", threads.Find(threads.LoadByBrand(1), 1)[threads.FIELD_THREADSWATCH].ToString());
+		}
+
+		[Fact]
+		public void InventoryThreadsMarkTheAvailableThreadsWithTheirAmounts()
+		{
+			Inventories inventories = new Inventories();
+			DataTable lists = inventories.Load();
+			Assert.True(inventories.Add(lists, "Drawer", "", "", DateTime.Now, "", ""));
+			int inventoryID = Convert.ToInt32(lists.Rows[lists.Rows.Count - 1][inventories.FIELD_INVENTORYID]);
+			Assert.True(inventories.Save(lists));
+
+			InventoryThreads inventoryThreads = new InventoryThreads();
+			DataTable rows = inventoryThreads.Load(inventoryID);
+			Assert.True(inventoryThreads.Add(rows, inventoryID, 1, 3, "2", "Box A", ""));
+			Assert.True(inventoryThreads.Add(rows, inventoryID, 1, 3, "3", "Box B", ""));
+			Assert.True(inventoryThreads.Save(rows));
+
+			// One row a thread, its amounts summed, as the threads' inventory columns read them.
+			DataTable noDuplicates = new InventoryThreads().LoadWithoutDuplicates(inventoryID + ",");
+			Assert.Single(noDuplicates.Rows);
+			Assert.Equal(5.0, Convert.ToDouble(noDuplicates.Rows[0][inventoryThreads.FIELD_INVENTORYTHREADAMOUNT]));
+
+			Threads threads = new Threads();
+			DataTable available = threads.LoadByBrand(1, true, true);
+			DataRow green = threads.Find(available, 3);
+			Assert.True(Convert.ToBoolean(green[threads.FIELD_ISININVENTORY]));
+			Assert.Equal("5", green[threads.FIELD_INVENTORYAMOUNT].ToString());
+			Assert.False(Convert.ToBoolean(threads.Find(available, 4)[threads.FIELD_ISININVENTORY]));
+		}
+
+		[Fact]
+		public void ClosestThreadsOfIncludedBrandsComeFirstWithTheirMatchPercentage()
+		{
+			// Red (200, 10, 30) of Madeira: Poppy and Cherry of Robison-Anton are closest; the thread itself is
+			// left out and Sulky's brand is not included.
+			Threads threads = new Threads();
+			DataTable matches = threads.Load(1, "200,10,30", 0.5m, 0, false, 1);
+			int[] ids = Ids(matches, threads.FIELD_THREADID);
+			Assert.DoesNotContain(1, ids);
+			Assert.DoesNotContain(9, ids);
+			DataRow closest = matches.Select("", threads.FIELD_THREADPERCENTAGEMATCH + " DESC")[0];
+			Assert.Equal(6, Convert.ToInt32(closest[threads.FIELD_THREADID]));
+			Assert.InRange(Convert.ToDouble(closest[threads.FIELD_THREADPERCENTAGEMATCH]), 0.98, 0.99);
+		}
+
+		private static int[] Ids(DataTable table, string column)
+		{
+			int[] ids = new int[table.Rows.Count];
+			for (int i = 0; i < ids.Length; i++)
+			{
+				ids[i] = Convert.ToInt32(table.Rows[i][column]);
+			}
+			return ids;
+		}
+	}
+}

@@ -1,0 +1,349 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyWebsites;
+using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.ImportWizard;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.BackupRecoveryView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
+using QuanoLix.easySuite.Views.ActivationWizard;
+using Xunit;
+using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
+
+namespace QuanoLix.easySuite.Tests.easyWebsites
+{
+	/// <summary>
+	/// easyWebsites' jobs as a user runs them: the suite starts on the module (as a trial) and the module's own menu
+	/// items, panel buttons and dialogs are used on its tree and charts, on databases made from schema/*.sql; what a
+	/// job saves is read back through the module's data classes.
+	/// </summary>
+	[Collection("Database")]
+	public class WebsiteJobTests
+	{
+		private readonly DatabaseFixture fixture;
+		private readonly string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
+
+		public WebsiteJobTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void WebsiteIsAddedFiledEditedAndDeletedFromTheTree()
+		{
+			run((suite, module, driver) =>
+			{
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				TreeNode mine = node(tree.Nodes, "My Websites");
+				mine.Expand();
+				Assert.Contains(mine.Nodes.Cast<TreeNode>(), n => n.Text == "Easy Organizer Suite");
+
+				// Tools > Add Website on a folder opens a new website chart with that folder checked.
+				click(tree, node(tree.Nodes, "Sewing and Quilting"));
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<WebsiteChartView>(chart);
+				CheckedListBox folders = chart.currentForm.checkedListBoxWebsiteCategoryItems;
+				Assert.True(folders.GetItemChecked(folders.Items.IndexOf("Sewing and Quilting")));
+
+				string name = "Quilters Guild " + unique;
+				chart.currentForm.textBoxName.Text = name;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/guild";
+				chart.currentForm.textBoxDescription.Text = "The guild's pages";
+				chart.currentForm.comboBoxWebsiteRating.SelectedIndex = 1;
+				Assert.Equal(5, chart.currentForm.comboBoxWebsiteRating.Items.Count);
+				Assert.True(module.moduleFileMenuUtility.menuItemFileSave.Enabled);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				Websites websites = new Websites();
+				DataRow saved = websites.Load().Select(websites.FIELD_WEBSITENAME + " = '" + name + "'").First();
+				int id = Convert.ToInt32(saved[websites.FIELD_WEBSITEID]);
+				Assert.Equal("http://127.0.0.1:8790/guild", saved[websites.FIELD_WEBSITEURL].ToString());
+				Assert.Equal(704, Convert.ToInt32(saved[websites.FIELD_WEBSITERATINGID]));
+				Assert.Single(new Websites().LoadByCategoryItem(7002, false).Select(websites.FIELD_WEBSITEID + " = " + id));
+
+				// The website is opened again from the tree, renamed and saved.
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				TreeNode sewing = node(tree.Nodes, "Sewing and Quilting");
+				sewing.Expand();
+				click(tree, node(sewing.Nodes, name));
+				Assert.True(module.moduleToolsMenuUtility.menuItemToolsEditWebsite.Enabled);
+				module.moduleToolsMenuUtility.menuItemToolsEditWebsite.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.Equal(id, chart.currentID);
+				Assert.Equal(name, chart.currentForm.textBoxName.Text);
+				Assert.Equal("Very Good", chart.currentForm.comboBoxWebsiteRating.Text);
+				chart.currentForm.textBoxName.Text = name + " Online";
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(name + " Online", new Websites().Find(id)[websites.FIELD_WEBSITENAME].ToString());
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Delete Website asks first; the website is flagged deleted and leaves the tree.
+				sewing = node(tree.Nodes, "Sewing and Quilting");
+				sewing.Expand();
+				click(tree, node(sewing.Nodes, name + " Online"));
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new Websites().Find(id)[websites.FIELD_WEBSITEISDELETED]));
+				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()), n => n.Text == name + " Online");
+			});
+		}
+
+		[Fact]
+		public void FoldersAreAddedRenamedAndDeletedAndTheTablesOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string name = "Blogs " + unique;
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddCategory.PerformClick();
+				click(tree, node(tree.Nodes, name));
+
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " I Read"; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsEditCategory.PerformClick();
+				click(tree, node(tree.Nodes, name + " I Read"));
+				DataRow item = new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + name + " I Read'").Single();
+
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteCategory.PerformClick();
+				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>(), n => n.Text.StartsWith(name));
+				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMID = " + item["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
+
+				MenuItem[] tables = { module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems,
+					module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings, module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords };
+				Type[] views = { typeof(CategoryItemChartView), typeof(RatingChartView), typeof(KeywordChartView) };
+				for (int i = 0; i < tables.Length; i++)
+				{
+					tables[i].PerformClick();
+					Assert.IsType(views[i], module.openChartsManager.currentChart);
+				}
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				Assert.Equal(5, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
+		public void FirefoxBookmarksAreImportedAsWebsitesInTheirFolders()
+		{
+			// A small Firefox profile: a folder "Quilting <id>" in the bookmarks menu holding one bookmark.
+			string config = System.IO.Path.Combine(fixture.Root, "config-" + unique);
+			string profile = System.IO.Path.Combine(config, "Mozilla", "Firefox", "Profiles", "mtwecq3e.default");
+			System.IO.Directory.CreateDirectory(profile);
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + System.IO.Path.Combine(profile, "places.sqlite")))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "CREATE TABLE moz_places (id INTEGER PRIMARY KEY, url TEXT, title TEXT, favicon_id INTEGER);"
+						+ "CREATE TABLE moz_favicons (id INTEGER PRIMARY KEY, url TEXT);"
+						+ "CREATE TABLE moz_bookmarks (id INTEGER PRIMARY KEY, type INTEGER, fk INTEGER, parent INTEGER, title TEXT);"
+						+ "INSERT INTO moz_places VALUES (1, 'http://127.0.0.1:8790/quilt-index', 'Quilt Index " + unique + "', NULL);"
+						+ "INSERT INTO moz_bookmarks VALUES (1, 2, NULL, 0, '');"
+						+ "INSERT INTO moz_bookmarks VALUES (2, 2, NULL, 1, 'Quilting " + unique + "');"
+						+ "INSERT INTO moz_bookmarks VALUES (3, 1, 1, 2, 'Quilt Index Pages " + unique + "');";
+					command.ExecuteNonQuery();
+				}
+			}
+
+			string previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					driver.On<ImportWizardForm>(w =>
+					{
+						w.radioButtonBrowserType_Firefox.Checked = true;
+						w.buttonNext.PerformClick();
+						w.Close();
+					});
+					module.moduleFileMenuUtility.menuItemFileImport.PerformClick();
+					Assert.Equal(0, driver.Pending);
+
+					Websites websites = new Websites();
+					DataRow website = websites.Load().Select(websites.FIELD_WEBSITENAME + " = 'Quilt Index " + unique + "'").Single();
+					Assert.Equal("http://127.0.0.1:8790/quilt-index", website[websites.FIELD_WEBSITEURL].ToString());
+					int id = Convert.ToInt32(website[websites.FIELD_WEBSITEID]);
+
+					DataTable items = new CategoryItems().LoadByCategory(701);
+					DataRow folder = items.Select("CATEGORYITEMNAME = 'Quilting " + unique + "'").Single();
+					DataRow item = items.Select("CATEGORYITEMNAME = 'Quilt Index Pages " + unique + "'").Single();
+					Assert.Equal(folder["CATEGORYITEMID"].ToString(), item["CATEGORYITEMPARENTID"].ToString());
+					Assert.Single(new Websites().LoadByCategoryItem(Convert.ToInt32(item["CATEGORYITEMID"]), false).Select(websites.FIELD_WEBSITEID + " = " + id));
+					Assert.Contains(module.availableWebsitesPanelView.currentTreeViewView.Nodes.Cast<TreeNode>(), n => n.Text == "Quilting " + unique);
+				});
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previous);
+			}
+		}
+
+		[Fact]
+		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
+		{
+			run((suite, module, driver) =>
+			{
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Embroidery"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<CategoryItemWebsitesChartView>(chart);
+
+				// Tools > Add Website on the folder's chart asks which website to put in it.
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(module.moduleFileMenuUtility.menuItemFileSave.Enabled);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				ModuleItemCategoryItems filing = new ModuleItemCategoryItems();
+				Assert.Single(filing.LoadByModuleItem(7, 701).Select(filing.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + " = 7003"));
+
+				// A keyword made in the Keywords table gets the website on the keyword's chart.
+				string keyword = "Stitches " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Keywords keywords = new Keywords();
+				int keywordID = Convert.ToInt32(keywords.LoadByModule(7).Select(keywords.FIELD_KEYWORDNAME + " = '" + keyword + "'").Single()[keywords.FIELD_KEYWORDID]);
+
+				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.IsType<KeywordWebsitesChartView>(chart);
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				ModuleItemKeywords links = new ModuleItemKeywords();
+				Assert.Single(links.Load().Select(links.FIELD_MODULEITEMKEYWORDKEYWORDID + " = " + keywordID + " AND " + links.FIELD_MODULEITEMKEYWORDMODULEITEMID + " = 701"));
+			});
+		}
+
+		[Fact]
+		public void RowsOfATableAreSortedDeletedAndTheDeleteIsUndoneAndRedone()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				DataView rows = chart.currentGrid.CurrentDataView;
+				Assert.Equal(5, rows.Count);
+
+				driver.On<SortForm>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Name == "comboBoxFirstColumn").SelectedItem = "Value";
+					StartTests.Find<RadioButton>(f).Single(r => r.Name == "radioButtonFirstColumnDesc").Checked = true;
+					press(f, "OK");
+				});
+				module.moduleToolsMenuUtility.menuItemToolsSort.PerformClick();
+				Assert.Equal("Excellent", chart.currentGrid.CurrentDataView[0]["RATINGNAME"].ToString());
+
+				chart.currentGrid.SetCurrentRow(0);
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(4, chart.currentGrid.CurrentDataView.Count);
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(4, chart.currentGrid.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
+		public void PreferencesAreSavedAndTheUserDataIsBackedUp()
+		{
+			string folder = System.IO.Path.Combine(fixture.Root, "backup-" + unique);
+			System.IO.Directory.CreateDirectory(folder);
+			run((suite, module, driver) =>
+			{
+				driver.On<PreferencesForm>(f =>
+				{
+					StartTests.Find<CheckBox>(f).Single(c => c.Text == "Create a new chart on startup").Checked = true;
+					press(f, "OK");
+				});
+				module.moduleFileMenuUtility.menuItemFilePreferences.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(module.modulePreference.NewChartOnStartup);
+
+				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; press(f, "OK"); });
+				driver.On<Form>(f => press(f, "OK"), isMessage);
+				module.moduleToolsMenuUtility.menuItemToolsBackupRecover.PerformClick();
+				Assert.Equal(0, driver.Pending);
+			});
+			Assert.True(new System.IO.FileInfo(System.IO.Path.Combine(folder, "EOSUser.accdb")).Length > 0);
+			// The module's preferences are written when the module closes with the suite.
+			easySuite.easyModules.ConfigDAO.Preference saved = new easySuite.easyModules.ConfigDAO.Preference(7);
+			saved.Load(true);
+			Assert.True(saved.NewChartOnStartup);
+			saved.NewChartOnStartup = false;
+			saved.Save();
+		}
+
+		/// <summary>
+		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
+		/// and closes the suite. Charts left open by an earlier start are not opened again.
+		/// </summary>
+		private void run(Action<FormeasySuite, easyWebsite, DialogDriver> job)
+		{
+			SystemPreference preference = new SystemPreference();
+			preference.LoadByModule(0, true);
+			preference.DefaultModuleID = 7;
+			preference.Save();
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 7";
+					command.ExecuteNonQuery();
+				}
+			}
+
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = new FormeasySuite())
+			{
+				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
+				suite.Show();
+				Application.DoEvents();
+				easyWebsite module = Assert.IsType<easyWebsite>(suite.CurrentModule);
+				job(suite, module, driver);
+				suite.Close();
+			}
+		}
+
+		/// <summary>A node of the tree is chosen: it becomes the current node and the menus follow it.</summary>
+		private static void click(ITreeViewView tree, TreeNode treeNode)
+		{
+			tree.SelectedNode = treeNode;
+			tree.EnableMenuItems();
+		}
+
+		private static TreeNode node(TreeNodeCollection nodes, string text)
+		{
+			return nodes.Cast<TreeNode>().Single(n => n.Text == text);
+		}
+
+		private static bool isMessage(Form form)
+		{
+			return form.GetType().Name == "MessageBoxForm";
+		}
+
+		private static void press(Form form, string text)
+		{
+			StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text).PerformClick();
+		}
+	}
+}

@@ -1,0 +1,192 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController;
+using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
+using QuanoLix.easySuite.Tests.Database;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.zalteRex
+{
+	/// <summary>
+	/// zalteRex's jobs through the classes the module joins them with, on databases made from schema/*.sql: a project
+	/// saved by its form's controller is filed under the checked category; a category item, an inventory and a wish
+	/// list entry are saved and read back with their names; the inventory exported by the export manager comes back
+	/// in through the import manager; the system tables keep what they are given.
+	/// </summary>
+	[Collection("Database")]
+	public class ProjectJobsTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public ProjectJobsTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		private static easyModule Module()
+		{
+			easyModule module = new easyModule();
+			module.currentModuleID = 3;
+			return module;
+		}
+
+		[Fact]
+		public void ProjectSavedThroughItsFormIsFiledUnderTheCheckedCategory()
+		{
+			ProjectAddEditFormController add = new ProjectAddEditFormController(0, null, Module());
+			CheckedListBox categories = new CheckedListBox();
+			add.LoadProjectCategoryItemsListBox(categories);
+			int myProjects = -1;
+			for (int i = 0; i < categories.Items.Count; i++)
+			{
+				if (categories.Items[i].ToString() == "My Projects") myProjects = i;
+			}
+			Assert.True(myProjects >= 0);
+			categories.SetItemChecked(myProjects, true);
+
+			Assert.True(add.Save("Rex garden bench", "", "", "Good", "Cedar bench", categories, new CheckedListBox(), new ComboBox()));
+			int id = add.currentID;
+			Projects projects = new Projects();
+			DataRow saved = projects.Find(id);
+			Assert.Equal("Rex garden bench", saved[projects.FIELD_PROJECTNAME].ToString());
+			Assert.Equal("303", saved[projects.FIELD_PROJECTRATINGID].ToString());
+			Assert.NotNull(projects.Find(new Projects().LoadByCategoryItem(301), id));
+
+			// The same name again is refused as a duplicate; a change through the project's own form is kept.
+			Assert.False(new ProjectAddEditFormController(0, null, Module()).Save("Rex garden bench", "", "", "", "", categories, new CheckedListBox(), new ComboBox()));
+			ProjectAddEditFormController edit = new ProjectAddEditFormController(id, null, Module());
+			Assert.True(edit.Save("Rex garden bench", "", "", "Good", "Oak bench", categories, new CheckedListBox(), new ComboBox()));
+			Assert.Equal("Oak bench", new Projects().Find(id)[projects.FIELD_PROJECTDESCRIPTION].ToString());
+		}
+
+		[Fact]
+		public void RatingPickerKeepsItsSelectionWhenGivenANameItDoesNotHold()
+		{
+			ComboBoxExView ratings = new ComboBoxExView();
+			ratings.Items.Add(new ComboBoxExItemView("Good", 0));
+			ratings.Items.Add(new ComboBoxExItemView("Fair", 1));
+			ratings.SelectedIndex = 1;
+			ratings.SelectedItem = "Fair";
+			Assert.Equal(1, ratings.SelectedIndex);
+			ratings.SelectedItem = ratings.Items[0];
+			Assert.Equal(0, ratings.SelectedIndex);
+		}
+
+		[Fact]
+		public void CategoryItemAndRatingAreSavedWithTheirNamesAndModule()
+		{
+			CategoryItems items = new CategoryItems();
+			DataTable table = items.Load();
+			Assert.True(items.Add(table, 301, "Rex woodwork", "Wooden things", 0, DateTime.Now, "", ""));
+			Assert.True(items.Save(table));
+			DataRow item = items.Find(new CategoryItems().Load(), 301, "Rex woodwork");
+			Assert.NotNull(item);
+			Assert.Equal("Wooden things", item[items.FIELD_CATEGORYITEMDESCRIPTION].ToString());
+			Assert.Equal("0", item[items.FIELD_CATEGORYITEMPARENTID].ToString());
+
+			// A rating given without a value is kept without one, and its link to the module is saved.
+			Ratings ratings = new Ratings();
+			DataTable ratingTable = ratings.Load();
+			Assert.True(ratings.Add(ratingTable, "Rex superb", "", "", "", DateTime.Now));
+			Assert.True(ratings.Save(ratingTable));
+			int ratingID = Convert.ToInt32(ratings.Find(new Ratings().Load(), "Rex superb")[ratings.FIELD_RATINGID]);
+			ModuleRatings moduleRatings = new ModuleRatings();
+			DataTable links = moduleRatings.Load();
+			Assert.True(moduleRatings.Add(links, 3, ratingID));
+			Assert.True(moduleRatings.Save(links));
+			Assert.NotNull(new Ratings().Find(new Ratings().LoadByModule(3), "Rex superb"));
+		}
+
+		[Fact]
+		public void ListEntriesAreSavedAndShownWithTheirProjectSizeAndRatingNames()
+		{
+			int listID = AddInventory("Rex garage", 304, "Two of them");
+			MyInventoryProjects shown = new MyInventoryProjects();
+			DataTable entries = shown.Load();
+			shown.SetForeignKeys(3);
+			DataRow entry = entries.Select(shown.FIELD_MYINVENTORYPROJECTMYINVENTORYLISTID + " = " + listID)[0];
+			Assert.Equal("Sample project", entry[shown.FIELD_PROJECTNAME].ToString());
+			Assert.Equal("Large", entry[shown.FIELD_PROJECTSIZENAME].ToString());
+			Assert.Equal("Good", entry[shown.FIELD_RATINGNAME].ToString());
+
+			MyWishListLists wishLists = new MyWishListLists();
+			DataTable wishListTable = wishLists.Load();
+			Assert.True(wishLists.Add(wishListTable, "Rex someday", 3, "", "", DateTime.Now, "", ""));
+			Assert.True(wishLists.Save(wishListTable));
+			int wishListID = Convert.ToInt32(wishLists.Find(new MyWishListLists().Load(), "Rex someday")[wishLists.FIELD_MYWISHLISTLISTID]);
+			MyWishListProjects wishes = new MyWishListProjects();
+			DataTable wishTable = wishes.Load();
+			Assert.True(wishes.Add(wishTable, 301, 1, 302, 303, wishListID, ""));
+			Assert.True(wishes.Save(wishTable));
+			MyWishListProjects wished = new MyWishListProjects();
+			DataTable wishedTable = wished.Load();
+			wished.SetForeignKeys(3);
+			DataRow wish = wishedTable.Select(wished.FIELD_MYWISHLISTPROJECTMYWISHLISTLISTID + " = " + wishListID)[0];
+			Assert.Equal("Sample project", wish[wished.FIELD_PROJECTNAME].ToString());
+			Assert.Equal("Small", wish[wished.FIELD_PROJECTSIZENAME].ToString());
+		}
+
+		[Fact]
+		public void ExportedInventoryRowsComeBackInThroughTheImport()
+		{
+			AddInventory("Rex shed", 303, "Spare kit");
+			string folder = Path.Combine(fixture.Root, "rex-export");
+			Directory.CreateDirectory(folder);
+			string exported = Path.Combine(folder, "inventory.csv");
+			Assert.True(new ExportManager(Module()).ExportFile(exported, ExportManager.FileType.CSV, ExportManager.SourceType.MyInventoryProjects));
+			string[] lines = File.ReadAllLines(exported);
+			string[] headings = lines[0].Split(',');
+			string row = Array.Find(lines, l => l.Contains("Rex shed"));
+			Assert.NotNull(row);
+			Assert.Equal(headings.Length, row.Split(',').Length);
+			Assert.Equal("Sample project", row.Split(',')[Array.IndexOf(headings, "PROJECTNAME")]);
+
+			// The exported row, given a new project, list and category, brings them in.
+			string[] fields = row.Split(',');
+			fields[Array.IndexOf(headings, "PROJECTNAME")] = "Rex bird house";
+			fields[Array.IndexOf(headings, "MYINVENTORYLISTNAME")] = "Rex imported";
+			fields[Array.IndexOf(headings, "CATEGORYITEMNAME")] = "Rex birds";
+			fields[Array.IndexOf(headings, "CATEGORYITEMLINK")] = "TRUE";
+			string imported = Path.Combine(folder, "import.csv");
+			File.WriteAllLines(imported, new string[] { lines[0], string.Join(",", fields) });
+			ImportManager import = new ImportManager(Module());
+			import.currentModuleID = 3;
+			Assert.True(import.Import(imported, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryProjects));
+
+			Projects projects = new Projects();
+			DataRow project = projects.Find(projects.Load(), "Rex bird house");
+			Assert.NotNull(project);
+			int projectID = Convert.ToInt32(project[projects.FIELD_PROJECTID]);
+			CategoryItems items = new CategoryItems();
+			int birds = Convert.ToInt32(items.Find(items.Load(), 301, "Rex birds")[items.FIELD_CATEGORYITEMID]);
+			Assert.NotNull(projects.Find(new Projects().LoadByCategoryItem(birds), projectID));
+			MyInventoryLists lists = new MyInventoryLists();
+			DataRow list = lists.Find(lists.Load(), "Rex imported");
+			Assert.Equal("3", list[lists.FIELD_MYINVENTORYLISTMODULEID].ToString());
+			MyInventoryProjects entries = new MyInventoryProjects();
+			Assert.Single(entries.Load().Select(entries.FIELD_MYINVENTORYPROJECTPROJECTID + " = " + projectID));
+		}
+
+		private static int AddInventory(string listName, int sizeID, string description)
+		{
+			MyInventoryLists lists = new MyInventoryLists();
+			DataTable listTable = lists.Load();
+			// The list panel gives no sort order (an empty text).
+			Assert.True(lists.Add(listTable, listName, 3, "", "", DateTime.Now, "", ""));
+			Assert.True(lists.Save(listTable));
+			int listID = Convert.ToInt32(lists.Find(new MyInventoryLists().Load(), listName)[lists.FIELD_MYINVENTORYLISTID]);
+
+			MyInventoryProjects entries = new MyInventoryProjects();
+			DataTable entryTable = entries.Load();
+			Assert.True(entries.Add(entryTable, 301, 2, sizeID, 303, listID, description));
+			Assert.True(entries.Save(entryTable));
+			return listID;
+		}
+	}
+}
