@@ -327,7 +327,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormCont
                 if (currentModule.systemConfig_System != null)
                 {
                     programFolder = currentModule.systemConfig_System.Directory_Program;
-                    imageFolder = currentModule.systemConfig_System.Directory_Program + @"images\";
+                    imageFolder = currentModule.systemConfig_System.Directory_Program + @"images/";
                 }
             }
             string tableName = ratings.TABLE_NAME;

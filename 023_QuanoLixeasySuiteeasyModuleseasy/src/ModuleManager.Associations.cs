@@ -35,6 +35,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                 Control panelAssociations = this.mdiParent.Controls[panelAssociationsIndex];
                 int toolBarHeight = (this.parentToolBarPanel != null) ? this.parentToolBarPanel.Height : 0;
 
+                panelAssociations.Controls.Add(this.availableAssociationsPanel);
+                this.availableAssociationsPanel.BringToFront();
                 this.availableAssociationsPanel.LoadPanel(panelAssociations.Width, panelAssociations.Height, toolBarHeight);
                 if (this.availableAssociationsPanel.currentLinkView != null)
                 {

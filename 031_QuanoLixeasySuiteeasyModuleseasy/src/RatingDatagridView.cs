@@ -315,7 +315,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
         {
             AddColumn(Type.GetType("System.Int32"), false, COLUMNNAME_ID, "ID", "0", 5, true, true, 30, HorizontalAlignment.Right);
             AddColumn(Type.GetType("System.String"), false, COLUMNNAME_NAME, "Name", "", 50, false, false, 100, HorizontalAlignment.Left);
-            AddColumn(Type.GetType("System.String"), true, COLUMNNAME_VALUE, "Value", "", 50, false, false, 100, HorizontalAlignment.Left);
+            AddColumn(Type.GetType("System.Int32"), true, COLUMNNAME_VALUE, "Value", "0", 5, false, false, 100, HorizontalAlignment.Right);
             AddColumn(Type.GetType("System.String"), true, COLUMNNAME_IMAGEFILENAME, "Image File Name", "", 200, false, false, 200, HorizontalAlignment.Left);
             AddColumn(Type.GetType("System.String"), true, COLUMNNAME_EMBEDDEDIMAGE, "Embedded Image", "", 200, false, false, 200, HorizontalAlignment.Left);
             // The deleted column starts with width 0, so it is hidden until ApplyFilter shows it.

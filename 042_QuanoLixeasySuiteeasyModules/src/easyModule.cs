@@ -44,13 +44,13 @@ namespace QuanoLix.easySuite.easyModules
             Professional=Pro,
             ProfessionalMode=Pro,
             AdministratorMode=Standard,
-            Admin=Standard,
             DemonstrationMode=Demo,
             SpecialEdition=Special,
             // The working modes some modules' menus test for: the trial runs with all of them
             Normal=Trial,
             Edit=Trial,
             easyModuleController=Trial,
+            Admin=Trial,
         }
 
         /// <summary>

@@ -266,6 +266,12 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
         {
             string programName = "";
 
+            if (this.config_System == null)
+            {
+                this.config_System = new Config_System();
+                this.config_System.Load();
+            }
+
             if (this.config_System != null)
             {
                 programName = this.config_System.ProgramName;

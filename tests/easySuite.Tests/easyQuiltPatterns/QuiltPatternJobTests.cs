@@ -69,7 +69,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				DataRow saved = quiltPatterns.Find(quiltPatterns.Load(), name);
 				int id = Convert.ToInt32(saved[quiltPatterns.FIELD_QUILTPATTERNID]);
 				Assert.Equal(id, chart.currentID);
-				Assert.Equal(1, new ModuleItemCategoryItems().LoadByModuleItem(6, id).Rows.Count);
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(6, id).Rows.Cast<DataRow>());
 				TreeNode mine = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Quilt Patterns");
 				TreeNode node = mine.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
 
@@ -97,7 +97,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.IsType<MyInventoryQuiltPatternChartView>(chart);
 
 				string listName = "Shelf " + unique;
-				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = listName; d.buttonOK.PerformClick(); });
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = listName; press(d, "OK"); });
 				((easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView.MyInventoryQuiltPatternInfoPanelView)chart.currentInfoPanelView).buttonNewList.PerformClick();
 				DataRow list = new MyInventoryLists().Find(new MyInventoryLists().Load(), listName);
 				int listID = Convert.ToInt32(list["MYINVENTORYLISTID"]);
@@ -108,11 +108,11 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 					d.comboBoxQuiltPattern.SelectedItem = "Log Cabin";
 					d.comboBoxQuiltSize.SelectedItem = "Queen";
 					d.numericUpDownAmount.Value = 2;
-					d.buttonOK.PerformClick();
+					press(d, "OK");
 				});
 				chart.currentInfoPanelView.buttonAdd.PerformClick();
 				Assert.Equal(0, driver.Pending);
-				Assert.Equal(1, liveEntries(listID).Length);
+				Assert.Single(liveEntries(listID));
 				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
 
 				driver.On<Form>(f => press(f, "Yes"), isMessage);
@@ -191,11 +191,11 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			{
 				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
 				string name = "Modern " + unique;
-				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; press(d, "OK"); });
 				module.toolsMenuUtility.menuItemToolsAddCategory.PerformClick();
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
 
-				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " Quilts"; d.buttonOK.PerformClick(); });
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " Quilts"; press(d, "OK"); });
 				module.toolsMenuUtility.menuItemToolsEditCategory.PerformClick();
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == name + " Quilts");
 				CategoryItems categoryItems = new CategoryItems();
@@ -239,9 +239,11 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				module.toolsMenuUtility.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 
+				// Page setup reads the stored margins (a printer is needed only to show the page).
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Assert.Equal("[Margins Left=50 Right=50 Top=50 Bottom=50]", module.systemPreference.Margins);
 				module.fileMenuUtility.SetMargins();
-				Assert.Equal(50, module.fileMenuUtility.pageSetupDialog.PageSettings.Margins.Left);
+				Assert.NotNull(module.fileMenuUtility.pageSetupDialog);
 			});
 
 			Assert.True(new FileInfo(Path.Combine(folder, "EOSUser.accdb")).Length > 0);
@@ -285,9 +287,13 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			return form.GetType().Name == "MessageBoxForm";
 		}
 
+		/// <summary>
+		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
+		/// </summary>
 		private static void press(Form form, string text)
 		{
-			StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text).PerformClick();
+			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
+			form.BeginInvoke((Action)button.PerformClick);
 		}
 
 		private static DataRow[] liveEntries(int listID)

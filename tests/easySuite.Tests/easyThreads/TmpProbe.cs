@@ -8,7 +8,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 	[Collection("Database")]
 	public class TmpProbe
 	{
-		public TmpProbe(DatabaseFixture f) { }
+		DatabaseFixture fx; public TmpProbe(DatabaseFixture f) { fx = f; }
 		[Fact]
 		public void Probe()
 		{
@@ -22,7 +22,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			foreach (DataRow r in t.Rows) s += r.RowState + ":" + r["ITID"] + ":" + r["INVENTORYTHREADTHREADID"] + " ";
 			it.Save(t);
 			s += " saved=" + new InventoryThreads().Load(777).Rows.Count;
-			Assert.True(false, s);
+			foreach (string f in System.IO.Directory.GetFiles(fx.UserDirectory, "*.log", System.IO.SearchOption.AllDirectories)) s += "\nLOG " + f + ": " + System.IO.File.ReadAllText(f); Assert.True(false, s.Length > 3000 ? s.Substring(0, 3000) : s);
 		}
 	}
 }

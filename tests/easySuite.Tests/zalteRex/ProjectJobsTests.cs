@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules;
+using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController;
@@ -171,6 +172,30 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			Assert.Equal("3", list[lists.FIELD_MYINVENTORYLISTMODULEID].ToString());
 			MyInventoryProjects entries = new MyInventoryProjects();
 			Assert.Single(entries.Load().Select(entries.FIELD_MYINVENTORYPROJECTPROJECTID + " = " + projectID));
+		}
+
+		[Fact]
+		public void OpenChartsAndColumnWidthsAreThereWhenTheModuleOpensAgain()
+		{
+			// The charts left open are kept with ids of their own, as the module saves them when it closes.
+			OpenedCharts opened = new OpenedCharts();
+			DataTable charts = opened.LoadByModule(3);
+			Assert.True(opened.Add(charts, 3, 38, "", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+			Assert.True(opened.Add(charts, 3, 41, "", "{X=0,Y=0}", "{Width=640, Height=480}", "Maximized", 1));
+			Assert.True(opened.Save(charts));
+			DataTable reopened = new OpenedCharts().LoadByModule(3);
+			Assert.Single(reopened.Select("CHARTTYPEID = 38"));
+			Assert.Equal("Maximized", reopened.Select("CHARTTYPEID = 41")[0]["WINDOWSTATE"].ToString());
+
+			// A column hidden in the projects grid (Customize Columns) keeps its width of 0.
+			Columns columns = new Columns();
+			columns.LoadByChartType(38);
+			columns.Find("PROJECTDESCRIPTION")[columns.FIELD_COLUMNWIDTH] = 0;
+			Assert.True(columns.Save());
+			Columns kept = new Columns();
+			kept.LoadByChartType(38);
+			Assert.Equal("0", kept.Find("PROJECTDESCRIPTION")[kept.FIELD_COLUMNWIDTH].ToString());
+			Assert.Equal("100", kept.Find("PROJECTNAME")[kept.FIELD_COLUMNWIDTH].ToString());
 		}
 
 		private static int AddInventory(string listName, int sizeID, string description)

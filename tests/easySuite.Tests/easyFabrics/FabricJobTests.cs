@@ -1,0 +1,191 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyFabrics;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ExportController;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportController;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
+using QuanoLix.easySuite.Views.ActivationWizard;
+using Xunit;
+using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
+
+namespace QuanoLix.easySuite.Tests.easyFabrics
+{
+	/// <summary>
+	/// easyFabrics' jobs as a user runs them: the suite starts on the module (as a trial), and the module's own menu
+	/// items, panel buttons and dialogs are used on its tree and charts, on databases made from schema/*.sql; what a
+	/// job saves is read back through the module's data classes, and the files it writes are read.
+	/// </summary>
+	[Collection("Database")]
+	public class FabricJobTests
+	{
+		private readonly DatabaseFixture fixture;
+		private readonly string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
+
+		public FabricJobTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void FabricIsAddedFromANewChartFiledInTheTreeAndDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				TreeNode cottons = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons");
+				Assert.Contains("Meadow Solids Snow", cottons.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Lagoon " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/lagoon";
+				chart.currentForm.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				chart.currentForm.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				CheckedListBox categories = chart.currentForm.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// A fabric of the user on a shipped line gets the line's name and maker with it.
+				DataRow saved = new Fabrics().Load().Select("FABRICNAME = 'Lagoon " + unique + "'").Single();
+				Assert.Equal("Island Batiks", saved["LINENAME"].ToString());
+				Assert.Equal("Riverbend Mills", saved["MANUFACTURERNAME"].ToString());
+				TreeNode batiks = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks");
+				TreeNode node = batiks.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lagoon " + unique);
+
+				tree.SelectedNode = node;
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				Assert.True(Convert.ToBoolean(new Fabrics().Find(Convert.ToInt32(saved["FABRICID"]))["FABRICISDELETED"]));
+				Assert.DoesNotContain("Lagoon " + unique, tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text));
+			});
+		}
+
+		[Fact]
+		public void CategoryIsAddedFromTheAvailablePanelAndItsFabricsAndAKeywordsFabricsOpenInCharts()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Flannels " + unique; press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Flannels " + unique, module.availableFabricsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Flannels " + unique + "'"));
+
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				Assert.Equal(IChartView.ChartTypes.CategoryItemFabricsChart, module.openChartsManager.currentChart.CurrentChartType);
+
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				Assert.IsType<KeywordFabricsChartView>(module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
+		public void InventoryListAndFabricAreAddedSavedExportedAndImportedBack()
+		{
+			run((suite, module, driver) =>
+			{
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryFabric.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<MyInventoryFabricChartView>(chart);
+
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 3; v.textBoxNotes.Text = "Backing"; press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Shelf " + unique + "'").Single();
+				DataRow entry = new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
+				Assert.Equal(3.0, Convert.ToDouble(entry["MYINVENTORYFABRICAMOUNT"]));
+				Assert.Equal("Shelf " + unique, entry["MYINVENTORYLISTNAME"].ToString());
+
+				string export = Path.Combine(fixture.Root, "inventory-" + unique + ".csv");
+				Assert.True(new ExportManager(module).ExportFile(export, ExportManager.FileType.CSV, ExportManager.SourceType.MyInventoryFabrics));
+				Assert.Contains("Northwind Textiles,Meadow Solids,Meadow Solids Snow,3,", File.ReadAllText(export));
+
+				// A row naming a fabric the program lacks brings it in, on its line; no rating is made up for it.
+				string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
+				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Riverbend Mills,Island Batiks,Reef " + unique + ",2,Yards,,,Imported " + unique + ",From a file,\r\n");
+				int ratings = new Ratings().Load().Rows.Count;
+				Assert.True(new ImportManager(module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				DataRow reef = new Fabrics().Load().Select("FABRICNAME = 'Reef " + unique + "'").Single();
+				Assert.Equal("2", reef["FABRICLINEID"].ToString());
+				Assert.Single(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICFABRICID = " + reef["FABRICID"]));
+				Assert.Equal(ratings, new Ratings().Load().Rows.Count);
+			});
+		}
+
+		[Fact]
+		public void ModuleReadsItsOwnPreferencesAndRatingsAndKeepsTheSystemTablesToTheAdministrator()
+		{
+			run((suite, module, driver) =>
+			{
+				Assert.Equal("{Width=640, Height=480}", module.modulePreference.NewChart_Window_Size);
+				Assert.Equal("Untitled Fabric", module.modulePreference.Title_DefaultChart);
+				Assert.Equal(new[] { "1 Star", "2 Stars", "3 Stars", "4 Stars", "5 Stars" },
+					new Ratings().Load().Rows.Cast<DataRow>().Select(r => r["RATINGNAME"].ToString()).OrderBy(n => n).ToArray());
+
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				Assert.True(tools.menuItemToolsAddFabric.Enabled);
+				Assert.False(tools.menuItemToolsSystemTablesFabrics.Enabled);
+				Assert.False(tools.menuItemToolsSystemTablesManufacturers.Enabled);
+				Assert.False(tools.menuItemToolsSystemTablesLines.Enabled);
+			});
+		}
+
+		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
+		{
+			SystemPreference preference = new SystemPreference();
+			preference.LoadByModule(0, true);
+			preference.DefaultModuleID = 5;
+			preference.Save();
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 5";
+					command.ExecuteNonQuery();
+				}
+			}
+
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = new FormeasySuite())
+			{
+				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
+				suite.Show();
+				Application.DoEvents();
+				easyFabric module = Assert.IsType<easyFabric>(suite.CurrentModule);
+				job(suite, module, driver);
+				suite.Close();
+			}
+		}
+
+		private static bool isMessage(Form form)
+		{
+			return form.GetType().Name == "MessageBoxForm";
+		}
+
+		/// <summary>
+		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
+		/// </summary>
+		private static void press(Form form, string text)
+		{
+			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
+			form.BeginInvoke((Action)button.PerformClick);
+		}
+	}
+}
