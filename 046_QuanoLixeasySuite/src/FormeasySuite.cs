@@ -1364,6 +1364,9 @@ namespace QuanoLix.easySuite
 				string yValue = parts[1];
 				int y = Convert.ToInt32(yValue.Replace("Y=", "").Replace("}", ""));
 
+				// The saved place wins over the designer's CenterScreen, which some runtimes apply
+				// only after Load.
+				form.StartPosition = FormStartPosition.Manual;
 				form.Location = new System.Drawing.Point(x, y);
 
 				// Size strings use Size.ToString form. "{Width=864, Height=691}" splits into

@@ -20,6 +20,7 @@ using QuanoLix.easySuite.Views.EmbroideryDesignView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Views.ThreadedSplashView;
 using QuanoLix.easySuite.Views.UnhandledExceptionView;
+using QuanoLix.easySuite.Controllers.AutoImportController;
 
 
 namespace QuanoLix.easySuite.Views.AutoImportView

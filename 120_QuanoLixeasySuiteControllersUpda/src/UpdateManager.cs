@@ -376,7 +376,10 @@ namespace QuanoLix.easySuite.Controllers.UpdateController
             // end with one. An empty directory gives false without touching the disk.
             if (directory != "")
             {
-                rv = IsExistingFile(directory + "EasyOrganizerSuite.exe");
+                // The program's file is the one the configuration names (FILE_PROGRAM).
+                Config_System config_System = new Config_System();
+                config_System.Load();
+                rv = IsExistingFile(directory + config_System.File_Program);
             }
             return rv;
         }

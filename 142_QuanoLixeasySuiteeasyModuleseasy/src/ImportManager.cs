@@ -648,7 +648,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportControlle
             int inventoryID = Convert.ToInt32(listRow[inventories.FIELD_INVENTORYID].ToString());
             InventoryThreads inventoryThreads = new InventoryThreads();
             Threads threads = new Threads();
-            DataTable inventoryThreadsDataTable = inventoryThreads.Load(inventoryID);
+            DataTable inventoryThreadsDataTable = inventoryThreads.LoadByInventory(inventoryID);
 
             foreach (int[] pair in threadPairs)
             {
@@ -693,7 +693,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportControlle
             int favoriteID = Convert.ToInt32(listRow[favorites.FIELD_FAVORITEID].ToString());
             FavoriteThreads favoriteThreads = new FavoriteThreads();
             Threads threads = new Threads();
-            DataTable favoriteThreadsDataTable = favoriteThreads.Load(favoriteID);
+            DataTable favoriteThreadsDataTable = favoriteThreads.LoadByFavorite(favoriteID);
 
             foreach (int[] pair in threadPairs)
             {

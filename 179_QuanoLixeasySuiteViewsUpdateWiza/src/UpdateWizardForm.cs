@@ -97,7 +97,8 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
         public UpdateWizardForm()
         {
             InitializeComponent();
-            updateManager = new QuanoLix.easySuite.Controllers.UpdateController.UpdateManager();
+            SetDelimiters();
+            updateManager = new QuanoLix.easySuite.Controllers.UpdateController.UpdateManager(currentModuleID);
         }
 
         public UpdateWizardForm(int moduleid)

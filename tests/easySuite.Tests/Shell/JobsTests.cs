@@ -1,20 +1,28 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Views.AboutView;
 using QuanoLix.easySuite.Views.ActivationWizard;
+using QuanoLix.easySuite.Views.CheckForUpdatesWizard;
+using QuanoLix.easySuite.Views.SendEmailView;
+using QuanoLix.easySuite.Views.UnhandledExceptionView;
 using Xunit;
 
 namespace QuanoLix.easySuite.Tests.Shell
 {
 	/// <summary>
-	/// The shell's own jobs as a user starts them from the suite's menus with a module open, through FormeasySuite,
-	/// the module's menu classes and the shell's dialogs, with the server stand-ins started by the test.
+	/// The shell's own jobs as a user starts them from the suite's menus with a module open (easyFabrics), through
+	/// FormeasySuite, the module's menu classes and the shell's dialogs, with the server stand-ins started by the
+	/// test: the about box, check for updates by hand and at start, e-mail to support and the error report through
+	/// the SMTP stand-in, and their failure paths.
 	/// </summary>
 	[Collection("Database")]
 	public class JobsTests
 	{
+		private const int FABRICS = 5;
 		private readonly DatabaseFixture fixture;
 
 		public JobsTests(DatabaseFixture fixture)
@@ -23,35 +31,162 @@ namespace QuanoLix.easySuite.Tests.Shell
 		}
 
 		[Fact]
-		public void AboutShowsTheModulesVersionAndTheTrialUser()
+		public void AboutShowsTheProgramVersionAndBuild()
 		{
-			using (ServerStandIns servers = new ServerStandIns(fixture))
+			using (new ServerStandIns(fixture))
 			using (DialogDriver driver = new DialogDriver())
-			using (FormeasySuite suite = StartWithModule(driver, 5))
+			using (FormeasySuite suite = StartWithModule(driver, FABRICS))
 			{
-				string product = null;
+				string labels = null;
 				driver.On<AboutForm>(about =>
 				{
-					product = string.Join("|", StartTests.Find<Label>(about).Select(l => l.Text).ToArray());
+					labels = string.Join("|", StartTests.Find<Label>(about).Select(l => l.Text).ToArray());
 					about.Close();
 				});
 				ClickMenu(suite, "&Help", "About");
 				Assert.Equal(0, driver.Pending);
-				Assert.Contains("easyFabrics", product);
-				Assert.Contains("Version 5.0", product);
-				Assert.Contains("Build 5000", product);
+				Assert.Contains("Easy Organizer Suite", labels);
+				Assert.Contains("Version 5.0", labels);
+				Assert.Contains("Build 5000", labels);
 				suite.Close();
+			}
+		}
+
+		[Fact]
+		public void CheckForUpdatesByHandFindsNoUpdateWhenTheServerHasNoNewerBuild()
+		{
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = StartWithModule(driver, FABRICS))
+			{
+				string result = null;
+				driver.On<CheckForUpdatesWizardForm>(wizard =>
+				{
+					Assert.Contains("Easy Organizer Suite", wizard.labelCurrentProcess.Text);
+					wizard.buttonNext.PerformClick();
+					result = wizard.labelCurrentProcess.Text;
+					wizard.Close();
+				});
+				ClickMenu(suite, "&Help", "Check For Updates...");
+				Assert.Equal(0, driver.Pending);
+				Assert.StartsWith("You have the most current version of Easy Organizer Suite", result);
+				suite.Close();
+			}
+		}
+
+		[Fact]
+		public void StartUpCheckFindsANewerBuildAndDownloadsTheUpdate()
+		{
+			SetPreference("AUTOUPDATEDAYS", "7");
+			SetPreference("AUTOUPDATELASTCHECKED", "1/1/2020");
+			using (new ServerStandIns(fixture, "5001"))
+			using (DialogDriver driver = new DialogDriver())
+			{
+				string offer = null;
+				string downloaded = null;
+				driver.On<CheckForUpdatesWizardForm>(wizard =>
+				{
+					offer = wizard.labelTitle.Text + "|" + wizard.labelDescription.Text + "|" + wizard.labelCurrentProcess.Text;
+					wizard.buttonNext.PerformClick();
+					downloaded = wizard.defaultDownloadFolderName;
+					wizard.Close();
+				});
+				using (FormeasySuite suite = StartWithModule(driver, FABRICS))
+				{
+					suite.Close();
+				}
+				Assert.Contains("5001", offer);
+				Assert.True(new Controllers.IOFunctions.FileFunctions().IsExistingFile(downloaded + "downloadupdate"), offer);
+			}
+		}
+
+		[Fact]
+		public void EmailToSupportReachesTheMailServerAndAFailedSendIsReported()
+		{
+			using (ServerStandIns servers = new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = StartWithModule(driver, FABRICS))
+			{
+				driver.On<SendEmailForm>(form =>
+				{
+					form.textBoxFrom.Text = "quilter@example.org";
+					form.textBoxMessage.Text = "The chart does not print.";
+					form.textBoxDescription.Text = "Printing a fabric chart shows nothing.";
+					form.textBoxSteps.Text = "Open a chart, File > Print.";
+					form.textBoxErrorMessage.Text = "None.";
+					form.checkBoxAttachLogFiles.Checked = true;
+					form.buttonSend.PerformClick();
+				});
+				ClickMenu(suite, "&Help", "Send Email To Support...");
+				Assert.Equal(0, driver.Pending);
+				string mail = servers.Mail().Single();
+				Assert.Contains("X-Recipients: <support@easyorganizersuite.example>", mail);
+				Assert.Contains("From: quilter@example.org", mail);
+				Assert.Contains("Printing a fabric chart shows nothing.", mail);
+				Assert.Contains("filename=EasyOrganizerSuite.log", mail);
+
+				// With the mail server gone the send fails, and the user is told so.
+				ServerStandIns.PointConfigAt(fixture.SystemDatabase, "http://127.0.0.1:" + servers.WebPort + "/", ServerStandIns.FreePort().ToString());
+				string shown = null;
+				driver.On<SendEmailForm>(form =>
+				{
+					form.textBoxFrom.Text = "quilter@example.org";
+					form.textBoxMessage.Text = "Again.";
+					form.textBoxDescription.Text = "Again.";
+					form.buttonSend.PerformClick();
+				}).On<Form>(box =>
+				{
+					shown = MessageText(box);
+					box.Close();
+				}, box => box.GetType().Name == "MessageBoxForm");
+				ClickMenu(suite, "&Help", "Send Email To Support...");
+				Assert.Equal(0, driver.Pending);
+				Assert.StartsWith("There was a problem sending your email to Support.", shown);
+				Assert.Single(servers.Mail());
+				suite.Close();
+			}
+		}
+
+		[Fact]
+		public void ErrorReportShowsItsDetailsAndContentsAndIsSentWithTheLog()
+		{
+			using (ServerStandIns servers = new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			{
+				new Controllers.Logger.ErrorLogger().LogError("JobsTests", "ErrorReport", "A failure to report", "");
+				string details = null;
+				string contents = null;
+				driver.On<UnhandledException>(report => Click(report, "linkLabelDetails"))
+					.On<ViewReportDetails>(view =>
+					{
+						details = string.Join("|", StartTests.Find<Label>(view).Select(l => l.Text).ToArray());
+						Click(view, "linkLabelTechnicalInfo");
+					})
+					.On<ViewReportContents>(view =>
+					{
+						contents = StartTests.Find<TextBox>(view).Single().Text;
+						view.Close();
+					})
+					.On<UnhandledException>(report => StartTests.Find<Button>(report).Single(b => b.Text == "Send Error Report").PerformClick());
+				using (UnhandledException report = new UnhandledException())
+				{
+					report.ShowDialog();
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Easy Organizer Suite", details);
+				Assert.Contains("log", details);
+				Assert.Contains("A failure to report", contents);
+				string mail = servers.Mail().Single();
+				Assert.Contains("Subject: Fatal Error - Report Attached", mail);
+				Assert.Contains("My Version Mode is: Trial", mail);
+				Assert.Contains("filename=EasyOrganizerSuite.log", mail);
 			}
 		}
 
 		/// <summary>Starts the suite with the module selector and opens the module as a trial.</summary>
 		internal static FormeasySuite StartWithModule(DialogDriver driver, int moduleID)
 		{
-			ConfigDAO.Preference preference = new ConfigDAO.Preference();
-			preference.LoadByModule(0, true);
-			preference.DefaultModuleID = 0;
-			preference.Save();
-
+			SetPreference("DEFAULTMODULEID", "0");
 			FormeasySuite suite = new FormeasySuite();
 			suite.Show();
 			Application.DoEvents();
@@ -66,6 +201,16 @@ namespace QuanoLix.easySuite.Tests.Shell
 			return suite;
 		}
 
+		/// <summary>Sets one of the suite's own preferences (module 0) in the user database.</summary>
+		internal static void SetPreference(string name, string value)
+		{
+			ConfigDAO.Preference preference = new ConfigDAO.Preference();
+			preference.LoadByModule(0, true);
+			System.Data.DataRow row = preference.currentDataTable.Select(preference.FIELD_KEYNAME + " = '" + name + "'").Single();
+			row[preference.FIELD_KEYVALUE] = value;
+			preference.Save();
+		}
+
 		internal static void ClickMenu(Form form, string menu, string item)
 		{
 			MenuItem top = form.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == menu);
@@ -73,6 +218,21 @@ namespace QuanoLix.easySuite.Tests.Shell
 			Assert.True(entry.Enabled && entry.Visible, menu + " > " + item + " is not available");
 			entry.PerformClick();
 			Application.DoEvents();
+		}
+
+		/// <summary>Clicks a link label of the form, as the user does.</summary>
+		internal static void Click(Form form, string linkLabelName)
+		{
+			LinkLabel link = StartTests.Find<LinkLabel>(form).Single(l => l.Name == linkLabelName);
+			typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+		}
+
+		/// <summary>The text of a message box (Mono's MessageBoxForm keeps it in a field).</summary>
+		internal static string MessageText(Form box)
+		{
+			FieldInfo field = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+			return field == null ? box.Text : (string)field.GetValue(box);
 		}
 	}
 }

@@ -77,6 +77,97 @@ namespace QuanoLix.easySuite.Tests.Shell
 			}
 		}
 
+		[Fact]
+		public void ExpiredTrialKeepsTheModuleFromOpening()
+		{
+			const int QUILTPATTERNS = 6;
+			// The module's trial began 40 days ago (its trial file, written as TrialManager writes it, under a name
+			// of this test's own); the period is 30 days.
+			string trialFile = "eos-tests-" + Guid.NewGuid().ToString("N") + ".trl";
+			Trials trials = new Trials();
+			trials.Load();
+			Assert.True(trials.Change(QUILTPATTERNS, QUILTPATTERNS, 30, false, trialFile, false));
+			Assert.True(trials.Save());
+			string trialPath = new UpdateDAO.Config_System().Directory_TrialFile + "\\" + trialFile;
+			new FileFunctions().SaveFile(trialPath, new CommonConvertFunctions().ConvertDateTimeToString(DateTime.Now.AddDays(-40)), true);
+
+			SetStartPreferences(0);
+			try
+			{
+				using (new ServerStandIns(fixture))
+				using (DialogDriver driver = new DialogDriver())
+				using (FormeasySuite suite = new FormeasySuite())
+				{
+					suite.Show();
+					Application.DoEvents();
+					bool trialOffered = true;
+					string daysLeft = null;
+					driver.On<ActivationWizardForm>(wizard =>
+					{
+						trialOffered = wizard.radioButtonUseTrialVersion.Enabled;
+						daysLeft = StartTests.Find<Label>(wizard).Single(l => l.Text.Contains("days left")).Text;
+						wizard.Close();
+					});
+
+					Assert.False(suite.OpenModule(QUILTPATTERNS));
+
+					Assert.Equal(0, driver.Pending);
+					Assert.False(trialOffered);
+					Assert.Equal("There are 0 days left in the trial period.", daysLeft);
+					Assert.Null(suite.CurrentModule);
+					Assert.NotEqual(QUILTPATTERNS, suite.CurrentModuleID);
+					Assert.Single(suite.MdiChildren.OfType<ModuleSelecterForm>());
+					Assert.True(Convert.ToBoolean(new Trials().Find(QUILTPATTERNS)[trials.FIELD_TRIALISEXPIRED]));
+					suite.Close();
+				}
+			}
+			finally
+			{
+				new FileFunctions().DeleteFile(trialPath);
+				trials = new Trials();
+				trials.Load();
+				trials.Change(QUILTPATTERNS, QUILTPATTERNS, 30, false, "easyQuiltPatterns.trl", false);
+				trials.Save();
+			}
+		}
+
+		[Fact]
+		public void ClosingSavesTheWindowLayoutAndTheNextStartRestoresIt()
+		{
+			SetStartPreferences(0);
+			using (new ServerStandIns(fixture))
+			{
+				using (FormeasySuite suite = new FormeasySuite())
+				{
+					suite.Show();
+					Application.DoEvents();
+					suite.WindowState = FormWindowState.Normal;
+					suite.Location = new System.Drawing.Point(40, 30);
+					suite.Size = new System.Drawing.Size(900, 700);
+					suite.panelOptions.Width = 250;
+					Application.DoEvents();
+					suite.Close();
+				}
+
+				Preference saved = new Preference();
+				saved.LoadByModule(0, true);
+				Assert.Equal("{X=40,Y=30}", saved.MainWindow_Location);
+				Assert.Equal("{Width=900, Height=700}", saved.MainWindow_Size);
+				Assert.Equal("normal", saved.MainWindow_WindowState.ToLower());
+				Assert.StartsWith("{Width=250,", saved.MainWindow_PanelSize);
+
+				using (FormeasySuite suite = new FormeasySuite())
+				{
+					suite.Show();
+					Application.DoEvents();
+					Assert.Equal(new System.Drawing.Point(40, 30), suite.Location);
+					Assert.Equal(new System.Drawing.Size(900, 700), suite.Size);
+					Assert.Equal(250, suite.panelOptions.Width);
+					suite.Close();
+				}
+			}
+		}
+
 		/// <summary>Fails with the errors the suite has logged since the last call, if any.</summary>
 		private void NoNewErrors()
 		{

@@ -69,14 +69,15 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.True(importManager.ImportIntoInventory("Bag", pairs));
 			Inventories inventories = new Inventories();
 			int inventoryID = Convert.ToInt32(inventories.Find(inventories.Load(), "Bag")[inventories.FIELD_INVENTORYID]);
-			DataTable dbg = new InventoryThreads().Load(inventoryID);
-			string d = ""; foreach (DataRow r in dbg.Rows) { foreach (DataColumn c in dbg.Columns) d += c.ColumnName + "=" + r[c] + ","; d += " | "; }
-			Assert.True(dbg.Rows.Count == 2, d);
+			Assert.Equal(2, new InventoryThreads().LoadByInventory(inventoryID).Rows.Count);
+			// Threads already on the list are not added twice.
+			Assert.True(importManager.ImportIntoInventory("Bag", pairs));
+			Assert.Equal(2, new InventoryThreads().LoadByInventory(inventoryID).Rows.Count);
 
 			Assert.True(importManager.ImportIntoFavorites("Bag favourites", pairs));
 			Favorites favorites = new Favorites();
 			int favoriteID = Convert.ToInt32(favorites.Find(favorites.Load(), "Bag favourites")[favorites.FIELD_FAVORITEID]);
-			DataTable favoriteThreads = new FavoriteThreads().Load(favoriteID);
+			DataTable favoriteThreads = new FavoriteThreads().LoadByFavorite(favoriteID);
 			Assert.Equal(2, favoriteThreads.Rows.Count);
 		}
 

@@ -59,7 +59,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.True(inventories.Save(lists));
 
 			InventoryThreads inventoryThreads = new InventoryThreads();
-			DataTable rows = inventoryThreads.Load(inventoryID);
+			DataTable rows = inventoryThreads.LoadByInventory(inventoryID);
 			Assert.True(inventoryThreads.Add(rows, inventoryID, 1, 3, "2", "Box A", ""));
 			Assert.True(inventoryThreads.Add(rows, inventoryID, 1, 3, "3", "Box B", ""));
 			Assert.True(inventoryThreads.Save(rows));

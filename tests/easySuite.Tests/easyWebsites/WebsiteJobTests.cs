@@ -320,6 +320,11 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Application.DoEvents();
 				easyWebsite module = Assert.IsType<easyWebsite>(suite.CurrentModule);
 				job(suite, module, driver);
+				// A chart left with changes asks at closing whether to save them: it is not.
+				for (int i = 0; i < 3; i++)
+				{
+					driver.On<Form>(f => press(f, "No"), isMessage);
+				}
 				suite.Close();
 			}
 		}

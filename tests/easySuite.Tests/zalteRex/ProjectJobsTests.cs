@@ -131,6 +131,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			DataRow wish = wishedTable.Select(wished.FIELD_MYWISHLISTPROJECTMYWISHLISTLISTID + " = " + wishListID)[0];
 			Assert.Equal("Sample project", wish[wished.FIELD_PROJECTNAME].ToString());
 			Assert.Equal("Small", wish[wished.FIELD_PROJECTSIZENAME].ToString());
+			Assert.Equal("Good", wish[wished.FIELD_RATINGNAME].ToString());
 		}
 
 		[Fact]

@@ -59,11 +59,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		public readonly string FIELD_MODULEITEMKEYWORDKEYWORDID = "MODULEITEMKEYWORDKEYWORDID";
 		public readonly string FIELD_MODULEITEMKEYWORDMODULEITEMID = "MODULEITEMKEYWORDMODULEITEMID";
 		public readonly string FIELD_RATINGID = "RATINGID";
-		/// <summary>
-		/// The value here is "RATINGAME", not "RATINGNAME", so SetForeignKeys_Rating gets this
-		/// exact column name.
-		/// </summary>
-		public readonly string FIELD_RATINGNAME = "RATINGAME";
+		public readonly string FIELD_RATINGNAME = "RATINGNAME";
 		public readonly string FIELD_MYWISHLISTLISTID = "MYWISHLISTLISTID";
 		public readonly string FIELD_MYWISHLISTLISTNAME = "MYWISHLISTLISTNAME";
 

@@ -623,9 +623,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
                 currentInfoPanelView.ResizePanel(this.ClientSize.Width - 8, 0, currentLinksView.spacerLeft);
                 currentLinksView.resizeLinksView(this.ClientSize.Width - 8, this.ClientSize.Height, currentInfoPanelView.Top + currentInfoPanelView.Height);
 
-                // Selecting a parent in the combo box filters the links view to it.
+                // Selecting a parent in the combo box filters the links view to it. (The combo box
+                // reads as not visible until the chart is shown, so its parents are what count.)
                 ComboBox comboBox = currentInfoPanelView.comboBox;
-                if (comboBox.Visible && (comboBox.Items.Count > 0))
+                if ((currentInfoPanelView.parentDataTable != null) && (comboBox.Items.Count > 0))
                 {
                     int index = 0;
                     if ((currentID != 0) && (currentInfoPanelView.parentDataTable != null))
