@@ -41,3 +41,11 @@ CREATE PROCEDURE MRU_SELECT_BYCHARTTYPE (@MruChartTypeID LONG) AS SELECT MRU.* F
 CREATE PROCEDURE MRU_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(MRUNUMBER)), 0, MAX(MRUNUMBER)) AS MAXID FROM MRU;
 -- CONVERTOPTIONSELECTION (made by schema/core.sql): the highest id (easyWebsites' UserConvertOptionSelections 194).
 CREATE PROCEDURE CONVERTOPTIONSELECTION_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(KEYID)), 0, MAX(KEYID)) AS MAXID FROM CONVERTOPTIONSELECTION;
+
+-- @database system
+
+-- FILENAME (made by schema/core.sql): the programs the update wizard (179) and check for updates (097) start by name:
+-- the unzip program beside them, and the setup program of the upgrade package (the package the web server's
+-- stand-in serves holds Setup.sh).
+INSERT INTO FILENAME VALUES (11, 'Unzip', 'unzip.exe');
+INSERT INTO FILENAME VALUES (12, 'Upgrade', 'Setup.sh');

@@ -430,7 +430,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView {
 					currentid = 0;
 					// The row's table name decides whether a design or a category item is deleted.
 					// The name is compared in lower case, so the match ignores case.
-					if (dr.Table.TableName.ToLower() == "embroiderydesign") {
+					if (dr.Table.TableName.ToLower() == "design") {
 						dDesigns = new Designs();
 						// The id is converted through its string form, so a non-numeric value
 						// throws here.

@@ -31,5 +31,28 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			InitializeTreeViewView();
 			InitializeToolTip();
 		}
+
+		/// <summary>
+		/// The confirmation text for deleting the selected node: a category or an embroidery design,
+		/// named as the tree shows it.
+		/// </summary>
+		public override string GetDeleteMessage()
+		{
+			string message = "Are you sure you want to delete this Category or Embroidery Design?";
+
+			if(CurrentTreeNode != null)
+			{
+				if(CurrentTreeNodeType == ITreeViewView.TreeNodeTypes.Category)
+				{
+					message = "Are you sure you want to delete the Category \"" + CurrentTreeNode.Text + "\"?";
+				}
+				else
+				{
+					message = "Are you sure you want to delete the Embroidery Design \"" + CurrentTreeNode.Text + "\"?";
+				}
+			}
+
+			return message;
+		}
 	}
 }

@@ -1255,7 +1255,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			            {
 			            	if(Nodes != null)
 			            	{
-				            	if(currentTreeNode != null)
+				            	// A node that is already in the tree (a category found again) is
+				            	// not added a second time.
+				            	if(currentTreeNode != null && currentTreeNode.TreeView == null)
 					            {
 									Nodes.Add(currentTreeNode);
 								}
@@ -1279,7 +1281,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 					            
 					            if(currentCategoryItemParentTreeNode != null)
 					            {
-					            	if(currentTreeNode != null)
+					            	if(currentTreeNode != null && currentTreeNode.TreeView == null)
 						            {
 										currentCategoryItemParentTreeNode.Nodes.Add(currentTreeNode);
 									}
@@ -1295,7 +1297,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 					            	
 					            	if(currentCategoryItemParentTreeNode != null && currentCategoryItemParentTreeNode.Nodes != null)
 					            	{
-					            		if(currentTreeNode != null)
+					            		if(currentTreeNode != null && currentTreeNode.TreeView == null)
 						            	{
 											currentCategoryItemParentTreeNode.Nodes.Add(currentTreeNode);
 										}

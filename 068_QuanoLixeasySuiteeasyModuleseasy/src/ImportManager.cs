@@ -2645,7 +2645,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 			{
 				ratingsDataTable = ratings.LoadByModule(currentModuleID);
 			}
-			if (!isExistingRating(ratingName))
+			// A row without a rating (empty fields) adds none, as an empty keyword adds none.
+			if (!String.IsNullOrEmpty(ratingName) && !isExistingRating(ratingName))
 			{
 				bool valid = ratings.Add(ratingsDataTable, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage, System.DateTime.Now);
 				if (valid)

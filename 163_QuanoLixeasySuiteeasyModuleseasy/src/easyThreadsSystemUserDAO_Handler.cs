@@ -1648,8 +1648,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                 if (text != null)
                 {
                     // The literal strings true and false are left alone, so boolean columns stored
-                    // as text are not changed.
-                    if (text != "true" && text != "false")
+                    // as text are not changed; a value with nothing to unescape (a number, or a
+                    // null that a joined table left) is not written back either.
+                    if (text != "true" && text != "false" && text.IndexOf("apos;") != -1)
                     {
                         text = text.Replace("apos;", "'");
                         newDataRow[columnName] = text;

@@ -1,4 +1,5 @@
 using QuanoLix.easySuite;
+using QuanoLix.easySuite.Controllers.IOFunctions;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -124,7 +125,7 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                         //
                         // run install file
                         //
-                        System.Diagnostics.Process.Start(defaultDownloadFolderName + upgradeFileName);
+                        System.Diagnostics.Process.Start(Path.GetFullPath(FolderFunctions.LocalPath(defaultDownloadFolderName + upgradeFileName)));
 
                         //
                         // exit form
@@ -188,7 +189,9 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                     ProcessStartInfo processInfo      = new ProcessStartInfo();
                     processInfo.FileName              = AppDomain.CurrentDomain.BaseDirectory + programFileName;
 
-                    processInfo.Arguments             = fileName + " " + defaultDownloadFolderName;
+                    // The paths with the separators of the system it runs on: where '/' is the
+                    // separator, a backslash in the argument list reads as an escape.
+                    processInfo.Arguments             = FolderFunctions.LocalPath(fileName) + " " + FolderFunctions.LocalPath(defaultDownloadFolderName);
 
                     processInfo.WindowStyle = ProcessWindowStyle.Hidden;
 

@@ -1,9 +1,11 @@
 // Stand-in for the Windows Shell's automation objects (Shell32: Shell, Folder, FolderItems), the part that
 // the unzip program uses: a zip file opened as a folder, and its items copied into another folder. The copy
-// extracts the zip with the framework's System.IO.Compression.
+// extracts the zip with the framework's System.IO.Compression. Paths come as Windows writes them; where the
+// separator is '/', backslashes are read as separators, and the files keep the Unix modes the zip records.
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Runtime.InteropServices;
 
 namespace Shell32
 {
@@ -14,13 +16,21 @@ namespace Shell32
 		/// </summary>
 		public Folder NameSpace(object path)
 		{
-			return new Folder(path.ToString());
+			string folderPath = path.ToString();
+			if (System.IO.Path.DirectorySeparatorChar != '\\')
+			{
+				folderPath = folderPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+			}
+			return new Folder(folderPath);
 		}
 	}
 
 	public class Folder
 	{
 		private readonly string path;
+
+		[DllImport("libc", SetLastError = true)]
+		private static extern int chmod(string path, int mode);
 
 		public Folder(string path)
 		{
@@ -54,6 +64,11 @@ namespace Shell32
 						}
 						Directory.CreateDirectory(System.IO.Path.GetDirectoryName(target));
 						entry.ExtractToFile(target, true);
+						int mode = (entry.ExternalAttributes >> 16) & 0xFFF;
+						if (mode != 0 && System.IO.Path.DirectorySeparatorChar == '/')
+						{
+							chmod(target, mode);
+						}
 					}
 				}
 			}

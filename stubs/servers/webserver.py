@@ -28,7 +28,9 @@ def update_package():
     """The update: a zip holding the setup program the update wizard runs."""
     data = io.BytesIO()
     with zipfile.ZipFile(data, 'w') as z:
-        z.writestr('Setup.sh', '#!/bin/sh\necho "Easy Organizer Suite update %s build %s installed"\n'
+        setup = zipfile.ZipInfo('Setup.sh')
+        setup.external_attr = 0o755 << 16  # a program: the zip keeps its Unix mode
+        z.writestr(setup, '#!/bin/sh\necho "Easy Organizer Suite update %s build %s installed"\n'
                    % (ARGS.latest_version, ARGS.latest_build))
         z.writestr('ReadMe.txt', 'Update %s build %s\n' % (ARGS.latest_version, ARGS.latest_build))
     return data.getvalue()

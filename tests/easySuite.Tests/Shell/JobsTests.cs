@@ -120,7 +120,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 				ClickMenu(suite, "&Help", "Send Email To Support...");
 				Assert.Equal(0, driver.Pending);
 				string mail = servers.Mail().Single();
-				Assert.Contains("X-Recipients: <support@easyorganizersuite.example>", mail);
+				Assert.Contains("X-Recipients: <support@easyorganizersuite.zz>", mail);
 				Assert.Contains("From: quilter@example.org", mail);
 				Assert.Contains("Printing a fabric chart shows nothing.", mail);
 				Assert.Contains("filename=EasyOrganizerSuite.log", mail);

@@ -74,7 +74,8 @@ namespace QuanoLix.easySuite.Tests.Shell
 
 		private void Start(string script, string arguments, int port)
 		{
-			ProcessStartInfo start = new ProcessStartInfo("python3", "\"" + script + "\" " + arguments);
+			// The interpreter itself, not a launcher in front of it, so that Kill ends the server.
+			ProcessStartInfo start = new ProcessStartInfo(Python(), "\"" + script + "\" " + arguments);
 			start.UseShellExecute = false;
 			servers.Add(Process.Start(start));
 			for (int i = 0; i < 100; i++)
@@ -92,6 +93,24 @@ namespace QuanoLix.easySuite.Tests.Shell
 				}
 			}
 			throw new InvalidOperationException(script + " did not start on port " + port);
+		}
+
+		private static string python;
+
+		private static string Python()
+		{
+			if (python == null)
+			{
+				ProcessStartInfo start = new ProcessStartInfo("python3", "-c \"import sys; print(sys.executable)\"");
+				start.UseShellExecute = false;
+				start.RedirectStandardOutput = true;
+				using (Process process = Process.Start(start))
+				{
+					python = process.StandardOutput.ReadToEnd().Trim();
+					process.WaitForExit();
+				}
+			}
+			return python;
 		}
 
 		public void Dispose()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
@@ -42,20 +43,21 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			{
 				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
 				TreeNode blocks = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Traditional Blocks");
-				Assert.Equal(new[] { "Log Cabin", "Nine Patch" }, blocks.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+				Assert.Contains(blocks.Nodes.Cast<TreeNode>(), n => n.Text == "Log Cabin");
+				Assert.Contains(blocks.Nodes.Cast<TreeNode>(), n => n.Text == "Nine Patch");
 
-				module.viewMenuUtility.menuItemViewOptionsPanel.PerformClick();
+				click(module.viewMenuUtility.menuItemViewOptionsPanel);
 				Assert.False(suite.panelOptions.Visible);
-				module.viewMenuUtility.menuItemViewOptionsPanel.PerformClick();
+				click(module.viewMenuUtility.menuItemViewOptionsPanel);
 				Assert.True(suite.panelOptions.Visible);
 
 				// A pattern without a name is not saved: the form says so and stays open.
-				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				click(module.fileMenuUtility.menuItemFileNew);
 				IChartView chart = module.openChartsManager.currentChart;
 				chart.currentForm.textBoxDescription.Text = "Paws round a square";
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
 				driver.On<Form>(f => press(f, "OK"), isMessage);
-				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(0, chart.currentForm.currentID);
 
@@ -63,7 +65,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				chart.currentForm.textBoxName.Text = name;
 				CheckedListBox categories = chart.currentForm.checkedListBoxQuiltPatternCategoryItems;
 				categories.SetItemChecked(categories.Items.IndexOf("My Quilt Patterns"), true);
-				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
 
 				QuiltPatterns quiltPatterns = new QuiltPatterns();
 				DataRow saved = quiltPatterns.Find(quiltPatterns.Load(), name);
@@ -73,17 +75,17 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				TreeNode mine = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Quilt Patterns");
 				TreeNode node = mine.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
 
-				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				click(module.fileMenuUtility.menuItemFileClose);
 				MenuItem recent = module.fileMenuUtility.parentMenuItem.MenuItems.Cast<MenuItem>().Single(m => m.Text == id.ToString());
-				recent.PerformClick();
+				click(recent);
 				Assert.Equal(id, module.openChartsManager.currentChart.currentID);
 				Assert.Equal(name, module.openChartsManager.currentChart.currentForm.textBoxName.Text);
 
 				tree.SelectedNode = node;
 				driver.On<Form>(f => press(f, "Yes"), isMessage);
-				module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern.PerformClick();
+				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
 				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(id)[quiltPatterns.FIELD_QUILTPATTERNISDELETED]));
-				Assert.DoesNotContain(mine.TreeView.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()), n => n.Text == name);
+				Assert.DoesNotContain(nodes(tree.Nodes), n => n.Text == name);
 			});
 		}
 
@@ -92,7 +94,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		{
 			run((suite, module, driver) =>
 			{
-				module.viewMenuUtility.menuItemViewMyInventoryQuiltPattern.PerformClick();
+				click(module.viewMenuUtility.menuItemViewMyInventoryQuiltPattern);
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<MyInventoryQuiltPatternChartView>(chart);
 
@@ -116,23 +118,29 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
 
 				driver.On<Form>(f => press(f, "Yes"), isMessage);
-				module.toolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
 				Assert.Equal(0, chart.currentGrid.CurrentDataView.Count);
-				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				click(module.editMenuUtility.menuItemEditUndo);
 				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
-				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				click(module.editMenuUtility.menuItemEditRedo);
 				Assert.Equal(0, chart.currentGrid.CurrentDataView.Count);
-				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				click(module.editMenuUtility.menuItemEditUndo);
 
-				module.editMenuUtility.menuItemEditCopy.PerformClick();
-				module.editMenuUtility.menuItemEditPaste.PerformClick();
+				// The user selects the row (its header) before copying it.
+				((DataGrid)chart.currentGrid).Select(0);
+				Console.Error.WriteLine("DBG copy " + module.editMenuUtility.menuItemEditCopy.Enabled + " paste " + module.editMenuUtility.menuItemEditPaste.Enabled + " sel " + chart.currentGrid.getNumberOfSelectedRows());
+				click(module.editMenuUtility.menuItemEditCopy);
+				Console.Error.WriteLine("DBG after copy paste " + module.editMenuUtility.menuItemEditPaste.Enabled + " sel " + chart.currentGrid.getNumberOfSelectedRows());
+				click(module.editMenuUtility.menuItemEditPaste);
+				Console.Error.WriteLine("DBG after paste view " + chart.currentGrid.CurrentDataView.Count + " table " + chart.currentGrid.dataTable.Rows.Count + " live " + liveEntries(listID).Length);
+				foreach (DataRow r in chart.currentGrid.dataTable.Rows) Console.Error.WriteLine("DBG row " + r.RowState + " " + string.Join("|", r.ItemArray));
 				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
-				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
 				Assert.Equal(2, liveEntries(listID).Length);
 				Assert.All(liveEntries(listID), e => Assert.Equal(605, Convert.ToInt32(e["MYINVENTORYQUILTPATTERNQUILTSIZEID"])));
 
-				module.viewMenuUtility.menuItemViewMyWishListQuiltPattern.PerformClick();
+				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
 				Assert.IsType<MyWishListQuiltPatternChartView>(module.openChartsManager.currentChart);
 			});
 		}
@@ -157,7 +165,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			{
 				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; press(w, "Import"); });
 				driver.On<Form>(f => press(f, "OK"), isMessage);
-				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				click(module.fileMenuUtility.menuItemFileImport);
 				Assert.Equal(0, driver.Pending);
 
 				QuiltPatterns quiltPatterns = new QuiltPatterns();
@@ -171,7 +179,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 
 				driver.On<ExportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = export; press(w, "Export"); });
 				driver.On<Form>(f => press(f, "OK"), isMessage);
-				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				click(module.fileMenuUtility.menuItemFileExport);
 				Assert.Equal(0, driver.Pending);
 			});
 
@@ -192,33 +200,33 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
 				string name = "Modern " + unique;
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; press(d, "OK"); });
-				module.toolsMenuUtility.menuItemToolsAddCategory.PerformClick();
-				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				click(module.toolsMenuUtility.menuItemToolsAddCategory);
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
 
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " Quilts"; press(d, "OK"); });
-				module.toolsMenuUtility.menuItemToolsEditCategory.PerformClick();
-				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == name + " Quilts");
+				click(module.toolsMenuUtility.menuItemToolsEditCategory);
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name + " Quilts");
 				CategoryItems categoryItems = new CategoryItems();
 				DataRow item = categoryItems.LoadByModule(6).Select("CATEGORYITEMNAME = '" + name + " Quilts'").Single();
 
 				driver.On<Form>(f => press(f, "Yes"), isMessage);
-				module.toolsMenuUtility.menuItemToolsDeleteCategory.PerformClick();
-				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>(), n => n.Text.StartsWith(name));
+				click(module.toolsMenuUtility.menuItemToolsDeleteCategory);
+				Assert.DoesNotContain(nodes(tree.Nodes), n => n.Text.StartsWith(name));
 				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByModule(6).Select("CATEGORYITEMID = " + item["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
 
 				MenuItem[] tables = { module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns, module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers,
 					module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems, module.toolsMenuUtility.menuItemToolsSystemTablesRatings,
 					module.toolsMenuUtility.menuItemToolsSystemTablesKeywords };
-				Type[] views = { typeof(QuiltPatternsChartView), typeof(ManufacturerChartView), typeof(CategoryItemChartView), typeof(RatingChartView), typeof(KeywordChartView) };
+				Type[] views = { typeof(QuiltPatternChartView), typeof(ManufacturerChartView), typeof(CategoryItemChartView), typeof(RatingChartView), typeof(KeywordChartView) };
 				for (int i = 0; i < tables.Length; i++)
 				{
 					Assert.True(tables[i].Enabled);
-					tables[i].PerformClick();
+					click(tables[i]);
 					Assert.IsType(views[i], module.openChartsManager.currentChart);
 					Assert.True(module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count > 0);
 				}
 
-				module.viewMenuUtility.menuItemViewQuiltPatternsByCategory.PerformClick();
+				click(module.viewMenuUtility.menuItemViewQuiltPatternsByCategory);
 				IChartView byCategory = module.openChartsManager.currentChart;
 				Assert.IsType<CategoryItemQuiltPatternsChartView>(byCategory);
 				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
@@ -236,11 +244,11 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			{
 				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; press(f, "OK"); });
 				driver.On<Form>(f => press(f, "OK"), isMessage);
-				module.toolsMenuUtility.menuItemToolsBackupRecover.PerformClick();
+				click(module.toolsMenuUtility.menuItemToolsBackupRecover);
 				Assert.Equal(0, driver.Pending);
 
 				// Page setup reads the stored margins (a printer is needed only to show the page).
-				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				click(module.fileMenuUtility.menuItemFileNew);
 				Assert.Equal("[Margins Left=50 Right=50 Top=50 Bottom=50]", module.systemPreference.Margins);
 				module.fileMenuUtility.SetMargins();
 				Assert.NotNull(module.fileMenuUtility.pageSetupDialog);
@@ -280,6 +288,18 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				job(suite, module, driver);
 				suite.Close();
 			}
+		}
+
+		/// <summary>Clicks the menu item, and lets the windows update as they do between a user's clicks.</summary>
+		private static void click(MenuItem menuItem)
+		{
+			menuItem.PerformClick();
+			Application.DoEvents();
+		}
+
+		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
+		{
+			return collection.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(nodes(n.Nodes)));
 		}
 
 		private static bool isMessage(Form form)

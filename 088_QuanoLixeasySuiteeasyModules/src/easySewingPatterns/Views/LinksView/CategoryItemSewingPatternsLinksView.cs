@@ -97,7 +97,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             }
             if (loadDataTable)
             {
-                this.dataTable = sewingPatterns.Load() ;
+                // The patterns filed under the category item, with their links' ids and deleted
+                // flags, which the filter below reads.
+                this.dataTable = sewingPatterns.LoadByCategoryItem(this.CurrentParentID) ;
             }         
 
             if (this.ShowDeleted)

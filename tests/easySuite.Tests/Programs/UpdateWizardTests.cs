@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using QuanoLix.easySuite.ConfigDAO;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Views.UpdateWizard;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.Programs
+{
+	/// <summary>
+	/// The update wizard (Update.exe, 179) against the web server's stand-in (stubs/servers/webserver.py) that the test
+	/// starts on a port of its own, the website settings in the test's CONFIG pointed at it: a newer version takes the
+	/// wizard to its download step, which fetches the upgrade package; the backup step copies the user database into
+	/// the backup folder; without a server the wizard shows its problem page.
+	/// </summary>
+	[Collection("Database")]
+	public class UpdateWizardTests : IDisposable
+	{
+		private readonly DatabaseFixture fixture;
+		private readonly string folder;
+		private readonly Dictionary<string, string> savedConfig = new Dictionary<string, string>();
+		private readonly string savedBackupDirectory;
+		private Process server;
+
+		public UpdateWizardTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+			folder = Path.Combine(fixture.Root, "update-" + Guid.NewGuid().ToString("N")) + "/";
+			Directory.CreateDirectory(folder);
+			// The wizard updates an installed program: easySuite.exe in the program folder.
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "easySuite.exe"), fixture.ProgramDirectory + "easySuite.exe", true);
+			Preference preference = new Preference();
+			preference.Load();
+			savedBackupDirectory = preference.AutoBackup_Directory;
+			preference.AutoBackup_Directory = folder + "backups";
+			preference.Save();
+		}
+
+		public void Dispose()
+		{
+			if (server != null)
+			{
+				server.Kill();
+				server.WaitForExit(5000);
+			}
+			foreach (KeyValuePair<string, string> setting in savedConfig)
+			{
+				SetConfig(setting.Key, setting.Value);
+			}
+			Preference preference = new Preference();
+			preference.Load();
+			preference.AutoBackup_Directory = savedBackupDirectory;
+			preference.Save();
+		}
+
+		[Fact]
+		public void NewerVersionIsDownloadedAndTheUserDatabaseBackedUp()
+		{
+			StartServer("6.0");
+			using (UpdateWizardForm form = new UpdateWizardForm(1))
+			{
+				form.Form_Load(form, EventArgs.Empty);
+				UpdateWizard_Download download = Assert.IsType<UpdateWizard_Download>(form.updateWizard);
+				download.defaultDownloadFolderName = folder;
+				download.buttonNext_Click(form, EventArgs.Empty);
+
+				Assert.IsType<UpdateWizard_UnzipFile>(form.updateWizard);
+				using (ZipArchive package = ZipFile.OpenRead(folder + "downloadupgrade"))
+				{
+					Assert.NotNull(package.GetEntry("Setup.sh"));
+				}
+
+				form.updateWizard.OpenBackupUserDataFiles(IUpdateWizard.UpdateWizardFormType.Welcome, IUpdateWizard.UpdateWizardFormType.UpdateSystemFiles);
+				Assert.Contains(folder + "backups", form.labelCurrentProcess.Text);
+				form.updateWizard.buttonNext_Click(form, EventArgs.Empty);
+
+				Assert.IsType<UpdateWizard_UpdateSystemFiles>(form.updateWizard);
+				Assert.Equal(new FileInfo(fixture.UserDatabase).Length, new FileInfo(folder + "backups/EOSUser.accdb").Length);
+			}
+		}
+
+		[Fact]
+		public void UnreachableServerShowsTheProblemPage()
+		{
+			PointConfigAt(FreePort());
+			using (UpdateWizardForm form = new UpdateWizardForm(1))
+			{
+				form.Form_Load(form, EventArgs.Empty);
+				Assert.IsType<UpdateWizard_Problem>(form.updateWizard);
+				Assert.Contains("There was a problem checking whether there is an update available", form.labelCurrentProcess.Text);
+			}
+		}
+
+		private void StartServer(string latestVersion)
+		{
+			int port = FreePort();
+			DirectoryInfo directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+			while (!File.Exists(Path.Combine(directory.FullName, "stubs", "servers", "webserver.py")))
+			{
+				directory = directory.Parent;
+			}
+			string script = Path.Combine(directory.FullName, "stubs", "servers", "webserver.py");
+			ProcessStartInfo start = new ProcessStartInfo("python3", "\"" + script + "\" --port " + port + " --latest-version " + latestVersion);
+			start.UseShellExecute = false;
+			server = Process.Start(start);
+			for (int i = 0; i < 100 && !IsListening(port); i++)
+			{
+				System.Threading.Thread.Sleep(100);
+			}
+			PointConfigAt(port);
+		}
+
+		/// <summary>The website settings (CONFIG WEBSITE_*) on 127.0.0.1 at the port given; put back on Dispose.</summary>
+		private void PointConfigAt(int port)
+		{
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.SystemDatabase))
+			{
+				connection.Open();
+				SQLiteCommand command = new SQLiteCommand("SELECT KEYNAME, KEYVALUE FROM CONFIG WHERE MODULEID = 0 AND KEYNAME LIKE 'WEBSITE_%' AND KEYVALUE LIKE 'http://%'", connection);
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						string name = reader.GetString(0), value = reader.GetString(1);
+						if (!savedConfig.ContainsKey(name)) savedConfig[name] = value;
+					}
+				}
+			}
+			foreach (KeyValuePair<string, string> setting in savedConfig)
+			{
+				Uri address = new Uri(setting.Value);
+				SetConfig(setting.Key, "http://127.0.0.1:" + port + address.PathAndQuery);
+			}
+		}
+
+		private void SetConfig(string name, string value)
+		{
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.SystemDatabase))
+			{
+				connection.Open();
+				SQLiteCommand command = new SQLiteCommand("UPDATE CONFIG SET KEYVALUE = @value WHERE MODULEID = 0 AND KEYNAME = @name", connection);
+				command.Parameters.AddWithValue("@value", value);
+				command.Parameters.AddWithValue("@name", name);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		private static bool IsListening(int port)
+		{
+			try
+			{
+				using (new TcpClient("127.0.0.1", port)) return true;
+			}
+			catch (SocketException)
+			{
+				return false;
+			}
+		}
+
+		private static int FreePort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+	}
+}

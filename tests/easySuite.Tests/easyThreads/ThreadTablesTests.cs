@@ -1,0 +1,75 @@
+using System;
+using System.Data;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.Tests.Database;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easyThreads
+{
+	/// <summary>
+	/// The system tables' data as their charts save it (T31, T33), and the matches the converter puts into a
+	/// chart's rows (T19), through the module's DAO classes (163) and match manager (148).
+	/// </summary>
+	[Collection("Database")]
+	public class ThreadTablesTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public ThreadTablesTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void BrandAndThreadSetWithItsThreadsAreSavedAndReadBack()
+		{
+			Brands brands = new Brands();
+			DataTable brandTable = brands.Load();
+			Assert.True(brands.Add(brandTable, 3, "Sulky Rayon 40", "Sulky Rayon 40", 5, 7, 8, "Rayon", true));
+			int brandID = Convert.ToInt32(brandTable.Rows[brandTable.Rows.Count - 1][brands.FIELD_BRANDID]);
+			Assert.True(brands.Save(brandTable));
+			Assert.Contains(brandID, Ids(new Brands().LoadByManufacturer(3), brands.FIELD_BRANDID));
+
+			ThreadSets threadSets = new ThreadSets();
+			DataTable setTable = threadSets.LoadByBrand(1);
+			Assert.True(threadSets.Add(setTable, 1, "Madeira Greens", "Greens", "Green threads"));
+			int setID = Convert.ToInt32(setTable.Rows[setTable.Rows.Count - 1][threadSets.FIELD_THREADSETID]);
+			Assert.True(threadSets.Save(setTable));
+
+			ThreadSetThreads setThreads = new ThreadSetThreads();
+			DataTable rows = setThreads.LoadByThreadSet(setID);
+			Assert.True(setThreads.Add(rows, setID, 1, 3, "2", "Drawer"));
+			Assert.True(setThreads.Save(rows));
+
+			DataTable saved = new ThreadSetThreads().LoadByThreadSet(setID);
+			Assert.Single(saved.Rows);
+			Assert.Equal(3, Convert.ToInt32(saved.Rows[0][setThreads.FIELD_THREADSETTHREADTHREADID]));
+			Assert.Equal("2", saved.Rows[0][setThreads.FIELD_THREADSETTHREADAMOUNT].ToString());
+			Assert.Contains(setID, Ids(new ThreadSets().LoadByBrand(1), threadSets.FIELD_THREADSETID));
+		}
+
+		[Fact]
+		public void ConverterFindsTheClosestThreadsOfTheChosenBrand()
+		{
+			MatchManager matchManager = new MatchManager();
+			DataTable matches = matchManager.FindMatches("200,10,30", 2, 2);
+			Assert.True(matches.Rows.Count >= 2);
+			MatchingThreads matchingThreads = new MatchingThreads();
+			// Poppy and Cherry, the two threads of the brand closest to Red, come first.
+			int[] closest = { Convert.ToInt32(matches.Rows[0][matchingThreads.FIELD_MATCHINGTHREADTHREADID]), Convert.ToInt32(matches.Rows[1][matchingThreads.FIELD_MATCHINGTHREADTHREADID]) };
+			Array.Sort(closest);
+			Assert.Equal(new[] { 5, 6 }, closest);
+		}
+
+		private static int[] Ids(DataTable table, string column)
+		{
+			int[] ids = new int[table.Rows.Count];
+			for (int i = 0; i < ids.Length; i++)
+			{
+				ids[i] = Convert.ToInt32(table.Rows[i][column]);
+			}
+			return ids;
+		}
+	}
+}
