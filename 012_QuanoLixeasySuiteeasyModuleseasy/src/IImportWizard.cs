@@ -1481,7 +1481,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 									int chartTypeID		= importManager.GetChartTypeID("EMBROIDERYFILES");
 									// Relies on the newly added design being the last row of
 									// designsDataTable.
-									passed				= importManager.AddToAvailablePanel(designsDataTable.Rows[designsDataTable.Rows.Count - 1], chartTypeID, moduleItemID);
+									passed				= importManager.AddToAvailablePanel(importManager.designsDataTable.Rows[importManager.designsDataTable.Rows.Count - 1], chartTypeID, moduleItemID);
 								} // End if(passed)
 								passed				= importManager.Save();
 							} // End if(!importManager.EmbroideryDesignExists(objFile.FullName))

@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.OpenChartsController;
 using MRUs = QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO.MRUs;
+using PreferencesForm = QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView.PreferencesForm;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
 {
@@ -251,6 +252,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                     this.menuItemFilePrintPreview.Click += new EventHandler(this.menuItemFilePrintPreview_Click);
                 if (this.menuItemFilePrint != null)
                     this.menuItemFilePrint.Click += new EventHandler(this.menuItemFilePrint_Click);
+                if (this.menuItemFilePreferences != null)
+                    this.menuItemFilePreferences.Click += new EventHandler(this.menuItemFilePreferences_Click);
                 if (this.menuItemFileExit != null)
                     this.menuItemFileExit.Click += new EventHandler(this.menuItemFileExit_Click);
             }
@@ -575,6 +578,45 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
         }//End menuItemFilePrint_Click
 
         /// <summary>
+        /// File -> Preferences: the suite's preferences dialog for this module; fonts, auto save
+        /// and image sizes that were changed are put to use at once.
+        /// </summary>
+        public override void menuItemFilePreferences_Click(object sender, System.EventArgs e)
+        {
+            this.mdiParentRefresh();
+            if (this.isMenuItemAvailable(this.menuItemFilePreferences) == true && this.currentModule != null)
+            {
+                using (PreferencesForm preferencesForm = new PreferencesForm(this.SelectedTabName, this.mdiParent, this.currentModule.currentModuleID, this.currentModule))
+                {
+                    if (preferencesForm.ShowDialog() == DialogResult.OK)
+                    {
+                        if (preferencesForm.applyChanges_Fonts == true && this.openChartsManager != null)
+                        {
+                            foreach (IChartView chart in this.openChartsManager.openedCharts)
+                            {
+                                if (chart != null && chart.currentLinksView != null)
+                                {
+                                    chart.currentLinksView.Refresh();
+                                }
+                            }
+                        }
+
+                        if (preferencesForm.applyChanges_File == true && this.currentModule.systemPreference != null)
+                        {
+                            this.currentModule.autoSaveMinutes = this.currentModule.systemPreference.AutoSaveMinutes;
+                        }
+
+                        if (preferencesForm.applyChanges_ImageSizes == true)
+                        {
+                            this.currentModule.UpdateAvailablePanel();
+                        }
+                    }
+                }
+            }
+            this.moduleEnableMenuItems();
+        }//End menuItemFilePreferences_Click
+
+        /// <summary>
         /// A recently used chart: the clicked item's text is looked up in the stored list, and its
         /// chart is opened.
         /// </summary>
@@ -631,8 +673,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
 
         #region (EnableMenuItems)
         /// <summary>
-        /// Sets the File items from the module manager's values. New, Page Setup and Exit are
-        /// always on; Open and Save As have nothing to do in this module (its charts are records,
+        /// Sets the File items from the module manager's values. New, Page Setup, Preferences and
+        /// Exit are always on; Open and Save As have nothing to do in this module (its charts are records,
         /// not files) and stay off.
         /// </summary>
         public override void EnableMenuItems(bool enableFileClose, bool enableFileSave, bool enableFileSaveAll, bool enableFileSaveAs, bool enableFilePrintPreview, bool enableFilePrint, bool enableFileInformation, bool enableFileImport, bool enableFileExport)
@@ -650,6 +692,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                 this.moduleHandler.EnableMenuItem(this.menuItemFilePrint, enableFilePrint);
                 this.moduleHandler.EnableMenuItem(this.menuItemFileImport, enableFileImport);
                 this.moduleHandler.EnableMenuItem(this.menuItemFileExport, enableFileExport);
+                this.moduleHandler.EnableMenuItem(this.menuItemFilePreferences, true);
                 this.moduleHandler.EnableMenuItem(this.menuItemFileExit, true);
 
                 this.moduleHandler.EnableToolbarButton(this.toolBarButtonFileNew, true);

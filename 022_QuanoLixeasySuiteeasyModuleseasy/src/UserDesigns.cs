@@ -254,7 +254,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             sqlParameters[DESIGNID_INDEX] = sqlParameter;
 
             DataTable designControllerTable = controller.GetUserDataTable(SP_SELECT_BYFILELOCATION, sqlParameters, TABLE_NAME);
-            systemDataTable = controller.LoadUserData(systemDataTable, designControllerTable, FIELD_DESIGNID, FIELD_DESIGNISDELETED, FIELD_DESIGNNAME, fileLocation);
+            systemDataTable = controller.LoadUserData(systemDataTable, designControllerTable, FIELD_DESIGNID, FIELD_DESIGNISDELETED, FIELD_DESIGNFILELOCATION, fileLocation);
 
 
             controller = null;

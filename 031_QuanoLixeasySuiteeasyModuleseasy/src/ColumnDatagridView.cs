@@ -446,7 +446,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                 // has rows, so an empty chart type leaves the previous selection state alone.
                 if (CurrentDataView.Count > 0)
                 {
-                    Select(0);
+                    SetCurrentRow(0);
                     ScrollToRow(0);
                     SetStatusBar();
                     this.setRowsToMinimumHeight();

@@ -420,7 +420,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                 // leaves rows. An empty view keeps the old status text.
                 if (CurrentDataView.Count > 0)
                 {
-                    Select(0);
+                    SetCurrentRow(0);
                     ScrollToRow(0);
                     SetStatusBar();
                     setRowsToMinimumHeight();

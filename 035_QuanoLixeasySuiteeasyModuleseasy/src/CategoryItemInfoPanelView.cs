@@ -92,7 +92,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             // completes without it.
             if (infoPanelController != null)
             {
-                infoPanelController.LoadComboBox();
+                infoPanelController.LoadComboBox(comboBox);
             }
             
             InitializeGroupHeadings();

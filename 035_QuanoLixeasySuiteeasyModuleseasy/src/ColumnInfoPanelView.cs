@@ -71,7 +71,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             InitializeFilters();
             if (infoPanelController != null)
             {
-                infoPanelController.LoadComboBox();
+                infoPanelController.LoadComboBox(comboBox);
             }
 
             InitializeGroupHeadings();

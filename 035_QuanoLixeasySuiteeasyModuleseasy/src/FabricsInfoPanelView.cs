@@ -76,7 +76,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
             if (infoPanelController != null)
             {
-                infoPanelController.LoadComboBox();
+                infoPanelController.LoadComboBox(comboBox);
             }
 
             // Group headings come after the filters because their top is taken from the bottom of

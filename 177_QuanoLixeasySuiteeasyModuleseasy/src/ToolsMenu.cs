@@ -1708,8 +1708,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 			{
 				if (!menuItemToolsSystemTablesQuiltPatterns.Checked)
 				{
+					// The table is the grid of all quilt patterns (QuiltPatternsChart); the
+					// QuiltPattern type is the form of one pattern, which id 0 would open blank.
 					int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
-						((int)IChartView.ChartTypes.QuiltPattern).ToString());
+						((int)IChartView.ChartTypes.QuiltPatternsChart).ToString());
 					if(openChartsManager != null)
 					{
 						// This call also passes 0, like Manufacturers.
@@ -1725,7 +1727,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 				{
 					if (openChartsManager != null)
 					{
-						openChartsManager.CloseChart(IChartView.ChartTypes.QuiltPattern);
+						openChartsManager.CloseChart(IChartView.ChartTypes.QuiltPatternsChart);
 					}
 					if(menuItemToolsSystemTablesQuiltPatterns != null)
 					{

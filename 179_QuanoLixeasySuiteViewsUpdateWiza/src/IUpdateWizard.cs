@@ -630,6 +630,7 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
 			}
 			problemForm = new UpdateWizard_Problem( currentModuleID );
 			SetVariables( problemForm );
+			problemForm.message = message;
 			problemForm.formType_From = formType_From;
 			problemForm.formType_To = formType_To;
 			currentUpdateWizard = problemForm;

@@ -162,6 +162,8 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                             msg = msg + Environment.NewLine + errorMessage;
                             
                             OpenProblem(msg, UpdateWizardFormType.Welcome, UpdateWizardFormType.Welcome);
+                            // The problem page has put up its own titles.
+                            return;
                         }
                         else
                         {

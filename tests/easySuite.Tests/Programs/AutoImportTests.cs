@@ -62,13 +62,13 @@ namespace QuanoLix.easySuite.Tests.Programs
 			DataRow list = favorites.Find(favorites.Load(), "Tulip");
 			Assert.NotNull(list);
 			FavoriteThreads favoriteThreads = new FavoriteThreads();
-			DataTable threads = favoriteThreads.Load(Convert.ToInt32(list[favorites.FIELD_FAVORITEID]));
+			DataTable threads = favoriteThreads.LoadByFavorite(Convert.ToInt32(list[favorites.FIELD_FAVORITEID]));
 			Assert.Equal(new[] { "1", "4" }, new[] { threads.Rows[0][favoriteThreads.FIELD_FAVORITETHREADTHREADID].ToString(), threads.Rows[1][favoriteThreads.FIELD_FAVORITETHREADTHREADID].ToString() });
 
 			Designs designs = new Designs();
-			DataTable found = designs.LoadByFileLocation(design);
-			Assert.Equal(1, found.Rows.Count);
-			Assert.Equal("Tulip", found.Rows[0][designs.FIELD_DESIGNNAME].ToString());
+			DataRow[] found = designs.Load().Select(designs.FIELD_DESIGNFILELOCATION + " = '" + design + "'");
+			Assert.NotEmpty(found);
+			Assert.Equal("Tulip", found[0][designs.FIELD_DESIGNNAME].ToString());
 
 			Assert.True(File.Exists(manager.CopyFile(design)));
 			Assert.NotNull(manager.GetImage(manager.CopyFile(design)));

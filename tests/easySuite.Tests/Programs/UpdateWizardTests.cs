@@ -65,7 +65,7 @@ namespace QuanoLix.easySuite.Tests.Programs
 			StartServer("6.0");
 			using (UpdateWizardForm form = new UpdateWizardForm(1))
 			{
-				form.Form_Load(form, EventArgs.Empty);
+				form.Show();
 				UpdateWizard_Download download = Assert.IsType<UpdateWizard_Download>(form.updateWizard);
 				download.defaultDownloadFolderName = folder;
 				download.buttonNext_Click(form, EventArgs.Empty);
@@ -91,7 +91,7 @@ namespace QuanoLix.easySuite.Tests.Programs
 			PointConfigAt(FreePort());
 			using (UpdateWizardForm form = new UpdateWizardForm(1))
 			{
-				form.Form_Load(form, EventArgs.Empty);
+				form.Show();
 				Assert.IsType<UpdateWizard_Problem>(form.updateWizard);
 				Assert.Contains("There was a problem checking whether there is an update available", form.labelCurrentProcess.Text);
 			}

@@ -142,7 +142,8 @@ namespace QuanoLix.easySuite.Tests.Shell
 	/// <summary>
 	/// Answers the dialogs a job opens as a user would: while the test's code waits in a dialog's modal loop, a
 	/// timer on the same thread finds the newest open form of the type asked for and runs the user's action on it
-	/// (each action once, in order).
+	/// (each action once, in order). A modal form that no step answers within 15 seconds is cancelled, and Dispose
+	/// then fails the test with its name, so that a job that stops on an unexpected question can't hang the run.
 	/// </summary>
 	public sealed class DialogDriver : IDisposable
 	{
@@ -150,6 +151,10 @@ namespace QuanoLix.easySuite.Tests.Shell
 		private readonly Queue<KeyValuePair<Func<Form, bool>, Action<Form>>> steps = new Queue<KeyValuePair<Func<Form, bool>, Action<Form>>>();
 
 		public List<string> Seen { get; private set; }
+
+		private readonly List<string> unanswered = new List<string>();
+		private Form waiting;
+		private DateTime waitingSince;
 
 		public DialogDriver()
 		{
@@ -175,19 +180,28 @@ namespace QuanoLix.easySuite.Tests.Shell
 
 		private void Tick(object sender, EventArgs e)
 		{
-			if (steps.Count == 0)
-			{
-				return;
-			}
 			Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed).Reverse().ToArray();
-			KeyValuePair<Func<Form, bool>, Action<Form>> step = steps.Peek();
-			Form found = forms.FirstOrDefault(step.Key);
+			Form found = steps.Count == 0 ? null : forms.FirstOrDefault(steps.Peek().Key);
 			if (found != null)
 			{
-				steps.Dequeue();
+				KeyValuePair<Func<Form, bool>, Action<Form>> step = steps.Dequeue();
 				Seen.Add(found.GetType().Name + ": " + found.Text);
-				// The timer goes on ticking while the action runs, so a dialog the action opens is answered too.
-				step.Value(found);
+				// Mono doesn't tick a timer again while its Tick runs: the action runs after it, so that a dialog the
+				// action opens is answered too.
+				found.BeginInvoke((Action)(() => step.Value(found)));
+				return;
+			}
+			Form modal = forms.FirstOrDefault(f => f.Modal);
+			if (modal != waiting)
+			{
+				waiting = modal;
+				waitingSince = DateTime.Now;
+			}
+			else if (modal != null && DateTime.Now - waitingSince > TimeSpan.FromSeconds(15))
+			{
+				unanswered.Add(modal.GetType().Name + ": " + modal.Text);
+				waiting = null;
+				modal.DialogResult = DialogResult.Cancel;
 			}
 		}
 
@@ -195,6 +209,10 @@ namespace QuanoLix.easySuite.Tests.Shell
 		{
 			timer.Stop();
 			timer.Dispose();
+			if (unanswered.Count > 0)
+			{
+				throw new InvalidOperationException("Unanswered dialogs: " + string.Join("; ", unanswered));
+			}
 		}
 	}
 }

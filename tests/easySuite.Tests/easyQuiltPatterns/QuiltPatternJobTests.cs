@@ -128,12 +128,8 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 
 				// The user selects the row (its header) before copying it.
 				((DataGrid)chart.currentGrid).Select(0);
-				Console.Error.WriteLine("DBG copy " + module.editMenuUtility.menuItemEditCopy.Enabled + " paste " + module.editMenuUtility.menuItemEditPaste.Enabled + " sel " + chart.currentGrid.getNumberOfSelectedRows());
 				click(module.editMenuUtility.menuItemEditCopy);
-				Console.Error.WriteLine("DBG after copy paste " + module.editMenuUtility.menuItemEditPaste.Enabled + " sel " + chart.currentGrid.getNumberOfSelectedRows());
 				click(module.editMenuUtility.menuItemEditPaste);
-				Console.Error.WriteLine("DBG after paste view " + chart.currentGrid.CurrentDataView.Count + " table " + chart.currentGrid.dataTable.Rows.Count + " live " + liveEntries(listID).Length);
-				foreach (DataRow r in chart.currentGrid.dataTable.Rows) Console.Error.WriteLine("DBG row " + r.RowState + " " + string.Join("|", r.ItemArray));
 				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
 				click(module.fileMenuUtility.menuItemFileSave);
@@ -217,20 +213,21 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				MenuItem[] tables = { module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns, module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers,
 					module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems, module.toolsMenuUtility.menuItemToolsSystemTablesRatings,
 					module.toolsMenuUtility.menuItemToolsSystemTablesKeywords };
-				Type[] views = { typeof(QuiltPatternChartView), typeof(ManufacturerChartView), typeof(CategoryItemChartView), typeof(RatingChartView), typeof(KeywordChartView) };
+				Type[] views = { typeof(QuiltPatternsChartView), typeof(ManufacturerChartView), typeof(CategoryItemChartView), typeof(RatingChartView), typeof(KeywordChartView) };
 				for (int i = 0; i < tables.Length; i++)
 				{
-					Assert.True(tables[i].Enabled);
+					Assert.True(tables[i].Enabled, tables[i].Text);
 					click(tables[i]);
 					Assert.IsType(views[i], module.openChartsManager.currentChart);
-					Assert.True(module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count > 0);
+					Assert.True(module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count > 0, tables[i].Text);
 				}
 
 				click(module.viewMenuUtility.menuItemViewQuiltPatternsByCategory);
 				IChartView byCategory = module.openChartsManager.currentChart;
 				Assert.IsType<CategoryItemQuiltPatternsChartView>(byCategory);
 				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
-				Assert.True(byCategory.currentGrid.CurrentDataView.Count >= 2);
+				// The chart shows the category's patterns of the manufacturer chosen beside it.
+				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Log Cabin");
 			});
 		}
 

@@ -57,6 +57,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.Equal("Roses", new DesignCharts().Load(0, 1, path).Rows[0][designCharts.FIELD_DESIGNCHARTNAME].ToString());
 
 			// A row deleted and the chart saved again is gone from the file.
+			System.Console.Error.WriteLine("DIAG h=" + reopened.IsHandleCreated + " v=" + reopened.Visible + " c=" + reopened.Created + " fh=" + reopened.Parent.IsHandleCreated + " fv=" + reopened.Parent.Visible + " disp=" + reopened.Parent.IsDisposed + " modal=" + string.Join(",", System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<Form>(Application.OpenForms), f => f.GetType().Name + ":" + f.Visible + ":" + f.Modal)));
 			reopened.CurrentRowIndex = 1;
 			reopened.DeleteRow();
 			Assert.True(reopened.Save());

@@ -519,6 +519,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
                     flag = userDAOHandler.ExecuteSproc(SP_UPDATE, aParms, userDAOHandler.UserConnectionString);
                 }
+                else
+                {
+                    // A row changed back to its stored values (deleted, then undone) needs no
+                    // query and counts as saved, so Save goes on to the rows after it.
+                    flag = true;
+                }
             }
 
             userDAOHandler = null;

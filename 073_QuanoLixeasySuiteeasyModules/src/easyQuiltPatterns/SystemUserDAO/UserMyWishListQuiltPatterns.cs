@@ -570,9 +570,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                     parm = new OleDbParameter(MYWISHLISTQUILTPATTERNISDELETED_PARAMETERNAME, dataController.ConvertBooleanToInt(convertFunctions.ConvertStringToBoolean(systemDataRow[FIELD_MYWISHLISTQUILTPATTERNISDELETED].ToString())));
                     spParm[MYWISHLISTQUILTPATTERNDESCRIPTION_INDEX] = parm;
 
-                    // When nothing changed, no query runs and success stays false. Save then stops
-                    // its loop at this row.
                     success = dataController.ExecuteSproc(SP_UPDATE, spParm, dataController.UserConnectionString);
+                }
+                else
+                {
+                    // A row changed back to its stored values (deleted, then undone) needs no
+                    // query and counts as saved, so Save goes on to the rows after it.
+                    success = true;
                 }
             }
 
