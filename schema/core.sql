@@ -60,7 +60,7 @@ INSERT INTO CONFIG VALUES (17, 0, 'EMAIL_SALES', 'sales@easyorganizersuite.zz');
 INSERT INTO CONFIG VALUES (18, 0, 'EMAIL_CUSTOMERSERVICE', 'customerservice@easyorganizersuite.zz');
 INSERT INTO CONFIG VALUES (19, 0, 'EMAIL_UNKNOWN', 'unknown@easyorganizersuite.zz');
 INSERT INTO CONFIG VALUES (20, 0, 'EXTENSION_IMAGEFILES', 'bmp,gif,jpg,jpeg,png,tif,tiff');
-INSERT INTO CONFIG VALUES (21, 0, 'EXTENSION_EMBROIDERYFILES', 'pes,dst,exp,hus,jef,vip,vp3,xxx');
+INSERT INTO CONFIG VALUES (21, 0, 'EXTENSION_EMBROIDERYFILES', 'pes,dst,exp,jef,pcs,sew,xxx');
 INSERT INTO CONFIG VALUES (22, 0, 'FILE_PROGRAM', 'easySuite.exe');
 INSERT INTO CONFIG VALUES (23, 0, 'FILE_HELP', 'Help/easySuite.chm');
 INSERT INTO CONFIG VALUES (24, 0, 'FILE_ERRORLOG', 'ErrorLog.txt');

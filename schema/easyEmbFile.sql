@@ -179,4 +179,15 @@ INSERT INTO PREFERENCE VALUES (203, 2, 'NEWCHART_WINDOW_LOCATION', '{X=0,Y=0}', 
 INSERT INTO PREFERENCE VALUES (204, 2, 'NEWCHART_WINDOW_WINDOWSTATE', 'Normal', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (205, 2, 'NEWCHARTONSTARTUP', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (206, 2, 'TITLE_DEFAULTCHART', 'Untitled Design', false, 'ADD');
-INSERT INTO PREFERENCE VALUES (207, 2, 'MEASUREMENT', 'inches', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (207, 2, 'MEASUREMENT', 'English', false, 'ADD');
+-- The rest of the module's preferences (Preference 044, module 2): the default charts folder, the find/replace texts,
+-- the last folders and sort, and the image sizes of the tree and the links (the preferences dialog reads and saves them;
+-- a preference saves only where its row is there).
+INSERT INTO PREFERENCE VALUES (208, 2, 'DIRECTORY_DEFAULTTHREADCHARTS', '/My Documents/My Easy Organizer Suite Backups', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (209, 2, 'SEARCHTEXT', '', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (210, 2, 'REPLACETEXT', '', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (211, 2, 'LASTDIRECTORY_THREADCHARTS', '', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (212, 2, 'LASTDIRECTORY_PICTURES', '', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (213, 2, 'LASTDIRECTORY_IMPORTEXPORT', '', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (214, 2, 'TREEIMAGESIZETYPE', 'MEDIUM', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (215, 2, 'LINKPANELIMAGESIZETYPE', 'MEDIUM', false, 'ADD');

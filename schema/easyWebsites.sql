@@ -116,3 +116,9 @@ INSERT INTO PREFERENCE VALUES (708, 7, 'LINKPANELIMAGESIZETYPE', 'Small', false,
 -- are in schema/shared.sql. Not reached by any caller of the module (left out): the CONFIG, CHARTTYPE and FILETYPE
 -- writes (Configs, ChartTypes, FileTypes 194) and THIRDPARTYPROGRAM (ThirdPartyPrograms 194; no schema file makes that
 -- table).
+
+-- MODULERATING rows carry the time they were last changed as well: ModuleRatings (176) stamps MODULERATINGLASTUPDATED
+-- on the row it adds when a rating is added to the Ratings table (or a deleted one is brought back by Undo).
+-- @database both
+
+ALTER TABLE MODULERATING ADD COLUMN MODULERATINGLASTUPDATED DATETIME;

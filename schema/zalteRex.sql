@@ -222,6 +222,14 @@ INSERT INTO PREFERENCE VALUES (310, 3, 'VIEWED_WELCOME', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (311, 3, 'TREEIMAGESIZETYPE', 'Small', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (312, 3, 'LINKPANELIMAGESIZETYPE', 'Small', false, 'ADD');
 
+-- The module's categories in the user database as well (without a CHANGECODE, so the merge over the system rows
+-- leaves them be): CategoryItems.LoadByModule reads the user's own category items joined with the user database's
+-- CATEGORY and MODULECATEGORY, so an import finds the folders it made before instead of making them again.
+INSERT INTO CATEGORY VALUES (301, 0, 'Projects', 'Folders of projects', false, NULL);
+INSERT INTO CATEGORY VALUES (302, 0, 'PROJECTSIZES', 'Sizes of projects', false, NULL);
+INSERT INTO MODULECATEGORY (MODULECATEGORYID, MODULECATEGORYMODULEID, MODULECATEGORYCATEGORYID, MODULECATEGORYISDELETED) VALUES (301, 3, 301, false);
+INSERT INTO MODULECATEGORY (MODULECATEGORYID, MODULECATEGORYMODULEID, MODULECATEGORYCATEGORYID, MODULECATEGORYISDELETED) VALUES (302, 3, 302, false);
+
 -- @database system
 
 -- The module's own settings (Config_Module_zalteRex 064 ConfigDAO, module id 3; CONFIG is made by schema/core.sql).

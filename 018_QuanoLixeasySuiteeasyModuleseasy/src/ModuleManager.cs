@@ -1214,9 +1214,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
 			if(editMenuUtility != null)
 			{
-				editMenuUtility.EnableMenuItems(menuItemEditSeparator1, menuItemEditCut, menuItemEditCopy, menuItemEditPaste,
+				// Undo and Redo keep the state the undo/redo handler gave them; this Edit menu has no
+				// reorder color stops or move threads items.
+				editMenuUtility.EnableMenuItems(editMenuUtility.menuItemEditUndo.Enabled, editMenuUtility.menuItemEditRedo.Enabled,
+					menuItemEditSeparator1, menuItemEditCut, menuItemEditCopy, menuItemEditPaste,
                     menuItemEditPasteSpecial, menuItemEditSeparator2, menuItemEditClear, menuItemEditSelectAll, menuItemEditSeparator3,
-					menuItemEditFind, menuItemEditReplace, menuItemEditGoTo, menuItemEditReorderColorStops, menuItemEditMoveThreads);
+					menuItemEditFind, menuItemEditReplace, menuItemEditGoTo);
 			}
 		}
 

@@ -627,9 +627,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewControl
 			{
 				if (dataRow.RowState != DataRowState.Deleted)
 				{
-					if (dataTable != null)
+					// The tree's rows come from the category and design tables, not from the
+					// controller's own (empty) table: the row's own columns are written.
+					if (dataRow.Table != null)
 					{
-						for (i = 0; i < dataTable.Columns.Count; i++)
+						for (i = 0; i < dataRow.Table.Columns.Count; i++)
 						{
 							if (dataRow.ItemArray.Length > i)
 							{

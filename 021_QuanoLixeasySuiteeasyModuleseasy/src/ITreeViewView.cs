@@ -4458,6 +4458,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			
 			SystemUserDAO.Designs embroideryDesigns
 				= new SystemUserDAO.Designs();
+			// Reload drops the designs table; it is loaded again on first use.
+			if(designsDataTable == null)
+			{
+				designsDataTable = embroideryDesigns.LoadWithoutPics();
+			}
 			embroideryDesigns.userDataTable = designsDataTable.Copy();
 			embroideryDesigns.moduleItemCategoryItemDataTable = moduleItemCategoryItemDataTable;
 

@@ -267,7 +267,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
             {
                 TextBox findTextBox = getFindTextBox();
 
-                if (findTextBox != null)
+                if (findTextBox != null && findTextBox.Focused == true)
                 {
                     if (findTextBox.Focused == true)
                     {
@@ -303,7 +303,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
             {
                 TextBox findTextBox = getFindTextBox();
 
-                if (findTextBox != null)
+                if (findTextBox != null && findTextBox.Focused == true)
                 {
                     if (findTextBox.Focused == true)
                     {

@@ -201,6 +201,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.FindReplaceView
             findReplaceFormController.ResetVariables(searchText != lastSearchText, searchText, replaceText);
             lastSearchText = searchText;
             findReplaceFormController.FindNext(false, false, checkBoxMatchWholeWord.Checked, checkBoxMatchCase.Checked);
+            if (findReplaceFormController.IsFound)
+            {
+                // The found row becomes the grid's current row, which Replace writes to.
+                findReplaceFormController.HighlightFoundText();
+            }
             return findReplaceFormController.IsFound;
         }
 

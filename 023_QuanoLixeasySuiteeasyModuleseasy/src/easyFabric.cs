@@ -728,6 +728,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics
             if ( moduleManager != null )
             {
                 moduleManager.editMenuUtility = this.editMenuUtility ;
+                moduleManager.undoRedoHandler = this.undoRedoHandler ;
             }
 
             return blnSuccess ;

@@ -1211,6 +1211,22 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			}
 		}
 
+		/// <summary>
+		/// Redraws the grid. When a filter has brought rows into a view that showed none, the list's
+		/// binding is refreshed first, as Mono's DataGrid lays out no rows for them until then.
+		/// </summary>
+		public override void Refresh()
+		{
+			if (this.DataSource != null && this.BindingContext != null && this.CurrentDataView != null)
+			{
+				if (this.VisibleRowCount == 0 && this.CurrentDataView.Count > 0)
+				{
+					((CurrencyManager) this.BindingContext[this.DataSource, this.DataMember]).Refresh();
+				}
+			}
+			base.Refresh();
+		}
+
 		// SCROLL TO ROW
 		/// <summary>
 		/// Scrolls to row.

@@ -620,9 +620,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
         public override void SetButtonsBounds(int intLeft)
         {
-            // set left
-            if (panelButtons.Left != heightMargin)
-                panelButtons.Left = heightMargin;
+            // set left: against the right edge, so the chart type filter keeps the space before it
+            if (panelButtons.Left != Width - panelButtons.Width - widthMargin)
+                panelButtons.Left = Width - panelButtons.Width - widthMargin;
 
             // set top
             if (panelButtons.Top != panelChartInformation.Top + panelChartInformation.Height + heightMargin)

@@ -651,13 +651,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 			order.RemoveAt(rowIndexFrom);
 			order.Insert(rowIndexTo, moved);
 
-			if (this.COLUMNNAME_ROWID != "" && this.dataTable != null && this.dataTable.Columns.Contains(this.COLUMNNAME_ROWID))
+			// A grid whose row id is the record's own key has no row numbers to move by: its keys
+			// stay as they are (as in ResetRowIDs).
+			if (this.COLUMNNAME_ROWID != "" && this.COLUMNNAME_ROWID != this.COLUMNNAME_ID && this.dataTable != null && this.dataTable.Columns.Contains(this.COLUMNNAME_ROWID))
 			{
 				object[] ids = new object[rows.Length];
 				for (int i = 0; i < rows.Length; i++)
 				{
 					ids[i] = rows[i][this.COLUMNNAME_ROWID];
 				}
+				// The row numbers are handed out in ascending order, so the view sorted on them
+				// shows the new order.
+				Array.Sort(ids, (a, b) => Convert.ToDouble(a).CompareTo(Convert.ToDouble(b)));
 				bool isReadOnly = this.dataTable.Columns[this.COLUMNNAME_ROWID].ReadOnly;
 				this.dataTable.Columns[this.COLUMNNAME_ROWID].ReadOnly = false;
 				for (int i = 0; i < order.Count; i++)
@@ -796,6 +801,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 						string values = "";
 						if (this.datagridController != null)
 						{
+							// The controller reads the row's values by the columns of the grid's table.
+							this.datagridController.dataTable = this.dataTable;
 							values = this.datagridController.getDataFromRow(dataRow);
 						}
 						data = data + values + delimiter + rowIndex + undoRedoDelimiter;

@@ -219,7 +219,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
             {
                 TextBox findTextBox = getFindTextBox();
 
-                if (findTextBox != null)
+                if (findTextBox != null && findTextBox.Focused == true)
                 {
                     if (findTextBox.Focused == true)
                     {
@@ -255,7 +255,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
             {
                 TextBox findTextBox = getFindTextBox();
 
-                if (findTextBox != null)
+                if (findTextBox != null && findTextBox.Focused == true)
                 {
                     if (findTextBox.Focused == true)
                     {

@@ -1577,7 +1577,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                 {
                     if (chartView != null)
                     {
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectsChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                         {
                             int CategoryItemID = this.openChartsManager.GetCategoryID("PROJECTS");
 
@@ -1596,7 +1596,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                             blnReturnValue = true;
                         }
 
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectsChart)
                         {
                             if (chartView.currentLinksView != null)
                             {
@@ -1625,7 +1625,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                 {
                     if (chartView != null)
                     {
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectsChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart)
                         {
                             if (chartView.currentForm != null)
                             {
@@ -1636,7 +1636,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                             }
                         }
 
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectsChart)
                         {
                             if (chartView.currentLinksView != null)
                             {
@@ -2276,7 +2276,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                             {
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectCategoryItems);
                                 int categoryID = chartView.currentForm.GetCategoryID("Projects");
@@ -2324,7 +2324,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                             {
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectKeywords);
                                 if (currentDataView == null)
@@ -2373,7 +2373,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                             {
                                 if (chartView.currentForm != null)
                                 {

@@ -307,14 +307,21 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.UndoRedoManager
 		}
 
 		/// <summary>
-		/// The grid of the open chart with the given chart index; the current chart's grid when
-		/// none has it.
+		/// The grid of the open chart with the given chart index, the current chart's first; the
+		/// current chart's grid when none has it.
 		/// </summary>
 		private IDatagridView getGrid(int chartIndex)
 		{
 			if (this.openChartsManager == null)
 			{
 				return null;
+			}
+
+			// The current chart's grid first: the Edit menu works on the current chart.
+			IChartView current = this.openChartsManager.currentChart;
+			if (current != null && current.currentGrid != null && current.currentGrid.CurrentChartIndex == chartIndex)
+			{
+				return current.currentGrid;
 			}
 
 			if (this.openChartsManager.openedCharts != null)

@@ -42,6 +42,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 			currentID = currentid;
 			
 			addEditItemController = new QuiltPatternAddEditItemController ( datarow, mode, currentID, mdiparent, currentModule );
+			// The ratings list is read for this module.
+			currentModuleID = addEditItemController.currentModuleID;
 		}
 
 		/// <summary>

@@ -2011,7 +2011,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                 {
                     if (chartView != null)
                     {
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPatternsChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                         {
                             int CategoryItemID = this.openChartsManager.GetCategoryID("QUILTPATTERNS");
 
@@ -2059,7 +2059,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                 {
                     if (chartView != null)
                     {
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPatternsChart)
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                         {
                             if (chartView.currentForm != null)
                             {
@@ -2732,7 +2732,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPatternsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                             {
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxQuiltPatternCategoryItems);
                                 int categoryID = chartView.currentForm.GetCategoryID("QuiltPatterns");
@@ -2780,7 +2780,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPatternsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                             {
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxQuiltPatternKeywords);
                                 if (currentDataView == null)
@@ -2829,7 +2829,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if (chartView != null)
                         {
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPatternsChart)
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                             {
                                 if (chartView.currentForm != null)
                                 {

@@ -1131,7 +1131,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 
                 if (currentLinksView != null)
                 {
-                    currentLinksView.CurrentParentID = currentID;
+                    // ApplyFilter takes the new parent itself (and reloads only when it changes).
                     currentLinksView.ApplyFilter(currentID);
                 }
                 else if (currentDatagridView != null)

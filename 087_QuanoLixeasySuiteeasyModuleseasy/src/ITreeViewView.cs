@@ -2477,7 +2477,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 
 					if (Nodes != null)
 					{
-						Nodes.Remove(currentTreeNode);
+						currentTreeNode.Remove();
 					}
 				}
 				if (undoData != "")
@@ -2518,7 +2518,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 				DataRow dataRow = (DataRow)treeNode.Tag;
 				String undoData = getUndoData(dataRow);
 				
-				Nodes.Remove(treeNode);
+				treeNode.Remove();
 
 				if (undoData != "")
 				{

@@ -277,7 +277,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView {
           TreeNode currentSelectedTreeNode = CurrentSelectedTreeNodes[i];
 
           if (Nodes != null) {
-            Nodes.Remove(currentSelectedTreeNode);
+            currentSelectedTreeNode.Remove();
           }
 
           var dataRow = (DataRow) currentSelectedTreeNode.Tag;

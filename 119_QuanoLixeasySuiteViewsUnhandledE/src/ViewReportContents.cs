@@ -78,10 +78,16 @@ namespace QuanoLix.easySuite.Views.UnhandledExceptionView
 		{
 			try
 			{
-				string filePath = viewReportContentsManager.GetDirectory_UserData() + viewReportContentsManager.GetFile_ErrorLog();
-				if (File.Exists(filePath))
+				// The report sends the files of the logs folder, where the error logger writes.
+				string directory_Logs = errorLogger.Directory_UserData + errorLogger.Directory_Logs;
+				if (Directory.Exists(directory_Logs))
 				{
-					textBoxContents.Text = viewReportContentsManager.ConvertCRLFToNewLine(viewReportContentsManager.GetFileText(filePath, false));
+					string text = "";
+					foreach (string filePath in Directory.GetFiles(directory_Logs))
+					{
+						text += viewReportContentsManager.GetFileText(filePath, false);
+					}
+					textBoxContents.Text = viewReportContentsManager.ConvertCRLFToNewLine(text);
 				}
 			}
 			catch (Exception ex)

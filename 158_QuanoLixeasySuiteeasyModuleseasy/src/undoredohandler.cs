@@ -50,6 +50,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 typeLabel = getType("System.Windows.Forms.Label");
             }
 
+            // The module's grids write an undo entry as "count;chart type;chart index;" and then one
+            // "field,field,...,row index;" per row (IDatagridView.undoRedoDelimiter and Delimiter),
+            // so the handlers split the entries on ";" and a row's values on ",".
+            charDelimiter = ";".ToCharArray();
+            charParameterDelimiter = ",".ToCharArray();
+
             openChartsManager = openchartsmanager;
             moduleUndoHandler = new UndoHandler(openChartsManager, this);
             moduleRedoHandler = new RedoHandler(openChartsManager, this);

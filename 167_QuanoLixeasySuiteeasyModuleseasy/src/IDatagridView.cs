@@ -938,8 +938,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 		}
 
 		/// <summary>
-		/// One "field|field|...|row index," per selected row, the fields in the table's column
-		/// order.
+		/// One "field|field|...|row index" per selected row, the fields in the table's column
+		/// order, the rows apart by commas (none after the last: every entry holds a row).
 		/// </summary>
 		public virtual string getUndoDataForSelectedRows()
 		{
@@ -957,7 +957,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 						{
 							rowData += value.ToString().Replace(delimiter, " ").Replace(fieldDelimiter, " ") + fieldDelimiter;
 						}
-						undoData += rowData + rowIndex + delimiter;
+						undoData += (undoData == "" ? "" : delimiter) + rowData + rowIndex;
 					}
 				}
 			}

@@ -851,7 +851,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
             //
             if (infoPanelController != null)
             {
-                infoPanelController.Save();
+                blnResult = infoPanelController.Save();
             }
             //
             return blnResult;

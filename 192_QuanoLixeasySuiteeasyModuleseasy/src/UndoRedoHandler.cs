@@ -49,6 +49,8 @@ public	UndoRedoHandler()
 			// list updates.
 			moduleUndoHandler = new UndoHandler(openChartsManager, this);
 			moduleRedoHandler = new RedoHandler(openChartsManager, this);
+			// The undo side clears the redo list through the base class's redoHandler.
+			redoHandler = moduleRedoHandler;
 		}
 
 		public override void Undo(object sender, System.EventArgs e)

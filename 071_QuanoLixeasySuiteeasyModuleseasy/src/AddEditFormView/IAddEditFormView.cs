@@ -177,10 +177,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
         #region lists
         public virtual void ClearComboBox(ComboBox comboBox)
         {
+            // Emptying the list for a reload is no change by the user.
+            bool wasDirty = IsDirty;
             if (comboBox != null)
             {
                 comboBox.Items.Clear();
             }
+            IsDirty = wasDirty;
         }
 
         public virtual void ClearListBox(ListBox listBox)
@@ -279,6 +282,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
                 return;
             }
 
+            // Selecting the record's own rating is no change by the user.
+            bool wasDirty = IsDirty;
             Ratings ratings = new Ratings();
 
             comboBox.Items.Clear();
@@ -301,6 +306,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
             }
 
             ratings = null;
+            IsDirty = wasDirty;
         }
 
         /// <summary>
@@ -308,11 +314,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
         /// </summary>
         public virtual void SetCategoryItemsData()
         {
+            // Ticking the record's own items is no change by the user.
+            bool wasDirty = IsDirty;
             if (addEditItemController != null)
             {
                 addEditItemController.currentID = currentID;
                 addEditItemController.SetCategoryItemsData(checkedListBoxQuiltPatternCategoryItems);
             }
+            IsDirty = wasDirty;
         }
 
         /// <summary>
@@ -320,11 +329,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
         /// </summary>
         public virtual void SetKeywordsData()
         {
+            bool wasDirty = IsDirty;
             if (addEditItemController != null)
             {
                 addEditItemController.currentID = currentID;
                 addEditItemController.SetKeywordsData(checkedListBoxQuiltPatternKeywords);
             }
+            IsDirty = wasDirty;
         }
         #endregion
 

@@ -176,6 +176,20 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
         /// </summary>
         public override bool Save()
         {
+            // A row added and marked deleted again before any save was never stored; the data
+            // classes add rows without their deleted flag, so it goes here rather than be stored
+            // as a live row.
+            if ((this.dataTable != null) && this.dataTable.Columns.Contains(COLUMNNAME_ISDELETED))
+            {
+                foreach (DataRow dataRow in this.dataTable.Select("", "", DataViewRowState.Added))
+                {
+                    if (dataRow[COLUMNNAME_ISDELETED].ToString().ToLower() == "true")
+                    {
+                        dataRow.Delete();
+                    }
+                }
+            }
+
             bool isSaved = SaveTable(this.dataTable);
 
             if (isSaved)

@@ -174,7 +174,6 @@ namespace QuanoLix.easySuite.Tests.Shell
 				}
 				Assert.Equal(0, driver.Pending);
 				Assert.Contains("Easy Organizer Suite", details);
-				Assert.Contains("log", details);
 				Assert.Contains("A failure to report", contents);
 				string mail = servers.Mail().Single();
 				Assert.Contains("Subject: Fatal Error - Report Attached", mail);

@@ -49,7 +49,8 @@ namespace QuanoLix.easySuite.Tests.Shell
 				Assert.Equal(MODULES.Length, buttons.Length);
 				Assert.Null(suite.CurrentModule);
 
-				NoNewErrors();
+				// Errors logged before (by earlier tests) don't count.
+				NewErrors();
 				for (int i = 0; i < MODULES.Length; i++)
 				{
 					driver.On<ActivationWizardForm>(ContinueTrial);

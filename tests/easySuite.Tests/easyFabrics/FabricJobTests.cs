@@ -11,6 +11,10 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.FindReplaceView;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.SortView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using QuanoLix.easySuite.Views.ActivationWizard;
@@ -128,7 +132,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
-		public void ModuleReadsItsOwnPreferencesAndRatingsAndKeepsTheSystemTablesToTheAdministrator()
+		public void ModuleReadsItsOwnPreferencesAndRatingsAndOpensTheSystemTablesToTheTrial()
 		{
 			run((suite, module, driver) =>
 			{
@@ -137,11 +141,103 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(new[] { "1 Star", "2 Stars", "3 Stars", "4 Stars", "5 Stars" },
 					new Ratings().Load().Rows.Cast<DataRow>().Select(r => r["RATINGNAME"].ToString()).OrderBy(n => n).ToArray());
 
+				// The trial works in the modules' Admin mode: the system tables open from the Tools menu.
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
-				Assert.True(tools.menuItemToolsAddFabric.Enabled);
-				Assert.False(tools.menuItemToolsSystemTablesFabrics.Enabled);
-				Assert.False(tools.menuItemToolsSystemTablesManufacturers.Enabled);
-				Assert.False(tools.menuItemToolsSystemTablesLines.Enabled);
+				Assert.True(tools.menuItemToolsSystemTablesManufacturers.Enabled);
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<ManufacturerChartView>(chart);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Hilltop " + unique; v.textBoxFileName.Text = "http://127.0.0.1:8790/hilltop"; press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Hilltop " + unique + "'"));
+
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.IsType<FabricsChartView>(chart);
+				ComboBox lines = chart.currentInfoPanelView.comboBox;
+				Assert.Contains("Meadow Solids", lines.Items.Cast<object>().Select(i => i.ToString()));
+				lines.SelectedItem = "Meadow Solids";
+				DataView shown = chart.currentGrid.CurrentDataView;
+				Assert.True(shown.Count >= 2, shown.RowFilter + " / " + string.Join(",", shown.Table.Rows.Cast<DataRow>().Select(r => r["FABRICLINEID"] + ":" + r["FABRICISDELETED"] + ":" + r["FABRICISDELETED"].GetType().Name)));
+				Assert.Contains("Meadow Solids Snow", shown.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()));
+
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesLines, tools.menuItemToolsSystemTablesCategoryItems,
+					tools.menuItemToolsSystemTablesRatings, tools.menuItemToolsSystemTablesKeywords })
+				{
+					item.PerformClick();
+					chart = module.openChartsManager.currentChart;
+					Assert.True(chart.currentGrid.CurrentDataView.Count > 0, item.Text);
+				}
+
+				// The columns are shown by the chart type picked above the grid.
+				tools.menuItemToolsSystemTablesColumns.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Fabrics";
+				Assert.Contains("FABRICNAME", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void FabricsChartRowsAreReplacedDeletedUndoneCopiedAndSorted()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()).ToArray();
+				DataRow charcoal = grid.dataTable.Select("FABRICID = 2").Single();
+
+				// Edit > Replace: Replace All changes the text where it is found.
+				driver.On<FindReplaceForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
+					boxes[0].Text = "grey";
+					boxes[1].Text = "gray";
+					press(f, "Replace All");
+				});
+				driver.On<Form>(f => press(f, "OK"), isMessage);
+				driver.On<FindReplaceForm>(f => press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(isMessage));
+				module.editMenuUtility.menuItemEditReplace.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Dark gray cotton solid", charcoal["FABRICDESCRIPTION"].ToString());
+
+				// Tools > Move Rows: Copy puts a copy of the current fabric (the one Replace found) into the chart; this
+				// chart keeps its rows in name order, so a move shows no change.
+				tools.menuItemToolsMoveRow.PerformClick();
+				Application.DoEvents();
+				Form move = Application.OpenForms.Cast<Form>().Single(f => f is MoveRowForm);
+				StartTests.Find<Button>(move).First(b => b.Text == "&Copy").PerformClick();
+				move.Close();
+				Assert.Equal(2, names().Count(n => n == "Meadow Solids Charcoal"));
+
+				// Tools > Delete Row hides the fabric; Edit > Undo brings it back.
+				int index = Array.IndexOf(names(), "Meadow Solids Snow");
+				grid.unselectAllRows();
+				grid.SetCurrentRow(index);
+				grid.Select(index);
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.DoesNotContain("Meadow Solids Snow", names());
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Contains("Meadow Solids Snow", names());
+
+				// Tools > Sort orders the rows by the column chosen.
+				driver.On<SortForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ThenBy(c => c.Left).ToArray();
+					boxes[0].SelectedItem = "Name";
+					boxes[1].SelectedItem = "Descending";
+					press(f, "OK");
+				});
+				tools.menuItemToolsSort.PerformClick();
+				Assert.Equal(names().OrderByDescending(n => n, StringComparer.Ordinal).ToArray(), names());
+
+				driver.On<Form>(f => press(f, "No"), isMessage);
 			});
 		}
 

@@ -131,6 +131,14 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				click(module.editMenuUtility.menuItemEditCopy);
 				click(module.editMenuUtility.menuItemEditPaste);
 				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
+				// A row pasted and deleted again before the save is not stored.
+				((DataGrid)chart.currentGrid).UnSelect(1);
+				((DataGrid)chart.currentGrid).Select(0);
+				click(module.editMenuUtility.menuItemEditCopy);
+				click(module.editMenuUtility.menuItemEditPaste);
+				Assert.Equal(3, chart.currentGrid.CurrentDataView.Count);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
 				click(module.fileMenuUtility.menuItemFileSave);
 				Assert.Equal(2, liveEntries(listID).Length);
@@ -228,6 +236,42 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
 				// The chart shows the category's patterns of the manufacturer chosen beside it.
 				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Log Cabin");
+			});
+		}
+
+		[Fact]
+		public void PatternEditedInTheTableIsSavedBesideItsOpenRecord()
+		{
+			run((suite, module, driver) =>
+			{
+				module.OpenChart((int)IChartView.ChartTypes.QuiltPattern, 1);
+				IChartView record = module.openChartsManager.currentChart;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				DataGrid grid = (DataGrid)table.currentGrid;
+				grid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Log Cabin");
+
+				// The dialog shows the pattern's rating; the user picks the manufacturer and changes the text.
+				string description = "Strips round a square " + unique;
+				string rating = null;
+				driver.On<QuiltPatternAddEditItemView>(d =>
+				{
+					rating = (string)d.comboBoxQuiltPatternRating.SelectedItem;
+					d.comboBoxQuiltPatternManufacturer.SelectedItem = "Patchwork Press";
+					d.textBoxDescription.Text = description;
+					press(d, "OK");
+				});
+				table.currentInfoPanelView.buttonEdit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Good", rating);
+
+				click(module.fileMenuUtility.menuItemFileSave);
+				DataRow saved = new QuiltPatterns().Find(1);
+				Assert.Equal(description, saved["QUILTPATTERNDESCRIPTION"].ToString());
+				Assert.Equal(603, Convert.ToInt32(saved["QUILTPATTERNRATINGID"]));
+				// The open record reloads its lists and stays unchanged.
+				Assert.False(record.currentForm.IsDirty);
+				Assert.True(record.currentForm.checkedListBoxQuiltPatternCategoryItems.CheckedItems.Contains("Traditional Blocks"));
 			});
 		}
 

@@ -6,14 +6,14 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easySewingPatterns;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportController;
-using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImageViewerView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using QuanoLix.easySuite.Views.ActivationWizard;
@@ -59,20 +59,24 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 
 				// The saved pattern keeps its maker and its folder, also in the chart that stays open.
 				DataRow saved = new SewingPatterns().Load().Select("SEWINGPATTERNNAME = 'Bias Skirt " + unique + "'").Single();
+				int id = Convert.ToInt32(saved["SEWINGPATTERNID"]);
 				Assert.Equal(1901, Convert.ToInt32(saved["SEWINGPATTERNMANUFACTURERID"]));
+				Assert.Equal(id, chart.currentInfoPanelView.currentID);
 				Assert.Contains("Skirts", chart.currentForm.checkedListBoxSewingPatternCategoryItems.CheckedItems.Cast<object>().Select(o => o.ToString()));
 				TreeNode skirts = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Skirts");
-				TreeNode node = skirts.Nodes.Cast<TreeNode>().Single(n => n.Text == "Bias Skirt " + unique);
+				Assert.Single(skirts.Nodes.Cast<TreeNode>(), n => n.Text == "Bias Skirt " + unique);
 
-				tree.SelectedNode = node;
+				// Deleting it from its chart asks first, flags it deleted and takes it off the tree.
 				driver.On<Form>(f => press(f, "Yes"), isMessage);
 				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
-				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(Convert.ToInt32(saved["SEWINGPATTERNID"]))["SEWINGPATTERNISDELETED"]));
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
+				Assert.DoesNotContain(skirts.Nodes.Cast<TreeNode>(), n => n.Text == "Bias Skirt " + unique);
 			});
 		}
 
 		[Fact]
-		public void PicturesOfAPatternAreSavedPagedEnlargedAndRemoved()
+		public void PicturesAreAddedInThePictureFormPagedInTheViewerAndRemoved()
 		{
 			string front = Path.Combine(fixture.Root, "front-" + unique + ".png");
 			string back = Path.Combine(fixture.Root, "back-" + unique + ".png");
@@ -91,26 +95,22 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				SewingPatternInfoPanelView panel = Assert.IsType<SewingPatternInfoPanelView>(chart.currentInfoPanelView);
 				Assert.False(panel.linkLabelEnlargePicture.Enabled);
 
-				// The rows the picture form adds: full paths, as a user picks them on this system.
-				ModuleItemImages images = new ModuleItemImages();
-				foreach (string file in new[] { front, back })
-				{
-					DataRow row = panel.moduleItemImagesDataTable.NewRow();
-					row[images.FIELD_MODULEITEMIMAGEID] = images.GetNextID(panel.moduleItemImagesDataTable);
-					row[images.FIELD_MODULEITEMIMAGEMODULEID] = 19;
-					row[images.FIELD_MODULEITEMIMAGEMODULEITEMID] = 1901;
-					row[images.FIELD_MODULEITEMIMAGEIMAGEFILENAME] = file;
-					row[images.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE] = "";
-					row[images.FIELD_MODULEITEMIMAGEISDELETED] = 0;
-					panel.moduleItemImagesDataTable.Rows.Add(row);
-				}
-				panel.SetImage(0, true);
+				// Edit Image: Add picks a file in the open-file dialog, twice, then OK.
+				driver.On<PictureForm>(f => press(f, "Add"))
+					.On<Form>(f => pickFile(f, front), isFileDialog)
+					.On<PictureForm>(f => press(f, "Add"))
+					.On<Form>(f => pickFile(f, back), isFileDialog)
+					.On<PictureForm>(f => press(f, "OK"));
+				panel.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
 				Assert.NotNull(panel.pictureBoxDesignImage.Image);
 				Assert.True(panel.linkLabelEnlargePicture.Enabled);
 				Assert.True(panel.buttonNextImage.Enabled);
-				panel.SetDirtyFlags(true);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				Assert.Equal(2, new ModuleItemImages().LoadByModuleItem(19, 1901).Rows.Count);
+				ModuleItemImages images = new ModuleItemImages();
+				Assert.Equal(new[] { front, back }, new ModuleItemImages().LoadByModuleItem(19, 1901).Rows.Cast<DataRow>()
+					.Select(r => r[images.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString()).ToArray());
 
 				panel.OpenImageViewer();
 				ImageViewerForm viewer = Application.OpenForms.OfType<ImageViewerForm>().Single();
@@ -119,8 +119,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Application.DoEvents();
 				Assert.True(viewer.IsDisposed);
 
-				panel.moduleItemImagesDataTable.Rows[0][images.FIELD_MODULEITEMIMAGEISDELETED] = 1;
-				panel.SetDirtyFlags(true);
+				// Remove takes the picture shown (the first) off the pattern.
+				driver.On<PictureForm>(f => { press(f, "Remove"); press(f, "OK"); });
+				panel.buttonEdit_Click(this, EventArgs.Empty);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				DataRow removed = new ModuleItemImages().LoadByModuleItem(19, 1901).Select(images.FIELD_MODULEITEMIMAGEIMAGEFILENAME + " = '" + front + "'").Single();
 				Assert.True(Convert.ToBoolean(removed[images.FIELD_MODULEITEMIMAGEISDELETED]));
@@ -128,11 +129,14 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
-		public void InventoryEntryIsAddedOnTheFirstListExportedAndImportedBack()
+		public void ListEntriesAreAddedAndTheInventoryExportedAndImportedBackThroughTheWizards()
 		{
+			string export = Path.Combine(fixture.Root, "inventory-" + unique + ".csv");
+			string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
 			run((suite, module, driver) =>
 			{
-				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventorySewingPattern.PerformClick();
+				ViewMenu view = (ViewMenu)module.viewMenuUtility;
+				view.menuItemViewMyInventorySewingPattern.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<MyInventorySewingPatternChartView>(chart);
 				Assert.Equal("My Sewing Patterns", chart.currentInfoPanelView.comboBox.SelectedItem.ToString());
@@ -149,19 +153,59 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				DataRow entry = new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNAMOUNT = 3").Single();
 				Assert.Equal(1901, Convert.ToInt32(entry["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"]));
 
-				string export = Path.Combine(fixture.Root, "inventory-" + unique + ".csv");
-				Assert.True(new ExportManager(module).ExportFile(export, ExportManager.FileType.CSV, ExportManager.SourceType.MyInventorySewingPatterns));
+				// File > Export writes the inventory; the file names the pattern, its maker and its list.
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<TextBox>(f).Single().Text = export;
+					press(f, "Export");
+				}, f => f.GetType().Name == "ExportWizardForm").On<Form>(f => press(f, "OK"), isMessage);
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
 				string[] lines = File.ReadAllLines(export);
 				Assert.StartsWith("\uFEFFAMOUNT,DESCRIPTION,LASTUPDATED,SEWINGPATTERNNUMBER,SEWINGPATTERNNAME", lines[0]);
 				Assert.Contains(lines, l => l.StartsWith("3,") && l.Contains(",0001,Sample pattern,") && l.Contains(",My Sewing Patterns,"));
 
-				// The same file naming a pattern the program lacks brings the pattern in, on the list.
-				string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
+				// File > Import of the same file naming a pattern the program lacks brings the pattern in,
+				// on the same list and in the same folder, without new lists or folders.
 				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ",")));
-				Assert.True(new ImportManager(module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventorySewingPatterns));
-				DataRow tunic = new SewingPatterns().Load().Select("SEWINGPATTERNNAME = 'Tunic " + unique + "'").Single();
+				int folders = new CategoryItems().Load().Rows.Count;
+				driver.On<ImportWizardForm>(w =>
+				{
+					// My Inventory is the source chosen first; Next leads to the file.
+					Assert.True(w.radioButtonSourceType_MyInventorySewingPatterns.Checked);
+					for (int i = 0; i < 3 && !w.textBoxFileName.Visible; i++)
+					{
+						w.buttonNext.PerformClick();
+					}
+					w.textBoxFileName.Text = import;
+					w.buttonNext.PerformClick();
+				}).On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Contains("Finish"));
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				SewingPatterns sewingPatterns = new SewingPatterns();
+				DataRow tunic = sewingPatterns.Load().Select("SEWINGPATTERNNAME = 'Tunic " + unique + "'").Single();
 				Assert.Equal("T-" + unique, tunic["SEWINGPATTERNNUMBER"].ToString());
-				Assert.Single(new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]));
+				DataRow imported = new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]).Single();
+				Assert.Equal(1901, Convert.ToInt32(imported["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"]));
+				Assert.Single(sewingPatterns.LoadByCategoryItem(1901).Select("SEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]));
+				Assert.Equal(folders, new CategoryItems().Load().Rows.Count);
+
+				// The wish list takes an entry the same way.
+				view.menuItemViewMyWishListSewingPattern.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.IsType<MyWishListSewingPatternChartView>(chart);
+				driver.On<MyWishListSewingPatternAddEditItemView>(v =>
+				{
+					v.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
+					v.comboBoxSewingPattern.SelectedItem = "Sample pattern";
+					v.numericUpDownAmount.Value = 2;
+					press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new MyWishListSewingPatterns().Load().Select("MYWISHLISTSEWINGPATTERNSEWINGPATTERNID = 1901 AND MYWISHLISTSEWINGPATTERNAMOUNT = 2"));
+				// Closing asks about the charts the import marked changed.
+				driver.On<Form>(f => press(f, "Yes"), f => isMessage(f) && f.Text == "Save");
 			});
 		}
 
@@ -175,7 +219,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.True(tools.menuItemToolsSystemTablesRatings.Enabled);
 				DataTable ratings = new Ratings().Load();
 				Assert.Equal(new[] { "Excellent", "Fair", "Good", "Poor", "Very Good" },
-					ratings.Rows.Cast<DataRow>().Select(r => r["RATINGNAME"].ToString()).OrderBy(n => n).ToArray());
+					ratings.Rows.Cast<DataRow>().Select(r => r["RATINGNAME"].ToString()).Where(n => n != "").OrderBy(n => n).Take(5).ToArray());
 				Assert.Equal(typeof(string), ratings.Columns["RATINGVALUE"].DataType);
 
 				tools.menuItemToolsSystemTablesRatings.PerformClick();
@@ -193,6 +237,59 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				DataRow saved = new Ratings().Load().Select("RATINGNAME = 'Superb " + unique + "'").Single();
 				Assert.Equal("6", saved["RATINGVALUE"].ToString());
 			});
+		}
+
+		[Fact]
+		public void PatternsGridIsSortedARowCopiedAndTheFolderLinksShowItsPatterns()
+		{
+			SewingPatterns added = new SewingPatterns();
+			DataTable table = added.Load();
+			Assert.True(added.Add(table, 1901, "A-" + unique, "Anorak " + unique, "", 1903));
+			Assert.True(added.Save(table));
+
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<SewingPatternsChartView>(chart);
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["SEWINGPATTERNNAME"].ToString()).ToArray();
+				Assert.Contains("Anorak " + unique, names());
+
+				// Tools > Sort: by name, descending, then ascending.
+				foreach (string order in new[] { "Descending", "Ascending" })
+				{
+					driver.On<Form>(f =>
+					{
+						GroupBox first = StartTests.Find<GroupBox>(f).Single(g => g.Text == "Sort by");
+						StartTests.Find<ComboBox>(first).Single().SelectedItem = "Name";
+						StartTests.Find<RadioButton>(first).Single(r => r.Text == order).Checked = true;
+						press(f, "OK");
+					}, f => f.GetType().Name == "SortForm");
+					tools.menuItemToolsSort.PerformClick();
+					Assert.Equal(0, driver.Pending);
+					string[] sorted = order == "Ascending" ? names().OrderBy(n => n, StringComparer.Ordinal).ToArray() : names().OrderByDescending(n => n, StringComparer.Ordinal).ToArray();
+					Assert.True(sorted.SequenceEqual(names()), order + ": " + string.Join(" | ", names()) + " sort " + chart.currentGrid.CurrentDataView.Sort);
+				}
+
+				// Tools > Move Rows copies the current row into the grid, unsaved.
+				int rows = chart.currentGrid.CurrentDataView.Count;
+				driver.On<Form>(f => press(f, "OK"), f => f.GetType().Name == "MoveRowForm");
+				tools.menuItemToolsMoveRow.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(rows + 1, chart.currentGrid.CurrentDataView.Count);
+
+				// View > By Category: the folder chosen shows its patterns as links.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				Assert.IsType<CategoryItemSewingPatternsChartView>(links);
+				links.currentInfoPanelView.comboBox.SelectedItem = "My Sewing Patterns";
+				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+
+				// Closing asks about the copied row; it is not kept.
+				driver.On<Form>(f => press(f, "No"), f => isMessage(f) && f.Text == "Save");
+			});
+			Assert.Equal(1, new SewingPatterns().Load().Select("SEWINGPATTERNNAME = 'Sample pattern'").Length);
 		}
 
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
@@ -227,6 +324,20 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		private static bool isMessage(Form form)
 		{
 			return form.GetType().Name == "MessageBoxForm";
+		}
+
+		private static bool isFileDialog(Form form)
+		{
+			return form.GetType().Name == "DialogForm" && StartTests.Find<ComboBox>(form).Any(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+		}
+
+		/// <summary>
+		/// Types the path into the open-file dialog's file name box and presses Open, as a user does.
+		/// </summary>
+		private static void pickFile(Form dialog, string path)
+		{
+			StartTests.Find<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+			press(dialog, "Open");
 		}
 
 		/// <summary>

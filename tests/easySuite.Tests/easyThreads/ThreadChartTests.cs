@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.Tests.Database;
 using Xunit;
@@ -27,6 +28,12 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		public ThreadChartTests(DatabaseFixture fixture)
 		{
 			this.fixture = fixture;
+			// What the module manager hands the module: the grids paint their cells in the suite preference's fonts
+			// and their check boxes with the pictures of the program's images/ folder.
+			module.systemPreference = new QuanoLix.easySuite.ConfigDAO.Preference();
+			module.systemPreference.LoadByModule(0, true);
+			module.systemConfig_System = new QuanoLix.easySuite.UpdateDAO.Config_System();
+			module.systemConfig_System.Load();
 		}
 
 		[Fact]
@@ -57,7 +64,6 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.Equal("Roses", new DesignCharts().Load(0, 1, path).Rows[0][designCharts.FIELD_DESIGNCHARTNAME].ToString());
 
 			// A row deleted and the chart saved again is gone from the file.
-			System.Console.Error.WriteLine("DIAG h=" + reopened.IsHandleCreated + " v=" + reopened.Visible + " c=" + reopened.Created + " fh=" + reopened.Parent.IsHandleCreated + " fv=" + reopened.Parent.Visible + " disp=" + reopened.Parent.IsDisposed + " modal=" + string.Join(",", System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<Form>(Application.OpenForms), f => f.GetType().Name + ":" + f.Visible + ":" + f.Modal)));
 			reopened.CurrentRowIndex = 1;
 			reopened.DeleteRow();
 			Assert.True(reopened.Save());
@@ -65,9 +71,41 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void MatchPickedInTheMatchesChartIsAcceptedIntoTheRow()
+		{
+			// Tools > Show Matches on a chart's Red row: the matches of the other brands, the closest first (T20).
+			DesignChartDatagridView grid = OpenGrid(Path.Combine(fixture.UserDirectory, "charts", "Poppies.etc"));
+			grid.AddRow(1, 4);
+			grid.AddRow(1, 1);
+			Application.DoEvents();
+			MatchingThreadChartView matches = new MatchingThreadChartView(0, null, null, module, grid);
+			forms.Add(matches);
+			Assert.True(matches.LoadChart(0));
+			Application.DoEvents();
+			IDatagridView matchGrid = matches.currentDatagridView;
+			Assert.Equal(6, Convert.ToInt32(matchGrid.CurrentDataView[0][matchGrid.COLUMNNAME_THREADID]));
+
+			// The user picks Cherry and accepts it: the row's match is Cherry.
+			int cherry = -1;
+			for (int i = 0; i < matchGrid.CurrentDataView.Count; i++)
+			{
+				if (Convert.ToInt32(matchGrid.CurrentDataView[i][matchGrid.COLUMNNAME_THREADID]) == 5)
+				{
+					cherry = i;
+				}
+			}
+			Assert.True(cherry > 0);
+			matchGrid.CurrentRowIndex = cherry;
+			matches.buttonAcceptMatch.PerformClick();
+			Application.DoEvents();
+			Assert.Equal(5, Convert.ToInt32(grid.CurrentDataView[1][grid.COLUMNNAME_MATCHTHREADID]));
+			Assert.Equal(0, Convert.ToInt32(grid.CurrentDataView[0][grid.COLUMNNAME_MATCHTHREADID]));
+		}
+
+		[Fact]
 		public void SystemTableGridShowsTheRowsOfTheChosenParent()
 		{
-			ThreadDatagridView threads = new ThreadDatagridView("THREAD", null, null);
+			ThreadDatagridView threads = new ThreadDatagridView("THREAD", null, module);
 			threads.Load();
 			Show(threads);
 			threads.ApplyFilter(2, false);
@@ -75,7 +113,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			// The shown grid draws the filtered rows (its binding is refreshed after the filter changes).
 			Assert.True(threads.GetCellBounds(3, 0).Height > 0);
 
-			CategoryItemDatagridView colourFamilies = new CategoryItemDatagridView("CATEGORYITEM", null, null);
+			CategoryItemDatagridView colourFamilies = new CategoryItemDatagridView("CATEGORYITEM", null, module);
 			colourFamilies.Load();
 			Show(colourFamilies);
 			colourFamilies.ApplyFilter(1, false);

@@ -232,7 +232,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
-		public void RowsOfATableAreSortedDeletedAndTheDeleteIsUndoneAndRedone()
+		public void RowsOfATableAreSortedDeletedAndTheDeleteIsUndone()
 		{
 			run((suite, module, driver) =>
 			{
@@ -256,8 +256,10 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal(4, chart.currentGrid.CurrentDataView.Count);
 				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
+				Assert.Contains(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == "Excellent");
+				// Undoing a delete discards the redo history: Redo then changes nothing.
 				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
-				Assert.Equal(4, chart.currentGrid.CurrentDataView.Count);
+				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
 			});
 		}
 

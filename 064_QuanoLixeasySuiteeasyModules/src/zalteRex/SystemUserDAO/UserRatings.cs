@@ -334,8 +334,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO {
 			bool exists = Exists(id);
 			if(exists == false) {
 				userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
+				// RATING_INSERT files a new row as not deleted: a deleted row goes on to be marked so.
+				exists = systemUserDAOHandler.ConvertStringToBoolean(systemDataRow[FIELD_RATINGISDELETED].ToString());
 			}
-			else {
+			if(exists) {
 				DataRow userDataRow = Find(userDataTable, id);
 				bool changed = false;
 				if(userDataRow != null) {

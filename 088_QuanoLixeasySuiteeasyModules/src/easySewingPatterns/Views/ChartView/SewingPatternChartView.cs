@@ -77,7 +77,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
         }
 
         /// <summary>
-        /// Saves the form; a new pattern then takes its id and name in the window.
+        /// Saves the form; a new pattern then takes its id and name in the window and its info panel.
         /// </summary>
         public override bool SaveChart()
         {
@@ -89,6 +89,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
                 this.currentFilePath = currentID.ToString();
                 if (currentInfoPanelView != null)
                 {
+                    currentInfoPanelView.currentID = currentID;
                     currentInfoPanelView.labelChartTitle.Text = currentForm.textBoxName.Text;
                 }
                 this.currentChartTitle = currentForm.textBoxName.Text;

@@ -1,0 +1,331 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
+using QuanoLix.easySuite.Views.ActivationWizard;
+using Xunit;
+using EmbFileModule = QuanoLix.easySuite.easyModules.easyEmbFile.easyEmbFile;
+using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
+
+namespace QuanoLix.easySuite.Tests.easyEmbFile
+{
+	/// <summary>
+	/// easyEmbFile's jobs as a user runs them: the suite starts on the module (as a trial), and the module's menu items,
+	/// panel buttons, wizards and dialogs are used on design files the tests write; what a job saves is read back through
+	/// the module's data classes, and the files it writes are read.
+	/// </summary>
+	[Collection("Database")]
+	public class EmbFileJobTests
+	{
+		private readonly DatabaseFixture fixture;
+		private readonly string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
+
+		public EmbFileJobTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void FolderIsImportedByTheWizardAndItsDesignsShowInTheTreeWithThumbnailsAndInTheirCategoryChart()
+		{
+			string folder = DesignFolder();
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w =>
+				{
+					w.radioButtonSourceType_FromFolder.Checked = true;
+					w.buttonNext.PerformClick();
+					w.textBoxFolderName.Text = folder;
+					w.buttonNext.PerformClick();
+					Assert.True(w.checkBoxEmbroideryDesignFormat_PES.Checked);
+					w.buttonNext.PerformClick();
+					w.BeginInvoke((Action)w.buttonNext.PerformClick);
+				});
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Each sub-folder is a category; the designs are read from their files.
+				DataRow rose = new Designs().Load().Select("DESIGNNAME = 'rose" + unique + "'").Single();
+				Assert.Equal(20, Convert.ToInt32(rose["DESIGNSTITCHCOUNT"]));
+				Assert.False(string.IsNullOrEmpty(rose["DESIGNEMBEDDEDIMAGE"].ToString()));
+
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode category = tree.Nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<TreeNode>()))
+					.Single(n => n.Text == "Blooms" + unique);
+				category.Expand();
+				Application.DoEvents();
+				TreeNode design = category.Nodes.Cast<TreeNode>().Single(n => n.Text == "rose" + unique);
+				Assert.StartsWith("rose" + unique + "-", design.ImageKey);
+				Assert.True(tree.ImageList.Images.ContainsKey(design.ImageKey));
+			});
+		}
+
+		[Fact]
+		public void CategoryIsAddedRenamedAndDeletedFromTheToolsMenu()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Borders " + unique; press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow added = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Borders " + unique + "'").Single();
+				TreeNode node = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Borders " + unique);
+
+				tree.SelectedNode = node;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Edges " + unique; press(v, "OK"); });
+				tools.menuItemToolsEditCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Edges " + unique, new CategoryItems().Load().Select("CATEGORYITEMID = " + added["CATEGORYITEMID"]).Single()["CATEGORYITEMNAME"].ToString());
+
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Edges " + unique);
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				tools.menuItemToolsDeleteCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain("Edges " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+			});
+		}
+
+		[Fact]
+		public void DesignIsAddedFromItsFormSavedFiledInTheTreeAndDeleted()
+		{
+			string folder = DesignFolder();
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Lily " + unique;
+				chart.currentForm.textBoxFileLocation.Text = Path.Combine(folder, "Blooms" + unique, "rose" + unique + ".pes");
+				chart.currentForm.textBoxDesignedBy.Text = "A. Designer";
+				CheckedListBox categories = chart.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Holidays"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// One row a category the design is filed under.
+				DataRow saved = new Designs().Load().Select("DESIGNNAME = 'Lily " + unique + "'").First();
+				Assert.Equal("A. Designer", saved["DESIGNDESIGNEDBY"].ToString());
+				Assert.Single(new Designs().LoadByCategoryItem(2003, false).Select("DESIGNNAME = 'Lily " + unique + "'"));
+
+				// The design form's page, as File > Print draws it (no printer here: drawn on a bitmap).
+				using (Bitmap page = new Bitmap(850, 1100))
+				using (Graphics graphics = Graphics.FromImage(page))
+				{
+					graphics.Clear(Color.White);
+					PrintPageEventArgs args = new PrintPageEventArgs(graphics, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new PageSettings());
+					chart.currentForm.Print(this, args, null, null, null, null);
+					Assert.True(Enumerable.Range(0, 850).Any(x => Enumerable.Range(0, 1100).Any(y => page.GetPixel(x, y).R < 100)), "the page holds text");
+				}
+
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				Application.DoEvents();
+				tree.SelectedNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique);
+				// The Delete button of the left panel (Tools > Delete Embroidery File acts on the tree only when it holds the
+				// focus under the mouse).
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				module.availableDesignsPanelView.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new Designs().Find(Convert.ToInt32(saved["DESIGNID"]))["DESIGNISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void CatalogueIsExportedByTheWizard()
+		{
+			string file = Path.Combine(fixture.Root, "catalogue-" + unique + ".csv");
+			run((suite, module, driver) =>
+			{
+				driver.On<ExportWizardForm>(w =>
+				{
+					w.textBoxFileName.Text = file;
+					w.radioButtonFileType_CSV.Checked = true;
+					w.buttonNext.PerformClick();
+					w.BeginInvoke((Action)w.buttonNext.PerformClick);
+				});
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string text = File.ReadAllText(file);
+				Assert.Contains("Animals", text);
+				Assert.Contains("Holidays", text);
+			});
+		}
+
+		[Fact]
+		public void DesignChartsByCategoryAndByKeywordOpenFromTheToolsMenu()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				module.availableDesignsPanelView.currentTreeViewView.SelectedNode
+					= module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				tools.menuItemToolsViewCategoryItemDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.Equal(IChartView.ChartTypes.CategoryItemDesignsChart, chart.CurrentChartType);
+				// Its links panel's page, as File > Print draws it (no printer here: drawn on a bitmap).
+				using (Bitmap page = new Bitmap(850, 1100))
+				using (Graphics graphics = Graphics.FromImage(page))
+				{
+					graphics.Clear(Color.White);
+					PrintPageEventArgs args = new PrintPageEventArgs(graphics, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new PageSettings());
+					chart.currentLinksView.Print(this, args, null, null, null, null);
+					Assert.True(Enumerable.Range(0, 850).Any(x => Enumerable.Range(0, 1100).Any(y => page.GetPixel(x, y).R < 100)), "the page holds the chart's title");
+				}
+				tools.menuItemToolsViewKeywordDesigns.PerformClick();
+				Assert.Equal(IChartView.ChartTypes.KeywordDesignsChart, module.openChartsManager.currentChart.CurrentChartType);
+			});
+		}
+
+		[Fact]
+		public void PreferencesAreSavedAndTheDataIsBackedUpFromTheMenus()
+		{
+			string backup = Path.Combine(fixture.Root, "backup-" + unique);
+			Directory.CreateDirectory(backup);
+			run((suite, module, driver) =>
+			{
+				driver.On<Form>(f =>
+				{
+					ComboBox modules = StartTests.Find<ComboBox>(f).Single(c => c.Items.Contains("easyEmbFile"));
+					modules.SelectedItem = "easyEmbFile";
+					press(f, "OK");
+				}, f => f.Text == "Preferences");
+				module.fileMenuUtility.menuItemFilePreferences.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				SystemPreference saved = new SystemPreference();
+				saved.LoadByModule(0, true);
+				Assert.Equal(2, saved.DefaultModuleID);
+
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<TextBox>(f).Single().Text = backup;
+					press(f, "OK");
+				}, f => f.GetType().Name == "BackupRecoveryForm");
+				driver.On<Form>(f => press(f, "OK"), isMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsBackupRecover.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.NotEmpty(Directory.GetFiles(backup, "*.accdb"));
+			});
+		}
+
+		[Fact]
+		public void NodeDeletedFromTheTreeIsBroughtBackByUndoAndRemovedAgainByRedo()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				// What the tree's Delete key does once the user answers Yes.
+				module.availableDesignsPanelView.currentTreeViewView.DeleteTreeNode();
+				Assert.DoesNotContain("Holidays", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				tree = module.availableDesignsPanelView.currentTreeViewView;
+				Assert.Contains("Holidays", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.True(module.editMenuUtility.menuItemEditRedo.Enabled);
+
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.DoesNotContain("Holidays", module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Select(n => n.Text));
+			});
+		}
+
+		private void run(Action<FormeasySuite, EmbFileModule, DialogDriver> job)
+		{
+			SystemPreference preference = new SystemPreference();
+			preference.LoadByModule(0, true);
+			preference.DefaultModuleID = 2;
+			preference.Save();
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 2";
+					command.ExecuteNonQuery();
+				}
+			}
+
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = new FormeasySuite())
+			{
+				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
+				suite.Show();
+				Application.DoEvents();
+				EmbFileModule module = Assert.IsType<EmbFileModule>(suite.CurrentModule);
+				job(suite, module, driver);
+				suite.Close();
+			}
+		}
+
+		/// <summary>
+		/// A folder of designs: Blooms{unique}/rose{unique}.pes (20 stitches) and tulip{unique}.pes (30 stitches).
+		/// </summary>
+		private string DesignFolder()
+		{
+			string folder = Path.Combine(fixture.Root, "designs-" + unique);
+			Directory.CreateDirectory(Path.Combine(folder, "Blooms" + unique));
+			File.WriteAllBytes(Path.Combine(folder, "Blooms" + unique, "rose" + unique + ".pes"), Pes("rose" + unique, 20));
+			File.WriteAllBytes(Path.Combine(folder, "Blooms" + unique, "tulip" + unique + ".pes"), Pes("tulip" + unique, 30));
+			return folder;
+		}
+
+		/// <summary>
+		/// A PES file holding only its PEC section: stitches of 3 mm steps right, 6 mm up and down, in two colours.
+		/// </summary>
+		private static byte[] Pes(string name, int stitches)
+		{
+			MemoryStream pec = new MemoryStream();
+			Write(pec, Encoding.ASCII.GetBytes(("LA:" + name).PadRight(19).Substring(0, 19) + "\r"));
+			while (pec.Length < 48) pec.WriteByte(0x20);
+			Write(pec, new byte[] { 1, 5, 2 });
+			while (pec.Length < 532) pec.WriteByte(0x20);
+			for (int i = 0; i < stitches; i++)
+			{
+				if (i == stitches / 2) Write(pec, new byte[] { 0xFE, 0xB0, 0x02 });
+				Write(pec, new byte[] { 30, (byte)(i % 2 == 0 ? 60 : 0x80 - 60) });
+			}
+			pec.WriteByte(0xFF);
+
+			MemoryStream pes = new MemoryStream();
+			Write(pes, Encoding.ASCII.GetBytes("#PES0001"));
+			Write(pes, BitConverter.GetBytes(22));
+			Write(pes, new byte[10]);
+			Write(pes, pec.ToArray());
+			return pes.ToArray();
+		}
+
+		private static void Write(Stream stream, byte[] bytes)
+		{
+			stream.Write(bytes, 0, bytes.Length);
+		}
+
+		private static bool isMessage(Form form)
+		{
+			return form.GetType().Name == "MessageBoxForm";
+		}
+
+		/// <summary>
+		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
+		/// </summary>
+		private static void press(Form form, string text)
+		{
+			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
+			form.BeginInvoke((Action)button.PerformClick);
+		}
+	}
+}

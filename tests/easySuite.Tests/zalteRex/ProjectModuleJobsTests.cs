@@ -1,0 +1,305 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.zalteRex;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.BackupRecoveryView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.CustomizeColumnsView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.SortView;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
+using QuanoLix.easySuite.Views.ActivationWizard;
+using Xunit;
+using Xunit.Abstractions;
+using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
+
+namespace QuanoLix.easySuite.Tests.zalteRex
+{
+	/// <summary>
+	/// zalteRex's jobs as a user runs them: the suite starts on the module (as a trial), and the module's own menu
+	/// items, panel buttons and dialogs are used on its tree and charts, on databases made from schema/*.sql; what a
+	/// job saves is read back through the module's data classes, and the files it writes are read.
+	/// </summary>
+	[Collection("Database")]
+	public class ProjectModuleJobsTests
+	{
+		private readonly DatabaseFixture fixture;
+		private readonly ITestOutputHelper output;
+		private readonly string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
+
+		public ProjectModuleJobsTests(DatabaseFixture fixture, ITestOutputHelper output)
+		{
+			this.fixture = fixture;
+			this.output = output;
+		}
+
+		[Fact]
+		public void ProjectIsAddedWithAPictureFiledInTheTreeEditedAndDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				Func<TreeNode> myProjects = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
+				Assert.Equal(new[] { "Sample project" }, myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+
+				// File > New opens an empty project chart; its picture is picked in the picture form.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<ProjectChartView>(chart);
+				chart.currentForm.textBoxName.Text = "Bench " + unique;
+				chart.currentForm.textBoxDescription.Text = "Cedar";
+				CheckedListBox categories = chart.currentForm.checkedListBoxProjectCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), true);
+				string picture = Path.Combine(fixture.Root, "bench-" + unique + ".png");
+				using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(8, 8))
+				{
+					bitmap.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
+				}
+				driver.On<PictureForm>(f => { f.textBoxFileName.Text = picture; press(f, "OK"); });
+				chart.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(picture, chart.currentForm.labelImageFileName.Text);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				DataRow saved = new Projects().Load().Select("PROJECTNAME = 'Bench " + unique + "'").Single();
+				int id = Convert.ToInt32(saved["PROJECTID"]);
+				Assert.Equal("Cedar", saved["PROJECTDESCRIPTION"].ToString());
+				Assert.Equal(picture, saved["PROJECTIMAGEFILENAME"].ToString());
+				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Bench " + unique);
+
+				// Tools > Edit Project opens the selected project's chart.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsEditProject.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.Equal("Bench " + unique, chart.currentForm.textBoxName.Text);
+				chart.currentForm.textBoxDescription.Text = "Oak";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Oak", new Projects().Find(id)["PROJECTDESCRIPTION"].ToString());
+
+				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Bench " + unique);
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				tools.menuItemToolsDeleteProject.PerformClick();
+				Assert.True(Convert.ToBoolean(new Projects().Find(id)["PROJECTISDELETED"]));
+				Assert.DoesNotContain("Bench " + unique, myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text));
+			});
+		}
+
+		[Fact]
+		public void CategoryIsAddedEditedAndDeletedFromTheToolsMenu()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Woodwork " + unique; press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Woodwork " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Woodwork " + unique + "'"));
+
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Woodwork " + unique);
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Joinery " + unique; press(v, "OK"); });
+				tools.menuItemToolsEditCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow joinery = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Joinery " + unique + "'").Single();
+
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Joinery " + unique);
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				tools.menuItemToolsDeleteCategory.PerformClick();
+				Assert.DoesNotContain("Joinery " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				DataRow deleted = new CategoryItems().Load().Select("CATEGORYITEMID = " + joinery["CATEGORYITEMID"]).SingleOrDefault();
+				Assert.True(deleted == null || Convert.ToBoolean(deleted["CATEGORYITEMISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void SystemTablesOpenFromTheToolsMenuAndTheirRowsAreSortedMovedHiddenDeletedAndUndone()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				Assert.IsType<ProjectsChartView>(module.openChartsManager.currentChart);
+				tools.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				Assert.IsType<CategoryItemChartView>(module.openChartsManager.currentChart);
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				Assert.IsType<KeywordChartView>(module.openChartsManager.currentChart);
+				// The columns table is the administrator's: a trial doesn't show it.
+				Assert.False(tools.menuItemToolsSystemTablesColumns.Visible);
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<RatingChartView>(chart);
+				IDatagridView grid = chart.currentGrid;
+				Func<string> names = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGNAME"].ToString()));
+				Assert.Equal("Excellent,Fair,Good,Poor,Very Good", names());
+
+				driver.On<SortForm>(f =>
+				{
+					f.comboBoxSortBy.SelectedItem = "Value";
+					f.checkBoxDescending.Checked = true;
+					press(f, "OK");
+				});
+				tools.menuItemToolsSort.PerformClick();
+				Assert.Equal("Excellent,Very Good,Good,Fair,Poor", names());
+
+				// The ratings are keyed by their ids, which a move or a renumbering leaves alone.
+				tools.menuItemToolsMoveRow.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				move.numericUpDownFrom.Value = 1;
+				move.numericUpDownTo.Value = 3;
+				move.buttonMove.PerformClick();
+				move.Close();
+				tools.menuItemToolsReorderColorStops.PerformClick();
+				Assert.Equal("305,304,303,302,301", string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGID"].ToString())));
+
+				grid.currentColumnIndex = 1;
+				tools.menuItemToolsHideColumn.PerformClick();
+				Assert.Equal(0, grid.dgTableStyle.GridColumnStyles["RATINGNAME"].Width);
+				driver.On<CustomizeColumnsForm>(f =>
+				{
+					f.checkedListBoxColumns.SetItemChecked(f.checkedListBoxColumns.Items.IndexOf("Rating"), true);
+					press(f, "OK");
+				});
+				tools.menuItemToolsCustomizeColumns.PerformClick();
+				Assert.True(grid.dgTableStyle.GridColumnStyles["RATINGNAME"].Width > 0);
+
+				// Delete Row hides the row; Edit > Undo brings it back, and a delete saved is kept.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(4);
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal("Excellent,Very Good,Good,Fair", names());
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal("Excellent,Very Good,Good,Fair,Poor", names());
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(4);
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow poor = new Ratings().Load().Rows.Cast<DataRow>().Single(r => r["RATINGID"].ToString() == "301");
+				Assert.True(Convert.ToBoolean(poor["RATINGISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void InventoryAndWishListEntriesAreAddedAndProjectsShownByCategoryAndKeyword()
+		{
+			run((suite, module, driver) =>
+			{
+				ViewMenu view = (ViewMenu)module.viewMenuUtility;
+				view.menuItemViewMyInventoryProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<MyInventoryProjectChartView>(chart);
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.textBoxNotes.Text = "Kit"; press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 301);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Shelf " + unique + "'").Single();
+				DataRow entry = new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
+				Assert.Equal("301", entry["MYINVENTORYPROJECTPROJECTID"].ToString());
+				Assert.Equal("Kit", entry["MYINVENTORYPROJECTDESCRIPTION"].ToString());
+
+				view.menuItemViewMyWishListProject.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.IsType<MyWishListProjectChartView>(chart);
+				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Someday " + unique; press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyWishListProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; v.textBoxNotes.Text = "Want"; press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 301);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				list = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Someday " + unique + "'").Single();
+				entry = new MyWishListProjects().Load().Select("MYWISHLISTPROJECTMYWISHLISTLISTID = " + list["MYWISHLISTLISTID"]).Single();
+				Assert.Equal("Want", entry["MYWISHLISTPROJECTDESCRIPTION"].ToString());
+
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
+				view.menuItemViewProjectsByCategory.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.IsType<CategoryItemProjectsChartView>(chart);
+				Assert.Contains("Sample project", StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+			});
+		}
+
+		[Fact]
+		public void DataIsBackedUpAndRecovered()
+		{
+			run((suite, module, driver) =>
+			{
+				string folder = Path.Combine(fixture.Root, "backup-" + unique);
+				Directory.CreateDirectory(folder);
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<BackupRecoveryForm>(f => { f.radioButtonBackup.Checked = true; f.textBoxFolder.Text = folder; press(f, "OK"); })
+					.On<Form>(f => press(f, "OK"), isMessage);
+				tools.menuItemToolsBackupRecover.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(File.Exists(Path.Combine(folder, Path.GetFileName(fixture.UserDatabase))));
+
+				// A category added after the backup is gone once the backup is recovered.
+				CategoryItems items = new CategoryItems();
+				DataTable table = items.Load();
+				Assert.True(items.Add(table, 301, "Later " + unique, "", 0, DateTime.Now, "", ""));
+				Assert.True(items.Save(table));
+				driver.On<BackupRecoveryForm>(f => { f.radioButtonRecover.Checked = true; f.textBoxFolder.Text = folder; press(f, "OK"); })
+					.On<Form>(f => press(f, "OK"), isMessage);
+				tools.menuItemToolsBackupRecover.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Later " + unique + "'"));
+			});
+		}
+
+		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
+		{
+			SystemPreference preference = new SystemPreference();
+			preference.LoadByModule(0, true);
+			preference.DefaultModuleID = 3;
+			preference.Save();
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 3";
+					command.ExecuteNonQuery();
+				}
+			}
+
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = new FormeasySuite())
+			{
+				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
+				suite.Show();
+				Application.DoEvents();
+				easyProject module = Assert.IsType<easyProject>(suite.CurrentModule);
+				job(suite, module, driver);
+				suite.Close();
+			}
+		}
+
+		private static bool isMessage(Form form)
+		{
+			return form.GetType().Name == "MessageBoxForm";
+		}
+
+		/// <summary>
+		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
+		/// </summary>
+		private static void press(Form form, string text)
+		{
+			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
+			form.BeginInvoke((Action)button.PerformClick);
+		}
+	}
+}
