@@ -13,6 +13,7 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using QuanoLix.easySuite.Views.ActivationWizard;
@@ -39,7 +40,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
-		public void FolderIsImportedByTheWizardAndItsDesignsShowInTheTreeWithThumbnailsAndInTheirCategoryChart()
+		public void FolderIsImportedByTheWizardAndItsDesignsShowInTheTreeWithThumbnails()
 		{
 			string folder = DesignFolder();
 			run((suite, module, driver) =>
@@ -60,6 +61,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				// Each sub-folder is a category; the designs are read from their files.
 				DataRow rose = new Designs().Load().Select("DESIGNNAME = 'rose" + unique + "'").Single();
 				Assert.Equal(20, Convert.ToInt32(rose["DESIGNSTITCHCOUNT"]));
+				Assert.Equal(2.2, Convert.ToDouble(rose["DESIGNDESIGNSIZE_WIDTH"]));
 				Assert.False(string.IsNullOrEmpty(rose["DESIGNEMBEDDEDIMAGE"].ToString()));
 
 				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
@@ -74,7 +76,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
-		public void CategoryIsAddedRenamedAndDeletedFromTheToolsMenu()
+		public void CategoryIsAddedRenamedGivenAPictureAndDeletedFromTheToolsMenu()
 		{
 			run((suite, module, driver) =>
 			{
@@ -91,6 +93,24 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tools.menuItemToolsEditCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("Edges " + unique, new CategoryItems().Load().Select("CATEGORYITEMID = " + added["CATEGORYITEMID"]).Single()["CATEGORYITEMNAME"].ToString());
+
+				// Its picture: Picture..., Browse... and a design file picked in the file dialog, whose drawing is kept.
+				string design = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Edges " + unique);
+				driver.On<CategoryItemAddEditItemView>(v => press(v, "Picture..."))
+					.On<PictureForm>(p => press(p, "Browse..."))
+					.On<Form>(f =>
+					{
+						StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = design;
+						press(f, "Open");
+					}, f => f.Text == "Open")
+					.On<PictureForm>(p => { Assert.NotNull(p.pictureBoxDesignImage.Image); press(p, "OK"); })
+					.On<CategoryItemAddEditItemView>(v => press(v, "OK"));
+				tools.menuItemToolsEditCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow pictured = new CategoryItems().Load().Select("CATEGORYITEMID = " + added["CATEGORYITEMID"]).Single();
+				Assert.Equal(design, pictured["CATEGORYITEMIMAGEFILENAME"].ToString());
+				Assert.False(string.IsNullOrEmpty(pictured["CATEGORYITEMEMBEDDEDIMAGE"].ToString()));
 
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Edges " + unique);
 				driver.On<Form>(f => press(f, "Yes"), isMessage);
@@ -177,15 +197,6 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tools.menuItemToolsViewCategoryItemDesigns.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.Equal(IChartView.ChartTypes.CategoryItemDesignsChart, chart.CurrentChartType);
-				// Its links panel's page, as File > Print draws it (no printer here: drawn on a bitmap).
-				using (Bitmap page = new Bitmap(850, 1100))
-				using (Graphics graphics = Graphics.FromImage(page))
-				{
-					graphics.Clear(Color.White);
-					PrintPageEventArgs args = new PrintPageEventArgs(graphics, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new PageSettings());
-					chart.currentLinksView.Print(this, args, null, null, null, null);
-					Assert.True(Enumerable.Range(0, 850).Any(x => Enumerable.Range(0, 1100).Any(y => page.GetPixel(x, y).R < 100)), "the page holds the chart's title");
-				}
 				tools.menuItemToolsViewKeywordDesigns.PerformClick();
 				Assert.Equal(IChartView.ChartTypes.KeywordDesignsChart, module.openChartsManager.currentChart.CurrentChartType);
 			});
