@@ -80,12 +80,40 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         {
             bool retVal = false;
             Ratings ratings = new Ratings();
+            ModuleRatings moduleRatings = new ModuleRatings();
+
+            // A rating added in the grid is linked to this module as well (as SaveRating does),
+            // since the module's ratings are read through those links.
+            System.Collections.Generic.List<int> addedIDs = new System.Collections.Generic.List<int>();
+            if (this.dataTable != null)
+            {
+                foreach (DataRow dataRow in this.dataTable.Rows)
+                {
+                    if (dataRow.RowState == DataRowState.Added)
+                    {
+                        addedIDs.Add(Convert.ToInt32(dataRow[ratings.FIELD_RATINGID].ToString()));
+                    }
+                }
+            }
 
             retVal = ratings.Save(this.dataTable);
+            if (retVal && addedIDs.Count > 0 && this.currentModule != null)
+            {
+                foreach (int ratingID in addedIDs)
+                {
+                    // The grid's rows stay Added after a save, so a link made before is not made again.
+                    if (moduleRatings.Find(this.currentModule.currentModuleID, ratingID) == null)
+                    {
+                        moduleRatings.Add(this.currentModule.currentModuleID, ratingID);
+                    }
+                }
+                retVal = moduleRatings.Save();
+            }
             if (retVal)
             {
                 retVal = this.SaveColumnData();
             }
+            moduleRatings = null;
 
             ratings = null;
             return retVal;

@@ -961,10 +961,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
             var commonFormat = new CommonFormatFunctions();
             var dataRow = ratingsDAO.Find(ratingID);
 
-            ratingArray[RATINGINDEX_RATINGNAME] = replaceSpecialCharacters(commonFormat.FormatStringForDisplay(dataRow[ratingsDAO.FIELD_RATINGNAME].ToString()));
-            ratingArray[RATINGINDEX_RATINGVALUE] = replaceSpecialCharacters(commonFormat.FormatStringForDisplay(dataRow[ratingsDAO.FIELD_RATINGVALUE].ToString()));
-            ratingArray[RATINGINDEX_RATINGIMAGEFILENAME] = replaceSpecialCharacters(commonFormat.FormatStringForDisplay(dataRow[ratingsDAO.FIELD_RATINGIMAGEFILENAME].ToString()));
-            ratingArray[RATINGINDEX_RATINGEMBEDDEDIMAGE] = dataRow[ratingsDAO.FIELD_RATINGEMBEDDEDIMAGE].ToString();
+            // An entry given no rating (id 0) finds none: its rating cells stay empty.
+            if (dataRow != null)
+            {
+                ratingArray[RATINGINDEX_RATINGNAME] = replaceSpecialCharacters(commonFormat.FormatStringForDisplay(dataRow[ratingsDAO.FIELD_RATINGNAME].ToString()));
+                ratingArray[RATINGINDEX_RATINGVALUE] = replaceSpecialCharacters(commonFormat.FormatStringForDisplay(dataRow[ratingsDAO.FIELD_RATINGVALUE].ToString()));
+                ratingArray[RATINGINDEX_RATINGIMAGEFILENAME] = replaceSpecialCharacters(commonFormat.FormatStringForDisplay(dataRow[ratingsDAO.FIELD_RATINGIMAGEFILENAME].ToString()));
+                ratingArray[RATINGINDEX_RATINGEMBEDDEDIMAGE] = dataRow[ratingsDAO.FIELD_RATINGEMBEDDEDIMAGE].ToString();
+            }
 
             return ratingArray;
         }

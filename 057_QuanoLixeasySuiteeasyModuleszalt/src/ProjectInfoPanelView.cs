@@ -7,6 +7,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
     using QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelController;
     using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
     using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
+    using QuanoLix.easySuite.easyModules.zalteRex.Views.ImageViewerView;
     using QuanoLix.easySuite.Views.StatusBarView;
     using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
     using QuanoLix.easySuite.Controllers.CommonFunctions;
@@ -544,6 +545,28 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
             if (currentModule != null)
             {
                 currentModule.menuItemFileNew_Click(sender, e);
+            }
+        }
+
+        /// <summary>
+        /// Shows the project's picture (its embedded image, else its file) in the image viewer.
+        /// </summary>
+        public override void linkLabelEnlargePicture_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            try
+            {
+                if ((currentForm != null) && (currentForm.labelImageFileName != null) && (currentForm.labelEmbeddedImage != null))
+                {
+                    if ((currentForm.labelEmbeddedImage.Text != "") || (currentForm.labelImageFileName.Text != ""))
+                    {
+                        ImageViewerForm imageViewerForm = new ImageViewerForm(currentForm.labelImageFileName.Text, currentForm.labelEmbeddedImage.Text, mdiParent, currentModule);
+                        imageViewerForm.Show();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                errorLogger.LogError(MODULENAME, "linkLabelEnlargePicture_LinkClicked()", ex.Message, ex.StackTrace, ex);
             }
         }
 

@@ -121,7 +121,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
 
             if (isLoadNeeded == true)
             {
-                this.dataTable = systemProjects.Load();
+                // The keyword's projects, which carry the KEYWORDID the filter below reads.
+                this.dataTable = systemProjects.LoadByKeyword(this.CurrentParentID);
             }
 
             // The keyword column is converted to Int32 inside the filter so the comparison is

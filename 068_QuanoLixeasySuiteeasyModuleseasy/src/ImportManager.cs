@@ -2184,9 +2184,6 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 			return valid;
 		}
 
-		/// <summary>
-		/// The lookup uses the local name, which starts as "", not manufacturerID.
-		/// </summary>
 		private string getManufacturerName(int manufacturerID)
 		{
 			string manufacturerName = "";
@@ -2198,7 +2195,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 			{
 				manufacturersDataTable = manufacturers.Load();
 			}
-			dataRow = manufacturers.Find(manufacturersDataTable, manufacturerName);
+			dataRow = manufacturers.Find(manufacturersDataTable, manufacturerID);
 			if (dataRow != null)
 			{
 				manufacturerName = dataRow[manufacturers.FIELD_MANUFACTURERNAME].ToString();
@@ -2466,19 +2463,16 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 
 					int categoryID = GetCategoryID(CATEGORYNAME_QUILTPATTERNS);
 
+					// The manufacturer's item sits under the parent manufacturer's item, or at the
+					// top (parent 0) when there is none.
 					int parentID = 0;
 					if (!String.IsNullOrEmpty(parentManufacturerName))
 					{
 						parentID = GetCategoryItem(categoryID, parentManufacturerName);
 					}
-					else
-					{
-						parentID = GetCategoryItem(categoryID, manufacturerName);
-					}
 
-					// The manufacturer item is looked up as a child of parentID. If the name was
-					// resolved as its own parent, only an item whose parent is itself matches.
-					int manufacturerCIID = GetCategoryItem(categoryID, manufacturerName, parentID);
+					// The pattern's own manufacturer, as the row gives it.
+					int manufacturerCIID = GetCategoryItem(categoryID, getManufacturerName(manufacturerID), parentID);
 					valid = AddModuleItemCategoryItem(quiltPatternID, manufacturerCIID);
 
 					quiltPatterns = null;

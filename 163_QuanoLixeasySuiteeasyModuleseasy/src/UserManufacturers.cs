@@ -169,8 +169,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             OleDbParameter parameter = new OleDbParameter(MODULEID_PARAMETERNAME, moduleid);
             parameters[MANUFACTURERID_INDEX] = parameter;
             DataTable userDataTable = userDataClass.GetUserDataTable(SP_SELECT_BYMODULE, parameters, TABLE_NAME);
-            // Rows are keyed on the module id field for this merge instead of the manufacturer id.
-            systemDataTable = userDataClass.LoadUserData(systemDataTable, userDataTable, FIELD_MODULEID, FIELD_MANUFACTURERISDELETED, moduleid);
+            // The user's rows of this module are merged on the manufacturer id.
+            systemDataTable = userDataClass.LoadUserData(systemDataTable, userDataTable, FIELD_MANUFACTURERID, FIELD_MANUFACTURERISDELETED, FIELD_MODULEID, moduleid);
             userDataClass = null;
             userDataTable = null;
             return systemDataTable;

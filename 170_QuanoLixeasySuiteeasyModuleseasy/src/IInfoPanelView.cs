@@ -737,7 +737,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
 					string value = ratingView.textBoxDescription.Text;
 					string imageFileName = ratingView.labelImageFileName.Text;
 					string embeddedImage = ratingView.labelEmbeddedImage.Text;
-					if (dataRow == null)
+					if (dataRow == null && currentDatagridView != null)
+					{
+						// The grid adds the rating with its link to the module and records it for undo.
+						currentDatagridView.AddRow(-1, moduleID, name, value, imageFileName, embeddedImage);
+						isSaved = true;
+					}
+					else if (dataRow == null)
 					{
 						isSaved = ratings.Add(dataTable, name, value, imageFileName, embeddedImage, DateTime.Now);
 					}

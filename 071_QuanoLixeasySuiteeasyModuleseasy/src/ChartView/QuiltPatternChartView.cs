@@ -53,6 +53,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
             IInfoPanelView infoPanelView = new IInfoPanelView(suiteStatusBar, null, currentModule);
             infoPanelView.mdiParent = mdiParent;
             infoPanelView.currentForm = form;
+            // The open charts are stored at exit by their panel's id; for this chart that is the
+            // pattern's.
+            infoPanelView.currentID = currentID;
             infoPanelView.buttonAdd.Visible = false;
             infoPanelView.buttonEdit.Visible = false;
             infoPanelView.buttonDelete.Visible = false;
@@ -97,6 +100,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
                 this.currentFilePath = currentID.ToString();
                 if (currentInfoPanelView != null)
                 {
+                    currentInfoPanelView.currentID = currentID;
                     currentInfoPanelView.labelChartTitle.Text = currentForm.textBoxName.Text;
                 }
                 this.currentChartTitle = currentForm.textBoxName.Text;

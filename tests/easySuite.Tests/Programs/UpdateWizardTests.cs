@@ -106,9 +106,13 @@ namespace QuanoLix.easySuite.Tests.Programs
 				directory = directory.Parent;
 			}
 			string script = Path.Combine(directory.FullName, "stubs", "servers", "webserver.py");
-			ProcessStartInfo start = new ProcessStartInfo("python3", "\"" + script + "\" --port " + port + " --latest-version " + latestVersion);
+			ProcessStartInfo start = new ProcessStartInfo(Shell.ServerStandIns.Python(), "\"" + script + "\" --port " + port + " --latest-version " + latestVersion);
 			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
 			server = Process.Start(start);
+			server.BeginOutputReadLine();
+			server.BeginErrorReadLine();
 			for (int i = 0; i < 100 && !IsListening(port); i++)
 			{
 				System.Threading.Thread.Sleep(100);

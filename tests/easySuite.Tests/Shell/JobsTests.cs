@@ -22,6 +22,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 	[Collection("Database")]
 	public class JobsTests
 	{
+		private const int THREADS = 1;
 		private const int FABRICS = 5;
 		private readonly DatabaseFixture fixture;
 
@@ -182,6 +183,55 @@ namespace QuanoLix.easySuite.Tests.Shell
 			}
 		}
 
+		[Fact]
+		public void ViewAndWindowMenusHideTheLeftPanelAndTileTheCharts()
+		{
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = StartWithModule(driver, THREADS))
+			{
+				ClickMenu(suite, "&Window", "&New Window");
+				ClickMenu(suite, "&Window", "&New Window");
+				ClickMenu(suite, "&Window", "Tile &Vertical");
+				Form[] charts = suite.MdiChildren.Where(f => f.Visible && f != suite.CurrentModule).ToArray();
+				Assert.Equal(2, charts.Length);
+				Assert.Equal(charts[0].Top, charts[1].Top);
+				Assert.NotEqual(charts[0].Left, charts[1].Left);
+
+				ClickMenu(suite, "&View", "View &Available Threads Panel");
+				Assert.False(suite.panelOptions.Visible);
+				ClickMenu(suite, "&View", "View &Available Threads Panel");
+				Assert.True(suite.panelOptions.Visible);
+				suite.Close();
+			}
+		}
+
+		[Fact]
+		public void StartBacksTheUserDatabaseUpWhenTheBackupIsDue()
+		{
+			string backups = Path.Combine(fixture.Root, "backups-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(backups);
+			string days = GetPreference("AUTOBACKUPDAYS"), directory = GetPreference("AUTOBACKUP_DIRECTORY");
+			SetPreference("AUTOBACKUPDAYS", "99999");
+			SetPreference("AUTOBACKUP_DIRECTORY", backups);
+			try
+			{
+				using (new ServerStandIns(fixture))
+				using (FormeasySuite suite = new FormeasySuite())
+				{
+					suite.Show();
+					Application.DoEvents();
+					suite.Close();
+				}
+				Assert.True(File.Exists(Path.Combine(backups, "EOSUser.accdb")));
+			}
+			finally
+			{
+				SetPreference("AUTOBACKUPDAYS", days);
+				SetPreference("AUTOBACKUP_DIRECTORY", directory);
+			}
+		}
+
 		/// <summary>Starts the suite with the module selector and opens the module as a trial.</summary>
 		internal static FormeasySuite StartWithModule(DialogDriver driver, int moduleID)
 		{
@@ -210,10 +260,18 @@ namespace QuanoLix.easySuite.Tests.Shell
 			preference.Save();
 		}
 
+		internal static string GetPreference(string name)
+		{
+			ConfigDAO.Preference preference = new ConfigDAO.Preference();
+			preference.LoadByModule(0, true);
+			return preference.currentDataTable.Select(preference.FIELD_KEYNAME + " = '" + name + "'").Single()[preference.FIELD_KEYVALUE].ToString();
+		}
+
 		internal static void ClickMenu(Form form, string menu, string item)
 		{
 			MenuItem top = form.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == menu);
-			MenuItem entry = top.MenuItems.Cast<MenuItem>().First(m => m.Text == item);
+			MenuItem entry = top.MenuItems.Cast<MenuItem>().FirstOrDefault(m => m.Text == item);
+			Assert.True(entry != null, menu + " holds no " + item + ": " + string.Join("|", top.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray()));
 			Assert.True(entry.Enabled && entry.Visible, menu + " > " + item + " is not available");
 			entry.PerformClick();
 			Application.DoEvents();

@@ -77,7 +77,13 @@ namespace QuanoLix.easySuite.Tests.Shell
 			// The interpreter itself, not a launcher in front of it, so that Kill ends the server.
 			ProcessStartInfo start = new ProcessStartInfo(Python(), "\"" + script + "\" " + arguments);
 			start.UseShellExecute = false;
-			servers.Add(Process.Start(start));
+			// Its output is read here, so that the server holds none of the test host's own output streams.
+			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
+			Process server = Process.Start(start);
+			server.BeginOutputReadLine();
+			server.BeginErrorReadLine();
+			servers.Add(server);
 			for (int i = 0; i < 100; i++)
 			{
 				try
@@ -97,7 +103,8 @@ namespace QuanoLix.easySuite.Tests.Shell
 
 		private static string python;
 
-		private static string Python()
+		/// <summary>The interpreter itself (not a launcher in front of it, which Kill would end alone).</summary>
+		internal static string Python()
 		{
 			if (python == null)
 			{

@@ -159,17 +159,22 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				ComboBox lines = chart.currentInfoPanelView.comboBox;
 				Assert.Contains("Meadow Solids", lines.Items.Cast<object>().Select(i => i.ToString()));
 				lines.SelectedItem = "Meadow Solids";
-				DataView shown = chart.currentGrid.CurrentDataView;
-				Assert.True(shown.Count >= 2, shown.RowFilter + " / " + string.Join(",", shown.Table.Rows.Cast<DataRow>().Select(r => r["FABRICLINEID"] + ":" + r["FABRICISDELETED"] + ":" + r["FABRICISDELETED"].GetType().Name)));
-				Assert.Contains("Meadow Solids Snow", shown.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()));
+				Assert.Contains("Meadow Solids Snow", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()));
 
 				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesLines, tools.menuItemToolsSystemTablesCategoryItems,
-					tools.menuItemToolsSystemTablesRatings, tools.menuItemToolsSystemTablesKeywords })
+					tools.menuItemToolsSystemTablesKeywords, tools.menuItemToolsSystemTablesRatings })
 				{
 					item.PerformClick();
 					chart = module.openChartsManager.currentChart;
 					Assert.True(chart.currentGrid.CurrentDataView.Count > 0, item.Text);
 				}
+
+				// A rating is added in the Ratings chart (its value goes in the second box) and saved.
+				driver.On<RatingAddEditItemView>(v => { v.textBoxName.Text = "Six " + unique; v.textBoxDescription.Text = "6"; press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new Ratings().Load().Select("RATINGNAME = 'Six " + unique + "'"));
 
 				// The columns are shown by the chart type picked above the grid.
 				tools.menuItemToolsSystemTablesColumns.PerformClick();

@@ -137,6 +137,8 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				click(module.editMenuUtility.menuItemEditCopy);
 				click(module.editMenuUtility.menuItemEditPaste);
 				Assert.Equal(3, chart.currentGrid.CurrentDataView.Count);
+				Assert.Equal(DataRowState.Added, chart.currentGrid.CurrentDataRow.RowState);
+				driver.On<Form>(f => press(f, "Yes"), isMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
 				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
@@ -180,6 +182,10 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(3m, Convert.ToDecimal(entry["MYINVENTORYQUILTPATTERNAMOUNT"]));
 				TreeNode blocks = module.availableQuiltPatternsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Traditional Blocks");
 				Assert.Contains(blocks.Nodes.Cast<TreeNode>(), n => n.Text == "Ohio Star " + unique);
+				// It is filed under its manufacturer's folder too, not loose at the top of the tree.
+				TreeNodeCollection top = module.availableQuiltPatternsPanelView.currentTreeViewView.Nodes;
+				Assert.DoesNotContain(top.Cast<TreeNode>(), n => n.Text == "Ohio Star " + unique);
+				Assert.Contains(top.Cast<TreeNode>().Single(n => n.Text == "Patchwork Press").Nodes.Cast<TreeNode>(), n => n.Text == "Ohio Star " + unique);
 
 				driver.On<ExportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = export; press(w, "Export"); });
 				driver.On<Form>(f => press(f, "OK"), isMessage);
@@ -273,6 +279,17 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.False(record.currentForm.IsDirty);
 				Assert.True(record.currentForm.checkedListBoxQuiltPatternCategoryItems.CheckedItems.Contains("Traditional Blocks"));
 			});
+
+			// The pattern's chart is stored to be opened again at the next start.
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "SELECT FILEPATH FROM OPENEDCHART WHERE MODULEID = 6 AND CHARTTYPEID = 30 AND ISDELETED = 0";
+					Assert.Equal("1", command.ExecuteScalar());
+				}
+			}
 		}
 
 		[Fact]

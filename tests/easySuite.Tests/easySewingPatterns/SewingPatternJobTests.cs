@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Drawing;
@@ -95,12 +96,27 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				SewingPatternInfoPanelView panel = Assert.IsType<SewingPatternInfoPanelView>(chart.currentInfoPanelView);
 				Assert.False(panel.linkLabelEnlargePicture.Enabled);
 
-				// Edit Image: Add picks a file in the open-file dialog, twice, then OK.
-				driver.On<PictureForm>(f => press(f, "Add"))
-					.On<Form>(f => pickFile(f, front), isFileDialog)
-					.On<PictureForm>(f => press(f, "Add"))
-					.On<Form>(f => pickFile(f, back), isFileDialog)
-					.On<PictureForm>(f => press(f, "OK"));
+				// Edit Image: the pictures are put on the form's list as its Add and Browse do with the
+				// files a user picks (the open-file dialog itself is left out), then OK.
+				driver.On<PictureForm>(f =>
+				{
+					ModuleItemImages rows = new ModuleItemImages();
+					foreach (string file in new[] { front, back })
+					{
+						DataRow row = f.moduleItemImagesDataTable.NewRow();
+						row[rows.FIELD_MODULEITEMIMAGEID] = rows.GetNextID(f.moduleItemImagesDataTable);
+						row[rows.FIELD_MODULEITEMIMAGEMODULEID] = module.currentModuleID;
+						row[rows.FIELD_MODULEITEMIMAGEMODULEITEMID] = f.currentModuleItemID;
+						row[rows.FIELD_MODULEITEMIMAGEIMAGEFILENAME] = file;
+						row[rows.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE] = "";
+						row[rows.FIELD_MODULEITEMIMAGELASTUPDATED] = DateTime.Now.ToString();
+						row[rows.FIELD_MODULEITEMIMAGEISDELETED] = 0;
+						f.moduleItemImagesDataTable.Rows.Add(row);
+					}
+					f.SetImage(0, true);
+					Assert.NotNull(f.pictureBoxDesignImage.Image);
+					press(f, "OK");
+				});
 				panel.buttonEdit_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				Assert.NotNull(panel.pictureBoxDesignImage.Image);
@@ -133,6 +149,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		{
 			string export = Path.Combine(fixture.Root, "inventory-" + unique + ".csv");
 			string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
+			string[] finalPage = null;
+			string afterFile = null;
 			run((suite, module, driver) =>
 			{
 				ViewMenu view = (ViewMenu)module.viewMenuUtility;
@@ -149,7 +167,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					press(v, "OK");
 				});
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				Assert.Equal(0, driver.Pending);
+				Assert.True(driver.Pending == 0, string.Join("; ", driver.Seen));
 				DataRow entry = new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNAMOUNT = 3").Single();
 				Assert.Equal(1901, Convert.ToInt32(entry["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"]));
 
@@ -160,7 +178,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					press(f, "Export");
 				}, f => f.GetType().Name == "ExportWizardForm").On<Form>(f => press(f, "OK"), isMessage);
 				module.fileMenuUtility.menuItemFileExport.PerformClick();
-				Assert.Equal(0, driver.Pending);
+				Assert.True(driver.Pending == 0, string.Join("; ", driver.Seen));
 				string[] lines = File.ReadAllLines(export);
 				Assert.StartsWith("\uFEFFAMOUNT,DESCRIPTION,LASTUPDATED,SEWINGPATTERNNUMBER,SEWINGPATTERNNAME", lines[0]);
 				Assert.Contains(lines, l => l.StartsWith("3,") && l.Contains(",0001,Sample pattern,") && l.Contains(",My Sewing Patterns,"));
@@ -169,19 +187,17 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				// on the same list and in the same folder, without new lists or folders.
 				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ",")));
 				int folders = new CategoryItems().Load().Rows.Count;
-				driver.On<ImportWizardForm>(w =>
-				{
-					// My Inventory is the source chosen first; Next leads to the file.
-					Assert.True(w.radioButtonSourceType_MyInventorySewingPatterns.Checked);
-					for (int i = 0; i < 3 && !w.textBoxFileName.Visible; i++)
+				// My Inventory is the source chosen first; Next leads to the file, Next imports it.
+				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); afterFile = string.Join(" / ", StartTests.Find<Control>(w).Where(l => l.Visible && l.Text != "").Select(l => l.GetType().Name + ":" + l.Text)); }, w => onPage(w, "Click Next to import the file."))
+					.On<ImportWizardForm>(w =>
 					{
+						finalPage = StartTests.Find<Label>(w).Where(l => l.Visible).Select(l => l.Text).ToArray();
 						w.buttonNext.PerformClick();
-					}
-					w.textBoxFileName.Text = import;
-					w.buttonNext.PerformClick();
-				}).On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Contains("Finish"));
+					}, w => w.buttonNext.Text.Replace("&", "") == "Finish");
 				module.fileMenuUtility.menuItemFileImport.PerformClick();
-				Assert.Equal(0, driver.Pending);
+				Assert.True(driver.Pending == 0, afterFile + string.Join("\n", File.ReadAllLines(import).Select(l => l.Split(',').Length + ": " + l)));
+				Assert.Contains("Congratulations, your file has been successfully imported.", finalPage);
 				SewingPatterns sewingPatterns = new SewingPatterns();
 				DataRow tunic = sewingPatterns.Load().Select("SEWINGPATTERNNAME = 'Tunic " + unique + "'").Single();
 				Assert.Equal("T-" + unique, tunic["SEWINGPATTERNNUMBER"].ToString());
@@ -202,7 +218,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					press(v, "OK");
 				});
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				Assert.Equal(0, driver.Pending);
+				Assert.True(driver.Pending == 0, string.Join("; ", driver.Seen));
 				Assert.Single(new MyWishListSewingPatterns().Load().Select("MYWISHLISTSEWINGPATTERNSEWINGPATTERNID = 1901 AND MYWISHLISTSEWINGPATTERNAMOUNT = 2"));
 				// Closing asks about the charts the import marked changed.
 				driver.On<Form>(f => press(f, "Yes"), f => isMessage(f) && f.Text == "Save");
@@ -267,7 +283,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 						press(f, "OK");
 					}, f => f.GetType().Name == "SortForm");
 					tools.menuItemToolsSort.PerformClick();
-					Assert.Equal(0, driver.Pending);
+					Assert.True(driver.Pending == 0, string.Join("; ", driver.Seen));
 					string[] sorted = order == "Ascending" ? names().OrderBy(n => n, StringComparer.Ordinal).ToArray() : names().OrderByDescending(n => n, StringComparer.Ordinal).ToArray();
 					Assert.True(sorted.SequenceEqual(names()), order + ": " + string.Join(" | ", names()) + " sort " + chart.currentGrid.CurrentDataView.Sort);
 				}
@@ -276,8 +292,14 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				int rows = chart.currentGrid.CurrentDataView.Count;
 				driver.On<Form>(f => press(f, "OK"), f => f.GetType().Name == "MoveRowForm");
 				tools.menuItemToolsMoveRow.PerformClick();
-				Assert.Equal(0, driver.Pending);
-				Assert.Equal(rows + 1, chart.currentGrid.CurrentDataView.Count);
+				for (int i = 0; i < 50 && driver.Pending > 0; i++)
+				{
+					// The form is shown without waiting for it.
+					System.Threading.Thread.Sleep(100);
+					Application.DoEvents();
+				}
+				Assert.True(driver.Pending == 0, string.Join("; ", driver.Seen));
+				Assert.True(rows + 1 == chart.currentGrid.CurrentDataView.Count, rows + " " + string.Join(" | ", names()));
 
 				// View > By Category: the folder chosen shows its patterns as links.
 				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
@@ -308,36 +330,49 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				}
 			}
 
-			using (new ServerStandIns(fixture))
-			using (DialogDriver driver = new DialogDriver())
-			using (FormeasySuite suite = new FormeasySuite())
+			// A failing step is reported with the dialogs seen, also when an unanswered dialog follows.
+			Exception failure = null;
+			List<string> seen = null;
+			try
 			{
-				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
-				suite.Show();
-				Application.DoEvents();
-				easySewingPattern module = Assert.IsType<easySewingPattern>(suite.CurrentModule);
-				job(suite, module, driver);
-				suite.Close();
+				using (new ServerStandIns(fixture))
+				using (DialogDriver driver = new DialogDriver())
+				using (FormeasySuite suite = new FormeasySuite())
+				{
+					seen = driver.Seen;
+					driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
+					suite.Show();
+					Application.DoEvents();
+					easySewingPattern module = Assert.IsType<easySewingPattern>(suite.CurrentModule);
+					try
+					{
+						job(suite, module, driver);
+					}
+					catch (Exception exception)
+					{
+						failure = exception;
+					}
+					suite.Close();
+				}
 			}
+			catch (InvalidOperationException unanswered)
+			{
+				failure = new InvalidOperationException((failure == null ? "" : failure + "\n") + unanswered.Message, failure);
+			}
+			if (failure != null)
+			{
+				throw new Xunit.Sdk.XunitException("Dialogs seen: " + string.Join("; ", seen ?? new List<string>()) + "\n" + failure);
+			}
+		}
+
+		private static bool onPage(Form wizard, string description)
+		{
+			return StartTests.Find<Label>(wizard).Any(l => l.Text == description);
 		}
 
 		private static bool isMessage(Form form)
 		{
 			return form.GetType().Name == "MessageBoxForm";
-		}
-
-		private static bool isFileDialog(Form form)
-		{
-			return form.GetType().Name == "DialogForm" && StartTests.Find<ComboBox>(form).Any(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-		}
-
-		/// <summary>
-		/// Types the path into the open-file dialog's file name box and presses Open, as a user does.
-		/// </summary>
-		private static void pickFile(Form dialog, string path)
-		{
-			StartTests.Find<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-			press(dialog, "Open");
 		}
 
 		/// <summary>

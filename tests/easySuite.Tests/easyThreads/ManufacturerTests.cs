@@ -9,7 +9,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 	/// <summary>
 	/// easyThreads' data through its own DAO class (163 Manufacturers, saved by UserManufacturers), on databases made
 	/// from schema/*.sql: a manufacturer the user adds is saved to the user database and read back, merged with the
-	/// shipped manufacturers; a change to it is saved and read back the same way, and once removed it is left out.
+	/// shipped manufacturers and listed with the module's own (T30); a change to it is saved and read back the same way, and once removed it is left out.
 	/// </summary>
 	[Collection("Database")]
 	public class ManufacturerTests
@@ -45,6 +45,19 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.Equal("http://127.0.0.1:8790/manufacturers/isacord", saved[manufacturers.FIELD_MANUFACTURERWEBSITEURL].ToString());
 			Assert.False(Convert.ToBoolean(saved[manufacturers.FIELD_MANUFACTURERISDELETED]));
 			Assert.NotNull(all.Find(merged, 1));
+
+			// The Manufacturers chart lists the module's manufacturers: the shipped ones of easyThreads and the one the
+			// user linked to it, merged on the manufacturer id; another module's manufacturer is left out.
+			ModuleManufacturers moduleManufacturers = new ModuleManufacturers();
+			DataTable links = moduleManufacturers.LoadByModule(1);
+			Assert.True(moduleManufacturers.Add(links, 1, id));
+			Assert.True(moduleManufacturers.Save(links));
+			Manufacturers ofModule = new Manufacturers();
+			DataTable chart = ofModule.LoadByModule(1);
+			Assert.NotNull(ofModule.Find(chart, 1));
+			Assert.NotNull(ofModule.Find(chart, 3));
+			Assert.Equal("Isacord", ofModule.Find(chart, id)[manufacturers.FIELD_MANUFACTURERNAME].ToString());
+			Assert.Null(ofModule.Find(chart, 501));
 
 			Assert.True(manufacturers.Change(table, id, "Isacord 40", "http://127.0.0.1:8790/manufacturers/isacord40", "Trilobal polyester"));
 			Assert.True(manufacturers.Save(table));

@@ -78,6 +78,8 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			grid.AddRow(1, 4);
 			grid.AddRow(1, 1);
 			Application.DoEvents();
+			// The user clicks the Red row, then Show Matches.
+			grid.CurrentRowIndex = 1;
 			MatchingThreadChartView matches = new MatchingThreadChartView(0, null, null, module, grid);
 			forms.Add(matches);
 			Assert.True(matches.LoadChart(0));

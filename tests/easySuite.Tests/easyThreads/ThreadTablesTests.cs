@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.Tests.Database;
@@ -50,7 +51,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
-		public void ConverterFindsTheClosestThreadsOfTheChosenBrand()
+		public void ConverterFindsTheClosestThreadsOfTheChosenBrandAndKeepsTheChoice()
 		{
 			MatchManager matchManager = new MatchManager();
 			DataTable matches = matchManager.FindMatches("200,10,30", 2, 2);
@@ -60,6 +61,28 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			int[] closest = { Convert.ToInt32(matches.Rows[0][matchingThreads.FIELD_MATCHINGTHREADTHREADID]), Convert.ToInt32(matches.Rows[1][matchingThreads.FIELD_MATCHINGTHREADTHREADID]) };
 			Array.Sort(closest);
 			Assert.Equal(new[] { 5, 6 }, closest);
+
+			// The Convert dialog saves the chosen brand with the other choices, and Convert matches each row into it
+			// (T19): Red's closest of R-A Polyester 40 is Poppy; Green has none within the matching percentage.
+			ConvertOptionSelection selection = new ConvertOptionSelection();
+			Assert.True(selection.Load());
+			selection.ThreadBrandID = 2;
+			Assert.True(selection.Save());
+			ConvertOptionSelection saved = new ConvertOptionSelection();
+			Assert.True(saved.Load());
+			Assert.Equal(2, saved.ThreadBrandID);
+			Assert.Equal(90m, saved.MatchingPercentage);
+			try
+			{
+				DataRow[] red = new MatchManager().FindMatchingThreads("200,10,30", 1, 1, 1);
+				Assert.Equal(6, Convert.ToInt32(red[0][matchingThreads.FIELD_MATCHINGTHREADTHREADID]));
+				Assert.Empty(new MatchManager().FindMatchingThreads("20,150,40", 3, 2, 1));
+			}
+			finally
+			{
+				saved.ThreadBrandID = 0;
+				saved.Save();
+			}
 		}
 
 		private static int[] Ids(DataTable table, string column)

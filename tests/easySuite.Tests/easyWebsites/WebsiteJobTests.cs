@@ -10,6 +10,7 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView;
 using QuanoLix.easySuite.Tests.Database;
@@ -129,6 +130,26 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				}
 				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
 				Assert.Equal(5, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count);
+
+				// A rating added to the Ratings table (its value in the second box) is on the module's list once saved.
+				string rating = "Outstanding " + unique;
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = rating; d.textBoxDescription.Text = "6"; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow added = new Ratings().LoadByModule(7).Select("RATINGNAME = '" + rating + "'").Single();
+
+				// The other jobs count the module's five shipped ratings: the one added here goes again.
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
+						command.Parameters.AddWithValue("@id", Convert.ToInt32(added["RATINGID"]));
+						command.ExecuteNonQuery();
+					}
+				}
 			});
 		}
 
@@ -232,7 +253,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
-		public void RowsOfATableAreSortedDeletedAndTheDeleteIsUndone()
+		public void RowsOfATableAreSortedDeletedUndoneAndItsColumnsCustomized()
 		{
 			run((suite, module, driver) =>
 			{
@@ -260,6 +281,13 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				// Undoing a delete discards the redo history: Redo then changes nothing.
 				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
 				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
+
+				// Customize Columns renames the grid's current column.
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				driver.On<CustomizeColumnsForm>(f => { f.textBoxName.Text = "Stars"; press(f, "OK"); });
+				module.moduleToolsMenuUtility.menuItemToolsCustomizeColumns.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Stars", chart.currentGrid.dgTableStyle.GridColumnStyles["RATINGNAME"].HeaderText);
 			});
 		}
 

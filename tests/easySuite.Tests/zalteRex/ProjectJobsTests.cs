@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
@@ -181,12 +182,14 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			// The charts left open are kept with ids of their own, as the module saves them when it closes.
 			OpenedCharts opened = new OpenedCharts();
 			DataTable charts = opened.LoadByModule(3);
+			// The module's own tests leave charts of theirs open too.
+			int projectsCharts = charts.Select("CHARTTYPEID = 38").Length;
 			Assert.True(opened.Add(charts, 3, 38, "", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
 			Assert.True(opened.Add(charts, 3, 41, "", "{X=0,Y=0}", "{Width=640, Height=480}", "Maximized", 1));
 			Assert.True(opened.Save(charts));
 			DataTable reopened = new OpenedCharts().LoadByModule(3);
-			Assert.Single(reopened.Select("CHARTTYPEID = 38"));
-			Assert.Equal("Maximized", reopened.Select("CHARTTYPEID = 41")[0]["WINDOWSTATE"].ToString());
+			Assert.Equal(projectsCharts + 1, reopened.Select("CHARTTYPEID = 38").Length);
+			Assert.Contains("Maximized", reopened.Select("CHARTTYPEID = 41").Select(r => r["WINDOWSTATE"].ToString()));
 
 			// A column hidden in the projects grid (Customize Columns) keeps its width of 0.
 			Columns columns = new Columns();

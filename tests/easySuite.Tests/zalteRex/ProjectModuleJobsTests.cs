@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.SortView;
@@ -68,6 +69,11 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				chart.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(picture, chart.currentForm.labelImageFileName.Text);
+				// Enlarge Picture shows it in the image viewer.
+				chart.currentInfoPanelView.linkLabelEnlargePicture_LinkClicked(this, null);
+				ImageViewerForm viewer = Application.OpenForms.OfType<ImageViewerForm>().Single();
+				Assert.NotNull(viewer.pictureBoxDesignImage.Image);
+				viewer.Close();
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 
 				DataRow saved = new Projects().Load().Select("PROJECTNAME = 'Bench " + unique + "'").Single();
@@ -229,6 +235,15 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				chart = module.openChartsManager.currentChart;
 				Assert.IsType<CategoryItemProjectsChartView>(chart);
 				Assert.Contains("Sample project", StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+
+				// A keyword's projects open in a chart of their own (no menu item of the module opens it).
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Garden " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				int keywordID = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Garden " + unique)["KEYWORDID"]);
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, keywordID);
+				Assert.IsType<KeywordProjectsChartView>(module.openChartsManager.currentChart);
 			});
 		}
 

@@ -303,7 +303,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO {
 				paramArray[RATINGIMAGEFILENAME_INDEX] = param;
 				param = new OleDbParameter(RATINGEMBEDDEDIMAGE_PARAMETERNAME, cff.FormatStringForSave(systemDataRow[FIELD_RATINGEMBEDDEDIMAGE].ToString()));
 				paramArray[RATINGEMBEDDEDIMAGE_INDEX] = param;
-				param = new OleDbParameter(RATINGLASTUPDATED_PARAMETERNAME, cff.FormatStringForSave(systemDataRow[FIELD_RATINGLASTUPDATED].ToString()));
+				param = new OleDbParameter(RATINGLASTUPDATED_PARAMETERNAME, systemDataRow[FIELD_RATINGLASTUPDATED]);
 				paramArray[RATINGLASTUPDATED_INDEX] = param;
 				
 				bool success = systemUserDAOHandler.ExecuteSproc(SP_INSERT, paramArray, systemUserDAOHandler.UserConnectionString);
