@@ -20,7 +20,6 @@ using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using QuanoLix.easySuite.Views.ActivationWizard;
 using Xunit;
-using Xunit.Abstractions;
 using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
 
 namespace QuanoLix.easySuite.Tests.zalteRex
@@ -34,13 +33,11 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 	public class ProjectModuleJobsTests
 	{
 		private readonly DatabaseFixture fixture;
-		private readonly ITestOutputHelper output;
 		private readonly string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
 
-		public ProjectModuleJobsTests(DatabaseFixture fixture, ITestOutputHelper output)
+		public ProjectModuleJobsTests(DatabaseFixture fixture)
 		{
 			this.fixture = fixture;
-			this.output = output;
 		}
 
 		[Fact]
