@@ -196,7 +196,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 						w.buttonNext.PerformClick();
 					}, w => w.buttonNext.Text.Replace("&", "") == "Finish");
 				module.fileMenuUtility.menuItemFileImport.PerformClick();
-				Assert.True(driver.Pending == 0, afterFile + string.Join("\n", File.ReadAllLines(import).Select(l => l.Split(',').Length + ": " + l)));
+				Assert.True(driver.Pending == 0, afterFile);
 				Assert.Contains("Congratulations, your file has been successfully imported.", finalPage);
 				SewingPatterns sewingPatterns = new SewingPatterns();
 				DataRow tunic = sewingPatterns.Load().Select("SEWINGPATTERNNAME = 'Tunic " + unique + "'").Single();

@@ -85,6 +85,9 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.True(matches.LoadChart(0));
 			Application.DoEvents();
 			IDatagridView matchGrid = matches.currentDatagridView;
+			System.Collections.Generic.List<string> tmp = new System.Collections.Generic.List<string>();
+			foreach (DataRow r in new QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO.ConvertOptionSelections().Load().Rows) tmp.Add(r[1] + "=" + r[2]);
+			File.WriteAllText("/tmp/easyThreads-opts.txt", string.Join("\n", tmp) + "\nrows=" + matchGrid.CurrentDataView.Count + " src=" + grid.CurrentRowIndex);
 			Assert.Equal(6, Convert.ToInt32(matchGrid.CurrentDataView[0][matchGrid.COLUMNNAME_THREADID]));
 
 			// The user picks Cherry and accepts it: the row's match is Cherry.

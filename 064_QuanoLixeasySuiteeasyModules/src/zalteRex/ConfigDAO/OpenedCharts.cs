@@ -539,14 +539,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
 
         #region GetNextID() function gets next available ID for OPENEDCHART
         /// <summary>
-        /// The ID comes from UserOpenedCharts and no row is reserved for it in this class.
+        /// The ID comes from UserOpenedCharts, one sequence per instance, so that rows added
+        /// before a save each get an ID of their own.
         /// </summary>
+        private UserOpenedCharts idSequence = new UserOpenedCharts();
         public int GetNextID()
         {
             int nextID = 0;
-            UserOpenedCharts aUserOpenedChart = new UserOpenedCharts();
-            nextID = aUserOpenedChart.GetNextID();
-            aUserOpenedChart = null;
+            nextID = idSequence.GetNextID();
             return (nextID);
         }
         #endregion

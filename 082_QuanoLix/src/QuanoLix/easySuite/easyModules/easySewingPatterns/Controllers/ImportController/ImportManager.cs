@@ -1247,18 +1247,18 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			string sewingSizeImageFileName = textArray[21];
 			string sewingSizeEmbeddedImage = textArray[22];
 			string sewingSizeParentName = textArray[23];
-			string myInventoryListName = textArray[28];
-			string myInventoryListNotes = textArray[29];
-			string myInventoryListSort = textArray[30];
-			string myInventoryListImageFileName = textArray[31];
-			string myInventoryListEmbeddedImage = textArray[32];
-			string keywordName = textArray[33];
-			string categoryItemName = textArray[34];
-			string categoryItemDescription = textArray[35];
-			string categoryItemImageFileName = textArray[36];
-			string categoryItemEmbeddedImage = textArray[37];
-			string categoryItemLink = textArray[38];
-			string categoryItemParentName = textArray[39];
+			string myInventoryListName = textArray[24];
+			string myInventoryListNotes = textArray[25];
+			string myInventoryListSort = textArray[26];
+			string myInventoryListImageFileName = textArray[27];
+			string myInventoryListEmbeddedImage = textArray[28];
+			string keywordName = textArray[29];
+			string categoryItemName = textArray[30];
+			string categoryItemDescription = textArray[31];
+			string categoryItemImageFileName = textArray[32];
+			string categoryItemEmbeddedImage = textArray[33];
+			string categoryItemLink = textArray[34];
+			string categoryItemParentName = textArray[35];
 
 			UpdateProgressBar("Adding " + sewingPatternName + " ... ");
 
@@ -1295,7 +1295,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			categoryItemName = categoryItemParentName;
 			// Further category groups of 6 fields start after the 40 header columns. The loop
-			// starts when field 39 is non-empty and stops after reading a group whose name is
+			// starts when field 35 is non-empty and stops after reading a group whose name is
 			// empty. A row without such an empty group throws when indexing runs past its end.
 			int i = 40;
 			while(!String.IsNullOrEmpty(categoryItemName))
@@ -1661,18 +1661,18 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			string sewingSizeImageFileName = textArray[21];
 			string sewingSizeEmbeddedImage = textArray[22];
 			string sewingSizeParentName = textArray[23];
-			string myWishlistListName = textArray[28];
-			string myWishlistListNotes = textArray[29];
-			string myWishlistListSort = textArray[30];
-			string myWishlistListImageFileName = textArray[31];
-			string myWishlistListEmbeddedImage = textArray[32];
-			string keywordName = textArray[33];
-			string categoryItemName = textArray[34];
-			string categoryItemDescription = textArray[35];
-			string categoryItemImageFileName = textArray[36];
-			string categoryItemEmbeddedImage = textArray[37];
-			string categoryItemLink = textArray[38];
-			string categoryItemParentName = textArray[39];
+			string myWishlistListName = textArray[24];
+			string myWishlistListNotes = textArray[25];
+			string myWishlistListSort = textArray[26];
+			string myWishlistListImageFileName = textArray[27];
+			string myWishlistListEmbeddedImage = textArray[28];
+			string keywordName = textArray[29];
+			string categoryItemName = textArray[30];
+			string categoryItemDescription = textArray[31];
+			string categoryItemImageFileName = textArray[32];
+			string categoryItemEmbeddedImage = textArray[33];
+			string categoryItemLink = textArray[34];
+			string categoryItemParentName = textArray[35];
 
 			UpdateProgressBar("Adding " + sewingPatternName + " ... ");
 
