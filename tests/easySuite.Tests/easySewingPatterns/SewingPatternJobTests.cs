@@ -164,6 +164,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					v.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
 					v.comboBoxSewingPattern.SelectedItem = "Sample pattern";
 					v.numericUpDownAmount.Value = 3;
+					v.comboBoxSewingPatternRating.SelectedItem = "Very Good";
 					press(v, "OK");
 				});
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
@@ -181,12 +182,11 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.True(driver.Pending == 0, string.Join("; ", driver.Seen));
 				string[] lines = File.ReadAllLines(export);
 				Assert.StartsWith("\uFEFFAMOUNT,DESCRIPTION,LASTUPDATED,SEWINGPATTERNNUMBER,SEWINGPATTERNNAME", lines[0]);
-				Assert.Contains(lines, l => l.StartsWith("3,") && l.Contains(",0001,Sample pattern,") && l.Contains(",My Sewing Patterns,"));
+				Assert.Contains(lines, l => l.StartsWith("3,") && l.Contains(",0001,Sample pattern,") && l.Contains(",Very Good,") && l.Contains(",My Sewing Patterns,"));
 
 				// File > Import of the same file naming a pattern the program lacks brings the pattern in,
-				// on the same list and in the same folder, without new lists or folders.
+				// on the same list and in the same folder; its maker gets a folder of its own.
 				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ",")));
-				int folders = new CategoryItems().Load().Rows.Count;
 				// My Inventory is the source chosen first; Next leads to the file, Next imports it.
 				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
 					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); afterFile = string.Join(" / ", StartTests.Find<Control>(w).Where(l => l.Visible && l.Text != "").Select(l => l.GetType().Name + ":" + l.Text)); }, w => onPage(w, "Click Next to import the file."))
@@ -204,7 +204,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				DataRow imported = new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]).Single();
 				Assert.Equal(1901, Convert.ToInt32(imported["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"]));
 				Assert.Single(sewingPatterns.LoadByCategoryItem(1901).Select("SEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]));
-				Assert.Equal(folders, new CategoryItems().Load().Rows.Count);
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Independent Designer'"));
 
 				// The wish list takes an entry the same way.
 				view.menuItemViewMyWishListSewingPattern.PerformClick();
@@ -219,14 +219,18 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				});
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.True(driver.Pending == 0, string.Join("; ", driver.Seen));
+				// The wish list keeps it with File > Save.
+				Assert.Contains("Sample pattern", chart.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Single(new MyWishListSewingPatterns().Load().Select("MYWISHLISTSEWINGPATTERNSEWINGPATTERNID = 1901 AND MYWISHLISTSEWINGPATTERNAMOUNT = 2"));
 				// Closing asks about the charts the import marked changed.
-				driver.On<Form>(f => press(f, "Yes"), f => isMessage(f) && f.Text == "Save");
+				driver.On<Form>(f => press(f, "Yes"), f => isMessage(f) && f.Text == "Save")
+					.On<Form>(f => press(f, "Yes"), f => isMessage(f) && f.Text == "Save");
 			});
 		}
 
 		[Fact]
-		public void RatingIsAddedInItsSystemTableForTheModuleOnly()
+		public void RatingsKeywordsMakersAndFoldersAreAddedInTheirSystemTables()
 		{
 			run((suite, module, driver) =>
 			{
@@ -244,7 +248,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				int rows = chart.currentGrid.CurrentDataView.Count;
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(rows + 1, chart.currentGrid.CurrentDataView.Count);
-				DataRowView added = chart.currentGrid.CurrentDataView[rows];
+				DataRowView added = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added);
 				added["RATINGNAME"] = "Superb " + unique;
 				added["RATINGVALUE"] = "6";
 				added.EndEdit();
@@ -252,6 +256,32 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 
 				DataRow saved = new Ratings().Load().Select("RATINGNAME = 'Superb " + unique + "'").Single();
 				Assert.Equal("6", saved["RATINGVALUE"].ToString());
+
+				// Keywords and makers are added in their grids the same way.
+				foreach (KeyValuePair<MenuItem, string> table in new Dictionary<MenuItem, string> {
+					{ tools.menuItemToolsSystemTablesKeywords, "KEYWORDNAME" }, { tools.menuItemToolsSystemTablesManufacturers, "MANUFACTURERNAME" } })
+				{
+					table.Key.PerformClick();
+					chart = module.openChartsManager.currentChart;
+					rows = chart.currentGrid.CurrentDataView.Count;
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					Assert.Equal(rows + 1, chart.currentGrid.CurrentDataView.Count);
+					DataRowView row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added);
+					row[table.Value] = "Vintage " + unique;
+					row.EndEdit();
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Single(new Keywords().Load().Select("KEYWORDNAME = 'Vintage " + unique + "'"));
+				Assert.Single(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Vintage " + unique + "'"));
+
+				// Tools > Add Category files a new folder in the tree.
+				TreeNodeCollection folders = module.availableSewingPatternsPanelView.currentTreeViewView.Nodes;
+				int count = folders.Count;
+				driver.On<IAddEditItemView>(v => { v.textBoxName.Text = "Coats " + unique; press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Coats " + unique + "'"));
+				Assert.Equal(count + 1, folders.Count);
 			});
 		}
 

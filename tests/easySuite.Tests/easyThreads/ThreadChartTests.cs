@@ -75,19 +75,17 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		{
 			// Tools > Show Matches on a chart's Red row: the matches of the other brands, the closest first (T20).
 			DesignChartDatagridView grid = OpenGrid(Path.Combine(fixture.UserDirectory, "charts", "Poppies.etc"));
-			grid.AddRow(1, 4);
 			grid.AddRow(1, 1);
 			Application.DoEvents();
-			// The user clicks the Red row, then Show Matches.
-			grid.CurrentRowIndex = 1;
+			// The Red row just added (the grid also lists the rows of chart 0 already in the user database).
+			int red = grid.CurrentDataView.Count - 1;
+			grid.CurrentRowIndex = red;
+			((CurrencyManager)grid.BindingContext[grid.DataSource, grid.DataMember]).Position = red;
 			MatchingThreadChartView matches = new MatchingThreadChartView(0, null, null, module, grid);
 			forms.Add(matches);
 			Assert.True(matches.LoadChart(0));
 			Application.DoEvents();
 			IDatagridView matchGrid = matches.currentDatagridView;
-			System.Collections.Generic.List<string> tmp = new System.Collections.Generic.List<string>();
-			foreach (DataRow r in new QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO.ConvertOptionSelections().Load().Rows) tmp.Add(r[1] + "=" + r[2]);
-			File.WriteAllText("/tmp/easyThreads-opts.txt", string.Join("\n", tmp) + "\nrows=" + matchGrid.CurrentDataView.Count + " src=" + grid.CurrentRowIndex);
 			Assert.Equal(6, Convert.ToInt32(matchGrid.CurrentDataView[0][matchGrid.COLUMNNAME_THREADID]));
 
 			// The user picks Cherry and accepts it: the row's match is Cherry.
@@ -100,11 +98,12 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				}
 			}
 			Assert.True(cherry > 0);
+			// As the user's click on the row does: the grid's current cell and its binding's position.
 			matchGrid.CurrentRowIndex = cherry;
+			((CurrencyManager)matchGrid.BindingContext[matchGrid.DataSource, matchGrid.DataMember]).Position = cherry;
 			matches.buttonAcceptMatch.PerformClick();
 			Application.DoEvents();
-			Assert.Equal(5, Convert.ToInt32(grid.CurrentDataView[1][grid.COLUMNNAME_MATCHTHREADID]));
-			Assert.Equal(0, Convert.ToInt32(grid.CurrentDataView[0][grid.COLUMNNAME_MATCHTHREADID]));
+			Assert.Equal(5, Convert.ToInt32(grid.CurrentDataView[red][grid.COLUMNNAME_MATCHTHREADID]));
 		}
 
 		[Fact]

@@ -493,7 +493,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         }
 
         /// <summary>
-        /// Appends a live row with a fresh id. Returns false if the row is
+        /// Appends a live row with a fresh id and the current time. Returns false if the row is
         /// rejected, for example by a constraint. The row stays in memory until Save.
         /// </summary>
         public bool Add(int moduleid, int ratingid)
@@ -513,6 +513,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             row[this.FIELD_MODULERATINGID] = GetNextID();
             row[this.FIELD_MODULERATINGMODULEID] = moduleid;
             row[this.FIELD_MODULERATINGRATINGID] = ratingid;
+            row[this.FIELD_MODULERATINGLASTUPDATED] = System.DateTime.Now;
             row[this.FIELD_MODULERATINGISDELETED] = false;
 
             try
