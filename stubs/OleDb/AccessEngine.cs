@@ -315,6 +315,11 @@ namespace System.Data.OleDb
 			{
 				return value;
 			}
+			// An empty text bound to a number or a date (a Null value saved as its text) reads as Null.
+			if (value is string && ((string)value).Length == 0 && type != typeof(byte[]))
+			{
+				return DBNull.Value;
+			}
 			try
 			{
 				if (type == typeof(bool))

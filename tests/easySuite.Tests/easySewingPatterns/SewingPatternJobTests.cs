@@ -253,8 +253,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 
 				// Kept in the user's database (read there: an imported rating without a name keeps
-				// Ratings.Load from merging the user's ratings, see the report).
-				Assert.Contains("Superb " + unique + ",6,", userRows("SELECT * FROM RATING"));
+				// Ratings.Load from merging the user's ratings).
+				Assert.Contains("Superb " + unique + ",6", userRows("SELECT RATINGNAME, RATINGVALUE FROM RATING"));
 
 				// Keywords and makers are added in their grids the same way.
 				foreach (KeyValuePair<MenuItem, string> table in new Dictionary<MenuItem, string> {

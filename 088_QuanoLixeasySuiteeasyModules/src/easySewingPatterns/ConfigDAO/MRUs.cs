@@ -88,10 +88,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO
                             result = handler.ExecuteSproc(SP_INSERT, getParameters(dataRow), handler.UserConnectionString) && result;
                             break;
                         case DataRowState.Modified:
-                            OleDbParameter[] parameters = getParameters(dataRow);
-                            // The update query takes the number last, for its WHERE clause.
-                            OleDbParameter[] updateParameters = new OleDbParameter[] { parameters[MRUFILENAME_INDEX], parameters[MRUMENUNAME_INDEX], parameters[MRUCHARTTYPEID_INDEX], parameters[MRUNUMBER_INDEX] };
-                            result = handler.ExecuteSproc(SP_UPDATE, updateParameters, handler.UserConnectionString) && result;
+                            result = handler.ExecuteSproc(SP_UPDATE, getParameters(dataRow), handler.UserConnectionString) && result;
                             break;
                         case DataRowState.Deleted:
                             OleDbParameter[] deleteParameters = new OleDbParameter[1];
