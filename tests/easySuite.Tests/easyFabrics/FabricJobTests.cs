@@ -128,6 +128,21 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal("2", reef["FABRICLINEID"].ToString());
 				Assert.Single(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICFABRICID = " + reef["FABRICID"]));
 				Assert.Equal(ratings, new Ratings().Load().Rows.Count);
+
+				// The wish list works the same way, on its own tables.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListFabric.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.IsType<MyWishListFabricChartView>(chart);
+				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wishes " + unique; press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Wishes " + unique + "'").Single();
+				DataRow wish = new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single();
+				Assert.Equal(2.0, Convert.ToDouble(wish["MYWISHLISTFABRICAMOUNT"]));
 			});
 		}
 

@@ -3,11 +3,16 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyThreads;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
 
 namespace QuanoLix.easySuite.Tests.easyThreads
@@ -68,6 +73,44 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			reopened.DeleteRow();
 			Assert.True(reopened.Save());
 			Assert.Equal(2, OpenGrid(path).CurrentDataView.Count);
+
+			// Edit > Undo after Tools > Delete Row brings the row back with its own thread and match (T11): the
+			// entry the grid records for the module's undo handler, which reads the row's values by position.
+			DesignChartDatagridView chart = OpenGrid(path);
+			chart.CurrentRowIndex = 0;
+			object deletedID = chart.CurrentDataView[0][chart.COLUMNNAME_ROWID];
+			string undoData = chart.getUndoMetaData() + chart.getUndoDataForSelectedRows();
+			chart.DeleteRow();
+			Assert.Single(chart.CurrentDataView);
+			UndoRedoHandler undoRedo = new UndoRedoHandler(new OpenChartsManager { currentChartView = ChartOf(chart) });
+			undoRedo.AddToUndoList((IUndoRedoHandler.ActionType)chart.undoRedo_ActionIndex_DeleteRow, undoData);
+			undoRedo.Undo(null, EventArgs.Empty);
+			Assert.Equal(2, chart.CurrentDataView.Count);
+			DataRowView restored = null;
+			foreach (DataRowView row in chart.CurrentDataView)
+			{
+				restored = row[chart.COLUMNNAME_ROWID].Equals(deletedID) ? row : restored;
+			}
+			Assert.Equal(1, Convert.ToInt32(restored[chart.COLUMNNAME_THREADID]));
+			Assert.Equal(6, Convert.ToInt32(restored[chart.COLUMNNAME_MATCHTHREADID]));
+
+			// Tools > Customize Columns: the user steps to the thread's Name column and renames it; the grid's Name
+			// column takes the name, its Brand column keeps its own (T25).
+			using (DialogDriver driver = new DialogDriver().On<CustomizeColumnsForm>(form =>
+			{
+				for (int i = 0; i < 10 && form.textBoxName.Text != "Name"; i++)
+				{
+					form.buttonNextColumn.PerformClick();
+				}
+				form.textBoxName.Text = "Thread Name";
+				form.buttonOK.PerformClick();
+			}))
+			using (CustomizeColumnsForm customize = new CustomizeColumnsForm(ChartOf(chart), null))
+			{
+				customize.ShowDialog();
+			}
+			Assert.Equal("Thread Name", chart.dgTableStyle.GridColumnStyles[chart.COLUMNNAME_THREADNAME].HeaderText);
+			Assert.Equal("Brand", chart.dgTableStyle.GridColumnStyles[chart.COLUMNNAME_THREADBRANDDISPLAYNAME].HeaderText);
 		}
 
 		[Fact]
@@ -131,6 +174,18 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			grid.Load(0, 1);
 			Show(grid);
 			return grid;
+		}
+
+		// The thread chart window the menus act on (the module's current chart).
+		private IChartView ChartOf(IDatagridView grid)
+		{
+			IChartView chart = new IChartView();
+			forms.Add(chart);
+			chart.currentDatagridView = grid;
+			chart.currentChartTypeID = grid.CurrentChartTypeID;
+			chart.currentChartIndex = grid.CurrentChartIndex;
+			chart.currentChartType = IChartView.ChartTypes.DesignChart;
+			return chart;
 		}
 
 		private void Show(Control grid)

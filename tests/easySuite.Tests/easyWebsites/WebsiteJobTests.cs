@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView;
+using QuanoLix.easySuite.easyModules.easyWebsites.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
@@ -261,6 +262,17 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				IChartView chart = module.openChartsManager.currentChart;
 				DataView rows = chart.currentGrid.CurrentDataView;
 				Assert.Equal(5, rows.Count);
+
+				// Move Rows puts the first row (Poor) third; Reorder Rows then numbers the rows 1, 2, 3... in that order.
+				chart.currentGrid.SetCurrentRow(0);
+				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<RadioButton>(move).Single(r => r.Name == "radioButtonMove").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 3;
+				press(move, "OK");
+				Assert.Equal("Fair,Good,Poor,Very Good,Excellent", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGNAME"])));
+				module.moduleToolsMenuUtility.menuItemToolsReorderColorStops.PerformClick();
+				Assert.Equal("1,2,3,4,5", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGID"])));
 
 				driver.On<SortForm>(f =>
 				{
