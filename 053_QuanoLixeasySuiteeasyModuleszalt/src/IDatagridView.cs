@@ -790,6 +790,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 		{
 			string data = "";
 			setCurrentSelectedRows();
+			if (this.datagridController != null)
+			{
+				// The controller reads the rows' values by the columns of the grid's table.
+				this.datagridController.dataTable = this.dataTable;
+			}
 			for (int i = this.currentSelectedRowIndexes.Length - 1; i >= 0; i--)
 			{
 				int rowIndex = this.currentSelectedRowIndexes[i];
@@ -801,8 +806,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 						string values = "";
 						if (this.datagridController != null)
 						{
-							// The controller reads the row's values by the columns of the grid's table.
-							this.datagridController.dataTable = this.dataTable;
 							values = this.datagridController.getDataFromRow(dataRow);
 						}
 						data = data + values + delimiter + rowIndex + undoRedoDelimiter;

@@ -55,7 +55,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 				for (int i = 0; i < messages.Length; i++)
 				{
 					int n = i;
-					driver.On<Form>(f => { messages[n] = JobsTests.MessageText(f); f.DialogResult = DialogResult.OK; }, f => f.GetType().Name == "MessageBoxForm");
+					driver.On<Form>(f => { messages[n] = JobsTests.MessageText(f); f.DialogResult = DialogResult.OK; }, DialogDriver.IsMessage);
 				}
 				// Too few fields for the module's format; a service agreement key of no package; a key whose fields
 				// have the format's shape and count but numbers where the format has letters.

@@ -139,7 +139,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 				{
 					shown = MessageText(box);
 					box.Close();
-				}, box => box.GetType().Name == "MessageBoxForm");
+				}, DialogDriver.IsMessage);
 				ClickMenu(suite, "&Help", "Send Email To Support...");
 				Assert.Equal(0, driver.Pending);
 				Assert.StartsWith("There was a problem sending your email to Support.", shown);

@@ -180,6 +180,12 @@ namespace QuanoLix.easySuite.Tests.Shell
 			return this;
 		}
 
+		/// <summary>True for a message box (Mono's MessageBoxForm).</summary>
+		public static bool IsMessage(Form form)
+		{
+			return form.GetType().Name == "MessageBoxForm";
+		}
+
 		public int Pending
 		{
 			get { return steps.Count; }

@@ -113,7 +113,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Assert.False(string.IsNullOrEmpty(pictured["CATEGORYITEMEMBEDDEDIMAGE"].ToString()));
 
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Edges " + unique);
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.DoesNotContain("Edges " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -158,7 +158,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tree.SelectedNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique);
 				// The Delete button of the left panel (Tools > Delete Embroidery File acts on the tree only when it holds the
 				// focus under the mouse).
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				module.availableDesignsPanelView.currentInfoPanelView.buttonDelete.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new Designs().Find(Convert.ToInt32(saved["DESIGNID"]))["DESIGNISDELETED"]));
@@ -226,7 +226,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 					StartTests.Find<TextBox>(f).Single().Text = backup;
 					press(f, "OK");
 				}, f => f.GetType().Name == "BackupRecoveryForm");
-				driver.On<Form>(f => press(f, "OK"), isMessage);
+				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.NotEmpty(Directory.GetFiles(backup, "*.accdb"));
@@ -325,10 +325,6 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			stream.Write(bytes, 0, bytes.Length);
 		}
 
-		private static bool isMessage(Form form)
-		{
-			return form.GetType().Name == "MessageBoxForm";
-		}
 
 		/// <summary>
 		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.

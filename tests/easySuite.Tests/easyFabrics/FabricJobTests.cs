@@ -66,7 +66,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				TreeNode node = batiks.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lagoon " + unique);
 
 				tree.SelectedNode = node;
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
 				Assert.True(Convert.ToBoolean(new Fabrics().Find(Convert.ToInt32(saved["FABRICID"]))["FABRICISDELETED"]));
 				Assert.DoesNotContain("Lagoon " + unique, tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text));
@@ -220,8 +220,8 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 					boxes[1].Text = "gray";
 					press(f, "Replace All");
 				});
-				driver.On<Form>(f => press(f, "OK"), isMessage);
-				driver.On<FindReplaceForm>(f => press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(isMessage));
+				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
 				module.editMenuUtility.menuItemEditReplace.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("Dark gray cotton solid", charcoal["FABRICDESCRIPTION"].ToString());
@@ -240,7 +240,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				grid.unselectAllRows();
 				grid.SetCurrentRow(index);
 				grid.Select(index);
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteRow.PerformClick();
 				Assert.DoesNotContain("Meadow Solids Snow", names());
 				module.editMenuUtility.menuItemEditUndo.PerformClick();
@@ -257,7 +257,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				tools.menuItemToolsSort.PerformClick();
 				Assert.Equal(names().OrderByDescending(n => n, StringComparer.Ordinal).ToArray(), names());
 
-				driver.On<Form>(f => press(f, "No"), isMessage);
+				driver.On<Form>(f => press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
@@ -290,10 +290,6 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			}
 		}
 
-		private static bool isMessage(Form form)
-		{
-			return form.GetType().Name == "MessageBoxForm";
-		}
 
 		/// <summary>
 		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.

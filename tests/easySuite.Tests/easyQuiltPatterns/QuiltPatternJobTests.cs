@@ -56,7 +56,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				IChartView chart = module.openChartsManager.currentChart;
 				chart.currentForm.textBoxDescription.Text = "Paws round a square";
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
-				driver.On<Form>(f => press(f, "OK"), isMessage);
+				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				click(module.fileMenuUtility.menuItemFileSave);
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(0, chart.currentForm.currentID);
@@ -82,7 +82,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(name, module.openChartsManager.currentChart.currentForm.textBoxName.Text);
 
 				tree.SelectedNode = node;
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
 				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(id)[quiltPatterns.FIELD_QUILTPATTERNISDELETED]));
 				Assert.DoesNotContain(nodes(tree.Nodes), n => n.Text == name);
@@ -117,7 +117,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Single(liveEntries(listID));
 				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
 
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
 				Assert.Equal(0, chart.currentGrid.CurrentDataView.Count);
 				click(module.editMenuUtility.menuItemEditUndo);
@@ -138,7 +138,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				click(module.editMenuUtility.menuItemEditPaste);
 				Assert.Equal(3, chart.currentGrid.CurrentDataView.Count);
 				Assert.Equal(DataRowState.Added, chart.currentGrid.CurrentDataRow.RowState);
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
 				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
@@ -170,7 +170,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			run((suite, module, driver) =>
 			{
 				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; press(w, "Import"); });
-				driver.On<Form>(f => press(f, "OK"), isMessage);
+				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				click(module.fileMenuUtility.menuItemFileImport);
 				Assert.Equal(0, driver.Pending);
 
@@ -188,7 +188,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Contains(top.Cast<TreeNode>().Single(n => n.Text == "Patchwork Press").Nodes.Cast<TreeNode>(), n => n.Text == "Ohio Star " + unique);
 
 				driver.On<ExportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = export; press(w, "Export"); });
-				driver.On<Form>(f => press(f, "OK"), isMessage);
+				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				click(module.fileMenuUtility.menuItemFileExport);
 				Assert.Equal(0, driver.Pending);
 			});
@@ -219,7 +219,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				CategoryItems categoryItems = new CategoryItems();
 				DataRow item = categoryItems.LoadByModule(6).Select("CATEGORYITEMNAME = '" + name + " Quilts'").Single();
 
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteCategory);
 				Assert.DoesNotContain(nodes(tree.Nodes), n => n.Text.StartsWith(name));
 				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByModule(6).Select("CATEGORYITEMID = " + item["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
@@ -301,7 +301,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			run((suite, module, driver) =>
 			{
 				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; press(f, "OK"); });
-				driver.On<Form>(f => press(f, "OK"), isMessage);
+				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsBackupRecover);
 				Assert.Equal(0, driver.Pending);
 
@@ -360,10 +360,6 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			return collection.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(nodes(n.Nodes)));
 		}
 
-		private static bool isMessage(Form form)
-		{
-			return form.GetType().Name == "MessageBoxForm";
-		}
 
 		/// <summary>
 		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.

@@ -68,7 +68,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Single(skirts.Nodes.Cast<TreeNode>(), n => n.Text == "Bias Skirt " + unique);
 
 				// Deleting it from its chart asks first, flags it deleted and takes it off the tree.
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
@@ -175,7 +175,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				{
 					StartTests.Find<TextBox>(f).Single().Text = export;
 					press(f, "Export");
-				}, f => f.GetType().Name == "ExportWizardForm").On<Form>(f => press(f, "OK"), isMessage);
+				}, f => f.GetType().Name == "ExportWizardForm").On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				module.fileMenuUtility.menuItemFileExport.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				string[] lines = File.ReadAllLines(export);
@@ -222,8 +222,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Single(new MyWishListSewingPatterns().Load().Select("MYWISHLISTSEWINGPATTERNSEWINGPATTERNID = 1901 AND MYWISHLISTSEWINGPATTERNAMOUNT = 2"));
 				// Closing asks about the charts the import marked changed.
-				driver.On<Form>(f => press(f, "Yes"), f => isMessage(f) && f.Text == "Save")
-					.On<Form>(f => press(f, "Yes"), f => isMessage(f) && f.Text == "Save");
+				driver.On<Form>(f => press(f, "Yes"), f => DialogDriver.IsMessage(f) && f.Text == "Save")
+					.On<Form>(f => press(f, "Yes"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 		}
 
@@ -337,7 +337,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
 
 				// Closing asks about the copied row; it is not kept.
-				driver.On<Form>(f => press(f, "No"), f => isMessage(f) && f.Text == "Save");
+				driver.On<Form>(f => press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 			Assert.Equal(1, new SewingPatterns().Load().Select("SEWINGPATTERNNAME = 'Sample pattern'").Length);
 		}
@@ -409,10 +409,6 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			return StartTests.Find<Label>(wizard).Any(l => l.Text == description);
 		}
 
-		private static bool isMessage(Form form)
-		{
-			return form.GetType().Name == "MessageBoxForm";
-		}
 
 		/// <summary>
 		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.

@@ -92,7 +92,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				sewing = node(tree.Nodes, "Sewing and Quilting");
 				sewing.Expand();
 				click(tree, node(sewing.Nodes, name + " Online"));
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new Websites().Find(id)[websites.FIELD_WEBSITEISDELETED]));
@@ -116,7 +116,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				click(tree, node(tree.Nodes, name + " I Read"));
 				DataRow item = new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + name + " I Read'").Single();
 
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsDeleteCategory.PerformClick();
 				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>(), n => n.Text.StartsWith(name));
 				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMID = " + item["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
@@ -284,7 +284,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal("Excellent", chart.currentGrid.CurrentDataView[0]["RATINGNAME"].ToString());
 
 				chart.currentGrid.SetCurrentRow(0);
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
 				Assert.Equal(4, chart.currentGrid.CurrentDataView.Count);
 				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
@@ -320,7 +320,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.True(module.modulePreference.NewChartOnStartup);
 
 				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; press(f, "OK"); });
-				driver.On<Form>(f => press(f, "OK"), isMessage);
+				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 			});
@@ -365,7 +365,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				// A chart left with changes asks at closing whether to save them: it is not.
 				for (int i = 0; i < 3; i++)
 				{
-					driver.On<Form>(f => press(f, "No"), isMessage);
+					driver.On<Form>(f => press(f, "No"), DialogDriver.IsMessage);
 				}
 				suite.Close();
 			}
@@ -383,10 +383,6 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			return nodes.Cast<TreeNode>().Single(n => n.Text == text);
 		}
 
-		private static bool isMessage(Form form)
-		{
-			return form.GetType().Name == "MessageBoxForm";
-		}
 
 		private static void press(Form form, string text)
 		{

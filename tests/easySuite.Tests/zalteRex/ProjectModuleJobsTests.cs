@@ -89,7 +89,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal("Oak", new Projects().Find(id)["PROJECTDESCRIPTION"].ToString());
 
 				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Bench " + unique);
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteProject.PerformClick();
 				Assert.True(Convert.ToBoolean(new Projects().Find(id)["PROJECTISDELETED"]));
 				Assert.DoesNotContain("Bench " + unique, myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -116,7 +116,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				DataRow joinery = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Joinery " + unique + "'").Single();
 
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Joinery " + unique);
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteCategory.PerformClick();
 				Assert.DoesNotContain("Joinery " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				DataRow deleted = new CategoryItems().Load().Select("CATEGORYITEMID = " + joinery["CATEGORYITEMID"]).SingleOrDefault();
@@ -178,14 +178,14 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				// Delete Row hides the row; Edit > Undo brings it back, and a delete saved is kept.
 				grid.UnselectAllRows();
 				grid.SetCurrentRow(4);
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteRow.PerformClick();
 				Assert.Equal("Excellent,Very Good,Good,Fair", names());
 				module.editMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal("Excellent,Very Good,Good,Fair,Poor", names());
 				grid.UnselectAllRows();
 				grid.SetCurrentRow(4);
-				driver.On<Form>(f => press(f, "Yes"), isMessage);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteRow.PerformClick();
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				DataRow poor = new Ratings().Load().Rows.Cast<DataRow>().Single(r => r["RATINGID"].ToString() == "301");
@@ -253,7 +253,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Directory.CreateDirectory(folder);
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				driver.On<BackupRecoveryForm>(f => { f.radioButtonBackup.Checked = true; f.textBoxFolder.Text = folder; press(f, "OK"); })
-					.On<Form>(f => press(f, "OK"), isMessage);
+					.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				tools.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(File.Exists(Path.Combine(folder, Path.GetFileName(fixture.UserDatabase))));
@@ -264,7 +264,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.True(items.Add(table, 301, "Later " + unique, "", 0, DateTime.Now, "", ""));
 				Assert.True(items.Save(table));
 				driver.On<BackupRecoveryForm>(f => { f.radioButtonRecover.Checked = true; f.textBoxFolder.Text = folder; press(f, "OK"); })
-					.On<Form>(f => press(f, "OK"), isMessage);
+					.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
 				tools.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Empty(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Later " + unique + "'"));
@@ -300,10 +300,6 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			}
 		}
 
-		private static bool isMessage(Form form)
-		{
-			return form.GetType().Name == "MessageBoxForm";
-		}
 
 		/// <summary>
 		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
