@@ -4,7 +4,7 @@
 //     schema/core.sql), running each statement through the Access engine's stand-in (stubs/OleDb):
 //       system: <program>/Data/EOSSystem.accdb, made anew every time (it holds only what the program ships);
 //       user:   <user>/Data/EOSUser.accdb, made if missing; if it is there (or with --fresh, made anew) its rows are
-//               kept: tables it lacks are added with their rows, and every saved query is written anew.
+//               kept: tables it lacks are added with their rows, and every saved query and linked table is written anew.
 //  3. Writes the values the suite reads under SOFTWARE\Easy Organizer Suite\ (Mono keeps the registry in files):
 //     InstallDirectory, UserDataDirectory, DataSubDirectory, LogsSubDirectory, in LocalMachine (the key read first),
 //     or in CurrentUser where LocalMachine cannot be written. No database password is written (value tgbtg).
@@ -90,8 +90,8 @@ namespace QuanoLix.easySuite.Install
 			string systemDatabase = programDirectory + DATA_SUBDIRECTORY + SYSTEM_DATABASE_FILENAME;
 			string userDatabase = userDirectory + DATA_SUBDIRECTORY + USER_DATABASE_FILENAME;
 
-			MakeDatabase(systemDatabase, "system", statements, true);
-			MakeDatabase(userDatabase, "user", statements, fresh || !File.Exists(userDatabase));
+			MakeDatabase(systemDatabase, "system", statements, true, systemDatabase);
+			MakeDatabase(userDatabase, "user", statements, fresh || !File.Exists(userDatabase), systemDatabase);
 
 			if (registry)
 			{
@@ -170,6 +170,11 @@ namespace QuanoLix.easySuite.Install
 					string line = lines[i].Trim();
 					if (sql.Length == 0 && line.StartsWith("--"))
 					{
+						if (line.StartsWith("-- @link "))
+						{
+							// "-- @link NAME TABLE": this database reads the system database's TABLE as its linked table NAME.
+							statements.Add(new SchemaStatement { File = Path.GetFileName(file), Line = i + 1, Database = database, Sql = "LINK " + line.Substring("-- @link ".Length).Trim() });
+						}
 						if (line.StartsWith("-- @database "))
 						{
 							database = line.Substring("-- @database ".Length).Trim().ToLowerInvariant();
@@ -215,7 +220,7 @@ namespace QuanoLix.easySuite.Install
 		/// Runs the statements meant for this database. A database made anew gets them all; one that
 		/// is kept gets the tables it lacks (with their rows) and every saved query anew.
 		/// </summary>
-		private static void MakeDatabase(string path, string database, List<SchemaStatement> statements, bool makeNew)
+		private static void MakeDatabase(string path, string database, List<SchemaStatement> statements, bool makeNew, string systemDatabase)
 		{
 			// SQLite writes each statement to disk on its own; the file is made in the temp folder and
 			// moved into place when it is whole.
@@ -267,6 +272,11 @@ namespace QuanoLix.easySuite.Install
 							if (!madeTables.Contains(name)) continue;
 							rows++;
 						}
+						else if (words[0] == "LINK")
+						{
+							Link(connection, words[1], systemDatabase, words[2], statement);
+							continue;
+						}
 						else if (!makeNew)
 						{
 							continue;
@@ -282,6 +292,30 @@ namespace QuanoLix.easySuite.Install
 			}
 			Console.WriteLine(database + " database: " + path + (makeNew ? " (made anew)" : " (kept)") + ": " + tables + " tables added, "
 				+ queries + " saved queries written, " + rows + " rows added");
+		}
+
+		/// <summary>
+		/// Writes the linked table anew: the row of MSysObjects (Type 6) the Access engine reads it by.
+		/// </summary>
+		private static void Link(OleDbConnection connection, string name, string database, string foreignName, SchemaStatement statement)
+		{
+			OleDbCommand remove = new OleDbCommand("DELETE FROM [MSysObjects] WHERE [Type] = 6 AND [Name] = ?", connection);
+			remove.Parameters.Add(new OleDbParameter("@Name", name));
+			OleDbCommand add = new OleDbCommand("INSERT INTO [MSysObjects] ([ParentId], [Name], [Type], [Flags], [Database], [ForeignName]) VALUES (0, ?, 6, 0, ?, ?)", connection);
+			add.Parameters.Add(new OleDbParameter("@Name", name));
+			add.Parameters.Add(new OleDbParameter("@Database", database));
+			add.Parameters.Add(new OleDbParameter("@ForeignName", foreignName));
+			foreach (OleDbCommand command in new[] { remove, add })
+			{
+				try
+				{
+					command.ExecuteNonQuery();
+				}
+				catch (Exception ex)
+				{
+					throw new InvalidDataException(statement.File + ":" + statement.Line + ": " + ex.Message, ex);
+				}
+			}
 		}
 
 		private static void Execute(OleDbConnection connection, string sql, SchemaStatement statement)

@@ -10,6 +10,8 @@
 --     it go to: system = EOSSystem.accdb (under InstallDirectory, what the program ships), user = EOSUser.accdb
 --     (under UserDataDirectory, the user's own rows; a user table has a CHANGECODE column where the DAO class
 --     merges its rows over the system table's). Every file names its database before its first statement.
+--   * "-- @link NAME TABLE" (after "-- @database user"): the user database reads the system database's TABLE as its
+--     linked table NAME, as Access links a table of another file (a row of MSysObjects, Type 6, the file's path).
 --   * A statement ends with ";" at the end of a line and may run over several lines; blank lines and lines starting
 --     with "--" between statements are comments. One statement at a time, as Access takes them.
 --   * Tables: CREATE TABLE with Access types: LONG (Int32), SHORT, BYTE, DOUBLE, SINGLE, CURRENCY, DATETIME,

@@ -451,12 +451,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.CustomizeColumnsView
 		}
 
 		public void SetFormField() {
-			// The bounds check keeps an index past the last row from throwing. In that case the
-			// fields keep their old values.
-			if(customizeColumnsFormController!=null  &&  customizeColumnsFormController.currentColumnIndex<customizeColumnsFormController.currentDataRows.Length) {
-				string columnName = customizeColumnsFormController.currentDataRows[customizeColumnsFormController.currentColumnIndex][customizeColumnsFormController.columns.FIELD_COLUMNNAME].ToString();
-				string columnWidth = customizeColumnsFormController.currentDataRows[customizeColumnsFormController.currentColumnIndex][customizeColumnsFormController.columns.FIELD_COLUMNWIDTH].ToString();
-				string columnAlignment = customizeColumnsFormController.currentDataRows[customizeColumnsFormController.currentColumnIndex][customizeColumnsFormController.columns.FIELD_COLUMNALIGNMENT].ToString();
+			// The fields show the row of the grid's current column, found by its mapping name (the
+			// list leaves out the grid's hidden columns). A column with no row keeps the old values.
+			System.Data.DataRow currentRow = customizeColumnsFormController == null ? null : customizeColumnsFormController.findDataRow(customizeColumnsFormController.currentColumnMappingName);
+			if(currentRow != null) {
+				string columnName = currentRow[customizeColumnsFormController.columns.FIELD_COLUMNNAME].ToString();
+				string columnWidth = currentRow[customizeColumnsFormController.columns.FIELD_COLUMNWIDTH].ToString();
+				string columnAlignment = currentRow[customizeColumnsFormController.columns.FIELD_COLUMNALIGNMENT].ToString();
 
 				SetFormField(columnName, columnWidth, columnAlignment);
 			}

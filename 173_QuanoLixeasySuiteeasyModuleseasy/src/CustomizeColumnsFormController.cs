@@ -763,14 +763,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.
         }
 
         /// <summary>
-        /// The row is found by currentColumnMappingName. currentColumnIndex only guards the call.
+        /// The row is found by currentColumnMappingName, so the edit lands on the grid column's own row,
+        /// whatever its place in the list.
         /// The edit reaches the grid only after it is applied.
         /// </summary>
         public void SetField_Name(string name)
         {
             if (currentDataRows != null)
             {
-                if (currentColumnIndex < currentDataRows.Length)
+                if (currentColumnMappingName != null)
                 {
                     var dataRow = findDataRow(currentColumnMappingName);
                     if (dataRow != null)
@@ -788,7 +789,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.
         {
             if (currentDataRows != null)
             {
-                if (currentColumnIndex < currentDataRows.Length)
+                if (currentColumnMappingName != null)
                 {
                     var dataRow = findDataRow(currentColumnMappingName);
                     if (dataRow != null)
@@ -806,7 +807,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.
         {
             if (currentDataRows != null)
             {
-                if (currentColumnIndex < currentDataRows.Length)
+                if (currentColumnMappingName != null)
                 {
                     var dataRow = findDataRow(currentColumnMappingName);
 
@@ -822,7 +823,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.
         /// Matches case-insensitively and returns the first match. A null name or null row set
         /// gives null.
         /// </summary>
-        private DataRow findDataRow(string columnMappingName)
+        public DataRow findDataRow(string columnMappingName)
         {
             DataRow dataRow = null;
 

@@ -56,7 +56,48 @@ namespace System.Data.OleDb
 				connection.Dispose();
 				throw new OleDbException("Unrecognized database format '" + path + "'.", ex);
 			}
-			return new AccessEngine(connection);
+			AccessEngine engine = new AccessEngine(connection);
+			engine.AttachLinkedTables();
+			return engine;
+		}
+
+		/// <summary>
+		/// Linked tables, as in Access: a row of MSysObjects with Type = 6 names a table of another database file
+		/// ([Database], [ForeignName]) that this database's queries read under the row's [Name]. Where that file
+		/// is not there, the table is left out and a query that reads it fails.
+		/// </summary>
+		private void AttachLinkedTables()
+		{
+			if (!TableExists(QUERY_TABLE) || !HasColumn(QUERY_TABLE, "Database"))
+			{
+				return;
+			}
+			DataTable links = new DataTable();
+			using (SQLiteDataAdapter adapter = new SQLiteDataAdapter("SELECT [Name], [Database], [ForeignName] FROM [" + QUERY_TABLE + "] WHERE [Type] = 6", connection))
+			{
+				adapter.Fill(links);
+			}
+			Dictionary<string, string> attached = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+			foreach (DataRow link in links.Rows)
+			{
+				string path = link[1].ToString();
+				string schema;
+				if (!File.Exists(path))
+				{
+					continue;
+				}
+				if (!attached.TryGetValue(path, out schema))
+				{
+					schema = "linked" + attached.Count;
+					using (SQLiteCommand command = new SQLiteCommand("ATTACH DATABASE @path AS " + schema, connection))
+					{
+						command.Parameters.Add(new SQLiteParameter("@path", path));
+						command.ExecuteNonQuery();
+					}
+					attached[path] = schema;
+				}
+				Run("CREATE TEMP VIEW " + AccessSql.Quote(link[0].ToString()) + " AS SELECT * FROM " + schema + "." + AccessSql.Quote(link[2].ToString()));
+			}
 		}
 
 		public void Dispose()
@@ -480,12 +521,30 @@ namespace System.Data.OleDb
 			return 0;
 		}
 
+		/// <summary>
+		/// MSysObjects, with the columns of a linked table's row ([Database], [ForeignName]; added to a file made before).
+		/// </summary>
 		private void EnsureQueryTable()
 		{
 			if (!TableExists(QUERY_TABLE))
 			{
 				Run("CREATE TABLE [" + QUERY_TABLE + "] ([Id] INTEGER PRIMARY KEY AUTOINCREMENT, [ParentId] LONG, [Name] TEXT(255) COLLATE NOCASE NOT NULL UNIQUE, "
-					+ "[Type] SHORT NOT NULL, [Flags] LONG, [DateCreate] DATETIME, [DateUpdate] DATETIME, [SQL] LONGTEXT)");
+					+ "[Type] SHORT NOT NULL, [Flags] LONG, [DateCreate] DATETIME, [DateUpdate] DATETIME, [SQL] LONGTEXT, [Database] LONGTEXT, [ForeignName] TEXT(255))");
+			}
+			else if (!HasColumn(QUERY_TABLE, "Database"))
+			{
+				Run("ALTER TABLE [" + QUERY_TABLE + "] ADD COLUMN [Database] LONGTEXT");
+				Run("ALTER TABLE [" + QUERY_TABLE + "] ADD COLUMN [ForeignName] TEXT(255)");
+			}
+		}
+
+		private bool HasColumn(string table, string column)
+		{
+			using (SQLiteCommand command = new SQLiteCommand("SELECT COUNT(*) FROM pragma_table_info(@table) WHERE name = @column COLLATE NOCASE", connection))
+			{
+				command.Parameters.Add(new SQLiteParameter("@table", table));
+				command.Parameters.Add(new SQLiteParameter("@column", column));
+				return System.Convert.ToInt64(command.ExecuteScalar()) > 0;
 			}
 		}
 

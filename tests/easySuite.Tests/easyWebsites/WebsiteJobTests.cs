@@ -230,6 +230,11 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				ModuleItemCategoryItems filing = new ModuleItemCategoryItems();
 				Assert.Single(filing.LoadByModuleItem(7, 701).Select(filing.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + " = 7003"));
+				// The folder's chart opened again shows the shipped website from the system database (W6).
+				chart.Close();
+				click(tree, node(tree.Nodes, "Embroidery"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				Assert.Contains(StartTests.Find<Label>(module.openChartsManager.currentChart), l => l.Text == "Easy Organizer Suite");
 
 				// A keyword made in the Keywords table gets the website on the keyword's chart.
 				string keyword = "Stitches " + unique;
@@ -250,6 +255,8 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				ModuleItemKeywords links = new ModuleItemKeywords();
 				Assert.Single(links.Load().Select(links.FIELD_MODULEITEMKEYWORDKEYWORDID + " = " + keywordID + " AND " + links.FIELD_MODULEITEMKEYWORDMODULEITEMID + " = 701"));
+				Websites websites = new Websites();
+				Assert.Single(websites.LoadByKeyword(keywordID).Select(websites.FIELD_WEBSITEID + " = 701"));
 			});
 		}
 
@@ -294,12 +301,14 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
 				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
 
-				// Customize Columns renames the grid's current column.
-				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
-				driver.On<CustomizeColumnsForm>(f => { f.textBoxName.Text = "Stars"; press(f, "OK"); });
+				// Customize Columns shows and renames the grid's current column, the ID column too.
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 0);
+				string shown = null;
+				driver.On<CustomizeColumnsForm>(f => { shown = f.textBoxName.Text; f.textBoxName.Text = "No."; press(f, "OK"); });
 				module.moduleToolsMenuUtility.menuItemToolsCustomizeColumns.PerformClick();
 				Assert.Equal(0, driver.Pending);
-				Assert.Equal("Stars", chart.currentGrid.dgTableStyle.GridColumnStyles["RATINGNAME"].HeaderText);
+				Assert.Equal("ID", shown);
+				Assert.Equal("No.", chart.currentGrid.dgTableStyle.GridColumnStyles["RATINGID"].HeaderText);
 			});
 		}
 
