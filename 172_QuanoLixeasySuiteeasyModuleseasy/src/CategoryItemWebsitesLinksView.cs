@@ -181,15 +181,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                         string imageFileName = "";
                         string labelText = formatCom.FormatStringForDisplay(drow[currDataWebsites.FIELD_WEBSITENAME].ToString());
 
-                        // A blank link ID gives 0. That 0, not the website ID, becomes the panel's
-                        // ID in this overload.
-                        int parentID = 0;
-                        if (!string.IsNullOrEmpty(drow[currDataWebsites.FIELD_MODULEITEMCATEGORYITEMID].ToString()))
-                        {
-                            parentID = Convert.ToInt32(drow[currDataWebsites.FIELD_MODULEITEMCATEGORYITEMID].ToString());
-                        }
-
-                        Panel panel = CreatePanel(parentID, imageFileName, drow[currDataWebsites.FIELD_WEBSITEEMBEDDEDIMAGE].ToString(), labelText);
+                        // The panel is keyed by the website ID, as in the sized overload: the info
+                        // panel's Delete hands it on as the website to take out of the category item.
+                        Panel panel = CreatePanel(Convert.ToInt32(drow[currDataWebsites.FIELD_WEBSITEID].ToString()), imageFileName, drow[currDataWebsites.FIELD_WEBSITEEMBEDDEDIMAGE].ToString(), labelText);
 
                         if (panel != null)
                         {
@@ -499,9 +493,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                 success = linksController.Delete(categoryItemID, websiteID);
             }
 
-            // Clears the table and reads the links again, so the list reflects the controller's
-            // delete.
-            Reload();
+            // The controller's delete is written by Save; until then the website's row is hidden
+            // here, and the reload keeps the table.
+            SystemUserDAO.Websites data = new SystemUserDAO.Websites();
+            DataRow drow = data.Find(dataTable, websiteID);
+            if (drow != null)
+            {
+                drow[data.FIELD_WEBSITEISDELETED] = true;
+            }
+            Reload(false);
 
             return success;
         }

@@ -371,8 +371,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                 success = linksController.Delete(categoryItemID, websiteID);
             }
             
-            // Marks the row deleted in memory, whatever the controller returned. The Reload that
-            // follows clears the table, so the mark does not survive it.
+            // Marks the row deleted in memory, whatever the controller returned; the reload keeps
+            // the table, so the website stays hidden until Save writes the controller's delete.
             SystemUserDAO.Websites data = new SystemUserDAO.Websites();
             DataRow drow = data.Find(dataTable, websiteID);
 
@@ -381,7 +381,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                 drow[data.FIELD_WEBSITEISDELETED] = true;
             }
 
-            Reload();
+            Reload(false);
 
             data = null;
 

@@ -234,7 +234,15 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				chart.Close();
 				click(tree, node(tree.Nodes, "Embroidery"));
 				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
-				Assert.Contains(StartTests.Find<Label>(module.openChartsManager.currentChart), l => l.Text == "Easy Organizer Suite");
+				chart = module.openChartsManager.currentChart;
+				Assert.Contains(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite");
+				// Delete on the chart takes the website out of the folder: gone from the chart, and after Save from the folder.
+				((CategoryItemWebsitesChartView)chart).currentLinksView.SelectPanel(701);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.DoesNotContain(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite" && l.Visible);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Websites().LoadByCategoryItem(7003, false).Select("MODULEITEMCATEGORYITEMISDELETED = false"));
 
 				// A keyword made in the Keywords table gets the website on the keyword's chart.
 				string keyword = "Stitches " + unique;
