@@ -72,6 +72,11 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			Assert.Equal(2, byCategoryItem.Select("Convert(" + fabrics.FIELD_CATEGORYITEMID + ", 'System.Int32') = 5002").Length);
 			Assert.Equal(2, new Fabrics().LoadByCategoryItem(5002, false).Rows.Count);
 			Assert.Equal(2, new Fabrics().LoadByCategoryItemWithoutPics(5002, false).Rows.Count);
+			// A shipped fabric the user files under Batiks too (the link in the user database) is found there.
+			ModuleItemCategoryItems links = new ModuleItemCategoryItems();
+			DataTable linkTable = links.Load();
+			Assert.True(links.Add(linkTable, 5003, 5, 1) && links.Save(linkTable));
+			Assert.NotNull(fabrics.Find(new Fabrics().LoadByCategoryItem(5003), 1));
 
 			DataTable byManufacturer = new Fabrics().LoadByManufacturer(501);
 			Assert.NotNull(fabrics.Find(byManufacturer, 1));

@@ -70,5 +70,15 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			Assert.NotNull(row);
 			Assert.Equal("Nine squares, light and dark", row[quiltPatterns.FIELD_QUILTPATTERNDESCRIPTION].ToString());
 		}
+
+		[Fact]
+		public void ShippedQuiltPatternFiledByTheUserUnderACategoryItemIsFoundThere()
+		{
+			// Log Cabin (1) ships in Traditional Blocks; the user files it under My Quilt Patterns (601) too.
+			ModuleItemCategoryItems links = new ModuleItemCategoryItems();
+			DataTable linkTable = links.Load();
+			Assert.True(links.Add(linkTable, 601, 6, 1) && links.Save(linkTable));
+			Assert.Single(new QuiltPatterns().LoadByCategoryItem(601).Select("QUILTPATTERNID = 1"));
+		}
 	}
 }

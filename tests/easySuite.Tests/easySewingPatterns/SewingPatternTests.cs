@@ -22,6 +22,16 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ShippedSewingPatternFiledByTheUserUnderACategoryItemIsFoundThere()
+		{
+			// The sample pattern (1901) ships in My Sewing Patterns; the user files it under Skirts (1904) too.
+			ModuleItemCategoryItems links = new ModuleItemCategoryItems();
+			DataTable linkTable = links.Load();
+			Assert.True(links.Add(linkTable, 1904, 19, 1901) && links.Save(linkTable));
+			Assert.Single(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = 1901"));
+		}
+
+		[Fact]
 		public void SewingPatternIsSavedAndReadBackThroughSewingPatterns()
 		{
 			SewingPatterns sewingPatterns = new SewingPatterns();

@@ -69,6 +69,18 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			Assert.NotNull(row);
 			Assert.Equal("Sample project", row[projects.FIELD_PROJECTNAME].ToString());
 			Assert.Equal("My Projects", row[projects.FIELD_CATEGORYITEMNAME].ToString());
+
+			// Filed by the user under a category item of the user's (the link in the user database), the sample
+			// project is read with that item too, and listed under it.
+			CategoryItems items = new CategoryItems();
+			DataTable itemTable = items.Load();
+			Assert.True(items.Add(itemTable, 301, "Rex kites", "", 0, DateTime.Now, "", "") && items.Save(itemTable));
+			int kites = Convert.ToInt32(items.Find(new CategoryItems().Load(), 301, "Rex kites")[items.FIELD_CATEGORYITEMID]);
+			ModuleItemCategoryItems links = new ModuleItemCategoryItems();
+			DataTable linkTable = links.Load();
+			Assert.True(links.Add(linkTable, kites, 3, 301) && links.Save(linkTable));
+			Assert.NotNull(projects.Find(new Projects().LoadByCategoryItem(kites), 301));
+			Assert.Single(new Projects().Load().Select(projects.FIELD_PROJECTID + " = 301 AND " + projects.FIELD_CATEGORYITEMID + " = " + kites));
 		}
 	}
 }
