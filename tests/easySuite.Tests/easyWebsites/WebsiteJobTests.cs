@@ -265,6 +265,13 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Single(links.Load().Select(links.FIELD_MODULEITEMKEYWORDKEYWORDID + " = " + keywordID + " AND " + links.FIELD_MODULEITEMKEYWORDMODULEITEMID + " = 701"));
 				Websites websites = new Websites();
 				Assert.Single(websites.LoadByKeyword(keywordID).Select(websites.FIELD_WEBSITEID + " = 701"));
+				// Delete on the keyword's chart takes the keyword off the website.
+				((KeywordWebsitesChartView)chart).currentLinksView.SelectPanel(701);
+				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.DoesNotContain(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite" && l.Visible);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Websites().LoadByKeyword(keywordID, false).Select("MODULEITEMKEYWORDISDELETED = false"));
 			});
 		}
 
