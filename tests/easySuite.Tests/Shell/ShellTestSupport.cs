@@ -9,6 +9,10 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Tests.Database;
 
+// One test at a time: Mono's drawing and the suite's windows are not safe to use from two test threads at once (two
+// collections run side by side crashed the test host).
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace QuanoLix.easySuite.Tests.Shell
 {
 	/// <summary>
