@@ -4,6 +4,8 @@
 //    SQL in the column SQL ("PARAMETERS ...;" first where the query declares its parameters). They are made with
 //    CREATE PROCEDURE name [(@a LONG, @b TEXT(255))] AS <statement>, run by name (CommandType.StoredProcedure or
 //    "EXEC name") with the command's parameters bound by position, and dropped with DROP PROCEDURE/TABLE name.
+//  - A linked table, as Access keeps one: a row of MSysObjects (Type = 6) naming another database file ([Database]) and
+//    its table ([ForeignName]); the connection reads it under the row's [Name].
 //  - Tables are made and changed with Access's own DDL (CREATE TABLE, ALTER TABLE ADD/ALTER/DROP COLUMN, DROP TABLE).
 //    A Yes/No column keeps only -1 (True) and 0 (False), as in Access (which also reads the texts True/False,
 //    Yes/No, On/Off), through two triggers named MSysYesNo_*.
