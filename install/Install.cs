@@ -299,31 +299,24 @@ namespace QuanoLix.easySuite.Install
 		/// </summary>
 		private static void Link(OleDbConnection connection, string name, string database, string foreignName, SchemaStatement statement)
 		{
-			OleDbCommand remove = new OleDbCommand("DELETE FROM [MSysObjects] WHERE [Type] = 6 AND [Name] = ?", connection);
-			remove.Parameters.Add(new OleDbParameter("@Name", name));
-			OleDbCommand add = new OleDbCommand("INSERT INTO [MSysObjects] ([ParentId], [Name], [Type], [Flags], [Database], [ForeignName]) VALUES (0, ?, 6, 0, ?, ?)", connection);
-			add.Parameters.Add(new OleDbParameter("@Name", name));
-			add.Parameters.Add(new OleDbParameter("@Database", database));
-			add.Parameters.Add(new OleDbParameter("@ForeignName", foreignName));
-			foreach (OleDbCommand command in new[] { remove, add })
-			{
-				try
-				{
-					command.ExecuteNonQuery();
-				}
-				catch (Exception ex)
-				{
-					throw new InvalidDataException(statement.File + ":" + statement.Line + ": " + ex.Message, ex);
-				}
-			}
+			Execute(connection, "DELETE FROM [MSysObjects] WHERE [Type] = 6 AND [Name] = ?", statement, name);
+			Execute(connection, "INSERT INTO [MSysObjects] ([ParentId], [Name], [Type], [Flags], [Database], [ForeignName]) VALUES (0, ?, 6, 0, ?, ?)", statement,
+				name, database, foreignName);
 		}
 
-		private static void Execute(OleDbConnection connection, string sql, SchemaStatement statement)
+		/// <summary>
+		/// Runs one statement, its values bound by position; a failure names the schema line.
+		/// </summary>
+		private static void Execute(OleDbConnection connection, string sql, SchemaStatement statement, params object[] values)
 		{
 			try
 			{
 				using (OleDbCommand command = new OleDbCommand(sql, connection))
 				{
+					foreach (object value in values)
+					{
+						command.Parameters.Add(new OleDbParameter("@p" + command.Parameters.Count, value));
+					}
 					command.ExecuteNonQuery();
 				}
 			}

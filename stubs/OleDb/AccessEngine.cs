@@ -70,7 +70,8 @@ namespace System.Data.OleDb
 		/// </summary>
 		private void AttachLinkedTables()
 		{
-			if (!TableExists(QUERY_TABLE) || !HasColumn(QUERY_TABLE, "Database"))
+			// A file without MSysObjects, or one made before linked tables, has none.
+			if (!HasColumn(QUERY_TABLE, "Database"))
 			{
 				return;
 			}
