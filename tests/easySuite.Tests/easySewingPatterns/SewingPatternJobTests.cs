@@ -320,9 +320,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				chart.currentGrid.Select(0);
 				driver.On<Form>(f => press(f, "OK"), f => f.GetType().Name == "MoveRowForm");
 				tools.menuItemToolsMoveRow.PerformClick();
-				for (int i = 0; i < 50 && driver.Pending > 0; i++)
+				for (int i = 0; i < 50 && (driver.Pending > 0 || rows == chart.currentGrid.CurrentDataView.Count); i++)
 				{
-					// The form is shown without waiting for it.
+					// The form is shown without waiting for it, and the driver presses OK after its tick.
 					System.Threading.Thread.Sleep(100);
 					Application.DoEvents();
 				}
