@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
 using QuanoLix.easySuite.ConfigDAO;
 using QuanoLix.easySuite.Controllers.AutoImportController;
@@ -38,7 +37,8 @@ namespace QuanoLix.easySuite.Tests.Programs
 			string folder = Path.Combine(fixture.Root, "watched");
 			Directory.CreateDirectory(folder);
 			string design = Path.Combine(folder, "Tulip.pes");
-			File.WriteAllBytes(design, RedBluePes());
+			// Ten stitches in PEC colour 5 (red, 237,23,31), then ten in colour 2 (blue, 10,85,163).
+			File.WriteAllBytes(design, easyEmbFile.EmbFileJobTests.Pes("Tulip", 20));
 			File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a design");
 
 			easyThread module = new easyThread(new SuiteStatusBar(), new Form(), 12345678, new OpenFileDialog(), null, null, null, (ThreadedSplashForm)null);
@@ -83,36 +83,6 @@ namespace QuanoLix.easySuite.Tests.Programs
 			Assert.False(manager.IsProEdition(1));
 			Assert.False(manager.IsProEdition(2));
 			Assert.Equal("easyThreads", manager.GetModuleName(1));
-		}
-
-		/// <summary>
-		/// A PES file holding only its PEC section: ten stitches in PEC colour 5 (red, 237,23,31), then ten in colour 2
-		/// (blue, 10,85,163).
-		/// </summary>
-		private static byte[] RedBluePes()
-		{
-			MemoryStream pec = new MemoryStream();
-			Write(pec, Encoding.ASCII.GetBytes("LA:Tulip            \r"));
-			while (pec.Length < 48) pec.WriteByte(0x20);
-			Write(pec, new byte[] { 1, 5, 2 });
-			while (pec.Length < 532) pec.WriteByte(0x20);
-			for (int i = 0; i < 20; i++)
-			{
-				if (i == 10) Write(pec, new byte[] { 0xFE, 0xB0, 0x02 });
-				Write(pec, new byte[] { 30, (byte)(i % 2 == 0 ? 60 : 0x80 - 60) });
-			}
-			pec.WriteByte(0xFF);
-			MemoryStream pes = new MemoryStream();
-			Write(pes, Encoding.ASCII.GetBytes("#PES0001"));
-			Write(pes, BitConverter.GetBytes(22));
-			Write(pes, new byte[10]);
-			Write(pes, pec.ToArray());
-			return pes.ToArray();
-		}
-
-		private static void Write(Stream stream, byte[] bytes)
-		{
-			stream.Write(bytes, 0, bytes.Length);
 		}
 	}
 }

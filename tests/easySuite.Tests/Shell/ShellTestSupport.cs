@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Views.ActivationWizard;
 
 // One test at a time: Mono's drawing and the suite's windows are not safe to use from two test threads at once (two
 // collections run side by side crashed the test host).
@@ -190,6 +191,12 @@ namespace QuanoLix.easySuite.Tests.Shell
 			return form.GetType().Name == "MessageBoxForm";
 		}
 
+		/// <summary>Clicks the form's button that has the text given (an "&" of its access key left out).</summary>
+		public static void Press(Form form, string text)
+		{
+			StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text).PerformClick();
+		}
+
 		public int Pending
 		{
 			get { return steps.Count; }
@@ -229,6 +236,62 @@ namespace QuanoLix.easySuite.Tests.Shell
 			if (unanswered.Count > 0)
 			{
 				throw new InvalidOperationException("Unanswered dialogs: " + string.Join("; ", unanswered));
+			}
+		}
+	}
+
+	/// <summary>
+	/// A module's jobs as a user runs them: the suite starts on the module (as a trial, with no chart left open from
+	/// an earlier run), the job runs on it, and the suite is closed. A failing step is reported with the dialogs seen,
+	/// also when an unanswered dialog follows.
+	/// </summary>
+	public static class ModuleJobs
+	{
+		public static void Run<T>(DatabaseFixture fixture, int moduleID, Action<FormeasySuite, T, DialogDriver> job) where T : class
+		{
+			StartTests.SetStartPreferences(moduleID);
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = @module";
+					command.Parameters.AddWithValue("@module", moduleID);
+					command.ExecuteNonQuery();
+				}
+			}
+
+			Exception failure = null;
+			List<string> seen = null;
+			try
+			{
+				using (new ServerStandIns(fixture))
+				using (DialogDriver driver = new DialogDriver())
+				using (FormeasySuite suite = new FormeasySuite())
+				{
+					seen = driver.Seen;
+					driver.On<ActivationWizardForm>(StartTests.ContinueTrial);
+					suite.Show();
+					Application.DoEvents();
+					T module = Xunit.Assert.IsType<T>(suite.CurrentModule);
+					try
+					{
+						job(suite, module, driver);
+					}
+					catch (Exception exception)
+					{
+						failure = exception;
+					}
+					suite.Close();
+				}
+			}
+			catch (InvalidOperationException unanswered)
+			{
+				failure = new InvalidOperationException((failure == null ? "" : failure + "\n") + unanswered.Message, failure);
+			}
+			if (failure != null)
+			{
+				throw new Xunit.Sdk.XunitException("Dialogs seen: " + string.Join("; ", seen ?? new List<string>()) + "\n" + failure);
 			}
 		}
 	}

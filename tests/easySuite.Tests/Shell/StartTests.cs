@@ -188,7 +188,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 
 		private int logLength;
 
-		private static void ContinueTrial(ActivationWizardForm wizard)
+		internal static void ContinueTrial(ActivationWizardForm wizard)
 		{
 			Assert.True(wizard.radioButtonUseTrialVersion.Enabled);
 			wizard.radioButtonUseTrialVersion.Checked = true;
@@ -201,7 +201,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 		}
 
 		/// <summary>The start's own preferences: the default module, and no backup or update check due.</summary>
-		private static void SetStartPreferences(int defaultModuleID)
+		internal static void SetStartPreferences(int defaultModuleID)
 		{
 			Preference preference = new Preference();
 			preference.LoadByModule(0, true);

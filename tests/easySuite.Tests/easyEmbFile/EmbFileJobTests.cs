@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -16,7 +15,6 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
-using QuanoLix.easySuite.Views.ActivationWizard;
 using Xunit;
 using EmbFileModule = QuanoLix.easySuite.easyModules.easyEmbFile.easyEmbFile;
 using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
@@ -82,14 +80,14 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			{
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
-				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Borders " + unique; press(v, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Borders " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsAddCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				DataRow added = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Borders " + unique + "'").Single();
 				TreeNode node = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Borders " + unique);
 
 				tree.SelectedNode = node;
-				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Edges " + unique; press(v, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Edges " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsEditCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("Edges " + unique, new CategoryItems().Load().Select("CATEGORYITEMID = " + added["CATEGORYITEMID"]).Single()["CATEGORYITEMNAME"].ToString());
@@ -97,15 +95,15 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				// Its picture: Picture..., Browse... and a design file picked in the file dialog, whose drawing is kept.
 				string design = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Edges " + unique);
-				driver.On<CategoryItemAddEditItemView>(v => press(v, "Picture..."))
-					.On<PictureForm>(p => press(p, "Browse..."))
+				driver.On<CategoryItemAddEditItemView>(v => DialogDriver.Press(v, "Picture..."))
+					.On<PictureForm>(p => DialogDriver.Press(p, "Browse..."))
 					.On<Form>(f =>
 					{
 						StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = design;
-						press(f, "Open");
+						DialogDriver.Press(f, "Open");
 					}, f => f.Text == "Open")
-					.On<PictureForm>(p => { Assert.NotNull(p.pictureBoxDesignImage.Image); press(p, "OK"); })
-					.On<CategoryItemAddEditItemView>(v => press(v, "OK"));
+					.On<PictureForm>(p => { Assert.NotNull(p.pictureBoxDesignImage.Image); DialogDriver.Press(p, "OK"); })
+					.On<CategoryItemAddEditItemView>(v => DialogDriver.Press(v, "OK"));
 				tools.menuItemToolsEditCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				DataRow pictured = new CategoryItems().Load().Select("CATEGORYITEMID = " + added["CATEGORYITEMID"]).Single();
@@ -113,7 +111,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Assert.False(string.IsNullOrEmpty(pictured["CATEGORYITEMEMBEDDEDIMAGE"].ToString()));
 
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Edges " + unique);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.DoesNotContain("Edges " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -158,7 +156,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tree.SelectedNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique);
 				// The Delete button of the left panel (Tools > Delete Embroidery File acts on the tree only when it holds the
 				// focus under the mouse).
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.availableDesignsPanelView.currentInfoPanelView.buttonDelete.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new Designs().Find(Convert.ToInt32(saved["DESIGNID"]))["DESIGNISDELETED"]));
@@ -213,7 +211,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				{
 					ComboBox modules = StartTests.Find<ComboBox>(f).Single(c => c.Items.Contains("easyEmbFile"));
 					modules.SelectedItem = "easyEmbFile";
-					press(f, "OK");
+					DialogDriver.Press(f, "OK");
 				}, f => f.Text == "Preferences");
 				module.fileMenuUtility.menuItemFilePreferences.PerformClick();
 				Assert.Equal(0, driver.Pending);
@@ -224,9 +222,9 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				driver.On<Form>(f =>
 				{
 					StartTests.Find<TextBox>(f).Single().Text = backup;
-					press(f, "OK");
+					DialogDriver.Press(f, "OK");
 				}, f => f.GetType().Name == "BackupRecoveryForm");
-				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.NotEmpty(Directory.GetFiles(backup, "*.accdb"));
@@ -256,31 +254,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 
 		private void run(Action<FormeasySuite, EmbFileModule, DialogDriver> job)
 		{
-			SystemPreference preference = new SystemPreference();
-			preference.LoadByModule(0, true);
-			preference.DefaultModuleID = 2;
-			preference.Save();
-			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-			{
-				connection.Open();
-				using (SQLiteCommand command = connection.CreateCommand())
-				{
-					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 2";
-					command.ExecuteNonQuery();
-				}
-			}
-
-			using (new ServerStandIns(fixture))
-			using (DialogDriver driver = new DialogDriver())
-			using (FormeasySuite suite = new FormeasySuite())
-			{
-				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
-				suite.Show();
-				Application.DoEvents();
-				EmbFileModule module = Assert.IsType<EmbFileModule>(suite.CurrentModule);
-				job(suite, module, driver);
-				suite.Close();
-			}
+			ModuleJobs.Run(fixture, 2, job);
 		}
 
 		/// <summary>
@@ -296,9 +270,10 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		/// <summary>
-		/// A PES file holding only its PEC section: stitches of 3 mm steps right, 6 mm up and down, in two colours.
+		/// A PES file holding only its PEC section: stitches of 3 mm steps right, 6 mm up and down, the first half in PEC
+		/// colour 5, the rest in colour 2.
 		/// </summary>
-		private static byte[] Pes(string name, int stitches)
+		internal static byte[] Pes(string name, int stitches)
 		{
 			MemoryStream pec = new MemoryStream();
 			Write(pec, Encoding.ASCII.GetBytes(("LA:" + name).PadRight(19).Substring(0, 19) + "\r"));
@@ -326,13 +301,5 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 
-		/// <summary>
-		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
-		/// </summary>
-		private static void press(Form form, string text)
-		{
-			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
-			form.BeginInvoke((Action)button.PerformClick);
-		}
 	}
 }

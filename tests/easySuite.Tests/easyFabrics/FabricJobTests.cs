@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -17,9 +16,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.SortView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
-using QuanoLix.easySuite.Views.ActivationWizard;
 using Xunit;
-using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
 
 namespace QuanoLix.easySuite.Tests.easyFabrics
 {
@@ -66,7 +63,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				TreeNode node = batiks.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lagoon " + unique);
 
 				tree.SelectedNode = node;
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
 				Assert.True(Convert.ToBoolean(new Fabrics().Find(Convert.ToInt32(saved["FABRICID"]))["FABRICISDELETED"]));
 				Assert.DoesNotContain("Lagoon " + unique, tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text));
@@ -78,7 +75,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		{
 			run((suite, module, driver) =>
 			{
-				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Flannels " + unique; press(v, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Flannels " + unique; DialogDriver.Press(v, "OK"); });
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Contains("Flannels " + unique, module.availableFabricsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -102,9 +99,9 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<MyInventoryFabricChartView>(chart);
 
-				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; press(v, "OK"); });
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 3; v.textBoxNotes.Text = "Backing"; press(v, "OK"); });
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 3; v.textBoxNotes.Text = "Backing"; DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 1);
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -133,10 +130,10 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListFabric.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				Assert.IsType<MyWishListFabricChartView>(chart);
-				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wishes " + unique; press(v, "OK"); });
+				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wishes " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; press(v, "OK"); });
+				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 1);
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -162,7 +159,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<ManufacturerChartView>(chart);
-				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Hilltop " + unique; v.textBoxFileName.Text = "http://127.0.0.1:8790/hilltop"; press(v, "OK"); });
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Hilltop " + unique; v.textBoxFileName.Text = "http://127.0.0.1:8790/hilltop"; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -185,7 +182,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				}
 
 				// A rating is added in the Ratings chart (its value goes in the second box) and saved.
-				driver.On<RatingAddEditItemView>(v => { v.textBoxName.Text = "Six " + unique; v.textBoxDescription.Text = "6"; press(v, "OK"); });
+				driver.On<RatingAddEditItemView>(v => { v.textBoxName.Text = "Six " + unique; v.textBoxDescription.Text = "6"; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -218,10 +215,10 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
 					boxes[0].Text = "grey";
 					boxes[1].Text = "gray";
-					press(f, "Replace All");
+					DialogDriver.Press(f, "Replace All");
 				});
-				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
-				driver.On<FindReplaceForm>(f => press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
 				module.editMenuUtility.menuItemEditReplace.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("Dark gray cotton solid", charcoal["FABRICDESCRIPTION"].ToString());
@@ -240,7 +237,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				grid.unselectAllRows();
 				grid.SetCurrentRow(index);
 				grid.Select(index);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteRow.PerformClick();
 				Assert.DoesNotContain("Meadow Solids Snow", names());
 				module.editMenuUtility.menuItemEditUndo.PerformClick();
@@ -252,52 +249,20 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ThenBy(c => c.Left).ToArray();
 					boxes[0].SelectedItem = "Name";
 					boxes[1].SelectedItem = "Descending";
-					press(f, "OK");
+					DialogDriver.Press(f, "OK");
 				});
 				tools.menuItemToolsSort.PerformClick();
 				Assert.Equal(names().OrderByDescending(n => n, StringComparer.Ordinal).ToArray(), names());
 
-				driver.On<Form>(f => press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
-			SystemPreference preference = new SystemPreference();
-			preference.LoadByModule(0, true);
-			preference.DefaultModuleID = 5;
-			preference.Save();
-			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-			{
-				connection.Open();
-				using (SQLiteCommand command = connection.CreateCommand())
-				{
-					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 5";
-					command.ExecuteNonQuery();
-				}
-			}
-
-			using (new ServerStandIns(fixture))
-			using (DialogDriver driver = new DialogDriver())
-			using (FormeasySuite suite = new FormeasySuite())
-			{
-				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
-				suite.Show();
-				Application.DoEvents();
-				easyFabric module = Assert.IsType<easyFabric>(suite.CurrentModule);
-				job(suite, module, driver);
-				suite.Close();
-			}
+			ModuleJobs.Run(fixture, 5, job);
 		}
 
 
-		/// <summary>
-		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
-		/// </summary>
-		private static void press(Form form, string text)
-		{
-			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
-			form.BeginInvoke((Action)button.PerformClick);
-		}
 	}
 }

@@ -14,9 +14,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ImportWizard;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
-using QuanoLix.easySuite.Views.ActivationWizard;
 using Xunit;
-using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
 
 namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 {
@@ -56,7 +54,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				IChartView chart = module.openChartsManager.currentChart;
 				chart.currentForm.textBoxDescription.Text = "Paws round a square";
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
-				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				click(module.fileMenuUtility.menuItemFileSave);
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(0, chart.currentForm.currentID);
@@ -82,7 +80,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(name, module.openChartsManager.currentChart.currentForm.textBoxName.Text);
 
 				tree.SelectedNode = node;
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
 				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(id)[quiltPatterns.FIELD_QUILTPATTERNISDELETED]));
 				Assert.DoesNotContain(nodes(tree.Nodes), n => n.Text == name);
@@ -99,7 +97,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.IsType<MyInventoryQuiltPatternChartView>(chart);
 
 				string listName = "Shelf " + unique;
-				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = listName; press(d, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = listName; DialogDriver.Press(d, "OK"); });
 				((easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView.MyInventoryQuiltPatternInfoPanelView)chart.currentInfoPanelView).buttonNewList.PerformClick();
 				DataRow list = new MyInventoryLists().Find(new MyInventoryLists().Load(), listName);
 				int listID = Convert.ToInt32(list["MYINVENTORYLISTID"]);
@@ -110,14 +108,14 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 					d.comboBoxQuiltPattern.SelectedItem = "Log Cabin";
 					d.comboBoxQuiltSize.SelectedItem = "Queen";
 					d.numericUpDownAmount.Value = 2;
-					press(d, "OK");
+					DialogDriver.Press(d, "OK");
 				});
 				chart.currentInfoPanelView.buttonAdd.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Single(liveEntries(listID));
 				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
 
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
 				Assert.Equal(0, chart.currentGrid.CurrentDataView.Count);
 				click(module.editMenuUtility.menuItemEditUndo);
@@ -138,7 +136,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				click(module.editMenuUtility.menuItemEditPaste);
 				Assert.Equal(3, chart.currentGrid.CurrentDataView.Count);
 				Assert.Equal(DataRowState.Added, chart.currentGrid.CurrentDataRow.RowState);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
 				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
@@ -169,8 +167,8 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 
 			run((suite, module, driver) =>
 			{
-				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; press(w, "Import"); });
-				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				click(module.fileMenuUtility.menuItemFileImport);
 				Assert.Equal(0, driver.Pending);
 
@@ -187,8 +185,8 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.DoesNotContain(top.Cast<TreeNode>(), n => n.Text == "Ohio Star " + unique);
 				Assert.Contains(top.Cast<TreeNode>().Single(n => n.Text == "Patchwork Press").Nodes.Cast<TreeNode>(), n => n.Text == "Ohio Star " + unique);
 
-				driver.On<ExportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = export; press(w, "Export"); });
-				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<ExportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = export; DialogDriver.Press(w, "Export"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				click(module.fileMenuUtility.menuItemFileExport);
 				Assert.Equal(0, driver.Pending);
 			});
@@ -209,17 +207,17 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			{
 				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
 				string name = "Modern " + unique;
-				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; press(d, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; DialogDriver.Press(d, "OK"); });
 				click(module.toolsMenuUtility.menuItemToolsAddCategory);
 				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
 
-				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " Quilts"; press(d, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " Quilts"; DialogDriver.Press(d, "OK"); });
 				click(module.toolsMenuUtility.menuItemToolsEditCategory);
 				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name + " Quilts");
 				CategoryItems categoryItems = new CategoryItems();
 				DataRow item = categoryItems.LoadByModule(6).Select("CATEGORYITEMNAME = '" + name + " Quilts'").Single();
 
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsDeleteCategory);
 				Assert.DoesNotContain(nodes(tree.Nodes), n => n.Text.StartsWith(name));
 				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByModule(6).Select("CATEGORYITEMID = " + item["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
@@ -265,7 +263,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 					rating = (string)d.comboBoxQuiltPatternRating.SelectedItem;
 					d.comboBoxQuiltPatternManufacturer.SelectedItem = "Patchwork Press";
 					d.textBoxDescription.Text = description;
-					press(d, "OK");
+					DialogDriver.Press(d, "OK");
 				});
 				table.currentInfoPanelView.buttonEdit.PerformClick();
 				Assert.Equal(0, driver.Pending);
@@ -300,8 +298,8 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 
 			run((suite, module, driver) =>
 			{
-				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; press(f, "OK"); });
-				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; DialogDriver.Press(f, "OK"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				click(module.toolsMenuUtility.menuItemToolsBackupRecover);
 				Assert.Equal(0, driver.Pending);
 
@@ -321,31 +319,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		/// </summary>
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
-			SystemPreference preference = new SystemPreference();
-			preference.LoadByModule(0, true);
-			preference.DefaultModuleID = 6;
-			preference.Save();
-			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-			{
-				connection.Open();
-				using (SQLiteCommand command = connection.CreateCommand())
-				{
-					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 6";
-					command.ExecuteNonQuery();
-				}
-			}
-
-			using (new ServerStandIns(fixture))
-			using (DialogDriver driver = new DialogDriver())
-			using (FormeasySuite suite = new FormeasySuite())
-			{
-				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
-				suite.Show();
-				Application.DoEvents();
-				easyQuiltPattern module = Assert.IsType<easyQuiltPattern>(suite.CurrentModule);
-				job(suite, module, driver);
-				suite.Close();
-			}
+			ModuleJobs.Run(fixture, 6, job);
 		}
 
 		/// <summary>Clicks the menu item, and lets the windows update as they do between a user's clicks.</summary>
@@ -361,14 +335,6 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 
-		/// <summary>
-		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
-		/// </summary>
-		private static void press(Form form, string text)
-		{
-			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
-			form.BeginInvoke((Action)button.PerformClick);
-		}
 
 		private static DataRow[] liveEntries(int listID)
 		{

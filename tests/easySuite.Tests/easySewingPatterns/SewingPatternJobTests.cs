@@ -17,9 +17,7 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
-using QuanoLix.easySuite.Views.ActivationWizard;
 using Xunit;
-using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
 
 namespace QuanoLix.easySuite.Tests.easySewingPatterns
 {
@@ -68,7 +66,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Single(skirts.Nodes.Cast<TreeNode>(), n => n.Text == "Bias Skirt " + unique);
 
 				// Deleting it from its chart asks first, flags it deleted and takes it off the tree.
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
@@ -115,7 +113,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					}
 					f.SetImage(0, true);
 					Assert.NotNull(f.pictureBoxDesignImage.Image);
-					press(f, "OK");
+					DialogDriver.Press(f, "OK");
 				});
 				panel.buttonEdit_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
@@ -136,7 +134,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.True(viewer.IsDisposed);
 
 				// Remove takes the picture shown (the first) off the pattern.
-				driver.On<PictureForm>(f => { press(f, "Remove"); press(f, "OK"); });
+				driver.On<PictureForm>(f => { DialogDriver.Press(f, "Remove"); DialogDriver.Press(f, "OK"); });
 				panel.buttonEdit_Click(this, EventArgs.Empty);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				DataRow removed = new ModuleItemImages().LoadByModuleItem(19, 1901).Select(images.FIELD_MODULEITEMIMAGEIMAGEFILENAME + " = '" + front + "'").Single();
@@ -163,7 +161,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					v.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
 					v.comboBoxSewingPattern.SelectedItem = "Sample pattern";
 					v.numericUpDownAmount.Value = 3;
-					press(v, "OK");
+					DialogDriver.Press(v, "OK");
 				});
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
@@ -174,8 +172,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<Form>(f =>
 				{
 					StartTests.Find<TextBox>(f).Single().Text = export;
-					press(f, "Export");
-				}, f => f.GetType().Name == "ExportWizardForm").On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+					DialogDriver.Press(f, "Export");
+				}, f => f.GetType().Name == "ExportWizardForm").On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				module.fileMenuUtility.menuItemFileExport.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				string[] lines = File.ReadAllLines(export);
@@ -213,7 +211,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					v.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
 					v.comboBoxSewingPattern.SelectedItem = "Sample pattern";
 					v.numericUpDownAmount.Value = 2;
-					press(v, "OK");
+					DialogDriver.Press(v, "OK");
 				});
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
@@ -222,8 +220,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Single(new MyWishListSewingPatterns().Load().Select("MYWISHLISTSEWINGPATTERNSEWINGPATTERNID = 1901 AND MYWISHLISTSEWINGPATTERNAMOUNT = 2"));
 				// Closing asks about the charts the import marked changed.
-				driver.On<Form>(f => press(f, "Yes"), f => DialogDriver.IsMessage(f) && f.Text == "Save")
-					.On<Form>(f => press(f, "Yes"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), f => DialogDriver.IsMessage(f) && f.Text == "Save")
+					.On<Form>(f => DialogDriver.Press(f, "Yes"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 		}
 
@@ -274,7 +272,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Single(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Vintage " + unique + "'"));
 
 				// Tools > Add Category files a new folder in the tree.
-				driver.On<IAddEditItemView>(v => { v.textBoxName.Text = "Coats " + unique; press(v, "OK"); });
+				driver.On<IAddEditItemView>(v => { v.textBoxName.Text = "Coats " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsAddCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Coats " + unique + "'"));
@@ -306,7 +304,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 						GroupBox first = StartTests.Find<GroupBox>(f).Single(g => g.Text == "Sort by");
 						StartTests.Find<ComboBox>(first).Single().SelectedItem = "Name";
 						StartTests.Find<RadioButton>(first).Single(r => r.Text == order).Checked = true;
-						press(f, "OK");
+						DialogDriver.Press(f, "OK");
 					}, f => f.GetType().Name == "SortForm");
 					tools.menuItemToolsSort.PerformClick();
 					Assert.Equal(0, driver.Pending);
@@ -318,7 +316,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				int rows = chart.currentGrid.CurrentDataView.Count;
 				chart.currentGrid.CurrentRowIndex = 0;
 				chart.currentGrid.Select(0);
-				driver.On<Form>(f => press(f, "OK"), f => f.GetType().Name == "MoveRowForm");
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.GetType().Name == "MoveRowForm");
 				tools.menuItemToolsMoveRow.PerformClick();
 				for (int i = 0; i < 50 && (driver.Pending > 0 || rows == chart.currentGrid.CurrentDataView.Count); i++)
 				{
@@ -337,60 +335,14 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
 
 				// Closing asks about the copied row; it is not kept.
-				driver.On<Form>(f => press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 			Assert.Equal(1, new SewingPatterns().Load().Select("SEWINGPATTERNNAME = 'Sample pattern'").Length);
 		}
 
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
-			SystemPreference preference = new SystemPreference();
-			preference.LoadByModule(0, true);
-			preference.DefaultModuleID = 19;
-			preference.Save();
-			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-			{
-				connection.Open();
-				using (SQLiteCommand command = connection.CreateCommand())
-				{
-					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 19";
-					command.ExecuteNonQuery();
-				}
-			}
-
-			// A failing step is reported with the dialogs seen, also when an unanswered dialog follows.
-			Exception failure = null;
-			List<string> seen = null;
-			try
-			{
-				using (new ServerStandIns(fixture))
-				using (DialogDriver driver = new DialogDriver())
-				using (FormeasySuite suite = new FormeasySuite())
-				{
-					seen = driver.Seen;
-					driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
-					suite.Show();
-					Application.DoEvents();
-					easySewingPattern module = Assert.IsType<easySewingPattern>(suite.CurrentModule);
-					try
-					{
-						job(suite, module, driver);
-					}
-					catch (Exception exception)
-					{
-						failure = exception;
-					}
-					suite.Close();
-				}
-			}
-			catch (InvalidOperationException unanswered)
-			{
-				failure = new InvalidOperationException((failure == null ? "" : failure + "\n") + unanswered.Message, failure);
-			}
-			if (failure != null)
-			{
-				throw new Xunit.Sdk.XunitException("Dialogs seen: " + string.Join("; ", seen ?? new List<string>()) + "\n" + failure);
-			}
+			ModuleJobs.Run(fixture, 19, job);
 		}
 
 		private string userRows(string sql)
@@ -410,13 +362,5 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 
-		/// <summary>
-		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
-		/// </summary>
-		private static void press(Form form, string text)
-		{
-			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
-			form.BeginInvoke((Action)button.PerformClick);
-		}
 	}
 }

@@ -16,9 +16,7 @@ using QuanoLix.easySuite.easyModules.easyWebsites.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
-using QuanoLix.easySuite.Views.ActivationWizard;
 using Xunit;
-using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
 
 namespace QuanoLix.easySuite.Tests.easyWebsites
 {
@@ -92,7 +90,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				sewing = node(tree.Nodes, "Sewing and Quilting");
 				sewing.Expand();
 				click(tree, node(sewing.Nodes, name + " Online"));
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new Websites().Find(id)[websites.FIELD_WEBSITEISDELETED]));
@@ -116,7 +114,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				click(tree, node(tree.Nodes, name + " I Read"));
 				DataRow item = new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + name + " I Read'").Single();
 
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsDeleteCategory.PerformClick();
 				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>(), n => n.Text.StartsWith(name));
 				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMID = " + item["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
@@ -238,7 +236,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Contains(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite");
 				// Delete on the chart takes the website out of the folder: gone from the chart, and after Save from the folder.
 				((CategoryItemWebsitesChartView)chart).currentLinksView.SelectPanel(701);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				chart.currentInfoPanelView.buttonDelete.PerformClick();
 				Assert.DoesNotContain(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite" && l.Visible);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
@@ -267,7 +265,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Single(websites.LoadByKeyword(keywordID).Select(websites.FIELD_WEBSITEID + " = 701"));
 				// Delete on the keyword's chart takes the keyword off the website.
 				((KeywordWebsitesChartView)chart).currentLinksView.SelectPanel(701);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				chart.currentInfoPanelView.buttonDelete.PerformClick();
 				Assert.DoesNotContain(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite" && l.Visible);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
@@ -291,7 +289,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
 				StartTests.Find<RadioButton>(move).Single(r => r.Name == "radioButtonMove").Checked = true;
 				StartTests.Find<NumericUpDown>(move).Single().Value = 3;
-				press(move, "OK");
+				DialogDriver.Press(move, "OK");
 				Assert.Equal("Fair,Good,Poor,Very Good,Excellent", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGNAME"])));
 				module.moduleToolsMenuUtility.menuItemToolsReorderColorStops.PerformClick();
 				Assert.Equal("1,2,3,4,5", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGID"])));
@@ -300,13 +298,13 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				{
 					StartTests.Find<ComboBox>(f).Single(c => c.Name == "comboBoxFirstColumn").SelectedItem = "Value";
 					StartTests.Find<RadioButton>(f).Single(r => r.Name == "radioButtonFirstColumnDesc").Checked = true;
-					press(f, "OK");
+					DialogDriver.Press(f, "OK");
 				});
 				module.moduleToolsMenuUtility.menuItemToolsSort.PerformClick();
 				Assert.Equal("Excellent", chart.currentGrid.CurrentDataView[0]["RATINGNAME"].ToString());
 
 				chart.currentGrid.SetCurrentRow(0);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
 				Assert.Equal(4, chart.currentGrid.CurrentDataView.Count);
 				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
@@ -319,7 +317,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				// Customize Columns shows and renames the grid's current column, the ID column too.
 				chart.currentGrid.CurrentCell = new DataGridCell(0, 0);
 				string shown = null;
-				driver.On<CustomizeColumnsForm>(f => { shown = f.textBoxName.Text; f.textBoxName.Text = "No."; press(f, "OK"); });
+				driver.On<CustomizeColumnsForm>(f => { shown = f.textBoxName.Text; f.textBoxName.Text = "No."; DialogDriver.Press(f, "OK"); });
 				module.moduleToolsMenuUtility.menuItemToolsCustomizeColumns.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("ID", shown);
@@ -337,14 +335,14 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				driver.On<PreferencesForm>(f =>
 				{
 					StartTests.Find<CheckBox>(f).Single(c => c.Text == "Create a new chart on startup").Checked = true;
-					press(f, "OK");
+					DialogDriver.Press(f, "OK");
 				});
 				module.moduleFileMenuUtility.menuItemFilePreferences.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(module.modulePreference.NewChartOnStartup);
 
-				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; press(f, "OK"); });
-				driver.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; DialogDriver.Press(f, "OK"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 			});
@@ -363,36 +361,15 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		/// </summary>
 		private void run(Action<FormeasySuite, easyWebsite, DialogDriver> job)
 		{
-			SystemPreference preference = new SystemPreference();
-			preference.LoadByModule(0, true);
-			preference.DefaultModuleID = 7;
-			preference.Save();
-			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			ModuleJobs.Run<easyWebsite>(fixture, 7, (suite, module, driver) =>
 			{
-				connection.Open();
-				using (SQLiteCommand command = connection.CreateCommand())
-				{
-					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 7";
-					command.ExecuteNonQuery();
-				}
-			}
-
-			using (new ServerStandIns(fixture))
-			using (DialogDriver driver = new DialogDriver())
-			using (FormeasySuite suite = new FormeasySuite())
-			{
-				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
-				suite.Show();
-				Application.DoEvents();
-				easyWebsite module = Assert.IsType<easyWebsite>(suite.CurrentModule);
 				job(suite, module, driver);
 				// A chart left with changes asks at closing whether to save them: it is not.
 				for (int i = 0; i < 3; i++)
 				{
-					driver.On<Form>(f => press(f, "No"), DialogDriver.IsMessage);
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 				}
-				suite.Close();
-			}
+			});
 		}
 
 		/// <summary>A node of the tree is chosen: it becomes the current node and the menus follow it.</summary>
@@ -408,9 +385,5 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 
-		private static void press(Form form, string text)
-		{
-			StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text).PerformClick();
-		}
 	}
 }

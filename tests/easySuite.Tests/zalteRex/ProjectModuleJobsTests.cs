@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -18,9 +17,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.SortView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
-using QuanoLix.easySuite.Views.ActivationWizard;
 using Xunit;
-using SystemPreference = QuanoLix.easySuite.ConfigDAO.Preference;
 
 namespace QuanoLix.easySuite.Tests.zalteRex
 {
@@ -62,7 +59,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				{
 					bitmap.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
 				}
-				driver.On<PictureForm>(f => { f.textBoxFileName.Text = picture; press(f, "OK"); });
+				driver.On<PictureForm>(f => { f.textBoxFileName.Text = picture; DialogDriver.Press(f, "OK"); });
 				chart.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(picture, chart.currentForm.labelImageFileName.Text);
@@ -89,7 +86,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal("Oak", new Projects().Find(id)["PROJECTDESCRIPTION"].ToString());
 
 				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Bench " + unique);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteProject.PerformClick();
 				Assert.True(Convert.ToBoolean(new Projects().Find(id)["PROJECTISDELETED"]));
 				Assert.DoesNotContain("Bench " + unique, myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -103,20 +100,20 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			{
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
-				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Woodwork " + unique; press(v, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Woodwork " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsAddCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Contains("Woodwork " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Woodwork " + unique + "'"));
 
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Woodwork " + unique);
-				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Joinery " + unique; press(v, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Joinery " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsEditCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				DataRow joinery = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Joinery " + unique + "'").Single();
 
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Joinery " + unique);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteCategory.PerformClick();
 				Assert.DoesNotContain("Joinery " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				DataRow deleted = new CategoryItems().Load().Select("CATEGORYITEMID = " + joinery["CATEGORYITEMID"]).SingleOrDefault();
@@ -149,7 +146,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				{
 					f.comboBoxSortBy.SelectedItem = "Value";
 					f.checkBoxDescending.Checked = true;
-					press(f, "OK");
+					DialogDriver.Press(f, "OK");
 				});
 				tools.menuItemToolsSort.PerformClick();
 				Assert.Equal("Excellent,Very Good,Good,Fair,Poor", names());
@@ -170,7 +167,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				driver.On<CustomizeColumnsForm>(f =>
 				{
 					f.checkedListBoxColumns.SetItemChecked(f.checkedListBoxColumns.Items.IndexOf("Rating"), true);
-					press(f, "OK");
+					DialogDriver.Press(f, "OK");
 				});
 				tools.menuItemToolsCustomizeColumns.PerformClick();
 				Assert.True(grid.dgTableStyle.GridColumnStyles["RATINGNAME"].Width > 0);
@@ -178,14 +175,14 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				// Delete Row hides the row; Edit > Undo brings it back, and a delete saved is kept.
 				grid.UnselectAllRows();
 				grid.SetCurrentRow(4);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteRow.PerformClick();
 				Assert.Equal("Excellent,Very Good,Good,Fair", names());
 				module.editMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal("Excellent,Very Good,Good,Fair,Poor", names());
 				grid.UnselectAllRows();
 				grid.SetCurrentRow(4);
-				driver.On<Form>(f => press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				tools.menuItemToolsDeleteRow.PerformClick();
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				DataRow poor = new Ratings().Load().Rows.Cast<DataRow>().Single(r => r["RATINGID"].ToString() == "301");
@@ -202,9 +199,9 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				view.menuItemViewMyInventoryProject.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<MyInventoryProjectChartView>(chart);
-				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; press(v, "OK"); });
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.textBoxNotes.Text = "Kit"; press(v, "OK"); });
+				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.textBoxNotes.Text = "Kit"; DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 301);
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -216,9 +213,9 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				view.menuItemViewMyWishListProject.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				Assert.IsType<MyWishListProjectChartView>(chart);
-				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Someday " + unique; press(v, "OK"); });
+				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Someday " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				driver.On<MyWishListProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; v.textBoxNotes.Text = "Want"; press(v, "OK"); });
+				driver.On<MyWishListProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; v.textBoxNotes.Text = "Want"; DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 301);
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -252,8 +249,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				string folder = Path.Combine(fixture.Root, "backup-" + unique);
 				Directory.CreateDirectory(folder);
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
-				driver.On<BackupRecoveryForm>(f => { f.radioButtonBackup.Checked = true; f.textBoxFolder.Text = folder; press(f, "OK"); })
-					.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<BackupRecoveryForm>(f => { f.radioButtonBackup.Checked = true; f.textBoxFolder.Text = folder; DialogDriver.Press(f, "OK"); })
+					.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				tools.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(File.Exists(Path.Combine(folder, Path.GetFileName(fixture.UserDatabase))));
@@ -263,8 +260,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				DataTable table = items.Load();
 				Assert.True(items.Add(table, 301, "Later " + unique, "", 0, DateTime.Now, "", ""));
 				Assert.True(items.Save(table));
-				driver.On<BackupRecoveryForm>(f => { f.radioButtonRecover.Checked = true; f.textBoxFolder.Text = folder; press(f, "OK"); })
-					.On<Form>(f => press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<BackupRecoveryForm>(f => { f.radioButtonRecover.Checked = true; f.textBoxFolder.Text = folder; DialogDriver.Press(f, "OK"); })
+					.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				tools.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Empty(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Later " + unique + "'"));
@@ -273,41 +270,9 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
-			SystemPreference preference = new SystemPreference();
-			preference.LoadByModule(0, true);
-			preference.DefaultModuleID = 3;
-			preference.Save();
-			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-			{
-				connection.Open();
-				using (SQLiteCommand command = connection.CreateCommand())
-				{
-					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = 3";
-					command.ExecuteNonQuery();
-				}
-			}
-
-			using (new ServerStandIns(fixture))
-			using (DialogDriver driver = new DialogDriver())
-			using (FormeasySuite suite = new FormeasySuite())
-			{
-				driver.On<ActivationWizardForm>(w => { w.radioButtonUseTrialVersion.Checked = true; w.buttonNext.PerformClick(); });
-				suite.Show();
-				Application.DoEvents();
-				easyProject module = Assert.IsType<easyProject>(suite.CurrentModule);
-				job(suite, module, driver);
-				suite.Close();
-			}
+			ModuleJobs.Run(fixture, 3, job);
 		}
 
 
-		/// <summary>
-		/// Clicks the button once the driver's timer tick is over, so that a message the click shows is answered too.
-		/// </summary>
-		private static void press(Form form, string text)
-		{
-			Button button = StartTests.Find<Button>(form).First(b => b.Text.Replace("&", "") == text);
-			form.BeginInvoke((Action)button.PerformClick);
-		}
 	}
 }
