@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.IOFunctions;
@@ -183,7 +185,16 @@ namespace QuanoLix.easySuite.Tests.Shell
 			string errors = string.Join("\n", text.Substring(Math.Min(logLength, text.Length)).Split('\n')
 				.Where(line => line.Contains("ERROR - ") || line.Contains("DESCRIPTION:") || line.Contains(" at QuanoLix")).ToArray());
 			logLength = text.Length;
-			return errors.Contains("ERROR - ") ? errors : "";
+			// A module's first trial start hands its welcome page to the desktop, which Mono refuses (README, Under
+			// Mono): that one error is expected, and no other.
+			List<string> entries = Regex.Split(errors, "(?=ERROR - )").Where(entry => entry.Contains("ERROR - ")).ToList();
+			int welcome = entries.FindIndex(entry => entry.Contains("Cannot find the specified file")
+				&& entry.Split('\n').First(line => line.Contains(" at ")).Contains("TrialManager.openWelcomeWebsitePage"));
+			if (welcome >= 0 && Type.GetType("Mono.Runtime") != null)
+			{
+				entries.RemoveAt(welcome);
+			}
+			return string.Join("\n", entries);
 		}
 
 		private int logLength;
