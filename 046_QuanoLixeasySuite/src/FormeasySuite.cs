@@ -1475,6 +1475,9 @@ namespace QuanoLix.easySuite
 
 				if(currentModule != null)
 				{
+					// The suite's one config holds the open module's settings (its name in About and
+					// Check For Updates), not those of the module whose trial began last.
+					this.systemConfig_System.LoadByModule(moduleID);
 					currentModule.systemConfig_System = this.systemConfig_System;
 
 					if( moduleManager != null )

@@ -46,7 +46,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 				});
 				ClickMenu(suite, "&Help", "About");
 				Assert.Equal(0, driver.Pending);
-				Assert.Contains("Easy Organizer Suite", labels);
+				Assert.Contains("easyFabrics™", labels);
 				Assert.Contains("Version 5.0", labels);
 				Assert.Contains("Build 5000", labels);
 				suite.Close();
