@@ -206,8 +206,11 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 			// this method has run.
 			this.menuItems = new MenuItem[0];
 
-			// add event handlers for buttons
-			this.SetClickEvents();
+			// add event handlers for buttons; a module opened again keeps those it added the first time
+			if (!this.methodsPreviouslyAppended)
+			{
+				this.SetClickEvents();
+			}
 		}
 
 		public virtual void CreateToolBarButtons()
@@ -333,7 +336,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
             // code cannot open the wizard for an entry the licence rules have withdrawn.
             if (this.menuItemHelpCheckForUpdates != null)
             {
-                if (this.menuItemHelpCheckForUpdates.Enabled && this.menuItemHelpCheckForUpdates.Visible)
+                if (this.menuItemHelpCheckForUpdates.Enabled && this.menuItemHelpCheckForUpdates.Visible && this.isModuleOpen())
                 {
                     // The wizard is disposed when the using block ends, and each click builds a
                     // new one from the current module ID.
@@ -353,7 +356,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 		{
             if (this.menuItemHelpUpgradeToStandardEdition != null)
             {
-                if (this.menuItemHelpUpgradeToStandardEdition.Enabled && this.menuItemHelpUpgradeToStandardEdition.Visible)
+                if (this.menuItemHelpUpgradeToStandardEdition.Enabled && this.menuItemHelpUpgradeToStandardEdition.Visible && this.isModuleOpen())
                 {
                     // ShowDialog blocks until the wizard closes, and the field is cleared
                     // afterwards. A non-null field therefore means the wizard is already open, so
@@ -383,7 +386,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 		{
             if (this.menuItemHelpUpgradeToProEdition != null)
             {
-                if (this.menuItemHelpUpgradeToProEdition.Enabled && this.menuItemHelpUpgradeToProEdition.Visible)
+                if (this.menuItemHelpUpgradeToProEdition.Enabled && this.menuItemHelpUpgradeToProEdition.Visible && this.isModuleOpen())
                 {
                     if (activationWizard_EditionUpgrade == null)
                     {
@@ -407,7 +410,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 		{
             if (this.menuItemHelpActivateServiceAgreement != null)
             {
-                if (this.menuItemHelpActivateServiceAgreement.Enabled && this.menuItemHelpActivateServiceAgreement.Visible)
+                if (this.menuItemHelpActivateServiceAgreement.Enabled && this.menuItemHelpActivateServiceAgreement.Visible && this.isModuleOpen())
                 {
                     if (activationWizard_ServiceAgreement == null)
                     {
@@ -461,6 +464,15 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 
         public virtual void menuItemHelpAbout_Click(Object sender, System.EventArgs e)
 		{
+        }
+
+        /// <summary>
+        /// The Help items are the suite's own, shared by the modules, and every module opened keeps
+        /// its handlers on them: a handler acts only while its module is the one open.
+        /// </summary>
+        private bool isModuleOpen()
+        {
+            return this.mdiParent != null && this.mdiParent.Tag != null && this.mdiParent.Tag.ToString() == this.currentModuleID.ToString();
         }
 
         /// <summary>

@@ -371,8 +371,9 @@ namespace QuanoLix.easySuite.Views.ActivationWizard
                 else if (radioButtonUseTrialVersion.Checked == true)
                 {
                     currentMode = Mode.Trial;
-                    // Choosing the trial ends the wizard with OK in Trial mode.
-                    SetDialogResult(System.Windows.Forms.DialogResult.OK);
+                    // Choosing the trial ends the wizard with OK in Trial mode; in an upgrade it declines
+                    // the upgrade, so the wizard ends cancelled and the edition stays as it is.
+                    SetDialogResult((activationWizardForm != null && activationWizardForm.isUpgrading) ? System.Windows.Forms.DialogResult.Cancel : System.Windows.Forms.DialogResult.OK);
                 }
                 else
                 {

@@ -16,13 +16,14 @@ namespace QuanoLix.easySuite.Tests.Shell
 	/// <summary>
 	/// The shell's own jobs as a user starts them from the suite's menus with a module open (easyFabrics), through
 	/// FormeasySuite, the module's menu classes and the shell's dialogs, with the server stand-ins started by the
-	/// test: the about box, check for updates by hand and at start, e-mail to support and the error report through
-	/// the SMTP stand-in, and their failure paths.
+	/// test: the about box, check for updates by hand and at start, the edition upgrade, e-mail to support and the
+	/// error report through the SMTP stand-in, and their failure paths.
 	/// </summary>
 	[Collection("Database")]
 	public class JobsTests
 	{
 		private const int THREADS = 1;
+		private const int EMBFILE = 2;
 		private const int FABRICS = 5;
 		private readonly DatabaseFixture fixture;
 
@@ -71,6 +72,30 @@ namespace QuanoLix.easySuite.Tests.Shell
 				ClickMenu(suite, "&Help", "Check For Updates...");
 				Assert.Equal(0, driver.Pending);
 				Assert.StartsWith("You have the most current version of Easy Organizer Suite", result);
+				suite.Close();
+			}
+		}
+
+		[Fact]
+		public void UpgradeOpensTheOpenModulesWizardOnceAndContinuingTheTrialKeepsTheTrial()
+		{
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = StartWithModule(driver, EMBFILE))
+			{
+				driver.On<ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(THREADS);
+				Application.DoEvents();
+				System.Collections.Generic.List<int> wizards = new System.Collections.Generic.List<int>();
+				Action<ActivationWizardForm> continueTrial = wizard =>
+				{
+					wizards.Add(wizard.currentModuleID);
+					StartTests.ContinueTrial(wizard);
+				};
+				driver.On(continueTrial).On(continueTrial);
+				ClickMenu(suite, "&Help", "Upgrade To Standard Edition...");
+				Assert.Equal(new[] { THREADS }, wizards);
+				Assert.Equal(QuanoLix.easySuite.easyModules.easyModule.Mode.FreeTrial, suite.CurrentModule.currentMode);
 				suite.Close();
 			}
 		}
