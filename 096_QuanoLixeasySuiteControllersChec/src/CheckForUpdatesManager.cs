@@ -50,7 +50,7 @@ namespace QuanoLix.easySuite.Controllers.CheckForUpdatesController
         public string specialDelimiter = "x;x";
         public string slashDelimiter = "-";
 
-        public string defaultDownloadFolderName = @"C:\Temp\easythreads\";
+        public string defaultDownloadFolderName = Path.Combine(Path.GetTempPath(), "easythreads") + Path.DirectorySeparatorChar;
 
         public ProgressBar progressBar;
         public Label labelDescription;

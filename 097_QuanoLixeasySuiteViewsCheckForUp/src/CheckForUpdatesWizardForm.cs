@@ -65,7 +65,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard {
         public string buttonText_Back = "<< &Back";
         public string buttonText_Next = "&Next >>";
         public string buttonText_Finish = "&Finish";
-        public string defaultDownloadFolderName = @"C:\Temp\easythreads\";
+        public string defaultDownloadFolderName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "easythreads") + System.IO.Path.DirectorySeparatorChar;
 
         public ICheckForUpdatesWizard.CheckForUpdatesWizardFormType formType_From = ICheckForUpdatesWizard.CheckForUpdatesWizardFormType.None;
         public ICheckForUpdatesWizard.CheckForUpdatesWizardFormType formType_To = ICheckForUpdatesWizard.CheckForUpdatesWizardFormType.None;

@@ -127,7 +127,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
         /// <summary>
         /// Default folder where downloaded update files are checked for.
         /// </summary>
-        public string defaultDownloadFolderName = @"C:\Temp\easythreads\";
+        public string defaultDownloadFolderName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "easythreads") + System.IO.Path.DirectorySeparatorChar;
 
         /// <summary>
         /// Back target and Next target; each Open... method updates these.

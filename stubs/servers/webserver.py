@@ -3,7 +3,8 @@
 - /checkforupdates (the plain check: version= and build= in the query) and the updates web service
   (a POST with UserName/Password): answers with the latest version and build this server holds, and
   whether the version asked about is older;
-- /downloadupdate, /downloadupgrade (and any path ending in .zip): the update package, a zip made here;
+- /downloadupdate, /downloadupgrade (and any path ending in .zip): the update package, a zip made here: the
+  setup program the update wizard runs (Setup.sh) and the update program Check For Updates runs (EOSUpdate.exe);
 - /activate: the activation server, which always refuses;
 - any other page: a plain placeholder page.
 usage: webserver.py [--port 8790] [--latest-version 5.0] [--latest-build 5001]"""
@@ -25,13 +26,15 @@ def is_older(version, build):
 
 
 def update_package():
-    """The update: a zip holding the setup program the update wizard runs."""
+    """The update: a zip holding the setup program the update wizard runs and the update program Check For Updates
+    runs (the names the FILENAME rows 'Upgrade' and 'Update' give)."""
     data = io.BytesIO()
     with zipfile.ZipFile(data, 'w') as z:
-        setup = zipfile.ZipInfo('Setup.sh')
-        setup.external_attr = 0o755 << 16  # a program: the zip keeps its Unix mode
-        z.writestr(setup, '#!/bin/sh\necho "Easy Organizer Suite update %s build %s installed"\n'
-                   % (ARGS.latest_version, ARGS.latest_build))
+        for name in ('Setup.sh', 'EOSUpdate.exe'):
+            program = zipfile.ZipInfo(name)
+            program.external_attr = 0o755 << 16  # a program: the zip keeps its Unix mode
+            z.writestr(program, '#!/bin/sh\necho "Easy Organizer Suite update %s build %s installed"\n'
+                       % (ARGS.latest_version, ARGS.latest_build))
         z.writestr('ReadMe.txt', 'Update %s build %s\n' % (ARGS.latest_version, ARGS.latest_build))
     return data.getvalue()
 

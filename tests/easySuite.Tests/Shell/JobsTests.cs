@@ -122,7 +122,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 					suite.Close();
 				}
 				Assert.Contains("5001", offer);
-				Assert.True(new Controllers.IOFunctions.FileFunctions().IsExistingFile(downloaded + "downloadupdate"), offer);
+				Assert.True(new Controllers.IOFunctions.FileFunctions().IsExistingFile(downloaded + "EOSUpdate.zip"), offer);
 			}
 		}
 
