@@ -82,7 +82,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager( typeof( IViewMenu ) );
 
             //Old Menu Items
-            this.menuItemViewOptionsPanel			= handler.FindMenuItem(parentMenuItem, "&Left Panel");
+            this.menuItemViewOptionsPanel			= FindAvailablePanelMenuItem();
             this.menuItemViewSeparator1				= handler.FindMenuItem(parentMenuItem, "-");
 
             _menuImages = new MenuImage(this.components);
@@ -113,7 +113,8 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 
             SetMergeOrder();
 
-            menuItems = new MenuItem[0];
+            // The panel item is the suite's one item: the View menu is emptied before these are added, so it goes back.
+            menuItems = new MenuItem[] { menuItemViewOptionsPanel };
         }
 
         public virtual void CreateToolBarButtons()

@@ -233,9 +233,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility {
                 menuItemViewErrorLog,
                 menuItemViewSeparator4,
                 menuItemViewToolbars};
-            // There is no methodsPreviouslyAppended guard in this class, so calling
-            // CreateMenuItems again on the same items would attach duplicate handlers. Freshly
-            // created items start without any.
+            // The panel item, the suite's own, keeps the handler of the module's first opening (a
+            // second would toggle it straight back); the other items are new and start without any.
             SetClickEvents();
 
             if (moduleHandler != null) {
@@ -292,7 +291,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility {
         }//SetMergeOrder
 
         public override void SetClickEvents() {
-            if (menuItemViewOptionsPanel != null) {
+            if (menuItemViewOptionsPanel != null && !methodsPreviouslyAppended) {
                 menuItemViewOptionsPanel.Click += new EventHandler(menuItemViewOptionsPanel_Click);
             }//if
             if (menuItemViewInventory != null) {
