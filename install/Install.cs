@@ -1,5 +1,6 @@
 // The install step: does what the suite's installer did on Windows.
-//  1. Makes the folders: <program>/Data/ (system database), <user>/Data/ (user database), <user>/Logs/.
+//  1. Makes the folders: <program>/Data/ (system database), <user>/Data/ (user database), <user>/Logs/, and the
+//     automatic backup's "My Easy Organizer Suite Backups" in the user's documents folder.
 //  2. Makes the databases from schema/*.sql (core.sql first, then the others by name; format at the top of
 //     schema/core.sql), running each statement through the Access engine's stand-in (stubs/OleDb):
 //       system: <program>/Data/EOSSystem.accdb, made anew every time (it holds only what the program ships);
@@ -25,6 +26,8 @@ namespace QuanoLix.easySuite.Install
 		public const string REGISTRY_KEY = "SOFTWARE\\Easy Organizer Suite\\";
 		public const string DATA_SUBDIRECTORY = "Data/";
 		public const string LOGS_SUBDIRECTORY = "Logs/";
+		// The automatic backup's folder (AUTOBACKUP_DIRECTORY), in the user's documents folder.
+		public const string BACKUP_DIRECTORY = "My Easy Organizer Suite Backups";
 		public const string SYSTEM_DATABASE_FILENAME = "EOSSystem.accdb";
 		public const string USER_DATABASE_FILENAME = "EOSUser.accdb";
 
@@ -85,6 +88,7 @@ namespace QuanoLix.easySuite.Install
 			Directory.CreateDirectory(programDirectory + DATA_SUBDIRECTORY);
 			Directory.CreateDirectory(userDirectory + DATA_SUBDIRECTORY);
 			Directory.CreateDirectory(userDirectory + LOGS_SUBDIRECTORY);
+			Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), BACKUP_DIRECTORY));
 
 			List<SchemaStatement> statements = ReadSchema(schemaDirectory);
 			string systemDatabase = programDirectory + DATA_SUBDIRECTORY + SYSTEM_DATABASE_FILENAME;
