@@ -1000,7 +1000,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormCont
 
             if (currentModule != null)
             {
-                currentModule.EnableMenuItems_File(fileNew, fileSave, fileSaveAs, fileSaveAll, fileClose, fileCloseAll, fileEmail, filePrint, filePrintPreview);
+                currentModule.EnableMenuItems_File(fileClose, fileSave, fileSaveAll, fileSaveAs, filePrintPreview, filePrint, true, false, false);
             }
         }
         #endregion

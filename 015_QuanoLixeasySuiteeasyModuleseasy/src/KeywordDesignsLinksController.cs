@@ -69,8 +69,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
             bool _open = false;
             bool _save = true;
             bool _saveas = false;
-            bool _import = true;
-            bool _export = true;
+            bool _import = false;
+            bool _export = false;
             bool _upload = false;
             bool _pstprint = true;
             bool _exit = false;
@@ -78,7 +78,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
             // In the Base Class, check to see if the MainMenuStrip is not null!
             if (currentModule != null)
             {
-                currentModule.EnableMenuItems_File(_new, _open, _save, _saveas, _import, _export, _upload, _pstprint, _exit);
+                currentModule.EnableMenuItems_File(true, _save, _save, _saveas, _pstprint, _pstprint, true, _import, _export);
             }
         }
 

@@ -4100,13 +4100,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			bool pageSetupMenuItemEnabled = true;
 			bool printPreviewMenuItemEnabled = true;
 			bool printMenuItemEnabled = true;
-			bool exportMenuItemEnabled = true;
+			bool exportMenuItemEnabled = false;
 			bool refreshMenuItemEnabled = true;
 			bool closeMenuItemEnabled = true;
 
 			if(currentModule != null)
 			{
-				currentModule.EnableMenuItems_File(saveMenuItemEnabled, saveMenuItemIsDirty, saveAsMenuItemEnabled, pageSetupMenuItemEnabled, printPreviewMenuItemEnabled, printMenuItemEnabled, exportMenuItemEnabled, refreshMenuItemEnabled,closeMenuItemEnabled);
+				currentModule.EnableMenuItems_File(closeMenuItemEnabled, saveMenuItemIsDirty, saveMenuItemEnabled, saveAsMenuItemEnabled, printPreviewMenuItemEnabled, printMenuItemEnabled, true, false, exportMenuItemEnabled);
 			}
 		}
 

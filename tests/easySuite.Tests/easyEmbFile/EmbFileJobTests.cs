@@ -43,6 +43,12 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			string folder = DesignFolder();
 			run((suite, module, driver) =>
 			{
+				// Import and Export are the Pro edition's: a press on the tree's empty area leaves them off in the trial.
+				module.availableDesignsPanelView.currentTreeViewView.treeView_MouseDown(this, new MouseEventArgs(MouseButtons.Left, 1, 100, 400, 0));
+				Assert.False(module.fileMenuUtility.menuItemFileImport.Enabled);
+				Assert.False(module.fileMenuUtility.menuItemFileExport.Enabled);
+				pro(module);
+
 				driver.On<ImportWizardForm>(w =>
 				{
 					w.radioButtonSourceType_FromFolder.Checked = true;
@@ -130,6 +136,10 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				chart.currentForm.textBoxName.Text = "Lily " + unique;
 				chart.currentForm.textBoxFileLocation.Text = Path.Combine(folder, "Blooms" + unique, "rose" + unique + ".pes");
 				chart.currentForm.textBoxDesignedBy.Text = "A. Designer";
+				// A dirty design form lights Save, not the Pro edition's Import and Export.
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				Assert.False(module.fileMenuUtility.menuItemFileImport.Enabled);
+				Assert.False(module.fileMenuUtility.menuItemFileExport.Enabled);
 				CheckedListBox categories = chart.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
 				categories.SetItemChecked(categories.Items.IndexOf("Holidays"), true);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -169,6 +179,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			string file = Path.Combine(fixture.Root, "catalogue-" + unique + ".csv");
 			run((suite, module, driver) =>
 			{
+				pro(module);
 				driver.On<ExportWizardForm>(w =>
 				{
 					w.textBoxFileName.Text = file;
@@ -255,6 +266,13 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		private void run(Action<FormeasySuite, EmbFileModule, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 2, job);
+		}
+
+		/// <summary>The module in the Pro edition, as the shell sets it for a Pro licence, its menus set anew.</summary>
+		private static void pro(EmbFileModule module)
+		{
+			module.currentModeNumber = (int)IChartView.Mode.Pro;
+			module.EnableMenuItems();
 		}
 
 		/// <summary>
