@@ -33,6 +33,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
             // keyword IDs in LoadComboBox.
             this.suiteStatusBar = suitestatusbar;
             this.currentModule = currentmodule;
+            this.currentModuleID = currentmodule.currentModuleID;
             this.embroideryDesignChartTypeID = embroideryDesigncharttypeid;
             this.currentID = currentid;
         }
@@ -68,7 +69,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
                 // The keyword table is loaded only once per controller; later calls reuse the
                 // cached table, so rows added elsewhere show up only after parentDataTable is
                 // reset to null.
-                this.parentDataTable = keywordsObject.Load();
+                this.parentDataTable = keywordsObject.LoadByModule(this.currentModuleID);
             }
 
             // Load Combo Box

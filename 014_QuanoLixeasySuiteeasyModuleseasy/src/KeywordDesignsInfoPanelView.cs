@@ -304,7 +304,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
             if (parentDataTable == null)
             {
                 Keywords embroideryDesignKeywords = new Keywords();
-                parentDataTable = embroideryDesignKeywords.Load();
+                parentDataTable = embroideryDesignKeywords.LoadByModule(currentModule.currentModuleID);
 
                 embroideryDesignKeywords = null;
             }

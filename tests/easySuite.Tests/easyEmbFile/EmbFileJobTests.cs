@@ -206,8 +206,34 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tools.menuItemToolsViewCategoryItemDesigns.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.Equal(IChartView.ChartTypes.CategoryItemDesignsChart, chart.CurrentChartType);
+
+				// A design given a new keyword from its form; the chart by keyword lists this module's keywords only, shows
+				// the chosen one in its title and keeps its info panel in view.
+				string keyword = "Geometric " + unique;
+				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView design = module.openChartsManager.currentChart;
+				design.currentForm.textBoxName.Text = "Star " + unique;
+				design.currentForm.textBoxFileLocation.Text = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
+				CheckedListBox categories = design.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Flowers"), true);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				design.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				CheckedListBox keywords = design.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
 				tools.menuItemToolsViewKeywordDesigns.PerformClick();
-				Assert.Equal(IChartView.ChartTypes.KeywordDesignsChart, module.openChartsManager.currentChart.CurrentChartType);
+				chart = module.openChartsManager.currentChart;
+				Assert.Equal(IChartView.ChartTypes.KeywordDesignsChart, chart.CurrentChartType);
+				ComboBox keywordBox = chart.currentInfoPanelView.comboBox;
+				Assert.Contains(keyword, keywordBox.Items.Cast<string>());
+				Assert.DoesNotContain("Beginner", keywordBox.Items.Cast<string>());
+				Assert.Equal(keywordBox.SelectedItem, chart.Text);
+				Assert.True(chart.currentInfoPanelView.Left >= 0, "the info panel is in view");
+				keywordBox.SelectedItem = keyword;
+				Assert.Equal(keyword, chart.currentInfoPanelView.labelChartTitle.Text);
+				Assert.Single(chart.currentLinksView.Controls.Cast<Control>());
 			});
 		}
 
