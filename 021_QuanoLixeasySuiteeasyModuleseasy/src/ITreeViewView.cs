@@ -1179,9 +1179,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 							{
 								// When children are not loaded now, a category with subcategories
 								// or undeleted designs gets one placeholder child with empty text,
-								// so the tree draws an expand button. treeView_AfterExpand removes
-								// the first child before adding the real designs, so the
-								// placeholder must be the first child added to this node.
+								// so the tree draws an expand button. treeView_BeforeExpand clears
+								// the children before adding the real ones.
 								bool haveChildren = false;
 
                                 DataRow[] childCategoryItemRows
@@ -2465,7 +2464,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			this.DoubleClick += new System.EventHandler(this.treeView_DoubleClick);
 			this.GotFocus += new System.EventHandler(this.treeView_GotFocus);
 			this.Resize += new System.EventHandler(this.treeView_Resize);
-			this.AfterExpand += new System.Windows.Forms.TreeViewEventHandler(this.treeView_AfterExpand);
+			this.BeforeExpand += new System.Windows.Forms.TreeViewCancelEventHandler(this.treeView_BeforeExpand);
 			this.AfterCollapse += new System.Windows.Forms.TreeViewEventHandler(this.treeView_AfterCollapse);
 			this.DrawNode += new System.Windows.Forms.DrawTreeNodeEventHandler(this.treeView_DrawNode);
 
@@ -3570,12 +3569,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 		}
 		
 		/// <summary>
-		/// Children are loaded on demand. Subcategories are added first. Then, once per category
-		/// row, the placeholder child from addTreeNode is removed and the designs are added. The
-		/// DesignsAreAdded flag on the row keeps later expansions of the same row from adding the
-		/// designs again. Images are applied last, after the designs exist.
+		/// Children are loaded on demand, before the node expands, so the tree draws the rows it
+		/// holds. Once per category row, the placeholder child from addTreeNode is cleared first;
+		/// subcategories are added, then the designs. The DesignsAreAdded flag on the row keeps
+		/// later expansions of the same row from adding the designs again. Images are applied
+		/// last, after the designs exist.
 		/// </summary>
-		private void treeView_AfterExpand(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		private void treeView_BeforeExpand(object sender, System.Windows.Forms.TreeViewCancelEventArgs e)
 		{
 			if(treeViewController != null)
 			{
@@ -3586,16 +3586,15 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 		    		= GetCategoryItemIDFromNode(e.Node);
 			
 			bool categoryItemsAreInfluencedSelected = false;
+			if(!HaveDesignsBeenAdded(e.Node))
+			{
+				// The placeholder goes, and so does a design added to the still unloaded category
+				// (AddTreeNode); the subcategories and designs are loaded below.
+				e.Node.Nodes.Clear();
+			}
 			LoadCategoryItems(categoryItemID, categoryItemsAreInfluencedSelected);
 			if(!HaveDesignsBeenAdded(e.Node))
 			{
-				if(e.Node.Nodes.Count > 0)
-				{
-					// FirstNode is taken to be the placeholder. This holds because the placeholder
-					// was the first child added in addTreeNode, and later children are appended
-					// after it.
-					e.Node.FirstNode.Remove();
-				}
 				bool  returnValue = AddDesignsTreeNodeByCategoryItem(e.Node, categoryItemID);
 			}
 	
@@ -4216,6 +4215,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			if(currentModule != null)
 			{
 				currentModule.EnableMenuItems_Tools(convertMenuItemEnabled, convertAllMenuItemEnabled, convertUndoMenuItemEnabled, convertUndoAllMenuItemEnabled, convertChartMenuItemEnabled, viewSwatchesMenuItemEnabled, addSpacerSwatchMenuItemEnabled, editSpacerSwatchMenuItemEnabled, importSpacerSwatchesMenuItemEnabled, exportSpacerSwatchesMenuItemEnabled, selectSwatchesMenuItemEnabled);
+				// The module's own Tools items (a design's or a category's Edit and Delete) follow the selected node.
+				currentModule.EnableMenuItems_Tools();
 			}
 		}
 

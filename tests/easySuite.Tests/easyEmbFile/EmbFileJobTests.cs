@@ -131,6 +131,17 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			run((suite, module, driver) =>
 			{
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				// A first design in Holidays, then the tree built anew (as at the next start): Holidays is not loaded yet
+				// when Lily is filed under it.
+				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView iris = module.openChartsManager.currentChart;
+				iris.currentForm.textBoxName.Text = "Iris " + unique;
+				iris.currentForm.textBoxFileLocation.Text = Path.Combine(folder, "Blooms" + unique, "tulip" + unique + ".pes");
+				iris.currentForm.checkedListBoxEmbroideryDesignCategoryItems.SetItemChecked(
+					iris.currentForm.checkedListBoxEmbroideryDesignCategoryItems.Items.IndexOf("Holidays"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.UpdateAvailablePanel();
+
 				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				chart.currentForm.textBoxName.Text = "Lily " + unique;
@@ -163,7 +174,17 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
 				holidays.Expand();
 				Application.DoEvents();
-				tree.SelectedNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique);
+				// One node a design; selecting a node sets the Tools items for it, keeping its text.
+				Assert.Single(holidays.Nodes.Cast<TreeNode>(), n => n.Text == "Iris " + unique);
+				TreeNode lily = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique);
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays);
+				Assert.True(tools.menuItemToolsEditCategory.Enabled);
+				Assert.False(tools.menuItemToolsEditEmbroideryDesign.Enabled);
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(lily);
+				Assert.Equal("Lily " + unique, lily.Text);
+				Assert.True(tools.menuItemToolsEditEmbroideryDesign.Enabled);
+				Assert.True(tools.menuItemToolsDeleteEmbroideryDesign.Enabled);
+				Assert.False(tools.menuItemToolsEditCategory.Enabled);
 				// The Delete button of the left panel (Tools > Delete Embroidery File acts on the tree only when it holds the
 				// focus under the mouse).
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
