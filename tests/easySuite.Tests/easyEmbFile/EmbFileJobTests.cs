@@ -43,6 +43,12 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			string folder = DesignFolder();
 			run((suite, module, driver) =>
 			{
+				// Import and Export are the Pro edition's: a press on the tree's empty area leaves them off in the trial.
+				module.availableDesignsPanelView.currentTreeViewView.treeView_MouseDown(this, new MouseEventArgs(MouseButtons.Left, 1, 100, 400, 0));
+				Assert.False(module.fileMenuUtility.menuItemFileImport.Enabled);
+				Assert.False(module.fileMenuUtility.menuItemFileExport.Enabled);
+				pro(module);
+
 				driver.On<ImportWizardForm>(w =>
 				{
 					w.radioButtonSourceType_FromFolder.Checked = true;
@@ -125,11 +131,26 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			run((suite, module, driver) =>
 			{
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				// A first design in Holidays, then the tree built anew (as at the next start): Holidays is not loaded yet
+				// when Lily is filed under it.
+				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView iris = module.openChartsManager.currentChart;
+				iris.currentForm.textBoxName.Text = "Iris " + unique;
+				iris.currentForm.textBoxFileLocation.Text = Path.Combine(folder, "Blooms" + unique, "tulip" + unique + ".pes");
+				iris.currentForm.checkedListBoxEmbroideryDesignCategoryItems.SetItemChecked(
+					iris.currentForm.checkedListBoxEmbroideryDesignCategoryItems.Items.IndexOf("Holidays"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.UpdateAvailablePanel();
+
 				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				chart.currentForm.textBoxName.Text = "Lily " + unique;
 				chart.currentForm.textBoxFileLocation.Text = Path.Combine(folder, "Blooms" + unique, "rose" + unique + ".pes");
 				chart.currentForm.textBoxDesignedBy.Text = "A. Designer";
+				// A dirty design form lights Save, not the Pro edition's Import and Export.
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				Assert.False(module.fileMenuUtility.menuItemFileImport.Enabled);
+				Assert.False(module.fileMenuUtility.menuItemFileExport.Enabled);
 				CheckedListBox categories = chart.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
 				categories.SetItemChecked(categories.Items.IndexOf("Holidays"), true);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -153,7 +174,17 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
 				holidays.Expand();
 				Application.DoEvents();
-				tree.SelectedNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique);
+				// One node a design; selecting a node sets the Tools items for it, keeping its text.
+				Assert.Single(holidays.Nodes.Cast<TreeNode>(), n => n.Text == "Iris " + unique);
+				TreeNode lily = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique);
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays);
+				Assert.True(tools.menuItemToolsEditCategory.Enabled);
+				Assert.False(tools.menuItemToolsEditEmbroideryDesign.Enabled);
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(lily);
+				Assert.Equal("Lily " + unique, lily.Text);
+				Assert.True(tools.menuItemToolsEditEmbroideryDesign.Enabled);
+				Assert.True(tools.menuItemToolsDeleteEmbroideryDesign.Enabled);
+				Assert.False(tools.menuItemToolsEditCategory.Enabled);
 				// The Delete button of the left panel (Tools > Delete Embroidery File acts on the tree only when it holds the
 				// focus under the mouse).
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
@@ -169,6 +200,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			string file = Path.Combine(fixture.Root, "catalogue-" + unique + ".csv");
 			run((suite, module, driver) =>
 			{
+				pro(module);
 				driver.On<ExportWizardForm>(w =>
 				{
 					w.textBoxFileName.Text = file;
@@ -195,8 +227,34 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tools.menuItemToolsViewCategoryItemDesigns.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.Equal(IChartView.ChartTypes.CategoryItemDesignsChart, chart.CurrentChartType);
+
+				// A design given a new keyword from its form; the chart by keyword lists this module's keywords only, shows
+				// the chosen one in its title and keeps its info panel in view.
+				string keyword = "Geometric " + unique;
+				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView design = module.openChartsManager.currentChart;
+				design.currentForm.textBoxName.Text = "Star " + unique;
+				design.currentForm.textBoxFileLocation.Text = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
+				CheckedListBox categories = design.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Flowers"), true);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				design.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				CheckedListBox keywords = design.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
 				tools.menuItemToolsViewKeywordDesigns.PerformClick();
-				Assert.Equal(IChartView.ChartTypes.KeywordDesignsChart, module.openChartsManager.currentChart.CurrentChartType);
+				chart = module.openChartsManager.currentChart;
+				Assert.Equal(IChartView.ChartTypes.KeywordDesignsChart, chart.CurrentChartType);
+				ComboBox keywordBox = chart.currentInfoPanelView.comboBox;
+				Assert.Contains(keyword, keywordBox.Items.Cast<string>());
+				Assert.DoesNotContain("Beginner", keywordBox.Items.Cast<string>());
+				Assert.Equal(keywordBox.SelectedItem, chart.Text);
+				Assert.True(chart.currentInfoPanelView.Left >= 0, "the info panel is in view");
+				keywordBox.SelectedItem = keyword;
+				Assert.Equal(keyword, chart.currentInfoPanelView.labelChartTitle.Text);
+				Assert.Single(chart.currentLinksView.Controls.Cast<Control>());
 			});
 		}
 
@@ -255,6 +313,13 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		private void run(Action<FormeasySuite, EmbFileModule, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 2, job);
+		}
+
+		/// <summary>The module in the Pro edition, as the shell sets it for a Pro licence, its menus set anew.</summary>
+		private static void pro(EmbFileModule module)
+		{
+			module.currentModeNumber = (int)IChartView.Mode.Pro;
+			module.EnableMenuItems();
 		}
 
 		/// <summary>
