@@ -1791,6 +1791,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
         }
 
 
+        /// <summary>
+        /// The module's Tools items (project or category) follow the node selected, by mouse or
+        /// by keyboard.
+        /// </summary>
+        private void treeView_AfterSelect(System.Object sender, System.Windows.Forms.TreeViewEventArgs e)
+        {
+			if (currentModule != null)
+			{
+				currentModule.EnableMenuItems_Tools();
+			}
+        }
+
         #region Mouse Events
         
         /// <summary>
@@ -1980,6 +1992,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 			Padding					= new Padding(5);
 			KeyUp					+= new System.Windows.Forms.KeyEventHandler (treeView_KeyUp);
 			Click					+= new System.EventHandler(treeView_Click);
+			AfterSelect				+= new System.Windows.Forms.TreeViewEventHandler (treeView_AfterSelect);
 			DoubleClick				+= new System.EventHandler(treeView_DoubleClick);
 			GotFocus				+= new System.EventHandler (treeView_GotFocus);
 			Resize					+= new System.EventHandler (treeView_Resize);
@@ -3196,8 +3209,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 					{
 						treeNode = SetTreeNodeImage(treeNode, embeddedImage, imageFileName, useDefaultImage);
 
-						// Repaints once per node so images appear as they load.
-						Refresh ();
+						// Repainted once the tree has made room for the children: painting now
+						// would leave a second copy of them below.
+						Invalidate ();
 					}
 				}
 			}

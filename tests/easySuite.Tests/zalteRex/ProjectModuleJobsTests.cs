@@ -45,6 +45,10 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
 				Func<TreeNode> myProjects = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
 				Assert.Equal(new[] { "Sample project" }, myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+				// The Tools items follow the node selected: a project's, not a category's.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tree.SelectedNode = myProjects().Nodes[0];
+				Assert.True(tools.menuItemToolsEditProject.Enabled && !tools.menuItemToolsEditCategory.Enabled);
 
 				// File > New opens an empty project chart; its picture is picked in the picture form.
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
@@ -77,7 +81,6 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Bench " + unique);
 
 				// Tools > Edit Project opens the selected project's chart.
-				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				tools.menuItemToolsEditProject.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				Assert.Equal("Bench " + unique, chart.currentForm.textBoxName.Text);
