@@ -408,7 +408,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView {
 
         public override void buttonEdit_Click(object sender, EventArgs e) {
             bool success = false;
-            if (buttonEdit.Enabled && buttonEdit.Visible) {
+            // Tools > Edit Category comes here too, and edits the selected category whatever
+            // state the button is in (a chart such as My Inventory turns the panel's buttons off).
+            if ((buttonEdit.Enabled && buttonEdit.Visible) || sender != buttonEdit) {
                 //Get the current data row.
                 if (currentTreeViewView != null) {
                     if (currentTreeViewView.CurrentTreeNode != null) {

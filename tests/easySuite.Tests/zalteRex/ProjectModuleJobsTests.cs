@@ -109,6 +109,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Contains("Woodwork " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Woodwork " + unique + "'"));
 
+				// The My Inventory chart turns the panel's own buttons off; the Tools menu still edits the category.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Woodwork " + unique);
 				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Joinery " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsEditCategory.PerformClick();
