@@ -274,7 +274,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 		public override bool setInfoPanelView(int chartIndex) {
 			this.currentInfoPanelView = new ProjectInfoPanelView (this.currentID, this.suiteStatusBar, this.currentForm, this.currentChartNumber, this.currentModule, this.mdiParent, this.panelToolBarPanel);
 			if (this.currentInfoPanelView != null) {
-				this.currentInfoPanelView.InitializePanel (this.panelToolBarHeight);
+				this.currentInfoPanelView.InitializePanel (this.panelToolBarHeight, chartIndex, this.currentChartNumber);
 				int top = 0;
 				this.currentInfoPanelView.ResizePanel (this.Width, top);
 				this.Controls.Add (this.currentInfoPanelView);
@@ -287,7 +287,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 		public override bool setInfoPanelView(int chartIndex, int id) {
 			this.currentInfoPanelView = new ProjectInfoPanelView (id, this.suiteStatusBar, this.currentForm, this.currentChartNumber, this.currentModule, this.mdiParent, this.panelToolBarPanel);
 			if (this.currentInfoPanelView != null) {
-				this.currentInfoPanelView.InitializePanel (this.panelToolBarHeight);
+				this.currentInfoPanelView.InitializePanel (this.panelToolBarHeight, chartIndex, this.currentChartNumber);
 				int top = 0;
 				this.currentInfoPanelView.ResizePanel (this.Width, top);
 				this.Controls.Add (this.currentInfoPanelView);

@@ -229,7 +229,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 			// panelDesignImage
 			// 
 			this.panelDesignImage.Controls.Add(this.pictureBoxDesignImage);
-			this.panelDesignImage.Controls.Add(this.linkLabelEnlargePicture);
 			this.panelDesignImage.Location = new System.Drawing.Point(633, 2);
 			this.panelDesignImage.Name = "panelDesignImage";
 			this.panelDesignImage.Size = new System.Drawing.Size(144, 113);
@@ -254,7 +253,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 			this.linkLabelEnlargePicture.TabIndex = 1;
 			this.linkLabelEnlargePicture.TabStop = true;
 			this.linkLabelEnlargePicture.Text = "Enlarge Picture";
-			this.linkLabelEnlargePicture.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			this.linkLabelEnlargePicture.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelEnlargePicture_LinkClicked);
 			// 
 			// panelFilteringObjects
@@ -425,6 +423,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 			this.Controls.Add(this.panelButtons);
 			this.Controls.Add(this.panelExpandCollapse);
 			this.Controls.Add(this.panelGroupColumnHeadings);
+			// The Enlarge Picture link sits under the picture panel, placed by the panels that show a picture.
+			this.Controls.Add(this.linkLabelEnlargePicture);
 			this.Name = "IInfoPanelView";
 			this.Size = new System.Drawing.Size(780, 140);
 			this.panelChartInformation.ResumeLayout(false);

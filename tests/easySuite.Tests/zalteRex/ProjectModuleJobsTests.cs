@@ -80,10 +80,11 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(picture, saved["PROJECTIMAGEFILENAME"].ToString());
 				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Bench " + unique);
 
-				// Tools > Edit Project opens the selected project's chart.
+				// Tools > Edit Project opens the selected project's chart, with its picture.
 				tools.menuItemToolsEditProject.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				Assert.Equal("Bench " + unique, chart.currentForm.textBoxName.Text);
+				Assert.NotNull(chart.currentInfoPanelView.pictureBoxDesignImage.Image);
 				chart.currentForm.textBoxDescription.Text = "Oak";
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal("Oak", new Projects().Find(id)["PROJECTDESCRIPTION"].ToString());
@@ -204,6 +205,10 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				view.menuItemViewMyInventoryProject.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<MyInventoryProjectChartView>(chart);
+				// Its Enlarge Picture link lies within the chart's panel.
+				LinkLabel enlarge = chart.currentInfoPanelView.linkLabelEnlargePicture;
+				System.Drawing.Rectangle shown = chart.currentInfoPanelView.RectangleToClient(enlarge.RectangleToScreen(enlarge.ClientRectangle));
+				Assert.True(chart.currentInfoPanelView.ClientRectangle.Contains(shown), shown.ToString());
 				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.textBoxNotes.Text = "Kit"; DialogDriver.Press(v, "OK"); });
