@@ -1108,9 +1108,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
         }
 
         /// <summary>
-        /// Row and column tools need an open chart that is not the chart of one project or the
-        /// projects chart. The system tables are offered unless the module runs as the demo or
-        /// its trial has expired.
+        /// Row and column tools need an open chart with a grid. The system tables are offered
+        /// unless the module runs as the demo or its trial has expired.
         /// </summary>
         public void EnableMenuItems_Tools()
         {
@@ -1157,8 +1156,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                 }
                 else
                 {
-                    // The chart of one project is a form, not a grid: it has no rows to work on.
-                    if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.ProjectChart)
+                    // A chart without a grid has no rows to work on: the chart of one project is a
+                    // form, the inventory and wish list charts show tiles.
+                    if (this.openChartsManager.currentChart.currentGrid == null)
                     {
                         blnEnableToolsDeleteRow = false;
                         blnEnableToolsReorderColorStops = false;

@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.ImageViewerView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.SortView;
@@ -219,6 +220,15 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				DataRow entry = new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
 				Assert.Equal("301", entry["MYINVENTORYPROJECTPROJECTID"].ToString());
 				Assert.Equal("Kit", entry["MYINVENTORYPROJECTDESCRIPTION"].ToString());
+				// The tiles have no rows for the Tools row items; an entry is deleted from its links view.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				Assert.DoesNotContain(true, new[] { tools.menuItemToolsDeleteRow, tools.menuItemToolsReorderColorStops, tools.menuItemToolsMoveRow, tools.menuItemToolsCustomizeColumns, tools.menuItemToolsHideColumn, tools.menuItemToolsSort }.Select(m => m.Enabled));
+				ILinksView links = chart.currentLinksView;
+				links.SetCurrentPanel(links.Controls.OfType<Panel>().Single(p => p.Tag.ToString() == entry["MYINVENTORYPROJECTID"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				links.Delete();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(Convert.ToBoolean(new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTID = " + entry["MYINVENTORYPROJECTID"]).Single()["MYINVENTORYPROJECTISDELETED"]));
 
 				view.menuItemViewMyWishListProject.PerformClick();
 				chart = module.openChartsManager.currentChart;
