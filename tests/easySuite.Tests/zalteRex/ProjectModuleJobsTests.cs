@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.CustomizeColumnsView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.ImageViewerView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.PictureView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.SortView;
@@ -45,6 +46,10 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
 				Func<TreeNode> myProjects = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
 				Assert.Equal(new[] { "Sample project" }, myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+				// The Tools items follow the node selected: a project's, not a category's.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tree.SelectedNode = myProjects().Nodes[0];
+				Assert.True(tools.menuItemToolsEditProject.Enabled && !tools.menuItemToolsEditCategory.Enabled);
 
 				// File > New opens an empty project chart; its picture is picked in the picture form.
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
@@ -76,11 +81,11 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(picture, saved["PROJECTIMAGEFILENAME"].ToString());
 				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Bench " + unique);
 
-				// Tools > Edit Project opens the selected project's chart.
-				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				// Tools > Edit Project opens the selected project's chart, with its picture.
 				tools.menuItemToolsEditProject.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				Assert.Equal("Bench " + unique, chart.currentForm.textBoxName.Text);
+				Assert.NotNull(chart.currentInfoPanelView.pictureBoxDesignImage.Image);
 				chart.currentForm.textBoxDescription.Text = "Oak";
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal("Oak", new Projects().Find(id)["PROJECTDESCRIPTION"].ToString());
@@ -106,6 +111,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Contains("Woodwork " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Woodwork " + unique + "'"));
 
+				// The My Inventory chart turns the panel's own buttons off; the Tools menu still edits the category.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Woodwork " + unique);
 				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Joinery " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsEditCategory.PerformClick();
@@ -199,6 +206,10 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				view.menuItemViewMyInventoryProject.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<MyInventoryProjectChartView>(chart);
+				// Its Enlarge Picture link lies within the chart's panel.
+				LinkLabel enlarge = chart.currentInfoPanelView.linkLabelEnlargePicture;
+				System.Drawing.Rectangle shown = chart.currentInfoPanelView.RectangleToClient(enlarge.RectangleToScreen(enlarge.ClientRectangle));
+				Assert.True(chart.currentInfoPanelView.ClientRectangle.Contains(shown), shown.ToString());
 				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.textBoxNotes.Text = "Kit"; DialogDriver.Press(v, "OK"); });
@@ -209,6 +220,15 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				DataRow entry = new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
 				Assert.Equal("301", entry["MYINVENTORYPROJECTPROJECTID"].ToString());
 				Assert.Equal("Kit", entry["MYINVENTORYPROJECTDESCRIPTION"].ToString());
+				// The tiles have no rows for the Tools row items; an entry is deleted from its links view.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				Assert.DoesNotContain(true, new[] { tools.menuItemToolsDeleteRow, tools.menuItemToolsReorderColorStops, tools.menuItemToolsMoveRow, tools.menuItemToolsCustomizeColumns, tools.menuItemToolsHideColumn, tools.menuItemToolsSort }.Select(m => m.Enabled));
+				ILinksView links = chart.currentLinksView;
+				links.SetCurrentPanel(links.Controls.OfType<Panel>().Single(p => p.Tag.ToString() == entry["MYINVENTORYPROJECTID"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				links.Delete();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(Convert.ToBoolean(new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTID = " + entry["MYINVENTORYPROJECTID"]).Single()["MYINVENTORYPROJECTISDELETED"]));
 
 				view.menuItemViewMyWishListProject.PerformClick();
 				chart = module.openChartsManager.currentChart;
