@@ -64,8 +64,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
         public readonly string MODULEITEMKEYWORDCHANGECODE_PARAMETERNAME = "@ModuleItemKeywordChangeCode";
 
         /// <summary>
-        /// Seed for GetNextID. It starts at 0 for each instance, and each call passes the last
-        /// value back in.
+        /// Seed for GetNextID. It starts from the highest id in currentDataTable, and each call
+        /// passes the last value back in.
         /// </summary>
         private int nextID = 0;
         #endregion
@@ -568,6 +568,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
         /// </summary>
         public int GetNextID()
         {
+            if (nextID == 0)
+            {
+                easyWebsitesSystemUserDAO_Handler handler = new easyWebsitesSystemUserDAO_Handler();
+                nextID = handler.GetCurrentHighestID(currentDataTable, FIELD_MODULEITEMKEYWORDID);
+                handler = null;
+            }
             UserModuleItemKeywords userModuleItemKeywords = new UserModuleItemKeywords();
             nextID = userModuleItemKeywords.GetNextID(nextID);
             userModuleItemKeywords = null;

@@ -130,25 +130,31 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
 				Assert.Equal(5, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count);
 
-				// A rating added to the Ratings table (its value in the second box) is on the module's list once saved.
-				string rating = "Outstanding " + unique;
-				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = rating; d.textBoxDescription.Text = "6"; d.buttonOK.PerformClick(); });
-				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				// Two ratings added to the Ratings table (the value in the second box) are on the module's list once saved.
+				string[] rating = { "Outstanding " + unique, "Must See " + unique };
+				foreach (string ratingName in rating)
+				{
+					driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = ratingName; d.textBoxDescription.Text = "6"; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
 				Assert.Equal(0, driver.Pending);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
-				DataRow added = new Ratings().LoadByModule(7).Select("RATINGNAME = '" + rating + "'").Single();
+				DataRow[] added = rating.Select(r => new Ratings().LoadByModule(7).Select("RATINGNAME = '" + r + "'").SingleOrDefault()).ToArray();
 
-				// The other jobs count the module's five shipped ratings: the one added here goes again.
+				// The other jobs count the module's five shipped ratings: the ones added here go again.
 				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
 				{
 					connection.Open();
 					using (SQLiteCommand command = connection.CreateCommand())
 					{
-						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
-						command.Parameters.AddWithValue("@id", Convert.ToInt32(added["RATINGID"]));
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME IN (@a, @b));"
+							+ "DELETE FROM RATING WHERE RATINGNAME IN (@a, @b)";
+						command.Parameters.AddWithValue("@a", rating[0]);
+						command.Parameters.AddWithValue("@b", rating[1]);
 						command.ExecuteNonQuery();
 					}
 				}
+				Assert.All(added, Assert.NotNull);
 			});
 		}
 
@@ -242,25 +248,36 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Empty(new Websites().LoadByCategoryItem(7003, false).Select("MODULEITEMCATEGORYITEMISDELETED = false"));
 
-				// A keyword made in the Keywords table gets the website on the keyword's chart.
+				// Two keywords made in the Keywords table get the website on the keyword's chart, both before one Save.
 				string keyword = "Stitches " + unique;
+				string[] names = { keyword + " Too", keyword };
 				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
-				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
-				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
-				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				foreach (string name in names)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				}
 				Keywords keywords = new Keywords();
-				int keywordID = Convert.ToInt32(keywords.LoadByModule(7).Select(keywords.FIELD_KEYWORDNAME + " = '" + keyword + "'").Single()[keywords.FIELD_KEYWORDID]);
+				int[] keywordIDs = names.Select(name => Convert.ToInt32(keywords.LoadByModule(7).Select(keywords.FIELD_KEYWORDNAME + " = '" + name + "'").Single()[keywords.FIELD_KEYWORDID])).ToArray();
+				int keywordID = keywordIDs[1];
 
 				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				Assert.IsType<KeywordWebsitesChartView>(chart);
-				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
-				driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
-				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				foreach (string name in names)
+				{
+					chart.currentInfoPanelView.comboBox.SelectedItem = name;
+					driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
 				Assert.Equal(0, driver.Pending);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				ModuleItemKeywords links = new ModuleItemKeywords();
-				Assert.Single(links.Load().Select(links.FIELD_MODULEITEMKEYWORDKEYWORDID + " = " + keywordID + " AND " + links.FIELD_MODULEITEMKEYWORDMODULEITEMID + " = 701"));
+				foreach (int id in keywordIDs)
+				{
+					Assert.Single(links.Load().Select(links.FIELD_MODULEITEMKEYWORDKEYWORDID + " = " + id + " AND " + links.FIELD_MODULEITEMKEYWORDMODULEITEMID + " = 701"));
+				}
 				Websites websites = new Websites();
 				Assert.Single(websites.LoadByKeyword(keywordID).Select(websites.FIELD_WEBSITEID + " = 701"));
 				// Delete on the keyword's chart takes the keyword off the website.
