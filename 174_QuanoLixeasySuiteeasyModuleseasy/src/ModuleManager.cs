@@ -1203,7 +1203,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 			bool menuitemToolsViewCategoryItemWebsites = true;
 			bool menuitemToolsViewKeywordWebsites = true;
 			bool menuItemToolsDeleteRow = true;
-			bool menuItemToolsReorderColorStops = true;
+			// The module's grids number their rows by their table's key and have no order column:
+			// Reorder Rows would renumber the keys, so it is not offered.
+			bool menuItemToolsReorderColorStops = false;
 			bool menuItemToolsMoveThreads = true;
 			bool menuItemToolsCustomizeColumns = true;
 			bool menuItemToolsHideColumn = true;
@@ -1289,6 +1291,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 		/// </summary>
 		public void EnableMenuItems_Tools(bool enableToolsAddCategory, bool enableToolsEditCategory, bool enableToolsDeleteCategory, bool enableToolsAddWebsite, bool enableToolsEditWebsite, bool enableToolsDeleteWebsite, bool enableToolsViewCategoryItemWebsites, bool enableToolsViewKeywordWebsites, bool enableToolsDeleteRow, bool enableToolsReorderColorStops, bool enableToolsMoveThreads, bool enableToolsCustomizeColumns, bool enableToolsHideColumn, bool enableToolsSort)
 		{
+			// No grid of the module has an order column (see EnableMenuItems_Tools()).
+			enableToolsReorderColorStops = false;
 			if(openChartsManager != null)
 			{
 				if(openChartsManager.currentChart == null)
@@ -1362,6 +1366,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 		/// </summary>
 		public void EnableMenuItems_Tools(bool enableToolsAddCategory, bool enableToolsEditCategory, bool enableToolsDeleteCategory, bool enableToolsAddWebsite, bool enableToolsEditWebsite, bool enableToolsDeleteWebsite, bool blnEnableToolsViewCategoryItemWebsites, bool blnEnableToolsViewKeywordWebsites, bool blnEnableToolsDeleteRow, bool blnEnableToolsReorderColorStops, bool blnEnableToolsMoveThreads, bool blnEnableToolsCustomizeColumns, bool blnEnableToolsHideColumn, bool blnEnableToolsSort, bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns)
 		{
+			// No grid of the module has an order column (see EnableMenuItems_Tools()).
+			blnEnableToolsReorderColorStops = false;
 			if(openChartsManager != null)
 			{
 				if(openChartsManager.currentChart == null)

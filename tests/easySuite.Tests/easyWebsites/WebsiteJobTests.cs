@@ -300,7 +300,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				DataView rows = chart.currentGrid.CurrentDataView;
 				Assert.Equal(5, rows.Count);
 
-				// Move Rows puts the first row (Poor) third; Reorder Rows then numbers the rows 1, 2, 3... in that order.
+				// Move Rows puts the first row (Poor) third; Reorder Rows is not offered: it would renumber the table's keys.
 				chart.currentGrid.SetCurrentRow(0);
 				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
 				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
@@ -308,8 +308,9 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				StartTests.Find<NumericUpDown>(move).Single().Value = 3;
 				DialogDriver.Press(move, "OK");
 				Assert.Equal("Fair,Good,Poor,Very Good,Excellent", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGNAME"])));
+				Assert.False(module.moduleToolsMenuUtility.menuItemToolsReorderColorStops.Enabled);
 				module.moduleToolsMenuUtility.menuItemToolsReorderColorStops.PerformClick();
-				Assert.Equal("1,2,3,4,5", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGID"])));
+				Assert.Equal("702,703,701,704,705", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGID"])));
 
 				driver.On<SortForm>(f =>
 				{
