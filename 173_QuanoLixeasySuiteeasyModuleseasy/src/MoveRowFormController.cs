@@ -2,6 +2,7 @@ using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using System.Windows.Forms;
 using System.Data;
@@ -54,8 +55,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                 if (openChartsManager.currentChart != null)
                 {
                     IDatagridView currentGrid = openChartsManager.currentChart.currentGrid;
-                    if (currentGrid != null)
+                    if (currentGrid != null && selectedChart != null)
                     {
+                        // The copies go into the grid of the chart chosen in the form.
+                        IDatagridView targetGrid = selectedChart.currentGrid;
+                        easyWebsitesSystemUserDAO_Handler handler = new easyWebsitesSystemUserDAO_Handler();
                         currentGrid.setCurrentSelectedRows();
                         currentSelectedRowIndexes = currentGrid.currentSelectedRowIndexes;
                         if (currentSelectedRowIndexes != null)
@@ -70,15 +74,18 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                                 if (currentRow != null)
                                 {
                                     object[] rowValues = currentRow.ItemArray;
-                                    if (currentGrid.CurrentDataView != null)
+                                    if (targetGrid.CurrentDataView != null)
                                     {
-                                        DataRow newRow = currentGrid.CurrentDataView.Table.NewRow();
+                                        DataTable targetTable = targetGrid.CurrentDataView.Table;
+                                        DataRow newRow = targetTable.NewRow();
                                         newRow.ItemArray = rowValues;
-                                        // The copied row gets an ID equal to the table's row count
-                                        // before insertion, e.g. a table with 12 rows gives the
-                                        // copy ID 12.
-                                        newRow[currentGrid.COLUMNNAME_ID] = currentGrid.CurrentDataView.Table.Rows.Count;
-                                        currentGrid.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
+                                        // The ID column is the table's key: the copy is a new row
+                                        // of the user's, numbered as the DAO classes number one
+                                        // (TABLE_SELECT_MAXID), and the chart now has changes.
+                                        newRow[targetGrid.COLUMNNAME_ID] = handler.GetNextID(handler.GetCurrentHighestID(targetTable, targetGrid.COLUMNNAME_ID), targetTable.TableName + "_SELECT_MAXID", targetTable.TableName, targetGrid.COLUMNNAME_ID);
+                                        targetTable.Rows.InsertAt(newRow, toRowIndex);
+                                        targetGrid.IsDirty = true;
+                                        targetGrid.EnableMenuItems();
                                     }
                                 }
                                     // Copies are inserted one after another, so selected rows keep

@@ -344,6 +344,37 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ARowCopiedWithMoveRowsIsANewRowSavedWithItsChart()
+		{
+			run((suite, module, driver) =>
+			{
+				// Move Rows, Copy to row 1 (the form's defaults) on the Ratings chart: the copy of Poor is a new rating of the user's.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.SetCurrentRow(0);
+				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
+				DialogDriver.Press(Application.OpenForms.OfType<MoveRowForm>().Single(), "OK");
+				DataRow copy = chart.currentGrid.CurrentDataView.Table.Rows[0];
+				int copyID = Convert.ToInt32(copy["RATINGID"]);
+				Assert.True(copyID > 500000 && copy["RATINGNAME"].ToString() == "Poor", copyID + " " + copy["RATINGNAME"]);
+				Assert.True(module.moduleFileMenuUtility.menuItemFileSave.Enabled);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new Ratings().Find(copyID);
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM RATING WHERE RATINGID = @id";
+						command.Parameters.AddWithValue("@id", copyID);
+						command.ExecuteNonQuery();
+					}
+				}
+				Assert.Equal("Poor", saved["RATINGNAME"].ToString());
+			});
+		}
+
+		[Fact]
 		public void PreferencesAreSavedAndTheUserDataIsBackedUp()
 		{
 			string folder = System.IO.Path.Combine(fixture.Root, "backup-" + unique);
