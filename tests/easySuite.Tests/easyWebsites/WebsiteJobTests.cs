@@ -127,6 +127,23 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 					tables[i].PerformClick();
 					Assert.IsType(views[i], module.openChartsManager.currentChart);
 				}
+
+				// A sub-folder: Add on the Categories table offers the module's folders as its parent.
+				string sub = "Quilt Shops " + unique;
+				string parents = null;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				driver.On<CategoryItemAddEditItemView>(d =>
+				{
+					parents = string.Join(",", d.comboBoxParent.Items.Cast<object>());
+					d.textBoxName.Text = sub;
+					d.comboBoxParent.SelectedItem = "Shopping";
+					d.buttonOK.PerformClick();
+				});
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Contains("Shopping", parents);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("7004", new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + sub + "'").Single()["CATEGORYITEMPARENTID"].ToString());
+
 				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
 				Assert.Equal(5, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count);
 
