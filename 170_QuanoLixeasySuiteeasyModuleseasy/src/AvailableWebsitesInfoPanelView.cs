@@ -265,8 +265,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView {
 			if (buttonEdit.Enabled && buttonEdit.Visible) {
 				if (currentTreeViewView != null) {
 					if (currentTreeViewView.CurrentTreeNode != null) {
-						// The tree node's Tag holds the DataRow being edited.
-						bRefresh = OpenCategoryItemAddEditItemViewForm("Edit", (DataRow)(currentTreeViewView.CurrentTreeNode.Tag));
+						// The tree node's Tag holds the DataRow being edited: a website opens in its
+						// chart, as Tools > Edit Website does.
+						DataRow dataRow = (DataRow)(currentTreeViewView.CurrentTreeNode.Tag);
+						if (dataRow.Table.TableName.ToUpper() == "WEBSITE" && currentModule is easyWebsite) {
+							((easyWebsite)currentModule).moduleToolsMenuUtility.menuItemToolsEditWebsite_Click(sender, e);
+						} else {
+							bRefresh = OpenCategoryItemAddEditItemViewForm("Edit", dataRow);
+						}
 					}
 				}
 			}

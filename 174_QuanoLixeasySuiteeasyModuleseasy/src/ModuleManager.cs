@@ -2285,9 +2285,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 							// with the website's current fields.
 							foreach(DataRow currentDataRow in websiteTable.Rows)
 							{
-								// The index is taken from the first node found for this ID,
-								// whichever parent that node sits under.
-								int index = currentTreeNode.Index;
 								int currentParentId = Convert.ToInt32(currentDataRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString());
 								string currentWebsiteName = dataRow[websitesDAO.FIELD_WEBSITENAME].ToString();
 								string currentWebsiteFileName = dataRow[websitesDAO.FIELD_WEBSITEURL].ToString();
@@ -2302,7 +2299,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 								}
 								else
 								{
-									availableWebsitesPanelView.currentTreeViewView.UpdateTreeNode(index, id, currentParentId, currentWebsiteName, currentWebsiteFileName, currentWebsiteEmbeddedImage, currentWebsiteDescription);
+									// The website's node in this category is renamed, or added when it has none there yet.
+									TreeNode currentTreeNode2 = availableWebsitesPanelView.currentTreeViewView.treeViewController.FindTreeNode(availableWebsitesPanelView.currentTreeViewView.Nodes,dataRow.Table.TableName, id, currentParentId);
+									if(currentTreeNode2 == null)
+									{
+										availableWebsitesPanelView.currentTreeViewView.AddTreeNode(dataRow, currentParentId);
+									}
+									else
+									{
+										availableWebsitesPanelView.currentTreeViewView.UpdateTreeNode(currentTreeNode2, dataRow, currentWebsiteName, currentWebsiteName, currentWebsiteEmbeddedImage, "", false);
+									}
 								}
 							}
 

@@ -1561,9 +1561,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 		}
 
 		/// <summary>
-		/// For WEBSITE rows both the website id and the category item id column must match. The same
-		/// website can sit under several categories. The row must have the ModuleItemCategoryItems
-		/// column, or the lookup throws.
+		/// For WEBSITE rows both the website id and the category item of the folder node it sits
+		/// under must match. The same website can sit under several categories.
 		/// </summary>
 		public TreeNode FindTreeNode(TreeNodeCollection nodes, string tableName, int id, int parentid)
 		{
@@ -1587,8 +1586,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 								case "WEBSITE":
 									if (dataRow.Table.Columns.Contains(websites.FIELD_WEBSITEID))
 									{
-										if (Convert.ToInt32(dataRow[websites.FIELD_WEBSITEID].ToString()) == id &&
-                                            Convert.ToInt32(dataRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString()) == parentid)
+										if (Convert.ToInt32(dataRow[websites.FIELD_WEBSITEID].ToString()) == id && treeNode.Parent != null &&
+                                            Convert.ToInt32(((DataRow)treeNode.Parent.Tag)[categoryItems.FIELD_CATEGORYITEMID].ToString()) == parentid)
 										{
 											resultTreeNode = treeNode;
 											break;

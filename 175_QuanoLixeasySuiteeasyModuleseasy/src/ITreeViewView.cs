@@ -1577,8 +1577,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 
 						if(!websiteIsDeleted)
 						{
-							int websiteID = Convert.ToInt32(websiteDataRow[websites.FIELD_WEBSITEID].ToString());
-							DataRow moduleItemCategoryItemDataRow = moduleItemCategoryItems.Find(this.moduleItemCategoryItemsDataTable, websiteID, categoryItemID);
+							// The row's own link to this category, not the first one of the website there
+							// (an earlier link may have been deleted).
+							int moduleItemCategoryItemID = Convert.ToInt32(websiteDataRow[websites.FIELD_MODULEITEMCATEGORYITEMID].ToString());
+							DataRow moduleItemCategoryItemDataRow = moduleItemCategoryItems.Find(this.moduleItemCategoryItemsDataTable, moduleItemCategoryItemID);
 							if(moduleItemCategoryItemDataRow != null)
 							{
 								websiteIsDeleted = Convert.ToBoolean(moduleItemCategoryItemDataRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString());
@@ -2830,7 +2832,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 					
 				string undoData = this.getUndoData(dataRow);
 			
-				Nodes.Remove(treeNode);
+				treeNode.Remove();
 
 				if(undoData != "")
 				{

@@ -86,15 +86,39 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal(name + " Online", new Websites().Find(id)[websites.FIELD_WEBSITENAME].ToString());
 				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
 
-				// Delete Website asks first; the website is flagged deleted and leaves the tree.
+				// The panel's Edit button edits the website chosen in the tree: taken out of its folder, put into
+				// "Shopping" and renamed, it shows there under its new name; filed again in its folder, it shows there too.
 				sewing = node(tree.Nodes, "Sewing and Quilting");
 				sewing.Expand();
 				click(tree, node(sewing.Nodes, name + " Online"));
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonEdit.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.Equal(id, chart.currentID);
+				folders = chart.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Sewing and Quilting"), false);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				chart.currentForm.textBoxName.Text = name + " Shop";
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				sewing = node(tree.Nodes, "Sewing and Quilting");
+				sewing.Expand();
+				Assert.DoesNotContain(sewing.Nodes.Cast<TreeNode>(), n => n.Text.StartsWith(name));
+				TreeNode shopping = node(tree.Nodes, "Shopping");
+				shopping.Expand();
+				Assert.Contains(shopping.Nodes.Cast<TreeNode>(), n => n.Text == name + " Shop");
+				folders.SetItemChecked(folders.Items.IndexOf("Sewing and Quilting"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				sewing = node(tree.Nodes, "Sewing and Quilting");
+				sewing.Expand();
+				Assert.Contains(sewing.Nodes.Cast<TreeNode>(), n => n.Text == name + " Shop");
+
+				// Delete Website asks first; the website is flagged deleted and leaves the tree.
+				click(tree, node(sewing.Nodes, name + " Shop"));
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new Websites().Find(id)[websites.FIELD_WEBSITEISDELETED]));
-				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()), n => n.Text == name + " Online");
+				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()), n => n.Text == name + " Shop");
 			});
 		}
 
@@ -264,6 +288,15 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.DoesNotContain(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite" && l.Visible);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Empty(new Websites().LoadByCategoryItem(7003, false).Select("MODULEITEMCATEGORYITEMISDELETED = false"));
+				// Put into the folder again, the website shows under it when the tree is loaded again (as at the next start),
+				// though its earlier link there is deleted.
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				tree.Reload();
+				TreeNode embroidery = node(tree.Nodes, "Embroidery");
+				embroidery.Expand();
+				Assert.Contains(embroidery.Nodes.Cast<TreeNode>(), n => n.Text == "Easy Organizer Suite");
 
 				// Two keywords made in the Keywords table get the website on the keyword's chart, both before one Save.
 				string keyword = "Stitches " + unique;
