@@ -136,8 +136,8 @@ INSERT INTO PREFERENCE VALUES (704, 7, 'NEWCHART_WINDOW_WINDOWSTATE', 'Maximized
 INSERT INTO PREFERENCE VALUES (705, 7, 'NEWCHARTONSTARTUP', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (706, 7, 'TITLE_DEFAULTCHART', 'Untitled Website', false, 'ADD');
 -- The size of the pictures of the tree and of the links charts (Preferences, Image Sizes).
-INSERT INTO PREFERENCE VALUES (707, 7, 'TREEIMAGESIZETYPE', 'Small', false, 'ADD');
-INSERT INTO PREFERENCE VALUES (708, 7, 'LINKPANELIMAGESIZETYPE', 'Small', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (707, 7, 'TREEIMAGESIZETYPE', 'SMALL', false, 'ADD');
+INSERT INTO PREFERENCE VALUES (708, 7, 'LINKPANELIMAGESIZETYPE', 'SMALL', false, 'ADD');
 
 -- The saved queries this module's classes call on the tables other files make (MRU_*, CONVERTOPTIONSELECTION_SELECT_MAXID)
 -- are in schema/shared.sql. Not reached by any caller of the module (left out): the CONFIG, CHARTTYPE and FILETYPE

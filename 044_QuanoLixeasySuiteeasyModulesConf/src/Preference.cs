@@ -462,7 +462,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
             set
             {
                 treeImageSizeType = value;
-                setDataRow(FIELD_TREEIMAGESIZETYPE, treeImageSizeType);
+                setDataRow(currentModuleID, FIELD_TREEIMAGESIZETYPE, treeImageSizeType);
             }
         }
         public virtual string LinkPanelImageSizeType
@@ -471,7 +471,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
             set
             {
                 linkPanelImageSizeType = value;
-                setDataRow(FIELD_LINKPANELIMAGESIZETYPE, linkPanelImageSizeType);
+                setDataRow(currentModuleID, FIELD_LINKPANELIMAGESIZETYPE, linkPanelImageSizeType);
             }
         }
         /// <summary>

@@ -2021,7 +2021,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView
 		}
 
 		/// <summary>
-		/// Only systemPreference is passed to the controller's save call.
+		/// The controller saves systemPreference, then the module's preference.
 		/// </summary>
 		private bool savePreferences()
 		{
@@ -2033,7 +2033,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView
 				{
 					if (currentModule.systemPreference != null)
 					{
-						success = preferencesFormController.SavePreferences(currentModule.systemPreference);
+						success = preferencesFormController.SavePreferences();
 					}
 				}
 			}

@@ -431,14 +431,24 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			System.IO.Directory.CreateDirectory(folder);
 			run((suite, module, driver) =>
 			{
+				// The tree's image size shows the one stored (Small) and is changed; OK writes the module's preferences.
+				string shown = null;
 				driver.On<PreferencesForm>(f =>
 				{
+					ComboBox treeImageSize = StartTests.Find<ComboBox>(f).Single(c => c.Name == "comboBoxTreeImageSizeType");
+					shown = (string)treeImageSize.SelectedItem;
+					treeImageSize.SelectedItem = "LARGE";
 					StartTests.Find<CheckBox>(f).Single(c => c.Text == "Create a new chart on startup").Checked = true;
 					DialogDriver.Press(f, "OK");
 				});
 				module.moduleFileMenuUtility.menuItemFilePreferences.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(module.modulePreference.NewChartOnStartup);
+				Assert.Equal("SMALL", shown);
+				easySuite.easyModules.ConfigDAO.Preference stored = new easySuite.easyModules.ConfigDAO.Preference(7);
+				stored.Load(true);
+				Assert.True(stored.NewChartOnStartup);
+				Assert.Equal("LARGE", stored.TreeImageSizeType);
 
 				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; DialogDriver.Press(f, "OK"); });
 				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
@@ -451,6 +461,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			saved.Load(true);
 			Assert.True(saved.NewChartOnStartup);
 			saved.NewChartOnStartup = false;
+			saved.TreeImageSizeType = "SMALL";
 			saved.Save();
 		}
 
