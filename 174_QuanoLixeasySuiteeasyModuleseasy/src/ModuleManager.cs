@@ -1203,7 +1203,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 			bool menuitemToolsViewCategoryItemWebsites = true;
 			bool menuitemToolsViewKeywordWebsites = true;
 			bool menuItemToolsDeleteRow = true;
-			bool menuItemToolsReorderColorStops = true;
+			// The module's grids number their rows by their table's key and have no order column:
+			// Reorder Rows would renumber the keys, so it is not offered.
+			bool menuItemToolsReorderColorStops = false;
 			bool menuItemToolsMoveThreads = true;
 			bool menuItemToolsCustomizeColumns = true;
 			bool menuItemToolsHideColumn = true;
@@ -1289,6 +1291,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 		/// </summary>
 		public void EnableMenuItems_Tools(bool enableToolsAddCategory, bool enableToolsEditCategory, bool enableToolsDeleteCategory, bool enableToolsAddWebsite, bool enableToolsEditWebsite, bool enableToolsDeleteWebsite, bool enableToolsViewCategoryItemWebsites, bool enableToolsViewKeywordWebsites, bool enableToolsDeleteRow, bool enableToolsReorderColorStops, bool enableToolsMoveThreads, bool enableToolsCustomizeColumns, bool enableToolsHideColumn, bool enableToolsSort)
 		{
+			// No grid of the module has an order column (see EnableMenuItems_Tools()).
+			enableToolsReorderColorStops = false;
 			if(openChartsManager != null)
 			{
 				if(openChartsManager.currentChart == null)
@@ -1362,6 +1366,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 		/// </summary>
 		public void EnableMenuItems_Tools(bool enableToolsAddCategory, bool enableToolsEditCategory, bool enableToolsDeleteCategory, bool enableToolsAddWebsite, bool enableToolsEditWebsite, bool enableToolsDeleteWebsite, bool blnEnableToolsViewCategoryItemWebsites, bool blnEnableToolsViewKeywordWebsites, bool blnEnableToolsDeleteRow, bool blnEnableToolsReorderColorStops, bool blnEnableToolsMoveThreads, bool blnEnableToolsCustomizeColumns, bool blnEnableToolsHideColumn, bool blnEnableToolsSort, bool blnEnableToolsSystemTablesCategoryItems, bool blnEnableToolsSystemTablesKeywords, bool blnEnableToolsSystemTablesRatings, bool blnEnableToolsSystemTablesColumns)
 		{
+			// No grid of the module has an order column (see EnableMenuItems_Tools()).
+			blnEnableToolsReorderColorStops = false;
 			if(openChartsManager != null)
 			{
 				if(openChartsManager.currentChart == null)
@@ -2279,9 +2285,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 							// with the website's current fields.
 							foreach(DataRow currentDataRow in websiteTable.Rows)
 							{
-								// The index is taken from the first node found for this ID,
-								// whichever parent that node sits under.
-								int index = currentTreeNode.Index;
 								int currentParentId = Convert.ToInt32(currentDataRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString());
 								string currentWebsiteName = dataRow[websitesDAO.FIELD_WEBSITENAME].ToString();
 								string currentWebsiteFileName = dataRow[websitesDAO.FIELD_WEBSITEURL].ToString();
@@ -2296,7 +2299,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 								}
 								else
 								{
-									availableWebsitesPanelView.currentTreeViewView.UpdateTreeNode(index, id, currentParentId, currentWebsiteName, currentWebsiteFileName, currentWebsiteEmbeddedImage, currentWebsiteDescription);
+									// The website's node in this category is renamed, or added when it has none there yet.
+									TreeNode currentTreeNode2 = availableWebsitesPanelView.currentTreeViewView.treeViewController.FindTreeNode(availableWebsitesPanelView.currentTreeViewView.Nodes,dataRow.Table.TableName, id, currentParentId);
+									if(currentTreeNode2 == null)
+									{
+										availableWebsitesPanelView.currentTreeViewView.AddTreeNode(dataRow, currentParentId);
+									}
+									else
+									{
+										availableWebsitesPanelView.currentTreeViewView.UpdateTreeNode(currentTreeNode2, dataRow, currentWebsiteName, currentWebsiteName, currentWebsiteEmbeddedImage, "", false);
+									}
 								}
 							}
 

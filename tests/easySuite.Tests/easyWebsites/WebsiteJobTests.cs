@@ -86,15 +86,39 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal(name + " Online", new Websites().Find(id)[websites.FIELD_WEBSITENAME].ToString());
 				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
 
-				// Delete Website asks first; the website is flagged deleted and leaves the tree.
+				// The panel's Edit button edits the website chosen in the tree: taken out of its folder, put into
+				// "Shopping" and renamed, it shows there under its new name; filed again in its folder, it shows there too.
 				sewing = node(tree.Nodes, "Sewing and Quilting");
 				sewing.Expand();
 				click(tree, node(sewing.Nodes, name + " Online"));
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonEdit.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.Equal(id, chart.currentID);
+				folders = chart.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Sewing and Quilting"), false);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				chart.currentForm.textBoxName.Text = name + " Shop";
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				sewing = node(tree.Nodes, "Sewing and Quilting");
+				sewing.Expand();
+				Assert.DoesNotContain(sewing.Nodes.Cast<TreeNode>(), n => n.Text.StartsWith(name));
+				TreeNode shopping = node(tree.Nodes, "Shopping");
+				shopping.Expand();
+				Assert.Contains(shopping.Nodes.Cast<TreeNode>(), n => n.Text == name + " Shop");
+				folders.SetItemChecked(folders.Items.IndexOf("Sewing and Quilting"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				sewing = node(tree.Nodes, "Sewing and Quilting");
+				sewing.Expand();
+				Assert.Contains(sewing.Nodes.Cast<TreeNode>(), n => n.Text == name + " Shop");
+
+				// Delete Website asks first; the website is flagged deleted and leaves the tree.
+				click(tree, node(sewing.Nodes, name + " Shop"));
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new Websites().Find(id)[websites.FIELD_WEBSITEISDELETED]));
-				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()), n => n.Text == name + " Online");
+				Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()), n => n.Text == name + " Shop");
 			});
 		}
 
@@ -127,28 +151,51 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 					tables[i].PerformClick();
 					Assert.IsType(views[i], module.openChartsManager.currentChart);
 				}
+
+				// A sub-folder: Add on the Categories table offers the module's folders as its parent.
+				string sub = "Quilt Shops " + unique;
+				string parents = null;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				driver.On<CategoryItemAddEditItemView>(d =>
+				{
+					parents = string.Join(",", d.comboBoxParent.Items.Cast<object>());
+					d.textBoxName.Text = sub;
+					d.comboBoxParent.SelectedItem = "Shopping";
+					d.buttonOK.PerformClick();
+				});
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Contains("Shopping", parents);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("7004", new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + sub + "'").Single()["CATEGORYITEMPARENTID"].ToString());
+
 				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
 				Assert.Equal(5, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Count);
 
-				// A rating added to the Ratings table (its value in the second box) is on the module's list once saved.
-				string rating = "Outstanding " + unique;
-				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = rating; d.textBoxDescription.Text = "6"; d.buttonOK.PerformClick(); });
-				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				// Two ratings added to the Ratings table (the value in the second box) are on the module's list once saved.
+				string[] rating = { "Outstanding " + unique, "Must See " + unique };
+				foreach (string ratingName in rating)
+				{
+					driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = ratingName; d.textBoxDescription.Text = "6"; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
 				Assert.Equal(0, driver.Pending);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
-				DataRow added = new Ratings().LoadByModule(7).Select("RATINGNAME = '" + rating + "'").Single();
+				DataRow[] added = rating.Select(r => new Ratings().LoadByModule(7).Select("RATINGNAME = '" + r + "'").SingleOrDefault()).ToArray();
 
-				// The other jobs count the module's five shipped ratings: the one added here goes again.
+				// The other jobs count the module's five shipped ratings: the ones added here go again.
 				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
 				{
 					connection.Open();
 					using (SQLiteCommand command = connection.CreateCommand())
 					{
-						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
-						command.Parameters.AddWithValue("@id", Convert.ToInt32(added["RATINGID"]));
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME IN (@a, @b));"
+							+ "DELETE FROM RATING WHERE RATINGNAME IN (@a, @b)";
+						command.Parameters.AddWithValue("@a", rating[0]);
+						command.Parameters.AddWithValue("@b", rating[1]);
 						command.ExecuteNonQuery();
 					}
 				}
+				Assert.All(added, Assert.NotNull);
 			});
 		}
 
@@ -241,26 +288,46 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.DoesNotContain(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite" && l.Visible);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Empty(new Websites().LoadByCategoryItem(7003, false).Select("MODULEITEMCATEGORYITEMISDELETED = false"));
-
-				// A keyword made in the Keywords table gets the website on the keyword's chart.
-				string keyword = "Stitches " + unique;
-				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
-				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
-				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				// Put into the folder again, the website shows under it when the tree is loaded again (as at the next start),
+				// though its earlier link there is deleted.
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				tree.Reload();
+				TreeNode embroidery = node(tree.Nodes, "Embroidery");
+				embroidery.Expand();
+				Assert.Contains(embroidery.Nodes.Cast<TreeNode>(), n => n.Text == "Easy Organizer Suite");
+
+				// Two keywords made in the Keywords table get the website on the keyword's chart, both before one Save.
+				string keyword = "Stitches " + unique;
+				string[] names = { keyword + " Too", keyword };
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				foreach (string name in names)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				}
 				Keywords keywords = new Keywords();
-				int keywordID = Convert.ToInt32(keywords.LoadByModule(7).Select(keywords.FIELD_KEYWORDNAME + " = '" + keyword + "'").Single()[keywords.FIELD_KEYWORDID]);
+				int[] keywordIDs = names.Select(name => Convert.ToInt32(keywords.LoadByModule(7).Select(keywords.FIELD_KEYWORDNAME + " = '" + name + "'").Single()[keywords.FIELD_KEYWORDID])).ToArray();
+				int keywordID = keywordIDs[1];
 
 				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				Assert.IsType<KeywordWebsitesChartView>(chart);
-				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
-				driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
-				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				foreach (string name in names)
+				{
+					chart.currentInfoPanelView.comboBox.SelectedItem = name;
+					driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
 				Assert.Equal(0, driver.Pending);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				ModuleItemKeywords links = new ModuleItemKeywords();
-				Assert.Single(links.Load().Select(links.FIELD_MODULEITEMKEYWORDKEYWORDID + " = " + keywordID + " AND " + links.FIELD_MODULEITEMKEYWORDMODULEITEMID + " = 701"));
+				foreach (int id in keywordIDs)
+				{
+					Assert.Single(links.Load().Select(links.FIELD_MODULEITEMKEYWORDKEYWORDID + " = " + id + " AND " + links.FIELD_MODULEITEMKEYWORDMODULEITEMID + " = 701"));
+				}
 				Websites websites = new Websites();
 				Assert.Single(websites.LoadByKeyword(keywordID).Select(websites.FIELD_WEBSITEID + " = 701"));
 				// Delete on the keyword's chart takes the keyword off the website.
@@ -283,7 +350,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				DataView rows = chart.currentGrid.CurrentDataView;
 				Assert.Equal(5, rows.Count);
 
-				// Move Rows puts the first row (Poor) third; Reorder Rows then numbers the rows 1, 2, 3... in that order.
+				// Move Rows puts the first row (Poor) third; Reorder Rows is not offered: it would renumber the table's keys.
 				chart.currentGrid.SetCurrentRow(0);
 				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
 				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
@@ -291,8 +358,9 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				StartTests.Find<NumericUpDown>(move).Single().Value = 3;
 				DialogDriver.Press(move, "OK");
 				Assert.Equal("Fair,Good,Poor,Very Good,Excellent", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGNAME"])));
+				Assert.False(module.moduleToolsMenuUtility.menuItemToolsReorderColorStops.Enabled);
 				module.moduleToolsMenuUtility.menuItemToolsReorderColorStops.PerformClick();
-				Assert.Equal("1,2,3,4,5", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGID"])));
+				Assert.Equal("702,703,701,704,705", string.Join(",", rows.Cast<DataRowView>().Select(r => r["RATINGID"])));
 
 				driver.On<SortForm>(f =>
 				{
@@ -326,20 +394,61 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ARowCopiedWithMoveRowsIsANewRowSavedWithItsChart()
+		{
+			run((suite, module, driver) =>
+			{
+				// Move Rows, Copy to row 1 (the form's defaults) on the Ratings chart: the copy of Poor is a new rating of the user's.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.SetCurrentRow(0);
+				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
+				DialogDriver.Press(Application.OpenForms.OfType<MoveRowForm>().Single(), "OK");
+				DataRow copy = chart.currentGrid.CurrentDataView.Table.Rows[0];
+				int copyID = Convert.ToInt32(copy["RATINGID"]);
+				Assert.True(copyID > 500000 && copy["RATINGNAME"].ToString() == "Poor", copyID + " " + copy["RATINGNAME"]);
+				Assert.True(module.moduleFileMenuUtility.menuItemFileSave.Enabled);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new Ratings().Find(copyID);
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM RATING WHERE RATINGID = @id";
+						command.Parameters.AddWithValue("@id", copyID);
+						command.ExecuteNonQuery();
+					}
+				}
+				Assert.Equal("Poor", saved["RATINGNAME"].ToString());
+			});
+		}
+
+		[Fact]
 		public void PreferencesAreSavedAndTheUserDataIsBackedUp()
 		{
 			string folder = System.IO.Path.Combine(fixture.Root, "backup-" + unique);
 			System.IO.Directory.CreateDirectory(folder);
 			run((suite, module, driver) =>
 			{
+				// The tree's image size shows the one stored (Small) and is changed; OK writes the module's preferences.
+				string shown = null;
 				driver.On<PreferencesForm>(f =>
 				{
+					ComboBox treeImageSize = StartTests.Find<ComboBox>(f).Single(c => c.Name == "comboBoxTreeImageSizeType");
+					shown = (string)treeImageSize.SelectedItem;
+					treeImageSize.SelectedItem = "LARGE";
 					StartTests.Find<CheckBox>(f).Single(c => c.Text == "Create a new chart on startup").Checked = true;
 					DialogDriver.Press(f, "OK");
 				});
 				module.moduleFileMenuUtility.menuItemFilePreferences.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(module.modulePreference.NewChartOnStartup);
+				Assert.Equal("SMALL", shown);
+				easySuite.easyModules.ConfigDAO.Preference stored = new easySuite.easyModules.ConfigDAO.Preference(7);
+				stored.Load(true);
+				Assert.True(stored.NewChartOnStartup);
+				Assert.Equal("LARGE", stored.TreeImageSizeType);
 
 				driver.On<BackupRecoveryForm>(f => { StartTests.Find<TextBox>(f).Single().Text = folder; DialogDriver.Press(f, "OK"); });
 				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
@@ -352,6 +461,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			saved.Load(true);
 			Assert.True(saved.NewChartOnStartup);
 			saved.NewChartOnStartup = false;
+			saved.TreeImageSizeType = "SMALL";
 			saved.Save();
 		}
 
