@@ -537,7 +537,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                         this.SetPrinterSettings();
                         this.printPreviewDialog.Document = this.openChartsManager.currentChart.printDocument;
                         this.SetMargins();
-                        this.printPreviewDialog.ShowDialog();
+                        PrintFunctions.ShowPreview(this.printPreviewDialog);
                     }
                     this.printPreviewDialog = null;
                 }
@@ -567,7 +567,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                         if (this.printDialog.ShowDialog() == DialogResult.OK)
                         {
                             this.SetPrinterSettings();
-                            this.openChartsManager.currentChart.printDocument.Print();
+                            PrintFunctions.Print(this.openChartsManager.currentChart.printDocument);
                         }
                         this.printDialog = null;
                     }

@@ -1266,7 +1266,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             //Set the margins for the current thread chart.
                             SetMargins();
 
-                            DialogResult dgrPageSetupResult = printPreviewDialog.ShowDialog();
+                            DialogResult dgrPageSetupResult = PrintFunctions.ShowPreview(printPreviewDialog);
                         }
                     }
                 }
@@ -1319,7 +1319,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                                         // The chart's dialogs and settings are refreshed only
                                         // after the user confirms, and just before printing.
                                         SetPrinterSettings();
-                                        openChartsManager.currentChartView.printDocument.Print();
+                                        PrintFunctions.Print(openChartsManager.currentChartView.printDocument);
                                     }
                                 }
                             }

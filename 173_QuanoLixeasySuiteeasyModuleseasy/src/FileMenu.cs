@@ -703,7 +703,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                                 // Margins are applied after the document is attached, as in Page
                                 // Setup.
                                 this.SetMargins();
-                                this.printPreviewDialog.ShowDialog();
+                                PrintFunctions.ShowPreview(this.printPreviewDialog);
                             }
 
                         }
@@ -744,7 +744,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                                     // The chart receives the print objects after the user confirms
                                     // and before printing starts.
                                     this.SetPrinterSettings();
-                                    this.openChartsManager.currentChart.printDocument.Print();
+                                    PrintFunctions.Print(this.openChartsManager.currentChart.printDocument);
                                 }
                                 // The field is cleared so the next print creates and initializes a
                                 // new dialog.

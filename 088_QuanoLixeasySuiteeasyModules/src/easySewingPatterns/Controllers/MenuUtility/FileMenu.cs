@@ -739,7 +739,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                                 // Margins are applied after the document is attached, as in Page
                                 // Setup.
                                 this.SetMargins();
-                                this.printPreviewDialog.ShowDialog();
+                                PrintFunctions.ShowPreview(this.printPreviewDialog);
                             }
 
                         }
@@ -780,7 +780,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                                     // The chart receives the print objects after the user confirms
                                     // and before printing starts.
                                     this.SetPrinterSettings();
-                                    this.openChartsManager.currentChart.printDocument.Print();
+                                    PrintFunctions.Print(this.openChartsManager.currentChart.printDocument);
                                 }
                                 // The field is cleared so the next print creates and initializes a
                                 // new dialog.
