@@ -952,6 +952,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
                         this.InitializePrinterSettings();
             	    }
 			        this.openChartsManager.currentChart.printerSettings = this.printerSettings;
+			        // The page itself takes the page setup's orientation and margins (the stored ones), which the layout reads.
+			        this.openChartsManager.currentChart.printDocument.DefaultPageSettings = this.pageSetupDialog.PageSettings;
 		        }
             }
         }

@@ -2315,6 +2315,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                         InitializePrinterSettings();
                     }
                     openChartsManager.currentChartView.printerSettings = printerSettings;
+                    // The page itself takes the page setup's orientation and margins (the stored ones), which the layout reads.
+                    openChartsManager.currentChartView.printDocument.DefaultPageSettings = pageSetupDialog.PageSettings;
                 }
             }
 

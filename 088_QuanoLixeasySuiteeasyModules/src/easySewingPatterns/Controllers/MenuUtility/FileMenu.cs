@@ -1506,6 +1506,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                         this.InitializePrinterSettings();
             	    }
 			        this.openChartsManager.currentChart.printerSettings = this.printerSettings;
+			        // The page itself takes the page setup's orientation and margins (the stored ones), which the layout reads.
+			        this.openChartsManager.currentChart.printDocument.DefaultPageSettings = this.pageSetupDialog.PageSettings;
 		        }
             }
         }
