@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 {
@@ -90,7 +91,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 					string text = arrPageHeaderRows[i, 0];
 					if (!string.IsNullOrEmpty(text))
 					{
-						graphics.DrawString(text, labelFont, Brushes.Black, left, y);
+						PrintFunctions.DrawString(graphics, text, labelFont, Brushes.Black, left, y);
 						y += lineHeight;
 					}
 				}
@@ -115,8 +116,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 					break;
 				}
 
-				graphics.DrawString(label ?? "", labelFont, Brushes.Black, new RectangleF(left, y, labelWidth, rowHeight));
-				graphics.DrawString(value ?? "", printFont, Brushes.Black, new RectangleF(left + labelWidth, y, width - labelWidth, rowHeight));
+				PrintFunctions.DrawString(graphics, label ?? "", labelFont, Brushes.Black, new RectangleF(left, y, labelWidth, rowHeight));
+				PrintFunctions.DrawString(graphics, value ?? "", printFont, Brushes.Black, new RectangleF(left + labelWidth, y, width - labelWidth, rowHeight));
 				y += rowHeight;
 				nextRow++;
 			}

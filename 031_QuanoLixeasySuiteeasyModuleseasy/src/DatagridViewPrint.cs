@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 {
@@ -81,7 +82,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 					}
 					if (!string.IsNullOrEmpty(text))
 					{
-						graphics.DrawString(text, headingFont, Brushes.Black, left, y);
+						PrintFunctions.DrawString(graphics, text, headingFont, Brushes.Black, left, y);
 						y += lineHeight;
 					}
 				}
@@ -108,7 +109,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			float x = left;
 			for (int j = 0; j < headings.Length; j++)
 			{
-				graphics.DrawString(headings[j], headingFont, Brushes.Black, new RectangleF(x, y, widths[j] * scale, lineHeight));
+				PrintFunctions.DrawString(graphics, headings[j], headingFont, Brushes.Black, new RectangleF(x, y, widths[j] * scale, lineHeight));
 				x += widths[j] * scale;
 			}
 			y += lineHeight;
@@ -129,7 +130,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 					{
 						text = dataRowView[mappingNames[j]].ToString();
 					}
-					graphics.DrawString(text, printFont, Brushes.Black, new RectangleF(x, y, widths[j] * scale, lineHeight));
+					PrintFunctions.DrawString(graphics, text, printFont, Brushes.Black, new RectangleF(x, y, widths[j] * scale, lineHeight));
 					x += widths[j] * scale;
 				}
 				y += lineHeight;

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 {
@@ -72,7 +73,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 					using (Font font = GetFont(this.arrPageHeaderRows, i, defaultFont))
 					{
 						string text = this.arrPageHeaderRows[i, textColumn] ?? "";
-						g.DrawString(text, font, Brushes.Black, new RectangleF(bounds.Left, y, bounds.Width, font.GetHeight(g) + 2));
+						PrintFunctions.DrawString(g, text, font, Brushes.Black, new RectangleF(bounds.Left, y, bounds.Width, font.GetHeight(g) + 2));
 						y += font.GetHeight(g) + 2;
 					}
 				}
@@ -99,8 +100,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 						break;
 					}
 
-					g.DrawString(label, labelFont, Brushes.Black, new RectangleF(bounds.Left, y, labelWidth, height));
-					g.DrawString(value, valueFont, Brushes.Black, new RectangleF(bounds.Left + labelWidth, y, bounds.Width - labelWidth, height));
+					PrintFunctions.DrawString(g, label, labelFont, Brushes.Black, new RectangleF(bounds.Left, y, labelWidth, height));
+					PrintFunctions.DrawString(g, value, valueFont, Brushes.Black, new RectangleF(bounds.Left + labelWidth, y, bounds.Width - labelWidth, height));
 					y += height;
 				}
 				this.nextRow++;
@@ -110,7 +111,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 			{
 				string footer = "Page " + this.currentPage;
 				SizeF footerSize = g.MeasureString(footer, footerFont);
-				g.DrawString(footer, footerFont, Brushes.Black, bounds.Right - footerSize.Width, bounds.Bottom + 2);
+				PrintFunctions.DrawString(g, footer, footerFont, Brushes.Black, bounds.Right - footerSize.Width, bounds.Bottom + 2);
 			}
 
 			e.HasMorePages = (this.nextRow < rowCount);

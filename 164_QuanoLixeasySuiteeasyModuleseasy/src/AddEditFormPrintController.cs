@@ -817,7 +817,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                         {
                             // rect is one line high, so text drawn inside it is clipped at that
                             // height.
-                            e.Graphics.DrawString(printString, printFont, System.Drawing.Brushes.Black, rect, stringFormat);
+                            PrintFunctions.DrawString(e.Graphics, printString, printFont, System.Drawing.Brushes.Black, rect, stringFormat);
                         }
                         incrementCurrentY();
                         rect.Y = (int)currentY;
@@ -931,7 +931,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
 
             if (e.Graphics != null)
             {
-                e.Graphics.DrawString(text, font, foreBrush, rectangle, stringFormat);
+                PrintFunctions.DrawString(e.Graphics, text, font, foreBrush, rectangle, stringFormat);
             }
 
             if (writeBorder)

@@ -415,8 +415,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
                 new Control[] { labelQuiltPatternManufacturer, comboBoxQuiltPatternManufacturer }, new Control[] { labelQuiltPatternRating, comboBoxQuiltPatternRating },
                 new Control[] { labelDescription, textBoxDescription } })
             {
-                e.Graphics.DrawString(row[0].Text, font, Brushes.Black, left, y);
-                e.Graphics.DrawString(row[1].Text, font, Brushes.Black, left + 120, y);
+                PrintFunctions.DrawString(e.Graphics, row[0].Text, font, Brushes.Black, left, y);
+                PrintFunctions.DrawString(e.Graphics, row[1].Text, font, Brushes.Black, left + 120, y);
                 y += lineHeight;
             }
 
@@ -428,8 +428,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
                 {
                     checkedItems += ((checkedItems != "") ? ", " : "") + item.ToString();
                 }
-                e.Graphics.DrawString(label, font, Brushes.Black, left, y);
-                e.Graphics.DrawString(checkedItems, font, Brushes.Black, left + 120, y);
+                PrintFunctions.DrawString(e.Graphics, label, font, Brushes.Black, left, y);
+                PrintFunctions.DrawString(e.Graphics, checkedItems, font, Brushes.Black, left + 120, y);
                 y += lineHeight;
             }
 
