@@ -70,16 +70,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			float y = e.MarginBounds.Top;
 			float bottom = e.MarginBounds.Bottom;
 
-			// page header rows: the first column holds the caption, the second the value
+			// page header rows: the first column holds the text, the others its font name, size and style
 			if (arrPageHeaderRows != null)
 			{
 				for (int i = 0; i < arrPageHeaderRows.GetLength(0); i++)
 				{
 					string text = arrPageHeaderRows[i, 0];
-					if (arrPageHeaderRows.GetLength(1) > 1 && !string.IsNullOrEmpty(arrPageHeaderRows[i, 1]))
-					{
-						text = text + " " + arrPageHeaderRows[i, 1];
-					}
 					if (!string.IsNullOrEmpty(text))
 					{
 						PrintFunctions.DrawString(graphics, text, headingFont, Brushes.Black, left, y);

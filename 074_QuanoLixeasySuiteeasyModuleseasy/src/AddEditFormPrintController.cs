@@ -279,7 +279,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
             // least once.
             writeTextLine(GetFriendlyFullProgramName(), fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
             writeTextLine(GetFriendlyFullModuleName(), fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
-            writeTextLine("Embroidery File Chart", fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
+            writeTextLine("Sewing Pattern Chart", fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
             writeTextLine("", fontName, Convert.ToDecimal(largeFontSize), FontStyle.Bold, stringFormat, e);
             stringFormat = null;
         }
