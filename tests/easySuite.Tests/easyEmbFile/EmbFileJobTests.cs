@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -250,6 +251,65 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				module.editMenuUtility.menuItemEditRedo.PerformClick();
 				Assert.DoesNotContain("Holidays", module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Select(n => n.Text));
 			});
+		}
+
+		[Fact]
+		public void DesignFormIsPrintedByFilePrintAfterItsPreview()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Iris " + unique;
+				chart.currentForm.textBoxDesignedBy.Text = "A. Designer";
+
+				driver.On<PrintPreviewDialog>(p => p.Close());
+				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The PDF printer's page: the header, the fields and, at the foot of the page, the footer.
+				string page = PrintedPage(printed, "Iris " + unique);
+				Assert.Contains("Embroidery File Chart", page);
+				Assert.Contains("A. Designer", page);
+				Assert.Contains("Page 1", page);
+				// The new design is not kept when the suite closes.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		/// <summary>
+		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
+		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
+		/// </summary>
+		private static string PrintedPage(DateTime since, string text)
+		{
+			string uid = File.ReadAllLines("/proc/self/status").First(l => l.StartsWith("Uid:")).Split(new[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries)[1];
+			string home = File.ReadAllLines("/etc/passwd").Select(l => l.Split(':')).First(p => p.Length > 5 && p[2] == uid)[5];
+			string folder = Path.Combine(home, "PDF");
+			for (int i = 0; i < 120; i++)
+			{
+				System.Threading.Thread.Sleep(500);
+				string[] pdfs = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0];
+				foreach (string pdf in pdfs.Where(f => File.GetLastWriteTime(f) >= since.AddSeconds(-1)).OrderByDescending(File.GetLastWriteTime))
+				{
+					ProcessStartInfo start = new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -");
+					start.UseShellExecute = false;
+					start.RedirectStandardOutput = true;
+					using (Process pdftotext = Process.Start(start))
+					{
+						string page = pdftotext.StandardOutput.ReadToEnd();
+						pdftotext.WaitForExit();
+						if (page.Contains(text))
+						{
+							return page;
+						}
+					}
+				}
+			}
+			throw new Xunit.Sdk.XunitException("No PDF holding \"" + text + "\" came into " + folder);
 		}
 
 		private void run(Action<FormeasySuite, EmbFileModule, DialogDriver> job)
