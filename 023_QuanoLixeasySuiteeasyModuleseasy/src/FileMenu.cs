@@ -792,7 +792,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                 // Margins are applied after the document is attached, as in Page
                                 // Setup.
                                 this.SetMargins();
-                                this.printPreviewDialog.ShowDialog();
+                                PrintFunctions.ShowPreview(this.printPreviewDialog);
                             }
 
                         }
@@ -833,7 +833,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                     // The chart receives the print objects after the user confirms
                                     // and before printing starts.
                                     this.SetPrinterSettings();
-                                    this.openChartsManager.currentChart.printDocument.Print();
+                                    PrintFunctions.Print(this.openChartsManager.currentChart.printDocument);
                                 }
                                 // The field is cleared so the next print creates and initializes a
                                 // new dialog.
@@ -1580,6 +1580,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                         this.InitializePrinterSettings();
             	    }
 			        this.openChartsManager.currentChart.printerSettings = this.printerSettings;
+			        // The page itself takes the page setup's orientation and margins (the stored ones), which the layout reads.
+			        this.openChartsManager.currentChart.printDocument.DefaultPageSettings = this.pageSetupDialog.PageSettings;
 		        }
             }
         }

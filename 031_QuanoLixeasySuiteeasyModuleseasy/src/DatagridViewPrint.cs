@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 {
@@ -69,19 +70,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			float y = e.MarginBounds.Top;
 			float bottom = e.MarginBounds.Bottom;
 
-			// page header rows: the first column holds the caption, the second the value
+			// page header rows: the first column holds the text, the others its font name, size and style
 			if (arrPageHeaderRows != null)
 			{
 				for (int i = 0; i < arrPageHeaderRows.GetLength(0); i++)
 				{
 					string text = arrPageHeaderRows[i, 0];
-					if (arrPageHeaderRows.GetLength(1) > 1 && !string.IsNullOrEmpty(arrPageHeaderRows[i, 1]))
-					{
-						text = text + " " + arrPageHeaderRows[i, 1];
-					}
 					if (!string.IsNullOrEmpty(text))
 					{
-						graphics.DrawString(text, headingFont, Brushes.Black, left, y);
+						PrintFunctions.DrawString(graphics, text, headingFont, Brushes.Black, left, y);
 						y += lineHeight;
 					}
 				}
@@ -108,7 +105,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			float x = left;
 			for (int j = 0; j < headings.Length; j++)
 			{
-				graphics.DrawString(headings[j], headingFont, Brushes.Black, new RectangleF(x, y, widths[j] * scale, lineHeight));
+				PrintFunctions.DrawString(graphics, headings[j], headingFont, Brushes.Black, new RectangleF(x, y, widths[j] * scale, lineHeight));
 				x += widths[j] * scale;
 			}
 			y += lineHeight;
@@ -129,7 +126,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 					{
 						text = dataRowView[mappingNames[j]].ToString();
 					}
-					graphics.DrawString(text, printFont, Brushes.Black, new RectangleF(x, y, widths[j] * scale, lineHeight));
+					PrintFunctions.DrawString(graphics, text, printFont, Brushes.Black, new RectangleF(x, y, widths[j] * scale, lineHeight));
 					x += widths[j] * scale;
 				}
 				y += lineHeight;
