@@ -126,7 +126,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
             this.textBoxNumber.TabIndex = 2;
             this.textBoxNumber.Text = "";
             this.textBoxNumber.Visible = true;
-            this.textBoxNumber.Click += new System.EventHandler(this.textBoxNumber_TextChanged);
+            this.textBoxNumber.TextChanged += new System.EventHandler(this.textBoxNumber_TextChanged);
             this.textBoxNumber.AutoSize = true;
             // 
             // labelNameRequired

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView
 {
@@ -188,6 +189,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 			if (comboBoxParent.Items.Count > 0)
 			{
 				comboBoxParent.SelectedIndex = 0;
+			}
+			// An item that has a parent shows it.
+			if (currentParentID != 0)
+			{
+				CategoryItems categoryItems = new CategoryItems();
+				DataRow parentRow = categoryItems.Find(currentParentID);
+				if (parentRow != null)
+				{
+					comboBoxParent.SelectedItem = new CommonFormatFunctions().FormatStringForDisplay(parentRow[categoryItems.FIELD_CATEGORYITEMNAME].ToString());
+				}
 			}
 		}
 

@@ -305,8 +305,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 			buttonCancel.Top = ClientSize.Height - margin - buttonCancel.Height;
 			buttonOK.Left = buttonCancel.Left - margin - buttonOK.Width;
 			buttonOK.Top = buttonCancel.Top;
-			buttonPicture.Left = buttonOK.Left - margin - buttonOK.Width;
-			buttonPicture.Top = ClientSize.Height - margin - buttonPicture.Height;
 			// Set the rest of the fields
 			listBoxSewingPatterns.Left = labelRequiredText.Left + margin; 
 			listBoxSewingPatterns.Top = margin;

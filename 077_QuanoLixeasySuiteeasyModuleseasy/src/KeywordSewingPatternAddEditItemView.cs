@@ -335,8 +335,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
             // OK sits one margin to the left of Cancel, on the same row.
             this.buttonOK.Left = this.buttonCancel.Left - margin - this.buttonOK.Width;
             this.buttonOK.Top = this.buttonCancel.Top;
-            buttonPicture.Left = this.buttonOK.Left - margin - this.buttonOK.Width;
-            buttonPicture.Top = this.ClientSize.Height - margin - buttonPicture.Height;
 
             // The list
             this.listBoxSewingPatterns.Left = this.labelRequiredText.Left + margin;

@@ -176,6 +176,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
             {
                 dialog.textBoxName.Text = selectedRow[categoryItems.FIELD_CATEGORYITEMNAME].ToString();
                 dialog.textBoxDescription.Text = selectedRow[categoryItems.FIELD_CATEGORYITEMDESCRIPTION].ToString();
+                int.TryParse(selectedRow[categoryItems.FIELD_CATEGORYITEMPARENTID].ToString(), out dialog.currentParentID);
 
                 if (dialog.ShowDialog(mdiParent) == DialogResult.OK)
                 {

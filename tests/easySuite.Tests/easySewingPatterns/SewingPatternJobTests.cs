@@ -46,6 +46,19 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				TreeNode mine = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Sewing Patterns");
 				Assert.Contains("Sample pattern", mine.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
+				// A pattern's chart brought forward over another chart is the current one, and its Number typed
+				// alone marks it changed (the change isn't kept).
+				module.OpenChart(1901);
+				IChartView sample = module.openChartsManager.currentChart;
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				Assert.NotSame(sample, module.openChartsManager.currentChart);
+				sample.Activate();
+				Application.DoEvents();
+				Assert.Same(sample, module.openChartsManager.currentChart);
+				sample.currentForm.textBoxNumber.Text = "0002";
+				Assert.True(sample.currentForm.IsDirty);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<SewingPatternChartView>(chart);
@@ -71,6 +84,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
 				Assert.DoesNotContain(skirts.Nodes.Cast<TreeNode>(), n => n.Text == "Bias Skirt " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 		}
 
@@ -89,8 +103,13 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 
 			run((suite, module, driver) =>
 			{
-				module.OpenChart(1901);
+				// A new pattern: its pictures are kept under the id it takes when saved.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "P-" + unique;
+				chart.currentForm.textBoxName.Text = "Pinafore " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), true);
 				SewingPatternInfoPanelView panel = Assert.IsType<SewingPatternInfoPanelView>(chart.currentInfoPanelView);
 				Assert.False(panel.linkLabelEnlargePicture.Enabled);
 
@@ -122,8 +141,10 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.True(panel.buttonNextImage.Enabled);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentInfoPanelView.currentID;
+				Assert.NotEqual(0, id);
 				ModuleItemImages images = new ModuleItemImages();
-				Assert.Equal(new[] { front, back }, new ModuleItemImages().LoadByModuleItem(19, 1901).Rows.Cast<DataRow>()
+				Assert.Equal(new[] { front, back }, new ModuleItemImages().LoadByModuleItem(19, id).Rows.Cast<DataRow>()
 					.Select(r => r[images.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString()).ToArray());
 
 				panel.OpenImageViewer();
@@ -137,7 +158,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<PictureForm>(f => { DialogDriver.Press(f, "Remove"); DialogDriver.Press(f, "OK"); });
 				panel.buttonEdit_Click(this, EventArgs.Empty);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				DataRow removed = new ModuleItemImages().LoadByModuleItem(19, 1901).Select(images.FIELD_MODULEITEMIMAGEIMAGEFILENAME + " = '" + front + "'").Single();
+				DataRow removed = new ModuleItemImages().LoadByModuleItem(19, id).Select(images.FIELD_MODULEITEMIMAGEIMAGEFILENAME + " = '" + front + "'").Single();
 				Assert.True(Convert.ToBoolean(removed[images.FIELD_MODULEITEMIMAGEISDELETED]));
 			});
 		}
@@ -297,6 +318,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Contains("Anorak " + unique, names());
 
 				// Tools > Sort: by name, descending, then ascending.
+				Assert.True(tools.menuItemToolsSort.Enabled && tools.menuItemToolsMoveRow.Enabled);
 				foreach (string order in new[] { "Descending", "Ascending" })
 				{
 					driver.On<Form>(f =>
@@ -333,6 +355,10 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.IsType<CategoryItemSewingPatternsChartView>(links);
 				links.currentInfoPanelView.comboBox.SelectedItem = "My Sewing Patterns";
 				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+				// Its Add offers the patterns to file there.
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
 
 				// Closing asks about the copied row; it is not kept.
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");

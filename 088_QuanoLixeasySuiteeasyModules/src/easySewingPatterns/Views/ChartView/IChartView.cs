@@ -247,6 +247,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
         {
             try
             {
+                if ((chartController != null) && (chartController.currentModule != null))
+                {
+                    chartController.currentModule.Form_Activate(sender, e);
+                }
+
                 if (currentInfoPanelView != null)
                 {
                     currentInfoPanelView.Form_Activated(sender, e);

@@ -89,8 +89,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
                 this.currentFilePath = currentID.ToString();
                 if (currentInfoPanelView != null)
                 {
+                    // A new pattern's pictures were saved before the form gave it its id: they are
+                    // saved again under it.
+                    bool isNew = (currentInfoPanelView.currentID != currentID);
                     currentInfoPanelView.currentID = currentID;
                     currentInfoPanelView.labelChartTitle.Text = currentForm.textBoxName.Text;
+                    if (isNew)
+                    {
+                        saved = currentInfoPanelView.Save();
+                    }
                 }
                 this.currentChartTitle = currentForm.textBoxName.Text;
                 this.Text = currentForm.textBoxName.Text;
