@@ -5,6 +5,7 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using System.Windows.Forms;
 using System.Data;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MoveRowController
 {
@@ -76,8 +77,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MoveRowC
                                         newRow.ItemArray = rowValues;
                                         // The copied row gets an ID equal to the table's row count
                                         // before insertion, e.g. a table with 12 rows gives the
-                                        // copy ID 12.
-                                        newRow[currentGrid.COLUMNNAME_ID] = currentGrid.CurrentDataView.Table.Rows.Count;
+                                        // copy ID 12; in the sewing patterns grid the ID is the
+                                        // table's key, and the copy takes a new one, as the grid's
+                                        // own Add gives it.
+                                        newRow[currentGrid.COLUMNNAME_ID] = (currentGrid is SewingPatternDatagridView)
+                                            ? new SewingPatterns().GetNextID(currentGrid.CurrentDataView.Table)
+                                            : currentGrid.CurrentDataView.Table.Rows.Count;
                                         currentGrid.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
                                     }
                                 }

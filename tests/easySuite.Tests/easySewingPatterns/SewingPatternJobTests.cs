@@ -348,6 +348,10 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				}
 				Assert.Equal(0, driver.Pending);
 				Assert.True(rows + 1 == chart.currentGrid.CurrentDataView.Count, rows + " " + string.Join(" | ", names()));
+				// The copy takes a new id, after the others, as the grid's Add gives.
+				DataRow[] copied = chart.currentGrid.CurrentDataView.Table.Rows.Cast<DataRow>().Where(r => r.RowState == DataRowState.Added).ToArray();
+				int highest = chart.currentGrid.CurrentDataView.Table.Rows.Cast<DataRow>().Except(copied).Max(r => Convert.ToInt32(r["SEWINGPATTERNID"]));
+				Assert.True(Convert.ToInt32(Assert.Single(copied)["SEWINGPATTERNID"]) > highest);
 
 				// View > By Category: the folder chosen shows its patterns as links.
 				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
