@@ -203,7 +203,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 
 				// File > Import of the same file naming a pattern the program lacks brings the pattern in,
 				// on the same list and in the same folder; its maker gets a folder of its own.
-				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ",")));
+				// A second row names another new pattern of the same maker; neither row has a rating of its own.
+				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ","))
+					.Concat(lines.Skip(1).Where(l => l.Contains(",0001,Sample pattern,")).Select(l => l.Replace(",0001,Sample pattern,", ",V-" + unique + ",Vest " + unique + ","))));
 				// My Inventory is the source chosen first; Next leads to the file, Next imports it.
 				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
 					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
@@ -222,6 +224,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal(1901, Convert.ToInt32(imported["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"]));
 				Assert.Single(sewingPatterns.LoadByCategoryItem(1901).Select("SEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]));
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Independent Designer'"));
+				// No nameless rating, and no link to a folder that isn't there.
+				Assert.Equal("", userRows("SELECT RATINGID FROM RATING JOIN MODULERATING ON MODULERATINGRATINGID = RATINGID WHERE MODULERATINGMODULEID = 19 AND RATINGNAME = ''"));
+				Assert.Equal("", userRows("SELECT MODULEITEMCATEGORYITEMID FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMMODULEID = 19 AND MODULEITEMCATEGORYITEMCATEGORYITEMID = 0"));
 
 				// The wish list takes an entry the same way.
 				view.menuItemViewMyWishListSewingPattern.PerformClick();
@@ -297,6 +302,20 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				tools.menuItemToolsAddCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Coats " + unique + "'"));
+
+				// A folder added with a folder selected is filed under it, and its Edit shows that parent.
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				Func<string, TreeNode> node = text => nodes(tree.Nodes).Single(n => n.Text == text);
+				tree.SelectedNode = node("Coats " + unique);
+				driver.On<IAddEditItemView>(v => { v.textBoxName.Text = "Lined " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				tree.SelectedNode = node("Lined " + unique);
+				Assert.Equal("Coats " + unique, tree.SelectedNode.Parent.Text);
+				string parent = null;
+				driver.On<IAddEditItemView>(v => { parent = v.comboBoxParent.SelectedItem.ToString(); DialogDriver.Press(v, "Cancel"); });
+				tools.menuItemToolsEditCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Coats " + unique, parent);
 			});
 		}
 
@@ -384,6 +403,11 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				new SQLiteDataAdapter(sql, connection).Fill(table);
 				return string.Join(" | ", table.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
 			}
+		}
+
+		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
+		{
+			return collection.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(nodes(n.Nodes)));
 		}
 
 		private static bool onPage(Form wizard, string description)

@@ -926,12 +926,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			if (!String.IsNullOrEmpty(name))
 			{
-				// The duplicate check is on the name and parent pair, so the same name under
+				int categoryID = GetCategoryID(categoryName);
+
+				// CategoryItemExists reads currentCategoryID, so this must be set before the check
+				// below. The duplicate check is on the name and parent pair, so the same name under
 				// another parent is added again.
+				currentCategoryID = categoryID;
 				if (!CategoryItemExists(name, parentName))
 				{
-					int categoryID = GetCategoryID(categoryName);
-
 					string description = "";
 					int parentID = 0;
 
@@ -1032,8 +1034,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		}
 
 		/// <summary>
-		/// Matches on name only through GetCategoryItem, so a name used in any category counts as
-		/// existing.
+		/// Matches on the name within currentCategoryID through GetCategoryItem.
 		/// </summary>
 		public bool CategoryItemExists(string name)
 		{
@@ -1069,8 +1070,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		}
 
 		/// <summary>
-		/// The categoryID argument is not used in the find, so the first row with this name in the
-		/// module table wins. Returns 0 when nothing is found.
+		/// The first item of the category with this name. Returns 0 when nothing is found.
 		/// </summary>
 		public int GetCategoryItem(int categoryID, string categoryItemName)
 		{
@@ -1083,7 +1083,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			{
 				categoryItemsDataTable = categoryItems.LoadByModule(currentModuleID);
 			}
-			dataRow = categoryItems.Find(categoryItemsDataTable, categoryItemName);
+			dataRow = categoryItems.Find(categoryItemsDataTable, categoryID, categoryItemName);
 			if (dataRow != null)
 			{
 				categoryItemID = Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString());
@@ -2073,6 +2073,29 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			return valid;
 		}
 
+		private string getManufacturerName(int manufacturerID)
+		{
+			string manufacturerName = "";
+
+			Manufacturers manufacturers = new Manufacturers();
+			DataRow dataRow;
+
+			if (manufacturersDataTable == null)
+			{
+				manufacturersDataTable = manufacturers.Load();
+			}
+			dataRow = manufacturers.Find(manufacturersDataTable, manufacturerID);
+			if (dataRow != null)
+			{
+				manufacturerName = dataRow[manufacturers.FIELD_MANUFACTURERNAME].ToString();
+			}
+
+			dataRow = null;
+			manufacturers = null;
+
+			return manufacturerName;
+		}
+
 		private int getManufacturerID(string manufacturerName)
 		{
 			int manufacturerID = 0;
@@ -2331,19 +2354,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 					int categoryID = GetCategoryID(CATEGORYNAME_SEWINGPATTERNS);
 
+					// The manufacturer's item sits under the parent manufacturer's item, or at the
+					// top (parent 0) when there is none.
 					int parentID = 0;
 					if (!String.IsNullOrEmpty(parentManufacturerName))
 					{
 						parentID = GetCategoryItem(categoryID, parentManufacturerName);
 					}
-					else
-					{
-						parentID = GetCategoryItem(categoryID, manufacturerName);
-					}
 
-					// The manufacturer item is looked up as a child of parentID. If the name was
-					// resolved as its own parent, only an item whose parent is itself matches.
-					int manufacturerCIID = GetCategoryItem(categoryID, manufacturerName, parentID);
+					// The pattern's own manufacturer, as the row gives it.
+					int manufacturerCIID = GetCategoryItem(categoryID, getManufacturerName(manufacturerID), parentID);
 					valid = AddModuleItemCategoryItem(sewingPatternID, manufacturerCIID);
 
 					sewingPatterns = null;
@@ -2498,20 +2518,24 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			{
 				ratingsDataTable = ratings.Load();
 			}
-			if (!isExistingRating(ratingName))
+			// A row without a rating adds none and is filed under none, as with an empty maker.
+			if (!String.IsNullOrEmpty(ratingName))
 			{
-				string ratingValue = "";
-				string ratingImageFileName = "";
-				string ratingEmbeddedImage = "";
-				bool valid = ratings.Add(ratingsDataTable, currentModuleID, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage);
-				if (valid)
+				if (!isExistingRating(ratingName))
+				{
+					string ratingValue = "";
+					string ratingImageFileName = "";
+					string ratingEmbeddedImage = "";
+					bool valid = ratings.Add(ratingsDataTable, currentModuleID, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage);
+					if (valid)
+					{
+						ratingID = getRatingID(ratingName);
+					}
+				}
+				else
 				{
 					ratingID = getRatingID(ratingName);
 				}
-			}
-			else
-			{
-				ratingID = getRatingID(ratingName);
 			}
 
 			ratings = null;
@@ -2529,17 +2553,21 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			{
 				ratingsDataTable = ratings.LoadByModule(currentModuleID);
 			}
-			if (!isExistingRating(ratingName))
+			// A row without a rating adds none and is filed under none, as with an empty maker.
+			if (!String.IsNullOrEmpty(ratingName))
 			{
-				bool valid = ratings.Add(ratingsDataTable, currentModuleID, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage);
-				if (valid)
+				if (!isExistingRating(ratingName))
+				{
+					bool valid = ratings.Add(ratingsDataTable, currentModuleID, ratingName, ratingValue, ratingImageFileName, ratingEmbeddedImage);
+					if (valid)
+					{
+						ratingID = getRatingID(ratingName);
+					}
+				}
+				else
 				{
 					ratingID = getRatingID(ratingName);
 				}
-			}
-			else
-			{
-				ratingID = getRatingID(ratingName);
 			}
 
 			ratings = null;
