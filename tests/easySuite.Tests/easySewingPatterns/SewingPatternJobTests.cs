@@ -50,7 +50,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				// alone marks it changed (the change isn't kept).
 				module.OpenChart(1901);
 				IChartView sample = module.openChartsManager.currentChart;
-				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				MenuItem keywords = ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords;
+				keywords.PerformClick();
 				Assert.NotSame(sample, module.openChartsManager.currentChart);
 				sample.Activate();
 				Application.DoEvents();
@@ -58,6 +59,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				sample.currentForm.textBoxNumber.Text = "0002";
 				Assert.True(sample.currentForm.IsDirty);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				keywords.PerformClick();
 
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
