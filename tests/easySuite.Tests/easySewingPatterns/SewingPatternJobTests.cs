@@ -46,6 +46,21 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				TreeNode mine = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Sewing Patterns");
 				Assert.Contains("Sample pattern", mine.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
+				// A pattern's chart brought forward over another chart is the current one, and its Number typed
+				// alone marks it changed (the change isn't kept).
+				module.OpenChart(1901);
+				IChartView sample = module.openChartsManager.currentChart;
+				MenuItem keywords = ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords;
+				keywords.PerformClick();
+				Assert.NotSame(sample, module.openChartsManager.currentChart);
+				sample.Activate();
+				Application.DoEvents();
+				Assert.Same(sample, module.openChartsManager.currentChart);
+				sample.currentForm.textBoxNumber.Text = "0002";
+				Assert.True(sample.currentForm.IsDirty);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				keywords.PerformClick();
+
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<SewingPatternChartView>(chart);
@@ -71,6 +86,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal(0, driver.Pending);
 				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
 				Assert.DoesNotContain(skirts.Nodes.Cast<TreeNode>(), n => n.Text == "Bias Skirt " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 		}
 
@@ -89,8 +105,13 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 
 			run((suite, module, driver) =>
 			{
-				module.OpenChart(1901);
+				// A new pattern: its pictures are kept under the id it takes when saved.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "P-" + unique;
+				chart.currentForm.textBoxName.Text = "Pinafore " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), true);
 				SewingPatternInfoPanelView panel = Assert.IsType<SewingPatternInfoPanelView>(chart.currentInfoPanelView);
 				Assert.False(panel.linkLabelEnlargePicture.Enabled);
 
@@ -122,8 +143,10 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.True(panel.buttonNextImage.Enabled);
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentInfoPanelView.currentID;
+				Assert.NotEqual(0, id);
 				ModuleItemImages images = new ModuleItemImages();
-				Assert.Equal(new[] { front, back }, new ModuleItemImages().LoadByModuleItem(19, 1901).Rows.Cast<DataRow>()
+				Assert.Equal(new[] { front, back }, new ModuleItemImages().LoadByModuleItem(19, id).Rows.Cast<DataRow>()
 					.Select(r => r[images.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString()).ToArray());
 
 				panel.OpenImageViewer();
@@ -137,7 +160,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<PictureForm>(f => { DialogDriver.Press(f, "Remove"); DialogDriver.Press(f, "OK"); });
 				panel.buttonEdit_Click(this, EventArgs.Empty);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				DataRow removed = new ModuleItemImages().LoadByModuleItem(19, 1901).Select(images.FIELD_MODULEITEMIMAGEIMAGEFILENAME + " = '" + front + "'").Single();
+				DataRow removed = new ModuleItemImages().LoadByModuleItem(19, id).Select(images.FIELD_MODULEITEMIMAGEIMAGEFILENAME + " = '" + front + "'").Single();
 				Assert.True(Convert.ToBoolean(removed[images.FIELD_MODULEITEMIMAGEISDELETED]));
 			});
 		}
@@ -182,7 +205,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 
 				// File > Import of the same file naming a pattern the program lacks brings the pattern in,
 				// on the same list and in the same folder; its maker gets a folder of its own.
-				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ",")));
+				// A second row names another new pattern of the same maker; neither row has a rating of its own.
+				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ","))
+					.Concat(lines.Skip(1).Where(l => l.Contains(",0001,Sample pattern,")).Select(l => l.Replace(",0001,Sample pattern,", ",V-" + unique + ",Vest " + unique + ","))));
 				// My Inventory is the source chosen first; Next leads to the file, Next imports it.
 				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
 					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
@@ -201,6 +226,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal(1901, Convert.ToInt32(imported["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"]));
 				Assert.Single(sewingPatterns.LoadByCategoryItem(1901).Select("SEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]));
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Independent Designer'"));
+				// No nameless rating, and no link to a folder that isn't there.
+				Assert.Equal("", userRows("SELECT RATINGID FROM RATING JOIN MODULERATING ON MODULERATINGRATINGID = RATINGID WHERE MODULERATINGMODULEID = 19 AND RATINGNAME = ''"));
+				Assert.Equal("", userRows("SELECT MODULEITEMCATEGORYITEMID FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMMODULEID = 19 AND MODULEITEMCATEGORYITEMCATEGORYITEMID = 0"));
 
 				// The wish list takes an entry the same way.
 				view.menuItemViewMyWishListSewingPattern.PerformClick();
@@ -276,6 +304,20 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				tools.menuItemToolsAddCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Coats " + unique + "'"));
+
+				// A folder added with a folder selected is filed under it, and its Edit shows that parent.
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				Func<string, TreeNode> node = text => nodes(tree.Nodes).Single(n => n.Text == text);
+				tree.SelectedNode = node("Coats " + unique);
+				driver.On<IAddEditItemView>(v => { v.textBoxName.Text = "Lined " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				tree.SelectedNode = node("Lined " + unique);
+				Assert.Equal("Coats " + unique, tree.SelectedNode.Parent.Text);
+				string parent = null;
+				driver.On<IAddEditItemView>(v => { parent = v.comboBoxParent.SelectedItem.ToString(); DialogDriver.Press(v, "Cancel"); });
+				tools.menuItemToolsEditCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Coats " + unique, parent);
 			});
 		}
 
@@ -297,6 +339,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Contains("Anorak " + unique, names());
 
 				// Tools > Sort: by name, descending, then ascending.
+				Assert.True(tools.menuItemToolsSort.Enabled && tools.menuItemToolsMoveRow.Enabled);
 				foreach (string order in new[] { "Descending", "Ascending" })
 				{
 					driver.On<Form>(f =>
@@ -326,6 +369,10 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				}
 				Assert.Equal(0, driver.Pending);
 				Assert.True(rows + 1 == chart.currentGrid.CurrentDataView.Count, rows + " " + string.Join(" | ", names()));
+				// The copy takes a new id, after the others, as the grid's Add gives.
+				DataRow[] copied = chart.currentGrid.CurrentDataView.Table.Rows.Cast<DataRow>().Where(r => r.RowState == DataRowState.Added).ToArray();
+				int highest = chart.currentGrid.CurrentDataView.Table.Rows.Cast<DataRow>().Except(copied).Max(r => Convert.ToInt32(r["SEWINGPATTERNID"]));
+				Assert.True(Convert.ToInt32(Assert.Single(copied)["SEWINGPATTERNID"]) > highest);
 
 				// View > By Category: the folder chosen shows its patterns as links.
 				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
@@ -333,6 +380,10 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.IsType<CategoryItemSewingPatternsChartView>(links);
 				links.currentInfoPanelView.comboBox.SelectedItem = "My Sewing Patterns";
 				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+				// Its Add offers the patterns to file there.
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
 
 				// Closing asks about the copied row; it is not kept.
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
@@ -354,6 +405,11 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				new SQLiteDataAdapter(sql, connection).Fill(table);
 				return string.Join(" | ", table.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
 			}
+		}
+
+		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
+		{
+			return collection.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(nodes(n.Nodes)));
 		}
 
 		private static bool onPage(Form wizard, string description)
