@@ -768,7 +768,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                 {
                     if (currentColumnIndex < currentChart.currentDatagridView.TableStyles[0].GridColumnStyles.Count)
                     {
-                        if (currentChart.currentDatagridView.TableStyles[0].GridColumnStyles[currentColumnIndex].GetType() != System.Type.GetType("QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridView.DataGridComboBoxColumn"))
+                        if (!(currentChart.currentDatagridView.TableStyles[0].GridColumnStyles[currentColumnName] is DatagridComboBoxColumnView))
                         {
                             if (string.IsNullOrEmpty(currentColumnName) == false)
                             {
