@@ -1,11 +1,15 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
@@ -48,6 +52,40 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal("Blue", found());
 				DialogDriver.Press(find, "Find Next");
 				find.Close();
+			});
+		}
+
+		[Fact]
+		public void NewAndMasterChartOpenWhileTheInventoryIsOpen()
+		{
+			// A saved chart of Green, and Blue matched by Poppy.
+			string path = Path.Combine(fixture.UserDirectory, "charts", "Daisies.etc");
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Daisies", "", "", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			DesignChartThreads designChartThreads = new DesignChartThreads();
+			DataTable rows = designChartThreads.Load(0, 1, path, false);
+			Assert.True(designChartThreads.Add(rows, 0, 1, 3, 0, 0));
+			Assert.True(designChartThreads.Add(rows, 0, 1, 4, 2, 6));
+			Assert.True(designChartThreads.Save(rows));
+
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, then File > New opens a new thread chart (T3, T15).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Assert.Equal(IChartView.ChartTypes.DesignChart, module.openChartsManager.currentChartView.currentChartType);
+
+				// Tools > Create Master Thread Chart of the saved chart: a new chart with its threads (T27).
+				driver.On<MasterChart>(f =>
+				{
+					StartTests.Find<ListBox>(f).Single().Items.Add(path);
+					DialogDriver.Press(f, "Create");
+				});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsCreateMasterThreadChart.PerformClick();
+				IDatagridView master = module.openChartsManager.currentChartView.currentDatagridView;
+				Assert.Equal(new[] { 3, 4 }, master.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[master.COLUMNNAME_THREADID])).ToArray());
 			});
 		}
 
