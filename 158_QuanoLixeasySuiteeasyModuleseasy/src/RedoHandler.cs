@@ -186,6 +186,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
 
                 int rowIndex = 0;
                 int threadID = 0;
+                int brandID = 0;
                 // Get Current Datagridview
                 IDatagridView datagridView = getDatagridView();
                 if (datagridView != null)
@@ -205,6 +206,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                             // The thread ID is read at the grid's THREADID column position, so row
                             // parameters must be stored in grid column order.
                             threadID = getNumber(parameters[threadIDIndex]);
+                            brandID = getNumber(parameters[datagridView.GetColumnIndexByName(datagridView.COLUMNNAME_BRANDID)]);
 
                             // The last parameter of each row entry is the row index to re-insert
                             // at. For a row stored as "a,7,...,12", the row goes back at index 12.
@@ -218,16 +220,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                 switch (chartView.currentChartType)
                                 {
                                     case IChartView.ChartTypes.DesignChart:
-                                        datagridView.AddRow(rowIndex, threadID);
+                                        datagridView.AddRow(rowIndex, brandID, threadID);
                                         break;
                                     case IChartView.ChartTypes.Inventory:
-                                        datagridView.AddRow(rowIndex, threadID);
+                                        datagridView.AddRow(rowIndex, brandID, threadID);
                                         break;
                                     case IChartView.ChartTypes.Favorites:
-                                        datagridView.AddRow(rowIndex, threadID);
+                                        datagridView.AddRow(rowIndex, brandID, threadID);
                                         break;
                                     default:
-                                        datagridView.AddRow(rowIndex, threadID);
+                                        datagridView.AddRow(rowIndex, brandID, threadID);
                                         break;
                                 }
                             }
@@ -599,6 +601,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 numberOfRows = this.getNumber(currentRedoArrayListDetail[0]);
                 chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), currentRedoArrayListDetail[1].ToString());
                 chartIndex = getNumber(currentRedoArrayListDetail[2]);
+
+                // As undo does, the chart the action was made in becomes the current chart.
+                IChartView chartView = getChartView();
+                if (chartView != null && chartView.currentChartIndex != chartIndex && openChartsManager != null)
+                {
+                    openChartsManager.SetCurrentChart(chartIndex);
+                }
             }
         }
         #endregion

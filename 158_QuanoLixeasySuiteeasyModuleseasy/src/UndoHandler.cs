@@ -1055,8 +1055,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                     chartIndex = 0;
                     if (currentUndoArrayListDetail.Length > 2)
                     {
-                        // The chart index is read from field 0, the same field as the row count.
-                        chartIndex = getNumber(currentUndoArrayListDetail[0]);
+                        chartIndex = getNumber(currentUndoArrayListDetail[2]);
                     }
 
                     chartView = getChartView();

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
@@ -89,6 +90,46 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			});
 		}
 
+		[Fact]
+		public void UndoAndRedoActOnTheChartOfTheirRow()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView first = charts.currentChartView.currentDatagridView;
+				first.AddRow(1, 1);
+				first.AddRow(1, 3);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView second = charts.currentChartView.currentDatagridView;
+				second.AddRow(1, 4);
+				second.AddRow(1, 2);
+
+				// Tools > Delete Row on the second chart's Blue: Edit > Undo brings it back there (T11, T22).
+				second.UnselectAllRows();
+				second.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal("Dark Red", names(second));
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Green", names(first));
+				Assert.Equal(new[] { "Blue", "Dark Red" }, names(second).Split(',').OrderBy(n => n));
+
+				// Blue added to the first chart and undone: Edit > Redo on the second chart adds it back to the first,
+				// of its own brand.
+				rightClick(first);
+				first.AddRow(1, 4);
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Green", names(first));
+				rightClick(second);
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Red,Green,Blue", names(first));
+				Assert.Equal(1, Convert.ToInt32(first.CurrentDataView[2][first.COLUMNNAME_BRANDID]));
+				Assert.Equal(2, second.CurrentDataView.Count);
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite; a chart left with changes is not saved.
@@ -103,6 +144,17 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 				}
 			});
+		}
+
+		private static string names(IDatagridView grid)
+		{
+			return string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_THREADNAME].ToString()));
+		}
+
+		/// <summary>A right-click on a chart's grid, which makes its chart the current one.</summary>
+		private static void rightClick(IDatagridView grid)
+		{
+			grid.dataGrid_MouseDown(grid, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
 		}
 	}
 }
