@@ -255,10 +255,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads
 		{
 			if (openChartsManager != null)
 			{
-				IChartView chartView = sender as IChartView;
-				if (chartView != null)
+				IChartView chartView = (mdiParent != null ? mdiParent.ActiveMdiChild : null) as IChartView;
+				if (chartView != null && chartView != openChartsManager.currentChartView)
 				{
-					openChartsManager.currentChartView = chartView;
+					openChartsManager.SetCurrentChart(chartView.currentChartIndex);
 				}
 
 				if (openChartsManager.currentChartView != null)

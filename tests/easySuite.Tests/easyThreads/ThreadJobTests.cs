@@ -130,6 +130,34 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			});
 		}
 
+		[Fact]
+		public void ChartChosenFromTheWindowMenuIsTheOneTheMenusActOn()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				first.currentDatagridView.AddRow(1, 1);
+				first.currentDatagridView.AddRow(1, 3);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView second = charts.currentChartView.currentDatagridView;
+				second.AddRow(1, 4);
+
+				// Window > the first chart (the window list activates it), a click on its Red row, Tools > Delete Row
+				// (T17, T22).
+				first.Activate();
+				first.currentDatagridView.UnselectAllRows();
+				first.currentDatagridView.CurrentCell = new DataGridCell(0, 1);
+				Assert.Same(first, charts.currentChartView);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal("Green", names(first.currentDatagridView));
+				Assert.Equal("Blue", names(second));
+				Assert.Same(first, suite.ActiveMdiChild);
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite; a chart left with changes is not saved.
