@@ -73,6 +73,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                 if (openChartsManager.currentChartView != null)
                 {
                     IDatagridView currentDataGridView = openChartsManager.currentChartView.currentDatagridView;
+                    IDatagridView targetDataGridView = chartView.currentDatagridView;
                     if (currentDataGridView != null)
                     {
                         currentDataGridView.SetCurrentSelectedRows();
@@ -87,20 +88,21 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                 DataRow currentDataRow = currentDataGridView.CurrentDataRow;
                                 if (currentDataRow != null)
                                 {
-                                    // The values are copied through ItemArray into a row from the
-                                    // same table, so the column layout matches.
+                                    // The values are copied through ItemArray into a new row of the
+                                    // target chart's table, so both charts must lay out their
+                                    // columns alike.
                                     object[] itemArray = currentDataRow.ItemArray;
 
-                                    if (currentDataGridView.CurrentDataView != null)
+                                    if (targetDataGridView.CurrentDataView != null)
                                     {
-                                        DataRow newRow = currentDataGridView.CurrentDataView.Table.NewRow();
+                                        DataRow newRow = targetDataGridView.CurrentDataView.Table.NewRow();
                                         newRow.ItemArray = itemArray;
 
-                                        if (currentDataGridView.CurrentDataView.Table.Columns.Contains(currentDataGridView.COLUMNNAME_ID))
+                                        if (targetDataGridView.CurrentDataView.Table.Columns.Contains(targetDataGridView.COLUMNNAME_ID))
                                         {
                                             // The ID is set to the row count before the insert. A
                                             // table holding 10 rows gives the copy the ID 10.
-                                            newRow[currentDataGridView.COLUMNNAME_ID] = currentDataGridView.CurrentDataView.Table.Rows.Count;
+                                            newRow[targetDataGridView.COLUMNNAME_ID] = targetDataGridView.CurrentDataView.Table.Rows.Count;
                                         }
 
                                         if (chartView != null)
@@ -113,7 +115,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                                 // listIDFieldName is empty for other chart types or
                                                 // when chartView is null, so this check also guards
                                                 // those cases.
-                                                if (currentDataGridView.CurrentDataView.Table.Columns.Contains(listIDFieldName))
+                                                if (targetDataGridView.CurrentDataView.Table.Columns.Contains(listIDFieldName))
                                                 {
                                                     // A targetListID of 0 means no list matched the
                                                     // name, and 0 is still written.
@@ -125,7 +127,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                         // Inserting at toRowIndex and then incrementing keeps the
                                         // copies in their selection order. For example, a target
                                         // of 5 with three selected rows puts them at 5, 6 and 7.
-                                        currentDataGridView.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
+                                        targetDataGridView.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
                                     }
                                 }
                                 toRowIndex++;
@@ -163,7 +165,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                             for (int i = 0; i < currentSelectedRowIndexes.Length; i++)
                             {
                                 // When the named chart is the one on screen, rows are reordered in
-                                // place. Otherwise they are copied into the current grid and the
+                                // place. Otherwise they are copied into the named chart and the
                                 // originals are deleted.
                                 if (chartView.currentChartViewTitle == chartName)
                                 {

@@ -11,6 +11,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
@@ -155,6 +156,44 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal("Green", names(first.currentDatagridView));
 				Assert.Equal("Blue", names(second));
 				Assert.Same(first, suite.ActiveMdiChild);
+			});
+		}
+
+		[Fact]
+		public void ThreadsAreCopiedAndMovedIntoTheChosenChart()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView target = charts.currentChartView.currentDatagridView;
+				string title = charts.currentChartView.currentChartViewTitle;
+				target.AddRow(1, 4);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView source = charts.currentChartView.currentDatagridView;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+
+				// Tools > Move Threads: Red copied before the other chart's first row, then Green moved before its second (T24).
+				source.UnselectAllRows();
+				source.SetCurrentRow(0);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = title;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Copy").Checked = true;
+				DialogDriver.Press(move, "OK");
+				Assert.Equal("Red,Blue", names(target));
+				Assert.Equal("Red,Green", names(source));
+
+				source.UnselectAllRows();
+				source.SetCurrentRow(1);
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Move").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 2;
+				DialogDriver.Press(move, "OK");
+				Assert.Equal("Red,Green,Blue", names(target));
+				Assert.Equal("Red", names(source));
+				move.Close();
 			});
 		}
 
