@@ -247,7 +247,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 				// Walks the selection from last to first.
 				for (int i = CurrentSelectedRowIndexes.Length - 1; i >= 0; i--) {
 					int rowindex = Convert.ToInt32(CurrentSelectedRowIndexes[i]);
-					DataRow dr = GetDataRow(rowindex);
+					DataRow dr = GetDataFromRow(rowindex);
 
 					if (dr != null) {
 						if (dr.RowState != DataRowState.Deleted) {

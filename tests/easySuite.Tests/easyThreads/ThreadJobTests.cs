@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.SortView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
@@ -194,6 +195,35 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal("Red,Green,Blue", names(target));
 				Assert.Equal("Red", names(source));
 				move.Close();
+			});
+		}
+
+		[Fact]
+		public void RemoveMatchAfterASortClearsTheSelectedRow()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				grid.AddRow(1, 1);
+				grid.AddMatch(0, 6);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+				grid.AddMatch(2, 5);
+
+				// Tools > Sort by name (Blue, Green, Red), then Tools > Remove Match on Red (T20, T26).
+				driver.On<SortForm>(f =>
+				{
+					StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).First().SelectedItem = "Name";
+					DialogDriver.Press(f, "OK");
+				});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSort.PerformClick();
+				Assert.Equal("Blue,Green,Red", names(grid));
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsRemoveMatch.PerformClick();
+				Assert.Equal(0, Convert.ToInt32(grid.CurrentDataView[2][grid.COLUMNNAME_MATCHTHREADID]));
+				Assert.Equal(5, Convert.ToInt32(grid.CurrentDataView[0][grid.COLUMNNAME_MATCHTHREADID]));
 			});
 		}
 
