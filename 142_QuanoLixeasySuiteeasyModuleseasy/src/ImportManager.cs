@@ -447,9 +447,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportControlle
 
                 int threadID = findThread(getField(fields, start), getField(fields, start + 1), getField(fields, start + 2), brandID);
                 int matchThreadID = 0;
+                // The export writes each thread as brand, colour, name and colour family, so the
+                // match begins after the thread's colour family.
                 if (fields.Length - start >= 5)
                 {
-                    matchThreadID = findThread(getField(fields, start + 3), getField(fields, start + 4), getField(fields, start + 5), 0);
+                    matchThreadID = findThread(getField(fields, start + 4), getField(fields, start + 5), getField(fields, start + 6), 0);
                 }
 
                 if (threadID != 0)

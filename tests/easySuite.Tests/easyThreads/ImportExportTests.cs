@@ -45,6 +45,9 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.StartsWith("Tulips", lines[1]);
 			Assert.Contains(lines, l => l.Contains("1147,Red") && l.Contains("2013,Poppy"));
 			Assert.Contains(lines, l => l.Contains("1076,Blue"));
+
+			// The file imports back with each thread's match (T6).
+			Assert.Equal(new[] { 1, 6 }, new ImportManager(1, null).ReadThreads(new[] { path }, 1)[0]);
 		}
 
 		[Fact]
@@ -54,9 +57,9 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			File.WriteAllLines(path, new[]
 			{
 				"ROW,BRAND NAME,THREAD COLOR,THREAD NAME,MATCH BRAND NAME,MATCH THREAD COLOR,MATCH THREAD NAME",
-				"1,Madeira Rayon 40,1181,Dark Red,R-A Polyester 40,2011,Cherry",
-				"2,Madeira Rayon 40,1051,Green",
-				"3,Madeira Rayon 40,9999,No such thread"
+				"1,Madeira Rayon 40,1181,Dark Red,Reds,R-A Polyester 40,2011,Cherry,Reds",
+				"2,Madeira Rayon 40,1051,Green,Greens,,,",
+				"3,Madeira Rayon 40,9999,No such thread,"
 			});
 
 			ImportManager importManager = new ImportManager(1, null);
