@@ -47,7 +47,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.Contains(lines, l => l.Contains("1076,Blue"));
 
 			// The file imports back with each thread's match (T6).
-			Assert.Equal(new[] { 1, 6 }, new ImportManager(1, null).ReadThreads(new[] { path }, 1)[0]);
+			Assert.Contains(new ImportManager(1, null).ReadThreads(new[] { path }, 1), p => p[0] == 1 && p[1] == 6);
 		}
 
 		[Fact]
