@@ -1,0 +1,257 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyThreads;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
+using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.SortView;
+using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
+using Xunit;
+
+namespace QuanoLix.easySuite.Tests.easyThreads
+{
+	/// <summary>
+	/// easyThreads' jobs as a user runs them: the suite starts on the module (as a trial) and the module's own menu
+	/// items and dialogs are used on its charts, on databases made from schema/*.sql.
+	/// </summary>
+	[Collection("Database")]
+	public class ThreadJobTests
+	{
+		private readonly DatabaseFixture fixture;
+
+		public ThreadJobTests(DatabaseFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void FindNextGoesOnPastAMatchInAComboBoxColumn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Edit > Find on the Threads table: "3" as a whole word is Green's ID, then Blue's colour family (a
+				// combo box column); Find Next goes on from there (T13).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				((EditMenu)module.editMenuUtility).menuItemEditFind.PerformClick();
+				FindReplaceForm find = Application.OpenForms.OfType<FindReplaceForm>().Single();
+				StartTests.Find<ComboBox>(find).First().Text = "3";
+				StartTests.Find<CheckBox>(find).Single(c => c.Text.Replace("&", "") == "Match whole word").Checked = true;
+				Func<string> found = () =>
+				{
+					DialogDriver.Press(find, "Find Next");
+					return grid.CurrentDataView[Enumerable.Range(0, grid.CurrentDataView.Count).Single(grid.IsSelected)]["THREADNAME"].ToString();
+				};
+				Assert.Equal("Green", found());
+				Assert.Equal("Blue", found());
+				DialogDriver.Press(find, "Find Next");
+				find.Close();
+			});
+		}
+
+		[Fact]
+		public void NewAndMasterChartOpenWhileTheInventoryIsOpen()
+		{
+			// A saved chart of Green, and Blue matched by Poppy.
+			string path = Path.Combine(fixture.UserDirectory, "charts", "Daisies.etc");
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Daisies", "", "", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			DesignChartThreads designChartThreads = new DesignChartThreads();
+			DataTable rows = designChartThreads.Load(0, 1, path, false);
+			Assert.True(designChartThreads.Add(rows, 0, 1, 3, 0, 0));
+			Assert.True(designChartThreads.Add(rows, 0, 1, 4, 2, 6));
+			Assert.True(designChartThreads.Save(rows));
+
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, then File > New opens a new thread chart (T3, T15).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Assert.Equal(IChartView.ChartTypes.DesignChart, module.openChartsManager.currentChartView.currentChartType);
+
+				// Tools > Create Master Thread Chart of the saved chart: a new chart with its threads (T27).
+				driver.On<MasterChart>(f =>
+				{
+					StartTests.Find<ListBox>(f).Single().Items.Add(path);
+					DialogDriver.Press(f, "Create");
+				});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsCreateMasterThreadChart.PerformClick();
+				IDatagridView master = module.openChartsManager.currentChartView.currentDatagridView;
+				Assert.Equal(new[] { 3, 4 }, master.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[master.COLUMNNAME_THREADID])).ToArray());
+			});
+		}
+
+		[Fact]
+		public void UndoAndRedoActOnTheChartOfTheirRow()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView first = charts.currentChartView.currentDatagridView;
+				first.AddRow(1, 1);
+				first.AddRow(1, 3);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView second = charts.currentChartView.currentDatagridView;
+				second.AddRow(1, 4);
+				second.AddRow(1, 2);
+
+				// Tools > Delete Row on the second chart's Blue: Edit > Undo brings it back there (T11, T22).
+				second.UnselectAllRows();
+				second.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal("Dark Red", names(second));
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Green", names(first));
+				Assert.Equal(new[] { "Blue", "Dark Red" }, names(second).Split(',').OrderBy(n => n));
+
+				// Blue added to the first chart and undone: Edit > Redo on the second chart adds it back to the first,
+				// of its own brand.
+				rightClick(first);
+				first.AddRow(1, 4);
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Green", names(first));
+				rightClick(second);
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Red,Green,Blue", names(first));
+				Assert.Equal(1, Convert.ToInt32(first.CurrentDataView[2][first.COLUMNNAME_BRANDID]));
+				Assert.Equal(2, second.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
+		public void ChartChosenFromTheWindowMenuIsTheOneTheMenusActOn()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				first.currentDatagridView.AddRow(1, 1);
+				first.currentDatagridView.AddRow(1, 3);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView second = charts.currentChartView.currentDatagridView;
+				second.AddRow(1, 4);
+
+				// Window > the first chart (the window list activates it), a click on its Red row, Tools > Delete Row
+				// (T17, T22).
+				first.Activate();
+				first.currentDatagridView.UnselectAllRows();
+				first.currentDatagridView.CurrentCell = new DataGridCell(0, 1);
+				Assert.Same(first, charts.currentChartView);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal("Green", names(first.currentDatagridView));
+				Assert.Equal("Blue", names(second));
+				Assert.Same(first, suite.ActiveMdiChild);
+			});
+		}
+
+		[Fact]
+		public void ThreadsAreCopiedAndMovedIntoTheChosenChart()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView target = charts.currentChartView.currentDatagridView;
+				string title = charts.currentChartView.currentChartViewTitle;
+				target.AddRow(1, 4);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView source = charts.currentChartView.currentDatagridView;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+
+				// Tools > Move Threads: Red copied before the other chart's first row, then Green moved before its second (T24).
+				source.UnselectAllRows();
+				source.SetCurrentRow(0);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = title;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Copy").Checked = true;
+				DialogDriver.Press(move, "OK");
+				Assert.Equal("Red,Blue", names(target));
+				Assert.Equal("Red,Green", names(source));
+
+				source.UnselectAllRows();
+				source.SetCurrentRow(1);
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Move").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 2;
+				DialogDriver.Press(move, "OK");
+				Assert.Equal("Red,Green,Blue", names(target));
+				Assert.Equal("Red", names(source));
+				move.Close();
+			});
+		}
+
+		[Fact]
+		public void RemoveMatchAfterASortClearsTheSelectedRow()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				grid.AddRow(1, 1);
+				grid.AddMatch(0, 6);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+				grid.AddMatch(2, 5);
+
+				// Tools > Sort by name (Blue, Green, Red), then Tools > Remove Match on Red (T20, T26).
+				driver.On<SortForm>(f =>
+				{
+					StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).First().SelectedItem = "Name";
+					DialogDriver.Press(f, "OK");
+				});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSort.PerformClick();
+				Assert.Equal("Blue,Green,Red", names(grid));
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsRemoveMatch.PerformClick();
+				Assert.Equal(0, Convert.ToInt32(grid.CurrentDataView[2][grid.COLUMNNAME_MATCHTHREADID]));
+				Assert.Equal(5, Convert.ToInt32(grid.CurrentDataView[0][grid.COLUMNNAME_MATCHTHREADID]));
+			});
+		}
+
+		/// <summary>
+		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
+		/// and closes the suite; a chart left with changes is not saved.
+		/// </summary>
+		private void run(Action<FormeasySuite, easyThread, DialogDriver> job)
+		{
+			ModuleJobs.Run<easyThread>(fixture, 1, (suite, module, driver) =>
+			{
+				job(suite, module, driver);
+				for (int i = 0; i < 3; i++)
+				{
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				}
+			});
+		}
+
+		private static string names(IDatagridView grid)
+		{
+			return string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_THREADNAME].ToString()));
+		}
+
+		/// <summary>A right-click on a chart's grid, which makes its chart the current one.</summary>
+		private static void rightClick(IDatagridView grid)
+		{
+			grid.dataGrid_MouseDown(grid, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+		}
+	}
+}
