@@ -210,7 +210,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (dataRow != null)
             {
-                string undoData = this.getUndoDataForSelectedRows();
+                string undoData = this.getDataFromRow(dataRow) + this.Delimiter + this.getRowIndex(dataRow) + this.undoRedoDelimiter;
 
                 if (dataRow.Table.Columns.Contains(COLUMNNAME_ISDELETED))
                 {

@@ -144,6 +144,21 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(2, liveEntries(listID).Length);
 				Assert.All(liveEntries(listID), e => Assert.Equal(605, Convert.ToInt32(e["MYINVENTORYQUILTPATTERNQUILTSIZEID"])));
 
+				// The first entry is still selected (its header) when the user clicks the second and deletes it: undo brings
+				// the second back, redo takes it again, and the save keeps it deleted.
+				((DataGrid)chart.currentGrid).Select(0);
+				((DataGrid)chart.currentGrid).CurrentRowIndex = 1;
+				object second = chart.currentGrid.CurrentDataRow["MYINVENTORYQUILTPATTERNID"];
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.editMenuUtility.menuItemEditUndo);
+				Assert.Contains(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["MYINVENTORYQUILTPATTERNID"].Equals(second));
+				click(module.editMenuUtility.menuItemEditRedo);
+				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["MYINVENTORYQUILTPATTERNID"].Equals(second));
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.DoesNotContain(liveEntries(listID), e => e["MYINVENTORYQUILTPATTERNID"].ToString() == second.ToString());
+
 				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
 				Assert.IsType<MyWishListQuiltPatternChartView>(module.openChartsManager.currentChart);
 			});
