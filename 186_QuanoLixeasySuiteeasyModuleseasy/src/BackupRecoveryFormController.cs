@@ -141,6 +141,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.BackupRec
             bool Results = false;
             string newFolderName = GetUserDataDirectory();
             string newUserFileName = GetUserDBFileName();
+            if (!sourceFolderName.EndsWith(@"\"))
+            {
+                sourceFolderName += @"\";
+            }
             // The backup file replaces the live database under the same name, so the source folder
             // must hold a file named GetUserDBFileName().
             Results = this.copyFile(sourceFolderName, newFolderName, newUserFileName);
