@@ -463,9 +463,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 				SystemUserDAO.QuiltPatterns tableobj = new SystemUserDAO.QuiltPatterns();
 				CommonFormatFunctions formatfunctions = new CommonFormatFunctions();
 
-				// The parent id is taken from the row only when it is already non-zero. Otherwise
-				// the manufacturer lookup below uses the current value.
-				if ( currentParentID != 0 )
+				// The parent id is taken from the row when none was given, so the manufacturer
+				// lookup below finds the row's own manufacturer.
+				if ( currentParentID == 0 )
 				{
 					currentParentID = Convert.ToInt32( currentDataRow[ tableobj.FIELD_QUILTPATTERNMANUFACTURERID ].ToString() );
 				}
