@@ -253,7 +253,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				IChartView byCategory = module.openChartsManager.currentChart;
 				Assert.IsType<CategoryItemQuiltPatternsChartView>(byCategory);
 				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
-				// The chart shows the category's patterns of the manufacturer chosen beside it.
+				// The chart shows the category's patterns.
 				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Log Cabin");
 			});
 		}
