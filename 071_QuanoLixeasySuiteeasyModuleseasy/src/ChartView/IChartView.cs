@@ -257,6 +257,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
         {
             try
             {
+                // The module makes the chart in front its charts manager's current chart.
+                if (currentModule != null)
+                {
+                    currentModule.Form_Activate(sender, e);
+                }
+
                 if (currentInfoPanelView != null)
                 {
                     currentInfoPanelView.Form_Activated(sender, e);

@@ -259,6 +259,25 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void ToolsMenuFollowsTheChartBroughtInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
+				IChartView wishList = module.openChartsManager.currentChart;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+
+				// The user brings the wish list in front of the QuiltPatterns table again.
+				wishList.Activate();
+				Application.DoEvents();
+				Assert.Same(wishList, module.openChartsManager.currentChart);
+				MenuItem[] items = { module.toolsMenuUtility.menuItemToolsMoveRow, module.toolsMenuUtility.menuItemToolsCustomizeColumns,
+					module.toolsMenuUtility.menuItemToolsHideColumn, module.toolsMenuUtility.menuItemToolsSort };
+				Assert.All(items, item => Assert.True(item.Enabled, item.Text));
+			});
+		}
+
+		[Fact]
 		public void PatternEditedInTheTableIsSavedBesideItsOpenRecord()
 		{
 			run((suite, module, driver) =>
