@@ -79,7 +79,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
             menuItemHelpSeparator1 = moduleHandler.FindMenuItem(parentMenuItem, "-", 3);
             menuItemHelpTipOfTheDay = moduleHandler.FindMenuItem(parentMenuItem, "&Tip of the Day...");
             menuItemHelpSeparator2 = moduleHandler.FindMenuItem(parentMenuItem, "-", 5);
-            menuItemHelpOnTheWeb = moduleHandler.FindMenuItem(parentMenuItem, "on the Web");
+            // Another module may have put its own name before "on the Web" already.
+            foreach (System.Windows.Forms.MenuItem menuItem in parentMenuItem.MenuItems)
+            {
+                if (menuItem.Text.EndsWith("on the Web"))
+                {
+                    menuItemHelpOnTheWeb = menuItem;
+                }
+            }
             menuItemHelpCheckForUpdates = moduleHandler.FindMenuItem(parentMenuItem, "Check For Updates...");
             menuItemHelpSeparator3 = moduleHandler.FindMenuItem(parentMenuItem, "-", 8);
             menuItemHelpSendEmailToSupport = moduleHandler.FindMenuItem(parentMenuItem, "Send Email To Support...");
@@ -114,9 +121,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                     menuItems = new System.Windows.Forms.MenuItem[0];
                     if (menuItemHelpOnTheWeb != null)
                     {
-                        // The program name is prefixed in place, so the text grows by one prefix
-                        // per call. CreateMenuItems must run only once per menu.
-                        menuItemHelpOnTheWeb.Text = currentModule.moduleConfig_Module.ProgramName + " " + menuItemHelpOnTheWeb.Text;
+                        // The item names this module, whichever module named it before.
+                        menuItemHelpOnTheWeb.Text = currentModule.moduleConfig_Module.ProgramName + " on the Web";
                     }
                 }
             }
