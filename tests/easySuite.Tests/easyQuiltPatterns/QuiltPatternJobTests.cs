@@ -259,6 +259,29 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void WishListOffersTheLivePatternsOnly()
+		{
+			// A pattern of the user's own, added and deleted again.
+			QuiltPatterns quiltPatterns = new QuiltPatterns();
+			DataTable patterns = quiltPatterns.Load();
+			string deleted = "Dresden Plate " + unique;
+			Assert.True(quiltPatterns.Add(patterns, 601, deleted, "", "", 603, "", "") && quiltPatterns.Save(patterns));
+			Assert.True(quiltPatterns.Remove(patterns, Convert.ToInt32(quiltPatterns.Find(patterns, deleted)[quiltPatterns.FIELD_QUILTPATTERNID])) && quiltPatterns.Save(patterns));
+
+			run((suite, module, driver) =>
+			{
+				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
+				object[] offered = null;
+				driver.On<MyWishListQuiltPatternAddEditItemView>(d => { offered = d.comboBoxQuiltPattern.Items.Cast<object>().ToArray(); DialogDriver.Press(d, "Cancel"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain(deleted, offered);
+				Assert.Contains("Log Cabin", offered);
+				Assert.Contains("Nine Patch", offered);
+			});
+		}
+
+		[Fact]
 		public void ToolsMenuFollowsTheChartBroughtInFront()
 		{
 			run((suite, module, driver) =>

@@ -737,7 +737,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                                 }
                             }
 
-                            systemDataTable.Rows.Add(newDataRow);
+                            // A row of the user's own that is marked deleted is not added back.
+                            if ((isDeletedFieldName == "") || !true.Equals(newDataRow[isDeletedFieldName]))
+                            {
+                                systemDataTable.Rows.Add(newDataRow);
+                            }
                         }
                         break;
 
