@@ -144,6 +144,21 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(2, liveEntries(listID).Length);
 				Assert.All(liveEntries(listID), e => Assert.Equal(605, Convert.ToInt32(e["MYINVENTORYQUILTPATTERNQUILTSIZEID"])));
 
+				// The first entry is still selected (its header) when the user clicks the second and deletes it: undo brings
+				// the second back, redo takes it again, and the save keeps it deleted.
+				((DataGrid)chart.currentGrid).Select(0);
+				((DataGrid)chart.currentGrid).CurrentRowIndex = 1;
+				object second = chart.currentGrid.CurrentDataRow["MYINVENTORYQUILTPATTERNID"];
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.editMenuUtility.menuItemEditUndo);
+				Assert.Contains(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["MYINVENTORYQUILTPATTERNID"].Equals(second));
+				click(module.editMenuUtility.menuItemEditRedo);
+				Assert.Equal(1, chart.currentGrid.CurrentDataView.Count);
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["MYINVENTORYQUILTPATTERNID"].Equals(second));
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.DoesNotContain(liveEntries(listID), e => e["MYINVENTORYQUILTPATTERNID"].ToString() == second.ToString());
+
 				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
 				Assert.IsType<MyWishListQuiltPatternChartView>(module.openChartsManager.currentChart);
 			});
@@ -238,8 +253,50 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				IChartView byCategory = module.openChartsManager.currentChart;
 				Assert.IsType<CategoryItemQuiltPatternsChartView>(byCategory);
 				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
-				// The chart shows the category's patterns of the manufacturer chosen beside it.
+				// The chart shows the category's patterns.
 				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Log Cabin");
+			});
+		}
+
+		[Fact]
+		public void WishListOffersTheLivePatternsOnly()
+		{
+			// A pattern of the user's own, added and deleted again.
+			QuiltPatterns quiltPatterns = new QuiltPatterns();
+			DataTable patterns = quiltPatterns.Load();
+			string deleted = "Dresden Plate " + unique;
+			Assert.True(quiltPatterns.Add(patterns, 601, deleted, "", "", 603, "", "") && quiltPatterns.Save(patterns));
+			Assert.True(quiltPatterns.Remove(patterns, Convert.ToInt32(quiltPatterns.Find(patterns, deleted)[quiltPatterns.FIELD_QUILTPATTERNID])) && quiltPatterns.Save(patterns));
+
+			run((suite, module, driver) =>
+			{
+				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
+				object[] offered = null;
+				driver.On<MyWishListQuiltPatternAddEditItemView>(d => { offered = d.comboBoxQuiltPattern.Items.Cast<object>().ToArray(); DialogDriver.Press(d, "Cancel"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain(deleted, offered);
+				Assert.Contains("Log Cabin", offered);
+				Assert.Contains("Nine Patch", offered);
+			});
+		}
+
+		[Fact]
+		public void ToolsMenuFollowsTheChartBroughtInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
+				IChartView wishList = module.openChartsManager.currentChart;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+
+				// The user brings the wish list in front of the QuiltPatterns table again.
+				wishList.Activate();
+				Application.DoEvents();
+				Assert.Same(wishList, module.openChartsManager.currentChart);
+				MenuItem[] items = { module.toolsMenuUtility.menuItemToolsMoveRow, module.toolsMenuUtility.menuItemToolsCustomizeColumns,
+					module.toolsMenuUtility.menuItemToolsHideColumn, module.toolsMenuUtility.menuItemToolsSort };
+				Assert.All(items, item => Assert.True(item.Enabled, item.Text));
 			});
 		}
 
