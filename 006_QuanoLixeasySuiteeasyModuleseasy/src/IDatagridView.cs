@@ -513,7 +513,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView
 			{
 				if (columnStyle.Width > 0)
 				{
-					e.Graphics.DrawString(columnStyle.HeaderText, headingFont, Brushes.Black, new RectangleF(x, y, columnStyle.Width * scale, lineHeight));
+					PrintFunctions.DrawString(e.Graphics, columnStyle.HeaderText, headingFont, Brushes.Black, new RectangleF(x, y, columnStyle.Width * scale, lineHeight));
 					x += columnStyle.Width * scale;
 				}
 			}
@@ -531,7 +531,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.DatagridView
 					{
 						string text = currentDataView[row].Row.Table.Columns.Contains(columnStyle.MappingName)
 							? currentDataView[row].Row[columnStyle.MappingName].ToString() : "";
-						e.Graphics.DrawString(text, printFont, Brushes.Black, new RectangleF(x, y, columnStyle.Width * scale, lineHeight));
+						PrintFunctions.DrawString(e.Graphics, text, printFont, Brushes.Black, new RectangleF(x, y, columnStyle.Width * scale, lineHeight));
 						x += columnStyle.Width * scale;
 					}
 				}

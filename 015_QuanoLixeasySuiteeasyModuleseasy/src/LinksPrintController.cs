@@ -313,7 +313,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
 
 				if (e != null && e.Graphics != null)
 				{
-					e.Graphics.DrawString(line.TrimEnd('\n'), printFont, Brushes.Black, new Rectangle(rect.X, (int)currentY, rect.Width, rect.Height), stringFormat);
+					PrintFunctions.DrawString(e.Graphics, line.TrimEnd('\n'), printFont, Brushes.Black, new Rectangle(rect.X, (int)currentY, rect.Width, rect.Height), stringFormat);
 				}
 				IncrementCurrentY();
 			}
@@ -326,7 +326,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
 			text = commonFormatFunctions.FormatStringForDisplay(text);
 			if (e != null && e.Graphics != null)
 			{
-				e.Graphics.DrawString(text, font, foreBrush, rectangle, stringFormat);
+				PrintFunctions.DrawString(e.Graphics, text, font, foreBrush, rectangle, stringFormat);
 			}
 			commonFormatFunctions = null;
 		}
