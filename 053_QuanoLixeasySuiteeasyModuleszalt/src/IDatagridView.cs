@@ -917,7 +917,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 							}
 							using (Font lineFont = new Font(fontName, size, style))
 							{
-								g.DrawString(text, lineFont, Brushes.Black, bounds.Left, y);
+								PrintFunctions.DrawString(g, text, lineFont, Brushes.Black, bounds.Left, y);
 								y += lineFont.GetHeight(g) + 2;
 							}
 						}
@@ -944,7 +944,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 			float x = bounds.Left;
 			foreach (DataGridColumnStyle columnStyle in printColumns)
 			{
-				g.DrawString(columnStyle.HeaderText, headingFont, Brushes.Black, new RectangleF(x, y, columnStyle.Width * scale, lineHeight));
+				PrintFunctions.DrawString(g, columnStyle.HeaderText, headingFont, Brushes.Black, new RectangleF(x, y, columnStyle.Width * scale, lineHeight));
 				x += columnStyle.Width * scale;
 			}
 			y += lineHeight;
@@ -958,7 +958,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 				foreach (DataGridColumnStyle columnStyle in printColumns)
 				{
 					string text = rowView.Row.Table.Columns.Contains(columnStyle.MappingName) ? rowView[columnStyle.MappingName].ToString() : "";
-					g.DrawString(text, font, Brushes.Black, new RectangleF(x, y, columnStyle.Width * scale, lineHeight));
+					PrintFunctions.DrawString(g, text, font, Brushes.Black, new RectangleF(x, y, columnStyle.Width * scale, lineHeight));
 					x += columnStyle.Width * scale;
 				}
 				y += lineHeight;
