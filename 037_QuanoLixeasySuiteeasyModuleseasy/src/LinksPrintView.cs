@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using QuanoLix.easySuite.Controllers.CommonFunctions;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 {
@@ -71,7 +72,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 					string text = arrPageHeaderRows[i, 0];
 					if (!string.IsNullOrEmpty(text))
 					{
-						graphics.DrawString(text, headingFont, Brushes.Black, left, y);
+						PrintFunctions.DrawString(graphics, text, headingFont, Brushes.Black, left, y);
 						y += lineHeight;
 					}
 				}
@@ -91,7 +92,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 
 			while (nextRow < panels.Count && y + lineHeight <= bottom)
 			{
-				graphics.DrawString(((Control)panels[nextRow]).Text, printFont, Brushes.Black, left, y);
+				PrintFunctions.DrawString(graphics, ((Control)panels[nextRow]).Text, printFont, Brushes.Black, left, y);
 				y += lineHeight;
 				nextRow++;
 			}
