@@ -445,7 +445,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
 					rest = rest.Substring(line.Length).TrimStart(' ');
 					if (graphics != null)
 					{
-						graphics.DrawString((firstLine ? "" : indent) + line, printFont, Brushes.Black, rect, stringFormat);
+						PrintFunctions.DrawString(graphics, (firstLine ? "" : indent) + line, printFont, Brushes.Black, rect, stringFormat);
 					}
 					firstLine = false;
 					IncrementCurrentY();
@@ -490,7 +490,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
 		{
 			if (e != null && e.Graphics != null)
 			{
-				e.Graphics.DrawString(new CommonFormatFunctions().FormatStringForDisplay(text), font, foreBrush, rectangle, stringFormat);
+				PrintFunctions.DrawString(e.Graphics, new CommonFormatFunctions().FormatStringForDisplay(text), font, foreBrush, rectangle, stringFormat);
 			}
 		}
 

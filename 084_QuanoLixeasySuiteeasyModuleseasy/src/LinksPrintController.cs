@@ -982,7 +982,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 		        {
 			        if (e.Graphics != null)
 			        {
-				        e.Graphics.DrawString(s, printFont, Brushes.Black, rect, stringFormat);
+				        PrintFunctions.DrawString(e.Graphics, s, printFont, Brushes.Black, rect, stringFormat);
 			        }
 		        }
 		        IncrementCurrentY();
@@ -1091,7 +1091,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 		        {
 			        if (e.Graphics != null)
 			        {
-				        e.Graphics.DrawString(s, printFont, Brushes.Black, rect, stringFormat);
+				        PrintFunctions.DrawString(e.Graphics, s, printFont, Brushes.Black, rect, stringFormat);
 			        }
 		        }
 		        IncrementCurrentY();
@@ -1145,7 +1145,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 	        {
 		        if (e.Graphics != null)
 		        {
-			        e.Graphics.DrawString(text, font, foreBrush, rectangle, stringFormat);
+			        PrintFunctions.DrawString(e.Graphics, text, font, foreBrush, rectangle, stringFormat);
 		        }
 	        }
 	        commonFormatFunctions = null;
