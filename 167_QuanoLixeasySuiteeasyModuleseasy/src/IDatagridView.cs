@@ -1212,7 +1212,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 						}
 						using(Font headerFont = new Font(fontName, rowFontSize, fontStyle))
 						{
-							graphics.DrawString(text, headerFont, Brushes.Black, new RectangleF(left, y, e.MarginBounds.Width, headerFont.GetHeight(graphics)));
+							PrintFunctions.DrawString(graphics, text, headerFont, Brushes.Black, new RectangleF(left, y, e.MarginBounds.Width, headerFont.GetHeight(graphics)));
 							y += headerFont.GetHeight(graphics);
 						}
 					}
@@ -1226,7 +1226,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 					{
 						if(columnStyle.Width > 0)
 						{
-							graphics.DrawString(columnStyle.HeaderText, boldFont, Brushes.Black, new RectangleF(x, y, columnStyle.Width, lineHeight));
+							PrintFunctions.DrawString(graphics, columnStyle.HeaderText, boldFont, Brushes.Black, new RectangleF(x, y, columnStyle.Width, lineHeight));
 							x += columnStyle.Width;
 						}
 					}
@@ -1245,7 +1245,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 								{
 									text = dataRowView[columnStyle.MappingName].ToString();
 								}
-								graphics.DrawString(text, font, Brushes.Black, new RectangleF(x, y, columnStyle.Width, lineHeight));
+								PrintFunctions.DrawString(graphics, text, font, Brushes.Black, new RectangleF(x, y, columnStyle.Width, lineHeight));
 								x += columnStyle.Width;
 							}
 						}

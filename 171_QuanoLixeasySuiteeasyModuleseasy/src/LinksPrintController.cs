@@ -993,7 +993,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 		        {
 			        if (e.Graphics != null)
 			        {
-				        e.Graphics.DrawString(s, printFont, Brushes.Black, rect, stringFormat);
+				        PrintFunctions.DrawString(e.Graphics, s, printFont, Brushes.Black, rect, stringFormat);
 			        }
 		        }
 		        IncrementCurrentY();
@@ -1102,7 +1102,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 		        {
 			        if (e.Graphics != null)
 			        {
-				        e.Graphics.DrawString(s, printFont, Brushes.Black, rect, stringFormat);
+				        PrintFunctions.DrawString(e.Graphics, s, printFont, Brushes.Black, rect, stringFormat);
 			        }
 		        }
 		        IncrementCurrentY();
@@ -1156,7 +1156,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 	        {
 		        if (e.Graphics != null)
 		        {
-			        e.Graphics.DrawString(text, font, foreBrush, rectangle, stringFormat);
+			        PrintFunctions.DrawString(e.Graphics, text, font, foreBrush, rectangle, stringFormat);
 		        }
 	        }
 	        commonFormatFunctions = null;
