@@ -16,7 +16,7 @@ namespace QuanoLix.easySuite.Controllers.CommonFunctions
     ///   turned instead, of the same size.
     /// - On Mono's printer page (libgdiplus) the page counts in hundredths of an inch but its text is placed and
     ///   sized in points, 100/72 of where the preview shows it, and text drawn into a box is left out: there the text
-    ///   is drawn scaled back to the page and clipped to its box by the page.
+    ///   is drawn scaled back to the page and clipped to its box by the page, its whole lines only.
     /// </summary>
     public static class PrintFunctions
     {
@@ -78,7 +78,7 @@ namespace QuanoLix.easySuite.Controllers.CommonFunctions
                 return;
             }
             StringFormat noClip = (format != null) ? (StringFormat)format.Clone() : new StringFormat();
-            noClip.FormatFlags |= StringFormatFlags.NoClip;
+            noClip.FormatFlags |= StringFormatFlags.NoClip | StringFormatFlags.LineLimit;
             GraphicsState state = graphics.Save();
             graphics.SetClip(layoutRectangle);
             graphics.ScaleTransform(DisplayToPoints, DisplayToPoints);
