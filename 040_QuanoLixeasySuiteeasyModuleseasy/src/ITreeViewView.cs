@@ -2825,8 +2825,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 								
 								String manufacturerName = commonFormatFunctions.FormatStringForDisplay(fabricDataRow[fabricDAO.FIELD_MANUFACTURERNAME].ToString());
 								// When the pattern row has no manufacturer name, the controller
-								// looks it up by the manufacturer ID.
-								if (string.IsNullOrEmpty(manufacturerName))
+								// looks it up by the manufacturer ID (a fabric with no line has none).
+								if (string.IsNullOrEmpty(manufacturerName) && fabricDataRow[fabricDAO.FIELD_FABRICMANUFACTURERID].ToString() != "")
 									manufacturerName = treeViewController.GetManufacturerName(System.Convert.ToInt32(fabricDataRow[fabricDAO.FIELD_FABRICMANUFACTURERID].ToString()));
 								// The tooltip is the manufacturer name plus the trimmed line
 								// name, for example "Acme Basics".
