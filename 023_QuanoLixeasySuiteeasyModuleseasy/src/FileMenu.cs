@@ -489,7 +489,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                 }
                                 else if (chart.currentInfoPanelView != null && chart.currentForm != null)
                                 {
-                                    if (chart.IsDirty == true || chart.currentInfoPanelView.IsDirty == true || chart.currentForm.IsDirty == true)
+                                    // As File -> Save does, a fabric is saved only when its required fields are filled.
+                                    if ((chart.IsDirty == true || chart.currentInfoPanelView.IsDirty == true || chart.currentForm.IsDirty == true)
+                                        && (chart.CurrentChartType != IChartView.ChartTypes.Fabric || chart.currentForm.ValidateRequiredFields() == true))
                                     {
                                         this.saveChart(chart);
                                     }
