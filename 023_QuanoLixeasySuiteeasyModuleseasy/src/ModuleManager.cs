@@ -1373,10 +1373,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             {
                 if (this.openChartsManager.currentChart != null)
                 {
-                    // In category-item and keyword fabric charts, Edit and Delete fabric follow
-                    // the selected link. A CurrentID of 0 means none is selected, and both stay
-                    // off.
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemFabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.KeywordFabricsChart))
+                    // In category-item, keyword, inventory and wish-list fabric charts, Edit and
+                    // Delete fabric follow the selected link. A CurrentID of 0 means none is
+                    // selected, and both stay off.
+                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemFabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.KeywordFabricsChart)
+                        || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.MyInventoryFabric) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.MyWishListFabric))
                     {
                         enableToolsEditFabric = false;
                         enableToolsDeleteFabric = false;

@@ -955,9 +955,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			{
 				DataRow currentRow = getSelectedTreeRow();
 				Fabrics qTable = new Fabrics();
+				// An inventory or wish-list chart edits its selected entry in its links view.
+				if (isEntryChartCurrent())
+				{
+					openChartsManager.currentChart.currentLinksView.OpenAddEditItem("Edit");
+				}
 				// Only a node whose row belongs to the FABRIC table is opened. Category and
 				// other nodes are ignored.
-				if (currentRow != null && currentRow.Table.TableName.ToUpper() == qTable.TABLE_NAME)
+				else if (currentRow != null && currentRow.Table.TableName.ToUpper() == qTable.TABLE_NAME)
 				{
 					int fabricTypeID = (int)IChartView.ChartTypes.Fabric;
 					int fabricId = Convert.ToInt32(currentRow[qTable.FIELD_FABRICID].ToString());
@@ -993,7 +998,18 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			{
 				DataRow currentRow = getSelectedTreeRow();
 				Fabrics qTable = new Fabrics();
-				if (currentRow != null && currentRow.Table.TableName.ToUpper() == qTable.TABLE_NAME)
+				// An inventory or wish-list chart deletes its selected entry in its links view.
+				if (isEntryChartCurrent())
+				{
+					if (new CommonFormFunctions().MsgBox(null, openChartsManager.currentChart.currentLinksView.GetDeleteMessage(), "Confirm Delete",
+						System.Windows.Forms.MessageBoxButtons.YesNo) == DialogResult.Yes)
+					{
+						openChartsManager.currentChart.currentLinksView.Delete(openChartsManager.currentChart.currentLinksView.CurrentID);
+						// The chart is flagged dirty so that the removal gets saved.
+						openChartsManager.currentChart.setAllDirtyFlag(true);
+					}
+				}
+				else if (currentRow != null && currentRow.Table.TableName.ToUpper() == qTable.TABLE_NAME)
 				{
 					string fabricName = currentRow[qTable.FIELD_FABRICNAME].ToString();
 					CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
@@ -1061,6 +1077,17 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				openChartsManager.OpenChart(chartTypeID, 0);
 			}
 			moduleEnableMenuItems();
+		}
+
+		/// <summary>
+		/// True when the chart in front is an inventory or wish-list chart, whose entries Edit and
+		/// Delete Fabric act on.
+		/// </summary>
+		private bool isEntryChartCurrent()
+		{
+			return (openChartsManager != null && openChartsManager.currentChart != null && openChartsManager.currentChart.currentLinksView != null
+				&& (openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.MyInventoryFabric
+					|| openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.MyWishListFabric));
 		}
 
 		/// <summary>

@@ -56,8 +56,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 		public virtual bool Add(int fabricID, decimal amount, int measurementid, int precutid, int ratingid, string description)
 		{ return false; }
 
+		/// <summary>
+		/// A view that keeps its own filter (an inventory or wish list shows the list picked in its
+		/// panel, not the chart's id) reads its rows again, as the module asks after a save.
+		/// </summary>
 		public virtual void ApplyFilter(int id)
 		{
+			Reload();
 		}
 
 		public virtual void ApplyFilter(int id, bool showDeleted)

@@ -68,7 +68,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 
 		#region Misc Functions
 
-		public virtual void linkPanel_DoubleClick(object sender, EventArgs e)
+		public override void linkPanel_DoubleClick(object sender, EventArgs e)
 		{
             if (sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
             {

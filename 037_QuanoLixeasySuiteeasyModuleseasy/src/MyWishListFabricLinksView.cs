@@ -111,7 +111,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public virtual void linkPanel_DoubleClick(object sender, EventArgs e)
+        public override void linkPanel_DoubleClick(object sender, EventArgs e)
         {
             // Exact type comparison, so only plain Panel senders are handled here and a control
             // derived from Panel is ignored.

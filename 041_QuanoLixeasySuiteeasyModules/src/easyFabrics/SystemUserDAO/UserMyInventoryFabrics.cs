@@ -644,14 +644,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
         /// <summary>
         /// Compares each column by its text form, including last-updated and ChangeCode; it returns
-        /// true only when both rows are non-null and every listed column matches.
+        /// true only when both rows are non-null and a listed column differs.
         /// </summary>
         public bool IsChanged(DataRow userDataRow, DataRow systemDataRow)
         {
             bool found = false;
             if (userDataRow != null && systemDataRow != null)
             {
-                if (userDataRow[FIELD_MYINVENTORYFABRICID].ToString() == systemDataRow[FIELD_MYINVENTORYFABRICID].ToString()
+                if (!(userDataRow[FIELD_MYINVENTORYFABRICID].ToString() == systemDataRow[FIELD_MYINVENTORYFABRICID].ToString()
                     &&
                     userDataRow[FIELD_MYINVENTORYFABRICFABRICID].ToString() == systemDataRow[FIELD_MYINVENTORYFABRICFABRICID].ToString()
                     &&
@@ -670,7 +670,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                     userDataRow[FIELD_MYINVENTORYFABRICISDELETED].ToString() == systemDataRow[FIELD_MYINVENTORYFABRICISDELETED].ToString()
                     &&
                     userDataRow[FIELD_CHANGECODE].ToString() == systemDataRow[FIELD_CHANGECODE].ToString()
-                    )
+                    ))
                 {
                     found = true;
                 }
