@@ -248,5 +248,24 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			}
 			return doOK;
 		}
+
+		/// <summary>
+		/// A manufacturer needs a name.
+		/// </summary>
+		public override bool validateForm()
+		{
+			bool result = true;
+
+			if (this.textBoxName.Text == "")
+			{
+				result = false;
+				this.textBoxName.Focus();
+				QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormFunctions commonFormFunctions = new QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormFunctions();
+				commonFormFunctions.MsgBox(this, "You must enter a Name.", "", MessageBoxButtons.OK);
+				commonFormFunctions = null;
+			}
+
+			return result;
+		}
 	}
 }

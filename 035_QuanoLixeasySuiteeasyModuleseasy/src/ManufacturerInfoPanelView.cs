@@ -218,9 +218,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 {
                     manufacturerSystemUserDAO = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Manufacturers();
 
-                    // The new row is added to the grid's table itself; the dialog's blank row is
-                    // only a template.
-                    blnReturn = manufacturerSystemUserDAO.Add(this.currentDatagridView.dataTable, this.addEditItem.textBoxName.Text, this.addEditItem.textBoxFileName.Text, this.addEditItem.textBoxDescription.Text);
+                    // The grid adds the new row to its table, with the manufacturer's link to this
+                    // module; the dialog's blank row is only a template.
+                    this.currentDatagridView.AddRow(-1, this.addEditItem.textBoxName.Text, this.addEditItem.textBoxFileName.Text, this.addEditItem.textBoxDescription.Text);
+                    blnReturn = true;
 
                     if (blnReturn == true)
                     {
