@@ -239,8 +239,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                 this.buttonOK.Left = this.buttonCancel.Left - margin - this.buttonOK.Width;
                 this.buttonOK.Top = this.buttonCancel.Top;
 
-                this.buttonPicture.Left = this.buttonOK.Left - margin - this.buttonOK.Width;
-                this.buttonPicture.Top = this.ClientSize.Height - margin - this.buttonPicture.Height;
+                // The column dialog has no picture button.
+                if (this.buttonPicture != null)
+                {
+                    this.buttonPicture.Left = this.buttonOK.Left - margin - this.buttonOK.Width;
+                    this.buttonPicture.Top = this.ClientSize.Height - margin - this.buttonPicture.Height;
+                }
 
 
                 this.labelRequiredText.Left = margin;

@@ -213,7 +213,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			this.labelDescription.Name = "labelDescription";
 			this.labelDescription.Size = new System.Drawing.Size(80, 17);
 			this.labelDescription.TabIndex = 4;
-			this.labelDescription.Text = "Description:";
+			this.labelDescription.Text = "Value:";
 			this.labelDescription.Visible = true;
 			// 
 			// textBoxDescription
@@ -548,16 +548,17 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			string errorMessage = "";
 			QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
 
-			// Both checks always run. If both fields are empty, only the Value message is shown
-			// and focus ends on the description box, because the second check overwrites the
-			// first.
+			// Both checks always run. If both fields are wrong, only the Value message is shown
+			// and focus ends on the value box, because the second check overwrites the first.
+			// The value is the rating's whole-number RATINGVALUE.
+			int ratingValue;
 			if(textBoxName.Text == "")
 			{
 				validForm = false;
 				errorMessage = "You must enter a Name.";
 				textBoxName.Focus();
 			}
-			if(textBoxDescription.Text == "")
+			if(!int.TryParse(textBoxDescription.Text, out ratingValue))
 			{
 				validForm = false;
 				errorMessage = "You must enter a Value.";

@@ -14,6 +14,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
     {
         private const string MODULENAME = "KeywordDatagridController.cs";
 
+        // This module's keyword links, read when a keyword is deleted and saved with the keywords.
+        private DataTable moduleKeywordsDataTable;
+
         public KeywordDatagridController(string tableName, SuiteStatusBar suitestatusbar, easyModule currentmodule)
         {
             this.TableName = tableName;
@@ -63,9 +66,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         }
 
         /// <summary>
-        /// Removes the keyword, and its links to the module's fabrics.
+        /// Removes the keyword the grid deletes, its links to the module's fabrics and its link to the module.
         /// </summary>
-        public override void Delete(int keywordID)
+        public override void DeleteRow(int keywordID)
         {
             Keywords keywords = new Keywords();
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
@@ -82,6 +85,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                 {
                     moduleItemKeywords.Remove(this.moduleItemKeywordsDataTable, Convert.ToInt32(dataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDID].ToString()));
                 }
+
+                // The keyword's link to this module goes with it.
+                ModuleKeywords moduleKeywords = new ModuleKeywords();
+                if (this.moduleKeywordsDataTable == null)
+                {
+                    this.moduleKeywordsDataTable = moduleKeywords.Load();
+                }
+                moduleKeywords.Remove(this.moduleKeywordsDataTable, currentModule.currentModuleID, keywordID);
             }
 
             this.EnableMenuItems(this.CurrentDataView);
@@ -102,6 +113,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
             if (retVal && this.moduleItemKeywordsDataTable != null)
             {
                 retVal = this.SaveModuleItemKeywordData();
+            }
+            if (retVal && this.moduleKeywordsDataTable != null)
+            {
+                retVal = new ModuleKeywords().Save(this.moduleKeywordsDataTable);
             }
             if (retVal)
             {

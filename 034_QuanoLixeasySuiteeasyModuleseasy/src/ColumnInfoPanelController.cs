@@ -49,7 +49,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             {
                 foreach (DataRow dr in parents)
                 {
-                    combobox.Items.Add((string)commonFormatFunctions.FormatStringForDisplay(dr[chartTypes.FIELD_CHARTTYPENAME].ToString()));
+                    // Only the chart types of this module's charts are listed.
+                    if (Enum.IsDefined(typeof(QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView.IChartView.ChartTypes), Convert.ToInt32(dr[chartTypes.FIELD_CHARTTYPEID].ToString())))
+                    {
+                        combobox.Items.Add((string)commonFormatFunctions.FormatStringForDisplay(dr[chartTypes.FIELD_CHARTTYPENAME].ToString()));
+                    }
                 }
 
                 combobox.Sorted = true;
