@@ -569,8 +569,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
         #region GeneralFunctions
 
         /// <summary>
-        /// Loads category items for the current category, the module's item-category links and all
-        /// fabrics. Later lookups and additions work on these cached tables until they are saved.
+        /// Loads category items for the current category (with the measurements and pre-cuts an entry
+        /// names), the module's item-category links and all fabrics. Later lookups and additions
+        /// work on these cached tables until they are saved.
         /// </summary>
         private bool setDataTables()
         {
@@ -580,6 +581,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             SystemUserDAO.Fabrics fabrics = new SystemUserDAO.Fabrics();
 
             categoryItemsDataTable = categoryItems.LoadByCategory(currentCategoryID);
+            categoryItemsDataTable.Merge(categoryItems.LoadByCategory(GetCategoryID(CATEGORYNAME_MEASUREMENTS)));
+            categoryItemsDataTable.Merge(categoryItems.LoadByCategory(GetCategoryID(CATEGORYNAME_PRECUTS)));
             moduleItemCategoryItemsDataTable = moduleItemCategoryItems.LoadByModule(currentModuleID);
             fabricsDataTable = fabrics.Load();
 
@@ -1921,7 +1924,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                         lineCategoryItemID = GetCategoryItem(categoryID, parentLineName);
                     }
                     else
-                        lineCategoryItemID = GetCategoryItem(categoryID, this.manufacturerName);
+                        lineCategoryItemID = GetCategoryItem(categoryID, manufacturerName);
 
                     int fabricCategoryItemID = GetCategoryItem(categoryID, lineName, lineCategoryItemID);
                     // When the fabric add fails, fabricID stays 0. The link is still attempted,
