@@ -366,6 +366,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ExportControlle
 				int myWishListFabricPreCutID = Convert.ToInt32(foundRow[_MyWishListFabrics.FIELD_MYWISHLISTFABRICPRECUTID].ToString());
 				string myWishListFabricPreCutName = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(foundRow[_MyWishListFabrics.FIELD_PRECUTNAME].ToString()));
 				int myWishListFabricRatingID = Convert.ToInt32(foundRow[_MyWishListFabrics.FIELD_MYWISHLISTFABRICRATINGID].ToString());
+				string myWishListFabricRatingName = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(GetRatingName(myWishListFabricRatingID)));
 				int myWishListFabricMyWishListID = Convert.ToInt32(foundRow[_MyWishListFabrics.FIELD_MYWISHLISTFABRICMYWISHLISTLISTID].ToString());
 				string myWishListFabricMyWishListName = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(foundRow[_MyWishListFabrics.FIELD_MYWISHLISTLISTNAME].ToString()));
 				string myWishListFabricDescription = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(foundRow[_MyWishListFabrics.FIELD_MYWISHLISTFABRICDESCRIPTION].ToString()));
@@ -374,13 +375,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ExportControlle
 				bool myWishListFabricIsDeleted = Convert.ToBoolean(foundRow[_MyWishListFabrics.FIELD_MYWISHLISTFABRICISDELETED].ToString());
 				if (myWishListFabricIsDeleted == false)
 				{
-					// MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,LIST,DESCRIPTION,LASTUPDATED
+					// MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED
 					fileText = fileText + manufacturerName + delimiter;
 					fileText = fileText + lineName + delimiter;
 					fileText = fileText + fabricName + delimiter;
 					fileText = fileText + myWishListFabricAmount + delimiter;
 					fileText = fileText + myWishListFabricMeasurementName + delimiter;
 					fileText = fileText + myWishListFabricPreCutName + delimiter;
+					fileText = fileText + myWishListFabricRatingName + delimiter;
 					fileText = fileText + myWishListFabricMyWishListName + delimiter;
 					fileText = fileText + myWishListFabricDescription + delimiter;
 					fileText = fileText + myWishListFabricLastUpdated;
