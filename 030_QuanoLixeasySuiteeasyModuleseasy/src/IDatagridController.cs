@@ -984,6 +984,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 					}
 
 					int rowCount					= 1;
+					// This module's tables come without the row-number columns; the one used is
+					// added to the table here.
+					if (!CurrentDataView.Table.Columns.Contains("INTERNAL" + COLUMNNAME_ROWNUMBER + sortColumnNumber))
+					{
+						CurrentDataView.Table.Columns.Add("INTERNAL" + COLUMNNAME_ROWNUMBER + sortColumnNumber, typeof(int));
+					}
 					if (CurrentDataView.Table.Columns.Contains("INTERNAL" + COLUMNNAME_ROWNUMBER + sortColumnNumber))
 					{
 						for (int i = 0; i < CurrentDataView.Count; i++)
