@@ -706,7 +706,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                         findReplace = new FindReplaceForm(openChartsManager, mdiParent, currentModule);
 
                         findReplace.CurrentMode = FindReplaceForm.Mode.FindMode;
-                        findReplace.Show();
+                        // Owned by the suite's window, the form opens over it.
+                        findReplace.Show(mdiParent);
                         findReplace.Focus();
                         findReplace.BringToFront();
                     }
@@ -771,7 +772,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                             findReplace.findReplaceFormController.currentReplaceTextList = currentReplaceTexts;
                                         }
                                     }
-                                    findReplace.ShowDialog();
+                                    // Owned by the suite's window, the dialog opens over it.
+                                    findReplace.ShowDialog(mdiParent);
                                 }
                             }
                             else

@@ -206,6 +206,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.FindReplaceView
                 // The found row becomes the grid's current row, which Replace writes to.
                 findReplaceFormController.HighlightFoundText();
             }
+            // Showing a match (or a replacement) raises the suite's window; this form is put back
+            // in front of it.
+            BringToFront();
             return findReplaceFormController.IsFound;
         }
 
