@@ -2321,6 +2321,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                     }
                 }
             }
+            else if (chartTypeID == (int)IChartView.ChartTypes.CategoryItems)
+            {
+                // FindTreeNodes finds fabric nodes only; a category's node is found by its table
+                // in the overload.
+                dataRow = this.getDataRow(chartTypeID, id);
+                if (dataRow != null)
+                {
+                    blnReturnValue = this.UpdateAvailablePanel(dataRow, chartTypeID, id);
+                }
+            }
             return blnReturnValue;
         }
         private DataRow getDataRow(int chartTypeID, int id)

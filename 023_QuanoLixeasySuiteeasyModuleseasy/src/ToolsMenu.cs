@@ -1052,7 +1052,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 				{
 					CategoryItems cTable = new CategoryItems();
 					int categoryItemID = Convert.ToInt32(row[cTable.FIELD_CATEGORYITEMID].ToString());
-					openChartsManager.OpenChart(chartTypeID, "", categoryItemID, defaultWindowLocation, defaultWindowSize, defaultWindowState);
+					// Opened by id, as a double click in the tree does, so the chart shows this
+					// category item.
+					openChartsManager.OpenChart(chartTypeID, categoryItemID, defaultWindowLocation, defaultWindowSize, defaultWindowState);
 					cTable = null;
 				}
 				else

@@ -942,6 +942,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 							// The panel receives this view's currentID before it refreshes. The
 							// links view filters on the same ID.
 							currentInfoPanelView.currentID			= this.currentID;
+							// With no keyword chosen, the first one is shown, as the category
+							// chart does with its first category item.
+							if( this.currentID == 0 )
+							{
+								if( currentInfoPanelView.comboBox != null && currentInfoPanelView.comboBox.Items.Count > 0 )
+								{
+									currentInfoPanelView.comboBox.SelectedIndex	= 0;
+									this.currentID							= currentInfoPanelView.currentID;
+								}
+							}
 							currentInfoPanelView.Refresh();
 
 							if( currentLinksView != null )

@@ -43,8 +43,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
                 Keywords keywords = new Keywords();
                 if (parentDataTable == null)
                 {
-                    // Keywords are loaded only on first use and are reused after that.
-                    parentDataTable = keywords.Load();
+                    // This module's keywords are loaded only on first use and are reused after that.
+                    parentDataTable = keywords.LoadByModule(currentModuleID);
                 }
 
                 string filter = "Convert(" + keywords.FIELD_KEYWORDISDELETED + ", 'System.Boolean') = false";

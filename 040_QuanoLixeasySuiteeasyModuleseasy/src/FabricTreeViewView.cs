@@ -380,7 +380,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 			}
 			if (currentModule != null)
 			{
-				currentModule.EnableMenuItems_Tools(addItem, resetItems, deleteItem, editItem, detailsItem, sortItems, itemOptions, searchItem, filterItem, favoritesItem, manufacturersItem, fabricsItem, categoryItemsItem, mediaItem);
+				// The values go in the order of the module's parameters: add, edit and delete
+				// category, add, edit and delete fabric, then view by category and by keyword, which
+				// (like editing a category) belong to a category node.
+				currentModule.EnableMenuItems_Tools(addItem, resetItems, deleteItem, editItem, detailsItem, sortItems, resetItems, deleteItem, filterItem, favoritesItem, manufacturersItem, fabricsItem, categoryItemsItem, mediaItem);
 			}
 		}
 
