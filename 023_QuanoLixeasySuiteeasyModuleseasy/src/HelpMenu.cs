@@ -79,7 +79,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
             menuItemHelpSeparator1 = moduleHandler.FindMenuItem(parentMenuItem, "-", 3);
             menuItemHelpTipOfTheDay = moduleHandler.FindMenuItem(parentMenuItem, "&Tip of the Day...");
             menuItemHelpSeparator2 = moduleHandler.FindMenuItem(parentMenuItem, "-", 5);
-            menuItemHelpOnTheWeb = moduleHandler.FindMenuItem(parentMenuItem, "on the Web");
+            // The module opened before may have put its own name in front of "on the Web".
+            for (int i = 0; (parentMenuItem != null) && (i < parentMenuItem.MenuItems.Count); i++)
+            {
+                if (parentMenuItem.MenuItems[i].Text.EndsWith("on the Web"))
+                {
+                    menuItemHelpOnTheWeb = parentMenuItem.MenuItems[i];
+                }
+            }
             menuItemHelpCheckForUpdates = moduleHandler.FindMenuItem(parentMenuItem, "Check For Updates...");
             menuItemHelpSeparator3 = moduleHandler.FindMenuItem(parentMenuItem, "-", 8);
             menuItemHelpSendEmailToSupport = moduleHandler.FindMenuItem(parentMenuItem, "Send Email To Support...");
@@ -114,9 +121,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                     menuItems = new System.Windows.Forms.MenuItem[0];
                     if (menuItemHelpOnTheWeb != null)
                     {
-                        // The program name is prefixed in place, so the text grows by one prefix
-                        // per call. CreateMenuItems must run only once per menu.
-                        menuItemHelpOnTheWeb.Text = currentModule.moduleConfig_Module.ProgramName + " " + menuItemHelpOnTheWeb.Text;
+                        // The text is set anew, so no other module's name is left in it.
+                        menuItemHelpOnTheWeb.Text = currentModule.moduleConfig_Module.ProgramName + " on the Web";
                     }
                 }
             }
