@@ -169,8 +169,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             OleDbParameter parameter = new OleDbParameter(MODULEID_PARAMETERNAME, moduleid);
             parameters[MANUFACTURERID_INDEX] = parameter;
             DataTable userDataTable = userDataClass.GetUserDataTable(SP_SELECT_BYMODULE, parameters, TABLE_NAME);
-            // Rows are keyed on the module id field for this merge instead of the manufacturer id.
-            systemDataTable = userDataClass.LoadUserData(systemDataTable, userDataTable, FIELD_MODULEID, FIELD_MANUFACTURERISDELETED, moduleid);
+            // The user rows are this module's already; they are merged by manufacturer id, so a maker
+            // the user adds is listed with the shipped ones.
+            systemDataTable = userDataClass.LoadUserData(systemDataTable, userDataTable, FIELD_MANUFACTURERID, FIELD_MANUFACTURERISDELETED);
             userDataClass = null;
             userDataTable = null;
             return systemDataTable;
