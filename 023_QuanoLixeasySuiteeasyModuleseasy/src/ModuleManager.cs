@@ -1053,7 +1053,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                     if (this.openChartsManager.currentChart != null)
                     {
                         // Save follows the chart's form when the chart has one, and otherwise the
-                        // chart's own dirty flag.
+                        // chart's own dirty flag or its links view's (an inventory or wish-list
+                        // entry edited in the links view), as the first commit's modules do.
                         if (this.openChartsManager.currentChart.currentForm != null)
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.currentForm.IsDirty;
@@ -1061,6 +1062,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         else
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.IsDirty;
+                            if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentLinksView != null)
+                            {
+                                blnEnableFileSave = this.openChartsManager.currentChart.currentLinksView.IsDirty;
+                            }
                         }
                     }
                 }
