@@ -71,6 +71,100 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void FabricWithNoLineStaysInTheTreeAndSaveAllChecksAFabricsRequiredFields()
+		{
+			run((suite, module, driver) =>
+			{
+				// A fabric saved with no line (so with no maker) is filed with the category's other fabrics.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Loose " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/loose";
+				CheckedListBox categories = chart.currentForm.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeNode cottons = module.availableFabricsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons");
+				Assert.Contains("Loose " + unique, cottons.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.Contains("Meadow Solids Snow", cottons.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+				// Typing only a URL marks a new fabric changed; File > Save All then asks for its name and saves nothing.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/nameless-" + unique;
+				Assert.True(chart.currentForm.IsDirty);
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new Fabrics().Load().Select("FABRICURL = 'http://127.0.0.1:8790/fabrics/nameless-" + unique + "'"));
+
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void InventoryAndWishListEntriesAreEditedAndDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Action<IChartView, string> mouse = (c, name) => typeof(Control).GetMethod(name, flags).Invoke(
+					StartTests.Find<Panel>(c.currentLinksView).Single(p => p.Name.StartsWith("linkPanel_")), new object[] { EventArgs.Empty });
+
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryFabric.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Bin " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 3; DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Bin " + unique + "'").Single();
+				Func<DataRow> entry = () => new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
+
+				// A double click on the entry edits it.
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 5; DialogDriver.Press(v, "OK"); });
+				mouse(chart, "OnDoubleClick");
+				Assert.Equal(5.0, Convert.ToDouble(entry()["MYINVENTORYFABRICAMOUNT"]));
+
+				// With the entry selected, Tools > Delete Fabric deletes it.
+				mouse(chart, "OnClick");
+				Assert.True(tools.menuItemToolsDeleteFabric.Enabled);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteFabric.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(Convert.ToBoolean(entry()["MYINVENTORYFABRICISDELETED"]));
+
+				// A wish-list entry is edited with Tools > Edit Fabric.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListFabric.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wants " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				mouse(chart, "OnClick");
+				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 4; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsEditFabric.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				// The edit enables File > Save, which writes it.
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Wants " + unique + "'").Single();
+				DataRow wish = new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single();
+				Assert.Equal(4.0, Convert.ToDouble(wish["MYWISHLISTFABRICAMOUNT"]));
+				// A double click edits it too.
+				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 6; DialogDriver.Press(v, "OK"); });
+				mouse(chart, "OnDoubleClick");
+				Assert.Equal(0, driver.Pending);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(6.0, Convert.ToDouble(new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single()["MYWISHLISTFABRICAMOUNT"]));
+			});
+		}
+
+		[Fact]
 		public void CategoryIsAddedFromTheAvailablePanelAndItsFabricsAndAKeywordsFabricsOpenInCharts()
 		{
 			run((suite, module, driver) =>
@@ -81,12 +175,28 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Contains("Flannels " + unique, module.availableFabricsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Flannels " + unique + "'"));
 
+				// Tools > Edit Category renames the category selected in the tree, there too.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flannels " + unique);
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				Assert.True(tools.menuItemToolsEditCategory.Enabled);
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Wools " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsEditCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Wools " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
 				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
 				Assert.Equal(IChartView.ChartTypes.CategoryItemFabricsChart, module.openChartsManager.currentChart.CurrentChartType);
 
-				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				// Viewing the fabrics of the category selected in the tree shows that category.
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons");
+				tools.menuItemToolsViewCategoryItemFabrics_Click(this, EventArgs.Empty);
+				Assert.Equal("Cottons", module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem);
+
+				// The keyword chart opens on one of this module's keywords.
 				tools.menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
 				Assert.IsType<KeywordFabricsChartView>(module.openChartsManager.currentChart);
+				Assert.Equal("Floral", module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem);
 			});
 		}
 
@@ -118,13 +228,21 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				// A row naming a fabric the program lacks brings it in, on its line; no rating is made up for it.
 				string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
 				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
-					+ "Riverbend Mills,Island Batiks,Reef " + unique + ",2,Yards,,,Imported " + unique + ",From a file,\r\n");
+					+ "Riverbend Mills,Island Batiks,Reef " + unique + ",2,Yards,,,Imported " + unique + ",From a file,\r\n"
+					+ "Lakeside " + unique + ",Harbor " + unique + ",Gull " + unique + ",1,Meters,Fat Quarter,,Imported " + unique + ",,\r\n");
 				int ratings = new Ratings().Load().Rows.Count;
+				Func<int> units = () => new CategoryItems().Load().Select("CATEGORYITEMNAME IN ('Yards', 'Meters', 'Fat Quarter')").Length;
+				int unitCount = units();
 				Assert.True(new ImportManager(module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
 				DataRow reef = new Fabrics().Load().Select("FABRICNAME = 'Reef " + unique + "'").Single();
 				Assert.Equal("2", reef["FABRICLINEID"].ToString());
 				Assert.Single(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICFABRICID = " + reef["FABRICID"]));
 				Assert.Equal(ratings, new Ratings().Load().Rows.Count);
+				// A new maker and line come with folders, the fabric is filed under the line's; the units named are the shipped ones.
+				DataRow gull = new Fabrics().Load().Select("FABRICNAME = 'Gull " + unique + "'").Single();
+				DataRow gullLink = new ModuleItemCategoryItems().Load().Select("MODULEITEMCATEGORYITEMMODULEITEMID = " + gull["FABRICID"]).Single();
+				Assert.Equal("Harbor " + unique, new CategoryItems().Find(Convert.ToInt32(gullLink["MODULEITEMCATEGORYITEMCATEGORYITEMID"]))["CATEGORYITEMNAME"].ToString());
+				Assert.Equal(unitCount, units());
 
 				// The wish list works the same way, on its own tables.
 				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListFabric.PerformClick();
@@ -140,6 +258,9 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Wishes " + unique + "'").Single();
 				DataRow wish = new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single();
 				Assert.Equal(2.0, Convert.ToDouble(wish["MYWISHLISTFABRICAMOUNT"]));
+				string wishExport = Path.Combine(fixture.Root, "wishes-" + unique + ".csv");
+				Assert.True(new ExportManager(module).ExportFile(wishExport, ExportManager.FileType.CSV, ExportManager.SourceType.MyWishListFabrics));
+				Assert.All(File.ReadAllLines(wishExport), line => Assert.Equal(10, line.Split(',').Length));
 			});
 		}
 
@@ -159,11 +280,22 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.IsType<ManufacturerChartView>(chart);
-				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Hilltop " + unique; v.textBoxFileName.Text = "http://127.0.0.1:8790/hilltop"; DialogDriver.Press(v, "OK"); });
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Windmill " + unique; v.textBoxFileName.Text = "http://127.0.0.1:8790/windmill"; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				Assert.Single(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Hilltop " + unique + "'"));
+				Assert.Single(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Windmill " + unique + "'"));
+				// It is linked to the module, so the chart's grid (which reads the module's makers) lists it.
+				Assert.Single(new Manufacturers().LoadByModule(5).Select("MANUFACTURERNAME = 'Windmill " + unique + "'"));
+				// A maker with no name is refused.
+				int makers = new Manufacturers().Load().Rows.Count;
+				driver.On<ManufacturerAddEditItemView>(v => DialogDriver.Press(v, "OK"));
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<ManufacturerAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(makers, new Manufacturers().Load().Rows.Count);
 
 				tools.menuItemToolsSystemTablesFabrics.PerformClick();
 				chart = module.openChartsManager.currentChart;
@@ -187,12 +319,24 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Single(new Ratings().Load().Select("RATINGNAME = 'Six " + unique + "'"));
+				// A value that is not a number is refused (it can't be stored as the rating's value).
+				driver.On<RatingAddEditItemView>(v => { v.textBoxName.Text = "Top " + unique; v.textBoxDescription.Text = "Top grade"; DialogDriver.Press(v, "OK"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<RatingAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+
 
 				// The columns are shown by the chart type picked above the grid.
 				tools.menuItemToolsSystemTablesColumns.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				chart.currentInfoPanelView.comboBox.SelectedItem = "Fabrics";
 				Assert.Contains("FABRICNAME", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()));
+				// Only this module's charts are offered, and a column is added in the column dialog.
+				Assert.DoesNotContain("AvailableDesigns", chart.currentInfoPanelView.comboBox.Items.Cast<object>().Select(i => i.ToString()));
+				driver.On<ColumnAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
 			});
 		}
 
@@ -254,6 +398,34 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				tools.menuItemToolsSort.PerformClick();
 				Assert.Equal(names().OrderByDescending(n => n, StringComparer.Ordinal).ToArray(), names());
 
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				// A keyword added and deleted again takes its link to the module with it.
+				chart = module.openChartsManager.currentChart;
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = "Stripes " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int keywordID = Convert.ToInt32(new Keywords().Load().Select("KEYWORDNAME = 'Stripes " + unique + "'").Single()["KEYWORDID"]);
+				int keywordRow = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDNAME"].ToString()).ToList().IndexOf("Stripes " + unique);
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.SetCurrentRow(keywordRow);
+				chart.currentGrid.Select(keywordRow);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(Convert.ToBoolean(new ModuleKeywords().Load().Select("MODULEKEYWORDKEYWORDID = " + keywordID).Single()["MODULEKEYWORDISDELETED"]));
+
+				// Tools > Move Rows moves the second keyword to row 1.
+				IDatagridView keywords = module.openChartsManager.currentChart.currentGrid;
+				Func<string[]> keywordNames = () => keywords.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDNAME"].ToString()).ToArray();
+				string[] before = keywordNames();
+				keywords.unselectAllRows();
+				keywords.SetCurrentRow(1);
+				driver.On<MoveRowForm>(f => { StartTests.Find<NumericUpDown>(f).Single().Value = 1; DialogDriver.Press(f, "Move"); f.Close(); });
+				tools.menuItemToolsMoveRow.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { before[1], before[0] }, keywordNames().Take(2).ToArray());
+
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
