@@ -1053,7 +1053,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                     if (this.openChartsManager.currentChart != null)
                     {
                         // Save follows the chart's form when the chart has one, and otherwise the
-                        // chart's own dirty flag.
+                        // chart's own dirty flag or its links view's (an inventory or wish-list
+                        // entry edited in the links view), as the first commit's modules do.
                         if (this.openChartsManager.currentChart.currentForm != null)
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.currentForm.IsDirty;
@@ -1061,6 +1062,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         else
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.IsDirty;
+                            if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentLinksView != null)
+                            {
+                                blnEnableFileSave = this.openChartsManager.currentChart.currentLinksView.IsDirty;
+                            }
                         }
                     }
                 }
@@ -1373,10 +1378,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             {
                 if (this.openChartsManager.currentChart != null)
                 {
-                    // In category-item and keyword fabric charts, Edit and Delete fabric follow
-                    // the selected link. A CurrentID of 0 means none is selected, and both stay
-                    // off.
-                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemFabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.KeywordFabricsChart))
+                    // In category-item, keyword, inventory and wish-list fabric charts, Edit and
+                    // Delete fabric follow the selected link. A CurrentID of 0 means none is
+                    // selected, and both stay off.
+                    if ((this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemFabricsChart) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.KeywordFabricsChart)
+                        || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.MyInventoryFabric) || (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.MyWishListFabric))
                     {
                         enableToolsEditFabric = false;
                         enableToolsDeleteFabric = false;
@@ -2318,6 +2324,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             blnReturnValue = this.UpdateAvailablePanel(dataRow, chartTypeID, id);
                         }
                     }
+                }
+            }
+            else if (chartTypeID == (int)IChartView.ChartTypes.CategoryItems)
+            {
+                // FindTreeNodes finds fabric nodes only; a category's node is found by its table
+                // in the overload.
+                dataRow = this.getDataRow(chartTypeID, id);
+                if (dataRow != null)
+                {
+                    blnReturnValue = this.UpdateAvailablePanel(dataRow, chartTypeID, id);
                 }
             }
             return blnReturnValue;
