@@ -233,14 +233,14 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				int ratings = new Ratings().Load().Rows.Count;
 				Func<int> units = () => new CategoryItems().Load().Select("CATEGORYITEMNAME IN ('Yards', 'Meters', 'Fat Quarter')").Length;
 				int unitCount = units();
-				Assert.True(new ImportManager(module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
 				DataRow reef = new Fabrics().Load().Select("FABRICNAME = 'Reef " + unique + "'").Single();
 				Assert.Equal("2", reef["FABRICLINEID"].ToString());
 				Assert.Single(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICFABRICID = " + reef["FABRICID"]));
 				Assert.Equal(ratings, new Ratings().Load().Rows.Count);
 				// A new maker and line come with folders, the fabric is filed under the line's; the units named are the shipped ones.
 				DataRow gull = new Fabrics().Load().Select("FABRICNAME = 'Gull " + unique + "'").Single();
-				DataRow gullLink = new ModuleItemCategoryItems().Load().Select("MODULEITEMCATEGORYITEMMODULEITEMID = " + gull["FABRICID"]).Single();
+				DataRow gullLink = new ModuleItemCategoryItems().Load().Select("MODULEITEMCATEGORYITEMMODULEID = 5 AND MODULEITEMCATEGORYITEMMODULEITEMID = " + gull["FABRICID"]).Single();
 				Assert.Equal("Harbor " + unique, new CategoryItems().Find(Convert.ToInt32(gullLink["MODULEITEMCATEGORYITEMCATEGORYITEMID"]))["CATEGORYITEMNAME"].ToString());
 				Assert.Equal(unitCount, units());
 
