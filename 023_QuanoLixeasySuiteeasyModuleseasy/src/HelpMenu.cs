@@ -79,14 +79,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
             menuItemHelpSeparator1 = moduleHandler.FindMenuItem(parentMenuItem, "-", 3);
             menuItemHelpTipOfTheDay = moduleHandler.FindMenuItem(parentMenuItem, "&Tip of the Day...");
             menuItemHelpSeparator2 = moduleHandler.FindMenuItem(parentMenuItem, "-", 5);
-            // The module opened before may have put its own name in front of "on the Web".
-            for (int i = 0; (parentMenuItem != null) && (i < parentMenuItem.MenuItems.Count); i++)
-            {
-                if (parentMenuItem.MenuItems[i].Text.EndsWith("on the Web"))
-                {
-                    menuItemHelpOnTheWeb = parentMenuItem.MenuItems[i];
-                }
-            }
+            menuItemHelpOnTheWeb = FindOnTheWebMenuItem();
             menuItemHelpCheckForUpdates = moduleHandler.FindMenuItem(parentMenuItem, "Check For Updates...");
             menuItemHelpSeparator3 = moduleHandler.FindMenuItem(parentMenuItem, "-", 8);
             menuItemHelpSendEmailToSupport = moduleHandler.FindMenuItem(parentMenuItem, "Send Email To Support...");

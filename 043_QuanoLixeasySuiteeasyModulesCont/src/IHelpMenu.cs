@@ -467,6 +467,22 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
         }
 
         /// <summary>
+        /// The suite's one "on the Web" item: a module opened before may have put its own name in front of it.
+        /// </summary>
+        protected MenuItem FindOnTheWebMenuItem()
+        {
+            MenuItem found = null;
+            for (int i = 0; (this.parentMenuItem != null) && (i < this.parentMenuItem.MenuItems.Count); i++)
+            {
+                if (this.parentMenuItem.MenuItems[i].Text.EndsWith("on the Web"))
+                {
+                    found = this.parentMenuItem.MenuItems[i];
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
         /// The Help items are the suite's own, shared by the modules, and every module opened keeps
         /// its handlers on them: a handler acts only while its module is the one open.
         /// </summary>

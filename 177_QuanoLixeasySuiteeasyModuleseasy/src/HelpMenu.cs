@@ -79,14 +79,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
             menuItemHelpSeparator1 = moduleHandler.FindMenuItem(parentMenuItem, "-", 3);
             menuItemHelpTipOfTheDay = moduleHandler.FindMenuItem(parentMenuItem, "&Tip of the Day...");
             menuItemHelpSeparator2 = moduleHandler.FindMenuItem(parentMenuItem, "-", 5);
-            // Another module may have put its own name before "on the Web" already.
-            foreach (System.Windows.Forms.MenuItem menuItem in parentMenuItem.MenuItems)
-            {
-                if (menuItem.Text.EndsWith("on the Web"))
-                {
-                    menuItemHelpOnTheWeb = menuItem;
-                }
-            }
+            menuItemHelpOnTheWeb = FindOnTheWebMenuItem();
             menuItemHelpCheckForUpdates = moduleHandler.FindMenuItem(parentMenuItem, "Check For Updates...");
             menuItemHelpSeparator3 = moduleHandler.FindMenuItem(parentMenuItem, "-", 8);
             menuItemHelpSendEmailToSupport = moduleHandler.FindMenuItem(parentMenuItem, "Send Email To Support...");
