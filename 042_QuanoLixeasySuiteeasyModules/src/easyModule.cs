@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Security.Principal;
 using System.Data;
+using System.Reflection;
 using QuanoLix.easySuite.easyModules.Controllers.MenuUtility;
 
 namespace QuanoLix.easySuite.easyModules
@@ -345,6 +346,53 @@ namespace QuanoLix.easySuite.easyModules
 
         public virtual void CloseModule()
         {
+        }
+
+        /// <summary>
+        /// The menu items and toolbars the module's menu classes hook are mostly the suite's own, and stay when the
+        /// module closes: the closed module's handlers are taken off them, so that the module opened next (this
+        /// module opened again is a new object) acts alone on them.
+        /// </summary>
+        public void RemoveMenuClickEvents()
+        {
+            for (Type moduleType = GetType(); moduleType != typeof(Form); moduleType = moduleType.BaseType)
+            {
+                foreach (FieldInfo menuField in moduleType.GetFields(DECLAREDMEMBERS))
+                {
+                    object menu = menuField.GetValue(this);
+                    if (menu != null && (menuField.FieldType.Namespace ?? "").EndsWith(".MenuUtility"))
+                    {
+                        for (Type menuType = menu.GetType(); menuType != typeof(object); menuType = menuType.BaseType)
+                        {
+                            foreach (FieldInfo itemField in menuType.GetFields(DECLAREDMEMBERS))
+                            {
+                                RemoveClickEvents(menu, itemField.GetValue(menu) as Component);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private const BindingFlags DECLAREDMEMBERS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        /// <summary>Takes each of the menu object's click handlers off the menu item or toolbar.</summary>
+        private static void RemoveClickEvents(object menu, Component item)
+        {
+            for (Type type = menu.GetType(); (item is MenuItem || item is ToolBar) && type != typeof(object); type = type.BaseType)
+            {
+                foreach (MethodInfo method in type.GetMethods(DECLAREDMEMBERS))
+                {
+                    if (item is MenuItem)
+                    {
+                        ((MenuItem)item).Click -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), menu, method, false);
+                    }
+                    else
+                    {
+                        ((ToolBar)item).ButtonClick -= (ToolBarButtonClickEventHandler)Delegate.CreateDelegate(typeof(ToolBarButtonClickEventHandler), menu, method, false);
+                    }
+                }
+            }
         }
 
         public virtual void EnableEditButtons()

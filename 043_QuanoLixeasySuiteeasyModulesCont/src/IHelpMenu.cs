@@ -206,7 +206,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 			// this method has run.
 			this.menuItems = new MenuItem[0];
 
-			// add event handlers for buttons; a module opened again keeps those it added the first time
+			// add event handlers for buttons (a closed module's are taken off the suite's items: easyModule.RemoveMenuClickEvents)
 			if (!this.methodsPreviouslyAppended)
 			{
 				this.SetClickEvents();
@@ -483,8 +483,8 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
         }
 
         /// <summary>
-        /// The Help items are the suite's own, shared by the modules, and every module opened keeps
-        /// its handlers on them: a handler acts only while its module is the one open.
+        /// The Help items are the suite's own, shared by the modules: a handler acts only while its
+        /// module is the one open.
         /// </summary>
         private bool isModuleOpen()
         {

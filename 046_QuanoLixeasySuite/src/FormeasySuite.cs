@@ -1432,6 +1432,7 @@ namespace QuanoLix.easySuite
 				{
 					moduleManager.CloseModule(previousModule, previousModuleID);
 				}
+				previousModule.RemoveMenuClickEvents();
 				
 				bool bSuccessful = OpenModule(moduleID);
 			}
@@ -1499,15 +1500,12 @@ namespace QuanoLix.easySuite
 					// For example, a mode whose declared value is 2 gives currentModeNumber 2.
 					currentModule.currentModeNumber = (int) Enum.Parse(typeof(easyModule.Mode), this.currentModuleMode.ToString());
 
-					//optimize charts used:
+					//optimize charts used: the module's menus are hooked anew, since the earlier module's
+					// handlers were taken off the suite's menus when it closed (SetCurrentModule).
 					if(previousOpenedModuleIDsList.IndexOf(delimiter + moduleID + delimiter) == -1)
 					{
 						currentModule.modulePreviouslyOpened = false;
 						previousOpenedModuleIDsList = previousOpenedModuleIDsList + delimiter + moduleID + delimiter;
-					}
-					else
-					{
-						currentModule.modulePreviouslyOpened = true;
 					}
 				}
 

@@ -25,6 +25,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 		private const int THREADS = 1;
 		private const int EMBFILE = 2;
 		private const int FABRICS = 5;
+		private const int QUILTPATTERNS = 6;
 		private readonly DatabaseFixture fixture;
 
 		public JobsTests(DatabaseFixture fixture)
@@ -227,6 +228,37 @@ namespace QuanoLix.easySuite.Tests.Shell
 				Assert.False(suite.panelOptions.Visible);
 				ClickMenu(suite, "&View", "View &Available Threads Panel");
 				Assert.True(suite.panelOptions.Visible);
+				suite.Close();
+			}
+		}
+
+		[Fact]
+		public void AModuleOpenedAgainActsOnceOnItsOwnChartsFromTheSuitesMenus()
+		{
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = StartWithModule(driver, QUILTPATTERNS))
+			{
+				driver.On<ActivationWizardForm>(StartTests.ContinueTrial).On<ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(THREADS);
+				suite.SetCurrentModule(QUILTPATTERNS);
+				Application.DoEvents();
+				var module = Assert.IsType<QuanoLix.easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern>(suite.CurrentModule);
+
+				ClickMenu(suite, "&File", "&New");
+				var chart = module.openChartsManager.currentChart;
+				string name = "Reopened " + Guid.NewGuid().ToString("N").Substring(0, 6);
+				chart.currentForm.textBoxName.Text = name;
+				CheckedListBox categories = chart.currentForm.checkedListBoxQuiltPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("My Quilt Patterns"), true);
+				ClickMenu(suite, "&File", "&Save");
+				var patterns = new QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO.QuiltPatterns();
+				Assert.Equal(chart.currentID, Convert.ToInt32(patterns.Find(patterns.Load(), name)[patterns.FIELD_QUILTPATTERNID]));
+
+				// One backup form, the open module's: a second (a closed copy's handler) would be left unanswered.
+				driver.On<QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView.BackupRecoveryForm>(f => f.Close());
+				ClickMenu(suite, "&Tools", "&Backup/Recover...");
+				Assert.Equal(0, driver.Pending);
 				suite.Close();
 			}
 		}
