@@ -1279,10 +1279,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 				}
 				else
 				{
-					// Grid row and column tools are disabled for the design-form and design-list
-					// chart types, which have no editable grid.
-					if(	openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart	
-						|| openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.DesignsChart)
+					// Grid row and column tools are disabled for a chart without a grid: the design
+					// form, the designs list and the designs by category or keyword.
+					if(openChartsManager.currentChart.currentGrid == null)
 					{
 						menuItemToolsDeleteRow = false;
 						menuItemToolsReorderColorStops = false;

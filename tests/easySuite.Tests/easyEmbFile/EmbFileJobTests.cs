@@ -228,6 +228,9 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tools.menuItemToolsViewCategoryItemDesigns.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				Assert.Equal(IChartView.ChartTypes.CategoryItemDesignsChart, chart.CurrentChartType);
+				// The chart shows tiles, no grid: the Tools row items are not offered.
+				MenuItem[] rowTools = { tools.menuItemToolsDeleteRow, tools.menuItemToolsReorderColorStops, tools.menuItemToolsCustomizeColumns, tools.menuItemToolsSort };
+				Assert.DoesNotContain(true, rowTools.Select(m => m.Enabled));
 
 				// A design given a new keyword from its form; the chart by keyword lists this module's keywords only, shows
 				// the chosen one in its title and keeps its info panel in view.
@@ -248,6 +251,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tools.menuItemToolsViewKeywordDesigns.PerformClick();
 				chart = module.openChartsManager.currentChart;
 				Assert.Equal(IChartView.ChartTypes.KeywordDesignsChart, chart.CurrentChartType);
+				Assert.DoesNotContain(true, rowTools.Select(m => m.Enabled));
 				ComboBox keywordBox = chart.currentInfoPanelView.comboBox;
 				Assert.Contains(keyword, keywordBox.Items.Cast<string>());
 				Assert.DoesNotContain("Beginner", keywordBox.Items.Cast<string>());
