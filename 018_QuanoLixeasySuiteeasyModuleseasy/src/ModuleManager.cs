@@ -2933,6 +2933,14 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
                         {
                             if (currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart)
                             {
+                                // The form's ticks, saved or not, are set again after the reload: a
+                                // ticked category by its id, so it stays ticked when renamed.
+                                CheckedListBox categoryItemsListBox = currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+                                object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
+                                categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                DataTable checkedItemsDataTable = currentChart.currentForm.addEditFormController.categoryItemsDataTable;
+                                bool isDirty = currentChart.currentForm.IsDirty;
+
                                 currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems);
                                 int categoryID = currentChart.currentForm.GetCategoryID("Designs");
 
@@ -2948,6 +2956,24 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
                                 }
 
                                 currentChart.currentForm.LoadCategoryItemListBox(currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems, categoryID);
+
+                                CategoryItems categoryItemsDAO = new CategoryItems();
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    string checkedItemName = checkedItem.ToString();
+                                    DataRow checkedItemDataRow = categoryItemsDAO.Find(checkedItemsDataTable, checkedItemName);
+                                    if (checkedItemDataRow != null)
+                                    {
+                                        checkedItemDataRow = categoryItemsDAO.Find(currentChart.currentForm.addEditFormController.categoryItemsDataTable, Convert.ToInt32(checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMID].ToString()));
+                                        checkedItemName = checkedItemDataRow == null ? "" : checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMNAME].ToString();
+                                    }
+                                    int checkedItemIndex = categoryItemsListBox.Items.IndexOf(checkedItemName);
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
                                 currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems.Refresh();
                                 currentChart.currentForm.Refresh();
                             }

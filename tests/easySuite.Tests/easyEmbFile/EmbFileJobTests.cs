@@ -87,17 +87,24 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			{
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				// An open design form keeps its ticks (not saved) through each category change, a renamed one too.
+				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
+				CheckedListBox ticks = module.openChartsManager.currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), true);
 				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Borders " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsAddCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				DataRow added = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Borders " + unique + "'").Single();
 				TreeNode node = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Borders " + unique);
+				Assert.Contains("Holidays", ticks.CheckedItems.Cast<string>());
+				ticks.SetItemChecked(ticks.Items.IndexOf("Borders " + unique), true);
 
 				tree.SelectedNode = node;
 				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Edges " + unique; DialogDriver.Press(v, "OK"); });
 				tools.menuItemToolsEditCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("Edges " + unique, new CategoryItems().Load().Select("CATEGORYITEMID = " + added["CATEGORYITEMID"]).Single()["CATEGORYITEMNAME"].ToString());
+				Assert.Subset(ticks.CheckedItems.Cast<string>().ToHashSet(), new[] { "Edges " + unique, "Holidays" }.ToHashSet());
 
 				// Its picture: Picture..., Browse... and a design file picked in the file dialog, whose drawing is kept.
 				string design = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
@@ -122,6 +129,9 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				tools.menuItemToolsDeleteCategory.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.DoesNotContain("Edges " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.Contains("Holidays", ticks.CheckedItems.Cast<string>());
+				// The new design is not kept when the suite closes.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
