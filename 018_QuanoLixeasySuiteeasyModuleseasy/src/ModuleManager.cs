@@ -2366,9 +2366,6 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 							// with the design's current fields.
 							foreach(DataRow currentDataRow in designTable.Rows)
 							{
-								// The index is taken from the first node found for this ID,
-								// whichever parent that node sits under.
-								int index = currentTreeNode.Index;
 								int currentParentId = Convert.ToInt32(currentDataRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString());
 								string currentDesignName = dataRow[designsDAO.FIELD_DESIGNNAME].ToString();
 								string currentDesignFileName = dataRow[designsDAO.FIELD_DESIGNFILELOCATION].ToString();
@@ -2383,7 +2380,16 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 								}
 								else
 								{
-									availableDesignsPanelView.currentTreeViewView.UpdateTreeNode(index, id, currentParentId, currentDesignName, currentDesignFileName, currentDesignEmbeddedImage, currentDesignDescription);
+									// The design's node in this category is updated, or added when it has none there yet.
+									TreeNode currentTreeNode2 = availableDesignsPanelView.currentTreeViewView.treeViewController.FindTreeNode(availableDesignsPanelView.currentTreeViewView.Nodes,dataRow.Table.TableName, id, currentParentId);
+									if(currentTreeNode2 == null)
+									{
+										availableDesignsPanelView.currentTreeViewView.AddTreeNode(dataRow, currentParentId);
+									}
+									else
+									{
+										availableDesignsPanelView.currentTreeViewView.UpdateTreeNode(currentTreeNode2, dataRow, currentDesignName, currentDesignName, currentDesignEmbeddedImage, "", false);
+									}
 								}
 							}
 

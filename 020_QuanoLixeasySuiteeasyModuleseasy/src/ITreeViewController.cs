@@ -1541,9 +1541,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewControl
 		}
 
 		/// <summary>
-		/// For DESIGN rows both the design id and the category item id column must match. The same
-		/// design can sit under several categories. The row must have the ModuleItemCategoryItems
-		/// column, or the lookup throws.
+		/// For DESIGN rows both the design id and the category item of the category node it sits
+		/// under must match. The same design can sit under several categories.
 		/// </summary>
 		public TreeNode FindTreeNode(TreeNodeCollection nodes, string tableName, int id, int parentid)
 		{
@@ -1567,8 +1566,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewControl
 								case "DESIGN":
 									if (dataRow.Table.Columns.Contains(designs.FIELD_DESIGNID))
 									{
-										if (Convert.ToInt32(dataRow[designs.FIELD_DESIGNID].ToString()) == id &&
-                                            Convert.ToInt32(dataRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString()) == parentid)
+										if (Convert.ToInt32(dataRow[designs.FIELD_DESIGNID].ToString()) == id && treeNode.Parent != null &&
+                                            Convert.ToInt32(((DataRow)treeNode.Parent.Tag)[categoryItems.FIELD_CATEGORYITEMID].ToString()) == parentid)
 										{
 											resultTreeNode = treeNode;
 											break;

@@ -1577,12 +1577,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 
 						if(!designIsDeleted)
 						{
-							int embroideryDesignID = Convert.ToInt32(designDataRow[designs.FIELD_DESIGNID].ToString());
-							DataRow moduleItemCategoryItemDataRow = moduleItemCategoryItems.Find(this.moduleItemCategoryItemsDataTable, embroideryDesignID, categoryItemID);
-							if(moduleItemCategoryItemDataRow != null)
-							{
-								designIsDeleted = Convert.ToBoolean(moduleItemCategoryItemDataRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString());
-							}
+							// The row's own link to this category (the module's link table leaves a
+							// deleted link out).
+							designIsDeleted = Convert.ToBoolean(designDataRow[designs.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString());
 						}
 
 						if(!designIsDeleted)
@@ -2837,7 +2834,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 					
 				string undoData = this.getUndoData(dataRow);
 			
-				Nodes.Remove(treeNode);
+				treeNode.Remove();
 
 				if(undoData != "")
 				{

@@ -196,8 +196,29 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Assert.True(tools.menuItemToolsEditEmbroideryDesign.Enabled);
 				Assert.True(tools.menuItemToolsDeleteEmbroideryDesign.Enabled);
 				Assert.False(tools.menuItemToolsEditCategory.Enabled);
+
+				// Filed again, out of Holidays into Animals and Flowers (shown), and saved twice: the tree follows, also built anew.
+				TreeNode[] filed = tree.Nodes.Cast<TreeNode>().Where(n => n.Text == "Animals" || n.Text == "Flowers").ToArray();
+				Array.ForEach(filed, n => n.Expand());
+				categories.SetItemChecked(categories.Items.IndexOf("Holidays"), false);
+				categories.SetItemChecked(categories.Items.IndexOf("Animals"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Flowers"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.currentForm.textBoxDesignedBy.Text = "B. Designer";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.DoesNotContain(holidays.Nodes.Cast<TreeNode>(), n => n.Text == "Lily " + unique);
+				Array.ForEach(filed, f => Assert.Single(f.Nodes.Cast<TreeNode>(), n => n.Text == "Lily " + unique));
+				module.UpdateAvailablePanel();
+				holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				Application.DoEvents();
+				Assert.DoesNotContain(holidays.Nodes.Cast<TreeNode>(), n => n.Text == "Lily " + unique);
+
 				// The Delete button of the left panel (Tools > Delete Embroidery File acts on the tree only when it holds the
 				// focus under the mouse).
+				TreeNode flowers = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				flowers.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(flowers.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique));
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.availableDesignsPanelView.currentInfoPanelView.buttonDelete.PerformClick();
 				Assert.Equal(0, driver.Pending);
