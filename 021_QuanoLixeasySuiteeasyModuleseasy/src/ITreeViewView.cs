@@ -2018,10 +2018,16 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			{
 				string message = GetDeleteMessage();
 				
+				// A design is deleted as the panel's Delete deletes it, which asks first.
+				if(CurrentTreeNodeType == ITreeViewView.TreeNodeTypes.EmbroideryDesign && Parent is Views.PanelView.IPanelView)
+				{
+					((Views.PanelView.IPanelView)Parent).currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					preProcessMessage = true;
+				}
 				// Answering No returns true, which consumes the key so nothing else handles it.
 				// The prompt text comes from GetDeleteMessage, which returns an empty string here
 				// and is meant to be overridden.
-				if(MessageBox.Show(message, "Confirm delete", MessageBoxButtons.YesNo) == DialogResult.No)
+				else if(MessageBox.Show(message, "Confirm delete", MessageBoxButtons.YesNo) == DialogResult.No)
 				{
                     return true;
 				}

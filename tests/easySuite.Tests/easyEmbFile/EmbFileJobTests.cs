@@ -214,8 +214,15 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Application.DoEvents();
 				Assert.DoesNotContain(holidays.Nodes.Cast<TreeNode>(), n => n.Text == "Lily " + unique);
 
-				// The Delete button of the left panel (Tools > Delete Embroidery File acts on the tree only when it holds the
-				// focus under the mouse).
+				// The Delete key on a design deletes it as the Delete button of the left panel does (Tools > Delete Embroidery
+				// File acts on the tree only when it holds the focus under the mouse).
+				TreeNode irisNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Iris " + unique);
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(irisNode);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				Message key = Message.Create(IntPtr.Zero, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+				module.availableDesignsPanelView.currentTreeViewView.PreProcessMessage(ref key);
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new Designs().Find(Convert.ToInt32(((DataRow)irisNode.Tag)["DESIGNID"]))["DESIGNISDELETED"]));
 				TreeNode flowers = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
 				flowers.Expand();
 				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(flowers.Nodes.Cast<TreeNode>().Single(n => n.Text == "Lily " + unique));
