@@ -57,6 +57,15 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
             {
                 this.dataTable = loaded;
                 this.TableName = loaded.TableName;
+                // The module's tables keep no row order: the two row-number columns easyThreads'
+                // MoveRow numbers and sorts the rows shown by are added here.
+                foreach (string columnName in new string[] { "INTERNAL" + COLUMNNAME_ROWNUMBER + "1", "INTERNAL" + COLUMNNAME_ROWNUMBER + "2" })
+                {
+                    if (!loaded.Columns.Contains(columnName))
+                    {
+                        loaded.Columns.Add(columnName, typeof(int));
+                    }
+                }
             }
             SetControllerDataTable();
 

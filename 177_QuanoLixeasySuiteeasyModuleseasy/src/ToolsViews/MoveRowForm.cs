@@ -100,7 +100,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.MoveRowView
 
                 if ((from >= 0) && (from != to))
                 {
-                    grid.MoveRow(from, to);
+                    // The grid's MoveRow puts a row moved down before the row index given, so
+                    // the index after the chosen row is given.
+                    grid.MoveRow(from, (to > from) ? to + 1 : to);
                     grid.SetCurrentRow(to);
                     grid.IsDirty = true;
                     grid.Refresh();

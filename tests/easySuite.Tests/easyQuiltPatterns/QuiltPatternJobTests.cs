@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ImportWizard;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.MoveRowView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
@@ -284,6 +285,9 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		[Fact]
 		public void ToolsMenuFollowsTheChartBroughtInFront()
 		{
+			MyWishListQuiltPatterns entries = new MyWishListQuiltPatterns();
+			Assert.True(entries.Add(1, 1, 605, 603, 0, unique) && entries.Save() && entries.Add(2, 1, 605, 603, 0, unique) && entries.Save());
+
 			run((suite, module, driver) =>
 			{
 				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
@@ -297,6 +301,22 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				MenuItem[] items = { module.toolsMenuUtility.menuItemToolsMoveRow, module.toolsMenuUtility.menuItemToolsCustomizeColumns,
 					module.toolsMenuUtility.menuItemToolsHideColumn, module.toolsMenuUtility.menuItemToolsSort };
 				Assert.All(items, item => Assert.True(item.Enabled, item.Text));
+
+				// Tools > Move Rows puts the first entry last, and then the last entry first again.
+				DataView rows = wishList.currentGrid.CurrentDataView;
+				Func<string> ids = () => string.Join(",", rows.Cast<DataRowView>().Select(r => r["MYWISHLISTQUILTPATTERNID"]));
+				string[] before = ids().Split(',');
+				wishList.currentGrid.SetCurrentRow(0);
+				click(module.toolsMenuUtility.menuItemToolsMoveRow);
+				Form move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<NumericUpDown>(move).Single().Value = before.Length;
+				DialogDriver.Press(move, "Move");
+				Assert.Equal(string.Join(",", before.Skip(1).Concat(new[] { before[0] })), ids());
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "Move");
+				move.Close();
+				Assert.Equal(string.Join(",", before), ids());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
