@@ -45,6 +45,14 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Contains(blocks.Nodes.Cast<TreeNode>(), n => n.Text == "Log Cabin");
 				Assert.Contains(blocks.Nodes.Cast<TreeNode>(), n => n.Text == "Nine Patch");
 
+				// Tools > Add QuiltPattern with no chart open opens a new pattern in the category selected in the tree.
+				tree.SelectedNode = blocks;
+				click(module.toolsMenuUtility.menuItemToolsAddQuiltPattern);
+				Assert.True(module.openChartsManager.currentChart.currentForm.checkedListBoxQuiltPatternCategoryItems.CheckedItems.Contains("Traditional Blocks"));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileClose);
+				Assert.Equal(0, driver.Pending);
+
 				click(module.viewMenuUtility.menuItemViewOptionsPanel);
 				Assert.False(suite.panelOptions.Visible);
 				click(module.viewMenuUtility.menuItemViewOptionsPanel);
