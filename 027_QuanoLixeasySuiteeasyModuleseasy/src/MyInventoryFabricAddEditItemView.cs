@@ -669,7 +669,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
         }
 
         /// <summary>
-        /// Fills every control from the controller's data row. With no row, only the fabric id from
+        /// Fills every control but the rating (LoadFabricRatingComboBox selects it by its id) from the
+        /// controller's data row. With no row, only the fabric id from
         /// currentFabricID is used and every other control gets empty or zero values.
         /// </summary>
         public override bool SetData()
@@ -687,10 +688,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
             string lineName = "";
             int manufacturerID = 0;
             string manufacturerName = "";
-            int amount = 0;
+            decimal amount = 0;
             string measurementName = "";
             string precutName = "";
-            string ratingName = "";
             string notesStr = "";
 
             if (addEditItemController != null)
@@ -698,12 +698,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                 if (addEditItemController.currentDataRow != null)
                 {
                     fabricID = Convert.ToInt32(addEditItemController.currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICFABRICID].ToString());
-                    // The stored amount goes through Convert.ToInt32, so it is read as a whole
-                    // number.
-                    amount = Convert.ToInt32(addEditItemController.currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICAMOUNT].ToString());
+                    amount = Convert.ToDecimal(addEditItemController.currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICAMOUNT].ToString());
                     measurementName = addEditItemController.GetCategoryItemName(Convert.ToInt32(addEditItemController.currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICMEASUREMENTID].ToString()));
                     precutName = addEditItemController.GetCategoryItemName(Convert.ToInt32(addEditItemController.currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICPRECUTID].ToString()));
-                    ratingName = addEditItemController.GetCategoryItemName(Convert.ToInt32(addEditItemController.currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICRATINGID].ToString()));
                     notesStr = addEditItemController.currentDataRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICDESCRIPTION].ToString();
                 }
 
@@ -725,7 +722,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
             numericUpDownAmount.Value = amount;
             comboBoxMeasurement.SelectedItem = measurementName;
             comboBoxPreCut.SelectedItem = precutName;
-            comboBoxFabricRating.SelectedItem = ratingName;
             textBoxNotes.Text = notesStr;
 
             commonFormatFunctions = null;

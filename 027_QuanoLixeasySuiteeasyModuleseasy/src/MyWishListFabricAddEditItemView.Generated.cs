@@ -737,7 +737,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			decimal amount = 0;
 			string measurement = "";
 			string preCut = "";
-			string fabricRating = "";
 			string notes = "";
 
 			// Verify that a single fabric record was returned.
@@ -751,7 +750,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 					amount = Convert.ToDecimal(addEditItemController.currentDataRow[fabricFields.FIELD_MYWISHLISTFABRICAMOUNT].ToString());
 					measurement = addEditItemController.GetCategoryItemName(Convert.ToInt32(addEditItemController.currentDataRow[fabricFields.FIELD_MYWISHLISTFABRICMEASUREMENTID].ToString()));
 					preCut = addEditItemController.GetCategoryItemName(Convert.ToInt32(addEditItemController.currentDataRow[fabricFields.FIELD_MYWISHLISTFABRICPRECUTID].ToString()));
-					fabricRating = addEditItemController.GetCategoryItemName(Convert.ToInt32(addEditItemController.currentDataRow[fabricFields.FIELD_MYWISHLISTFABRICRATINGID].ToString()));
 					notes = addEditItemController.currentDataRow[fabricFields.FIELD_MYWISHLISTFABRICDESCRIPTION].ToString();
 				}
 
@@ -777,7 +775,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			// Set the value of the comboBox control.
 			comboBoxMeasurement.SelectedItem = measurement;
 			comboBoxPreCut.SelectedItem = preCut;
-			comboBoxFabricRating.SelectedItem = fabricRating;
 
 			//// Set the value of the textBox control.
 			textBoxNotes.Text = notes;

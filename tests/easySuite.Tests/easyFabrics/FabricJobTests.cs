@@ -116,16 +116,19 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				IChartView chart = module.openChartsManager.currentChart;
 				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Bin " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 3; DialogDriver.Press(v, "OK"); });
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2.5m; v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact("4 Stars"); DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 1);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Bin " + unique + "'").Single();
 				Func<DataRow> entry = () => new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
 
-				// A double click on the entry edits it.
-				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 5; DialogDriver.Press(v, "OK"); });
+				// A double click on the entry edits it: the dialog shows its amount and rating, and OK keeps the rating.
+				string shown = "";
+				driver.On<MyInventoryFabricAddEditItemView>(v => { shown = v.numericUpDownAmount.Value + " " + v.comboBoxFabricRating.Text; v.numericUpDownAmount.Value = 5; DialogDriver.Press(v, "OK"); });
 				mouse(chart, "OnDoubleClick");
+				Assert.Equal("2.5 4 Stars", shown);
 				Assert.Equal(5.0, Convert.ToDouble(entry()["MYINVENTORYFABRICAMOUNT"]));
+				Assert.Equal("504", entry()["MYINVENTORYFABRICRATINGID"].ToString());
 
 				// With the entry selected, Tools > Delete Fabric deletes it.
 				mouse(chart, "OnClick");
@@ -141,7 +144,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wants " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; DialogDriver.Press(v, "OK"); });
+				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact("4 Stars"); DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 1);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				mouse(chart, "OnClick");
@@ -154,6 +157,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Wants " + unique + "'").Single();
 				DataRow wish = new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single();
 				Assert.Equal(4.0, Convert.ToDouble(wish["MYWISHLISTFABRICAMOUNT"]));
+				Assert.Equal("504", wish["MYWISHLISTFABRICRATINGID"].ToString());
 				// A double click edits it too.
 				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 6; DialogDriver.Press(v, "OK"); });
 				mouse(chart, "OnDoubleClick");
