@@ -175,7 +175,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                 this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
                 this.AcceptButton = this.buttonOK;
                 this.CancelButton = this.buttonCancel;
-                this.ClientSize = new System.Drawing.Size(344, 154);
+                this.ClientSize = new System.Drawing.Size(344, 182);
                 this.Controls.Add(this.labelNameRequired);
                 this.Controls.Add(this.labelName);
                 this.Controls.Add(this.textBoxName);
@@ -271,11 +271,17 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                 this.textBoxDisplayName.Top = this.textBoxName.Top + this.textBoxName.Height + margin;
                 this.textBoxDisplayName.Width = this.ClientSize.Width - margin - this.textBoxDisplayName.Left;
 
+                this.labelRed.Left = this.labelName.Left;
+                this.labelRed.Top = this.labelDisplayName.Top + this.labelDisplayName.Height + margin + this.labelOffset;
+
+                this.numericUpDownRed.Left = this.textBoxDisplayName.Left;
+                this.numericUpDownRed.Top = this.textBoxDisplayName.Top + this.textBoxDisplayName.Height + margin;
+
                 this.labelParent.Left = this.labelName.Left;
-                this.labelParent.Top = this.labelDisplayName.Top + this.labelDisplayName.Height + margin + this.labelOffset;
+                this.labelParent.Top = this.labelRed.Top + this.labelRed.Height + margin + this.labelOffset;
 
                 this.comboBoxParent.Left = this.labelParent.Left + this.labelParent.Width + margin;
-                this.comboBoxParent.Top = this.textBoxDisplayName.Top + this.textBoxDisplayName.Height + margin;
+                this.comboBoxParent.Top = this.numericUpDownRed.Top + this.numericUpDownRed.Height + margin;
                 this.comboBoxParent.Width = this.ClientSize.Width - margin - this.comboBoxParent.Left;
 
             }
@@ -322,6 +328,25 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                 Columns = null;
 
                 return success;
+            }
+
+            /// <summary>
+            /// A column needs a mapping name.
+            /// </summary>
+            public override bool validateForm()
+            {
+                bool result = true;
+
+                if (this.textBoxName.Text == "")
+                {
+                    result = false;
+                    this.textBoxName.Focus();
+                    CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+                    commonFormFunctions.MsgBox(this, "You must enter a Mapping Name.", "", MessageBoxButtons.OK);
+                    commonFormFunctions = null;
+                }
+
+                return result;
             }
         #endregion Implementation Specific
     }

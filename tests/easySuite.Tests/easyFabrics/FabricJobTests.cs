@@ -338,9 +338,16 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Contains("FABRICNAME", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()));
 				// Only this module's charts are offered, and a column is added in the column dialog.
 				Assert.DoesNotContain("AvailableDesigns", chart.currentInfoPanelView.comboBox.Items.Cast<object>().Select(i => i.ToString()));
+				// The column dialog shows Alignment below Width, and refuses a column with no mapping name.
+				int columns = chart.currentGrid.CurrentDataView.Count;
+				bool apart = false;
+				driver.On<ColumnAddEditItemView>(v => { apart = v.comboBoxParent.Top >= v.numericUpDownRed.Bottom; DialogDriver.Press(v, "OK"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				driver.On<ColumnAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
+				Assert.True(apart);
+				Assert.Equal(columns, chart.currentGrid.CurrentDataView.Count);
 			});
 		}
 
