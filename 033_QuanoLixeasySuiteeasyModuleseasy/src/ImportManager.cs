@@ -1168,6 +1168,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             }
             else
                 returnValue = true;
+            // The new manufacturers' links to this module are saved with them.
+            if (returnValue && moduleManufacturersDataTable != null)
+                returnValue = new SystemUserDAO.ModuleManufacturers().Save(moduleManufacturersDataTable);
 
             manufacturersDAO = null;
 
@@ -1624,7 +1627,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                 if (moduleManufacturersDataTable == null)
                     moduleManufacturersDataTable = moduleManufacturers.LoadByModule(moduleID);
 
-                if (!isExistingManufacturer(manufacturerName))
+                if (moduleManufacturers.Find(moduleManufacturersDataTable, moduleID, manufacturerID) == null)
                 {
                     returnValue = moduleManufacturers.Add(moduleManufacturersDataTable, moduleID, manufacturerID);
                 }

@@ -247,6 +247,8 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				DataRow gullLink = new ModuleItemCategoryItems().Load().Select("MODULEITEMCATEGORYITEMMODULEID = 5 AND MODULEITEMCATEGORYITEMMODULEITEMID = " + gull["FABRICID"]).Single();
 				Assert.Equal("Harbor " + unique, new CategoryItems().Find(Convert.ToInt32(gullLink["MODULEITEMCATEGORYITEMCATEGORYITEMID"]))["CATEGORYITEMNAME"].ToString());
 				Assert.Equal(unitCount, units());
+				// The new maker is one of this module's, listed in its Manufacturers grid.
+				Assert.Single(new Manufacturers().LoadByModule(5).Select("MANUFACTURERNAME = 'Lakeside " + unique + "'"));
 
 				// The wish list works the same way, on its own tables.
 				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListFabric.PerformClick();
