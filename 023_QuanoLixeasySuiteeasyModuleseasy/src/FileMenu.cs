@@ -666,7 +666,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                     ExportManager exportManager = new ExportManager(this.currentModule);
                     string fileName = (sourceType == ExportManager.SourceType.MyWishListFabrics) ? "MyWishListFabrics.csv" : "MyInventoryFabrics.csv";
                     string filePath = exportManager.OpenSaveFileDialog("Export Fabrics", "Comma separated (*.csv)|*.csv|Tab delimited (*.txt)|*.txt", fileName);
-                    if (!string.IsNullOrEmpty(filePath))
+                    if (!string.IsNullOrEmpty(filePath) && filePath != QuanoLix.easySuite.CommonDialogFunctions.CommonSaveDialogFunctions.CANCELLED_FILENAME)
                     {
                         if (exportManager.ExportFile(filePath, exportManager.GetFileType(filePath), sourceType) == false)
                         {

@@ -228,6 +228,10 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				string export = Path.Combine(fixture.Root, "inventory-" + unique + ".csv");
 				Assert.True(new ExportManager(module).ExportFile(export, ExportManager.FileType.CSV, ExportManager.SourceType.MyInventoryFabrics));
 				Assert.Contains("Northwind Textiles,Meadow Solids,Meadow Solids Snow,3,", File.ReadAllText(export));
+				// File > Export... ends silently when its file dialog is cancelled.
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"), f => f.Text == "Export Fabrics");
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
 
 				// A row naming a fabric the program lacks brings it in, on its line; no rating is made up for it.
 				string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
