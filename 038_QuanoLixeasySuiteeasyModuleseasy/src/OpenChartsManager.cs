@@ -706,6 +706,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 				case IChartView.ChartTypes.Keywords:
 					currentChart	= GetCurrentChart_Keywords();
 					break;
+				case IChartView.ChartTypes.Ratings:
+					currentChart	= GetCurrentChart_Ratings();
+					break;
 				case IChartView.ChartTypes.Manufacturers:
 					currentChart	= GetCurrentChart_Manufacturers();
 					break;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyFabrics;
+using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ExportController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
@@ -444,6 +445,24 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords and Ratings were open when the suite last closed: the module's start opens them again.
+				OpenedCharts opened = new OpenedCharts();
+				DataTable charts = opened.LoadByModule(5);
+				Assert.True(opened.Add(charts, 5, (int)IChartView.ChartTypes.Keywords, "5", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				Assert.True(opened.Add(charts, 5, (int)IChartView.ChartTypes.Ratings, "5", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				Assert.True(opened.Save());
+				module.LoadModuleStartOptions();
+				IChartView.ChartTypes[] shown = suite.MdiChildren.OfType<IChartView>().Where(c => c.Visible).Select(c => c.CurrentChartType).ToArray();
+				Assert.Contains(IChartView.ChartTypes.Keywords, shown);
+				Assert.Contains(IChartView.ChartTypes.Ratings, shown);
 			});
 		}
 
