@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyFabrics;
+using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ExportController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
@@ -116,16 +117,19 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				IChartView chart = module.openChartsManager.currentChart;
 				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Bin " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 3; DialogDriver.Press(v, "OK"); });
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2.5m; v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact("4 Stars"); DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 1);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Bin " + unique + "'").Single();
 				Func<DataRow> entry = () => new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
 
-				// A double click on the entry edits it.
-				driver.On<MyInventoryFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 5; DialogDriver.Press(v, "OK"); });
+				// A double click on the entry edits it: the dialog shows its amount and rating, and OK keeps the rating.
+				string shown = "";
+				driver.On<MyInventoryFabricAddEditItemView>(v => { shown = v.numericUpDownAmount.Value + " " + v.comboBoxFabricRating.Text; v.numericUpDownAmount.Value = 5; DialogDriver.Press(v, "OK"); });
 				mouse(chart, "OnDoubleClick");
+				Assert.Equal("2.5 4 Stars", shown);
 				Assert.Equal(5.0, Convert.ToDouble(entry()["MYINVENTORYFABRICAMOUNT"]));
+				Assert.Equal("504", entry()["MYINVENTORYFABRICRATINGID"].ToString());
 
 				// With the entry selected, Tools > Delete Fabric deletes it.
 				mouse(chart, "OnClick");
@@ -141,7 +145,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wants " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; DialogDriver.Press(v, "OK"); });
+				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact("4 Stars"); DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 1);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				mouse(chart, "OnClick");
@@ -154,6 +158,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Wants " + unique + "'").Single();
 				DataRow wish = new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single();
 				Assert.Equal(4.0, Convert.ToDouble(wish["MYWISHLISTFABRICAMOUNT"]));
+				Assert.Equal("504", wish["MYWISHLISTFABRICRATINGID"].ToString());
 				// A double click edits it too.
 				driver.On<MyWishListFabricAddEditItemView>(v => { v.numericUpDownAmount.Value = 6; DialogDriver.Press(v, "OK"); });
 				mouse(chart, "OnDoubleClick");
@@ -224,6 +229,10 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				string export = Path.Combine(fixture.Root, "inventory-" + unique + ".csv");
 				Assert.True(new ExportManager(module).ExportFile(export, ExportManager.FileType.CSV, ExportManager.SourceType.MyInventoryFabrics));
 				Assert.Contains("Northwind Textiles,Meadow Solids,Meadow Solids Snow,3,", File.ReadAllText(export));
+				// File > Export... ends silently when its file dialog is cancelled.
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"), f => f.Text == "Export Fabrics");
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
 
 				// A row naming a fabric the program lacks brings it in, on its line; no rating is made up for it.
 				string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
@@ -243,6 +252,8 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				DataRow gullLink = new ModuleItemCategoryItems().Load().Select("MODULEITEMCATEGORYITEMMODULEID = 5 AND MODULEITEMCATEGORYITEMMODULEITEMID = " + gull["FABRICID"]).Single();
 				Assert.Equal("Harbor " + unique, new CategoryItems().Find(Convert.ToInt32(gullLink["MODULEITEMCATEGORYITEMCATEGORYITEMID"]))["CATEGORYITEMNAME"].ToString());
 				Assert.Equal(unitCount, units());
+				// The new maker is one of this module's, listed in its Manufacturers grid.
+				Assert.Single(new Manufacturers().LoadByModule(5).Select("MANUFACTURERNAME = 'Lakeside " + unique + "'"));
 
 				// The wish list works the same way, on its own tables.
 				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListFabric.PerformClick();
@@ -334,9 +345,16 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Contains("FABRICNAME", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()));
 				// Only this module's charts are offered, and a column is added in the column dialog.
 				Assert.DoesNotContain("AvailableDesigns", chart.currentInfoPanelView.comboBox.Items.Cast<object>().Select(i => i.ToString()));
+				// The column dialog shows Alignment below Width, and refuses a column with no mapping name.
+				int columns = chart.currentGrid.CurrentDataView.Count;
+				bool apart = false;
+				driver.On<ColumnAddEditItemView>(v => { apart = v.comboBoxParent.Top >= v.numericUpDownRed.Bottom; DialogDriver.Press(v, "OK"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				driver.On<ColumnAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
+				Assert.True(apart);
+				Assert.Equal(columns, chart.currentGrid.CurrentDataView.Count);
 			});
 		}
 
@@ -427,6 +445,24 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords and Ratings were open when the suite last closed: the module's start opens them again.
+				OpenedCharts opened = new OpenedCharts();
+				DataTable charts = opened.LoadByModule(5);
+				Assert.True(opened.Add(charts, 5, (int)IChartView.ChartTypes.Keywords, "5", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				Assert.True(opened.Add(charts, 5, (int)IChartView.ChartTypes.Ratings, "5", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				Assert.True(opened.Save());
+				module.LoadModuleStartOptions();
+				IChartView.ChartTypes[] shown = suite.MdiChildren.OfType<IChartView>().Where(c => c.Visible).Select(c => c.CurrentChartType).ToArray();
+				Assert.Contains(IChartView.ChartTypes.Keywords, shown);
+				Assert.Contains(IChartView.ChartTypes.Ratings, shown);
 			});
 		}
 
