@@ -955,7 +955,7 @@ namespace QuanoLix.easySuite
 
 		/// <summary>
 		/// Copies the update state from moduleManager so the wizard can read it from this form.
-		/// Both branches return true, so an update check never blocks startup.
+		/// An update check blocks startup only when the update the wizard ran has closed the suite.
 		/// </summary>
 		private bool autoUpdate()
 		{
@@ -990,7 +990,13 @@ namespace QuanoLix.easySuite
 					this.openCheckForUpdates();
 				}
 
-				bValid = true;
+				// An update the wizard ran has closed the suite: startup stops, and the closed window's
+				// menu is taken off, which Mono would set on it again after Load.
+				bValid = !this.IsDisposed;
+				if( !bValid )
+				{
+					this.Menu = null;
+				}
 			}
 			else
 			{

@@ -102,7 +102,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 		}
 
 		[Fact]
-		public void StartUpCheckFindsANewerBuildAndDownloadsTheUpdate()
+		public void StartUpCheckDownloadsTheNewerBuildAndTheUpdateClosesTheSuite()
 		{
 			SetPreference("AUTOUPDATEDAYS", "7");
 			SetPreference("AUTOUPDATELASTCHECKED", "1/1/2020");
@@ -116,11 +116,15 @@ namespace QuanoLix.easySuite.Tests.Shell
 					offer = wizard.labelTitle.Text + "|" + wizard.labelDescription.Text + "|" + wizard.labelCurrentProcess.Text;
 					wizard.buttonNext.PerformClick();
 					downloaded = wizard.defaultDownloadFolderName;
+					// As the unzip page does once it has started the update (its unzip waits a minute).
 					wizard.Close();
+					wizard.CloseOwner();
 				});
-				using (FormeasySuite suite = StartWithModule(driver, FABRICS))
+				using (FormeasySuite suite = new FormeasySuite())
 				{
-					suite.Close();
+					suite.Show();
+					Application.DoEvents();
+					Assert.True(suite.IsDisposed);
 				}
 				Assert.Contains("5001", offer);
 				Assert.True(new Controllers.IOFunctions.FileFunctions().IsExistingFile(downloaded + "EOSUpdate.zip"), offer);
