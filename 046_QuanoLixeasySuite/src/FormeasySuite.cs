@@ -2303,6 +2303,7 @@ namespace QuanoLix.easySuite
 
 				this.checkForUpdatesWizardForm.mdiParent = this;
 				this.checkForUpdatesWizardForm.isAutoChecking = true;
+				this.checkForUpdatesWizardForm.checkForUpdatesManager.systemPreference = this.systemPreference;
 				this.checkForUpdatesWizardForm.latestBuildDate = this.latestBuildDate;
 				this.checkForUpdatesWizardForm.latestBuild = this.latestBuild;
 				this.checkForUpdatesWizardForm.latestVersion = this.latestVersion;

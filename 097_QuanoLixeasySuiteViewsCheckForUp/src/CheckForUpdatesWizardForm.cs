@@ -387,6 +387,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard {
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Check For Updates";
             this.TopMost = true;
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Closing);
             this.Load += new System.EventHandler(this.Form_Load);
             this.Resize += new System.EventHandler(this.Form_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxTop)).EndInit();

@@ -102,7 +102,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 		}
 
 		[Fact]
-		public void StartUpCheckDownloadsTheNewerBuildAndTheUpdateClosesTheSuite()
+		public void StartUpCheckDownloadsTheNewerBuildDatesTheCheckAndTheUpdateClosesTheSuite()
 		{
 			SetPreference("AUTOUPDATEDAYS", "7");
 			SetPreference("AUTOUPDATELASTCHECKED", "1/1/2020");
@@ -128,6 +128,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 				}
 				Assert.Contains("5001", offer);
 				Assert.True(new Controllers.IOFunctions.FileFunctions().IsExistingFile(downloaded + "EOSUpdate.zip"), offer);
+				Assert.Equal(DateTime.Today.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture), GetPreference("AUTOUPDATELASTCHECKED"));
 			}
 		}
 
