@@ -147,7 +147,8 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 
         /// <summary>
         /// This binds the fields to entries that already exist under parentMenuItem, looked up by
-        /// their exact captions, including the &amp; accelerator markers. A caption that differs
+        /// their exact captions, including the &amp; accelerator markers (the "on the Web" item by its
+        /// end, FindOnTheWebMenuItem). A caption that differs
         /// leaves the field null, and every later use checks for that.
         /// </summary>
         public virtual void InitializeComponent()
@@ -167,7 +168,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
             this.menuItemHelpSeparator1 = this.handler.FindMenuItem(this.parentMenuItem, "-");
             this.menuItemHelpTipOfTheDay = this.handler.FindMenuItem(this.parentMenuItem, "&Tip of the Day...");
             this.menuItemHelpSeparator2 = this.handler.FindMenuItem(this.parentMenuItem, "-");
-            this.menuItemHelpOnTheWeb = this.handler.FindMenuItem(this.parentMenuItem, "on the Web");
+            this.menuItemHelpOnTheWeb = this.FindOnTheWebMenuItem();
             this.menuItemHelpCheckForUpdates = this.handler.FindMenuItem(this.parentMenuItem, "Check For Updates...");
             this.menuItemHelpSeparator3 = this.handler.FindMenuItem(this.parentMenuItem, "-");
             this.menuItemHelpSendEmailToSupport = this.handler.FindMenuItem(this.parentMenuItem, "Send Email To Support...");
@@ -205,6 +206,12 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 			// The empty array is set after InitializeComponent, so menuItems is never null once
 			// this method has run.
 			this.menuItems = new MenuItem[0];
+
+			if (this.menuItemHelpOnTheWeb != null)
+			{
+				// The suite's own caption, without the name another module put in front of it.
+				this.menuItemHelpOnTheWeb.Text = "on the Web";
+			}
 
 			// add event handlers for buttons (a closed module's are taken off the suite's items: easyModule.RemoveMenuClickEvents)
 			if (!this.methodsPreviouslyAppended)

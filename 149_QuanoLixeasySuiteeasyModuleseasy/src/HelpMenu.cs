@@ -97,9 +97,7 @@ public class HelpMenu : IHelpMenu
 														, "-"
 														, 5);
 
-		menuItemHelpOnTheWeb						= moduleHandler.FindMenuItem(
-														this.parentMenuItem
-														, "on the Web");
+		menuItemHelpOnTheWeb						= FindOnTheWebMenuItem();
 		menuItemHelpCheckForUpdates					= moduleHandler.FindMenuItem(
 														this.parentMenuItem
 														, "Check For Updates...");
@@ -163,9 +161,8 @@ public class HelpMenu : IHelpMenu
 
 		if (menuItemHelpOnTheWeb != null)
 		{
-			// The configured program name is put in front of the item's existing caption.
-			menuItemHelpOnTheWeb.Text			=	((Config_Module)config_Module).ProgramName + " " +
-													menuItemHelpOnTheWeb.Text;
+			// The caption is set anew, so no other module's name is left in it.
+			menuItemHelpOnTheWeb.Text			=	((Config_Module)config_Module).ProgramName + " on the Web";
 		}
 
 		// Click events are attached only to items that were found; missing items are skipped.

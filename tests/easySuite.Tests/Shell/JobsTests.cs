@@ -245,7 +245,11 @@ namespace QuanoLix.easySuite.Tests.Shell
 			using (FormeasySuite suite = StartWithModule(driver, QUILTPATTERNS))
 			{
 				driver.On<ActivationWizardForm>(StartTests.ContinueTrial).On<ActivationWizardForm>(StartTests.ContinueTrial);
+				// The suite's one "on the Web" item, which each module names anew (easyEmbFile leaves it the suite's).
+				Func<string> onTheWeb = () => suite.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Help")
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text.EndsWith("on the Web")).Text;
 				suite.SetCurrentModule(THREADS);
+				Assert.Equal("easyThreads™ on the Web", onTheWeb());
 				suite.SetCurrentModule(QUILTPATTERNS);
 				Application.DoEvents();
 				var module = Assert.IsType<QuanoLix.easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern>(suite.CurrentModule);
@@ -264,6 +268,9 @@ namespace QuanoLix.easySuite.Tests.Shell
 				driver.On<QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView.BackupRecoveryForm>(f => f.Close());
 				ClickMenu(suite, "&Tools", "&Backup/Recover...");
 				Assert.Equal(0, driver.Pending);
+				driver.On<ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(EMBFILE);
+				Assert.Equal("on the Web", onTheWeb());
 				suite.Close();
 			}
 		}
