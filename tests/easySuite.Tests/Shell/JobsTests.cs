@@ -102,7 +102,7 @@ namespace QuanoLix.easySuite.Tests.Shell
 		}
 
 		[Fact]
-		public void StartUpCheckFindsANewerBuildAndDownloadsTheUpdate()
+		public void StartUpCheckDownloadsTheNewerBuildDatesTheCheckAndTheUpdateClosesTheSuite()
 		{
 			SetPreference("AUTOUPDATEDAYS", "7");
 			SetPreference("AUTOUPDATELASTCHECKED", "1/1/2020");
@@ -116,14 +116,19 @@ namespace QuanoLix.easySuite.Tests.Shell
 					offer = wizard.labelTitle.Text + "|" + wizard.labelDescription.Text + "|" + wizard.labelCurrentProcess.Text;
 					wizard.buttonNext.PerformClick();
 					downloaded = wizard.defaultDownloadFolderName;
+					// As the unzip page does once it has started the update (its unzip waits a minute).
 					wizard.Close();
+					wizard.CloseOwner();
 				});
-				using (FormeasySuite suite = StartWithModule(driver, FABRICS))
+				using (FormeasySuite suite = new FormeasySuite())
 				{
-					suite.Close();
+					suite.Show();
+					Application.DoEvents();
+					Assert.True(suite.IsDisposed);
 				}
 				Assert.Contains("5001", offer);
 				Assert.True(new Controllers.IOFunctions.FileFunctions().IsExistingFile(downloaded + "EOSUpdate.zip"), offer);
+				Assert.Equal(DateTime.Today.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture), GetPreference("AUTOUPDATELASTCHECKED"));
 			}
 		}
 
@@ -240,7 +245,11 @@ namespace QuanoLix.easySuite.Tests.Shell
 			using (FormeasySuite suite = StartWithModule(driver, QUILTPATTERNS))
 			{
 				driver.On<ActivationWizardForm>(StartTests.ContinueTrial).On<ActivationWizardForm>(StartTests.ContinueTrial);
+				// The suite's one "on the Web" item, which each module names anew (easyEmbFile leaves it the suite's).
+				Func<string> onTheWeb = () => suite.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Help")
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text.EndsWith("on the Web")).Text;
 				suite.SetCurrentModule(THREADS);
+				Assert.Equal("easyThreads™ on the Web", onTheWeb());
 				suite.SetCurrentModule(QUILTPATTERNS);
 				Application.DoEvents();
 				var module = Assert.IsType<QuanoLix.easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern>(suite.CurrentModule);
@@ -259,6 +268,9 @@ namespace QuanoLix.easySuite.Tests.Shell
 				driver.On<QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView.BackupRecoveryForm>(f => f.Close());
 				ClickMenu(suite, "&Tools", "&Backup/Recover...");
 				Assert.Equal(0, driver.Pending);
+				driver.On<ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(EMBFILE);
+				Assert.Equal("on the Web", onTheWeb());
 				suite.Close();
 			}
 		}
