@@ -817,7 +817,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
         this.mdiParentRefresh();
         if (this.isMenuItemAvailable(this.menuItemToolsAddProject))
         {
-			  if (this.openChartsManager != null && this.openChartsManager.currentChart != null)
+			  if (this.openChartsManager != null)
 			  {  
 				  bool hasProjectDetailLinksView = false;
 				  // Parsing the enum name back to its value yields the same number as a plain
@@ -828,7 +828,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 				  // These three chart types carry a project-detail links view, so add, edit and
 				  // delete go to that links view instead of the tree selection; any other chart
 				  // type falls through to the tree-based path.
-				  switch (this.openChartsManager.currentChart.CurrentChartTypeID)
+				  switch (this.openChartsManager.currentChart?.CurrentChartTypeID)
 				  {
 					  //dual charts
 					  case (int)IChartView.ChartTypes.CategoryProjectsTopDownView:
@@ -904,12 +904,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
         this.mdiParentRefresh();
         if (this.isMenuItemAvailable(this.menuItemToolsEditProject))
         {
-            if (this.openChartsManager != null && this.openChartsManager.currentChart != null)
+            if (this.openChartsManager != null)
             {
                 bool hasProjectDetailLinksView = false;
 					 int projectDetailLinksViewID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ProjectDetailLinksView.ToString());
 				  
-					 switch (this.openChartsManager.currentChart.CurrentChartTypeID)
+					 switch (this.openChartsManager.currentChart?.CurrentChartTypeID)
 					 {
 						  //dual charts
 						  case (int)IChartView.ChartTypes.CategoryProjectsTopDownView:
@@ -992,11 +992,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
         if (this.isMenuItemAvailable(this.menuItemToolsDeleteProject))
         {
             //are we on the correct chart?
-            if (this.openChartsManager != null && this.openChartsManager.currentChart != null)
+            if (this.openChartsManager != null)
             {
                 bool hasProjectDetailLinksView = false;
 					 int projectDetailLinksViewID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ProjectDetailLinksView.ToString());
-					 switch (this.openChartsManager.currentChart.CurrentChartTypeID)
+					 switch (this.openChartsManager.currentChart?.CurrentChartTypeID)
 					 {
 						  case (int)IChartView.ChartTypes.CategoryProjectsTopDownView:
 							  hasProjectDetailLinksView = true;

@@ -50,6 +50,10 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				tree.SelectedNode = myProjects().Nodes[0];
 				Assert.True(tools.menuItemToolsEditProject.Enabled && !tools.menuItemToolsEditCategory.Enabled);
+				// With no chart open yet, Tools > Edit Project opens the selected project.
+				Assert.Null(module.openChartsManager.currentChart);
+				tools.menuItemToolsEditProject.PerformClick();
+				Assert.Equal("Sample project", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
 
 				// File > New opens an empty project chart; its picture is picked in the picture form.
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
