@@ -303,7 +303,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImageViewerView
 		public void linkLabelCloseWindow_Click (object sender, 
 			System.EventArgs e)
 		{
-			Close ();
+			BeginInvoke (new MethodInvoker (Close));
 		}
         #endregion
 

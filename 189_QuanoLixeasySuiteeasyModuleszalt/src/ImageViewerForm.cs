@@ -299,7 +299,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ImageViewerView
 		/// <param name="e"></param>
 		public void linkLabelCloseWindow_Click(object sender, System.EventArgs e)
 		{
-			this.Close();
+			this.BeginInvoke(new MethodInvoker(this.Close));
 		}//public void linkLabelCloseWindow_Click(object sender, System.EventArgs e)
 		#endregion
 		//--------------------------------------------------------------

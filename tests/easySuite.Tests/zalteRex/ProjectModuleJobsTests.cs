@@ -76,7 +76,11 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				chart.currentInfoPanelView.linkLabelEnlargePicture_LinkClicked(this, null);
 				ImageViewerForm viewer = Application.OpenForms.OfType<ImageViewerForm>().Single();
 				Assert.NotNull(viewer.pictureBoxDesignImage.Image);
-				viewer.Close();
+				// Its Close Window link closes it after the click, so the link's own mouse-up still finds it.
+				viewer.linkLabelCloseWindow_Click(this, EventArgs.Empty);
+				Assert.False(viewer.linkLabelCloseWindow.IsDisposed);
+				Application.DoEvents();
+				Assert.True(viewer.IsDisposed);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 
 				DataRow saved = new Projects().Load().Select("PROJECTNAME = 'Bench " + unique + "'").Single();
