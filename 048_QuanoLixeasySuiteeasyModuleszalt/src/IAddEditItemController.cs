@@ -1243,24 +1243,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
 
         public virtual void EnableMenuItems_Tools()
         {
-            // The system table items are set first, and then the remaining Tools items. The
-            // database items are always disabled here.
+            // The system table items are set first; the module then sets the other Tools items for
+            // the chart in front (on the inventory and wish-list tiles there are no rows to sort).
             EnableMenuItems_Tools_SystemTables();
-            bool enableMenuItems_Tools_Database_DataManager = false;
-            bool enableMenuItems_Tools_Database_SQLManager = false;
-            bool enableMenuItems_Tools_Database_SQLLogViewer = false;
-            bool enableMenuItems_Tools_Database_Backup = false;
-            bool enableMenuItems_Tools_Database_Restore = false;
-            bool enableMenuItems_Tools_ErrorLogViewer = true;
-            bool enableMenuItems_Tools_EasySuiteDiagnostics = true;
-            bool enableMenuItems_Tools_DynamicFieldsManager = true;
-            bool enableMenuItems_Tools_ImportButton = true;
-            bool enableMenuItems_Tools_ImageCaptureButton = false;
-            bool enableMenuItems_Tools_CustomizeButton = true;
 
             if (currentModule != null)
             {
-                currentModule.EnableMenuItems_Tools(enableMenuItems_Tools_Database_DataManager, enableMenuItems_Tools_Database_SQLManager, enableMenuItems_Tools_Database_SQLLogViewer, enableMenuItems_Tools_Database_Backup, enableMenuItems_Tools_Database_Restore, enableMenuItems_Tools_ErrorLogViewer, enableMenuItems_Tools_EasySuiteDiagnostics, enableMenuItems_Tools_DynamicFieldsManager, enableMenuItems_Tools_ImportButton, enableMenuItems_Tools_ImageCaptureButton, enableMenuItems_Tools_CustomizeButton);
+                currentModule.EnableMenuItems_Tools();
             }
         }
 

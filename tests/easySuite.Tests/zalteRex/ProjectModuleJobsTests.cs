@@ -223,14 +223,15 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.textBoxNotes.Text = "Kit"; DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 301);
 				Assert.Equal(0, driver.Pending);
+				// The tiles have no rows for the Tools row items, also once an entry is added.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				Assert.DoesNotContain(true, new[] { tools.menuItemToolsDeleteRow, tools.menuItemToolsReorderColorStops, tools.menuItemToolsMoveRow, tools.menuItemToolsCustomizeColumns, tools.menuItemToolsHideColumn, tools.menuItemToolsSort }.Select(m => m.Enabled));
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Shelf " + unique + "'").Single();
 				DataRow entry = new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
 				Assert.Equal("301", entry["MYINVENTORYPROJECTPROJECTID"].ToString());
 				Assert.Equal("Kit", entry["MYINVENTORYPROJECTDESCRIPTION"].ToString());
-				// The tiles have no rows for the Tools row items; an entry is deleted from its links view.
-				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
-				Assert.DoesNotContain(true, new[] { tools.menuItemToolsDeleteRow, tools.menuItemToolsReorderColorStops, tools.menuItemToolsMoveRow, tools.menuItemToolsCustomizeColumns, tools.menuItemToolsHideColumn, tools.menuItemToolsSort }.Select(m => m.Enabled));
+				// An entry is deleted from its links view.
 				ILinksView links = chart.currentLinksView;
 				links.SetCurrentPanel(links.Controls.OfType<Panel>().Single(p => p.Tag.ToString() == entry["MYINVENTORYPROJECTID"].ToString()));
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
