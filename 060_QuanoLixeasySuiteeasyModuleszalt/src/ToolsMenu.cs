@@ -1007,6 +1007,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 						  case (int)IChartView.ChartTypes.CategoryProjectsLinksTopDownView:
 							  hasProjectDetailLinksView = true;
 							  break;
+						  // the inventory and wish-list tiles: the entry selected in the links view is deleted
+						  case (int)IChartView.ChartTypes.MyInventoryProject:
+						  case (int)IChartView.ChartTypes.MyWishListProject:
+							  hasProjectDetailLinksView = true;
+							  break;
 					 }
 					 //not in a projects details links view
 					 if(!hasProjectDetailLinksView)  

@@ -1209,6 +1209,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                 }
             }
 
+            // On the inventory and wish-list tiles Delete Project deletes the entry selected in the
+            // links view, whatever node the tree has selected.
+            if (this.openChartsManager != null && this.openChartsManager.currentChart != null
+                && (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.MyInventoryProject
+                    || this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.MyWishListProject))
+            {
+                blnEnableToolsDeleteProject = true;
+            }
+
             if (this.toolsMenuUtility != null)
             {
                 this.toolsMenuUtility.EnableMenuItems(blnEnableToolsAddCategory, blnEnableToolsEditCategory, blnEnableToolsDeleteCategory

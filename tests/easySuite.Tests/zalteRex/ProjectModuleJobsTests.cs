@@ -231,11 +231,12 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				DataRow entry = new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
 				Assert.Equal("301", entry["MYINVENTORYPROJECTPROJECTID"].ToString());
 				Assert.Equal("Kit", entry["MYINVENTORYPROJECTDESCRIPTION"].ToString());
-				// An entry is deleted from its links view.
+				// Tools > Delete Project deletes the entry selected in the links view.
 				ILinksView links = chart.currentLinksView;
 				links.SetCurrentPanel(links.Controls.OfType<Panel>().Single(p => p.Tag.ToString() == entry["MYINVENTORYPROJECTID"].ToString()));
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
-				links.Delete();
+				tools.menuItemToolsDeleteProject.PerformClick();
+				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.True(Convert.ToBoolean(new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTID = " + entry["MYINVENTORYPROJECTID"]).Single()["MYINVENTORYPROJECTISDELETED"]));
 
