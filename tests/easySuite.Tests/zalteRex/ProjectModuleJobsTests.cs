@@ -50,6 +50,10 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				tree.SelectedNode = myProjects().Nodes[0];
 				Assert.True(tools.menuItemToolsEditProject.Enabled && !tools.menuItemToolsEditCategory.Enabled);
+				// With no chart open yet, Tools > Edit Project opens the selected project.
+				Assert.Null(module.openChartsManager.currentChart);
+				tools.menuItemToolsEditProject.PerformClick();
+				Assert.Equal("Sample project", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
 
 				// File > New opens an empty project chart; its picture is picked in the picture form.
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
@@ -72,7 +76,11 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				chart.currentInfoPanelView.linkLabelEnlargePicture_LinkClicked(this, null);
 				ImageViewerForm viewer = Application.OpenForms.OfType<ImageViewerForm>().Single();
 				Assert.NotNull(viewer.pictureBoxDesignImage.Image);
-				viewer.Close();
+				// Its Close Window link closes it after the click, so the link's own mouse-up still finds it.
+				viewer.linkLabelCloseWindow_Click(this, EventArgs.Empty);
+				Assert.False(viewer.linkLabelCloseWindow.IsDisposed);
+				Application.DoEvents();
+				Assert.True(viewer.IsDisposed);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 
 				DataRow saved = new Projects().Load().Select("PROJECTNAME = 'Bench " + unique + "'").Single();
@@ -215,18 +223,20 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.textBoxNotes.Text = "Kit"; DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 301);
 				Assert.Equal(0, driver.Pending);
+				// The tiles have no rows for the Tools row items, also once an entry is added.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				Assert.DoesNotContain(true, new[] { tools.menuItemToolsDeleteRow, tools.menuItemToolsReorderColorStops, tools.menuItemToolsMoveRow, tools.menuItemToolsCustomizeColumns, tools.menuItemToolsHideColumn, tools.menuItemToolsSort }.Select(m => m.Enabled));
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Shelf " + unique + "'").Single();
 				DataRow entry = new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
 				Assert.Equal("301", entry["MYINVENTORYPROJECTPROJECTID"].ToString());
 				Assert.Equal("Kit", entry["MYINVENTORYPROJECTDESCRIPTION"].ToString());
-				// The tiles have no rows for the Tools row items; an entry is deleted from its links view.
-				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
-				Assert.DoesNotContain(true, new[] { tools.menuItemToolsDeleteRow, tools.menuItemToolsReorderColorStops, tools.menuItemToolsMoveRow, tools.menuItemToolsCustomizeColumns, tools.menuItemToolsHideColumn, tools.menuItemToolsSort }.Select(m => m.Enabled));
+				// Tools > Delete Project deletes the entry selected in the links view.
 				ILinksView links = chart.currentLinksView;
 				links.SetCurrentPanel(links.Controls.OfType<Panel>().Single(p => p.Tag.ToString() == entry["MYINVENTORYPROJECTID"].ToString()));
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
-				links.Delete();
+				tools.menuItemToolsDeleteProject.PerformClick();
+				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.True(Convert.ToBoolean(new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTID = " + entry["MYINVENTORYPROJECTID"]).Single()["MYINVENTORYPROJECTISDELETED"]));
 
