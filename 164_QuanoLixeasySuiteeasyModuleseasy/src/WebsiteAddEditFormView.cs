@@ -1169,8 +1169,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 
 						// The image path is the program directory joined directly to the file name
 						// from the ratings table, with no separator added. If the directory is not
-						// configured, the bare file name is used.
-						sEncodedPicture						= commonFormFunctions.EncodeResource(dir + sImageFileName, "System.Image");
+						// configured, the bare file name is used. A rating with no image prints its name.
+						if (sImageFileName != "")
+						{
+							sEncodedPicture					= commonFormFunctions.EncodeResource(dir + sImageFileName, "System.Image");
+						}
 					}
 
 					ratings								= null;

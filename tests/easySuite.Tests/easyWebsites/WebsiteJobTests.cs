@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyWebsites;
@@ -81,6 +83,12 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal(id, chart.currentID);
 				Assert.Equal(name, chart.currentForm.textBoxName.Text);
 				Assert.Equal("Very Good", chart.currentForm.comboBoxWebsiteRating.Text);
+				// Its page, as File > Print draws it (on a bitmap here), prints the rating's name: the rating has no picture.
+				using (Bitmap page = new Bitmap(850, 1100))
+				using (Graphics graphics = Graphics.FromImage(page))
+				{
+					chart.currentForm.Print(this, new PrintPageEventArgs(graphics, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new PageSettings()), null, null, null, null);
+				}
 				chart.currentForm.textBoxName.Text = name + " Online";
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal(name + " Online", new Websites().Find(id)[websites.FIELD_WEBSITENAME].ToString());
