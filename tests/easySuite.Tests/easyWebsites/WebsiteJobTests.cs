@@ -417,17 +417,19 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.True(copyID > 500000 && copy["RATINGNAME"].ToString() == "Poor", copyID + " " + copy["RATINGNAME"]);
 				Assert.True(module.moduleFileMenuUtility.menuItemFileSave.Enabled);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
-				DataRow saved = new Ratings().Find(copyID);
+				// The copy is the module's: the grid opened again lists it.
+				DataRow saved = new Ratings().LoadByModule(7).Select("RATINGID = " + copyID).SingleOrDefault();
 				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
 				{
 					connection.Open();
 					using (SQLiteCommand command = connection.CreateCommand())
 					{
-						command.CommandText = "DELETE FROM RATING WHERE RATINGID = @id";
+						command.CommandText = "DELETE FROM RATING WHERE RATINGID = @id; DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id";
 						command.Parameters.AddWithValue("@id", copyID);
 						command.ExecuteNonQuery();
 					}
 				}
+				Assert.NotNull(saved);
 				Assert.Equal("Poor", saved["RATINGNAME"].ToString());
 			});
 		}
