@@ -240,10 +240,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 				// one window only. Example: type 3, ID 17 adds ",3-17," to the list.
 				foreach(DataRow dataRow in openedChartsDataTable.Rows)
 				{
-					// hasOpenedChart is reset for every row, so after the loop it reflects only
-					// the last row that reached OpenChart, or false if any row was skipped later.
-					hasOpenedChart = false;
-
 					// The stored path column holds a record ID rather than a path; a value that
 					// does not parse as an integer leaves the index at zero and the row is
 					// skipped.
@@ -256,6 +252,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 
 					if(currentChartFilePathIndex != 0)
 					{
+						// A chart to restore cancels the new chart; after the loop hasOpenedChart
+						// reflects the last row that reached OpenChart. An empty row changes nothing.
+						hasOpenedChart = false;
 						string currentChartLocation = dataRow[openedChartsDAO.FIELD_OPENEDCHARTLOCATION].ToString();
 						string currentChartSize = dataRow[openedChartsDAO.FIELD_OPENEDCHARTSIZE].ToString();
 						string currentChartWindowState = dataRow[openedChartsDAO.FIELD_OPENEDCHARTWINDOWSTATE].ToString();
@@ -2842,6 +2841,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                 }
 
                                 currentChart.currentForm.LoadCategoryItemListBox(currentChart.currentForm.checkedListBoxWebsiteCategoryItems, categoryID);
+                                currentChart.currentForm.SetCategoryItemsData();
                                 currentChart.currentForm.checkedListBoxWebsiteCategoryItems.Refresh();
                                 currentChart.currentForm.Refresh();
                             }
@@ -2897,6 +2897,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                 }
 
                                 currentChart.currentForm.LoadKeywordListBox(currentChart.currentForm.checkedListBoxWebsiteKeywords, currentChart.currentForm.keywordsDataTable);
+                                currentChart.currentForm.SetKeywordsData();
                                 currentChart.currentForm.checkedListBoxWebsiteKeywords.Refresh();
                                 currentChart.currentForm.Refresh();
                             }

@@ -139,10 +139,17 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				string name = "Blogs " + unique;
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
 				module.moduleToolsMenuUtility.menuItemToolsAddCategory.PerformClick();
+				// A website open while the folder is renamed keeps its folder ticked.
+				TreeNode mine = node(tree.Nodes, "My Websites");
+				mine.Expand();
+				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
+				module.moduleToolsMenuUtility.menuItemToolsEditWebsite.PerformClick();
+				CheckedListBox folders = module.openChartsManager.currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
 				click(tree, node(tree.Nodes, name));
 
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " I Read"; d.buttonOK.PerformClick(); });
 				module.moduleToolsMenuUtility.menuItemToolsEditCategory.PerformClick();
+				Assert.Equal("My Websites", string.Join(",", folders.CheckedItems.Cast<object>()));
 				click(tree, node(tree.Nodes, name + " I Read"));
 				DataRow item = new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + name + " I Read'").Single();
 
@@ -464,6 +471,13 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
+
+				// Opened again (after another module), its new chart left open (remembered with no record), it opens a new chart.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				driver.On<Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial).On<Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(1);
+				suite.SetCurrentModule(7);
+				Assert.Contains(Assert.IsType<easyWebsite>(suite.CurrentModule).openChartsManager.openedCharts, c => c is WebsiteChartView);
 			});
 			Assert.True(new System.IO.FileInfo(System.IO.Path.Combine(folder, "EOSUser.accdb")).Length > 0);
 			// The module's preferences are written when the module closes with the suite.
