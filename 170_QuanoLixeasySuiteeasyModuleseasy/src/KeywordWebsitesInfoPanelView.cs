@@ -419,7 +419,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
 
                             if (currentLinksView != null)
                             {
-                                currentLinksView.Reload();
+                                // The table is kept: the link is in it until Save writes it.
+                                currentLinksView.Reload(false);
                             }
                         }
                     }

@@ -335,6 +335,8 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 					chart.currentInfoPanelView.comboBox.SelectedItem = name;
 					driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
 					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					// The website's tile shows at once, before Save.
+					Assert.Contains(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite" && l.Visible);
 				}
 				Assert.Equal(0, driver.Pending);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
