@@ -266,9 +266,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView {
 				if (currentTreeViewView != null) {
 					if (currentTreeViewView.CurrentTreeNode != null) {
 						// The tree node's Tag holds the DataRow being edited: a website opens in its
-						// chart, as Tools > Edit Website does.
+						// chart, as Tools > Edit Website does, whatever chart is in front and greys it.
 						DataRow dataRow = (DataRow)(currentTreeViewView.CurrentTreeNode.Tag);
 						if (dataRow.Table.TableName.ToUpper() == "WEBSITE" && currentModule is easyWebsite) {
+							((easyWebsite)currentModule).moduleToolsMenuUtility.menuItemToolsEditWebsite.Enabled = true;
 							((easyWebsite)currentModule).moduleToolsMenuUtility.menuItemToolsEditWebsite_Click(sender, e);
 						} else {
 							bRefresh = OpenCategoryItemAddEditItemViewForm("Edit", dataRow);

@@ -407,6 +407,15 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("ID", shown);
 				Assert.Equal("No.", chart.currentGrid.dgTableStyle.GridColumnStyles["RATINGID"].HeaderText);
+
+				// With the Ratings grid in front, the panel's Edit opens the website chosen in the tree.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				TreeNode mine = node(tree.Nodes, "My Websites");
+				mine.Expand();
+				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
+				chart.currentGrid.EnableMenuItems();
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonEdit.PerformClick();
+				Assert.Equal(701, Assert.IsType<WebsiteChartView>(module.openChartsManager.currentChart).currentID);
 			});
 		}
 
