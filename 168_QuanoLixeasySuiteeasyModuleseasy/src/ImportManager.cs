@@ -1310,7 +1310,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportControll
 
             if (ratingsDataTable == null)
                 {
-                ratingsDataTable = ratingInfo.Load();
+                ratingsDataTable = ratingInfo.LoadByModule(currentModuleID);
                 }
 
             DataRow row = ratingInfo.Find(ratingsDataTable, ratingName);

@@ -272,6 +272,28 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void WebsitesImportedFromAFileTakeThisModulesRatings()
+		{
+			string file = System.IO.Path.Combine(fixture.Root, "websites-" + unique + ".csv");
+			System.IO.File.WriteAllText(file, "Quilt Blog " + unique + ",http://127.0.0.1:8790/blog,A blog,Good,Blogs,,\n");
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w =>
+				{
+					w.radioButtonBrowserType_FromFile.Checked = true;
+					w.buttonNext.PerformClick();
+					w.textBoxFileName.Text = file;
+					w.buttonNext.PerformClick();
+					w.Close();
+				});
+				module.moduleFileMenuUtility.menuItemFileImport.PerformClick();
+				Websites websites = new Websites();
+				DataRow website = websites.Load().Select(websites.FIELD_WEBSITENAME + " = 'Quilt Blog " + unique + "'").Single();
+				Assert.Equal(703, Convert.ToInt32(website[websites.FIELD_WEBSITERATINGID]));
+			});
+		}
+
+		[Fact]
 		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
 		{
 			run((suite, module, driver) =>
