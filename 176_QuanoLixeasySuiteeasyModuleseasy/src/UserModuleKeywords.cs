@@ -165,9 +165,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             System.Data.DataTable userDataTable = handler.GetUserDataTable(
                 this.SP_SELECT_BYMODULE, oleDbParameters, this.TABLE_NAME);
 
+            // The user's links of the module are matched on their module id.
             systemDataTable = handler.LoadUserData(
                systemDataTable, userDataTable,
-               FIELD_MODULEKEYWORDID, FIELD_MODULEKEYWORDISDELETED, moduleid);
+               FIELD_MODULEKEYWORDID, FIELD_MODULEKEYWORDISDELETED, FIELD_MODULEKEYWORDMODULEID, moduleid);
 
             handler = null;
             userDataTable = null;

@@ -240,6 +240,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 int rowCount = this.moduleUndoRedoHandler.GetNextRowIndex(currentRowIndex - 1);
 
                 this.openChartsManager.currentChart.currentGrid.SetCurrentRow(rowCount);
+
+                // The delete goes back on the undo list: Undo restores the rows again in this chart.
+                this.moduleUndoRedoHandler.AddToUndoList((int)UndoRedoActionTypes.DeleteRow, this.redoArrayList[this.redoCurrentActionIndex, this.listIndex_Detail]);
+                this.moduleUndoRedoHandler.SetUndoEnabled(true);
             }
             this.moduleUndoRedoHandler.SetRedoEnabled(true);
         }

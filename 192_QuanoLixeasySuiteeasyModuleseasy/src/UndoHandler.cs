@@ -409,18 +409,26 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                             case (IChartView.ChartTypes.KeywordsGrid):
                                 easyWebsites.SystemUserDAO.Keywords kwrds = 
                                     new easyWebsites.SystemUserDAO.Keywords();
+                                easyWebsites.SystemUserDAO.easyWebsitesSystemUserDAO_Handler handler =
+                                    new easyWebsites.SystemUserDAO.easyWebsitesSystemUserDAO_Handler();
 
-                                int moduleID = Convert.ToInt32(wb[dgv.getColumnIndexByName(kwrds.FIELD_KEYWORDMODULEID)]);
-                                nameText = Convert.ToString(wb[dgv.getColumnIndexByName(kwrds.FIELD_KEYWORDNAME)]);
-
-                                dgv.AddRow(rowIndex, moduleID, nameText);
+                                // The deleted keyword itself comes back with its module link: both
+                                // were only marked deleted (the row's fields are in table order).
+                                int keywordID = Convert.ToInt32(wb[dgv.dataTable.Columns.IndexOf(kwrds.FIELD_KEYWORDID)]);
+                                handler.SetField(dgv.dataTable, kwrds.Find(dgv.dataTable, keywordID), kwrds.FIELD_KEYWORDISDELETED, false);
+                                DataTable links = dgv.datagridController.moduleKeywordsDataTable;
+                                foreach (DataRow link in links.Select("Convert(" + kwrds.FIELD_MODULEKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID))
+                                {
+                                    handler.SetField(links, link, "MODULEKEYWORDISDELETED", false);
+                                }
+                                dgv.IsDirty = true;
                                 kwrds = null;
                                 break;
                             case (IChartView.ChartTypes.Ratings):
                                 easyWebsites.SystemUserDAO.Ratings ratings = 
                                     new easyWebsites.SystemUserDAO.Ratings();
 
-                                moduleID = Convert.ToInt32(wb[dgv.getColumnIndexByName(ratings.FIELD_MODULERATINGMODULEID)]);
+                                int moduleID = Convert.ToInt32(wb[dgv.getColumnIndexByName(ratings.FIELD_MODULERATINGMODULEID)]);
                                 nameText = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGNAME)]);
                                 string valueText = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGVALUE)]);
                                 string imageFileName2 = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGIMAGEFILENAME)]);
@@ -435,9 +443,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 }
             }
 
-            // Undoing a delete discards the redo history and disables redo.
-            this.moduleUndoRedoHandler.redoHandler.ClearRedoList();
-            this.moduleUndoRedoHandler.SetRedoEnabled(false);
+            // The delete stays on the redo list: Redo deletes the rows again.
         }
 
         /// <summary>

@@ -294,6 +294,46 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AKeywordRowIsDeletedUndoneAndRedoneWithItsModuleLink()
+		{
+			run((suite, module, driver) =>
+			{
+				// An undo entry of another chart comes first.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = "Fabric Shops " + unique; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = "patterns " + unique; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataRowView row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["KEYWORDNAME"].ToString() == "patterns " + unique);
+				int id = Convert.ToInt32(row["KEYWORDID"]);
+				Func<int> listed = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Count(r => Convert.ToInt32(r["KEYWORDID"]) == id);
+
+				// Undo brings the keyword itself back, Redo deletes it again, a second Undo brings it back: all in this chart.
+				chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().IndexOf(row));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(0, listed());
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(1, listed());
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(0, listed());
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Same(chart, module.openChartsManager.currentChart);
+				Assert.Equal(1, listed());
+
+				// Deleted and saved, its module link is deleted too.
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				ModuleKeywords links = new ModuleKeywords();
+				Assert.All(links.Load().Select(links.FIELD_MODULEKEYWORDKEYWORDID + " = " + id), l => Assert.True(Convert.ToBoolean(l[links.FIELD_MODULEKEYWORDISDELETED])));
+				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDID = " + id + " AND KEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
 		{
 			run((suite, module, driver) =>
@@ -417,8 +457,10 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
 				Assert.Contains(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == "Excellent");
-				// Undoing a delete discards the redo history: Redo then changes nothing.
+				// Redo deletes it again; Undo brings it back.
 				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(4, chart.currentGrid.CurrentDataView.Count);
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
 
 				// Customize Columns shows and renames the grid's current column, the ID column too.
