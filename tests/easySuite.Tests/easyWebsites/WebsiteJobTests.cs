@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyWebsites;
@@ -81,6 +83,12 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal(id, chart.currentID);
 				Assert.Equal(name, chart.currentForm.textBoxName.Text);
 				Assert.Equal("Very Good", chart.currentForm.comboBoxWebsiteRating.Text);
+				// Its page, as File > Print draws it (on a bitmap here), prints the rating's name: the rating has no picture.
+				using (Bitmap page = new Bitmap(850, 1100))
+				using (Graphics graphics = Graphics.FromImage(page))
+				{
+					chart.currentForm.Print(this, new PrintPageEventArgs(graphics, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new PageSettings()), null, null, null, null);
+				}
 				chart.currentForm.textBoxName.Text = name + " Online";
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal(name + " Online", new Websites().Find(id)[websites.FIELD_WEBSITENAME].ToString());
@@ -131,10 +139,17 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				string name = "Blogs " + unique;
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
 				module.moduleToolsMenuUtility.menuItemToolsAddCategory.PerformClick();
+				// A website open while the folder is renamed keeps its folder ticked.
+				TreeNode mine = node(tree.Nodes, "My Websites");
+				mine.Expand();
+				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
+				module.moduleToolsMenuUtility.menuItemToolsEditWebsite.PerformClick();
+				CheckedListBox folders = module.openChartsManager.currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
 				click(tree, node(tree.Nodes, name));
 
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " I Read"; d.buttonOK.PerformClick(); });
 				module.moduleToolsMenuUtility.menuItemToolsEditCategory.PerformClick();
+				Assert.Equal("My Websites", string.Join(",", folders.CheckedItems.Cast<object>()));
 				click(tree, node(tree.Nodes, name + " I Read"));
 				DataRow item = new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + name + " I Read'").Single();
 
@@ -257,6 +272,68 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void WebsitesImportedFromAFileTakeThisModulesRatings()
+		{
+			string file = System.IO.Path.Combine(fixture.Root, "websites-" + unique + ".csv");
+			System.IO.File.WriteAllText(file, "Quilt Blog " + unique + ",http://127.0.0.1:8790/blog,A blog,Good,Blogs,,\n");
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w =>
+				{
+					w.radioButtonBrowserType_FromFile.Checked = true;
+					w.buttonNext.PerformClick();
+					w.textBoxFileName.Text = file;
+					w.buttonNext.PerformClick();
+					w.Close();
+				});
+				module.moduleFileMenuUtility.menuItemFileImport.PerformClick();
+				Websites websites = new Websites();
+				DataRow website = websites.Load().Select(websites.FIELD_WEBSITENAME + " = 'Quilt Blog " + unique + "'").Single();
+				Assert.Equal(703, Convert.ToInt32(website[websites.FIELD_WEBSITERATINGID]));
+			});
+		}
+
+		[Fact]
+		public void AKeywordRowIsDeletedUndoneAndRedoneWithItsModuleLink()
+		{
+			run((suite, module, driver) =>
+			{
+				// An undo entry of another chart comes first.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = "Fabric Shops " + unique; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = "patterns " + unique; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataRowView row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["KEYWORDNAME"].ToString() == "patterns " + unique);
+				int id = Convert.ToInt32(row["KEYWORDID"]);
+				Func<int> listed = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Count(r => Convert.ToInt32(r["KEYWORDID"]) == id);
+
+				// Undo brings the keyword itself back, Redo deletes it again, a second Undo brings it back: all in this chart.
+				chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().IndexOf(row));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(0, listed());
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(1, listed());
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(0, listed());
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Same(chart, module.openChartsManager.currentChart);
+				Assert.Equal(1, listed());
+
+				// Deleted and saved, its module link is deleted too.
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				ModuleKeywords links = new ModuleKeywords();
+				Assert.All(links.Load().Select(links.FIELD_MODULEKEYWORDKEYWORDID + " = " + id), l => Assert.True(Convert.ToBoolean(l[links.FIELD_MODULEKEYWORDISDELETED])));
+				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDID = " + id + " AND KEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
 		{
 			run((suite, module, driver) =>
@@ -320,6 +397,8 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 					chart.currentInfoPanelView.comboBox.SelectedItem = name;
 					driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
 					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					// The website's tile shows at once, before Save.
+					Assert.Contains(StartTests.Find<Label>(chart), l => l.Text == "Easy Organizer Suite" && l.Visible);
 				}
 				Assert.Equal(0, driver.Pending);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
@@ -378,8 +457,10 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
 				Assert.Contains(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == "Excellent");
-				// Undoing a delete discards the redo history: Redo then changes nothing.
+				// Redo deletes it again; Undo brings it back.
 				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(4, chart.currentGrid.CurrentDataView.Count);
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(5, chart.currentGrid.CurrentDataView.Count);
 
 				// Customize Columns shows and renames the grid's current column, the ID column too.
@@ -390,6 +471,15 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("ID", shown);
 				Assert.Equal("No.", chart.currentGrid.dgTableStyle.GridColumnStyles["RATINGID"].HeaderText);
+
+				// With the Ratings grid in front, the panel's Edit opens the website chosen in the tree.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				TreeNode mine = node(tree.Nodes, "My Websites");
+				mine.Expand();
+				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
+				chart.currentGrid.EnableMenuItems();
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonEdit.PerformClick();
+				Assert.Equal(701, Assert.IsType<WebsiteChartView>(module.openChartsManager.currentChart).currentID);
 			});
 		}
 
@@ -409,17 +499,19 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.True(copyID > 500000 && copy["RATINGNAME"].ToString() == "Poor", copyID + " " + copy["RATINGNAME"]);
 				Assert.True(module.moduleFileMenuUtility.menuItemFileSave.Enabled);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
-				DataRow saved = new Ratings().Find(copyID);
+				// The copy is the module's: the grid opened again lists it.
+				DataRow saved = new Ratings().LoadByModule(7).Select("RATINGID = " + copyID).SingleOrDefault();
 				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
 				{
 					connection.Open();
 					using (SQLiteCommand command = connection.CreateCommand())
 					{
-						command.CommandText = "DELETE FROM RATING WHERE RATINGID = @id";
+						command.CommandText = "DELETE FROM RATING WHERE RATINGID = @id; DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id";
 						command.Parameters.AddWithValue("@id", copyID);
 						command.ExecuteNonQuery();
 					}
 				}
+				Assert.NotNull(saved);
 				Assert.Equal("Poor", saved["RATINGNAME"].ToString());
 			});
 		}
@@ -454,6 +546,13 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				module.moduleToolsMenuUtility.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
+
+				// Opened again (after another module), its new chart left open (remembered with no record), it opens a new chart.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				driver.On<Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial).On<Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(1);
+				suite.SetCurrentModule(7);
+				Assert.Contains(Assert.IsType<easyWebsite>(suite.CurrentModule).openChartsManager.openedCharts, c => c is WebsiteChartView);
 			});
 			Assert.True(new System.IO.FileInfo(System.IO.Path.Combine(folder, "EOSUser.accdb")).Length > 0);
 			// The module's preferences are written when the module closes with the suite.
