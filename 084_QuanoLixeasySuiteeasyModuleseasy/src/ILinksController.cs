@@ -1030,6 +1030,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
                     DataRow row = sewingPatternsDataTable.NewRow();
                     row[oSewingPatterns.FIELD_SEWINGPATTERNID] = sewingPatternID;
                     row[oSewingPatterns.FIELD_SEWINGPATTERNNAME] = sewingPatternDataRow[oSewingPatterns.FIELD_SEWINGPATTERNNAME].ToString();
+                    // The maker and number too: Save stores this row as the pattern.
+                    row[oSewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID] = sewingPatternDataRow[oSewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID];
+                    row[oSewingPatterns.FIELD_SEWINGPATTERNNUMBER] = sewingPatternDataRow[oSewingPatterns.FIELD_SEWINGPATTERNNUMBER].ToString();
                     row[oSewingPatterns.FIELD_SEWINGPATTERNDESCRIPTION] = sewingPatternDataRow[oSewingPatterns.FIELD_SEWINGPATTERNDESCRIPTION].ToString();
                     // Defaults the rating to 0 so a missing or empty rating in the source row
                     // still yields a number. A non-numeric value would make the Convert below
@@ -1222,13 +1225,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
             int sewingPatternID = 0;
 
             SewingPatterns oSewingPatterns = new SewingPatterns();
-            // Loads the table only once and caches it. Later lookups use this copy even if the
-            // source data changes.
-            if (sewingPatternsDataTable == null)
-            {
-                sewingPatternsDataTable = oSewingPatterns.Load();
-            }
-            DataRow sewingPatternRow = oSewingPatterns.Find(sewingPatternsDataTable, sewingPatternName);
+            DataRow sewingPatternRow = oSewingPatterns.Find(oSewingPatterns.Load(), sewingPatternName);
             if (sewingPatternRow != null)
             {
                 sewingPatternID = Convert.ToInt32(sewingPatternRow[oSewingPatterns.FIELD_SEWINGPATTERNID].ToString());

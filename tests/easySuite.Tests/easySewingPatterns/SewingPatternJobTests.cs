@@ -380,10 +380,15 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.IsType<CategoryItemSewingPatternsChartView>(links);
 				links.currentInfoPanelView.comboBox.SelectedItem = "My Sewing Patterns";
 				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
-				// Its Add offers the patterns to file there.
-				driver.On<CategoryItemSewingPatternAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
+				// Its Add files the pattern chosen in another folder, shown as a tile; Save stores the link,
+				// the pattern as it was.
+				links.currentInfoPanelView.comboBox.SelectedItem = "Tops";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Sample pattern"; DialogDriver.Press(v, "OK"); });
 				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("0001", new SewingPatterns().LoadByCategoryItem(1903).Select("SEWINGPATTERNID = 1901").Single()["SEWINGPATTERNNUMBER"]);
 
 				// Closing asks about the copied row; it is not kept.
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");

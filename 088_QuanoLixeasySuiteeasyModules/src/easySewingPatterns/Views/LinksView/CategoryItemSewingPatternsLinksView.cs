@@ -276,6 +276,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 
             if (this.linksController != null)
             {
+                // The controller adds the pattern's row to the folder's patterns this view shows.
+                this.linksController.sewingPatternsDataTable = this.dataTable;
                 retVal = linksController.Add(categoryItemID, sewingPatternID);
             }
             if (retVal)
