@@ -224,5 +224,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
             }
             return retVal;
         }
+
+        /// <summary>
+        /// A manufacturer needs a name: its folder takes it.
+        /// </summary>
+        public override bool ValidateForm()
+        {
+            bool isValid = textBoxName.Text.Trim() != "";
+            if (!isValid)
+            {
+                CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+                commonFormFunctions.MsgBox(this, "Please enter a name.", "Add Manufacturer", MessageBoxButtons.OK);
+                textBoxName.Focus();
+            }
+            return isValid;
+        }
     }
 }

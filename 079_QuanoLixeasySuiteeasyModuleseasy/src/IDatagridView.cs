@@ -7,6 +7,7 @@ using System.Reflection;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.DatagridController;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Controllers.Logger;
@@ -3102,7 +3103,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 					this.AddRow(-1, this.CurrentParentID, "", "", 0, "", "");
 					break;
 				case (int)ChartTypes.Manufacturers:
-					this.AddRow(-1, "", "", "");
+					// The maker's name is asked first: the maker's folder is made with it.
+					using (ManufacturerAddEditItemView addEditItem = new ManufacturerAddEditItemView(null, "Add", this.mdiParent, this.currentModule))
+					{
+						if (addEditItem.ShowDialog(this) != DialogResult.OK)
+						{
+							return;
+						}
+						this.AddRow(-1, addEditItem.textBoxName.Text, addEditItem.textBoxUrl.Text, addEditItem.textBoxDescription.Text);
+					}
 					break;
 				default:
 					return;

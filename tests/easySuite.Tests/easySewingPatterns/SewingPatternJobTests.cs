@@ -282,7 +282,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				// Ratings.Load from merging the user's ratings).
 				Assert.Contains("Superb " + unique + ",6", userRows("SELECT RATINGNAME, RATINGVALUE FROM RATING"));
 
-				// Keywords and makers are added in their grids the same way.
+				// Keywords and makers are added in their grids the same way; a maker is named in its dialog first.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Vintage " + unique; DialogDriver.Press(v, "OK"); });
 				foreach (KeyValuePair<MenuItem, string> table in new Dictionary<MenuItem, string> {
 					{ tools.menuItemToolsSystemTablesKeywords, "KEYWORDNAME" }, { tools.menuItemToolsSystemTablesManufacturers, "MANUFACTURERNAME" } })
 				{
@@ -298,6 +299,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				}
 				Assert.Single(new Keywords().Load().Select("KEYWORDNAME = 'Vintage " + unique + "'"));
 				Assert.Single(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Vintage " + unique + "'"));
+				// The maker's folder carries its name.
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Vintage " + unique + "'"));
 
 				// Tools > Add Category files a new folder in the tree.
 				driver.On<IAddEditItemView>(v => { v.textBoxName.Text = "Coats " + unique; DialogDriver.Press(v, "OK"); });
