@@ -171,6 +171,11 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			string export = Path.Combine(fixture.Root, "inventory-" + unique + ".csv");
 			string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
 			string[] finalPage = null;
+			// A nameless folder beside the others (the Manufacturers grid's Add once made one).
+			CategoryItems folders = new CategoryItems();
+			DataTable folderTable = folders.Load();
+			Assert.True(folders.Add(folderTable, 1901, "", "", 0, DateTime.Now, "", "") && folders.Save(folderTable));
+			string nameless = new CategoryItems().Load().Select("CATEGORYITEMNAME = ''").Single()["CATEGORYITEMID"].ToString();
 			run((suite, module, driver) =>
 			{
 				ViewMenu view = (ViewMenu)module.viewMenuUtility;
@@ -205,9 +210,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 
 				// File > Import of the same file naming a pattern the program lacks brings the pattern in,
 				// on the same list and in the same folder; its maker gets a folder of its own.
-				// A second row names another new pattern of the same maker; neither row has a rating of its own.
+				// A second row names another new pattern of the same maker, its folder field empty; neither row has a rating of its own.
 				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ","))
-					.Concat(lines.Skip(1).Where(l => l.Contains(",0001,Sample pattern,")).Select(l => l.Replace(",0001,Sample pattern,", ",V-" + unique + ",Vest " + unique + ","))));
+					.Concat(lines.Skip(1).Where(l => l.Contains(",0001,Sample pattern,")).Select(l => string.Join(",", l.Replace(",0001,Sample pattern,", ",V-" + unique + ",Vest " + unique + ",").Split(',').Select((f, i) => i == 30 ? "" : f)))));
 				// My Inventory is the source chosen first; Next leads to the file, Next imports it.
 				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
 					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
@@ -226,9 +231,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal(1901, Convert.ToInt32(imported["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"]));
 				Assert.Single(sewingPatterns.LoadByCategoryItem(1901).Select("SEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]));
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Independent Designer'"));
-				// No nameless rating, and no link to a folder that isn't there.
+				// No nameless rating, and no link to a folder that isn't there or has no name.
 				Assert.Equal("", userRows("SELECT RATINGID FROM RATING JOIN MODULERATING ON MODULERATINGRATINGID = RATINGID WHERE MODULERATINGMODULEID = 19 AND RATINGNAME = ''"));
-				Assert.Equal("", userRows("SELECT MODULEITEMCATEGORYITEMID FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMMODULEID = 19 AND MODULEITEMCATEGORYITEMCATEGORYITEMID = 0"));
+				Assert.Equal("", userRows("SELECT MODULEITEMCATEGORYITEMID FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMMODULEID = 19 AND MODULEITEMCATEGORYITEMCATEGORYITEMID IN (0, " + nameless + ")"));
 
 				// The wish list takes an entry the same way.
 				view.menuItemViewMyWishListSewingPattern.PerformClick();

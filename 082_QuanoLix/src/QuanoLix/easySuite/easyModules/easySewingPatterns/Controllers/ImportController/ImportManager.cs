@@ -1070,20 +1070,24 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		}
 
 		/// <summary>
-		/// The first item of the category with this name. Returns 0 when nothing is found.
+		/// The first item of the category with this name. Returns 0 when nothing is found, and for
+		/// an empty name, which names no item.
 		/// </summary>
 		public int GetCategoryItem(int categoryID, string categoryItemName)
 		{
 			int categoryItemID = 0;
 
 			CategoryItems categoryItems = new CategoryItems();
-			DataRow dataRow;
+			DataRow dataRow = null;
 
 			if (categoryItemsDataTable == null)
 			{
 				categoryItemsDataTable = categoryItems.LoadByModule(currentModuleID);
 			}
-			dataRow = categoryItems.Find(categoryItemsDataTable, categoryID, categoryItemName);
+			if (!String.IsNullOrEmpty(categoryItemName))
+			{
+				dataRow = categoryItems.Find(categoryItemsDataTable, categoryID, categoryItemName);
+			}
 			if (dataRow != null)
 			{
 				categoryItemID = Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString());
@@ -1887,13 +1891,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		}
 
 		/// <summary>
-		/// Always returns true. An existing pattern and category item pair is not added twice.
+		/// Always returns true. An existing pattern and category item pair is not added twice, and
+		/// category item 0 (none found) files the pattern in no folder.
 		/// </summary>
 		public bool AddModuleItemCategoryItem(int moduleItemID, int categoryItemID)
 		{
 			bool valid = false;
 
-			if (!ModuleItemCategoryItemExists(moduleItemID, categoryItemID))
+			if ((categoryItemID != 0) && !ModuleItemCategoryItemExists(moduleItemID, categoryItemID))
 			{
 				ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
 				moduleItemCategoryItems.Add(moduleItemCategoryItemsDataTable, categoryItemID, currentModuleID, moduleItemID);
@@ -2314,8 +2319,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 						parentID = GetCategoryItem(categoryID, manufacturerName);
 					}
 					
-					// The pattern is linked to the manufacturer's category item. A missing item
-					// gives ID 0, and that link is still added.
+					// The pattern is linked to the manufacturer's category item, if there is one.
 					valid = AddModuleItemCategoryItem(sewingPatternID, parentID);
 
 					sewingPatterns = null;
