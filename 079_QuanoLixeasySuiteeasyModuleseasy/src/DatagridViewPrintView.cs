@@ -510,12 +510,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 				}
 
 				// Once all rows and all column slices are printed, the position is reset and
-				// printing stops.
+				// printing stops; the block above has written this last page's footer.
 				if ((rowIndex >= currentDataView.Count)
 						&& (this.currentPageWide >= this.arrFirstColumnOfPage.Length)) {
-					if (this.datagridController != null) {
-						this.datagridController.WriteFooter(currentPage, e);
-					}
 					this.currentPageWide = 0;
 					this.nextRow = 0;
 					this.SetCurrentY();

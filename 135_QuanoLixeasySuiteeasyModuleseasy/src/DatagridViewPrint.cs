@@ -484,13 +484,10 @@ datagridController.hasMorePages = false;
 }
 }
 }
-// The last row of the last column page has printed, so the job ends here.
+// The last row of the last column page has printed, so the job ends here; the block above has
+// written this last page's footer.
 if(i >= sourceDataView.Count && currentPageWide >= arrFirstColumnOfPage.Length)
 {
-if(datagridController != null)
-{
-datagridController.WriteFooter(this.currentPage, e);
-}
 currentPageWide = 0;
 nextRow = 0;
 SetCurrentY();

@@ -342,7 +342,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
 		/// </summary>
-		private static string PrintedPage(DateTime since, string text)
+		internal static string PrintedPage(DateTime since, string text)
 		{
 			string uid = File.ReadAllLines("/proc/self/status").First(l => l.StartsWith("Uid:")).Split(new[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries)[1];
 			string home = File.ReadAllLines("/etc/passwd").Select(l => l.Split(':')).First(p => p.Length > 5 && p[2] == uid)[5];

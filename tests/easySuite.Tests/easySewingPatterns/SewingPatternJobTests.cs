@@ -363,6 +363,13 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					Assert.True(sorted.SequenceEqual(names()), order + ": " + string.Join(" | ", names()) + " sort " + chart.currentGrid.CurrentDataView.Sort);
 				}
 
+				// File > Print of the grid (two pages wide): one footer on each page, the last one too.
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				string pages = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Anorak");
+				Assert.Equal(pages.Split('\f').Count(p => p.Trim() != ""), pages.Split(new[] { "Copyright" }, StringSplitOptions.None).Length - 1);
+
 				// Tools > Move Rows copies the current row into the grid, unsaved.
 				int rows = chart.currentGrid.CurrentDataView.Count;
 				chart.currentGrid.CurrentRowIndex = 0;
