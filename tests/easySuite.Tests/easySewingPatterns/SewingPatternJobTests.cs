@@ -171,6 +171,11 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			string export = Path.Combine(fixture.Root, "inventory-" + unique + ".csv");
 			string import = Path.Combine(fixture.Root, "import-" + unique + ".csv");
 			string[] finalPage = null;
+			// A nameless folder beside the others (the Manufacturers grid's Add once made one).
+			CategoryItems folders = new CategoryItems();
+			DataTable folderTable = folders.Load();
+			Assert.True(folders.Add(folderTable, 1901, "", "", 0, DateTime.Now, "", "") && folders.Save(folderTable));
+			string nameless = new CategoryItems().Load().Select("CATEGORYITEMNAME = ''").Single()["CATEGORYITEMID"].ToString();
 			run((suite, module, driver) =>
 			{
 				ViewMenu view = (ViewMenu)module.viewMenuUtility;
@@ -205,9 +210,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 
 				// File > Import of the same file naming a pattern the program lacks brings the pattern in,
 				// on the same list and in the same folder; its maker gets a folder of its own.
-				// A second row names another new pattern of the same maker; neither row has a rating of its own.
+				// A second row names another new pattern of the same maker, its folder field empty; neither row has a rating of its own.
 				File.WriteAllLines(import, lines.Select(l => l.Replace(",0001,Sample pattern,", ",T-" + unique + ",Tunic " + unique + ","))
-					.Concat(lines.Skip(1).Where(l => l.Contains(",0001,Sample pattern,")).Select(l => l.Replace(",0001,Sample pattern,", ",V-" + unique + ",Vest " + unique + ","))));
+					.Concat(lines.Skip(1).Where(l => l.Contains(",0001,Sample pattern,")).Select(l => string.Join(",", l.Replace(",0001,Sample pattern,", ",V-" + unique + ",Vest " + unique + ",").Split(',').Select((f, i) => i == 30 ? "" : f)))));
 				// My Inventory is the source chosen first; Next leads to the file, Next imports it.
 				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
 					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
@@ -226,9 +231,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal(1901, Convert.ToInt32(imported["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"]));
 				Assert.Single(sewingPatterns.LoadByCategoryItem(1901).Select("SEWINGPATTERNID = " + tunic["SEWINGPATTERNID"]));
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Independent Designer'"));
-				// No nameless rating, and no link to a folder that isn't there.
+				// No nameless rating, and no link to a folder that isn't there or has no name.
 				Assert.Equal("", userRows("SELECT RATINGID FROM RATING JOIN MODULERATING ON MODULERATINGRATINGID = RATINGID WHERE MODULERATINGMODULEID = 19 AND RATINGNAME = ''"));
-				Assert.Equal("", userRows("SELECT MODULEITEMCATEGORYITEMID FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMMODULEID = 19 AND MODULEITEMCATEGORYITEMCATEGORYITEMID = 0"));
+				Assert.Equal("", userRows("SELECT MODULEITEMCATEGORYITEMID FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMMODULEID = 19 AND MODULEITEMCATEGORYITEMCATEGORYITEMID IN (0, " + nameless + ")"));
 
 				// The wish list takes an entry the same way.
 				view.menuItemViewMyWishListSewingPattern.PerformClick();
@@ -282,7 +287,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				// Ratings.Load from merging the user's ratings).
 				Assert.Contains("Superb " + unique + ",6", userRows("SELECT RATINGNAME, RATINGVALUE FROM RATING"));
 
-				// Keywords and makers are added in their grids the same way.
+				// Keywords and makers are added in their grids the same way; a maker is named in its dialog first.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Vintage " + unique; DialogDriver.Press(v, "OK"); });
 				foreach (KeyValuePair<MenuItem, string> table in new Dictionary<MenuItem, string> {
 					{ tools.menuItemToolsSystemTablesKeywords, "KEYWORDNAME" }, { tools.menuItemToolsSystemTablesManufacturers, "MANUFACTURERNAME" } })
 				{
@@ -298,6 +304,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				}
 				Assert.Single(new Keywords().Load().Select("KEYWORDNAME = 'Vintage " + unique + "'"));
 				Assert.Single(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Vintage " + unique + "'"));
+				// The maker's folder carries its name.
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Vintage " + unique + "'"));
 
 				// Tools > Add Category files a new folder in the tree.
 				driver.On<IAddEditItemView>(v => { v.textBoxName.Text = "Coats " + unique; DialogDriver.Press(v, "OK"); });
@@ -355,6 +363,13 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					Assert.True(sorted.SequenceEqual(names()), order + ": " + string.Join(" | ", names()) + " sort " + chart.currentGrid.CurrentDataView.Sort);
 				}
 
+				// File > Print of the grid (two pages wide): one footer on each page, the last one too.
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				string pages = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Anorak");
+				Assert.Equal(pages.Split('\f').Count(p => p.Trim() != ""), pages.Split(new[] { "Copyright" }, StringSplitOptions.None).Length - 1);
+
 				// Tools > Move Rows copies the current row into the grid, unsaved.
 				int rows = chart.currentGrid.CurrentDataView.Count;
 				chart.currentGrid.CurrentRowIndex = 0;
@@ -380,10 +395,15 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.IsType<CategoryItemSewingPatternsChartView>(links);
 				links.currentInfoPanelView.comboBox.SelectedItem = "My Sewing Patterns";
 				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
-				// Its Add offers the patterns to file there.
-				driver.On<CategoryItemSewingPatternAddEditItemView>(v => DialogDriver.Press(v, "Cancel"));
+				// Its Add files the pattern chosen in another folder, shown as a tile; Save stores the link,
+				// the pattern as it was.
+				links.currentInfoPanelView.comboBox.SelectedItem = "Tops";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Sample pattern"; DialogDriver.Press(v, "OK"); });
 				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Sample pattern", links.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("0001", new SewingPatterns().LoadByCategoryItem(1903).Select("SEWINGPATTERNID = 1901").Single()["SEWINGPATTERNNUMBER"]);
 
 				// Closing asks about the copied row; it is not kept.
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
