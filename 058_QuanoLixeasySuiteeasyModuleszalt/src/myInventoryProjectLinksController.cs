@@ -8,8 +8,8 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
 {
 /// <summary>
-/// Controller for links between a project and the inventory; unlike the wish list controller, Add
-/// and Edit save straight away.
+/// Controller for links between a project and the inventory; unlike the wish list controller, Edit
+/// saves straight away.
 /// </summary>
 public class MyInventoryProjectLinksController : ILinksController
     {

@@ -86,8 +86,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             // The passed table replaces currentDataTable before the add, so a later Save writes
             // this table.
             currentDataTable = dataTable;
-            // Only changes the table; nothing is saved here, so the caller must call Save to
-            // persist the row.
             add = myWishListProjects.Add(currentDataTable, 
                                          projectID, 
                                          amount, 
@@ -95,6 +93,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
                                          ratingid, 
                                          CurrentParentID,
                                          description);
+            // Saves at once, as the inventory does, so an entry deleted before File > Save is
+            // stored with its deleted flag; the save's result is discarded.
+            Save(currentDataTable);
             if (currentDataTable != null)
                 {
                 if (currentDataTable.Rows.Count > 0)

@@ -247,11 +247,15 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				driver.On<MyWishListProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; v.textBoxNotes.Text = "Want"; DialogDriver.Press(v, "OK"); });
 				chart.currentLinksView.OpenAddEditItem("Add", 301);
+				// An entry deleted before File > Save stays deleted once saved.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteProject.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				list = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Someday " + unique + "'").Single();
 				entry = new MyWishListProjects().Load().Select("MYWISHLISTPROJECTMYWISHLISTLISTID = " + list["MYWISHLISTLISTID"]).Single();
 				Assert.Equal("Want", entry["MYWISHLISTPROJECTDESCRIPTION"].ToString());
+				Assert.True(Convert.ToBoolean(entry["MYWISHLISTPROJECTISDELETED"]));
 
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
