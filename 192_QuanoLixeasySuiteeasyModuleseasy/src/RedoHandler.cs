@@ -240,6 +240,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 int rowCount = this.moduleUndoRedoHandler.GetNextRowIndex(currentRowIndex - 1);
 
                 this.openChartsManager.currentChart.currentGrid.SetCurrentRow(rowCount);
+                // The menus follow the deleted rows as after Tools > Delete Row: Save is lit.
+                this.openChartsManager.currentChart.currentGrid.EnableMenuItems();
 
                 // The delete goes back on the undo list: Undo restores the rows again in this chart.
                 this.moduleUndoRedoHandler.AddToUndoList((int)UndoRedoActionTypes.DeleteRow, this.redoArrayList[this.redoCurrentActionIndex, this.listIndex_Detail]);

@@ -324,7 +324,8 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Same(chart, module.openChartsManager.currentChart);
 				Assert.Equal(1, listed());
 
-				// Deleted and saved, its module link is deleted too.
+				// Saved with it back, then deleted again by Redo and saved: its module link is deleted too.
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				ModuleKeywords links = new ModuleKeywords();
