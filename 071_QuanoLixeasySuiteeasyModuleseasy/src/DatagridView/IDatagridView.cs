@@ -164,11 +164,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (this.CurrentDataView != null)
             {
-                this.CurrentDataView.RowFilter = this.rowFilter;
                 // Bound again, as easyThreads' grid does after a filter, so the grid lays out the
                 // rows now shown and holds no edit on a row that went (the grid keeps its old rows
-                // when bound to the same view it has, so it lets go of it first).
+                // when bound to the same view it has, so it lets go of it first, before the filter
+                // changes: a grid still bound to an empty view that fills moves to a row it has not
+                // laid out and can no longer change its current row).
                 this.SetDataBinding(null, "");
+                this.CurrentDataView.RowFilter = this.rowFilter;
                 this.SetDataBinding(this.CurrentDataView, "");
                 if (this.CurrentDataView.Count > 0)
                 {

@@ -264,6 +264,16 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
 				// The chart shows the category's patterns.
 				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Log Cabin");
+				// The second pattern picked in the chart goes first with Tools > Move Rows.
+				DataView rows = byCategory.currentGrid.CurrentDataView;
+				object second = rows[1]["QUILTPATTERNID"];
+				byCategory.currentGrid.SetCurrentRow(1);
+				click(module.toolsMenuUtility.menuItemToolsMoveRow);
+				Form move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				DialogDriver.Press(move, "Move");
+				move.Close();
+				Assert.Equal(second, rows[0]["QUILTPATTERNID"]);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
