@@ -262,20 +262,23 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 {
                     datagridView.UnselectAllRows();
 
-                    int[] selectedIndexes = datagridView.currentSelectedRowIndexes;
-                    // Deleting from the highest selected index down keeps the lower indexes valid
-                    // while rows are removed. UnselectAllRows runs just before, so this depends on
-                    // currentSelectedRowIndexes still holding the earlier selection.
-                    for (int i = selectedIndexes.Length - 1; i >= 0; i--)
+                    // The rows the entry names are deleted, each at the row index that ends its
+                    // values. The entry lists them from the highest index down, so the lower
+                    // indexes stay valid while rows are removed.
+                    for (int rowCount = 3; rowCount < currentRedoArrayListDetail.Length; rowCount++)
                     {
-                        datagridView.DeleteRow(selectedIndexes[i]);
+                        if (currentRedoArrayListDetail[rowCount] != "")
+                        {
+                            string[] parameters = currentRedoArrayListDetail[rowCount].Split(getCharParameterDelimiter());
+                            rowIndex = getNumber(parameters[parameters.Length - 1]);
+                            datagridView.DeleteRow(rowIndex);
+                        }
                     }
 
                     int nextRowIndex = 0;
                     if (moduleUndoRedoHandler != null)
                     {
-                        // rowIndex is never updated here, so this always asks for the next row
-                        // after index -1.
+                        // The row before the last one deleted becomes the current row.
                         nextRowIndex = moduleUndoRedoHandler.GetNextRowIndex(rowIndex - 1);
                     }
                     datagridView.SetCurrentRow(nextRowIndex); 

@@ -950,10 +950,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 // The old row ID from value 0 is written back so the row keeps its identity.
                 datagridView.CurrentDataRow[datagridView.COLUMNNAME_ROWID]
                     = rowDetailArray[0];
+                // The old colour stop too: it stands sixth from the end (after it come the two
+                // internal row numbers, the spacer column, an empty value and the row index).
+                datagridView.CurrentDataRow[datagridView.COLUMNNAME_ROWNUMBER]
+                    = rowDetailArray[rowDetailArray.Length - 6];
                 
-                // AddRow appends the row at the end of the table. Moving it from the last position
+                // AddRow appends the row at the end of the view. Moving it from the last position
                 // to rowIndex puts it back in its old place.
-                datagridView.MoveRow(datagridView.CurrentDataView.Table.Rows.Count - 1, rowIndex);
+                datagridView.MoveRow(datagridView.CurrentDataView.Count - 1, rowIndex);
 
                 datagridView.Refresh();                
             }

@@ -108,7 +108,8 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				second.AddRow(1, 4);
 				second.AddRow(1, 2);
 
-				// Tools > Delete Row on the second chart's Blue: Edit > Undo brings it back there (T11, T22).
+				// Tools > Delete Row on the second chart's Blue: Edit > Undo brings it back there, at its row with its stop,
+				// and Edit > Redo deletes Blue again, whichever row is selected (T11, T22).
 				second.UnselectAllRows();
 				second.SetCurrentRow(0);
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
@@ -116,7 +117,12 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal("Dark Red", names(second));
 				edit.menuItemEditUndo.PerformClick();
 				Assert.Equal("Red,Green", names(first));
-				Assert.Equal(new[] { "Blue", "Dark Red" }, names(second).Split(',').OrderBy(n => n));
+				Assert.Equal("Blue,Dark Red", names(second));
+				Assert.Equal(1, Convert.ToInt32(second.CurrentDataView[0][second.COLUMNNAME_ROWNUMBER]));
+				second.UnselectAllRows();
+				second.SetCurrentRow(1);
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Dark Red", names(second));
 
 				// Blue added to the first chart and undone: Edit > Redo on the second chart adds it back to the first,
 				// of its own brand.
@@ -128,7 +134,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				edit.menuItemEditRedo.PerformClick();
 				Assert.Equal("Red,Green,Blue", names(first));
 				Assert.Equal(1, Convert.ToInt32(first.CurrentDataView[2][first.COLUMNNAME_BRANDID]));
-				Assert.Equal(2, second.CurrentDataView.Count);
+				Assert.Equal(1, second.CurrentDataView.Count);
 			});
 		}
 
