@@ -263,7 +263,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportThreadSetView
 
 		private void comboBoxThreadSet_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if ( importThreadSetManager != null )
+			// The list is emptied item by item when another brand is chosen, and the change of
+			// selection that comes with it has no item to look up.
+			if ( importThreadSetManager != null && comboBoxThreadSet.SelectedItem != null )
 			{
 				selectedThreadSetID = importThreadSetManager.GetThreadSetID( comboBoxThreadSet.SelectedItem.ToString() );
 			}

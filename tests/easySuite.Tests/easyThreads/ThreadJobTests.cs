@@ -10,6 +10,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ImportThreadSetView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.SortView;
@@ -201,6 +202,24 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal("Red,Green,Blue", names(target));
 				Assert.Equal("Red", names(source));
 				move.Close();
+			});
+		}
+
+		[Fact]
+		public void ImportIntoInventoryAddsTheThreadsOfTheChosenBrand()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > Import Into Inventory: another brand chosen lists its thread sets; OK adds all its threads (T29).
+				driver.On<ImportThreadSetForm>(f =>
+				{
+					StartTests.Find<ComboBox>(f).OrderBy(c => c.Parent.Top).First().SelectedItem = "R-A Polyester 40";
+					DialogDriver.Press(f, "OK");
+				});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsImportIntoInventory.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				Assert.Subset(names(module.openChartsManager.currentChartView.currentDatagridView).Split(',').ToHashSet(),
+					new[] { "Cherry", "Poppy", "Red Multi", "White" }.ToHashSet());
 			});
 		}
 
