@@ -47,6 +47,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		public readonly string SP_SELECT = "INVENTORYTHREAD_SELECT";
 		public readonly string SP_SELECT_ALL = "INVENTORYTHREAD_SELECT_ALL";
 		public readonly string SP_SELECT_BYINVENTORY = "INVENTORYTHREAD_SELECT_BYINVENTORY";
+		public readonly string SP_SELECT_BYTHREAD = "INVENTORYTHREAD_SELECT_BYTHREAD";
 		public readonly string SP_SELECT_BYINVENTORIES = "INVENTORYTHREAD_SELECT_BYINVENTORYS";
 		public readonly string SP_SELECT_NODUPS = "INVENTORYTHREAD_SELECT_NODUPS";
 		public readonly string SP_SELECT_BYINVENTORIES_NODUPS = "INVENTORYTHREAD_SELECT_BYINVENTORIES_NODUPS";
@@ -216,9 +217,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
 			parameters[INVENTORYTHREADID_INDEX] = param;
 
-			// Filters by thread id but uses the by-inventory procedure, with the thread-id
-			// parameter name.
-			DataTable returnValue = dao.GetUserDataTable(SP_SELECT_BYINVENTORY, parameters, TABLE_NAME);
+			DataTable returnValue = dao.GetUserDataTable(SP_SELECT_BYTHREAD, parameters, TABLE_NAME);
 
 			if (returnValue != null)
 			{

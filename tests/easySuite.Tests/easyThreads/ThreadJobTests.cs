@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
@@ -13,6 +15,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ImportThreadSetView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ShoppingListView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.SortView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
@@ -60,7 +63,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
-		public void NewAndMasterChartOpenWhileTheInventoryIsOpen()
+		public void NewMasterChartAndShoppingListOpenWhileTheInventoryIsOpen()
 		{
 			// A saved chart of Green, and Blue matched by Poppy.
 			string path = Path.Combine(fixture.UserDirectory, "charts", "Daisies.etc");
@@ -73,6 +76,8 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.True(designChartThreads.Add(rows, 0, 1, 3, 0, 0));
 			Assert.True(designChartThreads.Add(rows, 0, 1, 4, 2, 6));
 			Assert.True(designChartThreads.Save(rows));
+			// Green held in an inventory.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Studio Box", new List<int[]> { new[] { 3, 0 } }));
 
 			run((suite, module, driver) =>
 			{
@@ -90,6 +95,15 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsCreateMasterThreadChart.PerformClick();
 				IDatagridView master = module.openChartsManager.currentChartView.currentDatagridView;
 				Assert.Equal(new[] { 3, 4 }, master.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[master.COLUMNNAME_THREADID])).ToArray());
+
+				// Tools > Create Shopping List of the same chart leaves out Green, held in the inventory (T27).
+				driver.On<ShoppingListChart>(f =>
+				{
+					StartTests.Find<ListBox>(f).Single().Items.Add(path);
+					DialogDriver.Press(f, "Create");
+				});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsCreateShoppingList.PerformClick();
+				Assert.Equal("Blue", names(module.openChartsManager.currentChartView.currentDatagridView));
 			});
 		}
 
