@@ -50,6 +50,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
             {
                 MoveRows(chartName);
             }
+            // The stops of the chart the rows went to are numbered anew, in the order shown.
+            IChartView targetChartView = GetSelectedChart(chartName);
+            if (targetChartView != null && targetChartView.currentDatagridView != null)
+            {
+                targetChartView.currentDatagridView.ResetRowIDs();
+            }
             result = true;
 
             return result;
@@ -234,8 +240,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
         }
 
         /// <summary>
-        /// Clearing the selection before scrolling and setting the row leaves only the target row
-        /// highlighted and visible.
+        /// Clearing the selection before setting the row leaves only the target row highlighted;
+        /// setting it scrolls the grid only when the row is out of view, so no row above it is
+        /// scrolled out of a grid that shows them all.
         /// </summary>
         public void SetCurrentRow
             (
@@ -249,7 +256,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                 if (chartView.currentDatagridView != null)
                 {
                     chartView.currentDatagridView.UnselectAllRows();
-                    chartView.currentDatagridView.ScrollToRow(rowIndex);
                     chartView.currentDatagridView.SetCurrentRow(rowIndex);
                     // Both the chart and its grid are refreshed so the new current row is drawn.
                     chartView.Refresh();

@@ -196,7 +196,8 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				source.AddRow(1, 1);
 				source.AddRow(1, 3);
 
-				// Tools > Move Threads: Red copied before the other chart's first row, then Green moved before its second (T24).
+				// Tools > Move Threads: Red copied before the other chart's first row, then Green moved before its second; the
+				// stops there are numbered anew and its grid shows every row (T24).
 				source.UnselectAllRows();
 				source.SetCurrentRow(0);
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
@@ -214,6 +215,8 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				StartTests.Find<NumericUpDown>(move).Single().Value = 2;
 				DialogDriver.Press(move, "OK");
 				Assert.Equal("Red,Green,Blue", names(target));
+				Assert.Equal(new[] { 1, 2, 3 }, target.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[target.COLUMNNAME_ROWNUMBER])));
+				Assert.Equal(3, ((DataGrid)target).VisibleRowCount);
 				Assert.Equal("Red", names(source));
 				move.Close();
 			});
