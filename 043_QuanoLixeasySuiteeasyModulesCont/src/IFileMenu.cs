@@ -245,7 +245,9 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 				easySuite.easyModules.easyThreads.ConfigDAO.Preference pref = new QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO.Preference();
 				bool preferencesLoaded = pref.Load();
 
-				tempDirectory = pref.DefaultThreadChartsDirectory + "\\temp\\";
+				// A stored "/My Documents/..." value stands for the user's documents folder, as
+				// ModuleManager.CheckUserDirectories reads it.
+				tempDirectory = pref.DefaultThreadChartsDirectory.Replace("/My Documents/", Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\") + "\\temp\\";
 
 				//	Is directory None?
 				FolderFunctions fFunc = new FolderFunctions();

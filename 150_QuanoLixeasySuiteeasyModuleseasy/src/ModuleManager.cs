@@ -1992,6 +1992,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 					suiteStatusBar.UpdateCurrentProcessPanel(currentProcessStatusText);
 				}
 
+				// Restarted before saving: saving a chart activates it, and an auto-save begun
+				// from there would end by clearing the flag below while this one still runs.
+				timer_AutoSave = DateTime.Now;
+
 				if (fileMenuUtility != null)
 				{
 					// The flag is raised around the Save All click so the file menu can tell an
@@ -2001,8 +2005,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 					fileMenuUtility.menuItemFileSaveAll_Click(new object(), new EventArgs());
 					fileMenuUtility.isAutoSaving = false;
 				}
-
-				timer_AutoSave = DateTime.Now;
 
 				if (suiteStatusBar != null)
 				{

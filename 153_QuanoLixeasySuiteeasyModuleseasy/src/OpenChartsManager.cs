@@ -1811,7 +1811,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                 validChart = false;
             }
 
-            if (chartType == IChartView.ChartTypes.DesignChart && fileName == "")
+            // A thread chart that only auto-save has written, to its temp folder, has no name yet either.
+            if (chartType == IChartView.ChartTypes.DesignChart && (fileName == ""
+                || (currentModule != null && currentModule.fileMenuUtility != null && fileName.StartsWith(currentModule.fileMenuUtility.tempDirectory))))
             {
                 validChart = false;
             }

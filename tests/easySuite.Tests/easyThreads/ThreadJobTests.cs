@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads;
+using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
@@ -237,6 +240,29 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
 				Assert.Subset(names(module.openChartsManager.currentChartView.currentDatagridView).Split(',').ToHashSet(),
 					new[] { "Cherry", "Poppy", "Red Multi", "White" }.ToHashSet());
+			});
+		}
+
+		[Fact]
+		public void AutoSaveWritesNewChartsToTheTempFolderOfTheUser()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two new charts, and the auto-save's ten minutes gone by: the module's activation saves both without asking
+				// for a name, into the temp folder in the user's documents folder; a closed one stays off File's recent list (T4).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentDatagridView.AddRow(1, 3);
+				typeof(ModuleManager).GetField("timer_AutoSave", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module.moduleManager, DateTime.Now.AddMinutes(-11));
+				module.Form_Activate(module, EventArgs.Empty);
+				Assert.StartsWith(Environment.GetFolderPath(Environment.SpecialFolder.Personal), chart.currentFilePath);
+				Assert.True(File.Exists(chart.currentFilePath));
+				int recent = new MRUs().Load().Rows.Count;
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(recent, new MRUs().Load().Rows.Count);
 			});
 		}
 
