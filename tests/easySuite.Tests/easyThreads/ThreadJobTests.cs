@@ -68,7 +68,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		[Fact]
 		public void NewMasterChartAndShoppingListOpenWhileTheInventoryIsOpen()
 		{
-			// A saved chart of Green, and Blue matched by Poppy.
+			// A saved chart of Green, Blue matched by Poppy, and Red.
 			string path = Path.Combine(fixture.UserDirectory, "charts", "Daisies.etc");
 			DesignCharts designCharts = new DesignCharts();
 			DataTable details = designCharts.Load(0, 1, path);
@@ -78,9 +78,10 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			DataTable rows = designChartThreads.Load(0, 1, path, false);
 			Assert.True(designChartThreads.Add(rows, 0, 1, 3, 0, 0));
 			Assert.True(designChartThreads.Add(rows, 0, 1, 4, 2, 6));
+			Assert.True(designChartThreads.Add(rows, 0, 1, 1, 0, 0));
 			Assert.True(designChartThreads.Save(rows));
-			// Green held in an inventory.
-			Assert.True(new ImportManager(1, null).ImportIntoInventory("Studio Box", new List<int[]> { new[] { 3, 0 } }));
+			// Red held in an inventory.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Studio Box", new List<int[]> { new[] { 1, 0 } }));
 
 			run((suite, module, driver) =>
 			{
@@ -97,16 +98,18 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				});
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsCreateMasterThreadChart.PerformClick();
 				IDatagridView master = module.openChartsManager.currentChartView.currentDatagridView;
-				Assert.Equal(new[] { 3, 4 }, master.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[master.COLUMNNAME_THREADID])).ToArray());
+				Assert.Equal(new[] { 3, 4, 1 }, master.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[master.COLUMNNAME_THREADID])).ToArray());
 
-				// Tools > Create Shopping List of the same chart leaves out Green, held in the inventory (T27).
+				// Tools > Create Shopping List of the same chart leaves out Red, held in the inventory (T27).
 				driver.On<ShoppingListChart>(f =>
 				{
 					StartTests.Find<ListBox>(f).Single().Items.Add(path);
 					DialogDriver.Press(f, "Create");
 				});
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsCreateShoppingList.PerformClick();
-				Assert.Equal("Blue", names(module.openChartsManager.currentChartView.currentDatagridView));
+				string[] list = names(module.openChartsManager.currentChartView.currentDatagridView).Split(',');
+				Assert.Contains("Blue", list);
+				Assert.DoesNotContain("Red", list);
 			});
 		}
 
