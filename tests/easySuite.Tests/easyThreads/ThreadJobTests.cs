@@ -1,17 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads;
+using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ImportThreadSetView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MasterChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ShoppingListView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.SortView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
@@ -59,9 +66,9 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
-		public void NewAndMasterChartOpenWhileTheInventoryIsOpen()
+		public void NewMasterChartAndShoppingListOpenWhileTheInventoryIsOpen()
 		{
-			// A saved chart of Green, and Blue matched by Poppy.
+			// A saved chart of Green, Blue matched by Poppy, and Red.
 			string path = Path.Combine(fixture.UserDirectory, "charts", "Daisies.etc");
 			DesignCharts designCharts = new DesignCharts();
 			DataTable details = designCharts.Load(0, 1, path);
@@ -71,7 +78,10 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			DataTable rows = designChartThreads.Load(0, 1, path, false);
 			Assert.True(designChartThreads.Add(rows, 0, 1, 3, 0, 0));
 			Assert.True(designChartThreads.Add(rows, 0, 1, 4, 2, 6));
+			Assert.True(designChartThreads.Add(rows, 0, 1, 1, 0, 0));
 			Assert.True(designChartThreads.Save(rows));
+			// Red held in an inventory.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Studio Box", new List<int[]> { new[] { 1, 0 } }));
 
 			run((suite, module, driver) =>
 			{
@@ -88,7 +98,18 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				});
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsCreateMasterThreadChart.PerformClick();
 				IDatagridView master = module.openChartsManager.currentChartView.currentDatagridView;
-				Assert.Equal(new[] { 3, 4 }, master.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[master.COLUMNNAME_THREADID])).ToArray());
+				Assert.Equal(new[] { 3, 4, 1 }, master.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[master.COLUMNNAME_THREADID])).ToArray());
+
+				// Tools > Create Shopping List of the same chart leaves out Red, held in the inventory (T27).
+				driver.On<ShoppingListChart>(f =>
+				{
+					StartTests.Find<ListBox>(f).Single().Items.Add(path);
+					DialogDriver.Press(f, "Create");
+				});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsCreateShoppingList.PerformClick();
+				string[] list = names(module.openChartsManager.currentChartView.currentDatagridView).Split(',');
+				Assert.Contains("Blue", list);
+				Assert.DoesNotContain("Red", list);
 			});
 		}
 
@@ -108,7 +129,8 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				second.AddRow(1, 4);
 				second.AddRow(1, 2);
 
-				// Tools > Delete Row on the second chart's Blue: Edit > Undo brings it back there (T11, T22).
+				// Tools > Delete Row on the second chart's Blue: Edit > Undo brings it back there, at its row with its stop,
+				// and Edit > Redo deletes Blue again, whichever row is selected (T11, T22).
 				second.UnselectAllRows();
 				second.SetCurrentRow(0);
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
@@ -116,7 +138,12 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal("Dark Red", names(second));
 				edit.menuItemEditUndo.PerformClick();
 				Assert.Equal("Red,Green", names(first));
-				Assert.Equal(new[] { "Blue", "Dark Red" }, names(second).Split(',').OrderBy(n => n));
+				Assert.Equal("Blue,Dark Red", names(second));
+				Assert.Equal(1, Convert.ToInt32(second.CurrentDataView[0][second.COLUMNNAME_ROWNUMBER]));
+				second.UnselectAllRows();
+				second.SetCurrentRow(1);
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Dark Red", names(second));
 
 				// Blue added to the first chart and undone: Edit > Redo on the second chart adds it back to the first,
 				// of its own brand.
@@ -128,7 +155,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				edit.menuItemEditRedo.PerformClick();
 				Assert.Equal("Red,Green,Blue", names(first));
 				Assert.Equal(1, Convert.ToInt32(first.CurrentDataView[2][first.COLUMNNAME_BRANDID]));
-				Assert.Equal(2, second.CurrentDataView.Count);
+				Assert.Equal(1, second.CurrentDataView.Count);
 			});
 		}
 
@@ -175,7 +202,8 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				source.AddRow(1, 1);
 				source.AddRow(1, 3);
 
-				// Tools > Move Threads: Red copied before the other chart's first row, then Green moved before its second (T24).
+				// Tools > Move Threads: Red copied before the other chart's first row, then Green moved before its second; the
+				// stops there are numbered anew and its grid shows every row (T24).
 				source.UnselectAllRows();
 				source.SetCurrentRow(0);
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
@@ -193,8 +221,51 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				StartTests.Find<NumericUpDown>(move).Single().Value = 2;
 				DialogDriver.Press(move, "OK");
 				Assert.Equal("Red,Green,Blue", names(target));
+				Assert.Equal(new[] { 1, 2, 3 }, target.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[target.COLUMNNAME_ROWNUMBER])));
+				Assert.Equal(3, ((DataGrid)target).VisibleRowCount);
 				Assert.Equal("Red", names(source));
 				move.Close();
+			});
+		}
+
+		[Fact]
+		public void ImportIntoInventoryAddsTheThreadsOfTheChosenBrand()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > Import Into Inventory: another brand chosen lists its thread sets; OK adds all its threads (T29).
+				driver.On<ImportThreadSetForm>(f =>
+				{
+					StartTests.Find<ComboBox>(f).OrderBy(c => c.Parent.Top).First().SelectedItem = "R-A Polyester 40";
+					DialogDriver.Press(f, "OK");
+				});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsImportIntoInventory.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				Assert.Subset(names(module.openChartsManager.currentChartView.currentDatagridView).Split(',').ToHashSet(),
+					new[] { "Cherry", "Poppy", "Red Multi", "White" }.ToHashSet());
+			});
+		}
+
+		[Fact]
+		public void AutoSaveWritesNewChartsToTheTempFolderOfTheUser()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two new charts, and the auto-save's ten minutes gone by: the module's activation saves both without asking
+				// for a name, into the temp folder in the user's documents folder; a closed one stays off File's recent list (T4).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentDatagridView.AddRow(1, 3);
+				typeof(ModuleManager).GetField("timer_AutoSave", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module.moduleManager, DateTime.Now.AddMinutes(-11));
+				module.Form_Activate(module, EventArgs.Empty);
+				Assert.StartsWith(Environment.GetFolderPath(Environment.SpecialFolder.Personal), chart.currentFilePath);
+				Assert.True(File.Exists(chart.currentFilePath));
+				int recent = new MRUs().Load().Rows.Count;
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(recent, new MRUs().Load().Rows.Count);
 			});
 		}
 
