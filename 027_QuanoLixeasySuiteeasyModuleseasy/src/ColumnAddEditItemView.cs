@@ -335,18 +335,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
             /// </summary>
             public override bool validateForm()
             {
-                bool result = true;
-
-                if (this.textBoxName.Text == "")
-                {
-                    result = false;
-                    this.textBoxName.Focus();
-                    CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
-                    commonFormFunctions.MsgBox(this, "You must enter a Mapping Name.", "", MessageBoxButtons.OK);
-                    commonFormFunctions = null;
-                }
-
-                return result;
+                return validateRequiredText(this.textBoxName, "You must enter a Mapping Name.");
             }
         #endregion Implementation Specific
     }

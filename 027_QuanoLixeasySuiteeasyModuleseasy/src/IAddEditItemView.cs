@@ -1077,6 +1077,21 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
             return true;
         }
 
+        /// <summary>
+        /// The check of a required box: an empty one takes the focus and the message is shown.
+        /// </summary>
+        protected bool validateRequiredText(TextBox textBox, string message)
+        {
+            if (textBox.Text != "")
+            {
+                return true;
+            }
+            textBox.Focus();
+            CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
+            commonFormFunctions.MsgBox(this, message, "", MessageBoxButtons.OK);
+            return false;
+        }
+
         public PictureForm pictureForm;
 
         public DataTable categoryItemsDataTable = null;

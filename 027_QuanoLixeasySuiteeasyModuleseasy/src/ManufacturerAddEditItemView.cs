@@ -254,18 +254,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		/// </summary>
 		public override bool validateForm()
 		{
-			bool result = true;
-
-			if (this.textBoxName.Text == "")
-			{
-				result = false;
-				this.textBoxName.Focus();
-				QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormFunctions commonFormFunctions = new QuanoLix.easySuite.Controllers.CommonFunctions.CommonFormFunctions();
-				commonFormFunctions.MsgBox(this, "You must enter a Name.", "", MessageBoxButtons.OK);
-				commonFormFunctions = null;
-			}
-
-			return result;
+			return validateRequiredText(this.textBoxName, "You must enter a Name.");
 		}
 	}
 }
