@@ -908,8 +908,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
                 if (comboBoxQuiltPattern != null && comboBoxQuiltPattern.SelectedItem != null)
                 {
                     quiltpatternname = comboBoxQuiltPattern.SelectedItem.ToString();
-                    // A pattern name that cannot be resolved gives an ID of 0, which then drives
-                    // the Find that follows.
+                    // A pattern name that cannot be resolved gives an ID of 0.
                     quiltpatternid = Convert.ToInt32(this.addEditItemController.GetQuiltPatternID(comboBoxQuiltPattern.SelectedItem.ToString()));
                 }
 
@@ -943,17 +942,16 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 
                 if (success)
                 {
-                    // After a save the record is looked up again by pattern ID, to read back its
-                    // ID and its last-updated text. If nothing is found, currentID keeps its
-                    // earlier value.
-                    MyWishListQuiltPatterns mydao = new MyWishListQuiltPatterns();
+                    // After a save the inventory entry is looked up again by its own ID, not the
+                    // pattern's, to read back its ID (this dialog has no last-updated box to fill).
+                    // If nothing is found, as for a new entry, currentID keeps its earlier value.
+                    MyInventoryQuiltPatterns mydao = new MyInventoryQuiltPatterns();
 
-                    DataRow myDataRow = mydao.Find(quiltpatternid);
+                    DataRow myDataRow = mydao.Find(currentID);
 
                     if (myDataRow != null)
                     {
-                        currentID = Convert.ToInt32(myDataRow[mydao.FIELD_MYWISHLISTQUILTPATTERNID].ToString());
-                        textBoxLastUpdated.Text = myDataRow[mydao.FIELD_MYWISHLISTQUILTPATTERNLASTUPDATED].ToString();
+                        currentID = Convert.ToInt32(myDataRow[mydao.FIELD_MYINVENTORYQUILTPATTERNID].ToString());
                     }
 
                     int charttypeid = 0;

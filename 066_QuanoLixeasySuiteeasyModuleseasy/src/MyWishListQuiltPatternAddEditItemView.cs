@@ -1055,8 +1055,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 				if (comboBoxQuiltPattern.SelectedItem != null)
 				{
 					quiltPatternName = comboBoxQuiltPattern.SelectedItem.ToString();
-					// GetQuiltPatternID returns 0 when the name is not found, and 0 is then used
-					// for the lookup after saving.
+					// GetQuiltPatternID returns 0 when the name is not found.
 					quiltPatternID = System.Convert.ToInt32(addEditItemController.GetQuiltPatternID(comboBoxQuiltPattern.SelectedItem.ToString()));
 				}
 	
@@ -1098,15 +1097,15 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 				if (retVal == true)
 				{
 					MyWishListQuiltPatterns	quiltPatterns		= new MyWishListQuiltPatterns();
-					// A null result leaves currentID and the last-updated text unchanged, but the
-					// panel and chart steps still run.
-					DataRow					dr					= quiltPatterns.Find(quiltPatternID);
+					// The entry is looked up by its own id, not the pattern's (this dialog has no
+					// last-updated box to fill). A new entry's id is still 0 here, so nothing is
+					// found and the panel and chart steps still run.
+					DataRow					dr					= quiltPatterns.Find(this.currentID);
 					
 					//set the data information
 					if (dr != null)
 					{
 						this.currentID = System.Convert.ToInt32(dr[quiltPatterns.FIELD_MYWISHLISTQUILTPATTERNID].ToString());
-						this.textBoxLastUpdated.Text = dr[quiltPatterns.FIELD_MYWISHLISTQUILTPATTERNLASTUPDATED].ToString();
 					}
 
 					//if the chart type is present in the list of available charts, then

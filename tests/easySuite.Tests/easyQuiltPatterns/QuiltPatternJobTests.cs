@@ -301,6 +301,38 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void PatternNumberedLikeAWishListEntryIsAddedToTheWishListAndTheInventory()
+		{
+			// A pattern of the user's own and a wish-list entry with the same id (the user's rows are numbered alike).
+			QuiltPatterns quiltPatterns = new QuiltPatterns();
+			DataTable patterns = quiltPatterns.Load();
+			string name = "Rose Wreath " + unique;
+			Assert.True(quiltPatterns.Add(patterns, 601, name, "", "", 603, "", "") && quiltPatterns.Save(patterns));
+			int id = Convert.ToInt32(quiltPatterns.Find(patterns, name)[quiltPatterns.FIELD_QUILTPATTERNID]);
+			MyWishListQuiltPatterns entries = new MyWishListQuiltPatterns();
+			DataTable wished = entries.Load();
+			if (entries.Find(wished, id) == null && entries.Add(wished, 1, 1, 605, 603, 0, unique))
+			{
+				wished.Rows[wished.Rows.Count - 1][entries.FIELD_MYWISHLISTQUILTPATTERNID] = id;
+				Assert.True(entries.Save(wished));
+			}
+
+			run((suite, module, driver) =>
+			{
+				foreach (MenuItem view in new[] { module.viewMenuUtility.menuItemViewMyWishListQuiltPattern, module.viewMenuUtility.menuItemViewMyInventoryQuiltPattern })
+				{
+					click(view);
+					IChartView chart = module.openChartsManager.currentChart;
+					driver.On<IAddEditItemView>(d => { d.comboBoxQuiltPattern.SelectedItem = name; d.numericUpDownAmount.Value = 4; DialogDriver.Press(d, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					Assert.Equal(0, driver.Pending);
+					// The entry is stored and its row shown (an entry's second column is its pattern's id).
+					Assert.Single(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => Convert.ToInt32(r[1]) == id);
+				}
+			});
+		}
+
+		[Fact]
 		public void ToolsMenuFollowsTheChartBroughtInFront()
 		{
 			MyWishListQuiltPatterns entries = new MyWishListQuiltPatterns();
