@@ -152,10 +152,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView
 		/// </summary>
 		public IChartView()
 		{
-			//
-			// Required for Windows Form Designer support
-			//
-			InitializeComponent();
+			// The derived views, which all start here, run InitializeComponent themselves, so the
+			// form's events (Closing's save question among them) are hooked once.
 
 			CurrentChartType = IChartView.ChartTypes.Projects;
 			CurrentChartTypeID = (int) Enum.Parse( typeof( IChartView.ChartTypes ), IChartView.ChartTypes.Project.ToString() );
