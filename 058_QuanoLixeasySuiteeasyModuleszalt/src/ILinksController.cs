@@ -1215,13 +1215,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             int projectID = 0;
        
             Projects oProjects = new Projects();
-            // Loads the table only once and caches it. Later lookups use this copy even if the
-            // source data changes.
+            // Fills the cached table, which Add adds to, once. The name is looked up in a table of
+            // its own, so a project saved after the cache was filled is found.
             if (projectsDataTable == null)
             {
                 projectsDataTable = oProjects.Load();
             }
-            DataRow projectRow = oProjects.Find(projectsDataTable, projectName);
+            DataRow projectRow = oProjects.Find(oProjects.Load(), projectName);
             if (projectRow != null)
             {
                 projectID = Convert.ToInt32(projectRow[oProjects.FIELD_PROJECTID].ToString());

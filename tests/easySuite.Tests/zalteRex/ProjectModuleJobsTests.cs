@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.zalteRex;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
@@ -317,6 +318,31 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				module.fileMenuUtility.menuItemFileClose.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(chart.IsDisposed);
+			});
+		}
+
+		[Fact]
+		public void WishListEntryForAProjectMadeAfterTheListOpenedIsStoredAndShownWithIt()
+		{
+			run((suite, module, driver) =>
+			{
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListProject.PerformClick();
+				IChartView wishes = module.openChartsManager.currentChart;
+				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wants " + unique; DialogDriver.Press(v, "OK"); })
+					.On<MyWishListProjectAddEditItemView>(v => DialogDriver.Press(v, "OK"));
+				wishes.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				// A first entry has the list's links controller read the projects there are.
+				wishes.currentLinksView.OpenAddEditItem("Add", 301);
+
+				// A project saved by the project form's controller afterwards is dropped on the list's tiles.
+				ProjectAddEditFormController project = new ProjectAddEditFormController(0, null, module);
+				project.Save("Crane " + unique, "", "", "", "", new CheckedListBox(), new CheckedListBox(), new ComboBox());
+				driver.On<MyWishListProjectAddEditItemView>(v => DialogDriver.Press(v, "OK"));
+				wishes.currentLinksView.OpenAddEditItem("Add", project.currentID);
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Crane " + unique, StartTests.Find<LinkLabel>((Control)wishes.currentLinksView).Select(l => l.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new MyWishListProjects().Load().Select("MYWISHLISTPROJECTPROJECTID = " + project.currentID));
 			});
 		}
 
