@@ -1372,8 +1372,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		/// <summary>
 		/// The default icon is applied first, so a node keeps a usable icon if decoding or loading
 		/// fails. A non-empty embedded image takes precedence over the file name. A file name
-		/// starting with "/" is resolved against the controller's program directory. Any other file
-		/// name is used as given.
+		/// starting with "/" that is not an existing file's full path is resolved against the
+		/// controller's program directory. Any other file name is used as given.
 		/// </summary>
 		public virtual TreeNode SetTreeNodeImage(TreeNode treeNode, String embeddedImage, String imageFileName, Boolean useDefaultImage)
 		{
@@ -1400,7 +1400,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 					if (treeViewController != null)
 					{
-						if (imageFileName.StartsWith("/"))
+						// A full path to an existing file (as on Unix) is used as it is.
+						if (imageFileName.StartsWith("/") && !System.IO.File.Exists(imageFileName))
 						{
 							imageDirectory = treeViewController.programDirectory;
 						}

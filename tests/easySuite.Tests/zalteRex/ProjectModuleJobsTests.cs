@@ -346,6 +346,37 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TreeReloadsLogNoErrorForAProjectPictureGivenByItsFullPath()
+		{
+			run((suite, module, driver) =>
+			{
+				string log = fixture.UserDirectory + "Logs/EasyOrganizerSuite.log";
+				Func<string> logged = () => File.Exists(log) ? File.ReadAllText(log) : "";
+				int start = logged().Length;
+				string picture = Path.Combine(fixture.Root, "lamp-" + unique + ".png");
+				using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(8, 8))
+				{
+					bitmap.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
+				}
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Shades " + unique; DialogDriver.Press(v, "OK"); })
+					.On<PictureForm>(f => { f.textBoxFileName.Text = picture; DialogDriver.Press(f, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+
+				// File > Save of a new project with the picture reloads the tree.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Lamp " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxProjectCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Shades " + unique), true);
+				chart.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(picture, new Projects().Load().Select("PROJECTNAME = 'Lamp " + unique + "'").Single()["PROJECTIMAGEFILENAME"].ToString());
+				Assert.DoesNotContain("SetTreeNodeImage", logged().Substring(start));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
