@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.zalteRex;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
@@ -299,6 +300,80 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				tools.menuItemToolsBackupRecover.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Empty(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Later " + unique + "'"));
+			});
+		}
+
+		[Fact]
+		public void ClosingAChangedProjectAsksOnceWhetherToSaveIt()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxDescription.Text += " red";
+				// One question, answered No; a second one would go unanswered.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(chart.IsDisposed);
+			});
+		}
+
+		[Fact]
+		public void WishListEntryForAProjectMadeAfterTheListOpenedIsStoredAndShownWithIt()
+		{
+			run((suite, module, driver) =>
+			{
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListProject.PerformClick();
+				IChartView wishes = module.openChartsManager.currentChart;
+				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wants " + unique; DialogDriver.Press(v, "OK"); })
+					.On<MyWishListProjectAddEditItemView>(v => DialogDriver.Press(v, "OK"));
+				wishes.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				// A first entry has the list's links controller read the projects there are.
+				wishes.currentLinksView.OpenAddEditItem("Add", 301);
+
+				// A project saved by the project form's controller afterwards is dropped on the list's tiles.
+				ProjectAddEditFormController project = new ProjectAddEditFormController(0, null, module);
+				project.Save("Crane " + unique, "", "", "", "", new CheckedListBox(), new CheckedListBox(), new ComboBox());
+				driver.On<MyWishListProjectAddEditItemView>(v => DialogDriver.Press(v, "OK"));
+				wishes.currentLinksView.OpenAddEditItem("Add", project.currentID);
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Crane " + unique, StartTests.Find<LinkLabel>((Control)wishes.currentLinksView).Select(l => l.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new MyWishListProjects().Load().Select("MYWISHLISTPROJECTPROJECTID = " + project.currentID));
+			});
+		}
+
+		[Fact]
+		public void TreeReloadsLogNoErrorForAProjectPictureGivenByItsFullPath()
+		{
+			run((suite, module, driver) =>
+			{
+				string log = fixture.UserDirectory + "Logs/EasyOrganizerSuite.log";
+				Func<string> logged = () => File.Exists(log) ? File.ReadAllText(log) : "";
+				int start = logged().Length;
+				string picture = Path.Combine(fixture.Root, "lamp-" + unique + ".png");
+				using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(8, 8))
+				{
+					bitmap.Save(picture, System.Drawing.Imaging.ImageFormat.Png);
+				}
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Shades " + unique; DialogDriver.Press(v, "OK"); })
+					.On<PictureForm>(f => { f.textBoxFileName.Text = picture; DialogDriver.Press(f, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+
+				// File > Save of a new project with the picture reloads the tree.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Lamp " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxProjectCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Shades " + unique), true);
+				chart.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(picture, new Projects().Load().Select("PROJECTNAME = 'Lamp " + unique + "'").Single()["PROJECTIMAGEFILENAME"].ToString());
+				Assert.DoesNotContain("SetTreeNodeImage", logged().Substring(start));
 			});
 		}
 
