@@ -2953,17 +2953,19 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                         {
                             if (currentChart.CurrentChartType == IChartView.ChartTypes.WebsiteChart)
                             {
-                                currentChart.currentForm.ClearComboBox(currentChart.currentForm.comboBoxWebsiteRating);
-
                                 int rating = 0;
-                                if(currentChart.currentForm.currentDataRow != null)
+                                bool isDirty = currentChart.currentForm.IsDirty;
+                                if(currentChart.currentForm.comboBoxWebsiteRating.SelectedItem != null)
                                 {
-                                    Websites websitesDAO = new Websites();
-                                    // The website's current rating is kept so it is selected again
-                                    // after the list is rebuilt.
-                                    rating = Convert.ToInt32(currentChart.currentForm.currentDataRow[websitesDAO.FIELD_WEBSITERATINGID].ToString());
-                                    websitesDAO = null;
+                                    Ratings ratingsDAO = new Ratings();
+                                    // The rating the website shows, saved or not, is kept by its id so it
+                                    // is selected again after the list is rebuilt.
+                                    DataRow ratingDataRow = ratingsDAO.Find(currentChart.currentForm.ratingsDataTable, currentChart.currentForm.comboBoxWebsiteRating.SelectedItem.ToString());
+                                    rating = ratingDataRow == null ? 0 : Convert.ToInt32(ratingDataRow[ratingsDAO.FIELD_RATINGID].ToString());
+                                    ratingsDAO = null;
                                 }
+
+                                currentChart.currentForm.ClearComboBox(currentChart.currentForm.comboBoxWebsiteRating);
 
                                 if(currentDataView == null)
                                 {
@@ -2975,6 +2977,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                 }
 
                                 currentChart.currentForm.LoadRatingsComboBox(currentChart.currentForm.comboBoxWebsiteRating, rating);
+                                currentChart.currentForm.IsDirty = isDirty;
                                 currentChart.currentForm.comboBoxWebsiteRating.Refresh();
                                 currentChart.currentForm.Refresh();
                             }

@@ -215,6 +215,26 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ANewWebsiteKeepsTheRatingItShowsWhenTheRatingsAreLoadedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, a rating picked; the Ratings table gets a rating and is closed without saving it.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				ComboBox rating = module.openChartsManager.currentChart.currentForm.comboBoxWebsiteRating;
+				rating.SelectedIndex = 0;
+				string shown = rating.Text;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = "Outstanding " + unique; d.textBoxDescription.Text = "6"; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(shown, rating.Text);
+			});
+		}
+
+		[Fact]
 		public void FirefoxBookmarksAreImportedAsWebsitesInTheirFolders()
 		{
 			// A small Firefox profile: a folder "Quilting <id>" in the bookmarks menu holding one bookmark.
