@@ -2826,6 +2826,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                         {
                             if (currentChart.CurrentChartType == IChartView.ChartTypes.WebsiteChart)
                             {
+                                // The form's ticks, saved or not, are set again after the reload: a
+                                // ticked folder by its id, so it stays ticked when renamed (as easyEmbFile's).
+                                CheckedListBox categoryItemsListBox = currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
+                                object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
+                                categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                DataTable checkedItemsDataTable = currentChart.currentForm.addEditFormController.categoryItemsDataTable;
+                                bool isDirty = currentChart.currentForm.IsDirty;
+
                                 currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxWebsiteCategoryItems);
                                 int categoryID = currentChart.currentForm.GetCategoryID("Websites");
 
@@ -2841,7 +2849,24 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                 }
 
                                 currentChart.currentForm.LoadCategoryItemListBox(currentChart.currentForm.checkedListBoxWebsiteCategoryItems, categoryID);
-                                currentChart.currentForm.SetCategoryItemsData();
+
+                                CategoryItems categoryItemsDAO = new CategoryItems();
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    string checkedItemName = checkedItem.ToString();
+                                    DataRow checkedItemDataRow = categoryItemsDAO.Find(checkedItemsDataTable, checkedItemName);
+                                    if (checkedItemDataRow != null)
+                                    {
+                                        checkedItemDataRow = categoryItemsDAO.Find(currentChart.currentForm.addEditFormController.categoryItemsDataTable, Convert.ToInt32(checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMID].ToString()));
+                                        checkedItemName = checkedItemDataRow == null ? "" : checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMNAME].ToString();
+                                    }
+                                    int checkedItemIndex = categoryItemsListBox.Items.IndexOf(checkedItemName);
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
                                 currentChart.currentForm.checkedListBoxWebsiteCategoryItems.Refresh();
                                 currentChart.currentForm.Refresh();
                             }

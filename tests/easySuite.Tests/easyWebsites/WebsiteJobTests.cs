@@ -139,17 +139,18 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				string name = "Blogs " + unique;
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
 				module.moduleToolsMenuUtility.menuItemToolsAddCategory.PerformClick();
-				// A website open while the folder is renamed keeps its folder ticked.
+				// A website open while the folder is renamed keeps its folders ticked, the one ticked and not saved too.
 				TreeNode mine = node(tree.Nodes, "My Websites");
 				mine.Expand();
 				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
 				module.moduleToolsMenuUtility.menuItemToolsEditWebsite.PerformClick();
 				CheckedListBox folders = module.openChartsManager.currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Embroidery"), true);
 				click(tree, node(tree.Nodes, name));
 
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " I Read"; d.buttonOK.PerformClick(); });
 				module.moduleToolsMenuUtility.menuItemToolsEditCategory.PerformClick();
-				Assert.Equal("My Websites", string.Join(",", folders.CheckedItems.Cast<object>()));
+				Assert.Equal("Embroidery,My Websites", string.Join(",", folders.CheckedItems.Cast<object>()));
 				click(tree, node(tree.Nodes, name + " I Read"));
 				DataRow item = new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + name + " I Read'").Single();
 
