@@ -820,6 +820,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 			string undoData = getUndoMetaData() + getUndoDataForSelectedRows();
 
 			int[] selectedRowIndexes = (int[])currentSelectedRowIndexes.Clone();
+			// The current row is set back as easyThreads' DeleteSelectedRows does, but before the rows go:
+			// Mono's grid keeps its current row on a deleted last row and can't be moved off it after.
+			SetCurrentRow(selectedRowIndexes[selectedRowIndexes.Length - 1] - selectedRowIndexes.Length);
 			for(int i = selectedRowIndexes.Length - 1; i >= 0; i--)
 			{
 				DeleteRow(selectedRowIndexes[i]);
