@@ -2826,6 +2826,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                         {
                             if (currentChart.CurrentChartType == IChartView.ChartTypes.WebsiteChart)
                             {
+                                // The form's ticks, saved or not, are set again after the reload: a
+                                // ticked folder by its id, so it stays ticked when renamed (as easyEmbFile's).
+                                CheckedListBox categoryItemsListBox = currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
+                                object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
+                                categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                DataTable checkedItemsDataTable = currentChart.currentForm.addEditFormController.categoryItemsDataTable;
+                                bool isDirty = currentChart.currentForm.IsDirty;
+
                                 currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxWebsiteCategoryItems);
                                 int categoryID = currentChart.currentForm.GetCategoryID("Websites");
 
@@ -2841,7 +2849,24 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                 }
 
                                 currentChart.currentForm.LoadCategoryItemListBox(currentChart.currentForm.checkedListBoxWebsiteCategoryItems, categoryID);
-                                currentChart.currentForm.SetCategoryItemsData();
+
+                                CategoryItems categoryItemsDAO = new CategoryItems();
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    string checkedItemName = checkedItem.ToString();
+                                    DataRow checkedItemDataRow = categoryItemsDAO.Find(checkedItemsDataTable, checkedItemName);
+                                    if (checkedItemDataRow != null)
+                                    {
+                                        checkedItemDataRow = categoryItemsDAO.Find(currentChart.currentForm.addEditFormController.categoryItemsDataTable, Convert.ToInt32(checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMID].ToString()));
+                                        checkedItemName = checkedItemDataRow == null ? "" : checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMNAME].ToString();
+                                    }
+                                    int checkedItemIndex = categoryItemsListBox.Items.IndexOf(checkedItemName);
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
                                 currentChart.currentForm.checkedListBoxWebsiteCategoryItems.Refresh();
                                 currentChart.currentForm.Refresh();
                             }
@@ -2953,17 +2978,19 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                         {
                             if (currentChart.CurrentChartType == IChartView.ChartTypes.WebsiteChart)
                             {
-                                currentChart.currentForm.ClearComboBox(currentChart.currentForm.comboBoxWebsiteRating);
-
                                 int rating = 0;
-                                if(currentChart.currentForm.currentDataRow != null)
+                                bool isDirty = currentChart.currentForm.IsDirty;
+                                if(currentChart.currentForm.comboBoxWebsiteRating.SelectedItem != null)
                                 {
-                                    Websites websitesDAO = new Websites();
-                                    // The website's current rating is kept so it is selected again
-                                    // after the list is rebuilt.
-                                    rating = Convert.ToInt32(currentChart.currentForm.currentDataRow[websitesDAO.FIELD_WEBSITERATINGID].ToString());
-                                    websitesDAO = null;
+                                    Ratings ratingsDAO = new Ratings();
+                                    // The rating the website shows, saved or not, is kept by its id so it
+                                    // is selected again after the list is rebuilt.
+                                    DataRow ratingDataRow = ratingsDAO.Find(currentChart.currentForm.ratingsDataTable, currentChart.currentForm.comboBoxWebsiteRating.SelectedItem.ToString());
+                                    rating = ratingDataRow == null ? 0 : Convert.ToInt32(ratingDataRow[ratingsDAO.FIELD_RATINGID].ToString());
+                                    ratingsDAO = null;
                                 }
+
+                                currentChart.currentForm.ClearComboBox(currentChart.currentForm.comboBoxWebsiteRating);
 
                                 if(currentDataView == null)
                                 {
@@ -2975,6 +3002,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                 }
 
                                 currentChart.currentForm.LoadRatingsComboBox(currentChart.currentForm.comboBoxWebsiteRating, rating);
+                                currentChart.currentForm.IsDirty = isDirty;
                                 currentChart.currentForm.comboBoxWebsiteRating.Refresh();
                                 currentChart.currentForm.Refresh();
                             }

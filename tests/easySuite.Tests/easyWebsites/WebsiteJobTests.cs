@@ -139,17 +139,18 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				string name = "Blogs " + unique;
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
 				module.moduleToolsMenuUtility.menuItemToolsAddCategory.PerformClick();
-				// A website open while the folder is renamed keeps its folder ticked.
+				// A website open while the folder is renamed keeps its folders ticked, the one ticked and not saved too.
 				TreeNode mine = node(tree.Nodes, "My Websites");
 				mine.Expand();
 				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
 				module.moduleToolsMenuUtility.menuItemToolsEditWebsite.PerformClick();
 				CheckedListBox folders = module.openChartsManager.currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Embroidery"), true);
 				click(tree, node(tree.Nodes, name));
 
 				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " I Read"; d.buttonOK.PerformClick(); });
 				module.moduleToolsMenuUtility.menuItemToolsEditCategory.PerformClick();
-				Assert.Equal("My Websites", string.Join(",", folders.CheckedItems.Cast<object>()));
+				Assert.Equal("Embroidery,My Websites", string.Join(",", folders.CheckedItems.Cast<object>()));
 				click(tree, node(tree.Nodes, name + " I Read"));
 				DataRow item = new CategoryItems().LoadByCategory(701).Select("CATEGORYITEMNAME = '" + name + " I Read'").Single();
 
@@ -211,6 +212,26 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 					}
 				}
 				Assert.All(added, Assert.NotNull);
+			});
+		}
+
+		[Fact]
+		public void ANewWebsiteKeepsTheRatingItShowsWhenTheRatingsAreLoadedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, a rating picked; the Ratings table gets a rating and is closed without saving it.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				ComboBox rating = module.openChartsManager.currentChart.currentForm.comboBoxWebsiteRating;
+				rating.SelectedIndex = 0;
+				string shown = rating.Text;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = "Outstanding " + unique; d.textBoxDescription.Text = "6"; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(shown, rating.Text);
 			});
 		}
 
@@ -331,6 +352,34 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				ModuleKeywords links = new ModuleKeywords();
 				Assert.All(links.Load().Select(links.FIELD_MODULEKEYWORDKEYWORDID + " = " + id), l => Assert.True(Convert.ToBoolean(l[links.FIELD_MODULEKEYWORDISDELETED])));
 				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDID = " + id + " AND KEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void TheKeywordsGridsLastRowIsDeletedAndTheGridTakesAClickAfter()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				foreach (string name in new[] { "sewing " + unique, "quilting " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Opened again, its last row clicked (it alone chosen), Tools > Delete Row; a click on the first row then.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				int count = chart.currentGrid.CurrentDataView.Count;
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(count - 1, chart.currentGrid.CurrentDataView.Count);
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(0, chart.currentGrid.CurrentRowIndex);
 			});
 		}
 
