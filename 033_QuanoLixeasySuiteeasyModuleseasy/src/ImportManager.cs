@@ -29,6 +29,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
         private DataTable fabricsDataTable;
         private DataTable manufacturersDataTable;
         private DataTable moduleManufacturersDataTable;
+        // One for the whole import: each new link's id follows the last one it gave out.
+        private SystemUserDAO.ModuleManufacturers moduleManufacturers = new SystemUserDAO.ModuleManufacturers();
         private DataTable linesDataTable;
         private DataTable ratingsDataTable;
         private DataTable myInventoryFabricsDataTable;
@@ -1623,7 +1625,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             
             if(manufacturerID != 0)
             { 
-                SystemUserDAO.ModuleManufacturers moduleManufacturers = new SystemUserDAO.ModuleManufacturers();
                 if (moduleManufacturersDataTable == null)
                     moduleManufacturersDataTable = moduleManufacturers.LoadByModule(moduleID);
 
@@ -1633,8 +1634,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                 }
                 else
                     returnValue = true;
-
-                moduleManufacturers = null;
             }
 
             return returnValue;

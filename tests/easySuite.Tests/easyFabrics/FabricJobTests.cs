@@ -276,6 +276,24 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ImportBringingTwoNewMakersListsBothInTheModule()
+		{
+			run((suite, module, driver) =>
+			{
+				string import = Path.Combine(fixture.Root, "makers-" + unique + ".csv");
+				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Lighthouse " + unique + ",Beacon " + unique + ",Lamp " + unique + ",1,Yards,,,Makers " + unique + ",,\r\n"
+					+ "Fernhill " + unique + ",Fern " + unique + ",Frond " + unique + ",1,Yards,,,Makers " + unique + ",,\r\n"
+					+ "Northwind Textiles,Meadow Solids,Meadow Solids Snow,1,Yards,,,Makers " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// Each new maker is one of this module's, the first as well as the last.
+				DataTable makers = new Manufacturers().LoadByModule(5);
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Lighthouse " + unique + "'"));
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Fernhill " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void ModuleReadsItsOwnPreferencesAndRatingsAndOpensTheSystemTablesToTheTrial()
 		{
 			run((suite, module, driver) =>
