@@ -541,7 +541,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			}
 			if (this.CurrentDataView != null)
 			{
+				// The grid lets go of the view before its filter changes and is bound again after,
+				// as easyQuiltPatterns' grid does: a grid still bound to an empty view that fills
+				// moves to a row it has not laid out and can no longer change its current row.
+				this.SetDataBinding(null, "");
 				this.CurrentDataView.RowFilter	= this.rowFilter;
+				this.SetDataBinding(this.CurrentDataView, "");
 				// On an empty view the current row, scroll position and status bar are left as
 				// they were.
 				if (this.CurrentDataView.Count > 0)

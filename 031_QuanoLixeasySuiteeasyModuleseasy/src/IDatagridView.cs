@@ -1213,11 +1213,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 
 		/// <summary>
 		/// Redraws the grid. When a filter has brought rows into a view that showed none, the list's
-		/// binding is refreshed first, as Mono's DataGrid lays out no rows for them until then.
+		/// binding is refreshed first, as Mono's DataGrid lays out no rows for them until then (not
+		/// before the grid has its window, when Mono's grid refuses the current row it would move to).
 		/// </summary>
 		public override void Refresh()
 		{
-			if (this.DataSource != null && this.BindingContext != null && this.CurrentDataView != null)
+			if (this.IsHandleCreated && this.DataSource != null && this.BindingContext != null && this.CurrentDataView != null)
 			{
 				if (this.VisibleRowCount == 0 && this.CurrentDataView.Count > 0)
 				{

@@ -403,8 +403,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("Dark gray cotton solid", charcoal["FABRICDESCRIPTION"].ToString());
 
-				// Tools > Move Rows: Copy puts a copy of the current fabric (the one Replace found) into the chart; this
-				// chart keeps its rows in name order, so a move shows no change.
+				// Tools > Move Rows: Copy puts a copy of the current fabric (the one Replace found) into the chart.
 				tools.menuItemToolsMoveRow.PerformClick();
 				Application.DoEvents();
 				Form move = Application.OpenForms.Cast<Form>().Single(f => f is MoveRowForm);
@@ -462,6 +461,35 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(new[] { before[1], before[0] }, keywordNames().Take(2).ToArray());
 
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void FabricsChartMovesTheSecondFabricOfTheLineChosenFirst()
+		{
+			// A line with no fabrics yet.
+			Lines lines = new Lines();
+			DataTable table = lines.Load();
+			Assert.True(lines.Add(table, 501, "Bare " + unique, "", 0) && lines.Save(table));
+
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Bare " + unique;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				// The second fabric picked in the chart goes first with Tools > Move Rows.
+				DataView rows = chart.currentGrid.CurrentDataView;
+				object second = rows[1]["FABRICID"];
+				chart.currentGrid.SetCurrentRow(1);
+				tools.menuItemToolsMoveRow.PerformClick();
+				Application.DoEvents();
+				Form move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				DialogDriver.Press(move, "Move");
+				move.Close();
+				Assert.Equal(second, rows[0]["FABRICID"]);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
