@@ -276,6 +276,24 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ImportBringingTwoNewMakersListsBothInTheModule()
+		{
+			run((suite, module, driver) =>
+			{
+				string import = Path.Combine(fixture.Root, "makers-" + unique + ".csv");
+				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Lighthouse " + unique + ",Beacon " + unique + ",Lamp " + unique + ",1,Yards,,,Makers " + unique + ",,\r\n"
+					+ "Fernhill " + unique + ",Fern " + unique + ",Frond " + unique + ",1,Yards,,,Makers " + unique + ",,\r\n"
+					+ "Northwind Textiles,Meadow Solids,Meadow Solids Snow,1,Yards,,,Makers " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// Each new maker is one of this module's, the first as well as the last.
+				DataTable makers = new Manufacturers().LoadByModule(5);
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Lighthouse " + unique + "'"));
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Fernhill " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void ModuleReadsItsOwnPreferencesAndRatingsAndOpensTheSystemTablesToTheTrial()
 		{
 			run((suite, module, driver) =>
@@ -385,8 +403,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("Dark gray cotton solid", charcoal["FABRICDESCRIPTION"].ToString());
 
-				// Tools > Move Rows: Copy puts a copy of the current fabric (the one Replace found) into the chart; this
-				// chart keeps its rows in name order, so a move shows no change.
+				// Tools > Move Rows: Copy puts a copy of the current fabric (the one Replace found) into the chart.
 				tools.menuItemToolsMoveRow.PerformClick();
 				Application.DoEvents();
 				Form move = Application.OpenForms.Cast<Form>().Single(f => f is MoveRowForm);
@@ -444,6 +461,35 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(new[] { before[1], before[0] }, keywordNames().Take(2).ToArray());
 
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void FabricsChartMovesTheSecondFabricOfTheLineChosenFirst()
+		{
+			// A line with no fabrics yet.
+			Lines lines = new Lines();
+			DataTable table = lines.Load();
+			Assert.True(lines.Add(table, 501, "Bare " + unique, "", 0) && lines.Save(table));
+
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Bare " + unique;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				// The second fabric picked in the chart goes first with Tools > Move Rows.
+				DataView rows = chart.currentGrid.CurrentDataView;
+				object second = rows[1]["FABRICID"];
+				chart.currentGrid.SetCurrentRow(1);
+				tools.menuItemToolsMoveRow.PerformClick();
+				Application.DoEvents();
+				Form move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				DialogDriver.Press(move, "Move");
+				move.Close();
+				Assert.Equal(second, rows[0]["FABRICID"]);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
