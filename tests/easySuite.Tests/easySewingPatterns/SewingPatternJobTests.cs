@@ -5,6 +5,7 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easySewingPatterns;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtility;
@@ -409,6 +410,33 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 			Assert.Equal(1, new SewingPatterns().Load().Select("SEWINGPATTERNNAME = 'Sample pattern'").Length);
+		}
+
+		[Fact]
+		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
+		{
+			run((suite, module, driver) =>
+			{
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				links.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				Assert.False(shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save").Enabled);
+
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Sample pattern"; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the link.
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = 1901"));
+			});
 		}
 
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
