@@ -439,6 +439,32 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void GridRowDeletedIsBroughtBackByEditUndoAndDeletedAgainByRedo()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// Listed in the grid's view, and laid out by the grid (Mono's DataGrid keeps its laid-out rows in a field).
+				Func<bool> listed = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Any(r => r["SEWINGPATTERNNAME"].ToString() == "Sample pattern")
+					&& ((Array)typeof(DataGrid).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chart.currentGrid)).Length == chart.currentGrid.CurrentDataView.Count;
+				// Every pattern of the maker is picked and deleted, so the grid empties.
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				edit.menuItemEditSelectAll.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Empty(chart.currentGrid.CurrentDataView);
+
+				edit.menuItemEditUndo.PerformClick();
+				Assert.True(listed());
+				edit.menuItemEditRedo.PerformClick();
+				Assert.False(listed());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

@@ -255,7 +255,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             {
                 TextBox findTextBox = getFindTextBox();
 
-                if (findTextBox != null)
+                if (findTextBox != null && findTextBox.Focused == true)
                 {
                     if (findTextBox.Focused == true)
                     {
@@ -291,7 +291,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             {
                 TextBox findTextBox = getFindTextBox();
 
-                if (findTextBox != null)
+                if (findTextBox != null && findTextBox.Focused == true)
                 {
                     if (findTextBox.Focused == true)
                     {

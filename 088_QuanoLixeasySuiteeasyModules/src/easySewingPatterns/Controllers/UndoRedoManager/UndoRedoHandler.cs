@@ -145,6 +145,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
                 }
 
                 grid.IsDirty = true;
+                // Bound again, so the grid lays out the rows now shown (under Mono a grid bound to a
+                // view that went empty shows none of the rows that come back).
+                grid.SetDataBinding(null, "");
+                grid.SetDataBinding(grid.CurrentDataView, "");
                 grid.ApplyFilter(grid.CurrentParentID, grid.CurrentShowDeleted);
                 grid.Refresh();
             }
