@@ -465,6 +465,21 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void EditFindAndReplaceAreOfferedOnlyWhereTheModuleCanFindAndReplace()
+		{
+			run((suite, module, driver) =>
+			{
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				Assert.False(edit.menuItemEditFind.Enabled || edit.menuItemEditReplace.Enabled);
+				Assert.True(edit.menuItemEditUndo.Enabled && edit.menuItemEditGoTo.Enabled);
+
+				module.OpenChart(1901);
+				Assert.False(edit.menuItemEditFind.Enabled || edit.menuItemEditReplace.Enabled);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

@@ -1121,6 +1121,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         /// </summary>
         public void EnableMenuItems_Edit()
         {
+            bool blnEnableEditUndo = true;
+            bool blnEnableEditRedo = true;
             bool blnEnableEditSeparator1 = true;
             bool blnEnableEditCut = true;
             bool blnEnableEditCopy = true;
@@ -1130,8 +1132,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             bool blnEnableEditClear = false;
             bool blnEnableEditSelectAll = true;
             bool blnEnableEditSeparator3 = true;
-            bool blnEnableEditFind = true;
-            bool blnEnableEditReplace = true;
+            bool blnEnableEditFind = this.FindReplaceEligibleOpenCharts();
+            bool blnEnableEditReplace = this.FindReplaceEligibleOpenCharts();
             bool blnEnableEditGoTo = true;
             bool blnEnableEditRefresh = true;
             bool blnEnableEditSeparator4 = false;
@@ -1140,6 +1142,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             {
                 if (this.openChartsManager.currentChart == null)
                 {
+                    blnEnableEditUndo = false;
+                    blnEnableEditRedo = false;
                     blnEnableEditSeparator1 = false;
                     blnEnableEditCut = false;
                     blnEnableEditCopy = false;
@@ -1166,7 +1170,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
             if (this.editMenuUtility != null)
             {
-                this.editMenuUtility.EnableMenuItems(blnEnableEditSeparator1, blnEnableEditCut, blnEnableEditCopy, blnEnableEditPaste, blnEnableEditPasteSpecial, blnEnableEditSeparator2, blnEnableEditClear, blnEnableEditSelectAll, blnEnableEditSeparator3, blnEnableEditFind, blnEnableEditReplace, blnEnableEditGoTo, blnEnableEditRefresh, blnEnableEditSeparator4);
+                // The edit menu takes Undo and Redo first; it has no Refresh item.
+                this.editMenuUtility.EnableMenuItems(blnEnableEditUndo, blnEnableEditRedo, blnEnableEditSeparator1, blnEnableEditCut, blnEnableEditCopy, blnEnableEditPaste, blnEnableEditPasteSpecial, blnEnableEditSeparator2, blnEnableEditClear, blnEnableEditSelectAll, blnEnableEditSeparator3, blnEnableEditFind, blnEnableEditReplace, blnEnableEditGoTo);
             }
         }
 
