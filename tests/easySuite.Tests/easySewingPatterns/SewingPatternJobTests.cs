@@ -5,6 +5,7 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easySewingPatterns;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtility;
@@ -409,6 +410,74 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 			Assert.Equal(1, new SewingPatterns().Load().Select("SEWINGPATTERNNAME = 'Sample pattern'").Length);
+		}
+
+		[Fact]
+		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
+		{
+			run((suite, module, driver) =>
+			{
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				links.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				Assert.False(shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save").Enabled);
+
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Sample pattern"; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the link.
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = 1901"));
+			});
+		}
+
+		[Fact]
+		public void GridRowDeletedIsBroughtBackByEditUndoAndDeletedAgainByRedo()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// Listed in the grid's view, and laid out by the grid (Mono's DataGrid keeps its laid-out rows in a field).
+				Func<bool> listed = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Any(r => r["SEWINGPATTERNNAME"].ToString() == "Sample pattern")
+					&& ((Array)typeof(DataGrid).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chart.currentGrid)).Length == chart.currentGrid.CurrentDataView.Count;
+				// Every pattern of the maker is picked and deleted, so the grid empties.
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				edit.menuItemEditSelectAll.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Empty(chart.currentGrid.CurrentDataView);
+
+				edit.menuItemEditUndo.PerformClick();
+				Assert.True(listed());
+				edit.menuItemEditRedo.PerformClick();
+				Assert.False(listed());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
+
+		[Fact]
+		public void EditFindAndReplaceAreOfferedOnlyWhereTheModuleCanFindAndReplace()
+		{
+			run((suite, module, driver) =>
+			{
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				Assert.False(edit.menuItemEditFind.Enabled || edit.menuItemEditReplace.Enabled);
+				Assert.True(edit.menuItemEditUndo.Enabled && edit.menuItemEditGoTo.Enabled);
+
+				module.OpenChart(1901);
+				Assert.False(edit.menuItemEditFind.Enabled || edit.menuItemEditReplace.Enabled);
+			});
 		}
 
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
