@@ -32,8 +32,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
 
         private int[] searchedOpenChartIndexes;
         private IChartView currentChart;
-        private int currentRowIndex;
-        private int currentColumnIndex;
+        public int currentRowIndex;
+        public int currentColumnIndex;
         private string currentColumnName;
         private string currentSearchText;
         private string currentReplaceText;
@@ -50,7 +50,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
         /// </summary>
         private int unfoundRowIndex = 9999;
         private int unfoundColumnIndex = 9999;
-        private int foundCount = 0;
+        public int foundCount = 0;
         private int replacedCount = 0;
         public Form mdiParent;
 

@@ -634,6 +634,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView
                 findReplaceFormController.ResetVariables(false, comboBoxFindWhat.Text, comboBoxReplaceWith.Text);
                 findReplaceFormController.UnhighlightFoundText();
                 findReplaceFormController.FindNext(radioButtonUp.Checked, radioButtonAllOpenCharts.Checked, checkBoxMatchWholeWord.Checked, checkBoxMatchCase.Checked);
+                currentRowIndex = findReplaceFormController.currentRowIndex;
+                currentColumnIndex = findReplaceFormController.currentColumnIndex;
+                foundCount = findReplaceFormController.foundCount;
 
                 if ((currentRowIndex != unfoundRowIndex) && (currentColumnIndex != unfoundColumnIndex))
                 {

@@ -60,7 +60,28 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				};
 				Assert.Equal("Green", found());
 				Assert.Equal("Blue", found());
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				DialogDriver.Press(find, "Find Next");
+				find.Close();
+			});
+		}
+
+		[Fact]
+		public void FindNextOfAMissingTextSaysSoAndTheGridGoesOn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Edit > Find on the Threads table: Find Next of "Purple", in no row, says it was not found, and the grid still
+				// shows its four rows (T13).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				DataGrid grid = (DataGrid)module.openChartsManager.currentChartView.currentDatagridView;
+				((EditMenu)module.editMenuUtility).menuItemEditFind.PerformClick();
+				FindReplaceForm find = Application.OpenForms.OfType<FindReplaceForm>().Single();
+				StartTests.Find<ComboBox>(find).First().Text = "Purple";
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				DialogDriver.Press(find, "Find Next");
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(4, grid.VisibleRowCount);
 				find.Close();
 			});
 		}
