@@ -230,6 +230,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                 currentDataGridView.DeleteRow(currentSelectedRowIndexes[i] + removedRows);
                             }
                         }
+                        // A current row past the rows left goes back to the last one, as Tools >
+                        // Delete Row sets it back.
+                        currentDataGridView.SetCurrentRow(currentDataGridView.CurrentCell.RowNumber);
                         currentDataGridView.Refresh();
                         result = true;
                     }

@@ -250,6 +250,40 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ChartWhoseLastRowWasMovedOpensAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				IDatagridView source = first.currentDatagridView;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+				source.AddRow(1, 4);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = charts.currentChartView;
+				second.currentDatagridView.AddRow(1, 2);
+
+				// Window > Thread Chart 1, Tools > Move Threads of Blue, its last row, into Thread Chart 2; then Window > Thread
+				// Chart 2 and back to Thread Chart 1 (T17, T24).
+				first.Activate();
+				rightClick(source);
+				source.UnselectAllRows();
+				source.SetCurrentRow(2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = second.currentChartViewTitle;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				second.Activate();
+				first.Activate();
+				Application.DoEvents();
+				Assert.Equal("Red,Green", names(source));
+			});
+		}
+
+		[Fact]
 		public void ImportIntoInventoryAddsTheThreadsOfTheChosenBrand()
 		{
 			run((suite, module, driver) =>
