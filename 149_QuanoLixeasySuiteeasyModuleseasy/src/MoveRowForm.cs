@@ -195,6 +195,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView
             }
 
             string chartName = comboBoxChart.SelectedItem.ToString();
+            // Mono's box can keep an earlier (clamped) value after another number is typed, so the
+            // number shown is taken, within the box's bounds.
+            decimal shownRow;
+            if (decimal.TryParse(numericUpDownRow.Text, out shownRow))
+            {
+                numericUpDownRow.Value = Math.Max(numericUpDownRow.Minimum, Math.Min(shownRow, numericUpDownRow.Maximum));
+            }
             int targetRowIndex = (int)numericUpDownRow.Value - 1;
 
             moveRowFormController.PerformMove(chartName, targetRowIndex, radioButtonMove.Checked);

@@ -284,6 +284,35 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView target = charts.currentChartView.currentDatagridView;
+				string title = charts.currentChartView.currentChartViewTitle;
+				target.AddRow(1, 1);
+				target.AddRow(1, 3);
+				target.AddRow(1, 4);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				charts.currentChartView.currentDatagridView.AddRow(1, 2);
+
+				// Tools > Move Threads of Dark Red: 9 typed in Before row (the box shows 4, the rows + 1), then 2 (T24).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = title;
+				NumericUpDown row = StartTests.Find<NumericUpDown>(move).Single();
+				row.Text = "9";
+				Assert.Equal("4", row.Text);
+				row.Text = "2";
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(target));
+			});
+		}
+
+		[Fact]
 		public void ImportIntoInventoryAddsTheThreadsOfTheChosenBrand()
 		{
 			run((suite, module, driver) =>
