@@ -60,7 +60,28 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				};
 				Assert.Equal("Green", found());
 				Assert.Equal("Blue", found());
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				DialogDriver.Press(find, "Find Next");
+				find.Close();
+			});
+		}
+
+		[Fact]
+		public void FindNextOfAMissingTextSaysSoAndTheGridGoesOn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Edit > Find on the Threads table: Find Next of "Purple", in no row, says it was not found, and the grid still
+				// shows its four rows (T13).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				DataGrid grid = (DataGrid)module.openChartsManager.currentChartView.currentDatagridView;
+				((EditMenu)module.editMenuUtility).menuItemEditFind.PerformClick();
+				FindReplaceForm find = Application.OpenForms.OfType<FindReplaceForm>().Single();
+				StartTests.Find<ComboBox>(find).First().Text = "Purple";
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				DialogDriver.Press(find, "Find Next");
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(4, grid.VisibleRowCount);
 				find.Close();
 			});
 		}
@@ -225,6 +246,69 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal(3, ((DataGrid)target).VisibleRowCount);
 				Assert.Equal("Red", names(source));
 				move.Close();
+			});
+		}
+
+		[Fact]
+		public void ChartWhoseLastRowWasMovedOpensAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				IDatagridView source = first.currentDatagridView;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+				source.AddRow(1, 4);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = charts.currentChartView;
+				second.currentDatagridView.AddRow(1, 2);
+
+				// Window > Thread Chart 1, Tools > Move Threads of Blue, its last row, into Thread Chart 2; then Window > Thread
+				// Chart 2 and back to Thread Chart 1 (T17, T24).
+				first.Activate();
+				rightClick(source);
+				source.UnselectAllRows();
+				source.SetCurrentRow(2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = second.currentChartViewTitle;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				second.Activate();
+				first.Activate();
+				Application.DoEvents();
+				Assert.Equal("Red,Green", names(source));
+			});
+		}
+
+		[Fact]
+		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView target = charts.currentChartView.currentDatagridView;
+				string title = charts.currentChartView.currentChartViewTitle;
+				target.AddRow(1, 1);
+				target.AddRow(1, 3);
+				target.AddRow(1, 4);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				charts.currentChartView.currentDatagridView.AddRow(1, 2);
+
+				// Tools > Move Threads of Dark Red: 9 typed in Before row (the box shows 4, the rows + 1), then 2 (T24).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = title;
+				NumericUpDown row = StartTests.Find<NumericUpDown>(move).Single();
+				row.Text = "9";
+				Assert.Equal("4", row.Text);
+				row.Text = "2";
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(target));
 			});
 		}
 
