@@ -2018,8 +2018,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			{
 				string message = GetDeleteMessage();
 				
-				// A design is deleted as the panel's Delete deletes it, which asks first.
-				if(CurrentTreeNodeType == ITreeViewView.TreeNodeTypes.EmbroideryDesign && Parent is Views.PanelView.IPanelView)
+				// A design or a category is deleted as the panel's Delete deletes it, which asks first.
+				if(Parent is Views.PanelView.IPanelView)
 				{
 					((Views.PanelView.IPanelView)Parent).currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 					preProcessMessage = true;

@@ -339,7 +339,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			{
 				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
-				// What the tree's Delete key does once the user answers Yes.
+				// The tree's own removal of the node, which keeps an undo entry.
 				module.availableDesignsPanelView.currentTreeViewView.DeleteTreeNode();
 				Assert.DoesNotContain("Holidays", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
@@ -350,6 +350,23 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 
 				module.editMenuUtility.menuItemEditRedo.PerformClick();
 				Assert.DoesNotContain("Holidays", module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Select(n => n.Text));
+			});
+		}
+
+		[Fact]
+		public void CategoryIsDeletedByTheDeleteKeyInTheTree()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Hems " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				TreeNode node = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Hems " + unique);
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(node);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				Message key = Message.Create(IntPtr.Zero, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+				module.availableDesignsPanelView.currentTreeViewView.PreProcessMessage(ref key);
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Hems " + unique + "'").Single()["CATEGORYITEMISDELETED"]));
 			});
 		}
 
