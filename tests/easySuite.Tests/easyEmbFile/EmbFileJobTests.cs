@@ -371,6 +371,35 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void DesignFormChosenFromTheWindowMenuIsTheOneFileSaveWrites()
+		{
+			string file = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView kite = module.openChartsManager.currentChart;
+				kite.currentForm.textBoxName.Text = "Kite " + unique;
+				kite.currentForm.textBoxFileLocation.Text = file;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				tools.menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView star = module.openChartsManager.currentChart;
+				star.currentForm.textBoxName.Text = "Star " + unique;
+				star.currentForm.textBoxFileLocation.Text = file;
+
+				// A click in the tree, Window > Kite (the window list activates it) and an edit not saved, Window > Star.
+				module.availableDesignsPanelView.currentTreeViewView.Focus();
+				kite.Activate();
+				kite.currentForm.textBoxDescription.Text = "Two kites";
+				star.Activate();
+				star.currentForm.textBoxDescription.Text = "Eight points";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Same(star, suite.ActiveMdiChild);
+				Assert.Equal("Eight points", new Designs().Load().Select("DESIGNNAME = 'Star " + unique + "'").Single()["DESIGNDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
 		public void DesignFormIsPrintedByFilePrintAfterItsPreview()
 		{
 			run((suite, module, driver) =>
