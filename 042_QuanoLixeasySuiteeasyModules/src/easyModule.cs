@@ -374,6 +374,49 @@ namespace QuanoLix.easySuite.easyModules
             }
         }
 
+        /// <summary>
+        /// A maximized chart shows the suite's menus as copies made when it was maximized (Mono); each copy is
+        /// brought up to date with its menu when it opens.
+        /// </summary>
+        protected void RenewMaximizedMenuCopies()
+        {
+            if (mdiParent != null && mdiParent.Menu != null)
+            {
+                foreach (MenuItem mainMenuItem in mdiParent.Menu.MenuItems)
+                {
+                    mainMenuItem.Popup -= new EventHandler(this.mainMenuItem_Popup);
+                    mainMenuItem.Popup += new EventHandler(this.mainMenuItem_Popup);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replaces the items of a copied main menu item with fresh copies of the items of the suite's own menu
+        /// item of that text, so their state is the current one.
+        /// </summary>
+        private void mainMenuItem_Popup(object sender, EventArgs e)
+        {
+            MenuItem shownMenuItem = sender as MenuItem;
+            if (shownMenuItem != null && mdiParent != null && mdiParent.Menu != null)
+            {
+                foreach (MenuItem mainMenuItem in mdiParent.Menu.MenuItems)
+                {
+                    if (mainMenuItem.Text == shownMenuItem.Text)
+                    {
+                        if (mainMenuItem != shownMenuItem)
+                        {
+                            shownMenuItem.MenuItems.Clear();
+                            foreach (MenuItem menuItem in mainMenuItem.MenuItems)
+                            {
+                                shownMenuItem.MenuItems.Add(menuItem.CloneMenu());
+                            }
+                        }
+                        break;
+                    }
+                }
+            }
+        }
+
         private const BindingFlags DECLAREDMEMBERS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         /// <summary>Takes each of the menu object's click handlers off the menu item or toolbar.</summary>

@@ -543,40 +543,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites
 
 			EnableMenuItems();
 
-			// A maximized chart shows the suite's menus as copies made when it was maximized
-			// (Mono); each copy is brought up to date with its menu when it opens.
-			if(mdiParent != null && mdiParent.Menu != null)
-			{
-				foreach(MenuItem mainMenuItem in mdiParent.Menu.MenuItems)
-				{
-					mainMenuItem.Popup -= new EventHandler(this.mainMenuItem_Popup);
-					mainMenuItem.Popup += new EventHandler(this.mainMenuItem_Popup);
-				}
-			}
+			RenewMaximizedMenuCopies();
 
 			return blnSuccess;
-		}
-
-		/// <summary>
-		/// Replaces the items of a copied main menu item with fresh copies of the items of the
-		/// suite's own menu item of that text, so their state is the current one.
-		/// </summary>
-		private void mainMenuItem_Popup(object sender, EventArgs e)
-		{
-			MenuItem shownMenuItem = sender as MenuItem;
-			MenuItem mainMenuItem = null;
-			if(shownMenuItem != null && moduleManager != null && mdiParent != null)
-			{
-				mainMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu as MainMenu, shownMenuItem.Text);
-			}
-			if(mainMenuItem != null && mainMenuItem != shownMenuItem)
-			{
-				shownMenuItem.MenuItems.Clear();
-				foreach(MenuItem menuItem in mainMenuItem.MenuItems)
-				{
-					shownMenuItem.MenuItems.Add(menuItem.CloneMenu());
-				}
-			}
 		}
 
 		protected bool LoadMenu_File()
