@@ -1172,7 +1172,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                 returnValue = true;
             // The new manufacturers' links to this module are saved with them.
             if (returnValue && moduleManufacturersDataTable != null)
-                returnValue = new SystemUserDAO.ModuleManufacturers().Save(moduleManufacturersDataTable);
+                returnValue = moduleManufacturers.Save(moduleManufacturersDataTable);
 
             manufacturersDAO = null;
 

@@ -1116,8 +1116,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         }
 
         /// <summary>
-        /// Every Edit item goes off while no chart is open. Refresh is also off for a sewing pattern
-        /// chart. Clear and the fourth separator are always off here.
+        /// Every Edit item goes off while no chart is open. Clear is always off here; Find and Replace
+        /// follow FindReplaceEligibleOpenCharts.
         /// </summary>
         public void EnableMenuItems_Edit()
         {
@@ -1133,10 +1133,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             bool blnEnableEditSelectAll = true;
             bool blnEnableEditSeparator3 = true;
             bool blnEnableEditFind = this.FindReplaceEligibleOpenCharts();
-            bool blnEnableEditReplace = this.FindReplaceEligibleOpenCharts();
+            bool blnEnableEditReplace = blnEnableEditFind;
             bool blnEnableEditGoTo = true;
-            bool blnEnableEditRefresh = true;
-            bool blnEnableEditSeparator4 = false;
 
             if (this.openChartsManager != null)
             {
@@ -1156,21 +1154,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                     blnEnableEditFind = false;
                     blnEnableEditReplace = false;
                     blnEnableEditGoTo = false;
-                    blnEnableEditRefresh = false;
-                    blnEnableEditSeparator4 = false;
-                }
-                else
-                {
-                    if (this.openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.SewingPattern)
-                    {
-                        blnEnableEditRefresh = false;
-                    }
                 }
             }
 
             if (this.editMenuUtility != null)
             {
-                // The edit menu takes Undo and Redo first; it has no Refresh item.
+                // The edit menu takes Undo and Redo first; it has no Refresh item or fourth separator.
                 this.editMenuUtility.EnableMenuItems(blnEnableEditUndo, blnEnableEditRedo, blnEnableEditSeparator1, blnEnableEditCut, blnEnableEditCopy, blnEnableEditPaste, blnEnableEditPasteSpecial, blnEnableEditSeparator2, blnEnableEditClear, blnEnableEditSelectAll, blnEnableEditSeparator3, blnEnableEditFind, blnEnableEditReplace, blnEnableEditGoTo);
             }
         }
