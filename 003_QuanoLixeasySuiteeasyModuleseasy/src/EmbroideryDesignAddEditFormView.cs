@@ -268,7 +268,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
             this.textBoxDesignSize_Width.TabStop = true;
             this.textBoxDesignSize_Width.Text = "";
             this.textBoxDesignSize_Width.Visible = true;
-            this.textBoxDesignSize_Width.Click += new System.EventHandler(this.textBoxDesignSize_Width_TextChanged);
+            this.textBoxDesignSize_Width.TextChanged += new System.EventHandler(this.textBoxDesignSize_Width_TextChanged);
             this.textBoxDesignSize_Width.AutoSize = true;
             // 
             // labelDesignSize_Height
@@ -291,7 +291,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
             this.textBoxDesignSize_Height.TabStop = true;
             this.textBoxDesignSize_Height.Text = "";
             this.textBoxDesignSize_Height.Visible = true;
-            this.textBoxDesignSize_Height.Click += new System.EventHandler(this.textBoxDesignSize_Height_TextChanged);
+            this.textBoxDesignSize_Height.TextChanged += new System.EventHandler(this.textBoxDesignSize_Height_TextChanged);
             this.textBoxDesignSize_Height.AutoSize = true;
             // 
             // labelDesignedBy
@@ -314,7 +314,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
             this.textBoxDesignedBy.TabStop = true;
             this.textBoxDesignedBy.Text = "";
             this.textBoxDesignedBy.Visible = true;
-            this.textBoxDesignedBy.Click += new System.EventHandler(this.textBoxDesignedBy_TextChanged);
+            this.textBoxDesignedBy.TextChanged += new System.EventHandler(this.textBoxDesignedBy_TextChanged);
             this.textBoxDesignedBy.AutoSize = true;
             // 
             // labelCompanyName
@@ -337,7 +337,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
             this.textBoxCompanyName.TabStop = true;
             this.textBoxCompanyName.Text = "";
             this.textBoxCompanyName.Visible = true;
-            this.textBoxCompanyName.Click += new System.EventHandler(this.textBoxCompanyName_TextChanged);
+            this.textBoxCompanyName.TextChanged += new System.EventHandler(this.textBoxCompanyName_TextChanged);
             this.textBoxCompanyName.AutoSize = true;
             // 
             // labelEmbroideryDesignCategoryItemsRequired

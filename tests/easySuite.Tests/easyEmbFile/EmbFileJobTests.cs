@@ -426,6 +426,23 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void DesignedByAndCompanyTypedIntoASavedDesignFormLightSaveAndAreSaved()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView quill = SavedDesign(module, "Quill " + unique);
+				// Typed, with no click into the boxes.
+				quill.currentForm.textBoxDesignedBy.Text = "Tester Quill";
+				quill.currentForm.textBoxCompanyName.Text = "Quill Co";
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new Designs().Load().Select("DESIGNNAME = 'Quill " + unique + "'").Single();
+				Assert.Equal("Tester Quill", saved["DESIGNDESIGNEDBY"].ToString());
+				Assert.Equal("Quill Co", saved["DESIGNCOMPANYNAME"].ToString());
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
@@ -461,6 +478,17 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		private void run(Action<FormeasySuite, EmbFileModule, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 2, job);
+		}
+
+		/// <summary>A design form opened by Tools > Add Embroidery File, given a name and a design file and saved.</summary>
+		private IChartView SavedDesign(EmbFileModule module, string name)
+		{
+			((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddEmbroideryDesign.PerformClick();
+			IChartView chart = module.openChartsManager.currentChart;
+			chart.currentForm.textBoxName.Text = name;
+			chart.currentForm.textBoxFileLocation.Text = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
+			module.fileMenuUtility.menuItemFileSave.PerformClick();
+			return chart;
 		}
 
 		/// <summary>The module in the Pro edition, as the shell sets it for a Pro licence, its menus set anew.</summary>
