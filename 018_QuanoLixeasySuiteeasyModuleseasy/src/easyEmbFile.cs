@@ -306,6 +306,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile
 					availableDesignsPanelView.currentInfoPanelView.Form_Activated(sender, e);
 					availableDesignsPanelView.currentInfoPanelView.EnableButtons();
 				}
+
+				// The panel sets File for itself (Save off); with a chart in front, File follows the chart.
+				if(openChartsManager != null && openChartsManager.currentChart != null)
+				{
+					EnableMenuItems_File();
+				}
 			}
 			catch(System.Exception error)
 			{

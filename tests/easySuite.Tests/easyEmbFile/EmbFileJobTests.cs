@@ -443,6 +443,24 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void FileSaveFollowsAChangedDesignFormBroughtBackFromTheWindowMenu()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				IChartView star = SavedDesign(module, "Star " + unique);
+				// Window > Kite, an edit not saved, Window > Star, Window > Kite.
+				kite.Activate();
+				kite.currentForm.textBoxDescription.Text = "Two kites";
+				star.Activate();
+				kite.Activate();
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Two kites", new Designs().Load().Select("DESIGNNAME = 'Kite " + unique + "'").Single()["DESIGNDESCRIPTION"].ToString());
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
