@@ -1988,20 +1988,26 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 					{
 						if(currentChart.CurrentChartType == IChartView.ChartTypes.EmbroideryDesignChart)
 						{
-							// The category list and keyword list of each design form are rebuilt
-							// from the database so they show edits made elsewhere. Setting the
-							// cached table to null forces the reload.
-							int categoryID = openChartsManager.GetCategoryID("DESIGNS");
-							currentChart.currentForm.categoryItemsDataTable = null;
-							currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems);
-							currentChart.currentForm.LoadCategoryItemListBox(currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems, categoryID);
-							currentChart.currentForm.SetCategoryItemsData();
-							currentChart.currentForm.checkedListBoxEmbroideryDesignCategoryItems.Refresh();
+							// The keyword list of each design form is rebuilt from the database so it
+							// shows edits made elsewhere (its category list below); the form's ticks,
+							// saved or not, are set again and it stays as changed as it was.
+							CheckedListBox keywordsListBox = currentChart.currentForm.checkedListBoxEmbroideryDesignKeywords;
+							object[] checkedKeywords = new object[keywordsListBox.CheckedItems.Count];
+							keywordsListBox.CheckedItems.CopyTo(checkedKeywords, 0);
+							bool isDirty = currentChart.currentForm.IsDirty;
 
 							currentChart.currentForm.keywordsDataTable = null;
 							currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxEmbroideryDesignKeywords);
 							currentChart.currentForm.LoadKeywordListBox(currentChart.currentForm.checkedListBoxEmbroideryDesignKeywords);
-							currentChart.currentForm.SetKeywordsData();
+							foreach(object checkedKeyword in checkedKeywords)
+							{
+								int checkedKeywordIndex = keywordsListBox.Items.IndexOf(checkedKeyword.ToString());
+								if(checkedKeywordIndex >= 0)
+								{
+									keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
+								}
+							}
+							currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
 							currentChart.currentForm.checkedListBoxEmbroideryDesignKeywords.Refresh();
 
 							blnDone = true;
@@ -2019,6 +2025,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 						}
 					}
 				}
+				ReloadCategoryItemsInOpenCharts();
 			}
 
 			return blnDone;

@@ -396,6 +396,8 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Same(star, suite.ActiveMdiChild);
 				Assert.Equal("Eight points", new Designs().Load().Select("DESIGNNAME = 'Star " + unique + "'").Single()["DESIGNDESCRIPTION"].ToString());
+				// Kite's edit, still unsaved after Star's save, is not kept when the suite closes.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
@@ -458,6 +460,27 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal("Two kites", new Designs().Load().Select("DESIGNNAME = 'Kite " + unique + "'").Single()["DESIGNDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
+		public void SavingOneDesignFormKeepsTheUnsavedEditsOfAnotherForSaveAll()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView star = SavedDesign(module, "Star " + unique);
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				CheckedListBox categories = star.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				star.currentForm.textBoxDescription.Text = "Eight points";
+				categories.SetItemChecked(categories.Items.IndexOf("Flowers"), true);
+				// Kite, in front, changed and saved: Star keeps its edits, still to be saved.
+				kite.currentForm.textBoxDescription.Text = "Two kites";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Contains("Flowers", categories.CheckedItems.Cast<string>());
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("Eight points", new Designs().Find(star.currentForm.currentID)["DESIGNDESCRIPTION"].ToString());
+				int flowers = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Flowers'").Single()["CATEGORYITEMID"]);
+				Assert.Single(new Designs().LoadByCategoryItem(flowers, false).Select("DESIGNNAME = 'Star " + unique + "'"));
 			});
 		}
 
