@@ -661,6 +661,11 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 		{
 			try
 			{
+				// The focused text box of the form in front (a grid's cell editor is one too).
+				if (editMenu != null && editMenu.mdiParent != null)
+				{
+					currentControl_TextBox = getCurrentTextBox(editMenu.mdiParent.ActiveMdiChild);
+				}
 			}
 			catch(Exception ex)
 			{

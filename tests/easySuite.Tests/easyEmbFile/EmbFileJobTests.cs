@@ -484,6 +484,24 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void EditCutAndPasteMoveTextBetweenTheBoxesOfTheDesignFormInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = SavedDesign(module, "Quill " + unique);
+				chart.currentForm.textBoxName.Focus();
+				chart.currentForm.textBoxName.SelectAll();
+				module.editMenuUtility.menuItemEditCut.PerformClick();
+				Assert.Equal("", chart.currentForm.textBoxName.Text);
+				chart.currentForm.textBoxDesignedBy.Focus();
+				module.editMenuUtility.menuItemEditPaste.PerformClick();
+				Assert.Equal("Quill " + unique, chart.currentForm.textBoxDesignedBy.Text);
+				// The emptied name is not kept when the suite closes.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
