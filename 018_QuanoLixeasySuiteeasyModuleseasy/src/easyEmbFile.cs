@@ -565,6 +565,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile
 
 			EnableMenuItems();
 
+			RenewMaximizedMenuCopies();
+
 			return blnSuccess;
 		}
 

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility;
@@ -499,6 +500,27 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Assert.Equal("Quill " + unique, chart.currentForm.textBoxDesignedBy.Text);
 				// The emptied name is not kept when the suite closes.
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void ChangeOnAMaximizedDesignFormLightsTheSaveShownAndSaveStoresIt()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = SavedDesign(module, "Wide " + unique);
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				chart.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				chart.currentForm.textBoxDescription.Text = "Full width";
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the change.
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				Assert.Equal("Full width", new Designs().Load().Select("DESIGNNAME = 'Wide " + unique + "'").Single()["DESIGNDESCRIPTION"].ToString());
 			});
 		}
 
