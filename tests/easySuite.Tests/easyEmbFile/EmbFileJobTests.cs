@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility;
@@ -396,6 +397,8 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Same(star, suite.ActiveMdiChild);
 				Assert.Equal("Eight points", new Designs().Load().Select("DESIGNNAME = 'Star " + unique + "'").Single()["DESIGNDESCRIPTION"].ToString());
+				// Kite's edit, still unsaved after Star's save, is not kept when the suite closes.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
@@ -423,6 +426,101 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Assert.Contains("Page 1", page);
 				// The new design is not kept when the suite closes.
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void DesignedByAndCompanyTypedIntoASavedDesignFormLightSaveAndAreSaved()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView quill = SavedDesign(module, "Quill " + unique);
+				// Typed, with no click into the boxes.
+				quill.currentForm.textBoxDesignedBy.Text = "Tester Quill";
+				quill.currentForm.textBoxCompanyName.Text = "Quill Co";
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new Designs().Load().Select("DESIGNNAME = 'Quill " + unique + "'").Single();
+				Assert.Equal("Tester Quill", saved["DESIGNDESIGNEDBY"].ToString());
+				Assert.Equal("Quill Co", saved["DESIGNCOMPANYNAME"].ToString());
+			});
+		}
+
+		[Fact]
+		public void FileSaveFollowsAChangedDesignFormBroughtBackFromTheWindowMenu()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				IChartView star = SavedDesign(module, "Star " + unique);
+				// Window > Kite, an edit not saved, Window > Star, Window > Kite.
+				kite.Activate();
+				kite.currentForm.textBoxDescription.Text = "Two kites";
+				star.Activate();
+				kite.Activate();
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Two kites", new Designs().Load().Select("DESIGNNAME = 'Kite " + unique + "'").Single()["DESIGNDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
+		public void SavingOneDesignFormKeepsTheUnsavedEditsOfAnotherForSaveAll()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView star = SavedDesign(module, "Star " + unique);
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				CheckedListBox categories = star.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				star.currentForm.textBoxDescription.Text = "Eight points";
+				categories.SetItemChecked(categories.Items.IndexOf("Flowers"), true);
+				// Kite, in front, changed and saved: Star keeps its edits, still to be saved.
+				kite.currentForm.textBoxDescription.Text = "Two kites";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Contains("Flowers", categories.CheckedItems.Cast<string>());
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("Eight points", new Designs().Find(star.currentForm.currentID)["DESIGNDESCRIPTION"].ToString());
+				int flowers = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Flowers'").Single()["CATEGORYITEMID"]);
+				Assert.Single(new Designs().LoadByCategoryItem(flowers, false).Select("DESIGNNAME = 'Star " + unique + "'"));
+			});
+		}
+
+		[Fact]
+		public void EditCutAndPasteMoveTextBetweenTheBoxesOfTheDesignFormInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = SavedDesign(module, "Quill " + unique);
+				chart.currentForm.textBoxName.Focus();
+				chart.currentForm.textBoxName.SelectAll();
+				module.editMenuUtility.menuItemEditCut.PerformClick();
+				Assert.Equal("", chart.currentForm.textBoxName.Text);
+				chart.currentForm.textBoxDesignedBy.Focus();
+				module.editMenuUtility.menuItemEditPaste.PerformClick();
+				Assert.Equal("Quill " + unique, chart.currentForm.textBoxDesignedBy.Text);
+				// The emptied name is not kept when the suite closes.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void ChangeOnAMaximizedDesignFormLightsTheSaveShownAndSaveStoresIt()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = SavedDesign(module, "Wide " + unique);
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				chart.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				chart.currentForm.textBoxDescription.Text = "Full width";
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the change.
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				Assert.Equal("Full width", new Designs().Load().Select("DESIGNNAME = 'Wide " + unique + "'").Single()["DESIGNDESCRIPTION"].ToString());
 			});
 		}
 
@@ -461,6 +559,17 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		private void run(Action<FormeasySuite, EmbFileModule, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 2, job);
+		}
+
+		/// <summary>A design form opened by Tools > Add Embroidery File, given a name and a design file and saved.</summary>
+		private IChartView SavedDesign(EmbFileModule module, string name)
+		{
+			((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddEmbroideryDesign.PerformClick();
+			IChartView chart = module.openChartsManager.currentChart;
+			chart.currentForm.textBoxName.Text = name;
+			chart.currentForm.textBoxFileLocation.Text = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
+			module.fileMenuUtility.menuItemFileSave.PerformClick();
+			return chart;
 		}
 
 		/// <summary>The module in the Pro edition, as the shell sets it for a Pro licence, its menus set anew.</summary>
