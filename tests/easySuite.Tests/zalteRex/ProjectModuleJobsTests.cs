@@ -347,6 +347,27 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void InventoryEntryForAProjectMadeAfterTheListOpenedShowsItsName()
+		{
+			run((suite, module, driver) =>
+			{
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
+				IChartView inventory = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Attic " + unique; DialogDriver.Press(v, "OK"); });
+				inventory.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+
+				// A project saved by the project form's controller afterwards is dropped on the list's tiles.
+				ProjectAddEditFormController project = new ProjectAddEditFormController(0, null, module);
+				project.Save("Fan " + unique, "", "", "", "", new CheckedListBox(), new CheckedListBox(), new ComboBox());
+				driver.On<MyInventoryProjectAddEditItemView>(v => DialogDriver.Press(v, "OK"));
+				inventory.currentLinksView.OpenAddEditItem("Add", project.currentID);
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Fan " + unique, StartTests.Find<LinkLabel>((Control)inventory.currentLinksView).Select(l => l.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+			});
+		}
+
+		[Fact]
 		public void TreeReloadsLogNoErrorForAProjectPictureGivenByItsFullPath()
 		{
 			run((suite, module, driver) =>
