@@ -224,6 +224,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 			{
 				this.datagridController.dataTable = this.dataTable;
 			}
+			if (this.dataTable != null)
+			{
+				this.dataTable.ColumnChanged += new DataColumnChangeEventHandler(dataTable_ColumnChanged);
+			}
 		}
 		#endregion
 
@@ -562,6 +566,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 				SetCurrentIDs(this.CurrentCell.RowNumber);
 			}
 			this.SetStatusBar();
+			this.EnableMenuItems();
+		}
+
+		/// <summary>
+		/// A value typed into a cell marks the grid changed, as a delete or a move does.
+		/// </summary>
+		public void dataTable_ColumnChanged(object sender, DataColumnChangeEventArgs e)
+		{
+			this.IsDirty = true;
 			this.EnableMenuItems();
 		}
 

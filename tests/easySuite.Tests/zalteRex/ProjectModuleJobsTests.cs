@@ -368,6 +368,26 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ACellTypedInASystemTableLightsSaveAndCloseAsksToSaveIt()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesCategoryItems.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// The grid hands a typed cell to its row view, and ends the edit on leaving the cell.
+				DataRowView medium = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["CATEGORYITEMNAME"].ToString() == "Medium");
+				medium["CATEGORYITEMDESCRIPTION"] = "garden " + unique;
+				medium.EndEdit();
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMDESCRIPTION = 'garden " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void TreeReloadsLogNoErrorForAProjectPictureGivenByItsFullPath()
 		{
 			run((suite, module, driver) =>
