@@ -440,6 +440,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
 
             EnableMenuItems();
 
+            RenewMaximizedMenuCopies();
+
             return blnSuccess;
         }
 

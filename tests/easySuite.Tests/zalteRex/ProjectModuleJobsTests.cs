@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.zalteRex;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
@@ -384,6 +385,31 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				module.fileMenuUtility.menuItemFileClose.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMDESCRIPTION = 'garden " + unique + "'"));
+			});
+		}
+
+		[Fact]
+		public void SaveShownOnAMaximizedProjectChartSavesItsChange()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				chart.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				chart.currentForm.textBoxDescription.Text = "Teal " + unique;
+
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the change.
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				Assert.Equal("Teal " + unique, new Projects().Find(301)["PROJECTDESCRIPTION"].ToString());
 			});
 		}
 
