@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.zalteRex;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
@@ -343,6 +344,72 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Contains("Crane " + unique, StartTests.Find<LinkLabel>((Control)wishes.currentLinksView).Select(l => l.Text));
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Single(new MyWishListProjects().Load().Select("MYWISHLISTPROJECTPROJECTID = " + project.currentID));
+			});
+		}
+
+		[Fact]
+		public void InventoryEntryForAProjectMadeAfterTheListOpenedShowsItsName()
+		{
+			run((suite, module, driver) =>
+			{
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
+				IChartView inventory = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Attic " + unique; DialogDriver.Press(v, "OK"); });
+				inventory.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+
+				// A project saved by the project form's controller afterwards is dropped on the list's tiles.
+				ProjectAddEditFormController project = new ProjectAddEditFormController(0, null, module);
+				project.Save("Fan " + unique, "", "", "", "", new CheckedListBox(), new CheckedListBox(), new ComboBox());
+				driver.On<MyInventoryProjectAddEditItemView>(v => DialogDriver.Press(v, "OK"));
+				inventory.currentLinksView.OpenAddEditItem("Add", project.currentID);
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains("Fan " + unique, StartTests.Find<LinkLabel>((Control)inventory.currentLinksView).Select(l => l.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void ACellTypedInASystemTableLightsSaveAndCloseAsksToSaveIt()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesCategoryItems.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// The grid hands a typed cell to its row view, and ends the edit on leaving the cell.
+				DataRowView medium = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["CATEGORYITEMNAME"].ToString() == "Medium");
+				medium["CATEGORYITEMDESCRIPTION"] = "garden " + unique;
+				medium.EndEdit();
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMDESCRIPTION = 'garden " + unique + "'"));
+			});
+		}
+
+		[Fact]
+		public void SaveShownOnAMaximizedProjectChartSavesItsChange()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				chart.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				chart.currentForm.textBoxDescription.Text = "Teal " + unique;
+
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the change.
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				Assert.Equal("Teal " + unique, new Projects().Find(301)["PROJECTDESCRIPTION"].ToString());
 			});
 		}
 
