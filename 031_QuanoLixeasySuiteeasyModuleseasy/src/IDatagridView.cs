@@ -763,6 +763,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 							dataRows.Add(this.CurrentDataView[rowIndex].Row);
 						}
 					}
+					// The current row is set back as DeleteSelectedRows does, but before the rows go: Mono's
+					// grid keeps its current row on a deleted last row and can't be moved off it after.
+					if (dataRows.Count > 0)
+						this.SetCurrentRow(this.CurrentSelectedRowIndexes[this.CurrentSelectedRowIndexes.Length - 1] - this.CurrentSelectedRowIndexes.Length);
 					foreach (System.Data.DataRow dataRow in dataRows)
 					{
 						int		id					= 0;

@@ -495,6 +495,29 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void FabricsGridsLastRowIsDeletedAndTheGridTakesAClickAfter()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				// The line's last row clicked (it alone chosen), Tools > Delete Row; a click on the first row then.
+				int count = grid.CurrentDataView.Count;
+				grid.unselectAllRows();
+				grid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(count - 1, grid.CurrentDataView.Count);
+				grid.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(0, grid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
