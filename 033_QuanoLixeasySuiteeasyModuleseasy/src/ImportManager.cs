@@ -1881,9 +1881,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                         if (returnValue)
                         {
                             manufacturerID = getManufacturerID(manufacturerName);
-                            returnValue = AddModuleManufacturer(manufacturerID);
                         }
                     }
+                    // A maker the database holds for another module only is linked to this one too.
+                    returnValue = AddModuleManufacturer(manufacturerID);
 
                     int lineID = getLineID(lineName);
                     if (lineID == 0)

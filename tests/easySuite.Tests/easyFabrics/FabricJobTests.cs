@@ -294,6 +294,22 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ImportedFabricOfAMakerShippedForAnotherModuleListsTheMakerInTheModule()
+		{
+			run((suite, module, driver) =>
+			{
+				// Patchwork Press ships as a maker of easyQuiltPatterns only.
+				string import = Path.Combine(fixture.Root, "press-" + unique + ".csv");
+				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Patchwork Press,Pressed " + unique + ",Rose " + unique + ",1,Yards,,,Press " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// The maker is listed in the module's Manufacturers grid.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				Assert.Contains("Patchwork Press", module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void ModuleReadsItsOwnPreferencesAndRatingsAndOpensTheSystemTablesToTheTrial()
 		{
 			run((suite, module, driver) =>
