@@ -618,6 +618,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics
             // Sets menu enablement for the module's current mode once all menus exist.
             EnableMenuItems() ;
 
+            RenewMaximizedMenuCopies() ;
+
             return blnSuccess ;
         }
 

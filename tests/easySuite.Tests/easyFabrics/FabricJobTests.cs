@@ -72,6 +72,35 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void FileSaveOnAMaximizedFabricChartSavesItsChange()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				chart.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", flags).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				chart.currentForm.textBoxName.Text = "Tall " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/tall";
+				CheckedListBox categories = chart.currentForm.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the fabric.
+				typeof(MenuItem).GetMethod("PerformPopup", flags).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				Assert.Single(new Fabrics().Load().Select("FABRICNAME = 'Tall " + unique + "'"));
+				// Restored, so the size a new chart opens at (remembered at the close) stays the one the other jobs read.
+				chart.WindowState = FormWindowState.Normal;
+			});
+		}
+
+		[Fact]
 		public void FabricWithNoLineStaysInTheTreeAndSaveAllChecksAFabricsRequiredFields()
 		{
 			run((suite, module, driver) =>
