@@ -72,6 +72,35 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void FileSaveOnAMaximizedFabricChartSavesItsChange()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				chart.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", flags).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				chart.currentForm.textBoxName.Text = "Tall " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/tall";
+				CheckedListBox categories = chart.currentForm.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the fabric.
+				typeof(MenuItem).GetMethod("PerformPopup", flags).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				Assert.Single(new Fabrics().Load().Select("FABRICNAME = 'Tall " + unique + "'"));
+				// Restored, so the size a new chart opens at (remembered at the close) stays the one the other jobs read.
+				chart.WindowState = FormWindowState.Normal;
+			});
+		}
+
+		[Fact]
 		public void FabricWithNoLineStaysInTheTreeAndSaveAllChecksAFabricsRequiredFields()
 		{
 			run((suite, module, driver) =>
@@ -294,6 +323,22 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ImportedFabricOfAMakerShippedForAnotherModuleListsTheMakerInTheModule()
+		{
+			run((suite, module, driver) =>
+			{
+				// Patchwork Press ships as a maker of easyQuiltPatterns only.
+				string import = Path.Combine(fixture.Root, "press-" + unique + ".csv");
+				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Patchwork Press,Pressed " + unique + ",Rose " + unique + ",1,Yards,,,Press " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// The maker is listed in the module's Manufacturers grid.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				Assert.Contains("Patchwork Press", module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void ModuleReadsItsOwnPreferencesAndRatingsAndOpensTheSystemTablesToTheTrial()
 		{
 			run((suite, module, driver) =>
@@ -490,6 +535,29 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				DialogDriver.Press(move, "Move");
 				move.Close();
 				Assert.Equal(second, rows[0]["FABRICID"]);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void FabricsGridsLastRowIsDeletedAndTheGridTakesAClickAfter()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				// The line's last row clicked (it alone chosen), Tools > Delete Row; a click on the first row then.
+				int count = grid.CurrentDataView.Count;
+				grid.unselectAllRows();
+				grid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(count - 1, grid.CurrentDataView.Count);
+				grid.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(0, grid.CurrentRowIndex);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
