@@ -494,6 +494,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns
 
             EnableMenuItems();
 
+            RenewMaximizedMenuCopies();
+
             return blnSuccess;
         }
 

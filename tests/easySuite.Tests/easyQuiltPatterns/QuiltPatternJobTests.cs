@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
@@ -415,6 +416,31 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 					Assert.Equal("1", command.ExecuteScalar());
 				}
 			}
+		}
+
+		[Fact]
+		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.fileMenuUtility.menuItemFileNew);
+				IChartView chart = module.openChartsManager.currentChart;
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				chart.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+
+				string name = "Maxi Star " + unique;
+				chart.currentForm.textBoxName.Text = name;
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the pattern.
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				QuiltPatterns quiltPatterns = new QuiltPatterns();
+				Assert.NotNull(quiltPatterns.Find(quiltPatterns.Load(), name));
+			});
 		}
 
 		[Fact]
