@@ -2734,6 +2734,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                             {
+                                // The form's ticks, saved or not, are set again after the reload: a
+                                // ticked category by its id, so it stays ticked when renamed (as easyWebsites').
+                                CheckedListBox categoryItemsListBox = chartView.currentForm.checkedListBoxQuiltPatternCategoryItems;
+                                object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
+                                categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                DataTable checkedItemsDataTable = chartView.currentForm.categoryItemsDataTable;
+                                bool isDirty = chartView.currentForm.IsDirty;
+
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxQuiltPatternCategoryItems);
                                 int categoryID = chartView.currentForm.GetCategoryID("QuiltPatterns");
                                 if (currentDataView == null)
@@ -2745,6 +2753,24 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                     chartView.currentForm.categoryItemsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxQuiltPatternCategoryItems, categoryID);
+
+                                CategoryItems categoryItemsDAO = new CategoryItems();
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    string checkedItemName = checkedItem.ToString();
+                                    DataRow checkedItemDataRow = categoryItemsDAO.Find(checkedItemsDataTable, checkedItemName);
+                                    if (checkedItemDataRow != null)
+                                    {
+                                        checkedItemDataRow = categoryItemsDAO.Find(chartView.currentForm.categoryItemsDataTable, Convert.ToInt32(checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMID].ToString()));
+                                        checkedItemName = checkedItemDataRow == null ? "" : checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMNAME].ToString();
+                                    }
+                                    int checkedItemIndex = categoryItemsListBox.Items.IndexOf(checkedItemName);
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxQuiltPatternCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
                             }
@@ -2782,6 +2808,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                             {
+                                // The form's ticks, saved or not, are set again after the reload, a ticked
+                                // keyword by its id (as the categories').
+                                CheckedListBox keywordsListBox = chartView.currentForm.checkedListBoxQuiltPatternKeywords;
+                                object[] checkedItems = new object[keywordsListBox.CheckedItems.Count];
+                                keywordsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                DataTable checkedItemsDataTable = chartView.currentForm.keywordsDataTable;
+                                bool isDirty = chartView.currentForm.IsDirty;
+
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxQuiltPatternKeywords);
                                 if (currentDataView == null)
                                 {
@@ -2792,6 +2826,23 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                     chartView.currentForm.keywordsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxQuiltPatternKeywords, chartView.currentForm.keywordsDataTable);
+
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    string checkedItemName = checkedItem.ToString();
+                                    DataRow checkedItemDataRow = keywordsDAO.Find(checkedItemsDataTable, checkedItemName);
+                                    if (checkedItemDataRow != null)
+                                    {
+                                        checkedItemDataRow = keywordsDAO.Find(chartView.currentForm.keywordsDataTable, Convert.ToInt32(checkedItemDataRow[keywordsDAO.FIELD_KEYWORDID].ToString()));
+                                        checkedItemName = checkedItemDataRow == null ? "" : checkedItemDataRow[keywordFieldName].ToString();
+                                    }
+                                    int checkedItemIndex = keywordsListBox.Items.IndexOf(checkedItemName);
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        keywordsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxQuiltPatternKeywords.Refresh();
                                 chartView.currentForm.Refresh();
                             }

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
@@ -440,6 +441,33 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				save.PerformClick();
 				QuiltPatterns quiltPatterns = new QuiltPatterns();
 				Assert.NotNull(quiltPatterns.Find(quiltPatterns.Load(), name));
+			});
+		}
+
+		[Fact]
+		public void SaveAllStoresANewPatternWithItsTicksAfterSavingAChartOpenedBeforeIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// A changed pattern opened first is saved first; its save reloads the lists of the other open forms.
+				click(module.fileMenuUtility.menuItemFileNew);
+				module.openChartsManager.currentChart.currentForm.textBoxName.Text = "Plain " + unique;
+				click(module.fileMenuUtility.menuItemFileNew);
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				string name = "Feathered Star " + unique;
+				form.textBoxName.Text = name;
+				foreach (CheckedListBox list in new[] { form.checkedListBoxQuiltPatternCategoryItems, form.checkedListBoxQuiltPatternKeywords })
+				{
+					list.SetItemChecked(0, true);
+					list.SetItemChecked(1, true);
+				}
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+
+				QuiltPatterns quiltPatterns = new QuiltPatterns();
+				int id = Convert.ToInt32(quiltPatterns.Find(quiltPatterns.Load(), name)[quiltPatterns.FIELD_QUILTPATTERNID]);
+				Assert.Equal(2, new ModuleItemCategoryItems().LoadByModuleItem(6, id).Rows.Count);
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(6, id).Rows.Count);
+				Assert.Equal(2, form.checkedListBoxQuiltPatternKeywords.CheckedItems.Count);
 			});
 		}
 
