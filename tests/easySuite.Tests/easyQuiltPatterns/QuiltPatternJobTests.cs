@@ -4,9 +4,11 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
@@ -415,6 +417,58 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 					Assert.Equal("1", command.ExecuteScalar());
 				}
 			}
+		}
+
+		[Fact]
+		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.fileMenuUtility.menuItemFileNew);
+				IChartView chart = module.openChartsManager.currentChart;
+				// A maximized chart shows (under Mono) a copy of the suite's menus made when it was maximized.
+				chart.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+
+				string name = "Maxi Star " + unique;
+				chart.currentForm.textBoxName.Text = name;
+				// The File menu shown, opened as a click opens it, offers Save, and Save stores the pattern.
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				save.PerformClick();
+				QuiltPatterns quiltPatterns = new QuiltPatterns();
+				Assert.NotNull(quiltPatterns.Find(quiltPatterns.Load(), name));
+			});
+		}
+
+		[Fact]
+		public void SaveAllStoresANewPatternWithItsTicksAfterSavingAChartOpenedBeforeIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// A changed pattern opened first is saved first; its save reloads the lists of the other open forms.
+				click(module.fileMenuUtility.menuItemFileNew);
+				module.openChartsManager.currentChart.currentForm.textBoxName.Text = "Plain " + unique;
+				click(module.fileMenuUtility.menuItemFileNew);
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				string name = "Feathered Star " + unique;
+				form.textBoxName.Text = name;
+				foreach (CheckedListBox list in new[] { form.checkedListBoxQuiltPatternCategoryItems, form.checkedListBoxQuiltPatternKeywords })
+				{
+					list.SetItemChecked(0, true);
+					list.SetItemChecked(1, true);
+				}
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+
+				QuiltPatterns quiltPatterns = new QuiltPatterns();
+				int id = Convert.ToInt32(quiltPatterns.Find(quiltPatterns.Load(), name)[quiltPatterns.FIELD_QUILTPATTERNID]);
+				Assert.Equal(2, new ModuleItemCategoryItems().LoadByModuleItem(6, id).Rows.Count);
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(6, id).Rows.Count);
+				Assert.Equal(2, form.checkedListBoxQuiltPatternKeywords.CheckedItems.Count);
+			});
 		}
 
 		[Fact]
