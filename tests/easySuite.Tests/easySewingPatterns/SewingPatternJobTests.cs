@@ -480,6 +480,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void EditMenuOfAChartBroughtForwardAgainIsAsWhenItOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				Func<string> shown = () => string.Join(" ", new[] { edit.menuItemEditClear, edit.menuItemEditFind, edit.menuItemEditReplace, edit.menuItemEditGoTo }.Select(m => m.Enabled ? "+" : "-"));
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView grid = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				string opened = shown();
+				module.OpenChart(1901);
+				IChartView pattern = module.openChartsManager.currentChart;
+				string patternOpened = shown();
+
+				// Window > the grid, then Window > the pattern's chart.
+				bringForward(grid);
+				Assert.Same(grid, module.openChartsManager.currentChart);
+				Assert.Equal(opened, shown());
+				bringForward(pattern);
+				Assert.Same(pattern, module.openChartsManager.currentChart);
+				Assert.Equal(patternOpened, shown());
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);
@@ -499,6 +524,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
 		{
 			return collection.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(nodes(n.Nodes)));
+		}
+
+		/// <summary>
+		/// Tools > System Tables > the table. A tick another job left on the item makes a click close the table, so
+		/// the item is clicked again then.
+		/// </summary>
+		private static IChartView systemTable(easySewingPattern module, MenuItem item)
+		{
+			if (item.Checked)
+			{
+				item.PerformClick();
+			}
+			item.PerformClick();
+			return module.openChartsManager.currentChart;
+		}
+
+		/// <summary>
+		/// Window > the chart: the window list activates it. Mono leaves out the chart's Activated event when the
+		/// focus goes to the chart with it, so its handler runs here as the event runs it.
+		/// </summary>
+		private static void bringForward(IChartView chart)
+		{
+			chart.Activate();
+			Application.DoEvents();
+			chart.Form_Activated(chart, EventArgs.Empty);
 		}
 
 		private static bool onPage(Form wizard, string description)

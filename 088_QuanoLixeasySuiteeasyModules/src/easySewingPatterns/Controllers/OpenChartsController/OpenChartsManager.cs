@@ -1299,12 +1299,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
             {
                 if (currentModule != null)
                 {
-                    if (currentModule.editMenuUtility != null)
-                    {
-                        currentModule.editMenuUtility.EnableMenuItems(undo, cut, copy,
-                            selectAll, selectItemInfo, selectItem, selectItemGroup, select,
-                            find, findNext, findPrevious, replace, findAndReplace, goTo);
-                    }
+                    // The module sets the edit menu by its own rules, so the menu is the same
+                    // whichever way the chart came to the front (these flags don't fit its items).
+                    currentModule.EnableMenuItems_Edit();
                 }
             }
         }
