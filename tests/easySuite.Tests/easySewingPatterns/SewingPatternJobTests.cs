@@ -505,6 +505,41 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void EditUndoOfAMakersDeleteWaitsForTheManufacturersGridAndLeavesThePatternOfTheSameIdAlone()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				Func<string[]> names = () => makers.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+
+				// The maker 1901 is deleted; the pattern 1901 stands in the Sewing Patterns grid.
+				makers.currentGrid.CurrentCell = new DataGridCell(Array.IndexOf(names(), "Independent Designer"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.DoesNotContain("Independent Designer", names());
+
+				// Window > Sewing Patterns: Undo and Redo leave its rows alone.
+				bringForward(patterns);
+				Assert.Same(patterns, module.openChartsManager.currentChart);
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal(DataRowState.Unchanged, patterns.currentGrid.dataTable.Rows.Cast<DataRow>().Single(r => r["SEWINGPATTERNID"].ToString() == "1901").RowState);
+
+				// Window > Manufacturers: Undo brings the maker back.
+				bringForward(makers);
+				Assert.Same(makers, module.openChartsManager.currentChart);
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Contains("Independent Designer", names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

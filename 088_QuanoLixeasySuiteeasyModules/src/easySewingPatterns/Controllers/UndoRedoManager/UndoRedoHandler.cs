@@ -15,7 +15,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
     /// with the data of the rows it touched ("count;chart type;chart index;" followed by each
     /// row's values, its first value being the row's id). Undoing an added row marks it deleted
     /// again, undoing a deletion brings the rows back, and undoing an edit puts the edited row
-    /// back as it was loaded; redo does the reverse. A new action empties the redo list.
+    /// back as it was loaded; redo does the reverse. A new action empties the redo list. An action
+    /// is undone or redone only while the grid it was done in is in front; until then it stays listed.
     /// </summary>
     public class UndoRedoHandler : IUndoRedoHandler
     {
@@ -29,6 +30,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
             public ActionType actionType;
             public string undoData;
             public string redoData;
+            public IDatagridView grid;
         }
 
         public OpenChartsManager openChartsManager;
@@ -52,6 +54,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
             action.actionType = actionType;
             action.undoData = detail;
             action.redoData = detail;
+            action.grid = getCurrentGrid();
 
             undoList.Add(action);
             redoList.Clear();
@@ -82,7 +85,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
         #region undo and redo
         public override void Undo(object sender, EventArgs e)
         {
-            if (undoList.Count > 0)
+            if ((undoList.Count > 0) && (undoList[undoList.Count - 1].grid == getCurrentGrid()))
             {
                 UndoRedoAction action = undoList[undoList.Count - 1];
                 undoList.RemoveAt(undoList.Count - 1);
@@ -96,7 +99,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
 
         public override void Redo(object sender, EventArgs e)
         {
-            if (redoList.Count > 0)
+            if ((redoList.Count > 0) && (redoList[redoList.Count - 1].grid == getCurrentGrid()))
             {
                 UndoRedoAction action = redoList[redoList.Count - 1];
                 redoList.RemoveAt(redoList.Count - 1);
