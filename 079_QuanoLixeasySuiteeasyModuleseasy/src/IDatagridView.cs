@@ -1937,6 +1937,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 							dataRows.Add(this.CurrentDataView[rowIndex].Row);
 						}
 					}
+					// The current row is set back before the rows go, as easyWebsites' DeleteRow does:
+					// Mono's grid keeps its current row, and an edit begun there (an Add leaves one),
+					// on a row that leaves the view, and the next click throws.
+					if (dataRows.Count > 0)
+					{
+						this.SetCurrentRow(this.CurrentSelectedRowIndexes[0] - 1);
+					}
 					foreach (System.Data.DataRow dataRow in dataRows)
 					{
 						int		id					= 0;

@@ -506,6 +506,33 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void MakerDeletedAfterAnAddOnTheManufacturersGridLeavesItAndTheGridTakesAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Bobbin " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Another maker chosen (the grid's last row), Tools > Delete Row, Yes; then a click on the last row.
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+				int count = names().Length;
+				string other = names()[count - 1];
+				Assert.NotEqual("Bobbin " + unique, other);
+				chart.currentGrid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.DoesNotContain(other, names());
+				chart.currentGrid.CurrentCell = new DataGridCell(count - 2, 1);
+				Assert.Equal(count - 2, chart.currentGrid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
+		[Fact]
 		public void EditUndoOfAMakersDeleteWaitsForTheManufacturersGridAndLeavesThePatternOfTheSameIdAlone()
 		{
 			run((suite, module, driver) =>
