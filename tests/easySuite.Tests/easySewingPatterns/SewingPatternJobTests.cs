@@ -567,6 +567,30 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void RecentFileEntryOfASavedPatternOpensThatPattern()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "R-" + unique;
+				chart.currentForm.textBoxName.Text = "Raglan " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentInfoPanelView.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// File > the recent entry (named by the pattern's id).
+				module.fileMenuUtility.menuItemFileSeparator5.Parent.MenuItems.Cast<MenuItem>().Single(m => m.Text == id.ToString()).PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.IsType<SewingPatternChartView>(chart);
+				Assert.Equal("Raglan " + unique, chart.currentForm.textBoxName.Text);
+				Assert.Equal(id, chart.currentID);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

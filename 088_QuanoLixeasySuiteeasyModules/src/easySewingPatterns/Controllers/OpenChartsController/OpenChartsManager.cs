@@ -257,8 +257,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
             }
             else
             {
+                // A pattern chart's file name is its pattern's id (the recent-file list keeps it
+                // so), and the chart loads that pattern.
+                int id = 0;
+                int.TryParse(fileName, out id);
+
                 success = initializeChart(chartType);
-                success = loadChart(chartType, location, size, windowState, 0);
+                success = loadChart(chartType, location, size, windowState, id);
             }
 
             if (success)
