@@ -480,6 +480,117 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void EditMenuOfAChartBroughtForwardAgainIsAsWhenItOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				Func<string> shown = () => string.Join(" ", new[] { edit.menuItemEditClear, edit.menuItemEditFind, edit.menuItemEditReplace, edit.menuItemEditGoTo }.Select(m => m.Enabled ? "+" : "-"));
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView grid = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				string opened = shown();
+				module.OpenChart(1901);
+				IChartView pattern = module.openChartsManager.currentChart;
+				string patternOpened = shown();
+
+				// Window > the grid, then Window > the pattern's chart.
+				bringForward(grid);
+				Assert.Same(grid, module.openChartsManager.currentChart);
+				Assert.Equal(opened, shown());
+				bringForward(pattern);
+				Assert.Same(pattern, module.openChartsManager.currentChart);
+				Assert.Equal(patternOpened, shown());
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void MakerDeletedAfterAnAddOnTheManufacturersGridLeavesItAndTheGridTakesAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Bobbin " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Another maker chosen (the grid's last row), Tools > Delete Row, Yes; then a click on the last row.
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+				int count = names().Length;
+				string other = names()[count - 1];
+				Assert.NotEqual("Bobbin " + unique, other);
+				chart.currentGrid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.DoesNotContain(other, names());
+				chart.currentGrid.CurrentCell = new DataGridCell(count - 2, 1);
+				Assert.Equal(count - 2, chart.currentGrid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void EditUndoOfAMakersDeleteWaitsForTheManufacturersGridAndLeavesThePatternOfTheSameIdAlone()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				Func<string[]> names = () => makers.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+
+				// The maker 1901 is deleted; the pattern 1901 stands in the Sewing Patterns grid.
+				makers.currentGrid.CurrentCell = new DataGridCell(Array.IndexOf(names(), "Independent Designer"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.DoesNotContain("Independent Designer", names());
+
+				// Window > Sewing Patterns: Undo and Redo leave its rows alone.
+				bringForward(patterns);
+				Assert.Same(patterns, module.openChartsManager.currentChart);
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal(DataRowState.Unchanged, patterns.currentGrid.dataTable.Rows.Cast<DataRow>().Single(r => r["SEWINGPATTERNID"].ToString() == "1901").RowState);
+
+				// Window > Manufacturers: Undo brings the maker back.
+				bringForward(makers);
+				Assert.Same(makers, module.openChartsManager.currentChart);
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Contains("Independent Designer", names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void RecentFileEntryOfASavedPatternOpensThatPattern()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "R-" + unique;
+				chart.currentForm.textBoxName.Text = "Raglan " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentInfoPanelView.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// File > the recent entry (named by the pattern's id).
+				module.fileMenuUtility.menuItemFileSeparator5.Parent.MenuItems.Cast<MenuItem>().Single(m => m.Text == id.ToString()).PerformClick();
+				chart = module.openChartsManager.currentChart;
+				Assert.IsType<SewingPatternChartView>(chart);
+				Assert.Equal("Raglan " + unique, chart.currentForm.textBoxName.Text);
+				Assert.Equal(id, chart.currentID);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);
@@ -499,6 +610,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
 		{
 			return collection.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(nodes(n.Nodes)));
+		}
+
+		/// <summary>
+		/// Tools > System Tables > the table. A tick another job left on the item makes a click close the table, so
+		/// the item is clicked again then.
+		/// </summary>
+		private static IChartView systemTable(easySewingPattern module, MenuItem item)
+		{
+			if (item.Checked)
+			{
+				item.PerformClick();
+			}
+			item.PerformClick();
+			return module.openChartsManager.currentChart;
+		}
+
+		/// <summary>
+		/// Window > the chart: the window list activates it. Mono leaves out the chart's Activated event when the
+		/// focus goes to the chart with it, so its handler runs here as the event runs it.
+		/// </summary>
+		private static void bringForward(IChartView chart)
+		{
+			chart.Activate();
+			Application.DoEvents();
+			chart.Form_Activated(chart, EventArgs.Empty);
 		}
 
 		private static bool onPage(Form wizard, string description)

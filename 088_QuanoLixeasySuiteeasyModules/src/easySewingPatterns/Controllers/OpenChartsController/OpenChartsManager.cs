@@ -257,8 +257,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
             }
             else
             {
+                // A pattern chart's file name is its pattern's id (the recent-file list keeps it
+                // so), and the chart loads that pattern.
+                int id = 0;
+                int.TryParse(fileName, out id);
+
                 success = initializeChart(chartType);
-                success = loadChart(chartType, location, size, windowState, 0);
+                success = loadChart(chartType, location, size, windowState, id);
             }
 
             if (success)
@@ -1299,12 +1304,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
             {
                 if (currentModule != null)
                 {
-                    if (currentModule.editMenuUtility != null)
-                    {
-                        currentModule.editMenuUtility.EnableMenuItems(undo, cut, copy,
-                            selectAll, selectItemInfo, selectItem, selectItemGroup, select,
-                            find, findNext, findPrevious, replace, findAndReplace, goTo);
-                    }
+                    // The module sets the edit menu by its own rules, so the menu is the same
+                    // whichever way the chart came to the front (these flags don't fit its items).
+                    currentModule.EnableMenuItems_Edit();
                 }
             }
         }
