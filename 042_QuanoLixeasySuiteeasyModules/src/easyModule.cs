@@ -376,7 +376,8 @@ namespace QuanoLix.easySuite.easyModules
 
         /// <summary>
         /// A maximized chart shows the suite's menus as copies made when it was maximized (Mono); each copy is
-        /// brought up to date with its menu when it opens.
+        /// brought up to date with its menu when it opens, and a shortcut the copy still has grey goes to the
+        /// suite's menu item.
         /// </summary>
         protected void RenewMaximizedMenuCopies()
         {
@@ -386,6 +387,28 @@ namespace QuanoLix.easySuite.easyModules
                 {
                     mainMenuItem.Popup -= new EventHandler(this.mainMenuItem_Popup);
                     mainMenuItem.Popup += new EventHandler(this.mainMenuItem_Popup);
+                }
+                mdiParent.KeyPreview = true;
+                mdiParent.KeyDown -= new KeyEventHandler(this.mdiParent_KeyDown);
+                mdiParent.KeyDown += new KeyEventHandler(this.mdiParent_KeyDown);
+            }
+        }
+
+        private void mdiParent_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (mdiParent.ActiveMdiChild != null && mdiParent.ActiveMdiChild.WindowState == FormWindowState.Maximized)
+            {
+                foreach (MenuItem mainMenuItem in mdiParent.Menu.MenuItems)
+                {
+                    foreach (MenuItem menuItem in mainMenuItem.MenuItems)
+                    {
+                        if (menuItem.Shortcut == (Shortcut)e.KeyData && menuItem.Enabled && menuItem.Visible)
+                        {
+                            e.Handled = true;
+                            menuItem.PerformClick();
+                            return;
+                        }
+                    }
                 }
             }
         }

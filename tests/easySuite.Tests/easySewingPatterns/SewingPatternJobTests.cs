@@ -440,6 +440,29 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void CtrlSOnAMaximizedChartSavesTheChangeMadeSinceItWasMaximized()
+		{
+			run((suite, module, driver) =>
+			{
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				links.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Sample pattern"; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				// Ctrl+S, with no menu opened since the change (the copied menu shown still has Save grey), typed as
+				// Mono's SendKeys types it (SendKeys itself types into the window manager's active window, which Xvfb lacks).
+				links.ActiveControl.Focus();
+				typeof(SendKeys).GetMethod("Parse", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { "^s" });
+				typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic)
+					.Invoke(null, new object[] { links.Handle, typeof(SendKeys).GetField("keys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) });
+				Application.DoEvents();
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = 1901"));
+			});
+		}
+
+		[Fact]
 		public void GridRowDeletedIsBroughtBackByEditUndoAndDeletedAgainByRedo()
 		{
 			run((suite, module, driver) =>
