@@ -396,7 +396,7 @@ namespace QuanoLix.easySuite.easyModules
 
         private void mdiParent_KeyDown(object sender, KeyEventArgs e)
         {
-            if (mdiParent.ActiveMdiChild != null && mdiParent.ActiveMdiChild.WindowState == FormWindowState.Maximized)
+            if (!e.Handled && mdiParent.ActiveMdiChild != null && mdiParent.ActiveMdiChild.WindowState == FormWindowState.Maximized)
             {
                 foreach (MenuItem mainMenuItem in mdiParent.Menu.MenuItems)
                 {
