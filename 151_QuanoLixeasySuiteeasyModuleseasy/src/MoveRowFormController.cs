@@ -132,8 +132,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
 
                                         // Inserting at toRowIndex and then incrementing keeps the
                                         // copies in their selection order. For example, a target
-                                        // of 5 with three selected rows puts them at 5, 6 and 7.
+                                        // of 5 with three selected rows puts them at 5, 6 and 7. AllowNew is
+                                        // true around the insert, as for Tools > Add Thread, so the grid lays out
+                                        // the row also in a chart that was empty.
+                                        targetDataGridView.CurrentDataView.AllowNew = true;
                                         targetDataGridView.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
+                                        targetDataGridView.CurrentDataView.AllowNew = false;
                                     }
                                 }
                                 toRowIndex++;

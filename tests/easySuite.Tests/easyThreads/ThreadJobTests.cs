@@ -284,6 +284,39 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ThreadMovedIntoAnEmptyChartShowsThere()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				IDatagridView source = first.currentDatagridView;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+				source.AddRow(1, 4);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = charts.currentChartView;
+
+				// Window > Thread Chart 1, Tools > Move Threads of Green into the empty Thread Chart 2; then Window > Thread
+				// Chart 2 (T17, T24).
+				first.Activate();
+				rightClick(source);
+				source.UnselectAllRows();
+				source.SetCurrentRow(1);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = second.currentChartViewTitle;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				second.Activate();
+				Application.DoEvents();
+				Assert.Equal("Green", names(second.currentDatagridView));
+				Assert.Equal(1, ((DataGrid)second.currentDatagridView).VisibleRowCount);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
