@@ -234,6 +234,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                 currentDataGridView.DeleteRow(currentSelectedRowIndexes[i] + removedRows);
                             }
                         }
+                        // A grid that showed only the rows moved away keeps its first shown row past
+                        // the rows left under Mono and shows none: it goes back to the first row.
+                        if (currentDataGridView.VisibleRowCount == 0)
+                        {
+                            currentDataGridView.ScrollToRow(0);
+                        }
                         // A current row past the rows left goes back to the last one, as Tools >
                         // Delete Row sets it back.
                         currentDataGridView.SetCurrentRow(currentDataGridView.CurrentCell.RowNumber);

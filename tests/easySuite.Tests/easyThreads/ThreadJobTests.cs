@@ -317,6 +317,45 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ChartShowingOnlyItsLastRowOpensAgainAfterThatRowWasMoved()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = charts.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				IDatagridView source = first.currentDatagridView;
+
+				// The chart made lower than a row of its grid, Tools > Add Thread of Red, Green, Blue and Dark Red, and the
+				// chart made as high again: its grid shows only its last row, Dark Red.
+				int height = ((Form)first).Height;
+				((Form)first).Height = 120;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+				source.AddRow(1, 4);
+				source.AddRow(1, 2);
+				((Form)first).Height = height;
+				Assert.Equal(1, ((DataGrid)source).VisibleRowCount);
+
+				// Tools > Move Threads of Dark Red into the other chart, then Window > that chart and back (T17, T24).
+				source.UnselectAllRows();
+				source.SetCurrentRow(3);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = second.currentChartViewTitle;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				second.Activate();
+				first.Activate();
+				Application.DoEvents();
+				Assert.Equal("Red,Green,Blue", names(source));
+				Assert.Equal(3, ((DataGrid)source).VisibleRowCount);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
