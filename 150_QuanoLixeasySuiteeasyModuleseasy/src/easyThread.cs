@@ -343,6 +343,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads
 				openChartsManager.currentModule = this;
 			}
 
+			RenewMaximizedMenuCopies();
+
 			return success;
 		}
 

@@ -356,6 +356,47 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void SaveShownOnAChartMaximizedAfterAnotherClosedSavesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				first.currentDatagridView.AddRow(1, 1);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = charts.currentChartView;
+				second.currentDatagridView.AddRow(1, 3);
+
+				// Window > Thread Chart 1, maximized, File > Close without saving: Thread Chart 2 shows maximized, under Mono
+				// with copies of the suite's menus made while no chart was current (T3).
+				first.Activate();
+				rightClick(first.currentDatagridView);
+				((Form)first).WindowState = FormWindowState.Maximized;
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Tools > Add Thread, then the File menu shown, opened as a click opens it, offers Save, and Save writes the
+				// chart (T4).
+				second.currentDatagridView.AddRow(1, 4);
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Maximized");
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == second.currentChartViewTitle).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				save.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(File.Exists(path + ".etc"));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
