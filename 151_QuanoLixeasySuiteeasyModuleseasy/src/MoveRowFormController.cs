@@ -132,8 +132,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
 
                                         // Inserting at toRowIndex and then incrementing keeps the
                                         // copies in their selection order. For example, a target
-                                        // of 5 with three selected rows puts them at 5, 6 and 7.
+                                        // of 5 with three selected rows puts them at 5, 6 and 7. AllowNew is
+                                        // true around the insert, as for Tools > Add Thread, so the grid lays out
+                                        // the row also in a chart that was empty.
+                                        targetDataGridView.CurrentDataView.AllowNew = true;
                                         targetDataGridView.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
+                                        targetDataGridView.CurrentDataView.AllowNew = false;
                                     }
                                 }
                                 toRowIndex++;
@@ -229,6 +233,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                 // preceding CopyRows or MoveRows call.
                                 currentDataGridView.DeleteRow(currentSelectedRowIndexes[i] + removedRows);
                             }
+                        }
+                        // A grid that showed only the rows moved away keeps its first shown row past
+                        // the rows left under Mono and shows none: it goes back to the first row.
+                        if (currentDataGridView.VisibleRowCount == 0)
+                        {
+                            currentDataGridView.ScrollToRow(0);
                         }
                         // A current row past the rows left goes back to the last one, as Tools >
                         // Delete Row sets it back.

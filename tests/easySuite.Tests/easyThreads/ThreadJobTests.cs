@@ -284,6 +284,119 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ThreadMovedIntoAnEmptyChartShowsThere()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				IDatagridView source = first.currentDatagridView;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+				source.AddRow(1, 4);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = charts.currentChartView;
+
+				// Window > Thread Chart 1, Tools > Move Threads of Green into the empty Thread Chart 2; then Window > Thread
+				// Chart 2 (T17, T24).
+				first.Activate();
+				rightClick(source);
+				source.UnselectAllRows();
+				source.SetCurrentRow(1);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = second.currentChartViewTitle;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				second.Activate();
+				Application.DoEvents();
+				Assert.Equal("Green", names(second.currentDatagridView));
+				Assert.Equal(1, ((DataGrid)second.currentDatagridView).VisibleRowCount);
+			});
+		}
+
+		[Fact]
+		public void ChartShowingOnlyItsLastRowOpensAgainAfterThatRowWasMoved()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = charts.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				IDatagridView source = first.currentDatagridView;
+
+				// The chart made lower than a row of its grid, Tools > Add Thread of Red, Green, Blue and Dark Red, and the
+				// chart made as high again: its grid shows only its last row, Dark Red.
+				int height = ((Form)first).Height;
+				((Form)first).Height = 120;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+				source.AddRow(1, 4);
+				source.AddRow(1, 2);
+				((Form)first).Height = height;
+				Assert.Equal(1, ((DataGrid)source).VisibleRowCount);
+
+				// Tools > Move Threads of Dark Red into the other chart, then Window > that chart and back (T17, T24).
+				source.UnselectAllRows();
+				source.SetCurrentRow(3);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = second.currentChartViewTitle;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				second.Activate();
+				first.Activate();
+				Application.DoEvents();
+				Assert.Equal("Red,Green,Blue", names(source));
+				Assert.Equal(3, ((DataGrid)source).VisibleRowCount);
+			});
+		}
+
+		[Fact]
+		public void SaveShownOnAChartMaximizedAfterAnotherClosedSavesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = charts.currentChartView;
+				first.currentDatagridView.AddRow(1, 1);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = charts.currentChartView;
+				second.currentDatagridView.AddRow(1, 3);
+
+				// Window > Thread Chart 1, maximized, File > Close without saving: Thread Chart 2 shows maximized, under Mono
+				// with copies of the suite's menus made while no chart was current (T3).
+				first.Activate();
+				rightClick(first.currentDatagridView);
+				((Form)first).WindowState = FormWindowState.Maximized;
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Tools > Add Thread, then the File menu shown, opened as a click opens it, offers Save, and Save writes the
+				// chart (T4).
+				second.currentDatagridView.AddRow(1, 4);
+				Func<string, MenuItem> shown = text => ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shown("&File"), null);
+				MenuItem save = shown("&File").MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Save");
+				Assert.True(save.Enabled);
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Maximized");
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == second.currentChartViewTitle).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				save.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(File.Exists(path + ".etc"));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
