@@ -444,21 +444,21 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		{
 			run((suite, module, driver) =>
 			{
-				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
-				IChartView links = module.openChartsManager.currentChart;
-				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
-				links.WindowState = FormWindowState.Maximized;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.WindowState = FormWindowState.Maximized;
 				Application.DoEvents();
-				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Sample pattern"; DialogDriver.Press(v, "OK"); });
-				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				chart.currentForm.textBoxNumber.Text = "C-1";
+				chart.currentForm.textBoxName.Text = "Ctrl Cape";
+				chart.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Tops"), true);
 				// Ctrl+S, with no menu opened since the change (the copied menu shown still has Save grey), typed as
 				// Mono's SendKeys types it (SendKeys itself types into the window manager's active window, which Xvfb lacks).
-				links.ActiveControl.Focus();
+				chart.currentForm.textBoxName.Focus();
 				typeof(SendKeys).GetMethod("Parse", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { "^s" });
 				typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic)
-					.Invoke(null, new object[] { links.Handle, typeof(SendKeys).GetField("keys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) });
+					.Invoke(null, new object[] { chart.Handle, typeof(SendKeys).GetField("keys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) });
 				Application.DoEvents();
-				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = 1901"));
+				Assert.Single(new SewingPatterns().Load().Select("SEWINGPATTERNNAME = 'Ctrl Cape'"));
 			});
 		}
 
