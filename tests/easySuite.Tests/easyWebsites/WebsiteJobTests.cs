@@ -384,6 +384,35 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AfterAddsIntoAnEmptyKeywordsGridDeleteRowDeletesTheRowClicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// The Keywords grid emptied, as on a new install, with Tools > Delete Row (not saved), then three keywords
+				// added with the panel's Add.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				while (chart.currentGrid.CurrentDataView.Count > 0)
+				{
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				}
+				string[] names = { "applique " + unique, "binding " + unique, "cotton " + unique };
+				foreach (string name in names)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+
+				// A click on the third row, Tools > Delete Row: that one goes.
+				chart.currentGrid.CurrentCell = new DataGridCell(2, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(names[0] + "," + names[1], string.Join(",", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDNAME"])));
+			});
+		}
+
+		[Fact]
 		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
 		{
 			run((suite, module, driver) =>
