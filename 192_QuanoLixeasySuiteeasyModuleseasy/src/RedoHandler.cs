@@ -228,6 +228,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
 
                 this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
                 int[] selectedRowIndexes = this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes;
+                // The current row is set back before the rows go, as IDatagridView.DeleteRow() does: Mono's grid
+                // keeps its current row on a deleted last row and the next click into it ends in IndexOutOfRange.
+                this.openChartsManager.currentChart.currentGrid.SetCurrentRow(selectedRowIndexes[selectedRowIndexes.Length - 1] - selectedRowIndexes.Length);
 
                 // Deleting from the highest selected index down keeps the lower indexes valid
                 // while rows are removed.

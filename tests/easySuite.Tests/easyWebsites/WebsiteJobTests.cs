@@ -413,6 +413,33 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ARedoneDeleteOfTheKeywordsGridsLastRowLeavesTheGridTakingAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				foreach (string name in new[] { "stitch " + unique, "thread " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The last row clicked, Tools > Delete Row, Edit > Undo, Edit > Redo; a click on the first row then.
+				IChartView chart = module.openChartsManager.currentChart;
+				int count = chart.currentGrid.CurrentDataView.Count;
+				chart.currentGrid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(count - 1, chart.currentGrid.CurrentDataView.Count);
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(0, chart.currentGrid.CurrentRowIndex);
+			});
+		}
+
+		[Fact]
 		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
 		{
 			run((suite, module, driver) =>
