@@ -133,6 +133,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 
 			if(result)
 			{
+				// A keyword added after the table was loaded has its link written at once
+				// (Keywords.AddModuleKeyword): the keyword's links the table lacks are taken in from
+				// the store first, so that they are removed too.
+				foreach(DataRow link in modulekeywords.LoadByModule(currentModule.currentModuleID).Select(modulekeywords.FIELD_MODULEKEYWORDKEYWORDID + " = " + keywordID))
+				{
+					if(moduleKeywordsDataTable.Select(modulekeywords.FIELD_MODULEKEYWORDID + " = " + link[modulekeywords.FIELD_MODULEKEYWORDID]).Length == 0)
+					{
+						moduleKeywordsDataTable.ImportRow(link);
+					}
+				}
 				modulekeywords.Remove(moduleKeywordsDataTable, currentModule.currentModuleID, keywordID);
 			}
 

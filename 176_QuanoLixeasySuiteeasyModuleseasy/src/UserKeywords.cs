@@ -261,7 +261,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			switch (systemDataRow.RowState)
 			{
 				case DataRowState.Added:
-					userDataTable = Create(userDataTable, systemDataRow);
+					// A keyword added and deleted again before the save is not stored: Create would write it
+					// as not deleted, and it came back in the grid.
+					if (!new easyWebsitesSystemUserDAO_Handler().ConvertStringToBoolean(systemDataRow[FIELD_KEYWORDISDELETED].ToString()))
+					{
+						userDataTable = Create(userDataTable, systemDataRow);
+					}
 					break;
 				case DataRowState.Modified:
 					userDataTable = Update(userDataTable, systemDataRow);

@@ -440,6 +440,35 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AKeywordAddedAndDeletedBeforeSaveIsNotStored()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two keywords each added and deleted again in the Keywords grid (the first delete loads the module's
+				// links, before the second Add), then File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				int id = 0;
+				foreach (string name in new[] { "spare " + unique, "fabric " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					DataRowView row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["KEYWORDNAME"].ToString() == name);
+					id = Convert.ToInt32(row["KEYWORDID"]);
+					chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().IndexOf(row));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The keyword is not in the module's keywords, and its link to the module is deleted.
+				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDNAME = 'fabric " + unique + "'"));
+				ModuleKeywords links = new ModuleKeywords();
+				Assert.All(links.Load().Select(links.FIELD_MODULEKEYWORDKEYWORDID + " = " + id), l => Assert.True(Convert.ToBoolean(l[links.FIELD_MODULEKEYWORDISDELETED])));
+			});
+		}
+
+		[Fact]
 		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
 		{
 			run((suite, module, driver) =>
