@@ -415,7 +415,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                                 // The deleted keyword itself comes back with its module link: both
                                 // were only marked deleted (the row's fields are in table order).
                                 int keywordID = Convert.ToInt32(wb[dgv.dataTable.Columns.IndexOf(kwrds.FIELD_KEYWORDID)]);
+                                // The grid lets go of its view while the keyword comes back: under Mono a grid
+                                // bound to a view that went empty lays out none of the rows that come back, and
+                                // the current row set on one ended in IndexOutOfRange.
+                                dgv.SetDataBinding(null, "");
                                 handler.SetField(dgv.dataTable, kwrds.Find(dgv.dataTable, keywordID), kwrds.FIELD_KEYWORDISDELETED, false);
+                                dgv.SetDataBinding(dgv.CurrentDataView, "");
                                 DataTable links = dgv.datagridController.moduleKeywordsDataTable;
                                 foreach (DataRow link in links.Select("Convert(" + kwrds.FIELD_MODULEKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID))
                                 {
