@@ -384,6 +384,91 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AfterAddsIntoAnEmptyKeywordsGridDeleteRowDeletesTheRowClicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// The Keywords grid emptied, as on a new install, with Tools > Delete Row (not saved), then three keywords
+				// added with the panel's Add.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				while (chart.currentGrid.CurrentDataView.Count > 0)
+				{
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				}
+				string[] names = { "applique " + unique, "binding " + unique, "cotton " + unique };
+				foreach (string name in names)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+
+				// A click on the third row, Tools > Delete Row: that one goes.
+				chart.currentGrid.CurrentCell = new DataGridCell(2, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(names[0] + "," + names[1], string.Join(",", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDNAME"])));
+			});
+		}
+
+		[Fact]
+		public void ARedoneDeleteOfTheKeywordsGridsLastRowLeavesTheGridTakingAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				foreach (string name in new[] { "stitch " + unique, "thread " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The last row clicked, Tools > Delete Row, Edit > Undo, Edit > Redo; a click on the first row then.
+				IChartView chart = module.openChartsManager.currentChart;
+				int count = chart.currentGrid.CurrentDataView.Count;
+				chart.currentGrid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(count - 1, chart.currentGrid.CurrentDataView.Count);
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(0, chart.currentGrid.CurrentRowIndex);
+			});
+		}
+
+		[Fact]
+		public void AKeywordAddedAndDeletedBeforeSaveIsNotStored()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two keywords each added and deleted again in the Keywords grid (the first delete loads the module's
+				// links, before the second Add), then File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				int id = 0;
+				foreach (string name in new[] { "spare " + unique, "fabric " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					DataRowView row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["KEYWORDNAME"].ToString() == name);
+					id = Convert.ToInt32(row["KEYWORDID"]);
+					chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().IndexOf(row));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The keyword is not in the module's keywords, and its link to the module is deleted.
+				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDNAME = 'fabric " + unique + "'"));
+				ModuleKeywords links = new ModuleKeywords();
+				Assert.All(links.Load().Select(links.FIELD_MODULEKEYWORDKEYWORDID + " = " + id), l => Assert.True(Convert.ToBoolean(l[links.FIELD_MODULEKEYWORDISDELETED])));
+			});
+		}
+
+		[Fact]
 		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
 		{
 			run((suite, module, driver) =>
