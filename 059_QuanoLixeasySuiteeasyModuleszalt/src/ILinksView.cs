@@ -1855,6 +1855,20 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
 			bool result = false;
 			return result;
 		}
+
+		/// <summary>
+		/// A project saved since the list was loaded joins the projects the tiles take their names and
+		/// pictures from (after an Add of the inventory or the wish list).
+		/// </summary>
+		protected void MergeProject(int projectID)
+		{
+			SystemUserDAO.Projects projects = new SystemUserDAO.Projects();
+			DataTable projectsTable = dataTable.DataSet.Tables[projects.TABLE_NAME];
+			if (projects.Find(projectsTable, projectID) == null)
+			{
+				projectsTable.Merge(projects.Load(projectID));
+			}
+		}
 		
 		/// <summary>
 		/// Edit does not reload. The caller refreshes the view if needed.

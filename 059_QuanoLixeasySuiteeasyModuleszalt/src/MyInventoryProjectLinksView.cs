@@ -469,14 +469,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
                                               description);
                 if (isAdded)
                 {
-                    // A project saved since the list was loaded joins the projects the tiles take
-                    // their names and pictures from.
-                    Projects projects = new Projects();
-                    DataTable projectsTable = dataTable.DataSet.Tables[projects.TABLE_NAME];
-                    if (projects.Find(projectsTable, projectID) == null)
-                    {
-                        projectsTable.Merge(projects.Load(projectID));
-                    }
+                    MergeProject(projectID);
 
                     this.CurrentID = linksController.CurrentID;
                     SetIsDirtyFlags(true);                

@@ -421,14 +421,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
                 success = linksController.Add(dataTable, projectID, amount, projectSizeid, ratingid, description);
                 if (success)
                 {
-                    // A project saved since the list was loaded joins the projects the tiles take
-                    // their names and pictures from.
-                    SystemUserDAO.Projects projects = new SystemUserDAO.Projects();
-                    DataTable projectsTable = dataTable.DataSet.Tables[projects.TABLE_NAME];
-                    if (projects.Find(projectsTable, projectID) == null)
-                    {
-                        projectsTable.Merge(projects.Load(projectID));
-                    }
+                    MergeProject(projectID);
 
                     // Have the linkscontroller set the current view to the one just added.
                     CurrentID = linksController.CurrentID;
