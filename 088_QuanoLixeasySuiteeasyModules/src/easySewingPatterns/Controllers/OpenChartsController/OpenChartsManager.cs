@@ -1220,84 +1220,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
         public void EnableMenuItems_Edit()
         {
             bool menu = true;
-            bool undo = true;
-            bool cut = true;
-            bool copy = true;
 
-            bool selectAll = true;
-            bool selectItemInfo = true;
-            bool selectItem = true;
-            bool selectItemGroup = false;
-
-            bool select = true;
-
-            bool find = true;
-            bool findNext = true;
-            bool findPrevious = true;
-            bool replace = true;
-            bool findAndReplace = true;
-            bool goTo = false;
-
-            // With no chart, goTo and selectItemGroup stay false and menu stays true, so the edit
-            // utility disables everything.
-            if (currentChart == null)
+            // Find and replace is limited to the types accepted by findReplaceEligibleOpenCharts. For
+            // those types a grid (with no form) sets the edit menu itself, and the module's is skipped.
+            if (currentChart != null && currentChart.currentGrid != null && currentChart.currentForm == null
+                && findReplaceEligibleOpenCharts())
             {
-                undo = false;
-                cut = false;
-                copy = false;
-
-                selectAll = false;
-                selectItemInfo = false;
-                selectItem = false;
-                selectItemGroup = false;
-
-                select = false;
-
-                find = false;
-                findNext = false;
-                findPrevious = false;
-                replace = false;
-                findAndReplace = false;
-            }
-            else if (currentChart.currentGrid == null)
-            {
-                if (currentChart.currentForm == null)
-                {
-                    selectAll = false;
-                    selectItemInfo = false;
-
-                    find = false;
-                    findNext = false;
-                    findPrevious = false;
-                    replace = false;
-                    findAndReplace = false;
-                }
-            }
-            else if (currentChart.currentForm != null)
-            {
-                selectAll = false;
-                selectItemInfo = false;
-
-                find = false;
-                findNext = false;
-                findPrevious = false;
-                replace = false;
-                findAndReplace = false;
-            }
-            else
-            {
-                // Find and replace is limited to the types accepted by
-                // findReplaceEligibleOpenCharts. For those types the grid sets the edit menu
-                // itself, and the module's edit utility is skipped.
-                if (findReplaceEligibleOpenCharts() == false)
-                {
-                    findAndReplace = false;
-                }
-                else
-                {
-                    currentChart.currentGrid.EnableMenuItems();
-                    menu = false;
-                }
+                currentChart.currentGrid.EnableMenuItems();
+                menu = false;
             }
 
             if (menu)
@@ -1305,7 +1235,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
                 if (currentModule != null)
                 {
                     // The module sets the edit menu by its own rules, so the menu is the same
-                    // whichever way the chart came to the front (these flags don't fit its items).
+                    // whichever way the chart came to the front.
                     currentModule.EnableMenuItems_Edit();
                 }
             }
