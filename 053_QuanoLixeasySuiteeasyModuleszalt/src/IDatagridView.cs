@@ -877,6 +877,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 			}
 			if (saved)
 			{
+				// The data classes leave the table's rows as they were: the rows stored are taken
+				// as stored, so a row deleted after this save is flagged deleted, not dropped.
+				if (this.dataTable != null)
+				{
+					this.dataTable.AcceptChanges();
+				}
 				this.IsDirty = false;
 			}
 			return saved;

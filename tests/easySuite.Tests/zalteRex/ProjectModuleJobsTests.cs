@@ -444,6 +444,32 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void ACategorySavedInTheSystemTableAndDeletedThereAfterIsStoredDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Porch " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Porch " + unique + "'"));
+
+				// The row saved is deleted in the same open grid, which is saved again.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["CATEGORYITEMNAME"].ToString() == "Porch " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow porch = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Porch " + unique + "'").SingleOrDefault();
+				Assert.True(porch == null || Convert.ToBoolean(porch["CATEGORYITEMISDELETED"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
