@@ -2287,6 +2287,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                             {
+                                // The form's ticks, saved or not, are set again after the reload: a
+                                // ticked category by its id, so it stays ticked when renamed (as easyQuiltPatterns').
+                                CheckedListBox categoryItemsListBox = chartView.currentForm.checkedListBoxProjectCategoryItems;
+                                object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
+                                categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                DataTable checkedItemsDataTable = chartView.currentForm.addEditFormController.categoryItemsDataTable;
+                                bool isDirty = chartView.currentForm.IsDirty;
+
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectCategoryItems);
                                 int categoryID = chartView.currentForm.GetCategoryID("Projects");
                                 if (currentDataView == null)
@@ -2298,6 +2306,24 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                     chartView.currentForm.categoryItemsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxProjectCategoryItems, categoryID);
+
+                                CategoryItems categoryItemsDAO = new CategoryItems();
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    string checkedItemName = checkedItem.ToString();
+                                    DataRow checkedItemDataRow = categoryItemsDAO.Find(checkedItemsDataTable, checkedItemName);
+                                    if (checkedItemDataRow != null)
+                                    {
+                                        checkedItemDataRow = categoryItemsDAO.Find(chartView.currentForm.addEditFormController.categoryItemsDataTable, Convert.ToInt32(checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMID].ToString()));
+                                        checkedItemName = checkedItemDataRow == null ? "" : checkedItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMNAME].ToString();
+                                    }
+                                    int checkedItemIndex = categoryItemsListBox.Items.IndexOf(checkedItemName);
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxProjectCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
                             }

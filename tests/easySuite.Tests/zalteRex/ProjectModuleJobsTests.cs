@@ -470,6 +470,38 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void ToolsAddCategoryKeepsTheOpenProjectsTicksAsTheyStand()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Stool " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxProjectCategoryItems;
+				Func<string> ticked = () => string.Join(",", categories.CheckedItems.Cast<object>());
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// A tick saved stays; ticks changed and not saved stay as they stand, and the chart stays changed.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Desk " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				Assert.Equal("My Projects", ticked());
+				categories.SetItemChecked(categories.Items.IndexOf("Desk " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), false);
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Chair " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Desk " + unique, ticked());
+				Assert.True(categories.Items.Contains("Chair " + unique) && chart.currentForm.IsDirty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string desk = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Desk " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Equal(new[] { desk }, new ModuleItemCategoryItems().LoadByModuleItem(3, chart.currentForm.currentID).Rows.Cast<DataRow>()
+					.Where(r => !Convert.ToBoolean(r["MODULEITEMCATEGORYITEMISDELETED"])).Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"].ToString()).ToArray());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
