@@ -2736,6 +2736,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                             {
                                 // The form's ticks, saved or not, are set again after the reload: a
                                 // ticked category by its id, so it stays ticked when renamed (as easyWebsites').
+                                // The reload ticks the pattern's saved links, so all are unticked first: an
+                                // untick stays, and a category new to the list shows unticked.
                                 CheckedListBox categoryItemsListBox = chartView.currentForm.checkedListBoxQuiltPatternCategoryItems;
                                 object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
                                 categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
@@ -2753,6 +2755,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                     chartView.currentForm.categoryItemsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxQuiltPatternCategoryItems, categoryID);
+                                for (int j = 0; j < categoryItemsListBox.Items.Count; j++)
+                                {
+                                    categoryItemsListBox.SetItemChecked(j, false);
+                                }
 
                                 CategoryItems categoryItemsDAO = new CategoryItems();
                                 foreach (object checkedItem in checkedItems)
@@ -2809,7 +2815,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                             if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                             {
                                 // The form's ticks, saved or not, are set again after the reload, a ticked
-                                // keyword by its id (as the categories').
+                                // keyword by its id (as the categories'), and only they: an untick stays.
                                 CheckedListBox keywordsListBox = chartView.currentForm.checkedListBoxQuiltPatternKeywords;
                                 object[] checkedItems = new object[keywordsListBox.CheckedItems.Count];
                                 keywordsListBox.CheckedItems.CopyTo(checkedItems, 0);
@@ -2826,6 +2832,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                     chartView.currentForm.keywordsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxQuiltPatternKeywords, chartView.currentForm.keywordsDataTable);
+                                for (int j = 0; j < keywordsListBox.Items.Count; j++)
+                                {
+                                    keywordsListBox.SetItemChecked(j, false);
+                                }
 
                                 foreach (object checkedItem in checkedItems)
                                 {
@@ -2884,17 +2894,18 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                             {
                                 if (chartView.currentForm != null)
                                 {
-                                    chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxQuiltPatternRating);
                                     int ratingID = 0;
-                                    // The rating id from the pattern's current row is kept so the
-                                    // combo box can select it again after the reload; no current
-                                    // row passes 0.
-                                    if (chartView.currentForm.currentDataRow != null)
+                                    // The rating the form shows, saved or not, is kept by its id so the
+                                    // combo box selects it again after the reload (as easyWebsites');
+                                    // none shown passes 0.
+                                    if (chartView.currentForm.comboBoxQuiltPatternRating.SelectedItem != null)
                                     {
-                                        QuiltPatterns qp = new QuiltPatterns();
-                                        ratingID = Convert.ToInt32(chartView.currentForm.currentDataRow[qp.FIELD_QUILTPATTERNRATINGID].ToString());
-                                        qp = null;
+                                        Ratings ratingsDAO = new Ratings();
+                                        DataRow ratingDataRow = ratingsDAO.Find(chartView.currentForm.ratingsDataTable, chartView.currentForm.comboBoxQuiltPatternRating.SelectedItem.ToString());
+                                        ratingID = ratingDataRow == null ? 0 : Convert.ToInt32(ratingDataRow[ratingsDAO.FIELD_RATINGID].ToString());
+                                        ratingsDAO = null;
                                     }
+                                    chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxQuiltPatternRating);
                                     if (currentDataView == null)
                                     {
                                         chartView.currentForm.ratingsDataTable = null;

@@ -472,6 +472,44 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void SavingAnotherChartLeavesAnOpenPatternsUnticksAndRatingAndItsSaveStoresThem()
+		{
+			run((suite, module, driver) =>
+			{
+				// X: a saved pattern in both categories, with both keywords, rated Good.
+				click(module.fileMenuUtility.menuItemFileNew);
+				IChartView x = module.openChartsManager.currentChart;
+				IAddEditFormView form = x.currentForm;
+				CheckedListBox categories = form.checkedListBoxQuiltPatternCategoryItems, keywords = form.checkedListBoxQuiltPatternKeywords;
+				form.textBoxName.Text = "Bear Paw " + unique;
+				foreach (string item in new[] { "My Quilt Patterns", "Traditional Blocks" }) categories.SetItemChecked(categories.Items.IndexOf(item), true);
+				foreach (string item in new[] { "Beginner", "Scrappy" }) keywords.SetItemChecked(keywords.Items.IndexOf(item), true);
+				form.comboBoxQuiltPatternRating.SelectedItem = "Good";
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// The user unticks a category and a keyword of X and rates it Fair, then saves another chart, Y.
+				categories.SetItemChecked(categories.Items.IndexOf("Traditional Blocks"), false);
+				keywords.SetItemChecked(keywords.Items.IndexOf("Scrappy"), false);
+				form.comboBoxQuiltPatternRating.SelectedItem = "Fair";
+				click(module.fileMenuUtility.menuItemFileNew);
+				module.openChartsManager.currentChart.currentForm.textBoxName.Text = "Plain " + unique;
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// X stands as it was, changed, and its own Save stores it so.
+				Assert.Equal(new object[] { "My Quilt Patterns" }, categories.CheckedItems.Cast<object>());
+				Assert.Equal(new object[] { "Beginner" }, keywords.CheckedItems.Cast<object>());
+				Assert.Equal("Fair", form.comboBoxQuiltPatternRating.SelectedItem);
+				Assert.True(form.IsDirty);
+				x.Activate();
+				Application.DoEvents();
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(602, Convert.ToInt32(new QuiltPatterns().Find(form.currentID)["QUILTPATTERNRATINGID"]));
+				Assert.Equal(new object[] { 601 }, new ModuleItemCategoryItems().LoadByModuleItem(6, form.currentID).Select("MODULEITEMCATEGORYITEMISDELETED = false").Select(r => (object)Convert.ToInt32(r["MODULEITEMCATEGORYITEMCATEGORYITEMID"])));
+				Assert.Equal(new object[] { 601 }, new ModuleItemKeywords().LoadByModuleItem(6, form.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Select(r => (object)Convert.ToInt32(r["MODULEITEMKEYWORDKEYWORDID"])));
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
