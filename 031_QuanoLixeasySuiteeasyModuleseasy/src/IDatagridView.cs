@@ -832,9 +832,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 				{
 					dataRow							= null;
 
-					if (this.datagridController != null)
+					// The index is a position in the view (as DeleteRow reads it), not in the table.
+					if (this.CurrentDataView != null && this.CurrentSelectedRowIndexes[i] < this.CurrentDataView.Count)
 					{
-						dataRow						= this.datagridController.GetDataRow(this.CurrentSelectedRowIndexes[i]);
+						dataRow						= this.CurrentDataView[this.CurrentSelectedRowIndexes[i]].Row;
 					}
 					if (dataRow != null)
 					{

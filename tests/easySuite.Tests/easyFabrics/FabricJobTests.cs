@@ -563,6 +563,38 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void UndoAndRedoOfALinesDeletedFabricsBringBackAndDeleteThoseFabrics()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()).ToArray();
+				string[] all = names();
+				// Charcoal deleted, then Snow (each the first row shown then, the row deleted before hidden); each Undo
+				// brings back the last deleted, each Redo deletes it again.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				foreach (string name in new[] { "Meadow Solids Charcoal", "Meadow Solids Snow" })
+				{
+					grid.unselectAllRows();
+					grid.CurrentCell = new DataGridCell(Array.IndexOf(names(), name), 1);
+					tools.menuItemToolsDeleteRow.PerformClick();
+				}
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(all.Where(n => n != "Meadow Solids Charcoal"), names());
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(all, names());
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(all.Where(n => n != "Meadow Solids Charcoal"), names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
