@@ -172,8 +172,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
         }
 
         /// <summary>
-        /// A rowIndex of -1 selects the last table row. Any other value moves the last table row to
-        /// that position. Undo data is captured after selecting the new row.
+        /// A rowIndex of -1 selects the last table row (the new one) where the sorted view shows it. Any
+        /// other value moves the last table row to that position. Undo data is captured after selecting
+        /// the new row.
         /// </summary>
         public override void AddRow(int rowIndex, string name, string websiteurl, string description)
         {
@@ -186,7 +187,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
             {
                 if (rowIndex == -1)
                 {
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1;
+                    rowIndex = getRowIndex(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1]);
                 }
                 else
                 {

@@ -595,6 +595,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void UndoOfAnAddedMakerTakesAwayThatMakerAlone()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+				string[] before = names();
+				// A maker sorting first is added through the chart's Add, then Edit > Undo.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Aa " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal("Aa " + unique, names()[0]);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
