@@ -159,7 +159,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.UndoRedoManager
                 }
                 else
                 {
-                    foreach (KeyValuePair<DataRow, string[]> entry in findRows(grid, data))
+                    List<KeyValuePair<DataRow, string[]>> rows = findRows(grid, data);
+                    // An Add undone and a delete redone flag their rows deleted: the current row is set
+                    // back first, as IDatagridView.DeleteRow does (Mono's grid keeps its current row on a
+                    // deleted last row, and the next click into the grid ends in IndexOutOfRange).
+                    if ((actionType == (int)ActionType.AddRow) ? isUndo : (!isUndo && ((actionType == (int)ActionType.DeleteRow) || (actionType == (int)ActionType.ClearRows))))
+                    {
+                        setCurrentRowBefore(grid, rows);
+                    }
+
+                    foreach (KeyValuePair<DataRow, string[]> entry in rows)
                     {
                         DataRow dataRow = entry.Key;
                         switch (actionType)
@@ -205,6 +214,32 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.UndoRedoManager
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Sets the grid's current row back before the rows about to be flagged deleted, as
+        /// IDatagridView.DeleteRow does: the last of their places in the view less their count.
+        /// </summary>
+        private void setCurrentRowBefore(IDatagridView grid, List<KeyValuePair<DataRow, string[]>> rows)
+        {
+            int last = -1;
+            int count = 0;
+            for (int i = 0; (grid.CurrentDataView != null) && (i < grid.CurrentDataView.Count); i++)
+            {
+                foreach (KeyValuePair<DataRow, string[]> entry in rows)
+                {
+                    if (grid.CurrentDataView[i].Row == entry.Key)
+                    {
+                        last = i;
+                        count++;
+                    }
+                }
+            }
+
+            if (count > 0)
+            {
+                grid.SetCurrentRow(last - count);
+            }
         }
 
         private void setDeleted(IDatagridView grid, DataRow dataRow, bool isDeleted)

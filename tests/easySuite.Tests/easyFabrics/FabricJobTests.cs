@@ -563,6 +563,32 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ARedoneDeleteOfTheFabricsGridsLastRowLeavesTheGridTakingAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				// The last row clicked, Tools > Delete Row, Edit > Undo; the last row clicked again, Edit > Redo; a click on the first row then.
+				int count = grid.CurrentDataView.Count;
+				grid.unselectAllRows();
+				grid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				grid.CurrentCell = new DataGridCell(count - 1, 1);
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(count - 1, grid.CurrentDataView.Count);
+				grid.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(0, grid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void UndoAndRedoOfALinesDeletedFabricsBringBackAndDeleteThoseFabrics()
 		{
 			run((suite, module, driver) =>
