@@ -629,13 +629,15 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				IChartView chart = module.openChartsManager.currentChart;
 				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
 				string[] before = names();
-				// A maker sorting first is added through the chart's Add, then Edit > Undo.
+				// A maker sorting first is added through the chart's Add, then Edit > Undo, File > Save All.
 				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Aa " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal("Aa " + unique, names()[0]);
 				module.editMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(before, names());
-				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Empty(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Aa " + unique + "'"));
+				Assert.Equal(before, new Manufacturers().LoadByModule(5).Select("MANUFACTURERISDELETED = false", "MANUFACTURERNAME").Select(r => r["MANUFACTURERNAME"].ToString()));
 			});
 		}
 

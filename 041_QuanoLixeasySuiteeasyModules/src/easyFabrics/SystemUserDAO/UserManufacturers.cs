@@ -301,7 +301,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             {
                 case DataRowState.Added:
                     //Create new database row from system changed row
-                    userDataTable = Create(userDataTable, systemDataRow);
+                    // A maker added and deleted again before the save (an Add undone) is not stored:
+                    // Create would write it as not deleted, and it came back in the grid.
+                    if (!Convert.ToBoolean(systemDataRow[FIELD_MANUFACTURERISDELETED]))
+                    {
+                        userDataTable = Create(userDataTable, systemDataRow);
+                    }
                     break;
                 case DataRowState.Modified:
                     userDataTable = Update(userDataTable, systemDataRow);
