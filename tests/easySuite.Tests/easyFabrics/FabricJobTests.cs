@@ -563,6 +563,85 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ARedoneDeleteOfTheFabricsGridsLastRowLeavesTheGridTakingAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				// The last row clicked, Tools > Delete Row, Edit > Undo; the last row clicked again, Edit > Redo; a click on the first row then.
+				int count = grid.CurrentDataView.Count;
+				grid.unselectAllRows();
+				grid.CurrentCell = new DataGridCell(count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				grid.CurrentCell = new DataGridCell(count - 1, 1);
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(count - 1, grid.CurrentDataView.Count);
+				grid.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(0, grid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void UndoAndRedoOfALinesDeletedFabricsBringBackAndDeleteThoseFabrics()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()).ToArray();
+				string[] all = names();
+				// Charcoal deleted, then Snow (each the first row shown then, the row deleted before hidden); each Undo
+				// brings back the last deleted, each Redo deletes it again.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				foreach (string name in new[] { "Meadow Solids Charcoal", "Meadow Solids Snow" })
+				{
+					grid.unselectAllRows();
+					grid.CurrentCell = new DataGridCell(Array.IndexOf(names(), name), 1);
+					tools.menuItemToolsDeleteRow.PerformClick();
+				}
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(all.Where(n => n != "Meadow Solids Charcoal"), names());
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(all, names());
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(all.Where(n => n != "Meadow Solids Charcoal"), names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void UndoOfAnAddedMakerTakesAwayThatMakerAlone()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+				string[] before = names();
+				// A maker sorting first is added through the chart's Add, then Edit > Undo, File > Save All.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Aa " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal("Aa " + unique, names()[0]);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, names());
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Empty(new Manufacturers().Load().Select("MANUFACTURERNAME = 'Aa " + unique + "'"));
+				Assert.Equal(before, new Manufacturers().LoadByModule(5).Select("MANUFACTURERISDELETED = false", "MANUFACTURERNAME").Select(r => r["MANUFACTURERNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
