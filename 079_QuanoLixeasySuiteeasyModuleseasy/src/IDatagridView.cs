@@ -1939,10 +1939,18 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 					}
 					// The current row is set back before the rows go, as easyWebsites' DeleteRow does:
 					// Mono's grid keeps its current row, and an edit begun there (an Add leaves one),
-					// on a row that leaves the view, and the next click throws.
+					// on a row that leaves the view, and the next click throws. A first row has no row
+					// before it, so the row after the rows deleted is taken.
 					if (dataRows.Count > 0)
 					{
-						this.SetCurrentRow(this.CurrentSelectedRowIndexes[0] - 1);
+						if (this.CurrentSelectedRowIndexes[0] > 0)
+						{
+							this.SetCurrentRow(this.CurrentSelectedRowIndexes[0] - 1);
+						}
+						else
+						{
+							this.SetCurrentRow(this.CurrentSelectedRowIndexes[this.CurrentSelectedRowIndexes.Length - 1] + 1);
+						}
 					}
 					foreach (System.Data.DataRow dataRow in dataRows)
 					{

@@ -556,6 +556,34 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void FirstMakerDeletedAfterAnAddOnTheManufacturersGridLeavesItAndTheGridTakesAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Zigzag " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// A click on the first row's header, Tools > Delete Row, Yes; then a click on the last row's header (the
+				// grid's own mouse handling).
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+				int count = names().Length;
+				string first = names()[0];
+				Action<int> click = row => typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart.currentGrid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 3, chart.currentGrid.GetCellBounds(row, 0).Y + 3, 0) });
+				click(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.DoesNotContain(first, names());
+				click(count - 2);
+				Assert.Equal(count - 2, chart.currentGrid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
+		[Fact]
 		public void EditUndoOfAMakersDeleteWaitsForTheManufacturersGridAndLeavesThePatternOfTheSameIdAlone()
 		{
 			run((suite, module, driver) =>
