@@ -642,6 +642,28 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void RecentFileEntryOfAPatternSavedInAnEarlierRunOpensItAfterEasyThreadsStarted()
+		{
+			// The recent-file list as an earlier run left it: the sample pattern's entry, named by its id.
+			QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.MRUs mrus = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.MRUs();
+			mrus.Load();
+			mrus.Add(44, "1901", "1901");
+			mrus.Save(mrus.currentDataTable);
+
+			// The suite starts on easyThreads; Modules > easySewingPatterns; File > the entry.
+			ModuleJobs.Run<easySuite.easyModules.easyThreads.easyThread>(fixture, 1, (suite, threads, driver) =>
+			{
+				driver.On<easySuite.Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(19);
+				easySewingPattern module = Assert.IsType<easySewingPattern>(suite.CurrentModule);
+				module.fileMenuUtility.menuItemFileSeparator5.Parent.MenuItems.Cast<MenuItem>().Single(m => m.Text == "1901").PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<SewingPatternChartView>(chart);
+				Assert.Equal(1901, chart.currentID);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

@@ -954,8 +954,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                     // Rows whose MRU number is 0 never get a menu item.
                     if (Convert.ToInt32(aRow[_mrus.FIELD_MRUNUMBER].ToString()) != 0)
                     {
-                        // A row is skipped when an item with the same text is already on the menu.
-                        if (this.FindMRUMenuItem(aRow[_mrus.FIELD_MRUMENUNAME].ToString()) == null)
+                        // A row is skipped when an item with the same text is already on the menu, except a
+                        // pattern's: the item there was put on the suite's File menu by another module
+                        // (easyThreads at start, or this module opened before), whose click handler opens
+                        // nothing here, so AddMRUMenuItem replaces it with this module's own.
+                        if (this.FindMRUMenuItem(aRow[_mrus.FIELD_MRUMENUNAME].ToString()) == null || Convert.ToInt32(aRow[_mrus.FIELD_MRUCHARTTYPEID].ToString()) == (int)IChartView.ChartTypes.SewingPattern)
                         {
                             this.AddMRUMenuItem(aRow[_mrus.FIELD_MRUFILENAME].ToString(), aRow[_mrus.FIELD_MRUMENUNAME].ToString(), Convert.ToInt32(aRow[_mrus.FIELD_MRUCHARTTYPEID].ToString()));
                             mnitemnumber = mnitemnumber + 1;
