@@ -664,6 +664,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void DeleteRowOfARightClickOnTheGridBehindAnotherDeletesInTheGridClicked()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				int makerCount = makers.currentGrid.CurrentDataView.Count;
+				Func<string[]> names = () => patterns.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["SEWINGPATTERNNAME"].ToString()).ToArray();
+				string pattern = names()[patterns.currentGrid.CurrentRowIndex];
+
+				// With Manufacturers in front, a right-click on the Sewing Patterns grid, its menu's Delete Row, Yes.
+				patterns.currentGrid.dataGrid_MouseDown(patterns.currentGrid, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Delete Row").PerformClick();
+				Assert.Same(patterns, module.openChartsManager.currentChart);
+				Assert.DoesNotContain(pattern, names());
+				Assert.Equal(makerCount, makers.currentGrid.CurrentDataView.Count);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

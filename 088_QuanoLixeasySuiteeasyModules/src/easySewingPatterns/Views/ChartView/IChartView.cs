@@ -564,7 +564,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView
             {
                 currentGrid.mdiParent = this.mdiParent;
                 currentGrid.CurrentEditionTypeName = Enum.Format(typeof(IChartView.Mode), (this.CurrentMode == Mode.MULTI_THREAD_CHART_MODE) ? Mode.Trial : this.CurrentMode, "g");
-                currentGrid.Load();
+                currentGrid.Load(chartIndex);
                 this.Controls.Add(currentGrid);
 
                 currentInfoPanelView.mdiParent = this.mdiParent;
