@@ -496,7 +496,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				EditMenu edit = (EditMenu)module.editMenuUtility;
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns.PerformClick();
 				Assert.False(edit.menuItemEditFind.Enabled || edit.menuItemEditReplace.Enabled);
-				Assert.True(edit.menuItemEditUndo.Enabled && edit.menuItemEditGoTo.Enabled);
+				Assert.True(!edit.menuItemEditUndo.Enabled && edit.menuItemEditGoTo.Enabled);
 
 				module.OpenChart(1901);
 				Assert.False(edit.menuItemEditFind.Enabled || edit.menuItemEditReplace.Enabled);
@@ -686,6 +686,40 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
 				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void EditUndoInAGridUndoesItsOwnLastDeleteWhileAnotherGridsDeleteIsTheLastOne()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				Func<IChartView, string, string[]> names = (chart, column) => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r[column].ToString()).ToArray();
+
+				// A maker deleted in Manufacturers, then a pattern in Sewing Patterns.
+				bringForward(makers);
+				string maker = names(makers, "MANUFACTURERNAME")[makers.currentGrid.CurrentRowIndex];
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				bringForward(patterns);
+				string pattern = names(patterns, "SEWINGPATTERNNAME")[patterns.currentGrid.CurrentRowIndex];
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+
+				// Back in Manufacturers, Edit > Undo brings the maker back; then nothing is left to undo there.
+				bringForward(makers);
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Contains(maker, names(makers, "MANUFACTURERNAME"));
+				Assert.DoesNotContain(pattern, names(patterns, "SEWINGPATTERNNAME"));
+				Assert.False(edit.menuItemEditUndo.Enabled);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
 			});
 		}
 

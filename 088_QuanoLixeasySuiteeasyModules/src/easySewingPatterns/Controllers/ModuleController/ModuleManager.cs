@@ -1155,6 +1155,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                     blnEnableEditReplace = false;
                     blnEnableEditGoTo = false;
                 }
+                else if ((this.openChartsManager.currentChart.currentGrid != null) && (this.undoRedoHandler != null))
+                {
+                    // In a grid, Undo and Redo are lit while the grid has an action of its own to undo or redo.
+                    blnEnableEditUndo = this.undoRedoHandler.CanUndo();
+                    blnEnableEditRedo = this.undoRedoHandler.CanRedo();
+                }
             }
 
             if (this.editMenuUtility != null)
