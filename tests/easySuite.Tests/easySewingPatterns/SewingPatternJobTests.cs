@@ -496,7 +496,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				EditMenu edit = (EditMenu)module.editMenuUtility;
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns.PerformClick();
 				Assert.False(edit.menuItemEditFind.Enabled || edit.menuItemEditReplace.Enabled);
-				Assert.True(edit.menuItemEditUndo.Enabled && edit.menuItemEditGoTo.Enabled);
+				Assert.True(!edit.menuItemEditUndo.Enabled && edit.menuItemEditGoTo.Enabled);
 
 				module.OpenChart(1901);
 				Assert.False(edit.menuItemEditFind.Enabled || edit.menuItemEditReplace.Enabled);
@@ -549,6 +549,34 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				tools.menuItemToolsDeleteRow.PerformClick();
 				Assert.DoesNotContain(other, names());
 				chart.currentGrid.CurrentCell = new DataGridCell(count - 2, 1);
+				Assert.Equal(count - 2, chart.currentGrid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void FirstMakerDeletedAfterAnAddOnTheManufacturersGridLeavesItAndTheGridTakesAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Zigzag " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// A click on the first row's header, Tools > Delete Row, Yes; then a click on the last row's header (the
+				// grid's own mouse handling).
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+				int count = names().Length;
+				string first = names()[0];
+				Action<int> click = row => typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart.currentGrid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 3, chart.currentGrid.GetCellBounds(row, 0).Y + 3, 0) });
+				click(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.DoesNotContain(first, names());
+				click(count - 2);
 				Assert.Equal(count - 2, chart.currentGrid.CurrentRowIndex);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
@@ -611,6 +639,87 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.IsType<SewingPatternChartView>(chart);
 				Assert.Equal("Raglan " + unique, chart.currentForm.textBoxName.Text);
 				Assert.Equal(id, chart.currentID);
+			});
+		}
+
+		[Fact]
+		public void RecentFileEntryOfAPatternSavedInAnEarlierRunOpensItAfterEasyThreadsStarted()
+		{
+			// The recent-file list as an earlier run left it: the sample pattern's entry, named by its id.
+			QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.MRUs mrus = new QuanoLix.easySuite.easyModules.easySewingPatterns.ConfigDAO.MRUs();
+			mrus.Load();
+			mrus.Add(44, "1901", "1901");
+			mrus.Save(mrus.currentDataTable);
+
+			// The suite starts on easyThreads; Modules > easySewingPatterns; File > the entry.
+			ModuleJobs.Run<easySuite.easyModules.easyThreads.easyThread>(fixture, 1, (suite, threads, driver) =>
+			{
+				driver.On<easySuite.Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(19);
+				easySewingPattern module = Assert.IsType<easySewingPattern>(suite.CurrentModule);
+				module.fileMenuUtility.menuItemFileSeparator5.Parent.MenuItems.Cast<MenuItem>().Single(m => m.Text == "1901").PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<SewingPatternChartView>(chart);
+				Assert.Equal(1901, chart.currentID);
+			});
+		}
+
+		[Fact]
+		public void DeleteRowOfARightClickOnTheGridBehindAnotherDeletesInTheGridClicked()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				int makerCount = makers.currentGrid.CurrentDataView.Count;
+				Func<string[]> names = () => patterns.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["SEWINGPATTERNNAME"].ToString()).ToArray();
+				string pattern = names()[patterns.currentGrid.CurrentRowIndex];
+
+				// With Manufacturers in front, a right-click on the Sewing Patterns grid, its menu's Delete Row, Yes.
+				patterns.currentGrid.dataGrid_MouseDown(patterns.currentGrid, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Delete Row").PerformClick();
+				Assert.Same(patterns, module.openChartsManager.currentChart);
+				Assert.DoesNotContain(pattern, names());
+				Assert.Equal(makerCount, makers.currentGrid.CurrentDataView.Count);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void EditUndoInAGridUndoesItsOwnLastDeleteWhileAnotherGridsDeleteIsTheLastOne()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				Func<IChartView, string, string[]> names = (chart, column) => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r[column].ToString()).ToArray();
+
+				// A maker deleted in Manufacturers, then a pattern in Sewing Patterns.
+				bringForward(makers);
+				string maker = names(makers, "MANUFACTURERNAME")[makers.currentGrid.CurrentRowIndex];
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				bringForward(patterns);
+				string pattern = names(patterns, "SEWINGPATTERNNAME")[patterns.currentGrid.CurrentRowIndex];
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+
+				// Back in Manufacturers, Edit > Undo brings the maker back; then nothing is left to undo there.
+				bringForward(makers);
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Contains(maker, names(makers, "MANUFACTURERNAME"));
+				Assert.DoesNotContain(pattern, names(patterns, "SEWINGPATTERNNAME"));
+				Assert.False(edit.menuItemEditUndo.Enabled);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
 			});
 		}
 
