@@ -822,6 +822,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 			int[] selectedRowIndexes = (int[])currentSelectedRowIndexes.Clone();
 			// The current row is set back as easyThreads' DeleteSelectedRows does, but before the rows go:
 			// Mono's grid keeps its current row on a deleted last row and can't be moved off it after.
+			// Setting it ends the cell edit and the row's; a first row has none before it, so both are ended where
+			// they are first (Mono's grid kept the cell edit open and wrote its text into the row that came to its place).
+			EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
+			ListManager.EndCurrentEdit();
 			SetCurrentRow(selectedRowIndexes[selectedRowIndexes.Length - 1] - selectedRowIndexes.Length);
 			for(int i = selectedRowIndexes.Length - 1; i >= 0; i--)
 			{

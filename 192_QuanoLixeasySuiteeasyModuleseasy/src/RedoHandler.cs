@@ -228,9 +228,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
 
                 this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
                 int[] selectedRowIndexes = this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes;
+                IDatagridView datagridView = this.openChartsManager.currentChart.currentGrid;
                 // The current row is set back before the rows go, as IDatagridView.DeleteRow() does: Mono's grid
                 // keeps its current row on a deleted last row and the next click into it ends in IndexOutOfRange.
-                this.openChartsManager.currentChart.currentGrid.SetCurrentRow(selectedRowIndexes[selectedRowIndexes.Length - 1] - selectedRowIndexes.Length);
+                // The cell and row edits are ended first where they are, for a first row, which has no row before it.
+                datagridView.EndEdit(datagridView.dgTableStyle.GridColumnStyles[datagridView.CurrentCell.ColumnNumber], datagridView.CurrentRowIndex, false);
+                datagridView.BindingContext[datagridView.DataSource, datagridView.DataMember].EndCurrentEdit();
+                datagridView.SetCurrentRow(selectedRowIndexes[selectedRowIndexes.Length - 1] - selectedRowIndexes.Length);
 
                 // Deleting from the highest selected index down keeps the lower indexes valid
                 // while rows are removed.

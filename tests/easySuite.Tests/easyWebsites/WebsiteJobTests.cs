@@ -440,6 +440,38 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void DeleteRowOfAClickedFirstRowLeavesTheOtherKeywordsAsTheyWere()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				foreach (string name in new[] { "thread " + unique, "batting " + unique, "needle " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				string[] others = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Skip(1).Select(r => r["KEYWORDID"] + " " + r["KEYWORDNAME"]).ToArray();
+
+				// A click into the first row's keyword, Tools > Delete Row, a click on the last row; Edit > Undo, a click into
+				// the first row again, Edit > Redo, a click on the last row; File > Save.
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				chart.currentGrid.CurrentCell = new DataGridCell(others.Length - 1, 1);
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				chart.currentGrid.CurrentCell = new DataGridCell(others.Length - 1, 1);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable saved = new Keywords().LoadByModule(7);
+				Assert.Equal(others, others.Select(o => o.Split(' ')[0]).Select(id => id + " " + saved.Select("KEYWORDID = " + id + " AND KEYWORDISDELETED = false").Single()["KEYWORDNAME"]).ToArray());
+			});
+		}
+
+		[Fact]
 		public void AKeywordAddedAndDeletedBeforeSaveIsNotStored()
 		{
 			run((suite, module, driver) =>
