@@ -226,9 +226,24 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 setVariables(currentRedoArrayListDetail);
                 int currentRowIndex = 0;
 
-                this.openChartsManager.currentChart.currentGrid.setCurrentSelectedRows();
-                int[] selectedRowIndexes = this.openChartsManager.currentChart.currentGrid.currentSelectedRowIndexes;
+                // The rows are the ones the entry records (fields in table order, the row index last), not the rows
+                // chosen since: each is found by its id, as Undo_DeleteRow brings a keyword back, or at its recorded
+                // index where Undo_DeleteRow added it anew (a rating, a folder).
                 IDatagridView datagridView = this.openChartsManager.currentChart.currentGrid;
+                int[] selectedRowIndexes = new int[currentRedoArrayListDetail.Length - 3];
+                for (int i = 3; i < currentRedoArrayListDetail.Length; i++)
+                {
+                    string[] detailData = currentRedoArrayListDetail[i].Split(this.moduleUndoRedoHandler.charParameterDelimiter);
+                    selectedRowIndexes[i - 3] = Convert.ToInt32(detailData[detailData.Length - 1]);
+                    for (int j = 0; j < datagridView.CurrentDataView.Count; j++)
+                    {
+                        if (datagridView.CurrentDataView[j][datagridView.COLUMNNAME_ID].ToString() == detailData[datagridView.dataTable.Columns.IndexOf(datagridView.COLUMNNAME_ID)])
+                        {
+                            selectedRowIndexes[i - 3] = j;
+                        }
+                    }
+                }
+                Array.Sort(selectedRowIndexes);
                 // The current row is set back before the rows go, as IDatagridView.DeleteRow() does: Mono's grid
                 // keeps its current row on a deleted last row and the next click into it ends in IndexOutOfRange.
                 // The cell and row edits are ended first where they are, for a first row, which has no row before it.

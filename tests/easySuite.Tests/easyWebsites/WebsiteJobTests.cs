@@ -472,6 +472,35 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void RedoOfADeleteRowDeletesTheRowUndoneNotTheRowClickedSince()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string[] names = { "patterns " + unique, "quilting " + unique, "thread " + unique };
+				foreach (string name in names)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				Func<string, int> row = name => chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name);
+
+				// quilting clicked, Tools > Delete Row, Edit > Undo; patterns clicked, Edit > Redo: quilting goes again (a click
+				// chooses its row alone).
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(names[1]), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(names[0]), 1);
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(new[] { true, false, true }, names.Select(n => row(n) >= 0).ToArray());
+			});
+		}
+
+		[Fact]
 		public void AKeywordAddedAndDeletedBeforeSaveIsNotStored()
 		{
 			run((suite, module, driver) =>
