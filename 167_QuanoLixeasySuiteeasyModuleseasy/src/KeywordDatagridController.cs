@@ -62,39 +62,17 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 		public override void Add(int moduleid, string name)
 		{
 			Keywords			keywords				= new Keywords();
-			ModuleKeywords		modulekeywords			= new ModuleKeywords();
-			DataRow				new_Keyword				= null;
-			int					keywordID;
 			
+			// The keyword's link to the module is written when the keyword is saved (Keywords.Save).
 			bool result	= keywords.Add(dataTable, 
 									   moduleid,
 									   name);
 
 			dataTable = keywords.currentDataTable;
 
-			new_Keyword	= keywords.Find(dataTable, name);
-
-			if(new_Keyword != null) 
-			{
-				keywordID = Convert.ToInt32(new_Keyword[keywords.FIELD_KEYWORDID].ToString());
-				
-				if(this.moduleKeywordsDataTable == null) 
-				{
-					// This loads all module links rather than only this module's, unlike Delete,
-					// which loads by module.
-					this.moduleKeywordsDataTable = modulekeywords.Load();
-				}
-
-				result = modulekeywords.Add(this.moduleKeywordsDataTable, moduleid, keywordID);
-
-				// The link table is taken back from the data-access object after the add.
-				moduleKeywordsDataTable = modulekeywords.currentDataTable;
-			}
-
 			EnableMenuItems(this.CurrentDataView);
 
 			keywords		= null;
-			modulekeywords	= null;
 		}
 
 		public override DataTable Update(int keywordid, int moduleid, string name)
@@ -133,9 +111,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 
 			if(result)
 			{
-				// A keyword added after the table was loaded has its link written at once
-				// (Keywords.AddModuleKeyword): the keyword's links the table lacks are taken in from
-				// the store first, so that they are removed too.
+				// A keyword saved after the table was loaded has its link written then
+				// (Keywords.Save): the keyword's links the table lacks are taken in from the store
+				// first, so that they are removed too.
 				foreach(DataRow link in modulekeywords.LoadByModule(currentModule.currentModuleID).Select(modulekeywords.FIELD_MODULEKEYWORDKEYWORDID + " = " + keywordID))
 				{
 					if(moduleKeywordsDataTable.Select(modulekeywords.FIELD_MODULEKEYWORDID + " = " + link[modulekeywords.FIELD_MODULEKEYWORDID]).Length == 0)

@@ -84,8 +84,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                                         // (TABLE_SELECT_MAXID), and the chart now has changes.
                                         newRow[targetGrid.COLUMNNAME_ID] = handler.GetNextID(handler.GetCurrentHighestID(targetTable, targetGrid.COLUMNNAME_ID), targetTable.TableName + "_SELECT_MAXID", targetTable.TableName, targetGrid.COLUMNNAME_ID);
                                         targetTable.Rows.InsertAt(newRow, toRowIndex);
-                                        // A copied rating or keyword is linked to the module, as the
-                                        // grids' own Add links a new one, so it stays listed.
+                                        // A copied rating is linked to the module, as the grid's own
+                                        // Add links a new one, so it stays listed (a copied keyword is
+                                        // linked as it is saved, by Keywords.Save).
                                         int moduleID = openChartsManager.currentModule.currentModuleID;
                                         int copyID = System.Convert.ToInt32(newRow[targetGrid.COLUMNNAME_ID]);
                                         if (selectedChart.CurrentChartType == IChartView.ChartTypes.Ratings)
@@ -93,12 +94,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                                             ModuleRatings moduleRatings = new ModuleRatings();
                                             moduleRatings.Add(targetGrid.datagridController.moduleRatingsDataTable, moduleID, copyID);
                                             targetGrid.datagridController.moduleRatingsDataTable = moduleRatings.currentDataTable;
-                                        }
-                                        if (selectedChart.CurrentChartType == IChartView.ChartTypes.Keywords)
-                                        {
-                                            ModuleKeywords moduleKeywords = new ModuleKeywords();
-                                            moduleKeywords.Add(targetGrid.datagridController.moduleKeywordsDataTable, moduleID, copyID);
-                                            targetGrid.datagridController.moduleKeywordsDataTable = moduleKeywords.currentDataTable;
                                         }
                                         targetGrid.IsDirty = true;
                                         targetGrid.EnableMenuItems();

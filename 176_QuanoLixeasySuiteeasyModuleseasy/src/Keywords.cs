@@ -238,6 +238,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			// create return value
 			bool ReturnValue = false;
 
+			// a new keyword is linked to its module as it is stored, not as it is added: a keyword added and
+			// never saved left a live link to an id the next keyword stored (of any module) took
+			if (currentDataTable != null && currentDataTable.Columns.Contains(FIELD_MODULEKEYWORDMODULEID))
+			{
+				foreach (DataRow Row in currentDataTable.Select("Convert(" + FIELD_KEYWORDISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.Added))
+				{
+					AddModuleKeyword(Convert.ToInt32(Row[FIELD_MODULEKEYWORDMODULEID]), Convert.ToInt32(Row[FIELD_KEYWORDID]));
+				}
+			}
+
 			// save user KEYWORD
 			UserKeywords ClassInstance = new UserKeywords();
 			ReturnValue = ClassInstance.Save(currentDataTable);
@@ -535,8 +545,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 				ReturnValue = false;
 			}
 
-			// add new keyword to sets
-			ReturnValue = AddModuleKeyword(moduleid, newid);
+			// add new keyword to sets: as it is saved (see Save) where the table carries its module; a table
+			// that can't is linked at once
+			if (!currentDataTable.Columns.Contains(FIELD_MODULEKEYWORDMODULEID)) ReturnValue = AddModuleKeyword(moduleid, newid);
 
 			// send back return value
 			return ReturnValue;		
@@ -553,7 +564,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 
 			ModuleKeywords ClassInstance = new ModuleKeywords();
 			DataTable DataTable = ClassInstance.Load();
-			if (DataTable != null)
+			// a keyword linked already (a saved one moved in its grid is an added row again) is not linked twice
+			if (DataTable != null && DataTable.Select(FIELD_MODULEKEYWORDMODULEID + " = " + moduleid + " AND " + FIELD_MODULEKEYWORDKEYWORDID + " = " + keywordid + " AND Convert(" + ClassInstance.FIELD_MODULEKEYWORDISDELETED + ", 'System.Boolean') = false").Length == 0)
 			{
 				ReturnValue = ClassInstance.Add(DataTable, moduleid, keywordid);
                 ReturnValue = ClassInstance.Save();

@@ -501,6 +501,24 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AKeywordClosedUnsavedLeavesNoModuleLinkBehind()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword added in the Keywords grid, File > Close, No (not saved): no live link of the module names its id.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = "velvet " + unique; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				int id = Convert.ToInt32(chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["KEYWORDNAME"].ToString() == "velvet " + unique)["KEYWORDID"]);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				ModuleKeywords links = new ModuleKeywords();
+				Assert.DoesNotContain(links.LoadByModule(7).Select(links.FIELD_MODULEKEYWORDKEYWORDID + " = " + id), l => !Convert.ToBoolean(l[links.FIELD_MODULEKEYWORDISDELETED]));
+			});
+		}
+
+		[Fact]
 		public void AKeywordAddedAndDeletedBeforeSaveIsNotStored()
 		{
 			run((suite, module, driver) =>
