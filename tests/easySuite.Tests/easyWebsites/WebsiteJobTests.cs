@@ -440,6 +440,85 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void DeleteRowOfAClickedFirstRowLeavesTheOtherKeywordsAsTheyWere()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				foreach (string name in new[] { "thread " + unique, "batting " + unique, "needle " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				string[] others = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Skip(1).Select(r => r["KEYWORDID"] + " " + r["KEYWORDNAME"]).ToArray();
+
+				// A click into the first row's keyword, Tools > Delete Row, a click on the last row; Edit > Undo, a click into
+				// the first row again, Edit > Redo, a click on the last row; File > Save.
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				chart.currentGrid.CurrentCell = new DataGridCell(others.Length - 1, 1);
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				chart.currentGrid.CurrentCell = new DataGridCell(others.Length - 1, 1);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable saved = new Keywords().LoadByModule(7);
+				Assert.Equal(others, others.Select(o => o.Split(' ')[0]).Select(id => id + " " + saved.Select("KEYWORDID = " + id + " AND KEYWORDISDELETED = false").Single()["KEYWORDNAME"]).ToArray());
+			});
+		}
+
+		[Fact]
+		public void RedoOfADeleteRowDeletesTheRowUndoneNotTheRowClickedSince()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string[] names = { "patterns " + unique, "quilting " + unique, "thread " + unique };
+				foreach (string name in names)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				Func<string, int> row = name => chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name);
+
+				// quilting clicked, Tools > Delete Row, Edit > Undo; patterns clicked, Edit > Redo: quilting goes again (a click
+				// chooses its row alone).
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(names[1]), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(names[0]), 1);
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(new[] { true, false, true }, names.Select(n => row(n) >= 0).ToArray());
+			});
+		}
+
+		[Fact]
+		public void AKeywordClosedUnsavedLeavesNoModuleLinkBehind()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword added in the Keywords grid, File > Close, No (not saved): no live link of the module names its id.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = "velvet " + unique; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				int id = Convert.ToInt32(chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["KEYWORDNAME"].ToString() == "velvet " + unique)["KEYWORDID"]);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				ModuleKeywords links = new ModuleKeywords();
+				Assert.DoesNotContain(links.LoadByModule(7).Select(links.FIELD_MODULEKEYWORDKEYWORDID + " = " + id), l => !Convert.ToBoolean(l[links.FIELD_MODULEKEYWORDISDELETED]));
+			});
+		}
+
+		[Fact]
 		public void AKeywordAddedAndDeletedBeforeSaveIsNotStored()
 		{
 			run((suite, module, driver) =>
