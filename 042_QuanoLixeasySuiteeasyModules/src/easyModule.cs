@@ -375,9 +375,9 @@ namespace QuanoLix.easySuite.easyModules
         }
 
         /// <summary>
-        /// A maximized chart shows the suite's menus as copies made when it was maximized (Mono); each copy is
-        /// brought up to date with its menu when it opens, and a shortcut the copy still has grey goes to the
-        /// suite's menu item.
+        /// A maximized chart shows the suite's menus as copies made when it was maximized (Mono); each copy but
+        /// the Window menu is brought up to date with its menu when it opens, and a shortcut the copy still has
+        /// grey goes to the suite's menu item.
         /// </summary>
         protected void RenewMaximizedMenuCopies()
         {
@@ -415,7 +415,8 @@ namespace QuanoLix.easySuite.easyModules
 
         /// <summary>
         /// Replaces the items of a copied main menu item with fresh copies of the items of the suite's own menu
-        /// item of that text, so their state is the current one.
+        /// item of that text, so their state is the current one. The Window menu's copy is left alone: Mono lists
+        /// the charts in it itself, and activates only the chart of an item of its own list.
         /// </summary>
         private void mainMenuItem_Popup(object sender, EventArgs e)
         {
@@ -426,7 +427,7 @@ namespace QuanoLix.easySuite.easyModules
                 {
                     if (mainMenuItem.Text == shownMenuItem.Text)
                     {
-                        if (mainMenuItem != shownMenuItem)
+                        if (mainMenuItem != shownMenuItem && !mainMenuItem.MdiList)
                         {
                             shownMenuItem.MenuItems.Clear();
                             foreach (MenuItem menuItem in mainMenuItem.MenuItems)

@@ -397,6 +397,30 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void WindowMenuOnAMaximizedChartBringsTheChartChosenThereForward()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Form first = (Form)module.openChartsManager.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Form second = (Form)module.openChartsManager.currentChartView;
+
+				// Window > Thread Chart 1, maximized; the Window menu shown (under Mono a copy, which lists the charts as it is
+				// drawn), opened as a click opens it, and Thread Chart 2 chosen there (T17).
+				first.Activate();
+				first.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				MenuItem window = ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Window");
+				typeof(MenuItem).GetMethod("PopulateWindowMenu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
+				window.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&2 Thread Chart 2").PerformClick();
+				Assert.Same(second, suite.ActiveMdiChild);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
