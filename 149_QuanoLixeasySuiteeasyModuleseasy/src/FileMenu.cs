@@ -645,6 +645,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     {
                         if (openChartsManager.currentChartView != null)
                         {
+                            string previousFilePath = openChartsManager.currentChartView.currentFilePath;
+
                             //We will now only support Save As, except in the oddball case that we have don't have a name at all because we are saving
                             //for the first time, or the chart was opened from the Recent Files menu and the file no longer exists.
                             if (openChartsManager.currentChartView.currentFilePath == ""
@@ -686,8 +688,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             if (!string.IsNullOrEmpty(openChartsManager.currentChartView.currentFilePath))
                             {
                                 // "CANCELLED_FILENAME" is the value returned when the user cancels
-                                // the save dialog; such a chart is not saved and its path keeps
-                                // that value.
+                                // the save dialog; such a chart is not saved and keeps the path it
+                                // had, so the next Save asks for a name again.
                                 if (openChartsManager.currentChartView.currentFilePath != "CANCELLED_FILENAME")
                                 {
                                     //Save the current chart.
@@ -707,6 +709,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                                             this.AddMRUMenuItem(openChartsManager.currentChartView.currentFilePath, this.GetMRUMenuName(openChartsManager.currentChartView.currentFilePath), currentChartTypeID);
                                         }
                                     }
+                                }
+                                else
+                                {
+                                    openChartsManager.currentChartView.currentFilePath = previousFilePath;
                                 }
                             }
 
@@ -950,8 +956,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             {
                                 string fileName = moduleHandler.OpenSaveFileDialog(previousFileName);
 
-                                //Make sure a name was given for the file.
-                                if (fileName != "")
+                                //Make sure a name was given for the file, and the dialog was not cancelled.
+                                if (fileName != "" && fileName != "CANCELLED_FILENAME")
                                 {
                                     //Save as can be used to "Save" or "Save As"
                                     openChartsManager.currentChartView.SaveChartAs(fileName);

@@ -421,6 +421,33 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void SaveAfterACancelledSaveAsAndSaveAsksForANameAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentDatagridView.AddRow(1, 1);
+
+				// File > Save As, then File > Save, each cancelled in its dialog; then File > Save asks for a name again and
+				// writes the chart there (T4).
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileSaveAs.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Cancelled");
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == chart.currentChartViewTitle).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(File.Exists(path + ".etc"));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
