@@ -88,10 +88,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                         {
                             for (int i = 0; i < currentSelectedRowIndexes.Length; i++)
                             {
-                                // The row has to be made current first, because CurrentDataRow
-                                // reads whichever row is current, not the loop index.
-                                currentDataGridView.SetCurrentRow(currentSelectedRowIndexes[i]);
-                                DataRow currentDataRow = currentDataGridView.CurrentDataRow;
+                                // The row is read from the view at its index: made current and read as
+                                // CurrentDataRow, the row current before was read again where Mono's grid
+                                // could not make the row current.
+                                DataRow currentDataRow = currentDataGridView.CurrentDataView[currentSelectedRowIndexes[i]].Row;
                                 if (currentDataRow != null)
                                 {
                                     // The values are copied through ItemArray into a new row of the
@@ -189,14 +189,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                     }
                                     else
                                     {
+                                        // CopyRows and RemoveRows each take all the highlighted rows: once.
                                         result = CopyRows(chartName);
                                         result = RemoveRows();
+                                        break;
                                     }
                                 }
                                 else
                                 {
                                     result = CopyRows(chartName);
                                     result = RemoveRows();
+                                    break;
                                 }
 
                                 toRowIndex++;
@@ -224,14 +227,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                         int removedRows = 0;
                         if (currentSelectedRowIndexes != null)
                         {
-                            // The selection is walked from the end, so that when the indexes run
-                            // in ascending order each deletion leaves the earlier indexes pointing
-                            // at the same rows.
-                            for (int i = currentSelectedRowIndexes.Length - 1; i >= 0; i--)
+                            // The selection is walked from the start, each index less the rows taken
+                            // out before it: walked from the end, a row taken out past the others left
+                            // the grid's current row past the rows left, Mono's grid then could not make
+                            // the next row current, and DeleteRow took out another row.
+                            for (int i = 0; i < currentSelectedRowIndexes.Length; i++)
                             {
                                 // This relies on currentSelectedRowIndexes having been filled by a
                                 // preceding CopyRows or MoveRows call.
-                                currentDataGridView.DeleteRow(currentSelectedRowIndexes[i] + removedRows);
+                                currentDataGridView.DeleteRow(currentSelectedRowIndexes[i] - removedRows);
+                                removedRows++;
                             }
                         }
                         // A grid that showed only the rows moved away keeps its first shown row past

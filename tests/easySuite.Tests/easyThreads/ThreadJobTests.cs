@@ -448,6 +448,41 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void MoveThreadsOfTwoHighlightedRowsMovesJustThoseAndCopyThreadsAfterItCopiesTheRowsHighlighted()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView target = charts.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView source = charts.currentChartView.currentDatagridView;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+				source.AddRow(1, 4);
+				source.AddRow(1, 2);
+
+				// A click on Dark Red's row header, a Ctrl+click on Green's, Tools > Move Threads into the other chart; then
+				// Edit > Select All and Copy Threads of the rows left before its first row (T12, T24).
+				source.UnselectAllRows();
+				source.SetCurrentRow(1);
+				((DataGrid)source).Select(3);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = target.currentChartViewTitle;
+				DialogDriver.Press(move, "OK");
+				Assert.Equal("Red,Blue", names(source));
+				Assert.Equal("Green,Dark Red", names(target.currentDatagridView));
+				((EditMenu)module.editMenuUtility).menuItemEditSelectAll.PerformClick();
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Copy").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Red,Blue,Green,Dark Red", names(target.currentDatagridView));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
