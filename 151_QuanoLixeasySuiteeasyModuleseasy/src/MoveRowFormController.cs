@@ -55,6 +55,24 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
             if (targetChartView != null && targetChartView.currentDatagridView != null)
             {
                 targetChartView.currentDatagridView.ResetRowIDs();
+                // The chart file lists the rows in the order of the first internal row number, so it is set to
+                // the order shown as well: a copy carries the number of the row it was copied from, and a move
+                // in the chart may have left the rows sorted by the second one. The rows are taken first, as the
+                // view may be sorted by the number set.
+                DataView shownRows = targetChartView.currentDatagridView.CurrentDataView;
+                string rowNumberColumnName = "INTERNAL" + targetChartView.currentDatagridView.COLUMNNAME_ROWNUMBER + "1";
+                if (shownRows != null && shownRows.Table.Columns.Contains(rowNumberColumnName))
+                {
+                    DataRow[] rows = new DataRow[shownRows.Count];
+                    for (int i = 0; i < rows.Length; i++)
+                    {
+                        rows[i] = shownRows[i].Row;
+                    }
+                    for (int i = 0; i < rows.Length; i++)
+                    {
+                        rows[i][rowNumberColumnName] = i + 1;
+                    }
+                }
             }
             result = true;
 

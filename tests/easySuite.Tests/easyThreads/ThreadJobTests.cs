@@ -483,6 +483,47 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ChartSavedAfterCopyThreadsOpensAgainInTheOrderShown()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				string title = chart.currentChartViewTitle;
+				chart.currentDatagridView.AddRow(1, 1);
+				chart.currentDatagridView.AddRow(1, 3);
+				chart.currentDatagridView.AddRow(1, 4);
+
+				// Tools > Move Threads: Blue copied before row 1 of its own chart; File > Save, File > Close, File > Open of the
+				// chart (T24, T4, T3).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = title;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Copy").Checked = true;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Blue,Red,Green,Blue", names(chart.currentDatagridView));
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Copied") + ".etc";
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == title).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == "").Text = path;
+					DialogDriver.Press(f, "Open");
+				});
+				module.fileMenuUtility.menuItemFileOpen.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Blue,Red,Green,Blue", names(module.openChartsManager.currentChartView.currentDatagridView));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
