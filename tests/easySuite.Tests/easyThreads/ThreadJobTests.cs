@@ -397,6 +397,133 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void WindowMenuOnAMaximizedChartBringsTheChartChosenThereForward()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Form first = (Form)module.openChartsManager.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Form second = (Form)module.openChartsManager.currentChartView;
+
+				// Window > Thread Chart 1, maximized; the Window menu shown (under Mono a copy, which lists the charts as it is
+				// drawn), opened as a click opens it, and Thread Chart 2 chosen there (T17).
+				first.Activate();
+				first.WindowState = FormWindowState.Maximized;
+				Application.DoEvents();
+				MenuItem window = ((Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Window");
+				typeof(MenuItem).GetMethod("PopulateWindowMenu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
+				typeof(MenuItem).GetMethod("PerformPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
+				window.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&2 Thread Chart 2").PerformClick();
+				Assert.Same(second, suite.ActiveMdiChild);
+			});
+		}
+
+		[Fact]
+		public void SaveAfterACancelledSaveAsAndSaveAsksForANameAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentDatagridView.AddRow(1, 1);
+
+				// File > Save As, then File > Save, each cancelled in its dialog; then File > Save asks for a name again and
+				// writes the chart there (T4).
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileSaveAs.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Cancelled");
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == chart.currentChartViewTitle).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(File.Exists(path + ".etc"));
+			});
+		}
+
+		[Fact]
+		public void MoveThreadsOfTwoHighlightedRowsMovesJustThoseAndCopyThreadsAfterItCopiesTheRowsHighlighted()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenChartsManager charts = module.openChartsManager;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView target = charts.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView source = charts.currentChartView.currentDatagridView;
+				source.AddRow(1, 1);
+				source.AddRow(1, 3);
+				source.AddRow(1, 4);
+				source.AddRow(1, 2);
+
+				// A click on Dark Red's row header, a Ctrl+click on Green's, Tools > Move Threads into the other chart; then
+				// Edit > Select All and Copy Threads of the rows left before its first row (T12, T24).
+				source.UnselectAllRows();
+				source.SetCurrentRow(1);
+				((DataGrid)source).Select(3);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = target.currentChartViewTitle;
+				DialogDriver.Press(move, "OK");
+				Assert.Equal("Red,Blue", names(source));
+				Assert.Equal("Green,Dark Red", names(target.currentDatagridView));
+				((EditMenu)module.editMenuUtility).menuItemEditSelectAll.PerformClick();
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Copy").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Red,Blue,Green,Dark Red", names(target.currentDatagridView));
+			});
+		}
+
+		[Fact]
+		public void ChartSavedAfterCopyThreadsOpensAgainInTheOrderShown()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				string title = chart.currentChartViewTitle;
+				chart.currentDatagridView.AddRow(1, 1);
+				chart.currentDatagridView.AddRow(1, 3);
+				chart.currentDatagridView.AddRow(1, 4);
+
+				// Tools > Move Threads: Blue copied before row 1 of its own chart; File > Save, File > Close, File > Open of the
+				// chart (T24, T4, T3).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<ComboBox>(move).Single().SelectedItem = title;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Copy").Checked = true;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Blue,Red,Green,Blue", names(chart.currentDatagridView));
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Copied") + ".etc";
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == title).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == "").Text = path;
+					DialogDriver.Press(f, "Open");
+				});
+				module.fileMenuUtility.menuItemFileOpen.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Blue,Red,Green,Blue", names(module.openChartsManager.currentChartView.currentDatagridView));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsPutsTheRowBeforeTheRowNumberShown()
 		{
 			run((suite, module, driver) =>
