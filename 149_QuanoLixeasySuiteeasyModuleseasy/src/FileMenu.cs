@@ -827,6 +827,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             if (openChartsManager.openedCharts[i] != null)
                             {
                                 _openedChart = openChartsManager.openedCharts[i];
+                                string previousFilePath = _openedChart.currentFilePath;
 
                                 //Get the _filePath for this chart.
                                 //Figure out what the _filepath would be given the module name, chart type and name of the current file.
@@ -900,6 +901,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                                             }
                                         }
                                     }
+                                }
+
+                                // A chart whose dialog was cancelled keeps the path it had, so the next Save
+                                // asks for a name again.
+                                if (_openedChart.currentFilePath == "CANCELLED_FILENAME")
+                                {
+                                    _openedChart.currentFilePath = previousFilePath;
                                 }
                             }
                         }

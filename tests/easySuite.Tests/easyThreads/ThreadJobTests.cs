@@ -429,12 +429,14 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				IChartView chart = module.openChartsManager.currentChartView;
 				chart.currentDatagridView.AddRow(1, 1);
 
-				// File > Save As, then File > Save, each cancelled in its dialog; then File > Save asks for a name again and
-				// writes the chart there (T4).
+				// File > Save As, File > Save and File > Save All, each cancelled in its dialog; then File > Save asks for a
+				// name again and writes the chart there (T4).
 				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
 				module.fileMenuUtility.menuItemFileSaveAs.PerformClick();
 				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				string path = Path.Combine(fixture.UserDirectory, "charts", "Cancelled");
 				driver.On<Form>(f =>
 				{
