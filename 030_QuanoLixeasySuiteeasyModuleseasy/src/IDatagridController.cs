@@ -1225,30 +1225,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 		{
 		}
 
-		/// <summary>
-		/// Returns null when the index is at or past the row count.
-		/// </summary>
-		public System.Data.DataRow GetDataRow(int rowIndex)
-		{
-			System.Data.DataRow dataRow = null;
-			if (dataTable != null)
-			{
-				if ((dataTable.Rows.Count > 0) && (dataTable.Rows.Count > rowIndex))
-				{
-					try
-					{
-						dataRow = dataTable.Rows[rowIndex];
-					}
-					catch (Exception e)
-					{
-						errorLogger.LogError(MODULENAME, "GetDataRow(int rowIndex)", e.Message + Environment.NewLine + "rowIndex = " + rowIndex, e.StackTrace, e);
-						return null;
-					}
-				}
-			}
-			return dataRow;
-		}
-
 		public ErrorLogger errorLogger = new ErrorLogger();
 
 		public int spacerLeft = 0;

@@ -819,7 +819,18 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 
 			string undoData = getUndoMetaData() + getUndoDataForSelectedRows();
 
-			int[] selectedRowIndexes = (int[])currentSelectedRowIndexes.Clone();
+			DeleteRows((int[])currentSelectedRowIndexes.Clone());
+
+			AddToUndoRedoList(undoRedo_ActionIndex_DeleteRow, undoData, undoData);
+			EnableMenuItems();
+		}
+
+		/// <summary>
+		/// Deletes the rows of the view at the given indexes, in ascending order, highest first (Tools > Delete Row,
+		/// Edit > Redo of it).
+		/// </summary>
+		public void DeleteRows(int[] selectedRowIndexes)
+		{
 			// The current row is set back as easyThreads' DeleteSelectedRows does, but before the rows go:
 			// Mono's grid keeps its current row on a deleted last row and can't be moved off it after.
 			// Setting it ends the cell edit and the row's; a first row has none before it, so both are ended where
@@ -831,9 +842,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 			{
 				DeleteRow(selectedRowIndexes[i]);
 			}
-
-			AddToUndoRedoList(undoRedo_ActionIndex_DeleteRow, undoData, undoData);
-			EnableMenuItems();
 		}
 
 		/// <summary>

@@ -244,19 +244,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                     }
                 }
                 Array.Sort(selectedRowIndexes);
-                // The current row is set back before the rows go, as IDatagridView.DeleteRow() does: Mono's grid
-                // keeps its current row on a deleted last row and the next click into it ends in IndexOutOfRange.
-                // The cell and row edits are ended first where they are, for a first row, which has no row before it.
-                datagridView.EndEdit(datagridView.dgTableStyle.GridColumnStyles[datagridView.CurrentCell.ColumnNumber], datagridView.CurrentRowIndex, false);
-                datagridView.BindingContext[datagridView.DataSource, datagridView.DataMember].EndCurrentEdit();
-                datagridView.SetCurrentRow(selectedRowIndexes[selectedRowIndexes.Length - 1] - selectedRowIndexes.Length);
-
-                // Deleting from the highest selected index down keeps the lower indexes valid
-                // while rows are removed.
-                for (int i = selectedRowIndexes.Length - 1; i >= 0; i--)
-                {
-                    this.openChartsManager.currentChart.currentGrid.DeleteRow(selectedRowIndexes[i]);
-                }
+                // The rows go as by Tools > Delete Row: the current row set back first, the highest index first.
+                datagridView.DeleteRows(selectedRowIndexes);
 
                 // currentRowIndex is still 0 here, so the row after index -1 is requested.
                 int rowCount = this.moduleUndoRedoHandler.GetNextRowIndex(currentRowIndex - 1);
