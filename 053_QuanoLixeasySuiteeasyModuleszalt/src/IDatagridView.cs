@@ -617,6 +617,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 			if (undoData != "")
 			{
 				undoData = this.getUndoMetaData() + undoData;
+				// The current row is set back before the rows go, as easyFabrics' DeleteRow does: Mono's
+				// grid keeps its current row on a deleted last row and the next click throws.
+				this.SetCurrentRow(this.currentSelectedRowIndexes[this.currentSelectedRowIndexes.Length - 1] - this.currentSelectedRowIndexes.Length);
 				for (int i = this.currentSelectedRowIndexes.Length - 1; i >= 0; i--)
 				{
 					int rowIndex = this.currentSelectedRowIndexes[i];

@@ -258,6 +258,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.UndoRedoManager
 				}
 				else if (dataRow != null)
 				{
+					// The current row is set back before the row goes, as IDatagridView.DeleteRow does.
+					for (int i = 0; grid.CurrentDataView != null && i < grid.CurrentDataView.Count; i++)
+					{
+						if (grid.CurrentDataView[i].Row == dataRow)
+						{
+							grid.SetCurrentRow(i - 1);
+							break;
+						}
+					}
 					if (hasDeletedColumn && dataRow.RowState != DataRowState.Added)
 					{
 						dataRow[grid.COLUMNNAME_ISDELETED] = true;

@@ -502,6 +502,34 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void DeleteAndRedoOfASystemTablesLastRowLeaveTheGridTakingAClick()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				// An added category sorts last and is the current row; Tools > Delete Row, then a click on the first row.
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Zinc " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				int count = grid.CurrentDataView.Count;
+				Assert.Equal(count - 1, grid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				grid.CurrentCell = new DataGridCell(0, 1);
+				// Edit > Undo brings it back; clicked again, Edit > Redo deletes it again.
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				grid.CurrentCell = new DataGridCell(count - 1, 1);
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(count - 1, grid.CurrentDataView.Count);
+				grid.CurrentCell = new DataGridCell(0, 1);
+				Assert.Equal(0, grid.CurrentRowIndex);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
