@@ -625,6 +625,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 				case IChartView.ChartTypes.KeywordsChart:
 					currentChart = this.GetCurrentChart_Keywords();
 					break;
+				case IChartView.ChartTypes.RatingsChart:
+					currentChart = this.GetCurrentChart_Ratings();
+					break;
 				case IChartView.ChartTypes.ColumnsChart:
 					currentChart = this.GetCurrentChart_Columns();
 					break;
@@ -634,7 +637,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 		}
 
 		/// <summary>
-		/// This file-name variant has a case for RatingsChart but none for KeywordProjectsChart.
+		/// This file-name variant has no case for KeywordProjectsChart.
 		/// Its ProjectChart case builds a view without a record id.
 		/// </summary>
 		public IChartView GetCurrentChart(IChartView.ChartTypes chartType, string fileName)

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.zalteRex;
+using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
@@ -527,6 +528,29 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				grid.CurrentCell = new DataGridCell(0, 1);
 				Assert.Equal(0, grid.CurrentRowIndex);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void CategoriesAndRatingsLeftOpenComeBackAtStartAndTheCategoriesSaveTheirRow()
+		{
+			run((suite, module, driver) =>
+			{
+				OpenedCharts opened = new OpenedCharts();
+				DataTable charts = opened.LoadByModule(3);
+				Assert.True(opened.Add(charts, 3, (int)IChartView.ChartTypes.CategoryItemsChart, "3", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				Assert.True(opened.Add(charts, 3, (int)IChartView.ChartTypes.RatingsChart, "3", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				Assert.True(opened.Save(charts));
+				module.LoadModuleStartOptions();
+				Assert.Single(suite.MdiChildren.OfType<RatingChartView>());
+				CategoryItemChartView categories = suite.MdiChildren.OfType<CategoryItemChartView>().Single();
+				categories.Activate();
+				Assert.Same(categories, module.openChartsManager.currentChart);
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Willow " + unique; DialogDriver.Press(v, "OK"); });
+				categories.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Willow " + unique + "'"));
 			});
 		}
 
