@@ -1588,18 +1588,25 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                     {
                         if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                         {
-                            int CategoryItemID = this.openChartsManager.GetCategoryID("PROJECTS");
-
-                            chartView.currentForm.categoryItemsDataTable = null;
-                            chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectCategoryItems);
-                            chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxProjectCategoryItems, CategoryItemID);
-                            chartView.currentForm.SetCategoryItemsData();
-                            chartView.currentForm.checkedListBoxProjectCategoryItems.Refresh();
+                            // The keyword list is rebuilt (the category list below, as easyEmbFile's); the form's
+                            // ticks, saved or not, are set again and it stays as changed as it was.
+                            CheckedListBox keywordsListBox = chartView.currentForm.checkedListBoxProjectKeywords;
+                            object[] checkedKeywords = new object[keywordsListBox.CheckedItems.Count];
+                            keywordsListBox.CheckedItems.CopyTo(checkedKeywords, 0);
+                            bool isDirty = chartView.currentForm.IsDirty;
 
                             chartView.currentForm.keywordsDataTable = null;
                             chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectKeywords);
                             chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxProjectKeywords);
-                            chartView.currentForm.SetKeywordsData();
+                            foreach (object checkedKeyword in checkedKeywords)
+                            {
+                                int checkedKeywordIndex = keywordsListBox.Items.IndexOf(checkedKeyword.ToString());
+                                if (checkedKeywordIndex >= 0)
+                                {
+                                    keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
+                                }
+                            }
+                            chartView.currentForm.IsDirty = isDirty;
                             chartView.currentForm.checkedListBoxProjectKeywords.Refresh();
 
                             blnReturnValue = true;
@@ -1617,6 +1624,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                         }
                     }
                 }
+                this.ReloadCategoryItemsInOpenCharts();
             }
             return blnReturnValue;
         }

@@ -554,6 +554,39 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void SavingOneProjectLeavesAnotherOpenProjectsUnsavedTicksAndItsSaveStoresThem()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Nook " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView lampA = module.openChartsManager.currentChart;
+				lampA.currentForm.textBoxName.Text = "Lamp A " + unique;
+				CheckedListBox categories = lampA.currentForm.checkedListBoxProjectCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// Lamp A's ticks changed and not saved; Lamp B is saved.
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), false);
+				categories.SetItemChecked(categories.Items.IndexOf("Nook " + unique), true);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView lampB = module.openChartsManager.currentChart;
+				lampB.currentForm.textBoxName.Text = "Lamp B " + unique;
+				lampB.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(lampB.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Nook " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Nook " + unique, string.Join(",", categories.CheckedItems.Cast<object>()));
+				Assert.True(lampA.currentForm.IsDirty);
+
+				((Form)lampA).Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string nook = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Nook " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Equal(new[] { nook }, new ModuleItemCategoryItems().LoadByModuleItem(3, lampA.currentForm.currentID).Rows.Cast<DataRow>()
+					.Where(r => !Convert.ToBoolean(r["MODULEITEMCATEGORYITEMISDELETED"])).Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"].ToString()).ToArray());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
