@@ -541,8 +541,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
         }
 
         /// <summary>
-        /// Asks whether to save unsaved changes before the chart closes. Either way, it tells the
-        /// module the chart is gone and clears the status bar text.
+        /// Asks whether to save unsaved changes before the chart closes. Unless a save was
+        /// cancelled, it tells the module the chart is gone; it clears the status bar text.
         /// </summary>
         public virtual void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -570,13 +570,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                     {
                         if (currentModule.fileMenuUtility != null)
                         {
-                            // Saving goes through the module's File > Save handler, so it follows
-                            // the same path as the menu command.
-                            currentModule.fileMenuUtility.menuItemFileSave_Click(sender, new System.EventArgs());
+                            // Saving goes the way of the module's File > Save, for this chart: the
+                            // chart in front may be another, and while the suite or the module
+                            // closes the menu item is not offered.
+                            ((QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility.FileMenu)currentModule.fileMenuUtility).SaveChart(this, sender, new System.EventArgs());
                         }
                     }
 
-                    cancelEvent = true;
+                    // A save cancelled in its dialog leaves the chart changed, and open.
+                    cancelEvent = IsSaveNeeded();
+                    e.Cancel = cancelEvent;
                 }
                 else
                 {
@@ -591,7 +594,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                 }
             }
 
-            if (currentModule != null)
+            if (currentModule != null && !cancelEvent)
             {
                 // These run whether or not the user saved. They must run before the slot at
                 // currentChartIndex is cleared, while the module can still reach this chart.
@@ -600,7 +603,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
             }
 
 
-            if (currentModule != null)
+            if (currentModule != null && !cancelEvent)
             {
                 // Resets the shared associations panel to 0, since no chart is behind it any more.
                 currentModule.UpdateAssociationsPanel(0);

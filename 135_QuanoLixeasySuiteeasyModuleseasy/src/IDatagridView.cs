@@ -3701,16 +3701,15 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 									{
 										dataRow[rowNumberColumnName]		= "0";
 									}
-									// When a row moves up, the row already at the target position
-									// and every row after it take a number one higher. The moved
-									// row takes rowIndexTo + 1. Row numbers are 1-based and the
-									// view indexes are 0-based.
+									// The row already at the target position and every row after it
+									// take a number one higher than the moved row's. Moving up, the
+									// moved row takes rowIndexTo + 1; moving down it takes rowIndexTo,
+									// and the rows after it up to the target one lower (a number shared
+									// with the target row left the order to the rows' age). Row numbers
+									// are 1-based and the view indexes are 0-based.
 									if (Convert.ToInt32(dataRow[rowNumberColumnName].ToString()) == rowIndexTo + 1)
 									{
-										if (rowIndexTo < rowIndexFrom)								// moving up
-										{
-											rowNewValue						+= 1;
-										}
+										rowNewValue						+= 1;
 									}
 									if (Convert.ToInt32(dataRow[rowNumberColumnName].ToString()) == rowIndexFrom + 1)
 									{
@@ -3720,7 +3719,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 										}
 										else														// moving down
 										{
-											dataRow[rowNumberColumnName]	= rowIndexTo + 1;
+											dataRow[rowNumberColumnName]	= rowIndexTo;
+											rowNewValue						-= 1;
 										}
 									}
 									else
@@ -3910,6 +3910,31 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 					}
 				}
 				this.CurrentDataView.Table.Columns[this.COLUMNNAME_ROWNUMBER].ReadOnly = true;
+			}
+		}
+
+		/// <summary>
+		/// Numbers the stops anew in the order shown (ResetRowIDs), and the first internal row number as well:
+		/// the chart file lists the rows in the order of that number, and a move may have left the rows sorted
+		/// by the second one, a copy carrying the number of the row it was copied from. The rows are taken
+		/// first, as the view may be sorted by the number set.
+		/// </summary>
+		public virtual void ResetRowNumbers()
+		{
+			this.ResetRowIDs();
+			DataView			shownRows				= this.CurrentDataView;
+			string				rowNumberColumnName		= "INTERNAL" + this.COLUMNNAME_ROWNUMBER + "1";
+			if (shownRows != null && shownRows.Table.Columns.Contains(rowNumberColumnName))
+			{
+				System.Data.DataRow[]	rows			= new System.Data.DataRow[shownRows.Count];
+				for (int i = 0; i < rows.Length; i++)
+				{
+					rows[i]								= shownRows[i].Row;
+				}
+				for (int i = 0; i < rows.Length; i++)
+				{
+					rows[i][rowNumberColumnName]		= i + 1;
+				}
 			}
 		}
 

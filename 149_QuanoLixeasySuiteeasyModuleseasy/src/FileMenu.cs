@@ -634,8 +634,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     mdiParent.Refresh();
                 }
 
-                bool wasCancelled = false;
-
                 // Save runs only while the item is both enabled and visible, even when the click
                 // comes from the toolbar.
                 if (menuItemFileSave.Enabled && menuItemFileSave.Visible)
@@ -645,113 +643,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     {
                         if (openChartsManager.currentChartView != null)
                         {
-                            string previousFilePath = openChartsManager.currentChartView.currentFilePath;
-
-                            //We will now only support Save As, except in the oddball case that we have don't have a name at all because we are saving
-                            //for the first time, or the chart was opened from the Recent Files menu and the file no longer exists.
-                            if (openChartsManager.currentChartView.currentFilePath == ""
-                                || openChartsManager.currentChartView.currentFilePath.IndexOf(tempDirectory + "\\") > -1
-                                )
-                            {
-                                // Only thread charts ask the user for a name; other chart types
-                                // get their fixed path from the manager.
-                                if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.DesignChart)
-                                {
-                                    if (openChartsManager.currentChartView.currentInfoPanelView != null)
-                                    {
-                                        openChartsManager.currentChartView.currentFilePath = moduleHandler.OpenSaveFileDialog(openChartsManager.currentChartView.currentInfoPanelView.labelChartTitle.Text);
-                                        // Despite its name, this flag marks that the user was
-                                        // asked for a name, and the chart is added to the recent
-                                        // files list below only in that case.
-                                        wasCancelled = true;
-                                    }
-                                }
-                                else
-                                {
-                                    // Other chart types keep their data in module files, so their
-                                    // path comes from the manager rather than from a dialog.
-                                    openChartsManager.currentChartView.currentFilePath = openChartsManager.GetChartCurrentFilePath(openChartsManager.currentChartView);
-                                }
-                            }
-
-                            if (mdiParent != null)
-                            {
-                                mdiParent.Cursor = Cursors.WaitCursor;
-                            }
-
-                            if (suiteStatusBar != null)
-                            {
-                                suiteStatusBar.UpdateCurrentProcessPanel("Saving Chart...");
-                            }
-
-                            //Save the chart to the _filePath.
-                            if (!string.IsNullOrEmpty(openChartsManager.currentChartView.currentFilePath))
-                            {
-                                // "CANCELLED_FILENAME" is the value returned when the user cancels
-                                // the save dialog; such a chart is not saved and keeps the path it
-                                // had, so the next Save asks for a name again.
-                                if (openChartsManager.currentChartView.currentFilePath != "CANCELLED_FILENAME")
-                                {
-                                    //Save the current chart.
-                                    saveChart(openChartsManager.currentChartView);
-
-                                    //Only add thread charts (not temp files) to the MRU List.
-                                    if (!openChartsManager.currentChartView.currentFilePath.StartsWith(tempDirectory))
-                                    {
-                                        //Add this thread chart to the MRU.  Remove the oldest MRU.
-                                        if (wasCancelled)
-                                        {
-                                            // The chart type is stored with the file so that
-                                            // opening it from the MRU list opens the right kind of
-                                            // chart.
-                                            int currentChartTypeID = openChartsManager.GetChartTypeID(openChartsManager.currentChartView);
-                                            this.AddToMRU(openChartsManager.currentChartView.currentFilePath, currentChartTypeID);
-                                            this.AddMRUMenuItem(openChartsManager.currentChartView.currentFilePath, this.GetMRUMenuName(openChartsManager.currentChartView.currentFilePath), currentChartTypeID);
-                                        }
-                                    }
-                                }
-                                else
-                                {
-                                    openChartsManager.currentChartView.currentFilePath = previousFilePath;
-                                }
-                            }
-
-                            //Reset the data for the Manufacturers, Brands and Store combo boxes.
-                            if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.Brands)
-                            {
-                                bool wasReset = openChartsManager.ResetBrandComboBoxes();
-                            }
-
-                            //Refresh the Available Threads panel and the Inventory chart.
-                            if (openChartsManager.currentChartView.currentChartType == IChartView.ChartTypes.AvailableThreads)
-                            {
-                                if (availableThreadsPanelView != null)
-                                {
-                                    if (((IPanelView)availableThreadsPanelView).currentInfoPanelView != null)
-                                    {
-                                        ((IPanelView)availableThreadsPanelView).currentInfoPanelView.comboBox_SelectedIndexChanged(sender, e);
-                                    }
-                                }
-                                foreach (IChartView chartView in openChartsManager.openedCharts)
-                                {
-                                    if (chartView != null)
-                                    {
-                                        if (chartView.currentChartType == IChartView.ChartTypes.Inventory)
-                                        {
-                                            if (chartView.currentDatagridView != null)
-                                            {
-                                                chartView.currentDatagridView.Reload();
-                                            }
-                                            if (chartView.currentInfoPanelView != null)
-                                            {
-                                                chartView.currentInfoPanelView.comboBox_SelectedIndexChanged(sender, e);
-                                            }
-                                            // Only the first inventory chart found is refreshed.
-                                            break;
-                                        }
-                                    }
-                                }
-                            }
+                            SaveChart(openChartsManager.currentChartView, sender, e);
 
                             // Save stays disabled until the chart is edited again;
                             // moduleEnableMenuItems below may recompute it.
@@ -759,16 +651,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             if (toolBarButtonFileSave != null)
                             {
                                 toolBarButtonFileSave.Enabled = false;
-                            }
-
-                            if (mdiParent != null)
-                            {
-                                mdiParent.Cursor = Cursors.Default;
-                            }
-
-                            if (suiteStatusBar != null)
-                            {
-                                suiteStatusBar.UpdateCurrentProcessPanel("");
                             }
                         }
                     }
@@ -778,6 +660,137 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                 // state.
                 moduleEnableMenuItems();
             }
+        }
+
+        /// <summary>
+        /// Saves the chart given, as File > Save saves the chart in front: a thread chart with no name yet (or in the
+        /// temporary folder) is given one in the Save dialog. The chart's save question on closing saves it this way.
+        /// </summary>
+        /// <returns>True when the chart was written.</returns>
+        public bool SaveChart(IChartView chart, System.Object sender, System.EventArgs e)
+        {
+            bool wasSaved = false;
+            bool wasCancelled = false;
+
+            string previousFilePath = chart.currentFilePath;
+
+            //We will now only support Save As, except in the oddball case that we have don't have a name at all because we are saving
+            //for the first time, or the chart was opened from the Recent Files menu and the file no longer exists.
+            if (chart.currentFilePath == ""
+                || chart.currentFilePath.IndexOf(tempDirectory + "\\") > -1
+                )
+            {
+                // Only thread charts ask the user for a name; other chart types
+                // get their fixed path from the manager.
+                if (chart.currentChartType == IChartView.ChartTypes.DesignChart)
+                {
+                    if (chart.currentInfoPanelView != null)
+                    {
+                        chart.currentFilePath = moduleHandler.OpenSaveFileDialog(chart.currentInfoPanelView.labelChartTitle.Text);
+                        // Despite its name, this flag marks that the user was
+                        // asked for a name, and the chart is added to the recent
+                        // files list below only in that case.
+                        wasCancelled = true;
+                    }
+                }
+                else
+                {
+                    // Other chart types keep their data in module files, so their
+                    // path comes from the manager rather than from a dialog.
+                    chart.currentFilePath = openChartsManager.GetChartCurrentFilePath(chart);
+                }
+            }
+
+            if (mdiParent != null)
+            {
+                mdiParent.Cursor = Cursors.WaitCursor;
+            }
+
+            if (suiteStatusBar != null)
+            {
+                suiteStatusBar.UpdateCurrentProcessPanel("Saving Chart...");
+            }
+
+            //Save the chart to the _filePath.
+            if (!string.IsNullOrEmpty(chart.currentFilePath))
+            {
+                // "CANCELLED_FILENAME" is the value returned when the user cancels
+                // the save dialog; such a chart is not saved and keeps the path it
+                // had, so the next Save asks for a name again.
+                if (chart.currentFilePath != "CANCELLED_FILENAME")
+                {
+                    //Save the current chart.
+                    wasSaved = chart.SaveChart();
+
+                    //Only add thread charts (not temp files) to the MRU List.
+                    if (!chart.currentFilePath.StartsWith(tempDirectory))
+                    {
+                        //Add this thread chart to the MRU.  Remove the oldest MRU.
+                        if (wasCancelled)
+                        {
+                            // The chart type is stored with the file so that
+                            // opening it from the MRU list opens the right kind of
+                            // chart.
+                            int currentChartTypeID = openChartsManager.GetChartTypeID(chart);
+                            this.AddToMRU(chart.currentFilePath, currentChartTypeID);
+                            this.AddMRUMenuItem(chart.currentFilePath, this.GetMRUMenuName(chart.currentFilePath), currentChartTypeID);
+                        }
+                    }
+                }
+                else
+                {
+                    chart.currentFilePath = previousFilePath;
+                }
+            }
+
+            //Reset the data for the Manufacturers, Brands and Store combo boxes.
+            if (chart.currentChartType == IChartView.ChartTypes.Brands)
+            {
+                bool wasReset = openChartsManager.ResetBrandComboBoxes();
+            }
+
+            //Refresh the Available Threads panel and the Inventory chart.
+            if (chart.currentChartType == IChartView.ChartTypes.AvailableThreads)
+            {
+                if (availableThreadsPanelView != null)
+                {
+                    if (((IPanelView)availableThreadsPanelView).currentInfoPanelView != null)
+                    {
+                        ((IPanelView)availableThreadsPanelView).currentInfoPanelView.comboBox_SelectedIndexChanged(sender, e);
+                    }
+                }
+                foreach (IChartView chartView in openChartsManager.openedCharts)
+                {
+                    if (chartView != null)
+                    {
+                        if (chartView.currentChartType == IChartView.ChartTypes.Inventory)
+                        {
+                            if (chartView.currentDatagridView != null)
+                            {
+                                chartView.currentDatagridView.Reload();
+                            }
+                            if (chartView.currentInfoPanelView != null)
+                            {
+                                chartView.currentInfoPanelView.comboBox_SelectedIndexChanged(sender, e);
+                            }
+                            // Only the first inventory chart found is refreshed.
+                            break;
+                        }
+                    }
+                }
+            }
+
+            if (mdiParent != null)
+            {
+                mdiParent.Cursor = Cursors.Default;
+            }
+
+            if (suiteStatusBar != null)
+            {
+                suiteStatusBar.UpdateCurrentProcessPanel("");
+            }
+
+            return wasSaved;
         }
 
         #endregion

@@ -30,6 +30,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView
         private RadioButton radioButtonMove;
         private Button buttonOK;
         private Button buttonClose;
+        /// <summary>
+        /// The chart of each entry of comboBoxChart (null for a list's name), so that two charts
+        /// of one title are told apart.
+        /// </summary>
+        private System.Collections.Generic.List<IChartView> listedCharts = new System.Collections.Generic.List<IChartView>();
         #endregion
 
         #region Constructors
@@ -129,6 +134,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView
             try
             {
                 comboBoxChart.Items.Clear();
+                listedCharts.Clear();
                 if (openChartsManager != null)
                 {
                     foreach (IChartView chart in openChartsManager.openedCharts)
@@ -146,18 +152,21 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView
                                 if (!comboBoxChart.Items.Contains(item.ToString()))
                                 {
                                     comboBoxChart.Items.Add(item.ToString());
+                                    listedCharts.Add(null);
                                 }
                             }
                         }
-                        else if (!string.IsNullOrEmpty(chart.currentChartViewTitle) && !comboBoxChart.Items.Contains(chart.currentChartViewTitle))
+                        else if (!string.IsNullOrEmpty(chart.currentChartViewTitle))
                         {
+                            // Each chart is listed, also one whose title another open chart has.
                             comboBoxChart.Items.Add(chart.currentChartViewTitle);
+                            listedCharts.Add(chart);
                         }
                     }
 
-                    if (openChartsManager.currentChartView != null && comboBoxChart.Items.Contains(openChartsManager.currentChartView.currentChartViewTitle))
+                    if (openChartsManager.currentChartView != null && listedCharts.Contains(openChartsManager.currentChartView))
                     {
-                        comboBoxChart.SelectedItem = openChartsManager.currentChartView.currentChartViewTitle;
+                        comboBoxChart.SelectedIndex = listedCharts.IndexOf(openChartsManager.currentChartView);
                     }
                     else if (comboBoxChart.Items.Count > 0)
                     {
@@ -178,6 +187,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView
         {
             if (comboBoxChart.SelectedItem != null)
             {
+                moveRowFormController.selectedChartView = listedCharts[comboBoxChart.SelectedIndex];
                 IChartView chart = moveRowFormController.GetSelectedChart(comboBoxChart.SelectedItem.ToString());
                 if (chart != null && chart.currentDatagridView != null && chart.currentDatagridView.CurrentDataView != null)
                 {

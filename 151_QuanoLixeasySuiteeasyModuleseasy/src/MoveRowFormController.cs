@@ -17,6 +17,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
         public ErrorLogger errorLogger = new ErrorLogger();
         private int toRowIndex = 0;
         private int[] currentSelectedRowIndexes;
+        /// <summary>
+        /// The chart chosen in the form: of two open charts of one title it is the one meant.
+        /// </summary>
+        public IChartView selectedChartView;
 
         // Constructors
         public MoveRowFormController() { }
@@ -54,25 +58,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
             IChartView targetChartView = GetSelectedChart(chartName);
             if (targetChartView != null && targetChartView.currentDatagridView != null)
             {
-                targetChartView.currentDatagridView.ResetRowIDs();
-                // The chart file lists the rows in the order of the first internal row number, so it is set to
-                // the order shown as well: a copy carries the number of the row it was copied from, and a move
-                // in the chart may have left the rows sorted by the second one. The rows are taken first, as the
-                // view may be sorted by the number set.
-                DataView shownRows = targetChartView.currentDatagridView.CurrentDataView;
-                string rowNumberColumnName = "INTERNAL" + targetChartView.currentDatagridView.COLUMNNAME_ROWNUMBER + "1";
-                if (shownRows != null && shownRows.Table.Columns.Contains(rowNumberColumnName))
-                {
-                    DataRow[] rows = new DataRow[shownRows.Count];
-                    for (int i = 0; i < rows.Length; i++)
-                    {
-                        rows[i] = shownRows[i].Row;
-                    }
-                    for (int i = 0; i < rows.Length; i++)
-                    {
-                        rows[i][rowNumberColumnName] = i + 1;
-                    }
-                }
+                targetChartView.currentDatagridView.ResetRowNumbers();
             }
             result = true;
 
@@ -148,6 +134,24 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                             }
                                         }                                        
 
+                                        // After a move the view is sorted by an internal row number, which the
+                                        // copy carries from its source row: the rows shown are numbered anew,
+                                        // leaving the number at toRowIndex to the copy.
+                                        string sortColumnName = targetDataGridView.CurrentDataView.Sort.Replace(" ASC", "");
+                                        if (sortColumnName.StartsWith("INTERNAL" + targetDataGridView.COLUMNNAME_ROWNUMBER) && targetDataGridView.CurrentDataView.Table.Columns.Contains(sortColumnName))
+                                        {
+                                            DataRow[] shownRows = new DataRow[targetDataGridView.CurrentDataView.Count];
+                                            for (int j = 0; j < shownRows.Length; j++)
+                                            {
+                                                shownRows[j] = targetDataGridView.CurrentDataView[j].Row;
+                                            }
+                                            for (int j = 0; j < shownRows.Length; j++)
+                                            {
+                                                shownRows[j][sortColumnName] = j < toRowIndex ? j + 1 : j + 2;
+                                            }
+                                            newRow[sortColumnName] = toRowIndex + 1;
+                                        }
+
                                         // Inserting at toRowIndex and then incrementing keeps the
                                         // copies in their selection order. For example, a target
                                         // of 5 with three selected rows puts them at 5, 6 and 7. AllowNew is
@@ -190,6 +194,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                         currentSelectedRowIndexes = currentDataGridView.currentSelectedRowIndexes;
                         if (currentSelectedRowIndexes != null)
                         {
+                            int rowsMovedDown = 0;
                             for (int i = 0; i < currentSelectedRowIndexes.Length; i++)
                             {
                                 // When the named chart is the one on screen, rows are reordered in
@@ -200,10 +205,24 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                                     if (chartView == openChartsManager.currentChartView)
                                     {
                                         // Each selected row goes to toRowIndex, and the index then
-                                        // advances so the rows keep their relative order.
+                                        // advances so the rows keep their relative order. A row
+                                        // moved down takes the rows after it one up, the next
+                                        // highlighted ones among them, and the next row goes
+                                        // before the same row again.
+                                        int fromRowIndex = currentSelectedRowIndexes[i];
+                                        bool movedDown = fromRowIndex < toRowIndex;
+                                        if (movedDown)
+                                        {
+                                            fromRowIndex -= rowsMovedDown;
+                                        }
                                         chartView.currentDatagridView.MoveRow(
-                                            currentSelectedRowIndexes[i], 
+                                            fromRowIndex, 
                                             toRowIndex);
+                                        if (movedDown)
+                                        {
+                                            rowsMovedDown++;
+                                            toRowIndex--;
+                                        }
                                     }
                                     else
                                     {
@@ -302,13 +321,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
 
         /// <summary>
         /// A chart matches either by its title or, for inventory and favourites charts, by a list
-        /// name in its combo box. The first match in openedCharts wins, and null is returned when
-        /// nothing matches or no charts are open.
+        /// name in its combo box. The chart chosen in the form comes first, then the first match in
+        /// openedCharts wins, and null is returned when nothing matches or no charts are open.
         /// </summary>
         public IChartView GetSelectedChart(string chartName)
         {
             IChartView Result = null;
-            if (openChartsManager != null)
+            if (selectedChartView != null && selectedChartView.currentChartViewTitle == chartName)
+            {
+                Result = selectedChartView;
+            }
+            else if (openChartsManager != null)
             {
                 if (openChartsManager.openedCharts != null)
                 {

@@ -117,7 +117,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 // replay.
                 performRemoveFromRedoList = false;
                 // The numeric IDs are not in order: 3 is DeleteRow and 2 is AddMatch. Any ID with
-                // no case, including 5 and MoveRow, shows the "not available" message.
+                // no case, such as 5, shows the "not available" message.
                 switch (actionID)
                 {
                     case 0: //Text
@@ -143,6 +143,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                         break;
                     case 8: // Accept()
                         redo_Accept(currentRedoArrayListDetail);
+                        break;
+                    case 9: // MoveRow
+                        redo_MoveRow(currentRedoArrayListDetail);
                         break;
                     // Unknown actions report to the user and change neither the grid nor the list.
                     default:
@@ -461,9 +464,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
         #endregion
 
         #region redo_MoveRow()
-        /// <summary>
-        /// No action ID in the Redo switch dispatches to this method.
-        /// </summary>
         private void redo_MoveRow(string[] currentRedoArrayListDetail)
         {
             if (currentRedoArrayListDetail[0] != "")
@@ -482,22 +482,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                         datagridView.UnselectAllRows();
 
                         char[] charParameterDelimiter = getCharParameterDelimiter();
-                        for (int rowCount = currentRedoArrayListDetail.Length - 1; rowCount > 2; rowCount--)
-                        {
-                            if (currentRedoArrayListDetail[rowCount] != "")
-                            {
-                                string[] parameters = currentRedoArrayListDetail[rowCount].Split(charParameterDelimiter);
+                        // A move entry ends with a field of two indexes: where the row came from,
+                        // then the row it was put before (the fields before it hold the rows'
+                        // data). MoveRow takes them in that order.
+                        string[] parameters = currentRedoArrayListDetail[currentRedoArrayListDetail.Length - 1].Split(charParameterDelimiter);
+                        rowIndex = getNumber(parameters[0]);
+                        newRowIndex = getNumber(parameters[1]);
 
-                                // A move entry ends with two indexes: the old row index second
-                                // from last, then the new row index last. MoveRow takes them in
-                                // the order new, old.
-                                rowIndex = getNumber(parameters[parameters.Length - 2]);
-
-                                newRowIndex = getNumber(parameters[parameters.Length - 1]);
-
-                                datagridView.MoveRow(newRowIndex, rowIndex);
-                            }
-                        }
+                        datagridView.MoveRow(rowIndex, newRowIndex);
+                        // As after Tools > Move Threads, the stops are numbered in the order shown.
+                        datagridView.ResetRowNumbers();
                     }
                 }
             }

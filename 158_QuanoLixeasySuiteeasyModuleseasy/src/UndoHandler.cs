@@ -763,30 +763,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 int toRowIndex = 0;
                 int fromRowIndex = 0;
 
-                char[] arrayParameterDelimiter = getCharParameterDelimiter();
-                // Field 0 is split first for a to and from pair. Each row field from 3 up then
-                // gives its own pair, and the row field values replace the pair from field 0.
-                string[] allDetailColumns = currentUndoArrayListDetail[0].Split(arrayParameterDelimiter);
-
-                if (allDetailColumns != null)
-                {
-                    if (allDetailColumns.Length > 0)
-                    {
-                        toRowIndex = getNumber(allDetailColumns[0]);
-                    }
-
-                    if (allDetailColumns.Length > 1)
-                    {
-                        fromRowIndex = getNumber(allDetailColumns[1]);
-                    }
-
-                }
-                else
-                {
-                    // The chart is switched only in this branch, so a move is undone on the chart
-                    // that is showing.
-                    setVariables(currentUndoArrayListDetail);
-                }
+                // The move is undone on the chart it was made in.
+                setVariables(currentUndoArrayListDetail);
 
                 DataView currentDataView = getDataView();
                 if (currentDataView != null)
@@ -800,21 +778,24 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                            
                             char[] arrayParameterDelimiter1 = getCharParameterDelimiter();
 
-                            for (int undoArrayListDetailIndex = currentUndoArrayListDetail.Length - 1; undoArrayListDetailIndex > 2; undoArrayListDetailIndex--)
+                            // The last field holds where the row came from and the row it was put
+                            // before (the fields before it hold the rows' data). The row stands there,
+                            // or one row higher where it went down, and goes back before the row that
+                            // followed it.
+                            string[] arrayDetailColumns = currentUndoArrayListDetail[currentUndoArrayListDetail.Length - 1].Split(arrayParameterDelimiter1);
+                            fromRowIndex = getNumber(arrayDetailColumns[0]);
+                            toRowIndex = getNumber(arrayDetailColumns[1]);
+
+                            if (fromRowIndex < toRowIndex)
                             {
-                                if (currentUndoArrayListDetail[undoArrayListDetailIndex] != "")
-                                {
-                                    string[] arrayDetailColumns = currentUndoArrayListDetail[undoArrayListDetailIndex].Split(arrayParameterDelimiter1);
-
-                                    // The second-to-last value is where the row was moved to, and
-                                    // the last value is where it came from. Moving it from its old
-                                    // position to the new one puts it back.
-                                    toRowIndex = getNumber(arrayDetailColumns[arrayDetailColumns.Length - 2]);
-                                    fromRowIndex = getNumber(arrayDetailColumns[arrayDetailColumns.Length - 1]);
-
-                                    datagridView.MoveRow(fromRowIndex, toRowIndex);
-                                }
+                                datagridView.MoveRow(toRowIndex - 1, fromRowIndex);
                             }
+                            else
+                            {
+                                datagridView.MoveRow(toRowIndex, fromRowIndex + 1);
+                            }
+                            // As after Tools > Move Threads, the stops are numbered in the order shown.
+                            datagridView.ResetRowNumbers();
                         }
                     }
                 }

@@ -624,6 +624,176 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			});
 		}
 
+		[Fact]
+		public void YesToTheSaveQuestionsOfAClosingModuleSavesEachChangedChart()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two charts saved, then a thread added to each; the module closed (as Modules > another module and File >
+				// Exit close it) and Yes to each question (T4).
+				string[] paths = new string[2];
+				string[] saved = new string[2];
+				for (int i = 0; i < 2; i++)
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentDatagridView.AddRow(1, 1);
+					paths[i] = Path.Combine(fixture.UserDirectory, "charts", "Closing" + i) + ".etc";
+					driver.On<Form>(f =>
+					{
+						StartTests.Find<ComboBox>(f).Single(c => c.Text == chart.currentChartViewTitle).Text = paths[i];
+						DialogDriver.Press(f, "Save");
+					});
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					saved[i] = File.ReadAllText(paths[i]);
+				}
+				foreach (IChartView chart in module.openChartsManager.openedCharts.Where(c => c != null))
+				{
+					chart.currentDatagridView.AddRow(1, 3);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				}
+				module.CloseModule();
+				Assert.Equal(0, driver.Pending);
+				Assert.NotEqual(saved[0], File.ReadAllText(paths[0]));
+				Assert.NotEqual(saved[1], File.ReadAllText(paths[1]));
+			});
+		}
+
+		[Fact]
+		public void CloseYesWithTheSaveDialogCancelledKeepsTheChartOpenAndChanged()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, Tools > Add Thread, File > Close, Yes, and Cancel in the Save dialog (T3, T4).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentDatagridView.AddRow(1, 3);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.False(chart.IsDisposed);
+				Assert.Contains(chart, module.openChartsManager.openedCharts);
+				Assert.True(chart.IsSaveNeeded());
+			});
+		}
+
+		[Fact]
+		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				IDatagridView grid = chart.currentDatagridView;
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 4);
+
+				// Two rows highlighted, Tools > Move Threads within the chart before row 4, then the last two before row 1,
+				// then the first two before row 4 again (T24).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				Action<int, int> moveTwo = (first, before) =>
+				{
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(first);
+					((DataGrid)grid).Select(first + 1);
+					StartTests.Find<NumericUpDown>(move).Single().Value = before;
+					DialogDriver.Press(move, "OK");
+				};
+				moveTwo(0, 4);
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+				moveTwo(2, 1);
+				Assert.Equal("Green,Blue,Red,Dark Red", names(grid));
+				moveTwo(0, 4);
+				move.Close();
+				Assert.Equal("Red,Green,Blue,Dark Red", names(grid));
+			});
+		}
+
+		[Fact]
+		public void CopyThreadsAfterAMoveWithinTheChartPutsTheCopyBeforeTheRowChosen()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Move Threads of Blue before row 1, then Copy Threads of Green before row 1 (T24).
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				StartTests.Find<RadioButton>(move).Single(r => r.Text == "&Copy").Checked = true;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Green,Blue,Red,Green", names(grid));
+			});
+		}
+
+		[Fact]
+		public void UndoOfMoveThreadsPutsTheRowBackAndRedoMovesItAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Move Threads of Blue before row 1, Edit > Undo, Edit > Redo (T24, T22).
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Blue,Red,Green", names(grid));
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Green,Blue", names(grid));
+				Assert.Equal(new[] { 1, 2, 3 }, grid.CurrentDataView.Cast<DataRowView>().Select(r => Convert.ToInt32(r[grid.COLUMNNAME_ROWNUMBER])));
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Blue,Red,Green", names(grid));
+			});
+		}
+
+		[Fact]
+		public void MoveThreadsWithinAChartWhoseTitleAnotherChartHasMovesTheRowsThere()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two open charts of one title (as a saved Thread Chart 4 reopened and File > New give), Red and Green in
+				// the second; Tools > Move Threads of Green before row 1, the chart offered kept (T24).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = module.openChartsManager.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = module.openChartsManager.currentChartView;
+				((Form)second).Text = first.currentChartViewTitle;
+				second.currentDatagridView.AddRow(1, 1);
+				second.currentDatagridView.AddRow(1, 3);
+				second.currentDatagridView.UnselectAllRows();
+				second.currentDatagridView.SetCurrentRow(1);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Green,Red", names(second.currentDatagridView));
+				Assert.Equal("", names(first.currentDatagridView));
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite; a chart left with changes is not saved.
