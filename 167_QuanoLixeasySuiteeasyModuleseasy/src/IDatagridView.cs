@@ -705,6 +705,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 			{
 				return;
 			}
+			// The cell and row edits are ended first, as DeleteRows ends them: Mono's grid kept a clicked cell's edit
+			// open and wrote its text into the row that came to its place.
+			EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
+			ListManager.EndCurrentEdit();
 
 			bool[] readOnlyColumns = new bool[dataTable.Columns.Count];
 			for(int i = 0; i < dataTable.Columns.Count; i++)

@@ -501,6 +501,39 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void MoveRowsOfAClickedKeywordKeepsTheNamesOfTheKeywords()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				foreach (string name in new[] { "patterns " + unique, "thread " + unique, "binding " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Func<string[]> shown = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDID"] + " " + r["KEYWORDNAME"]).ToArray();
+				string[] before = shown();
+				int from = Array.FindIndex(before, k => k.EndsWith(" patterns " + unique));
+
+				// A click into patterns' keyword, Tools > Move Rows, Move to binding's row, OK; a click on the first row; File > Save.
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(from, 1);
+				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<RadioButton>(move).Single(r => r.Name == "radioButtonMove").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = from + 3;
+				DialogDriver.Press(move, "OK");
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable saved = new Keywords().LoadByModule(7);
+				Assert.Equal(before.OrderBy(k => k), shown().OrderBy(k => k));
+				Assert.Equal(before, before.Select(k => k.Split(' ')[0]).Select(id => id + " " + saved.Select("KEYWORDID = " + id).Single()["KEYWORDNAME"]).ToArray());
+			});
+		}
+
+		[Fact]
 		public void AKeywordClosedUnsavedLeavesNoModuleLinkBehind()
 		{
 			run((suite, module, driver) =>
