@@ -73,14 +73,19 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 			int					ratingID;
 			
 			bool result	= ratings.Add(dataTable, 
+									  moduleid,
 									  name,
 									  value,
 									  imagefilename,
 									  embeddedimage,
 									  DateTime.Now);
 
-			// The rating is found by name; if the lookup fails, no module link is made.
-			new_Rating	= ratings.Find(dataTable, name);
+			// The rating linked is the row Add appended; if the add fails, no module link is made. (Found by
+			// name, a deleted rating of that name came first: Undo of a Delete Row adds the rating anew.)
+			if(result)
+			{
+				new_Rating	= ratings.currentDataTable.Rows[ratings.currentDataTable.Rows.Count - 1];
+			}
 
 			if(new_Rating != null) 
 			{

@@ -382,6 +382,22 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 		}
 
 		/// <summary>
+		/// Adds the rating to a table loaded by module (LoadByModule): the new row carries the module id as the
+		/// loaded rows do, as Keywords.Add writes a keyword's.
+		/// </summary>
+		public bool Add(DataTable dataTable, int moduleid, string name, string value, string imagefilename, string embeddedimage, DateTime lastupdated)
+		{
+			bool result = Add(dataTable, name, value, imagefilename, embeddedimage, lastupdated);
+
+			if (result && this.currentDataTable.Columns.Contains(this.FIELD_MODULERATINGMODULEID))
+			{
+				this.currentDataTable.Rows[this.currentDataTable.Rows.Count - 1][this.FIELD_MODULERATINGMODULEID] = moduleid;
+			}
+
+			return result;
+		}
+
+		/// <summary>
 		/// Adds a live rating with a fresh id. The caller supplies the timestamp. Returns false if
 		/// Rows.Add rejects the row.
 		/// </summary>

@@ -307,7 +307,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             switch (systemDataRow.RowState)
             {
                 case System.Data.DataRowState.Added:
-                    userDataTable = this.Create(userDataTable, systemDataRow);
+                    // The link of a rating added and deleted again before the save is not stored (Create would
+                    // write it as not deleted), as the rating is not (UserRatings.SaveData).
+                    if (!new easyWebsitesSystemUserDAO_Handler().ConvertStringToBoolean(systemDataRow[FIELD_MODULERATINGISDELETED].ToString()))
+                    {
+                        userDataTable = this.Create(userDataTable, systemDataRow);
+                    }
                     break;
                 case System.Data.DataRowState.Modified:
                     userDataTable = this.Update(userDataTable, systemDataRow);

@@ -245,7 +245,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO {
 		private DataTable SaveData(DataTable userDataTable, DataRow systemDataRow) {
 			switch(systemDataRow.RowState) {
 				case DataRowState.Added:
-					userDataTable = Create(userDataTable, systemDataRow);
+					// A rating added and deleted again before the save is not stored: Create would write it as not
+					// deleted, and it came back beside the one Undo brought back. One stored already (a moved row is
+					// added anew) is still written, deleted.
+					if (!new easyWebsitesSystemUserDAO_Handler().ConvertStringToBoolean(systemDataRow[FIELD_RATINGISDELETED].ToString())
+						|| Exists(System.Convert.ToInt32(systemDataRow[FIELD_RATINGID].ToString())))
+					{
+						userDataTable = Create(userDataTable, systemDataRow);
+					}
 					break;
 				case DataRowState.Modified:
 					userDataTable = Update(userDataTable, systemDataRow);

@@ -534,6 +534,43 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void UndoOfADeletedNewRatingBringsItBackAndSaveStoresItOnce()
+		{
+			run((suite, module, driver) =>
+			{
+				// A rating added to the Ratings table, clicked, Tools > Delete Row, Yes; Edit > Undo; File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "Gem " + unique;
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = name; d.textBoxDescription.Text = "8"; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Func<int> row = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == name);
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.True(row() >= 0);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow[] stored = new Ratings().LoadByModule(7).Select("RATINGNAME = '" + name + "'");
+
+				// The other jobs count the module's five shipped ratings: this one goes again.
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name);"
+							+ "DELETE FROM RATING WHERE RATINGNAME = @name";
+						command.Parameters.AddWithValue("@name", name);
+						command.ExecuteNonQuery();
+					}
+				}
+				Assert.False(Convert.ToBoolean(Assert.Single(stored)["RATINGISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void AKeywordClosedUnsavedLeavesNoModuleLinkBehind()
 		{
 			run((suite, module, driver) =>
