@@ -1128,6 +1128,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
         /// </summary>
         public override void AddMRUMenuItem(string mruFileName, string mruMenuName, int mruChartTypeID)
         {
+            // An entry without a name opens nothing (a chart with no path, or a row stored so before): it is neither
+            // added nor shown.
+            if (mruMenuName == "")
+            {
+                return;
+            }
 
             // An existing item with this name is removed first so the menu never shows it twice.
             // This also removes the stored row, which AddToMRU recreates at the end.

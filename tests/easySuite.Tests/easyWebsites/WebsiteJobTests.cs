@@ -571,6 +571,36 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ANewWebsiteSavedAndTheQuiltManufacturersOpenedAddNoRecentEntryWithoutAName()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<int> blankRows = () => new easySuite.easyModules.easyWebsites.ConfigDAO.MRUs().Load().Select("MRUMENUNAME = ''").Length;
+				Func<MenuItem, int> blankItems = menu => menu.MenuItems.Cast<MenuItem>().Count(m => m.Text == "");
+				int rows = blankRows();
+				int items = blankItems(module.moduleFileMenuUtility.parentMenuItem);
+
+				// File > New, the website filled in, File > Save.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Quilt Club " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/club";
+				CheckedListBox folders = chart.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { rows, items }, new[] { blankRows(), blankItems(module.moduleFileMenuUtility.parentMenuItem) });
+
+				// Modules > easyQuiltPatterns, Tools > System Tables > Manufacturers.
+				driver.On<Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(6);
+				easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern quilt = Assert.IsType<easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern>(suite.CurrentModule);
+				items = blankItems(quilt.fileMenuUtility.parentMenuItem);
+				quilt.toolsMenuUtility.menuItemToolsSystemTablesManufacturers.PerformClick();
+				Assert.Equal(new[] { rows, items }, new[] { blankRows(), blankItems(quilt.fileMenuUtility.parentMenuItem) });
+			});
+		}
+
+		[Fact]
 		public void AKeywordClosedUnsavedLeavesNoModuleLinkBehind()
 		{
 			run((suite, module, driver) =>
