@@ -501,6 +501,106 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void MoveRowsOfAClickedKeywordKeepsTheNamesOfTheKeywords()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				foreach (string name in new[] { "patterns " + unique, "thread " + unique, "binding " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Func<string[]> shown = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDID"] + " " + r["KEYWORDNAME"]).ToArray();
+				string[] before = shown();
+				int from = Array.FindIndex(before, k => k.EndsWith(" patterns " + unique));
+
+				// A click into patterns' keyword, Tools > Move Rows, Move to binding's row, OK; a click on the first row; File > Save.
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(from, 1);
+				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<RadioButton>(move).Single(r => r.Name == "radioButtonMove").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = from + 3;
+				DialogDriver.Press(move, "OK");
+				chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable saved = new Keywords().LoadByModule(7);
+				Assert.Equal(before.OrderBy(k => k), shown().OrderBy(k => k));
+				Assert.Equal(before, before.Select(k => k.Split(' ')[0]).Select(id => id + " " + saved.Select("KEYWORDID = " + id).Single()["KEYWORDNAME"]).ToArray());
+			});
+		}
+
+		[Fact]
+		public void UndoOfADeletedNewRatingBringsItBackAndSaveStoresItOnce()
+		{
+			run((suite, module, driver) =>
+			{
+				// A rating added to the Ratings table, clicked, Tools > Delete Row, Yes; Edit > Undo; File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "Gem " + unique;
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = name; d.textBoxDescription.Text = "8"; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Func<int> row = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == name);
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.True(row() >= 0);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow[] stored = new Ratings().LoadByModule(7).Select("RATINGNAME = '" + name + "'");
+
+				// The other jobs count the module's five shipped ratings: this one goes again.
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name);"
+							+ "DELETE FROM RATING WHERE RATINGNAME = @name";
+						command.Parameters.AddWithValue("@name", name);
+						command.ExecuteNonQuery();
+					}
+				}
+				Assert.False(Convert.ToBoolean(Assert.Single(stored)["RATINGISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void ANewWebsiteSavedAndTheQuiltManufacturersOpenedAddNoRecentEntryWithoutAName()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<int> blankRows = () => new easySuite.easyModules.easyWebsites.ConfigDAO.MRUs().Load().Select("MRUMENUNAME = ''").Length;
+				Func<MenuItem, int> blankItems = menu => menu.MenuItems.Cast<MenuItem>().Count(m => m.Text == "");
+				int rows = blankRows();
+				int items = blankItems(module.moduleFileMenuUtility.parentMenuItem);
+
+				// File > New, the website filled in, File > Save.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Quilt Club " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/club";
+				CheckedListBox folders = chart.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { rows, items }, new[] { blankRows(), blankItems(module.moduleFileMenuUtility.parentMenuItem) });
+
+				// Modules > easyQuiltPatterns, Tools > System Tables > Manufacturers.
+				driver.On<Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(6);
+				easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern quilt = Assert.IsType<easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern>(suite.CurrentModule);
+				items = blankItems(quilt.fileMenuUtility.parentMenuItem);
+				quilt.toolsMenuUtility.menuItemToolsSystemTablesManufacturers.PerformClick();
+				Assert.Equal(new[] { rows, items }, new[] { blankRows(), blankItems(quilt.fileMenuUtility.parentMenuItem) });
+			});
+		}
+
+		[Fact]
 		public void AKeywordClosedUnsavedLeavesNoModuleLinkBehind()
 		{
 			run((suite, module, driver) =>
