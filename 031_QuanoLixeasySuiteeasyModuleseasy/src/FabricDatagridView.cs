@@ -340,11 +340,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 				Fabrics	dao					= new Fabrics();
 				this.CurrentDataView.AllowNew		= true;
 				addSuccessful						= datagridController.Add(lineid, name, url, description, ratingid, colorfamilyid, imagefilename, embeddedimage);
-				// With -1 the new row stays where the controller put it, at the last table row.
+				// With -1 the new row (the last table row) is taken where the sorted view shows it.
 				// Any other index moves that row to the given position.
 				if (rowIndex == -1)
 				{
-					rowIndex						= CurrentDataView.Table.Rows.Count - 1;
+					rowIndex						= getRowIndex(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1]);
 				}
 				else
 				{
@@ -353,6 +353,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 				// AllowNew is switched back off once the insert is done, so the grid itself never
 				// creates rows.
 				this.CurrentDataView.AllowNew		= false;
+				// The row selected before is cleared, so the undo data covers the new row alone.
+				this.unselectAllRows();
 				this.SetCurrentRow((int)rowIndex);
 				this.IsDirty						= true;
 				datagridController.EnableMenuItems(this.CurrentDataView);

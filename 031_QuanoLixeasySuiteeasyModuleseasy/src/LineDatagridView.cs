@@ -290,8 +290,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
         }
 
         /// <summary>
-        /// A rowIndex of -1 selects the last row of the underlying table. Any other value moves the
-        /// newly added last view row to that position.
+        /// A rowIndex of -1 selects the last row of the underlying table (the new one) where the sorted
+        /// view shows it. Any other value moves the newly added last view row to that position.
         /// </summary>
         public override void AddRow(int rowIndex, int manufacturerID, string name, string description, int parentLineID)
         {
@@ -308,7 +308,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 
                 if (rowIndex == -1)
                 {
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1;
+                    rowIndex = getRowIndex(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1]);
                 }
                 else
                 {
@@ -316,6 +316,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                 }
 
                 CurrentDataView.AllowNew = false;
+                // The row selected before is cleared, so the undo data covers the new row alone.
+                unselectAllRows();
                 SetCurrentRow(rowIndex);
                 IsDirty = true;
                 datagridController.EnableMenuItems(CurrentDataView);

@@ -327,7 +327,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 {
                     if (currentDatagridView != null && currentDatagridView.CurrentDataView != null)
                     {
-                        currentDatagridView.AddRow(currentDatagridView.CurrentDataView.Count,
+                        currentDatagridView.AddRow(-1,
                             getLineID(), addEditItem.textBoxName.Text, addEditItem.textBoxURL.Text, addEditItem.textBoxDescription.Text,
                             getRatingID(), getColorFamilyID(), addEditItem.labelImageFileName.Text, addEditItem.labelEmbeddedImage.Text);
                         SetDirtyFlags(true);

@@ -331,9 +331,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                     {
                         if (currentDatagridView.CurrentDataView != null)
                         {
-                            // The row index passed is the current view count, so the new row goes
-                            // after the last visible row.
-                            currentDatagridView.AddRow(currentDatagridView.CurrentDataView.Count, intFabricManufacturerID, strName, strDescription, intParentID);
+                            // -1: the new row is selected where the view, sorted by name, shows it.
+                            currentDatagridView.AddRow(-1, intFabricManufacturerID, strName, strDescription, intParentID);
                             // The panel is only marked dirty when the grid has a data view.
                             // Without one, nothing is added.
                             SetDirtyFlags(true);

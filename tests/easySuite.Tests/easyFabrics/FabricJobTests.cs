@@ -642,6 +642,38 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void UndoOfAnAddOnTheFabricsAndLinesChartsTakesAwayTheRowAddedAlone()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				Func<string, string[]> names = column => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r[column].ToString()).ToArray();
+				string[] before = names("FABRICNAME");
+				// Snow clicked, the chart's Add of a fabric sorting first, Edit > Undo and Redo.
+				chart.currentGrid.Select(Array.IndexOf(before, "Meadow Solids Snow"));
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Meadow Solids Ash " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, names("FABRICNAME"));
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(before.Concat(new[] { "Meadow Solids Ash " + unique }).OrderBy(n => n), names("FABRICNAME").OrderBy(n => n));
+				// The Lines chart: the Add of a line sorting first, Edit > Undo.
+				tools.menuItemToolsSystemTablesLines.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				before = names("LINENAME");
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Aster " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, names("LINENAME"));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
