@@ -421,6 +421,18 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                 if (currentModule != null)
                     moduleid = currentModule.currentModuleID;
 
+                // A link added this session takes its maker's deleted flag, so the link of a maker
+                // whose Add was undone is not stored either (UserModuleManufacturers.SaveData).
+                if (moduleManufacturersDataTable != null)
+                {
+                    foreach (DataRow link in moduleManufacturersDataTable.Select("", "", DataViewRowState.Added))
+                    {
+                        DataRow maker = manufacturers.Find(dataTable, Convert.ToInt32(link[moduleManufacturers.FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()));
+                        if (maker != null)
+                            link[moduleManufacturers.FIELD_MODULEMANUFACTURERISDELETED] = maker[manufacturers.FIELD_MANUFACTURERISDELETED];
+                    }
+                }
+
                 success = moduleManufacturers.Save(moduleManufacturersDataTable);
 
                 moduleManufacturers = null;

@@ -674,6 +674,24 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void MakerAddedAndUndoneLeavesNoModuleLinkStored()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				// The chart's Add of a maker, Edit > Undo, File > Save All: neither the maker nor its link to the module is stored.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Yarrow " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				string id = grid.dataTable.Select("MANUFACTURERNAME = 'Yarrow " + unique + "'").Single()["MANUFACTURERID"].ToString();
+				DataRow link = grid.datagridController.moduleManufacturersDataTable.Select("MODULEMANUFACTURERMANUFACTURERID = " + id).Single();
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.False(new UserModuleManufacturers().Exists(Convert.ToInt32(link["MODULEMANUFACTURERID"])));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>

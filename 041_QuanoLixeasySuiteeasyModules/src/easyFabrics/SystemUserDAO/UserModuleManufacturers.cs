@@ -358,7 +358,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 			switch (systemDataRow.RowState)
 			{
 				case System.Data.DataRowState.Added:
-					userDataTable = Create(userDataTable, systemDataRow);
+					// A link flagged deleted before it was ever stored (its maker's Add undone) is not
+					// stored, as UserManufacturers leaves out such a maker; a stored one is updated.
+					if (!Convert.ToBoolean(systemDataRow[FIELD_MODULEMANUFACTURERISDELETED]) || Exists(Convert.ToInt32(systemDataRow[FIELD_MODULEMANUFACTURERID].ToString())))
+					{
+						userDataTable = Create(userDataTable, systemDataRow);
+					}
 					break;
 				case System.Data.DataRowState.Modified:
 					userDataTable = Update(userDataTable, systemDataRow);
