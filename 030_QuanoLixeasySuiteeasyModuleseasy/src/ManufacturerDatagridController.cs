@@ -18,6 +18,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         #region Variables
 
         private const string MODULENAME = "ManufacturerDatagridController.cs";
+        // One for the grid, as ImportManager keeps one: each new link's id follows the last one it gave out.
+        private ModuleManufacturers addedModuleManufacturers = new ModuleManufacturers();
 
         #endregion
 
@@ -147,7 +149,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         public override void AddRow(string name, string websiteurl, string description)
         {
             Manufacturers manufacturers = new Manufacturers(dataTable);
-            ModuleManufacturers moduleManufacturers = new ModuleManufacturers();
+            ModuleManufacturers moduleManufacturers = addedModuleManufacturers;
 
             bool success;
             DataRow dataRow;

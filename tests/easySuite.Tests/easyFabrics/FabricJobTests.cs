@@ -692,6 +692,26 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void TwoMakersAddedBeforeOneSaveAreBothTheModulesMakers()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// Two Adds through the chart, then File > Save All: each maker is read back as one of the module's.
+				foreach (string name in new[] { "Yew Looms " + unique, "Zelkova Weaving " + unique })
+				{
+					driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				DataTable makers = new Manufacturers().LoadByModule(5);
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Yew Looms " + unique + "'"));
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Zelkova Weaving " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
