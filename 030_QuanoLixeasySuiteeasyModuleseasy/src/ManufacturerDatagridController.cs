@@ -18,6 +18,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         #region Variables
 
         private const string MODULENAME = "ManufacturerDatagridController.cs";
+        // One for the grid, as ImportManager keeps one: each new link's id follows the last one it gave out.
+        private ModuleManufacturers addedModuleManufacturers = new ModuleManufacturers();
 
         #endregion
 
@@ -147,7 +149,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         public override void AddRow(string name, string websiteurl, string description)
         {
             Manufacturers manufacturers = new Manufacturers(dataTable);
-            ModuleManufacturers moduleManufacturers = new ModuleManufacturers();
+            ModuleManufacturers moduleManufacturers = addedModuleManufacturers;
 
             bool success;
             DataRow dataRow;
@@ -420,6 +422,18 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 
                 if (currentModule != null)
                     moduleid = currentModule.currentModuleID;
+
+                // A link added this session takes its maker's deleted flag, so the link of a maker
+                // whose Add was undone is not stored either (UserModuleManufacturers.SaveData).
+                if (moduleManufacturersDataTable != null)
+                {
+                    foreach (DataRow link in moduleManufacturersDataTable.Select("", "", DataViewRowState.Added))
+                    {
+                        DataRow maker = manufacturers.Find(dataTable, Convert.ToInt32(link[moduleManufacturers.FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()));
+                        if (maker != null)
+                            link[moduleManufacturers.FIELD_MODULEMANUFACTURERISDELETED] = maker[manufacturers.FIELD_MANUFACTURERISDELETED];
+                    }
+                }
 
                 success = moduleManufacturers.Save(moduleManufacturersDataTable);
 

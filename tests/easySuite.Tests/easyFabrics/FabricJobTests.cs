@@ -642,6 +642,76 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void UndoOfAnAddOnTheFabricsAndLinesChartsTakesAwayTheRowAddedAlone()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				Func<string, string[]> names = column => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r[column].ToString()).ToArray();
+				string[] before = names("FABRICNAME");
+				// Snow clicked, the chart's Add of a fabric sorting first, Edit > Undo and Redo.
+				chart.currentGrid.Select(Array.IndexOf(before, "Meadow Solids Snow"));
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Meadow Solids Ash " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, names("FABRICNAME"));
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(before.Concat(new[] { "Meadow Solids Ash " + unique }).OrderBy(n => n), names("FABRICNAME").OrderBy(n => n));
+				// The Lines chart: the Add of a line sorting first, Edit > Undo.
+				tools.menuItemToolsSystemTablesLines.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				before = names("LINENAME");
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Aster " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, names("LINENAME"));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void MakerAddedAndUndoneLeavesNoModuleLinkStored()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				// The chart's Add of a maker, Edit > Undo, File > Save All: neither the maker nor its link to the module is stored.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Yarrow " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				string id = grid.dataTable.Select("MANUFACTURERNAME = 'Yarrow " + unique + "'").Single()["MANUFACTURERID"].ToString();
+				DataRow link = grid.datagridController.moduleManufacturersDataTable.Select("MODULEMANUFACTURERMANUFACTURERID = " + id).Single();
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.False(new UserModuleManufacturers().Exists(Convert.ToInt32(link["MODULEMANUFACTURERID"])));
+			});
+		}
+
+		[Fact]
+		public void TwoMakersAddedBeforeOneSaveAreBothTheModulesMakers()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				// Two Adds through the chart, then File > Save All: each maker is read back as one of the module's.
+				foreach (string name in new[] { "Yew Looms " + unique, "Zelkova Weaving " + unique })
+				{
+					driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				DataTable makers = new Manufacturers().LoadByModule(5);
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Yew Looms " + unique + "'"));
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Zelkova Weaving " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
