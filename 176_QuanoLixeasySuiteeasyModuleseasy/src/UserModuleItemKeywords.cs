@@ -278,7 +278,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			{							
 				// The insert sends only id, module, module item and keyword. The change code
 				// passed in is not sent here, so the stored procedure must supply the
-				// last-updated, deleted and change code values itself.
+				// last-updated, deleted and change code values itself; a deleted flag follows
+				// through Update below.
 				OleDbParameter[] sqlParameters = new OleDbParameter[4];
 				OleDbParameter sqlParameter = new OleDbParameter(
                     MODULEITEMKEYWORDID_PARAMETERNAME, 
@@ -300,6 +301,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 				bool result = daoHandler.ExecuteSproc(SP_INSERT, 
 					sqlParameters, 
 					daoHandler.UserConnectionString);
+
+				// The insert stores the link as not deleted: a link first stored with its flag set
+				// (a shipped keyword unticked) is updated with the flag.
+				if (daoHandler.ConvertStringToBoolean(systemDataRow[FIELD_MODULEITEMKEYWORDISDELETED].ToString()))
+					userDataTable = Update(userDataTable, systemDataRow, currentChangeCodeText);
 			}
 
 		    daoHandler = null;

@@ -510,6 +510,20 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void AShippedKeywordUntickedOnASamplePatternIsStoredUnticked()
+		{
+			run((suite, module, driver) =>
+			{
+				// Nine Patch ships with Beginner; the user unticks it and saves.
+				module.OpenChart((int)IChartView.ChartTypes.QuiltPattern, 2);
+				CheckedListBox keywords = module.openChartsManager.currentChart.currentForm.checkedListBoxQuiltPatternKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf("Beginner"), false);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(6, 2).Select("MODULEITEMKEYWORDKEYWORDID = 601 AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
