@@ -501,6 +501,31 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AKeywordDeletedSavedUndoneAndRedoneStaysDeletedWhenSavedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = "lace " + unique; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				DataRowView row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["KEYWORDNAME"].ToString() == "lace " + unique);
+				int id = Convert.ToInt32(row["KEYWORDID"]);
+
+				// Delete Row, Save, Undo, Redo, Save.
+				chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().IndexOf(row));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDID = " + id + " AND KEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void AKeywordClosedUnsavedLeavesNoModuleLinkBehind()
 		{
 			run((suite, module, driver) =>
