@@ -317,6 +317,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 				prmArray[KEYWORDNAME_INDEX] = prm;
 
 				bool recordSuccess = dataAccessLayerHandler.ExecuteSproc(SP_INSERT, prmArray, dataAccessLayerHandler.UserConnectionString);
+
+				// KEYWORD_INSERT stores the keyword as not deleted: one first stored with its flag set (a
+				// shipped keyword deleted, or a saved one deleted again by Redo) goes on to Update, which
+				// stores the flag through Delete.
+				if (dataAccessLayerHandler.ConvertStringToBoolean(systemDataRow[FIELD_KEYWORDISDELETED].ToString()))
+				{
+					userDataTable = Update(userDataTable, systemDataRow, currentChangeCodeText);
+				}
 			}
 
 			dataAccessLayerHandler = null;

@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.MoveRowView;
@@ -520,6 +521,26 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				keywords.SetItemChecked(keywords.Items.IndexOf("Beginner"), false);
 				click(module.fileMenuUtility.menuItemFileSave);
 				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(6, 2).Select("MODULEITEMKEYWORDKEYWORDID = 601 AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void AShippedKeywordDeletedInTheKeywordsTableIsStoredDeletedAndUndoStoresItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Scrappy"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Func<int> listed = () => new Keywords().LoadByModule(6).Select("KEYWORDID = 602 AND KEYWORDISDELETED = false").Length;
+				Assert.Equal(0, listed());
+
+				click(module.editMenuUtility.menuItemEditUndo);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(1, listed());
 			});
 		}
 
