@@ -205,6 +205,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (isSaved)
             {
+                // The data classes leave the table's rows as they were: the rows stored are taken
+                // as stored, so a row deleted after this save is flagged deleted, not dropped.
+                if (this.dataTable != null)
+                {
+                    this.dataTable.AcceptChanges();
+                }
                 this.IsDirty = false;
             }
 

@@ -545,6 +545,27 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void ACategorySavedInTheCategoriesTableAndDeletedThereAfterIsStoredDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems);
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				DataRow added = grid.dataTable.Rows[grid.dataTable.Rows.Count - 1];
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// The row saved is deleted in the same open grid, which is saved again.
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r.Row == added));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByModule(6).Select("CATEGORYITEMID = " + added["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
