@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.MoveRowView;
@@ -506,6 +507,61 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(602, Convert.ToInt32(new QuiltPatterns().Find(form.currentID)["QUILTPATTERNRATINGID"]));
 				Assert.Equal(new object[] { 601 }, new ModuleItemCategoryItems().LoadByModuleItem(6, form.currentID).Select("MODULEITEMCATEGORYITEMISDELETED = false").Select(r => (object)Convert.ToInt32(r["MODULEITEMCATEGORYITEMCATEGORYITEMID"])));
 				Assert.Equal(new object[] { 601 }, new ModuleItemKeywords().LoadByModuleItem(6, form.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Select(r => (object)Convert.ToInt32(r["MODULEITEMKEYWORDKEYWORDID"])));
+			});
+		}
+
+		[Fact]
+		public void AShippedKeywordUntickedOnASamplePatternIsStoredUnticked()
+		{
+			run((suite, module, driver) =>
+			{
+				// Nine Patch ships with Beginner; the user unticks it and saves.
+				module.OpenChart((int)IChartView.ChartTypes.QuiltPattern, 2);
+				CheckedListBox keywords = module.openChartsManager.currentChart.currentForm.checkedListBoxQuiltPatternKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf("Beginner"), false);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(6, 2).Select("MODULEITEMKEYWORDKEYWORDID = 601 AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void AShippedKeywordDeletedInTheKeywordsTableIsStoredDeletedAndUndoStoresItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Scrappy"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Func<int> listed = () => new Keywords().LoadByModule(6).Select("KEYWORDID = 602 AND KEYWORDISDELETED = false").Length;
+				Assert.Equal(0, listed());
+
+				click(module.editMenuUtility.menuItemEditUndo);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(1, listed());
+			});
+		}
+
+		[Fact]
+		public void ACategorySavedInTheCategoriesTableAndDeletedThereAfterIsStoredDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems);
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				DataRow added = grid.dataTable.Rows[grid.dataTable.Rows.Count - 1];
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// The row saved is deleted in the same open grid, which is saved again.
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r.Row == added));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.True(Convert.ToBoolean(new CategoryItems().LoadByModule(6).Select("CATEGORYITEMID = " + added["CATEGORYITEMID"]).Single()["CATEGORYITEMISDELETED"]));
 			});
 		}
 
