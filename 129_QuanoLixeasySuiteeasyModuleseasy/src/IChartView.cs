@@ -116,6 +116,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
 
         #region MODE FIELDS
         public easyModule currentModule;
+        // Set while the module closes the chart: the suite cannot keep the module, so a cancelled save doesn't keep the chart.
+        public bool isModuleClosing = false;
 
         private int currentModeNumber;
         public int CurrentModeNumber
@@ -577,8 +579,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                         }
                     }
 
-                    // A save cancelled in its dialog leaves the chart changed, and open.
-                    cancelEvent = IsSaveNeeded();
+                    // A save cancelled in its dialog leaves the chart changed, and open, unless its module closes.
+                    cancelEvent = IsSaveNeeded() && !isModuleClosing;
                     e.Cancel = cancelEvent;
                 }
                 else

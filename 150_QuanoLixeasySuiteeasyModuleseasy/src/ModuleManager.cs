@@ -214,6 +214,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 				{
 					if (chart != null)
 					{
+						chart.isModuleClosing = true;
 						chart.Close();
 					}
 				}

@@ -675,6 +675,11 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.False(chart.IsDisposed);
 				Assert.Contains(chart, module.openChartsManager.openedCharts);
 				Assert.True(chart.IsSaveNeeded());
+				// A module change closes the module whatever the chart's question gets: a cancelled save closes the chart.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.CloseModule();
+				Assert.True(chart.IsDisposed);
 			});
 		}
 
