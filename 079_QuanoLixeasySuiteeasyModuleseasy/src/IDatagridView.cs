@@ -889,11 +889,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 				{
 					canClick						= false;
 
-					this.Focus();
 					if (this.currentModule != null)
 					{
 						this.currentModule.SetCurrentMdiChild(CurrentChartIndex);
 					}
+					// Focused after its chart is made current: a focus first made the chart the
+					// active one without the chart in front being deactivated (under Mono).
+					this.Focus();
 
 					currentColumnIndex				= this.GetCurrentColumnIndex();
 				}

@@ -723,6 +723,28 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void AClickBackOnTheChartInFrontAfterARightClickOnTheGridBehindMakesItCurrentAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+
+				// With Manufacturers in front, a right-click on the Sewing Patterns grid; then a click on the Manufacturers
+				// title bar, which Mono's window manager answers by activating the chart.
+				patterns.currentGrid.dataGrid_MouseDown(patterns.currentGrid, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+				Assert.Same(patterns, module.openChartsManager.currentChart);
+				object windowManager = typeof(Form).GetProperty("WindowManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(makers);
+				windowManager.GetType().GetMethod("Activate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(windowManager, null);
+				Application.DoEvents();
+				Assert.Same(makers, module.openChartsManager.currentChart);
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

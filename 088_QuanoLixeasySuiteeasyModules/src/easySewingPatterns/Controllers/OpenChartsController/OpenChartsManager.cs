@@ -580,6 +580,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
                             {
                                 openedCharts[index].Visible = true;
                             }
+                            // Activated before it is brought forward: Mono deactivates the chart left
+                            // only while that one is still in front, and a chart never deactivated
+                            // raises no Activated again, so a click back on it left this one current.
+                            openedCharts[index].Activate();
                             openedCharts[index].BringToFront();
 
                             EnableMenuItems();
