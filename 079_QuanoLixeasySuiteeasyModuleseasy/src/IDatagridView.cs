@@ -1942,7 +1942,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 					// The current row is set back before the rows go, as easyWebsites' DeleteRow does:
 					// Mono's grid keeps its current row, and an edit begun there (an Add leaves one),
 					// on a row that leaves the view, and the next click throws. A first row has no row
-					// before it, so the row after the rows deleted is taken.
+					// before it, so its cell and row edits are ended where they are, as easyWebsites'
+					// DeleteRows does (the only row left has no row after it either), and the row after
+					// the rows deleted is taken.
 					if (dataRows.Count > 0)
 					{
 						if (this.CurrentSelectedRowIndexes[0] > 0)
@@ -1951,6 +1953,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 						}
 						else
 						{
+							this.EndEdit(this.dgTableStyle.GridColumnStyles[this.CurrentCell.ColumnNumber], this.CurrentRowIndex, false);
+							this.ListManager.EndCurrentEdit();
 							this.SetCurrentRow(this.CurrentSelectedRowIndexes[this.CurrentSelectedRowIndexes.Length - 1] + 1);
 						}
 					}
