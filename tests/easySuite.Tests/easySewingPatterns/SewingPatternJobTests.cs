@@ -773,6 +773,20 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void AMakerAddedAndUndoneBeforeSaveAllIsNotStored()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Violet " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("0", userRows("SELECT COUNT(*) FROM MANUFACTURER WHERE MANUFACTURERNAME = 'Violet " + unique + "'"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

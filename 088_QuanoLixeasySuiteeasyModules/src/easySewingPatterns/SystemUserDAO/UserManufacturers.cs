@@ -156,6 +156,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             switch (systemDataRow.RowState)
             {
                 case DataRowState.Added:
+                    // A maker added and deleted again before the save (an Add undone) is not stored:
+                    // MANUFACTURER_INSERT writes it as not deleted, and it came back in the grid.
+                    if (new CommonConvertFunctions().ConvertStringToBoolean(systemDataRow[FIELD_MANUFACTURERISDELETED].ToString()))
+                    {
+                        return true;
+                    }
                     changeCode = easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD;
                     break;
                 case DataRowState.Deleted:
