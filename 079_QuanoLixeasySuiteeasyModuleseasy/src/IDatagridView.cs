@@ -3848,6 +3848,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			if (this.CurrentDataView != null)
 			{
 				this.CurrentDataView.RowFilter		= this.rowFilter;
+				// Bound again, as UndoRedoHandler.apply does: under Mono a grid bound to a view that
+				// went empty lays out none of the rows that come back, and a click on them throws.
+				this.SetDataBinding(null, "");
+				this.SetDataBinding(this.CurrentDataView, "");
 			}
 			if (this.datagridController != null)
 			{

@@ -548,6 +548,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			if (this.CurrentDataView != null)
 			{
 				this.CurrentDataView.RowFilter	= this.rowFilter;
+				// Bound again, as UndoRedoHandler.apply does: under Mono a grid bound to a view that
+				// went empty lays out none of the rows that come back, and a click on them throws.
+				this.SetDataBinding(null, "");
+				this.SetDataBinding(this.CurrentDataView, "");
 				// On an empty view the current row, scroll position and status bar are left as
 				// they were.
 				if (this.CurrentDataView.Count > 0)

@@ -787,6 +787,30 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void ShowDeletedOnAnEmptiedPatternsGridShowsTheDeletedRowsAndHidesThemAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				// Listed in the grid's view, and laid out by the grid (Mono's DataGrid keeps its laid-out rows in a field).
+				Func<int> laidOut = () => ((Array)typeof(DataGrid).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chart.currentGrid)).Length;
+				((EditMenu)module.editMenuUtility).menuItemEditSelectAll.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Empty(chart.currentGrid.CurrentDataView);
+
+				CheckBox showDeleted = chart.currentInfoPanelView.checkBoxShowDeleted;
+				showDeleted.Checked = true;
+				Assert.NotEmpty(chart.currentGrid.CurrentDataView);
+				Assert.Equal(chart.currentGrid.CurrentDataView.Count, laidOut());
+				showDeleted.Checked = false;
+				Assert.Empty(chart.currentGrid.CurrentDataView);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);
