@@ -811,6 +811,19 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void OpeningAndSavingTheManufacturersGridStoresNoRecentEntryWithoutAName()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				Assert.Equal("0", userRows("SELECT COUNT(*) FROM MRU WHERE MRUMENUNAME = '' OR MRUMENUNAME IS NULL"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

@@ -1845,7 +1845,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                     break;
             }
 
-            if (this.fileMenuUtility != null)
+            // A chart with no file of its own (the Manufacturers or Sewing Patterns grid) gets no
+            // entry: one without a name opens nothing.
+            if (this.fileMenuUtility != null && mruFileName != "")
             {
                 this.fileMenuUtility.AddMRUMenuItem(mruFileName, this.fileMenuUtility.GetMRUMenuName(mruFileName), mruChartTypeID);
             }
