@@ -889,11 +889,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 				{
 					canClick						= false;
 
-					this.Focus();
 					if (this.currentModule != null)
 					{
 						this.currentModule.SetCurrentMdiChild(CurrentChartIndex);
 					}
+					// Focused after its chart is made current: a focus first made the chart the
+					// active one without the chart in front being deactivated (under Mono).
+					this.Focus();
 
 					currentColumnIndex				= this.GetCurrentColumnIndex();
 				}
@@ -1940,7 +1942,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 					// The current row is set back before the rows go, as easyWebsites' DeleteRow does:
 					// Mono's grid keeps its current row, and an edit begun there (an Add leaves one),
 					// on a row that leaves the view, and the next click throws. A first row has no row
-					// before it, so the row after the rows deleted is taken.
+					// before it, so its cell and row edits are ended where they are, as easyWebsites'
+					// DeleteRows does (the only row left has no row after it either), and the row after
+					// the rows deleted is taken.
 					if (dataRows.Count > 0)
 					{
 						if (this.CurrentSelectedRowIndexes[0] > 0)
@@ -1949,6 +1953,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 						}
 						else
 						{
+							this.EndEdit(this.dgTableStyle.GridColumnStyles[this.CurrentCell.ColumnNumber], this.CurrentRowIndex, false);
+							this.ListManager.EndCurrentEdit();
 							this.SetCurrentRow(this.CurrentSelectedRowIndexes[this.CurrentSelectedRowIndexes.Length - 1] + 1);
 						}
 					}
@@ -3842,6 +3848,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			if (this.CurrentDataView != null)
 			{
 				this.CurrentDataView.RowFilter		= this.rowFilter;
+				// Bound again, as UndoRedoHandler.apply does: under Mono a grid bound to a view that
+				// went empty lays out none of the rows that come back, and a click on them throws.
+				this.SetDataBinding(null, "");
+				this.SetDataBinding(this.CurrentDataView, "");
 			}
 			if (this.datagridController != null)
 			{

@@ -723,6 +723,107 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void AClickBackOnTheChartInFrontAfterARightClickOnTheGridBehindMakesItCurrentAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+
+				// With Manufacturers in front, a right-click on the Sewing Patterns grid; then a click on the Manufacturers
+				// title bar, which Mono's window manager answers by activating the chart.
+				patterns.currentGrid.dataGrid_MouseDown(patterns.currentGrid, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+				Assert.Same(patterns, module.openChartsManager.currentChart);
+				object windowManager = typeof(Form).GetProperty("WindowManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(makers);
+				windowManager.GetType().GetMethod("Activate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(windowManager, null);
+				Application.DoEvents();
+				Assert.Same(makers, module.openChartsManager.currentChart);
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void DeleteRowOfTheOnlyMakerLeftAfterAnAddTakesItOffTheGrid()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Sage " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The other makers deleted (not saved), then a click on the header of the only row left, Delete Row, Yes.
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()).ToArray();
+				while (names().Length > 1)
+				{
+					chart.currentGrid.CurrentCell = new DataGridCell(names()[0] == "Sage " + unique ? 1 : 0, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+				}
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart.currentGrid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 3, chart.currentGrid.GetCellBounds(0, 0).Y + 3, 0) });
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Empty(names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void AMakerAddedAndUndoneBeforeSaveAllIsNotStored()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Violet " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("0", userRows("SELECT COUNT(*) FROM MANUFACTURER WHERE MANUFACTURERNAME = 'Violet " + unique + "'"));
+			});
+		}
+
+		[Fact]
+		public void ShowDeletedOnAnEmptiedPatternsGridShowsTheDeletedRowsAndHidesThemAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				// Listed in the grid's view, and laid out by the grid (Mono's DataGrid keeps its laid-out rows in a field).
+				Func<int> laidOut = () => ((Array)typeof(DataGrid).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chart.currentGrid)).Length;
+				((EditMenu)module.editMenuUtility).menuItemEditSelectAll.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Empty(chart.currentGrid.CurrentDataView);
+
+				CheckBox showDeleted = chart.currentInfoPanelView.checkBoxShowDeleted;
+				showDeleted.Checked = true;
+				Assert.NotEmpty(chart.currentGrid.CurrentDataView);
+				Assert.Equal(chart.currentGrid.CurrentDataView.Count, laidOut());
+				showDeleted.Checked = false;
+				Assert.Empty(chart.currentGrid.CurrentDataView);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
+
+		[Fact]
+		public void OpeningAndSavingTheManufacturersGridStoresNoRecentEntryWithoutAName()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				Assert.Equal("0", userRows("SELECT COUNT(*) FROM MRU WHERE MRUMENUNAME = '' OR MRUMENUNAME IS NULL"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);
