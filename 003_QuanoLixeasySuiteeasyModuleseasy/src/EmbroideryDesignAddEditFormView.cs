@@ -1788,8 +1788,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
                         }
 
                         // The rating image is embedded from the program directory joined directly
-                        // to the stored file name, with no separator added.
-                        embeddedRatingImage = formFunctions.EncodeResource(programDirectory + ratingImageFileName, "System.Image");
+                        // to the stored file name, with no separator added. A rating with no image
+                        // prints its name.
+                        if (ratingImageFileName != "")
+                        {
+                            embeddedRatingImage = formFunctions.EncodeResource(programDirectory + ratingImageFileName, "System.Image");
+                        }
                     }
                     ratings = null;
                 }

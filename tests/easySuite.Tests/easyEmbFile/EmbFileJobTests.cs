@@ -411,6 +411,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				IChartView chart = module.openChartsManager.currentChart;
 				chart.currentForm.textBoxName.Text = "Iris " + unique;
 				chart.currentForm.textBoxDesignedBy.Text = "A. Designer";
+				Rate(chart, "Good");
 
 				driver.On<PrintPreviewDialog>(p => p.Close());
 				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
@@ -423,6 +424,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				string page = PrintedPage(printed, "Iris " + unique);
 				Assert.Contains("Embroidery File Chart", page);
 				Assert.Contains("A. Designer", page);
+				Assert.Contains("Good", page);
 				Assert.Contains("Page 1", page);
 				// The new design is not kept when the suite closes.
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
@@ -570,6 +572,13 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			chart.currentForm.textBoxFileLocation.Text = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
 			module.fileMenuUtility.menuItemFileSave.PerformClick();
 			return chart;
+		}
+
+		/// <summary>The design form's rating set to the first entry of the name given, as chosen in its list.</summary>
+		private static void Rate(IChartView chart, string rating)
+		{
+			ComboBox ratings = chart.currentForm.comboBoxEmbroideryDesignRating;
+			ratings.SelectedIndex = ratings.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(rating);
 		}
 
 		/// <summary>The module in the Pro edition, as the shell sets it for a Pro licence, its menus set anew.</summary>
