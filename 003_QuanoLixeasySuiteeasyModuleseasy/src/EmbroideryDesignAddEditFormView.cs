@@ -1059,9 +1059,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
                     textBoxDesignSize_Height.Text = (Math.Round(Convert.ToDecimal(ourDesignSize_Height), 2)).ToString();
                     textBoxDesignedBy.Text = ourDesignedBy;
                     textBoxCompanyName.Text = ourCompanyName;
-                    // The rating is selected by its name, so the name returned here must match an
-                    // item placed in the combo by LoadEmbroideryDesignRatingComboBox.
-                    comboBoxEmbroideryDesignRating.SelectedItem = ourRating;
+                    // The rating is selected by its name, so it only takes effect if
+                    // LoadEmbroideryDesignRatingComboBox already added that exact text; any other
+                    // name leaves the rating selected there.
+                    if (comboBoxEmbroideryDesignRating.Items.Contains(ourRating))
+                    {
+                        comboBoxEmbroideryDesignRating.SelectedItem = ourRating;
+                    }
                     textBoxDescription.Text = ourDescription;
                     textBoxLastUpdated.Text = ourLastUpdated;
                     labelEmbeddedImage.Text = ourEmbeddedImage;

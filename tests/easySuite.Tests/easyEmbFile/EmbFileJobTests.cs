@@ -432,6 +432,29 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void RatingOfASavedDesignShowsWhenItIsOpenedAgainAndStaysThroughTheNextSave()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				Rate(kite, "Very Good");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = kite.currentForm.currentID;
+				int rating = Convert.ToInt32(new Designs().Find(id)["DESIGNRATINGID"]);
+				Assert.NotEqual(0, rating);
+				kite.Close();
+
+				// Opened again, as Tools > Edit Embroidery File opens it, changed and saved.
+				module.OpenChart((int)IChartView.ChartTypes.EmbroideryDesignChart, id);
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.Equal("Very Good", chart.currentForm.comboBoxEmbroideryDesignRating.Text);
+				chart.currentForm.textBoxDescription.Text = "Two kites";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(rating, Convert.ToInt32(new Designs().Find(id)["DESIGNRATINGID"]));
+			});
+		}
+
+		[Fact]
 		public void DesignedByAndCompanyTypedIntoASavedDesignFormLightSaveAndAreSaved()
 		{
 			run((suite, module, driver) =>
