@@ -158,6 +158,30 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
             return success;
         }
 
+        /// <summary>
+        /// Saves the panel, then the designs added to or taken from the category item on this
+        /// chart; the dirty flags are cleared only when both succeed.
+        /// </summary>
+        public override bool SaveChart()
+        {
+            bool success = false;
+
+            if (currentInfoPanelView != null)
+            {
+                success = currentInfoPanelView.Save();
+            }
+            if (success && currentLinksView != null)
+            {
+                success = currentLinksView.Save();
+            }
+            if (success)
+            {
+                setAllDirtyFlag(false);
+            }
+
+            return success;
+        }
+
         private int getPanelTop()
         {
             return (panelToolBarPanel != null) ? panelToolBarPanel.Height : panelToolBarHeight;

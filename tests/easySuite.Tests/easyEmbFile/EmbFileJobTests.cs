@@ -455,6 +455,28 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void DesignAddedOnTheCategoryChartIsStoredByFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				SavedDesign(module, "Kite " + unique);
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewCategoryItemDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Kite " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// File > Save stores it: the chart has nothing left to save when it closes.
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int flowers = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Flowers'").Single()["CATEGORYITEMID"]);
+				Assert.Single(new Designs().LoadByCategoryItem(flowers, false).Select("DESIGNNAME = 'Kite " + unique + "'"));
+				Assert.False(chart.isSaveNeeded());
+			});
+		}
+
+		[Fact]
 		public void DesignedByAndCompanyTypedIntoASavedDesignFormLightSaveAndAreSaved()
 		{
 			run((suite, module, driver) =>
