@@ -455,6 +455,37 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void DesignAddedOnTheKeywordChartIsStoredByFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Geometric " + unique;
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				kite.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+
+				// Tools > View Designs by Keyword, the keyword chosen, Add, the design picked, OK.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				bool okInView = false;
+				driver.On<KeywordDesignAddEditItemView>(v =>
+				{
+					okInView = v.pictureBox.Bottom < v.buttonOK.Top;
+					v.listBoxDesigns.SelectedItem = "Kite " + unique;
+					DialogDriver.Press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(okInView, "the preview leaves OK in view");
+
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int keywordID = Convert.ToInt32(new Keywords().Load().Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				Assert.Single(new Designs().LoadByKeyword(keywordID).Select("DESIGNNAME = 'Kite " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void DesignAddedOnTheCategoryChartIsStoredByFileSave()
 		{
 			run((suite, module, driver) =>
