@@ -411,6 +411,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				IChartView chart = module.openChartsManager.currentChart;
 				chart.currentForm.textBoxName.Text = "Iris " + unique;
 				chart.currentForm.textBoxDesignedBy.Text = "A. Designer";
+				Rate(chart, "Good");
 
 				driver.On<PrintPreviewDialog>(p => p.Close());
 				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
@@ -423,9 +424,86 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				string page = PrintedPage(printed, "Iris " + unique);
 				Assert.Contains("Embroidery File Chart", page);
 				Assert.Contains("A. Designer", page);
+				Assert.Contains("Good", page);
 				Assert.Contains("Page 1", page);
 				// The new design is not kept when the suite closes.
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void RatingOfASavedDesignShowsWhenItIsOpenedAgainAndStaysThroughTheNextSave()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				Rate(kite, "Very Good");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = kite.currentForm.currentID;
+				int rating = Convert.ToInt32(new Designs().Find(id)["DESIGNRATINGID"]);
+				Assert.NotEqual(0, rating);
+				kite.Close();
+
+				// Opened again, as Tools > Edit Embroidery File opens it, changed and saved.
+				module.OpenChart((int)IChartView.ChartTypes.EmbroideryDesignChart, id);
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.Equal("Very Good", chart.currentForm.comboBoxEmbroideryDesignRating.Text);
+				chart.currentForm.textBoxDescription.Text = "Two kites";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(rating, Convert.ToInt32(new Designs().Find(id)["DESIGNRATINGID"]));
+			});
+		}
+
+		[Fact]
+		public void DesignAddedOnTheKeywordChartIsStoredByFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Geometric " + unique;
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				kite.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+
+				// Tools > View Designs by Keyword, the keyword chosen, Add, the design picked, OK.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				bool okInView = false;
+				driver.On<KeywordDesignAddEditItemView>(v =>
+				{
+					okInView = v.pictureBox.Bottom < v.buttonOK.Top;
+					v.listBoxDesigns.SelectedItem = "Kite " + unique;
+					DialogDriver.Press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(okInView, "the preview leaves OK in view");
+
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int keywordID = Convert.ToInt32(new Keywords().Load().Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				Assert.Single(new Designs().LoadByKeyword(keywordID).Select("DESIGNNAME = 'Kite " + unique + "'"));
+			});
+		}
+
+		[Fact]
+		public void DesignAddedOnTheCategoryChartIsStoredByFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				SavedDesign(module, "Kite " + unique);
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewCategoryItemDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Kite " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// File > Save stores it: the chart has nothing left to save when it closes.
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int flowers = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Flowers'").Single()["CATEGORYITEMID"]);
+				Assert.Single(new Designs().LoadByCategoryItem(flowers, false).Select("DESIGNNAME = 'Kite " + unique + "'"));
+				Assert.False(chart.isSaveNeeded());
 			});
 		}
 
@@ -570,6 +648,13 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			chart.currentForm.textBoxFileLocation.Text = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
 			module.fileMenuUtility.menuItemFileSave.PerformClick();
 			return chart;
+		}
+
+		/// <summary>The design form's rating set to the first entry of the name given, as chosen in its list.</summary>
+		private static void Rate(IChartView chart, string rating)
+		{
+			ComboBox ratings = chart.currentForm.comboBoxEmbroideryDesignRating;
+			ratings.SelectedIndex = ratings.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(rating);
 		}
 
 		/// <summary>The module in the Pro edition, as the shell sets it for a Pro licence, its menus set anew.</summary>
