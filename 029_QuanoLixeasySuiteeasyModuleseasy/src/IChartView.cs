@@ -277,6 +277,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 			this.ShowInTaskbar = false;
 			this.Text = "Fabric ChartView";
 			this.Activated += new System.EventHandler(this.Form_Activated);
+			// Mono leaves out Activated for a chart picked again from the Window menu after another was picked while the
+			// focus was outside the charts; the focus it gives the chart makes it the current chart all the same.
+			this.GotFocus += new System.EventHandler(this.Form_Activated);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Closing);
 			this.Load += new System.EventHandler(this.Form_Load);
 			this.TextChanged += new System.EventHandler(this.IChartView_TextChanged);

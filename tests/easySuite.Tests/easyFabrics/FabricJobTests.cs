@@ -729,6 +729,32 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void FileCloseAfterTwoWindowMenuSwitchesClosesTheChartInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = module.openChartsManager.currentChart;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView second = module.openChartsManager.currentChart;
+				// Window > Fabric 1, then Window > Fabric 2, each chosen in the Window menu as a click opens it.
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				foreach (IChartView chart in new[] { first, second })
+				{
+					MenuItem window = ((Menu)typeof(Form).GetProperty("ActiveMenu", flags).GetValue(suite, null))
+						.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Window");
+					typeof(MenuItem).GetMethod("PopulateWindowMenu", flags).Invoke(window, null);
+					typeof(MenuItem).GetMethod("PerformPopup", flags).Invoke(window, null);
+					window.MenuItems.Cast<MenuItem>().Single(m => m.Text.EndsWith(" " + chart.Text)).PerformClick();
+				}
+				// File > Close closes Fabric 2, the chart in front, and leaves Fabric 1 open.
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.True(second.IsDisposed);
+				Assert.False(first.IsDisposed);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
