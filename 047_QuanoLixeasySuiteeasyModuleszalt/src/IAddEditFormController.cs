@@ -784,30 +784,29 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
                     if (keywordID != 0)
                     {
                         dataRows = moduleItemKeywordsDAO.Find(currentModuleID, currentID, keywordID);
-                        if (dataRows != null && dataRows.Length > 0)
-                        {
-                            // Only the first matching link row is used, so any further duplicate
-                            // links for the same keyword are not un-deleted or removed here.
-                            id = Convert.ToInt32(dataRows[0][moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDID].ToString());
-                            b_isdeleted = Convert.ToBoolean(dataRows[0][moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
-                        }
                     }
 
-                    if (checkListBoxItemchecked)
+                    // A link is added only when none is stored, as in the category-item save.
+                    if (checkListBoxItemchecked && (dataRows == null || dataRows.Length == 0))
                     {
-                        // Add is called for every checked keyword, even when a link already
-                        // exists, unlike the category-item save, which changes an existing link.
                         moduleItemKeywordsDAO.Add(dataTable, keywordID, currentModuleID, currentID);
-                        if (b_isdeleted)
-                        {
-                            moduleItemKeywordsDAO.Unremove(dataTable, id);
-                        }
                     }
-                    else
+
+                    // Every stored link of the keyword follows the tick.
+                    if (dataRows != null)
                     {
-                        if (!b_isdeleted && id != 0)
+                        foreach (DataRow dataRow in dataRows)
                         {
-                            moduleItemKeywordsDAO.Remove(dataTable, id);
+                            id = Convert.ToInt32(dataRow[moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDID].ToString());
+                            b_isdeleted = Convert.ToBoolean(dataRow[moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
+                            if (checkListBoxItemchecked && b_isdeleted)
+                            {
+                                moduleItemKeywordsDAO.Unremove(dataTable, id);
+                            }
+                            else if (!checkListBoxItemchecked && !b_isdeleted)
+                            {
+                                moduleItemKeywordsDAO.Remove(dataTable, id);
+                            }
                         }
                     }
                 }

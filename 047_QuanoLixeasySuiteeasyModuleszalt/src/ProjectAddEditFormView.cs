@@ -598,8 +598,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 
                 foreach (DataRow moduleItemKeywordsDataRow in moduleItemKeywordsDataTable.Rows) {
                     
-                    // Same lookup as for categories, but every linked keyword is checked with no
-                    // deleted-flag test.
+                    // Same lookup as for categories.
                     int moduleItemKeywordKeywordID = Convert.ToInt32(moduleItemKeywordsDataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString());
                     DataRow findCurrentKeywordDataRow = keywords.Find(this.keywordsDataTable, moduleItemKeywordKeywordID);
                     string keywordsName = findCurrentKeywordDataRow[keywords.FIELD_KEYWORDNAME].ToString();
@@ -607,9 +606,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
                     if (this.checkedListBoxProjectKeywords != null) {
                         for (int i = 0; i < this.checkedListBoxProjectKeywords.Items.Count; i++) {
                             if (this.checkedListBoxProjectKeywords.Items[i].ToString() == keywordsName) {
-                                // The first list item with a matching name is checked, then the
-                                // search stops.
-                                this.checkedListBoxProjectKeywords.SetItemChecked(i, true);
+                                // The first list item with a matching name is checked when its link
+                                // is not deleted, then the search stops.
+                                bool isItemDeleted = Convert.ToBoolean(moduleItemKeywordsDataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
+                                this.checkedListBoxProjectKeywords.SetItemChecked(i, !isItemDeleted);
                                 break;
                             }
                         }

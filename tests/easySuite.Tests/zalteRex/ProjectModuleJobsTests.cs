@@ -587,6 +587,40 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void AKeywordUntickedOnASavedProjectStaysUntickedOnReopenAndATickBackKeepsOneLink()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Brass " + unique) && keywords.Save(keywordTable));
+				string brass = "Brass " + unique;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Lamp C " + unique;
+				chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				CheckedListBox ticks = chart.currentForm.checkedListBoxProjectKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf(brass), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				ticks.SetItemChecked(ticks.Items.IndexOf(brass), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentForm.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Opened again from the tree, brass is unticked; ticked back and saved, it has one live link.
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Lamp C " + unique);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditProject.PerformClick();
+				ticks = module.openChartsManager.currentChart.currentForm.checkedListBoxProjectKeywords;
+				Assert.False(ticks.GetItemChecked(ticks.Items.IndexOf(brass)));
+				ticks.SetItemChecked(ticks.Items.IndexOf(brass), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { false }, new ModuleItemKeywords().LoadByModuleItem(3, id).Rows.Cast<DataRow>().Select(r => Convert.ToBoolean(r["MODULEITEMKEYWORDISDELETED"])).ToArray());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
