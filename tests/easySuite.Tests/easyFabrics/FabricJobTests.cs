@@ -712,6 +712,26 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AMakerAddedOnTheChartAndOneImportedBeforeSaveAllAreBothTheModulesMakers()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				// The chart's Add of a maker, not saved; File > Import of a file with another new maker; File > Save All.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Osprey " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				string import = Path.Combine(fixture.Root, "heron-" + unique + ".csv");
+				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Heron " + unique + ",Heron Basics " + unique + ",Heron Teal " + unique + ",1,Yards,,,Heron " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				DataTable makers = new Manufacturers().LoadByModule(5);
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Osprey " + unique + "'"));
+				Assert.Single(makers.Select("MANUFACTURERNAME = 'Heron " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>

@@ -120,9 +120,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
         /// <summary>
         /// Zero means the ID has not been seeded yet. The first GetNextID call seeds it from the
-        /// highest ID in the current table, then keeps counting within this instance.
+        /// highest ID in the current table, then keeps counting for every instance.
         /// </summary>
-        private int nextID = 0;
+        private static int nextID = 0;
 
         public Fabrics()
         { }
@@ -848,8 +848,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
         /// <summary>
         /// The first call seeds the counter from the highest ID in currentDataTable. Later calls
-        /// build on the value cached in this instance, so rows added elsewhere after seeding are
-        /// not seen.
+        /// build on the value cached for every instance, so a chart's unsaved rows and an
+        /// import's take ids of their own.
         /// </summary>
         public int GetNextID()
         {

@@ -44,9 +44,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         public readonly string MANUFACTURERISDELETED_PARAMETERNAME = "@ManufacturerIsDeleted";
         public readonly string MODULEID_PARAMETERNAME = "@ModuleID";
         /// <summary>
-        /// 0 means "not yet seeded from the table". See GetNextID.
+        /// 0 means "not yet seeded from the table". Shared by every instance. See GetNextID.
         /// </summary>
-        private int nextID = 0;
+        private static int nextID = 0;
 
         public Manufacturers()
         { }

@@ -139,10 +139,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 		public readonly string MANUFACTURERNAME_PARAMETERNAME = "@ManufacturerName";
 		
 		/// <summary>
-		/// Last ID handed out by GetNextID; it lives only as long as this instance, so a new
-		/// instance starts again from 0.
+		/// Last ID handed out by GetNextID, shared by every instance (the charts' and the
+		/// import's), so no two unsaved links take one id.
 		/// </summary>
-		private int nextID = 0;
+		private static int nextID = 0;
 		#endregion
 		#region ~ Constructor(s) ~
 		public ModuleManufacturers()
@@ -522,14 +522,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 		#endregion
 		#region ~ Helper Methods ~
 		/// <summary>
-		/// The next ID is worked out by UserModuleManufacturers from the last one this instance
-		/// gave out, so successive Adds on one instance keep building on that value.
+		/// The next ID is worked out by UserModuleManufacturers from the last one any instance
+		/// gave out, so successive Adds keep building on that value.
 		/// </summary>
 		public int GetNextID()
 		{
 			UserModuleManufacturers moduleManufacturer = new UserModuleManufacturers();
-			this.nextID = moduleManufacturer.GetNextID(this.nextID);
-			return this.nextID;
+			nextID = moduleManufacturer.GetNextID(nextID);
+			return nextID;
 		}
 		#endregion
 		#endregion
