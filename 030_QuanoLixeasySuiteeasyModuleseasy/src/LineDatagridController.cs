@@ -175,6 +175,18 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
             success = line.Save(dataTable);
             if (success)
                 success = SaveColumnData();
+            // A folder added this session takes its line's deleted flag, so the folder of a line
+            // whose Add was undone is not stored either (UserCategoryItems.SaveData).
+            if (categoryItemsDataTable != null)
+            {
+                QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.CategoryItems catitem = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.CategoryItems();
+                foreach (DataRow folder in categoryItemsDataTable.Select("", "", DataViewRowState.Added))
+                {
+                    DataRow added = line.Find(dataTable, folder[catitem.FIELD_CATEGORYITEMNAME].ToString());
+                    if (added != null)
+                        folder[catitem.FIELD_CATEGORYITEMISDELETED] = added[line.FIELD_LINEISDELETED];
+                }
+            }
             if (success)
                 success = SaveCategoryItemData();
             // The available panel is refreshed even when a save step failed.

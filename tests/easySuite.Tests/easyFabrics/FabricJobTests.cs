@@ -732,6 +732,21 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ALineAddedAndUndoneBeforeSaveAllLeavesNoFolderStored()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesLines.PerformClick();
+				// The Lines chart's Add of a line, Edit > Undo, File > Save All: no folder of that name is stored.
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Aster Solids " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Empty(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Aster Solids " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>

@@ -304,7 +304,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             switch (systemDataRow.RowState)
             {
                 case DataRowState.Added:
-                    userDataTable = Create(userDataTable, systemDataRow);
+                    // A folder flagged deleted before it was ever stored (its line's Add undone) is
+                    // not stored; a stored one is updated.
+                    if (!Convert.ToBoolean(systemDataRow[FIELD_CATEGORYITEMISDELETED]) || Exists(Convert.ToInt32(systemDataRow[FIELD_CATEGORYITEMID].ToString())))
+                    {
+                        userDataTable = Create(userDataTable, systemDataRow);
+                    }
                     break;
                 case DataRowState.Modified:
                     userDataTable = Update(userDataTable, systemDataRow);
