@@ -139,8 +139,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                                  if (selectedChart == openChartsManager.currentChart)
                                 {
                                     // Each selected index is moved to the advancing target, so the
-                                    // moved rows end up consecutive from the target index.
-                                    selectedChart.currentGrid.MoveRow(currentSelectedRowIndexes[index], toRowIndex);
+                                    // moved rows end up consecutive from the target index. The indexes are
+                                    // the grid's; MoveRow takes the table's, which holds the deleted rows
+                                    // too, hidden, so each is handed the table index of the row shown there.
+                                    DataView view = selectedChart.currentGrid.CurrentDataView;
+                                    selectedChart.currentGrid.MoveRow(view.Table.Rows.IndexOf(view[currentSelectedRowIndexes[index]].Row),
+                                        (toRowIndex < view.Count) ? view.Table.Rows.IndexOf(view[toRowIndex].Row) : -1);
                                 }
                                 else
                                 {

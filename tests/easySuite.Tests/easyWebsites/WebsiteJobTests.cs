@@ -534,6 +534,41 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void MoveRowsAfterAKeywordWasDeletedMovesTheRowPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// lace, batting and thread added and saved; lace deleted and saved: the grid's table keeps it, hidden.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string[] names = { "lace " + unique, "batting " + unique, "thread " + unique };
+				foreach (string name in names)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Func<string, int> row = name => chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name);
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(names[0]), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// thread clicked, Tools > Move Rows, Move to batting's row, OK: thread takes that row, batting the next.
+				int to = row(names[1]);
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(names[2]), 1);
+				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<RadioButton>(move).Single(r => r.Name == "radioButtonMove").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = to + 1;
+				DialogDriver.Press(move, "OK");
+				Assert.Equal(new[] { to, to + 1 }, new[] { row(names[2]), row(names[1]) });
+			});
+		}
+
+		[Fact]
 		public void UndoOfADeletedNewRatingBringsItBackAndSaveStoresItOnce()
 		{
 			run((suite, module, driver) =>
