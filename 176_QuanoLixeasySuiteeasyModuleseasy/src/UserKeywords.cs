@@ -262,8 +262,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			{
 				case DataRowState.Added:
 					// A keyword added and deleted again before the save is not stored: Create would write it
-					// as not deleted, and it came back in the grid.
-					if (!new easyWebsitesSystemUserDAO_Handler().ConvertStringToBoolean(systemDataRow[FIELD_KEYWORDISDELETED].ToString()))
+					// as not deleted, and it came back in the grid. One stored already (a moved row is added
+					// anew) is still written, deleted, as UserRatings does.
+					if (!new easyWebsitesSystemUserDAO_Handler().ConvertStringToBoolean(systemDataRow[FIELD_KEYWORDISDELETED].ToString())
+						|| Exists(Convert.ToInt32(systemDataRow[FIELD_KEYWORDID].ToString())))
 					{
 						userDataTable = Create(userDataTable, systemDataRow);
 					}

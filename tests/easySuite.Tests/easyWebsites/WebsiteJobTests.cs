@@ -569,6 +569,40 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AKeywordMovedAndThenDeletedStaysDeletedWhenSaved()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "needle " + unique;
+				foreach (string added in new[] { "patterns " + unique, name })
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = added; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> row = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name);
+				int id = Convert.ToInt32(chart.currentGrid.CurrentDataView[row()]["KEYWORDID"]);
+
+				// needle clicked, Tools > Move Rows, Move to row 1, OK; needle clicked, Tools > Delete Row, Yes; File > Save.
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(), 1);
+				module.moduleToolsMenuUtility.menuItemToolsMoveRow.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<RadioButton>(move).Single(r => r.Name == "radioButtonMove").Checked = true;
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDID = " + id + " AND KEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void UndoOfADeletedNewRatingBringsItBackAndSaveStoresItOnce()
 		{
 			run((suite, module, driver) =>
