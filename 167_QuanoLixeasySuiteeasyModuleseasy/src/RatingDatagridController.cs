@@ -81,7 +81,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 									  DateTime.Now);
 
 			// The rating linked is the row Add appended; if the add fails, no module link is made. (Found by
-			// name, a deleted rating of that name came first: Undo of a Delete Row adds the rating anew.)
+			// name, a deleted rating of that name came first.)
 			if(result)
 			{
 				new_Rating	= ratings.currentDataTable.Rows[ratings.currentDataTable.Rows.Count - 1];

@@ -227,8 +227,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 int currentRowIndex = 0;
 
                 // The rows are the ones the entry records (fields in table order, the row index last), not the rows
-                // chosen since: each is found by its id, as Undo_DeleteRow brings a keyword back, or at its recorded
-                // index where Undo_DeleteRow added it anew (a rating, a folder).
+                // chosen since: each is found by its id, as Undo_DeleteRow brings a keyword or a rating back, or at its
+                // recorded index where Undo_DeleteRow added it anew (a folder).
                 IDatagridView datagridView = this.openChartsManager.currentChart.currentGrid;
                 int[] selectedRowIndexes = new int[currentRedoArrayListDetail.Length - 3];
                 for (int i = 3; i < currentRedoArrayListDetail.Length; i++)

@@ -432,14 +432,22 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                             case (IChartView.ChartTypes.Ratings):
                                 easyWebsites.SystemUserDAO.Ratings ratings = 
                                     new easyWebsites.SystemUserDAO.Ratings();
+                                easyWebsites.SystemUserDAO.easyWebsitesSystemUserDAO_Handler ratingHandler =
+                                    new easyWebsites.SystemUserDAO.easyWebsitesSystemUserDAO_Handler();
 
-                                int moduleID = Convert.ToInt32(wb[dgv.getColumnIndexByName(ratings.FIELD_MODULERATINGMODULEID)]);
-                                nameText = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGNAME)]);
-                                string valueText = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGVALUE)]);
-                                string imageFileName2 = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGIMAGEFILENAME)]);
-                                string embeddedImage2 = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGEMBEDDEDIMAGE)]);
-
-                                dgv.AddRow(rowIndex, moduleID, nameText, valueText, imageFileName2, embeddedImage2);
+                                // The deleted rating itself comes back with its module link, as a keyword does, in
+                                // its place and under its id (added anew, it went to the grid's index in the table,
+                                // whose deleted rows are hidden, and Redo did not find it).
+                                int ratingID = Convert.ToInt32(wb[dgv.dataTable.Columns.IndexOf(ratings.FIELD_RATINGID)]);
+                                dgv.SetDataBinding(null, "");
+                                ratingHandler.SetField(dgv.dataTable, ratings.Find(dgv.dataTable, ratingID), ratings.FIELD_RATINGISDELETED, false);
+                                dgv.SetDataBinding(dgv.CurrentDataView, "");
+                                DataTable ratingLinks = dgv.datagridController.moduleRatingsDataTable;
+                                foreach (DataRow link in ratingLinks.Select("Convert(" + ratings.FIELD_MODULERATINGRATINGID + ", 'System.Int32') = " + ratingID))
+                                {
+                                    ratingHandler.SetField(ratingLinks, link, "MODULERATINGISDELETED", false);
+                                }
+                                dgv.IsDirty = true;
                                 ratings = null;
                                 break;
                         }

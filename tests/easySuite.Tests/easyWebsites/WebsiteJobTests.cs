@@ -603,6 +603,72 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void UndoOfADeletedRatingBesideADeletedOneBringsItBackInPlaceAndAWebsiteTakesTheRatingShown()
+		{
+			// Stored as a session left them: Ace deleted, Ace again, and Top; all three the module's.
+			string ace = "Ace " + unique, top = "Top " + unique;
+			int id = 0;
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "SELECT MAX(IFNULL((SELECT MAX(RATINGID) FROM RATING), 0), IFNULL((SELECT MAX(MODULERATINGID) FROM MODULERATING), 0), 500000) + 1";
+					id = Convert.ToInt32(command.ExecuteScalar());
+					command.CommandText = "INSERT INTO RATING (RATINGID, RATINGNAME, RATINGVALUE, RATINGISDELETED, CHANGECODE) VALUES (@id, @ace, 60, -1, 'ADD'), (@id + 1, @ace, 60, 0, 'ADD'), (@id + 2, @top, 70, 0, 'ADD');"
+						+ "INSERT INTO MODULERATING (MODULERATINGID, MODULERATINGMODULEID, MODULERATINGRATINGID, MODULERATINGISDELETED, CHANGECODE) VALUES (@id, 7, @id, -1, 'ADD'), (@id + 1, 7, @id + 1, 0, 'ADD'), (@id + 2, 7, @id + 2, 0, 'ADD')";
+					command.Parameters.AddWithValue("@id", id);
+					command.Parameters.AddWithValue("@ace", ace);
+					command.Parameters.AddWithValue("@top", top);
+					command.ExecuteNonQuery();
+				}
+			}
+			int rated = -1;
+			Ratings ratings = new Ratings();
+			run((suite, module, driver) =>
+			{
+				// Top clicked, Tools > Delete Row, Yes; Edit > Undo: Top is back under Ace, under its id; Edit > Redo; File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<int, int> row = ratingID => chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => Convert.ToInt32(r["RATINGID"]) == ratingID);
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row(id + 2), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(row(id + 1) + 1, row(id + 2));
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(new[] { true, false }, new[] { row(id + 1) >= 0, row(id + 2) >= 0 });
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { false, true }, new[] { id + 1, id + 2 }.Select(r => Convert.ToBoolean(ratings.Load(r).Rows[0]["RATINGISDELETED"])).ToArray());
+
+				// File > New, a website given the rating Ace, File > Save: it is rated with the Ace shown.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Aces " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/aces";
+				form.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+				form.comboBoxWebsiteRating.SelectedIndex = form.comboBoxWebsiteRating.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == ace);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Websites websites = new Websites();
+				rated = Convert.ToInt32(websites.Load().Select(websites.FIELD_WEBSITENAME + " = 'Aces " + unique + "'").Single()[websites.FIELD_WEBSITERATINGID]);
+			});
+
+			// The other jobs count the module's five shipped ratings: these go again.
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID BETWEEN @id AND @id + 2; DELETE FROM RATING WHERE RATINGID BETWEEN @id AND @id + 2";
+					command.Parameters.AddWithValue("@id", id);
+					command.ExecuteNonQuery();
+				}
+			}
+			Assert.Equal(id + 1, rated);
+		}
+
+		[Fact]
 		public void UndoOfADeletedNewRatingBringsItBackAndSaveStoresItOnce()
 		{
 			run((suite, module, driver) =>
