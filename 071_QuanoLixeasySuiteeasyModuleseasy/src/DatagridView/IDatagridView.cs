@@ -415,23 +415,25 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
         }
 
         /// <summary>
-        /// Selects the row just added at rowIndex (the last row for -1), marks the grid changed and
-        /// records the add for undo.
+        /// Selects the row just added (the table's last row) at rowIndex (where the view shows it
+        /// for -1), marks the grid changed and records the add of that row for undo.
         /// </summary>
         public void selectAddedRow(int rowIndex)
         {
+            DataRow addedRow = ((this.dataTable != null) && (this.dataTable.Rows.Count > 0)) ? this.dataTable.Rows[this.dataTable.Rows.Count - 1] : null;
+
             if ((CurrentDataView != null) && (CurrentDataView.Count > 0))
             {
                 if ((rowIndex < 0) || (rowIndex >= CurrentDataView.Count))
                 {
-                    rowIndex = CurrentDataView.Count - 1;
+                    rowIndex = getRowIndex(addedRow);
                 }
                 SetCurrentRow(rowIndex);
             }
 
             IsDirty = true;
 
-            string undoData = getUndoMetaData() + getUndoDataForSelectedRows();
+            string undoData = getUndoMetaData() + getDataFromRow(addedRow) + this.Delimiter + getRowIndex(addedRow) + this.undoRedoDelimiter;
             AddToUndoRedoList(undoRedo_ActionIndex_AddRow, undoData, undoData);
             setRowsToMinimumHeight();
         }

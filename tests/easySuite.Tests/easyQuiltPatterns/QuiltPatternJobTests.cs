@@ -566,6 +566,37 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void UndoOfAnAddInTheKeywordsTableTakesAwayTheRowAddedAndRedoBringsItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				Func<string> live = () => string.Join(",", new Keywords().LoadByModule(6).Select("KEYWORDISDELETED = false", "KEYWORDID").Select(r => r["KEYWORDID"]));
+
+				// A row of the grid's table deleted and hidden, so the view no longer follows the table.
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.fileMenuUtility.menuItemFileSave);
+				string before = live();
+
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				DataRow added = grid.dataTable.Rows[grid.dataTable.Rows.Count - 1];
+				Func<bool> shown = () => grid.CurrentDataView.Cast<DataRowView>().Any(r => r.Row == added);
+				click(module.editMenuUtility.menuItemEditUndo);
+				Assert.False(shown());
+				click(module.editMenuUtility.menuItemEditRedo);
+				Assert.True(shown());
+				click(module.editMenuUtility.menuItemEditUndo);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(before, live());
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
