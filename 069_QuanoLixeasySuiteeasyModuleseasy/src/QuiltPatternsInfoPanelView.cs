@@ -224,12 +224,6 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView {
 								ratingID = infoPanelController.GetRatingID(addEditItem.comboBoxQuiltPatternRating.SelectedItem.ToString());
 							}
 							if (currentDatagridView != null) {
-								// The row count of the current view is passed to AddRow; with no
-								// view it is 0.
-								var dataView = 0;
-								if (currentDatagridView.CurrentDataView != null) {
-									dataView = currentDatagridView.CurrentDataView.Count;
-								}
 				                string name = "";
 				                string url = "";
 				                string description = "";
@@ -255,7 +249,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView {
 				                        imageEmbedded = addEditItem.labelEmbeddedImage.Text;
 				                    }
 				                }
-								currentDatagridView.AddRow(dataView,manufacturerID, name,url,description,ratingID, imageLink,imageEmbedded);
+								currentDatagridView.AddRow(-1,manufacturerID, name,url,description,ratingID, imageLink,imageEmbedded);
 
 								currentDatagridView.EnableMenuItems();
 							}
