@@ -1,10 +1,12 @@
 using System;
+using System.Data;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ChartController;
+using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
 {
@@ -165,6 +167,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
         public override bool SaveChart()
         {
             bool success = false;
+            // The links added or taken away on this chart, read before the Save stores them.
+            DataTable changedLinks = (currentLinksView != null) ? currentLinksView.linksController.currentDataTable.GetChanges() : null;
 
             if (currentInfoPanelView != null)
             {
@@ -177,9 +181,45 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
             if (success)
             {
                 setAllDirtyFlag(false);
+                tickStoredLinksInOpenForms(changedLinks);
             }
 
             return success;
+        }
+
+        /// <summary>
+        /// Ticks the keyword of each link stored by this chart in the open form of its design,
+        /// whose Save would otherwise delete the link again; the form's other ticks and its
+        /// changed flag stay as they are.
+        /// </summary>
+        private void tickStoredLinksInOpenForms(DataTable changedLinks)
+        {
+            ModuleItemKeywords links = new ModuleItemKeywords();
+
+            foreach (Form child in mdiParent.MdiChildren)
+            {
+                IChartView chart = child as IChartView;
+                if (changedLinks != null && chart != null && chart.CurrentChartType == ChartTypes.EmbroideryDesignChart)
+                {
+                    foreach (DataRow link in changedLinks.Rows)
+                    {
+                        if (Convert.ToInt32(link[links.FIELD_MODULEITEMKEYWORDMODULEITEMID]) == chart.currentForm.currentID
+                            && !Convert.ToBoolean(link[links.FIELD_MODULEITEMKEYWORDISDELETED]))
+                        {
+                            Keywords keywords = new Keywords();
+                            DataRow keyword = keywords.Find(Convert.ToInt32(link[links.FIELD_MODULEITEMKEYWORDKEYWORDID]));
+                            CheckedListBox keywordsListBox = chart.currentForm.checkedListBoxEmbroideryDesignKeywords;
+                            int index = keywordsListBox.Items.IndexOf(keyword[keywords.FIELD_KEYWORDNAME].ToString());
+                            if (index >= 0)
+                            {
+                                bool isDirty = chart.currentForm.IsDirty;
+                                keywordsListBox.SetItemChecked(index, true);
+                                chart.currentForm.IsDirty = chart.currentForm.addEditFormController.IsDirty = isDirty;
+                            }
+                        }
+                    }
+                }
+            }
         }
 
         private int getPanelTop()

@@ -508,6 +508,45 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void LinksStoredByTheCategoryAndKeywordChartsStayThroughTheSaveOfTheDesignsOpenForm()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Geometric " + unique;
+				IChartView star = SavedDesign(module, "Star " + unique);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				star.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				star.currentForm.textBoxDesignedBy.Text = "Ann";
+
+				// Star added to Flowers and to the keyword on their charts, each chart saved by File > Save.
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewCategoryItemDesigns.PerformClick();
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Star " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Star " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Star's form shows both ticked and keeps its own edit; its Save keeps both links.
+				Assert.Contains("Flowers", star.currentForm.checkedListBoxEmbroideryDesignCategoryItems.CheckedItems.Cast<string>());
+				Assert.Contains(keyword, star.currentForm.checkedListBoxEmbroideryDesignKeywords.CheckedItems.Cast<string>());
+				star.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Ann", new Designs().Find(star.currentForm.currentID)["DESIGNDESIGNEDBY"].ToString());
+				int flowers = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Flowers'").Single()["CATEGORYITEMID"]);
+				Assert.False(Convert.ToBoolean(new Designs().LoadByCategoryItem(flowers, false).Select("DESIGNNAME = 'Star " + unique + "'").Single()["MODULEITEMCATEGORYITEMISDELETED"]));
+				int keywordID = Convert.ToInt32(new Keywords().Load().Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				Assert.False(Convert.ToBoolean(new Designs().LoadByKeyword(keywordID).Select("DESIGNNAME = 'Star " + unique + "'").Single()["MODULEITEMKEYWORDISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void DesignedByAndCompanyTypedIntoASavedDesignFormLightSaveAndAreSaved()
 		{
 			run((suite, module, driver) =>
