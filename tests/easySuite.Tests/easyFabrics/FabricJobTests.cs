@@ -716,18 +716,33 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		{
 			run((suite, module, driver) =>
 			{
+				Action<string> import = (maker) =>
+				{
+					string file = Path.Combine(fixture.Root, maker + unique + ".csv");
+					File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+						+ maker + " " + unique + "," + maker + " Basics " + unique + "," + maker + " Teal " + unique + ",1,Yards,,," + maker + " " + unique + ",,\r\n");
+					Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				};
+				// A maker and line imported and stored before.
+				import("Egret");
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
-				// The chart's Add of a maker, not saved; File > Import of a file with another new maker; File > Save All.
+				// The chart's Add of a maker, and on the Lines chart of a line (and its folder), not saved; File > Import of a file
+				// with another new maker and line; File > Save All.
 				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Osprey " + unique; DialogDriver.Press(v, "OK"); });
 				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				string import = Path.Combine(fixture.Root, "heron-" + unique + ".csv");
-				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
-					+ "Heron " + unique + ",Heron Basics " + unique + ",Heron Teal " + unique + ",1,Yards,,,Heron " + unique + ",,\r\n");
-				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesLines.PerformClick();
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Aster Solids " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				import("Heron");
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				DataTable makers = new Manufacturers().LoadByModule(5);
 				Assert.Single(makers.Select("MANUFACTURERNAME = 'Osprey " + unique + "'"));
 				Assert.Single(makers.Select("MANUFACTURERNAME = 'Heron " + unique + "'"));
+				DataTable lines = new Lines().Load(), folders = new CategoryItems().Load();
+				Assert.Single(lines.Select("LINENAME = 'Aster Solids " + unique + "'"));
+				Assert.Single(lines.Select("LINENAME = 'Heron Basics " + unique + "'"));
+				Assert.Single(folders.Select("CATEGORYITEMNAME = 'Aster Solids " + unique + "'"));
+				Assert.Single(folders.Select("CATEGORYITEMNAME = 'Heron " + unique + "'"));
 			});
 		}
 

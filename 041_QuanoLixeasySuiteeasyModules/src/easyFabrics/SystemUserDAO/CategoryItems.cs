@@ -77,7 +77,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         public readonly String MODULECATEGORYMODULEID_PARAMETERNAME = "@ModuleCategoryModuleID";
 
         // internal variables
-		private int nextID = 0;
+		private static int nextID = 0;
 		
 
         #endregion
@@ -844,13 +844,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         public int GetNextID()
         {
 			// check if already set
-			if (this.nextID == 0)
+			if (nextID == 0)
 			{
 				// new handler
 				easyFabricsSystemUserDAO_Handler theHandler = new easyFabricsSystemUserDAO_Handler();
 				
 				// get the current highest id
-				this.nextID = theHandler.GetCurrentHighestID(this.currentDataTable, this.FIELD_CATEGORYITEMID);
+				nextID = theHandler.GetCurrentHighestID(this.currentDataTable, this.FIELD_CATEGORYITEMID);
 				
 				// release the handler
 				theHandler = null;
@@ -860,13 +860,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 			UserCategoryItems theObject = new UserCategoryItems();
 
 			// get the next id value
-			this.nextID = theObject.GetNextID(this.nextID);
+			nextID = theObject.GetNextID(nextID);
 
 			// release the object
 			theObject = null;
 
 			// return the next id
-			return this.nextID;
+			return nextID;
         }
 
         #endregion

@@ -55,11 +55,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         public readonly string LINELASTUPDATED_PARAMETERNAME = "@LineLastUpdated";
         public readonly string LINEISDELETED_PARAMETERNAME = "@LineIsDeleted";
         /// <summary>
-        /// Cache for the last id handed out. 0 means "not yet seeded", so the first GetNextID call
-        /// reads the highest id from currentDataTable and later calls only step from the cached
-        /// value.
+        /// Cache for the last id handed out, shared by every instance. 0 means "not yet seeded", so
+        /// the first GetNextID call reads the highest id from currentDataTable and later calls only
+        /// step from the cached value.
         /// </summary>
-        private int nextID = 0;
+        private static int nextID = 0;
 
         public Lines()
         { }
@@ -608,7 +608,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         /// <summary>
         /// Seeds from the highest id in the working table only once. If the table was replaced
         /// afterwards, for example by Load(id) or a passed-in table, the cached value is not
-        /// re-read. Two instances that seed from the same table hand out the same ids.
+        /// re-read. The value is shared, so a chart's unsaved lines and an import's take ids of
+        /// their own.
         /// </summary>
         public int GetNextID()
         {
