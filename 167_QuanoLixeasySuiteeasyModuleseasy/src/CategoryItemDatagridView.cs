@@ -250,20 +250,20 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                 // below, matching the SetAllowNew(false) set in Load.
                 CurrentDataView.AllowNew = true;
                 bool rowAdded = categoryItems.Add(dataTable, categoryid, name, description, parentid, DateTime.Now, imagefilename, embeddedimage);
+                int addedID = Convert.ToInt32(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1][COLUMNNAME_ID]);
                 // A rowIndex of -1 means the caller wants the new row kept at the end of the
                 // table, where Add put it. Any other index moves the last table row, the one just
                 // added, to that position.
-                if (rowIndex == -1)
-                {
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1; // just added
-                }
-                else
+                if (rowIndex != -1)
                 {
                     MoveRow(CurrentDataView.Table.Rows.Count - 1, rowIndex);
                 }
                 CurrentDataView.AllowNew = false;
 
-                this.SetCurrentRow(rowIndex);
+                // The row added is selected by its id, where the grid shows it: a table index picked another row past
+                // a deleted one hidden, and the undo entry named that row.
+                this.unselectAllRows();
+                this.CurrentID = addedID;
                 this.IsDirty = true;
                 datagridController.EnableMenuItems(this.CurrentDataView);
                 this.resizeHeadingColumn();

@@ -242,17 +242,19 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 
             if (datagridController != null)
             {
+                // The grid lets go of its view while the keyword comes in and is bound to it again after: under Mono
+                // a grid bound to an empty view keeps its current row on the first for good once rows come in, so
+                // clicks picked no other row and Delete Row took the first.
+                SetDataBinding(null, "");
                 datagridController.Add(moduleid, name);
+                SetDataBinding(CurrentDataView, "");
             }
 
+            int addedID = 0;
             if (CurrentDataView != null)
             {
-                if (rowIndex == -1)
-                {
-                    // Counts table rows, not the filtered view.
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1;
-                }
-                else
+                addedID = Convert.ToInt32(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1][COLUMNNAME_ID]);
+                if (rowIndex != -1)
                 {
                     MoveRow((CurrentDataView.Table.Rows.Count - 1), rowIndex);
                 }
@@ -260,7 +262,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                 CurrentDataView.AllowNew = false;
             }
 
-            SetCurrentRow(rowIndex);
+            // The row added is selected by its id, where the grid shows it: a table index picked another row past
+            // a deleted one hidden, and the undo entry named that row.
+            unselectAllRows();
+            CurrentID = addedID;
 
             IsDirty = true;
 

@@ -260,16 +260,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                 datagridController.Add(moduleid, name, value, imagefilename, embeddedimage);
             }
 
+            int addedID = 0;
             if (CurrentDataView != null)
             {
-                if (rowIndex == -1)
-                {
-                    // The index comes from the count of table rows, not the filtered view. For
-                    // example, 5 table rows gives index 4, even when some of them are hidden by
-                    // the filter.
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1;
-                }
-                else
+                addedID = Convert.ToInt32(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1][COLUMNNAME_ID]);
+                if (rowIndex != -1)
                 {
                     MoveRow((CurrentDataView.Table.Rows.Count - 1), rowIndex);
                 }
@@ -277,7 +272,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                 CurrentDataView.AllowNew = false;
             }
 
-            SetCurrentRow(rowIndex);
+            // The row added is selected by its id, where the grid shows it: a table index picked another row past
+            // a deleted one hidden, and the undo entry named that row.
+            unselectAllRows();
+            CurrentID = addedID;
 
             IsDirty = true;
 

@@ -699,12 +699,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
 					string name = keywordView.textBoxName.Text;
 					if (dataRow == null)
 					{
-						// The grid lets go of its view while the keyword comes in and is bound to it again after:
-						// under Mono a grid bound to an empty view keeps its current row on the first for good once
-						// rows come in, so clicks picked no other row and Delete Row took the first.
-						currentDatagridView.SetDataBinding(null, "");
-						isSaved = keywords.Add(dataTable, moduleID, name);
-						currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
+						// The grid adds the keyword and records it for undo, as a rating.
+						currentDatagridView.AddRow(-1, moduleID, name);
+						isSaved = true;
 					}
 					else
 					{

@@ -147,74 +147,56 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
             if (currentRedoArrayListDetail[0] != "")
             {
                 setVariables(currentRedoArrayListDetail);
-                int currentRowIndex = 0;
-                IDatagridView datagridView = null;
+                int id = 0;
+                IDatagridView datagridView = this.openChartsManager.currentChart.currentGrid;
+                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.easyWebsitesSystemUserDAO_Handler handler = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.easyWebsitesSystemUserDAO_Handler();
 
-                if (this.openChartsManager != null)
+                // The rows Undo took away come back as Edit > Undo of a Delete brings a keyword or a rating back:
+                // flagged back with their module links, in their place and under their id (the fields are in table
+                // order, the row index last).
+                for (int i = 3; i < currentRedoArrayListDetail.Length; i++)
                 {
-                    if (this.openChartsManager.currentChart != null)
+                    string[] detailData = currentRedoArrayListDetail[i].Split(this.moduleUndoRedoHandler.charParameterDelimiter);
+                    id = Convert.ToInt32(detailData[datagridView.dataTable.Columns.IndexOf(datagridView.COLUMNNAME_ID)]);
+                    // The grid lets go of its view while the row comes back, as in Undo_DeleteRow (Mono).
+                    datagridView.SetDataBinding(null, "");
+                    foreach (DataRow row in datagridView.dataTable.Select("Convert(" + datagridView.COLUMNNAME_ID + ", 'System.Int32') = " + id))
                     {
-                        if (this.openChartsManager.currentChart.currentGrid != null)
+                        handler.SetField(datagridView.dataTable, row, datagridView.COLUMNNAME_ISDELETED, false);
+                    }
+                    datagridView.SetDataBinding(datagridView.CurrentDataView, "");
+                    DataTable links = null;
+                    string linkIDColumnName = "";
+                    string linkDeletedColumnName = "";
+                    switch (this.openChartsManager.currentChart.CurrentChartType)
+                    {
+                        case IChartView.ChartTypes._KeywordsGrid:
+                            links = datagridView.datagridController.moduleKeywordsDataTable;
+                            linkIDColumnName = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Keywords().FIELD_MODULEKEYWORDKEYWORDID;
+                            linkDeletedColumnName = "MODULEKEYWORDISDELETED";
+                            break;
+                        case IChartView.ChartTypes._RatingsGrid:
+                            links = datagridView.datagridController.moduleRatingsDataTable;
+                            linkIDColumnName = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Ratings().FIELD_MODULERATINGRATINGID;
+                            linkDeletedColumnName = "MODULERATINGISDELETED";
+                            break;
+                    }
+                    // A keyword's links are loaded with its first delete (a keyword added has none till saved).
+                    if (links != null)
+                    {
+                        foreach (DataRow link in links.Select("Convert(" + linkIDColumnName + ", 'System.Int32') = " + id))
                         {
-                            datagridView = this.openChartsManager.currentChart.currentGrid;
+                            handler.SetField(links, link, linkDeletedColumnName, false);
                         }
                     }
                 }
-                // datagridView stays null when there is no current chart or grid, so this call
-                // needs an open chart with a grid.
-                datagridView.unselectAllRows();
-                
-                // Detail entries from index 3 onward each describe one row; entries 0 to 2 hold
-                // the row count, chart type name and chart index read by setVariables. The loop
-                // walks backwards so rows are re-added from the last recorded entry to the first.
-                for (int i = currentRedoArrayListDetail.Length - 1; i > 2; i--)
-                {
-                    if (currentRedoArrayListDetail[i] != "")
-                    {
-                        string[] detailData = currentRedoArrayListDetail[i].Split(this.moduleUndoRedoHandler.charParameterDelimiter);
-                        // The last parameter of each row entry is the grid row index the row is
-                        // re-inserted at; the fields before it are looked up by the current grid's
-                        // column positions, so the recorded field order must match the grid's
-                        // column order.
-                        currentRowIndex = Convert.ToInt32(detailData[detailData.Length - 1]);
-                        switch (this.openChartsManager.currentChart.CurrentChartType)
-                        {
-                            case IChartView.ChartTypes._CategoryItemsGrid:
-                                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.CategoryItems ciDAO = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.CategoryItems();
-                                int columnIndex_CategoryItem_CategoryID = Convert.ToInt32(detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMCATEGORYID)]);
-                                string columnIndex_CategoryItem_Name = detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMNAME)];
-                                string columnIndex_CategoryItem_Description = detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMDESCRIPTION)];
-                                int columnIndex_CategoryItem_ParentID = Convert.ToInt32(detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMPARENTID)]);
-                                string columnIndex_CategoryItem_ImageFileName = detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMIMAGEFILENAME)];
-                                string columnIndex_CategoryItem_EmbeddedImage = detailData[datagridView.getColumnIndexByName(ciDAO.FIELD_CATEGORYITEMEMBEDDEDIMAGE)];
-                                ciDAO = null;
-                                datagridView.AddRow(currentRowIndex, columnIndex_CategoryItem_CategoryID, columnIndex_CategoryItem_Name, columnIndex_CategoryItem_Description, columnIndex_CategoryItem_ParentID, columnIndex_CategoryItem_ImageFileName, columnIndex_CategoryItem_EmbeddedImage);
-                                break;
-                            case IChartView.ChartTypes._KeywordsGrid:
-                                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Keywords k = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Keywords();
-                                int columnIndex_Keyword_ModuleID = Convert.ToInt32(detailData[datagridView.getColumnIndexByName(k.FIELD_KEYWORDMODULEID)]);
-                                string columnIndex_Keyword_Keyword = detailData[datagridView.getColumnIndexByName(k.FIELD_KEYWORDNAME)];
-                                datagridView.AddRow(currentRowIndex, columnIndex_Keyword_ModuleID, columnIndex_Keyword_Keyword);
-                                k = null;
-                                break;
-                            case IChartView.ChartTypes._RatingsGrid:
-                                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Ratings r = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Ratings();
-                                int columnIndex_Rating_ModuleID = Convert.ToInt32(detailData[datagridView.getColumnIndexByName(r.FIELD_MODULERATINGMODULEID)]);
-                                string columnIndex_Rating_RatingName = detailData[datagridView.getColumnIndexByName(r.FIELD_RATINGNAME)];
-                                string columnIndex_Rating_RatingValue = detailData[datagridView.getColumnIndexByName(r.FIELD_RATINGVALUE)];
-                                string columnIndex_Rating_ImageFileName = detailData[datagridView.getColumnIndexByName(r.FIELD_RATINGIMAGEFILENAME)];
-                                string columnIndex_Rating_EmbeddedImage = detailData[datagridView.getColumnIndexByName(r.FIELD_RATINGEMBEDDEDIMAGE)];
-                                datagridView.AddRow(currentRowIndex, columnIndex_Rating_ModuleID, columnIndex_Rating_RatingName, columnIndex_Rating_RatingValue, columnIndex_Rating_ImageFileName, columnIndex_Rating_EmbeddedImage);
-                                r = null;
-                                break;
-                        }
-                    }
+                datagridView.CurrentID = id;
+                datagridView.IsDirty = true;
+                datagridView.EnableMenuItems();
 
-                    // This runs for every entry, even an empty one, so an empty entry moves the
-                    // current row to the index of the last non-empty entry handled, or to 0 if
-                    // none has been handled yet.
-                    datagridView.SetCurrentRow(currentRowIndex);
-                }
+                // The add goes back on the undo list: Undo takes the rows away again in this chart.
+                this.moduleUndoRedoHandler.AddToUndoList((int)UndoRedoActionTypes.AddRow, this.redoArrayList[this.redoCurrentActionIndex, this.listIndex_Detail]);
+                this.moduleUndoRedoHandler.SetUndoEnabled(true);
             }
             this.moduleUndoRedoHandler.SetRedoEnabled(true);
         }

@@ -251,109 +251,44 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
         }
 
         /// <summary>
-        /// Restores rows from a recorded detail. Layout: [0] row count, [1] chart type name, [2]
-        /// chart index, then one entry per row whose fields are split by charParameterDelimiter and
-        /// whose last field is the target row index.
+        /// Takes away the rows an add recorded. Layout: [0] row count, [1] chart type name, [2]
+        /// chart index, then one entry per row whose fields (in the table's column order) are split
+        /// by charParameterDelimiter and whose last field is the row index.
         /// </summary>
         private void Undo_AddRow(String[] currentUndoArrayListDetail)
         {
-            int rowIndex;
-            IDatagridView dgv = null;
-
             if (currentUndoArrayListDetail[0] != "")
             {
-                // This must run first: it may switch the current chart, and the grid below is read
-                // from the current chart.
                 this.setVariables(currentUndoArrayListDetail);
+                IDatagridView dgv = openChartsManager.currentChart.currentGrid;
 
-                /// Set Datagridview - (if module using)
-                if (openChartsManager != null)
+                // The rows added go as Edit > Redo of a Delete takes rows away: each found by its id where the grid
+                // shows it (added anew here, each came in twice).
+                System.Collections.ArrayList rowIndexes = new System.Collections.ArrayList();
+                for (int i = 3; i < currentUndoArrayListDetail.Length; i++)
                 {
-                    if (openChartsManager.currentChart != null)
+                    String[] wb = currentUndoArrayListDetail[i].Split(moduleUndoRedoHandler.charParameterDelimiter);
+                    for (int j = 0; j < dgv.CurrentDataView.Count; j++)
                     {
-                        if (openChartsManager.currentChart.currentGrid != null)
+                        if (dgv.CurrentDataView[j][dgv.COLUMNNAME_ID].ToString() == wb[dgv.dataTable.Columns.IndexOf(dgv.COLUMNNAME_ID)])
                         {
-                            dgv = openChartsManager.currentChart.currentGrid;
+                            rowIndexes.Add(j);
                         }
                     }
                 }
-
-                dgv.unselectAllRows();
-                rowIndex = 0;
-
-                // Entries are walked from last to first down to index 3. With entries at 3, 4 and
-                // 5, they are restored as 5, 4, 3, so lower indexes are inserted last and earlier
-                // positions are not shifted.
-                for (int i = currentUndoArrayListDetail.Length - 1; i > 2; i--)
+                rowIndexes.Sort();
+                if (rowIndexes.Count > 0)
                 {
-                    // An empty entry, such as one left by a trailing delimiter, is skipped.
-                    if (currentUndoArrayListDetail[i] != "")
-                    {
-                        String[] wb = currentUndoArrayListDetail[i].Split(moduleUndoRedoHandler.charParameterDelimiter);
-                        // The row index is always the last field; the other fields are found by
-                        // column position through getColumnIndexByName. The entry must therefore
-                        // keep the grid's column order.
-                        rowIndex = Convert.ToInt32(wb[wb.Length - 1]);
-
-                        // Only these three chart types restore rows; any other type leaves the
-                        // grid unchanged, though the current row still moves.
-                        switch (openChartsManager.currentChart.CurrentChartType)
-                        {
-                            case (IChartView.ChartTypes.CategoryItemsGrid):
-                                easyWebsites.SystemUserDAO.CategoryItems cItems = 
-                                    new easyWebsites.SystemUserDAO.CategoryItems();
-
-                                int categoryID = Convert.ToInt32(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMCATEGORYID)]);
-                                string nameText = Convert.ToString(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMNAME)]);
-                                string descriptionText = Convert.ToString(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMDESCRIPTION)]);
-                                int parentID = Convert.ToInt32(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMPARENTID)]);
-                                string imageFileName = Convert.ToString(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMIMAGEFILENAME)]);
-                                string embeddedImage = Convert.ToString(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMEMBEDDEDIMAGE)]);
-
-                                cItems = null;
-
-                                dgv.AddRow(rowIndex, categoryID, nameText, descriptionText, parentID, imageFileName, embeddedImage);
-
-                                break;
-                            case (IChartView.ChartTypes.KeywordsGrid):
-                                easyWebsites.SystemUserDAO.Keywords kwrds = 
-                                    new easyWebsites.SystemUserDAO.Keywords();
-
-                                int moduleID = Convert.ToInt32(wb[dgv.getColumnIndexByName(kwrds.FIELD_KEYWORDMODULEID)]);
-                                nameText = Convert.ToString(wb[dgv.getColumnIndexByName(kwrds.FIELD_KEYWORDNAME)]);
-
-                                dgv.AddRow(rowIndex, moduleID, nameText);
-                                kwrds = null;
-
-                                break;
-                            case (IChartView.ChartTypes.Ratings):
-                                easyWebsites.SystemUserDAO.Ratings ratings = 
-                                    new easyWebsites.SystemUserDAO.Ratings();
-
-                                moduleID = Convert.ToInt32(wb[dgv.getColumnIndexByName(ratings.FIELD_MODULERATINGMODULEID)]);
-                                nameText = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGNAME)]);
-                                string valueText = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGVALUE)]);
-                                string imageFileName2 = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGIMAGEFILENAME)]);
-                                string embeddedImage2 = Convert.ToString(wb[dgv.getColumnIndexByName(ratings.FIELD_RATINGEMBEDDEDIMAGE)]);
-
-                                dgv.AddRow(rowIndex, moduleID, nameText, valueText, imageFileName2, embeddedImage2);
-                                ratings = null;
-
-                                break;
-                        }
-                    }
-
-                    // Runs for every entry, so the row from the lowest detail index (the first
-                    // recorded) ends as the current row.
-                    dgv.SetCurrentRow(rowIndex);
+                    dgv.DeleteRows((int[])rowIndexes.ToArray(typeof(int)));
                 }
+                dgv.EnableMenuItems();
             }
-            // Undo stays enabled whether or not any row was restored.
+            // Undo stays enabled whether or not any row was taken away.
             this.moduleUndoRedoHandler.SetUndoEnabled(true);
         }
 
         /// <summary>
-        /// Re-inserts deleted rows using the same detail layout and reverse order as Undo_AddRow.
+        /// Re-inserts deleted rows using the same detail layout as Undo_AddRow, walked in reverse order.
         /// </summary>
         private void Undo_DeleteRow(String[] currentUndoArrayListDetail)
         {

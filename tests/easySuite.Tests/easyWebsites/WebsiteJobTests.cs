@@ -706,6 +706,38 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void UndoOfAnAddedRatingPastADeletedOneTakesAwayThatRatingAndRedoBringsItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				// A rating added and deleted (hidden), Gem added; Edit > Undo, Edit > Redo, Edit > Undo, File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<string> shown = () => string.Join(",", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGID"] + " " + r["RATINGNAME"]));
+				string before = shown();
+				string name = "Ace " + unique;
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = name; d.textBoxDescription.Text = "8"; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Count - 1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				name = "Gem " + unique;
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = name; d.textBoxDescription.Text = "9"; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				string added = shown();
+
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, shown());
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(added, shown());
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(before, string.Join(",", new Ratings().LoadByModule(7).Select("Convert(RATINGISDELETED, 'System.Boolean') = false", "").Select(r => r["RATINGID"] + " " + r["RATINGNAME"])));
+			});
+		}
+
+		[Fact]
 		public void ANewWebsiteSavedAndTheQuiltManufacturersOpenedAddNoRecentEntryWithoutAName()
 		{
 			run((suite, module, driver) =>
