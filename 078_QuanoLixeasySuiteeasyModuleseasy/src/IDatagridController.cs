@@ -2296,6 +2296,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             if (moduleManufacturersDataTable != null)
             {
                 QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleManufacturers moduleManufacturers = new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.ModuleManufacturers();
+                // A link added this session takes its maker's deleted flag, so the link of a maker
+                // whose Add was undone is not stored either (UserModuleManufacturers.SaveData).
+                Manufacturers manufacturers = new Manufacturers();
+                foreach (DataRow link in moduleManufacturersDataTable.Select("", "", DataViewRowState.Added))
+                {
+                    DataRow maker = manufacturers.Find(this.dataTable, Convert.ToInt32(link[moduleManufacturers.FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()));
+                    if (maker != null)
+                    {
+                        link[moduleManufacturers.FIELD_MODULEMANUFACTURERISDELETED] = maker[manufacturers.FIELD_MANUFACTURERISDELETED];
+                    }
+                }
                 returnValue = moduleManufacturers.Save(moduleManufacturersDataTable);
             }
             else

@@ -788,6 +788,23 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AMakerAddedAndUndoneBeforeSaveAllLeavesNoModuleLinkStored()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers);
+				// Named to sort last: the Add leaves the grid's last row current, and Undo takes back the current row.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Zzz Xenia " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				string id = chart.currentGrid.CurrentDataView.Table.Select("MANUFACTURERNAME = 'Zzz Xenia " + unique + "'").Single()["MANUFACTURERID"].ToString();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				// Neither the maker nor its link is stored, so no maker added later under this id shows in the module.
+				Assert.Equal("0", userRows("SELECT COUNT(*) FROM MODULEMANUFACTURER WHERE MODULEMANUFACTURERMANUFACTURERID = " + id));
+			});
+		}
+
+		[Fact]
 		public void ShowDeletedOnAnEmptiedPatternsGridShowsTheDeletedRowsAndHidesThemAgain()
 		{
 			run((suite, module, driver) =>

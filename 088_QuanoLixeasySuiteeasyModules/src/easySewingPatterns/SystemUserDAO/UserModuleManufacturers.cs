@@ -172,6 +172,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             switch (systemDataRow.RowState)
             {
                 case DataRowState.Added:
+                    // A link added and deleted again before the save (its maker's Add undone or the
+                    // maker deleted) is not stored: MODULEMANUFACTURER_INSERT writes it as not deleted.
+                    if (new CommonConvertFunctions().ConvertStringToBoolean(systemDataRow[FIELD_MODULEMANUFACTURERISDELETED].ToString()))
+                    {
+                        return true;
+                    }
                     changeCode = easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD;
                     break;
                 case DataRowState.Deleted:
