@@ -96,6 +96,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
             }
         }
 
+        /// <summary>
+        /// Empty override: as its Form_Closing, the brand chart leaves the module's list of open charts alone.
+        /// </summary>
+        public override void Form_Closed(object sender, System.EventArgs e)
+        {
+        }
+
         public override bool LoadChart(int chartIndex, string fileName, string location, string size, string windowState)
         {
             bool success = false;

@@ -338,6 +338,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
 			this.Load += new System.EventHandler(this.Form_Load);
 			this.Activated += new System.EventHandler(this.Form_Activated);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Closing);
+			this.Closed += new System.EventHandler(this.Form_Closed);
 			this.Resize += new System.EventHandler(this.Form_Resize);
 			this.TextChanged += new System.EventHandler(this.IChartView_TextChanged);
 			this.panelButtons.ResumeLayout(false);
@@ -544,7 +545,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
 
         /// <summary>
         /// Asks whether to save unsaved changes before the chart closes. Unless a save was
-        /// cancelled, it tells the module the chart is gone; it clears the status bar text.
+        /// cancelled, it clears the associations panel; it clears the status bar text.
         /// </summary>
         public virtual void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -596,14 +597,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                 }
             }
 
-            if (currentModule != null && !cancelEvent)
-            {
-                // These run whether or not the user saved. They must run before the slot at
-                // currentChartIndex is cleared, while the module can still reach this chart.
-                currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
-                currentModule.ClearOpenedChartsItem(currentChartIndex);
-            }
-
 
             if (currentModule != null && !cancelEvent)
             {
@@ -614,6 +607,21 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
             if (currentInfoPanelView != null)
             {
                 currentInfoPanelView.SetStatusBar_Process("");
+            }
+        }
+
+        /// <summary>
+        /// Tells the module the chart is gone, once it is closed: a chart that answered its question
+        /// stays open, and one of the module's charts, when a later chart cancels File > Exit.
+        /// </summary>
+        public virtual void Form_Closed(object sender, System.EventArgs e)
+        {
+            if (currentModule != null)
+            {
+                // These run whether or not the user saved. They must run before the slot at
+                // currentChartIndex is cleared, while the module can still reach this chart.
+                currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
+                currentModule.ClearOpenedChartsItem(currentChartIndex);
             }
         }
 

@@ -684,6 +684,27 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void FileExitCancelledInTheSaveDialogOfTheSecondChartKeepsTheFirstOneOfTheModulesCharts()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two new charts with a thread each; File > Exit, No for the first, Yes and Cancel in the Save dialog for the second.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = module.openChartsManager.currentChartView;
+				first.currentDatagridView.AddRow(1, 1);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileExit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.False(first.IsDisposed);
+				Assert.Contains(first, module.openChartsManager.openedCharts);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
@@ -805,6 +826,13 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		/// </summary>
 		private void run(Action<FormeasySuite, easyThread, DialogDriver> job)
 		{
+			// New charts open in the shipped placement, whatever chart an earlier job left current at File > Exit.
+			Preference placement = new Preference();
+			placement.Load();
+			placement.NewChart_Window_Size = "{Width=640, Height=480}";
+			placement.NewChart_Window_Location = "{X=0,Y=0}";
+			placement.NewChart_Window_WindowState = "Normal";
+			placement.Save();
 			ModuleJobs.Run<easyThread>(fixture, 1, (suite, module, driver) =>
 			{
 				job(suite, module, driver);
