@@ -43,7 +43,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
         }
 
         /// <summary>
-        /// Performs the current entry of the Redo list.
+        /// Performs the newest entry of the Redo list that was undone.
         /// </summary>
         private void performRedoAction()
         {
@@ -51,8 +51,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
             // back to false.
             isRedoing = true;
 
-            // Validate redo
-            if ((redoCurrentActionIndex < 0) || (listIndex_Detail < 0))
+            // Validate redo: the entry after the newest action done is the newest one undone;
+            // with none, nothing is redone.
+            if ((redoArrayList[redoCurrentActionIndex + 1, listIndex_Action] == null) || (listIndex_Detail < 0))
             {
                 easyModule mod = getCurrentModule();
 
@@ -83,6 +84,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
             }
             else
             {
+                // The action redone is done again.
+                IncrementRedoCurrentActionIndex();
                 char[] charDelimiter = getCharDelimiter();
 
                 string[] currentRedoArrayListDetail;

@@ -966,6 +966,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                             }
                         }
                     }
+
+                    // The action undone is the one Redo replays next: the redo list's index, which
+                    // stands on the newest action done, comes down with the undo list's.
+                    if (moduleUndoRedoHandler != null && moduleUndoRedoHandler.moduleRedoHandler != null)
+                    {
+                        moduleUndoRedoHandler.moduleRedoHandler.DecrementRedoCurrentActionIndex();
+                    }
                 }
             }
 

@@ -397,6 +397,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                     this.moduleRedoHandler.IncrementRedoCurrentActionIndex();
                     this.moduleRedoHandler.redoArrayList[moduleRedoHandler.redoCurrentActionIndex, moduleRedoHandler.listIndex_Action] = System.Convert.ToString(actionTypeIndex);
                     this.moduleRedoHandler.redoArrayList[moduleRedoHandler.redoCurrentActionIndex, moduleRedoHandler.listIndex_Detail] = strDetail;
+                    // A new action ends the redo of the actions undone before it.
+                    this.moduleRedoHandler.redoArrayList[moduleRedoHandler.redoCurrentActionIndex + 1, moduleRedoHandler.listIndex_Action] = null;
                 }//if (!this.moduleRedoHandler.isRedoing && !this.moduleUndoHandler.isUndoing)
             }
         }

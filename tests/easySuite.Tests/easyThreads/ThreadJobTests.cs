@@ -796,6 +796,40 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void RedoAfterTwoUndosOfMoveThreadsReplaysEachUndoneMoveOnceAndThenNothing()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Move Threads of Dark Red and Green before row 1, Edit > Undo twice, Edit > Redo three times.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(1);
+				((DataGrid)grid).Select(2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Dark Red,Green,Red,Blue", names(grid));
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+				edit.menuItemEditRedo.PerformClick();
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Dark Red,Green,Red,Blue", names(grid));
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Dark Red,Green,Red,Blue", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsWithinAChartWhoseTitleAnotherChartHasMovesTheRowsThere()
 		{
 			run((suite, module, driver) =>
