@@ -337,6 +337,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
 			this.Text = "Thread Chart";
 			this.Load += new System.EventHandler(this.Form_Load);
 			this.Activated += new System.EventHandler(this.Form_Activated);
+			// Mono leaves out Activated for a chart picked from the Window menu that it never deactivated (one a recent entry or
+			// File > New opened behind the chart in front); the focus it gives the chart makes it the current chart all the same.
+			this.GotFocus += new System.EventHandler(this.Form_Activated);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Closing);
 			this.Closed += new System.EventHandler(this.Form_Closed);
 			this.Resize += new System.EventHandler(this.Form_Resize);

@@ -858,6 +858,32 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite; a chart left with changes is not saved.
 		/// </summary>
+		[Fact]
+		public void FileCloseAfterWindowMenuPicksTheEarlierChartClosesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New twice: Mono opens Thread Chart 2 behind Thread Chart 1, and it becomes the current chart.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Application.DoEvents();
+				IChartView first = module.openChartsManager.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Application.DoEvents();
+				IChartView second = module.openChartsManager.currentChartView;
+				// Window > Thread Chart 1, chosen in the Window menu as a click opens it.
+				BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+				MenuItem window = ((Menu)typeof(Form).GetProperty("ActiveMenu", flags).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Window");
+				typeof(MenuItem).GetMethod("PopulateWindowMenu", flags).Invoke(window, null);
+				typeof(MenuItem).GetMethod("PerformPopup", flags).Invoke(window, null);
+				window.MenuItems.Cast<MenuItem>().Single(m => m.Text.EndsWith(" " + first.Text)).PerformClick();
+				// File > Close closes Thread Chart 1, the chart picked, and leaves Thread Chart 2 open.
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.True(first.IsDisposed);
+				Assert.False(second.IsDisposed);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyThread, DialogDriver> job)
 		{
 			// New charts open in the shipped placement, whatever chart an earlier job left current at File > Exit.
