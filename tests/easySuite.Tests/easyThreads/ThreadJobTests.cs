@@ -684,6 +684,27 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void FileExitCancelledInTheSaveDialogOfTheSecondChartKeepsTheFirstOneOfTheModulesCharts()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two new charts with a thread each; File > Exit, No for the first, Yes and Cancel in the Save dialog for the second.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = module.openChartsManager.currentChartView;
+				first.currentDatagridView.AddRow(1, 1);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileExit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.False(first.IsDisposed);
+				Assert.Contains(first, module.openChartsManager.openedCharts);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
@@ -775,6 +796,40 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void RedoAfterTwoUndosOfMoveThreadsReplaysEachUndoneMoveOnceAndThenNothing()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Move Threads of Dark Red and Green before row 1, Edit > Undo twice, Edit > Redo three times.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(1);
+				((DataGrid)grid).Select(2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Dark Red,Green,Red,Blue", names(grid));
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+				edit.menuItemEditRedo.PerformClick();
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Dark Red,Green,Red,Blue", names(grid));
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Dark Red,Green,Red,Blue", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsWithinAChartWhoseTitleAnotherChartHasMovesTheRowsThere()
 		{
 			run((suite, module, driver) =>
@@ -803,8 +858,41 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite; a chart left with changes is not saved.
 		/// </summary>
+		[Fact]
+		public void FileCloseAfterWindowMenuPicksTheEarlierChartClosesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New twice: Mono opens Thread Chart 2 behind Thread Chart 1, and it becomes the current chart.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Application.DoEvents();
+				IChartView first = module.openChartsManager.currentChartView;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Application.DoEvents();
+				IChartView second = module.openChartsManager.currentChartView;
+				// Window > Thread Chart 1, chosen in the Window menu as a click opens it.
+				BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+				MenuItem window = ((Menu)typeof(Form).GetProperty("ActiveMenu", flags).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Window");
+				typeof(MenuItem).GetMethod("PopulateWindowMenu", flags).Invoke(window, null);
+				typeof(MenuItem).GetMethod("PerformPopup", flags).Invoke(window, null);
+				window.MenuItems.Cast<MenuItem>().Single(m => m.Text.EndsWith(" " + first.Text)).PerformClick();
+				// File > Close closes Thread Chart 1, the chart picked, and leaves Thread Chart 2 open.
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.True(first.IsDisposed);
+				Assert.False(second.IsDisposed);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyThread, DialogDriver> job)
 		{
+			// New charts open in the shipped placement, whatever chart an earlier job left current at File > Exit.
+			Preference placement = new Preference();
+			placement.Load();
+			placement.NewChart_Window_Size = "{Width=640, Height=480}";
+			placement.NewChart_Window_Location = "{X=0,Y=0}";
+			placement.NewChart_Window_WindowState = "Normal";
+			placement.Save();
 			ModuleJobs.Run<easyThread>(fixture, 1, (suite, module, driver) =>
 			{
 				job(suite, module, driver);
