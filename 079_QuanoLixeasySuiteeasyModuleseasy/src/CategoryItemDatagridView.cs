@@ -255,7 +255,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
                 // added, to that position.
                 if (rowIndex == -1)
                 {
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1; // just added
+                    rowIndex = getRowIndex(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1]); // just added, where the view shows it
                 }
                 else
                 {

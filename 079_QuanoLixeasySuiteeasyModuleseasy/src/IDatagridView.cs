@@ -3140,14 +3140,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 			if ((this.CurrentDataView != null) && (this.CurrentDataView.Count > 0))
 			{
-				this.SetCurrentRow(this.CurrentDataView.Count - 1);
+				// The new row is the table's last; the view shows it where its sort puts it.
+				int addedRowIndex = this.getRowIndex(this.CurrentDataView.Table.Rows[this.CurrentDataView.Table.Rows.Count - 1]);
+				this.SetCurrentRow(addedRowIndex);
 
 				// The new row's name (the column after the id) is open for typing.
 				if ((this.TableStyles.Count > 0) && (this.TableStyles[0].GridColumnStyles.Count > 1))
 				{
 					this.Focus();
-					this.CurrentCell = new DataGridCell(this.CurrentDataView.Count - 1, 1);
-					this.BeginEdit(this.TableStyles[0].GridColumnStyles[1], this.CurrentDataView.Count - 1);
+					this.CurrentCell = new DataGridCell(addedRowIndex, 1);
+					this.BeginEdit(this.TableStyles[0].GridColumnStyles[1], addedRowIndex);
 				}
 			}
 			this.IsDirty = true;

@@ -249,8 +249,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
             {
                 if (rowIndex == -1)
                 {
-                    // Counts table rows, not the filtered view.
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1;
+                    // The new row, the table's last, is selected where the view shows it.
+                    rowIndex = getRowIndex(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1]);
                 }
                 else
                 {

@@ -264,10 +264,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
             {
                 if (rowIndex == -1)
                 {
-                    // The index comes from the count of table rows, not the filtered view. For
-                    // example, 5 table rows gives index 4, even when some of them are hidden by
-                    // the filter.
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1;
+                    // The new row, the table's last, is selected where the view shows it.
+                    rowIndex = getRowIndex(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1]);
                 }
                 else
                 {

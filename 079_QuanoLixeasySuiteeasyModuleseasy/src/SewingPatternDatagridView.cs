@@ -357,11 +357,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 																			imagefilename, 
 																			embeddedimage)
 																		;
-				// With -1 the new row stays where the controller put it, at the last table row.
-				// Any other index moves that row to the given position.
+				// With -1 the new row, the last table row, is selected where the sorted view shows
+				// it. Any other index moves that row to the given position.
 				if (rowIndex == -1)
 				{
-					rowIndex						= CurrentDataView.Table.Rows.Count - 1;
+					rowIndex						= getRowIndex(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1]);
 				}
 				else
 				{

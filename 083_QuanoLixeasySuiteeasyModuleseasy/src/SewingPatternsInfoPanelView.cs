@@ -259,7 +259,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView 
 			SewingPatterns sewingpatterns = null;
 			int manufacturerid;
 			int ratingid;
-			int displayorder;
 			string number;
 			string name;
 			string description;
@@ -293,15 +292,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView 
 						}
 
 						if (currentDatagridView != null) {
-							displayorder = 0;
-
-							if (currentDatagridView.CurrentDataView != null) {
-								// The new row's display order equals the number of rows in the
-								// current view. With 4 rows the new one gets 4, which puts it
-								// last.
-								displayorder = currentDatagridView.CurrentDataView.Count;
-							}
-
 							number = "";
 							name = "";
 							description = "";
@@ -332,7 +322,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView 
 
 							// The row is added through the grid, not the controller. The data is
 							// only stored when Save runs later.
-							currentDatagridView.AddRow(displayorder, manufacturerid, number, name, description, ratingid,
+							currentDatagridView.AddRow(-1, manufacturerid, number, name, description, ratingid,
 									imagefilename, embeddedimagefilename);
 
 							currentDatagridView.EnableMenuItems();

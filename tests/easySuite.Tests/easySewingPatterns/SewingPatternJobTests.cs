@@ -824,6 +824,30 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void UndoOfAnAddInTheRatingsGridSortedByNameTakesAwayTheRowAddedAndSaveAllStoresNone()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesRatings);
+				DataView view = chart.currentGrid.CurrentDataView;
+				Func<string> shown = () => string.Join(",", view.Cast<DataRowView>().Select(r => r["RATINGID"]));
+				// The Name heading clicked: the new rating, without a name, shows first.
+				view.Sort = "RATINGNAME";
+				string before = shown();
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				string id = chart.currentGrid.dataTable.Rows[chart.currentGrid.dataTable.Rows.Count - 1]["RATINGID"].ToString();
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, shown());
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Contains(id, shown());
+				edit.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("0", userRows("SELECT COUNT(*) FROM RATING WHERE RATINGID = " + id));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

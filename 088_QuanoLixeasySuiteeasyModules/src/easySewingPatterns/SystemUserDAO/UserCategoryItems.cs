@@ -193,6 +193,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             switch (systemDataRow.RowState)
             {
                 case DataRowState.Added:
+                    // A category added and deleted again before the save (an Add undone) is not stored:
+                    // it would be stored as a deleted row the user never kept.
+                    if (new CommonConvertFunctions().ConvertStringToBoolean(systemDataRow[FIELD_CATEGORYITEMISDELETED].ToString()))
+                    {
+                        return true;
+                    }
                     changeCode = easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD;
                     break;
                 case DataRowState.Deleted:

@@ -211,6 +211,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             switch (systemDataRow.RowState)
             {
                 case DataRowState.Added:
+                    // A rating added and deleted again before the save (an Add undone) is not stored:
+                    // RATING_INSERT would write it as not deleted.
+                    if (new CommonConvertFunctions().ConvertStringToBoolean(systemDataRow[FIELD_RATINGISDELETED].ToString()))
+                    {
+                        return true;
+                    }
                     changeCode = easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD;
                     break;
                 case DataRowState.Deleted:

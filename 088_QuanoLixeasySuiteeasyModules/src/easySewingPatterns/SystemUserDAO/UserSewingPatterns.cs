@@ -388,6 +388,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             easySewingPatternsSystemUserDAO_Handler.ChangeCode changeCode = easySewingPatternsSystemUserDAO_Handler.ChangeCode.CHANGE;
             if (systemDataRow.RowState == DataRowState.Added)
             {
+                // A pattern added and deleted again before the save (an Add undone) is not stored:
+                // it would be stored as a deleted row the user never kept.
+                if (new CommonConvertFunctions().ConvertStringToBoolean(systemDataRow[FIELD_SEWINGPATTERNISDELETED].ToString()))
+                {
+                    return true;
+                }
                 changeCode = easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD;
             }
 

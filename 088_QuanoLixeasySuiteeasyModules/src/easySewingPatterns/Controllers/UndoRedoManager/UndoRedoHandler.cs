@@ -127,6 +127,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
 
             try
             {
+                // An Add leaves the new row's name open for typing: the edit is ended before the row
+                // goes, or Mono's grid keeps its box drawn where the row was.
+                if (isUndo && (actionType == ActionType.AddRow))
+                {
+                    grid.EndEdit(grid.dgTableStyle.GridColumnStyles[grid.CurrentCell.ColumnNumber], grid.CurrentRowIndex, false);
+                    grid.BindingContext[grid.DataSource, grid.DataMember].EndCurrentEdit();
+                }
+
                 foreach (DataRow dataRow in findRows(grid, data))
                 {
                     switch (actionType)
