@@ -242,11 +242,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 
 			if (this.CurrentDataView != null)
 			{
-				// -1 means the new row is left as the last table row. Any other index moves it
-				// there. Nothing happens if the view is null.
+				// -1 means the new row is left as the last table row, selected where the view
+				// shows it. Any other index moves it there. Nothing happens if the view is null.
 				if (rowIndex == -1)
 				{
-					rowIndex						= CurrentDataView.Table.Rows.Count - 1;
+					rowIndex						= getRowIndex(CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1]);
 				}
 				else
 				{

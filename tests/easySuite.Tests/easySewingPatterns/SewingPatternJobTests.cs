@@ -793,10 +793,10 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			run((suite, module, driver) =>
 			{
 				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers);
-				// Named to sort last: the Add leaves the grid's last row current, and Undo takes back the current row.
-				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Zzz Xenia " + unique; DialogDriver.Press(v, "OK"); });
+				// Named to sort first: the Add makes the row added current wherever the sorted grid shows it, and Undo takes it back.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Aaa Xenia " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
-				string id = chart.currentGrid.CurrentDataView.Table.Select("MANUFACTURERNAME = 'Zzz Xenia " + unique + "'").Single()["MANUFACTURERID"].ToString();
+				string id = chart.currentGrid.CurrentDataView.Table.Select("MANUFACTURERNAME = 'Aaa Xenia " + unique + "'").Single()["MANUFACTURERID"].ToString();
 				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				// Neither the maker nor its link is stored, so no maker added later under this id shows in the module.
