@@ -48,6 +48,18 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 		
 		
 		/// <summary>
+		/// Each control the chart holds, nested ones too, routes its GotFocus through Form_Activated.
+		/// </summary>
+		public virtual void Form_ControlAdded(object sender, ControlEventArgs e)
+		{
+			e.Control.GotFocus += new System.EventHandler(this.Form_Activated);
+			e.Control.ControlAdded += new ControlEventHandler(this.Form_ControlAdded);
+			foreach (Control control in e.Control.Controls) {
+				Form_ControlAdded(sender, new ControlEventArgs(control));
+			}
+		}
+		
+				/// <summary>
 		/// hasReset is set once per focus gain and cleared again in Form_LostFocus.
 		/// </summary>
 		public virtual void Form_GotFocus(object sender, System.EventArgs e)

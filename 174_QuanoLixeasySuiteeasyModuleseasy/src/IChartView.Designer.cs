@@ -107,6 +107,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 			this.ShowInTaskbar = false;
 			this.Text = "Website ChartView";
 			this.Activated += new System.EventHandler(this.Form_Activated);
+			// Mono raises no Activated for a chart picked from the Window menu; it gives the focus to a control of the chart
+			// (the info panel's Add button, the grid), and that focus makes it the current chart all the same.
+			this.ControlAdded += new System.Windows.Forms.ControlEventHandler(this.Form_ControlAdded);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Closing);
 			this.Load += new System.EventHandler(this.Form_Load);
 			this.TextChanged += new System.EventHandler(this.IChartView_TextChanged);

@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyWebsites;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
@@ -1068,6 +1069,32 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			saved.NewChartOnStartup = false;
 			saved.TreeImageSizeType = "SMALL";
 			saved.Save();
+		}
+
+		[Fact]
+		public void FileCloseAfterWindowMenuPicksTheEarlierWebsiteClosesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New twice: Website 2 becomes the current chart.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				Application.DoEvents();
+				IChartView first = module.openChartsManager.currentChart;
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				Application.DoEvents();
+				IChartView second = module.openChartsManager.currentChart;
+				// Window > Website 1, chosen in the Window menu as a click opens it.
+				BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+				MenuItem window = ((Menu)typeof(Form).GetProperty("ActiveMenu", flags).GetValue(suite, null))
+					.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Window");
+				typeof(MenuItem).GetMethod("PopulateWindowMenu", flags).Invoke(window, null);
+				typeof(MenuItem).GetMethod("PerformPopup", flags).Invoke(window, null);
+				window.MenuItems.Cast<MenuItem>().Single(m => m.Text.EndsWith(" " + first.Text)).PerformClick();
+				// File > Close closes Website 1, the chart picked, and leaves Website 2 open.
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.True(first.IsDisposed);
+				Assert.False(second.IsDisposed);
+			});
 		}
 
 		/// <summary>
