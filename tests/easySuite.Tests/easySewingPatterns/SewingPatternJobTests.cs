@@ -52,7 +52,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				module.OpenChart(1901);
 				IChartView sample = module.openChartsManager.currentChart;
 				MenuItem keywords = ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords;
-				keywords.PerformClick();
+				systemTable(module, keywords);
 				Assert.NotSame(sample, module.openChartsManager.currentChart);
 				sample.Activate();
 				Application.DoEvents();
