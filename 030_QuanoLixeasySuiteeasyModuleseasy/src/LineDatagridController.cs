@@ -176,15 +176,20 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
             if (success)
                 success = SaveColumnData();
             // A folder added this session takes its line's deleted flag, so the folder of a line
-            // whose Add was undone is not stored either (UserCategoryItems.SaveData).
+            // whose Add was undone is not stored either (UserCategoryItems.SaveData). The folders
+            // added under a name go, in order, with the last lines of that name, so a line added
+            // again under the name of one undone or deleted before has its folder.
             if (categoryItemsDataTable != null)
             {
                 QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.CategoryItems catitem = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.CategoryItems();
                 foreach (DataRow folder in categoryItemsDataTable.Select("", "", DataViewRowState.Added))
                 {
-                    DataRow added = line.Find(dataTable, folder[catitem.FIELD_CATEGORYITEMNAME].ToString());
-                    if (added != null)
-                        folder[catitem.FIELD_CATEGORYITEMISDELETED] = added[line.FIELD_LINEISDELETED];
+                    String name = folder[catitem.FIELD_CATEGORYITEMNAME].ToString().Replace("'", "''");
+                    DataRow[] folders = categoryItemsDataTable.Select(catitem.FIELD_CATEGORYITEMNAME + " = '" + name + "'", "", DataViewRowState.Added);
+                    DataRow[] lines = dataTable.Select(line.FIELD_LINENAME + " = '" + name + "'");
+                    Int32 index = lines.Length - folders.Length + Array.IndexOf(folders, folder);
+                    if (index >= 0)
+                        folder[catitem.FIELD_CATEGORYITEMISDELETED] = lines[index][line.FIELD_LINEISDELETED];
                 }
             }
             if (success)

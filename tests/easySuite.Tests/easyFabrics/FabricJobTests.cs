@@ -762,6 +762,26 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ALineAddedAgainUnderTheNameOfAnUndoneOneHasItsFolderStored()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesLines.PerformClick();
+				// The Lines chart's Add of a line, Edit > Undo, File > Save All; the Add of a line of that name again, File > Save All:
+				// the line stored live has its folder.
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Aster Solids " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Aster Solids " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				DataRow folder = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Aster Solids " + unique + "'").Single();
+				Assert.False(Convert.ToBoolean(folder["CATEGORYITEMISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
