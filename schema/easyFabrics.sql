@@ -248,6 +248,18 @@ INSERT INTO PREFERENCE VALUES (520, 5, 'ASKSAEXPIRED', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (521, 5, 'TREEIMAGESIZETYPE', 'Small', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (522, 5, 'LINKPANELIMAGESIZETYPE', 'Small', false, 'ADD');
 
+-- The module's categories in the user database as well (without a CHANGECODE, so the merge over the system rows
+-- leaves them be): CategoryItems.LoadByModule reads the user's own category items joined with the user database's
+-- CATEGORY and MODULECATEGORY, so a maker's folder stored by the user is found as the parent of its line's folder.
+INSERT INTO CATEGORY VALUES (501, 0, 'Fabrics', 'Folders of fabrics', false, NULL);
+INSERT INTO CATEGORY VALUES (502, 0, 'MEASUREMENTS', 'Units a fabric is measured in', false, NULL);
+INSERT INTO CATEGORY VALUES (503, 0, 'PRECUTS', 'Pre-cut fabric bundles', false, NULL);
+INSERT INTO CATEGORY VALUES (504, 0, 'RATINGS', 'Grades of an inventory or wish list fabric', false, NULL);
+INSERT INTO MODULECATEGORY (MODULECATEGORYID, MODULECATEGORYMODULEID, MODULECATEGORYCATEGORYID, MODULECATEGORYISDELETED) VALUES (501, 5, 501, false);
+INSERT INTO MODULECATEGORY (MODULECATEGORYID, MODULECATEGORYMODULEID, MODULECATEGORYCATEGORYID, MODULECATEGORYISDELETED) VALUES (502, 5, 502, false);
+INSERT INTO MODULECATEGORY (MODULECATEGORYID, MODULECATEGORYMODULEID, MODULECATEGORYCATEGORYID, MODULECATEGORYISDELETED) VALUES (503, 5, 503, false);
+INSERT INTO MODULECATEGORY (MODULECATEGORYID, MODULECATEGORYMODULEID, MODULECATEGORYCATEGORYID, MODULECATEGORYISDELETED) VALUES (504, 5, 504, false);
+
 -- ------------------------------------------------------------------------------------------------------------------
 -- The fabrics with their category item and keyword links: in the system database its own; in the user
 -- database its own fabrics and, through the linked table SYSTEMFABRIC, the shipped fabrics the user filed under a

@@ -1930,6 +1930,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                         lineCategoryItemID = GetCategoryItem(categoryID, manufacturerName);
 
                     int fabricCategoryItemID = GetCategoryItem(categoryID, lineName, lineCategoryItemID);
+                    // A line added on the Lines chart while its maker had no folder has its folder at
+                    // the top of the tree (LineDatagridController.Add).
+                    if (fabricCategoryItemID == 0)
+                        fabricCategoryItemID = GetCategoryItem(categoryID, lineName, 0);
                     // When the fabric add fails, fabricID stays 0. The link is still attempted,
                     // and its result replaces the add result.
                     returnValue = AddModuleItemCategoryItem(fabricID, fabricCategoryItemID);

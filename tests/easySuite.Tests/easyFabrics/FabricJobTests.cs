@@ -782,6 +782,41 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ALineAddedOnTheChartHangsUnderItsMakersFolderAndAFabricImportedIntoItIsFiledThere()
+		{
+			run((suite, module, driver) =>
+			{
+				Action<string> import = (rows) =>
+				{
+					string file = Path.Combine(fixture.Root, "lines-" + Guid.NewGuid().ToString("N") + ".csv");
+					File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n" + rows);
+					Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				};
+				// A maker and line imported, so the maker's folder is stored; on the Lines chart a line of that maker and one of a
+				// maker with no folder, File > Save All; then File > Import of a fabric into each line, the second maker getting its
+				// folder from a new line of the same file.
+				import("Heron " + unique + ",Heron Basics " + unique + ",Heron Teal " + unique + ",1,Yards,,,Heron " + unique + ",,\r\n");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesLines.PerformClick();
+				foreach (string[] line in new[] { new[] { "Heron " + unique, "Heron Prints " + unique }, new[] { "Riverbend Mills", "Reed Twill " + unique } })
+				{
+					driver.On<LineAddEditItemView>(v => { v.comboBoxFabricManufacturer.SelectedItem = line[0]; v.textBoxName.Text = line[1]; DialogDriver.Press(v, "OK"); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				import("Heron " + unique + ",Heron Prints " + unique + ",Heron Plum " + unique + ",1,Yards,,,Heron " + unique + ",,\r\n"
+					+ "Riverbend Mills,River Stripes " + unique + ",River Blue " + unique + ",1,Yards,,,Heron " + unique + ",,\r\n"
+					+ "Riverbend Mills,Reed Twill " + unique + ",Reed Ash " + unique + ",1,Yards,,,Heron " + unique + ",,\r\n");
+				DataTable folders = new CategoryItems().Load(), links = new ModuleItemCategoryItems().Load(), fabrics = new Fabrics().Load();
+				Func<string, DataRow> folder = name => folders.Select("CATEGORYITEMNAME = '" + name + " " + unique + "'").Single();
+				Func<string, string> filedIn = name => links.Select("MODULEITEMCATEGORYITEMMODULEID = 5 AND MODULEITEMCATEGORYITEMMODULEITEMID = "
+					+ fabrics.Select("FABRICNAME = '" + name + " " + unique + "'").Single()["FABRICID"]).Single()["MODULEITEMCATEGORYITEMCATEGORYITEMID"].ToString();
+				Assert.Equal(folder("Heron")["CATEGORYITEMID"].ToString(), folder("Heron Prints")["CATEGORYITEMPARENTID"].ToString());
+				Assert.Equal(folder("Heron Prints")["CATEGORYITEMID"].ToString(), filedIn("Heron Plum"));
+				Assert.Equal(folder("Reed Twill")["CATEGORYITEMID"].ToString(), filedIn("Reed Ash"));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>

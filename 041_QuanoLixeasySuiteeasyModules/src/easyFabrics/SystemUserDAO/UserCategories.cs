@@ -191,9 +191,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             DataTable
                 userDataTable = objDAOHandler.GetUserDataTable(SP_SELECT_BYMODULE, parameters, TABLE_NAME);
 
-            // Rows are matched on the module id column qualified by its table name, not on the
-            // category id.
-            systemDataTable = objDAOHandler.LoadUserData(systemDataTable, userDataTable, "MODULECATEGORY.MODULECATEGORYMODULEID", FIELD_CATEGORYISDELETED, moduleid);
+            // The query gives the module's categories only; rows are matched on the category id, as
+            // Load does (the query names no column MODULECATEGORY.MODULECATEGORYMODULEID).
+            systemDataTable = objDAOHandler.LoadUserData(systemDataTable, userDataTable, FIELD_CATEGORYID, FIELD_CATEGORYISDELETED);
 
             objDAOHandler = null;
             userDataTable = null;
