@@ -122,6 +122,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
 
             try
             {
+                // A name cell left open is ended in its own row before rows go or come back, or the
+                // grid, bound again, writes its text into the row that then stands at its place.
+                grid.EndEdit(grid.dgTableStyle.GridColumnStyles[grid.CurrentCell.ColumnNumber], grid.CurrentRowIndex, false);
+                grid.BindingContext[grid.DataSource, grid.DataMember].EndCurrentEdit();
+
                 foreach (DataRow dataRow in findRows(grid, data))
                 {
                     switch (actionType)

@@ -597,6 +597,27 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void UndoOfAnAddSortedFirstWhileAnotherNameCellIsOpenStoresEveryNameAsItWas()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				Func<string> live = () => string.Join(",", new Keywords().LoadByModule(6).Select("KEYWORDISDELETED = false", "KEYWORDID").Select(r => r["KEYWORDID"] + " " + r["KEYWORDNAME"]));
+				string before = live();
+
+				// The keyword added is named so it sorts first, and the user clicks Scrappy's name cell.
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				grid.dataTable.Rows[grid.dataTable.Rows.Count - 1]["KEYWORDNAME"] = "Aa " + unique;
+				grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Scrappy"), 1);
+				click(module.editMenuUtility.menuItemEditUndo);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(before, live());
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
