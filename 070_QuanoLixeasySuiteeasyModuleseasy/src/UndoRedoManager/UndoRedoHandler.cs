@@ -15,7 +15,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
     /// with the data of the rows it touched ("count;chart type;chart index;" followed by each
     /// row's values, its first value being the row's id). Undoing an added row marks it deleted
     /// again, undoing a deletion brings the rows back, and undoing an edit puts the edited row
-    /// back as it was loaded; redo does the reverse. A new action empties the redo list.
+    /// back as it was loaded; redo does the reverse. A new action empties its grid's redo list. Undo
+    /// and Redo act on the last action of the grid in front; the other grids' actions stay listed.
     /// </summary>
     public class UndoRedoHandler : IUndoRedoHandler
     {
@@ -29,6 +30,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
             public ActionType actionType;
             public string undoData;
             public string redoData;
+            public IDatagridView grid;
         }
 
         public OpenChartsManager openChartsManager;
@@ -44,7 +46,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
 
         #region lists
         /// <summary>
-        /// Records a new action; whatever could be redone before is dropped.
+        /// Records a new action; whatever could be redone before in its grid is dropped.
         /// </summary>
         public override void AddToUndoList(ActionType actionType, string detail)
         {
@@ -52,9 +54,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
             action.actionType = actionType;
             action.undoData = detail;
             action.redoData = detail;
+            action.grid = getCurrentGrid();
 
             undoList.Add(action);
-            redoList.Clear();
+            redoList.RemoveAll(redoAction => redoAction.grid == action.grid);
         }
 
         public override void AddToUndoList(int currentActionIndex, string detail)
@@ -82,10 +85,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
         #region undo and redo
         public override void Undo(object sender, EventArgs e)
         {
-            if (undoList.Count > 0)
+            int index = lastIndexOfCurrentGrid(undoList);
+            if (index >= 0)
             {
-                UndoRedoAction action = undoList[undoList.Count - 1];
-                undoList.RemoveAt(undoList.Count - 1);
+                UndoRedoAction action = undoList[index];
+                undoList.RemoveAt(index);
 
                 if (apply(action.actionType, action.undoData, true))
                 {
@@ -96,10 +100,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
 
         public override void Redo(object sender, EventArgs e)
         {
-            if (redoList.Count > 0)
+            int index = lastIndexOfCurrentGrid(redoList);
+            if (index >= 0)
             {
-                UndoRedoAction action = redoList[redoList.Count - 1];
-                redoList.RemoveAt(redoList.Count - 1);
+                UndoRedoAction action = redoList[index];
+                redoList.RemoveAt(index);
 
                 if (apply(action.actionType, action.redoData, false))
                 {
@@ -201,6 +206,15 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
             }
 
             return rows;
+        }
+
+        /// <summary>
+        /// The place in the list of the last action done in the grid in front, or -1.
+        /// </summary>
+        private int lastIndexOfCurrentGrid(List<UndoRedoAction> list)
+        {
+            IDatagridView grid = getCurrentGrid();
+            return (grid == null) ? -1 : list.FindLastIndex(action => action.grid == grid);
         }
 
         private IDatagridView getCurrentGrid()

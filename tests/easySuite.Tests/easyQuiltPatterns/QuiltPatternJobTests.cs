@@ -618,6 +618,39 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void UndoAndRedoOfAKeywordsDeleteWithTheRatingsTableInFrontLeaveTheRatingOfItsIdAlone()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesRatings);
+				IChartView ratings = module.openChartsManager.currentChart;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IChartView keywords = module.openChartsManager.currentChart;
+				Func<IChartView, string, string[]> names = (chart, column) => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r[column].ToString()).ToArray();
+
+				// The keyword Beginner (601) is deleted; the rating 601 is Poor.
+				keywords.currentGrid.SetCurrentRow(Array.IndexOf(names(keywords, "KEYWORDNAME"), "Beginner"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+
+				// Window > Ratings: Undo and Redo leave its rows alone.
+				ratings.Activate();
+				Application.DoEvents();
+				Assert.Same(ratings, module.openChartsManager.currentChart);
+				click(module.editMenuUtility.menuItemEditUndo);
+				click(module.editMenuUtility.menuItemEditRedo);
+				Assert.Contains("Poor", names(ratings, "RATINGNAME"));
+
+				// Window > Keywords: Undo brings Beginner back.
+				keywords.Activate();
+				Application.DoEvents();
+				click(module.editMenuUtility.menuItemEditUndo);
+				Assert.Contains("Beginner", names(keywords, "KEYWORDNAME"));
+				click(module.fileMenuUtility.menuItemFileSave);
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
