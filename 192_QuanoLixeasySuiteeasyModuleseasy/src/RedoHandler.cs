@@ -64,7 +64,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                     if (this.openChartsManager.currentModule != null)
                     {
                         int controlIndex = this.openChartsManager.currentModule.getControlIndex("findTextBox");
-                        if (this.openChartsManager.currentModule.mdiParent != null)
+                        // The suite has no find box of that name: the control found is cast only when it is a TextBox.
+                        if (this.openChartsManager.currentModule.mdiParent != null
+                            && this.openChartsManager.currentModule.mdiParent.Controls[controlIndex].GetType() == System.Type.GetType("System.Windows.Forms.TextBox"))
                         {
                             TextBox txtBox = (TextBox)this.openChartsManager.currentModule.mdiParent.Controls[controlIndex];
                         }

@@ -67,7 +67,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 {
                     index = openChartsManager.currentModule.getControlIndex("findTextBox");
 
-                    if (openChartsManager.currentModule.mdiParent != null)
+                    // The suite has no find box of that name: the control found is cast only when it is a TextBox.
+                    if (openChartsManager.currentModule.mdiParent != null
+                        && openChartsManager.currentModule.mdiParent.Controls[index].GetType() == System.Type.GetType("System.Windows.Forms.TextBox"))
                     {
                         tb = (TextBox)openChartsManager.currentModule.mdiParent.Controls[index];
 

@@ -739,6 +739,20 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void EditUndoAndRedoWithNothingRecordedDoNothingAndTheProgramGoesOn()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, Edit > Undo, Edit > Redo: nothing is recorded yet.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Same(chart, module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
 		public void ANewWebsiteSavedAndTheQuiltManufacturersOpenedAddNoRecentEntryWithoutAName()
 		{
 			run((suite, module, driver) =>
