@@ -54,10 +54,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
         private void performRedoAction()
         {
             this.isRedoing = true;
-            // A negative action index means the redo list is empty, and a negative detail column
-            // index means the list is not set up; either way nothing is replayed and isRedoing is
-            // reset before returning.
-            if (redoCurrentActionIndex < 0 || listIndex_Detail < 0)
+            // The entry after the newest action done is the newest one undone: with none (or the index below
+            // the list, after an undo cleared it), nothing is redone; a negative detail column index means the
+            // list is not set up; either way nothing is replayed and isRedoing is reset before returning.
+            if (redoCurrentActionIndex < -1 || this.redoArrayList[redoCurrentActionIndex + 1, listIndex_Action] == null || listIndex_Detail < 0)
             {
                 if (this.openChartsManager != null)
                 {
@@ -75,6 +75,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 isRedoing = false;
                 return;
             }
+            // The action redone is done again.
+            this.IncrementRedoCurrentActionIndex();
 
             string[] currentDetailArray;
             // A missing detail string is turned into a single empty element, so every redo method

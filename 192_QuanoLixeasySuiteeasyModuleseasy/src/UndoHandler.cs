@@ -696,6 +696,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                             this.moduleUndoRedoHandler.SetUndoEnabled(false);
                         }
                     }
+                    // The action undone is the one Redo replays next: the redo list's index, which stands on the
+                    // newest action done, comes down with the undo list's.
+                    this.moduleUndoRedoHandler.moduleRedoHandler.DecrementRedoCurrentActionIndex();
                 }
             }
             DecrementUndoCurrentActionIndex();

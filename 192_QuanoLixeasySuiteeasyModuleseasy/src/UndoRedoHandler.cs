@@ -432,6 +432,8 @@ public	UndoRedoHandler()
 					moduleRedoHandler.IncrementRedoCurrentActionIndex();
 					moduleRedoHandler.redoArrayList[moduleRedoHandler.redoCurrentActionIndex,moduleRedoHandler.listIndex_Action] = Convert.ToString(currentActionIndex);
 					moduleRedoHandler.redoArrayList[moduleRedoHandler.redoCurrentActionIndex,moduleRedoHandler.listIndex_Detail] = strDetail;
+					// A new action ends the redo of the actions undone before it.
+					moduleRedoHandler.redoArrayList[moduleRedoHandler.redoCurrentActionIndex + 1,moduleRedoHandler.listIndex_Action] = null;
 				}
 			}
 		}

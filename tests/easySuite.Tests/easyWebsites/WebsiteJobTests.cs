@@ -753,6 +753,40 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void RedoAfterTwoUndosOfKeywordAddsBringsBackEachKeywordOnceTheOneUndoneLastFirst()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: Add needle, Add patterns; Edit > Undo twice; Edit > Redo three times.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string[] names = { "needle " + unique, "patterns " + unique, "lace " + unique };
+				Func<string> shown = () => string.Join(",", names.Where(n => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Any(r => r["KEYWORDNAME"].ToString() == n)));
+				Action<string> add = name =>
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				};
+				add(names[0]);
+				add(names[1]);
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal("", shown());
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(names[0], shown());
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(names[0] + "," + names[1], shown());
+
+				// Edit > Undo, Add lace, Edit > Redo: the new action ends the redo, patterns stays undone.
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				add(names[2]);
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Equal(names[0] + "," + names[2], shown());
+			});
+		}
+
+		[Fact]
 		public void ANewWebsiteSavedAndTheQuiltManufacturersOpenedAddNoRecentEntryWithoutAName()
 		{
 			run((suite, module, driver) =>
