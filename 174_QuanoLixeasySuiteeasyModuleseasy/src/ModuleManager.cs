@@ -2984,8 +2984,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                 {
                                     Ratings ratingsDAO = new Ratings();
                                     // The rating the website shows, saved or not, is kept by its id so it
-                                    // is selected again after the list is rebuilt.
-                                    DataRow ratingDataRow = ratingsDAO.Find(currentChart.currentForm.ratingsDataTable, currentChart.currentForm.comboBoxWebsiteRating.SelectedItem.ToString());
+                                    // is selected again after the list is rebuilt; it is found among those not
+                                    // deleted, the ones the list shows: a deleted rating of the same name came first.
+                                    DataRow ratingDataRow = ratingsDAO.Find(new DataView(currentChart.currentForm.ratingsDataTable, "Convert(" + ratingsDAO.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), currentChart.currentForm.comboBoxWebsiteRating.SelectedItem.ToString());
                                     rating = ratingDataRow == null ? 0 : Convert.ToInt32(ratingDataRow[ratingsDAO.FIELD_RATINGID].ToString());
                                     ratingsDAO = null;
                                 }

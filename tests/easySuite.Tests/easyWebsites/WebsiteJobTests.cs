@@ -787,6 +787,71 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AnOpenWebsiteKeepsTheRatingItShowsThroughASaveOfTheRatingsTableBesideADeletedOneOfThatName()
+		{
+			// Stored as a session left them: Top deleted and Top again, both the module's.
+			string top = "Top " + unique, gem = "Gem " + unique;
+			int id = 0;
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "SELECT MAX(IFNULL((SELECT MAX(RATINGID) FROM RATING), 0), IFNULL((SELECT MAX(MODULERATINGID) FROM MODULERATING), 0), 500000) + 1";
+					id = Convert.ToInt32(command.ExecuteScalar());
+					command.CommandText = "INSERT INTO RATING (RATINGID, RATINGNAME, RATINGVALUE, RATINGISDELETED, CHANGECODE) VALUES (@id, @top, 60, -1, 'ADD'), (@id + 1, @top, 60, 0, 'ADD');"
+						+ "INSERT INTO MODULERATING (MODULERATINGID, MODULERATINGMODULEID, MODULERATINGRATINGID, MODULERATINGISDELETED, CHANGECODE) VALUES (@id, 7, @id, -1, 'ADD'), (@id + 1, 7, @id + 1, 0, 'ADD')";
+					command.Parameters.AddWithValue("@id", id);
+					command.Parameters.AddWithValue("@top", top);
+					command.ExecuteNonQuery();
+				}
+			}
+			string shown = "";
+			int rated = -1;
+			run((suite, module, driver) =>
+			{
+				// File > New, a website rated Top, File > Save; it stays open.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView website = module.openChartsManager.currentChart;
+				var form = website.currentForm;
+				form.textBoxName.Text = "Quilt Guild " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/guild";
+				form.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+				form.comboBoxWebsiteRating.SelectedIndex = form.comboBoxWebsiteRating.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == top);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Ratings table gets Gem, File > Save, File > Close; the website's description edited, File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = gem; d.textBoxDescription.Text = "8"; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				shown = form.comboBoxWebsiteRating.Text;
+				Assert.Same(website, module.openChartsManager.currentChart);
+				form.textBoxDescription.Text = "The guild's pages";
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Websites websites = new Websites();
+				rated = Convert.ToInt32(websites.Load().Select(websites.FIELD_WEBSITENAME + " = 'Quilt Guild " + unique + "'").Single()[websites.FIELD_WEBSITERATINGID]);
+			});
+
+			// The other jobs count the module's five shipped ratings: these go again.
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME IN (@top, @gem));"
+						+ "DELETE FROM RATING WHERE RATINGNAME IN (@top, @gem)";
+					command.Parameters.AddWithValue("@top", top);
+					command.Parameters.AddWithValue("@gem", gem);
+					command.ExecuteNonQuery();
+				}
+			}
+			Assert.Equal(top, shown);
+			Assert.Equal(id + 1, rated);
+		}
+
+		[Fact]
 		public void ANewWebsiteSavedAndTheQuiltManufacturersOpenedAddNoRecentEntryWithoutAName()
 		{
 			run((suite, module, driver) =>
