@@ -412,21 +412,26 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             bool retVal = sewingPatterns.Add(this.dataTable, manufacturerid,number, name, description, ratingid);
             
             int patternID = 0;
-            // The new pattern is found again by name to learn its generated ID. If no row matches,
+            // The new pattern is the row Add appended, which holds its generated ID (found by name,
+            // a pattern of that name added and undone before came first). If the add fails,
             // patternID stays 0.
-            DataRow dr = sewingPatterns.Find(this.dataTable, name);
+            DataRow dr = retVal ? sewingPatterns.currentDataTable.Rows[sewingPatterns.currentDataTable.Rows.Count - 1] : null;
             if (dr != null)
             {
                 patternID = Convert.ToInt32(dr[sewingPatterns.FIELD_SEWINGPATTERNID].ToString());
             }
             // The pattern is linked to the category item that has the same name as its
             // manufacturer. This relies on AddRow in the manufacturer grid having created that
-            // item.
+            // item; a manufacturer without one gives 0, and no link is added then (a link to
+            // folder 0 kept the pattern from opening in its form).
             string manufacturerName = this.GetManufacturerName(manufacturerid);
             int categoryItemID = this.GetCategoryItemID(manufacturerName);
             // This overwrites the add result, so the return value reports only whether the
             // category link was added.
-            retVal = this.AddModuleItemToCategoryItem(patternID, categoryItemID);
+            if (categoryItemID != 0)
+            {
+                retVal = this.AddModuleItemToCategoryItem(patternID, categoryItemID);
+            }
             this.EnableMenuItems(this.CurrentDataView);
             sewingPatterns = null;
             return retVal;
@@ -465,6 +470,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             }
             if (retVal)
             {
+                // A link added this session takes its pattern's deleted flag, so the link of a
+                // pattern whose Add was undone is not stored either (UserModuleItemCategoryItems.SaveData).
+                if (this.moduleItemCategoryItemsDataTable != null)
+                {
+                    ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+                    foreach (DataRow link in this.moduleItemCategoryItemsDataTable.Select("", "", DataViewRowState.Added))
+                    {
+                        DataRow pattern = sewingPatterns.Find(this.dataTable, Convert.ToInt32(link[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID].ToString()));
+                        if (pattern != null)
+                        {
+                            link[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED] = pattern[sewingPatterns.FIELD_SEWINGPATTERNISDELETED];
+                        }
+                    }
+                }
                 retVal = this.SaveModuleItemCategoryItemData();
             }
             if (retVal)

@@ -805,6 +805,39 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternAddedAndUndoneInTheGridLeavesNoFolderLinkAndOneUnderAMakerWithoutAFolderOpensInItsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				// A maker added in Manufacturers gets its folder; Independent Designer has none.
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Maple " + unique; DialogDriver.Press(v, "OK"); });
+				makers.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+
+				// Sewing Patterns: Cloak added under Maple and undone, Kilt added under Independent Designer, Save All.
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				Func<string, string, string> add = (maker, name) =>
+				{
+					patterns.currentInfoPanelView.comboBox.SelectedItem = maker;
+					driver.On<SewingPatternAddEditItemView>(v => { v.textBoxNumber.Text = "1"; v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					patterns.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					return patterns.currentGrid.dataTable.Select("SEWINGPATTERNNAME = '" + name + "'").Single()["SEWINGPATTERNID"].ToString();
+				};
+				string cloak = add("Maple " + unique, "Cloak " + unique);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				string kilt = add("Independent Designer", "Kilt " + unique);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+
+				// No link is stored for a later pattern to take over, none to folder 0, and Kilt opens in its form.
+				Assert.Equal("0", userRows("SELECT COUNT(*) FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMMODULEITEMID IN (" + cloak + ", " + kilt + ")"));
+				module.OpenChart(Convert.ToInt32(kilt));
+				Assert.Equal("Kilt " + unique, module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+			});
+		}
+
+		[Fact]
 		public void ShowDeletedOnAnEmptiedPatternsGridShowsTheDeletedRowsAndHidesThemAgain()
 		{
 			run((suite, module, driver) =>

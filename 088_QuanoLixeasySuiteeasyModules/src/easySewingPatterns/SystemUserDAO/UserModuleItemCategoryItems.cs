@@ -204,6 +204,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             switch (systemDataRow.RowState)
             {
                 case DataRowState.Added:
+                    // A link added and deleted again before the save (its pattern's Add undone) is
+                    // not stored: the next pattern to take the pattern's id would take it over.
+                    if (new CommonConvertFunctions().ConvertStringToBoolean(systemDataRow[FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString()))
+                    {
+                        return true;
+                    }
                     changeCode = easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD;
                     break;
                 case DataRowState.Deleted:
