@@ -563,7 +563,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             CategoryItems categoryItems = new CategoryItems();
 
             bool retVal = manufacturers.Add(name, websiteurl, description);
-            DataRow dr = manufacturers.Find(this.dataTable, name);
+            // The maker linked is the row Add appended (found by name, a maker of that name added
+            // and undone before came first); if the add fails, nothing is linked.
+            DataRow dr = retVal ? manufacturers.currentDataTable.Rows[manufacturers.currentDataTable.Rows.Count - 1] : null;
 
             if (dr != null)
             {

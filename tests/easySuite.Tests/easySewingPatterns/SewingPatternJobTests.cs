@@ -838,6 +838,24 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AMakerAddedAgainUnderTheNameOfAMakerAddedAndUndoneIsLinkedAndShowsInTheGrid()
+		{
+			run((suite, module, driver) =>
+			{
+				MenuItem manufacturers = ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers;
+				IChartView chart = systemTable(module, manufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Birch " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Birch " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				// The grid opened again shows the maker.
+				Assert.Contains("Birch " + unique, systemTable(module, manufacturers).currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void ShowDeletedOnAnEmptiedPatternsGridShowsTheDeletedRowsAndHidesThemAgain()
 		{
 			run((suite, module, driver) =>
