@@ -806,6 +806,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             bool retVal = false;
             Manufacturers manufacturers = new Manufacturers();
 
+            // A folder added this session takes the deleted flag of the maker AddRow added with it
+            // (the added makers and folders stand in the same order), so the folder of a maker whose
+            // Add was undone, or that was deleted, is not stored either (UserCategoryItems.SaveData).
+            if (this.categoryItemsDataTable != null)
+            {
+                CategoryItems categoryItems = new CategoryItems();
+                DataRow[] addedManufacturers = this.dataTable.Select("", "", DataViewRowState.Added);
+                DataRow[] addedFolders = this.categoryItemsDataTable.Select("", "", DataViewRowState.Added);
+                for (int i = 0; i < addedFolders.Length && i < addedManufacturers.Length; i++)
+                {
+                    addedFolders[i][categoryItems.FIELD_CATEGORYITEMISDELETED] = addedManufacturers[i][manufacturers.FIELD_MANUFACTURERISDELETED];
+                }
+            }
+
             // The manufacturers are saved first, then the column data, then the module links, then
             // the category items. A failure at any step skips the rest.
             retVal = manufacturers.Save(this.dataTable);

@@ -856,6 +856,30 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AMakerAddedAndUndoneOrDeletedBeforeSaveAllLeavesNoFolderStored()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				Action<string> add = name =>
+				{
+					driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				};
+				// Juniper added, undone and added again; Quince added and deleted by Delete Row; Save All.
+				add("Juniper " + unique);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				add("Juniper " + unique);
+				add("Quince " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("Juniper " + unique, userRows("SELECT CATEGORYITEMNAME FROM CATEGORYITEM WHERE CATEGORYITEMNAME IN ('Juniper " + unique + "', 'Quince " + unique + "')"));
+			});
+		}
+
+		[Fact]
 		public void ShowDeletedOnAnEmptiedPatternsGridShowsTheDeletedRowsAndHidesThemAgain()
 		{
 			run((suite, module, driver) =>
