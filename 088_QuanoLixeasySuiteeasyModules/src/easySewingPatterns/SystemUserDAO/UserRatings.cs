@@ -290,6 +290,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[] { all[RATINGID_INDEX], all[RATINGNAME_INDEX], all[RATINGVALUE_INDEX], all[RATINGIMAGEFILENAME_INDEX], all[RATINGEMBEDDEDIMAGE_INDEX], all[RATINGLASTUPDATED_INDEX] };
             bool success = handler.ExecuteSproc(SP_INSERT, parameters, handler.UserConnectionString);
             handler = null;
+            // RATING_INSERT stores the rating as not deleted: a rating first stored with its flag set
+            // (a shipped rating deleted) is updated with the flag.
+            if (success && changeCode == easySewingPatternsSystemUserDAO_Handler.ChangeCode.DELETE)
+            {
+                success = Update(systemDataRow, changeCode);
+            }
             if (success && changeCode == easySewingPatternsSystemUserDAO_Handler.ChangeCode.ADD)
             {
                 success = AddModuleLink(systemDataRow);
