@@ -412,21 +412,26 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             bool retVal = sewingPatterns.Add(this.dataTable, manufacturerid,number, name, description, ratingid);
             
             int patternID = 0;
-            // The new pattern is found again by name to learn its generated ID. If no row matches,
+            // The new pattern is the row Add appended, which holds its generated ID (found by name,
+            // a pattern of that name added and undone before came first). If the add fails,
             // patternID stays 0.
-            DataRow dr = sewingPatterns.Find(this.dataTable, name);
+            DataRow dr = retVal ? sewingPatterns.currentDataTable.Rows[sewingPatterns.currentDataTable.Rows.Count - 1] : null;
             if (dr != null)
             {
                 patternID = Convert.ToInt32(dr[sewingPatterns.FIELD_SEWINGPATTERNID].ToString());
             }
             // The pattern is linked to the category item that has the same name as its
             // manufacturer. This relies on AddRow in the manufacturer grid having created that
-            // item.
+            // item; a manufacturer without one gives 0, and no link is added then (a link to
+            // folder 0 kept the pattern from opening in its form).
             string manufacturerName = this.GetManufacturerName(manufacturerid);
             int categoryItemID = this.GetCategoryItemID(manufacturerName);
             // This overwrites the add result, so the return value reports only whether the
             // category link was added.
-            retVal = this.AddModuleItemToCategoryItem(patternID, categoryItemID);
+            if (categoryItemID != 0)
+            {
+                retVal = this.AddModuleItemToCategoryItem(patternID, categoryItemID);
+            }
             this.EnableMenuItems(this.CurrentDataView);
             sewingPatterns = null;
             return retVal;
@@ -465,6 +470,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             }
             if (retVal)
             {
+                // A link added this session takes its pattern's deleted flag, so the link of a
+                // pattern whose Add was undone is not stored either (UserModuleItemCategoryItems.SaveData).
+                if (this.moduleItemCategoryItemsDataTable != null)
+                {
+                    ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+                    foreach (DataRow link in this.moduleItemCategoryItemsDataTable.Select("", "", DataViewRowState.Added))
+                    {
+                        DataRow pattern = sewingPatterns.Find(this.dataTable, Convert.ToInt32(link[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID].ToString()));
+                        if (pattern != null)
+                        {
+                            link[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED] = pattern[sewingPatterns.FIELD_SEWINGPATTERNISDELETED];
+                        }
+                    }
+                }
                 retVal = this.SaveModuleItemCategoryItemData();
             }
             if (retVal)
@@ -544,7 +563,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             CategoryItems categoryItems = new CategoryItems();
 
             bool retVal = manufacturers.Add(name, websiteurl, description);
-            DataRow dr = manufacturers.Find(this.dataTable, name);
+            // The maker linked is the row Add appended (found by name, a maker of that name added
+            // and undone before came first); if the add fails, nothing is linked.
+            DataRow dr = retVal ? manufacturers.currentDataTable.Rows[manufacturers.currentDataTable.Rows.Count - 1] : null;
 
             if (dr != null)
             {
@@ -784,6 +805,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
         {
             bool retVal = false;
             Manufacturers manufacturers = new Manufacturers();
+
+            // A folder added this session takes the deleted flag of the maker AddRow added with it
+            // (the added makers and folders stand in the same order), so the folder of a maker whose
+            // Add was undone, or that was deleted, is not stored either (UserCategoryItems.SaveData).
+            if (this.categoryItemsDataTable != null)
+            {
+                CategoryItems categoryItems = new CategoryItems();
+                DataRow[] addedManufacturers = this.dataTable.Select("", "", DataViewRowState.Added);
+                DataRow[] addedFolders = this.categoryItemsDataTable.Select("", "", DataViewRowState.Added);
+                for (int i = 0; i < addedFolders.Length && i < addedManufacturers.Length; i++)
+                {
+                    addedFolders[i][categoryItems.FIELD_CATEGORYITEMISDELETED] = addedManufacturers[i][manufacturers.FIELD_MANUFACTURERISDELETED];
+                }
+            }
 
             // The manufacturers are saved first, then the column data, then the module links, then
             // the category items. A failure at any step skips the rest.

@@ -805,6 +805,98 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternAddedAndUndoneInTheGridLeavesNoFolderLinkAndOneUnderAMakerWithoutAFolderOpensInItsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				// A maker added in Manufacturers gets its folder; Independent Designer has none.
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Maple " + unique; DialogDriver.Press(v, "OK"); });
+				makers.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+
+				// Sewing Patterns: Cloak added under Maple and undone, Kilt added under Independent Designer, Save All.
+				IChartView patterns = systemTable(module, tools.menuItemToolsSystemTablesSewingPatterns);
+				Func<string, string, string> add = (maker, name) =>
+				{
+					patterns.currentInfoPanelView.comboBox.SelectedItem = maker;
+					driver.On<SewingPatternAddEditItemView>(v => { v.textBoxNumber.Text = "1"; v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					patterns.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					return patterns.currentGrid.dataTable.Select("SEWINGPATTERNNAME = '" + name + "'").Single()["SEWINGPATTERNID"].ToString();
+				};
+				string cloak = add("Maple " + unique, "Cloak " + unique);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				string kilt = add("Independent Designer", "Kilt " + unique);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+
+				// No link is stored for a later pattern to take over, none to folder 0, and Kilt opens in its form.
+				Assert.Equal("0", userRows("SELECT COUNT(*) FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMMODULEITEMID IN (" + cloak + ", " + kilt + ")"));
+				module.OpenChart(Convert.ToInt32(kilt));
+				Assert.Equal("Kilt " + unique, module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+			});
+		}
+
+		[Fact]
+		public void AMakerAddedAgainUnderTheNameOfAMakerAddedAndUndoneIsLinkedAndShowsInTheGrid()
+		{
+			run((suite, module, driver) =>
+			{
+				MenuItem manufacturers = ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers;
+				IChartView chart = systemTable(module, manufacturers);
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Birch " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Birch " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				// The grid opened again shows the maker.
+				Assert.Contains("Birch " + unique, systemTable(module, manufacturers).currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["MANUFACTURERNAME"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void AMakerAddedAndUndoneOrDeletedBeforeSaveAllLeavesNoFolderStored()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				Action<string> add = name =>
+				{
+					driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				};
+				// Juniper added, undone and added again; Quince added and deleted by Delete Row; Save All.
+				add("Juniper " + unique);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				add("Juniper " + unique);
+				add("Quince " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("Juniper " + unique, userRows("SELECT CATEGORYITEMNAME FROM CATEGORYITEM WHERE CATEGORYITEMNAME IN ('Juniper " + unique + "', 'Quince " + unique + "')"));
+			});
+		}
+
+		[Fact]
+		public void AShippedRatingDeletedAndSavedIsStoredDeletedAndUndoStoresItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesRatings);
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGNAME"].ToString()).ToList().IndexOf("Fair"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("True", userRows("SELECT RATINGISDELETED FROM RATING WHERE RATINGNAME = 'Fair' AND RATINGID = 1902"));
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("False", userRows("SELECT RATINGISDELETED FROM RATING WHERE RATINGID = 1902"));
+			});
+		}
+
+		[Fact]
 		public void ShowDeletedOnAnEmptiedPatternsGridShowsTheDeletedRowsAndHidesThemAgain()
 		{
 			run((suite, module, driver) =>
