@@ -181,15 +181,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                         string imageFileName = "";
                         string labelText = formatCom.FormatStringForDisplay(drow[currDataDesigns.FIELD_DESIGNNAME].ToString());
 
-                        // A blank link ID gives 0. That 0, not the design ID, becomes the panel's
-                        // ID in this overload.
-                        int parentID = 0;
-                        if (!string.IsNullOrEmpty(drow[currDataDesigns.FIELD_MODULEITEMCATEGORYITEMID].ToString()))
-                        {
-                            parentID = Convert.ToInt32(drow[currDataDesigns.FIELD_MODULEITEMCATEGORYITEMID].ToString());
-                        }
-
-                        Panel panel = CreatePanel(parentID, imageFileName, drow[currDataDesigns.FIELD_DESIGNEMBEDDEDIMAGE].ToString(), labelText);
+                        // The panel is keyed by the design ID, as in the sized overload: the info
+                        // panel's Delete hands it on as the design to take out of the category item.
+                        Panel panel = CreatePanel(Convert.ToInt32(drow[currDataDesigns.FIELD_DESIGNID].ToString()), imageFileName, drow[currDataDesigns.FIELD_DESIGNEMBEDDEDIMAGE].ToString(), labelText);
 
                         if (panel != null)
                         {
@@ -223,8 +217,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
         }
 
         /// <summary>
-        /// Sized variant used once the container size is known. Unlike LoadDesigns(), it checks
-        /// only the design's own deleted flag and keys each panel by the design ID.
+        /// Sized variant used once the container size is known.
         /// </summary>
         public void LoadDesigns(int width, int height)
         {
@@ -272,6 +265,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                         // Convert.ToBoolean accepts only "True" or "False", ignoring case. Any
                         // other text in the deleted column throws.
                         bool isDeleted = Convert.ToBoolean(drow[currDataDesigns.FIELD_DESIGNISDELETED].ToString());
+
+                        if (!isDeleted)
+                        {
+                            // The category-item link's flag counts too, as in LoadDesigns(); a
+                            // link added on this chart has none yet.
+                            isDeleted = new QuanoLix.easySuite.Controllers.CommonFunctions.CommonConvertFunctions().ConvertStringToBoolean(drow[currDataDesigns.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString());
+                        }
 
                         if (!isDeleted)
                         {
@@ -467,9 +467,15 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                 success = linksController.Delete(categoryItemID, embroideryDesignID);
             }
 
-            // Clears the table and reads the links again, so the list reflects the controller's
-            // delete.
-            Reload();
+            // The controller's delete is written by Save; until then the design's link is flagged
+            // here, its row left unchanged for the designs' save, and the reload keeps the table.
+            SystemUserDAO.Designs data = new SystemUserDAO.Designs();
+            foreach (DataRow drow in dataTable.Select(data.FIELD_DESIGNID + " = " + embroideryDesignID))
+            {
+                drow[data.FIELD_MODULEITEMCATEGORYITEMISDELETED] = true;
+                drow.AcceptChanges();
+            }
+            Reload(false);
 
             return success;
         }

@@ -641,6 +641,25 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void TheFirstDeleteOnAFreshCategoryChartTakesOutTheDesignPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ant and Bee filed under Flowers and Holidays by their forms, so their links' ids are not theirs.
+				int[] ids = new[] { "Ant ", "Bee " }.Select(name => FiledDesign(module, name + unique, "Flowers", "Holidays")).ToArray();
+				IChartView chart = CategoryChart(module, "Flowers");
+				DeleteTile(chart, driver, "Bee " + unique);
+				Assert.Equal(0, driver.Pending);
+
+				// Bee's tile goes, Ant's stays; File > Save takes Bee, and only Bee, out of Flowers.
+				Assert.DoesNotContain("Bee " + unique, Tiles(chart));
+				Assert.Contains("Ant " + unique, Tiles(chart));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { false, true }, ids.Select(id => Removed(id, 2002)).ToArray());
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
@@ -687,6 +706,52 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			chart.currentForm.textBoxFileLocation.Text = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
 			module.fileMenuUtility.menuItemFileSave.PerformClick();
 			return chart;
+		}
+
+		/// <summary>A design saved by SavedDesign, then filed by its form under the category items given; its id.</summary>
+		private int FiledDesign(EmbFileModule module, string name, params string[] categoryItems)
+		{
+			return FiledDesign(module, SavedDesign(module, name), categoryItems);
+		}
+
+		/// <summary>The design form brought to the front, the category items given ticked and File > Save; its id.</summary>
+		private static int FiledDesign(EmbFileModule module, IChartView design, params string[] categoryItems)
+		{
+			design.Activate();
+			CheckedListBox ticks = design.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+			Array.ForEach(categoryItems, item => ticks.SetItemChecked(ticks.Items.IndexOf(item), true));
+			module.fileMenuUtility.menuItemFileSave.PerformClick();
+			return design.currentForm.currentID;
+		}
+
+		/// <summary>Tools > View Designs By Category with the category item picked in the tree.</summary>
+		private static IChartView CategoryChart(EmbFileModule module, string categoryItem)
+		{
+			TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+			tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == categoryItem);
+			((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewCategoryItemDesigns.PerformClick();
+			return module.openChartsManager.currentChart;
+		}
+
+		/// <summary>The titles of the design tiles a chart shows.</summary>
+		private static string[] Tiles(IChartView chart)
+		{
+			return chart.currentLinksView.Controls.OfType<Panel>().Where(p => p.Name.StartsWith("linkPanel_")).Select(p => p.Text).ToArray();
+		}
+
+		/// <summary>The design's tile picked on the chart, as a click picks it, and its info panel's Delete answered Yes.</summary>
+		private static void DeleteTile(IChartView chart, DialogDriver driver, string name)
+		{
+			chart.currentLinksView.SetCurrentPanel(chart.currentLinksView.Controls.OfType<Panel>().Single(p => p.Name.StartsWith("linkPanel_") && p.Text == name));
+			driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+			chart.currentInfoPanelView.buttonDelete.PerformClick();
+		}
+
+		/// <summary>Whether the design's one stored link to the category item is flagged deleted.</summary>
+		private static bool Removed(int design, int categoryItem)
+		{
+			return Convert.ToBoolean(new ModuleItemCategoryItems().LoadByModuleItem(2, design)
+				.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + categoryItem).Single()["MODULEITEMCATEGORYITEMISDELETED"]);
 		}
 
 		/// <summary>The design form's rating set to the first entry of the name given, as chosen in its list.</summary>
