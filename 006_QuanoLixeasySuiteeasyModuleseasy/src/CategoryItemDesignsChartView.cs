@@ -189,8 +189,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
 
         /// <summary>
         /// Ticks the category item of each link stored by this chart in the open form of its
-        /// design, whose Save would otherwise delete the link again; the form's other ticks and
-        /// its changed flag stay as they are.
+        /// design, or unticks it where the link is stored deleted, as the form's Save would
+        /// otherwise store the link again as the form shows it; the form's other ticks and its
+        /// changed flag stay as they are.
         /// </summary>
         private void tickStoredLinksInOpenForms(DataTable changedLinks)
         {
@@ -203,8 +204,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
                 {
                     foreach (DataRow link in changedLinks.Rows)
                     {
-                        if (Convert.ToInt32(link[links.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID]) == chart.currentForm.currentID
-                            && !Convert.ToBoolean(link[links.FIELD_MODULEITEMCATEGORYITEMISDELETED]))
+                        if (Convert.ToInt32(link[links.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID]) == chart.currentForm.currentID)
                         {
                             CategoryItems categoryItems = new CategoryItems();
                             DataRow categoryItem = categoryItems.Find(Convert.ToInt32(link[links.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID]));
@@ -213,7 +213,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
                             if (index >= 0)
                             {
                                 bool isDirty = chart.currentForm.IsDirty;
-                                categoryItemsListBox.SetItemChecked(index, true);
+                                categoryItemsListBox.SetItemChecked(index, !Convert.ToBoolean(link[links.FIELD_MODULEITEMCATEGORYITEMISDELETED]));
                                 chart.currentForm.IsDirty = chart.currentForm.addEditFormController.IsDirty = isDirty;
                             }
                         }

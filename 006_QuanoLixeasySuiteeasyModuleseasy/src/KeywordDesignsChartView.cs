@@ -189,8 +189,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
 
         /// <summary>
         /// Ticks the keyword of each link stored by this chart in the open form of its design,
-        /// whose Save would otherwise delete the link again; the form's other ticks and its
-        /// changed flag stay as they are.
+        /// or unticks it where the link is stored deleted, as the form's Save would otherwise
+        /// store the link again as the form shows it; the form's other ticks and its changed
+        /// flag stay as they are.
         /// </summary>
         private void tickStoredLinksInOpenForms(DataTable changedLinks)
         {
@@ -203,8 +204,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
                 {
                     foreach (DataRow link in changedLinks.Rows)
                     {
-                        if (Convert.ToInt32(link[links.FIELD_MODULEITEMKEYWORDMODULEITEMID]) == chart.currentForm.currentID
-                            && !Convert.ToBoolean(link[links.FIELD_MODULEITEMKEYWORDISDELETED]))
+                        if (Convert.ToInt32(link[links.FIELD_MODULEITEMKEYWORDMODULEITEMID]) == chart.currentForm.currentID)
                         {
                             Keywords keywords = new Keywords();
                             DataRow keyword = keywords.Find(Convert.ToInt32(link[links.FIELD_MODULEITEMKEYWORDKEYWORDID]));
@@ -213,7 +213,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
                             if (index >= 0)
                             {
                                 bool isDirty = chart.currentForm.IsDirty;
-                                keywordsListBox.SetItemChecked(index, true);
+                                keywordsListBox.SetItemChecked(index, !Convert.ToBoolean(link[links.FIELD_MODULEITEMKEYWORDISDELETED]));
                                 chart.currentForm.IsDirty = chart.currentForm.addEditFormController.IsDirty = isDirty;
                             }
                         }

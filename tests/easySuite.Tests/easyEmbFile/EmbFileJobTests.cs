@@ -660,6 +660,41 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void LinksRemovedOnTheCategoryAndKeywordChartsStayRemovedThroughTheSaveOfTheDesignsOpenForm()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Geometric " + unique;
+				IChartView cat = SavedDesign(module, "Cat " + unique);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				cat.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				CheckedListBox keywords = cat.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				int id = FiledDesign(module, cat, "Flowers", "Holidays");
+				cat.currentForm.textBoxDesignedBy.Text = "Ann";
+
+				// Cat taken out of Flowers and off the keyword on their charts, each chart saved by File > Save.
+				DeleteTile(CategoryChart(module, "Flowers"), driver, "Cat " + unique);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				DeleteTile(chart, driver, "Cat " + unique);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Cat's form shows both unticked and keeps its own edit; its Save leaves both links removed.
+				Assert.DoesNotContain("Flowers", cat.currentForm.checkedListBoxEmbroideryDesignCategoryItems.CheckedItems.Cast<string>());
+				Assert.DoesNotContain(keyword, keywords.CheckedItems.Cast<string>());
+				cat.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Ann", new Designs().Find(id)["DESIGNDESIGNEDBY"].ToString());
+				Assert.True(Removed(id, 2002));
+				Assert.True(Convert.ToBoolean(new ModuleItemKeywords().LoadByModuleItem(2, id).Rows.Cast<DataRow>().Single()["MODULEITEMKEYWORDISDELETED"]));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
