@@ -56,9 +56,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
 
         public override void InitializeDataTable()
         {
-            // Loads the link table only once, so links added or removed since the last load stay
-            // in memory until saved.
-            if (currentDataTable == null)
+            // Loads the link table anew while none of its rows is changed, so a link stored
+            // elsewhere since (by a design's form) is the one Add and Delete find; links added or
+            // removed here stay in memory until saved.
+            if (currentDataTable == null || currentDataTable.GetChanges() == null)
             {
                 QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems commentsdao = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
                 currentDataTable = commentsdao.Load();
@@ -137,6 +138,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
         {
             bool result = false;
 
+            InitializeDataTable();
             QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems detail = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
 
             // The DAO takes the module ID between the category item and the design, unlike Delete,
@@ -154,6 +156,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
         {
             bool result = false;
 
+            InitializeDataTable();
             QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems detail = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
             // Argument order here is module, design, then category item; swapping the two int IDs
             // would aim at a different link.

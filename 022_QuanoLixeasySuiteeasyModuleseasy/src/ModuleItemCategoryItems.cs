@@ -533,8 +533,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 
 			/// <summary>
 			/// Adds a link, or updates it if an identical module, item and category link already
-			/// exists, so repeated calls never duplicate a row. A new row is marked not deleted and
-			/// stamped with the current time. A failure while adding the row returns false and does
+			/// exists, so repeated calls never duplicate a row. A new or found row is marked not
+			/// deleted and stamped with the current time. A failure while adding the row returns false and does
 			/// not throw.
 			/// </summary>
 			public bool Add(int categoryitemid, int moduleid, int moduleitemid)
@@ -586,11 +586,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 					else
 					{
 						// The existing row is updated through Change, which refreshes its
-						// LastUpdated time. The ID is parsed from the row's text, so the stored
-						// value must be numeric.
+						// LastUpdated time, and Unremove, as the design is added again. The ID is
+						// parsed from the row's text, so the stored value must be numeric.
 						id = Convert.ToInt32(foundRow[FIELD_MODULEITEMCATEGORYITEMID].ToString());
 
 						wasSuccessful = Change(id, categoryitemid,moduleid,moduleitemid);
+						if (wasSuccessful) wasSuccessful = Unremove(id);
 					}
 
 				return wasSuccessful;

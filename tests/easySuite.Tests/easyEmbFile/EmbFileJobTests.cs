@@ -695,6 +695,33 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void ADesignAddedAgainToACategoryOnItsChartIsStoredInItOnItsOneLink()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView dot = SavedDesign(module, "Dot " + unique);
+				FiledDesign(module, dot, "Holidays");
+				// The Flowers chart is open when Dot's form files Dot under Flowers; the chart's Add then finds that link.
+				IChartView chart = CategoryChart(module, "Flowers");
+				int id = FiledDesign(module, dot, "Flowers");
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Dot " + unique; DialogDriver.Press(v, "OK"); });
+				chart.Activate();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Taken out on the chart, then added again: stored in Flowers.
+				DeleteTile(chart, driver, "Dot " + unique);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(Removed(id, 2002));
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Dot " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.False(Removed(id, 2002));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
