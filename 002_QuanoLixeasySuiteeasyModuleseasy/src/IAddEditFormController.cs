@@ -737,14 +737,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormCont
                     DataRow[] moduleItemKeywordDataRows = null;
                     if (currentKeywordID != 0)
                     {
-                        // Find may return several rows; only the first one decides the id and the
-                        // deleted flag.
                         moduleItemKeywordDataRows = moduleItemKeywords.Find(currentModuleID, currentID, currentKeywordID);
                         if (moduleItemKeywordDataRows != null && moduleItemKeywordDataRows.Length > 0)
                         {
                             isExistColorRangeAssociation = true;
-                            moduleItemKeywordID = Convert.ToInt32(moduleItemKeywordDataRows[0][moduleItemKeywords.FIELD_MODULEITEMKEYWORDID].ToString());
-                            itemDeleted = Convert.ToBoolean(moduleItemKeywordDataRows[0][moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
                         }
                     }
                     
@@ -753,15 +749,21 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormCont
                     {
                         moduleItemKeywords.Add(moduleItemKeywordsDataTable, currentKeywordID, currentModuleID, currentID);
                     }
-                    else if (isChecked == true && isExistColorRangeAssociation != false && itemDeleted == true)
+                    else if (isExistColorRangeAssociation == true)
                     {
-                        moduleItemKeywords.Unremove(moduleItemKeywordsDataTable, moduleItemKeywordID);
-                    }
-                    else if (isChecked == false && isExistColorRangeAssociation == true)
-                    {
-                        if (itemDeleted == false)
+                        // Every stored link of the keyword follows the tick.
+                        foreach (DataRow moduleItemKeywordDataRow in moduleItemKeywordDataRows)
                         {
-                            moduleItemKeywords.Remove(moduleItemKeywordsDataTable, moduleItemKeywordID);
+                            moduleItemKeywordID = Convert.ToInt32(moduleItemKeywordDataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDID].ToString());
+                            itemDeleted = Convert.ToBoolean(moduleItemKeywordDataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
+                            if (isChecked == true && itemDeleted == true)
+                            {
+                                moduleItemKeywords.Unremove(moduleItemKeywordsDataTable, moduleItemKeywordID);
+                            }
+                            else if (isChecked == false && itemDeleted == false)
+                            {
+                                moduleItemKeywords.Remove(moduleItemKeywordsDataTable, moduleItemKeywordID);
+                            }
                         }
                     }
                 }

@@ -1213,9 +1213,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
                         {
                             if (checkedListBoxEmbroideryDesignKeywords.Items[i].ToString() == itemName)
                             {
-                                // Keyword links have no deleted flag here, so every linked keyword
-                                // is checked.
-                                checkedListBoxEmbroideryDesignKeywords.SetItemChecked(i, true);
+                                // A link marked deleted leaves its keyword unchecked, as for
+                                // categories.
+                                bool isDeleted = Convert.ToBoolean(moduleItemKeywordDataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
+                                checkedListBoxEmbroideryDesignKeywords.SetItemChecked(i, !isDeleted);
                                 break;
                             }
                         }

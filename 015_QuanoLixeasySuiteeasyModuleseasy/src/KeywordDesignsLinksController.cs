@@ -53,9 +53,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
 
         public override void InitializeDataTable()
         {
-            // Loads the keyword links only on the first call, so edits made in memory are not
-            // thrown away by a reload.
-            if (currentDataTable == null)
+            // Loads the keyword links anew while none of its rows is changed, so a link stored
+            // elsewhere since (by a design's form) is the one Add and Delete find; links added or
+            // removed here stay in memory until saved.
+            if (currentDataTable == null || currentDataTable.GetChanges() == null)
             {
                 QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords commentsdao = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
                 currentDataTable = commentsdao.Load();
@@ -116,8 +117,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
 
             QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords keywordlinksdao = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
             // Only the keyword links in currentDataTable are saved; the datatable argument is
-            // ignored and designs are not written here.
+            // ignored and designs are not written here. The links saved are accepted, as the DAO
+            // leaves that to its caller, so a later Save does not send them again.
             result = keywordlinksdao.Save(currentDataTable);
+            currentDataTable.AcceptChanges();
             keywordlinksdao = null;
 
             return result;
@@ -131,6 +134,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
         {
             bool result = false;
 
+            InitializeDataTable();
             QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords detail = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
             // Unlike the category item controller, the DAO result is returned unchanged, so a
             // failed add reports false.
@@ -144,6 +148,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
         {
             bool result = false;
 
+            InitializeDataTable();
             QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords detail = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
             // Argument order is module, design, then keyword item, which differs from this
             // method's own parameter order.

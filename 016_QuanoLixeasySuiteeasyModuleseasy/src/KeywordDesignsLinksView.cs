@@ -146,9 +146,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                     }
                     else
                     {
-                        // Only the design's own deleted flag is checked here. It must hold "True"
-                        // or "False", otherwise Convert.ToBoolean throws.
-                        bool isDeleted = Convert.ToBoolean(drow[currDataDesigns.FIELD_DESIGNISDELETED].ToString());
+                        // The design's own deleted flag and its keyword link's. Each must hold
+                        // "True" or "False", otherwise Convert.ToBoolean throws.
+                        bool isDeleted = Convert.ToBoolean(drow[currDataDesigns.FIELD_DESIGNISDELETED].ToString())
+                            || Convert.ToBoolean(drow[currDataDesigns.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
                         if (!isDeleted)
                         {
                             showRow = true;

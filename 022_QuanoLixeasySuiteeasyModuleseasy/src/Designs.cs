@@ -80,6 +80,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 
         public readonly string FIELD_MODULEITEMKEYWORDKEYWORDID = "MODULEITEMKEYWORDKEYWORDID";
         public readonly string FIELD_MODULEITEMKEYWORDMODULEITEMID = "MODULEITEMKEYWORDMODULEITEMID";
+        public readonly string FIELD_MODULEITEMKEYWORDISDELETED = "MODULEITEMKEYWORDISDELETED";
 
         public readonly string FIELD_RATINGID = "RATINGID";
         public readonly string FIELD_RATINGNAME = "RATINGNAME";

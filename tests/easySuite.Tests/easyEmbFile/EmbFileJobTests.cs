@@ -722,6 +722,53 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void AKeywordUntickedInADesignFormStaysUntickedOnReopenAndOnTheKeywordChartAndATickBackKeepsOneLink()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Shiny " + unique;
+				SavedDesign(module, "Fox " + unique);
+				IChartView elk = SavedDesign(module, "Elk " + unique);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				elk.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				// The keyword's chart is open when Elk's form ticks the keyword, saves, unticks it and saves.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				elk.Activate();
+				CheckedListBox ticks = elk.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf(keyword), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				ticks.SetItemChecked(ticks.Items.IndexOf(keyword), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = elk.currentForm.currentID;
+				elk.Close();
+				module.OpenChart((int)IChartView.ChartTypes.EmbroideryDesignChart, id);
+				elk = module.openChartsManager.currentChart;
+				ticks = elk.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				Assert.False(ticks.GetItemChecked(ticks.Items.IndexOf(keyword)));
+
+				// Added back on the chart (ticked in the form), unticked in the form again; the chart's next Add and Save
+				// lists no Elk and leaves Elk's one link removed.
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Elk " + unique; DialogDriver.Press(v, "OK"); });
+				chart.Activate();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(ticks.GetItemChecked(ticks.Items.IndexOf(keyword)));
+				ticks.SetItemChecked(ticks.Items.IndexOf(keyword), false);
+				elk.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Fox " + unique; DialogDriver.Press(v, "OK"); });
+				chart.Activate();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain("Elk " + unique, Tiles(chart));
+				Assert.True(Convert.ToBoolean(new ModuleItemKeywords().LoadByModuleItem(2, id).Rows.Cast<DataRow>().Single()["MODULEITEMKEYWORDISDELETED"]));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
