@@ -641,6 +641,134 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void TheFirstDeleteOnAFreshCategoryChartTakesOutTheDesignPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ant and Bee filed under Flowers and Holidays by their forms, so their links' ids are not theirs.
+				int[] ids = new[] { "Ant ", "Bee " }.Select(name => FiledDesign(module, name + unique, "Flowers", "Holidays")).ToArray();
+				IChartView chart = CategoryChart(module, "Flowers");
+				DeleteTile(chart, driver, "Bee " + unique);
+				Assert.Equal(0, driver.Pending);
+
+				// Bee's tile goes, Ant's stays; File > Save takes Bee, and only Bee, out of Flowers.
+				Assert.DoesNotContain("Bee " + unique, Tiles(chart));
+				Assert.Contains("Ant " + unique, Tiles(chart));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { false, true }, ids.Select(id => Removed(id, 2002)).ToArray());
+			});
+		}
+
+		[Fact]
+		public void LinksRemovedOnTheCategoryAndKeywordChartsStayRemovedThroughTheSaveOfTheDesignsOpenForm()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Geometric " + unique;
+				IChartView cat = SavedDesign(module, "Cat " + unique);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				cat.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				CheckedListBox keywords = cat.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				int id = FiledDesign(module, cat, "Flowers", "Holidays");
+				cat.currentForm.textBoxDesignedBy.Text = "Ann";
+
+				// Cat taken out of Flowers and off the keyword on their charts, each chart saved by File > Save.
+				DeleteTile(CategoryChart(module, "Flowers"), driver, "Cat " + unique);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				DeleteTile(chart, driver, "Cat " + unique);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Cat's form shows both unticked and keeps its own edit; its Save leaves both links removed.
+				Assert.DoesNotContain("Flowers", cat.currentForm.checkedListBoxEmbroideryDesignCategoryItems.CheckedItems.Cast<string>());
+				Assert.DoesNotContain(keyword, keywords.CheckedItems.Cast<string>());
+				cat.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Ann", new Designs().Find(id)["DESIGNDESIGNEDBY"].ToString());
+				Assert.True(Removed(id, 2002));
+				Assert.True(Convert.ToBoolean(new ModuleItemKeywords().LoadByModuleItem(2, id).Rows.Cast<DataRow>().Single()["MODULEITEMKEYWORDISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void ADesignAddedAgainToACategoryOnItsChartIsStoredInItOnItsOneLink()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView dot = SavedDesign(module, "Dot " + unique);
+				FiledDesign(module, dot, "Holidays");
+				// The Flowers chart is open when Dot's form files Dot under Flowers; the chart's Add then finds that link.
+				IChartView chart = CategoryChart(module, "Flowers");
+				int id = FiledDesign(module, dot, "Flowers");
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Dot " + unique; DialogDriver.Press(v, "OK"); });
+				chart.Activate();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Taken out on the chart, then added again: stored in Flowers.
+				DeleteTile(chart, driver, "Dot " + unique);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(Removed(id, 2002));
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Dot " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.False(Removed(id, 2002));
+			});
+		}
+
+		[Fact]
+		public void AKeywordUntickedInADesignFormStaysUntickedOnReopenAndOnTheKeywordChartAndATickBackKeepsOneLink()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Shiny " + unique;
+				SavedDesign(module, "Fox " + unique);
+				IChartView elk = SavedDesign(module, "Elk " + unique);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				elk.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				// The keyword's chart is open when Elk's form ticks the keyword, saves, unticks it and saves.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				elk.Activate();
+				CheckedListBox ticks = elk.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf(keyword), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				ticks.SetItemChecked(ticks.Items.IndexOf(keyword), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = elk.currentForm.currentID;
+				elk.Close();
+				module.OpenChart((int)IChartView.ChartTypes.EmbroideryDesignChart, id);
+				elk = module.openChartsManager.currentChart;
+				ticks = elk.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				Assert.False(ticks.GetItemChecked(ticks.Items.IndexOf(keyword)));
+
+				// Added back on the chart (ticked in the form), unticked in the form again; the chart's next Add and Save
+				// lists no Elk and leaves Elk's one link removed.
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Elk " + unique; DialogDriver.Press(v, "OK"); });
+				chart.Activate();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(ticks.GetItemChecked(ticks.Items.IndexOf(keyword)));
+				ticks.SetItemChecked(ticks.Items.IndexOf(keyword), false);
+				elk.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Fox " + unique; DialogDriver.Press(v, "OK"); });
+				chart.Activate();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain("Elk " + unique, Tiles(chart));
+				Assert.True(Convert.ToBoolean(new ModuleItemKeywords().LoadByModuleItem(2, id).Rows.Cast<DataRow>().Single()["MODULEITEMKEYWORDISDELETED"]));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
@@ -687,6 +815,52 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			chart.currentForm.textBoxFileLocation.Text = Path.Combine(DesignFolder(), "Blooms" + unique, "rose" + unique + ".pes");
 			module.fileMenuUtility.menuItemFileSave.PerformClick();
 			return chart;
+		}
+
+		/// <summary>A design saved by SavedDesign, then filed by its form under the category items given; its id.</summary>
+		private int FiledDesign(EmbFileModule module, string name, params string[] categoryItems)
+		{
+			return FiledDesign(module, SavedDesign(module, name), categoryItems);
+		}
+
+		/// <summary>The design form brought to the front, the category items given ticked and File > Save; its id.</summary>
+		private static int FiledDesign(EmbFileModule module, IChartView design, params string[] categoryItems)
+		{
+			design.Activate();
+			CheckedListBox ticks = design.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+			Array.ForEach(categoryItems, item => ticks.SetItemChecked(ticks.Items.IndexOf(item), true));
+			module.fileMenuUtility.menuItemFileSave.PerformClick();
+			return design.currentForm.currentID;
+		}
+
+		/// <summary>Tools > View Designs By Category with the category item picked in the tree.</summary>
+		private static IChartView CategoryChart(EmbFileModule module, string categoryItem)
+		{
+			TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+			tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == categoryItem);
+			((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewCategoryItemDesigns.PerformClick();
+			return module.openChartsManager.currentChart;
+		}
+
+		/// <summary>The titles of the design tiles a chart shows.</summary>
+		private static string[] Tiles(IChartView chart)
+		{
+			return chart.currentLinksView.Controls.OfType<Panel>().Where(p => p.Name.StartsWith("linkPanel_")).Select(p => p.Text).ToArray();
+		}
+
+		/// <summary>The design's tile picked on the chart, as a click picks it, and its info panel's Delete answered Yes.</summary>
+		private static void DeleteTile(IChartView chart, DialogDriver driver, string name)
+		{
+			chart.currentLinksView.SetCurrentPanel(chart.currentLinksView.Controls.OfType<Panel>().Single(p => p.Name.StartsWith("linkPanel_") && p.Text == name));
+			driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+			chart.currentInfoPanelView.buttonDelete.PerformClick();
+		}
+
+		/// <summary>Whether the design's one stored link to the category item is flagged deleted.</summary>
+		private static bool Removed(int design, int categoryItem)
+		{
+			return Convert.ToBoolean(new ModuleItemCategoryItems().LoadByModuleItem(2, design)
+				.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + categoryItem).Single()["MODULEITEMCATEGORYITEMISDELETED"]);
 		}
 
 		/// <summary>The design form's rating set to the first entry of the name given, as chosen in its list.</summary>
