@@ -118,6 +118,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
         public easyModule currentModule;
         // Set while the module closes the chart: the suite cannot keep the module, so a cancelled save doesn't keep the chart.
         public bool isModuleClosing = false;
+        // Set when the chart's save question was last answered No: the edits go once the chart is closed.
+        private bool isSaveDeclined = false;
 
         private int currentModeNumber;
         public int CurrentModeNumber
@@ -570,6 +572,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
             {
                 saveMsg = GetSaveMessage();
                 customResult = MsgBox(saveMsg, "Save", MessageBoxButtons.YesNo);
+                // Declining the save drops the unsaved edits once the chart is closed (Form_Closed): a later
+                // chart may still cancel File > Exit, and this one then keeps them, shown and stored alike.
+                isSaveDeclined = customResult != DialogResult.Yes;
                 if (customResult == DialogResult.Yes)
                 {
                     if (currentModule != null)
@@ -587,17 +592,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                     cancelEvent = IsSaveNeeded() && !isModuleClosing;
                     e.Cancel = cancelEvent;
                 }
-                else
-                {
-                    // Declining the save clears the dirty flags first. The grid's data is then
-                    // reloaded, so the unsaved edits are dropped before the module is told about
-                    // unsaved data below.
-                    SetAllDirtyFlag(false);
-                    if (currentDatagridView != null)
-                    {
-                        currentDatagridView.GetDataTable();
-                    }
-                }
             }
 
 
@@ -614,11 +608,23 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
         }
 
         /// <summary>
-        /// Tells the module the chart is gone, once it is closed: a chart that answered its question
-        /// stays open, and one of the module's charts, when a later chart cancels File > Exit.
+        /// Drops the edits declined and tells the module the chart is gone, once it is closed: a chart
+        /// that answered its question stays open, and one of the module's charts, with its edits, when
+        /// a later chart cancels File > Exit.
         /// </summary>
         public virtual void Form_Closed(object sender, System.EventArgs e)
         {
+            if (isSaveDeclined)
+            {
+                // Declining the save clears the dirty flags first. The grid's data is then
+                // reloaded, so the unsaved edits are dropped before the module is told about
+                // unsaved data below.
+                SetAllDirtyFlag(false);
+                if (currentDatagridView != null)
+                {
+                    currentDatagridView.GetDataTable();
+                }
+            }
             if (currentModule != null)
             {
                 // These run whether or not the user saved. They must run before the slot at

@@ -705,6 +705,50 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void FileExitCancelledInTheSaveDialogOfTheSecondChartLeavesTheFirstChartsEditsShownAndSaved()
+		{
+			run((suite, module, driver) =>
+			{
+				// A saved chart of Red and Green, then Dark Red added; a new chart with Red; File > Exit, No for the first,
+				// Yes and Cancel in the Save dialog for the second (T3, T4).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = module.openChartsManager.currentChartView;
+				first.currentDatagridView.AddRow(1, 1);
+				first.currentDatagridView.AddRow(1, 3);
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Declined") + ".etc";
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == first.currentChartViewTitle).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				first.currentDatagridView.AddRow(1, 2);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileExit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The first chart keeps its edits for a later question; Tools > Add Thread of Blue and File > Save store
+				// the rows shown.
+				Assert.True(first.IsSaveNeeded());
+				first.currentDatagridView.AddRow(1, 4);
+				Assert.Equal("Red,Green,Dark Red,Blue", names(first.currentDatagridView));
+				((FileMenu)module.fileMenuUtility).SaveChart(first, null, EventArgs.Empty);
+				((Form)first).Close();
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == "").Text = path;
+					DialogDriver.Press(f, "Open");
+				});
+				module.fileMenuUtility.menuItemFileOpen.PerformClick();
+				Assert.Equal("Red,Green,Dark Red,Blue", names(module.openChartsManager.currentChartView.currentDatagridView));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
