@@ -2224,12 +2224,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				}
 
 				// Rows are deleted from the highest selected index down to the lowest. Deleting
-				// lower rows first would shift the indexes still to be deleted.
+				// lower rows first would shift the indexes still to be deleted. Each row is deleted
+				// highlighted alone, so its undo entry names that row only.
 				for (int i = length - 1; i >= 0; i--)
 				{
 					if (i < selectedRows.Length)
 					{
 						currentRowIndex					= System.Convert.ToInt32(selectedRows[i]);
+						this.UnselectAllRows();
 						this.DeleteRow(currentRowIndex);
 					}
 				}
@@ -2290,9 +2292,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				{
 					dataRow							= null;
 
-					if (this.datagridController != null)
+					// The index is a position in the view (as DeleteRow reads it), not in the table.
+					if (this.CurrentDataView != null && this.CurrentSelectedRowIndexes[i] < this.CurrentDataView.Count)
 					{
-						dataRow						= this.datagridController.GetDataRow(this.CurrentSelectedRowIndexes[i]);
+						dataRow						= this.CurrentDataView[this.CurrentSelectedRowIndexes[i]].Row;
 					}
 					if (dataRow != null)
 					{

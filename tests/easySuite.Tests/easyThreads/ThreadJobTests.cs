@@ -749,6 +749,50 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfDeleteRowBringsBackTheRowsDeletedEachInItsRowWhereTheChartsOrderDiffersFromItsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Delete Row of Green, Edit > Undo, Redo and Undo: the Green deleted stays in the table, hidden,
+				// and the one brought back is the table's last row (T11, T22).
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditRedo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+
+				// Tools > Delete Row of Blue, the last row; then Red and Green highlighted, Tools > Delete Row; then
+				// Edit > Undo for each row deleted.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(3);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(0);
+				((DataGrid)grid).Select(2);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal("Dark Red", names(grid));
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
