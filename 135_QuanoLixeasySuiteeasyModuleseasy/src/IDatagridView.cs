@@ -3679,6 +3679,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				if (rowIndexFrom != rowIndexTo)
 				{
 					SetCurrentRow(rowIndexFrom);
+					// A row the grid holds in an edit (its Color Stop box, editable after an Undo of a delete,
+					// committed into it) would take the numbers below only as proposed values, which the
+					// view's sort does not see: its edit is ended first.
+					if (this.DataSource != null)
+					{
+						this.BindingContext[this.DataSource, this.DataMember].EndCurrentEdit();
+					}
 				
 					string			undoData				= getUndoDataForSelectedRows();
 					string			internalRowNumbersIndex	= "";

@@ -793,6 +793,40 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void MoveThreadsAfterAnUndoOfDeleteRowPutsTheRowBeforeTheRowChosen()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Delete Row of Green and Edit > Undo (T11, T22); a click on Blue's Color Stop, editable since the
+				// Undo, whose box the grid then ends into Blue's row, as Mono's grid does at the next click.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				grid.UnselectAllRows();
+				DataGrid dataGrid = (DataGrid)grid;
+				dataGrid.CurrentCell = new DataGridCell(3, 1);
+				dataGrid.EndEdit(dataGrid.TableStyles[0].GridColumnStyles[grid.COLUMNNAME_ROWNUMBER], 3, false);
+
+				// Tools > Move Threads of Blue before row 1 (T24).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Blue,Red,Dark Red,Green", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
