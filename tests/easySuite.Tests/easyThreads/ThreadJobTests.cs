@@ -705,6 +705,128 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void FileExitCancelledInTheSaveDialogOfTheSecondChartLeavesTheFirstChartsEditsShownAndSaved()
+		{
+			run((suite, module, driver) =>
+			{
+				// A saved chart of Red and Green, then Dark Red added; a new chart with Red; File > Exit, No for the first,
+				// Yes and Cancel in the Save dialog for the second (T3, T4).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView first = module.openChartsManager.currentChartView;
+				first.currentDatagridView.AddRow(1, 1);
+				first.currentDatagridView.AddRow(1, 3);
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Declined") + ".etc";
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == first.currentChartViewTitle).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				first.currentDatagridView.AddRow(1, 2);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileExit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The first chart keeps its edits for a later question; Tools > Add Thread of Blue and File > Save store
+				// the rows shown.
+				Assert.True(first.IsSaveNeeded());
+				first.currentDatagridView.AddRow(1, 4);
+				Assert.Equal("Red,Green,Dark Red,Blue", names(first.currentDatagridView));
+				((FileMenu)module.fileMenuUtility).SaveChart(first, null, EventArgs.Empty);
+				((Form)first).Close();
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == "").Text = path;
+					DialogDriver.Press(f, "Open");
+				});
+				module.fileMenuUtility.menuItemFileOpen.PerformClick();
+				Assert.Equal("Red,Green,Dark Red,Blue", names(module.openChartsManager.currentChartView.currentDatagridView));
+			});
+		}
+
+		[Fact]
+		public void UndoOfDeleteRowBringsBackTheRowsDeletedEachInItsRowWhereTheChartsOrderDiffersFromItsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Delete Row of Green, Edit > Undo, Redo and Undo: the Green deleted stays in the table, hidden,
+				// and the one brought back is the table's last row (T11, T22).
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditRedo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+
+				// Tools > Delete Row of Blue, the last row; then Red and Green highlighted, Tools > Delete Row; then
+				// Edit > Undo for each row deleted.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(3);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(0);
+				((DataGrid)grid).Select(2);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal("Dark Red", names(grid));
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+			});
+		}
+
+		[Fact]
+		public void MoveThreadsAfterAnUndoOfDeleteRowPutsTheRowBeforeTheRowChosen()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Delete Row of Green and Edit > Undo (T11, T22); a click on Blue's Color Stop, editable since the
+				// Undo, whose box the grid then ends into Blue's row, as Mono's grid does at the next click.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				grid.UnselectAllRows();
+				DataGrid dataGrid = (DataGrid)grid;
+				dataGrid.CurrentCell = new DataGridCell(3, 1);
+				dataGrid.EndEdit(dataGrid.TableStyles[0].GridColumnStyles[grid.COLUMNNAME_ROWNUMBER], 3, false);
+
+				// Tools > Move Threads of Blue before row 1 (T24).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveThreads.PerformClick();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<NumericUpDown>(move).Single().Value = 1;
+				DialogDriver.Press(move, "OK");
+				move.Close();
+				Assert.Equal("Blue,Red,Dark Red,Green", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
