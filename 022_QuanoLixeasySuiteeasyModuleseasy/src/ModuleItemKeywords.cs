@@ -383,8 +383,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 
         /// <summary>
         /// The new row goes into the in-memory table only. Nothing is written until Save runs. The
-        /// deleted flag starts false, and the last-updated value uses local time. A keyword
-        /// already linked to the item gets its stored links back instead of a second one.
+        /// deleted flag starts false, and the last-updated value uses local time.
         /// </summary>
         public bool Add(int keywordid, int moduleid, int moduleitemid)
         {
@@ -394,36 +393,35 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             {
                 currentDataTable = Load();
             }
+            // A keyword already linked to the item gets its stored links back instead of a second one.
             DataRow[] foundRows = Find(moduleid, moduleitemid, keywordid);
-            if (foundRows == null || foundRows.Length == 0)
-            {
-                DataRow newDataRow = currentDataTable.NewRow();
-                newDataRow[FIELD_MODULEITEMKEYWORDID] = GetNextID();
-                newDataRow[FIELD_MODULEITEMKEYWORDKEYWORDID] = keywordid;
-                newDataRow[FIELD_MODULEITEMKEYWORDMODULEID] = moduleid;
-                newDataRow[FIELD_MODULEITEMKEYWORDMODULEITEMID] = moduleitemid;
-                newDataRow[FIELD_MODULEITEMKEYWORDLASTUPDATED] = DateTime.Now;
-                newDataRow[FIELD_MODULEITEMKEYWORDISDELETED] = false;
-                try
-                {
-                    // Any failure while adding the row, such as a constraint violation, is caught and
-                    // reported as false.
-                    currentDataTable.Rows.Add(newDataRow);
-                    result = true;
-                }
-                catch (Exception exception)
-                {
-                    string exceptionMessage = exception.Message;
-                    string exceptionStrackTrace = exception.StackTrace;
-                    result = false;
-                }
-            }
-            else
+            if (foundRows != null && foundRows.Length > 0)
             {
                 foreach (DataRow foundRow in foundRows)
                 {
                     result = Unremove(Convert.ToInt32(foundRow[FIELD_MODULEITEMKEYWORDID].ToString()));
                 }
+                return result;
+            }
+            DataRow newDataRow = currentDataTable.NewRow();
+            newDataRow[FIELD_MODULEITEMKEYWORDID] = GetNextID();
+            newDataRow[FIELD_MODULEITEMKEYWORDKEYWORDID] = keywordid;
+            newDataRow[FIELD_MODULEITEMKEYWORDMODULEID] = moduleid;
+            newDataRow[FIELD_MODULEITEMKEYWORDMODULEITEMID] = moduleitemid;
+            newDataRow[FIELD_MODULEITEMKEYWORDLASTUPDATED] = DateTime.Now;
+            newDataRow[FIELD_MODULEITEMKEYWORDISDELETED] = false;
+            try
+            {
+                // Any failure while adding the row, such as a constraint violation, is caught and
+                // reported as false.
+                currentDataTable.Rows.Add(newDataRow);
+                result = true;
+            }
+            catch (Exception exception)
+            {
+                string exceptionMessage = exception.Message;
+                string exceptionStrackTrace = exception.StackTrace;
+                result = false;
             }
             return result;
         }
