@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImageViewerView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView;
@@ -954,6 +955,37 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				edit.menuItemEditUndo.PerformClick();
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				Assert.Equal("0", userRows("SELECT COUNT(*) FROM RATING WHERE RATINGID = " + id));
+			});
+		}
+
+		[Fact]
+		public void RedoOfADeleteRowWhileAnotherNameCellIsOpenKeepsTheNameTypedInItsRowAndSaveAllStoresIt()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				IDatagridView grid = chart.currentGrid;
+				// Three makers last in the grid, as Birch Lane, Independent Designer and Maple Row are in the issue.
+				foreach (string name in new[] { "Zz Birch ", "Zz Indigo ", "Zz Maple " })
+				{
+					driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = name + unique; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Func<string, int> row = name => grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["MANUFACTURERNAME"].ToString() == name + unique);
+
+				// Birch deleted and the delete undone; Maple's name cell clicked and a name typed there; Edit > Redo.
+				grid.CurrentCell = new DataGridCell(row("Zz Birch "), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				edit.menuItemEditUndo.PerformClick();
+				grid.CurrentCell = new DataGridCell(row("Zz Maple "), 1);
+				((ColumnStyleView)grid.dgTableStyle.GridColumnStyles["MANUFACTURERNAME"]).datagridController._textBox.Text = "Zz Way " + unique;
+				edit.menuItemEditRedo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("Zz Indigo " + unique + " | Zz Way " + unique, userRows("SELECT MANUFACTURERNAME FROM MANUFACTURER WHERE MANUFACTURERNAME LIKE 'Zz %" + unique + "' AND MANUFACTURERISDELETED = 0 ORDER BY MANUFACTURERNAME"));
 			});
 		}
 

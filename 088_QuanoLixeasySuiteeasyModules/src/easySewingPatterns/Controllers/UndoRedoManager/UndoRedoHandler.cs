@@ -127,13 +127,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
 
             try
             {
-                // An Add leaves the new row's name open for typing: the edit is ended before the row
-                // goes, or Mono's grid keeps its box drawn where the row was.
-                if (isUndo && (actionType == ActionType.AddRow))
-                {
-                    grid.EndEdit(grid.dgTableStyle.GridColumnStyles[grid.CurrentCell.ColumnNumber], grid.CurrentRowIndex, false);
-                    grid.BindingContext[grid.DataSource, grid.DataMember].EndCurrentEdit();
-                }
+                // A name cell left open (the new row's after an Add, or one the user clicked) is ended in
+                // its own row before rows go or come back, or the grid, bound again, writes its text into
+                // the row that then stands at its place, and Mono's grid keeps its box drawn there.
+                grid.EndEdit(grid.dgTableStyle.GridColumnStyles[grid.CurrentCell.ColumnNumber], grid.CurrentRowIndex, false);
+                grid.BindingContext[grid.DataSource, grid.DataMember].EndCurrentEdit();
 
                 foreach (DataRow dataRow in findRows(grid, data))
                 {
