@@ -314,6 +314,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO {
 				paramArray[RATINGLASTUPDATED_INDEX] = param;
 				
 				bool success = systemUserDAOHandler.ExecuteSproc(SP_INSERT, paramArray, systemUserDAOHandler.UserConnectionString);
+				// RATING_INSERT stores the rating as not deleted: a rating first stored with its flag set
+				// (a shipped rating deleted) is updated with the flag.
+				if(success && systemUserDAOHandler.ConvertStringToBoolean(systemDataRow[FIELD_RATINGISDELETED].ToString())) {
+					userDataTable = Update(userDataTable, systemDataRow, currentChangeCodeText);
+				}
 			}
 
 			systemUserDAOHandler = null;

@@ -860,6 +860,26 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AShippedRatingDeletedAndSavedIsStoredDeletedAndUndoStoresItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: 2 Stars clicked, Tools > Delete Row, Yes, File > Save All; Edit > Undo, File > Save All.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == "2 Stars"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(Convert.ToBoolean(new Ratings().Load(502).Rows[0]["RATINGISDELETED"]));
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.False(Convert.ToBoolean(new Ratings().Load(502).Rows[0]["RATINGISDELETED"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);

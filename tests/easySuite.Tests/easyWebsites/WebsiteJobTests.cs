@@ -1210,6 +1210,26 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AShippedRatingDeletedAndSavedIsStoredDeletedAndUndoStoresItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: Fair clicked, Tools > Delete Row, Yes, File > Save; Edit > Undo, File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == "Fair"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(Convert.ToBoolean(new Ratings().Load(702).Rows[0]["RATINGISDELETED"]));
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.False(Convert.ToBoolean(new Ratings().Load(702).Rows[0]["RATINGISDELETED"]));
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
