@@ -1230,6 +1230,25 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void TheKeywordsPanelsDeleteTakesAKeywordAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: the panel's Add "ribbon", the panel's Delete, Yes; File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "ribbon " + unique;
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["KEYWORDNAME"].ToString() == name);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + name + "' AND KEYWORDISDELETED = false"));
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
