@@ -444,6 +444,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 this.numberOfRows = Convert.ToInt32(currentRedoArrayListDetail[0]);
                 this.chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), currentRedoArrayListDetail[1].ToString());
                 this.chartIndex = Convert.ToInt32(currentRedoArrayListDetail[2]);
+
+                // The action is redone in the chart it was done in, as UndoHandler.setVariables undoes it there.
+                if (openChartsManager.currentChart.currentChartIndex != chartIndex)
+                {
+                    this.openChartsManager.SetCurrentChart(chartIndex);
+                }
             }
         }
 

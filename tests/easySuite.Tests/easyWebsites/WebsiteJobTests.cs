@@ -1249,6 +1249,28 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void RedoOfADeleteUndoneInTheRatingsTableReplaysItThereWithTheKeywordsInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: Good clicked, Tools > Delete Row, Yes, Edit > Undo; Tools > System Tables > Keywords; Edit > Redo.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView ratings = module.openChartsManager.currentChart;
+				ratings.currentGrid.unselectAllRows();
+				ratings.currentGrid.CurrentCell = new DataGridCell(ratings.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == "Good"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView keywords = module.openChartsManager.currentChart;
+				Assert.NotSame(ratings, keywords);
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.DoesNotContain(ratings.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == "Good");
+				Assert.Same(ratings, module.openChartsManager.currentChart);
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
