@@ -1906,20 +1906,26 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 					{
 						if(currentChart.CurrentChartType == IChartView.ChartTypes.WebsiteChart)
 						{
-							// The category list and keyword list of each website form are rebuilt
-							// from the database so they show edits made elsewhere. Setting the
-							// cached table to null forces the reload.
-							int categoryID = openChartsManager.GetCategoryID("WEBSITES");
-							currentChart.currentForm.categoryItemsDataTable = null;
-							currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxWebsiteCategoryItems);
-							currentChart.currentForm.LoadCategoryItemListBox(currentChart.currentForm.checkedListBoxWebsiteCategoryItems, categoryID);
-							currentChart.currentForm.SetCategoryItemsData();
-							currentChart.currentForm.checkedListBoxWebsiteCategoryItems.Refresh();
+							// The keyword list of each website form is rebuilt from the database so it
+							// shows edits made elsewhere (its category list below); the form's ticks,
+							// saved or not, are set again and it stays as changed as it was.
+							CheckedListBox keywordsListBox = currentChart.currentForm.checkedListBoxWebsiteKeywords;
+							object[] checkedKeywords = new object[keywordsListBox.CheckedItems.Count];
+							keywordsListBox.CheckedItems.CopyTo(checkedKeywords, 0);
+							bool isDirty = currentChart.currentForm.IsDirty;
 
 							currentChart.currentForm.keywordsDataTable = null;
 							currentChart.currentForm.ClearListBox(currentChart.currentForm.checkedListBoxWebsiteKeywords);
 							currentChart.currentForm.LoadKeywordListBox(currentChart.currentForm.checkedListBoxWebsiteKeywords);
-							currentChart.currentForm.SetKeywordsData();
+							foreach(object checkedKeyword in checkedKeywords)
+							{
+								int checkedKeywordIndex = keywordsListBox.Items.IndexOf(checkedKeyword.ToString());
+								if(checkedKeywordIndex >= 0)
+								{
+									keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
+								}
+							}
+							currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
 							currentChart.currentForm.checkedListBoxWebsiteKeywords.Refresh();
 
 							blnDone = true;
@@ -1937,6 +1943,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 						}
 					}
 				}
+				ReloadCategoryItemsInOpenCharts();
 			}
 
 			return blnDone;

@@ -1271,6 +1271,37 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsiteSaveLeavesAnotherOpenWebsitesUnsavedFolderTickForItsOwnSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New "Tmp Site", Shopping ticked, not saved; File > New "Yarn Spot", Shopping ticked, File > Save.
+				Func<string, IChartView> website = name =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name + " " + unique;
+					chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/" + name.Replace(" ", "");
+					CheckedListBox folders = chart.currentForm.checkedListBoxWebsiteCategoryItems;
+					folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+					return chart;
+				};
+				IChartView tmp = website("Tmp Site");
+				website("Yarn Spot");
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Tmp Site still shows Shopping ticked, and its own File > Save files it there.
+				CheckedListBox tmpFolders = tmp.currentForm.checkedListBoxWebsiteCategoryItems;
+				Assert.True(tmpFolders.GetItemChecked(tmpFolders.Items.IndexOf("Shopping")));
+				Assert.True(tmp.currentForm.IsDirty);
+				module.openChartsManager.SetCurrentChart(tmp.currentChartIndex);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Websites websites = new Websites();
+				Assert.Single(websites.LoadByCategoryItem(7004, false).Select(websites.FIELD_WEBSITENAME + " = 'Tmp Site " + unique + "'"));
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
