@@ -1210,6 +1210,98 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AShippedRatingDeletedAndSavedIsStoredDeletedAndUndoStoresItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: Fair clicked, Tools > Delete Row, Yes, File > Save; Edit > Undo, File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == "Fair"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(Convert.ToBoolean(new Ratings().Load(702).Rows[0]["RATINGISDELETED"]));
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.False(Convert.ToBoolean(new Ratings().Load(702).Rows[0]["RATINGISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void TheKeywordsPanelsDeleteTakesAKeywordAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: the panel's Add "ribbon", the panel's Delete, Yes; File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "ribbon " + unique;
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["KEYWORDNAME"].ToString() == name);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + name + "' AND KEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void RedoOfADeleteUndoneInTheRatingsTableReplaysItThereWithTheKeywordsInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: Good clicked, Tools > Delete Row, Yes, Edit > Undo; Tools > System Tables > Keywords; Edit > Redo.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView ratings = module.openChartsManager.currentChart;
+				ratings.currentGrid.unselectAllRows();
+				ratings.currentGrid.CurrentCell = new DataGridCell(ratings.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == "Good"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView keywords = module.openChartsManager.currentChart;
+				Assert.NotSame(ratings, keywords);
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.DoesNotContain(ratings.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == "Good");
+				Assert.Same(ratings, module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
+		public void AWebsiteSaveLeavesAnotherOpenWebsitesUnsavedFolderTickForItsOwnSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New "Tmp Site", Shopping ticked, not saved; File > New "Yarn Spot", Shopping ticked, File > Save.
+				Func<string, IChartView> website = name =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name + " " + unique;
+					chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/" + name.Replace(" ", "");
+					CheckedListBox folders = chart.currentForm.checkedListBoxWebsiteCategoryItems;
+					folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+					return chart;
+				};
+				IChartView tmp = website("Tmp Site");
+				website("Yarn Spot");
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Tmp Site still shows Shopping ticked, and its own File > Save files it there.
+				CheckedListBox tmpFolders = tmp.currentForm.checkedListBoxWebsiteCategoryItems;
+				Assert.True(tmpFolders.GetItemChecked(tmpFolders.Items.IndexOf("Shopping")));
+				Assert.True(tmp.currentForm.IsDirty);
+				module.openChartsManager.SetCurrentChart(tmp.currentChartIndex);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Websites websites = new Websites();
+				Assert.Single(websites.LoadByCategoryItem(7004, false).Select(websites.FIELD_WEBSITENAME + " = 'Tmp Site " + unique + "'"));
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
