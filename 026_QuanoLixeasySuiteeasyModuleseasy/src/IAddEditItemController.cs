@@ -1204,7 +1204,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
                 linesDataTable = dAO_Lines.Load();
             }
 
-            DataRow lineDataRow = dAO_Lines.Find(linesDataTable, lineName);
+            // The line is found among those not deleted, the ones the list shows: a deleted or undone
+            // line of the same name came first.
+            DataRow lineDataRow = dAO_Lines.Find(new DataView(linesDataTable, "Convert(" + dAO_Lines.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), lineName);
             if (lineDataRow != null)
             {
                 lineID = Convert.ToInt32(lineDataRow[dAO_Lines.FIELD_LINEID].ToString());

@@ -904,7 +904,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
 
             // Single quotes are doubled so that names like "Grandma's" stay valid in the filter
             // expression. The parent ID column is converted to int so it compares with the number.
-            categoryItem = categoryItemsDataTable.Select(categoryItems.FIELD_CATEGORYITEMNAME + " = '" + (categoryItemName ?? "").Replace("'", "''") + "' AND Convert(" + categoryItems.FIELD_CATEGORYITEMPARENTID + ", 'System.Int32') = " + parentCategoryItemID);
+            // A deleted folder (a deleted line's) is passed over.
+            categoryItem = categoryItemsDataTable.Select(categoryItems.FIELD_CATEGORYITEMNAME + " = '" + (categoryItemName ?? "").Replace("'", "''") + "' AND Convert(" + categoryItems.FIELD_CATEGORYITEMPARENTID + ", 'System.Int32') = " + parentCategoryItemID
+                + " AND Convert(" + categoryItems.FIELD_CATEGORYITEMISDELETED + ", 'System.Boolean') = false");
             if ((categoryItem != null) && (categoryItem.Length > 0))
             {
                 returnValue = Convert.ToInt32(categoryItem[0][categoryItems.FIELD_CATEGORYITEMID].ToString());
@@ -1660,13 +1662,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
 
                 // Duplicates are detected by line name together with parent line, so the same line
                 // name can exist under different parents.
-                if (!isExistingLine(lineName, parentLineName))
+                if (!isExistingLine(manufacturerName, lineName, parentLineName))
                 {
                     int manufacturerID = getManufacturerID(manufacturerName);
                     string lineImageName = "";
                     
                     // An empty or unknown parent name resolves to 0, which marks a top-level line.
-                    int lineParentID = getLineID(parentLineName);
+                    int lineParentID = getLineID(manufacturerName, parentLineName);
 
                     returnValue = lineDAO.Add(linesDataTable, manufacturerID, lineName, lineImageName, lineParentID);
                     if (returnValue)
@@ -1714,9 +1716,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
 
         /// <summary>
         /// The parent is resolved by name first. An unknown parent becomes 0, so the check then
-        /// looks for a top-level line with this name.
+        /// looks for a top-level line of the maker with this name, among the lines not deleted.
         /// </summary>
-        private bool isExistingLine(string lineName, string parentLineName)
+        private bool isExistingLine(string manufacturerName, string lineName, string parentLineName)
         {
             bool returnValue = false;
             SystemUserDAO.Lines linesDAO = new SystemUserDAO.Lines();
@@ -1725,10 +1727,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             if (linesDataTable == null)
                 linesDataTable = linesDAO.Load();
 
-            parentLineID = getLineID(parentLineName);
+            parentLineID = getLineID(manufacturerName, parentLineName);
             // Quotes in the name are doubled for the filter expression. The parent ID column is
             // converted to int before the comparison.
-            lines = linesDataTable.Select(linesDAO.FIELD_LINENAME + " = '" + (lineName ?? "").Replace("'", "''") + "' AND Convert(" + linesDAO.FIELD_LINEPARENTID + ", 'System.Int32') = " + parentLineID);
+            lines = linesDataTable.Select(linesDAO.FIELD_LINENAME + " = '" + (lineName ?? "").Replace("'", "''") + "' AND Convert(" + linesDAO.FIELD_LINEPARENTID + ", 'System.Int32') = " + parentLineID
+                + " AND Convert(" + linesDAO.FIELD_LINEMANUFACTURERID + ", 'System.Int32') = " + getManufacturerID(manufacturerName) + " AND Convert(" + linesDAO.FIELD_LINEISDELETED + ", 'System.Boolean') = false");
             if((lines != null) && (lines.Length > 0))
             {
                 returnValue = true;
@@ -1741,10 +1744,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
         }
 
         /// <summary>
-        /// Finds a line by name only. When two lines share a name under different parents, the one
-        /// returned is whichever the DAO's Find picks.
+        /// Finds the maker's line of this name among the lines not deleted (a data pack's fabric row
+        /// names no maker: its line is found by name). When two lines share a name under different
+        /// parents, the one returned is whichever the DAO's Find picks.
         /// </summary>
-        private int getLineID(string lineName)
+        private int getLineID(string manufacturerName, string lineName)
         {
             int returnValue = 0;
             SystemUserDAO.Lines linesDAO = new SystemUserDAO.Lines();
@@ -1753,7 +1757,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             if (linesDataTable == null)
                 linesDataTable = linesDAO.Load();
 
-            dataRow = linesDAO.Find(linesDataTable, lineName);
+            // The first line of the name was taken, a deleted or undone one or another maker's.
+            DataTable lines = new DataView(linesDataTable, "Convert(" + linesDAO.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable();
+            dataRow = string.IsNullOrEmpty(manufacturerName) ? linesDAO.Find(lines, lineName) : linesDAO.Find(lines, getManufacturerID(manufacturerName), lineName);
             if (dataRow != null)
             {
                 returnValue = Convert.ToInt32(dataRow[linesDAO.FIELD_LINEID].ToString());
@@ -1886,7 +1892,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                     // A maker the database holds for another module only is linked to this one too.
                     returnValue = AddModuleManufacturer(manufacturerID);
 
-                    int lineID = getLineID(lineName);
+                    int lineID = getLineID(manufacturerName, lineName);
                     if (lineID == 0)
                     {
                         // A missing line is created under the current parentLineName field, which
@@ -1894,7 +1900,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                         returnValue = AddLine(manufacturerName, lineName, parentLineName);
                         if (returnValue)
                         {
-                            lineID = getLineID(lineName);
+                            lineID = getLineID(manufacturerName, lineName);
                         }
                     }
 

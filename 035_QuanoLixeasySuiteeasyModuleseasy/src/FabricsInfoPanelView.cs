@@ -272,7 +272,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             {
                 currentDAO = new Lines();
 
-                selectDataRow = currentDAO.Find(parentDataTable, comboBox.SelectedItem.ToString());
+                // The line is found among those not deleted, the ones the list shows: a deleted or
+                // undone line of the same name came first.
+                selectDataRow = currentDAO.Find(new DataView(parentDataTable, "Convert(" + currentDAO.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), comboBox.SelectedItem.ToString());
                 if (selectDataRow != null)
                 {
                     if (infoPanelController != null)

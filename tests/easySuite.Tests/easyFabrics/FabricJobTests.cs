@@ -817,6 +817,69 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricImportedOrAddedOnTheFabricsChartGoesOnItsMakersLiveLineAndIsFiledUnderIt()
+		{
+			run((suite, module, driver) =>
+			{
+				string heron = "Heron " + unique;
+				Action<string> import = (text) =>
+				{
+					string file = Path.Combine(fixture.Root, "live-" + unique + text.Length + ".csv");
+					File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n" + text);
+					Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				};
+				// A maker with its folder imported; on the Lines chart, of that maker: Willow added and undone; Wren added, saved,
+				// deleted and saved (its folder stored deleted); Aster added, undone and added again; File > Save All.
+				import(heron + ",Heron Basics " + unique + ",Heron Teal " + unique + ",1,Yards,,,Stash,,\r\n");
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesLines.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = heron;
+				Action<string, bool> add = (name, undo) =>
+				{
+					driver.On<LineAddEditItemView>(v => { v.comboBoxFabricManufacturer.SelectedItem = heron; v.textBoxName.Text = name + " " + unique; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					if (undo)
+						module.editMenuUtility.menuItemEditUndo.PerformClick();
+				};
+				add("Willow", true);
+				add("Wren", false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["LINENAME"].ToString() == "Wren " + unique), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				add("Aster", true);
+				add("Aster", false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				// File > Import of a fabric into each line of the maker, and of one into a line of that name of another maker.
+				string[][] rows = { new[] { heron, "Willow " + unique, "Willow Fern " + unique }, new[] { heron, "Wren " + unique, "Wren Dot " + unique },
+					new[] { heron, "Aster " + unique, "Aster Plum " + unique }, new[] { "Riverbend Mills", "Heron Basics " + unique, "River Dot " + unique } };
+				import(string.Concat(rows.Select(r => string.Join(",", r) + ",1,Yards,,,Stash,,\r\n")));
+				// The Fabrics chart on Aster shows Plum, and a fabric added there goes on Plum's line.
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Aster " + unique;
+				Assert.Contains("Aster Plum " + unique, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()));
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Aster Sage " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				DataTable lines = new Lines().Load(), folders = new CategoryItems().Load(), links = new ModuleItemCategoryItems().Load(), fabrics = new Fabrics().Load(), makers = new Manufacturers().Load();
+				Func<string, DataRow> fabric = name => fabrics.Select("FABRICNAME = '" + name + "'").Single();
+				Assert.Equal(fabric("Aster Plum " + unique)["FABRICLINEID"], fabric("Aster Sage " + unique)["FABRICLINEID"]);
+				// Each imported fabric is on its maker's live line of the name, filed under that line's live folder.
+				foreach (string[] r in rows)
+				{
+					DataRow line = lines.Select("LINEID = " + fabric(r[2])["FABRICLINEID"]).Single();
+					Assert.Equal(makers.Select("MANUFACTURERNAME = '" + r[0] + "'").Single()["MANUFACTURERID"] + "|" + r[1] + "|False", line["LINEMANUFACTURERID"] + "|" + line["LINENAME"] + "|" + Convert.ToBoolean(line["LINEISDELETED"]));
+					DataRow folder = folders.Select("CATEGORYITEMID = " + links.Select("MODULEITEMCATEGORYITEMMODULEID = 5 AND MODULEITEMCATEGORYITEMMODULEITEMID = "
+						+ fabric(r[2])["FABRICID"]).Single()["MODULEITEMCATEGORYITEMCATEGORYITEMID"]).Single();
+					Assert.Equal(r[1] + "|False", folder["CATEGORYITEMNAME"] + "|" + Convert.ToBoolean(folder["CATEGORYITEMISDELETED"]));
+				}
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
