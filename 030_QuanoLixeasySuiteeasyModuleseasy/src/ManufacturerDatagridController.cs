@@ -142,9 +142,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         }
 
         /// <summary>
-        /// Adds the manufacturer, then looks it up again by name to get its id and link it to the
-        /// current module. If the lookup by name fails, no link is made. If the name already
-        /// exists, the first match is the one linked.
+        /// Adds the manufacturer, then links the row Add appended to the current module. If the add
+        /// fails, no link is made.
         /// </summary>
         public override void AddRow(string name, string websiteurl, string description)
         {
@@ -159,7 +158,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                 CurrentDataView.AllowNew = true;
 
             success = manufacturers.Add(name, websiteurl, description);
-            dataRow = manufacturers.Find(dataTable, name);
+            // The maker linked is the row Add appended (found by name, a maker of that name added
+            // and undone before came first).
+            dataRow = success ? manufacturers.currentDataTable.Rows[manufacturers.currentDataTable.Rows.Count - 1] : null;
 
             if (dataRow != null)
             {

@@ -880,6 +880,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AMakerAddedAgainUnderTheNameOfAMakerAddedAndUndoneIsLinkedAndIsTheModulesMaker()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				// The chart's Add of a maker, Edit > Undo, File > Save All; the Add of a maker of that name again, File > Save All:
+				// it is stored as one of the module's makers, so the grid and the Lines chart list it when they open again.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Plover " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Plover " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Single(new Manufacturers().LoadByModule(5).Select("MANUFACTURERNAME = 'Plover " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>
