@@ -938,7 +938,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 
                 // AddRow appends the row at the end of the view. Moving it from the last position
                 // to rowIndex puts it back in its old place.
+                // As after Tools > Move Threads, the stops and the row numbers the file is saved by
+                // are then set to the order shown, once the Color Stop box Mono's grid opens on the
+                // row made current is ended, where it would write its stop back later, and the edit
+                // it holds the row in, where they would stay proposed values; the columns stay
+                // writable for the entry's next row.
                 datagridView.MoveRow(datagridView.CurrentDataView.Count - 1, rowIndex);
+                datagridView.EndEdit(datagridView.TableStyles[0].GridColumnStyles[datagridView.COLUMNNAME_ROWNUMBER], datagridView.CurrentCell.RowNumber, false);
+                datagridView.BindingContext[datagridView.DataSource, datagridView.DataMember].EndCurrentEdit();
+                datagridView.ResetRowNumbers();
+                datagridView.SetAllColumnsReadOnly(false);
 
                 datagridView.Refresh();                
             }

@@ -827,6 +827,57 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ChartSavedAfterUndosOfDeleteRowOpensAgainInTheOrderShownWithItsStopsInOrder()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				IDatagridView grid = chart.currentDatagridView;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Tools > Delete Row of Dark Red, then of Green, and Edit > Undo, the mouse on the menu bar; Red picked (T11, T22).
+				Cursor.Position = new System.Drawing.Point(0, 0);
+				Func<string> stops = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_ROWNUMBER]));
+				for (int i = 0; i < 2; i++)
+				{
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				}
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				grid.SetCurrentRow(0);
+				Assert.Equal("1,2,3", stops());
+
+				// Edit > Undo of the delete of Dark Red.
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+				Assert.Equal("1,2,3,4", stops());
+
+				// File > Save, File > Close, File > Open of the chart (T4, T3).
+				string path = Path.Combine(fixture.UserDirectory, "charts", "Undone") + ".etc";
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == chart.currentChartViewTitle).Text = path;
+					DialogDriver.Press(f, "Save");
+				});
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<ComboBox>(f).Single(c => c.Text == "").Text = path;
+					DialogDriver.Press(f, "Open");
+				});
+				module.fileMenuUtility.menuItemFileOpen.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(module.openChartsManager.currentChartView.currentDatagridView));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
