@@ -586,6 +586,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             {
                 designchartthreadid = Convert.ToInt32(CurrentDataRow[designChartThreads.FIELD_DESIGNCHARTTHREADID].ToString());
             }
+            // A row the grid holds in an edit (its Color Stop box, editable after an Undo, ended into
+            // it) would take the deleted flag only as a proposed value, which the view's filter does
+            // not see: its edit is ended first, as MoveRow ends it.
+            if (DataSource != null)
+            {
+                BindingContext[DataSource, DataMember].EndCurrentEdit();
+            }
             if (datagridController != null)
             {
                 datagridController.DeleteRow(designchartthreadid);

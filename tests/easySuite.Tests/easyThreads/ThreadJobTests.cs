@@ -878,6 +878,36 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void RedoOfADeleteRowOfTwoRowsTakesAwayEachRowAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				grid.AddRow(1, 4);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 1);
+
+				// Blue and Green highlighted, Tools > Delete Row; Edit > Undo twice and Edit > Redo twice, the mouse on the
+				// menu bar (T11, T22).
+				Cursor.Position = new System.Drawing.Point(0, 0);
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(0);
+				((DataGrid)grid).Select(2);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Blue,Dark Red,Red", names(grid));
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("Dark Red,Red", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
