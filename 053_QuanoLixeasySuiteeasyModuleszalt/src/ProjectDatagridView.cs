@@ -351,11 +351,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
                 //make a call to the DAO
                 success = datagridController.Add(name, description, ratingid, imagefilename, embeddedimage);
 
-                // With rowIndex -1 the new row is taken as the last row of the table, which is the
-                // one the controller just appended.
+                // With rowIndex -1 the new row is the last row of the table, the one the controller
+                // just appended, taken where the sorted view shows it.
                 if (rowIndex == -1)
                 {
-                    rowIndex = CurrentDataView.Table.Rows.Count - 1;
+                    rowIndex = CurrentDataView.Count - 1;
+                    while (rowIndex > 0 && CurrentDataView[rowIndex].Row != CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1])
+                    {
+                        rowIndex--;
+                    }
                 }
                 else
                 {

@@ -239,9 +239,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 
                                 if (this.currentDatagridView.CurrentDataView != null)
                                 {
-                                    // The new row is given the number of rows visible in the
-                                    // current view. With no view it gets 0.
-                                    intRecordCount = this.currentDatagridView.CurrentDataView.Count;
+                                    // -1 leaves the new row where the table adds it, and the grid
+                                    // makes it current where its sorted view shows it. With no view it gets 0.
+                                    intRecordCount = -1;
                                 }
 
                                 string strName = "";

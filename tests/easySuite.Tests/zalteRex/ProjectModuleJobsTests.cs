@@ -621,6 +621,30 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void UndoOfAnAddInTheProjectsTableTakesAwayTheProjectAddedWhereverItSortsAndRedoBringsItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				Func<string> names = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r["PROJECTNAME"].ToString()));
+				string saved = names();
+				// Apple sorts before Sample project: the Add makes it current where it shows, and Undo takes it, not the last row.
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Apple " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal("Apple " + unique, grid.CurrentDataView[grid.CurrentRowIndex]["PROJECTNAME"]);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(saved, names());
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Contains("Apple " + unique, names());
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(saved, names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
