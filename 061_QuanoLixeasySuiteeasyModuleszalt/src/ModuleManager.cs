@@ -2369,6 +2369,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                             {
+                                // The form's ticks, saved or not, are set again after the reload, a ticked
+                                // keyword by its id (as the categories', and as easyQuiltPatterns').
+                                CheckedListBox keywordsListBox = chartView.currentForm.checkedListBoxProjectKeywords;
+                                object[] checkedItems = new object[keywordsListBox.CheckedItems.Count];
+                                keywordsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                DataTable checkedItemsDataTable = chartView.currentForm.addEditFormController.keywordsDataTable;
+                                bool isDirty = chartView.currentForm.IsDirty;
+
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectKeywords);
                                 if (currentDataView == null)
                                 {
@@ -2379,6 +2387,23 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                     chartView.currentForm.keywordsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxProjectKeywords, chartView.currentForm.keywordsDataTable);
+
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    string checkedItemName = checkedItem.ToString();
+                                    DataRow checkedItemDataRow = keywordsDAO.Find(checkedItemsDataTable, checkedItemName);
+                                    if (checkedItemDataRow != null)
+                                    {
+                                        checkedItemDataRow = keywordsDAO.Find(chartView.currentForm.addEditFormController.keywordsDataTable, Convert.ToInt32(checkedItemDataRow[keywordsDAO.FIELD_KEYWORDID].ToString()));
+                                        checkedItemName = checkedItemDataRow == null ? "" : checkedItemDataRow[keywordFieldName].ToString();
+                                    }
+                                    int checkedItemIndex = keywordsListBox.Items.IndexOf(checkedItemName);
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        keywordsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxProjectKeywords.Refresh();
                                 chartView.currentForm.Refresh();
                             }
@@ -2420,17 +2445,22 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                             {
                                 if (chartView.currentForm != null)
                                 {
-                                    chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxProjectRating);
+                                    // The form's changed flag and the box's width, which the fill sets to the
+                                    // pictures' width, are kept as the form shows them.
+                                    bool isDirty = chartView.currentForm.IsDirty;
+                                    int ratingWidth = chartView.currentForm.comboBoxProjectRating.Width;
                                     int ratingID = 0;
-                                    // The rating id from the pattern's current row is kept so the
-                                    // combo box can select it again after the reload; no current
-                                    // row passes 0.
-                                    if (chartView.currentForm.currentDataRow != null)
+                                    // The rating the form shows, saved or not, is kept by its id so the
+                                    // combo box selects it again after the reload (as easyQuiltPatterns');
+                                    // none shown passes 0.
+                                    if (chartView.currentForm.comboBoxProjectRating.SelectedItem != null)
                                     {
-                                        Projects qp = new Projects();
-                                        ratingID = Convert.ToInt32(chartView.currentForm.currentDataRow[qp.FIELD_PROJECTRATINGID].ToString());
-                                        qp = null;
+                                        Ratings ratingsDAO = new Ratings();
+                                        DataRow ratingDataRow = ratingsDAO.Find(chartView.currentForm.ratingsDataTable, chartView.currentForm.comboBoxProjectRating.SelectedItem.ToString());
+                                        ratingID = ratingDataRow == null ? 0 : Convert.ToInt32(ratingDataRow[ratingsDAO.FIELD_RATINGID].ToString());
+                                        ratingsDAO = null;
                                     }
+                                    chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxProjectRating);
                                     if (currentDataView == null)
                                     {
                                         chartView.currentForm.ratingsDataTable = null;
@@ -2440,6 +2470,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                         chartView.currentForm.ratingsDataTable = currentDataView.Table;
                                     }
                                     chartView.currentForm.LoadRatingsComboBox(chartView.currentForm.comboBoxProjectRating, ratingID);
+                                    chartView.currentForm.IsDirty = isDirty;
+                                    chartView.currentForm.comboBoxProjectRating.Width = ratingWidth;
                                     chartView.currentForm.comboBoxProjectRating.Refresh();
                                     chartView.currentForm.Refresh();
                                 }

@@ -9,6 +9,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
@@ -642,6 +643,51 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				module.editMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(saved, names());
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void SavingTheProjectsTableLeavesAnOpenProjectsKeywordTicksAndRatingAndItsSaveStoresThem()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Paper " + unique) && keywords.Add(keywordTable, 3, "Wood " + unique) && keywords.Save(keywordTable));
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Shades " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView lampB = module.openChartsManager.currentChart;
+				IAddEditFormView form = lampB.currentForm;
+				CheckedListBox ticks = form.checkedListBoxProjectKeywords;
+				ComboBox rating = form.comboBoxProjectRating;
+				Action<string> rate = name => rating.SelectedIndex = rating.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(name);
+				form.textBoxName.Text = "Lamp B " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Shades " + unique), true);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Paper " + unique), true);
+				rate("Good");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Projects table is opened; Lamp B's paper is unticked, wood ticked and Fair picked, not saved.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Paper " + unique), false);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Wood " + unique), true);
+				rate("Fair");
+				table.currentGrid.CurrentDataView[0].Row["PROJECTDESCRIPTION"] = "Changed " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Lamp B stands as it was, changed, and its own Save stores it so.
+				Assert.Equal(new object[] { "Wood " + unique }, ticks.CheckedItems.Cast<object>());
+				Assert.Equal("Fair", rating.SelectedItem.ToString());
+				Assert.True(form.IsDirty);
+				((Form)lampB).Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(form.addEditFormController.GetRatingID("Fair"), Convert.ToInt32(new Projects().Find(form.currentID)["PROJECTRATINGID"]));
+				string wood = keywords.Find(keywords.Load(), "Wood " + unique)["KEYWORDID"].ToString();
+				Assert.Equal(new[] { wood }, new ModuleItemKeywords().LoadByModuleItem(3, form.currentID).Rows.Cast<DataRow>()
+					.Where(r => !Convert.ToBoolean(r["MODULEITEMKEYWORDISDELETED"])).Select(r => r["MODULEITEMKEYWORDKEYWORDID"].ToString()).ToArray());
 			});
 		}
 
