@@ -87,6 +87,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 
 			#region UpdateUnsaveDataInOpenCharts
 			if (this.currentModule != null) {
+				// The closed chart gives up its slot, as the Categories, Keywords and Ratings charts do,
+				// so the Projects table opens anew.
+				currentModule.CloseCurrentMdiChild(this.currentChartIndex);
 				currentModule.UpdateUnsavedDataInOpenCharts(this.currentChartTypeID);
 				if (this.currentModule.toolsMenuUtility != null) {
 					this.currentModule.toolsMenuUtility.SetCheckedStatus(MENU_ITEM_NAME, false);

@@ -691,6 +691,25 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				for (int i = 0; i < 2; i++)
+				{
+					tools.menuItemToolsSystemTablesProjects.PerformClick();
+					IChartView table = module.openChartsManager.currentChart;
+					Assert.IsType<ProjectsChartView>(table);
+					Assert.False(table.IsDisposed);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+					Assert.True(table.IsDisposed);
+				}
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
