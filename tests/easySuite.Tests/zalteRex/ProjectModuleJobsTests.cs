@@ -9,6 +9,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
@@ -618,6 +619,94 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(new[] { false }, new ModuleItemKeywords().LoadByModuleItem(3, id).Rows.Cast<DataRow>().Select(r => Convert.ToBoolean(r["MODULEITEMKEYWORDISDELETED"])).ToArray());
+			});
+		}
+
+		[Fact]
+		public void UndoOfAnAddInTheProjectsTableTakesAwayTheProjectAddedWhereverItSortsAndRedoBringsItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				Func<string> names = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r["PROJECTNAME"].ToString()));
+				string saved = names();
+				// Apple sorts before Sample project: the Add makes it current where it shows, and Undo takes it, not the last row.
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Apple " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal("Apple " + unique, grid.CurrentDataView[grid.CurrentRowIndex]["PROJECTNAME"]);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(saved, names());
+				module.editMenuUtility.menuItemEditRedo.PerformClick();
+				Assert.Contains("Apple " + unique, names());
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(saved, names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void SavingTheProjectsTableLeavesAnOpenProjectsKeywordTicksAndRatingAndItsSaveStoresThem()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Paper " + unique) && keywords.Add(keywordTable, 3, "Wood " + unique) && keywords.Save(keywordTable));
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Shades " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView lampB = module.openChartsManager.currentChart;
+				IAddEditFormView form = lampB.currentForm;
+				CheckedListBox ticks = form.checkedListBoxProjectKeywords;
+				ComboBox rating = form.comboBoxProjectRating;
+				Action<string> rate = name => rating.SelectedIndex = rating.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(name);
+				form.textBoxName.Text = "Lamp B " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Shades " + unique), true);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Paper " + unique), true);
+				rate("Good");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Projects table is opened; Lamp B's paper is unticked, wood ticked and Fair picked, not saved.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Paper " + unique), false);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Wood " + unique), true);
+				rate("Fair");
+				table.currentGrid.CurrentDataView[0].Row["PROJECTDESCRIPTION"] = "Changed " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Lamp B stands as it was, changed, and its own Save stores it so.
+				Assert.Equal(new object[] { "Wood " + unique }, ticks.CheckedItems.Cast<object>());
+				Assert.Equal("Fair", rating.SelectedItem.ToString());
+				Assert.True(form.IsDirty);
+				((Form)lampB).Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(form.addEditFormController.GetRatingID("Fair"), Convert.ToInt32(new Projects().Find(form.currentID)["PROJECTRATINGID"]));
+				string wood = keywords.Find(keywords.Load(), "Wood " + unique)["KEYWORDID"].ToString();
+				Assert.Equal(new[] { wood }, new ModuleItemKeywords().LoadByModuleItem(3, form.currentID).Rows.Cast<DataRow>()
+					.Where(r => !Convert.ToBoolean(r["MODULEITEMKEYWORDISDELETED"])).Select(r => r["MODULEITEMKEYWORDKEYWORDID"].ToString()).ToArray());
+			});
+		}
+
+		[Fact]
+		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				for (int i = 0; i < 2; i++)
+				{
+					tools.menuItemToolsSystemTablesProjects.PerformClick();
+					IChartView table = module.openChartsManager.currentChart;
+					Assert.IsType<ProjectsChartView>(table);
+					Assert.False(table.IsDisposed);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+					Assert.True(table.IsDisposed);
+				}
 			});
 		}
 
