@@ -701,6 +701,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
                 case IChartView.ChartTypes.Keywords:
                     currentChart = GetCurrentChart_Keywords();
                     break;
+                case IChartView.ChartTypes.Ratings:
+                    currentChart = GetCurrentChart_Ratings();
+                    break;
                 case IChartView.ChartTypes.MyQuiltInventory:
                     currentChart = GetCurrentChart_MyInventoryQuiltPattern();
                     break;
@@ -723,8 +726,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
         }
 
         /// <summary>
-        /// The file-name path maps CategoryItemQuiltPatterns to the panel-based view and supports
-        /// Ratings. KeywordQuiltPatterns, Blocks and unlisted types return the previous
+        /// The file-name path maps CategoryItemQuiltPatterns to the panel-based view.
+        /// KeywordQuiltPatterns, Blocks and unlisted types return the previous
         /// currentChart.
         /// </summary>
         public IChartView GetCurrentChart(IChartView.ChartTypes chartType, string fileName)

@@ -651,6 +651,27 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void ManufacturersAndRatingsLeftOpenComeBackEachAsAChartOfItsOwn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Manufacturers and Ratings were open when the module last closed: its start opens both again.
+				easySuite.easyModules.easyQuiltPatterns.ConfigDAO.OpenedCharts opened = new easySuite.easyModules.easyQuiltPatterns.ConfigDAO.OpenedCharts();
+				DataTable charts = opened.LoadByModule(6);
+				foreach (IChartView.ChartTypes type in new[] { IChartView.ChartTypes.Manufacturers, IChartView.ChartTypes.Ratings })
+				{
+					Assert.True(opened.Add(charts, 6, (int)type, "0", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				}
+				Assert.True(opened.Save(charts));
+				module.LoadModuleStartOptions();
+				Assert.Single(suite.MdiChildren.OfType<RatingChartView>());
+				// The Manufacturers chart holds the one grid it shows, the one its commands act on.
+				ManufacturerChartView makers = suite.MdiChildren.OfType<ManufacturerChartView>().Single();
+				Assert.Same(StartTests.Find<ManufacturerDatagridView>(makers).Single(), makers.currentGrid);
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);

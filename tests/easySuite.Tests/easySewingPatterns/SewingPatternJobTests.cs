@@ -957,6 +957,27 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void ManufacturersAndRatingsLeftOpenComeBackEachAsAChartOfItsOwn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Manufacturers and Ratings were open when the module last closed (stored under the id its ModuleManager
+				// keeps them by): its start opens both again.
+				easySuite.easyModules.easySewingPatterns.ConfigDAO.OpenedCharts opened = new easySuite.easyModules.easySewingPatterns.ConfigDAO.OpenedCharts();
+				int moduleID = module.moduleManager.currentModuleID;
+				DataTable charts = opened.LoadByModule(moduleID);
+				foreach (IChartView.ChartTypes type in new[] { IChartView.ChartTypes.Manufacturers, IChartView.ChartTypes.Ratings })
+				{
+					Assert.True(opened.Add(charts, moduleID, (int)type, "0", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				}
+				Assert.True(opened.Save());
+				module.LoadModuleStartOptions();
+				Assert.Single(suite.MdiChildren.OfType<RatingChartView>());
+				Assert.Single(suite.MdiChildren.OfType<ManufacturerChartView>());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

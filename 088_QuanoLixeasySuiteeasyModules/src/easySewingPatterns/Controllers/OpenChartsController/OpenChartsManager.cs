@@ -705,6 +705,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
                 case IChartView.ChartTypes.Keywords:
                     currentChart = GetCurrentChart_Keywords();
                     break;
+                case IChartView.ChartTypes.Ratings:
+                    currentChart = GetCurrentChart_Ratings();
+                    break;
                 case IChartView.ChartTypes.MyInventorySewingPattern:
                     currentChart = GetCurrentChart_MyInventorySewingPattern();
                     break;
@@ -727,8 +730,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
         }
 
         /// <summary>
-        /// The file-name path maps CategoryItemSewingPatterns to the panel-based view and supports
-        /// Ratings. KeywordSewingPatterns, Blocks and unlisted types return the previous
+        /// The file-name path maps CategoryItemSewingPatterns to the panel-based view.
+        /// KeywordSewingPatterns, Blocks and unlisted types return the previous
         /// currentChart.
         /// </summary>
         public IChartView GetCurrentChart(IChartView.ChartTypes chartType, string fileName)
