@@ -174,6 +174,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
                 this.SetDataBinding(this.CurrentDataView, "");
                 if (this.CurrentDataView.Count > 0)
                 {
+                    // The grid bound again draws its first row as current, while the binding keeps
+                    // the place it had, which moved with a row shown or hidden above it.
+                    this.BindingContext[this.DataSource, this.DataMember].Position = 0;
                     SetCurrentRow(0);
                     ScrollToRow(0);
                 }
@@ -429,6 +432,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
                     rowIndex = getRowIndex(addedRow);
                 }
                 SetCurrentRow(rowIndex);
+                // Where Mono's grid no longer moves its current row (after an Undo refilled an
+                // emptied grid), the binding's place still goes to the row added.
+                this.BindingContext[this.DataSource, this.DataMember].Position = rowIndex;
             }
 
             IsDirty = true;

@@ -672,6 +672,31 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void DeleteRowAfterAnUndoThatBringsBackTheFirstRowDeletesTheRowShownCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDNAME"].ToString()).ToArray();
+				string[] before = names();
+
+				// The first row is deleted, and Undo brings it back at the top, shown as the current row.
+				grid.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.editMenuUtility.menuItemEditUndo);
+				Assert.Equal(0, ((DataGrid)grid).CurrentRowIndex);
+
+				// Delete Row takes that row, not the one current before the Undo.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				Assert.Equal(before.Skip(1), names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
