@@ -697,6 +697,29 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void AShippedRatingRenamedInTheRatingsTableShowsItsNewNameThereAndInAPatternsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				// Very Good (604) is renamed in its name cell, File > Save All stores it, and the table is closed.
+				string name = "Very Good " + unique;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesRatings);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGID"].ToString() == "604"), 1);
+				StartTests.Find<TextBox>(grid).Single(t => t.Visible).Text = name;
+				grid.CurrentCell = new DataGridCell(0, 1);
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				click(module.fileMenuUtility.menuItemFileClose);
+
+				// The table opened again and a pattern's form show the new name.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesRatings);
+				Assert.Contains(name, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGNAME"].ToString()));
+				module.OpenChart((int)IChartView.ChartTypes.QuiltPattern, 2);
+				Assert.Contains(name, module.openChartsManager.currentChart.currentForm.comboBoxQuiltPatternRating.Items.Cast<object>().Select(i => i.ToString()));
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
