@@ -651,6 +651,75 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void ManufacturersAndRatingsLeftOpenComeBackEachAsAChartOfItsOwn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Manufacturers and Ratings were open when the module last closed: its start opens both again.
+				easySuite.easyModules.easyQuiltPatterns.ConfigDAO.OpenedCharts opened = new easySuite.easyModules.easyQuiltPatterns.ConfigDAO.OpenedCharts();
+				DataTable charts = opened.LoadByModule(6);
+				foreach (IChartView.ChartTypes type in new[] { IChartView.ChartTypes.Manufacturers, IChartView.ChartTypes.Ratings })
+				{
+					Assert.True(opened.Add(charts, 6, (int)type, "0", "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+				}
+				Assert.True(opened.Save(charts));
+				module.LoadModuleStartOptions();
+				Assert.Single(suite.MdiChildren.OfType<RatingChartView>());
+				// The Manufacturers chart holds the one grid it shows, the one its commands act on.
+				ManufacturerChartView makers = suite.MdiChildren.OfType<ManufacturerChartView>().Single();
+				Assert.Same(StartTests.Find<ManufacturerDatagridView>(makers).Single(), makers.currentGrid);
+			});
+		}
+
+		[Fact]
+		public void DeleteRowAfterAnUndoThatBringsBackTheFirstRowDeletesTheRowShownCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDNAME"].ToString()).ToArray();
+				string[] before = names();
+
+				// The first row is deleted, and Undo brings it back at the top, shown as the current row.
+				grid.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				click(module.editMenuUtility.menuItemEditUndo);
+				Assert.Equal(0, ((DataGrid)grid).CurrentRowIndex);
+
+				// Delete Row takes that row, not the one current before the Undo.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteRow);
+				Assert.Equal(before.Skip(1), names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void AShippedRatingRenamedInTheRatingsTableShowsItsNewNameThereAndInAPatternsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				// Very Good (604) is renamed in its name cell, File > Save All stores it, and the table is closed.
+				string name = "Very Good " + unique;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesRatings);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGID"].ToString() == "604"), 1);
+				StartTests.Find<TextBox>(grid).Single(t => t.Visible).Text = name;
+				grid.CurrentCell = new DataGridCell(0, 1);
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				click(module.fileMenuUtility.menuItemFileClose);
+
+				// The table opened again and a pattern's form show the new name.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesRatings);
+				Assert.Contains(name, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGNAME"].ToString()));
+				module.OpenChart((int)IChartView.ChartTypes.QuiltPattern, 2);
+				Assert.Contains(name, module.openChartsManager.currentChart.currentForm.comboBoxQuiltPatternRating.Items.Cast<object>().Select(i => i.ToString()));
+			});
+		}
+
+		[Fact]
 		public void BackupCopiesTheUserDatabaseAndPageSetupReadsTheStoredMargins()
 		{
 			string folder = Path.Combine(fixture.Root, "backup-" + unique);
