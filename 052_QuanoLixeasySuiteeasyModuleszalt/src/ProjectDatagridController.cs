@@ -244,6 +244,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 				//Save Column Data
 				result = base.SaveColumnData();
 			}
+			// A link added this session is flagged deleted while its project's Add stands undone (the
+			// row gone from the table), so it is not stored (UserModuleItemCategoryItems.SaveData).
+			if(moduleItemCategoryItemsDataTable != null)
+			{
+				ModuleItemCategoryItems links = new ModuleItemCategoryItems();
+				foreach(DataRow link in moduleItemCategoryItemsDataTable.Select("", "", DataViewRowState.Added))
+				{
+					link[links.FIELD_MODULEITEMCATEGORYITEMISDELETED] = projects.Find(dataTable, Convert.ToInt32(link[links.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID].ToString())) == null;
+				}
+			}
 			if(result)
 			{
 				//Save Category Report Data

@@ -636,13 +636,16 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Apple " + unique; DialogDriver.Press(v, "OK"); });
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal("Apple " + unique, grid.CurrentDataView[grid.CurrentRowIndex]["PROJECTNAME"]);
+				string links = "MODULEITEMCATEGORYITEMMODULEITEMID = " + grid.CurrentDataView[grid.CurrentRowIndex]["PROJECTID"];
 				module.editMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(saved, names());
 				module.editMenuUtility.menuItemEditRedo.PerformClick();
 				Assert.Contains("Apple " + unique, names());
 				module.editMenuUtility.menuItemEditUndo.PerformClick();
 				Assert.Equal(saved, names());
-				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				// A Save after the Undo stores no 'My Projects' link of Apple.
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModule(module.currentModuleID).Select(links));
 			});
 		}
 

@@ -193,7 +193,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 			switch (systemDataRow.RowState)
 			{
 				case DataRowState.Added:
-					userDataTable = Create(userDataTable, systemDataRow);
+					// A link flagged deleted before it was ever stored (its project's Add undone) is
+					// not stored; a stored one is updated.
+					if (!Convert.ToBoolean(systemDataRow[FIELD_MODULEITEMCATEGORYITEMISDELETED]) || Exists(userDataTable, Convert.ToInt32(systemDataRow[FIELD_MODULEITEMCATEGORYITEMID].ToString())))
+					{
+						userDataTable = Create(userDataTable, systemDataRow);
+					}
 					break;
 				case DataRowState.Modified:
 					userDataTable = Update(userDataTable, systemDataRow);
