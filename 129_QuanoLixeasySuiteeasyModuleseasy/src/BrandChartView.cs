@@ -14,12 +14,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
     public class BrandChartView : QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView
     {
         private const string MODULENAME = "BrandChartView.cs";
+        // Set when the chart's save question was last answered No: the edits go once the chart is closed.
+        private bool isSaveDeclined = false;
         public BrandChartView(int paneltoolbarheight, SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule)
         {
             //
-            // Required for Windows Form Designer support
+            // Required for Windows Form Designer support: the base constructor runs InitializeComponent; a
+            // second run here hooked Closing and Closed twice, so the save question came again after a No.
             //
-            InitializeComponent();
 
             panelToolBarHeight = paneltoolbarheight;
             suiteStatusBar = suitestatusbar;
@@ -66,27 +68,18 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
             {
                 string sMessage = GetSaveMessage();
                 DialogResult result = MsgBox(sMessage, "Save", MessageBoxButtons.YesNo);
+                // Declining the save drops the unsaved edits once the chart is closed (Form_Closed): a later
+                // chart may still cancel File > Exit, and this one then keeps them, shown and stored alike.
+                isSaveDeclined = result != DialogResult.Yes;
 
                 if (result == DialogResult.Yes)
                 {
                     saved = SaveChart();
                 }
-                else
-                {
-                    // Declining the save clears the dirty flags and reloads the grid's table, so
-                    // the unsaved edits are dropped rather than carried into the module.
-                    SetAllDirtyFlag(false);
-                    if (currentDatagridView != null)
-                    {
-                        currentDatagridView.GetDataTable();
-                    }
-                }
             }
 
             if (currentModule != null)
             {
-                // Runs after the save decision so the module sees the flags as they now stand.
-                currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
                 if (currentModule.viewMenuUtility != null)
                 {
                     // The menu text, access-key ampersand included, must match the brand menu item
@@ -97,10 +90,28 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
         }
 
         /// <summary>
-        /// Empty override: as its Form_Closing, the brand chart leaves the module's list of open charts alone.
+        /// Drops the edits declined and tells the module the chart is gone, once it is closed: a later
+        /// chart may cancel File > Exit, and the brand chart then stays open with its edits.
         /// </summary>
         public override void Form_Closed(object sender, System.EventArgs e)
         {
+            if (isSaveDeclined)
+            {
+                // Declining the save clears the dirty flags and reloads the grid's table, so
+                // the unsaved edits are dropped rather than carried into the module.
+                SetAllDirtyFlag(false);
+                if (currentDatagridView != null)
+                {
+                    currentDatagridView.GetDataTable();
+                }
+            }
+            if (currentModule != null)
+            {
+                // Runs after the save decision so the module sees the flags as they now stand, and
+                // before the chart's slot is cleared, while the module can still reach it.
+                currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
+                currentModule.ClearOpenedChartsItem(currentChartIndex);
+            }
         }
 
         public override bool LoadChart(int chartIndex, string fileName, string location, string size, string windowState)

@@ -827,6 +827,37 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void FileExitCancelledInTheSaveDialogOfAThreadChartLeavesTheBrandsChartAnsweredNoWithItsEdits()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Brands, a brand of Sulky deleted; a new chart with Red; File > Exit, No for Brands, Yes
+				// and Cancel in the Save dialog for the chart (T31, T22, T3, T10).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes.PerformClick();
+				IChartView brands = module.openChartsManager.currentChartView;
+				brands.currentInfoPanelView.comboBox.SelectedItem = "Sulky";
+				DataTable table = brands.currentDatagridView.dataTable;
+				// Sulky's first brand picked, as a click on its row does.
+				((DataGrid)brands.currentDatagridView).BindingContext[brands.currentDatagridView.CurrentDataView].Position = 0;
+				int shown = brands.currentDatagridView.CurrentDataView.Count;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileExit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Brands keeps its edit, for a later question and a File > Save of the rows shown.
+				Assert.True(brands.IsSaveNeeded());
+				Assert.Same(table, brands.currentDatagridView.dataTable);
+				Assert.Equal(shown - 1, brands.currentDatagridView.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
