@@ -418,15 +418,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                                 break;
 
                                             case IChartView.ChartTypes.Inventory:
-                                                datagridView.AddRow(Number1, Number2);
-                                                break;
-
                                             case IChartView.ChartTypes.Favorites:
-                                                datagridView.AddRow(Number1, Number2);
-                                                // A yarn chart also gets its match back, from values
-                                                // 2 and 3 of the entry.
-                                                datagridView.AddMatch(getNumber(arrayDetailColumns[2]),
-                                                    getNumber(arrayDetailColumns[3]));
+                                                // My Inventory and My Favorites only flag a row deleted,
+                                                // and value 0 of the entry is its id: the flag is cleared,
+                                                // so the row shows again in its own list, in its place,
+                                                // with its amount, notes and match.
+                                                foreach (DataRow deletedRow in datagridView.dataTable.Select(
+                                                    "Convert(" + datagridView.COLUMNNAME_ROWID + ", 'System.Int32') = " + Number1))
+                                                {
+                                                    deletedRow[datagridView.COLUMNNAME_ISDELETED] = false;
+                                                }
+                                                datagridView.IsDirty = true;
                                                 break;
 
                                             default:

@@ -858,6 +858,41 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfDeleteRowInMyInventoryAndMyFavoritesBringsTheRowBackInItsOwnList()
+		{
+			// Saved lists of Cherry, Poppy, Red Multi and White.
+			List<int[]> threads = new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 }, new[] { 8, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer U", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav U", threads));
+			run((suite, module, driver) =>
+			{
+				// A thread chart open first; View > My Inventory, Drawer U, Tools > Delete Row of Poppy; View > My
+				// Favorites, Fav U, Tools > Delete Row of Cherry (T3, T15, T16, T22).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Func<MenuItem, string, int, IDatagridView> deleteRow = (item, list, row) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					chart.currentDatagridView.UnselectAllRows();
+					chart.currentDatagridView.SetCurrentRow(row);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					return chart.currentDatagridView;
+				};
+				IDatagridView inventory = deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer U", 1);
+				IDatagridView favorites = deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav U", 0);
+
+				// Edit > Undo twice brings back each row in its own list, as it was (T11).
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				Assert.Equal("Cherry,Poppy,Red Multi,White", names(favorites));
+				Assert.Equal("Cherry,Poppy,Red Multi,White", names(inventory));
+				Assert.Equal("1,1,1,1", string.Join(",", inventory.CurrentDataView.Cast<DataRowView>().Select(r => r[inventory.COLUMNNAME_INVENTORYAMOUNT])));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
