@@ -908,6 +908,72 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void FileExitCancelledInTheSaveDialogOfAThreadChartLeavesTheBrandsChartAnsweredNoWithItsEdits()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Brands, a brand of Sulky deleted; a new chart with Red; File > Exit, No for Brands, Yes
+				// and Cancel in the Save dialog for the chart (T31, T22, T3, T10).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes.PerformClick();
+				IChartView brands = module.openChartsManager.currentChartView;
+				brands.currentInfoPanelView.comboBox.SelectedItem = "Sulky";
+				DataTable table = brands.currentDatagridView.dataTable;
+				// Sulky's first brand picked, as a click on its row does.
+				((DataGrid)brands.currentDatagridView).BindingContext[brands.currentDatagridView.CurrentDataView].Position = 0;
+				int shown = brands.currentDatagridView.CurrentDataView.Count;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Cancel"));
+				module.fileMenuUtility.menuItemFileExit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Brands keeps its edit, for a later question and a File > Save of the rows shown.
+				Assert.True(brands.IsSaveNeeded());
+				Assert.Same(table, brands.currentDatagridView.dataTable);
+				Assert.Equal(shown - 1, brands.currentDatagridView.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
+		public void UndoOfDeleteRowInMyInventoryAndMyFavoritesBringsTheRowBackInItsOwnList()
+		{
+			// Saved lists of Cherry, Poppy, Red Multi and White.
+			List<int[]> threads = new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 }, new[] { 8, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer U", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav U", threads));
+			run((suite, module, driver) =>
+			{
+				// A thread chart open first; View > My Inventory, Drawer U, Tools > Delete Row of Poppy; View > My
+				// Favorites, Fav U, Tools > Delete Row of Cherry (T3, T15, T16, T22).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Func<MenuItem, string, int, IDatagridView> deleteRow = (item, list, row) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					chart.currentDatagridView.UnselectAllRows();
+					chart.currentDatagridView.SetCurrentRow(row);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					return chart.currentDatagridView;
+				};
+				IDatagridView inventory = deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer U", 1);
+				IDatagridView favorites = deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav U", 0);
+
+				// Edit > Undo twice brings back each row in its own list, as it was (T11).
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				Assert.Equal("Cherry,Poppy,Red Multi,White", names(favorites));
+				Assert.Equal("Cherry,Poppy,Red Multi,White", names(inventory));
+				Assert.Equal("1,1,1,1", string.Join(",", inventory.CurrentDataView.Cast<DataRowView>().Select(r => r[inventory.COLUMNNAME_INVENTORYAMOUNT])));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
