@@ -14,8 +14,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
     public class BrandChartView : QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView
     {
         private const string MODULENAME = "BrandChartView.cs";
-        // Set when the chart's save question was last answered No: the edits go once the chart is closed.
-        private bool isSaveDeclined = false;
         public BrandChartView(int paneltoolbarheight, SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule)
         {
             //
@@ -90,28 +88,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
         }
 
         /// <summary>
-        /// Drops the edits declined and tells the module the chart is gone, once it is closed: a later
-        /// chart may cancel File > Exit, and the brand chart then stays open with its edits.
+        /// Drops the edits declined and tells the module the chart is gone, once it is closed, as every chart does
+        /// (IChartView.Form_Closed): a later chart may cancel File > Exit, and the brand chart then stays open with its edits.
         /// </summary>
         public override void Form_Closed(object sender, System.EventArgs e)
         {
-            if (isSaveDeclined)
-            {
-                // Declining the save clears the dirty flags and reloads the grid's table, so
-                // the unsaved edits are dropped rather than carried into the module.
-                SetAllDirtyFlag(false);
-                if (currentDatagridView != null)
-                {
-                    currentDatagridView.GetDataTable();
-                }
-            }
-            if (currentModule != null)
-            {
-                // Runs after the save decision so the module sees the flags as they now stand, and
-                // before the chart's slot is cleared, while the module can still reach it.
-                currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
-                currentModule.ClearOpenedChartsItem(currentChartIndex);
-            }
+            base.Form_Closed(sender, e);
         }
 
         public override bool LoadChart(int chartIndex, string fileName, string location, string size, string windowState)

@@ -119,7 +119,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
         // Set while the module closes the chart: the suite cannot keep the module, so a cancelled save doesn't keep the chart.
         public bool isModuleClosing = false;
         // Set when the chart's save question was last answered No: the edits go once the chart is closed.
-        private bool isSaveDeclined = false;
+        protected bool isSaveDeclined = false;
 
         private int currentModeNumber;
         public int CurrentModeNumber
