@@ -79,11 +79,11 @@ namespace QuanoLix.easySuite.Tests.Shell
 			string trialPath = new Config_System().Directory_TrialFile + "\\" + trialFile;
 			try
 			{
-				new FileFunctions().SaveFile(trialPath, new CommonConvertFunctions().ConvertDateTimeToString(DateTime.Now.AddDays(-10).AddHours(-1)), true);
+				new FileFunctions().SaveFile(trialPath, new CommonConvertFunctions().ConvertDateTimeToString(DateTime.Today.AddDays(-10)), true);
 				Assert.Equal(20, new TrialManager(EMBFILE).TrialDaysLeft);
 				Assert.False(new TrialManager(EMBFILE).TrialExpired);
 
-				new FileFunctions().SaveFile(trialPath, new CommonConvertFunctions().ConvertDateTimeToString(DateTime.Now.AddDays(-30).AddHours(-1)), true);
+				new FileFunctions().SaveFile(trialPath, new CommonConvertFunctions().ConvertDateTimeToString(DateTime.Today.AddDays(-30)), true);
 				Assert.Equal(0, new TrialManager(EMBFILE).TrialDaysLeft);
 				Assert.True(new TrialManager(EMBFILE).TrialExpired);
 			}
