@@ -880,6 +880,29 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricImportedIntoALineNamedWithAnApostropheGoesOnThatLine()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > Import of a fabric of a new line named with an apostrophe, then of another fabric of that line, stored by then.
+				foreach (string fabric in new[] { "Kay's Oat ", "Kay's Sand " })
+				{
+					string file = Path.Combine(fixture.Root, "apostrophe-" + Guid.NewGuid().ToString("N") + ".csv");
+					File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+						+ "Northwind Textiles,Kay's Linen " + unique + "," + fabric + unique + ",1,Yards,,,Stash,,\r\n");
+					Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				}
+				// Both fabrics are on the maker's line of that name.
+				DataTable fabrics = new Fabrics().Load(), lines = new Lines().Load();
+				foreach (string fabric in new[] { "Kay''s Oat ", "Kay''s Sand " })
+				{
+					DataRow saved = fabrics.Select("FABRICNAME = '" + fabric + unique + "'").Single();
+					Assert.Equal("501|Kay's Linen " + unique, lines.Select("LINEID = " + saved["FABRICLINEID"]).Single()["LINEMANUFACTURERID"] + "|" + saved["LINENAME"]);
+				}
+			});
+		}
+
+		[Fact]
 		public void AMakerAddedAgainUnderTheNameOfAMakerAddedAndUndoneIsLinkedAndIsTheModulesMaker()
 		{
 			run((suite, module, driver) =>

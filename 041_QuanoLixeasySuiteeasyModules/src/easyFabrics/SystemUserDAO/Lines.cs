@@ -303,9 +303,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
         /// <summary>
         /// Finds a line by manufacturer and exact name, trying up to three spellings of the name in
-        /// turn. The first is the name with apostrophes doubled and passed through
-        /// FormatStringForSave. If that fails and the name has no apostrophe, the second is the raw
-        /// name. If that also fails, the third is the name with "&amp;" written as "&amp;amp;".
+        /// turn. The first is the name passed through FormatStringForSave, as a saved line holds it.
+        /// If that fails, the second is the raw name, as a line added and not yet saved holds it. If
+        /// that also fails, the third is the name with "&amp;" written as "&amp;amp;".
         /// </summary>
         public DataRow Find(int manufacturerID, string name)
         {
@@ -321,17 +321,17 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             if (currentDataTable.Columns.Contains(FIELD_LINENAME))
             {
                 // Search for an exact Match
+                datarows =
+                    currentDataTable.Select("Convert(" + FIELD_LINEMANUFACTURERID + ", 'System.Int32') = " +
+                        manufacturerID + " AND " + FIELD_LINENAME + " = '" + cf.FormatStringForSave(name) + "'");
                 string apos = "'";
-                // Apostrophes are doubled because the name goes inside a quoted string literal in
-                // the Select filter. For example, O'Hara becomes O''Hara. A single apostrophe
+                // Apostrophes are doubled because the raw name goes inside a quoted string literal in
+                // the Select filters below. For example, O'Hara becomes O''Hara. A single apostrophe
                 // would end the literal early.
                 if (name.Contains(apos))
                 {
                     name = name.Replace(apos, apos + apos);
                 }
-                datarows =
-                    currentDataTable.Select("Convert(" + FIELD_LINEMANUFACTURERID + ", 'System.Int32') = " +
-                        manufacturerID + " AND " + FIELD_LINENAME + " = '" + cf.FormatStringForSave(name) + "'");
             }
 
             if (datarows != null)
@@ -342,38 +342,33 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                 }
                 else
                 {
-                    // After the doubling above, any name that had an apostrophe still contains
-                    // one. Such names never reach the fallback spellings.
-                    if (name.IndexOf("'") == -1)
+                    if (currentDataTable.Columns.Contains(FIELD_LINENAME))
                     {
-                        if (currentDataTable.Columns.Contains(FIELD_LINENAME))
+                        datarows =
+                            currentDataTable.Select("Convert(" + FIELD_LINEMANUFACTURERID + ", 'System.Int32') = " +
+                                manufacturerID + " AND " + FIELD_LINENAME + " = '" + name + "'");
+                    }
+
+                    if (datarows != null)
+                    {
+                        if (datarows.Length > 0)
                         {
-                            datarows =
-                                currentDataTable.Select("Convert(" + FIELD_LINEMANUFACTURERID + ", 'System.Int32') = " +
-                                    manufacturerID + " AND " + FIELD_LINENAME + " = '" + name + "'");
+                            dr = datarows[0];
                         }
-
-                        if (datarows != null)
+                        else
                         {
-                            if (datarows.Length > 0)
+                            if (currentDataTable.Columns.Contains(FIELD_LINENAME))
                             {
-                                dr = datarows[0];
+                                datarows =
+                                    currentDataTable.Select("Convert(" + FIELD_LINEMANUFACTURERID + ", 'System.Int32') = " +
+                                        manufacturerID + " AND " + FIELD_LINENAME + " = '" + name.Replace("&", "&amp;") + "'");
                             }
-                            else
-                            {
-                                if (currentDataTable.Columns.Contains(FIELD_LINENAME))
-                                {
-                                    datarows =
-                                        currentDataTable.Select("Convert(" + FIELD_LINEMANUFACTURERID + ", 'System.Int32') = " +
-                                            manufacturerID + " AND " + FIELD_LINENAME + " = '" + name.Replace("&", "&amp;") + "'");
-                                }
 
-                                if (datarows != null)
+                            if (datarows != null)
+                            {
+                                if (datarows.Length > 0)
                                 {
-                                    if (datarows.Length > 0)
-                                    {
-                                        dr = datarows[0];
-                                    }
+                                    dr = datarows[0];
                                 }
                             }
                         }
