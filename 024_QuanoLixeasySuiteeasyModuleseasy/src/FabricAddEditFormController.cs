@@ -459,7 +459,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                 if (comboBoxFabricLine.SelectedItem != null)
                 {
                     lineName = comboBoxFabricLine.SelectedItem.ToString();
-                    lineID = GetLineID(lineName);
+                    lineID = GetLineID(manufacturerID, lineName);
                 }
             }
 

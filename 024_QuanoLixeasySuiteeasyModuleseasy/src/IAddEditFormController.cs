@@ -1053,9 +1053,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
         public DataTable linesDataTable;
 
         /// <summary>
-        /// The id of the line with this (displayed) name, 0 when there is none.
+        /// The id of the maker's line with this (displayed) name among the lines not deleted, the
+        /// ones the form lists; 0 when there is none.
         /// </summary>
-        public int GetLineID(string lineName)
+        public int GetLineID(int manufacturerID, string lineName)
         {
             int lineID = 0;
 
@@ -1064,7 +1065,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
             {
                 linesDataTable = linesDAO.Load();
             }
-            DataRow dataRow = linesDAO.Find(linesDataTable, lineName);
+            DataRow dataRow = linesDAO.Find(new DataView(linesDataTable, "Convert(" + linesDAO.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), manufacturerID, lineName);
             if (dataRow != null)
             {
                 lineID = Convert.ToInt32(dataRow[linesDAO.FIELD_LINEID].ToString());

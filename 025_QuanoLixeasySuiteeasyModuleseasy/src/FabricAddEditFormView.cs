@@ -1125,7 +1125,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             if (comboBoxFabricLine.SelectedItem != null)
             {
                 LineName = comboBoxFabricLine.SelectedItem.ToString();
-                LineID = addEditFormController.GetLineID(LineName);
+                LineID = addEditFormController.GetLineID(manufacturerID, LineName);
             }
 
             int ColorFamilyID = 0;

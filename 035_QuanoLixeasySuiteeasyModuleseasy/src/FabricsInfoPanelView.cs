@@ -272,9 +272,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             {
                 currentDAO = new Lines();
 
-                // The line is found among those not deleted, the ones the list shows: a deleted or
-                // undone line of the same name came first.
-                selectDataRow = currentDAO.Find(new DataView(parentDataTable, "Convert(" + currentDAO.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), comboBox.SelectedItem.ToString());
+                // The line is found among those not deleted, the ones the list shows; lines of one
+                // name (of other makers) are told apart by their order, the n-th of the name in the
+                // list being the n-th of the name in the table: the first of the name was taken for each.
+                CommonFormatFunctions commonFormatFunctions = new CommonFormatFunctions();
+                selectDataRow = parentDataTable.Select("Convert(" + currentDAO.FIELD_LINEISDELETED + ", 'System.Boolean') = false")
+                    .Where(row => commonFormatFunctions.FormatStringForDisplay(row[currentDAO.FIELD_LINENAME].ToString()) == comboBox.SelectedItem.ToString())
+                    .ElementAtOrDefault(comboBox.Items.Cast<object>().Take(comboBox.SelectedIndex).Count(item => item.ToString() == comboBox.SelectedItem.ToString()));
                 if (selectDataRow != null)
                 {
                     if (infoPanelController != null)
@@ -342,12 +346,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
         }
 
         /// <summary>
-        /// The line chosen in the dialog, or the line shown when none is chosen.
+        /// The line chosen in the dialog, or the line shown when none is chosen or the dialog names
+        /// it: GetLineID takes the first line of the name, another maker's where lines share it.
         /// </summary>
         private int getLineID()
         {
             int lineID = currentID;
-            if (addEditItem.comboBoxFabricLine.SelectedItem != null && addEditItem.addEditItemController != null)
+            if (addEditItem.comboBoxFabricLine.SelectedItem != null && addEditItem.addEditItemController != null
+                && addEditItem.comboBoxFabricLine.SelectedItem.ToString() != addEditItem.addEditItemController.GetLineName(currentID))
             {
                 lineID = addEditItem.addEditItemController.GetLineID(addEditItem.comboBoxFabricLine.SelectedItem.ToString());
             }

@@ -903,6 +903,50 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricOfTheFabricFormOrTheFabricsChartGoesOnItsMakersLineWhereTwoMakersHaveALineOfTheName()
+		{
+			run((suite, module, driver) =>
+			{
+				string heron = "Heron " + unique, lawn = "Lawn " + unique;
+				string file = Path.Combine(fixture.Root, "lawns-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Kite " + unique + "," + lawn + ",Kite Gray " + unique + ",1,Yards,,,Stash,,\r\n" + heron + "," + lawn + ",Heron Blue " + unique + ",1,Yards,,,Stash,,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// File > New on Heron's Lawn, File > Save: the fabric is on Heron's Lawn.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Heron Fog " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/fog";
+				form.comboBoxFabricManufacturer.SelectedItem = heron;
+				form.comboBoxFabricLine.SelectedItem = lawn;
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf(heron), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<string, DataRow> fabric = name => new Fabrics().Load().Select("FABRICNAME = '" + name + " " + unique + "'").Single();
+				Assert.Equal(heron, fabric("Heron Fog")["MANUFACTURERNAME"].ToString());
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				// The Fabrics chart: each Lawn of the Line list shows its own fabrics, and its Add puts one on that line; File > Save All.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				ComboBox lines = chart.currentInfoPanelView.comboBox;
+				string[] shown = new string[2];
+				int[] lawns = Enumerable.Range(0, lines.Items.Count).Where(i => lines.Items[i].ToString() == lawn).ToArray();
+				for (int k = 0; k < lawns.Length; k++)
+				{
+					lines.SelectedIndex = lawns[k];
+					shown[k] = string.Join("|", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()).OrderBy(n => n));
+					driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Gull " + k + " " + unique; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(new[] { "Heron Blue " + unique + "|Heron Fog " + unique, "Kite Gray " + unique }, shown.OrderBy(s => s));
+				for (int k = 0; k < 2; k++)
+				{
+					Assert.Equal(fabric(shown[k].Split('|')[0].Replace(" " + unique, ""))["FABRICLINEID"], fabric("Gull " + k)["FABRICLINEID"]);
+				}
+			});
+		}
+
+		[Fact]
 		public void AMakerAddedAgainUnderTheNameOfAMakerAddedAndUndoneIsLinkedAndIsTheModulesMaker()
 		{
 			run((suite, module, driver) =>
