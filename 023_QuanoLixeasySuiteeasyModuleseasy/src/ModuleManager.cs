@@ -2908,9 +2908,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         IChartView chartView = this.openChartsManager.openedCharts[i];
                         if ((chartView != null) && (chartView.CurrentChartType == IChartView.ChartTypes.Fabric) && (chartView.currentForm != null))
                         {
+                            // The line the fabric shows, saved or not, is selected again: LoadFabricLineComboBox
+                            // selects the line of the row the form opened on, none for a fabric made with File > New.
+                            object lineShown = chartView.currentForm.comboBoxFabricLine.SelectedItem;
                             chartView.currentForm.linesDataTable = (currentDataView == null) ? null : currentDataView.Table;
                             chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxFabricLine);
                             chartView.currentForm.LoadFabricLineComboBox();
+                            if (lineShown != null && chartView.currentForm.comboBoxFabricLine.Items.Contains(lineShown))
+                            {
+                                chartView.currentForm.comboBoxFabricLine.SelectedItem = lineShown;
+                            }
                             chartView.currentForm.comboBoxFabricLine.Refresh();
                         }
                     }

@@ -947,6 +947,30 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricMadeWithFileNewKeepsItsLineThroughASaveOfTheLinesChart()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New on Riverbend Mills' Island Batiks, File > Save; the Lines chart's Add of a line, File > Save All.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Sand " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesLines.PerformClick();
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Reed Voile " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				// The form still shows the fabric's line, and the fabric is stored on it.
+				Assert.Equal("Island Batiks", form.comboBoxFabricLine.SelectedItem);
+				Assert.Equal("Island Batiks", new Fabrics().Load().Select("FABRICNAME = 'Reef Sand " + unique + "'").Single()["LINENAME"].ToString());
+			});
+		}
+
+		[Fact]
 		public void AMakerAddedAgainUnderTheNameOfAMakerAddedAndUndoneIsLinkedAndIsTheModulesMaker()
 		{
 			run((suite, module, driver) =>
