@@ -1191,9 +1191,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
         }
 
         /// <summary>
-        /// The id of the line with this (displayed) name, 0 when there is none.
+        /// The id of the maker's line with this (displayed) name, by name alone where no maker is
+        /// given (the Fabrics chart's dialog lists every maker's lines); 0 when there is none.
         /// </summary>
-        public int GetLineID(string lineName)
+        public int GetLineID(int manufacturerID, string lineName)
         {
             int lineID = 0;
 
@@ -1205,8 +1206,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
             }
 
             // The line is found among those not deleted, the ones the list shows: a deleted or undone
-            // line of the same name came first.
-            DataRow lineDataRow = dAO_Lines.Find(new DataView(linesDataTable, "Convert(" + dAO_Lines.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), lineName);
+            // line of the same name came first, or another maker's.
+            DataTable lines = new DataView(linesDataTable, "Convert(" + dAO_Lines.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable();
+            DataRow lineDataRow = manufacturerID == 0 ? dAO_Lines.Find(lines, lineName) : dAO_Lines.Find(lines, manufacturerID, lineName);
             if (lineDataRow != null)
             {
                 lineID = Convert.ToInt32(lineDataRow[dAO_Lines.FIELD_LINEID].ToString());

@@ -625,7 +625,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
             if (comboBoxFabricLine.SelectedItem != null)
             {
-                lineid = addEditItemController.GetLineID(comboBoxFabricLine.SelectedItem.ToString());
+                lineid = addEditItemController.GetLineID(addEditItemController.GetManufacturerID(comboBoxFabricManufacturer.Text), comboBoxFabricLine.SelectedItem.ToString());
             }
 
             if (lineid != 0)
@@ -823,7 +823,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                 // line handler.
                 if (comboBoxFabricLine != null && comboBoxFabricLine.SelectedItem != null)
                 {
-                    lineid = addEditItemController.GetLineID(comboBoxFabricLine.SelectedItem.ToString());
+                    lineid = addEditItemController.GetLineID(addEditItemController.GetManufacturerID(comboBoxFabricManufacturer.Text), comboBoxFabricLine.SelectedItem.ToString());
                 }
                 else
                 {

@@ -671,7 +671,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			// Determine if the item was selected from the drop down combo box.
 			if (comboBoxFabricLine.SelectedItem != null)
 			{
-				lineID = addEditItemController.GetLineID(comboBoxFabricLine.SelectedItem.ToString());
+				lineID = addEditItemController.GetLineID(addEditItemController.GetManufacturerID(comboBoxFabricManufacturer.Text), comboBoxFabricLine.SelectedItem.ToString());
 			}
 
 			// If a line is currently selected load the associated fabrics.
@@ -875,7 +875,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
 				if (comboBoxFabricLine != null && comboBoxFabricLine.SelectedItem != null)
 				{
-					lineID = addEditItemController.GetLineID(comboBoxFabricLine.SelectedItem.ToString());
+					lineID = addEditItemController.GetLineID(addEditItemController.GetManufacturerID(comboBoxFabricManufacturer.Text), comboBoxFabricLine.SelectedItem.ToString());
 				}
 				else
 				{

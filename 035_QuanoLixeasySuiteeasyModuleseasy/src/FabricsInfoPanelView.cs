@@ -355,7 +355,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             if (addEditItem.comboBoxFabricLine.SelectedItem != null && addEditItem.addEditItemController != null
                 && addEditItem.comboBoxFabricLine.SelectedItem.ToString() != addEditItem.addEditItemController.GetLineName(currentID))
             {
-                lineID = addEditItem.addEditItemController.GetLineID(addEditItem.comboBoxFabricLine.SelectedItem.ToString());
+                lineID = addEditItem.addEditItemController.GetLineID(0, addEditItem.comboBoxFabricLine.SelectedItem.ToString());
             }
             return lineID;
         }

@@ -971,6 +971,31 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AnInventoryEntryAddedOnAMakersLineTakesAFabricOfThatLineWhereTwoMakersHaveALineOfTheName()
+		{
+			run((suite, module, driver) =>
+			{
+				string heron = "Heron " + unique, lawn = "Lawn " + unique;
+				string file = Path.Combine(fixture.Root, "entries-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Kite " + unique + "," + lawn + ",Kite Gray " + unique + ",1,Yards,,,Stash " + unique + ",,\r\n" + heron + "," + lawn + ",Heron Blue " + unique + ",1,Yards,,,Stash " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// View > My Inventory Fabrics, a new list, the Add of an entry on Heron's Lawn with the first fabric listed, File > Save.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryFabric.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Bin " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.comboBoxFabricManufacturer.SelectedItem = heron; v.comboBoxFabricLine.SelectedItem = lawn; v.comboBoxFabric.SelectedIndex = 0; DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// The entry is of Heron's fabric.
+				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Bin " + unique + "'").Single();
+				DataRow entry = new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
+				Assert.Equal("Heron Blue " + unique, new Fabrics().Find(Convert.ToInt32(entry["MYINVENTORYFABRICFABRICID"]))["FABRICNAME"].ToString());
+			});
+		}
+
+		[Fact]
 		public void AMakerAddedAgainUnderTheNameOfAMakerAddedAndUndoneIsLinkedAndIsTheModulesMaker()
 		{
 			run((suite, module, driver) =>
