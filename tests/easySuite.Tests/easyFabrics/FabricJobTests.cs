@@ -880,6 +880,122 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricImportedIntoALineNamedWithAnApostropheGoesOnThatLine()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > Import of a fabric of a new line named with an apostrophe, then of another fabric of that line, stored by then.
+				foreach (string fabric in new[] { "Kay's Oat ", "Kay's Sand " })
+				{
+					string file = Path.Combine(fixture.Root, "apostrophe-" + Guid.NewGuid().ToString("N") + ".csv");
+					File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+						+ "Northwind Textiles,Kay's Linen " + unique + "," + fabric + unique + ",1,Yards,,,Stash,,\r\n");
+					Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				}
+				// Both fabrics are on the maker's line of that name.
+				DataTable fabrics = new Fabrics().Load(), lines = new Lines().Load();
+				foreach (string fabric in new[] { "Kay''s Oat ", "Kay''s Sand " })
+				{
+					DataRow saved = fabrics.Select("FABRICNAME = '" + fabric + unique + "'").Single();
+					Assert.Equal("501|Kay's Linen " + unique, lines.Select("LINEID = " + saved["FABRICLINEID"]).Single()["LINEMANUFACTURERID"] + "|" + saved["LINENAME"]);
+				}
+			});
+		}
+
+		[Fact]
+		public void AFabricOfTheFabricFormOrTheFabricsChartGoesOnItsMakersLineWhereTwoMakersHaveALineOfTheName()
+		{
+			run((suite, module, driver) =>
+			{
+				string heron = "Heron " + unique, lawn = "Lawn " + unique;
+				string file = Path.Combine(fixture.Root, "lawns-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Kite " + unique + "," + lawn + ",Kite Gray " + unique + ",1,Yards,,,Stash,,\r\n" + heron + "," + lawn + ",Heron Blue " + unique + ",1,Yards,,,Stash,,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// File > New on Heron's Lawn, File > Save: the fabric is on Heron's Lawn.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Heron Fog " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/fog";
+				form.comboBoxFabricManufacturer.SelectedItem = heron;
+				form.comboBoxFabricLine.SelectedItem = lawn;
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf(heron), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<string, DataRow> fabric = name => new Fabrics().Load().Select("FABRICNAME = '" + name + " " + unique + "'").Single();
+				Assert.Equal(heron, fabric("Heron Fog")["MANUFACTURERNAME"].ToString());
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				// The Fabrics chart: each Lawn of the Line list shows its own fabrics, and its Add puts one on that line; File > Save All.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				ComboBox lines = chart.currentInfoPanelView.comboBox;
+				string[] shown = new string[2];
+				int[] lawns = Enumerable.Range(0, lines.Items.Count).Where(i => lines.Items[i].ToString() == lawn).ToArray();
+				for (int k = 0; k < lawns.Length; k++)
+				{
+					lines.SelectedIndex = lawns[k];
+					shown[k] = string.Join("|", chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()).OrderBy(n => n));
+					driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Gull " + k + " " + unique; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(new[] { "Heron Blue " + unique + "|Heron Fog " + unique, "Kite Gray " + unique }, shown.OrderBy(s => s));
+				for (int k = 0; k < 2; k++)
+				{
+					Assert.Equal(fabric(shown[k].Split('|')[0].Replace(" " + unique, ""))["FABRICLINEID"], fabric("Gull " + k)["FABRICLINEID"]);
+				}
+			});
+		}
+
+		[Fact]
+		public void AFabricMadeWithFileNewKeepsItsLineThroughASaveOfTheLinesChart()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New on Riverbend Mills' Island Batiks, File > Save; the Lines chart's Add of a line, File > Save All.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Sand " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesLines.PerformClick();
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Reed Voile " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				// The form still shows the fabric's line, and the fabric is stored on it.
+				Assert.Equal("Island Batiks", form.comboBoxFabricLine.SelectedItem);
+				Assert.Equal("Island Batiks", new Fabrics().Load().Select("FABRICNAME = 'Reef Sand " + unique + "'").Single()["LINENAME"].ToString());
+			});
+		}
+
+		[Fact]
+		public void AnInventoryEntryAddedOnAMakersLineTakesAFabricOfThatLineWhereTwoMakersHaveALineOfTheName()
+		{
+			run((suite, module, driver) =>
+			{
+				string heron = "Heron " + unique, lawn = "Lawn " + unique;
+				string file = Path.Combine(fixture.Root, "entries-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Kite " + unique + "," + lawn + ",Kite Gray " + unique + ",1,Yards,,,Stash " + unique + ",,\r\n" + heron + "," + lawn + ",Heron Blue " + unique + ",1,Yards,,,Stash " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// View > My Inventory Fabrics, a new list, the Add of an entry on Heron's Lawn with the first fabric listed, File > Save.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryFabric.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Bin " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.comboBoxFabricManufacturer.SelectedItem = heron; v.comboBoxFabricLine.SelectedItem = lawn; v.comboBoxFabric.SelectedIndex = 0; DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// The entry is of Heron's fabric.
+				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Bin " + unique + "'").Single();
+				DataRow entry = new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single();
+				Assert.Equal("Heron Blue " + unique, new Fabrics().Find(Convert.ToInt32(entry["MYINVENTORYFABRICFABRICID"]))["FABRICNAME"].ToString());
+			});
+		}
+
+		[Fact]
 		public void AMakerAddedAgainUnderTheNameOfAMakerAddedAndUndoneIsLinkedAndIsTheModulesMaker()
 		{
 			run((suite, module, driver) =>
