@@ -255,8 +255,8 @@ namespace QuanoLix.easySuite.Tests.Shell
 				connection.Open();
 				using (SQLiteCommand command = connection.CreateCommand())
 				{
-					// Every module's rows: easySewingPatterns' ModuleManager keeps its charts under module id 6.
-					command.CommandText = "DELETE FROM OPENEDCHART";
+					command.CommandText = "DELETE FROM OPENEDCHART WHERE MODULEID = @module";
+					command.Parameters.AddWithValue("@module", moduleID);
 					command.ExecuteNonQuery();
 				}
 			}

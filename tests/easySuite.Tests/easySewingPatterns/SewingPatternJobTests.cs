@@ -994,8 +994,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		{
 			run((suite, module, driver) =>
 			{
-				// Manufacturers and Ratings were open when the module last closed (stored under the id its ModuleManager
-				// keeps them by): its start opens both again.
+				// Manufacturers and Ratings were open when the module last closed (stored under its id): its start
+				// opens both again.
 				easySuite.easyModules.easySewingPatterns.ConfigDAO.OpenedCharts opened = new easySuite.easyModules.easySewingPatterns.ConfigDAO.OpenedCharts();
 				int moduleID = module.moduleManager.currentModuleID;
 				DataTable charts = opened.LoadByModule(moduleID);
@@ -1007,6 +1007,32 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				module.LoadModuleStartOptions();
 				Assert.Single(suite.MdiChildren.OfType<RatingChartView>());
 				Assert.Single(suite.MdiChildren.OfType<ManufacturerChartView>());
+			});
+		}
+
+		[Fact]
+		public void ChartsLeftOpenAtAModuleChangeComeBackInTheirOwnModuleOnly()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Manufacturers; Modules > easyQuiltPatterns, its Keywords table opened there.
+				systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers);
+				driver.On<easySuite.Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(6);
+				easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern quilt = Assert.IsType<easySuite.easyModules.easyQuiltPatterns.easyQuiltPattern>(suite.CurrentModule);
+				MenuItem keywords = quilt.toolsMenuUtility.menuItemToolsSystemTablesKeywords;
+				if (keywords.Checked)
+				{
+					keywords.PerformClick();
+				}
+				keywords.PerformClick();
+
+				// Modules > easySewingPatterns: its Manufacturers table comes back, quilt's Keywords table doesn't.
+				driver.On<easySuite.Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(19);
+				Assert.IsType<easySewingPattern>(suite.CurrentModule);
+				Assert.Single(suite.MdiChildren.OfType<ManufacturerChartView>());
+				Assert.Empty(suite.MdiChildren.OfType<KeywordChartView>());
 			});
 		}
 

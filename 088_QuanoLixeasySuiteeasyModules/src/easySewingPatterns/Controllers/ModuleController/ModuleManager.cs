@@ -104,9 +104,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
             this.parentMenu = this.mdiParent.Menu;
 
             this.currentSessionID = currentsessionid;
-            // The module id is fixed at 6 and keys this module's preferences, licenses and saved
+            // The module id is fixed at 19 and keys this module's preferences, licenses and saved
             // charts.
-            this.currentModuleID = 6;
+            this.currentModuleID = 19;
             this.currentModule = currentModule;
 
             this.modulesDataTable = modulesdatatable;
