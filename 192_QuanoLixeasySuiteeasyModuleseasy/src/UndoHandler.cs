@@ -297,23 +297,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
             int rowIndex = 0;
             IDatagridView dgv = null;
 
-            if (openChartsManager != null)
-            {
-                if (openChartsManager.currentChart != null)
-                {
-                    if (openChartsManager.currentChart.currentGrid != null)
-                    {
-                        dgv = openChartsManager.currentChart.currentGrid;
-                    }
-                }
-            }
-
             if (currentUndoArrayListDetail[0] != "")
             {
                 this.setVariables(currentUndoArrayListDetail);
 
                 if (openChartsManager.currentChart != null)
                 {
+                    // The grid is taken once setVariables has switched to the chart the Delete was done in.
+                    dgv = openChartsManager.currentChart.currentGrid;
                     openChartsManager.currentChart.currentGrid.unselectAllRows();
                     // Columns are unlocked so AddRow can fill every field; this method does not
                     // lock them again.

@@ -1272,6 +1272,26 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void UndoOfADeleteRowInTheRatingsTableWithAWebsiteInFrontBringsTheRatingBackThere()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: Good clicked, Tools > Delete Row, Yes; File > New, a website in front; Edit > Undo.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView ratings = module.openChartsManager.currentChart;
+				ratings.currentGrid.unselectAllRows();
+				ratings.currentGrid.CurrentCell = new DataGridCell(ratings.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == "Good"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				Assert.NotSame(ratings, module.openChartsManager.currentChart);
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal("Poor,Fair,Good,Very Good,Excellent", string.Join(",", ratings.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGNAME"])));
+				Assert.Same(ratings, module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
 		public void AWebsiteSaveLeavesAnotherOpenWebsitesUnsavedFolderTickForItsOwnSave()
 		{
 			run((suite, module, driver) =>
