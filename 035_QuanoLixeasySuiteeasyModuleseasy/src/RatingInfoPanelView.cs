@@ -396,12 +396,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 }
                 if (infoPanelController != null)
                 {
-                    Boolean deleteSuccessful = infoPanelController.Delete();
+                    // With a grid, the grid's DeleteRow takes the row picked, saved or not, as Tools > Delete Row
+                    // does (the controller finds a rating only among those read when the panel was made).
+                    Boolean deleteSuccessful = currentDatagridView != null || infoPanelController.Delete();
 
                     if (deleteSuccessful == true)
                     {
-                        // The row is removed from the grid only after the controller reports that
-                        // the delete succeeded.
+                        // The row is removed from the grid, flagged deleted for the next Save.
                         currentDatagridView.DeleteRow();
                         SetChartInformationData();
                         SetDirtyFlags(true);

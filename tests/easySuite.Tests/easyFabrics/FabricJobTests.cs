@@ -962,6 +962,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheRatingsPanelsDeleteTakesARatingAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: the panel's Add "Gem", value 8, Gem clicked, the panel's Delete, Yes; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "Gem " + unique;
+				driver.On<RatingAddEditItemView>(v => { v.textBoxName.Text = name; v.textBoxDescription.Text = "8"; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == name), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);

@@ -1250,6 +1250,25 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void TheRatingsPanelsDeleteTakesARatingAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: the panel's Add "Gem", value 8, the panel's Delete, Yes; File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "Gem " + unique;
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = name; d.textBoxDescription.Text = "8"; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == name);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Ratings().LoadByModule(7).Select("RATINGNAME = '" + name + "'"));
+			});
+		}
+
+		[Fact]
 		public void RedoOfADeleteUndoneInTheRatingsTableReplaysItThereWithTheKeywordsInFront()
 		{
 			run((suite, module, driver) =>
