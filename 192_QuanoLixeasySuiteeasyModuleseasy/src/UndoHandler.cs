@@ -322,17 +322,19 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                             case (IChartView.ChartTypes.CategoryItemsGrid):
                                 easyWebsites.SystemUserDAO.CategoryItems cItems = 
                                     new easyWebsites.SystemUserDAO.CategoryItems();
+                                easyWebsites.SystemUserDAO.easyWebsitesSystemUserDAO_Handler itemHandler =
+                                    new easyWebsites.SystemUserDAO.easyWebsitesSystemUserDAO_Handler();
 
-                                int categoryID = Convert.ToInt32(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMCATEGORYID)]);
-                                string nameText = Convert.ToString(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMNAME)]);
-                                string descriptionText = Convert.ToString(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMDESCRIPTION)]);
-                                int parentID = Convert.ToInt32(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMPARENTID)]);
-                                string imageFileName = Convert.ToString(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMIMAGEFILENAME)]);
-                                string embeddedImage = Convert.ToString(wb[dgv.getColumnIndexByName(cItems.FIELD_CATEGORYITEMEMBEDDEDIMAGE)]);
+                                // The deleted category itself comes back, as a rating does, in its place and under
+                                // its id (added anew, it was stored as a copy under a new id beside the category left
+                                // deleted).
+                                int categoryItemID = Convert.ToInt32(wb[dgv.dataTable.Columns.IndexOf(cItems.FIELD_CATEGORYITEMID)]);
+                                dgv.SetDataBinding(null, "");
+                                itemHandler.SetField(dgv.dataTable, cItems.Find(dgv.dataTable, categoryItemID), cItems.FIELD_CATEGORYITEMISDELETED, false);
+                                dgv.SetDataBinding(dgv.CurrentDataView, "");
+                                dgv.IsDirty = true;
 
                                 cItems = null;
-
-                                dgv.AddRow(rowIndex, categoryID, nameText, descriptionText, parentID, imageFileName, embeddedImage);
                                 break;
                             case (IChartView.ChartTypes.KeywordsGrid):
                                 easyWebsites.SystemUserDAO.Keywords kwrds = 

@@ -1311,6 +1311,24 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void UndoOfADeleteRowInTheCategoriesTableBringsTheCategoryBackUnderItsIdAndStoresNoCopy()
+		{
+			run((suite, module, driver) =>
+			{
+				// Categories: Embroidery clicked, Tools > Delete Row, Yes; Edit > Undo; File > Save All.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["CATEGORYITEMNAME"].ToString() == "Embroidery"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(new[] { "7003 False" }, new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Embroidery'").Select(r => r["CATEGORYITEMID"] + " " + Convert.ToBoolean(r["CATEGORYITEMISDELETED"])));
+			});
+		}
+
+		[Fact]
 		public void AWebsiteSaveLeavesAnotherOpenWebsitesUnsavedFolderTickForItsOwnSave()
 		{
 			run((suite, module, driver) =>
