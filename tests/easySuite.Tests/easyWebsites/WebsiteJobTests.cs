@@ -1250,6 +1250,25 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void TheRatingsPanelsDeleteTakesARatingAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: the panel's Add "Gem", value 8, the panel's Delete, Yes; File > Save.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "Gem " + unique;
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = name; d.textBoxDescription.Text = "8"; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == name);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Ratings().LoadByModule(7).Select("RATINGNAME = '" + name + "'"));
+			});
+		}
+
+		[Fact]
 		public void RedoOfADeleteUndoneInTheRatingsTableReplaysItThereWithTheKeywordsInFront()
 		{
 			run((suite, module, driver) =>
@@ -1268,6 +1287,44 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
 				Assert.DoesNotContain(ratings.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == "Good");
 				Assert.Same(ratings, module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
+		public void UndoOfADeleteRowInTheRatingsTableWithAWebsiteInFrontBringsTheRatingBackThere()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings: Good clicked, Tools > Delete Row, Yes; File > New, a website in front; Edit > Undo.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView ratings = module.openChartsManager.currentChart;
+				ratings.currentGrid.unselectAllRows();
+				ratings.currentGrid.CurrentCell = new DataGridCell(ratings.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == "Good"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				Assert.NotSame(ratings, module.openChartsManager.currentChart);
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal("Poor,Fair,Good,Very Good,Excellent", string.Join(",", ratings.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGNAME"])));
+				Assert.Same(ratings, module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
+		public void UndoOfADeleteRowInTheCategoriesTableBringsTheCategoryBackUnderItsIdAndStoresNoCopy()
+		{
+			run((suite, module, driver) =>
+			{
+				// Categories: Embroidery clicked, Tools > Delete Row, Yes; Edit > Undo; File > Save All.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["CATEGORYITEMNAME"].ToString() == "Embroidery"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(new[] { "7003 False" }, new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Embroidery'").Select(r => r["CATEGORYITEMID"] + " " + Convert.ToBoolean(r["CATEGORYITEMISDELETED"])));
 			});
 		}
 
