@@ -446,7 +446,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                     // rows are hidden.
                     datarow[data.FIELD_DESIGNISDELETED] = false;
 
+                    // Left unchanged for the designs' save: the chart edits no design field.
                     dataTable.Rows.Add(datarow);
+                    datarow.AcceptChanges();
                 }
             }
 

@@ -508,6 +508,28 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void ACategoryChartSaveStoresItsLinkAndLeavesWhatTheDesignsFormSavedSinceTheAdd()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView tri = SavedDesign(module, "Tri " + unique);
+				IChartView chart = CategoryChart(module, "Flowers");
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Tri " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+
+				// Tri's form saves a new company while the chart's Add is unsaved; the chart's Save then stores only its link.
+				tri.Activate();
+				tri.currentForm.textBoxCompanyName.Text = "Tri Co Z";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Tri Co Z", new Designs().Find(tri.currentForm.currentID)["DESIGNCOMPANYNAME"].ToString());
+				Assert.False(Removed(tri.currentForm.currentID, 2002));
+			});
+		}
+
+		[Fact]
 		public void LinksStoredByTheCategoryAndKeywordChartsStayThroughTheSaveOfTheDesignsOpenForm()
 		{
 			run((suite, module, driver) =>
