@@ -132,25 +132,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
         }
 
         /// <summary>
-        /// Saves the projects table first and the category links second. The links are written only
-        /// if the projects save succeeded, so a failure leaves the links unsaved and returns false.
-        /// If the links save fails after the projects were written, the projects stay saved.
+        /// Saves the category links only: the projects table passed in holds each project as the
+        /// chart read it, and the chart edits no project field.
         /// </summary>
         public override bool Save(DataTable datatable)
         {
             bool wasSaved = false;
 
-            Projects projects = new Projects();
-            wasSaved = projects.Save(datatable);
-            if (wasSaved == true)
-            {
-                ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-                // Saves this controller's own link table, not the table passed in.
-                wasSaved = moduleItemCategoryItems.Save(currentDataTable);
-                moduleItemCategoryItems = null;
-            }
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+            // Saves this controller's own link table, not the table passed in.
+            wasSaved = moduleItemCategoryItems.Save(currentDataTable);
+            moduleItemCategoryItems = null;
 
-            projects = null;
             return wasSaved;
         }
 

@@ -280,6 +280,38 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ACategoryChartSaveStoresItsLinkAndLeavesWhatTheProjectsFormSavedSinceTheAdd()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Garden " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView shed = module.openChartsManager.currentChart;
+				shed.currentForm.textBoxName.Text = "Shed " + unique;
+				shed.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(shed.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// Shed dropped on the Garden chart, as a drag from the tree drops it.
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Garden " + unique);
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentLinksView.OpenAddEditItem("Add", shed.currentForm.currentID);
+
+				// Shed's form saves a new description while the chart's Add is unsaved; the chart's Save then stores only its link.
+				((Form)shed).Activate();
+				shed.currentForm.textBoxDescription.Text = "Two doors";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)chart).Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Two doors", new Projects().Find(shed.currentForm.currentID)["PROJECTDESCRIPTION"].ToString());
+				string garden = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Garden " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, shed.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + garden));
+			});
+		}
+
+		[Fact]
 		public void DataIsBackedUpAndRecovered()
 		{
 			run((suite, module, driver) =>
