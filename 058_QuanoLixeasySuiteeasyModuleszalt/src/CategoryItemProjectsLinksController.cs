@@ -176,8 +176,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
                 }
 
                 Projects projects = new Projects();
-                // Flags the matching project row as deleted rather than removing it. The change
-                // reaches storage only when Save next writes the projects table.
+                // Flags the matching project row as deleted rather than removing it, for the
+                // chart's tiles; Save stores the link removed above, not the projects table.
                 dataRow = projects.Find(projectsDataTable, moduleitemcategoryitemmoduleitemID, moduleItemCategoryItemID);
                 if (dataRow != null)
                 {

@@ -87,30 +87,23 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 		}
 
 		/// <summary>
-		/// Saves in order: patterns, then links, then images. Each step runs only if the one before
-		/// succeeded, so a failure stops the rest and returns false; any earlier step that
-		/// succeeded stays saved.
+		/// Saves in order: links, then images; the images run only if the links saved. The patterns
+		/// table passed in holds each pattern as the chart read it, and the chart edits no pattern
+		/// field, so it is not saved.
 		/// </summary>
 		public override bool Save(DataTable datatable)
 		{
 			bool savedsuccessfully = false;
-			
-			SewingPatterns sewingpatterns = new SewingPatterns();
-			savedsuccessfully = sewingpatterns.Save(datatable);
 
-			if (savedsuccessfully) {
-				ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
-				savedsuccessfully = moduleitemcategoryitems.Save(currentDataTable);
-				moduleitemcategoryitems = null;
-			}
+			ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
+			savedsuccessfully = moduleitemcategoryitems.Save(currentDataTable);
+			moduleitemcategoryitems = null;
 
 			if (savedsuccessfully) {
 				ModuleItemImages moduleitemimages = new ModuleItemImages();
 				savedsuccessfully = moduleitemimages.Save(moduleItemImagesDataTable);
                 moduleitemimages = null;
 			}
-
-			sewingpatterns = null;
 
 			return savedsuccessfully;
 		}
@@ -148,8 +141,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 				datarow = sewingpatterns.Find(sewingPatternsDataTable, categoryItemSewingPatternID, moduleItemCategoryItemID);
 
 				if (datarow != null) {
-					// Only the flag is set; the pattern row stays in its table, so a later save of
-					// that table carries the flag.
+					// Only the flag is set, for the chart's tiles; the pattern row stays in its
+					// table, which Save leaves unsaved.
 					datarow[sewingpatterns.FIELD_MODULEITEMCATEGORYITEMISDELETED] = true;
 				}
 				sewingpatterns = null;

@@ -1030,7 +1030,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
                     DataRow row = sewingPatternsDataTable.NewRow();
                     row[oSewingPatterns.FIELD_SEWINGPATTERNID] = sewingPatternID;
                     row[oSewingPatterns.FIELD_SEWINGPATTERNNAME] = sewingPatternDataRow[oSewingPatterns.FIELD_SEWINGPATTERNNAME].ToString();
-                    // The maker and number too: Save stores this row as the pattern.
                     row[oSewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID] = sewingPatternDataRow[oSewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID];
                     row[oSewingPatterns.FIELD_SEWINGPATTERNNUMBER] = sewingPatternDataRow[oSewingPatterns.FIELD_SEWINGPATTERNNUMBER].ToString();
                     row[oSewingPatterns.FIELD_SEWINGPATTERNDESCRIPTION] = sewingPatternDataRow[oSewingPatterns.FIELD_SEWINGPATTERNDESCRIPTION].ToString();

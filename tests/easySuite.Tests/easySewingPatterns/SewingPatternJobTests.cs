@@ -441,6 +441,36 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ACategoryChartSavedAtCloseStoresItsLinkAndLeavesWhatThePatternsFormSavedSinceTheAdd()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView tunic = module.openChartsManager.currentChart;
+				tunic.currentForm.textBoxNumber.Text = "T-" + unique;
+				tunic.currentForm.textBoxName.Text = "Tunic " + unique;
+				tunic.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(tunic.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Skirts"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Tunic " + unique; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+
+				// Tunic's form saves a new number while the chart's Add is unsaved; the chart's save then stores only its link.
+				tunic.Activate();
+				tunic.currentForm.textBoxNumber.Text = "T2-" + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// The chart closed by its window's close box and its question answered Yes.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				links.Close();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("T2-" + unique, new SewingPatterns().Find(tunic.currentForm.currentID)["SEWINGPATTERNNUMBER"].ToString());
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = " + tunic.currentForm.currentID));
+			});
+		}
+
+		[Fact]
 		public void CtrlSOnAMaximizedChartSavesTheChangeMadeSinceItWasMaximized()
 		{
 			run((suite, module, driver) =>
