@@ -324,8 +324,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                                 if (openChartsManager.currentChartView.currentDatagridView != null)
                                 {
                                     // The selected index list is refreshed first, so the count and
-                                    // the deletion loop below both work from the current
-                                    // selection.
+                                    // the deletes below both work from the current selection.
                                     openChartsManager.currentChartView.currentDatagridView.SetCurrentSelectedRows();
                                     int numSelectedRows = openChartsManager.currentChartView.currentDatagridView.getNumberOfSelectedRows();
                                     if (numSelectedRows > 0)
@@ -336,10 +335,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                                         // refresh.
                                         menuItemEditCopy_Click(sender, e);
                                         
-                                        foreach (int i in openChartsManager.currentChartView.currentDatagridView.currentSelectedRowIndexes)
-                                        {
-                                            openChartsManager.currentChartView.currentDatagridView.DeleteRow(i);
-                                        }
+                                        // The rows go as Tools > Delete Row takes them: the highest
+                                        // first, each highlighted alone.
+                                        openChartsManager.currentChartView.currentDatagridView.DeleteSelectedRows();
                                     }
                                     else
                                     {

@@ -908,6 +908,32 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void EditCutOfTwoHighlightedRowsTakesJustThoseAndUndoBringsEachBackOnce()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Red's and Green's row headers highlighted, Edit > Cut; Edit > Undo twice, the mouse on the menu bar (T11).
+				Cursor.Position = new System.Drawing.Point(0, 0);
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(0);
+				((DataGrid)grid).Select(2);
+				edit.menuItemEditCut.PerformClick();
+				Assert.Equal("Dark Red,Blue", names(grid));
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+			});
+		}
+
+		[Fact]
 		public void FileExitCancelledInTheSaveDialogOfAThreadChartLeavesTheBrandsChartAnsweredNoWithItsEdits()
 		{
 			run((suite, module, driver) =>
