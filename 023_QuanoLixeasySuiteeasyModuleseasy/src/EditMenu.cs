@@ -363,13 +363,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                             // rows, to capture.
                                             menuItemEditCopy_Click(sender, e);
 
-                                            // Each index collected by setCurrentSelectedRows is
-                                            // deleted in turn. This branch runs only when at least
+                                            // The highlighted rows go together, as Tools > Delete
+                                            // Row takes them. This branch runs only when at least
                                             // one row is selected.
-                                            foreach (int selectedRowIndex in currentDataGrid.currentSelectedRowIndexes)
-                                            {
-                                                currentDataGrid.DeleteRow(selectedRowIndex);
-                                            }
+                                            currentDataGrid.DeleteRow();
                                         }
                                     }
                                     else

@@ -363,13 +363,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                                             // rows, to capture.
                                             menuItemEditCopy_Click(sender, e);
 
-                                            // Each index collected by setCurrentSelectedRows is
-                                            // deleted in turn. This branch runs only when at least
-                                            // one row is selected.
-                                            foreach (int selectedRowIndex in currentDataGrid.currentSelectedRowIndexes)
-                                            {
-                                                currentDataGrid.DeleteRow(selectedRowIndex);
-                                            }
+                                            // The rows go one at a time, the highest first, each
+                                            // highlighted alone. This branch runs only when at
+                                            // least one row is selected.
+                                            currentDataGrid.DeleteSelectedRows();
                                         }
                                     }
                                     else

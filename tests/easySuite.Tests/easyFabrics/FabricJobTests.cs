@@ -621,6 +621,32 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void EditCutOfTwoHighlightedFabricsTakesJustThose()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()).ToArray();
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Meadow Solids Ash " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				string[] before = names();
+
+				// The first and the third row highlighted, Edit > Cut.
+				grid.unselectAllRows();
+				grid.CurrentCell = new DataGridCell(2, 1);
+				grid.Select(0);
+				grid.Select(2);
+				module.editMenuUtility.menuItemEditCut.PerformClick();
+				Assert.Equal(before.Where((n, i) => i != 0 && i != 2), names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void UndoOfAnAddedMakerTakesAwayThatMakerAlone()
 		{
 			run((suite, module, driver) =>

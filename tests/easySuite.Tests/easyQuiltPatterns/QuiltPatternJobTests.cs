@@ -697,6 +697,30 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void EditCutOfTwoHighlightedKeywordsTakesJustThose()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				Func<string[]> ids = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()).ToArray();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				string[] before = ids();
+
+				// The first and the third row highlighted, Edit > Cut.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(2);
+				((DataGrid)grid).Select(0);
+				((DataGrid)grid).Select(2);
+				click(module.editMenuUtility.menuItemEditCut);
+				Assert.Equal(before.Where((id, i) => i != 0 && i != 2), ids());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void AShippedRatingRenamedInTheRatingsTableShowsItsNewNameThereAndInAPatternsForm()
 		{
 			run((suite, module, driver) =>
