@@ -4890,6 +4890,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		{
 			if (this.datagridController != null)
 			{
+				// The grid lets go of the view before its filter changes, as easyQuiltPatterns' grid
+				// does: under Mono a grid still bound to an empty view that fills keeps no current
+				// row of it and can no longer change its current row.
+				this.SetDataBinding(null, "");
 				this.datagridController.ApplyFilter(id, showDeleted);
 				this.dataTable						= this.datagridController.dataTable;
 				this.CurrentDataView				= this.datagridController.CurrentDataView;

@@ -965,6 +965,23 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void FirstDeleteRowAfterTheFirstManufacturerPickInBrandsDeletesTheBrandNamed()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Brands opens on Independent Designer, which has no brands; Manufacturer Madeira,
+				// Tools > Delete Row of Madeira Rayon 40, Yes (T31, T22).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes.PerformClick();
+				IChartView brands = module.openChartsManager.currentChartView;
+				Assert.Equal(0, brands.currentDatagridView.CurrentDataView.Count);
+				brands.currentInfoPanelView.comboBox.SelectedItem = "Madeira";
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(0, brands.currentDatagridView.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
 		public void UndoOfDeleteRowInMyInventoryAndMyFavoritesBringsTheRowBackInItsOwnList()
 		{
 			// Saved lists of Cherry, Poppy, Red Multi and White.
