@@ -226,9 +226,24 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				// ID.
 				brandId = Convert.ToInt32(CurrentDataRow[brands.FIELD_BRANDID].ToString());
 			}
+			// A name cell left open is ended in its own row before the row goes, or the grid writes its
+			// text into the row that then stands at its place.
+			if (DataSource != null)
+			{
+				EndEdit(TableStyles[0].GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
+				BindingContext[DataSource, DataMember].EndCurrentEdit();
+			}
 			if (datagridController != null)
 			{
 				datagridController.DeleteRow(brandId);
+			}
+			// As in DesignChartDatagridView.DeleteRow: after the last row goes, Mono's grid keeps its
+			// current row past the rows left and takes no other current row, so it is bound again and
+			// goes to the last row.
+			if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
+			{
+				DataSource = CurrentDataView;
+				SetCurrentRow(CurrentDataView.Count - 1);
 			}
 
 			// No undo entry is added when no row data was captured.

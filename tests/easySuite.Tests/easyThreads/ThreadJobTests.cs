@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
@@ -978,6 +979,40 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
 				Assert.Equal(0, brands.currentDatagridView.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
+		public void DeleteRowOfTheLastAndThenTheFirstBrandWithItsNameCellOpenTakesEachAndLeavesTheOtherBrandAsItWas()
+		{
+			// Two more brands of Robison-Anton.
+			Brands brandsData = new Brands();
+			DataTable table = brandsData.Load();
+			Assert.True(brandsData.Add(table, 2, "R-A Zz One", "R-A Zz One", 6, 7, 8, "", false));
+			Assert.True(brandsData.Add(table, 2, "R-A Zz Two", "R-A Zz Two", 6, 7, 8, "", false));
+			Assert.True(brandsData.Save(table));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Brands, Manufacturer Robison-Anton (T31).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes.PerformClick();
+				IChartView brands = module.openChartsManager.currentChartView;
+				brands.currentInfoPanelView.comboBox.SelectedItem = "Robison-Anton";
+				IDatagridView grid = brands.currentDatagridView;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_NAME].ToString()).ToArray();
+				string[] before = names();
+
+				// A click on the last brand's name cell, Tools > Delete Row, Yes; the same on the first brand (T22).
+				foreach (int row in new[] { before.Length - 1, 0 })
+				{
+					grid.UnselectAllRows();
+					((DataGrid)grid).CurrentCell = new DataGridCell(row, 1);
+					((DataGrid)grid).BeginEdit(grid.dgTableStyle.GridColumnStyles[1], row);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					Application.DoEvents();
+				}
+				((DataGrid)grid).CurrentCell = new DataGridCell(0, 2);
+				Assert.Equal(before.Skip(1).Take(before.Length - 2), names());
 			});
 		}
 
