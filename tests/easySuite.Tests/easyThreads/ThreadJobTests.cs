@@ -12,6 +12,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView;
@@ -908,6 +909,32 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void EditCutOfTwoHighlightedRowsTakesJustThoseAndUndoBringsEachBackOnce()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				grid.AddRow(1, 3);
+				grid.AddRow(1, 4);
+
+				// Red's and Green's row headers highlighted, Edit > Cut; Edit > Undo twice, the mouse on the menu bar (T11).
+				Cursor.Position = new System.Drawing.Point(0, 0);
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(0);
+				((DataGrid)grid).Select(2);
+				edit.menuItemEditCut.PerformClick();
+				Assert.Equal("Dark Red,Blue", names(grid));
+				edit.menuItemEditUndo.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Dark Red,Green,Blue", names(grid));
+			});
+		}
+
+		[Fact]
 		public void FileExitCancelledInTheSaveDialogOfAThreadChartLeavesTheBrandsChartAnsweredNoWithItsEdits()
 		{
 			run((suite, module, driver) =>
@@ -935,6 +962,57 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.True(brands.IsSaveNeeded());
 				Assert.Same(table, brands.currentDatagridView.dataTable);
 				Assert.Equal(shown - 1, brands.currentDatagridView.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
+		public void FirstDeleteRowAfterTheFirstManufacturerPickInBrandsDeletesTheBrandNamed()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Brands opens on Independent Designer, which has no brands; Manufacturer Madeira,
+				// Tools > Delete Row of Madeira Rayon 40, Yes (T31, T22).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes.PerformClick();
+				IChartView brands = module.openChartsManager.currentChartView;
+				Assert.Equal(0, brands.currentDatagridView.CurrentDataView.Count);
+				brands.currentInfoPanelView.comboBox.SelectedItem = "Madeira";
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				Assert.Equal(0, brands.currentDatagridView.CurrentDataView.Count);
+			});
+		}
+
+		[Fact]
+		public void DeleteRowOfTheLastAndThenTheFirstBrandWithItsNameCellOpenTakesEachAndLeavesTheOtherBrandAsItWas()
+		{
+			// Two more brands of Robison-Anton.
+			Brands brandsData = new Brands();
+			DataTable table = brandsData.Load();
+			Assert.True(brandsData.Add(table, 2, "R-A Zz One", "R-A Zz One", 6, 7, 8, "", false));
+			Assert.True(brandsData.Add(table, 2, "R-A Zz Two", "R-A Zz Two", 6, 7, 8, "", false));
+			Assert.True(brandsData.Save(table));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Brands, Manufacturer Robison-Anton (T31).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes.PerformClick();
+				IChartView brands = module.openChartsManager.currentChartView;
+				brands.currentInfoPanelView.comboBox.SelectedItem = "Robison-Anton";
+				IDatagridView grid = brands.currentDatagridView;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_NAME].ToString()).ToArray();
+				string[] before = names();
+
+				// A click on the last brand's name cell, Tools > Delete Row, Yes; the same on the first brand (T22).
+				foreach (int row in new[] { before.Length - 1, 0 })
+				{
+					grid.UnselectAllRows();
+					((DataGrid)grid).CurrentCell = new DataGridCell(row, 1);
+					((DataGrid)grid).BeginEdit(grid.dgTableStyle.GridColumnStyles[1], row);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					Application.DoEvents();
+				}
+				((DataGrid)grid).CurrentCell = new DataGridCell(0, 2);
+				Assert.Equal(before.Skip(1).Take(before.Length - 2), names());
 			});
 		}
 
