@@ -476,7 +476,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 
             if (CurrentDataView != null)
             {
+                // The grid lets go of the view while its filter changes, as FabricDatagridView's
+                // does: a grid still bound to an empty view that fills can no longer change its
+                // current row under Mono.
+                SetDataBinding(null, "");
                 CurrentDataView.RowFilter = rowFilter;
+                SetDataBinding(CurrentDataView, "");
                 // The first row is selected and the status bar refreshed only when the filter
                 // leaves at least one row. An empty result leaves the old selection state as it
                 // is.

@@ -674,6 +674,32 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void UndoOfALineAddedAfterAPickInTheLinesChartsMakerListTakesAwayThatLineAlone()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				// A maker with no lines added and saved; the Lines chart on that maker, then Manufacturer > Riverbend Mills.
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Kestrel " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				tools.menuItemToolsSystemTablesLines.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Kestrel " + unique;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Riverbend Mills";
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["LINENAME"].ToString()).ToArray();
+				string[] before = names();
+				// The Add of a line sorting last, Edit > Undo: the other lines stay.
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Zinnia Voile " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(before, names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void MakerAddedAndUndoneLeavesNoModuleLinkStored()
 		{
 			run((suite, module, driver) =>
