@@ -1539,7 +1539,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             if (manufacturersDataTable == null)
                 manufacturersDataTable = manufacturersDAO.Load();
 
-            manufacturer = manufacturersDAO.Find(manufacturersDataTable, manufacturerName);
+            // A maker of the name not deleted is taken before a deleted one (a maker deleted and
+            // added again under its name).
+            manufacturer = manufacturersDAO.Find(new DataView(manufacturersDataTable, "Convert(" + manufacturersDAO.FIELD_MANUFACTURERISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), manufacturerName)
+                ?? manufacturersDAO.Find(manufacturersDataTable, manufacturerName);
             if (manufacturer != null)
             {
                 returnValue = Convert.ToInt32(manufacturer[manufacturersDAO.FIELD_MANUFACTURERID].ToString());

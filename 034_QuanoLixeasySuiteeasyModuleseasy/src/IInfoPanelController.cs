@@ -681,7 +681,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             {
                 manufacturersDataTable = manufacturers.LoadByModule(currentModuleID);
             }
-            currentRow = manufacturers.Find(manufacturersDataTable, manufacturerName);
+            // A maker of the name not deleted is taken before a deleted one (a maker deleted and
+            // added again under its name).
+            currentRow = manufacturers.Find(new DataView(manufacturersDataTable, "Convert(" + manufacturers.FIELD_MANUFACTURERISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), manufacturerName)
+                ?? manufacturers.Find(manufacturersDataTable, manufacturerName);
             if (currentRow != null)
             {
                 manufacturerID = Convert.ToInt32(currentRow[manufacturers.FIELD_MANUFACTURERID].ToString());

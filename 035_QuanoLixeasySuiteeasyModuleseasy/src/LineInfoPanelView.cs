@@ -236,9 +236,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
                     if (infoPanelController.currentDataTable != null)
                     {
-                        // Select can match several rows. Only the first match is used below, so
-                        // duplicate manufacturer names all resolve to one ID.
-                        dataRows = infoPanelController.currentDataTable.Select(tblManufacturers.FIELD_MANUFACTURERNAME + " = '" + strItem + "'");
+                        // Only the makers not deleted are matched, as the list shows them: a maker
+                        // deleted and added again under its name resolves to the one added. Of
+                        // several matches, only the first is used below.
+                        dataRows = infoPanelController.currentDataTable.Select(tblManufacturers.FIELD_MANUFACTURERNAME + " = '" + strItem + "' and Convert(" + tblManufacturers.FIELD_MANUFACTURERISDELETED + ", 'System.Boolean') = false");
                     }
                     if (dataRows != null && dataRows.Length > 0)
                     {

@@ -925,6 +925,53 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AMakerDeletedSavedAndAddedAgainGetsTheLinesAddedAndImportedAndTheDeletedOnesLinkIsStoredDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				string yarrow = "Yarrow " + unique;
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				Action add = () =>
+				{
+					driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = yarrow; DialogDriver.Press(v, "OK"); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				};
+				// Manufacturers: Yarrow added, File > Save All, File > Close; opened again, Yarrow clicked, Delete Row, Yes,
+				// File > Save All; Yarrow added again, File > Save All.
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				add();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["MANUFACTURERNAME"].ToString() == yarrow), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				add();
+				// Lines: Manufacturer > Yarrow, the Add of a line (listed there), File > Save All; File > Import of a fabric of Yarrow.
+				tools.menuItemToolsSystemTablesLines.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = yarrow;
+				driver.On<LineAddEditItemView>(v => { v.textBoxName.Text = "Yarrow Twill " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Contains("Yarrow Twill " + unique, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["LINENAME"].ToString()));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				string file = Path.Combine(fixture.Root, "yarrow-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ yarrow + ",Yarrow Lawn " + unique + ",Yarrow Lawn Moss " + unique + ",1,Yards,,,Stash,,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				// The maker deleted has its one link to the module stored deleted, the one added again one live link and both lines.
+				DataRow[] makers = new Manufacturers().Load().Select("MANUFACTURERNAME = '" + yarrow + "'", "MANUFACTURERID");
+				DataTable links = new ModuleManufacturers().Load(), lines = new Lines().Load();
+				Func<int, bool> linkDeleted = i => Convert.ToBoolean(links.Select("MODULEMANUFACTURERMODULEID = 5 AND MODULEMANUFACTURERMANUFACTURERID = " + makers[i]["MANUFACTURERID"]).Single()["MODULEMANUFACTURERISDELETED"]);
+				Assert.Equal(new[] { true, false }, new[] { linkDeleted(0), linkDeleted(1) });
+				Assert.Equal(makers[1]["MANUFACTURERID"], lines.Select("LINENAME = 'Yarrow Twill " + unique + "'").Single()["LINEMANUFACTURERID"]);
+				Assert.Equal(makers[1]["MANUFACTURERID"], lines.Select("LINENAME = 'Yarrow Lawn " + unique + "'").Single()["LINEMANUFACTURERID"]);
+			});
+		}
+
+		[Fact]
 		public void ChartsLeftOpenAtExitAreShownWhenTheModuleStartsAgain()
 		{
 			run((suite, module, driver) =>

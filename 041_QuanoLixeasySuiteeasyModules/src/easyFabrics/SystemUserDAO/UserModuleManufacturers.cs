@@ -198,6 +198,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 			systemDataTable = userDAOHandler.LoadUserData(systemDataTable, userDataTable,
                                                                 FIELD_MODULEMANUFACTURERID,
                                                                 FIELD_MODULEMANUFACTURERISDELETED,
+																FIELD_MODULEMANUFACTURERMODULEID,
 																moduleid);
             
 			userDAOHandler  = null;
@@ -621,7 +622,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 			{
 				// Values are compared as text, so DBNull and an empty string count as equal, as do
 				// values that format the same.
-				if (!(userDataRow[FIELD_MODULEMANUFACTURERID].ToString()                         != systemDataRow[FIELD_MODULEMANUFACTURERID].ToString()
+				if ((userDataRow[FIELD_MODULEMANUFACTURERID].ToString()                         != systemDataRow[FIELD_MODULEMANUFACTURERID].ToString()
 					    || userDataRow[FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()        != systemDataRow[FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()
 					    || userDataRow[FIELD_MODULEMANUFACTURERMODULEID].ToString()              != systemDataRow[FIELD_MODULEMANUFACTURERMODULEID].ToString()
 
