@@ -113,7 +113,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView
 			Projects = 38,
 			ProjectsChart = 38,
 			ProjectDetailView = 38,
-			CategoryProjectsLinksTopDownView = 38,
 			AvailableProjects = 39,
 			CategoryItemProjectsChart = 40,
 			CategoryProjectsTopDownView = 40,

@@ -825,9 +825,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 				  // opened.
 				  int projectDetailLinksViewID = (int)Enum.Parse(typeof(IChartView.ChartTypes), IChartView.ChartTypes.ProjectDetailLinksView.ToString());
 				  
-				  // These three chart types carry a project-detail links view, so add, edit and
+				  // These two chart types carry a project-detail links view, so add, edit and
 				  // delete go to that links view instead of the tree selection; any other chart
-				  // type falls through to the tree-based path.
+				  // type, the Projects table among them, falls through to the tree-based path.
 				  switch (this.openChartsManager.currentChart?.CurrentChartTypeID)
 				  {
 					  //dual charts
@@ -835,10 +835,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 						  hasProjectDetailLinksView = true;
 						  break;
 					  case (int)IChartView.ChartTypes.KeywordProjectsTopDownView:
-						  hasProjectDetailLinksView = true;
-						  break;
-					  //triple charts
-					  case (int)IChartView.ChartTypes.CategoryProjectsLinksTopDownView:
 						  hasProjectDetailLinksView = true;
 						  break;
 				  }
@@ -916,10 +912,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 							  hasProjectDetailLinksView = true;
 							  break;
 						  case (int)IChartView.ChartTypes.KeywordProjectsTopDownView:
-							  hasProjectDetailLinksView = true;
-							  break;
-						  //triple charts
-						  case (int)IChartView.ChartTypes.CategoryProjectsLinksTopDownView:
 							  hasProjectDetailLinksView = true;
 							  break;
 					 }
@@ -1002,9 +994,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 							  hasProjectDetailLinksView = true;
 							  break;
 						  case (int)IChartView.ChartTypes.KeywordProjectsTopDownView:
-							  hasProjectDetailLinksView = true;
-							  break;
-						  case (int)IChartView.ChartTypes.CategoryProjectsLinksTopDownView:
 							  hasProjectDetailLinksView = true;
 							  break;
 						  // the inventory and wish-list tiles: the entry selected in the links view is deleted

@@ -111,6 +111,25 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ToolsAddAndEditProjectWithTheProjectsTableInFrontOpenANewProjectAndTheTreesProject()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				tools.menuItemToolsAddProject.PerformClick();
+				Assert.IsType<ProjectChartView>(module.openChartsManager.currentChart);
+				Assert.Equal("", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				Assert.IsType<ProjectsChartView>(module.openChartsManager.currentChart);
+				tools.menuItemToolsEditProject.PerformClick();
+				Assert.Equal("Sample project", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+			});
+		}
+
+		[Fact]
 		public void CategoryIsAddedEditedAndDeletedFromTheToolsMenu()
 		{
 			run((suite, module, driver) =>
