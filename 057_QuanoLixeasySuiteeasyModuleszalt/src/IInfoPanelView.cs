@@ -1021,6 +1021,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 					int parentID = 0;
 					if (addEditItem.comboBoxParent.SelectedItem != null && infoPanelController != null)
 					{
+						// The controller keeps the categories it read first; a parent added since is
+						// found once they are read again.
+						infoPanelController.categoryItemsDataTable = null;
 						parentID = infoPanelController.GetCategoryItemID(projectsCategoryID, addEditItem.comboBoxParent.SelectedItem.ToString());
 					}
 

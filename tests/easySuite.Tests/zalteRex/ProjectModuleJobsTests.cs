@@ -160,6 +160,27 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ToolsAddCategoryFilesAFolderUnderOneAddedJustBefore()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Oak " + unique; DialogDriver.Press(v, "OK"); })
+					.On<CategoryItemAddEditItemView>(v =>
+					{
+						v.textBoxName.Text = "Pine " + unique;
+						v.comboBoxParent.SelectedIndex = v.comboBoxParent.FindStringExact("Oak " + unique);
+						DialogDriver.Press(v, "OK");
+					});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataTable folders = new CategoryItems().Load();
+				Assert.Equal(folders.Select("CATEGORYITEMNAME = 'Oak " + unique + "'").Single()["CATEGORYITEMID"].ToString(),
+					folders.Select("CATEGORYITEMNAME = 'Pine " + unique + "'").Single()["CATEGORYITEMPARENTID"].ToString());
+			});
+		}
+
+		[Fact]
 		public void SystemTablesOpenFromTheToolsMenuAndTheirRowsAreSortedMovedHiddenDeletedAndUndone()
 		{
 			run((suite, module, driver) =>
