@@ -711,6 +711,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 			BeginUpdate();
 
             Nodes.Clear();
+            // Mono's tree keeps a selected node taken away with its parent as SelectedNode, where
+            // .NET's has none left once its nodes are cleared.
+            SelectedNode = null;
             moduleItemCategoryItemDataTable = null;
             if (treeViewController != null)
             {
@@ -2113,7 +2116,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		/// <summary>
 		/// Snapshots the selected nodes into currentSelectedTreeNodes. getNumberOfSelectedRows
 		/// counts SelectedNode only, so the array holds at most one node, found among the roots and
-		/// their direct children. With no selection, the array is empty, not null.
+		/// their direct children, or deeper as SelectedNode itself. With no selection, the array is
+		/// empty, not null.
 		/// </summary>
 		public virtual void setCurrentSelectedTreeNodes()
 		{
@@ -2163,6 +2167,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 							}
 						}
 					}
+				}
+
+				// A node selected below a root's children (a project in a subfolder) is not among
+				// those looked at; it is the SelectedNode counted.
+				if (i == 0)
+				{
+					currentSelectedTreeNodes[0] = SelectedNode;
 				}
 			}
 		}

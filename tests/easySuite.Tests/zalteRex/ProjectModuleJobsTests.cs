@@ -160,6 +160,26 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ThePanelsDeleteAfterASaveThatReloadsTheTreeTakesNoProjectNotShownPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesCategoryItems.PerformClick();
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Walnut " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Save builds the tree anew, with no node picked: the panel's Delete asks and deletes nothing.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableProjectsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.False(Convert.ToBoolean(new Projects().Find(301)["PROJECTISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void ToolsAddCategoryFilesAFolderUnderOneAddedJustBefore()
 		{
 			run((suite, module, driver) =>
@@ -177,6 +197,43 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				DataTable folders = new CategoryItems().Load();
 				Assert.Equal(folders.Select("CATEGORYITEMNAME = 'Oak " + unique + "'").Single()["CATEGORYITEMID"].ToString(),
 					folders.Select("CATEGORYITEMNAME = 'Pine " + unique + "'").Single()["CATEGORYITEMPARENTID"].ToString());
+			});
+		}
+
+		[Fact]
+		public void ThePanelsDeleteOfAProjectInASubfolderAsksAboutItAndDeletesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Teak " + unique; DialogDriver.Press(v, "OK"); })
+					.On<CategoryItemAddEditItemView>(v =>
+					{
+						v.textBoxName.Text = "Yew " + unique;
+						v.comboBoxParent.SelectedIndex = v.comboBoxParent.FindStringExact("Teak " + unique);
+						DialogDriver.Press(v, "OK");
+					});
+				tools.menuItemToolsAddCategory.PerformClick();
+				tools.menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Vase " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Yew " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Vase is picked in Teak > Yew; the panel's Delete asks about it by name and deletes it.
+				TreeNode teak = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Teak " + unique);
+				teak.Expand();
+				TreeNode yew = teak.Nodes.Cast<TreeNode>().Single(n => n.Text == "Yew " + unique);
+				yew.Expand();
+				tree.SelectedNode = yew.Nodes.Cast<TreeNode>().Single(n => n.Text == "Vase " + unique);
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "Yes"); }, DialogDriver.IsMessage);
+				module.availableProjectsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Are you sure you want to delete the Vase " + unique + " Project?", asked);
+				Assert.True(Convert.ToBoolean(new Projects().Find(form.currentID)["PROJECTISDELETED"]));
 			});
 		}
 
