@@ -1574,8 +1574,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
         #region Panel Methods
         /// <summary>
-        /// Pattern charts reload their category and keyword lists, and links charts apply their
-        /// filter again. The result is true when at least one chart was refreshed.
+        /// Pattern charts reload their category and keyword lists, links charts apply their filter
+        /// again, and the Projects table takes in the projects stored. The result is true when at
+        /// least one chart was refreshed.
         /// </summary>
         public bool UpdateOpenCharts()
         {
@@ -1625,6 +1626,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                     }
                 }
                 this.ReloadCategoryItemsInOpenCharts();
+                this.ReloadProjectsInOpenCharts();
             }
             return blnReturnValue;
         }
@@ -2502,7 +2504,36 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
                         if (chartView != null)
                         {
-
+                            // The Projects table, unless it sends this reload itself, takes in the projects as
+                            // stored (a project form's Save): each row takes the stored values of the columns it
+                            // has not changed itself, a row not changed stays so, and the table stays as changed
+                            // as it was, so its Save no longer writes older values back.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectsChart && chartView.currentGrid != null
+                                && chartView.currentGrid.CurrentDataView != currentDataView)
+                            {
+                                Projects projectsDAO = new Projects();
+                                DataTable savedDataTable = projectsDAO.Load();
+                                bool isDirty = chartView.currentGrid.IsDirty;
+                                foreach (DataRow dataRow in chartView.currentGrid.dataTable.Select("", "", DataViewRowState.Unchanged | DataViewRowState.ModifiedCurrent))
+                                {
+                                    DataRow savedDataRow = projectsDAO.Find(savedDataTable, Convert.ToInt32(dataRow[projectsDAO.FIELD_PROJECTID].ToString()));
+                                    bool isChanged = dataRow.RowState == DataRowState.Modified;
+                                    foreach (string fieldName in new string[] { projectsDAO.FIELD_PROJECTNAME, projectsDAO.FIELD_PROJECTDESCRIPTION, projectsDAO.FIELD_PROJECTRATINGID,
+                                        projectsDAO.FIELD_PROJECTIMAGEFILENAME, projectsDAO.FIELD_PROJECTEMBEDDEDIMAGE, projectsDAO.FIELD_PROJECTISDELETED })
+                                    {
+                                        if (savedDataRow != null && (!isChanged || dataRow[fieldName, DataRowVersion.Original].Equals(dataRow[fieldName])))
+                                        {
+                                            dataRow[fieldName] = savedDataRow[fieldName];
+                                        }
+                                    }
+                                    if (!isChanged)
+                                    {
+                                        dataRow.AcceptChanges();
+                                    }
+                                }
+                                chartView.currentGrid.IsDirty = isDirty;
+                                projectsDAO = null;
+                            }
                         }
                     }
                 }

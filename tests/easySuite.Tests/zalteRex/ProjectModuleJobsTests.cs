@@ -792,6 +792,46 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectFormsSaveShowsInTheOpenProjectsTableWhoseSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Sconces " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView lampB = module.openChartsManager.currentChart;
+				IAddEditFormView form = lampB.currentForm;
+				ComboBox rating = form.comboBoxProjectRating;
+				Action<string> rate = name => rating.SelectedIndex = rating.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(name);
+				form.textBoxName.Text = "Lamp B " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Sconces " + unique), true);
+				rate("Poor");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// With the Projects table open, Lamp B's form stores Good.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				((Form)lampB).Activate();
+				rate("Good");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The table's Edit of Lamp B shows Good, and a description changed there and saved keeps it.
+				((Form)table).Activate();
+				IDatagridView grid = table.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Lamp B " + unique));
+				string shown = null;
+				driver.On<ProjectAddEditItemView>(v => { shown = v.comboBoxProjectRating.Text; v.textBoxDescription.Text = "Brass"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Good", shown);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new Projects().Find(form.currentID);
+				Assert.Equal("Brass", saved["PROJECTDESCRIPTION"].ToString());
+				Assert.Equal(form.addEditFormController.GetRatingID("Good"), Convert.ToInt32(saved["PROJECTRATINGID"]));
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>
