@@ -528,8 +528,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView {
                         bool success3 = true;
                         currentModule.CloseChart(id, name, success2, success3);
                         // The chart for the deleted entry is closed first and the available panel
-                        // is reloaded after, so the reloaded list no longer shows the entry.
+                        // is reloaded after, so the reloaded list no longer shows the entry; an
+                        // open Projects table takes in a project's delete.
                         currentModule.ReloadAvailablePanel();
+                        currentModule.ReloadProjectsInOpenCharts();
                     }
                 }
             }

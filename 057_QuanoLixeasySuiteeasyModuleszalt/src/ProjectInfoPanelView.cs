@@ -656,6 +656,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
                             // panel. Both calls use the ID read before the delete.
                             currentModule.CloseCurrentChart(true, true);
                             currentModule.DeleteFromAvailablePanel("PROJECT", currentID);
+                            currentModule.ReloadProjectsInOpenCharts();
                         }
                     }
                 }

@@ -1632,8 +1632,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern and filters every links chart
-        /// again. The result is always false.
+        /// Closes every pattern chart showing the deleted pattern, filters every links chart again
+        /// and has the Projects table take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int projectID)
         {
@@ -1666,6 +1666,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                         }
                     }
                 }
+                this.ReloadProjectsInOpenCharts();
             }
             return blnReturnValue;
         }

@@ -832,6 +832,44 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ProjectsDeletedByToolsThePanelOrTheirFormLeaveTheOpenProjectsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Bowl " + unique, "Cup " + unique, "Jug " + unique };
+				IChartView jug = null;
+				foreach (string name in names)
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					jug = module.openChartsManager.currentChart;
+					jug.currentForm.textBoxName.Text = name;
+					jug.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(jug.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				Func<string[]> shown = () => table.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["PROJECTNAME"].ToString()).ToArray();
+
+				// Bowl by Tools > Delete Project with the table in front, Cup by the panel's Delete, Jug by its form's Delete.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage)
+					.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tree.SelectedNode = node(names[0]);
+				tools.menuItemToolsDeleteProject.PerformClick();
+				Assert.DoesNotContain(names[0], shown());
+				tree.SelectedNode = node(names[1]);
+				module.availableProjectsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.DoesNotContain(names[1], shown());
+				((Form)jug).Activate();
+				jug.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain(names[2], shown());
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>
