@@ -111,6 +111,25 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ToolsAddAndEditProjectWithTheProjectsTableInFrontOpenANewProjectAndTheTreesProject()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				tools.menuItemToolsAddProject.PerformClick();
+				Assert.IsType<ProjectChartView>(module.openChartsManager.currentChart);
+				Assert.Equal("", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				Assert.IsType<ProjectsChartView>(module.openChartsManager.currentChart);
+				tools.menuItemToolsEditProject.PerformClick();
+				Assert.Equal("Sample project", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+			});
+		}
+
+		[Fact]
 		public void CategoryIsAddedEditedAndDeletedFromTheToolsMenu()
 		{
 			run((suite, module, driver) =>
@@ -137,6 +156,84 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.DoesNotContain("Joinery " + unique, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				DataRow deleted = new CategoryItems().Load().Select("CATEGORYITEMID = " + joinery["CATEGORYITEMID"]).SingleOrDefault();
 				Assert.True(deleted == null || Convert.ToBoolean(deleted["CATEGORYITEMISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void ThePanelsDeleteAfterASaveThatReloadsTheTreeTakesNoProjectNotShownPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesCategoryItems.PerformClick();
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Walnut " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Save builds the tree anew, with no node picked: the panel's Delete asks and deletes nothing.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableProjectsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.False(Convert.ToBoolean(new Projects().Find(301)["PROJECTISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void ToolsAddCategoryFilesAFolderUnderOneAddedJustBefore()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Oak " + unique; DialogDriver.Press(v, "OK"); })
+					.On<CategoryItemAddEditItemView>(v =>
+					{
+						v.textBoxName.Text = "Pine " + unique;
+						v.comboBoxParent.SelectedIndex = v.comboBoxParent.FindStringExact("Oak " + unique);
+						DialogDriver.Press(v, "OK");
+					});
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataTable folders = new CategoryItems().Load();
+				Assert.Equal(folders.Select("CATEGORYITEMNAME = 'Oak " + unique + "'").Single()["CATEGORYITEMID"].ToString(),
+					folders.Select("CATEGORYITEMNAME = 'Pine " + unique + "'").Single()["CATEGORYITEMPARENTID"].ToString());
+			});
+		}
+
+		[Fact]
+		public void ThePanelsDeleteOfAProjectInASubfolderAsksAboutItAndDeletesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Teak " + unique; DialogDriver.Press(v, "OK"); })
+					.On<CategoryItemAddEditItemView>(v =>
+					{
+						v.textBoxName.Text = "Yew " + unique;
+						v.comboBoxParent.SelectedIndex = v.comboBoxParent.FindStringExact("Teak " + unique);
+						DialogDriver.Press(v, "OK");
+					});
+				tools.menuItemToolsAddCategory.PerformClick();
+				tools.menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Vase " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Yew " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Vase is picked in Teak > Yew; the panel's Delete asks about it by name and deletes it.
+				TreeNode teak = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Teak " + unique);
+				teak.Expand();
+				TreeNode yew = teak.Nodes.Cast<TreeNode>().Single(n => n.Text == "Yew " + unique);
+				yew.Expand();
+				tree.SelectedNode = yew.Nodes.Cast<TreeNode>().Single(n => n.Text == "Vase " + unique);
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "Yes"); }, DialogDriver.IsMessage);
+				module.availableProjectsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Are you sure you want to delete the Vase " + unique + " Project?", asked);
+				Assert.True(Convert.ToBoolean(new Projects().Find(form.currentID)["PROJECTISDELETED"]));
 			});
 		}
 
@@ -723,6 +820,84 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				string wood = keywords.Find(keywords.Load(), "Wood " + unique)["KEYWORDID"].ToString();
 				Assert.Equal(new[] { wood }, new ModuleItemKeywords().LoadByModuleItem(3, form.currentID).Rows.Cast<DataRow>()
 					.Where(r => !Convert.ToBoolean(r["MODULEITEMKEYWORDISDELETED"])).Select(r => r["MODULEITEMKEYWORDKEYWORDID"].ToString()).ToArray());
+			});
+		}
+
+		[Fact]
+		public void AProjectFormsSaveShowsInTheOpenProjectsTableWhoseSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Sconces " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView lampB = module.openChartsManager.currentChart;
+				IAddEditFormView form = lampB.currentForm;
+				ComboBox rating = form.comboBoxProjectRating;
+				Action<string> rate = name => rating.SelectedIndex = rating.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(name);
+				form.textBoxName.Text = "Lamp B " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Sconces " + unique), true);
+				rate("Poor");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// With the Projects table open, Lamp B's form stores Good.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				((Form)lampB).Activate();
+				rate("Good");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The table's Edit of Lamp B shows Good, and a description changed there and saved keeps it.
+				((Form)table).Activate();
+				IDatagridView grid = table.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Lamp B " + unique));
+				string shown = null;
+				driver.On<ProjectAddEditItemView>(v => { shown = v.comboBoxProjectRating.Text; v.textBoxDescription.Text = "Brass"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Good", shown);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new Projects().Find(form.currentID);
+				Assert.Equal("Brass", saved["PROJECTDESCRIPTION"].ToString());
+				Assert.Equal(form.addEditFormController.GetRatingID("Good"), Convert.ToInt32(saved["PROJECTRATINGID"]));
+			});
+		}
+
+		[Fact]
+		public void ProjectsDeletedByToolsThePanelOrTheirFormLeaveTheOpenProjectsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Bowl " + unique, "Cup " + unique, "Jug " + unique };
+				IChartView jug = null;
+				foreach (string name in names)
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					jug = module.openChartsManager.currentChart;
+					jug.currentForm.textBoxName.Text = name;
+					jug.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(jug.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				Func<string[]> shown = () => table.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["PROJECTNAME"].ToString()).ToArray();
+
+				// Bowl by Tools > Delete Project with the table in front, Cup by the panel's Delete, Jug by its form's Delete.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage)
+					.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tree.SelectedNode = node(names[0]);
+				tools.menuItemToolsDeleteProject.PerformClick();
+				Assert.DoesNotContain(names[0], shown());
+				tree.SelectedNode = node(names[1]);
+				module.availableProjectsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.DoesNotContain(names[1], shown());
+				((Form)jug).Activate();
+				jug.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain(names[2], shown());
 			});
 		}
 
