@@ -312,6 +312,37 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void SaveAllStoresACategoryChartsLinkBesideANewProjectsFormAndARowAddedInTheProjectsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Porch " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				// A row added in the Projects table, a new project's form and Sample project dropped on Porch's chart, none saved.
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Stool " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView bench = module.openChartsManager.currentChart.currentForm;
+				bench.textBoxName.Text = "Bench " + unique;
+				bench.checkedListBoxProjectCategoryItems.SetItemChecked(bench.checkedListBoxProjectCategoryItems.Items.IndexOf("Porch " + unique), true);
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Porch " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", 301);
+
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataTable projects = new Projects().Load();
+				Assert.Single(projects.Select("PROJECTNAME = 'Stool " + unique + "'"));
+				Assert.Single(projects.Select("PROJECTNAME = 'Bench " + unique + "'"));
+				string porch = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Porch " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, 301).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + porch));
+			});
+		}
+
+		[Fact]
 		public void DataIsBackedUpAndRecovered()
 		{
 			run((suite, module, driver) =>
