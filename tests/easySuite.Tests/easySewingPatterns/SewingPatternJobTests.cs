@@ -471,6 +471,28 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void SaveAllStoresAPatternAddedOnTheByCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView vest = module.openChartsManager.currentChart;
+				vest.currentForm.textBoxNumber.Text = "V-" + unique;
+				vest.currentForm.textBoxName.Text = "Vest " + unique;
+				vest.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(vest.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Tops"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Vest " + unique; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = " + vest.currentForm.currentID));
+			});
+		}
+
+		[Fact]
 		public void CtrlSOnAMaximizedChartSavesTheChangeMadeSinceItWasMaximized()
 		{
 			run((suite, module, driver) =>
