@@ -1040,6 +1040,22 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void SaveAllStoresAWebsitePutIntoAFolderOnItsChart()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Shopping";
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				ModuleItemCategoryItems filing = new ModuleItemCategoryItems();
+				Assert.Single(filing.LoadByModuleItem(7, 701).Select(filing.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + " = 7004"));
+			});
+		}
+
+		[Fact]
 		public void RowsOfATableAreSortedDeletedUndoneAndItsColumnsCustomized()
 		{
 			run((suite, module, driver) =>
