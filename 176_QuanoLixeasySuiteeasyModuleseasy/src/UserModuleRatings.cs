@@ -183,7 +183,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             myParms[MODULERATINGID_INDEX] = myParm;
             System.Data.DataTable myDataTable = myDAO.GetUserDataTable(SP_SELECT_BYMODULE, myParms, TABLE_NAME);
 
-            systemDataTable = myDAO.LoadUserData(systemDataTable, myDataTable, FIELD_MODULERATINGID, FIELD_MODULERATINGISDELETED, moduleid);
+            systemDataTable = myDAO.LoadUserData(systemDataTable, myDataTable, FIELD_MODULERATINGID, FIELD_MODULERATINGISDELETED, FIELD_MODULERATINGMODULEID, moduleid);
 
             myDAO = null;
             myDataTable = null;

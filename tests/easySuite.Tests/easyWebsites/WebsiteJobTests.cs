@@ -954,6 +954,35 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ARatingAddedSavedAndDeletedInALaterSessionHasItsModuleLinkStoredDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings: Add, File > Save, File > Close; opened again, the rating clicked, Tools >
+				// Delete Row, Yes, File > Save.
+				string name = "Superb " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				driver.On<RatingAddEditItemView>(d => { d.textBoxName.Text = name; d.textBoxDescription.Text = "6"; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				int row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == name);
+				int id = Convert.ToInt32(chart.currentGrid.CurrentDataView[row]["RATINGID"]);
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(row, 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The rating's link to the module is stored deleted with it.
+				ModuleRatings links = new ModuleRatings();
+				Assert.Equal(new[] { true }, links.Load().Select(links.FIELD_MODULERATINGRATINGID + " = " + id).Select(l => Convert.ToBoolean(l[links.FIELD_MODULERATINGISDELETED])).ToArray());
+			});
+		}
+
+		[Fact]
 		public void WebsitesAreLinkedToAFolderAndToAKeywordOnTheirCharts()
 		{
 			run((suite, module, driver) =>
