@@ -1017,6 +1017,39 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void DeleteRowOfTheLastAndThenOfAnotherManufacturerWithItsNameCellOpenTakesEachAndRenamesNone()
+		{
+			// Three more manufacturers, listed last.
+			Manufacturers makers = new Manufacturers();
+			DataTable table = makers.Load();
+			foreach (string name in new[] { "Zz Spools One", "Zz Spools Two", "Zz Spools Three" })
+			{
+				Assert.True(makers.Add(table, name, "", ""));
+			}
+			Assert.True(makers.Save(table));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Manufacturers; a click on the last manufacturer's name cell, Tools > Delete Row,
+				// Yes, File > Save All; the same on Zz Spools One (T30, T22).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				Func<string> stored = () => string.Join(",", new Manufacturers().Load().Select("MANUFACTURERNAME LIKE 'Zz Spools*'", "MANUFACTURERID").Select(r => r["MANUFACTURERNAME"].ToString()));
+				foreach (string name in new[] { "Zz Spools Three", "Zz Spools One" })
+				{
+					int row = grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["MANUFACTURERNAME"].ToString() == name);
+					grid.UnselectAllRows();
+					((DataGrid)grid).CurrentCell = new DataGridCell(row, 1);
+					((DataGrid)grid).BeginEdit(grid.dgTableStyle.GridColumnStyles[1], row);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					Application.DoEvents();
+					module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				}
+				Assert.Equal("Zz Spools Two", stored());
+			});
+		}
+
+		[Fact]
 		public void UndoOfDeleteRowInMyInventoryAndMyFavoritesBringsTheRowBackInItsOwnList()
 		{
 			// Saved lists of Cherry, Poppy, Red Multi and White.
