@@ -199,6 +199,33 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ThePanelsDeleteAfterASaveThatReloadsTheTreeTakesNoFabricNotShownPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Shoal " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/shoal";
+				CheckedListBox categories = chart.currentForm.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == "Shoal " + unique);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesCategoryItems.PerformClick();
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Ash " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Save builds the tree anew, with no node picked: the panel's Delete asks and deletes nothing.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableFabricsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.False(Convert.ToBoolean(new Fabrics().Load().Select("FABRICNAME = 'Shoal " + unique + "'").Single()["FABRICISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void CategoryIsAddedFromTheAvailablePanelAndItsFabricsAndAKeywordsFabricsOpenInCharts()
 		{
 			run((suite, module, driver) =>
