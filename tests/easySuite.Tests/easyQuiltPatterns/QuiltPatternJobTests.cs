@@ -228,6 +228,31 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void ToolsDeleteAfterASaveThatReloadsTheTreeAsksAboutNoPatternNotShownPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.fileMenuUtility.menuItemFileNew);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Star " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxQuiltPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("My Quilt Patterns"), true);
+				click(module.fileMenuUtility.menuItemFileSave);
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == "Star " + unique);
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// The Save builds the tree anew, with no node picked: Tools > Delete QuiltPattern asks about none.
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "No"); }, DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+				Assert.Null(asked);
+			});
+		}
+
+		[Fact]
 		public void CategoriesAreAddedRenamedAndDeletedAndTheTablesOpen()
 		{
 			run((suite, module, driver) =>
