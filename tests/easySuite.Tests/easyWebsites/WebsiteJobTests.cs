@@ -132,6 +132,32 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ThePanelsDeleteAfterAFolderAddedFromAWebsiteFormTakesNoWebsiteNotShownPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Shopping"));
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Thimble Shop " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/thimble";
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				TreeNode shopping = node(tree.Nodes, "Shopping");
+				shopping.Expand();
+				click(tree, node(shopping.Nodes, "Thimble Shop " + unique));
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Ash " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentForm.linkLabelWebsiteCategoryItems_Click(this, EventArgs.Empty);
+
+				// The folder added builds the tree anew, with no node picked: the panel's Delete asks and deletes nothing.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.False(Convert.ToBoolean(new Websites().Load().Select("WEBSITENAME = 'Thimble Shop " + unique + "'").Single()["WEBSITEISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void FoldersAreAddedRenamedAndDeletedAndTheTablesOpen()
 		{
 			run((suite, module, driver) =>
