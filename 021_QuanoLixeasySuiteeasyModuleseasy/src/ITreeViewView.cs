@@ -736,6 +736,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 
 			this.BeginUpdate();
             Nodes.Clear();
+            // Mono's tree keeps a selected node taken away with its parent as SelectedNode, where
+            // .NET's has none left once its nodes are cleared.
+            SelectedNode = null;
 
 			this.moduleItemCategoryItemsDataTable = null;
 

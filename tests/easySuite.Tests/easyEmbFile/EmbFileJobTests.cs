@@ -235,6 +235,28 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void ThePanelsDeleteAfterACategoryAddedFromADesignFormTakesNoDesignNotShownPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView chart = SavedDesign(module, "Aster " + unique);
+				int id = FiledDesign(module, chart, "Holidays");
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				tree.SelectedNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Aster " + unique);
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Ash " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentForm.linkLabelEmbroideryDesignCategoryItems_Click(this, EventArgs.Empty);
+
+				// The category added builds the tree anew, with no node picked: the panel's Delete asks and deletes nothing.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableDesignsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.False(Convert.ToBoolean(new Designs().Find(id)["DESIGNISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void CatalogueIsExportedByTheWizard()
 		{
 			string file = Path.Combine(fixture.Root, "catalogue-" + unique + ".csv");
