@@ -353,22 +353,24 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 {
                     if (currentDatagridView != null)
                     {
-                        // The controller is pointed at the grid's selected row before Delete runs,
-                        // so the controller deletes that row and not an older one.
+                        // The controller is pointed at the grid's selected row; the grid's DeleteRow takes
+                        // it, saved or not, as Tools > Delete Row does (the controller finds a keyword in the
+                        // database only, so it refused one added since the last Save).
                         infoPanelController.currentDataRow = currentDatagridView.CurrentDataRow;
                         deleteOk = true;
                     }
-
-                    // The controller's result decides whether the grid and flags are updated.
-                    deleteOk = infoPanelController.Delete();
+                    else
+                    {
+                        // Without a grid the controller's result decides whether the flags are updated.
+                        deleteOk = infoPanelController.Delete();
+                    }
                 }
 
                 if (deleteOk)
                 {
                     if (currentDatagridView != null)
                     {
-                        // The row is removed from the grid only after the controller reports
-                        // success, so the grid does not drop a row that is still stored.
+                        // The row is removed from the grid, flagged deleted for the next Save.
                         currentDatagridView.DeleteRow();
                     }
                     SetChartInformationData();

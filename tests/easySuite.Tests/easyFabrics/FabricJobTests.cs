@@ -1097,6 +1097,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheKeywordsPanelsDeleteTakesAKeywordAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: the panel's Add "Plaid", Plaid clicked, the panel's Delete, Yes; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "Plaid " + unique;
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["KEYWORDNAME"].ToString() == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
