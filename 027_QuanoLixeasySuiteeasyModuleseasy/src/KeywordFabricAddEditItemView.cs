@@ -286,16 +286,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
 		public override void AddEditItemView_Resize(object sender, System.EventArgs e)
 		{
-			// Cancel is pinned to the bottom-right corner. The OK and picture buttons are placed
-			// relative to it, so it must be positioned first.
+			// Cancel is pinned to the bottom-right corner. The OK button is placed relative to
+			// it, so it must be positioned first.
 			buttonCancel.Left = ClientSize.Width - margin - buttonCancel.Width;
 			buttonCancel.Top = ClientSize.Height - margin - buttonCancel.Height;
 			
 			buttonOK.Left = buttonCancel.Left - margin - buttonOK.Width;
 			buttonOK.Top = buttonCancel.Top;
-			
-			buttonPicture.Left = buttonOK.Left - margin - buttonOK.Width;
-			buttonPicture.Top = ClientSize.Height - margin - buttonPicture.Height;
 
 			// The list hangs off the required-text label's left edge and stretches down to just
 			// above the OK button.
@@ -308,11 +305,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			listBoxFabrics.Height = buttonOK.Top - margin - listBoxFabrics.Top;
 
 			pictureBox.Top = listBoxFabrics.Top;
-			// The preview fills the rest of the client area to the right of the list, down to the
-			// bottom margin.
+			// The preview fills the rest of the client area to the right of the list, down to just
+			// above the OK and Cancel buttons.
 			pictureBox.Left = listBoxFabrics.Left + listBoxFabrics.Width + margin;
 			pictureBox.Width = ClientSize.Width - margin - pictureBox.Left;
-			pictureBox.Height = ClientSize.Height - margin - pictureBox.Top;
+			pictureBox.Height = buttonOK.Top - margin - pictureBox.Top;
 		}
 		#endregion
 		#region Controller Events

@@ -851,7 +851,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             //
             if (infoPanelController != null)
             {
-                infoPanelController.Save();
+                blnResult = infoPanelController.Save();
             }
             //
             return blnResult;

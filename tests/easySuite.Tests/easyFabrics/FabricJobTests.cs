@@ -235,6 +235,41 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricAddedOnTheKeywordChartIsStoredByFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword added in the Keywords table and saved; View Fabrics By Keyword, the keyword chosen, Add, a
+				// fabric picked, OK; File > Save.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				string keyword = "Paisley " + unique;
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				tools.menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				string fabric = null;
+				bool okInView = false;
+				driver.On<KeywordFabricAddEditItemView>(v =>
+				{
+					okInView = v.pictureBox.Bottom < v.buttonOK.Top;
+					v.listBoxFabrics.SelectedIndex = 0;
+					fabric = v.listBoxFabrics.SelectedItem.ToString();
+					DialogDriver.Press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(okInView, "the preview leaves OK in view");
+
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int keywordID = Convert.ToInt32(new Keywords().Load().Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				Assert.Single(new Fabrics().LoadByKeyword(keywordID).Select("FABRICNAME = '" + fabric + "'"));
+			});
+		}
+
+		[Fact]
 		public void InventoryListAndFabricAreAddedSavedExportedAndImportedBack()
 		{
 			run((suite, module, driver) =>
