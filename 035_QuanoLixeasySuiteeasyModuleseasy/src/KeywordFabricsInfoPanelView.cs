@@ -842,6 +842,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             }
         }
         /// <summary>
+        /// A link picked on the chart reaches the buttons through the module, which calls this.
+        /// </summary>
+        public override void EnableEditButtons()
+        {
+            enableEditButtons();
+        }
+        /// <summary>
         /// 
         /// </summary>
         /// <returns></returns>

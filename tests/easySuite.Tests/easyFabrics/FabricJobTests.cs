@@ -270,6 +270,28 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void TheKeywordChartsDeleteTakesTheFabricClicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Keyword (Floral), Add, a fabric picked, OK, File > Save; its tile clicked, the panel's
+				// Delete, Yes, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				int fabricID = 0;
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedIndex = 1; fabricID = v.currentID; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel(fabricID), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Fabrics().LoadByKeyword(chart.currentInfoPanelView.currentID).Select("FABRICID = " + fabricID));
+			});
+		}
+
+		[Fact]
 		public void InventoryListAndFabricAreAddedSavedExportedAndImportedBack()
 		{
 			run((suite, module, driver) =>
