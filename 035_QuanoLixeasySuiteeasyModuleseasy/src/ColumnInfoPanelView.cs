@@ -321,7 +321,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                         if (currentDatagridView != null)
                         {
                             // The new column goes into the grid's own data table under the current
-                            // chart type ID. The red numeric value is truncated to an int.
+                            // chart type ID. The red numeric value is truncated to an int. The grid
+                            // lets go of its view while the column comes in and is bound to it again
+                            // after: under Mono a grid bound to an empty view that gets a row ended
+                            // in IndexOutOfRange at the Select below.
+                            currentDatagridView.SetDataBinding(null, "");
                             bool blnReturnValue = currentColumns.Add(
                                 currentDatagridView.dataTable
                                 , currentID
@@ -329,6 +333,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                                 , addEditItem.textBoxDisplayName.Text
                                 , Convert.ToInt32(addEditItem.numericUpDownRed.Value)
                                 , strParentClass);
+                            currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
                             if (blnReturnValue)
                             {
                                 IsDirty = true;

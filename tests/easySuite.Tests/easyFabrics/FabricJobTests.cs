@@ -1173,6 +1173,22 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AColumnAddedToAChartTypeWithNoColumnsIsListed()
+		{
+			run((suite, module, driver) =>
+			{
+				// Columns, on the first chart type listed (AvailableFabrics, no columns): the panel's Add; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesColumns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.Equal(0, chart.currentGrid.CurrentDataView.Count);
+				driver.On<ColumnAddEditItemView>(v => { v.textBoxName.Text = "SPARE" + unique; v.textBoxDisplayName.Text = "Spare"; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(new[] { "SPARE" + unique }, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
