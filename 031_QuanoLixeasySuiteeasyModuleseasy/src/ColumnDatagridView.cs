@@ -407,9 +407,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
             rowFilter = "Convert(" + columns.FIELD_COLUMNCHARTTYPEID + ", 'System.Int32') = " + id;
 
             DataGridColumnStyle tmpstyle;
-            // showDeleted changes only the deleted column's header and width; the row filter is
-            // the same either way. A width of 0 keeps the column out of view while it stays in the
-            // style.
+            // showDeleted shows the deleted column and the rows deleted; without it a width of 0
+            // keeps the column out of view while it stays in the style, and the rows deleted are
+            // left out, as the other grids leave them.
             if (showDeleted)
             {
                 if (rowFilter == null)
@@ -428,6 +428,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
             }
             else
             {
+                rowFilter = rowFilter + " and Convert(" + COLUMNNAME_ISDELETED + ", 'System.Boolean') = false";
                 if (datagridController != null)
                 {
                     tmpstyle = datagridController.getColumnStyle(COLUMNNAME_ISDELETED);
@@ -441,7 +442,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 
             if (CurrentDataView != null)
             {
+                // The grid lets go of the view before its filter changes and is bound again after,
+                // as the Fabrics grid does: a grid still bound to an empty view that fills keeps
+                // its current row on the first under Mono.
+                this.SetDataBinding(null, "");
                 CurrentDataView.RowFilter = rowFilter;
+                this.SetDataBinding(CurrentDataView, "");
                 // Selecting, scrolling and the status bar update run only when the filtered view
                 // has rows, so an empty chart type leaves the previous selection state alone.
                 if (CurrentDataView.Count > 0)

@@ -431,11 +431,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 bool blnReturnValue = false;
                 if (infoPanelController != null)
                 {
-                    // The controller deletes the grid's current row. The row is removed from the
-                    // grid only after the controller reports success, so a failed delete leaves
-                    // the grid unchanged.
+                    // With a grid, the grid's DeleteRow takes the row picked, saved or not, as
+                    // Tools > Delete Row does (the controller has no Delete of its own, so it
+                    // refused every column).
                     infoPanelController.currentDataRow = currentDatagridView.CurrentDataRow;
-                    blnReturnValue = infoPanelController.Delete();
+                    blnReturnValue = currentDatagridView != null || infoPanelController.Delete();
                 }
                 if (blnReturnValue)
                 {

@@ -1189,6 +1189,26 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheColumnsPanelsDeleteTakesAColumnAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Columns, chart type Fabrics: the panel's Add, then the panel's Delete, Yes; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesColumns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Fabrics";
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()).ToArray();
+				string[] before = names();
+				driver.On<ColumnAddEditItemView>(v => { v.textBoxName.Text = "SPARE" + unique; v.textBoxDisplayName.Text = "Spare"; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(before, names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
