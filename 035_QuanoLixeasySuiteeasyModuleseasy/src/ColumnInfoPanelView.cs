@@ -691,6 +691,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             buttonDelete.Enabled = true;
         }
 
+        /// <summary>
+        /// The module sets the buttons through this when the chart opens or a row is clicked.
+        /// </summary>
+        public override void EnableEditButtons()
+        {
+            enableEditButtons();
+        }
+
         public override void SetStatusBar()
         {
             string strSwatch = "Columns";

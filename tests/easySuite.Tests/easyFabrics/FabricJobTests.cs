@@ -1209,6 +1209,26 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheColumnsPanelsDeleteTakesTheColumnClickedOnceTheChartIsOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				// Columns, chart type Fabrics, the third column clicked (the click has the module set the panel's buttons, as
+				// the associations panel does), the panel's Delete, Yes; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesColumns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Fabrics";
+				chart.currentGrid.CurrentCell = new DataGridCell(2, 1);
+				module.EnableEditButtons();
+				string third = chart.currentGrid.CurrentDataView[2]["COLUMNMAPPINGNAME"].ToString();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.DoesNotContain(third, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
