@@ -196,9 +196,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 
 			DialogResult dlgResult;
 
-			// When nothing is dirty, no prompt is shown and closing goes straight to the module
-			// updates below.
-			isSaveNeeded = this.isSaveNeeded();
+			// When nothing is dirty, or the fabric is being deleted (as IChartView.Form_Closing
+			// skips it then), no prompt is shown and closing goes straight to the module updates
+			// below.
+			isSaveNeeded = !isDeleting && this.isSaveNeeded();
 
 			if (isSaveNeeded == true)
 			{

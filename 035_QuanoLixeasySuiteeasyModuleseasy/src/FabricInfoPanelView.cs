@@ -590,7 +590,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                     }
                     infoPanelController.currentID = currentID;
 
-                    bool deleted = infoPanelController.Delete();
+                    // A fabric not yet saved (id 0) has nothing stored: its form is only closed.
+                    // The controller looks for the fabric in the database and refused it.
+                    bool deleted = currentID == 0 || infoPanelController.Delete();
 
                     if (deleted)
                     {

@@ -1174,6 +1174,22 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void TheFabricFormsDeleteClosesAFabricNotYetSavedWithoutStoringIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, a name typed, the form's Delete, Yes: the form closes, asking nothing more.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Zebra " + unique;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.True(chart.IsDisposed);
+				Assert.Empty(new Fabrics().Load().Select("FABRICNAME = 'Zebra " + unique + "'"));
+			});
+		}
+
+		[Fact]
 		public void AColumnAddedToAChartTypeWithNoColumnsIsListed()
 		{
 			run((suite, module, driver) =>
