@@ -778,6 +778,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
     
         } //enableEditButtons
 
+        /// <summary>
+        /// A link picked on the chart reaches the buttons through the module, which calls this.
+        /// </summary>
+        public override void EnableEditButtons()
+        {
+            this.enableEditButtons();
+        }
+
         public override bool Save()
         {
             bool isSaved = false;

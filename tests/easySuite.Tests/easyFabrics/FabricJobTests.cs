@@ -292,6 +292,35 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void TheCategoryChartsDeleteTakesTheFabricClicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > Add Category, View Fabrics By Category on it, Add, a fabric picked, OK, File > Save; its tile
+				// clicked, the panel's Delete, Yes, File > Save.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				string category = "Voiles " + unique;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == category);
+				tools.menuItemToolsViewCategoryItemFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				int fabricID = 0;
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedIndex = 0; fabricID = v.currentID; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new Fabrics().LoadByCategoryItem(chart.currentInfoPanelView.currentID).Select("FABRICID = " + fabricID));
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel(fabricID), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Fabrics().LoadByCategoryItem(chart.currentInfoPanelView.currentID).Select("FABRICID = " + fabricID));
+			});
+		}
+
+		[Fact]
 		public void InventoryListAndFabricAreAddedSavedExportedAndImportedBack()
 		{
 			run((suite, module, driver) =>
