@@ -321,7 +321,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                         if (currentDatagridView != null)
                         {
                             // The new column goes into the grid's own data table under the current
-                            // chart type ID. The red numeric value is truncated to an int.
+                            // chart type ID. The red numeric value is truncated to an int. The grid
+                            // lets go of its view while the column comes in and is bound to it again
+                            // after: under Mono a grid bound to an empty view that gets a row ended
+                            // in IndexOutOfRange at the Select below.
+                            currentDatagridView.SetDataBinding(null, "");
                             bool blnReturnValue = currentColumns.Add(
                                 currentDatagridView.dataTable
                                 , currentID
@@ -329,6 +333,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                                 , addEditItem.textBoxDisplayName.Text
                                 , Convert.ToInt32(addEditItem.numericUpDownRed.Value)
                                 , strParentClass);
+                            currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
                             if (blnReturnValue)
                             {
                                 IsDirty = true;
@@ -426,11 +431,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 bool blnReturnValue = false;
                 if (infoPanelController != null)
                 {
-                    // The controller deletes the grid's current row. The row is removed from the
-                    // grid only after the controller reports success, so a failed delete leaves
-                    // the grid unchanged.
+                    // With a grid, the grid's DeleteRow takes the row picked, saved or not, as
+                    // Tools > Delete Row does (the controller has no Delete of its own, so it
+                    // refused every column).
                     infoPanelController.currentDataRow = currentDatagridView.CurrentDataRow;
-                    blnReturnValue = infoPanelController.Delete();
+                    blnReturnValue = currentDatagridView != null || infoPanelController.Delete();
                 }
                 if (blnReturnValue)
                 {
@@ -684,6 +689,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             buttonAdd.Enabled = true;
             buttonEdit.Enabled = true;
             buttonDelete.Enabled = true;
+        }
+
+        /// <summary>
+        /// The module sets the buttons through this when the chart opens or a row is clicked.
+        /// </summary>
+        public override void EnableEditButtons()
+        {
+            enableEditButtons();
         }
 
         public override void SetStatusBar()

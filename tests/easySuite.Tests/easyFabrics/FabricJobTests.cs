@@ -262,6 +262,92 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricAddedOnTheKeywordChartIsStoredByFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword added in the Keywords table and saved; View Fabrics By Keyword, the keyword chosen, Add, a
+				// fabric picked, OK; File > Save.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				string keyword = "Paisley " + unique;
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				tools.menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				string fabric = null;
+				bool okInView = false;
+				driver.On<KeywordFabricAddEditItemView>(v =>
+				{
+					okInView = v.pictureBox.Bottom < v.buttonOK.Top;
+					v.listBoxFabrics.SelectedIndex = 0;
+					fabric = v.listBoxFabrics.SelectedItem.ToString();
+					DialogDriver.Press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(okInView, "the preview leaves OK in view");
+
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int keywordID = Convert.ToInt32(new Keywords().Load().Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				Assert.Single(new Fabrics().LoadByKeyword(keywordID).Select("FABRICNAME = '" + fabric + "'"));
+			});
+		}
+
+		[Fact]
+		public void TheKeywordChartsDeleteTakesTheFabricClicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Keyword (Floral), Add, a fabric picked, OK, File > Save; its tile clicked, the panel's
+				// Delete, Yes, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				int fabricID = 0;
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedIndex = 1; fabricID = v.currentID; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel(fabricID), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Fabrics().LoadByKeyword(chart.currentInfoPanelView.currentID).Select("FABRICID = " + fabricID));
+			});
+		}
+
+		[Fact]
+		public void TheCategoryChartsDeleteTakesTheFabricClicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > Add Category, View Fabrics By Category on it, Add, a fabric picked, OK, File > Save; its tile
+				// clicked, the panel's Delete, Yes, File > Save.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				string category = "Voiles " + unique;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == category);
+				tools.menuItemToolsViewCategoryItemFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				int fabricID = 0;
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedIndex = 0; fabricID = v.currentID; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new Fabrics().LoadByCategoryItem(chart.currentInfoPanelView.currentID).Select("FABRICID = " + fabricID));
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel(fabricID), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new Fabrics().LoadByCategoryItem(chart.currentInfoPanelView.currentID).Select("FABRICID = " + fabricID));
+			});
+		}
+
+		[Fact]
 		public void InventoryListAndFabricAreAddedSavedExportedAndImportedBack()
 		{
 			run((suite, module, driver) =>
@@ -1219,6 +1305,97 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGNAME"].ToString() == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void TheKeywordsPanelsDeleteTakesAKeywordAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: the panel's Add "Plaid", Plaid clicked, the panel's Delete, Yes; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				string name = "Plaid " + unique;
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["KEYWORDNAME"].ToString() == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void TheFabricFormsDeleteClosesAFabricNotYetSavedWithoutStoringIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, a name typed, the form's Delete, Yes: the form closes, asking nothing more.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Zebra " + unique;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.True(chart.IsDisposed);
+				Assert.Empty(new Fabrics().Load().Select("FABRICNAME = 'Zebra " + unique + "'"));
+			});
+		}
+
+		[Fact]
+		public void AColumnAddedToAChartTypeWithNoColumnsIsListed()
+		{
+			run((suite, module, driver) =>
+			{
+				// Columns, on the first chart type listed (AvailableFabrics, no columns): the panel's Add; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesColumns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.Equal(0, chart.currentGrid.CurrentDataView.Count);
+				driver.On<ColumnAddEditItemView>(v => { v.textBoxName.Text = "SPARE" + unique; v.textBoxDisplayName.Text = "Spare"; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(new[] { "SPARE" + unique }, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void TheColumnsPanelsDeleteTakesAColumnAddedSinceTheLastSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// Columns, chart type Fabrics: the panel's Add, then the panel's Delete, Yes; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesColumns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Fabrics";
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()).ToArray();
+				string[] before = names();
+				driver.On<ColumnAddEditItemView>(v => { v.textBoxName.Text = "SPARE" + unique; v.textBoxDisplayName.Text = "Spare"; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(before, names());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void TheColumnsPanelsDeleteTakesTheColumnClickedOnceTheChartIsOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				// Columns, chart type Fabrics, the third column clicked (the click has the module set the panel's buttons, as
+				// the associations panel does), the panel's Delete, Yes; not saved at closing.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesColumns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Fabrics";
+				chart.currentGrid.CurrentCell = new DataGridCell(2, 1);
+				module.EnableEditButtons();
+				string third = chart.currentGrid.CurrentDataView[2]["COLUMNMAPPINGNAME"].ToString();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.DoesNotContain(third, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["COLUMNMAPPINGNAME"].ToString()));
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
