@@ -560,14 +560,18 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                                     if (openChartsManager.currentChart.currentGrid != null)
                                     {
                                         // The deleted flag is read as text and converted to a
-                                        // boolean. A cut row can still carry a true deleted flag,
-                                        // so it is reset before re-adding, or the pasted row would
-                                        // come back marked deleted.
+                                        // boolean. A cut row is still in the grid's table, flagged
+                                        // deleted: clearing the flag puts it back, to be saved. A
+                                        // row copied is added anew.
                                         if ((Convert.ToBoolean(clipboardDataRow[openChartsManager.currentChart.currentGrid.COLUMNNAME_ISDELETED].ToString()))==true)
                                         {
                                             clipboardDataRow[openChartsManager.currentChart.currentGrid.COLUMNNAME_ISDELETED] = false;
+                                            openChartsManager.currentChart.currentGrid.IsDirty = true;
                                         }
-                                        openChartsManager.currentChart.currentGrid.AddRow(clipboardDataRow);
+                                        else
+                                        {
+                                            openChartsManager.currentChart.currentGrid.AddRow(clipboardDataRow);
+                                        }
                                     }
                                 }
                                 // The buffer is emptied after one paste. Each cut or copy can

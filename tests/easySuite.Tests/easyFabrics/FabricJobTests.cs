@@ -647,6 +647,39 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void EditPasteAfterACutOfTwoFabricsPutsEachBackOnceAndSaveAllStoresEachOnce()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				IDatagridView grid = chart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()).ToArray();
+				string[] cut = { "Meadow Solids Ash " + unique, "Meadow Solids Zinc " + unique };
+				foreach (string name in cut)
+				{
+					driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				string[] before = names();
+
+				// Ash and Zinc (the first and the last row) highlighted, Edit > Cut, File > Save All, Edit > Paste, File > Save All.
+				grid.unselectAllRows();
+				grid.CurrentCell = new DataGridCell(Array.IndexOf(before, cut[1]), 1);
+				grid.Select(Array.IndexOf(before, cut[0]));
+				grid.Select(Array.IndexOf(before, cut[1]));
+				module.editMenuUtility.menuItemEditCut.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				module.editMenuUtility.menuItemEditPaste.PerformClick();
+				Assert.Equal(before, names());
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(cut, new Fabrics().Load().Select("FABRICNAME LIKE '* " + unique + "' AND FABRICISDELETED = false", "FABRICNAME").Select(r => r["FABRICNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void UndoOfAnAddedMakerTakesAwayThatMakerAlone()
 		{
 			run((suite, module, driver) =>

@@ -721,6 +721,37 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void EditPasteAfterACutOfTwoPatternsPutsEachBackOnceAndSaveAllStoresEachOnce()
+		{
+			QuiltPatterns quiltPatterns = new QuiltPatterns();
+			DataTable patterns = quiltPatterns.Load();
+			string[] cut = { "Aa " + unique, "Zz " + unique };
+			Assert.True(quiltPatterns.Add(patterns, 601, cut[0], "", "", 603, "", "") && quiltPatterns.Add(patterns, 601, cut[1], "", "", 603, "", "") && quiltPatterns.Save(patterns));
+
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["QUILTPATTERNNAME"].ToString()).ToArray();
+				string[] before = names();
+				// (After a row goes, the table shows only the patterns of the current row's maker.)
+				Func<string[]> mine = () => names().Where(n => n.EndsWith(unique)).ToArray();
+
+				// The two patterns highlighted, Edit > Cut, File > Save All, Edit > Paste, File > Save All.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(Array.IndexOf(before, cut[1]));
+				((DataGrid)grid).Select(Array.IndexOf(before, cut[0]));
+				((DataGrid)grid).Select(Array.IndexOf(before, cut[1]));
+				click(module.editMenuUtility.menuItemEditCut);
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				click(module.editMenuUtility.menuItemEditPaste);
+				Assert.Equal(cut, mine());
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				Assert.Equal(cut, new QuiltPatterns().Load().Select("QUILTPATTERNNAME LIKE '* " + unique + "' AND QUILTPATTERNISDELETED = false", "QUILTPATTERNNAME").Select(r => r["QUILTPATTERNNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void AShippedRatingRenamedInTheRatingsTableShowsItsNewNameThereAndInAPatternsForm()
 		{
 			run((suite, module, driver) =>
