@@ -557,7 +557,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                             {
                                 foreach (DataRow clipboardDataRow in clipboardDataRows)
                                 {
-                                    if (openChartsManager.currentChart.currentGrid != null)
+                                    // Rows cut or copied from another table are not pasted.
+                                    if (openChartsManager.currentChart.currentGrid != null && clipboardDataRow.Table.Columns.Contains(openChartsManager.currentChart.currentGrid.COLUMNNAME_ISDELETED))
                                     {
                                         // The deleted flag is read as text and converted to a
                                         // boolean. A cut row is still in the grid's table, flagged

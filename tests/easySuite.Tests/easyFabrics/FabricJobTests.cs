@@ -680,6 +680,29 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void EditPasteInTheRatingsTableOfAKeywordCutPastesNothingThere()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				IDatagridView keywords = module.openChartsManager.currentChart.currentGrid;
+				keywords.unselectAllRows();
+				keywords.CurrentCell = new DataGridCell(0, 1);
+				keywords.Select(0);
+				module.editMenuUtility.menuItemEditCut.PerformClick();
+
+				// Edit > Paste in the Ratings table, where the program ended.
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				DataView ratings = module.openChartsManager.currentChart.currentGrid.CurrentDataView;
+				string[] before = ratings.Cast<DataRowView>().Select(r => r["RATINGNAME"].ToString()).ToArray();
+				module.editMenuUtility.menuItemEditPaste.PerformClick();
+				Assert.Equal(before, ratings.Cast<DataRowView>().Select(r => r["RATINGNAME"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void UndoOfAnAddedMakerTakesAwayThatMakerAlone()
 		{
 			run((suite, module, driver) =>

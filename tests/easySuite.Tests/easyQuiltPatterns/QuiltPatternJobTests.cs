@@ -752,6 +752,28 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void EditPasteInTheKeywordsTableOfAPatternCutPastesNothingThere()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IDatagridView patterns = module.openChartsManager.currentChart.currentGrid;
+				patterns.UnselectAllRows();
+				patterns.SetCurrentRow(0);
+				((DataGrid)patterns).Select(0);
+				click(module.editMenuUtility.menuItemEditCut);
+
+				// Edit > Paste in the Keywords table, where the program ended.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				DataView keywords = module.openChartsManager.currentChart.currentGrid.CurrentDataView;
+				string[] before = keywords.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()).ToArray();
+				click(module.editMenuUtility.menuItemEditPaste);
+				Assert.Equal(before, keywords.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void AShippedRatingRenamedInTheRatingsTableShowsItsNewNameThereAndInAPatternsForm()
 		{
 			run((suite, module, driver) =>
