@@ -147,7 +147,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 						this.SetCurrentControl();
 						// Row paste also requires text on the clipboard, even though the rows come
 						// from copyRowDetailArray and not from the clipboard.
-						if (Clipboard.GetDataObject().GetDataPresent(DataFormats.Text)){
+						if (Clipboard.GetDataObject()!=null && Clipboard.GetDataObject().GetDataPresent(DataFormats.Text)){
 							if(currentControl_DataRow!=null){
 								if(copyRowDetailArray!=null){
 									if (this.openChartsManager!=null){

@@ -703,6 +703,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ASecondEditPasteAfterACutAndPasteOfAKeywordPastesNothing()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				DataView keywords = module.openChartsManager.currentChart.currentGrid.CurrentDataView;
+				string[] before = keywords.Cast<DataRowView>().Select(r => r["KEYWORDNAME"].ToString()).ToArray();
+
+				// The first keyword Edit > Cut, Edit > Paste, and Edit > Paste again, where the program ended.
+				module.openChartsManager.currentChart.currentGrid.SetCurrentRow(0);
+				module.editMenuUtility.menuItemEditCut.PerformClick();
+				module.editMenuUtility.menuItemEditPaste.PerformClick();
+				module.editMenuUtility.menuItemEditPaste.PerformClick();
+				Assert.Equal(before, keywords.Cast<DataRowView>().Select(r => r["KEYWORDNAME"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void UndoOfAnAddedMakerTakesAwayThatMakerAlone()
 		{
 			run((suite, module, driver) =>

@@ -774,6 +774,25 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void ASecondEditPasteAfterACutAndPasteOfAKeywordPastesNothing()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				DataView keywords = module.openChartsManager.currentChart.currentGrid.CurrentDataView;
+				string[] before = keywords.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()).ToArray();
+
+				// The first keyword Edit > Cut, Edit > Paste, and Edit > Paste again, where the program ended.
+				module.openChartsManager.currentChart.currentGrid.SetCurrentRow(0);
+				click(module.editMenuUtility.menuItemEditCut);
+				click(module.editMenuUtility.menuItemEditPaste);
+				click(module.editMenuUtility.menuItemEditPaste);
+				Assert.Equal(before, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void AShippedRatingRenamedInTheRatingsTableShowsItsNewNameThereAndInAPatternsForm()
 		{
 			run((suite, module, driver) =>
