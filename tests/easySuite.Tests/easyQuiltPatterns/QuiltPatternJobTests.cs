@@ -746,6 +746,78 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void EditPasteAfterACutOfTwoPatternsPutsEachBackOnceAndSaveAllStoresEachOnce()
+		{
+			QuiltPatterns quiltPatterns = new QuiltPatterns();
+			DataTable patterns = quiltPatterns.Load();
+			string[] cut = { "Aa " + unique, "Zz " + unique };
+			Assert.True(quiltPatterns.Add(patterns, 601, cut[0], "", "", 603, "", "") && quiltPatterns.Add(patterns, 601, cut[1], "", "", 603, "", "") && quiltPatterns.Save(patterns));
+
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["QUILTPATTERNNAME"].ToString()).ToArray();
+				string[] before = names();
+				// (After a row goes, the table shows only the patterns of the current row's maker.)
+				Func<string[]> mine = () => names().Where(n => n.EndsWith(unique)).ToArray();
+
+				// The two patterns highlighted, Edit > Cut, File > Save All, Edit > Paste, File > Save All.
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(Array.IndexOf(before, cut[1]));
+				((DataGrid)grid).Select(Array.IndexOf(before, cut[0]));
+				((DataGrid)grid).Select(Array.IndexOf(before, cut[1]));
+				click(module.editMenuUtility.menuItemEditCut);
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				click(module.editMenuUtility.menuItemEditPaste);
+				Assert.Equal(cut, mine());
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				Assert.Equal(cut, new QuiltPatterns().Load().Select("QUILTPATTERNNAME LIKE '* " + unique + "' AND QUILTPATTERNISDELETED = false", "QUILTPATTERNNAME").Select(r => r["QUILTPATTERNNAME"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void EditPasteInTheKeywordsTableOfAPatternCutPastesNothingThere()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IDatagridView patterns = module.openChartsManager.currentChart.currentGrid;
+				patterns.UnselectAllRows();
+				patterns.SetCurrentRow(0);
+				((DataGrid)patterns).Select(0);
+				click(module.editMenuUtility.menuItemEditCut);
+
+				// Edit > Paste in the Keywords table, where the program ended.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				DataView keywords = module.openChartsManager.currentChart.currentGrid.CurrentDataView;
+				string[] before = keywords.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()).ToArray();
+				click(module.editMenuUtility.menuItemEditPaste);
+				Assert.Equal(before, keywords.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void ASecondEditPasteAfterACutAndPasteOfAKeywordPastesNothing()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				DataView keywords = module.openChartsManager.currentChart.currentGrid.CurrentDataView;
+				string[] before = keywords.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()).ToArray();
+
+				// The first keyword Edit > Cut, Edit > Paste, and Edit > Paste again, where the program ended.
+				module.openChartsManager.currentChart.currentGrid.SetCurrentRow(0);
+				click(module.editMenuUtility.menuItemEditCut);
+				click(module.editMenuUtility.menuItemEditPaste);
+				click(module.editMenuUtility.menuItemEditPaste);
+				Assert.Equal(before, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["KEYWORDID"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void AShippedRatingRenamedInTheRatingsTableShowsItsNewNameThereAndInAPatternsForm()
 		{
 			run((suite, module, driver) =>
