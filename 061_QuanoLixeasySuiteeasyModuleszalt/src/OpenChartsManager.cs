@@ -322,6 +322,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 						chart = null;
 						this.currentChart = null;
 					}
+					// The slot is cleared before the next current chart is picked, so the chart
+					// closed is not picked again.
+					this.openedCharts[chartIndex] = null;
 				}
 
 				// The nearest lower occupied slot becomes current. If there is none, the lowest
@@ -344,11 +347,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 							break;
 						}
 					}
-				}
-				// The slot is cleared only after the next current chart has been picked.
-				if (chartIndex < openedCharts.Length)
-				{
-					this.openedCharts[chartIndex] = null;
 				}
 			}
 			

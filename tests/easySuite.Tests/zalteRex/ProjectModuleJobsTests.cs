@@ -119,13 +119,31 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
 				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
 				tools.menuItemToolsAddProject.PerformClick();
 				Assert.IsType<ProjectChartView>(module.openChartsManager.currentChart);
 				Assert.Equal("", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
-				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				((Form)table).Activate();
 				Assert.IsType<ProjectsChartView>(module.openChartsManager.currentChart);
 				tools.menuItemToolsEditProject.PerformClick();
 				Assert.Equal("Sample project", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+			});
+		}
+
+		[Fact]
+		public void ToolsAddProjectAfterTheCategoryChartClosedOpensANewProject()
+		{
+			run((suite, module, driver) =>
+			{
+				ViewMenu view = (ViewMenu)module.viewMenuUtility;
+				view.menuItemViewProjectsByCategory.PerformClick();
+				Assert.IsType<CategoryItemProjectsChartView>(module.openChartsManager.currentChart);
+				// The same item closes the chart; Add Project then takes the tree's path, as with no chart open.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				view.menuItemViewProjectsByCategory.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				Assert.IsType<ProjectChartView>(module.openChartsManager.currentChart);
+				Assert.Equal("", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
 			});
 		}
 
