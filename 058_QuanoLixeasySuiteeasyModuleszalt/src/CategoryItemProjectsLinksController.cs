@@ -66,12 +66,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
         }
 
         /// <summary>
-        /// Loads the module's links only once. Later calls keep the existing table and any unsaved
-        /// edits in it.
+        /// Loads the module's links anew while none of its rows is changed, so a link stored
+        /// elsewhere since (by a project's form) is the one Add finds; links added or removed here
+        /// stay in memory until saved.
         /// </summary>
         public override void InitializeDataTable()
         {
-            if (currentDataTable == null)
+            if (currentDataTable == null || currentDataTable.GetChanges() == null)
             {
                 ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
                 currentDataTable = moduleItemCategoryItems.LoadByModule(currentModuleID);

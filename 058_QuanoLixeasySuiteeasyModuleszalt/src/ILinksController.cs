@@ -1019,8 +1019,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             bool Success = false;           
             Projects oProjects = new Projects();
             // Looks the project up by id in the shared data, not in projectsDataTable. If it is
-            // not found, nothing is added and the method returns false.
+            // not found, or it already stands in the category on a live link, nothing is added and
+            // the method returns false.
             DataRow projectDataRow = oProjects.Find(projectID);
+            ModuleItemCategoryItems oModuleItemCategoryItems = new ModuleItemCategoryItems();
+            InitializeDataTable();
+            if (currentDataTable != null && currentDataTable.Select("Convert(" + oModuleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + projectID + " and Convert(" + oModuleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID + " and Convert(" + oModuleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false").Length > 0) projectDataRow = null;
 
             if (projectDataRow != null)
             {

@@ -427,6 +427,41 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectDroppedOnACategoryChartWhereItStandsKeepsItsOneLink()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Yard " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes[0];
+				tools.menuItemToolsEditProject.PerformClick();
+				IChartView sample = module.openChartsManager.currentChart;
+				// Sample project stands on the My Projects chart; it is dropped there again, as a drag from the tree drops it.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "My Projects";
+				chart.currentLinksView.OpenAddEditItem("Add", 301);
+				Assert.Single(StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Where(l => l.Text == "Sample project"));
+				// Its form files it under Yard after the chart opened; dropped on Yard's chart, it keeps that link.
+				((Form)sample).Activate();
+				sample.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(sample.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Yard " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)chart).Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Yard " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", 301);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable links = new ModuleItemCategoryItems().LoadByModuleItem(3, 301);
+				foreach (string category in new[] { "My Projects", "Yard " + unique })
+				{
+					string id = new CategoryItems().Load().Select("CATEGORYITEMNAME = '" + category + "'").Single()["CATEGORYITEMID"].ToString();
+					Assert.Single(links.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + id + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				}
+			});
+		}
+
+		[Fact]
 		public void SaveAllStoresACategoryChartsLinkBesideANewProjectsFormAndARowAddedInTheProjectsTable()
 		{
 			run((suite, module, driver) =>
