@@ -477,24 +477,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                             if (this.openChartsManager.openedCharts[i] != null)
                             {
                                 IChartView chart = this.openChartsManager.openedCharts[i];
-                                // When a chart has both a grid and a form, the grid is used for
-                                // the dirty test. Charts lacking an info panel, or lacking both
-                                // grid and form, are never saved here.
-                                if (chart.currentInfoPanelView != null && chart.currentGrid != null)
+                                // As its Close asks, a chart with an info panel is saved when it, its
+                                // panel, grid, links view (a category chart's links) or form has changes;
+                                // as File -> Save does, a fabric only when its required fields are filled.
+                                if (chart.currentInfoPanelView != null && chart.isSaveNeeded() == true
+                                    && (chart.CurrentChartType != IChartView.ChartTypes.Fabric || chart.currentForm.ValidateRequiredFields() == true))
                                 {
-                                    if (chart.IsDirty == true || chart.currentInfoPanelView.IsDirty == true || chart.currentGrid.IsDirty == true)
-                                    {
-                                        this.saveChart(chart);
-                                    }
-                                }
-                                else if (chart.currentInfoPanelView != null && chart.currentForm != null)
-                                {
-                                    // As File -> Save does, a fabric is saved only when its required fields are filled.
-                                    if ((chart.IsDirty == true || chart.currentInfoPanelView.IsDirty == true || chart.currentForm.IsDirty == true)
-                                        && (chart.CurrentChartType != IChartView.ChartTypes.Fabric || chart.currentForm.ValidateRequiredFields() == true))
-                                    {
-                                        this.saveChart(chart);
-                                    }
+                                    this.saveChart(chart);
                                 }
                             }
                         }

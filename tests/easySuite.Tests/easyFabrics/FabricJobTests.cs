@@ -199,6 +199,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void SaveAllStoresAFabricAddedOnTheByCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Flannels " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Flannels " + unique;
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = "Meadow Solids Charcoal"; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string flannels = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Flannels " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Single(new ModuleItemCategoryItems().Load().Select("MODULEITEMCATEGORYITEMMODULEID = 5 AND MODULEITEMCATEGORYITEMMODULEITEMID = " + new Fabrics().Load().Select("FABRICNAME = 'Meadow Solids Charcoal'").Single()["FABRICID"] + " AND MODULEITEMCATEGORYITEMCATEGORYITEMID = " + flannels));
+			});
+		}
+
+		[Fact]
 		public void CategoryIsAddedFromTheAvailablePanelAndItsFabricsAndAKeywordsFabricsOpenInCharts()
 		{
 			run((suite, module, driver) =>
