@@ -119,13 +119,31 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
 				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
 				tools.menuItemToolsAddProject.PerformClick();
 				Assert.IsType<ProjectChartView>(module.openChartsManager.currentChart);
 				Assert.Equal("", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
-				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				((Form)table).Activate();
 				Assert.IsType<ProjectsChartView>(module.openChartsManager.currentChart);
 				tools.menuItemToolsEditProject.PerformClick();
 				Assert.Equal("Sample project", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+			});
+		}
+
+		[Fact]
+		public void ToolsAddProjectAfterTheCategoryChartClosedOpensANewProject()
+		{
+			run((suite, module, driver) =>
+			{
+				ViewMenu view = (ViewMenu)module.viewMenuUtility;
+				view.menuItemViewProjectsByCategory.PerformClick();
+				Assert.IsType<CategoryItemProjectsChartView>(module.openChartsManager.currentChart);
+				// The same item closes the chart; Add Project then takes the tree's path, as with no chart open.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				view.menuItemViewProjectsByCategory.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				Assert.IsType<ProjectChartView>(module.openChartsManager.currentChart);
+				Assert.Equal("", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
 			});
 		}
 
@@ -405,6 +423,41 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal("Two doors", new Projects().Find(shed.currentForm.currentID)["PROJECTDESCRIPTION"].ToString());
 				string garden = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Garden " + unique + "'").Single()["CATEGORYITEMID"].ToString();
 				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, shed.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + garden));
+			});
+		}
+
+		[Fact]
+		public void AProjectDroppedOnACategoryChartWhereItStandsKeepsItsOneLink()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Yard " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes[0];
+				tools.menuItemToolsEditProject.PerformClick();
+				IChartView sample = module.openChartsManager.currentChart;
+				// Sample project stands on the My Projects chart; it is dropped there again, as a drag from the tree drops it.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "My Projects";
+				chart.currentLinksView.OpenAddEditItem("Add", 301);
+				Assert.Single(StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Where(l => l.Text == "Sample project"));
+				// Its form files it under Yard after the chart opened; dropped on Yard's chart, it keeps that link.
+				((Form)sample).Activate();
+				sample.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(sample.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Yard " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)chart).Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Yard " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", 301);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable links = new ModuleItemCategoryItems().LoadByModuleItem(3, 301);
+				foreach (string category in new[] { "My Projects", "Yard " + unique })
+				{
+					string id = new CategoryItems().Load().Select("CATEGORYITEMNAME = '" + category + "'").Single()["CATEGORYITEMID"].ToString();
+					Assert.Single(links.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + id + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				}
 			});
 		}
 
