@@ -350,9 +350,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView {
 			}
 			int rowindex = 0;
 			if (CurrentDataView != null) {
-				// Table row count includes rows the filter hides as deleted, so this index can
-				// exceed the visible row count; AddRow then treats any index other than
-				// CurrentDataView.Count - 1 as a position to move the new row to.
+				// Table row count includes the rows of other lists and rows the filter hides as
+				// deleted, so this index can exceed the visible row count; AddRow appends for any
+				// index at or past CurrentDataView.Count - 1.
 				rowindex = CurrentDataView.Table.Rows.Count;
 			}
 			AddRow(rowindex, brandid, threadid);
@@ -379,9 +379,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView {
 
 			if (CurrentDataView != null) {
 				int lastrow = CurrentDataView.Count - 1;
-				// Asking to insert at the last visible row is treated as appending, so no move is
-				// needed and the selection goes to the final table row instead.
-				if (rowIndex == lastrow) {
+				// Asking to insert at or past the last visible row is treated as appending, so no
+				// move is needed and the selection goes to the final table row instead.
+				if (rowIndex >= lastrow) {
 					rowIndex = -1;
 				}
 				else {

@@ -292,7 +292,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
         }
         /// <summary>
         /// The controller adds the row first. The new row is then found in the view and moved to
-        /// rowIndex. A rowIndex equal to the last visible position means append.
+        /// rowIndex. A rowIndex at or past the last visible position means append.
         /// </summary>
         public override void AddRow(int rowIndex, int brandid, int threadid)
         {
@@ -304,7 +304,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             if (CurrentDataView != null)
             {
                int lastRowDisplayed = CurrentDataView.Count - 1;
-                if (rowIndex == lastRowDisplayed)
+                if (rowIndex >= lastRowDisplayed)
                 {
                     rowIndex = -1;
                 }

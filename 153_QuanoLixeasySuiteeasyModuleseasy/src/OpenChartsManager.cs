@@ -2184,8 +2184,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         #region METHODS - UPDATE IN AVAILABLE THREADS
         /// <summary>
         /// Works like UpdateInventoryInOpenCharts for the options panel grid, except that adding a
-        /// thread already present increments the amount on the passed-in source row. Always returns
-        /// true.
+        /// thread already present increments the amount of the panel's row of that thread. Always
+        /// returns true.
         /// </summary>
         public bool UpdateInventoryInAvailableThreads(DataRow dataRow, bool addToInventory)
         {
@@ -2256,9 +2256,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                                     int amount = 0;
                                                     if (dataRow != null)
                                                     {
-                                                        if (dataRow[inventoryFile.FIELD_INVENTORYTHREADAMOUNT].ToString() != "")
+                                                        if (dataRows[0][inventoryFile.FIELD_INVENTORYTHREADAMOUNT].ToString() != "")
                                                         {
-                                                            string tempText = dataRow[inventoryFile.FIELD_INVENTORYTHREADAMOUNT].ToString();
+                                                            string tempText = dataRows[0][inventoryFile.FIELD_INVENTORYTHREADAMOUNT].ToString();
                                                             if (isNumber(tempText))
                                                             {
                                                                 amount = Convert.ToInt32(tempText);
@@ -2266,7 +2266,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                                                         }
                                                         // A blank or non-numeric amount counts as 0, so the
                                                         // result is 1.
-                                                        dataRow[inventoryFile.FIELD_INVENTORYTHREADAMOUNT] = amount + 1;
+                                                        dataRows[0][inventoryFile.FIELD_INVENTORYTHREADAMOUNT] = amount + 1;
                                                     }
                                                 }
                                             }

@@ -974,6 +974,42 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AddThreadInASecondMyInventoryOrMyFavoritesListAppendsTheThreadThereWithAmountOneAndChangesNoOtherRow()
+		{
+			// Saved lists of Red, Dark Red, Green and Blue, and a second list of each, empty.
+			List<int[]> threads = new List<int[]> { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 0 }, new[] { 4, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer A1", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer B1", new List<int[]>()));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav A1", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav B1", new List<int[]>()));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer B1, Add Thread of Red, Green and Blue; View > My Favorites, Fav B1, the same;
+				// the mouse on the menu bar (T15, T16).
+				Cursor.Position = new System.Drawing.Point(0, 0);
+				Func<MenuItem, string, IDatagridView> addThreads = (item, list) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					foreach (int thread in new[] { 1, 3, 4 })
+					{
+						chart.currentDatagridView.AddRow(1, thread);
+					}
+					return chart.currentDatagridView;
+				};
+				IDatagridView inventory = addThreads(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer B1");
+				IDatagridView favorites = addThreads(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav B1");
+				Func<IDatagridView, string, string> column = (grid, name) => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[name]));
+				Assert.Equal("Red,Green,Blue", names(inventory));
+				Assert.Equal("1,2,3", column(inventory, inventory.COLUMNNAME_ROWNUMBER));
+				Assert.Equal("1,1,1", column(inventory, inventory.COLUMNNAME_INVENTORYAMOUNT));
+				Assert.Equal("Red,Green,Blue", names(favorites));
+				Assert.Equal("1,2,3", column(favorites, favorites.COLUMNNAME_ROWNUMBER));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
