@@ -428,9 +428,26 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             {
                 id = Convert.ToInt32(CurrentDataRow[t.FIELD_INVENTORYTHREADID].ToString());
             }
+            // A cell box left open (a click on an editable cell opens one) is ended in its own
+            // row first, or the grid writes its text into the row that then stands at its place;
+            // then the edit it holds the row in, or the deleted flag stays a proposed value, which
+            // the view's filter does not see.
+            if (DataSource != null)
+            {
+                EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentCell.RowNumber, false);
+                BindingContext[DataSource, DataMember].EndCurrentEdit();
+            }
             if (datagridController != null)
             {
                 datagridController.DeleteRow(id);
+            }
+            // Mono's grid keeps its current row past the rows left when the last row was taken
+            // away, and the next row made current there is not taken: it is bound again and goes
+            // to the last row, as in DesignChartDatagridView.DeleteRow.
+            if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
+            {
+                DataSource = CurrentDataView;
+                SetCurrentRow(CurrentDataView.Count - 1);
             }
             if (undodata != "")
             {

@@ -1010,6 +1010,66 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void RedoOfADeleteRowOfTheLastRowInMyInventoryOrMyFavoritesTakesThatRowAgain()
+		{
+			// Saved lists of Red, Dark Red and Green.
+			List<int[]> threads = new List<int[]> { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer R", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav R", threads));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer R, a click on Green's ID, Tools > Delete Row, Edit > Undo, Edit > Redo; View >
+				// My Favorites, Fav R, the same (T15, T16, T22, T11).
+				Func<MenuItem, string, IDatagridView> deleteUndoRedo = (item, list) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					chart.currentDatagridView.UnselectAllRows();
+					((DataGrid)chart.currentDatagridView).CurrentCell = new DataGridCell(2, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
+					return chart.currentDatagridView;
+				};
+				Assert.Equal("Red,Dark Red", names(deleteUndoRedo(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer R")));
+				Assert.Equal("Red,Dark Red", names(deleteUndoRedo(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav R")));
+			});
+		}
+
+		[Fact]
+		public void DeleteRowAfterAClickOnTheIDOfARowInMyInventoryOrMyFavoritesLeavesTheNextRowsID()
+		{
+			// Saved lists of Red, Dark Red, Green and Blue.
+			List<int[]> threads = new List<int[]> { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 0 }, new[] { 4, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer T", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav T", threads));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer T, a click on Green's ID, Tools > Delete Row; View > My Favorites, Fav T, the
+				// same (T15, T16, T22).
+				Func<MenuItem, string, IDatagridView> deleteRow = (item, list) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					chart.currentDatagridView.UnselectAllRows();
+					((DataGrid)chart.currentDatagridView).CurrentCell = new DataGridCell(2, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					return chart.currentDatagridView;
+				};
+				foreach (IDatagridView grid in new[] { deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer T"),
+					deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav T") })
+				{
+					Assert.Equal("Red,Dark Red,Blue", names(grid));
+					Assert.Equal("1,2,4", string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_ROWNUMBER])));
+				}
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
