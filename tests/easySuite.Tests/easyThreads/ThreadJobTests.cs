@@ -976,34 +976,36 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		[Fact]
 		public void AddThreadInASecondMyInventoryOrMyFavoritesListAppendsTheThreadThereWithAmountOneAndChangesNoOtherRow()
 		{
-			// Saved lists of Red, Dark Red, Green and Blue, and a second list of each, empty.
-			List<int[]> threads = new List<int[]> { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 0 }, new[] { 4, 0 } };
-			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer A1", threads));
-			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer B1", new List<int[]>()));
-			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav A1", threads));
+			// Two saved inventory lists of Cherry (no thread of Madeira is stored, so the threads' inventory amounts other
+			// jobs read stay as they are), a saved favourites list of Red, Dark Red, Green and Blue and a second one, empty.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer A1", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer B1", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav A1", new List<int[]> { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 0 }, new[] { 4, 0 } }));
 			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav B1", new List<int[]>()));
 			run((suite, module, driver) =>
 			{
-				// View > My Inventory, Drawer B1, Add Thread of Red, Green and Blue; View > My Favorites, Fav B1, the same;
-				// the mouse on the menu bar (T15, T16).
+				// View > My Inventory, Drawer B1, Add Thread of Red, Dark Red, Green and Blue; Drawer A1, Add Thread of
+				// Red, Green and Blue; View > My Favorites, Fav B1, the same; the mouse on the menu bar (T15, T16).
 				Cursor.Position = new System.Drawing.Point(0, 0);
-				Func<MenuItem, string, IDatagridView> addThreads = (item, list) =>
+				Func<string, int[], IDatagridView> addThreads = (list, threads) =>
 				{
-					item.PerformClick();
 					IChartView chart = module.openChartsManager.currentChartView;
 					chart.currentInfoPanelView.comboBox.SelectedItem = list;
-					foreach (int thread in new[] { 1, 3, 4 })
+					foreach (int thread in threads)
 					{
 						chart.currentDatagridView.AddRow(1, thread);
 					}
 					return chart.currentDatagridView;
 				};
-				IDatagridView inventory = addThreads(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer B1");
-				IDatagridView favorites = addThreads(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav B1");
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				addThreads("Drawer B1", new[] { 1, 2, 3, 4 });
+				IDatagridView inventory = addThreads("Drawer A1", new[] { 1, 3, 4 });
+				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
+				IDatagridView favorites = addThreads("Fav B1", new[] { 1, 3, 4 });
 				Func<IDatagridView, string, string> column = (grid, name) => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[name]));
-				Assert.Equal("Red,Green,Blue", names(inventory));
-				Assert.Equal("1,2,3", column(inventory, inventory.COLUMNNAME_ROWNUMBER));
-				Assert.Equal("1,1,1", column(inventory, inventory.COLUMNNAME_INVENTORYAMOUNT));
+				Assert.Equal("Cherry,Red,Green,Blue", names(inventory));
+				Assert.Equal("1,2,3,4", column(inventory, inventory.COLUMNNAME_ROWNUMBER));
+				Assert.Equal("1,1,1,1", column(inventory, inventory.COLUMNNAME_INVENTORYAMOUNT));
 				Assert.Equal("Red,Green,Blue", names(favorites));
 				Assert.Equal("1,2,3", column(favorites, favorites.COLUMNNAME_ROWNUMBER));
 			});
@@ -1012,14 +1014,14 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		[Fact]
 		public void RedoOfADeleteRowOfTheLastRowInMyInventoryOrMyFavoritesTakesThatRowAgain()
 		{
-			// Saved lists of Red, Dark Red and Green.
-			List<int[]> threads = new List<int[]> { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 0 } };
+			// Saved lists of Cherry, Poppy and Red Multi.
+			List<int[]> threads = new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 } };
 			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer R", threads));
 			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav R", threads));
 			run((suite, module, driver) =>
 			{
-				// View > My Inventory, Drawer R, a click on Green's ID, Tools > Delete Row, Edit > Undo, Edit > Redo; View >
-				// My Favorites, Fav R, the same (T15, T16, T22, T11).
+				// View > My Inventory, Drawer R, a click on Red Multi's ID, Tools > Delete Row, Edit > Undo, Edit > Redo;
+				// View > My Favorites, Fav R, the same (T15, T16, T22, T11).
 				Func<MenuItem, string, IDatagridView> deleteUndoRedo = (item, list) =>
 				{
 					item.PerformClick();
@@ -1033,22 +1035,22 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
 					return chart.currentDatagridView;
 				};
-				Assert.Equal("Red,Dark Red", names(deleteUndoRedo(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer R")));
-				Assert.Equal("Red,Dark Red", names(deleteUndoRedo(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav R")));
+				Assert.Equal("Cherry,Poppy", names(deleteUndoRedo(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer R")));
+				Assert.Equal("Cherry,Poppy", names(deleteUndoRedo(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav R")));
 			});
 		}
 
 		[Fact]
 		public void DeleteRowAfterAClickOnTheIDOfARowInMyInventoryOrMyFavoritesLeavesTheNextRowsID()
 		{
-			// Saved lists of Red, Dark Red, Green and Blue.
-			List<int[]> threads = new List<int[]> { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 0 }, new[] { 4, 0 } };
+			// Saved lists of Cherry, Poppy, Red Multi and White.
+			List<int[]> threads = new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 }, new[] { 8, 0 } };
 			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer T", threads));
 			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav T", threads));
 			run((suite, module, driver) =>
 			{
-				// View > My Inventory, Drawer T, a click on Green's ID, Tools > Delete Row; View > My Favorites, Fav T, the
-				// same (T15, T16, T22).
+				// View > My Inventory, Drawer T, a click on Red Multi's ID, Tools > Delete Row; View > My Favorites, Fav T,
+				// the same (T15, T16, T22).
 				Func<MenuItem, string, IDatagridView> deleteRow = (item, list) =>
 				{
 					item.PerformClick();
@@ -1063,7 +1065,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				foreach (IDatagridView grid in new[] { deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer T"),
 					deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav T") })
 				{
-					Assert.Equal("Red,Dark Red,Blue", names(grid));
+					Assert.Equal("Cherry,Poppy,White", names(grid));
 					Assert.Equal("1,2,4", string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_ROWNUMBER])));
 				}
 			});
