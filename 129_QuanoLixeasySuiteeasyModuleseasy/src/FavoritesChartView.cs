@@ -104,7 +104,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                             currentDatagridView.Visible = true;
                             if (currentInfoPanelView != null)
                             {
-                                currentDatagridView.ApplyFilter(currentInfoPanelView.currentID, false);
+                                // As the list box's own pick does, so the grid's controller also
+                                // learns the list shown, the one Add Thread adds to.
+                                currentDatagridView.ApplyFilter(currentInfoPanelView.currentID);
                             }
                         }
 

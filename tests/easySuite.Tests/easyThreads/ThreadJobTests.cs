@@ -1012,6 +1012,26 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AddThreadInTheMyInventoryOrMyFavoritesListShownAtOpenAppendsTheThreadThere()
+		{
+			// A saved list of each, so both open on a list.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer O", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav O", new List<int[]> { new[] { 5, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Add Thread of Sulky Red to the list it opens on; View > My Favorites, the same (T15,
+				// T16).
+				foreach (MenuItem item in new[] { ((ViewMenu)module.viewMenuUtility).menuItemViewInventory, ((ViewMenu)module.viewMenuUtility).menuItemViewFavorites })
+				{
+					item.PerformClick();
+					IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+					grid.AddRow(3, 9);
+					Assert.Equal("Sulky Red", names(grid).Split(',').Last());
+				}
+			});
+		}
+
+		[Fact]
 		public void RedoOfADeleteRowOfTheLastRowInMyInventoryOrMyFavoritesTakesThatRowAgain()
 		{
 			// Saved lists of Cherry, Poppy and Red Multi.
