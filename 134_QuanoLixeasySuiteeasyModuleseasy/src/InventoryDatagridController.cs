@@ -377,7 +377,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 
         /// <summary>
         /// If the table has not been loaded yet it is loaded here as a side effect. Returns false
-        /// on a null result or on no match.
+        /// on a null result or on no match not flagged deleted.
         /// </summary>
         public bool Exists(int inventoryListID, int threadID)
         {
@@ -394,8 +394,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 
                 if (drFind != null)
                 {
-                    if (drFind.Length > 0)
-                        found = true;
+                    // A row flagged deleted is out of the list, so a thread deleted from it is
+                    // added anew.
+                    foreach (DataRow row in drFind)
+                    {
+                        if (!ConvertStringToBoolean(row[inventoryThreads.FIELD_INVENTORYTHREADISDELETED].ToString()))
+                            found = true;
+                    }
                 }
             }
 
@@ -405,8 +410,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
         }
 
         /// <summary>
-        /// Returns the first matching row, or null if there is none; when there are duplicates only
-        /// the first is seen.
+        /// Returns the first matching row not flagged deleted, or null if there is none; when there
+        /// are duplicates only the first is seen.
         /// </summary>
         public DataRow Find(int inventoryListID, int threadID)
         {
@@ -423,8 +428,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 
                 if (drFindArray != null)
                 {
-                    if (drFindArray.Length > 0)
-                        drFind = drFindArray[0];
+                    foreach (DataRow row in drFindArray)
+                    {
+                        if (drFind == null && !ConvertStringToBoolean(row[inventoryThreads.FIELD_INVENTORYTHREADISDELETED].ToString()))
+                            drFind = row;
+                    }
                 }
             }
 

@@ -1092,6 +1092,28 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AddThreadOfAThreadJustDeletedFromMyInventoryBringsItBackWithAmountOneAndChangesNoOtherRow()
+		{
+			// A saved list of Cherry and Red Multi.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer G", new List<int[]> { new[] { 5, 0 }, new[] { 7, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer G, Tools > Delete Row of Red Multi, then Add Thread of Red Multi (T15, T22).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Drawer G";
+				IDatagridView grid = chart.currentDatagridView;
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				grid.AddRow(2, 7);
+				Assert.Equal("Cherry,Red Multi", names(grid));
+				Assert.Equal("1,1", string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_INVENTORYAMOUNT])));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
