@@ -601,6 +601,28 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView {
 		}
 
 		/// <summary>
+		/// The table holds the rows of every list, so Clear flags deleted the rows of the list
+		/// shown, as DeleteRow flags one, and Edit > Undo clears the flags again.
+		/// </summary>
+		public override void ClearRows() {
+			SelectAllRows();
+			string undodata = getUndoMetaData() + getUndoDataForSelectedRows();
+			AddToUndoRedoList(undoRedo_ActionIndex_ClearRows, undodata, undodata);
+			// A cell box left open and the edit it holds its row in are ended first, as in DeleteRow.
+			if (DataSource != null) {
+				EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentCell.RowNumber, false);
+				BindingContext[DataSource, DataMember].EndCurrentEdit();
+			}
+			DataRowView[] rows = new DataRowView[CurrentDataView.Count];
+			CurrentDataView.CopyTo(rows, 0);
+			foreach (DataRowView row in rows) {
+				datagridController.DeleteRow(Convert.ToInt32(row[COLUMNNAME_ROWID].ToString()));
+			}
+			IsDirty = true;
+			EnableMenuItems();
+		}
+
+		/// <summary>
 		/// add the default datagrid columns
 		/// </summary>
 		public override void AddDefaultColumns() {

@@ -458,6 +458,30 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             t = null;
             IsDirty = true;
         }
+        /// <summary>
+        /// The table holds the rows of every list, so Clear flags deleted the rows of the list
+        /// shown, as DeleteRow flags one, and Edit > Undo clears the flags again.
+        /// </summary>
+        public override void ClearRows()
+        {
+            SelectAllRows();
+            string undodata = getUndoMetaData() + getUndoDataForSelectedRows();
+            AddToUndoRedoList(undoRedo_ActionIndex_ClearRows, undodata, undodata);
+            // A cell box left open and the edit it holds its row in are ended first, as in DeleteRow.
+            if (DataSource != null)
+            {
+                EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentCell.RowNumber, false);
+                BindingContext[DataSource, DataMember].EndCurrentEdit();
+            }
+            DataRowView[] rows = new DataRowView[CurrentDataView.Count];
+            CurrentDataView.CopyTo(rows, 0);
+            foreach (DataRowView row in rows)
+            {
+                datagridController.DeleteRow(Convert.ToInt32(row[COLUMNNAME_ROWID].ToString()));
+            }
+            IsDirty = true;
+            EnableMenuItems();
+        }
 
         /// <summary>
         /// Column order sets the grid layout. The two hidden INTERNAL row-number columns have

@@ -560,24 +560,22 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
 
         private void Undo_ClearRows(string[] currentUndoArrayListDetail)
         {
-            // Field 0 is compared as a number, so it must be numeric or Convert.ToInt32 throws.
-            string numberOfRowsString = currentUndoArrayListDetail[1];
+            // The rows go back in the chart the Clear was made in, each once, the entry's last
+            // (its first row) first, as Undo_DeleteRow brings them back.
+            setVariables(currentUndoArrayListDetail);
 
-            for (int mainArrayIndex = 2; mainArrayIndex < System.Convert.ToInt32(currentUndoArrayListDetail[0]); mainArrayIndex++)
+            // Every field of the entry is split, but only fields with more than three values
+            // are treated as rows. The header fields are skipped this way.
+            for (int subArrayIndex = currentUndoArrayListDetail.Length - 1; subArrayIndex >= 0; subArrayIndex--)
             {
-                // Every field of the entry is split, but only fields with more than three values
-                // are treated as rows. The header fields are skipped this way.
-                for (int subArrayIndex = 0; subArrayIndex < currentUndoArrayListDetail.Length; subArrayIndex++)
-                {
-                    char[] arrayParameterDelimiter = getCharParameterDelimiter();
-                    string[] arrayRowColumns = currentUndoArrayListDetail[subArrayIndex].Split(arrayParameterDelimiter);
+                char[] arrayParameterDelimiter = getCharParameterDelimiter();
+                string[] arrayRowColumns = currentUndoArrayListDetail[subArrayIndex].Split(arrayParameterDelimiter);
 
-                    if (arrayRowColumns != null)
+                if (arrayRowColumns != null)
+                {
+                    if (arrayRowColumns.Length > 3)
                     {
-                        if (arrayRowColumns.Length > 3)
-                        {
-                            Undo_ClearRow(arrayRowColumns);
-                        }
+                        Undo_ClearRow(arrayRowColumns);
                     }
                 }
             }
@@ -636,13 +634,20 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                             break;
 
                                         case IChartView.ChartTypes.Inventory:
-                                            datagridView.AddRow(Number1, Number2);
-                                            break;
-
                                         case IChartView.ChartTypes.Favorites:
-                                            datagridView.AddRow(Number1, Number2);
-                                            datagridView.AddMatch(getNumber(undoArrayListDetail[2]),
-                                                getNumber(undoArrayListDetail[3]));
+                                            // Clear only flags the list's rows deleted there, and value 0
+                                            // of the entry is the row's id: the flag is cleared, as in
+                                            // Undo_DeleteRow. Mono's grid, emptied by the Clear, takes no
+                                            // current row again once a row shows up in it so: it is
+                                            // unbound meanwhile and bound again.
+                                            datagridView.DataSource = null;
+                                            foreach (DataRow clearedRow in datagridView.dataTable.Select(
+                                                "Convert(" + datagridView.COLUMNNAME_ROWID + ", 'System.Int32') = " + getNumber(undoArrayListDetail[0])))
+                                            {
+                                                clearedRow[datagridView.COLUMNNAME_ISDELETED] = false;
+                                            }
+                                            datagridView.DataSource = datagridView.CurrentDataView;
+                                            datagridView.IsDirty = true;
                                             break;
 
                                         default:

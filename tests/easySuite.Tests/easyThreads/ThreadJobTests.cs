@@ -1114,6 +1114,50 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfClearInMyInventoryOrMyFavoritesBringsBackEachRowOnceAsItWasInItsOwnList()
+		{
+			// Saved lists of Cherry, Poppy and Red Multi, and another list of Cherry each.
+			List<int[]> threads = new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer C", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer D", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav C", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav D", new List<int[]> { new[] { 5, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer C, a click on the second row's ID, Edit > Clear, Edit > Undo, a click on the
+				// second row; View > My Favorites, Fav C, the same; a new thread chart of Red and Dark Red, the same (T15,
+				// T16, T3, T12, T11): each shows its rows again, the click picks its row, and the table, for the lists the
+				// rows of all lists, holds as many rows as before.
+				Func<string, string> clearUndo = list =>
+				{
+					IChartView chart = module.openChartsManager.currentChartView;
+					if (list != null)
+					{
+						chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					}
+					IDatagridView grid = chart.currentDatagridView;
+					int rows = grid.dataTable.Rows.Count;
+					((DataGrid)grid).CurrentCell = new DataGridCell(1, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((EditMenu)module.editMenuUtility).menuItemEditClear.PerformClick();
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					Assert.Equal(rows, grid.dataTable.Rows.Count);
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(1);
+					return names(grid) + "/" + grid.CurrentDataRow[grid.COLUMNNAME_THREADNAME];
+				};
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				Assert.Equal("Cherry,Poppy,Red Multi/Poppy", clearUndo("Drawer C"));
+				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
+				Assert.Equal("Cherry,Poppy,Red Multi/Poppy", clearUndo("Fav C"));
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 2);
+				Assert.Equal("Red,Dark Red/Dark Red", clearUndo(null));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
