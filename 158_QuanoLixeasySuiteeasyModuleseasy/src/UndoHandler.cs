@@ -422,12 +422,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                                 // My Inventory and My Favorites only flag a row deleted,
                                                 // and value 0 of the entry is its id: the flag is cleared,
                                                 // so the row shows again in its own list, in its place,
-                                                // with its amount, notes and match.
+                                                // with its amount, notes and match. Mono's grid, left with
+                                                // no row, takes no current row again once a row shows up
+                                                // in it so: it is unbound meanwhile and bound again.
+                                                datagridView.DataSource = null;
                                                 foreach (DataRow deletedRow in datagridView.dataTable.Select(
                                                     "Convert(" + datagridView.COLUMNNAME_ROWID + ", 'System.Int32') = " + Number1))
                                                 {
                                                     deletedRow[datagridView.COLUMNNAME_ISDELETED] = false;
                                                 }
+                                                datagridView.DataSource = datagridView.CurrentDataView;
                                                 datagridView.IsDirty = true;
                                                 break;
 

@@ -1158,6 +1158,30 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfDeleteRowOfTheOnlyRowOfAMyInventoryListLeavesTheRowsAddedAfterItToTheirOwnUndo()
+		{
+			// A saved list of Poppy.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer S", new List<int[]> { new[] { 6, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer S, Tools > Delete Row of Poppy, Edit > Undo; Add Thread of Red Multi, Edit >
+				// Undo (T15, T22, T11).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Drawer S";
+				IDatagridView grid = chart.currentDatagridView;
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				grid.AddRow(2, 7);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				Assert.Equal("Poppy", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
