@@ -350,9 +350,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView {
 			}
 			int rowindex = 0;
 			if (CurrentDataView != null) {
-				// Table row count includes rows the filter hides as deleted, so this index can
-				// exceed the visible row count; AddRow then treats any index other than
-				// CurrentDataView.Count - 1 as a position to move the new row to.
+				// Table row count includes the rows of other lists and rows the filter hides as
+				// deleted, so this index can exceed the visible row count; AddRow appends for any
+				// index at or past CurrentDataView.Count - 1.
 				rowindex = CurrentDataView.Table.Rows.Count;
 			}
 			AddRow(rowindex, brandid, threadid);
@@ -379,9 +379,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView {
 
 			if (CurrentDataView != null) {
 				int lastrow = CurrentDataView.Count - 1;
-				// Asking to insert at the last visible row is treated as appending, so no move is
-				// needed and the selection goes to the final table row instead.
-				if (rowIndex == lastrow) {
+				// Asking to insert at or past the last visible row is treated as appending, so no
+				// move is needed and the selection goes to the final table row instead.
+				if (rowIndex >= lastrow) {
 					rowIndex = -1;
 				}
 				else {
@@ -569,10 +569,25 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView {
 
 				FavoriteThreads favoriteThreadsDAO = new FavoriteThreads();
 				int favoritethreadid = Convert.ToInt32(CurrentDataRow[favoriteThreadsDAO.FIELD_FAVORITETHREADID].ToString());
+				// A cell box left open (a click on an editable cell opens one) is ended in its own
+				// row first, or the grid writes its text into the row that then stands at its place;
+				// then the edit it holds the row in, or the deleted flag stays a proposed value,
+				// which the view's filter does not see.
+				if (DataSource != null) {
+					EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentCell.RowNumber, false);
+					BindingContext[DataSource, DataMember].EndCurrentEdit();
+				}
 				if (datagridController != null) {
 					// Only the current row is deleted, even when several rows are selected, though
 					// undo data covers every selected row.
 					datagridController.DeleteRow(favoritethreadid);
+				}
+				// Mono's grid keeps its current row past the rows left when the last row was taken
+				// away, and the next row made current there is not taken: it is bound again and
+				// goes to the last row, as in DesignChartDatagridView.DeleteRow.
+				if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count) {
+					DataSource = CurrentDataView;
+					SetCurrentRow(CurrentDataView.Count - 1);
 				}
 				if (undodata != "") {
 					undodata = getUndoMetaData() + undodata;
@@ -583,6 +598,28 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView {
 
 				IsDirty = true;
 			}
+		}
+
+		/// <summary>
+		/// The table holds the rows of every list, so Clear flags deleted the rows of the list
+		/// shown, as DeleteRow flags one, and Edit > Undo clears the flags again.
+		/// </summary>
+		public override void ClearRows() {
+			SelectAllRows();
+			string undodata = getUndoMetaData() + getUndoDataForSelectedRows();
+			AddToUndoRedoList(undoRedo_ActionIndex_ClearRows, undodata, undodata);
+			// A cell box left open and the edit it holds its row in are ended first, as in DeleteRow.
+			if (DataSource != null) {
+				EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentCell.RowNumber, false);
+				BindingContext[DataSource, DataMember].EndCurrentEdit();
+			}
+			DataRowView[] rows = new DataRowView[CurrentDataView.Count];
+			CurrentDataView.CopyTo(rows, 0);
+			foreach (DataRowView row in rows) {
+				datagridController.DeleteRow(Convert.ToInt32(row[COLUMNNAME_ROWID].ToString()));
+			}
+			IsDirty = true;
+			EnableMenuItems();
 		}
 
 		/// <summary>

@@ -292,7 +292,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
         }
         /// <summary>
         /// The controller adds the row first. The new row is then found in the view and moved to
-        /// rowIndex. A rowIndex equal to the last visible position means append.
+        /// rowIndex. A rowIndex at or past the last visible position means append.
         /// </summary>
         public override void AddRow(int rowIndex, int brandid, int threadid)
         {
@@ -304,7 +304,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             if (CurrentDataView != null)
             {
                int lastRowDisplayed = CurrentDataView.Count - 1;
-                if (rowIndex == lastRowDisplayed)
+                if (rowIndex >= lastRowDisplayed)
                 {
                     rowIndex = -1;
                 }
@@ -428,9 +428,26 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             {
                 id = Convert.ToInt32(CurrentDataRow[t.FIELD_INVENTORYTHREADID].ToString());
             }
+            // A cell box left open (a click on an editable cell opens one) is ended in its own
+            // row first, or the grid writes its text into the row that then stands at its place;
+            // then the edit it holds the row in, or the deleted flag stays a proposed value, which
+            // the view's filter does not see.
+            if (DataSource != null)
+            {
+                EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentCell.RowNumber, false);
+                BindingContext[DataSource, DataMember].EndCurrentEdit();
+            }
             if (datagridController != null)
             {
                 datagridController.DeleteRow(id);
+            }
+            // Mono's grid keeps its current row past the rows left when the last row was taken
+            // away, and the next row made current there is not taken: it is bound again and goes
+            // to the last row, as in DesignChartDatagridView.DeleteRow.
+            if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
+            {
+                DataSource = CurrentDataView;
+                SetCurrentRow(CurrentDataView.Count - 1);
             }
             if (undodata != "")
             {
@@ -440,6 +457,30 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             }
             t = null;
             IsDirty = true;
+        }
+        /// <summary>
+        /// The table holds the rows of every list, so Clear flags deleted the rows of the list
+        /// shown, as DeleteRow flags one, and Edit > Undo clears the flags again.
+        /// </summary>
+        public override void ClearRows()
+        {
+            SelectAllRows();
+            string undodata = getUndoMetaData() + getUndoDataForSelectedRows();
+            AddToUndoRedoList(undoRedo_ActionIndex_ClearRows, undodata, undodata);
+            // A cell box left open and the edit it holds its row in are ended first, as in DeleteRow.
+            if (DataSource != null)
+            {
+                EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentCell.RowNumber, false);
+                BindingContext[DataSource, DataMember].EndCurrentEdit();
+            }
+            DataRowView[] rows = new DataRowView[CurrentDataView.Count];
+            CurrentDataView.CopyTo(rows, 0);
+            foreach (DataRowView row in rows)
+            {
+                datagridController.DeleteRow(Convert.ToInt32(row[COLUMNNAME_ROWID].ToString()));
+            }
+            IsDirty = true;
+            EnableMenuItems();
         }
 
         /// <summary>

@@ -1085,6 +1085,214 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AddThreadInASecondMyInventoryOrMyFavoritesListAppendsTheThreadThereWithAmountOneAndChangesNoOtherRow()
+		{
+			// Two saved inventory lists of Cherry (no thread of Madeira is stored, so the threads' inventory amounts other
+			// jobs read stay as they are), a saved favourites list of Red, Dark Red, Green and Blue and a second one, empty.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer A1", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer B1", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav A1", new List<int[]> { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 0 }, new[] { 4, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav B1", new List<int[]>()));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer B1, Add Thread of Red, Dark Red, Green and Blue; Drawer A1, Add Thread of
+				// Red, Green and Blue; View > My Favorites, Fav B1, the same; the mouse on the menu bar (T15, T16).
+				Cursor.Position = new System.Drawing.Point(0, 0);
+				Func<string, int[], IDatagridView> addThreads = (list, threads) =>
+				{
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					foreach (int thread in threads)
+					{
+						chart.currentDatagridView.AddRow(1, thread);
+					}
+					return chart.currentDatagridView;
+				};
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				addThreads("Drawer B1", new[] { 1, 2, 3, 4 });
+				IDatagridView inventory = addThreads("Drawer A1", new[] { 1, 3, 4 });
+				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
+				IDatagridView favorites = addThreads("Fav B1", new[] { 1, 3, 4 });
+				Func<IDatagridView, string, string> column = (grid, name) => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[name]));
+				Assert.Equal("Cherry,Red,Green,Blue", names(inventory));
+				Assert.Equal("1,2,3,4", column(inventory, inventory.COLUMNNAME_ROWNUMBER));
+				Assert.Equal("1,1,1,1", column(inventory, inventory.COLUMNNAME_INVENTORYAMOUNT));
+				Assert.Equal("Red,Green,Blue", names(favorites));
+				Assert.Equal("1,2,3", column(favorites, favorites.COLUMNNAME_ROWNUMBER));
+			});
+		}
+
+		[Fact]
+		public void AddThreadInTheMyInventoryOrMyFavoritesListShownAtOpenAppendsTheThreadThere()
+		{
+			// A saved list of each, so both open on a list.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer O", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav O", new List<int[]> { new[] { 5, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Add Thread of Sulky Red to the list it opens on; View > My Favorites, the same (T15,
+				// T16).
+				foreach (MenuItem item in new[] { ((ViewMenu)module.viewMenuUtility).menuItemViewInventory, ((ViewMenu)module.viewMenuUtility).menuItemViewFavorites })
+				{
+					item.PerformClick();
+					IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+					grid.AddRow(3, 9);
+					Assert.Equal("Sulky Red", names(grid).Split(',').Last());
+				}
+			});
+		}
+
+		[Fact]
+		public void RedoOfADeleteRowOfTheLastRowInMyInventoryOrMyFavoritesTakesThatRowAgain()
+		{
+			// Saved lists of Cherry, Poppy and Red Multi.
+			List<int[]> threads = new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer R", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav R", threads));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer R, a click on Red Multi's ID, Tools > Delete Row, Edit > Undo, Edit > Redo;
+				// View > My Favorites, Fav R, the same (T15, T16, T22, T11).
+				Func<MenuItem, string, IDatagridView> deleteUndoRedo = (item, list) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					chart.currentDatagridView.UnselectAllRows();
+					((DataGrid)chart.currentDatagridView).CurrentCell = new DataGridCell(2, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
+					return chart.currentDatagridView;
+				};
+				Assert.Equal("Cherry,Poppy", names(deleteUndoRedo(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer R")));
+				Assert.Equal("Cherry,Poppy", names(deleteUndoRedo(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav R")));
+			});
+		}
+
+		[Fact]
+		public void DeleteRowAfterAClickOnTheIDOfARowInMyInventoryOrMyFavoritesLeavesTheNextRowsID()
+		{
+			// Saved lists of Cherry, Poppy, Red Multi and White.
+			List<int[]> threads = new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 }, new[] { 8, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer T", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav T", threads));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer T, a click on Red Multi's ID, Tools > Delete Row; View > My Favorites, Fav T,
+				// the same (T15, T16, T22).
+				Func<MenuItem, string, IDatagridView> deleteRow = (item, list) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					chart.currentDatagridView.UnselectAllRows();
+					((DataGrid)chart.currentDatagridView).CurrentCell = new DataGridCell(2, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					return chart.currentDatagridView;
+				};
+				foreach (IDatagridView grid in new[] { deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewInventory, "Drawer T"),
+					deleteRow(((ViewMenu)module.viewMenuUtility).menuItemViewFavorites, "Fav T") })
+				{
+					Assert.Equal("Cherry,Poppy,White", names(grid));
+					Assert.Equal("1,2,4", string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_ROWNUMBER])));
+				}
+			});
+		}
+
+		[Fact]
+		public void AddThreadOfAThreadJustDeletedFromMyInventoryBringsItBackWithAmountOneAndChangesNoOtherRow()
+		{
+			// A saved list of Cherry and Red Multi.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer G", new List<int[]> { new[] { 5, 0 }, new[] { 7, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer G, Tools > Delete Row of Red Multi, then Add Thread of Red Multi (T15, T22).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Drawer G";
+				IDatagridView grid = chart.currentDatagridView;
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				grid.AddRow(2, 7);
+				Assert.Equal("Cherry,Red Multi", names(grid));
+				Assert.Equal("1,1", string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_INVENTORYAMOUNT])));
+			});
+		}
+
+		[Fact]
+		public void UndoOfClearInMyInventoryOrMyFavoritesBringsBackEachRowOnceAsItWasInItsOwnList()
+		{
+			// Saved lists of Cherry, Poppy and Red Multi, and another list of Cherry each.
+			List<int[]> threads = new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 } };
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer C", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer D", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav C", threads));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav D", new List<int[]> { new[] { 5, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer C, a click on the second row's ID, Edit > Clear, Edit > Undo, a click on the
+				// second row; View > My Favorites, Fav C, the same; a new thread chart of Red and Dark Red, the same (T15,
+				// T16, T3, T12, T11): each shows its rows again, the click picks its row, and the table, for the lists the
+				// rows of all lists, holds as many rows as before.
+				Func<string, string> clearUndo = list =>
+				{
+					IChartView chart = module.openChartsManager.currentChartView;
+					if (list != null)
+					{
+						chart.currentInfoPanelView.comboBox.SelectedItem = list;
+					}
+					IDatagridView grid = chart.currentDatagridView;
+					int rows = grid.dataTable.Rows.Count;
+					((DataGrid)grid).CurrentCell = new DataGridCell(1, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((EditMenu)module.editMenuUtility).menuItemEditClear.PerformClick();
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					Assert.Equal(rows, grid.dataTable.Rows.Count);
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(1);
+					return names(grid) + "/" + grid.CurrentDataRow[grid.COLUMNNAME_THREADNAME];
+				};
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				Assert.Equal("Cherry,Poppy,Red Multi/Poppy", clearUndo("Drawer C"));
+				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
+				Assert.Equal("Cherry,Poppy,Red Multi/Poppy", clearUndo("Fav C"));
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 1);
+				module.openChartsManager.currentChartView.currentDatagridView.AddRow(1, 2);
+				Assert.Equal("Red,Dark Red/Dark Red", clearUndo(null));
+			});
+		}
+
+		[Fact]
+		public void UndoOfDeleteRowOfTheOnlyRowOfAMyInventoryListLeavesTheRowsAddedAfterItToTheirOwnUndo()
+		{
+			// A saved list of Poppy.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer S", new List<int[]> { new[] { 6, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer S, Tools > Delete Row of Poppy, Edit > Undo; Add Thread of Red Multi, Edit >
+				// Undo (T15, T22, T11).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Drawer S";
+				IDatagridView grid = chart.currentDatagridView;
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				grid.AddRow(2, 7);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				Assert.Equal("Poppy", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
