@@ -2047,8 +2047,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern and filters every links chart
-        /// again. The result is always false.
+        /// Closes every pattern chart showing the deleted pattern, filters every links chart again
+        /// and has the QuiltPatterns table take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int quiltPatternID)
         {
@@ -2081,6 +2081,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                         }
                     }
                 }
+                this.ReloadQuiltPatternsInOpenCharts();
             }
             return blnReturnValue;
         }
@@ -2945,7 +2946,37 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
 
                         if (chartView != null)
                         {
-
+                            // The QuiltPatterns table, unless it sends this reload itself, takes in the patterns as
+                            // stored (a pattern form's Save, a delete): each row takes the stored values of the
+                            // columns it has not changed itself, a row not changed stays so, and the table stays as
+                            // changed as it was, so its Save no longer writes older values back.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPatternsChart && chartView.currentGrid != null
+                                && chartView.currentGrid.CurrentDataView != currentDataView)
+                            {
+                                QuiltPatterns quiltPatternsDAO = new QuiltPatterns();
+                                DataTable savedDataTable = quiltPatternsDAO.Load();
+                                bool isDirty = chartView.currentGrid.IsDirty;
+                                foreach (DataRow dataRow in chartView.currentGrid.dataTable.Select("", "", DataViewRowState.Unchanged | DataViewRowState.ModifiedCurrent))
+                                {
+                                    DataRow savedDataRow = quiltPatternsDAO.Find(savedDataTable, Convert.ToInt32(dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNID].ToString()));
+                                    bool isChanged = dataRow.RowState == DataRowState.Modified;
+                                    foreach (string fieldName in new string[] { quiltPatternsDAO.FIELD_QUILTPATTERNMANUFACTURERID, quiltPatternsDAO.FIELD_QUILTPATTERNNAME,
+                                        quiltPatternsDAO.FIELD_QUILTPATTERNURL, quiltPatternsDAO.FIELD_QUILTPATTERNDESCRIPTION, quiltPatternsDAO.FIELD_QUILTPATTERNRATINGID,
+                                        quiltPatternsDAO.FIELD_QUILTPATTERNIMAGEFILENAME, quiltPatternsDAO.FIELD_QUILTPATTERNEMBEDDEDIMAGE, quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED })
+                                    {
+                                        if (savedDataRow != null && (!isChanged || dataRow[fieldName, DataRowVersion.Original].Equals(dataRow[fieldName])))
+                                        {
+                                            dataRow[fieldName] = savedDataRow[fieldName];
+                                        }
+                                    }
+                                    if (!isChanged)
+                                    {
+                                        dataRow.AcceptChanges();
+                                    }
+                                }
+                                chartView.currentGrid.IsDirty = isDirty;
+                                quiltPatternsDAO = null;
+                            }
                         }
                     }
                 }

@@ -421,6 +421,46 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void APatternFormsSaveShowsInTheOpenQuiltPatternsTableWhoseSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.fileMenuUtility.menuItemFileNew);
+				IChartView record = module.openChartsManager.currentChart;
+				IAddEditFormView form = record.currentForm;
+				form.textBoxName.Text = "Bear Paw " + unique;
+				form.comboBoxQuiltPatternManufacturer.SelectedItem = "Patchwork Press";
+				form.comboBoxQuiltPatternRating.SelectedItem = "Poor";
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// With the QuiltPatterns table open, the pattern's form stores Excellent and another website.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				record.Activate();
+				Application.DoEvents();
+				string url = "http://127.0.0.1:8790/quiltpatterns/" + unique;
+				form.comboBoxQuiltPatternRating.SelectedItem = "Excellent";
+				form.textBoxUrl.Text = url;
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// The table's Edit of the pattern shows Excellent, and a description changed there and saved keeps both.
+				table.Activate();
+				Application.DoEvents();
+				((DataGrid)table.currentGrid).CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Bear Paw " + unique);
+				string rating = null;
+				driver.On<QuiltPatternAddEditItemView>(d => { rating = (string)d.comboBoxQuiltPatternRating.SelectedItem; d.textBoxDescription.Text = "Paws " + unique; DialogDriver.Press(d, "OK"); });
+				table.currentInfoPanelView.buttonEdit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Excellent", rating);
+				click(module.fileMenuUtility.menuItemFileSave);
+				DataRow saved = new QuiltPatterns().Find(form.currentID);
+				Assert.Equal("Paws " + unique, saved["QUILTPATTERNDESCRIPTION"].ToString());
+				Assert.Equal(url, saved["QUILTPATTERNURL"].ToString());
+				Assert.Equal(605, Convert.ToInt32(saved["QUILTPATTERNRATINGID"]));
+			});
+		}
+
+		[Fact]
 		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
 		{
 			run((suite, module, driver) =>
