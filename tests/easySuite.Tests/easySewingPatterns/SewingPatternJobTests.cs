@@ -414,6 +414,44 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternFormsSaveShowsInTheOpenSewingPatternsTableWhoseSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				ComboBox rating = record.currentForm.comboBoxSewingPatternRating;
+				record.currentForm.textBoxNumber.Text = "W-" + unique;
+				record.currentForm.textBoxName.Text = "Wrap Dress " + unique;
+				record.currentForm.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
+				record.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(record.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Dresses"), true);
+				rating.SelectedIndex = rating.FindStringExact("Poor");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// With the SewingPatterns table open, the pattern's form stores Excellent and another number.
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				bringForward(record);
+				rating.SelectedIndex = rating.FindStringExact("Excellent");
+				record.currentForm.textBoxNumber.Text = "W2-" + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The table's Edit of the pattern shows Excellent, and a description changed there and saved keeps both.
+				bringForward(table);
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == "Wrap Dress " + unique);
+				string shown = null;
+				driver.On<SewingPatternAddEditItemView>(v => { shown = v.comboBoxSewingPatternRating.Text; v.textBoxDescription.Text = "Wrapped " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Excellent", shown.Trim());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new SewingPatterns().Find(record.currentForm.currentID);
+				Assert.Equal("Wrapped " + unique, saved["SEWINGPATTERNDESCRIPTION"].ToString());
+				Assert.Equal("W2-" + unique, saved["SEWINGPATTERNNUMBER"].ToString());
+				Assert.Equal(1905, Convert.ToInt32(saved["SEWINGPATTERNRATINGID"]));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>

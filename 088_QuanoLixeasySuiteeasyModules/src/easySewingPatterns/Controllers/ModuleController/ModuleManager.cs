@@ -2818,7 +2818,37 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
                         if (chartView != null)
                         {
-
+                            // The SewingPatterns table, unless it sends this reload itself, takes in the patterns as
+                            // stored (a pattern form's Save): each row takes the stored values of the columns it has
+                            // not changed itself, a row not changed stays so, and the table stays as changed as it
+                            // was, so its Save no longer writes older values back.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternsChart && chartView.currentGrid != null
+                                && chartView.currentGrid.CurrentDataView != currentDataView)
+                            {
+                                SewingPatterns sewingPatternsDAO = new SewingPatterns();
+                                DataTable savedDataTable = sewingPatternsDAO.Load();
+                                bool isDirty = chartView.currentGrid.IsDirty;
+                                foreach (DataRow dataRow in chartView.currentGrid.dataTable.Select("", "", DataViewRowState.Unchanged | DataViewRowState.ModifiedCurrent))
+                                {
+                                    DataRow savedDataRow = sewingPatternsDAO.Find(savedDataTable, Convert.ToInt32(dataRow[sewingPatternsDAO.FIELD_SEWINGPATTERNID].ToString()));
+                                    bool isChanged = dataRow.RowState == DataRowState.Modified;
+                                    foreach (string fieldName in new string[] { sewingPatternsDAO.FIELD_SEWINGPATTERNMANUFACTURERID, sewingPatternsDAO.FIELD_SEWINGPATTERNNUMBER,
+                                        sewingPatternsDAO.FIELD_SEWINGPATTERNNAME, sewingPatternsDAO.FIELD_SEWINGPATTERNDESCRIPTION, sewingPatternsDAO.FIELD_SEWINGPATTERNRATINGID,
+                                        sewingPatternsDAO.FIELD_SEWINGPATTERNLASTUPDATED, sewingPatternsDAO.FIELD_SEWINGPATTERNISDELETED })
+                                    {
+                                        if (savedDataRow != null && (!isChanged || dataRow[fieldName, DataRowVersion.Original].Equals(dataRow[fieldName])))
+                                        {
+                                            dataRow[fieldName] = savedDataRow[fieldName];
+                                        }
+                                    }
+                                    if (!isChanged)
+                                    {
+                                        dataRow.AcceptChanges();
+                                    }
+                                }
+                                chartView.currentGrid.IsDirty = isDirty;
+                                sewingPatternsDAO = null;
+                            }
                         }
                     }
                 }
