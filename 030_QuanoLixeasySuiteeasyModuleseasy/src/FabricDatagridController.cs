@@ -117,7 +117,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         public override Boolean Add(Int32 lineid, String name, String url, String description, Int32 ratingid, Int32 colorfamilyid, String imagefilename, String embeddedimage)
         {
             QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics fabric = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics();
-            Boolean success = fabric.Add(dataTable, lineid, name, url, description, ratingid, colorfamilyid, imagefilename, embeddedimage);
+            Boolean success = fabric.Add(dataTable, lineid, name, url, description, colorfamilyid, ratingid, imagefilename, embeddedimage);
             EnableMenuItems(CurrentDataView);
 
             fabric = null;
@@ -130,7 +130,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         public override DataTable Update(Int32 fabricID, Int32 lineid, String name, String url, String description, Int32 ratingid, Int32 colorfamilyid, String imagefilename, String embeddedimage)
         {
             QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics fabric = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics();
-            Boolean success = fabric.Change(dataTable, fabricID, lineid, name, url, description, ratingid, colorfamilyid, imagefilename, embeddedimage);
+            Boolean success = fabric.Change(dataTable, fabricID, lineid, name, url, description, colorfamilyid, ratingid, imagefilename, embeddedimage);
             EnableMenuItems(CurrentDataView);
 
             fabric = null;

@@ -1023,6 +1023,31 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricAddedAndEditedInTheFabricsTableIsStoredWithTheRatingAndColorFamilyPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				Action<FabricAddEditItemView, string> rate = (v, name) => v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact(name);
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Reef Teal " + unique; rate(v, "4 Stars"); v.comboBoxColorFamily.SelectedItem = "Blues"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<DataRow> saved = () => new Fabrics().Load().Select("FABRICNAME = 'Reef Teal " + unique + "'").Single();
+				Assert.Equal(new[] { 504, 3 }, new[] { Convert.ToInt32(saved()["FABRICRATINGID"]), Convert.ToInt32(saved()["FABRICCOLORFAMILYID"]) });
+
+				// Its Edit: 2 Stars, Greens.
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == "Reef Teal " + unique);
+				driver.On<FabricAddEditItemView>(v => { rate(v, "2 Stars"); v.comboBoxColorFamily.SelectedItem = "Greens"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { 502, 2 }, new[] { Convert.ToInt32(saved()["FABRICRATINGID"]), Convert.ToInt32(saved()["FABRICCOLORFAMILYID"]) });
+			});
+		}
+
+		[Fact]
 		public void AnInventoryEntryAddedOnAMakersLineTakesAFabricOfThatLineWhereTwoMakersHaveALineOfTheName()
 		{
 			run((suite, module, driver) =>
