@@ -2022,8 +2022,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
 
         #region Panel Methods
         /// <summary>
-        /// Fabric charts reload their category and keyword lists, and links charts apply their
-        /// filter again. The result is true when at least one chart was refreshed.
+        /// Fabric charts reload their category and keyword lists, links charts apply their filter
+        /// again, and the Fabrics table takes in the fabrics stored. The result is true when at
+        /// least one chart was refreshed.
         /// </summary>
         public bool UpdateOpenCharts()
         {
@@ -2065,13 +2066,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         }
                     }
                 }
+                this.ReloadFabricsInOpenCharts();
             }
             return blnReturnValue;
         }
 
         /// <summary>
-        /// Closes every fabric chart showing the deleted fabric and filters every links chart
-        /// again. The result is always false.
+        /// Closes every fabric chart showing the deleted fabric, filters every links chart again
+        /// and has the Fabrics table take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int fabricID)
         {
@@ -2104,6 +2106,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         }
                     }
                 }
+                this.ReloadFabricsInOpenCharts();
             }
             return blnReturnValue;
         }
@@ -2933,7 +2936,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         }
         /// <summary>
         /// The charts that show fabrics as linked panels (by category, by keyword, My Inventory,
-        /// My Wish List) read them again, so an added or renamed fabric shows there too.
+        /// My Wish List) read them again, so an added or renamed fabric shows there too, and the
+        /// Fabrics table takes in the fabrics stored.
         /// </summary>
         public void ReloadFabricsInOpenCharts(DataView currentDataView)
         {
@@ -2951,6 +2955,38 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             chartView.currentLinksView.dataTable = null;
                             chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                        }
+
+                        // The Fabrics table, unless it sends this reload itself, takes in the fabrics as stored
+                        // (a fabric form's Save, a delete): each row takes the stored values of the columns it has
+                        // not changed itself, a row not changed stays so, and the table stays as changed as it
+                        // was, so its Save no longer writes older values back.
+                        if ((chartView != null) && (chartView.CurrentChartType == IChartView.ChartTypes.Fabrics) && (chartView.currentGrid != null)
+                            && (chartView.currentGrid.CurrentDataView != currentDataView))
+                        {
+                            Fabrics fabricsDAO = new Fabrics();
+                            DataTable savedDataTable = fabricsDAO.Load();
+                            bool isDirty = chartView.currentGrid.IsDirty;
+                            foreach (DataRow dataRow in chartView.currentGrid.dataTable.Select("", "", DataViewRowState.Unchanged | DataViewRowState.ModifiedCurrent))
+                            {
+                                DataRow savedDataRow = fabricsDAO.Find(savedDataTable, Convert.ToInt32(dataRow[fabricsDAO.FIELD_FABRICID].ToString()));
+                                bool isChanged = dataRow.RowState == DataRowState.Modified;
+                                foreach (string fieldName in new string[] { fabricsDAO.FIELD_FABRICLINEID, fabricsDAO.FIELD_FABRICNAME, fabricsDAO.FIELD_FABRICURL,
+                                    fabricsDAO.FIELD_FABRICDESCRIPTION, fabricsDAO.FIELD_FABRICCOLORFAMILYID, fabricsDAO.FIELD_FABRICRATINGID,
+                                    fabricsDAO.FIELD_FABRICIMAGEFILENAME, fabricsDAO.FIELD_FABRICEMBEDDEDIMAGE, fabricsDAO.FIELD_FABRICISDELETED })
+                                {
+                                    if (savedDataRow != null && (!isChanged || dataRow[fieldName, DataRowVersion.Original].Equals(dataRow[fieldName])))
+                                    {
+                                        dataRow[fieldName] = savedDataRow[fieldName];
+                                    }
+                                }
+                                if (!isChanged)
+                                {
+                                    dataRow.AcceptChanges();
+                                }
+                            }
+                            chartView.currentGrid.IsDirty = isDirty;
+                            fabricsDAO = null;
                         }
                     }
                 }

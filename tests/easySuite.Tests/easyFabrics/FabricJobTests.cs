@@ -1048,6 +1048,52 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricFormsSaveShowsInTheOpenFabricsTableWhoseSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				var form = record.currentForm;
+				ComboBox rating = form.comboBoxFabricRating;
+				form.textBoxName.Text = "Reef Coral " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/coral";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				rating.SelectedIndex = rating.FindStringExact("1 Star");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// With the Fabrics table open on Island Batiks, the fabric's form stores 5 Stars and another website.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				record.Activate();
+				Application.DoEvents();
+				rating.SelectedIndex = rating.FindStringExact("5 Stars");
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/coral-" + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The table's Edit of the fabric shows 5 Stars, and a description changed there and saved keeps both.
+				table.Activate();
+				Application.DoEvents();
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == "Reef Coral " + unique);
+				string shown = null;
+				driver.On<FabricAddEditItemView>(v => { shown = v.comboBoxFabricRating.Text; v.textBoxDescription.Text = "Coral " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("5 Stars", shown.Trim());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new Fabrics().Find(form.currentID);
+				Assert.Equal("Coral " + unique, saved["FABRICDESCRIPTION"].ToString());
+				Assert.Equal("http://127.0.0.1:8790/fabrics/coral-" + unique, saved["FABRICURL"].ToString());
+				Assert.Equal(505, Convert.ToInt32(saved["FABRICRATINGID"]));
+				// The fabric's form counts as changed after the table's Save (as before), and asks at the close.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void AnInventoryEntryAddedOnAMakersLineTakesAFabricOfThatLineWhereTwoMakersHaveALineOfTheName()
 		{
 			run((suite, module, driver) =>
