@@ -2969,6 +2969,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                             dataRow[fieldName] = savedDataRow[fieldName];
                                         }
                                     }
+                                    if (savedDataRow == null && (!isChanged || dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED, DataRowVersion.Original].Equals(dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED])))
+                                    {
+                                        // A pattern no longer stored (one the user added, deleted since) is deleted here too.
+                                        dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED] = true;
+                                    }
                                     if (!isChanged)
                                     {
                                         dataRow.AcceptChanges();

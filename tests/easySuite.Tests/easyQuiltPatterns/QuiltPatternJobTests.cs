@@ -431,6 +431,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				form.textBoxName.Text = "Bear Paw " + unique;
 				form.comboBoxQuiltPatternManufacturer.SelectedItem = "Patchwork Press";
 				form.comboBoxQuiltPatternRating.SelectedItem = "Poor";
+				form.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(form.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("My Quilt Patterns"), true);
 				click(module.fileMenuUtility.menuItemFileSave);
 
 				// With the QuiltPatterns table open, the pattern's form stores Excellent and another website.
@@ -457,6 +458,13 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal("Paws " + unique, saved["QUILTPATTERNDESCRIPTION"].ToString());
 				Assert.Equal(url, saved["QUILTPATTERNURL"].ToString());
 				Assert.Equal(605, Convert.ToInt32(saved["QUILTPATTERNRATINGID"]));
+
+				// Tools > Delete QuiltPattern of it in the tree takes it out of the table.
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == "Bear Paw " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+				Assert.DoesNotContain(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Bear Paw " + unique);
 			});
 		}
 
