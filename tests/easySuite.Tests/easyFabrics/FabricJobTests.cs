@@ -1088,8 +1088,15 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal("Coral " + unique, saved["FABRICDESCRIPTION"].ToString());
 				Assert.Equal("http://127.0.0.1:8790/fabrics/coral-" + unique, saved["FABRICURL"].ToString());
 				Assert.Equal(505, Convert.ToInt32(saved["FABRICRATINGID"]));
-				// The fabric's form counts as changed after the table's Save (as before), and asks at the close.
-				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+
+				// Tools > Delete Fabric of it in the tree takes it out of the table (its form, changed after the table's Save, and the
+				// table at the close ask to save, as before).
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == "Reef Coral " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage)
+					.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				Assert.DoesNotContain(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["FABRICNAME"].ToString() == "Reef Coral " + unique);
 			});
 		}
 
