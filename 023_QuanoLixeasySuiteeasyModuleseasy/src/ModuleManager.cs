@@ -2759,6 +2759,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
+                                // The form's ticks, saved or not, are set again after the reload (as its line is), and
+                                // it stays as changed as it was.
+                                CheckedListBox categoryItemsListBox = chartView.currentForm.checkedListBoxFabricCategoryItems;
+                                object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
+                                categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                bool isDirty = chartView.currentForm.IsDirty;
+
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
                                 int categoryID = chartView.currentForm.GetCategoryID("Fabrics");
                                 if (currentDataView == null)
@@ -2770,6 +2777,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                     chartView.currentForm.categoryItemsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxFabricCategoryItems, categoryID);
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    int checkedItemIndex = categoryItemsListBox.Items.IndexOf(checkedItem.ToString());
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxFabricCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
                             }
@@ -2807,6 +2823,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
+                                // The form's ticks, saved or not, are set again after the reload, and it stays as
+                                // changed as it was.
+                                CheckedListBox keywordsListBox = chartView.currentForm.checkedListBoxFabricKeywords;
+                                object[] checkedKeywords = new object[keywordsListBox.CheckedItems.Count];
+                                keywordsListBox.CheckedItems.CopyTo(checkedKeywords, 0);
+                                bool isDirty = chartView.currentForm.IsDirty;
+
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricKeywords);
                                 if (currentDataView == null)
                                 {
@@ -2817,6 +2840,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                     chartView.currentForm.keywordsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords, chartView.currentForm.keywordsDataTable);
+                                foreach (object checkedKeyword in checkedKeywords)
+                                {
+                                    int checkedKeywordIndex = keywordsListBox.Items.IndexOf(checkedKeyword.ToString());
+                                    if (checkedKeywordIndex >= 0)
+                                    {
+                                        keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
+                                    }
+                                }
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxFabricKeywords.Refresh();
                                 chartView.currentForm.Refresh();
                             }
@@ -2858,6 +2890,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 if (chartView.currentForm != null)
                                 {
+                                    // The rating the form shows, saved or not, is selected again, and the form stays as
+                                    // changed as it was.
+                                    string ratingShown = chartView.currentForm.comboBoxFabricRating.Text;
+                                    bool isDirty = chartView.currentForm.IsDirty;
                                     chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxFabricRating);
                                     int ratingID = 0;
                                     // The rating id from the fabric's current row is kept so the
@@ -2878,6 +2914,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                         chartView.currentForm.ratingsDataTable = currentDataView.Table;
                                     }
                                     chartView.currentForm.LoadRatingsComboBox(chartView.currentForm.comboBoxFabricRating, ratingID);
+                                    chartView.currentForm.comboBoxFabricRating.SelectedIndex = chartView.currentForm.comboBoxFabricRating.FindStringExact(ratingShown);
+                                    chartView.currentForm.IsDirty = isDirty;
                                     chartView.currentForm.comboBoxFabricRating.Refresh();
                                     chartView.currentForm.Refresh();
                                 }
@@ -2914,6 +2952,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             // The line the fabric shows, saved or not, is selected again: LoadFabricLineComboBox
                             // selects the line of the row the form opened on, none for a fabric made with File > New.
                             object lineShown = chartView.currentForm.comboBoxFabricLine.SelectedItem;
+                            bool isDirty = chartView.currentForm.IsDirty;
                             chartView.currentForm.linesDataTable = (currentDataView == null) ? null : currentDataView.Table;
                             chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxFabricLine);
                             chartView.currentForm.LoadFabricLineComboBox();
@@ -2921,6 +2960,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 chartView.currentForm.comboBoxFabricLine.SelectedItem = lineShown;
                             }
+                            chartView.currentForm.IsDirty = isDirty;
                             chartView.currentForm.comboBoxFabricLine.Refresh();
                         }
                     }

@@ -1089,14 +1089,44 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal("http://127.0.0.1:8790/fabrics/coral-" + unique, saved["FABRICURL"].ToString());
 				Assert.Equal(505, Convert.ToInt32(saved["FABRICRATINGID"]));
 
-				// Tools > Delete Fabric of it in the tree takes it out of the table (its form, changed after the table's Save, and the
-				// table at the close ask to save, as before).
+				// Tools > Delete Fabric of it in the tree takes it out of the table.
 				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == "Reef Coral " + unique);
-				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage)
-					.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
 				Assert.DoesNotContain(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["FABRICNAME"].ToString() == "Reef Coral " + unique);
+			});
+		}
+
+		[Fact]
+		public void AnOpenFabricFormKeepsItsTicksAndRatingThroughASaveOfTheFabricsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Kelp " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/kelp";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Solid"), true);
+				form.comboBoxFabricRating.SelectedIndex = form.comboBoxFabricRating.FindStringExact("4 Stars");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Fabrics table's Add of another fabric, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Reef Sea " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The fabric's form still shows its ticks and rating, unchanged.
+				Assert.Equal(new object[] { "Batiks" }, form.checkedListBoxFabricCategoryItems.CheckedItems.Cast<object>());
+				Assert.Equal(new object[] { "Solid" }, form.checkedListBoxFabricKeywords.CheckedItems.Cast<object>());
+				Assert.Equal("4 Stars", form.comboBoxFabricRating.Text.Trim());
+				Assert.False(form.IsDirty);
 			});
 		}
 
