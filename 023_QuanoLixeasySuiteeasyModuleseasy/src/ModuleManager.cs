@@ -2022,8 +2022,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
 
         #region Panel Methods
         /// <summary>
-        /// Fabric charts reload their category and keyword lists, and links charts apply their
-        /// filter again. The result is true when at least one chart was refreshed.
+        /// Fabric charts reload their category and keyword lists, links charts apply their filter
+        /// again, and the Fabrics table takes in the fabrics stored. The result is true when at
+        /// least one chart was refreshed.
         /// </summary>
         public bool UpdateOpenCharts()
         {
@@ -2065,13 +2066,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         }
                     }
                 }
+                this.ReloadFabricsInOpenCharts();
             }
             return blnReturnValue;
         }
 
         /// <summary>
-        /// Closes every fabric chart showing the deleted fabric and filters every links chart
-        /// again. The result is always false.
+        /// Closes every fabric chart showing the deleted fabric, filters every links chart again
+        /// and has the Fabrics table take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int fabricID)
         {
@@ -2104,6 +2106,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         }
                     }
                 }
+                this.ReloadFabricsInOpenCharts();
             }
             return blnReturnValue;
         }
@@ -2756,6 +2759,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
+                                // The form's ticks, saved or not, are set again after the reload (as its line is), and
+                                // it stays as changed as it was.
+                                CheckedListBox categoryItemsListBox = chartView.currentForm.checkedListBoxFabricCategoryItems;
+                                object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
+                                categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
+                                bool isDirty = chartView.currentForm.IsDirty;
+
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
                                 int categoryID = chartView.currentForm.GetCategoryID("Fabrics");
                                 if (currentDataView == null)
@@ -2767,6 +2777,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                     chartView.currentForm.categoryItemsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxFabricCategoryItems, categoryID);
+                                foreach (object checkedItem in checkedItems)
+                                {
+                                    int checkedItemIndex = categoryItemsListBox.Items.IndexOf(checkedItem.ToString());
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxFabricCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
                             }
@@ -2804,6 +2823,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
+                                // The form's ticks, saved or not, are set again after the reload, and it stays as
+                                // changed as it was.
+                                CheckedListBox keywordsListBox = chartView.currentForm.checkedListBoxFabricKeywords;
+                                object[] checkedKeywords = new object[keywordsListBox.CheckedItems.Count];
+                                keywordsListBox.CheckedItems.CopyTo(checkedKeywords, 0);
+                                bool isDirty = chartView.currentForm.IsDirty;
+
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricKeywords);
                                 if (currentDataView == null)
                                 {
@@ -2814,6 +2840,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                     chartView.currentForm.keywordsDataTable = currentDataView.Table;
                                 }
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords, chartView.currentForm.keywordsDataTable);
+                                foreach (object checkedKeyword in checkedKeywords)
+                                {
+                                    int checkedKeywordIndex = keywordsListBox.Items.IndexOf(checkedKeyword.ToString());
+                                    if (checkedKeywordIndex >= 0)
+                                    {
+                                        keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
+                                    }
+                                }
+                                chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxFabricKeywords.Refresh();
                                 chartView.currentForm.Refresh();
                             }
@@ -2855,6 +2890,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 if (chartView.currentForm != null)
                                 {
+                                    // The rating the form shows, saved or not, is selected again, and the form stays as
+                                    // changed as it was.
+                                    string ratingShown = chartView.currentForm.comboBoxFabricRating.Text;
+                                    bool isDirty = chartView.currentForm.IsDirty;
                                     chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxFabricRating);
                                     int ratingID = 0;
                                     // The rating id from the fabric's current row is kept so the
@@ -2875,6 +2914,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                         chartView.currentForm.ratingsDataTable = currentDataView.Table;
                                     }
                                     chartView.currentForm.LoadRatingsComboBox(chartView.currentForm.comboBoxFabricRating, ratingID);
+                                    chartView.currentForm.comboBoxFabricRating.SelectedIndex = chartView.currentForm.comboBoxFabricRating.FindStringExact(ratingShown);
+                                    chartView.currentForm.IsDirty = isDirty;
                                     chartView.currentForm.comboBoxFabricRating.Refresh();
                                     chartView.currentForm.Refresh();
                                 }
@@ -2911,6 +2952,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             // The line the fabric shows, saved or not, is selected again: LoadFabricLineComboBox
                             // selects the line of the row the form opened on, none for a fabric made with File > New.
                             object lineShown = chartView.currentForm.comboBoxFabricLine.SelectedItem;
+                            bool isDirty = chartView.currentForm.IsDirty;
                             chartView.currentForm.linesDataTable = (currentDataView == null) ? null : currentDataView.Table;
                             chartView.currentForm.ClearComboBox(chartView.currentForm.comboBoxFabricLine);
                             chartView.currentForm.LoadFabricLineComboBox();
@@ -2918,6 +2960,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 chartView.currentForm.comboBoxFabricLine.SelectedItem = lineShown;
                             }
+                            chartView.currentForm.IsDirty = isDirty;
                             chartView.currentForm.comboBoxFabricLine.Refresh();
                         }
                     }
@@ -2933,7 +2976,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
         }
         /// <summary>
         /// The charts that show fabrics as linked panels (by category, by keyword, My Inventory,
-        /// My Wish List) read them again, so an added or renamed fabric shows there too.
+        /// My Wish List) read them again, so an added or renamed fabric shows there too, and the
+        /// Fabrics table takes in the fabrics stored.
         /// </summary>
         public void ReloadFabricsInOpenCharts(DataView currentDataView)
         {
@@ -2951,6 +2995,38 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             chartView.currentLinksView.dataTable = null;
                             chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                        }
+
+                        // The Fabrics table, unless it sends this reload itself, takes in the fabrics as stored
+                        // (a fabric form's Save, a delete): each row takes the stored values of the columns it has
+                        // not changed itself, a row not changed stays so, and the table stays as changed as it
+                        // was, so its Save no longer writes older values back.
+                        if ((chartView != null) && (chartView.CurrentChartType == IChartView.ChartTypes.Fabrics) && (chartView.currentGrid != null)
+                            && (chartView.currentGrid.CurrentDataView != currentDataView))
+                        {
+                            Fabrics fabricsDAO = new Fabrics();
+                            DataTable savedDataTable = fabricsDAO.Load();
+                            bool isDirty = chartView.currentGrid.IsDirty;
+                            foreach (DataRow dataRow in chartView.currentGrid.dataTable.Select("", "", DataViewRowState.Unchanged | DataViewRowState.ModifiedCurrent))
+                            {
+                                DataRow savedDataRow = fabricsDAO.Find(savedDataTable, Convert.ToInt32(dataRow[fabricsDAO.FIELD_FABRICID].ToString()));
+                                bool isChanged = dataRow.RowState == DataRowState.Modified;
+                                foreach (string fieldName in new string[] { fabricsDAO.FIELD_FABRICLINEID, fabricsDAO.FIELD_FABRICNAME, fabricsDAO.FIELD_FABRICURL,
+                                    fabricsDAO.FIELD_FABRICDESCRIPTION, fabricsDAO.FIELD_FABRICCOLORFAMILYID, fabricsDAO.FIELD_FABRICRATINGID,
+                                    fabricsDAO.FIELD_FABRICIMAGEFILENAME, fabricsDAO.FIELD_FABRICEMBEDDEDIMAGE, fabricsDAO.FIELD_FABRICISDELETED })
+                                {
+                                    if (savedDataRow != null && (!isChanged || dataRow[fieldName, DataRowVersion.Original].Equals(dataRow[fieldName])))
+                                    {
+                                        dataRow[fieldName] = savedDataRow[fieldName];
+                                    }
+                                }
+                                if (!isChanged)
+                                {
+                                    dataRow.AcceptChanges();
+                                }
+                            }
+                            chartView.currentGrid.IsDirty = isDirty;
+                            fabricsDAO = null;
                         }
                     }
                 }

@@ -1230,6 +1230,114 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricAddedAndEditedInTheFabricsTableIsStoredWithTheRatingAndColorFamilyPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				Action<FabricAddEditItemView, string> rate = (v, name) => v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact(name);
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Reef Teal " + unique; rate(v, "4 Stars"); v.comboBoxColorFamily.SelectedItem = "Blues"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<DataRow> saved = () => new Fabrics().Load().Select("FABRICNAME = 'Reef Teal " + unique + "'").Single();
+				Assert.Equal(new[] { 504, 3 }, new[] { Convert.ToInt32(saved()["FABRICRATINGID"]), Convert.ToInt32(saved()["FABRICCOLORFAMILYID"]) });
+
+				// Its Edit: 2 Stars, Greens.
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == "Reef Teal " + unique);
+				driver.On<FabricAddEditItemView>(v => { rate(v, "2 Stars"); v.comboBoxColorFamily.SelectedItem = "Greens"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { 502, 2 }, new[] { Convert.ToInt32(saved()["FABRICRATINGID"]), Convert.ToInt32(saved()["FABRICCOLORFAMILYID"]) });
+			});
+		}
+
+		[Fact]
+		public void AFabricFormsSaveShowsInTheOpenFabricsTableWhoseSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				var form = record.currentForm;
+				ComboBox rating = form.comboBoxFabricRating;
+				form.textBoxName.Text = "Reef Coral " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/coral";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				rating.SelectedIndex = rating.FindStringExact("1 Star");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// With the Fabrics table open on Island Batiks, the fabric's form stores 5 Stars and another website.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				record.Activate();
+				Application.DoEvents();
+				rating.SelectedIndex = rating.FindStringExact("5 Stars");
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/coral-" + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The table's Edit of the fabric shows 5 Stars, and a description changed there and saved keeps both.
+				table.Activate();
+				Application.DoEvents();
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == "Reef Coral " + unique);
+				string shown = null;
+				driver.On<FabricAddEditItemView>(v => { shown = v.comboBoxFabricRating.Text; v.textBoxDescription.Text = "Coral " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("5 Stars", shown.Trim());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new Fabrics().Find(form.currentID);
+				Assert.Equal("Coral " + unique, saved["FABRICDESCRIPTION"].ToString());
+				Assert.Equal("http://127.0.0.1:8790/fabrics/coral-" + unique, saved["FABRICURL"].ToString());
+				Assert.Equal(505, Convert.ToInt32(saved["FABRICRATINGID"]));
+
+				// Tools > Delete Fabric of it in the tree takes it out of the table.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == "Reef Coral " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				Assert.DoesNotContain(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["FABRICNAME"].ToString() == "Reef Coral " + unique);
+			});
+		}
+
+		[Fact]
+		public void AnOpenFabricFormKeepsItsTicksAndRatingThroughASaveOfTheFabricsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Kelp " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/kelp";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Solid"), true);
+				form.comboBoxFabricRating.SelectedIndex = form.comboBoxFabricRating.FindStringExact("4 Stars");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Fabrics table's Add of another fabric, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Reef Sea " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The fabric's form still shows its ticks and rating, unchanged.
+				Assert.Equal(new object[] { "Batiks" }, form.checkedListBoxFabricCategoryItems.CheckedItems.Cast<object>());
+				Assert.Equal(new object[] { "Solid" }, form.checkedListBoxFabricKeywords.CheckedItems.Cast<object>());
+				Assert.Equal("4 Stars", form.comboBoxFabricRating.Text.Trim());
+				Assert.False(form.IsDirty);
+			});
+		}
+
+		[Fact]
 		public void AnInventoryEntryAddedOnAMakersLineTakesAFabricOfThatLineWhereTwoMakersHaveALineOfTheName()
 		{
 			run((suite, module, driver) =>
