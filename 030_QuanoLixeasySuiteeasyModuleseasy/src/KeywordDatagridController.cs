@@ -92,6 +92,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                 {
                     this.moduleKeywordsDataTable = moduleKeywords.Load();
                 }
+                // A keyword added since the links were read has its link written at once
+                // (Keywords.AddModuleKeyword): the links the table lacks are taken in from the store first.
+                foreach (DataRow link in moduleKeywords.Load().Select(moduleKeywords.FIELD_MODULEKEYWORDKEYWORDID + " = " + keywordID))
+                {
+                    if (this.moduleKeywordsDataTable.Select(moduleKeywords.FIELD_MODULEKEYWORDID + " = " + link[moduleKeywords.FIELD_MODULEKEYWORDID]).Length == 0)
+                    {
+                        this.moduleKeywordsDataTable.ImportRow(link);
+                    }
+                }
                 moduleKeywords.Remove(this.moduleKeywordsDataTable, currentModule.currentModuleID, keywordID);
             }
 

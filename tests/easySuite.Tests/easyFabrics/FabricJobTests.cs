@@ -1602,6 +1602,54 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AKeywordAddedAndDeletedBeforeSaveIsNotStored()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: twice the panel's Add and Tools > Delete Row, Yes (the first delete loads the links); File > Save All.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				int id = 0;
+				foreach (string name in new[] { "Spare " + unique, "Dots " + unique })
+				{
+					driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					int row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name);
+					id = Convert.ToInt32(chart.currentGrid.CurrentDataView[row]["KEYWORDID"]);
+					chart.currentGrid.CurrentCell = new DataGridCell(row, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+
+				// Neither keyword is stored live, and the link of the last is stored deleted.
+				Assert.All(new Keywords().Load().Select("KEYWORDNAME LIKE '% " + unique + "'"), k => Assert.True(Convert.ToBoolean(k["KEYWORDISDELETED"])));
+				Assert.All(new ModuleKeywords().Load().Select("MODULEKEYWORDKEYWORDID = " + id), l => Assert.True(Convert.ToBoolean(l["MODULEKEYWORDISDELETED"])));
+			});
+		}
+
+		[Fact]
+		public void AShippedKeywordDeletedAndSavedIsStoredDeletedAndUndoStoresItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: Solid clicked, Tools > Delete Row, Yes, File > Save All; Edit > Undo, File > Save All.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Solid"), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(Convert.ToBoolean(new Keywords().Load(501).Rows[0]["KEYWORDISDELETED"]));
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.False(Convert.ToBoolean(new Keywords().Load(501).Rows[0]["KEYWORDISDELETED"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);

@@ -312,6 +312,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 				prmArray[KEYWORDNAME_INDEX] = prm;
 
 				bool recordSuccess = dataAccessLayerHandler.ExecuteSproc(SP_INSERT, prmArray, dataAccessLayerHandler.UserConnectionString);
+
+				// KEYWORD_INSERT stores the keyword as not deleted: one first stored with its flag set (added
+				// and deleted again before the save, or a shipped keyword deleted) goes on to Update, which
+				// stores the flag through Delete.
+				if (dataAccessLayerHandler.ConvertStringToBoolean(systemDataRow[FIELD_KEYWORDISDELETED].ToString()))
+				{
+					userDataTable = Update(userDataTable, systemDataRow, currentChangeCodeText);
+				}
 			}
 
 			dataAccessLayerHandler = null;
