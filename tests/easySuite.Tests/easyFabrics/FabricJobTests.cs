@@ -1650,6 +1650,27 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AColumnDeletedAndSavedIsStoredDeletedAndUndoStoresItBack()
+		{
+			run((suite, module, driver) =>
+			{
+				// Columns, chart type Fabrics: FABRICURL clicked, the panel's Delete, Yes, File > Save All; Edit > Undo, File > Save All.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesColumns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Fabrics";
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["COLUMNMAPPINGNAME"].ToString() == "FABRICURL"), 1);
+				module.EnableEditButtons();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(Convert.ToBoolean(new Columns().Load(503).Rows[0]["COLUMNISDELETED"]));
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.False(Convert.ToBoolean(new Columns().Load(503).Rows[0]["COLUMNISDELETED"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);

@@ -39,6 +39,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         public readonly string SP_INSERT = "COLUMN_INSERT";
         public readonly string SP_UPDATE = "COLUMN_UPDATE";
         public readonly string SP_DELETE = "COLUMN_DELETE";
+        public readonly string SP_UPDATE_ISDELETED = "COLUMN_UPDATE_ISDELETED";
 
         /// <summary>
         /// These positions decide where each parameter sits in the array sent to a stored
@@ -63,6 +64,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         public readonly string COLUMNWIDTH_PARAMETERNAME = "@ColumnWidth";
         public readonly string COLUMNALIGNMENT_PARAMETERNAME = "@ColumnAlignment";
         public readonly string COLUMNCHANGECODE_PARAMETERNAME = "@ColumnChangeCode";
+        public readonly string COLUMNISDELETED_PARAMETERNAME = "@ColumnIsDeleted";
 
         /// <summary>
         /// Holds the last id handed out by this instance. It starts at 0.
@@ -342,6 +344,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                 sqlParameters[COLUMNALIGNMENT_INDEX] = sqlParameter;
 
                 bool result = UserDAOHandler.ExecuteSproc(SP_INSERT, sqlParameters, UserDAOHandler.UserConnectionString);
+
+                // COLUMN_INSERT stores the column as not deleted: one first stored with its flag set goes
+                // on to Update, which writes the flag.
+                if (UserDAOHandler.ConvertStringToBoolean(systemDataRow[FIELD_COLUMNISDELETED].ToString()))
+                {
+                    userDataTable = Update(userDataTable, systemDataRow, currentChangeCodeText);
+                }
             }
 
             UserDAOHandler = null;
@@ -416,6 +425,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
                     bool result = UserDAOHandler.ExecuteSproc(SP_UPDATE, sqlParameters, UserDAOHandler.UserConnectionString);
                 }
+
+                // COLUMN_UPDATE does not write the deleted flag (a column deleted, or brought back by
+                // Undo): it is written on its own.
+                OleDbParameter[] flagParameters = new OleDbParameter[2];
+                flagParameters[0] = new OleDbParameter(COLUMNISDELETED_PARAMETERNAME, UserDAOHandler.ConvertBooleanToInt(UserDAOHandler.ConvertStringToBoolean(systemDataRow[FIELD_COLUMNISDELETED].ToString())));
+                flagParameters[1] = new OleDbParameter(COLUMNID_PARAMETERNAME, systemDataRow[FIELD_COLUMNID]);
+                UserDAOHandler.ExecuteSproc(SP_UPDATE_ISDELETED, flagParameters, UserDAOHandler.UserConnectionString);
             }
 
             UserDAOHandler = null;
