@@ -578,9 +578,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
 
                     if (checkListBoxItemchecked)
                     {
-                        // Add is called for every checked keyword, even when a link already
-                        // exists, unlike the category-item save, which changes an existing link.
-                        moduleItemKeywordsDAO.Add(dataTable, keywordID, currentModuleID, currentID);
+                        // A link is added only where the keyword has none, as the category-item save does.
+                        if (id == 0)
+                        {
+                            moduleItemKeywordsDAO.Add(dataTable, keywordID, currentModuleID, currentID);
+                        }
                         if (b_isdeleted)
                         {
                             moduleItemKeywordsDAO.Unremove(dataTable, id);

@@ -1042,9 +1042,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                         {
                             if (checkedListBoxFabricKeywords.Items[i].ToString() == nodeName)
                             {
-                                // Keyword links have no deleted flag here: every stored link is
-                                // checked.
-                                this.checkedListBoxFabricKeywords.SetItemChecked(i, true);
+                                // A link marked as deleted clears its box, as for category items.
+                                bool isDeleted = Convert.ToBoolean(dataRow[localModuleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
+                                this.checkedListBoxFabricKeywords.SetItemChecked(i, !isDeleted);
 
                                 break;
                             }

@@ -1671,6 +1671,47 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AKeywordUntickedInTheFabricFormStaysUntickedAndDeletedThroughItsLaterSaves()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, Solid and Floral ticked, File > Save; an edit, Save; both unticked, Save; an edit, Save.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				CheckedListBox keywords = form.checkedListBoxFabricKeywords;
+				form.textBoxName.Text = "Tide " + unique;
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				foreach (bool ticked in new[] { true, false })
+				{
+					keywords.SetItemChecked(keywords.Items.IndexOf("Solid"), ticked);
+					keywords.SetItemChecked(keywords.Items.IndexOf("Floral"), ticked);
+					foreach (string url in new[] { "tide", "tide-" + unique })
+					{
+						form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/" + url;
+						module.fileMenuUtility.menuItemFileSave.PerformClick();
+					}
+				}
+
+				// The form shows neither ticked, and the fabric has no live keyword link.
+				Assert.Empty(keywords.CheckedItems);
+				Assert.All(new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Rows.Cast<DataRow>(), l => Assert.True(Convert.ToBoolean(l["MODULEITEMKEYWORDISDELETED"])));
+
+				// Meadow Solids Snow's form (a shipped fabric and link) opened from the tree, Solid unticked, Save; ticked again, Save.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Text == "Meadow Solids Snow");
+				module.availableFabricsPanelView.currentTreeViewView.treeView_DoubleClick(tree, EventArgs.Empty);
+				keywords = module.openChartsManager.currentChart.currentForm.checkedListBoxFabricKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf("Solid"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(keywords.CheckedItems);
+				Assert.True(Convert.ToBoolean(new ModuleItemKeywords().LoadByModuleItem(5, 1).Rows[0]["MODULEITEMKEYWORDISDELETED"]));
+				keywords.SetItemChecked(keywords.Items.IndexOf("Solid"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.False(Convert.ToBoolean(new ModuleItemKeywords().LoadByModuleItem(5, 1).Rows[0]["MODULEITEMKEYWORDISDELETED"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);

@@ -300,6 +300,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 				bool result = daoHandler.ExecuteSproc(SP_INSERT, 
 					sqlParameters, 
 					daoHandler.UserConnectionString);
+
+				// MODULEITEMKEYWORD_INSERT stores the link as not deleted: one first stored with its flag
+				// set (a shipped fabric's keyword unticked) goes on to Update, which stores the flag.
+				if (daoHandler.ConvertStringToBoolean(systemDataRow[FIELD_MODULEITEMKEYWORDISDELETED].ToString()))
+				{
+					userDataTable = Update(userDataTable, systemDataRow, currentChangeCodeText);
+				}
 			}
 
 		    daoHandler = null;
