@@ -412,8 +412,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                 this.saveChart(this.openChartsManager.currentChart);
                                 
                                 // Only the first save of a record adds it to the recent-file list.
-                                // Later saves of the same chart leave the list alone.
-                                if (isNewRecord == true)
+                                // Later saves of the same chart leave the list alone. A fabric chart has no path,
+                                // so it gets no entry: one without a name opens nothing.
+                                if (isNewRecord == true && this.openChartsManager.currentChart.currentFilePath != "")
                                 {
                                     int chartTypeID = this.openChartsManager.GetChartTypeID(this.openChartsManager.currentChart);
                                     this.AddToMRU(this.openChartsManager.currentChart.currentFilePath, chartTypeID); 
@@ -1066,6 +1067,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
         /// </summary>
         public override void AddMRUMenuItem(string mruFileName, string mruMenuName, int mruChartTypeID)
         {
+            // An entry without a name opens nothing (a chart with no path, or a row stored so before): it is neither
+            // added nor shown.
+            if (mruMenuName == "")
+            {
+                return;
+            }
 
             // An existing item with this name is removed first so the menu never shows it twice.
             // This also removes the stored row, which AddToMRU recreates at the end.

@@ -1712,6 +1712,27 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void OpeningAndSavingTheFabricsTableOrANewFabricStoresNoRecentEntryWithoutAName()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Fabrics, File > Save All, the table again; File > New, a fabric filled in, File > Save.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Dune " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/dune";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Empty(new MRUs().Load().Select("MRUMENUNAME = '' OR MRUMENUNAME IS NULL"));
+				Assert.DoesNotContain(module.fileMenuUtility.parentMenuItem.MenuItems.Cast<MenuItem>(), m => m.Text == "");
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
