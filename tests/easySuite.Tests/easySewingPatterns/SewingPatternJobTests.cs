@@ -93,6 +93,20 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ToolsEditSewingPatternWithNoChartOpenOpensThePatternPickedInTheTree()
+		{
+			run((suite, module, driver) =>
+			{
+				Assert.Null(module.openChartsManager.currentChart);
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == "Sample pattern" && Convert.ToInt32(((DataRow)n.Tag)["SEWINGPATTERNID"]) == 1901);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditSewingPattern.PerformClick();
+				Assert.IsType<SewingPatternChartView>(module.openChartsManager.currentChart);
+				Assert.Equal(1901, module.openChartsManager.currentChart.currentForm.currentID);
+			});
+		}
+
+		[Fact]
 		public void PicturesAreAddedInThePictureFormPagedInTheViewerAndRemoved()
 		{
 			string front = Path.Combine(fixture.Root, "front-" + unique + ".png");

@@ -962,15 +962,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			mdiParentRefresh();
 			if(isMenuItemAvailable(menuItemToolsEditSewingPattern) == true)
 			{	
-				if (openChartsManager != null &&
-					openChartsManager.currentChart != null)
+				if (openChartsManager != null)
 				{
 					// The same three chart types as in Add send Edit to the links view. Otherwise
 					// the sewing pattern selected in the tree is opened or brought forward.
 					bool saveChartFirst = false;
 					int sewingPatternTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
 						((int)IChartView.ChartTypes.Default).ToString());
-					switch(openChartsManager.currentChart.CurrentChartTypeID)
+					switch((openChartsManager.currentChart != null) ? openChartsManager.currentChart.CurrentChartTypeID : sewingPatternTypeID)
 					{	
 						case (int)IChartView.ChartTypes.Matches:
 							saveChartFirst = true;
