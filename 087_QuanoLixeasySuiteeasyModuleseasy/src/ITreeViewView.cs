@@ -728,6 +728,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 			BeginUpdate();
 
             Nodes.Clear();
+            // Mono's tree keeps a selected node taken away with its parent as SelectedNode, where
+            // .NET's has none left once its nodes are cleared.
+            SelectedNode = null;
             moduleItemCategoryItemDataTable = null;
             if (treeViewController != null)
             {

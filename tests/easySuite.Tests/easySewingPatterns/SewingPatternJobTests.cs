@@ -107,6 +107,36 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ToolsDeleteAfterASaveThatReloadsTheTreeAsksAboutNoPatternNotShownPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "S-" + unique;
+				chart.currentForm.textBoxName.Text = "Shift " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == "Shift " + unique);
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView table = systemTable(module, tools.menuItemToolsSystemTablesCategoryItems);
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				DataRowView added = table.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added);
+				added["CATEGORYITEMNAME"] = "Coats " + unique;
+				added.EndEdit();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Save builds the tree anew, with no node picked: Tools > Delete SewingPattern asks about none.
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "No"); }, DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteSewingPattern.PerformClick();
+				Assert.Null(asked);
+			});
+		}
+
+		[Fact]
 		public void PicturesAreAddedInThePictureFormPagedInTheViewerAndRemoved()
 		{
 			string front = Path.Combine(fixture.Root, "front-" + unique + ".png");
