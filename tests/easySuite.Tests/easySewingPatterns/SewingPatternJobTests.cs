@@ -492,6 +492,13 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal("Wrapped " + unique, saved["SEWINGPATTERNDESCRIPTION"].ToString());
 				Assert.Equal("W2-" + unique, saved["SEWINGPATTERNNUMBER"].ToString());
 				Assert.Equal(1905, Convert.ToInt32(saved["SEWINGPATTERNRATINGID"]));
+
+				// Tools > Delete SewingPattern of it in the tree takes it out of the table.
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == "Wrap Dress " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+				Assert.DoesNotContain(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["SEWINGPATTERNNAME"].ToString() == "Wrap Dress " + unique);
 			});
 		}
 

@@ -1956,8 +1956,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern and filters every links chart
-        /// again. The result is always false.
+        /// Closes every pattern chart showing the deleted pattern, filters every links chart again
+        /// and has the SewingPatterns table take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int sewingPatternID)
         {
@@ -1990,6 +1990,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         }
                     }
                 }
+                this.ReloadSewingPatternsInOpenCharts();
             }
             return blnReturnValue;
         }
