@@ -107,6 +107,21 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ToolsAddSewingPatternWithNoChartOpenOpensANewPatternInTheCategoryPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				Assert.Null(module.openChartsManager.currentChart);
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Skirts");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddSewingPattern.PerformClick();
+				Assert.IsType<SewingPatternChartView>(module.openChartsManager.currentChart);
+				Assert.True(module.openChartsManager.currentChart.currentForm.checkedListBoxSewingPatternCategoryItems.CheckedItems.Contains("Skirts"));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void ToolsDeleteAfterASaveThatReloadsTheTreeAsksAboutNoPatternNotShownPicked()
 		{
 			run((suite, module, driver) =>

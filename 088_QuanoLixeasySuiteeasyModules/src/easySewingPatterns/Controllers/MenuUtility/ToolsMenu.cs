@@ -866,19 +866,18 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			mdiParentRefresh();
 			if(isMenuItemAvailable(menuItemToolsAddSewingPattern) == true)
 			{	
-				if (openChartsManager != null &&
-					openChartsManager.currentChart != null)
+				if (openChartsManager != null)
 				{
 					// Matches, ColorStops and Patenes charts route Add to the chart's links view.
-					// Every other chart type opens a new default chart, seeded with the selected
-					// category when there is one.
+					// Every other chart type, and no chart open, opens a new default chart, seeded
+					// with the selected category when there is one.
 					bool saveChartFirst = false;
 
 					// Parsing the integer string of Default returns Default itself. The result
 					// always equals (int)IChartView.ChartTypes.Default.
 					int sewingPatternTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
 						((int)IChartView.ChartTypes.Default).ToString());
-					switch(openChartsManager.currentChart.CurrentChartTypeID)
+					switch((openChartsManager.currentChart != null) ? openChartsManager.currentChart.CurrentChartTypeID : sewingPatternTypeID)
 					{
 						case (int)IChartView.ChartTypes.Matches:					
 							saveChartFirst = true;
