@@ -122,6 +122,21 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ToolsDeleteSewingPatternWithNoChartOpenAsksAboutThePatternPickedInTheTree()
+		{
+			run((suite, module, driver) =>
+			{
+				Assert.Null(module.openChartsManager.currentChart);
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == "Sample pattern" && Convert.ToInt32(((DataRow)n.Tag)["SEWINGPATTERNID"]) == 1901);
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "No"); }, DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+				Assert.Contains("Sample pattern", asked);
+			});
+		}
+
+		[Fact]
 		public void ToolsDeleteAfterASaveThatReloadsTheTreeAsksAboutNoPatternNotShownPicked()
 		{
 			run((suite, module, driver) =>

@@ -1070,15 +1070,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			mdiParentRefresh();
 			if(isMenuItemAvailable(menuItemToolsDeleteSewingPattern) == true)
 			{
-				// Delete needs an open current chart even for the tree path. With no chart open,
-				// nothing is deleted.
-				if (openChartsManager != null &&
-					openChartsManager.currentChart != null)
+				if (openChartsManager != null)
 				{
 					bool saveChartFirst = false;
 					int sewingPatternTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
 						((int)IChartView.ChartTypes.Default).ToString());
-					switch(openChartsManager.currentChart.CurrentChartTypeID)
+					switch((openChartsManager.currentChart != null) ? openChartsManager.currentChart.CurrentChartTypeID : sewingPatternTypeID)
 					{	
 						case (int)IChartView.ChartTypes.Matches:
 							saveChartFirst = true;
