@@ -93,6 +93,80 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ToolsEditSewingPatternWithNoChartOpenOpensThePatternPickedInTheTree()
+		{
+			run((suite, module, driver) =>
+			{
+				Assert.Null(module.openChartsManager.currentChart);
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == "Sample pattern" && Convert.ToInt32(((DataRow)n.Tag)["SEWINGPATTERNID"]) == 1901);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditSewingPattern.PerformClick();
+				Assert.IsType<SewingPatternChartView>(module.openChartsManager.currentChart);
+				Assert.Equal(1901, module.openChartsManager.currentChart.currentForm.currentID);
+			});
+		}
+
+		[Fact]
+		public void ToolsAddSewingPatternWithNoChartOpenOpensANewPatternInTheCategoryPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				Assert.Null(module.openChartsManager.currentChart);
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Skirts");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddSewingPattern.PerformClick();
+				Assert.IsType<SewingPatternChartView>(module.openChartsManager.currentChart);
+				Assert.True(module.openChartsManager.currentChart.currentForm.checkedListBoxSewingPatternCategoryItems.CheckedItems.Contains("Skirts"));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteSewingPatternWithNoChartOpenAsksAboutThePatternPickedInTheTree()
+		{
+			run((suite, module, driver) =>
+			{
+				Assert.Null(module.openChartsManager.currentChart);
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == "Sample pattern" && Convert.ToInt32(((DataRow)n.Tag)["SEWINGPATTERNID"]) == 1901);
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "No"); }, DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+				Assert.Contains("Sample pattern", asked);
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteAfterASaveThatReloadsTheTreeAsksAboutNoPatternNotShownPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "S-" + unique;
+				chart.currentForm.textBoxName.Text = "Shift " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == "Shift " + unique);
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView table = systemTable(module, tools.menuItemToolsSystemTablesCategoryItems);
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				DataRowView added = table.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added);
+				added["CATEGORYITEMNAME"] = "Coats " + unique;
+				added.EndEdit();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Save builds the tree anew, with no node picked: Tools > Delete SewingPattern asks about none.
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "No"); }, DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteSewingPattern.PerformClick();
+				Assert.Null(asked);
+			});
+		}
+
+		[Fact]
 		public void PicturesAreAddedInThePictureFormPagedInTheViewerAndRemoved()
 		{
 			string front = Path.Combine(fixture.Root, "front-" + unique + ".png");
@@ -448,6 +522,13 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal("Wrapped " + unique, saved["SEWINGPATTERNDESCRIPTION"].ToString());
 				Assert.Equal("W2-" + unique, saved["SEWINGPATTERNNUMBER"].ToString());
 				Assert.Equal(1905, Convert.ToInt32(saved["SEWINGPATTERNRATINGID"]));
+
+				// Tools > Delete SewingPattern of it in the tree takes it out of the table.
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == "Wrap Dress " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+				Assert.DoesNotContain(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["SEWINGPATTERNNAME"].ToString() == "Wrap Dress " + unique);
 			});
 		}
 
