@@ -296,12 +296,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 		{
 			bool success = false;
 			IChartView chart;
+			IChartView keptChart = null;
 
 			if (this.openedCharts != null)
 			{
 				if (chartIndex < openedCharts.Length)
 				{
 					chart = this.openedCharts[chartIndex];
+					// A chart closed behind the current one (by its menu item) leaves the current one current.
+					if (chart != this.currentChart) keptChart = this.currentChart;
 					if (chart != null)
 					{
 						this.isClosingCurrentChart = true;
@@ -348,6 +351,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 						}
 					}
 				}
+				if (keptChart != null && Array.IndexOf(this.openedCharts, keptChart) >= 0) this.SetCurrentChart(Array.IndexOf(this.openedCharts, keptChart));
 			}
 			
 			this.EnableMenuItems();

@@ -4,13 +4,17 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules;
+using QuanoLix.easySuite.easyModules.zalteRex;
 using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
 using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
 
 namespace QuanoLix.easySuite.Tests.zalteRex
@@ -200,6 +204,22 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			kept.LoadByChartType(38);
 			Assert.Equal("0", kept.Find("PROJECTDESCRIPTION")[kept.FIELD_COLUMNWIDTH].ToString());
 			Assert.Equal("100", kept.Find("PROJECTNAME")[kept.FIELD_COLUMNWIDTH].ToString());
+		}
+
+		[Fact]
+		public void ATableClosedByItsMenuItemBehindAnotherLeavesFileCloseToTheTableInFront()
+		{
+			ModuleJobs.Run<easyProject>(fixture, 3, (suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				// Keywords, behind Ratings, is closed by its menu item; File > Close then closes Ratings, the table in front.
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(new[] { typeof(ProjectsChartView) }, suite.MdiChildren.Select(f => f.GetType()).ToArray());
+			});
 		}
 
 		private static int AddInventory(string listName, int sizeID, string description)
