@@ -94,12 +94,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 				int newid = System.Convert.ToInt32(dataRow[keywords.FIELD_KEYWORDID].ToString());
 
 				//Insert datavalue to ModuleKeyword DB
-				if(moduleKeywordsDataTable == null)
+				if(moduleKeywordsDataTable == null || moduleKeywordsDataTable.GetChanges() == null)
 				{
 					// This loads without a module filter, while Delete loads only rows for the
-					// current module.
+					// current module; it is read anew while unchanged, so the link Keywords.Add
+					// stored is found and not added twice.
 					moduleKeywordsDataTable = moduleKeywords.Load();
 				}				
+				if(moduleKeywords.Find(moduleKeywordsDataTable, moduleid, newid) == null)
 				result = moduleKeywords.Add(moduleKeywordsDataTable, moduleid, newid);
 				// The table is replaced with the DAO's current table so the link just added is
 				// kept for Save.

@@ -222,6 +222,27 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void AKeywordAddedInTheKeywordsTableIsLinkedToTheModuleOnce()
+		{
+			ModuleJobs.Run<easyProject>(fixture, 3, (suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				foreach (string name in new[] { "Rex oak", "Rex pine" })
+				{
+					driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable keywords = new Keywords().Load();
+				foreach (string name in new[] { "Rex oak", "Rex pine" })
+				{
+					Assert.Single(new ModuleKeywords().Load().Select("MODULEKEYWORDKEYWORDID = " + keywords.Select("KEYWORDNAME = '" + name + "'").Single()["KEYWORDID"]));
+				}
+			});
+		}
+
 		private static int AddInventory(string listName, int sizeID, string description)
 		{
 			MyInventoryLists lists = new MyInventoryLists();
