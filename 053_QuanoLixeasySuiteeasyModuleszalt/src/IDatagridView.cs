@@ -617,6 +617,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 			if (undoData != "")
 			{
 				undoData = this.getUndoMetaData() + undoData;
+				// A cell still being typed in is ended without its text before the rows go, as
+				// easyThreads' DeleteRow ends it first: Mono's grid wrote it in when the current row
+				// was set back, the view sorted the row away and the row then at its place went.
+				if (this.DataSource != null) this.EndEdit(this.dgTableStyle.GridColumnStyles[this.CurrentCell.ColumnNumber], this.CurrentRowIndex, true);
 				// The current row is set back before the rows go, as easyFabrics' DeleteRow does: Mono's
 				// grid keeps its current row on a deleted last row and the next click throws.
 				this.SetCurrentRow(this.currentSelectedRowIndexes[this.currentSelectedRowIndexes.Length - 1] - this.currentSelectedRowIndexes.Length);

@@ -13,6 +13,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
@@ -241,6 +242,29 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 					Assert.Single(new ModuleKeywords().Load().Select("MODULEKEYWORDKEYWORDID = " + keywords.Select("KEYWORDNAME = '" + name + "'").Single()["KEYWORDID"]));
 				}
 			});
+		}
+
+		[Fact]
+		public void DeleteRowOfAKeywordWhoseNameCellIsBeingTypedInTakesThatKeyword()
+		{
+			Keywords keywords = new Keywords();
+			DataTable table = keywords.Load();
+			Assert.True(keywords.Add(table, 3, "Rex kw ash") && keywords.Add(table, 3, "Rex kw beech") && keywords.Add(table, 3, "Rex kw elm") && keywords.Save(table));
+			ModuleJobs.Run<easyProject>(fixture, 3, (suite, module, driver) =>
+			{
+				// Tools > System Tables > Keywords; a new name typed into Rex kw beech's cell, Tools > Delete Row, Yes, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				int row = grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Rex kw beech");
+				grid.UnselectAllRows();
+				((DataGrid)grid).CurrentCell = new DataGridCell(row, 1);
+				((DataGrid)grid).BeginEdit(grid.dgTableStyle.GridColumnStyles[1], row);
+				((DataGridTextBoxColumn)grid.dgTableStyle.GridColumnStyles[1]).TextBox.Text = "Rex kw zz";
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+			});
+			Assert.Equal("Rex kw ash,Rex kw elm", string.Join(",", new Keywords().LoadByModule(3).Select("KEYWORDNAME LIKE 'Rex kw *' AND KEYWORDISDELETED = false", "KEYWORDNAME").Select(r => r["KEYWORDNAME"])));
 		}
 
 		private static int AddInventory(string listName, int sizeID, string description)
