@@ -4,13 +4,18 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules;
+using QuanoLix.easySuite.easyModules.zalteRex;
 using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
 using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
 
 namespace QuanoLix.easySuite.Tests.zalteRex
@@ -200,6 +205,66 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			kept.LoadByChartType(38);
 			Assert.Equal("0", kept.Find("PROJECTDESCRIPTION")[kept.FIELD_COLUMNWIDTH].ToString());
 			Assert.Equal("100", kept.Find("PROJECTNAME")[kept.FIELD_COLUMNWIDTH].ToString());
+		}
+
+		[Fact]
+		public void ATableClosedByItsMenuItemBehindAnotherLeavesFileCloseToTheTableInFront()
+		{
+			ModuleJobs.Run<easyProject>(fixture, 3, (suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				// Keywords, behind Ratings, is closed by its menu item; File > Close then closes Ratings, the table in front.
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(new[] { typeof(ProjectsChartView) }, suite.MdiChildren.Select(f => f.GetType()).ToArray());
+			});
+		}
+
+		[Fact]
+		public void AKeywordAddedInTheKeywordsTableIsLinkedToTheModuleOnce()
+		{
+			ModuleJobs.Run<easyProject>(fixture, 3, (suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				foreach (string name in new[] { "Rex oak", "Rex pine" })
+				{
+					driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable keywords = new Keywords().Load();
+				foreach (string name in new[] { "Rex oak", "Rex pine" })
+				{
+					Assert.Single(new ModuleKeywords().Load().Select("MODULEKEYWORDKEYWORDID = " + keywords.Select("KEYWORDNAME = '" + name + "'").Single()["KEYWORDID"]));
+				}
+			});
+		}
+
+		[Fact]
+		public void DeleteRowOfAKeywordWhoseNameCellIsBeingTypedInTakesThatKeyword()
+		{
+			Keywords keywords = new Keywords();
+			DataTable table = keywords.Load();
+			Assert.True(keywords.Add(table, 3, "Rex kw ash") && keywords.Add(table, 3, "Rex kw beech") && keywords.Add(table, 3, "Rex kw elm") && keywords.Save(table));
+			ModuleJobs.Run<easyProject>(fixture, 3, (suite, module, driver) =>
+			{
+				// Tools > System Tables > Keywords; a new name typed into Rex kw beech's cell, Tools > Delete Row, Yes, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				int row = grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Rex kw beech");
+				grid.UnselectAllRows();
+				((DataGrid)grid).CurrentCell = new DataGridCell(row, 1);
+				((DataGrid)grid).BeginEdit(grid.dgTableStyle.GridColumnStyles[1], row);
+				((DataGridTextBoxColumn)grid.dgTableStyle.GridColumnStyles[1]).TextBox.Text = "Rex kw zz";
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+			});
+			Assert.Equal("Rex kw ash,Rex kw elm", string.Join(",", new Keywords().LoadByModule(3).Select("KEYWORDNAME LIKE 'Rex kw *' AND KEYWORDISDELETED = false", "KEYWORDNAME").Select(r => r["KEYWORDNAME"])));
 		}
 
 		private static int AddInventory(string listName, int sizeID, string description)
