@@ -1006,15 +1006,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 			mdiParentRefresh();
 			if(isMenuItemAvailable(menuItemToolsEditQuiltPattern) == true)
 			{	
-				if (openChartsManager != null &&
-					openChartsManager.currentChart != null)
+				if (openChartsManager != null)
 				{
 					// The same three chart types as in Add send Edit to the links view. Otherwise
 					// the quilt pattern selected in the tree is opened or brought forward.
 					bool saveChartFirst = false;
 					int quiltPatternTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
 						((int)IChartView.ChartTypes.Default).ToString());
-					switch(openChartsManager.currentChart.CurrentChartTypeID)
+					switch((openChartsManager.currentChart != null) ? openChartsManager.currentChart.CurrentChartTypeID : quiltPatternTypeID)
 					{	
 						case (int)IChartView.ChartTypes.Matches:
 							saveChartFirst = true;
@@ -1116,15 +1115,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 			mdiParentRefresh();
 			if(isMenuItemAvailable(menuItemToolsDeleteQuiltPattern) == true)
 			{
-				// Delete needs an open current chart even for the tree path. With no chart open,
-				// nothing is deleted.
-				if (openChartsManager != null &&
-					openChartsManager.currentChart != null)
+				if (openChartsManager != null)
 				{
 					bool saveChartFirst = false;
 					int quiltPatternTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes),
 						((int)IChartView.ChartTypes.Default).ToString());
-					switch(openChartsManager.currentChart.CurrentChartTypeID)
+					switch((openChartsManager.currentChart != null) ? openChartsManager.currentChart.CurrentChartTypeID : quiltPatternTypeID)
 					{	
 						case (int)IChartView.ChartTypes.Matches:
 							saveChartFirst = true;

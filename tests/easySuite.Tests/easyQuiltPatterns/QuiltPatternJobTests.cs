@@ -48,6 +48,16 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Contains(blocks.Nodes.Cast<TreeNode>(), n => n.Text == "Log Cabin");
 				Assert.Contains(blocks.Nodes.Cast<TreeNode>(), n => n.Text == "Nine Patch");
 
+				// Tools > Delete and Edit QuiltPattern with no chart open act on the pattern picked in the tree.
+				tree.SelectedNode = blocks.Nodes.Cast<TreeNode>().Single(n => n.Text == "Log Cabin");
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "No"); }, DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+				Assert.Contains("Log Cabin", asked);
+				click(module.toolsMenuUtility.menuItemToolsEditQuiltPattern);
+				Assert.Equal("Log Cabin", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+				click(module.fileMenuUtility.menuItemFileClose);
+
 				// Tools > Add QuiltPattern with no chart open opens a new pattern in the category selected in the tree.
 				tree.SelectedNode = blocks;
 				click(module.toolsMenuUtility.menuItemToolsAddQuiltPattern);
