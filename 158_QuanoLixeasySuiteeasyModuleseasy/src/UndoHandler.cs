@@ -419,12 +419,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
 
                                             case IChartView.ChartTypes.Inventory:
                                             case IChartView.ChartTypes.Favorites:
-                                                // My Inventory and My Favorites only flag a row deleted,
+                                            case IChartView.ChartTypes.Manufacturers:
+                                            case IChartView.ChartTypes.Brands:
+                                                // My Inventory, My Favorites, Manufacturers and Brands only flag a row deleted,
                                                 // and value 0 of the entry is its id: the flag is cleared,
                                                 // so the row shows again in its own list, in its place,
                                                 // with its amount, notes and match. Mono's grid, left with
                                                 // no row, takes no current row again once a row shows up
-                                                // in it so: it is unbound meanwhile and bound again.
+                                                // in it so: it is unbound meanwhile and bound again, and its
+                                                // current row, left on the row the one brought back pushed down,
+                                                // goes to the cell it shows, so the row picked below is current.
                                                 datagridView.DataSource = null;
                                                 foreach (DataRow deletedRow in datagridView.dataTable.Select(
                                                     "Convert(" + datagridView.COLUMNNAME_ROWID + ", 'System.Int32') = " + Number1))
@@ -432,6 +436,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                                     deletedRow[datagridView.COLUMNNAME_ISDELETED] = false;
                                                 }
                                                 datagridView.DataSource = datagridView.CurrentDataView;
+                                                datagridView.BindingContext[datagridView.DataSource, datagridView.DataMember].Position = datagridView.CurrentCell.RowNumber;
                                                 datagridView.IsDirty = true;
                                                 break;
 

@@ -1293,6 +1293,42 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfDeleteRowOfABrandOrAManufacturerBringsItBackAndRedoTakesItAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// A thread chart open first; Tools > System Tables > Brands, Manufacturer Sulky, Tools > Delete Row of Sulky
+				// Rayon 40, Yes, Edit > Undo, Edit > Redo; Tools > System Tables > Manufacturers, the same of the first
+				// manufacturer (T3, T31, T30, T22, T11).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Func<MenuItem, string, string[]> deleteUndoRedo = (item, manufacturer) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					if (manufacturer != null)
+					{
+						chart.currentInfoPanelView.comboBox.SelectedItem = manufacturer;
+					}
+					IDatagridView grid = chart.currentDatagridView;
+					Func<string> shown = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_NAME]));
+					string before = shown();
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(0);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					string deleted = shown();
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					Assert.Equal(before, shown());
+					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
+					Assert.Equal(deleted, shown());
+					return before.Split(',');
+				};
+				Assert.Contains("Sulky Rayon 40", deleteUndoRedo(((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes, "Sulky"));
+				Assert.Equal("Independent Designer", deleteUndoRedo(((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers, null)[0]);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
