@@ -390,6 +390,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
         #region redo_ClearRows()
         private void redo_ClearRows(string[] currentRedoArrayListDetail)
         {
+            // The rows are cleared in the chart the Clear was made in, as Undo_ClearRows brings them back there.
+            setVariables(currentRedoArrayListDetail);
             // Get Current Datagridview
             IDatagridView datagridView = getDatagridView();
             if (datagridView != null)

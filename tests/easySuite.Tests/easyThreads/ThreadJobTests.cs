@@ -1329,6 +1329,34 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void RedoOfAClearWithAnotherChartInFrontClearsTheChartTheClearWasDoneIn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two thread charts, of Red and Green and of Blue and Dark Red; Edit > Clear of the first, Yes, Edit > Undo; a
+				// click on the second, Edit > Redo (T3, T12, T11).
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView first = module.openChartsManager.currentChartView.currentDatagridView;
+				first.AddRow(1, 1);
+				first.AddRow(1, 3);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView second = module.openChartsManager.currentChartView.currentDatagridView;
+				second.AddRow(1, 4);
+				second.AddRow(1, 2);
+				rightClick(first);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				edit.menuItemEditClear.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Green", names(first));
+				rightClick(second);
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("", names(first));
+				Assert.Equal("Blue,Dark Red", names(second));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
