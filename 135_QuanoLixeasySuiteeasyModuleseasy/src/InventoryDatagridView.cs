@@ -297,6 +297,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
         public override void AddRow(int rowIndex, int brandid, int threadid)
         {
             InventoryThreads i = new InventoryThreads();
+            // A thread the list shows already gets no row of its own, so its undo entry names no
+            // row, where its Undo took away the rows then highlighted.
+            int rowsShown = CurrentDataView != null ? CurrentDataView.Count : 0;
             if (datagridController != null)
             {
                 datagridController.AddRow(brandid, threadid);
@@ -351,7 +354,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 
             // Undo and redo store the same snapshot of the selected row. The AddRow action index
             // tells the two apart.
-            string undodata = getUndoMetaData() + getUndoDataForSelectedRows();
+            string undodata = getUndoMetaData() + (CurrentDataView == null || CurrentDataView.Count > rowsShown ? getUndoDataForSelectedRows() : "");
             string redodata = undodata;
             AddToUndoRedoList(undoRedo_ActionIndex_AddRow, undodata, redodata);
             i = null;

@@ -1357,6 +1357,31 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfAddThreadOfAThreadDeletedAndBroughtBackInMyInventoryTakesAwayNoOtherRow()
+		{
+			// A saved list of Cherry, Poppy and Red Multi.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer V", new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer V, Add Thread of White; Tools > Delete Row of Poppy, Edit > Undo; Add Thread
+				// of Poppy, Edit > Undo (T15, T22, T11).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Drawer V";
+				IDatagridView grid = chart.currentDatagridView;
+				grid.AddRow(2, 8);
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				grid.AddRow(2, 6);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				Assert.Equal("Cherry,Poppy,Red Multi,White", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
