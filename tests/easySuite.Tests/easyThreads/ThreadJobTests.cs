@@ -1293,6 +1293,95 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfDeleteRowOfABrandOrAManufacturerBringsItBackAndRedoTakesItAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// A thread chart open first; Tools > System Tables > Brands, Manufacturer Sulky, Tools > Delete Row of Sulky
+				// Rayon 40, Yes, Edit > Undo, Edit > Redo; Tools > System Tables > Manufacturers, the same of the first
+				// manufacturer (T3, T31, T30, T22, T11).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				Func<MenuItem, string, string[]> deleteUndoRedo = (item, manufacturer) =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					if (manufacturer != null)
+					{
+						chart.currentInfoPanelView.comboBox.SelectedItem = manufacturer;
+					}
+					IDatagridView grid = chart.currentDatagridView;
+					Func<string> shown = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_NAME]));
+					string before = shown();
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(0);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+					string deleted = shown();
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					Assert.Equal(before, shown());
+					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
+					Assert.Equal(deleted, shown());
+					return before.Split(',');
+				};
+				Assert.Contains("Sulky Rayon 40", deleteUndoRedo(((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes, "Sulky"));
+				Assert.Equal("Independent Designer", deleteUndoRedo(((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers, null)[0]);
+			});
+		}
+
+		[Fact]
+		public void RedoOfAClearWithAnotherChartInFrontClearsTheChartTheClearWasDoneIn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two thread charts, of Red and Green and of Blue and Dark Red; Edit > Clear of the first, Yes, Edit > Undo; a
+				// click on the second, Edit > Redo (T3, T12, T11).
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView first = module.openChartsManager.currentChartView.currentDatagridView;
+				first.AddRow(1, 1);
+				first.AddRow(1, 3);
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView second = module.openChartsManager.currentChartView.currentDatagridView;
+				second.AddRow(1, 4);
+				second.AddRow(1, 2);
+				rightClick(first);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				edit.menuItemEditClear.PerformClick();
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal("Red,Green", names(first));
+				rightClick(second);
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal("", names(first));
+				Assert.Equal("Blue,Dark Red", names(second));
+			});
+		}
+
+		[Fact]
+		public void UndoOfAddThreadOfAThreadDeletedAndBroughtBackInMyInventoryTakesAwayNoOtherRow()
+		{
+			// A saved list of Cherry, Poppy and Red Multi.
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer V", new List<int[]> { new[] { 5, 0 }, new[] { 6, 0 }, new[] { 7, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer V, Add Thread of White; Tools > Delete Row of Poppy, Edit > Undo; Add Thread
+				// of Poppy, Edit > Undo (T15, T22, T11).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Drawer V";
+				IDatagridView grid = chart.currentDatagridView;
+				grid.AddRow(2, 8);
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				grid.AddRow(2, 6);
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				Assert.Equal("Cherry,Poppy,Red Multi,White", names(grid));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
