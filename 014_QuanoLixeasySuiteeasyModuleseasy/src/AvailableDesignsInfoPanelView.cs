@@ -443,6 +443,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView {
 						// padding when the chart is closed below.
 						currentcategoryitemdisplayname = dr[dDesigns.FIELD_DESIGNNAME].ToString().Trim();
 
+						if (currentModule != null) {
+							// The design's form closes and the design charts leave it, as Tools > Delete does.
+							currentModule.CloseDeletedCharts(currentid);
+						}
+
 						dDesigns = null;
 
 					} else {

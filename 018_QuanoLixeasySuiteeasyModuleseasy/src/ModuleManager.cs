@@ -2052,19 +2052,35 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 							{
 								if(currentChart.currentForm.currentID == embroideryDesignID)
 								{
+									// Closed without the save prompt, which would store the deleted design's form.
+									currentChart.isDeleting = true;
 									currentChart.Close();
 								}
 							}
 						}
 
-						if(currentChart.CurrentChartType == IChartView.ChartTypes.DesignsChart)
+						if(currentChart.CurrentChartType == IChartView.ChartTypes.DesignsChart || currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemDesignsChart
+							|| currentChart.CurrentChartType == IChartView.ChartTypes.KeywordDesignsChart)
 						{
 							if(currentChart.currentLinksView != null)
 							{
 								// The cached table is dropped so ApplyFilter reloads from the
-								// database rather than showing the deleted row.
-								currentChart.currentLinksView.dataTable = null;
-								currentChart.currentLinksView.ApplyFilter(currentChart.currentID);
+								// database rather than showing the deleted row; a category chart
+								// keeps its unsaved adds and flags the deleted design's row instead.
+								if(currentChart.CurrentChartType == IChartView.ChartTypes.CategoryItemDesignsChart && currentChart.currentLinksView.dataTable != null)
+								{
+									Designs designs = new Designs();
+									foreach(DataRow dataRow in currentChart.currentLinksView.dataTable.Select(designs.FIELD_DESIGNID + " = " + embroideryDesignID))
+									{
+										dataRow[designs.FIELD_DESIGNISDELETED] = true;
+										dataRow.AcceptChanges();
+									}
+								}
+								else
+								{
+									currentChart.currentLinksView.dataTable = null;
+								}
+								currentChart.currentLinksView.ApplyFilter(currentChart.currentLinksView.CurrentParentID);
 							}
 						}
 					}

@@ -552,6 +552,36 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void DesignsDeletedByThePanelCloseTheirChangedFormsUnsavedAndLeaveTheOpenCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique, "Cat " + unique };
+				IChartView[] forms = names.Select(name => SavedDesign(module, name)).ToArray();
+				int[] ids = forms.Select(form => FiledDesign(module, form, "Flowers")).ToArray();
+				IChartView chart = CategoryChart(module, "Flowers");
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+
+				// The middle, last and first design, each changed in its form, deleted by the panel's Delete.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					forms[k].currentForm.textBoxDesignedBy.Text = "Gone " + unique;
+					TreeNode flowers = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+					flowers.Expand();
+					module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(flowers.Nodes.Cast<TreeNode>().Single(n => n.Text == names[k]));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					module.availableDesignsPanelView.currentInfoPanelView.buttonDelete.PerformClick();
+					Assert.Equal(0, driver.Pending);
+					Assert.True(forms[k].IsDisposed);
+					Assert.DoesNotContain(names[k], Tiles(chart));
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.All(ids, id => Assert.True(Convert.ToBoolean(new Designs().Find(id)["DESIGNISDELETED"])));
+				Assert.All(ids, id => Assert.NotEqual("Gone " + unique, new Designs().Find(id)["DESIGNDESIGNEDBY"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void LinksStoredByTheCategoryAndKeywordChartsStayThroughTheSaveOfTheDesignsOpenForm()
 		{
 			run((suite, module, driver) =>
