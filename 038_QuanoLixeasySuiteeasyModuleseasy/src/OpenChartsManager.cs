@@ -347,11 +347,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 		public void CloseChart(int chartIndex, bool closeChart)
 		{
 			bool							success = false;
+			IChartView						keptChart = null;
 			if(openedCharts != null)
 			{
 				if(chartIndex < openedCharts.Length)
 				{
 					IChartView	chartView = openedCharts[chartIndex];
+					// A chart closed behind the current one (by its menu item) leaves the current one current.
+					if(chartView != currentChart) keptChart = currentChart;
 					if(chartView != null)
 					{
 						isClosingCurrentChart = true;
@@ -414,6 +417,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 					// The slot is freed only now, after the searches above.
 					openedCharts[chartIndex] = null;
 				}
+				if(keptChart != null && Array.IndexOf(openedCharts, keptChart) >= 0) SetCurrentChart(Array.IndexOf(openedCharts, keptChart));
 			}
 			EnableMenuItems();
 			isClosingCurrentChart = false;
