@@ -925,6 +925,21 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
 		/// </summary>
+		[Fact]
+		public void ATableClosedByItsMenuItemBehindAnotherLeavesFileCloseToTheTableInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers);
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesRatings);
+				// Keywords, behind Ratings, is closed by its menu item; File > Close then closes Ratings, the table in front.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				click(module.fileMenuUtility.menuItemFileClose);
+				Assert.Equal(new[] { typeof(ManufacturerChartView) }, suite.MdiChildren.Select(f => f.GetType()).ToArray());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
