@@ -1207,6 +1207,22 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void ATableClosedByItsMenuItemBehindAnotherLeavesFileCloseToTheTableInFront()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				// Keywords, behind Ratings, is closed by its menu item; File > Close then closes Ratings, the table in front.
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(new[] { typeof(ManufacturerChartView) }, suite.MdiChildren.Select(f => f.GetType()).ToArray());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

@@ -341,6 +341,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
             bool success = false;
 
             IChartView chart;
+            IChartView keptChart = null;
             int chartCount;
 
             if (this.openedCharts != null)
@@ -348,6 +349,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
                 if (chartIndex < this.openedCharts.Length)
                 {
                     chart = this.openedCharts[chartIndex];
+                    // A chart closed behind the current one (by its menu item) leaves the current one current.
+                    if (chart != this.currentChart) keptChart = this.currentChart;
 
                     if (chart != null)
                     {
@@ -374,8 +377,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
 
                         chart = null;
                         // Cleared so that the searches below can choose a replacement.
-                        // currentChart becomes null even if the closed slot was not the current
-                        // one.
+                        // A chart current while another one is closed is made current again below.
                         currentChart = null;
                     }
                 }
@@ -411,6 +413,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
                     // Cleared last, so the searches above still see the array as it was.
                     openedCharts[chartIndex] = null;
                 }
+                if (keptChart != null && Array.IndexOf(this.openedCharts, keptChart) >= 0) SetCurrentChart(Array.IndexOf(this.openedCharts, keptChart));
             }
             this.EnableMenuItems();
 
