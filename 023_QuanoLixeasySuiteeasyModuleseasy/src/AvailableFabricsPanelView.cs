@@ -91,7 +91,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.PanelView
 		}
 
 		/// <summary>
-		/// The category buttons follow the node selected.
+		/// The category buttons and the menus follow the node selected.
 		/// </summary>
 		public void treeView_AfterSelect(object sender, TreeViewEventArgs e)
 		{
@@ -99,6 +99,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.PanelView
 			{
 				// The info panel's own rule: Edit needs the node selected in the tree.
 				currentInfoPanelView.enableEditButtons();
+			}
+			if (currentModule != null)
+			{
+				currentModule.EnableMenuItems();
 			}
 		}
 

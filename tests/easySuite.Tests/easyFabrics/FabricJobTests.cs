@@ -226,6 +226,31 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricPickedInTheTreeAfterACategoryIsEditedAndDeletedWithTheToolsMenu()
+		{
+			run((suite, module, driver) =>
+			{
+				// Cottons picked and a chart opened and closed: the menus are set for a category.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				TreeNode cottons = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons");
+				tree.SelectedNode = cottons;
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// A fabric then picked (as with the arrow keys) is opened by Tools > Edit Fabric and asked about by Delete Fabric.
+				tree.SelectedNode = cottons.Nodes.Cast<TreeNode>().Single(n => n.Text == "Meadow Solids Snow");
+				tools.menuItemToolsEditFabric.PerformClick();
+				Assert.Equal("Meadow Solids Snow", module.openChartsManager.currentChart?.currentForm.textBoxName.Text);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				string asked = "";
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "No"); }, DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteFabric.PerformClick();
+				Assert.Contains("Meadow Solids Snow", asked);
+			});
+		}
+
+		[Fact]
 		public void SaveAllStoresAFabricAddedOnTheByCategoryChart()
 		{
 			run((suite, module, driver) =>
