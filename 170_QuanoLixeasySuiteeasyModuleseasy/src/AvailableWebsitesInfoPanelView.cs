@@ -335,6 +335,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView {
 						// padding when the chart is closed below.
 						currentcategoryitemdisplayname = dr[dWebsites.FIELD_WEBSITENAME].ToString().Trim();
 
+						if (currentModule != null) {
+							// The deleted website's form closes, as with Tools > Delete Website.
+							currentModule.CloseDeletedCharts(currentid);
+						}
+
 						dWebsites = null;
 
 					} else {

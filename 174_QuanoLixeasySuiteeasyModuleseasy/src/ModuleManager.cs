@@ -1963,13 +1963,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 				{
 					if(currentChart != null)
 					{	
-						// A website form open on the deleted website is closed.
+						// A website form open on the deleted website is closed, not asking to save it.
 						if(currentChart.CurrentChartType == IChartView.ChartTypes.WebsiteChart)
 						{
 							if(currentChart.currentForm != null)
 							{
 								if(currentChart.currentForm.currentID == websiteID)
 								{
+									currentChart.isDeleting = true;
 									currentChart.Close();
 								}
 							}

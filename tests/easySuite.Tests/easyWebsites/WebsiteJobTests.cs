@@ -1430,6 +1430,43 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsiteDeletedByThePanelOrToolsWithItsFormOpenAndChangedClosesItsFormAndStaysDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Three websites filed in Shopping, each left open in its form.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string[] names = { "Awl " + unique, "Bobbin " + unique, "Cord " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/" + name.Replace(" ", "");
+					chart.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				Func<string, TreeNode> site = name => { TreeNode shopping = node(tree.Nodes, "Shopping"); shopping.Expand(); return node(shopping.Nodes, name); };
+
+				// Awl's and Cord's forms changed; Awl deleted by the panel's Delete, Cord by Tools > Delete Website, Yes: only the
+				// confirmations ask, both forms close, and File > Save All leaves both deleted and out of Shopping.
+				forms[0].currentForm.textBoxDescription.Text = "Leather " + unique;
+				forms[2].currentForm.textBoxDescription.Text = "Braided " + unique;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(tree, site(names[0]));
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				click(tree, site(names[2]));
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { forms[1] }, module.openChartsManager.openedCharts.Where(c => forms.Contains(c)));
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(new[] { names[1] }, node(tree.Nodes, "Shopping").Nodes.Cast<TreeNode>().Select(n => n.Text).Where(names.Contains));
+				Assert.Equal("True,False,True", string.Join(",", forms.Select(c => new Websites().Find(c.currentForm.currentID)["WEBSITEISDELETED"])));
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
