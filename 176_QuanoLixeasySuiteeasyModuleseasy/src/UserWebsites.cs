@@ -660,6 +660,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
                 arrayOfOleDbParameters[WEBSITEEMBEDDEDIMAGE_INDEX] = oleDbParameter;
 
                 exists = userDAOHandler.ExecuteSproc(SP_INSERT, arrayOfOleDbParameters, userDAOHandler.UserConnectionString);
+
+                // WEBSITE_INSERT stores the website as not deleted: one first stored with its flag set (a
+                // shipped website deleted) goes on to Update, which stores the flag.
+                if (exists && userDAOHandler.ConvertStringToBoolean(systemDataRow[FIELD_WEBSITEISDELETED].ToString()))
+                {
+                    exists = Update(userDataTable, systemDataRow, currentChangeCodeText);
+                }
             }
 
             userDAOHandler = null;

@@ -1467,6 +1467,39 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AShippedWebsiteDeletedByThePanelIsStoredDeletedAtTheFirstDelete()
+		{
+			// Easy Organizer Suite as shipped: not in the user's database (the other jobs use it, so it is taken out again after).
+			Action shipped = () =>
+			{
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM WEBSITE WHERE WEBSITEID = 701";
+						command.ExecuteNonQuery();
+					}
+				}
+			};
+			shipped();
+			run((suite, module, driver) =>
+			{
+				// Picked in My Websites; the panel's Delete, Yes.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				TreeNode mine = node(tree.Nodes, "My Websites");
+				mine.Expand();
+				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				bool deleted = Convert.ToBoolean(new Websites().Find(701)["WEBSITEISDELETED"]);
+				shipped();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(deleted);
+			});
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
