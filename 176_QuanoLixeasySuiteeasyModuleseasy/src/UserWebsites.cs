@@ -337,6 +337,18 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             systemDataTable = userDAOHandler.LoadUserData(systemDataTable, userDataTable,
                 FIELD_WEBSITEID, FIELD_WEBSITEISDELETED, FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, categoryItemID, isDeleted);
 
+            // A website the user stored with the other flag (a shipped website deleted) leaves the list.
+            foreach (System.Data.DataRow userDataRow in userDAOHandler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME).Rows)
+            {
+                if (userDAOHandler.ConvertStringToBoolean(userDataRow[FIELD_WEBSITEISDELETED].ToString()) != isDeleted)
+                {
+                    foreach (System.Data.DataRow systemDataRow in systemDataTable.Select(FIELD_WEBSITEID + " = " + userDataRow[FIELD_WEBSITEID]))
+                    {
+                        systemDataTable.Rows.Remove(systemDataRow);
+                    }
+                }
+            }
+
             userDAOHandler = null;
             userDataTable = null;
 

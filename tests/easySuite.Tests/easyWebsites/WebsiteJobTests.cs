@@ -1471,18 +1471,6 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		public void AShippedWebsiteDeletedByThePanelIsStoredDeletedAtTheFirstDelete()
 		{
 			// Easy Organizer Suite as shipped: not in the user's database (the other jobs use it, so it is taken out again after).
-			Action shipped = () =>
-			{
-				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = "DELETE FROM WEBSITE WHERE WEBSITEID = 701";
-						command.ExecuteNonQuery();
-					}
-				}
-			};
 			shipped();
 			run((suite, module, driver) =>
 			{
@@ -1498,6 +1486,39 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal(0, driver.Pending);
 				Assert.True(deleted);
 			});
+		}
+
+		[Fact]
+		public void AShippedWebsiteDeletedLeavesItsFolderInTheTree()
+		{
+			shipped();
+			run((suite, module, driver) =>
+			{
+				// Easy Organizer Suite picked in My Websites; the panel's Delete, Yes: the tree, built anew, has it no more.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				node(tree.Nodes, "My Websites").Expand();
+				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				node(tree.Nodes, "My Websites").Expand();
+				string[] shown = node(tree.Nodes, "My Websites").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+				shipped();
+				Assert.DoesNotContain("Easy Organizer Suite", shown);
+			});
+		}
+
+		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
+		private void shipped()
+		{
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM WEBSITE WHERE WEBSITEID = 701";
+					command.ExecuteNonQuery();
+				}
+			}
 		}
 
 		/// <summary>
