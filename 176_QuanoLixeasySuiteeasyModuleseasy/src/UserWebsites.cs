@@ -299,6 +299,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             systemDataTable = userDAOHandler.LoadUserData(systemDataTable, userDataTable,
                 FIELD_WEBSITEID, FIELD_WEBSITEISDELETED, FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, categoryItemID);
 
+            // A shipped website the user stored deleted (its shipped link is not in the user query) takes the stored flag.
+            foreach (System.Data.DataRow userDataRow in userDAOHandler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME).Rows)
+            {
+                foreach (System.Data.DataRow systemDataRow in systemDataTable.Select(FIELD_WEBSITEID + " = " + userDataRow[FIELD_WEBSITEID]))
+                {
+                    systemDataRow[FIELD_WEBSITEISDELETED] = userDataRow[FIELD_WEBSITEISDELETED];
+                }
+            }
+
             userDAOHandler = null;
             userDataTable = null;
 

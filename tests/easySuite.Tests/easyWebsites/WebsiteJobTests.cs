@@ -1507,6 +1507,26 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AShippedWebsiteDeletedLeavesViewWebsitesByCategory()
+		{
+			shipped();
+			run((suite, module, driver) =>
+			{
+				// Easy Organizer Suite picked in My Websites; the panel's Delete, Yes; My Websites, Tools > View Websites By Category.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				node(tree.Nodes, "My Websites").Expand();
+				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				click(tree, node(tree.Nodes, "My Websites"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				bool shown = StartTests.Find<Label>(module.openChartsManager.currentChart).Any(l => l.Text == "Easy Organizer Suite" && l.Visible);
+				shipped();
+				Assert.False(shown);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
