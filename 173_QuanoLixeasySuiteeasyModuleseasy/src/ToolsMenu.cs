@@ -1009,13 +1009,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
             {
                 if (this.openChartsManager != null)
                 {
-                    if (this.openChartsManager.currentChart != null)
+                    // With no chart open the website picked in the tree is deleted.
                     {
                         #region Delete
                         bool isRatingsTableToBeDeleted = false;
 
                         int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.Websites).ToString());
-                        int chartTypesRatings = this.openChartsManager.currentChart.CurrentChartTypeID;
+                        int chartTypesRatings = 0;
+                        if (this.openChartsManager.currentChart != null)
+                        { chartTypesRatings = this.openChartsManager.currentChart.CurrentChartTypeID; } //End If
                         // The same view test as in Add applies here: in the per-category websites
                         // view, Delete removes a link entry and does not remove a website.
                         switch (chartTypesRatings)

@@ -1527,6 +1527,25 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void ToolsDeleteWebsiteWithNoChartOpenDeletesTheWebsitePicked()
+		{
+			shipped();
+			run((suite, module, driver) =>
+			{
+				// No chart opened yet: Easy Organizer Suite picked in My Websites; Tools > Delete Website asks, Yes.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				node(tree.Nodes, "My Websites").Expand();
+				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				bool deleted = Convert.ToBoolean(new Websites().Find(701)["WEBSITEISDELETED"]);
+				shipped();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(deleted);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
