@@ -299,6 +299,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             systemDataTable = userDAOHandler.LoadUserData(systemDataTable, userDataTable,
                 FIELD_WEBSITEID, FIELD_WEBSITEISDELETED, FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, categoryItemID);
 
+            // A shipped website the user stored deleted (its shipped link is not in the user query) takes the stored flag.
+            foreach (System.Data.DataRow userDataRow in userDAOHandler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME).Rows)
+            {
+                foreach (System.Data.DataRow systemDataRow in systemDataTable.Select(FIELD_WEBSITEID + " = " + userDataRow[FIELD_WEBSITEID]))
+                {
+                    systemDataRow[FIELD_WEBSITEISDELETED] = userDataRow[FIELD_WEBSITEISDELETED];
+                }
+            }
+
             userDAOHandler = null;
             userDataTable = null;
 
@@ -336,6 +345,18 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 
             systemDataTable = userDAOHandler.LoadUserData(systemDataTable, userDataTable,
                 FIELD_WEBSITEID, FIELD_WEBSITEISDELETED, FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, categoryItemID, isDeleted);
+
+            // A website the user stored with the other flag (a shipped website deleted) leaves the list.
+            foreach (System.Data.DataRow userDataRow in userDAOHandler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME).Rows)
+            {
+                if (userDAOHandler.ConvertStringToBoolean(userDataRow[FIELD_WEBSITEISDELETED].ToString()) != isDeleted)
+                {
+                    foreach (System.Data.DataRow systemDataRow in systemDataTable.Select(FIELD_WEBSITEID + " = " + userDataRow[FIELD_WEBSITEID]))
+                    {
+                        systemDataTable.Rows.Remove(systemDataRow);
+                    }
+                }
+            }
 
             userDAOHandler = null;
             userDataTable = null;
@@ -660,6 +681,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
                 arrayOfOleDbParameters[WEBSITEEMBEDDEDIMAGE_INDEX] = oleDbParameter;
 
                 exists = userDAOHandler.ExecuteSproc(SP_INSERT, arrayOfOleDbParameters, userDAOHandler.UserConnectionString);
+
+                // WEBSITE_INSERT stores the website as not deleted: one first stored with its flag set (a
+                // shipped website deleted) goes on to Update, which stores the flag.
+                if (exists && userDAOHandler.ConvertStringToBoolean(systemDataRow[FIELD_WEBSITEISDELETED].ToString()))
+                {
+                    exists = Update(userDataTable, systemDataRow, currentChangeCodeText);
+                }
             }
 
             userDAOHandler = null;

@@ -1430,6 +1430,136 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsiteDeletedByThePanelOrToolsWithItsFormOpenAndChangedClosesItsFormAndStaysDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Three websites filed in Shopping, each left open in its form.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string[] names = { "Awl " + unique, "Bobbin " + unique, "Cord " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/" + name.Replace(" ", "");
+					chart.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				Func<string, TreeNode> site = name => { TreeNode shopping = node(tree.Nodes, "Shopping"); shopping.Expand(); return node(shopping.Nodes, name); };
+
+				// Awl's and Cord's forms changed; Awl deleted by the panel's Delete, Cord by Tools > Delete Website, Yes: only the
+				// confirmations ask, both forms close, and File > Save All leaves both deleted and out of Shopping.
+				forms[0].currentForm.textBoxDescription.Text = "Leather " + unique;
+				forms[2].currentForm.textBoxDescription.Text = "Braided " + unique;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(tree, site(names[0]));
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				click(tree, site(names[2]));
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { forms[1] }, module.openChartsManager.openedCharts.Where(c => forms.Contains(c)));
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(new[] { names[1] }, node(tree.Nodes, "Shopping").Nodes.Cast<TreeNode>().Select(n => n.Text).Where(names.Contains));
+				Assert.Equal("True,False,True", string.Join(",", forms.Select(c => new Websites().Find(c.currentForm.currentID)["WEBSITEISDELETED"])));
+			});
+		}
+
+		[Fact]
+		public void AShippedWebsiteDeletedByThePanelIsStoredDeletedAtTheFirstDelete()
+		{
+			// Easy Organizer Suite as shipped: not in the user's database (the other jobs use it, so it is taken out again after).
+			shipped();
+			run((suite, module, driver) =>
+			{
+				// Picked in My Websites; the panel's Delete, Yes.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				TreeNode mine = node(tree.Nodes, "My Websites");
+				mine.Expand();
+				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				bool deleted = Convert.ToBoolean(new Websites().Find(701)["WEBSITEISDELETED"]);
+				shipped();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(deleted);
+			});
+		}
+
+		[Fact]
+		public void AShippedWebsiteDeletedLeavesItsFolderInTheTree()
+		{
+			shipped();
+			run((suite, module, driver) =>
+			{
+				// Easy Organizer Suite picked in My Websites; the panel's Delete, Yes: the tree, built anew, has it no more.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				node(tree.Nodes, "My Websites").Expand();
+				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				node(tree.Nodes, "My Websites").Expand();
+				string[] shown = node(tree.Nodes, "My Websites").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+				shipped();
+				Assert.DoesNotContain("Easy Organizer Suite", shown);
+			});
+		}
+
+		[Fact]
+		public void AShippedWebsiteDeletedLeavesViewWebsitesByCategory()
+		{
+			shipped();
+			run((suite, module, driver) =>
+			{
+				// Easy Organizer Suite picked in My Websites; the panel's Delete, Yes; My Websites, Tools > View Websites By Category.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				node(tree.Nodes, "My Websites").Expand();
+				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				click(tree, node(tree.Nodes, "My Websites"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				bool shown = StartTests.Find<Label>(module.openChartsManager.currentChart).Any(l => l.Text == "Easy Organizer Suite" && l.Visible);
+				shipped();
+				Assert.False(shown);
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteWebsiteWithNoChartOpenDeletesTheWebsitePicked()
+		{
+			shipped();
+			run((suite, module, driver) =>
+			{
+				// No chart opened yet: Easy Organizer Suite picked in My Websites; Tools > Delete Website asks, Yes.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				node(tree.Nodes, "My Websites").Expand();
+				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				bool deleted = Convert.ToBoolean(new Websites().Find(701)["WEBSITEISDELETED"]);
+				shipped();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(deleted);
+			});
+		}
+
+		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
+		private void shipped()
+		{
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM WEBSITE WHERE WEBSITEID = 701";
+					command.ExecuteNonQuery();
+				}
+			}
+		}
+
 		/// <summary>
 		/// Starts the suite on this module as a user does, answering the licence wizard with the trial, runs the job
 		/// and closes the suite. Charts left open by an earlier start are not opened again.
