@@ -68,7 +68,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ChartController
 
             currentDatagridView.CurrentEditionTypeName = Enum.Format(typeof(Mode), (int)CurrentMode, "g");
             currentDatagridView.mdiParent = mdiParent;
-            currentDatagridView.Load();
+            currentDatagridView.Load(chartIndex);
 
             if (currentInfoPanelView != null)
             {

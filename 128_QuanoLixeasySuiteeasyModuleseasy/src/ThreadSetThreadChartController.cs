@@ -72,7 +72,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ChartController
             // runs.
             currentDatagridView.CurrentEditionTypeName = Enum.Format(typeof(Mode), (int)CurrentMode, "g");
             currentDatagridView.mdiParent = mdiParent;
-            currentDatagridView.Load();
+            currentDatagridView.Load(chartIndex);
 
             if (currentInfoPanelView != null)
             {

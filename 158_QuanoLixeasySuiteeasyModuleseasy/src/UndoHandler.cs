@@ -421,7 +421,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                             case IChartView.ChartTypes.Favorites:
                                             case IChartView.ChartTypes.Manufacturers:
                                             case IChartView.ChartTypes.Brands:
-                                                // My Inventory, My Favorites, Manufacturers and Brands only flag a row deleted,
+                                            case IChartView.ChartTypes.Threads:
+                                            case IChartView.ChartTypes.ThreadSets:
+                                            case IChartView.ChartTypes.ThreadSetThreads:
+                                            case IChartView.ChartTypes.CategoryItems:
+                                                // My Inventory, My Favorites and the system tables only flag a row deleted,
                                                 // and value 0 of the entry is its id: the flag is cleared,
                                                 // so the row shows again in its own list, in its place,
                                                 // with its amount, notes and match. Mono's grid, left with

@@ -1382,6 +1382,38 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfDeleteRowInTheOtherSystemTablesBringsTheRowBackAndRedoTakesItAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// A thread chart open first; Tools > System Tables > Threads, Tools > Delete Row of the first row, Yes,
+				// Edit > Undo, Edit > Redo, File > Close, No; the same in Thread Set Threads, Thread Sets and Category Items.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSetThreads,
+					tools.menuItemToolsSystemTablesThreadSets, tools.menuItemToolsSystemTablesCategoryItems })
+				{
+					item.PerformClick();
+					IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+					Func<string> shown = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_ROWID]));
+					string before = shown();
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(0);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+					string deleted = shown();
+					Assert.NotEqual(before, deleted);
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					Assert.Equal(before, shown());
+					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
+					Assert.Equal(deleted, shown());
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
