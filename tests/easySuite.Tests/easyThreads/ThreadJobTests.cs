@@ -1414,6 +1414,34 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void RedoOfADeleteRowOfTheLastRowOfASystemTableTakesThatRowAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Tools > Delete Row of the last row, Yes, Edit > Undo, Edit > Redo,
+				// File > Close, No; the same in Thread Set Threads, Category Items and Manufacturers.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSetThreads,
+					tools.menuItemToolsSystemTablesCategoryItems, tools.menuItemToolsSystemTablesManufacturers })
+				{
+					item.PerformClick();
+					IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+					Func<string> shown = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_ROWID]));
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(grid.CurrentDataView.Count - 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+					string deleted = shown();
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
+					Assert.Equal(deleted, shown());
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
