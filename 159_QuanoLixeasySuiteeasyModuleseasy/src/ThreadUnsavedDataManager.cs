@@ -11,7 +11,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsControlle
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataController
 {
     /// <summary>
-    /// Copies unsaved thread edits from the thread sets chart into other open charts, and pulls
+    /// Copies unsaved thread edits from the threads chart into other open charts, and pulls
     /// related brand, category item and inventory edits back into it.
     /// </summary>
     public class ThreadUnsavedDataManager : IUnsavedDataManager
@@ -79,8 +79,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             bool output = false;
 
-            // The source table must be set before Add, Change and Remove read it; if no thread
-            // sets chart or grid is open, the previous sourceDataTable is kept.
+            // The source table must be set before Add, Change and Remove read it; if no threads
+            // chart or grid is open, the previous sourceDataTable is kept.
             SetSourceDataTable();
 
             IChartView thisForm = GetOpenedChart(IChartView.ChartTypes.ThreadSets);
@@ -154,7 +154,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         }
         public override bool SetSourceDataTable()
         {
-            IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.ThreadSets);
+            IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.Threads);
             if (currentChart != null)
             {
                 if (currentChart.currentDatagridView != null)

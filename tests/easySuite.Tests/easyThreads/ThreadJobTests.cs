@@ -1442,6 +1442,25 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ClosingTheThreadsTableWithAThreadSetDeletedInTheOpenThreadSetsTableClosesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, then Thread Sets, Tools > Delete Row of Madeira Reds, Yes; the Threads
+				// table made current and File > Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView threads = module.openChartsManager.currentChartView;
+				tools.menuItemToolsSystemTablesThreadSets.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				rightClick(threads.currentDatagridView);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.DoesNotContain(threads, module.openChartsManager.openedCharts);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
