@@ -179,8 +179,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
             }
             // Items are sorted after they are added, so index 0 is the first set alphabetically.
             comboBox.Sorted = true;
-            // Throws when no thread set passed the filter.
-            comboBox.SelectedIndex = 0;
+            // Nothing is selected when no thread set passed the filter.
+            if (comboBox.Items.Count > 0)
+                comboBox.SelectedIndex = 0;
             // Called directly so the grid follows the selection even when the index did not
             // change.
             comboBox_SelectedIndexChanged(new object(), new EventArgs());

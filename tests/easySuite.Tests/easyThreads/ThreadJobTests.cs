@@ -1461,6 +1461,24 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ThreadSetThreadsOpensWithEveryThreadSetDeletedInTheOpenThreadSetsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Thread Sets, Tools > Delete Row of Madeira Reds, the only one, Yes; Tools > System
+				// Tables > Thread Set Threads.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesThreadSets.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				tools.menuItemToolsSystemTablesThreadSetThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				Assert.Equal(IChartView.ChartTypes.ThreadSetThreads, chart.currentChartType);
+				Assert.Empty(chart.currentInfoPanelView.comboBox.Items);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
