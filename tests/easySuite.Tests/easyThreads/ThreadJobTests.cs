@@ -1382,6 +1382,103 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void UndoOfDeleteRowInTheOtherSystemTablesBringsTheRowBackAndRedoTakesItAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// A thread chart open first; Tools > System Tables > Threads, Tools > Delete Row of the first row, Yes,
+				// Edit > Undo, Edit > Redo, File > Close, No; the same in Thread Set Threads, Thread Sets and Category Items.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSetThreads,
+					tools.menuItemToolsSystemTablesThreadSets, tools.menuItemToolsSystemTablesCategoryItems })
+				{
+					item.PerformClick();
+					IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+					Func<string> shown = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_ROWID]));
+					string before = shown();
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(0);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+					string deleted = shown();
+					Assert.NotEqual(before, deleted);
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					Assert.Equal(before, shown());
+					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
+					Assert.Equal(deleted, shown());
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
+		public void RedoOfADeleteRowOfTheLastRowOfASystemTableTakesThatRowAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Tools > Delete Row of the last row, Yes, Edit > Undo, Edit > Redo,
+				// File > Close, No; the same in Thread Set Threads, Category Items and Manufacturers.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSetThreads,
+					tools.menuItemToolsSystemTablesCategoryItems, tools.menuItemToolsSystemTablesManufacturers })
+				{
+					item.PerformClick();
+					IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+					Func<string> shown = () => string.Join(",", grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_ROWID]));
+					grid.UnselectAllRows();
+					grid.SetCurrentRow(grid.CurrentDataView.Count - 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+					string deleted = shown();
+					((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+					((EditMenu)module.editMenuUtility).menuItemEditRedo.PerformClick();
+					Assert.Equal(deleted, shown());
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
+		public void ClosingTheThreadsTableWithAThreadSetDeletedInTheOpenThreadSetsTableClosesIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, then Thread Sets, Tools > Delete Row of Madeira Reds, Yes; the Threads
+				// table made current and File > Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView threads = module.openChartsManager.currentChartView;
+				tools.menuItemToolsSystemTablesThreadSets.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				rightClick(threads.currentDatagridView);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.DoesNotContain(threads, module.openChartsManager.openedCharts);
+			});
+		}
+
+		[Fact]
+		public void ThreadSetThreadsOpensWithEveryThreadSetDeletedInTheOpenThreadSetsTable()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Thread Sets, Tools > Delete Row of Madeira Reds, the only one, Yes; Tools > System
+				// Tables > Thread Set Threads.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesThreadSets.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				tools.menuItemToolsSystemTablesThreadSetThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				Assert.Equal(IChartView.ChartTypes.ThreadSetThreads, chart.currentChartType);
+				Assert.Empty(chart.currentInfoPanelView.comboBox.Items);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
