@@ -1468,62 +1468,30 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
-		public void AShippedWebsiteDeletedByThePanelIsStoredDeletedAtTheFirstDelete()
+		public void AShippedWebsiteDeletedByThePanelIsStoredDeletedAtTheFirstDeleteAndLeavesItsFolder()
 		{
 			// Easy Organizer Suite as shipped: not in the user's database (the other jobs use it, so it is taken out again after).
 			shipped();
 			run((suite, module, driver) =>
 			{
-				// Picked in My Websites; the panel's Delete, Yes.
+				// Picked in My Websites; the panel's Delete, Yes: stored deleted, and the tree, built anew, and
+				// Tools > View Websites By Category of My Websites show it no more.
 				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
-				TreeNode mine = node(tree.Nodes, "My Websites");
-				mine.Expand();
-				click(tree, node(mine.Nodes, "Easy Organizer Suite"));
+				node(tree.Nodes, "My Websites").Expand();
+				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 				bool deleted = Convert.ToBoolean(new Websites().Find(701)["WEBSITEISDELETED"]);
+				node(tree.Nodes, "My Websites").Expand();
+				string[] inTree = node(tree.Nodes, "My Websites").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+				click(tree, node(tree.Nodes, "My Websites"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				bool onChart = StartTests.Find<Label>(module.openChartsManager.currentChart).Any(l => l.Text == "Easy Organizer Suite" && l.Visible);
 				shipped();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(deleted);
-			});
-		}
-
-		[Fact]
-		public void AShippedWebsiteDeletedLeavesItsFolderInTheTree()
-		{
-			shipped();
-			run((suite, module, driver) =>
-			{
-				// Easy Organizer Suite picked in My Websites; the panel's Delete, Yes: the tree, built anew, has it no more.
-				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
-				node(tree.Nodes, "My Websites").Expand();
-				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
-				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
-				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
-				node(tree.Nodes, "My Websites").Expand();
-				string[] shown = node(tree.Nodes, "My Websites").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
-				shipped();
-				Assert.DoesNotContain("Easy Organizer Suite", shown);
-			});
-		}
-
-		[Fact]
-		public void AShippedWebsiteDeletedLeavesViewWebsitesByCategory()
-		{
-			shipped();
-			run((suite, module, driver) =>
-			{
-				// Easy Organizer Suite picked in My Websites; the panel's Delete, Yes; My Websites, Tools > View Websites By Category.
-				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
-				node(tree.Nodes, "My Websites").Expand();
-				click(tree, node(node(tree.Nodes, "My Websites").Nodes, "Easy Organizer Suite"));
-				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
-				module.availableWebsitesPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
-				click(tree, node(tree.Nodes, "My Websites"));
-				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
-				bool shown = StartTests.Find<Label>(module.openChartsManager.currentChart).Any(l => l.Text == "Easy Organizer Suite" && l.Visible);
-				shipped();
-				Assert.False(shown);
+				Assert.DoesNotContain("Easy Organizer Suite", inTree);
+				Assert.False(onChart);
 			});
 		}
 
