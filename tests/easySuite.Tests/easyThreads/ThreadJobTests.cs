@@ -1465,12 +1465,17 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		{
 			run((suite, module, driver) =>
 			{
-				// Tools > System Tables > Thread Sets, Tools > Delete Row of Madeira Reds, the only one, Yes; Tools > System
-				// Tables > Thread Set Threads.
+				// Tools > System Tables > Thread Sets, Tools > Delete Row of each thread set (Madeira Reds and any another
+				// job added), Yes; Tools > System Tables > Thread Set Threads.
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				tools.menuItemToolsSystemTablesThreadSets.PerformClick();
-				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
-				tools.menuItemToolsDeleteRow.PerformClick();
+				IDatagridView sets = module.openChartsManager.currentChartView.currentDatagridView;
+				for (int left = sets.CurrentDataView.Count; left > 0; left--)
+				{
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+				}
+				Assert.Equal(0, sets.CurrentDataView.Count);
 				tools.menuItemToolsSystemTablesThreadSetThreads.PerformClick();
 				IChartView chart = module.openChartsManager.currentChartView;
 				Assert.Equal(IChartView.ChartTypes.ThreadSetThreads, chart.currentChartType);
