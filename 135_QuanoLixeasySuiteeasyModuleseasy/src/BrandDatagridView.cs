@@ -237,14 +237,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 			{
 				datagridController.DeleteRow(brandId);
 			}
-			// As in DesignChartDatagridView.DeleteRow: after the last row goes, Mono's grid keeps its
-			// current row past the rows left and takes no other current row, so it is bound again and
-			// goes to the last row.
-			if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
-			{
-				DataSource = CurrentDataView;
-				SetCurrentRow(CurrentDataView.Count - 1);
-			}
+			BindAgainAtLastRowIfPast();
 
 			// No undo entry is added when no row data was captured.
 			if (undoData != "")

@@ -597,15 +597,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             {
                 datagridController.DeleteRow(designchartthreadid);
             }
-            // Mono's grid keeps its current row past the rows left when the row taken away was the last
-            // one, and from the next row made current on takes no other current row, so later deletes
-            // took the row it kept: it is bound again, as MoveRow binds it, and goes to the last row,
-            // where its list's position went.
-            if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
-            {
-                DataSource = CurrentDataView;
-                SetCurrentRow(CurrentDataView.Count - 1);
-            }
+            BindAgainAtLastRowIfPast();
             if (prevrowdata != "")
             {
                 prevrowdata = getUndoMetaData() + prevrowdata;

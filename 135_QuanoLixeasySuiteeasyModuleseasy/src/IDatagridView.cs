@@ -3228,6 +3228,21 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 
 
 		/// <summary>
+		/// After a DeleteRow of the last row, Mono's grid keeps its current row past the rows left and
+		/// takes no other current row from the next one made current on, so later deletes and a Redo
+		/// took the row it kept: it is bound again, as MoveRow binds it, and goes to the last row,
+		/// where its list's position went.
+		/// </summary>
+		public void BindAgainAtLastRowIfPast()
+		{
+			if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
+			{
+				DataSource = CurrentDataView;
+				SetCurrentRow(CurrentDataView.Count - 1);
+			}
+		}
+
+		/// <summary>
 		/// Sets the current row.
 		/// </summary>
 		/// <param name="rowIndex">Index of the row.</param>

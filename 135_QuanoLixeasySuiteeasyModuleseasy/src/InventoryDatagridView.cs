@@ -444,14 +444,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             {
                 datagridController.DeleteRow(id);
             }
-            // Mono's grid keeps its current row past the rows left when the last row was taken
-            // away, and the next row made current there is not taken: it is bound again and goes
-            // to the last row, as in DesignChartDatagridView.DeleteRow.
-            if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
-            {
-                DataSource = CurrentDataView;
-                SetCurrentRow(CurrentDataView.Count - 1);
-            }
+            BindAgainAtLastRowIfPast();
             if (undodata != "")
             {
                 undodata = getUndoMetaData() + undodata;

@@ -227,13 +227,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                 if (datagridController != null)
                     datagridController.DeleteRow(brandid, threadid, isinventory);
             }
-            // As in BrandDatagridView.DeleteRow: after the last row goes, Mono's grid keeps its current row past
-            // the rows left, and a Redo's row made current there is not taken: it is bound again at the last row.
-            if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
-            {
-                DataSource = CurrentDataView;
-                SetCurrentRow(CurrentDataView.Count - 1);
-            }
+            BindAgainAtLastRowIfPast();
             // Nothing is recorded when no rows were selected. IsDirty is still set either way.
             if (undoData != "")
             {

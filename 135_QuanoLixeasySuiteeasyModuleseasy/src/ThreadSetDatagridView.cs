@@ -200,13 +200,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             }
             if (datagridController != null)
                 datagridController.DeleteRow(threadsetid);
-            // As in BrandDatagridView.DeleteRow: after the last row goes, Mono's grid keeps its current row past
-            // the rows left, and a Redo's row made current there is not taken: it is bound again at the last row.
-            if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
-            {
-                DataSource = CurrentDataView;
-                SetCurrentRow(CurrentDataView.Count - 1);
-            }
+            BindAgainAtLastRowIfPast();
             if (undoData != "")
             {
                 undoData = getUndoMetaData() + undoData;

@@ -279,13 +279,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 			{
 				this.datagridController.DeleteRow(intThreadSetThreadID);
 			}
-			// As in BrandDatagridView.DeleteRow: after the last row goes, Mono's grid keeps its current row past
-			// the rows left, and a Redo's row made current there is not taken: it is bound again at the last row.
-			if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
-			{
-				DataSource = CurrentDataView;
-				SetCurrentRow(CurrentDataView.Count - 1);
-			}
+			BindAgainAtLastRowIfPast();
 
 			// An undo entry is only recorded when rows were selected, but IsDirty is set in every
 			// case.
