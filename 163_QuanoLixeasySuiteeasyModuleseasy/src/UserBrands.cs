@@ -731,7 +731,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			{
 				// Every field, including ChangeCode, is compared as text, so both rows must have
 				// all these columns or the indexer throws. A null row on either side gives false.
-				if (!((userDataRow[FIELD_BRANDID].ToString() != systemDataRow[FIELD_BRANDID].ToString()) ||
+				if ((userDataRow[FIELD_BRANDID].ToString() != systemDataRow[FIELD_BRANDID].ToString()) ||
 					(userDataRow[FIELD_BRANDMANUFACTURERID].ToString() != systemDataRow[FIELD_BRANDMANUFACTURERID].ToString()) ||
 					(userDataRow[FIELD_BRANDNAME].ToString() != systemDataRow[FIELD_BRANDNAME].ToString()) ||
 					(userDataRow[FIELD_BRANDFILENAME].ToString() != systemDataRow[FIELD_BRANDFILENAME].ToString()) ||
@@ -742,7 +742,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 					(userDataRow[FIELD_BRANDDESCRIPTION].ToString() != systemDataRow[FIELD_BRANDDESCRIPTION].ToString()) ||
 					(userDataRow[FIELD_BRANDISINCLUDED].ToString() != systemDataRow[FIELD_BRANDISINCLUDED].ToString()) ||
 					(userDataRow[FIELD_BRANDISDELETED].ToString() != systemDataRow[FIELD_BRANDISDELETED].ToString()) ||
-					(userDataRow[FIELD_CHANGECODE].ToString() != systemDataRow[FIELD_CHANGECODE].ToString())))
+					(userDataRow[FIELD_CHANGECODE].ToString() != systemDataRow[FIELD_CHANGECODE].ToString()))
 				{
 					changed = true;
 				}

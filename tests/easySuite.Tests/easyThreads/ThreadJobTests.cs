@@ -1484,6 +1484,41 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ABrandsEditAndTheUndoOfItsSavedDeleteRowAreStored()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Brands, Manufacturer Madeira: Edit of Madeira Rayon 40, a new Description, OK, File >
+				// Save, twice; Tools > Delete Row, Yes, File > Save, Edit > Undo, File > Save; File > Close and Brands opened
+				// again (T31, T22, T11).
+				Func<IChartView> open = () =>
+				{
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = "Madeira";
+					chart.currentDatagridView.SetCurrentRow(0);
+					return chart;
+				};
+				IChartView brands = open();
+				foreach (string description in new[] { "Rayon, first edit", "Rayon, second edit" })
+				{
+					driver.On<BrandAddEditItemView>(v => { v.textBoxDescription.Text = description; DialogDriver.Press(v, "OK"); });
+					brands.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				IDatagridView grid = open().currentDatagridView;
+				Assert.Equal(new[] { "Rayon, second edit" }, grid.CurrentDataView.Cast<DataRowView>()
+					.Where(r => r["BRANDNAME"].ToString() == "Madeira Rayon 40").Select(r => r["BRANDDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
