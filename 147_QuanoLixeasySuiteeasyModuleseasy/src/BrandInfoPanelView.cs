@@ -262,7 +262,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
                         int threadTypeID = infoPanelController.GetCategoryItemID(infoPanelController.GetCategoryID("THREADTYPE"), addEditItem.comboBoxBrandType.SelectedItem.ToString());
                         int threadWeightID = infoPanelController.GetCategoryItemID(infoPanelController.GetCategoryID("THREADWEIGHT"), addEditItem.comboBoxBrandWeight.SelectedItem.ToString());
                         int threadSpoolID = infoPanelController.GetCategoryItemID(infoPanelController.GetCategoryID("THREADSPOOL"), addEditItem.comboBoxBrandSpoolSize.SelectedItem.ToString());
+                        // The grid lets go of its view while the brand comes in and is bound to it
+                        // again after: under Mono a grid bound to an empty view that gets a row
+                        // ended in IndexOutOfRange at the Select below.
+                        currentDatagridView.SetDataBinding(null, "");
                         success = infoPanelController.Add(currentID, addEditItem.textBoxName.Text, addEditItem.textBoxDisplayName.Text, threadTypeID, threadWeightID, threadSpoolID, addEditItem.textBoxDescription.Text, addEditItem.checkBoxIsIncluded.Checked); 
+                        currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
                     }
                     if (success) {
                         // Both dirty flags are set so the unsaved changes can be saved later.

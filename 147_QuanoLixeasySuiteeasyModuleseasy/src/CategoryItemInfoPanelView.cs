@@ -377,7 +377,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                             currentparentid = this.infoPanelController.GetCategoryItemID(this.currentID, addEditItem.comboBoxParent.SelectedItem.ToString());
                         }
 
+                        // The grid lets go of its view while the item comes in and is bound to it
+                        // again after: under Mono a grid bound to an empty view that gets a row
+                        // ended in IndexOutOfRange at the Select below.
+                        this.currentDatagridView.SetDataBinding(null, "");
                         success = this.infoPanelController.Add(this.currentID, addEditItem.textBoxName.Text, addEditItem.textBoxDescription.Text, currentparentid, this.addEditItem.labelImageFileName.Text, this.addEditItem.labelEmbeddedImage.Text);
+                        this.currentDatagridView.SetDataBinding(this.currentDatagridView.CurrentDataView, "");
                     }
 
                     // The grid and the open charts are refreshed only when the controller reports

@@ -221,8 +221,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                     manufacturerSystemUserDAO = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.Manufacturers();
 
                     // The new row is added to the grid's table itself; the dialog's blank row is
-                    // only a template.
+                    // only a template. The grid lets go of its view while the manufacturer comes in
+                    // and is bound to it again after: under Mono a grid bound to an empty view that
+                    // gets a row ended in IndexOutOfRange at the Select below.
+                    this.currentDatagridView.SetDataBinding(null, "");
                     blnReturn = manufacturerSystemUserDAO.Add(this.currentDatagridView.dataTable, this.addEditItem.textBoxName.Text, this.addEditItem.textBoxFileName.Text, this.addEditItem.textBoxDescription.Text);
+                    this.currentDatagridView.SetDataBinding(this.currentDatagridView.CurrentDataView, "");
 
                     if (blnReturn == true)
                     {

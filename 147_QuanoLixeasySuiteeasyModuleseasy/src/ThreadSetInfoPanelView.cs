@@ -300,7 +300,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                     bool result = false;
                     if (infoPanelController != null)
                     {
+                        // The grid lets go of its view while the thread set comes in and is bound
+                        // to it again after: under Mono a grid bound to an empty view that gets a
+                        // row ended in IndexOutOfRange at the Select below.
+                        currentDatagridView.SetDataBinding(null, "");
                         result = infoPanelController.Add(currentID, addEditItem.textBoxName.Text, addEditItem.textBoxDisplayName.Text, addEditItem.textBoxDescription.Text);
+                        currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
                         if (result)
                         {
                             // Marks both the panel and the grid as dirty, so unsaved changes are

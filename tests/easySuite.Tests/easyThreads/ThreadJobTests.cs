@@ -1519,6 +1519,41 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AddIntoAnEmptyThreadSetsBrandsCategoryItemsOrManufacturersTableListsTheRowAdded()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Thread Sets, Tools > Delete Row of each thread set, Yes; the panel's Add, a name,
+				// OK; File > Close, No; the same in Brands (Independent Designer, no brands), Category Items and
+				// Manufacturers (T33, T22, T31, T34, T30).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreadSets, tools.menuItemToolsSystemTablesThreadTypes,
+					tools.menuItemToolsSystemTablesCategoryItems, tools.menuItemToolsSystemTablesManufacturers })
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					IDatagridView grid = chart.currentDatagridView;
+					for (int left = grid.CurrentDataView.Count; left > 0; left--)
+					{
+						driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+						tools.menuItemToolsDeleteRow.PerformClick();
+					}
+					driver.On<IAddEditItemView>(v =>
+					{
+						v.textBoxName.Text = "Zz Spare";
+						if (v.textBoxDisplayName != null) v.textBoxDisplayName.Text = "Zz Spare";
+						if (v is BrandAddEditItemView) StartTests.Find<ComboBox>(v).ToList().ForEach(box => box.SelectedIndex = 0);
+						DialogDriver.Press(v, "OK");
+					});
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					Assert.Equal(new[] { "Zz Spare" }, grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_NAME].ToString()));
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
