@@ -1554,6 +1554,55 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void DeleteRowOfTheFirstRowWithItsCellOpenInTheOtherSystemTablesTakesItAndChangesNoOtherRow()
+		{
+			// A thread set Madeira Zz of Red in Drawer Zz1 and Dark Red in Drawer Zz2.
+			ThreadSets sets = new ThreadSets();
+			DataTable table = sets.LoadByBrand(1);
+			Assert.True(sets.Add(table, 1, "Madeira Zz", "Madeira Zz", ""));
+			int setID = Convert.ToInt32(table.Rows[table.Rows.Count - 1][sets.FIELD_THREADSETID]);
+			Assert.True(sets.Save(table));
+			ThreadSetThreads setThreads = new ThreadSetThreads();
+			DataTable rows = setThreads.LoadByThreadSet(setID);
+			Assert.True(setThreads.Add(rows, setID, 1, 1, "1", "Drawer Zz1"));
+			Assert.True(setThreads.Add(rows, setID, 1, 2, "1", "Drawer Zz2"));
+			Assert.True(setThreads.Save(rows));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, a click into the first row's name cell, Tools > Delete Row, Yes; File >
+				// Close, No; the same in Thread Sets, Category Items and, Thread Set Madeira Zz, the location cell of Thread
+				// Set Threads (T32, T33, T34, T22).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSets,
+					tools.menuItemToolsSystemTablesCategoryItems, tools.menuItemToolsSystemTablesThreadSetThreads })
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					string column = chart.currentDatagridView.COLUMNNAME_NAME;
+					if (item == tools.menuItemToolsSystemTablesThreadSetThreads)
+					{
+						chart.currentInfoPanelView.comboBox.SelectedItem = "Madeira Zz";
+						column = chart.currentDatagridView.COLUMNNAME_THREADSETTHREADLOCATION;
+					}
+					DataGrid grid = (DataGrid)chart.currentDatagridView;
+					Func<string[]> cells = () => chart.currentDatagridView.CurrentDataView.Cast<DataRowView>().Select(r => r[column].ToString()).ToArray();
+					string[] before = cells();
+					DataGridColumnStyle style = chart.currentDatagridView.dgTableStyle.GridColumnStyles[column];
+					chart.currentDatagridView.UnselectAllRows();
+					grid.CurrentCell = new DataGridCell(0, chart.currentDatagridView.dgTableStyle.GridColumnStyles.IndexOf(style));
+					grid.BeginEdit(style, 0);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+					Application.DoEvents();
+					grid.CurrentCell = new DataGridCell(0, 0);
+					Assert.Equal(before.Skip(1), cells());
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
