@@ -3230,14 +3230,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		/// <summary>
 		/// After a DeleteRow of the last row, Mono's grid keeps its current row past the rows left and
 		/// takes no other current row from the next one made current on, so later deletes and a Redo
-		/// took the row it kept: it is bound again, as MoveRow binds it, and goes to the last row,
-		/// where its list's position went.
+		/// took the row it kept: it lets go of the view and is bound to it again, which also takes its
+		/// first shown row back to the top (left on the row deleted where an Add had scrolled to it, a
+		/// click into the grid then ended in IndexOutOfRange), and goes to the last row, where its
+		/// list's position went.
 		/// </summary>
 		public void BindAgainAtLastRowIfPast()
 		{
 			if (CurrentDataView != null && CurrentCell.RowNumber >= CurrentDataView.Count)
 			{
-				DataSource = CurrentDataView;
+				SetDataBinding(null, "");
+				SetDataBinding(CurrentDataView, "");
 				SetCurrentRow(CurrentDataView.Count - 1);
 			}
 		}

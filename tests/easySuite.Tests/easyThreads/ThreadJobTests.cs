@@ -1603,6 +1603,41 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AClickIntoASystemTableAfterDeleteRowOfTheRowAddedLastGoesOn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Manufacturers, the panel's Add, a name, OK (the grid scrolls to the row), Tools >
+				// Delete Row, Yes, a click into the grid; File > Close, No; the same in Category Items, Threads and Thread Sets
+				// (T30, T34, T32, T33, T22).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesManufacturers, tools.menuItemToolsSystemTablesCategoryItems,
+					tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSets })
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					IDatagridView grid = chart.currentDatagridView;
+					int rows = grid.CurrentDataView.Count;
+					driver.On<IAddEditItemView>(v =>
+					{
+						v.textBoxName.Text = "Zz Spare";
+						if (v.textBoxDisplayName != null) v.textBoxDisplayName.Text = "Zz Spare";
+						StartTests.Find<ComboBox>(v).Where(box => box.Items.Count > 0).ToList().ForEach(box => box.SelectedIndex = 0);
+						DialogDriver.Press(v, "OK");
+					});
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					Assert.Equal(rows + 1, grid.CurrentDataView.Count);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+					((Control)grid).Select();
+					Assert.Equal(rows, grid.CurrentDataView.Count);
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
