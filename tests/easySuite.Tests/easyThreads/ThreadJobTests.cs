@@ -1484,6 +1484,160 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ABrandsEditAndTheUndoOfItsSavedDeleteRowAreStored()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Brands, Manufacturer Madeira: Edit of Madeira Rayon 40, a new Description, OK, File >
+				// Save, twice; Tools > Delete Row, Yes, File > Save, Edit > Undo, File > Save; File > Close and Brands opened
+				// again (T31, T22, T11).
+				Func<IChartView> open = () =>
+				{
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreadTypes.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					chart.currentInfoPanelView.comboBox.SelectedItem = "Madeira";
+					chart.currentDatagridView.SetCurrentRow(0);
+					return chart;
+				};
+				IChartView brands = open();
+				foreach (string description in new[] { "Rayon, first edit", "Rayon, second edit" })
+				{
+					driver.On<BrandAddEditItemView>(v => { v.textBoxDescription.Text = description; DialogDriver.Press(v, "OK"); });
+					brands.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				IDatagridView grid = open().currentDatagridView;
+				Assert.Equal(new[] { "Rayon, second edit" }, grid.CurrentDataView.Cast<DataRowView>()
+					.Where(r => r["BRANDNAME"].ToString() == "Madeira Rayon 40").Select(r => r["BRANDDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void AddIntoAnEmptyThreadSetsBrandsCategoryItemsOrManufacturersTableListsTheRowAdded()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Thread Sets, Tools > Delete Row of each thread set, Yes; the panel's Add, a name,
+				// OK; File > Close, No; the same in Brands (Independent Designer, no brands), Category Items and
+				// Manufacturers (T33, T22, T31, T34, T30).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreadSets, tools.menuItemToolsSystemTablesThreadTypes,
+					tools.menuItemToolsSystemTablesCategoryItems, tools.menuItemToolsSystemTablesManufacturers })
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					IDatagridView grid = chart.currentDatagridView;
+					for (int left = grid.CurrentDataView.Count; left > 0; left--)
+					{
+						driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+						tools.menuItemToolsDeleteRow.PerformClick();
+					}
+					driver.On<IAddEditItemView>(v =>
+					{
+						v.textBoxName.Text = "Zz Spare";
+						if (v.textBoxDisplayName != null) v.textBoxDisplayName.Text = "Zz Spare";
+						if (v is BrandAddEditItemView) StartTests.Find<ComboBox>(v).ToList().ForEach(box => box.SelectedIndex = 0);
+						DialogDriver.Press(v, "OK");
+					});
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					Assert.Equal(new[] { "Zz Spare" }, grid.CurrentDataView.Cast<DataRowView>().Select(r => r[grid.COLUMNNAME_NAME].ToString()));
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
+		public void DeleteRowOfTheFirstRowWithItsCellOpenInTheOtherSystemTablesTakesItAndChangesNoOtherRow()
+		{
+			// A thread set Madeira Zz of Red in Drawer Zz1 and Dark Red in Drawer Zz2.
+			ThreadSets sets = new ThreadSets();
+			DataTable table = sets.LoadByBrand(1);
+			Assert.True(sets.Add(table, 1, "Madeira Zz", "Madeira Zz", ""));
+			int setID = Convert.ToInt32(table.Rows[table.Rows.Count - 1][sets.FIELD_THREADSETID]);
+			Assert.True(sets.Save(table));
+			ThreadSetThreads setThreads = new ThreadSetThreads();
+			DataTable rows = setThreads.LoadByThreadSet(setID);
+			Assert.True(setThreads.Add(rows, setID, 1, 1, "1", "Drawer Zz1"));
+			Assert.True(setThreads.Add(rows, setID, 1, 2, "1", "Drawer Zz2"));
+			Assert.True(setThreads.Save(rows));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, a click into the first row's name cell, Tools > Delete Row, Yes; File >
+				// Close, No; the same in Thread Sets, Category Items and, Thread Set Madeira Zz, the location cell of Thread
+				// Set Threads (T32, T33, T34, T22).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSets,
+					tools.menuItemToolsSystemTablesCategoryItems, tools.menuItemToolsSystemTablesThreadSetThreads })
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					string column = chart.currentDatagridView.COLUMNNAME_NAME;
+					if (item == tools.menuItemToolsSystemTablesThreadSetThreads)
+					{
+						chart.currentInfoPanelView.comboBox.SelectedItem = "Madeira Zz";
+						column = chart.currentDatagridView.COLUMNNAME_THREADSETTHREADLOCATION;
+					}
+					DataGrid grid = (DataGrid)chart.currentDatagridView;
+					Func<string[]> cells = () => chart.currentDatagridView.CurrentDataView.Cast<DataRowView>().Select(r => r[column].ToString()).ToArray();
+					string[] before = cells();
+					DataGridColumnStyle style = chart.currentDatagridView.dgTableStyle.GridColumnStyles[column];
+					chart.currentDatagridView.UnselectAllRows();
+					grid.CurrentCell = new DataGridCell(0, chart.currentDatagridView.dgTableStyle.GridColumnStyles.IndexOf(style));
+					grid.BeginEdit(style, 0);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+					Application.DoEvents();
+					grid.CurrentCell = new DataGridCell(0, 0);
+					Assert.Equal(before.Skip(1), cells());
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
+		public void AClickIntoASystemTableAfterDeleteRowOfTheRowAddedLastGoesOn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Manufacturers, the panel's Add, a name, OK (the grid scrolls to the row), Tools >
+				// Delete Row, Yes, a click into the grid; File > Close, No; the same in Category Items, Threads and Thread Sets
+				// (T30, T34, T32, T33, T22).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesManufacturers, tools.menuItemToolsSystemTablesCategoryItems,
+					tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSets })
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChartView;
+					IDatagridView grid = chart.currentDatagridView;
+					int rows = grid.CurrentDataView.Count;
+					driver.On<IAddEditItemView>(v =>
+					{
+						v.textBoxName.Text = "Zz Spare";
+						if (v.textBoxDisplayName != null) v.textBoxDisplayName.Text = "Zz Spare";
+						StartTests.Find<ComboBox>(v).Where(box => box.Items.Count > 0).ToList().ForEach(box => box.SelectedIndex = 0);
+						DialogDriver.Press(v, "OK");
+					});
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					Assert.Equal(rows + 1, grid.CurrentDataView.Count);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteRow.PerformClick();
+					((Control)grid).Select();
+					Assert.Equal(rows, grid.CurrentDataView.Count);
+					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsOfTwoRowsWithinTheChartMovesThemDownAndUp()
 		{
 			run((suite, module, driver) =>
