@@ -198,6 +198,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
                     {
                         comboBox_SelectedIndexChanged(this, EventArgs.Empty);
                         currentModule.UpdateAvailablePanel();
+                        currentModule.ReloadCategoryItemsInOpenCharts();
                     }
                 }
             }

@@ -2738,11 +2738,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                 // The form's ticks, saved or not, are set again after the reload: a
                                 // ticked category by its id, so it stays ticked when renamed (as easyWebsites').
                                 // The reload ticks the pattern's saved links, so all are unticked first: an
-                                // untick stays, and a category new to the list shows unticked.
+                                // untick stays, and a category new to the list shows unticked. Then each tick
+                                // the user has not changed takes the link as stored (another chart's Save).
                                 CheckedListBox categoryItemsListBox = chartView.currentForm.checkedListBoxQuiltPatternCategoryItems;
                                 object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
                                 categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
                                 DataTable checkedItemsDataTable = chartView.currentForm.categoryItemsDataTable;
+                                DataTable loadedLinksDataTable = chartView.currentForm.addEditItemController.moduleItemCategoryItemsDataTable;
                                 bool isDirty = chartView.currentForm.IsDirty;
 
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxQuiltPatternCategoryItems);
@@ -2777,6 +2779,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                         categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
                                     }
                                 }
+                                chartView.currentForm.TakeInSavedCategoryItems(loadedLinksDataTable);
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxQuiltPatternCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
@@ -2946,6 +2949,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
 
                         if (chartView != null)
                         {
+                            // An open pattern form takes in its pattern as stored (the table's Save): the fields
+                            // the user has not changed show the stored values, and its Save keeps them.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern && chartView.currentForm != null)
+                            {
+                                chartView.currentForm.TakeInSavedData();
+                            }
+
                             // The QuiltPatterns table, unless it sends this reload itself, takes in the patterns as
                             // stored (a pattern form's Save, a delete): each row takes the stored values of the
                             // columns it has not changed itself, a row not changed stays so, and the table stays as

@@ -325,6 +325,59 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
         }
 
         /// <summary>
+        /// After a reload of the category list, which read the record's links anew: each category the
+        /// user has not ticked or unticked (ticked as the links the form had loaded have it) takes the
+        /// link as stored, so one another chart stored or took away shows and the form's Save keeps it;
+        /// a tick the user changed and has not saved stays.
+        /// </summary>
+        public virtual void TakeInSavedCategoryItems(DataTable loadedLinksDataTable)
+        {
+            bool wasDirty = IsDirty;
+            CategoryItems categoryItems = new CategoryItems();
+
+            for (int i = 0; i < checkedListBoxQuiltPatternCategoryItems.Items.Count; i++)
+            {
+                DataRow categoryItemRow = categoryItems.Find(categoryItemsDataTable, commonFormatFunctions.FormatStringForSave(checkedListBoxQuiltPatternCategoryItems.Items[i].ToString()));
+                if (categoryItemRow != null)
+                {
+                    string categoryItemID = categoryItemRow[categoryItems.FIELD_CATEGORYITEMID].ToString();
+                    if (checkedListBoxQuiltPatternCategoryItems.GetItemChecked(i) == IsLinked(loadedLinksDataTable, categoryItemID))
+                    {
+                        checkedListBoxQuiltPatternCategoryItems.SetItemChecked(i, IsLinked(addEditItemController.moduleItemCategoryItemsDataTable, categoryItemID));
+                    }
+                }
+            }
+
+            categoryItems = null;
+            IsDirty = wasDirty;
+        }
+
+        /// <summary>
+        /// True when the links hold a live one to the category item.
+        /// </summary>
+        private bool IsLinked(DataTable linksDataTable, string categoryItemID)
+        {
+            bool isLinked = false;
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+
+            if (linksDataTable != null)
+            {
+                foreach (DataRow linkRow in linksDataTable.Rows)
+                {
+                    if ((linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString() == categoryItemID)
+                        && !Convert.ToBoolean(linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString()))
+                    {
+                        isLinked = true;
+                    }
+                }
+            }
+
+            moduleItemCategoryItems = null;
+
+            return isLinked;
+        }
+
+        /// <summary>
         /// Ticks the keywords the record is given.
         /// </summary>
         public virtual void SetKeywordsData()
@@ -353,6 +406,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
         public virtual bool Save()
         {
             return true;
+        }
+
+        public virtual void TakeInSavedData()
+        {
         }
         #endregion
 

@@ -180,5 +180,59 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
 
             return isSaved;
         }
+
+        /// <summary>
+        /// Takes in the quilt pattern as another chart stored it: each field the user has not changed
+        /// (it shows the row the form loaded) shows the stored value, one the user changed and has not
+        /// saved keeps the user's, and the stored row becomes the form's, so its next Save keeps what
+        /// the other chart stored. The form stays as changed as it was.
+        /// </summary>
+        public override void TakeInSavedData()
+        {
+            QuiltPatterns quiltPatterns = new QuiltPatterns();
+            DataTable savedDataTable = (currentDataRow != null) ? quiltPatterns.Load(currentID) : null;
+            DataRow savedDataRow = (savedDataTable != null) ? quiltPatterns.Find(savedDataTable, currentID) : null;
+
+            if (savedDataRow != null)
+            {
+                bool isDirty = IsDirty;
+                TextBox[] textBoxes = new TextBox[] { textBoxName, textBoxUrl, textBoxDescription };
+                string[] fieldNames = new string[] { quiltPatterns.FIELD_QUILTPATTERNNAME, quiltPatterns.FIELD_QUILTPATTERNURL, quiltPatterns.FIELD_QUILTPATTERNDESCRIPTION };
+                for (int i = 0; i < textBoxes.Length; i++)
+                {
+                    if (textBoxes[i].Text == commonFormatFunctions.FormatStringForDisplay(currentDataRow[fieldNames[i]].ToString()))
+                    {
+                        textBoxes[i].Text = commonFormatFunctions.FormatStringForDisplay(savedDataRow[fieldNames[i]].ToString());
+                    }
+                }
+
+                int loadedID = 0;
+                int savedID = 0;
+                int.TryParse(currentDataRow[quiltPatterns.FIELD_QUILTPATTERNMANUFACTURERID].ToString(), out loadedID);
+                int.TryParse(savedDataRow[quiltPatterns.FIELD_QUILTPATTERNMANUFACTURERID].ToString(), out savedID);
+                string manufacturerName = addEditItemController.GetManufacturerName(savedID);
+                if ((Convert.ToString(comboBoxQuiltPatternManufacturer.SelectedItem) == addEditItemController.GetManufacturerName(loadedID)) && comboBoxQuiltPatternManufacturer.Items.Contains(manufacturerName))
+                {
+                    comboBoxQuiltPatternManufacturer.SelectedItem = manufacturerName;
+                }
+
+                int.TryParse(currentDataRow[quiltPatterns.FIELD_QUILTPATTERNRATINGID].ToString(), out loadedID);
+                int.TryParse(savedDataRow[quiltPatterns.FIELD_QUILTPATTERNRATINGID].ToString(), out savedID);
+                if (Convert.ToString(comboBoxQuiltPatternRating.SelectedItem) == addEditItemController.GetRatingName(loadedID))
+                {
+                    LoadRatingsComboBox(comboBoxQuiltPatternRating, savedID);
+                }
+
+                pictureBoxQuiltPattern.Image = addEditItemController.GetImage(savedDataRow[quiltPatterns.FIELD_QUILTPATTERNEMBEDDEDIMAGE].ToString(),
+                    savedDataRow[quiltPatterns.FIELD_QUILTPATTERNIMAGEFILENAME].ToString());
+
+                quiltPatternsTable = savedDataTable;
+                currentDataRow = savedDataRow;
+                addEditItemController.currentDataRow = savedDataRow;
+                IsDirty = isDirty;
+            }
+
+            quiltPatterns = null;
+        }
     }
 }

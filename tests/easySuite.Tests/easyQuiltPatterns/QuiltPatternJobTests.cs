@@ -504,6 +504,52 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void AnOpenPatternFormShowsWhatTheTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.fileMenuUtility.menuItemFileNew);
+				IChartView record = module.openChartsManager.currentChart;
+				IAddEditFormView form = record.currentForm;
+				string name = "Ohio Star " + unique;
+				form.textBoxName.Text = name;
+				form.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(form.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("Traditional Blocks"), true);
+				click(module.fileMenuUtility.menuItemFileSave);
+				form.textBoxDescription.Text = "Stars " + unique;
+
+				// The QuiltPatterns table stores another website: the form shows it, keeps its own unsaved description and stays changed.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				((DataGrid)table.currentGrid).CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == name);
+				string url = "http://127.0.0.1:8790/q12/" + unique;
+				driver.On<QuiltPatternAddEditItemView>(d => { d.textBoxUrl.Text = url; DialogDriver.Press(d, "OK"); });
+				table.currentInfoPanelView.buttonEdit.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(url, form.textBoxUrl.Text);
+				Assert.Equal("Stars " + unique, form.textBoxDescription.Text);
+				Assert.True(form.IsDirty);
+
+				// View QuiltPatterns By Category takes it out of Traditional Blocks: the form shows it unticked.
+				click(module.viewMenuUtility.menuItemViewQuiltPatternsByCategory);
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
+				byCategory.currentGrid.SetCurrentRow(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				byCategory.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Empty(form.checkedListBoxQuiltPatternCategoryItems.CheckedItems);
+
+				// The form's Save stores its description beside the table's website and leaves the link deleted.
+				record.Activate();
+				Application.DoEvents();
+				click(module.fileMenuUtility.menuItemFileSave);
+				DataRow saved = new QuiltPatterns().Find(form.currentID);
+				Assert.Equal(url, saved["QUILTPATTERNURL"].ToString());
+				Assert.Equal("Stars " + unique, saved["QUILTPATTERNDESCRIPTION"].ToString());
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(6, form.currentID).Select("MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
 		{
 			run((suite, module, driver) =>
