@@ -674,6 +674,38 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void AShippedPatternDeletedInTheQuiltPatternsTableAndSavedIsStoredDeletedAndUndoStoresItBack()
+		{
+			// Nine Patch as shipped, without a row of the user's own that another job may have stored.
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM QUILTPATTERN WHERE QUILTPATTERNID = 2";
+					command.ExecuteNonQuery();
+				}
+			}
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				IDatagridView grid = table.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Nine Patch"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(2)["QUILTPATTERNISDELETED"]));
+
+				click(module.editMenuUtility.menuItemEditUndo);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.False(Convert.ToBoolean(new QuiltPatterns().Find(2)["QUILTPATTERNISDELETED"]));
+				Assert.Contains(grid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Nine Patch");
+			});
+		}
+
+		[Fact]
 		public void ACategorySavedInTheCategoriesTableAndDeletedThereAfterIsStoredDeleted()
 		{
 			run((suite, module, driver) =>

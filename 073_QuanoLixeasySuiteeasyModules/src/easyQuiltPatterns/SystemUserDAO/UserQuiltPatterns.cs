@@ -710,6 +710,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
             }
             else
             {
+                // The change code DELETE has a shipped pattern read as deleted whatever its stored
+                // flag, so a row brought back (Edit > Undo of a delete saved) is stored as changed.
+                if ((systemDataRow[FIELD_CHANGECODE].ToString() == "DELETE")
+                    && !commonConvertFunction.ConvertStringToBoolean(systemDataRow[FIELD_QUILTPATTERNISDELETED].ToString()))
+                {
+                    systemDataRow[FIELD_CHANGECODE] = currentChangeCodeText;
+                }
+
                 //If the row does exist then update it
                 DataRow userDataRow = Find(userDataTable, currentID);
                 Boolean isDifferent = false;
