@@ -2047,8 +2047,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern, filters every links chart again
-        /// and has the QuiltPatterns table take in the delete. The result is always false.
+        /// Closes every pattern chart showing the deleted pattern without asking to save it, filters
+        /// every links chart again and has View QuiltPatterns By Category and the QuiltPatterns table
+        /// take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int quiltPatternID)
         {
@@ -2065,8 +2066,21 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                             {
                                 if (chartView.currentForm.currentID == quiltPatternID)
                                 {
+                                    // Closed without the save prompt, which would store the deleted pattern's form.
+                                    chartView.isDeleting = true;
                                     ((Form)chartView).Close();
                                 }
+                            }
+                        }
+
+                        // View QuiltPatterns By Category flags the deleted pattern's row, so it leaves the chart.
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.CategoryItemQuiltPatternsChart && chartView.currentGrid != null)
+                        {
+                            QuiltPatterns quiltPatternsDAO = new QuiltPatterns();
+                            foreach (DataRow dataRow in chartView.currentGrid.dataTable.Select(quiltPatternsDAO.FIELD_QUILTPATTERNID + " = " + quiltPatternID))
+                            {
+                                dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED] = true;
+                                dataRow.AcceptChanges();
                             }
                         }
 

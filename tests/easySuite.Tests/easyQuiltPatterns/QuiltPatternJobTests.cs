@@ -550,6 +550,43 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void PatternsDeletedByToolsCloseTheirChangedFormsUnsavedAndLeaveTheOpenCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Anvil " + unique, "Basket " + unique, "Cabin " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					click(module.fileMenuUtility.menuItemFileNew);
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("Traditional Blocks"), true);
+					click(module.fileMenuUtility.menuItemFileSave);
+					return chart;
+				}).ToArray();
+				int[] ids = forms.Select(form => form.currentForm.currentID).ToArray();
+				click(module.viewMenuUtility.menuItemViewQuiltPatternsByCategory);
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+
+				// The middle, last and first pattern, each changed in its form, deleted by Tools > Delete QuiltPattern: only the confirmation asks.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					forms[k].currentForm.textBoxDescription.Text = "Gone " + unique;
+					tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == names[k]);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+					Assert.True(forms[k].IsDisposed);
+					Assert.DoesNotContain(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == names[k]);
+				}
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				Assert.All(ids, id => Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(id)["QUILTPATTERNISDELETED"])));
+				Assert.All(ids, id => Assert.NotEqual("Gone " + unique, new QuiltPatterns().Find(id)["QUILTPATTERNDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
 		{
 			run((suite, module, driver) =>
