@@ -64,18 +64,19 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditIt
         }
 
         /// <summary>
-        /// True when another quilt pattern already has this name.
+        /// True when another live quilt pattern already has this name; a deleted one's name may be
+        /// given again.
         /// </summary>
         public override bool IsDuplicateName(string newName)
         {
             bool isDuplicate = false;
 
             QuiltPatterns quiltPatterns = new QuiltPatterns();
-            DataRow dataRow = quiltPatterns.Find(commonFormatFunctions.FormatStringForSave(newName));
+            DataTable dataTable = quiltPatterns.Load(commonFormatFunctions.FormatStringForSave(newName));
 
-            if (dataRow != null)
+            foreach (DataRow dataRow in dataTable.Select("Convert(" + quiltPatterns.FIELD_QUILTPATTERNISDELETED + ", 'System.Boolean') = false"))
             {
-                isDuplicate = (Convert.ToInt32(dataRow[quiltPatterns.FIELD_QUILTPATTERNID].ToString()) != this.currentID);
+                isDuplicate = isDuplicate || (Convert.ToInt32(dataRow[quiltPatterns.FIELD_QUILTPATTERNID].ToString()) != this.currentID);
             }
 
             quiltPatterns = null;

@@ -587,6 +587,39 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsSavedAndSavedAgainIntoItsOwnRow()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Hexagon " + unique;
+				Func<IChartView> added = () =>
+				{
+					click(module.fileMenuUtility.menuItemFileNew);
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("My Quilt Patterns"), true);
+					click(module.fileMenuUtility.menuItemFileSave);
+					return chart;
+				};
+				int deleted = added().currentForm.currentID;
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+
+				// Added again by the name, then changed and saved again: both Saves store the new pattern, asking nothing.
+				IChartView again = added();
+				again.currentForm.textBoxDescription.Text = "Six sides " + unique;
+				click(module.fileMenuUtility.menuItemFileSave);
+				int id = again.currentForm.currentID;
+				Assert.NotEqual(0, id);
+				Assert.NotEqual(deleted, id);
+				Assert.Equal("Six sides " + unique, new QuiltPatterns().Find(id)["QUILTPATTERNDESCRIPTION"].ToString());
+				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(deleted)["QUILTPATTERNISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
 		{
 			run((suite, module, driver) =>
