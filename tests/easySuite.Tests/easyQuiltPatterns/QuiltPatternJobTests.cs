@@ -504,6 +504,122 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void AnOpenPatternFormShowsWhatTheTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.fileMenuUtility.menuItemFileNew);
+				IChartView record = module.openChartsManager.currentChart;
+				IAddEditFormView form = record.currentForm;
+				string name = "Ohio Star " + unique;
+				form.textBoxName.Text = name;
+				form.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(form.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("Traditional Blocks"), true);
+				click(module.fileMenuUtility.menuItemFileSave);
+				form.textBoxDescription.Text = "Stars " + unique;
+
+				// The QuiltPatterns table stores another website: the form shows it, keeps its own unsaved description and stays changed.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				((DataGrid)table.currentGrid).CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == name);
+				string url = "http://127.0.0.1:8790/q12/" + unique;
+				driver.On<QuiltPatternAddEditItemView>(d => { d.textBoxUrl.Text = url; DialogDriver.Press(d, "OK"); });
+				table.currentInfoPanelView.buttonEdit.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(url, form.textBoxUrl.Text);
+				Assert.Equal("Stars " + unique, form.textBoxDescription.Text);
+				Assert.True(form.IsDirty);
+
+				// View QuiltPatterns By Category takes it out of Traditional Blocks: the form shows it unticked.
+				click(module.viewMenuUtility.menuItemViewQuiltPatternsByCategory);
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
+				byCategory.currentGrid.SetCurrentRow(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				byCategory.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Empty(form.checkedListBoxQuiltPatternCategoryItems.CheckedItems);
+
+				// The form's Save stores its description beside the table's website and leaves the link deleted.
+				record.Activate();
+				Application.DoEvents();
+				click(module.fileMenuUtility.menuItemFileSave);
+				DataRow saved = new QuiltPatterns().Find(form.currentID);
+				Assert.Equal(url, saved["QUILTPATTERNURL"].ToString());
+				Assert.Equal("Stars " + unique, saved["QUILTPATTERNDESCRIPTION"].ToString());
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(6, form.currentID).Select("MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void PatternsDeletedByToolsCloseTheirChangedFormsUnsavedAndLeaveTheOpenCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Anvil " + unique, "Basket " + unique, "Cabin " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					click(module.fileMenuUtility.menuItemFileNew);
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("Traditional Blocks"), true);
+					click(module.fileMenuUtility.menuItemFileSave);
+					return chart;
+				}).ToArray();
+				int[] ids = forms.Select(form => form.currentForm.currentID).ToArray();
+				click(module.viewMenuUtility.menuItemViewQuiltPatternsByCategory);
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Traditional Blocks";
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+
+				// The middle, last and first pattern, each changed in its form, deleted by Tools > Delete QuiltPattern: only the confirmation asks.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					forms[k].currentForm.textBoxDescription.Text = "Gone " + unique;
+					tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == names[k]);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+					Assert.True(forms[k].IsDisposed);
+					Assert.DoesNotContain(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == names[k]);
+				}
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				Assert.All(ids, id => Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(id)["QUILTPATTERNISDELETED"])));
+				Assert.All(ids, id => Assert.NotEqual("Gone " + unique, new QuiltPatterns().Find(id)["QUILTPATTERNDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsSavedAndSavedAgainIntoItsOwnRow()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Hexagon " + unique;
+				Func<IChartView> added = () =>
+				{
+					click(module.fileMenuUtility.menuItemFileNew);
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("My Quilt Patterns"), true);
+					click(module.fileMenuUtility.menuItemFileSave);
+					return chart;
+				};
+				int deleted = added().currentForm.currentID;
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+
+				// Added again by the name, then changed and saved again: both Saves store the new pattern, asking nothing.
+				IChartView again = added();
+				again.currentForm.textBoxDescription.Text = "Six sides " + unique;
+				click(module.fileMenuUtility.menuItemFileSave);
+				int id = again.currentForm.currentID;
+				Assert.NotEqual(0, id);
+				Assert.NotEqual(deleted, id);
+				Assert.Equal("Six sides " + unique, new QuiltPatterns().Find(id)["QUILTPATTERNDESCRIPTION"].ToString());
+				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(deleted)["QUILTPATTERNISDELETED"]));
+			});
+		}
+
+		[Fact]
 		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
 		{
 			run((suite, module, driver) =>
@@ -624,6 +740,38 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				click(module.editMenuUtility.menuItemEditUndo);
 				click(module.fileMenuUtility.menuItemFileSave);
 				Assert.Equal(1, listed());
+			});
+		}
+
+		[Fact]
+		public void AShippedPatternDeletedInTheQuiltPatternsTableAndSavedIsStoredDeletedAndUndoStoresItBack()
+		{
+			// Nine Patch as shipped, without a row of the user's own that another job may have stored.
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "DELETE FROM QUILTPATTERN WHERE QUILTPATTERNID = 2";
+					command.ExecuteNonQuery();
+				}
+			}
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				IDatagridView grid = table.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Nine Patch"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(2)["QUILTPATTERNISDELETED"]));
+
+				click(module.editMenuUtility.menuItemEditUndo);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.False(Convert.ToBoolean(new QuiltPatterns().Find(2)["QUILTPATTERNISDELETED"]));
+				Assert.Contains(grid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Nine Patch");
 			});
 		}
 
