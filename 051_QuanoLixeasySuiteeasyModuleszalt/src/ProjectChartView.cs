@@ -160,6 +160,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 
 			#region UpdateUnsaveDataInOpenCharts
 			if (this.currentModule != null) {
+				// The closed form gives up its slot, as the Projects table does, so Save All leaves it.
+				this.currentModule.CloseCurrentMdiChild(this.currentChartIndex);
 				// Other open charts of the same type are told about this window's unsaved state.
 				this.currentModule.UpdateUnsavedDataInOpenCharts(this.currentChartTypeID);
 				if (this.currentModule.toolsMenuUtility != null) {

@@ -1004,6 +1004,26 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void ANewProjectClosedWithNoIsStoredNeitherBySaveAllNorAtExit()
+		{
+			string name = "Ghost " + unique;
+			run((suite, module, driver) =>
+			{
+				// File > New, a name and My Projects ticked; File > Close, No; File > Save All.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = name;
+				chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Null(new Projects().Find(name));
+			});
+			Assert.Null(new Projects().Find(name));
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
