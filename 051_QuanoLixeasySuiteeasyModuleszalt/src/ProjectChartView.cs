@@ -140,8 +140,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 		#region closingForm
 		public override void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
 			bool retValue = false;
-			// Unlike the keyword view, this does not check for a delete in progress.
-			bool isSaveNeeded = this.isSaveNeeded();
+			// As in the keyword view, a form closed by its project's delete is not asked about.
+			bool isSaveNeeded = !this.isDeleting && this.isSaveNeeded();
 			string message = "";
 			DialogResult result;
 			if (isSaveNeeded){

@@ -476,6 +476,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView {
                         // the deleted entry.
                         id = 0;
                         name = currentCategoryDataRow[currentProjects.FIELD_PROJECTNAME].ToString().Trim();
+
+                        if (currentModule != null) {
+                            // The deleted project's form closes, as with Tools > Delete Project.
+                            currentModule.CloseDeletedCharts(indexOfCurrentID);
+                        }
+
                         currentProjects = null;
                     }
                     else {

@@ -1650,6 +1650,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                             {
                                 if (chartView.currentForm.currentID == projectID)
                                 {
+                                    // Closed without the save question, which would store the deleted project's form.
+                                    chartView.isDeleting = true;
                                     ((Form)chartView).Close();
                                 }
                             }

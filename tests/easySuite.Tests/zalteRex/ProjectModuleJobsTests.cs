@@ -986,6 +986,42 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ProjectsDeletedByThePanelOrToolsWithTheirFormsOpenAndChangedCloseTheFormsAndStayDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Three projects filed in My Projects, each left open in its form.
+				string[] names = { "Awl " + unique, "Brad " + unique, "Cleat " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+
+				// Awl's and Cleat's forms changed; Awl deleted by the panel's Delete, Cleat by Tools > Delete Project, Yes: only the
+				// confirmations ask, both forms close, and File > Save All leaves both deleted, as they were stored.
+				forms[0].currentForm.textBoxDescription.Text = "Gone";
+				forms[2].currentForm.textBoxDescription.Text = "Gone";
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tree.SelectedNode = node(names[0]);
+				module.availableProjectsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				tree.SelectedNode = node(names[2]);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteProject.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { forms[1] }, module.openChartsManager.openedCharts.Where(c => forms.Contains(c)));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("True,False,True", string.Join(",", forms.Select(c => Convert.ToBoolean(new Projects().Find(c.currentForm.currentID)["PROJECTISDELETED"]))));
+				Assert.All(forms, c => Assert.Equal("", new Projects().Find(c.currentForm.currentID)["PROJECTDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>
