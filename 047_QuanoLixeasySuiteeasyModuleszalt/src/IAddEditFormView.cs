@@ -753,6 +753,64 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 		{
 		}
 
+		public virtual void TakeInSavedData()
+		{
+		}
+
+		/// <summary>
+		/// After a reload of the category list: the record's links are read anew, and each category the user
+		/// has not ticked or unticked (ticked as the links the form had loaded have it) takes the link as
+		/// stored, so one another chart stored or took away shows and the form's Save keeps it; a tick the
+		/// user changed and has not saved stays.
+		/// </summary>
+		public virtual void TakeInSavedCategoryItems(DataTable loadedLinksDataTable)
+		{
+			bool wasDirty = IsDirty;
+			CategoryItems categoryItems = new CategoryItems();
+			addEditFormController.moduleItemCategoryItemsDataTable = new ModuleItemCategoryItems().LoadByModuleItem(currentModuleID, currentID);
+
+			for(int i = 0; i < checkedListBoxProjectCategoryItems.Items.Count; i++)
+			{
+				DataRow categoryItemRow = categoryItems.Find(addEditFormController.categoryItemsDataTable, checkedListBoxProjectCategoryItems.Items[i].ToString());
+				if(categoryItemRow != null)
+				{
+					string categoryItemID = categoryItemRow[categoryItems.FIELD_CATEGORYITEMID].ToString();
+					if(checkedListBoxProjectCategoryItems.GetItemChecked(i) == IsLinked(loadedLinksDataTable, categoryItemID))
+					{
+						checkedListBoxProjectCategoryItems.SetItemChecked(i, IsLinked(addEditFormController.moduleItemCategoryItemsDataTable, categoryItemID));
+					}
+				}
+			}
+
+			categoryItems = null;
+			IsDirty = wasDirty;
+		}
+
+		/// <summary>
+		/// True when the links hold a live one to the category item.
+		/// </summary>
+		private bool IsLinked(DataTable linksDataTable, string categoryItemID)
+		{
+			bool isLinked = false;
+			ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+
+			if(linksDataTable != null)
+			{
+				foreach(DataRow linkRow in linksDataTable.Rows)
+				{
+					if((linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString() == categoryItemID)
+						&& !Convert.ToBoolean(linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString()))
+					{
+						isLinked = true;
+					}
+				}
+			}
+
+			moduleItemCategoryItems = null;
+
+			return isLinked;
+		}
+
 		public virtual void ClearListBox(ListBox listBox)
 		{
 			if(addEditFormController != null)

@@ -623,6 +623,65 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
             moduleItemKeywords = null;
         }
 
+        /// <summary>
+        /// Takes in the project as another chart stored it: each field the user has not changed (it shows the
+        /// row the form loaded) shows the stored value, one the user changed and has not saved keeps the
+        /// user's, and the stored row becomes the form's, so its next Save keeps what the other chart stored.
+        /// The form stays as changed as it was.
+        /// </summary>
+        public override void TakeInSavedData()
+        {
+            Projects projectsDAO = new Projects();
+            CommonFormatFunctions cff = new CommonFormatFunctions();
+            DataRow loadedDataRow = (this.addEditFormController != null) ? this.addEditFormController.currentDataRow : null;
+            DataTable savedDataTable = (loadedDataRow != null) ? projectsDAO.Load(currentID) : null;
+            DataRow savedDataRow = (savedDataTable != null && savedDataTable.Rows.Count > 0) ? savedDataTable.Rows[0] : null;
+
+            if (savedDataRow != null)
+            {
+                bool isDirty = IsDirty;
+                // The name and description are shown formatted for display, the picture's labels as stored (as SetData does).
+                Control[] controls = new Control[] { this.textBoxName, this.textBoxDescription, this.labelImageFileName, this.labelEmbeddedImage };
+                string[] fieldNames = new string[] { projectsDAO.FIELD_PROJECTNAME, projectsDAO.FIELD_PROJECTDESCRIPTION, projectsDAO.FIELD_PROJECTIMAGEFILENAME, projectsDAO.FIELD_PROJECTEMBEDDEDIMAGE };
+                // The name is set past its TextChanged, which titles the chart in front (UpdateTitles), another chart here.
+                this.textBoxName.TextChanged -= new System.EventHandler(this.textBoxName_TextChanged);
+                for (int i = 0; i < controls.Length; i++)
+                {
+                    string loadedText = loadedDataRow[fieldNames[i]].ToString();
+                    string savedText = savedDataRow[fieldNames[i]].ToString();
+                    if (controls[i] is TextBox)
+                    {
+                        loadedText = cff.FormatStringForDisplay(loadedText);
+                        savedText = cff.FormatStringForDisplay(savedText);
+                    }
+                    if (controls[i].Text == loadedText)
+                    {
+                        controls[i].Text = savedText;
+                    }
+                }
+                this.textBoxName.TextChanged += new System.EventHandler(this.textBoxName_TextChanged);
+
+                int loadedRatingID = IsNumber(loadedDataRow[projectsDAO.FIELD_PROJECTRATINGID].ToString()) ? Convert.ToInt32(loadedDataRow[projectsDAO.FIELD_PROJECTRATINGID].ToString()) : 0;
+                int savedRatingID = IsNumber(savedDataRow[projectsDAO.FIELD_PROJECTRATINGID].ToString()) ? Convert.ToInt32(savedDataRow[projectsDAO.FIELD_PROJECTRATINGID].ToString()) : 0;
+                int shownRatingID = (this.comboBoxProjectRating.SelectedItem != null) ? this.addEditFormController.GetRatingID(this.comboBoxProjectRating.SelectedItem.ToString()) : 0;
+                if (shownRatingID == loadedRatingID && savedRatingID != loadedRatingID)
+                {
+                    // The box keeps its width, which the fill sets to the pictures' width.
+                    int ratingWidth = this.comboBoxProjectRating.Width;
+                    ClearComboBox(this.comboBoxProjectRating);
+                    LoadRatingsComboBox(this.comboBoxProjectRating, savedRatingID);
+                    this.comboBoxProjectRating.Width = ratingWidth;
+                }
+
+                this.textBoxLastUpdated.Text = savedDataRow[projectsDAO.FIELD_PROJECTLASTUPDATED].ToString();
+                this.addEditFormController.currentDataRow = savedDataRow;
+                IsDirty = isDirty;
+            }
+
+            projectsDAO = null;
+            cff = null;
+        }
+
         #region public bool validateForm()
 
 		public override bool validateForm()

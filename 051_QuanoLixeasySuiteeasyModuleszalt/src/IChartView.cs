@@ -848,6 +848,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView
 						chartController.currentModule.ReloadCategoryItemsInOpenCharts();
 						chartController.currentModule.ReloadKeywordsInOpenCharts();
 						chartController.currentModule.ReloadRatingsInOpenCharts();
+						// The open project forms and Projects table take in the projects stored (the Projects table's Save).
+						chartController.currentModule.ReloadProjectsInOpenCharts(currentGrid == null ? null : currentGrid.CurrentDataView);
 					}
 				}
 			}

@@ -2306,6 +2306,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                 object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
                                 categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
                                 DataTable checkedItemsDataTable = chartView.currentForm.addEditFormController.categoryItemsDataTable;
+                                DataTable loadedLinksDataTable = chartView.currentForm.addEditFormController.moduleItemCategoryItemsDataTable;
                                 bool isDirty = chartView.currentForm.IsDirty;
 
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectCategoryItems);
@@ -2336,6 +2337,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                         categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
                                     }
                                 }
+                                // Then each tick the user has not changed takes the link as stored (another chart's Save).
+                                chartView.currentForm.TakeInSavedCategoryItems(loadedLinksDataTable);
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxProjectCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
@@ -2507,6 +2510,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
                         if (chartView != null)
                         {
+                            // An open project form takes in its project as stored (the Projects table's Save): the fields
+                            // the user has not changed show the stored values, and its Save keeps them.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
+                            {
+                                chartView.currentForm.TakeInSavedData();
+                            }
+
                             // The Projects table, unless it sends this reload itself, takes in the projects as
                             // stored (a project form's Save): each row takes the stored values of the columns it
                             // has not changed itself, a row not changed stays so, and the table stays as changed

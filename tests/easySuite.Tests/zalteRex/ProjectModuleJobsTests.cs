@@ -948,6 +948,56 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AnOpenProjectFormShowsWhatTheProjectsTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Oak ", "Twig " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView lamp = module.openChartsManager.currentChart;
+				IAddEditFormView form = lamp.currentForm;
+				CheckedListBox categories = form.checkedListBoxProjectCategoryItems;
+				form.textBoxName.Text = "Lamp " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("Oak " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// With the Projects table open, the form's description is changed, not saved; the table stores a new name: the
+				// form shows it, keeps its own description and stays changed.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				form.textBoxDescription.Text = "Brass";
+				table.currentGrid.SetCurrentRow(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Lamp " + unique));
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Desk lamp " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Desk lamp " + unique, form.textBoxName.Text);
+				Assert.Equal("Brass", form.textBoxDescription.Text);
+				Assert.True(form.IsDirty);
+
+				// View Projects By Category files it under Twig: the form shows Twig ticked.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Twig " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", form.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new object[] { "Oak " + unique, "Twig " + unique }, categories.CheckedItems.Cast<object>());
+
+				// The form's Save stores its description beside the table's name and keeps the Twig link.
+				((Form)lamp).Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow saved = new Projects().Find(form.currentID);
+				Assert.Equal("Desk lamp " + unique + ",Brass", saved["PROJECTNAME"] + "," + saved["PROJECTDESCRIPTION"]);
+				string twig = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Twig " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + twig + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void ProjectsDeletedByToolsThePanelOrTheirFormLeaveTheOpenProjectsTable()
 		{
 			run((suite, module, driver) =>
