@@ -998,6 +998,48 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectTakenOutOfACategoryByItsFormAndPutBackByTheCategoryChartKeepsOneLinkAndItsFormsUntickTakesItOut()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Pine ", "Twig " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView stool = module.openChartsManager.currentChart;
+				CheckedListBox categories = stool.currentForm.checkedListBoxProjectCategoryItems;
+				stool.currentForm.textBoxName.Text = "Stool " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("Pine " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Twig " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string twig = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Twig " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Func<int> twigLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(3, stool.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + twig + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// The form takes Stool out of Twig; View Projects By Category puts it back (a second link beside the deleted one).
+				categories.SetItemChecked(categories.Items.IndexOf("Twig " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Twig " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", stool.currentForm.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The form's Save of a new description keeps one live link; its untick of Twig and Save leaves none.
+				((Form)stool).Activate();
+				stool.currentForm.textBoxDescription.Text = "Three legs";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(1, twigLinks());
+				categories.SetItemChecked(categories.Items.IndexOf("Twig " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, twigLinks());
+			});
+		}
+
+		[Fact]
 		public void ProjectsDeletedByToolsThePanelOrTheirFormLeaveTheOpenProjectsTable()
 		{
 			run((suite, module, driver) =>
