@@ -1082,8 +1082,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		{
 			run((suite, module, driver) =>
 			{
-				// Three projects filed in Fixings, each left open in its form.
-				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Fixings " + unique; DialogDriver.Press(v, "OK"); });
+				// Three projects filed in Rack, each left open in its form.
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Rack " + unique; DialogDriver.Press(v, "OK"); });
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
 				string[] names = { "Awl " + unique, "Brad " + unique, "Cleat " + unique };
 				IChartView[] forms = names.Select(name =>
@@ -1091,12 +1091,12 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 					module.fileMenuUtility.menuItemFileNew.PerformClick();
 					IChartView chart = module.openChartsManager.currentChart;
 					chart.currentForm.textBoxName.Text = name;
-					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Fixings " + unique), true);
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Rack " + unique), true);
 					module.fileMenuUtility.menuItemFileSave.PerformClick();
 					return chart;
 				}).ToArray();
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
-				Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Fixings " + unique).Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Rack " + unique).Nodes.Cast<TreeNode>().Single(n => n.Text == name);
 
 				// Awl's and Cleat's forms changed; Awl deleted by the panel's Delete, Cleat by Tools > Delete Project, Yes: only the
 				// confirmations ask, both forms close, and File > Save All leaves both deleted, as they were stored.
