@@ -1060,8 +1060,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
                         }
                         // When a rating image is found, the value becomes the encoded image path,
                         // a semicolon, then the rating name, so the printer can show the image
-                        // beside the name.
-                        modifiedImageFlePath = commonformfunctions.EncodeResource(filePath + tempImageFileName, "System.Image");
+                        // beside the name. A rating with no image prints its name.
+                        if (tempImageFileName != "") {
+                            modifiedImageFlePath = commonformfunctions.EncodeResource(filePath + tempImageFileName, "System.Image");
+                        }
                     }
                     ratingsDAO = null;
                 }

@@ -1154,6 +1154,32 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			Assert.Null(new Projects().Find(name));
 		}
 
+		[Fact]
+		public void ARatedProjectsFormIsPreviewedAndPrintedWithItsRating()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				ComboBox rating = chart.currentForm.comboBoxProjectRating;
+				rating.SelectedIndex = rating.FindStringExact("Very Good");
+				chart.currentForm.textBoxDescription.Text = "Stool " + unique;
+
+				// The preview draws its page before it is closed.
+				driver.On<PrintPreviewDialog>(p => { p.PrintPreviewControl.Refresh(); p.Close(); });
+				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string page = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Stool " + unique);
+				Assert.Contains("Very Good", page);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
