@@ -140,8 +140,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 		#region closingForm
 		public override void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
 			bool retValue = false;
-			// Unlike the keyword view, this does not check for a delete in progress.
-			bool isSaveNeeded = this.isSaveNeeded();
+			// As in the keyword view, a form closed by its project's delete is not asked about.
+			bool isSaveNeeded = !this.isDeleting && this.isSaveNeeded();
 			string message = "";
 			DialogResult result;
 			if (isSaveNeeded){
@@ -160,6 +160,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 
 			#region UpdateUnsaveDataInOpenCharts
 			if (this.currentModule != null) {
+				// The closed form gives up its slot, as the Projects table does, so Save All leaves it.
+				this.currentModule.CloseCurrentMdiChild(this.currentChartIndex);
 				// Other open charts of the same type are told about this window's unsaved state.
 				this.currentModule.UpdateUnsavedDataInOpenCharts(this.currentChartTypeID);
 				if (this.currentModule.toolsMenuUtility != null) {

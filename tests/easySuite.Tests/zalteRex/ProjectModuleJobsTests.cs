@@ -948,6 +948,98 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AnOpenProjectFormShowsWhatTheProjectsTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Oak ", "Twig " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView lamp = module.openChartsManager.currentChart;
+				IAddEditFormView form = lamp.currentForm;
+				CheckedListBox categories = form.checkedListBoxProjectCategoryItems;
+				form.textBoxName.Text = "Lamp " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("Oak " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// With the Projects table open, the form's description is changed, not saved; the table stores a new name: the
+				// form shows it, keeps its own description and stays changed.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				form.textBoxDescription.Text = "Brass";
+				table.currentGrid.SetCurrentRow(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Lamp " + unique));
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Desk lamp " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Desk lamp " + unique, form.textBoxName.Text);
+				Assert.Equal("Brass", form.textBoxDescription.Text);
+				Assert.True(form.IsDirty);
+
+				// View Projects By Category files it under Twig: the form shows Twig ticked.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Twig " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", form.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new object[] { "Oak " + unique, "Twig " + unique }, categories.CheckedItems.Cast<object>());
+
+				// The form's Save stores its description beside the table's name and keeps the Twig link.
+				((Form)lamp).Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow saved = new Projects().Find(form.currentID);
+				Assert.Equal("Desk lamp " + unique + ",Brass", saved["PROJECTNAME"] + "," + saved["PROJECTDESCRIPTION"]);
+				string twig = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Twig " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + twig + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void AProjectTakenOutOfACategoryByItsFormAndPutBackByTheCategoryChartKeepsOneLinkAndItsFormsUntickTakesItOut()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Pine ", "Twig " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView stool = module.openChartsManager.currentChart;
+				CheckedListBox categories = stool.currentForm.checkedListBoxProjectCategoryItems;
+				stool.currentForm.textBoxName.Text = "Stool " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("Pine " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Twig " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string twig = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Twig " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Func<int> twigLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(3, stool.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + twig + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// The form takes Stool out of Twig; View Projects By Category puts it back (a second link beside the deleted one).
+				categories.SetItemChecked(categories.Items.IndexOf("Twig " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Twig " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", stool.currentForm.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The form's Save of a new description keeps one live link; its untick of Twig and Save leaves none.
+				((Form)stool).Activate();
+				stool.currentForm.textBoxDescription.Text = "Three legs";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(1, twigLinks());
+				categories.SetItemChecked(categories.Items.IndexOf("Twig " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, twigLinks());
+			});
+		}
+
+		[Fact]
 		public void ProjectsDeletedByToolsThePanelOrTheirFormLeaveTheOpenProjectsTable()
 		{
 			run((suite, module, driver) =>
@@ -986,6 +1078,44 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ProjectsDeletedByThePanelOrToolsWithTheirFormsOpenAndChangedCloseTheFormsAndStayDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Three projects filed in Rack, each left open in its form.
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Rack " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				string[] names = { "Awl " + unique, "Brad " + unique, "Cleat " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Rack " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Rack " + unique).Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+
+				// Awl's and Cleat's forms changed; Awl deleted by the panel's Delete, Cleat by Tools > Delete Project, Yes: only the
+				// confirmations ask, both forms close, and File > Save All leaves both deleted, as they were stored.
+				forms[0].currentForm.textBoxDescription.Text = "Gone";
+				forms[2].currentForm.textBoxDescription.Text = "Gone";
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tree.SelectedNode = node(names[0]);
+				module.availableProjectsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				tree.SelectedNode = node(names[2]);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteProject.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { forms[1] }, module.openChartsManager.openedCharts.Where(c => forms.Contains(c)));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("True,False,True", string.Join(",", forms.Select(c => Convert.ToBoolean(new Projects().Find(c.currentForm.currentID)["PROJECTISDELETED"]))));
+				Assert.All(forms, c => Assert.Equal("", new Projects().Find(c.currentForm.currentID)["PROJECTDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>
@@ -1001,6 +1131,52 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 					module.fileMenuUtility.menuItemFileClose.PerformClick();
 					Assert.True(table.IsDisposed);
 				}
+			});
+		}
+
+		[Fact]
+		public void ANewProjectClosedWithNoIsStoredNeitherBySaveAllNorAtExit()
+		{
+			string name = "Ghost " + unique;
+			run((suite, module, driver) =>
+			{
+				// File > New, a name and My Projects ticked; File > Close, No; File > Save All.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = name;
+				chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Null(new Projects().Find(name));
+			});
+			Assert.Null(new Projects().Find(name));
+		}
+
+		[Fact]
+		public void ARatedProjectsFormIsPreviewedAndPrintedWithItsRating()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				ComboBox rating = chart.currentForm.comboBoxProjectRating;
+				rating.SelectedIndex = rating.FindStringExact("Very Good");
+				chart.currentForm.textBoxDescription.Text = "Stool " + unique;
+
+				// The preview draws its page before it is closed.
+				driver.On<PrintPreviewDialog>(p => { p.PrintPreviewControl.Refresh(); p.Close(); });
+				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string page = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Stool " + unique);
+				Assert.Contains("Very Good", page);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
