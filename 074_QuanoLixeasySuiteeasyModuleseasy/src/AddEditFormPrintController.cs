@@ -443,11 +443,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
                                     char[] splitter = delimiterValue.ToCharArray();
 
                                     // The rating value has the form "imageText;text". Without a
-                                    // ";" the whole value is treated as the image and the text is
-                                    // empty.
+                                    // ";" there is no image: the whole value is the text.
                                     string[] words = arrPageDataValueRows[i, cValue].Split(splitter);
 
-                                    string imagePath = words[0];
+                                    string imagePath = words.Length > 1 ? words[0] : "";
                                     Int32 imageWidthNew = writeRatingImage(imagePath, e);
 
                                     // The text box starts 10 pixels right of the picture's right

@@ -1252,8 +1252,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
                         // The rating image path is the program directory joined with the rating's
                         // image file name, and it is encoded as a resource. The value is then sent
                         // as "encoded;rating", so the print view is expected to split on the first
-                        // ';'. When no image row is found, only the rating text is sent.
-                        encodedImageFileName = commonFormFunctions.EncodeResource(programDirectory + currentImageFileName, "System.Image");
+                        // ';'. When no image row is found, or the rating has no image, only the
+                        // rating text is sent.
+                        if (currentImageFileName != "")
+                        {
+                            encodedImageFileName = commonFormFunctions.EncodeResource(programDirectory + currentImageFileName, "System.Image");
+                        }
                     }
                     ratings = null;
                 }

@@ -533,6 +533,30 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ARatedPatternsFormIsPreviewedAndPrintedWithItsRating()
+		{
+			run((suite, module, driver) =>
+			{
+				module.OpenChart(1901);
+				IChartView chart = module.openChartsManager.currentChart;
+				ComboBox rating = chart.currentForm.comboBoxSewingPatternRating;
+				rating.SelectedIndex = rating.FindStringExact("Fair");
+				chart.currentForm.textBoxDescription.Text = "Pleats " + unique;
+
+				// The preview draws its page before it is closed.
+				driver.On<PrintPreviewDialog>(p => { p.PrintPreviewControl.Refresh(); p.Close(); });
+				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string page = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Pleats " + unique);
+				Assert.Contains("Fair", page);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
