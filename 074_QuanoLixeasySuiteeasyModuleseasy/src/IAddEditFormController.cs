@@ -787,8 +787,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
 
                     if (checkListBoxItemchecked)
                     {
-                        // Add is called for every checked keyword, even when a link already
-                        // exists, unlike the category-item save, which changes an existing link.
+                        // Add is called for every checked keyword; a keyword already linked
+                        // gets its stored link back instead of a second one.
                         moduleItemKeywordsDAO.Add(dataTable, keywordID, currentModuleID, currentID);
                         if (b_isdeleted)
                         {

@@ -798,9 +798,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
                         {
                             if (this.checkedListBoxSewingPatternKeywords.Items[loop].ToString() == currentKeywordItemName)
                             {
-                                // Unlike categories, keyword link rows carry no deleted flag here,
-                                // so every link row found for this item checks its keyword.
-                                this.checkedListBoxSewingPatternKeywords.SetItemChecked(loop, true);
+                                // A link marked deleted leaves its keyword unchecked, as for
+                                // categories.
+                                bool isDeleted = Convert.ToBoolean(currentModuleItemKeywordRow[moduleItemKeywordsDataAccessObject.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
+                                this.checkedListBoxSewingPatternKeywords.SetItemChecked(loop, !isDeleted);
                                 break;
                             }
                         }

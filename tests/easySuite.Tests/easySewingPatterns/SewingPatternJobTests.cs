@@ -557,6 +557,48 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AKeywordUntickedInAPatternsFormIsStoredDeletedUntickedAtTheReopenAndLiveAgainWhenTickedBack()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Linen " + unique) && keywords.Add(keywordTable, 19, "Wool " + unique) && keywords.Save(keywordTable));
+
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "P-" + unique;
+				chart.currentForm.textBoxName.Text = "Pleated Skirt " + unique;
+				chart.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Skirts"), true);
+				CheckedListBox ticks = chart.currentForm.checkedListBoxSewingPatternKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Linen " + unique), true);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Wool " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentForm.currentID;
+
+				// Renamed and saved, then Wool unticked and saved: one link a keyword, Wool's stored deleted.
+				chart.currentForm.textBoxName.Text = "Pleated Skirt A " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				ticks.SetItemChecked(ticks.Items.IndexOf("Wool " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<string, bool[]> links = name => new ModuleItemKeywords().LoadByModuleItem(19, id).Rows.Cast<DataRow>()
+					.Where(r => new Keywords().Find(Convert.ToInt32(r["MODULEITEMKEYWORDKEYWORDID"]))["KEYWORDNAME"].ToString() == name + " " + unique)
+					.Select(r => Convert.ToBoolean(r["MODULEITEMKEYWORDISDELETED"])).ToArray();
+				Assert.Equal(new[] { false }, links("Linen"));
+				Assert.Equal(new[] { true }, links("Wool"));
+
+				// Closed and opened again, Wool shows unticked; ticked back and saved, its one link is live again.
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				module.OpenChart(id);
+				ticks = module.openChartsManager.currentChart.currentForm.checkedListBoxSewingPatternKeywords;
+				Assert.Equal(new[] { "Linen " + unique }, ticks.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+				ticks.SetItemChecked(ticks.Items.IndexOf("Wool " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { false }, links("Wool"));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>

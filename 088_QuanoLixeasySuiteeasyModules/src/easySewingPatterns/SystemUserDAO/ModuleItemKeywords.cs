@@ -252,6 +252,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             {
                 currentDataTable = LoadByModuleItem(moduleID, moduleItemID);
             }
+            // A keyword already linked to the item gets its stored links back instead of a second one.
+            DataRow[] foundRows = Find(moduleID, moduleItemID, keywordID);
+            if (foundRows.Length > 0)
+            {
+                foreach (DataRow foundRow in foundRows)
+                {
+                    success = SetIsDeleted(foundRow, false);
+                }
+                return (success);
+            }
 
             DataRow newRow = currentDataTable.NewRow();
             newRow[FIELD_MODULEITEMKEYWORDID] = GetNextID();
