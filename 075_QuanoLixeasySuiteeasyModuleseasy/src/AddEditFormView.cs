@@ -756,6 +756,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 		{
 		}//end SetKeywordsData()
 
+		public virtual void TakeInSavedData()
+		{
+		}//end TakeInSavedData()
+
+		public virtual void TakeInSavedCategoryItems()
+		{
+		}//end TakeInSavedCategoryItems()
+
 		public virtual void ClearListBox(System.Windows.Forms.ListBox listBox)
 		{
 		  if (addEditFormController != null)

@@ -816,6 +816,134 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
         }
 
         /// <summary>
+        /// Takes in the sewing pattern as another chart stored it: each field the user has not
+        /// changed (it shows the row the form loaded) shows the stored value, one the user changed and
+        /// has not saved keeps the user's, and the stored row becomes the form's, so its next Save
+        /// keeps what the other chart stored. A pattern saved since File > New has no loaded row yet:
+        /// its fields show what it stored. The form stays as changed as it was.
+        /// </summary>
+        public override void TakeInSavedData()
+        {
+            SewingPatterns sewingPatterns = new SewingPatterns();
+            DataTable savedDataTable = (currentID != 0) ? sewingPatterns.Load(currentID) : null;
+            DataRow savedDataRow = (savedDataTable != null) ? sewingPatterns.Find(savedDataTable, currentID) : null;
+
+            if (savedDataRow != null)
+            {
+                bool isDirty = IsDirty;
+                CommonFormatFunctions cff = new CommonFormatFunctions();
+                DataRow loadedDataRow = (addEditFormController.currentDataRow != null) ? addEditFormController.currentDataRow : savedDataRow;
+
+                TextBox[] textBoxes = new TextBox[] { textBoxNumber, textBoxName, textBoxDescription };
+                string[] fieldNames = new string[] { sewingPatterns.FIELD_SEWINGPATTERNNUMBER, sewingPatterns.FIELD_SEWINGPATTERNNAME, sewingPatterns.FIELD_SEWINGPATTERNDESCRIPTION };
+                for (int i = 0; i < textBoxes.Length; i++)
+                {
+                    if (textBoxes[i].Text == cff.FormatStringForDisplay(loadedDataRow[fieldNames[i]].ToString()))
+                    {
+                        textBoxes[i].Text = cff.FormatStringForDisplay(savedDataRow[fieldNames[i]].ToString());
+                    }
+                }
+
+                int loadedID = 0;
+                int savedID = 0;
+                int.TryParse(loadedDataRow[sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID].ToString(), out loadedID);
+                int.TryParse(savedDataRow[sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID].ToString(), out savedID);
+                if (addEditFormController.GetManufacturerID(Convert.ToString(comboBoxSewingPatternManufacturer.SelectedItem)) == loadedID)
+                {
+                    int index = -1;
+                    for (int i = 0; i < comboBoxSewingPatternManufacturer.Items.Count; i++)
+                    {
+                        if (addEditFormController.GetManufacturerID(comboBoxSewingPatternManufacturer.Items[i].ToString()) == savedID)
+                        {
+                            index = i;
+                        }
+                    }
+                    comboBoxSewingPatternManufacturer.SelectedIndex = index;
+                }
+
+                int.TryParse(loadedDataRow[sewingPatterns.FIELD_SEWINGPATTERNRATINGID].ToString(), out loadedID);
+                int.TryParse(savedDataRow[sewingPatterns.FIELD_SEWINGPATTERNRATINGID].ToString(), out savedID);
+                if (addEditFormController.GetRatingID(Convert.ToString(comboBoxSewingPatternRating.SelectedItem)) == loadedID)
+                {
+                    int index = -1;
+                    for (int i = 0; i < comboBoxSewingPatternRating.Items.Count; i++)
+                    {
+                        if (addEditFormController.GetRatingID(comboBoxSewingPatternRating.Items[i].ToString()) == savedID)
+                        {
+                            index = i;
+                        }
+                    }
+                    comboBoxSewingPatternRating.SelectedIndex = index;
+                }
+
+                textBoxLastUpdated.Text = savedDataRow[sewingPatterns.FIELD_SEWINGPATTERNLASTUPDATED].ToString();
+                addEditFormController.currentDataRow = savedDataRow;
+                IsDirty = isDirty;
+                cff = null;
+            }
+
+            sewingPatterns = null;
+        }
+
+        /// <summary>
+        /// After a reload of the category list: each category the user has not ticked or unticked
+        /// (ticked as the links the form had loaded have it) takes the link as stored, so one another
+        /// chart stored or took away shows and the form's Save keeps it; a tick the user changed and
+        /// has not saved stays. The stored links become the form's. The form stays as changed as it
+        /// was.
+        /// </summary>
+        public override void TakeInSavedCategoryItems()
+        {
+            bool isDirty = IsDirty;
+            CategoryItems categoryItems = new CategoryItems();
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+            DataTable savedLinksDataTable = moduleItemCategoryItems.LoadByModuleItem(currentModuleID, currentID);
+
+            for (int i = 0; i < checkedListBoxSewingPatternCategoryItems.Items.Count; i++)
+            {
+                DataRow categoryItemRow = categoryItems.Find(addEditFormController.categoryItemsDataTable, checkedListBoxSewingPatternCategoryItems.Items[i].ToString());
+                if (categoryItemRow != null)
+                {
+                    string categoryItemID = categoryItemRow[categoryItems.FIELD_CATEGORYITEMID].ToString();
+                    if (checkedListBoxSewingPatternCategoryItems.GetItemChecked(i) == IsLinked(moduleItemCategoryItemsDataTable, categoryItemID))
+                    {
+                        checkedListBoxSewingPatternCategoryItems.SetItemChecked(i, IsLinked(savedLinksDataTable, categoryItemID));
+                    }
+                }
+            }
+
+            moduleItemCategoryItemsDataTable = savedLinksDataTable;
+            categoryItems = null;
+            moduleItemCategoryItems = null;
+            IsDirty = isDirty;
+        }
+
+        /// <summary>
+        /// True when the links hold a live one to the category item.
+        /// </summary>
+        private bool IsLinked(DataTable linksDataTable, string categoryItemID)
+        {
+            bool isLinked = false;
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+
+            if (linksDataTable != null)
+            {
+                foreach (DataRow linkRow in linksDataTable.Rows)
+                {
+                    if ((linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString() == categoryItemID)
+                        && !Convert.ToBoolean(linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString()))
+                    {
+                        isLinked = true;
+                    }
+                }
+            }
+
+            moduleItemCategoryItems = null;
+
+            return isLinked;
+        }
+
+        /// <summary>
         /// validate the form data
         /// </summary>
         /// <returns>true-validate or false-fail</returns>

@@ -599,6 +599,53 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AnOpenPatternFormShowsWhatTheTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				string name = "Peasant Top " + unique;
+				record.currentForm.textBoxNumber.Text = "PT-" + unique;
+				record.currentForm.textBoxName.Text = name;
+				record.currentForm.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = record.currentForm.currentID;
+				record.currentForm.textBoxNumber.Text = "PT2-" + unique;
+
+				// The SewingPatterns table stores another description: the form shows it, keeps its own unsaved number and stays changed.
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
+				driver.On<SewingPatternAddEditItemView>(v => { v.textBoxDescription.Text = "Gathered " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Gathered " + unique, record.currentForm.textBoxDescription.Text);
+				Assert.Equal("PT2-" + unique, record.currentForm.textBoxNumber.Text);
+				Assert.True(record.currentForm.IsDirty);
+
+				// View SewingPatterns By Category puts it into Dresses: the form shows Dresses ticked.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "Dresses", "Tops" }, categories.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+
+				// The form's Save stores its number beside the table's description and keeps the link.
+				bringForward(record);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new SewingPatterns().Find(id);
+				Assert.Equal("PT2-" + unique, saved["SEWINGPATTERNNUMBER"].ToString());
+				Assert.Equal("Gathered " + unique, saved["SEWINGPATTERNDESCRIPTION"].ToString());
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(19, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>

@@ -2635,6 +2635,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 }
                                 chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxSewingPatternCategoryItems, categoryID);
                                 this.setCheckedItems(chartView.currentForm.checkedListBoxSewingPatternCategoryItems, checkedNames);
+                                // Each tick the user has not changed takes the link as stored (another chart's Save).
+                                chartView.currentForm.TakeInSavedCategoryItems();
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxSewingPatternCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
@@ -2819,6 +2821,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
                         if (chartView != null)
                         {
+                            // An open pattern form takes in its pattern as stored (the table's Save): the fields
+                            // the user has not changed show the stored values, and its Save keeps them.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern && chartView.currentForm != null)
+                            {
+                                chartView.currentForm.TakeInSavedData();
+                            }
+
                             // The SewingPatterns table, unless it sends this reload itself, takes in the patterns as
                             // stored (a pattern form's Save): each row takes the stored values of the columns it has
                             // not changed itself, a row not changed stays so, and the table stays as changed as it
