@@ -750,13 +750,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
                         {
                             if (this.checkedListBoxSewingPatternCategoryItems.Items[loop].ToString() == currentCategoryItemName)
                             {
-                                bool isChecked = Convert.ToBoolean(currentModuleItemCategoryItemRow[moduleItemCategoryItemsDataAccessObject.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString());
-                                // The stored flag is an "is deleted" marker, so the item is
-                                // checked when the flag is false. For example, a row with
-                                // IsDeleted = False checks the box, and a row with IsDeleted =
-                                // True leaves it unchecked. A link row whose category is not in
-                                // the loaded list is skipped by the name match.
-                                this.checkedListBoxSewingPatternCategoryItems.SetItemChecked(loop, !isChecked);
+                                // The item is checked while one of its links is not marked
+                                // deleted (a link added again on View SewingPatterns By Category
+                                // stands beside the one taken out). A link row whose category is
+                                // not in the loaded list is skipped by the name match.
+                                this.checkedListBoxSewingPatternCategoryItems.SetItemChecked(loop, IsLinked(this.moduleItemCategoryItemsDataTable, currentCategoryItemID.ToString()));
                                 break;
                             }
                         }

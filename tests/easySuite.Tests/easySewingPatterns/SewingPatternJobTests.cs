@@ -646,6 +646,53 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternPutBackIntoACategoryAndSavedInItsFormLeavesItAtTheChartsNextDelete()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				string name = "Smock " + unique;
+				record.currentForm.textBoxNumber.Text = "SM-" + unique;
+				record.currentForm.textBoxName.Text = name;
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = record.currentForm.currentID;
+
+				// View SewingPatterns By Category puts it into Dresses, takes it out and puts it back, each saved.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				Action add = () =>
+				{
+					driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+					links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				Action delete = () =>
+				{
+					links.currentLinksView.SetCurrentPanel(links.currentLinksView.FindPanel(id));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					links.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add();
+				delete();
+				add();
+
+				// Its form's Save keeps it in Dresses once: the chart's next Delete takes it out.
+				bringForward(record);
+				record.currentForm.textBoxDescription.Text = "Smocked " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				bringForward(links);
+				delete();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(19, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>

@@ -207,7 +207,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         }
 
         /// <summary>
-        /// The first link of the module's item to the category item, or null.
+        /// The live link of the module's item to the category item, else the first one, or null (a
+        /// link added again on View SewingPatterns By Category stands beside the one taken out).
         /// </summary>
         public DataRow Find(int moduleID, int moduleItemID, int categoryItemID)
         {
@@ -219,9 +220,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
                 DataRow[] datarows = currentDataTable.Select("Convert(" + FIELD_MODULEITEMCATEGORYITEMMODULEID + ", 'System.Int32') = " + moduleID +
                     " and Convert(" + FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + moduleItemID +
                     " and Convert(" + FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID);
-                if (datarows.Length > 0)
+                foreach (DataRow row in datarows)
                 {
-                    datarow = datarows[0];
+                    if ((datarow == null) || (Convert.ToBoolean(datarow[FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString()) && !Convert.ToBoolean(row[FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString())))
+                    {
+                        datarow = row;
+                    }
                 }
             }
 
