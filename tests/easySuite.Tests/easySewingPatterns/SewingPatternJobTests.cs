@@ -693,6 +693,35 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void PatternsDeletedByToolsCloseTheirChangedFormsUnsavedAndLeaveTheOpenCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Apron " + unique, "Bolero " + unique, "Culottes " + unique };
+				IChartView[] forms = names.Select(name => savedPattern(module, name, "Dresses")).ToArray();
+				int[] ids = forms.Select(form => form.currentForm.currentID).ToArray();
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+
+				// The middle, last and first pattern, each changed in its form, deleted by Tools > Delete SewingPattern: only the confirmation asks.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					forms[k].currentForm.textBoxDescription.Text = "Gone " + unique;
+					tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == names[k]);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+					Assert.True(forms[k].IsDisposed);
+					Assert.Null(links.currentLinksView.FindPanel(names[k]));
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.All(ids, id => Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"])));
+				Assert.All(ids, id => Assert.NotEqual("Gone " + unique, new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
@@ -1397,6 +1426,21 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				new SQLiteDataAdapter(sql, connection).Fill(table);
 				return string.Join(" | ", table.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
 			}
+		}
+
+		/// <summary>
+		/// File > New, the pattern's number, name and category, File > Save: the pattern's form, left open.
+		/// </summary>
+		private IChartView savedPattern(easySewingPattern module, string name, string category)
+		{
+			module.fileMenuUtility.menuItemFileNew.PerformClick();
+			IChartView chart = module.openChartsManager.currentChart;
+			chart.currentForm.textBoxNumber.Text = "N-" + unique;
+			chart.currentForm.textBoxName.Text = name;
+			CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+			categories.SetItemChecked(categories.Items.IndexOf(category), true);
+			module.fileMenuUtility.menuItemFileSave.PerformClick();
+			return chart;
 		}
 
 		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)

@@ -1956,8 +1956,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern, filters every links chart again
-        /// and has the SewingPatterns table take in the delete. The result is always false.
+        /// Closes every pattern chart showing the deleted pattern without asking to save it, filters
+        /// every links chart again and has View SewingPatterns By Category and the SewingPatterns
+        /// table take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int sewingPatternID)
         {
@@ -1974,9 +1975,25 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                             {
                                 if (chartView.currentForm.currentID == sewingPatternID)
                                 {
+                                    // Closed without the save prompt, which would store the deleted pattern's form.
+                                    chartView.isDeleting = true;
                                     ((Form)chartView).Close();
                                 }
                             }
+                        }
+
+                        // View SewingPatterns By Category flags the deleted pattern's row, so it leaves the chart
+                        // and the chart keeps its unsaved adds.
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.CategoryItemSewingPatternsChart && chartView.currentLinksView != null
+                            && chartView.currentLinksView.dataTable != null)
+                        {
+                            SewingPatterns sewingPatternsDAO = new SewingPatterns();
+                            foreach (DataRow dataRow in chartView.currentLinksView.dataTable.Select(sewingPatternsDAO.FIELD_SEWINGPATTERNID + " = " + sewingPatternID))
+                            {
+                                dataRow[sewingPatternsDAO.FIELD_SEWINGPATTERNISDELETED] = true;
+                                dataRow.AcceptChanges();
+                            }
+                            chartView.currentLinksView.Reload();
                         }
 
                         if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart)
