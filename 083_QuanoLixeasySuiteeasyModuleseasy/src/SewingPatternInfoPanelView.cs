@@ -480,9 +480,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
                         if (currentModule != null)
                         {
                             // The chart is closed before the pattern is taken off the available
-                            // panel. DeleteFromAvailablePanel still uses this panel's currentID
-                            // after the close.
+                            // panel and the other charts that show it (the SewingPatterns table, View
+                            // SewingPatterns By Category) leave it, as at Tools > Delete SewingPattern.
+                            // DeleteFromAvailablePanel and CloseDeletedCharts still use this panel's
+                            // currentID after the close.
                             currentModule.CloseCurrentChart(true, true);
+                            currentModule.CloseDeletedCharts(currentID);
                             currentModule.DeleteFromAvailablePanel("SEWINGPATTERN", currentID);
                         } // End of if currentModule != null
 

@@ -722,6 +722,29 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternDeletedByItsFormsDeleteLeavesTheOpenSewingPatternsTableAndCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Dirndl " + unique;
+				IChartView record = savedPattern(module, name, "Dresses");
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+
+				// The form's own Delete, answered Yes: the table and the category chart no longer show the pattern.
+				bringForward(record);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				record.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.True(record.IsDisposed);
+				Assert.DoesNotContain(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["SEWINGPATTERNNAME"].ToString() == name);
+				Assert.Null(links.currentLinksView.FindPanel(name));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
@@ -1429,7 +1452,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		/// <summary>
-		/// File > New, the pattern's number, name and category, File > Save: the pattern's form, left open.
+		/// File > New, the pattern's number, name, maker and category, File > Save: the pattern's form, left open.
 		/// </summary>
 		private IChartView savedPattern(easySewingPattern module, string name, string category)
 		{
@@ -1437,6 +1460,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			IChartView chart = module.openChartsManager.currentChart;
 			chart.currentForm.textBoxNumber.Text = "N-" + unique;
 			chart.currentForm.textBoxName.Text = name;
+			chart.currentForm.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
 			CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
 			categories.SetItemChecked(categories.Items.IndexOf(category), true);
 			module.fileMenuUtility.menuItemFileSave.PerformClick();
