@@ -367,13 +367,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
 				}
 			}
 
-			// A new pattern is refused when a pattern with the same name already exists.
-			// isDuplicate is set and false is returned, and nothing is written, so the form can
-			// tell a duplicate from a failed save.
+			// A new pattern is refused when a live pattern with the same name already exists (a
+			// deleted one's name may be given again). isDuplicate is set and false is returned, and
+			// nothing is written, so the form can tell a duplicate from a failed save.
 			if( this.currentID == 0 ){
+				DataRow[] liveRows = sewingpatternsDAO.Load( name ).Select( "Convert(" + sewingpatternsDAO.FIELD_SEWINGPATTERNISDELETED + ", 'System.Boolean') = false" );
 				dt = sewingpatternsDAO.Load();
-				DataRow dr = sewingpatternsDAO.Find( dt, name);
-				if( dr != null ){
+				if( liveRows.Length > 0 ){
 					this.isDuplicate = true;
 					rtnVal = false;
 				}else{

@@ -745,6 +745,25 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsSavedWithoutTheDuplicateMessage()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Bolero " + unique;
+				int deleted = savedPattern(module, name, "Dresses").currentForm.currentID;
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+
+				// Added again by the name: its Save stores a live pattern of the name, asking nothing.
+				savedPattern(module, name, "Dresses");
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new SewingPatterns().Load(name).Select("SEWINGPATTERNID <> " + deleted + " AND Convert(SEWINGPATTERNISDELETED, 'System.Boolean') = false"));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
