@@ -411,7 +411,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
 			if( rtnVal == true){
 				DataRow sewingpatternDR = null;
 				if( this.currentID == 0 ){
-					sewingpatternDR = sewingpatternsDAO.Find( name );
+					// The row Add appended: a pattern of the same name, also a deleted one, may come
+					// first by name.
+					sewingpatternDR = sewingpatternsDAO.currentDataTable.Rows[sewingpatternsDAO.currentDataTable.Rows.Count - 1];
 				}else{
 					sewingpatternDR = sewingpatternsDAO.Find( this.currentID );
 				}

@@ -764,6 +764,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsTheOneItsFormSavesAndFilesAndTheTreeShows()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Caftan " + unique;
+				int deleted = savedPattern(module, name, "Dresses").currentForm.currentID;
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+
+				// Added again by the name, then changed and saved again: both Saves store the new pattern.
+				IChartView again = savedPattern(module, name, "Dresses");
+				again.currentForm.textBoxDescription.Text = "Loose " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = again.currentForm.currentID;
+				Assert.NotEqual(deleted, id);
+				Assert.Equal("Loose " + unique, new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString());
+				Assert.NotEqual("Loose " + unique, new SewingPatterns().Find(deleted)["SEWINGPATTERNDESCRIPTION"].ToString());
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = " + id));
+				Assert.Equal(id, Convert.ToInt32(((DataRow)nodes(tree.Nodes).Single(n => n.Text == name).Tag)["SEWINGPATTERNID"]));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
