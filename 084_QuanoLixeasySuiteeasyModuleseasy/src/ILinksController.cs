@@ -1217,14 +1217,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 
         #region GET ITEM FUNCTIONS
         /// <summary>
-        /// Returns 0 when the sewing pattern is not found.
+        /// Returns 0 when no live sewing pattern has the name; a deleted one of the same name is
+        /// passed over.
         /// </summary>
         public int GetSewingPatternID(string sewingPatternName)
         {
             int sewingPatternID = 0;
 
             SewingPatterns oSewingPatterns = new SewingPatterns();
-            DataRow sewingPatternRow = oSewingPatterns.Find(oSewingPatterns.Load(), sewingPatternName);
+            DataRow sewingPatternRow = oSewingPatterns.Find(new DataView(oSewingPatterns.Load(), "Convert(" + oSewingPatterns.FIELD_SEWINGPATTERNISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), sewingPatternName);
             if (sewingPatternRow != null)
             {
                 sewingPatternID = Convert.ToInt32(sewingPatternRow[oSewingPatterns.FIELD_SEWINGPATTERNID].ToString());

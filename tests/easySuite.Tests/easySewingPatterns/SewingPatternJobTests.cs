@@ -703,15 +703,12 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
 				IChartView links = module.openChartsManager.currentChart;
 				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
-				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
 
 				// The middle, last and first pattern, each changed in its form, deleted by Tools > Delete SewingPattern: only the confirmation asks.
 				foreach (int k in new[] { 1, 2, 0 })
 				{
 					forms[k].currentForm.textBoxDescription.Text = "Gone " + unique;
-					tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == names[k]);
-					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
-					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+					deletedByTools(module, driver, names[k]);
 					Assert.True(forms[k].IsDisposed);
 					Assert.Null(links.currentLinksView.FindPanel(names[k]));
 				}
@@ -751,10 +748,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			{
 				string name = "Bolero " + unique;
 				int deleted = savedPattern(module, name, "Dresses").currentForm.currentID;
-				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
-				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
-				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
-				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+				deletedByTools(module, driver, name);
 
 				// Added again by the name: its Save stores a live pattern of the name, asking nothing.
 				savedPattern(module, name, "Dresses");
@@ -770,10 +764,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			{
 				string name = "Caftan " + unique;
 				int deleted = savedPattern(module, name, "Dresses").currentForm.currentID;
-				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
-				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
-				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
-				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
+				deletedByTools(module, driver, name);
 
 				// Added again by the name, then changed and saved again: both Saves store the new pattern.
 				IChartView again = savedPattern(module, name, "Dresses");
@@ -784,7 +775,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal("Loose " + unique, new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString());
 				Assert.NotEqual("Loose " + unique, new SewingPatterns().Find(deleted)["SEWINGPATTERNDESCRIPTION"].ToString());
 				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = " + id));
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
 				Assert.Equal(id, Convert.ToInt32(((DataRow)nodes(tree.Nodes).Single(n => n.Text == name).Tag)["SEWINGPATTERNID"]));
+			});
+		}
+
+		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryChartsAddFiles()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Dolman " + unique;
+				int deleted = savedPattern(module, name, "Tops").currentForm.currentID;
+				deletedByTools(module, driver, name);
+				int id = savedPattern(module, name, "Tops").currentForm.currentID;
+
+				// View SewingPatterns By Category > Skirts > Add of the name, saved: the link goes to the pattern added again.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = " + id));
+				Assert.Empty(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = " + deleted));
 			});
 		}
 
@@ -1509,6 +1524,17 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			categories.SetItemChecked(categories.Items.IndexOf(category), true);
 			module.fileMenuUtility.menuItemFileSave.PerformClick();
 			return chart;
+		}
+
+		/// <summary>
+		/// Tools > Delete SewingPattern of the pattern picked in the tree, its question answered Yes.
+		/// </summary>
+		private static void deletedByTools(easySewingPattern module, DialogDriver driver, string name)
+		{
+			TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+			tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+			driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+			((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
 		}
 
 		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
