@@ -367,13 +367,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
 				}
 			}
 
-			// A new pattern is refused when a pattern with the same name already exists.
-			// isDuplicate is set and false is returned, and nothing is written, so the form can
-			// tell a duplicate from a failed save.
+			// A new pattern is refused when a live pattern with the same name already exists (a
+			// deleted one's name may be given again). isDuplicate is set and false is returned, and
+			// nothing is written, so the form can tell a duplicate from a failed save.
 			if( this.currentID == 0 ){
+				DataRow[] liveRows = sewingpatternsDAO.Load( name ).Select( "Convert(" + sewingpatternsDAO.FIELD_SEWINGPATTERNISDELETED + ", 'System.Boolean') = false" );
 				dt = sewingpatternsDAO.Load();
-				DataRow dr = sewingpatternsDAO.Find( dt, name);
-				if( dr != null ){
+				if( liveRows.Length > 0 ){
 					this.isDuplicate = true;
 					rtnVal = false;
 				}else{
@@ -411,7 +411,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
 			if( rtnVal == true){
 				DataRow sewingpatternDR = null;
 				if( this.currentID == 0 ){
-					sewingpatternDR = sewingpatternsDAO.Find( name );
+					// The row Add appended: a pattern of the same name, also a deleted one, may come
+					// first by name.
+					sewingpatternDR = sewingpatternsDAO.currentDataTable.Rows[sewingpatternsDAO.currentDataTable.Rows.Count - 1];
 				}else{
 					sewingpatternDR = sewingpatternsDAO.Find( this.currentID );
 				}

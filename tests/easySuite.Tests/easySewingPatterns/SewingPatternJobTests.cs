@@ -533,6 +533,277 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ARatedPatternsFormIsPreviewedAndPrintedWithItsRating()
+		{
+			run((suite, module, driver) =>
+			{
+				module.OpenChart(1901);
+				IChartView chart = module.openChartsManager.currentChart;
+				ComboBox rating = chart.currentForm.comboBoxSewingPatternRating;
+				rating.SelectedIndex = rating.FindStringExact("Fair");
+				chart.currentForm.textBoxDescription.Text = "Pleats " + unique;
+
+				// The preview draws its page before it is closed.
+				driver.On<PrintPreviewDialog>(p => { p.PrintPreviewControl.Refresh(); p.Close(); });
+				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string page = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Pleats " + unique);
+				Assert.Contains("Fair", page);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void AKeywordUntickedInAPatternsFormIsStoredDeletedUntickedAtTheReopenAndLiveAgainWhenTickedBack()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Linen " + unique) && keywords.Add(keywordTable, 19, "Wool " + unique) && keywords.Save(keywordTable));
+
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "P-" + unique;
+				chart.currentForm.textBoxName.Text = "Pleated Skirt " + unique;
+				chart.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Skirts"), true);
+				CheckedListBox ticks = chart.currentForm.checkedListBoxSewingPatternKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Linen " + unique), true);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Wool " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentForm.currentID;
+
+				// Renamed and saved, then Wool unticked and saved: one link a keyword, Wool's stored deleted.
+				chart.currentForm.textBoxName.Text = "Pleated Skirt A " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				ticks.SetItemChecked(ticks.Items.IndexOf("Wool " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<string, bool[]> links = name => new ModuleItemKeywords().LoadByModuleItem(19, id).Rows.Cast<DataRow>()
+					.Where(r => new Keywords().Find(Convert.ToInt32(r["MODULEITEMKEYWORDKEYWORDID"]))["KEYWORDNAME"].ToString() == name + " " + unique)
+					.Select(r => Convert.ToBoolean(r["MODULEITEMKEYWORDISDELETED"])).ToArray();
+				Assert.Equal(new[] { false }, links("Linen"));
+				Assert.Equal(new[] { true }, links("Wool"));
+
+				// Closed and opened again, Wool shows unticked; ticked back and saved, its one link is live again.
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				module.OpenChart(id);
+				ticks = module.openChartsManager.currentChart.currentForm.checkedListBoxSewingPatternKeywords;
+				Assert.Equal(new[] { "Linen " + unique }, ticks.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+				ticks.SetItemChecked(ticks.Items.IndexOf("Wool " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { false }, links("Wool"));
+			});
+		}
+
+		[Fact]
+		public void AnOpenPatternFormShowsWhatTheTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				string name = "Peasant Top " + unique;
+				record.currentForm.textBoxNumber.Text = "PT-" + unique;
+				record.currentForm.textBoxName.Text = name;
+				record.currentForm.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = record.currentForm.currentID;
+				record.currentForm.textBoxNumber.Text = "PT2-" + unique;
+
+				// The SewingPatterns table stores another description: the form shows it, keeps its own unsaved number and stays changed.
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
+				driver.On<SewingPatternAddEditItemView>(v => { v.textBoxDescription.Text = "Gathered " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Gathered " + unique, record.currentForm.textBoxDescription.Text);
+				Assert.Equal("PT2-" + unique, record.currentForm.textBoxNumber.Text);
+				Assert.True(record.currentForm.IsDirty);
+
+				// View SewingPatterns By Category puts it into Dresses: the form shows Dresses ticked.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "Dresses", "Tops" }, categories.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+
+				// The form's Save stores its number beside the table's description and keeps the link.
+				bringForward(record);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow saved = new SewingPatterns().Find(id);
+				Assert.Equal("PT2-" + unique, saved["SEWINGPATTERNNUMBER"].ToString());
+				Assert.Equal("Gathered " + unique, saved["SEWINGPATTERNDESCRIPTION"].ToString());
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(19, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void APatternPutBackIntoACategoryAndSavedInItsFormLeavesItAtTheChartsNextDelete()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				string name = "Smock " + unique;
+				record.currentForm.textBoxNumber.Text = "SM-" + unique;
+				record.currentForm.textBoxName.Text = name;
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = record.currentForm.currentID;
+
+				// View SewingPatterns By Category puts it into Dresses, takes it out and puts it back, each saved.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				Action add = () =>
+				{
+					driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+					links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				Action delete = () =>
+				{
+					links.currentLinksView.SetCurrentPanel(links.currentLinksView.FindPanel(id));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					links.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add();
+				delete();
+				add();
+
+				// Its form's Save keeps it in Dresses once: the chart's next Delete takes it out.
+				bringForward(record);
+				record.currentForm.textBoxDescription.Text = "Smocked " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				bringForward(links);
+				delete();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(19, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void PatternsDeletedByToolsCloseTheirChangedFormsUnsavedAndLeaveTheOpenCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Apron " + unique, "Bolero " + unique, "Culottes " + unique };
+				IChartView[] forms = names.Select(name => savedPattern(module, name, "Dresses")).ToArray();
+				int[] ids = forms.Select(form => form.currentForm.currentID).ToArray();
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+
+				// The middle, last and first pattern, each changed in its form, deleted by Tools > Delete SewingPattern: only the confirmation asks.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					forms[k].currentForm.textBoxDescription.Text = "Gone " + unique;
+					deletedByTools(module, driver, names[k]);
+					Assert.True(forms[k].IsDisposed);
+					Assert.Null(links.currentLinksView.FindPanel(names[k]));
+				}
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.All(ids, id => Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"])));
+				Assert.All(ids, id => Assert.NotEqual("Gone " + unique, new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void APatternDeletedByItsFormsDeleteLeavesTheOpenSewingPatternsTableAndCategoryChart()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Dirndl " + unique;
+				IChartView record = savedPattern(module, name, "Dresses");
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+
+				// The form's own Delete, answered Yes: the table and the category chart no longer show the pattern.
+				bringForward(record);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				record.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.True(record.IsDisposed);
+				Assert.DoesNotContain(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["SEWINGPATTERNNAME"].ToString() == name);
+				Assert.Null(links.currentLinksView.FindPanel(name));
+			});
+		}
+
+		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsSavedWithoutTheDuplicateMessage()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Bolero " + unique;
+				int deleted = savedPattern(module, name, "Dresses").currentForm.currentID;
+				deletedByTools(module, driver, name);
+
+				// Added again by the name: its Save stores a live pattern of the name, asking nothing.
+				savedPattern(module, name, "Dresses");
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new SewingPatterns().Load(name).Select("SEWINGPATTERNID <> " + deleted + " AND Convert(SEWINGPATTERNISDELETED, 'System.Boolean') = false"));
+			});
+		}
+
+		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsTheOneItsFormSavesAndFilesAndTheTreeShows()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Caftan " + unique;
+				int deleted = savedPattern(module, name, "Dresses").currentForm.currentID;
+				deletedByTools(module, driver, name);
+
+				// Added again by the name, then changed and saved again: both Saves store the new pattern.
+				IChartView again = savedPattern(module, name, "Dresses");
+				again.currentForm.textBoxDescription.Text = "Loose " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = again.currentForm.currentID;
+				Assert.NotEqual(deleted, id);
+				Assert.Equal("Loose " + unique, new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString());
+				Assert.NotEqual("Loose " + unique, new SewingPatterns().Find(deleted)["SEWINGPATTERNDESCRIPTION"].ToString());
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = " + id));
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				Assert.Equal(id, Convert.ToInt32(((DataRow)nodes(tree.Nodes).Single(n => n.Text == name).Tag)["SEWINGPATTERNID"]));
+			});
+		}
+
+		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryChartsAddFiles()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Dolman " + unique;
+				int deleted = savedPattern(module, name, "Tops").currentForm.currentID;
+				deletedByTools(module, driver, name);
+				int id = savedPattern(module, name, "Tops").currentForm.currentID;
+
+				// View SewingPatterns By Category > Skirts > Add of the name, saved: the link goes to the pattern added again.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = " + id));
+				Assert.Empty(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = " + deleted));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
@@ -1237,6 +1508,33 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				new SQLiteDataAdapter(sql, connection).Fill(table);
 				return string.Join(" | ", table.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
 			}
+		}
+
+		/// <summary>
+		/// File > New, the pattern's number, name, maker and category, File > Save: the pattern's form, left open.
+		/// </summary>
+		private IChartView savedPattern(easySewingPattern module, string name, string category)
+		{
+			module.fileMenuUtility.menuItemFileNew.PerformClick();
+			IChartView chart = module.openChartsManager.currentChart;
+			chart.currentForm.textBoxNumber.Text = "N-" + unique;
+			chart.currentForm.textBoxName.Text = name;
+			chart.currentForm.comboBoxSewingPatternManufacturer.SelectedItem = "Independent Designer";
+			CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+			categories.SetItemChecked(categories.Items.IndexOf(category), true);
+			module.fileMenuUtility.menuItemFileSave.PerformClick();
+			return chart;
+		}
+
+		/// <summary>
+		/// Tools > Delete SewingPattern of the pattern picked in the tree, its question answered Yes.
+		/// </summary>
+		private static void deletedByTools(easySewingPattern module, DialogDriver driver, string name)
+		{
+			TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+			tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+			driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+			((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteSewingPattern.PerformClick();
 		}
 
 		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)

@@ -1956,8 +1956,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern, filters every links chart again
-        /// and has the SewingPatterns table take in the delete. The result is always false.
+        /// Closes every pattern chart showing the deleted pattern without asking to save it, filters
+        /// every links chart again and has View SewingPatterns By Category and the SewingPatterns
+        /// table take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int sewingPatternID)
         {
@@ -1974,9 +1975,25 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                             {
                                 if (chartView.currentForm.currentID == sewingPatternID)
                                 {
+                                    // Closed without the save prompt, which would store the deleted pattern's form.
+                                    chartView.isDeleting = true;
                                     ((Form)chartView).Close();
                                 }
                             }
+                        }
+
+                        // View SewingPatterns By Category flags the deleted pattern's row, so it leaves the chart
+                        // and the chart keeps its unsaved adds.
+                        if (chartView.CurrentChartType == IChartView.ChartTypes.CategoryItemSewingPatternsChart && chartView.currentLinksView != null
+                            && chartView.currentLinksView.dataTable != null)
+                        {
+                            SewingPatterns sewingPatternsDAO = new SewingPatterns();
+                            foreach (DataRow dataRow in chartView.currentLinksView.dataTable.Select(sewingPatternsDAO.FIELD_SEWINGPATTERNID + " = " + sewingPatternID))
+                            {
+                                dataRow[sewingPatternsDAO.FIELD_SEWINGPATTERNISDELETED] = true;
+                                dataRow.AcceptChanges();
+                            }
+                            chartView.currentLinksView.Reload();
                         }
 
                         if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart)
@@ -2635,6 +2652,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 }
                                 chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxSewingPatternCategoryItems, categoryID);
                                 this.setCheckedItems(chartView.currentForm.checkedListBoxSewingPatternCategoryItems, checkedNames);
+                                // Each tick the user has not changed takes the link as stored (another chart's Save).
+                                chartView.currentForm.TakeInSavedCategoryItems();
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxSewingPatternCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
@@ -2819,6 +2838,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
                         if (chartView != null)
                         {
+                            // An open pattern form takes in its pattern as stored (the table's Save): the fields
+                            // the user has not changed show the stored values, and its Save keeps them.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern && chartView.currentForm != null)
+                            {
+                                chartView.currentForm.TakeInSavedData();
+                            }
+
                             // The SewingPatterns table, unless it sends this reload itself, takes in the patterns as
                             // stored (a pattern form's Save): each row takes the stored values of the columns it has
                             // not changed itself, a row not changed stays so, and the table stays as changed as it
