@@ -28,7 +28,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 		/// Must match the Tools menu item text, access-key ampersand included, or closing will not
 		/// clear its check mark.
 		/// </summary>
-		private const string MENU_ITEM_NAME = "&Category Items";
+		private const string MENU_ITEM_NAME = "&Categories";
 		///----------------------------------------------------------------------
 		public CategoryItemChartView(int paneltoolbarheight, SuiteStatusBar suitestatusbar, Form mdiparent, easyModule currentmodule) {
 			// Designer setup must run before the fields below are assigned, so the form's controls

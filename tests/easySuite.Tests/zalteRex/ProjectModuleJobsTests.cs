@@ -1180,6 +1180,25 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void ATableClosedByFileCloseOpensAtTheFirstPickOfItsMenuItem()
+		{
+			run((suite, module, driver) =>
+			{
+				// Each table of Tools > System Tables opened by its item, File > Close, and picked again.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesProjects, tools.menuItemToolsSystemTablesCategoryItems, tools.menuItemToolsSystemTablesRatings, tools.menuItemToolsSystemTablesKeywords })
+				{
+					item.PerformClick();
+					Type table = module.openChartsManager.currentChart.GetType();
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+					Application.DoEvents();
+					item.PerformClick();
+					Assert.Contains(suite.MdiChildren, f => f.GetType() == table && f.Visible);
+				}
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
