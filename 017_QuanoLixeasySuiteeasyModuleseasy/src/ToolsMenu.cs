@@ -1193,10 +1193,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             {
                 int embroideryDesignID = 0;
                 string embroideryDesignName = "";
-                // Decides which selection is deleted: the design selected in the tree, or, when
-                // the click did not come from the panel, the selected link in the current link
-                // chart.
-                if (currentModule.IsPanelOptionsClick() == true)
+                // Decides which selection is deleted: the selected link of a View Designs By
+                // Category chart in front when the click did not come from the panel, else the
+                // design selected in the tree.
+                if (currentModule.IsPanelOptionsClick() == true || this.openChartsManager == null || this.openChartsManager.currentChart == null || this.openChartsManager.currentChart.CurrentChartType != IChartView.ChartTypes.CategoryItemDesignsChart)
                 {
                     if (this.availableDesignsPanelView != null)
                     {
@@ -1224,7 +1224,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
                         }
                     }
                 }
-                else //if not in the panel, it must be in the chart, then delete it in the charts
+                else //a View Designs By Category chart in front, then delete it in the chart
                 {
                     if (this.openChartsManager != null)
                     {

@@ -215,8 +215,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Application.DoEvents();
 				Assert.DoesNotContain(holidays.Nodes.Cast<TreeNode>(), n => n.Text == "Lily " + unique);
 
-				// The Delete key on a design deletes it as the Delete button of the left panel does (Tools > Delete Embroidery
-				// File acts on the tree only when it holds the focus under the mouse).
+				// The Delete key on a design deletes it as the Delete button of the left panel does.
 				TreeNode irisNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Iris " + unique);
 				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(irisNode);
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
@@ -578,6 +577,34 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				Assert.All(ids, id => Assert.True(Convert.ToBoolean(new Designs().Find(id)["DESIGNISDELETED"])));
 				Assert.All(ids, id => Assert.NotEqual("Gone " + unique, new Designs().Find(id)["DESIGNDESIGNEDBY"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteEmbroideryFileDeletesTheDesignPickedInTheTreeWithItsChangedFormInFrontAndWithNoChartOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique };
+				IChartView[] forms = names.Select(name => SavedDesign(module, name)).ToArray();
+				int[] ids = forms.Select(form => FiledDesign(module, form, "Holidays")).ToArray();
+				forms[0].Activate();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				forms[1].currentForm.textBoxCompanyName.Text = "Gone " + unique;
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+
+				// Bee picked in the tree with its changed form in front, then Ant with no chart open: Tools > Delete Embroidery File, Yes.
+				foreach (int k in new[] { 1, 0 })
+				{
+					TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+					holidays.Expand();
+					module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == names[k]));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteEmbroideryDesign.PerformClick();
+					Assert.Equal(0, driver.Pending);
+					Assert.True(forms[k].IsDisposed);
+					Assert.True(Convert.ToBoolean(new Designs().Find(ids[k])["DESIGNISDELETED"]));
+				}
 			});
 		}
 
