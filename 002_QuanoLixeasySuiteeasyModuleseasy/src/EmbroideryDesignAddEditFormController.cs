@@ -420,10 +420,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormCont
             {
 
                 DataRow designRow;
-                // A new design has no id until it is saved, so the row is looked up again by name
-                // to get the id the link tables need. With two designs of the same name this finds
-                // whichever row Find returns first, and if nothing is found currentID stays 0.
-                designRow = myEmbroideryDesigns.Find(name);
+                // A new design's id, which the link tables need, is read from the row Add appended
+                // (a design of the same name, also a deleted one, may come first by name); an
+                // edited design is found again by name in its own table.
+                designRow = (currentID == 0) ? currentTable.Rows[currentTable.Rows.Count - 1] : myEmbroideryDesigns.Find(name);
                 if (designRow != null)
                 {
                     // The id goes through ToString and Convert.ToInt32, so a DBNull or non-numeric

@@ -1369,9 +1369,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
             if (wasSaved)
             {
                 SystemUserDAO.Designs designs = new SystemUserDAO.Designs();
-                // The saved row is found again by name to get its ID and timestamp. If several
-                // designs share that name, the ID comes from whichever row Find returns.
-                DataRow dataRow = designs.Find(name);
+                // The saved row is found again by the id the controller saved it under, to get its
+                // ID and timestamp.
+                DataRow dataRow = designs.Find(addEditFormController.currentID);
 
                 if (dataRow != null)
                 {

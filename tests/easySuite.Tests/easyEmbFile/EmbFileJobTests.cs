@@ -609,6 +609,35 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void ADesignAddedAgainUnderTheNameOfADeletedOneIsTheOneItsFormSavesAndFilesAndTheTreeShows()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Cow " + unique;
+				int deleted = FiledDesign(module, name, "Holidays");
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableDesignsPanelView.currentInfoPanelView.buttonDelete.PerformClick();
+
+				// Added again by the name with Holidays picked in the tree, then changed and saved again.
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays"));
+				IChartView again = SavedDesign(module, name);
+				again.currentForm.textBoxDesignedBy.Text = "B. " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = again.currentForm.currentID;
+				Assert.NotEqual(deleted, id);
+				Assert.Equal("B. " + unique, new Designs().Find(id)["DESIGNDESIGNEDBY"].ToString());
+				Assert.Single(new Designs().LoadByCategoryItem(2003, false).Select("DESIGNID = " + id));
+				holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				Assert.Equal(id, Convert.ToInt32(((DataRow)holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == name).Tag)["DESIGNID"]));
+			});
+		}
+
+		[Fact]
 		public void LinksStoredByTheCategoryAndKeywordChartsStayThroughTheSaveOfTheDesignsOpenForm()
 		{
 			run((suite, module, driver) =>
