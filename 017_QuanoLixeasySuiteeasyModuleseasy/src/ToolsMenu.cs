@@ -1332,7 +1332,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             DialogResult dlgResult = formFunctions.MsgBox(null, msg, title, MessageBoxButtons.YesNo);
             if (dlgResult == DialogResult.Yes)
             {
-                // Reads currentModule without a null check, ahead of the null check below.
+                // Reads currentModule without a null check, ahead of the null check below. The
+                // design's links are read first, with the user's, as the design's form reads them.
+                moduleItemCategoryItems.LoadByModuleItem(currentModule.currentModuleID, moduleItemID);
                 moduleItemCategoryItems.Remove(currentModule.currentModuleID, moduleItemID, categoryItemID);
                 // Saves the helper's own current table, which holds the removal made above.
                 moduleItemCategoryItems.Save(moduleItemCategoryItems.currentDataTable, null);

@@ -609,6 +609,30 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void ToolsDeleteEmbroideryFileOnAViewDesignsByCategoryChartTakesTheDesignPickedThereOutOfTheCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique };
+				int[] ids = names.Select(name => FiledDesign(module, name, "Flowers")).ToArray();
+				IChartView chart = CategoryChart(module, "Flowers");
+				TreeNode flowers = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				flowers.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(flowers.Nodes.Cast<TreeNode>().Single(n => n.Text == names[0]));
+
+				// Ant picked in the tree, Bee's tile on the chart in front: Tools > Delete Embroidery File, Yes.
+				chart.Activate();
+				chart.currentLinksView.SetCurrentPanel(chart.currentLinksView.Controls.OfType<Panel>().Single(p => p.Name.StartsWith("linkPanel_") && p.Text == names[1]));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteEmbroideryDesign.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { false, true }, ids.Select(id => Removed(id, 2002)).ToArray());
+				Assert.All(ids, id => Assert.False(Convert.ToBoolean(new Designs().Find(id)["DESIGNISDELETED"])));
+				Assert.Equal(new[] { names[0] }, Tiles(chart));
+			});
+		}
+
+		[Fact]
 		public void ADesignAddedAgainUnderTheNameOfADeletedOneIsTheOneItsFormSavesAndFilesAndTheTreeShows()
 		{
 			run((suite, module, driver) =>
