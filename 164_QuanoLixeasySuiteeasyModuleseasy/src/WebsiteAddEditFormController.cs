@@ -402,10 +402,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
             {
 
                 DataRow websiteRow;
-                // A new website has no id until it is saved, so the row is looked up again by name
-                // to get the id the link tables need. With two websites of the same name this finds
-                // whichever row Find returns first, and if nothing is found currentID stays 0.
-                websiteRow = myWebsites.Find(name);
+                // A new website's id, which the link tables need, is read from the row Add appended
+                // (a website of the same name, also a deleted one, may come first by name); an
+                // edited website is found again by name in its own table.
+                websiteRow = (currentID == 0) ? currentTable.Rows[currentTable.Rows.Count - 1] : myWebsites.Find(name);
                 if (websiteRow != null)
                 {
                     // The id goes through ToString and Convert.ToInt32, so a DBNull or non-numeric

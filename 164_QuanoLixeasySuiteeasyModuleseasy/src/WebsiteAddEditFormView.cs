@@ -835,9 +835,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 			if (bResult == true)
 			{
 				Websites					websites		= new Websites();
-				// After a save, the row is read back by name to pick up the stored id and
-				// last-updated stamp. For a new record, this is where currentID stops being 0.
-				DataRow						dataRow			= websites.Find(sWebsiteName);
+				// After a save, the row is read back by the id the controller saved it under to pick
+				// up the stored id and last-updated stamp. For a new record, this is where currentID
+				// stops being 0.
+				DataRow						dataRow			= websites.Find(addEditFormController.currentID);
 
 				if (dataRow != null)
 				{

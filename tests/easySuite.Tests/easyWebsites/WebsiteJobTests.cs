@@ -1496,6 +1496,42 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AWebsiteAddedAgainUnderTheNameOfADeletedOneIsTheOneItsFormSavesAndFilesAndTheTreeShows()
+		{
+			run((suite, module, driver) =>
+			{
+				// Zebra filed in Shopping, deleted by Tools > Delete Website, added again by the name, changed and saved again.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string name = "Zebra " + unique;
+				Func<IChartView> added = () =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/zebra";
+					chart.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				};
+				int deleted = added().currentForm.currentID;
+				node(tree.Nodes, "Shopping").Expand();
+				click(tree, node(node(tree.Nodes, "Shopping").Nodes, name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				IChartView again = added();
+				again.currentForm.textBoxDescription.Text = "Stripes " + unique;
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				int id = again.currentForm.currentID;
+				Assert.NotEqual(deleted, id);
+				Assert.Equal("Stripes " + unique, new Websites().Find(id)["WEBSITEDESCRIPTION"].ToString());
+				Assert.Single(new Websites().LoadByCategoryItem(7004, false).Select("WEBSITEID = " + id));
+				node(tree.Nodes, "Shopping").Expand();
+				Assert.Equal(id, Convert.ToInt32(((DataRow)node(node(tree.Nodes, "Shopping").Nodes, name).Tag)["WEBSITEID"]));
+			});
+		}
+
+		[Fact]
 		public void ToolsDeleteWebsiteWithNoChartOpenDeletesTheWebsitePicked()
 		{
 			shipped();
