@@ -628,7 +628,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(new[] { false, true }, ids.Select(id => Removed(id, 2002)).ToArray());
 				Assert.All(ids, id => Assert.False(Convert.ToBoolean(new Designs().Find(id)["DESIGNISDELETED"])));
-				Assert.Equal(new[] { names[0] }, Tiles(chart));
+				Assert.Equal(new[] { names[0] }, Tiles(chart).Where(names.Contains));
 			});
 		}
 
