@@ -675,7 +675,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                     DataRow moduleItemCategoryItemDataRow = null;                  
                     if (currentCategoryItemID != 0)
                     {
-                        moduleItemCategoryItemDataRow = moduleItemCategoryItems.Find(currentModuleID, currentID, currentCategoryItemID);
+                        // A live link is taken before a deleted one of the category, which the category chart's Add
+                        // leaves beside the link it stores, and the latest deleted one before an earlier one.
+                        DataRow[] moduleItemCategoryItemDataRows = moduleItemCategoryItemsDataTable.Select("Convert(" + moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + currentCategoryItemID,
+                            moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", " + moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID + " DESC");
+                        moduleItemCategoryItemDataRow = (moduleItemCategoryItemDataRows.Length > 0) ? moduleItemCategoryItemDataRows[0] : null;
                         if (moduleItemCategoryItemDataRow != null)
                         {
                           isExistColorRangeAssociation = true;                        

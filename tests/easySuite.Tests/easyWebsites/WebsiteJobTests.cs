@@ -1550,6 +1550,54 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsiteTakenOutOfAFolderByItsFormAndPutBackByTheFolderChartKeepsOneLinkAndItsFormsUntickTakesItOut()
+		{
+			run((suite, module, driver) =>
+			{
+				// Stall filed in Embroidery and Shopping; its form takes it out of Shopping; View Websites By Category puts it
+				// back (a second link).
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string name = "Stall " + unique;
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView stall = module.openChartsManager.currentChart;
+				stall.currentForm.textBoxName.Text = name;
+				stall.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/stall";
+				CheckedListBox folders = stall.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Embroidery"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int id = stall.currentForm.currentID;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Shopping";
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> links = () => new ModuleItemCategoryItems().LoadByModuleItem(7, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7004 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// Its form, opened from the tree, saved with a new description keeps one live link; its untick leaves none,
+				// and ticked again it shows once in Shopping.
+				node(tree.Nodes, "Embroidery").Expand();
+				click(tree, node(node(tree.Nodes, "Embroidery").Nodes, name));
+				module.moduleToolsMenuUtility.menuItemToolsEditWebsite.PerformClick();
+				folders = module.openChartsManager.currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
+				module.openChartsManager.currentChart.currentForm.textBoxDescription.Text = "Wool " + unique;
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(1, links());
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, links());
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				node(tree.Nodes, "Shopping").Expand();
+				Assert.Single(node(tree.Nodes, "Shopping").Nodes.Cast<TreeNode>(), n => n.Text == name);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
