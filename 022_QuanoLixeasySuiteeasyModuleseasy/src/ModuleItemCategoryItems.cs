@@ -491,7 +491,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 
 			/// <summary>
 			/// This overload matches on all three IDs. Add uses it to decide between inserting a
-			/// new row and changing an existing one.
+			/// new row and changing an existing one. A live link comes before a deleted one (a
+			/// category chart's Add on links it read before stores a new link beside the one taken
+			/// out), and the latest deleted one before an earlier one.
 			/// </summary>
 			public DataRow Find(int moduleid, int moduleitemid, int categoryitemid)
 			{
@@ -506,7 +508,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 
 				if (currentDataTable.Columns.Contains(FIELD_MODULEITEMCATEGORYITEMMODULEID))
 				{
-					DataRow[] foundRows = currentDataTable.Select("Convert(" + FIELD_MODULEITEMCATEGORYITEMMODULEID + ", 'System.Int32') = " + moduleid + " and Convert(" + FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + moduleitemid + " and Convert(" + FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryitemid);
+					DataRow[] foundRows = currentDataTable.Select("Convert(" + FIELD_MODULEITEMCATEGORYITEMMODULEID + ", 'System.Int32') = " + moduleid + " and Convert(" + FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + moduleitemid + " and Convert(" + FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryitemid,
+						FIELD_MODULEITEMCATEGORYITEMISDELETED + ", " + FIELD_MODULEITEMCATEGORYITEMID + " DESC");
 
 					if (foundRows != null)
 					{

@@ -923,6 +923,47 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void ADesignTakenOutOfACategoryByItsFormAndPutBackByAnEarlierOpenedCategoryChartKeepsOneLinkAndItsFormsUntickTakesItOut()
+		{
+			run((suite, module, driver) =>
+			{
+				// The Flowers chart has Yak taken out, unsaved, when Gnu's form files Gnu under Holidays and takes it out
+				// again; the chart then puts Gnu into Holidays and saves (a second link beside the one taken out).
+				string name = "Gnu " + unique;
+				IChartView gnu = SavedDesign(module, name);
+				FiledDesign(module, "Yak " + unique, "Flowers");
+				IChartView chart = CategoryChart(module, "Flowers");
+				DeleteTile(chart, driver, "Yak " + unique);
+				int id = FiledDesign(module, gnu, "Holidays");
+				CheckedListBox ticks = gnu.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Holidays";
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> links = () => new ModuleItemCategoryItems().LoadByModuleItem(2, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 2003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// Gnu's form saved with a new designer keeps one live link; its untick leaves none, and ticked again it
+				// shows once under Holidays.
+				gnu.Activate();
+				gnu.currentForm.textBoxDesignedBy.Text = "C. " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(1, links());
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, links());
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				TreeNode holidays = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				Assert.Single(holidays.Nodes.Cast<TreeNode>(), n => n.Text == name);
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
