@@ -1555,8 +1555,8 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		{
 			run((suite, module, driver) =>
 			{
-				// Stall filed in Embroidery and Shopping; its form takes it out of Shopping; View Websites By Category puts it
-				// back (a second link).
+				// Stall filed in Sewing and Quilting and in Shopping; its form takes it out of Shopping; View Websites By Category
+				// puts it back (a second link).
 				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
 				string name = "Stall " + unique;
 				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
@@ -1564,7 +1564,7 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				stall.currentForm.textBoxName.Text = name;
 				stall.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/stall";
 				CheckedListBox folders = stall.currentForm.checkedListBoxWebsiteCategoryItems;
-				folders.SetItemChecked(folders.Items.IndexOf("Embroidery"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Sewing and Quilting"), true);
 				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
 				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
 				int id = stall.currentForm.currentID;
@@ -1580,8 +1580,8 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 
 				// Its form, opened from the tree, saved with a new description keeps one live link; its untick leaves none,
 				// and ticked again it shows once in Shopping.
-				node(tree.Nodes, "Embroidery").Expand();
-				click(tree, node(node(tree.Nodes, "Embroidery").Nodes, name));
+				node(tree.Nodes, "Sewing and Quilting").Expand();
+				click(tree, node(node(tree.Nodes, "Sewing and Quilting").Nodes, name));
 				module.moduleToolsMenuUtility.menuItemToolsEditWebsite.PerformClick();
 				folders = module.openChartsManager.currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
 				module.openChartsManager.currentChart.currentForm.textBoxDescription.Text = "Wool " + unique;
