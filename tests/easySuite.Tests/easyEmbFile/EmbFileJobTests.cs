@@ -215,8 +215,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Application.DoEvents();
 				Assert.DoesNotContain(holidays.Nodes.Cast<TreeNode>(), n => n.Text == "Lily " + unique);
 
-				// The Delete key on a design deletes it as the Delete button of the left panel does (Tools > Delete Embroidery
-				// File acts on the tree only when it holds the focus under the mouse).
+				// The Delete key on a design deletes it as the Delete button of the left panel does.
 				TreeNode irisNode = holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == "Iris " + unique);
 				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(irisNode);
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
@@ -582,6 +581,87 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void ToolsDeleteEmbroideryFileDeletesTheDesignPickedInTheTreeWithItsChangedFormInFrontAndWithNoChartOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique };
+				IChartView[] forms = names.Select(name => SavedDesign(module, name)).ToArray();
+				int[] ids = forms.Select(form => FiledDesign(module, form, "Holidays")).ToArray();
+				forms[0].Activate();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				forms[1].currentForm.textBoxCompanyName.Text = "Gone " + unique;
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+
+				// Bee picked in the tree with its changed form in front, then Ant with no chart open: Tools > Delete Embroidery File, Yes.
+				foreach (int k in new[] { 1, 0 })
+				{
+					TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+					holidays.Expand();
+					module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == names[k]));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteEmbroideryDesign.PerformClick();
+					Assert.Equal(0, driver.Pending);
+					Assert.True(forms[k].IsDisposed);
+					Assert.True(Convert.ToBoolean(new Designs().Find(ids[k])["DESIGNISDELETED"]));
+				}
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteEmbroideryFileOnAViewDesignsByCategoryChartTakesTheDesignPickedThereOutOfTheCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique };
+				int[] ids = names.Select(name => FiledDesign(module, name, "Flowers")).ToArray();
+				IChartView chart = CategoryChart(module, "Flowers");
+				TreeNode flowers = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				flowers.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(flowers.Nodes.Cast<TreeNode>().Single(n => n.Text == names[0]));
+
+				// Ant picked in the tree, Bee's tile on the chart in front: Tools > Delete Embroidery File, Yes.
+				chart.Activate();
+				chart.currentLinksView.SetCurrentPanel(chart.currentLinksView.Controls.OfType<Panel>().Single(p => p.Name.StartsWith("linkPanel_") && p.Text == names[1]));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteEmbroideryDesign.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { false, true }, ids.Select(id => Removed(id, 2002)).ToArray());
+				Assert.All(ids, id => Assert.False(Convert.ToBoolean(new Designs().Find(id)["DESIGNISDELETED"])));
+				Assert.Equal(new[] { names[0] }, Tiles(chart).Where(names.Contains));
+			});
+		}
+
+		[Fact]
+		public void ADesignAddedAgainUnderTheNameOfADeletedOneIsTheOneItsFormSavesAndFilesAndTheTreeShows()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Cow " + unique;
+				int deleted = FiledDesign(module, name, "Holidays");
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.availableDesignsPanelView.currentInfoPanelView.buttonDelete.PerformClick();
+
+				// Added again by the name with Holidays picked in the tree, then changed and saved again.
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays"));
+				IChartView again = SavedDesign(module, name);
+				again.currentForm.textBoxDesignedBy.Text = "B. " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = again.currentForm.currentID;
+				Assert.NotEqual(deleted, id);
+				Assert.Equal("B. " + unique, new Designs().Find(id)["DESIGNDESIGNEDBY"].ToString());
+				Assert.Single(new Designs().LoadByCategoryItem(2003, false).Select("DESIGNID = " + id));
+				holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				Assert.Equal(id, Convert.ToInt32(((DataRow)holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == name).Tag)["DESIGNID"]));
+			});
+		}
+
+		[Fact]
 		public void LinksStoredByTheCategoryAndKeywordChartsStayThroughTheSaveOfTheDesignsOpenForm()
 		{
 			run((suite, module, driver) =>
@@ -840,6 +920,47 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				Assert.Equal(0, driver.Pending);
 				Assert.DoesNotContain("Elk " + unique, Tiles(chart));
 				Assert.True(Convert.ToBoolean(new ModuleItemKeywords().LoadByModuleItem(2, id).Rows.Cast<DataRow>().Single()["MODULEITEMKEYWORDISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void ADesignTakenOutOfACategoryByItsFormAndPutBackByAnEarlierOpenedCategoryChartKeepsOneLinkAndItsFormsUntickTakesItOut()
+		{
+			run((suite, module, driver) =>
+			{
+				// The Flowers chart has Yak taken out, unsaved, when Gnu's form files Gnu under Holidays and takes it out
+				// again; the chart then puts Gnu into Holidays and saves (a second link beside the one taken out).
+				string name = "Gnu " + unique;
+				IChartView gnu = SavedDesign(module, name);
+				FiledDesign(module, "Yak " + unique, "Flowers");
+				IChartView chart = CategoryChart(module, "Flowers");
+				DeleteTile(chart, driver, "Yak " + unique);
+				int id = FiledDesign(module, gnu, "Holidays");
+				CheckedListBox ticks = gnu.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Holidays";
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> links = () => new ModuleItemCategoryItems().LoadByModuleItem(2, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 2003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// Gnu's form saved with a new designer keeps one live link; its untick leaves none, and ticked again it
+				// shows once under Holidays.
+				gnu.Activate();
+				gnu.currentForm.textBoxDesignedBy.Text = "C. " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(1, links());
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, links());
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				TreeNode holidays = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				Assert.Single(holidays.Nodes.Cast<TreeNode>(), n => n.Text == name);
 			});
 		}
 

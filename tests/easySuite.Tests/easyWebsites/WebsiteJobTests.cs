@@ -1496,6 +1496,42 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AWebsiteAddedAgainUnderTheNameOfADeletedOneIsTheOneItsFormSavesAndFilesAndTheTreeShows()
+		{
+			run((suite, module, driver) =>
+			{
+				// Zebra filed in Shopping, deleted by Tools > Delete Website, added again by the name, changed and saved again.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string name = "Zebra " + unique;
+				Func<IChartView> added = () =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/zebra";
+					chart.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				};
+				int deleted = added().currentForm.currentID;
+				node(tree.Nodes, "Shopping").Expand();
+				click(tree, node(node(tree.Nodes, "Shopping").Nodes, name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				IChartView again = added();
+				again.currentForm.textBoxDescription.Text = "Stripes " + unique;
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+
+				int id = again.currentForm.currentID;
+				Assert.NotEqual(deleted, id);
+				Assert.Equal("Stripes " + unique, new Websites().Find(id)["WEBSITEDESCRIPTION"].ToString());
+				Assert.Single(new Websites().LoadByCategoryItem(7004, false).Select("WEBSITEID = " + id));
+				node(tree.Nodes, "Shopping").Expand();
+				Assert.Equal(id, Convert.ToInt32(((DataRow)node(node(tree.Nodes, "Shopping").Nodes, name).Tag)["WEBSITEID"]));
+			});
+		}
+
+		[Fact]
 		public void ToolsDeleteWebsiteWithNoChartOpenDeletesTheWebsitePicked()
 		{
 			shipped();
@@ -1511,6 +1547,54 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				shipped();
 				Assert.Equal(0, driver.Pending);
 				Assert.True(deleted);
+			});
+		}
+
+		[Fact]
+		public void AWebsiteTakenOutOfAFolderByItsFormAndPutBackByTheFolderChartKeepsOneLinkAndItsFormsUntickTakesItOut()
+		{
+			run((suite, module, driver) =>
+			{
+				// Stall filed in Sewing and Quilting and in Shopping; its form takes it out of Shopping; View Websites By Category
+				// puts it back (a second link).
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string name = "Stall " + unique;
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView stall = module.openChartsManager.currentChart;
+				stall.currentForm.textBoxName.Text = name;
+				stall.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/stall";
+				CheckedListBox folders = stall.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Sewing and Quilting"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int id = stall.currentForm.currentID;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Shopping";
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> links = () => new ModuleItemCategoryItems().LoadByModuleItem(7, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7004 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// Its form, opened from the tree, saved with a new description keeps one live link; its untick leaves none,
+				// and ticked again it shows once in Shopping.
+				node(tree.Nodes, "Sewing and Quilting").Expand();
+				click(tree, node(node(tree.Nodes, "Sewing and Quilting").Nodes, name));
+				module.moduleToolsMenuUtility.menuItemToolsEditWebsite.PerformClick();
+				folders = module.openChartsManager.currentChart.currentForm.checkedListBoxWebsiteCategoryItems;
+				module.openChartsManager.currentChart.currentForm.textBoxDescription.Text = "Wool " + unique;
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(1, links());
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, links());
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				node(tree.Nodes, "Shopping").Expand();
+				Assert.Single(node(tree.Nodes, "Shopping").Nodes.Cast<TreeNode>(), n => n.Text == name);
 			});
 		}
 
