@@ -1215,12 +1215,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
                                 
                 if (addEditItemController != null)
 				{
-					// The controller receives names and combo boxes rather than ids. The two
-					// checked list boxes are passed but not used by this dialog.
+					// The controller receives names and combo boxes rather than ids, and the list
+					// the entry goes on. The two checked list boxes are passed but not used by this
+					// dialog.
 					result = addEditItemController.Save(sewingPatternName,
 	                                      amount,									 	
 	                                      sewingPatternSizeName,
 	                                      ratingName,
+	                                      this.currentParentID,
 	                                      notes,
 	                                      this.checkedListBoxSewingPatternCategoryItems, //NA
 	                                      this.checkedListBoxSewingPatternKeywords, //NA

@@ -922,9 +922,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
                 // Save MyWishListSewingPattern
                 if (addEditItemController != null)
                 {
-                    // The controller receives the combos as well as the display names.
+                    // The controller receives the combos as well as the display names, and the list
+                    // the entry goes on.
                     bSuccess = addEditItemController.Save(sewingPatternDescription, sewingPatternAmount, sewingPatternSizeName,
-                            sewingPatternRating, notes, checkedListBoxSewingPatternCategoryItems, checkedListBoxSewingPatternKeywords, comboBoxSewingPattern,
+                            sewingPatternRating, currentParentID, notes, checkedListBoxSewingPatternCategoryItems, checkedListBoxSewingPatternKeywords, comboBoxSewingPattern,
                             comboBoxSewingPatternSize, comboBoxSewingPatternRating);
                 }
 

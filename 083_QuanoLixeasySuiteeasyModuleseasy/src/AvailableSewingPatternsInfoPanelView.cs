@@ -7,6 +7,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
@@ -240,7 +241,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
         }
 
         /// <summary>
-        /// Opens the My Inventory dialog for the selected sewing pattern.
+        /// Opens the My Inventory dialog for the selected sewing pattern; OK adds the entry to the list
+        /// shown in the open My Inventory chart, as a pattern dropped on it, or saves it on the first
+        /// inventory list, the one View My Inventory opens on.
         /// </summary>
         public void buttonAddToMyInventory_Click(object sender, EventArgs e)
         {
@@ -250,10 +253,19 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
                 return;
             }
 
-            using (MyInventorySewingPatternAddEditItemView dialog = new MyInventorySewingPatternAddEditItemView(0, mdiParent, currentModule))
+            IChartView chart = getOpenChart(IChartView.ChartTypes.MyInventory);
+            if (chart != null)
+            {
+                chart.currentLinksView.OpenAddEditItem("Add", Convert.ToInt32(patternRow[new SewingPatterns().FIELD_SEWINGPATTERNID].ToString()));
+                return;
+            }
+
+            MyInventoryLists myInventoryLists = new MyInventoryLists();
+            int listID = getFirstListID(selectModuleRows(myInventoryLists.Load(), myInventoryLists.FIELD_MYINVENTORYLISTMODULEID), myInventoryLists.FIELD_MYINVENTORYLISTID, myInventoryLists.FIELD_MYINVENTORYLISTISDELETED);
+            using (MyInventorySewingPatternAddEditItemView dialog = new MyInventorySewingPatternAddEditItemView(0, listID, mdiParent, currentModule, null))
             {
                 dialog.currentSewingPatternID = Convert.ToInt32(patternRow[new SewingPatterns().FIELD_SEWINGPATTERNID].ToString());
-                if ((dialog.ShowDialog(mdiParent) == DialogResult.OK) && (currentModule != null))
+                if ((dialog.ShowDialog(mdiParent) == DialogResult.OK) && dialog.Save() && (currentModule != null))
                 {
                     currentModule.ReloadSewingPatternsInOpenCharts();
                 }
@@ -261,7 +273,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
         }
 
         /// <summary>
-        /// Opens the My Wish List dialog for the selected sewing pattern.
+        /// Opens the My Wish List dialog for the selected sewing pattern; OK adds the entry to the list
+        /// shown in the open My Wish List chart, as a pattern dropped on it, or saves it on the first
+        /// wish list, the one View My Wish List opens on.
         /// </summary>
         public void buttonAddToMyWishList_Click(object sender, EventArgs e)
         {
@@ -271,14 +285,60 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
                 return;
             }
 
-            using (MyWishListSewingPatternAddEditItemView dialog = new MyWishListSewingPatternAddEditItemView(0, mdiParent, currentModule))
+            IChartView chart = getOpenChart(IChartView.ChartTypes.MyWishList);
+            if (chart != null)
+            {
+                chart.currentLinksView.OpenAddEditItem("Add", Convert.ToInt32(patternRow[new SewingPatterns().FIELD_SEWINGPATTERNID].ToString()));
+                return;
+            }
+
+            MyWishListLists myWishListLists = new MyWishListLists();
+            int listID = getFirstListID(selectModuleRows(myWishListLists.Load(), myWishListLists.FIELD_MYWISHLISTLISTMODULEID), myWishListLists.FIELD_MYWISHLISTLISTID, myWishListLists.FIELD_MYWISHLISTLISTISDELETED);
+            using (MyWishListSewingPatternAddEditItemView dialog = new MyWishListSewingPatternAddEditItemView(0, listID, mdiParent, currentModule, null))
             {
                 dialog.currentSewingPatternID = Convert.ToInt32(patternRow[new SewingPatterns().FIELD_SEWINGPATTERNID].ToString());
-                if ((dialog.ShowDialog(mdiParent) == DialogResult.OK) && (currentModule != null))
+                if ((dialog.ShowDialog(mdiParent) == DialogResult.OK) && dialog.Save() && (currentModule != null))
                 {
                     currentModule.ReloadSewingPatternsInOpenCharts();
                 }
             }
+        }
+
+        /// <summary>
+        /// The module's open chart of the given type, or null.
+        /// </summary>
+        private IChartView getOpenChart(IChartView.ChartTypes chartType)
+        {
+            easySewingPattern module = currentModule as easySewingPattern;
+            if ((module != null) && (module.openChartsManager != null) && (module.openChartsManager.openedCharts != null))
+            {
+                foreach (IChartView chart in module.openChartsManager.openedCharts)
+                {
+                    if ((chart != null) && (chart.CurrentChartType == chartType))
+                    {
+                        return chart;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The id of the first list not deleted, as the list charts' list box shows them; 0 when
+        /// there is none.
+        /// </summary>
+        private int getFirstListID(DataTable lists, string idFieldName, string isDeletedFieldName)
+        {
+            foreach (DataRow dataRow in lists.Rows)
+            {
+                bool isDeleted = false;
+                bool.TryParse(dataRow[isDeletedFieldName].ToString(), out isDeleted);
+                if (!isDeleted)
+                {
+                    return Convert.ToInt32(dataRow[idFieldName].ToString());
+                }
+            }
+            return 0;
         }
 
         /// <summary>

@@ -804,6 +804,41 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void MyInventoryAndMyWishListOfThePanelStoreThePatternPickedOnTheFirstListOrTheOpenChartsList()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Gilet " + unique, other = "Kimono " + unique;
+				int id = savedPattern(module, name, "Tops").currentForm.currentID;
+				int otherID = savedPattern(module, other, "Tops").currentForm.currentID;
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				AvailableSewingPatternsInfoPanelView panel = (AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+
+				// With no list chart open, My Inventory... and My Wish List..., OK: each entry is stored on the first list.
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; DialogDriver.Press(v, "OK"); })
+					.On<MyWishListSewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 3; DialogDriver.Press(v, "OK"); });
+				panel.buttonAddToMyInventory_Click(this, EventArgs.Empty);
+				panel.buttonAddToMyWishList_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("1901", new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + id + " AND MYINVENTORYSEWINGPATTERNAMOUNT = 2").Single()["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"].ToString());
+				Assert.Equal("1901", new MyWishListSewingPatterns().Load().Select("MYWISHLISTSEWINGPATTERNSEWINGPATTERNID = " + id + " AND MYWISHLISTSEWINGPATTERNAMOUNT = 3").Single()["MYWISHLISTSEWINGPATTERNMYWISHLISTLISTID"].ToString());
+
+				// View My Inventory shows it; with the chart open, My Inventory... of another pattern adds it there too.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventorySewingPattern.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.Contains(name, chart.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == other);
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 4; DialogDriver.Press(v, "OK"); });
+				panel.buttonAddToMyInventory_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains(other, chart.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+				Assert.Equal(chart.currentInfoPanelView.currentID.ToString(), new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + otherID).Single()["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"].ToString());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
