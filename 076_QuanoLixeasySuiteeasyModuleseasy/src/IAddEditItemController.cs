@@ -1276,6 +1276,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
             return manufacturerID;
         }
 
+        /// <summary>
+        /// Returns 0 when no live sewing pattern has the name; a deleted one of the same name is
+        /// passed over.
+        /// </summary>
         public int GetSewingPatternID(string sewingPatternName)
         {
             int sewingPatternID = 0;
@@ -1287,7 +1291,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
             {
                 sewingPatternsDataTable = sewingPatterns.Load();
             }
-            dataRow = sewingPatterns.Find(sewingPatternsDataTable, sewingPatternName);
+            dataRow = sewingPatterns.Find(new DataView(sewingPatternsDataTable, "Convert(" + sewingPatterns.FIELD_SEWINGPATTERNISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), sewingPatternName);
 
             if (dataRow != null)
             {

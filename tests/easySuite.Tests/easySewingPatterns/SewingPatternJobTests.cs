@@ -839,6 +839,27 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsTheOneThePanelsMyInventoryStores()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Haori " + unique;
+				int deleted = savedPattern(module, name, "Tops").currentForm.currentID;
+				deletedByTools(module, driver, name);
+				int id = savedPattern(module, name, "Tops").currentForm.currentID;
+
+				// The pattern added again, picked in the tree, My Inventory..., OK: the entry is of that pattern.
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 5; DialogDriver.Press(v, "OK"); });
+				((AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView).buttonAddToMyInventory_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + id));
+				Assert.Empty(new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + deleted));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
