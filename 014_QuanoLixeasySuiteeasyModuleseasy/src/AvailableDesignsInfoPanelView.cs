@@ -380,8 +380,15 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView {
 			if (buttonEdit.Enabled && buttonEdit.Visible) {
 				if (currentTreeViewView != null) {
 					if (currentTreeViewView.CurrentTreeNode != null) {
-						// The tree node's Tag holds the DataRow being edited.
-						bRefresh = OpenCategoryItemAddEditItemViewForm("Edit", (DataRow)(currentTreeViewView.CurrentTreeNode.Tag));
+						// The tree node's Tag holds the DataRow being edited: a design opens in its form, as a
+						// double-click in the tree opens it.
+						DataRow dataRow = (DataRow)(currentTreeViewView.CurrentTreeNode.Tag);
+						Designs designs = new Designs();
+						if (dataRow.Table.TableName.ToUpper() == designs.TABLE_NAME && currentModule != null) {
+							currentModule.OpenChart((int)ChartView.IChartView.ChartTypes.EmbroideryDesignChart, Convert.ToInt32(dataRow[designs.FIELD_DESIGNID].ToString()));
+						} else {
+							bRefresh = OpenCategoryItemAddEditItemViewForm("Edit", dataRow);
+						}
 					}
 				}
 			}

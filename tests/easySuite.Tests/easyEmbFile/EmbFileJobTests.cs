@@ -662,6 +662,28 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void ThePanelsEditOfADesignPickedInTheTreeOpensItsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique, "Cat " + unique };
+				int[] ids = names.Select(name => FiledDesign(module, name, "Holidays")).ToArray();
+				Array.ForEach(ids, id => module.fileMenuUtility.menuItemFileClose.PerformClick());
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+
+				// The middle, last and first design picked in the tree, the Available Embroidery Files panel's Edit: its form opens.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+					holidays.Expand();
+					module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == names[k]));
+					module.availableDesignsPanelView.currentInfoPanelView.buttonEdit.PerformClick();
+					Assert.Equal(ids[k], module.openChartsManager.currentChart?.currentForm?.currentID);
+				}
+			});
+		}
+
+		[Fact]
 		public void LinksStoredByTheCategoryAndKeywordChartsStayThroughTheSaveOfTheDesignsOpenForm()
 		{
 			run((suite, module, driver) =>
