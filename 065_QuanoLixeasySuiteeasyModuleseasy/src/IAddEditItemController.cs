@@ -582,6 +582,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditIt
             return dataRow;
         }
 
+        /// <summary>
+        /// A live quilt pattern of the name is taken before a deleted one of the same name; a
+        /// deleted one only when no live one has the name. Returns 0 when none has it.
+        /// </summary>
         public int GetQuiltPatternID(string quiltPatternName)
         {
             int quiltPatternID = 0;
@@ -592,7 +596,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditIt
                 quiltPatternsDataTable = quiltPatterns.Load();
             }
 
-            DataRow dataRow = quiltPatterns.Find(quiltPatternsDataTable, commonFormatFunctions.FormatStringForSave(quiltPatternName));
+            DataRow dataRow = quiltPatterns.Find(new DataView(quiltPatternsDataTable, "Convert(" + quiltPatterns.FIELD_QUILTPATTERNISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), commonFormatFunctions.FormatStringForSave(quiltPatternName))
+                ?? quiltPatterns.Find(quiltPatternsDataTable, commonFormatFunctions.FormatStringForSave(quiltPatternName));
             if (dataRow != null)
             {
                 quiltPatternID = Convert.ToInt32(dataRow[quiltPatterns.FIELD_QUILTPATTERNID].ToString());

@@ -620,6 +620,31 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void AShippedPatternAddedAgainUnderItsNameIsTheOneTheInventoryAndWishListAddsStore()
+		{
+			string name = "Tumbling Blocks " + unique;
+			int shipped = shippedPattern(611, name);
+
+			run((suite, module, driver) =>
+			{
+				int id = deletedAndAddedAgain(module, driver, name);
+
+				// My Inventory's and My Wish List's Add of the name, OK: the entry is of the pattern added again.
+				foreach (MenuItem view in new[] { module.viewMenuUtility.menuItemViewMyInventoryQuiltPattern, module.viewMenuUtility.menuItemViewMyWishListQuiltPattern })
+				{
+					click(view);
+					IChartView chart = module.openChartsManager.currentChart;
+					driver.On<IAddEditItemView>(d => { d.comboBoxQuiltPattern.SelectedItem = name; d.numericUpDownAmount.Value = 2; DialogDriver.Press(d, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					Assert.Equal(0, driver.Pending);
+					// An entry's second column is its pattern's id.
+					Assert.Single(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => Convert.ToInt32(r[1]) == id);
+					Assert.DoesNotContain(chart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => Convert.ToInt32(r[1]) == shipped);
+				}
+			});
+		}
+
+		[Fact]
 		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
 		{
 			run((suite, module, driver) =>
@@ -1098,6 +1123,46 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		{
 			menuItem.PerformClick();
 			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// A quilt pattern shipped in the system database under Traditional Blocks, as the maker ships one.
+		/// </summary>
+		private int shippedPattern(int id, string name)
+		{
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.SystemDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "INSERT INTO QUILTPATTERN (QUILTPATTERNID, QUILTPATTERNMANUFACTURERID, QUILTPATTERNNAME, QUILTPATTERNRATINGID, QUILTPATTERNISDELETED) VALUES (@id, 601, @name, 603, 0);"
+						+ " INSERT INTO MODULEITEMCATEGORYITEM (MODULEITEMCATEGORYITEMID, MODULEITEMCATEGORYITEMMODULEID, MODULEITEMCATEGORYITEMMODULEITEMID, MODULEITEMCATEGORYITEMCATEGORYITEMID,"
+						+ " MODULEITEMCATEGORYITEMISDELETED) VALUES (@id, 6, @id, 602, 0)";
+					command.Parameters.AddWithValue("@id", id);
+					command.Parameters.AddWithValue("@name", name);
+					command.ExecuteNonQuery();
+				}
+			}
+			return id;
+		}
+
+		/// <summary>
+		/// The pattern picked in the tree deleted by Tools > Delete QuiltPattern, then added again under its name by File > New
+		/// and Save (filed under My Quilt Patterns); returns the id of the pattern added again.
+		/// </summary>
+		private static int deletedAndAddedAgain(easyQuiltPattern module, DialogDriver driver, string name)
+		{
+			TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+			tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+			driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+			click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+			click(module.fileMenuUtility.menuItemFileNew);
+			IChartView chart = module.openChartsManager.currentChart;
+			chart.currentForm.textBoxName.Text = name;
+			chart.currentForm.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("My Quilt Patterns"), true);
+			click(module.fileMenuUtility.menuItemFileSave);
+			Assert.Equal(0, driver.Pending);
+			return chart.currentForm.currentID;
 		}
 
 		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
