@@ -2539,6 +2539,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 			return valid;
 		}
 
+		/// <summary>
+		/// A live quilt pattern of the name is taken before a deleted one of the same name; a deleted
+		/// one only when no live one has the name.
+		/// </summary>
 		private int getQuiltPatternID(string quiltPatternName)
 		{
 			int quiltPatternID = 0;
@@ -2550,7 +2554,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 			{
 				quiltPatternsDataTable = quiltPatterns.Load();
 			}
-			dataRow = quiltPatterns.Find(quiltPatternsDataTable, quiltPatternName);
+			dataRow = quiltPatterns.Find(new DataView(quiltPatternsDataTable, "Convert(" + quiltPatterns.FIELD_QUILTPATTERNISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), quiltPatternName)
+				?? quiltPatterns.Find(quiltPatternsDataTable, quiltPatternName);
 			if (dataRow != null)
 			{
 				quiltPatternID = Convert.ToInt32(dataRow[quiltPatterns.FIELD_QUILTPATTERNID].ToString());

@@ -645,6 +645,32 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void AShippedPatternAddedAgainUnderItsNameIsTheOneAnImportedInventoryEntryIsOfAndIsFiledAsTheRowSays()
+		{
+			string name = "Ohio Rose " + unique;
+			shippedPattern(612, name);
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "2"; row[3] = name; row[8] = "Patchwork Press"; row[19] = "Twin"; row[24] = "Drawer " + unique; row[26] = "1"; row[30] = "Traditional Blocks"; row[34] = "TRUE";
+			string import = Path.Combine(fixture.Root, "rose-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				int id = deletedAndAddedAgain(module, driver, name);
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileImport);
+				Assert.Equal(0, driver.Pending);
+
+				// The entry is of the pattern added again, and that pattern is filed under Traditional Blocks too.
+				int listID = Convert.ToInt32(new MyInventoryLists().Find(new MyInventoryLists().Load(), "Drawer " + unique)["MYINVENTORYLISTID"]);
+				Assert.Equal(id, Convert.ToInt32(liveEntries(listID).Single()["MYINVENTORYQUILTPATTERNQUILTPATTERNID"]));
+				TreeNode blocks = module.availableQuiltPatternsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Traditional Blocks");
+				Assert.Equal(id, Convert.ToInt32(((DataRow)blocks.Nodes.Cast<TreeNode>().Single(n => n.Text == name).Tag)["QUILTPATTERNID"]));
+			});
+		}
+
+		[Fact]
 		public void ChangeOnTheMaximizedNewPatternChartLightsTheSaveShownAndSaveStoresIt()
 		{
 			run((suite, module, driver) =>
