@@ -790,7 +790,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                     comboBoxFabricLine.SelectedItem = LineName;
                     comboBoxFabricColorFamily.SelectedItem = ColorFamilyName;
 
-                    comboBoxFabricRating.SelectedItem = RatingName;
+                    // The rating is selected by its name, so it only takes effect if
+                    // LoadFabricRatingComboBox already added that exact text; any other name
+                    // leaves the rating selected there.
+                    if (comboBoxFabricRating.Items.Contains(RatingName))
+                    {
+                        comboBoxFabricRating.SelectedItem = RatingName;
+                    }
                     textBoxDescription.Text = Description;
                     textBoxLastUpdated.Text = LastUpdated;
                     labelImageFileName.Text = ImageFileName;

@@ -1774,6 +1774,34 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheRatingOfASavedFabricShowsWhenItsFormIsOpenedAgainAndStaysThroughItsNextSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, 4 Stars, File > Save, File > Close.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Harbor " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/harbor";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.comboBoxFabricRating.SelectedIndex = form.comboBoxFabricRating.FindStringExact("4 Stars");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Opened again from the tree, it shows 4 Stars; its description changed and saved keeps the rating.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == "Harbor " + unique);
+				module.availableFabricsPanelView.currentTreeViewView.treeView_DoubleClick(tree, EventArgs.Empty);
+				form = module.openChartsManager.currentChart.currentForm;
+				Assert.Equal("4 Stars", form.comboBoxFabricRating.Text.Trim());
+				form.textBoxDescription.Text = "Navy " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(504, Convert.ToInt32(new Fabrics().Find(id)["FABRICRATINGID"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
