@@ -2090,6 +2090,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 if (chartView.currentForm.currentID == fabricID)
                                 {
+                                    // Closed without the save prompt, which would store the deleted fabric's form.
+                                    chartView.isDeleting = true;
                                     ((Form)chartView).Close();
                                 }
                             }

@@ -398,6 +398,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 						// padding when the chart is closed below.
 						currentcategoryitemdisplayname = dr[dFabrics.FIELD_FABRICNAME].ToString().Trim();
 
+						if (currentModule != null) {
+							// The fabric's form closes, as with Tools > Delete Fabric.
+							currentModule.CloseDeletedCharts(currentid);
+						}
+
 						dFabrics = null;
 
 					} else {

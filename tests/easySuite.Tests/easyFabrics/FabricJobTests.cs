@@ -1802,6 +1802,41 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void FabricsDeletedByThePanelOrToolsCloseTheirChangedFormsUnsavedAndStayDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two fabrics saved in Batiks, each left open in its form and changed.
+				string[] names = { "Aster " + unique, "Briar " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/" + name.Replace(" ", "");
+					chart.currentForm.checkedListBoxFabricCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					chart.currentForm.textBoxDescription.Text = "Gone " + unique;
+					return chart;
+				}).ToArray();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				Func<string, TreeNode> fabric = name => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+
+				// Aster deleted by the panel's Delete, Briar by Tools > Delete Fabric, Yes: only the confirmations ask, and both forms close.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tree.SelectedNode = fabric(names[0]);
+				module.availableFabricsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				tree.SelectedNode = fabric(names[1]);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(forms, chart => Assert.True(chart.IsDisposed));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.All(forms, chart => Assert.True(Convert.ToBoolean(new Fabrics().Find(chart.currentForm.currentID)["FABRICISDELETED"])));
+				Assert.All(forms, chart => Assert.NotEqual("Gone " + unique, new Fabrics().Find(chart.currentForm.currentID)["FABRICDESCRIPTION"].ToString()));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
