@@ -639,6 +639,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 				// Other open charts are told about this chart type so their unsaved-data state
 				// stays in step after the save or the discard.
 				currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
+				// The chart leaves the module's opened charts, so its menu item opens it again.
+				currentModule.CloseCurrentMdiChild(currentChartIndex);
 	
 				if(currentModule.toolsMenuUtility != null)
 				{

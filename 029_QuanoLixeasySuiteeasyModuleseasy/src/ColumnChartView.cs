@@ -18,7 +18,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
     public class ColumnChartView : IChartView
     {
         private const string MODULENAME = "ColumnChartView.cs";
-        private const string MENU_ITEM_NAME = "&Columns";
+        private const string MENU_ITEM_NAME = "Columns";
 
         /// <summary>
         /// Shared objects are stored on the view before the controller is built with the same
@@ -56,6 +56,17 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
             catch (Exception ex)
             {
                 errorLogger.LogError(MODULENAME, "Form_Load()", ex.Message, ex.StackTrace, ex);
+            }
+        }
+
+        public override void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            base.Form_Closing(sender, e);
+            // The base unticks no item of the Tools menu: Tools > System Tables > Columns is
+            // unticked here, so its next pick opens the table again.
+            if (this.currentModule != null && this.currentModule.toolsMenuUtility != null)
+            {
+                this.currentModule.toolsMenuUtility.SetCheckedStatus(MENU_ITEM_NAME, false);
             }
         }
 

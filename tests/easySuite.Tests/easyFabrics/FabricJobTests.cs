@@ -1837,6 +1837,26 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void ATableClosedByFileCloseOpensAtTheFirstPickOfItsMenuItem()
+		{
+			run((suite, module, driver) =>
+			{
+				// Over the Keywords table, Lines and then Columns, each opened by Tools > System Tables, File > Close, and picked again.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesLines, tools.menuItemToolsSystemTablesColumns })
+				{
+					item.PerformClick();
+					Type table = module.openChartsManager.currentChart.GetType();
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+					Application.DoEvents();
+					item.PerformClick();
+					Assert.Contains(suite.MdiChildren, f => f.GetType() == table && f.Visible);
+				}
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
