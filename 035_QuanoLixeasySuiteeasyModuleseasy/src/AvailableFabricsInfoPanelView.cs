@@ -335,8 +335,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 			if (buttonEdit.Enabled && buttonEdit.Visible) {
 				if (currentTreeViewView != null) {
 					if (currentTreeViewView.CurrentTreeNode != null) {
-						// The tree node's Tag holds the DataRow being edited.
-						bRefresh = OpenCategoryItemAddEditItemViewForm("Edit", (DataRow)(currentTreeViewView.CurrentTreeNode.Tag));
+						// The tree node's Tag holds the DataRow being edited: a fabric opens in its form, as a
+						// double-click in the tree opens it.
+						DataRow dataRow = (DataRow)(currentTreeViewView.CurrentTreeNode.Tag);
+						Fabrics fabrics = new Fabrics();
+						if (dataRow.Table.TableName.ToUpper() == fabrics.TABLE_NAME && currentModule != null) {
+							currentModule.OpenChart((int)ChartView.IChartView.ChartTypes.Fabric, Convert.ToInt32(dataRow[fabrics.FIELD_FABRICID].ToString()));
+						} else {
+							bRefresh = OpenCategoryItemAddEditItemViewForm("Edit", dataRow);
+						}
 					}
 				}
 			}

@@ -1857,6 +1857,19 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void ThePanelsEditOfAFabricPickedInTheTreeOpensItsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				// Meadow Solids Snow picked in the tree, the Available Fabrics panel's Edit: the fabric's form opens.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == "Meadow Solids Snow");
+				module.availableFabricsPanelView.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal("Meadow Solids Snow", module.openChartsManager.currentChart?.currentForm?.textBoxName.Text);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
