@@ -1589,7 +1589,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                         }
                         // Ratings are printed like colour families: the encoded picture and the
                         // name joined with ";" when a picture exists, the name alone otherwise.
-                        RatingImageText = localCommonFormFunctions.EncodeResource(imagePath + RatingImageFileName, "System.Image");
+                        if (RatingImageFileName != "")
+                        {
+                            RatingImageText = localCommonFormFunctions.EncodeResource(imagePath + RatingImageFileName, "System.Image");
+                        }
                     }
                     ratings = null;
                 }

@@ -1870,6 +1870,31 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void ARatedFabricsFormIsPreviewedAndPrintedWithItsRating()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == "Meadow Solids Charcoal");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditFabric.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.comboBoxFabricRating.SelectedIndex = form.comboBoxFabricRating.FindStringExact("3 Stars");
+				form.textBoxDescription.Text = "Slate " + unique;
+
+				// The preview draws its page before it is closed.
+				driver.On<PrintPreviewDialog>(p => { p.PrintPreviewControl.Refresh(); p.Close(); });
+				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string page = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Slate " + unique);
+				Assert.Contains("3 Stars", page);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
