@@ -2787,6 +2787,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                         categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
                                     }
                                 }
+                                // Then each tick the user has not changed takes the link as stored (another chart's Save).
+                                chartView.currentForm.TakeInSavedCategoryItems();
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxFabricCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
@@ -2997,6 +2999,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             chartView.currentLinksView.dataTable = null;
                             chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                        }
+
+                        // An open fabric form takes in its fabric as stored (the Fabrics table's Save): the fields
+                        // the user has not changed show the stored values, and its Save keeps them.
+                        if ((chartView != null) && (chartView.CurrentChartType == IChartView.ChartTypes.Fabric) && (chartView.currentForm != null))
+                        {
+                            chartView.currentForm.TakeInSavedData();
                         }
 
                         // The Fabrics table, unless it sends this reload itself, takes in the fabrics as stored

@@ -1066,6 +1066,131 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
         }
 
         /// <summary>
+        /// Takes in the fabric as another chart stored it: each field the user has not changed (it
+        /// shows the row the form loaded) shows the stored value, one the user changed and has not
+        /// saved keeps the user's, and the stored row becomes the form's, so its next Save keeps
+        /// what the other chart stored. A fabric saved since File > New has no loaded row yet: its
+        /// fields show what it stored. The form stays as changed as it was.
+        /// </summary>
+        public override void TakeInSavedData()
+        {
+            Fabrics fabrics = new Fabrics();
+            DataTable savedDataTable = (currentID != 0) ? fabrics.Load(currentID) : null;
+            DataRow savedDataRow = (savedDataTable != null && savedDataTable.Rows.Count > 0) ? savedDataTable.Rows[0] : null;
+
+            if (savedDataRow != null)
+            {
+                bool isDirty = IsDirty;
+                CommonFormatFunctions cff = new CommonFormatFunctions();
+                DataRow loadedDataRow = (addEditFormController.currentDataRow != null) ? addEditFormController.currentDataRow : savedDataRow;
+
+                // The text boxes show the fields formatted for display, the picture's labels as stored
+                // (as SetData does).
+                Control[] controls = new Control[] { textBoxName, textBoxUrl, textBoxDescription, labelImageFileName, labelEmbeddedImage };
+                string[] fieldNames = new string[] { fabrics.FIELD_FABRICNAME, fabrics.FIELD_FABRICURL, fabrics.FIELD_FABRICDESCRIPTION, fabrics.FIELD_FABRICIMAGEFILENAME, fabrics.FIELD_FABRICEMBEDDEDIMAGE };
+                // The name is set past its TextChanged, which titles the chart in front (UpdateTitles), another chart here.
+                textBoxName.TextChanged -= new System.EventHandler(textBoxName_TextChanged);
+                for (int i = 0; i < controls.Length; i++)
+                {
+                    string loadedText = loadedDataRow[fieldNames[i]].ToString();
+                    string savedText = savedDataRow[fieldNames[i]].ToString();
+                    if (controls[i] is TextBox)
+                    {
+                        loadedText = cff.FormatStringForDisplay(loadedText);
+                        savedText = cff.FormatStringForDisplay(savedText);
+                    }
+                    if (controls[i].Text == loadedText)
+                    {
+                        controls[i].Text = savedText;
+                    }
+                }
+                textBoxName.TextChanged += new System.EventHandler(textBoxName_TextChanged);
+
+                int loadedID = 0;
+                int savedID = 0;
+                int.TryParse(loadedDataRow[fabrics.FIELD_FABRICRATINGID].ToString(), out loadedID);
+                int.TryParse(savedDataRow[fabrics.FIELD_FABRICRATINGID].ToString(), out savedID);
+                if (addEditFormController.GetRatingID(Convert.ToString(comboBoxFabricRating.SelectedItem)) == loadedID)
+                {
+                    int index = -1;
+                    for (int i = 0; i < comboBoxFabricRating.Items.Count; i++)
+                    {
+                        if (addEditFormController.GetRatingID(comboBoxFabricRating.Items[i].ToString()) == savedID)
+                        {
+                            index = i;
+                        }
+                    }
+                    comboBoxFabricRating.SelectedIndex = index;
+                }
+
+                textBoxLastUpdated.Text = savedDataRow[fabrics.FIELD_FABRICLASTUPDATED].ToString();
+                addEditFormController.currentDataRow = savedDataRow;
+                IsDirty = isDirty;
+                cff = null;
+            }
+
+            fabrics = null;
+        }
+
+        /// <summary>
+        /// After a reload of the category list: each category the user has not ticked or unticked
+        /// (ticked as the links the form had loaded have it) takes the link as stored, so one another
+        /// chart stored or took away shows and the form's Save keeps it; a tick the user changed and
+        /// has not saved stays. The stored links become the form's. The form stays as changed as it
+        /// was.
+        /// </summary>
+        public override void TakeInSavedCategoryItems()
+        {
+            bool isDirty = IsDirty;
+            CategoryItems categoryItems = new CategoryItems();
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+            DataTable savedLinksDataTable = moduleItemCategoryItems.LoadByModuleItem(currentModuleID, currentID);
+
+            for (int i = 0; i < checkedListBoxFabricCategoryItems.Items.Count; i++)
+            {
+                DataRow categoryItemRow = categoryItems.Find(categoryItemsDataTable, checkedListBoxFabricCategoryItems.Items[i].ToString());
+                if (categoryItemRow != null)
+                {
+                    string categoryItemID = categoryItemRow[categoryItems.FIELD_CATEGORYITEMID].ToString();
+                    if (checkedListBoxFabricCategoryItems.GetItemChecked(i) == IsLinked(moduleItemCategoryItemsDataTable, categoryItemID))
+                    {
+                        checkedListBoxFabricCategoryItems.SetItemChecked(i, IsLinked(savedLinksDataTable, categoryItemID));
+                    }
+                }
+            }
+
+            moduleItemCategoryItemsDataTable = savedLinksDataTable;
+            categoryItems = null;
+            moduleItemCategoryItems = null;
+            IsDirty = isDirty;
+        }
+
+        /// <summary>
+        /// True when the links hold a live one to the category item.
+        /// </summary>
+        private bool IsLinked(DataTable linksDataTable, string categoryItemID)
+        {
+            bool isLinked = false;
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+
+            if (linksDataTable != null)
+            {
+                foreach (DataRow linkRow in linksDataTable.Rows)
+                {
+                    if ((linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString() == categoryItemID)
+                        && !Convert.ToBoolean(linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString()))
+                    {
+                        isLinked = true;
+                    }
+                }
+            }
+
+            moduleItemCategoryItems = null;
+
+            return isLinked;
+        }
+
+        /// <summary>
         /// This method will make sure the form is validated with the minimum needed to save: a name and a url.
         /// </summary>
         /// <returns>whether it is valid or not</returns>

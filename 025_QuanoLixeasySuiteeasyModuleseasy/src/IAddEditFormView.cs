@@ -1588,6 +1588,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 		{
 		}//SetKeywordsData() end
 
+		public virtual void TakeInSavedData()
+		{
+		}//TakeInSavedData() end
+
+		public virtual void TakeInSavedCategoryItems()
+		{
+		}//TakeInSavedCategoryItems() end
+
 		public virtual void ClearListBox(System.Windows.Forms.ListBox listBox)
 		{
 			if(this.addEditFormController != null)

@@ -1895,6 +1895,54 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AnOpenFabricFormShowsWhatTheFabricsTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				var form = record.currentForm;
+				string name = "Reef Shell " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/shell";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				CheckedListBox categories = form.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/shell-" + unique;
+
+				// The Fabrics table stores another description: the form shows it, keeps its own unsaved website and stays changed.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == name);
+				driver.On<FabricAddEditItemView>(v => { v.textBoxDescription.Text = "Pearl " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Pearl " + unique, form.textBoxDescription.Text);
+				Assert.Equal("http://127.0.0.1:8790/fabrics/shell-" + unique, form.textBoxUrl.Text);
+				Assert.True(form.IsDirty);
+
+				// View Fabrics By Category puts it into Cottons: the form shows Cottons ticked.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Cottons";
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new object[] { "Batiks", "Cottons" }, categories.CheckedItems.Cast<object>());
+
+				// File > Save All saves the form: it stores its website beside the table's description and keeps the Cottons link.
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				DataRow saved = new Fabrics().Find(form.currentID);
+				Assert.Equal("http://127.0.0.1:8790/fabrics/shell-" + unique + ",Pearl " + unique, saved["FABRICURL"] + "," + saved["FABRICDESCRIPTION"]);
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5002 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
