@@ -483,7 +483,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                     DataRow dataRow = null;
                     if (categoryItemID != 0)
                     {
-                        dataRow = moduleItemCategoryItemsDAO.Find(currentModuleID, currentID, categoryItemID);
+                        // A live link is taken before a deleted one of the category, which the category chart's Add
+                        // leaves beside the link it stores.
+                        DataRow[] dataRows = dataTable.Select("Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID,
+                            moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED);
+                        dataRow = (dataRows.Length > 0) ? dataRows[0] : null;
                         if (dataRow != null)
                         {
                             id = Convert.ToInt32(dataRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMID].ToString());

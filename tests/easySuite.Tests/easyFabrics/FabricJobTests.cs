@@ -1943,6 +1943,44 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricTakenOutOfACategoryByItsFormAndPutBackByTheCategoryChartKeepsOneLinkAndItsFormsUntickTakesItOut()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Wrack " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/wrack";
+				CheckedListBox categories = form.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> batiksLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// The form takes it out of Batiks; View Fabrics By Category puts it back (a second link beside the deleted one).
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// File > Save All of the form with a new description keeps one live link; its untick of Batiks and Save All leaves none.
+				form.textBoxDescription.Text = "Kelp brown";
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(1, batiksLinks());
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, batiksLinks());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
