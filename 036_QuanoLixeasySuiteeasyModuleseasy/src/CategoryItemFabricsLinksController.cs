@@ -133,8 +133,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             bool isSuccessful = false;
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
             // This writes the table held in currentDataTable, which this controller gets from
-            // InitializeDataTable (or from the first Add).
+            // InitializeDataTable (or from the first Add). The links saved are accepted, as the DAO
+            // leaves that to its caller, so a later Save does not send them again.
             isSuccessful = moduleItemCategoryItems.Save(currentDataTable);
+            currentDataTable.AcceptChanges();
             moduleItemCategoryItems = null;
             return isSuccessful;
         }  // Save

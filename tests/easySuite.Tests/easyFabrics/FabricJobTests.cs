@@ -1981,6 +1981,44 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheCategoryChartsNextSaveLeavesOutALinkItAddedThatTheFabricsFormTookOutSince()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Moss " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/moss";
+				CheckedListBox categories = form.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> batiksLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// View Fabrics By Category puts it into Batiks, File > Save; its form takes it out again, File > Save All.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				Action<string> add = fabric =>
+				{
+					driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = fabric; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add(name);
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, batiksLinks());
+
+				// The chart's Add of another fabric, File > Save: the fabric stays out of Batiks.
+				add("Meadow Solids Charcoal");
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, batiksLinks());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
