@@ -134,8 +134,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             bool isSuccessful = false;
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
             // This writes the table held in currentDataTable, which this controller only gets from
-            // InitializeDataTable.
+            // InitializeDataTable. The links saved are accepted, as the DAO leaves that to its
+            // caller, so a later Save does not send them again.
             isSuccessful = moduleItemKeywords.Save(currentDataTable);
+            currentDataTable.AcceptChanges();
             moduleItemKeywords = null;
             return isSuccessful;
         }  // Save

@@ -2019,6 +2019,52 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartsNextSaveLeavesOutALinkItAddedThatTheFabricsFormTookOutSince()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Lichen " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/lichen";
+				CheckedListBox categories = form.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Func<int> floralLinks = () => new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDISDELETED = false").Length;
+
+				// View Fabrics By Keyword gives it Floral, File > Save; its form opened from the tree takes Floral away, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				Action<string> add = fabric =>
+				{
+					driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = fabric; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add(name);
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditFabric.PerformClick();
+				form = module.openChartsManager.currentChart.currentForm;
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, floralLinks());
+
+				// The chart's Add of another fabric, File > Save: the fabric stays without Floral.
+				chart.Activate();
+				Application.DoEvents();
+				chart.Form_Activated(chart, EventArgs.Empty);
+				add("Meadow Solids Charcoal");
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, floralLinks());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
