@@ -378,11 +378,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
             string rowFilter = "Convert(" + categoryItemsDAO.FIELD_CATEGORYITEMCATEGORYID + ", 'System.Int32') = " + categoryID +
                 " and Convert(" + categoryItemsDAO.FIELD_CATEGORYITEMISDELETED + ", 'System.Boolean') = false";
 
-            // This loads only the requested category, but only when nothing is cached. A table
-            // cached earlier is kept, and the row filter then narrows it to categoryID.
+            // This loads every category's items, as the form's Load does, but only when nothing is
+            // cached: the colour family lookups read the same table. A table cached earlier is
+            // kept, and the row filter then narrows it to categoryID.
             if (categoryItemsDataTable == null)
             {
-                categoryItemsDataTable = categoryItemsDAO.LoadByCategory(categoryID);
+                categoryItemsDataTable = categoryItemsDAO.Load();
             }
 
             #region Get Combo box

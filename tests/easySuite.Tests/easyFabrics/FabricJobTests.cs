@@ -1896,6 +1896,33 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricFormKeepsItsColorFamilyThroughItsSaveAfterASaveOfAnotherChart()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Pumice " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/pumice";
+				form.comboBoxFabricColorFamily.SelectedItem = "Greens";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Fabrics table's Add of another fabric, File > Save; the form's description changed, File > Save All.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Reef Basalt " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				form.textBoxDescription.Text = "Grey green " + unique;
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(2, Convert.ToInt32(new Fabrics().Find(form.currentID)["FABRICCOLORFAMILYID"]));
+			});
+		}
+
+		[Fact]
 		public void AnOpenFabricFormShowsWhatTheFabricsTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
 		{
 			run((suite, module, driver) =>
