@@ -1108,23 +1108,41 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 
                 int loadedID = 0;
                 int savedID = 0;
-                int.TryParse(loadedDataRow[fabrics.FIELD_FABRICRATINGID].ToString(), out loadedID);
-                int.TryParse(savedDataRow[fabrics.FIELD_FABRICRATINGID].ToString(), out savedID);
-                if (addEditFormController.GetRatingID(Convert.ToString(comboBoxFabricRating.SelectedItem)) == loadedID)
+                ComboBox[] comboBoxes = new ComboBox[] { comboBoxFabricRating, comboBoxFabricColorFamily };
+                string[] idFieldNames = new string[] { fabrics.FIELD_FABRICRATINGID, fabrics.FIELD_FABRICCOLORFAMILYID };
+                Func<string, int>[] getIDs = new Func<string, int>[] { addEditFormController.GetRatingID, addEditFormController.GetColorFamilyID };
+                for (int c = 0; c < comboBoxes.Length; c++)
                 {
-                    int index = -1;
-                    for (int i = 0; i < comboBoxFabricRating.Items.Count; i++)
+                    int.TryParse(loadedDataRow[idFieldNames[c]].ToString(), out loadedID);
+                    int.TryParse(savedDataRow[idFieldNames[c]].ToString(), out savedID);
+                    if (getIDs[c](Convert.ToString(comboBoxes[c].SelectedItem)) == loadedID)
                     {
-                        if (addEditFormController.GetRatingID(comboBoxFabricRating.Items[i].ToString()) == savedID)
+                        int index = -1;
+                        for (int i = 0; i < comboBoxes[c].Items.Count; i++)
                         {
-                            index = i;
+                            if (getIDs[c](comboBoxes[c].Items[i].ToString()) == savedID)
+                            {
+                                index = i;
+                            }
                         }
+                        comboBoxes[c].SelectedIndex = index;
                     }
-                    comboBoxFabricRating.SelectedIndex = index;
                 }
+
+                // The line is listed among its maker's: a stored line the user has not changed comes with its maker,
+                // both selected from the stored row as the form's Load does.
+                int.TryParse(loadedDataRow[fabrics.FIELD_FABRICLINEID].ToString(), out loadedID);
+                int.TryParse(savedDataRow[fabrics.FIELD_FABRICLINEID].ToString(), out savedID);
+                bool takeLine = (savedID != loadedID) && (addEditFormController.GetLineID(addEditFormController.GetManufacturerID(Convert.ToString(comboBoxFabricManufacturer.SelectedItem)),
+                    Convert.ToString(comboBoxFabricLine.SelectedItem)) == loadedID);
 
                 textBoxLastUpdated.Text = savedDataRow[fabrics.FIELD_FABRICLASTUPDATED].ToString();
                 addEditFormController.currentDataRow = savedDataRow;
+                if (takeLine)
+                {
+                    LoadFabricManufacturerComboBox();
+                    LoadFabricLineComboBox();
+                }
                 IsDirty = isDirty;
                 cff = null;
             }

@@ -1940,15 +1940,23 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/shell-" + unique;
 
-				// The Fabrics table stores another description: the form shows it, keeps its own unsaved website and stays changed.
+				// The Fabrics table stores another description, colour family and line: the form shows them, keeps its own unsaved
+				// website and stays changed.
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
 				IChartView table = module.openChartsManager.currentChart;
 				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
 				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == name);
-				driver.On<FabricAddEditItemView>(v => { v.textBoxDescription.Text = "Pearl " + unique; DialogDriver.Press(v, "OK"); });
+				driver.On<FabricAddEditItemView>(v =>
+				{
+					v.textBoxDescription.Text = "Pearl " + unique;
+					v.comboBoxColorFamily.SelectedItem = "Greens";
+					v.comboBoxFabricLine.SelectedItem = "Meadow Solids";
+					DialogDriver.Press(v, "OK");
+				});
 				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				Assert.Equal("Pearl " + unique, form.textBoxDescription.Text);
+				Assert.Equal("Pearl " + unique + ",Greens,Northwind Textiles,Meadow Solids", string.Join(",", form.textBoxDescription.Text, form.comboBoxFabricColorFamily.SelectedItem,
+					form.comboBoxFabricManufacturer.SelectedItem, form.comboBoxFabricLine.SelectedItem));
 				Assert.Equal("http://127.0.0.1:8790/fabrics/shell-" + unique, form.textBoxUrl.Text);
 				Assert.True(form.IsDirty);
 
@@ -1962,10 +1970,11 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(new object[] { "Batiks", "Cottons" }, categories.CheckedItems.Cast<object>());
 
-				// File > Save All saves the form: it stores its website beside the table's description and keeps the Cottons link.
+				// File > Save All saves the form: it stores its website beside the table's description, colour family and line, and keeps the Cottons link.
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				DataRow saved = new Fabrics().Find(form.currentID);
-				Assert.Equal("http://127.0.0.1:8790/fabrics/shell-" + unique + ",Pearl " + unique, saved["FABRICURL"] + "," + saved["FABRICDESCRIPTION"]);
+				Assert.Equal("http://127.0.0.1:8790/fabrics/shell-" + unique + ",Pearl " + unique + ",2,Meadow Solids",
+					string.Join(",", saved["FABRICURL"], saved["FABRICDESCRIPTION"], saved["FABRICCOLORFAMILYID"], saved["LINENAME"]));
 				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5002 AND MODULEITEMCATEGORYITEMISDELETED = false"));
 			});
 		}
