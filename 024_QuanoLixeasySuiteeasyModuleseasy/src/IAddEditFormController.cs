@@ -571,7 +571,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                     DataRow[] dataRows = null;
                     if (keywordID != 0)
                     {
-                        dataRows = moduleItemKeywordsDAO.Find(currentModuleID, currentID, keywordID);
+                        // A live link is taken before a deleted one of the keyword, which the keyword chart's Add
+                        // leaves beside the link it stores.
+                        dataRows = dataTable.Select("Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDMODULEITEMID + ", 'System.Int32') = " + currentID
+                            + " and Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID, moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED);
                         if (dataRows != null && dataRows.Length > 0)
                         {
                             // Only the first matching link row is used, so any further duplicate

@@ -2101,6 +2101,47 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricGivenAKeywordAgainByTheKeywordChartLosesItAtItsFormsUntick()
+		{
+			run((suite, module, driver) =>
+			{
+				// A fabric saved with Floral, Floral taken away in its form, File > Save.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Sponge " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/sponge";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				CheckedListBox keywords = form.checkedListBoxFabricKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				keywords.SetItemChecked(keywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// View Fabrics By Keyword gives it Floral again (a second link beside the deleted one), File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Its form opened from the tree shows Floral ticked; the untick and File > Save leave it no live Floral link.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditFabric.PerformClick();
+				keywords = module.openChartsManager.currentChart.currentForm.checkedListBoxFabricKeywords;
+				Assert.Equal(new object[] { "Floral" }, keywords.CheckedItems.Cast<object>());
+				keywords.SetItemChecked(keywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
