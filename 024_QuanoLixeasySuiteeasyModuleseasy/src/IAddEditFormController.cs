@@ -378,11 +378,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
             string rowFilter = "Convert(" + categoryItemsDAO.FIELD_CATEGORYITEMCATEGORYID + ", 'System.Int32') = " + categoryID +
                 " and Convert(" + categoryItemsDAO.FIELD_CATEGORYITEMISDELETED + ", 'System.Boolean') = false";
 
-            // This loads only the requested category, but only when nothing is cached. A table
-            // cached earlier is kept, and the row filter then narrows it to categoryID.
+            // This loads every category's items, as the form's Load does, but only when nothing is
+            // cached: the colour family lookups read the same table. A table cached earlier is
+            // kept, and the row filter then narrows it to categoryID.
             if (categoryItemsDataTable == null)
             {
-                categoryItemsDataTable = categoryItemsDAO.LoadByCategory(categoryID);
+                categoryItemsDataTable = categoryItemsDAO.Load();
             }
 
             #region Get Combo box
@@ -483,7 +484,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                     DataRow dataRow = null;
                     if (categoryItemID != 0)
                     {
-                        dataRow = moduleItemCategoryItemsDAO.Find(currentModuleID, currentID, categoryItemID);
+                        // A live link is taken before a deleted one of the category, which the category chart's Add
+                        // leaves beside the link it stores.
+                        DataRow[] dataRows = dataTable.Select("Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID,
+                            moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED);
+                        dataRow = (dataRows.Length > 0) ? dataRows[0] : null;
                         if (dataRow != null)
                         {
                             id = Convert.ToInt32(dataRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMID].ToString());
@@ -566,7 +571,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                     DataRow[] dataRows = null;
                     if (keywordID != 0)
                     {
-                        dataRows = moduleItemKeywordsDAO.Find(currentModuleID, currentID, keywordID);
+                        // A live link is taken before a deleted one of the keyword, which the keyword chart's Add
+                        // leaves beside the link it stores.
+                        dataRows = dataTable.Select("Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDMODULEITEMID + ", 'System.Int32') = " + currentID
+                            + " and Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID, moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED);
                         if (dataRows != null && dataRows.Length > 0)
                         {
                             // Only the first matching link row is used, so any further duplicate

@@ -1774,6 +1774,374 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheRatingOfASavedFabricShowsWhenItsFormIsOpenedAgainAndStaysThroughItsNextSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > New, 4 Stars, File > Save, File > Close.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Harbor " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/harbor";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.comboBoxFabricRating.SelectedIndex = form.comboBoxFabricRating.FindStringExact("4 Stars");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Opened again from the tree, it shows 4 Stars; its description changed and saved keeps the rating.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == "Harbor " + unique);
+				module.availableFabricsPanelView.currentTreeViewView.treeView_DoubleClick(tree, EventArgs.Empty);
+				form = module.openChartsManager.currentChart.currentForm;
+				Assert.Equal("4 Stars", form.comboBoxFabricRating.Text.Trim());
+				form.textBoxDescription.Text = "Navy " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(504, Convert.ToInt32(new Fabrics().Find(id)["FABRICRATINGID"]));
+			});
+		}
+
+		[Fact]
+		public void FabricsDeletedByThePanelOrToolsCloseTheirChangedFormsUnsavedAndStayDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two fabrics saved in Batiks, each left open in its form and changed.
+				string[] names = { "Aster " + unique, "Briar " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/" + name.Replace(" ", "");
+					chart.currentForm.checkedListBoxFabricCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					chart.currentForm.textBoxDescription.Text = "Gone " + unique;
+					return chart;
+				}).ToArray();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				Func<string, TreeNode> fabric = name => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+
+				// Aster deleted by the panel's Delete, Briar by Tools > Delete Fabric, Yes: only the confirmations ask, and both forms close.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tree.SelectedNode = fabric(names[0]);
+				module.availableFabricsPanelView.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				tree.SelectedNode = fabric(names[1]);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(forms, chart => Assert.True(chart.IsDisposed));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.All(forms, chart => Assert.True(Convert.ToBoolean(new Fabrics().Find(chart.currentForm.currentID)["FABRICISDELETED"])));
+				Assert.All(forms, chart => Assert.NotEqual("Gone " + unique, new Fabrics().Find(chart.currentForm.currentID)["FABRICDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void ATableClosedByFileCloseOpensAtTheFirstPickOfItsMenuItem()
+		{
+			run((suite, module, driver) =>
+			{
+				// Over the Keywords table, Lines and then Columns, each opened by Tools > System Tables, File > Close, and picked again.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesLines, tools.menuItemToolsSystemTablesColumns })
+				{
+					item.PerformClick();
+					Type table = module.openChartsManager.currentChart.GetType();
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+					Application.DoEvents();
+					item.PerformClick();
+					Assert.Contains(suite.MdiChildren, f => f.GetType() == table && f.Visible);
+				}
+			});
+		}
+
+		[Fact]
+		public void ThePanelsEditOfAFabricPickedInTheTreeOpensItsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				// Meadow Solids Snow picked in the tree, the Available Fabrics panel's Edit: the fabric's form opens.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == "Meadow Solids Snow");
+				module.availableFabricsPanelView.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal("Meadow Solids Snow", module.openChartsManager.currentChart?.currentForm?.textBoxName.Text);
+			});
+		}
+
+		[Fact]
+		public void ARatedFabricsFormIsPreviewedAndPrintedWithItsRating()
+		{
+			run((suite, module, driver) =>
+			{
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == "Meadow Solids Charcoal");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditFabric.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.comboBoxFabricRating.SelectedIndex = form.comboBoxFabricRating.FindStringExact("3 Stars");
+				form.textBoxDescription.Text = "Slate " + unique;
+
+				// The preview draws its page before it is closed.
+				driver.On<PrintPreviewDialog>(p => { p.PrintPreviewControl.Refresh(); p.Close(); });
+				module.fileMenuUtility.menuItemFilePrintPreview.PerformClick();
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string page = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Slate " + unique);
+				Assert.Contains("3 Stars", page);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void AFabricFormKeepsItsColorFamilyThroughItsSaveAfterASaveOfAnotherChart()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Pumice " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/pumice";
+				form.comboBoxFabricColorFamily.SelectedItem = "Greens";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The Fabrics table's Add of another fabric, File > Save; the form's description changed, File > Save All.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				driver.On<FabricAddEditItemView>(v => { v.textBoxName.Text = "Reef Basalt " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				form.textBoxDescription.Text = "Grey green " + unique;
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(2, Convert.ToInt32(new Fabrics().Find(form.currentID)["FABRICCOLORFAMILYID"]));
+			});
+		}
+
+		[Fact]
+		public void AnOpenFabricFormShowsWhatTheFabricsTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				var form = record.currentForm;
+				string name = "Reef Shell " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/shell";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				CheckedListBox categories = form.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/shell-" + unique;
+
+				// The Fabrics table stores another description, colour family and line: the form shows them, keeps its own unsaved
+				// website and stays changed.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == name);
+				driver.On<FabricAddEditItemView>(v =>
+				{
+					v.textBoxDescription.Text = "Pearl " + unique;
+					v.comboBoxColorFamily.SelectedItem = "Greens";
+					v.comboBoxFabricLine.SelectedItem = "Meadow Solids";
+					DialogDriver.Press(v, "OK");
+				});
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Pearl " + unique + ",Greens,Northwind Textiles,Meadow Solids", string.Join(",", form.textBoxDescription.Text, form.comboBoxFabricColorFamily.SelectedItem,
+					form.comboBoxFabricManufacturer.SelectedItem, form.comboBoxFabricLine.SelectedItem));
+				Assert.Equal("http://127.0.0.1:8790/fabrics/shell-" + unique, form.textBoxUrl.Text);
+				Assert.True(form.IsDirty);
+
+				// View Fabrics By Category puts it into Cottons: the form shows Cottons ticked.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Cottons";
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new object[] { "Batiks", "Cottons" }, categories.CheckedItems.Cast<object>());
+
+				// File > Save All saves the form: it stores its website beside the table's description, colour family and line, and keeps the Cottons link.
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				DataRow saved = new Fabrics().Find(form.currentID);
+				Assert.Equal("http://127.0.0.1:8790/fabrics/shell-" + unique + ",Pearl " + unique + ",2,Meadow Solids",
+					string.Join(",", saved["FABRICURL"], saved["FABRICDESCRIPTION"], saved["FABRICCOLORFAMILYID"], saved["LINENAME"]));
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5002 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void AFabricTakenOutOfACategoryByItsFormAndPutBackByTheCategoryChartKeepsOneLinkAndItsFormsUntickTakesItOut()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Wrack " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/wrack";
+				CheckedListBox categories = form.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> batiksLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// The form takes it out of Batiks; View Fabrics By Category puts it back (a second link beside the deleted one).
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// File > Save All of the form with a new description keeps one live link; its untick of Batiks and Save All leaves none.
+				form.textBoxDescription.Text = "Kelp brown";
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(1, batiksLinks());
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, batiksLinks());
+			});
+		}
+
+		[Fact]
+		public void TheCategoryChartsNextSaveLeavesOutALinkItAddedThatTheFabricsFormTookOutSince()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Moss " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/moss";
+				CheckedListBox categories = form.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<int> batiksLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// View Fabrics By Category puts it into Batiks, File > Save; its form takes it out again, File > Save All.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				Action<string> add = fabric =>
+				{
+					driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = fabric; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add(name);
+				categories.SetItemChecked(categories.Items.IndexOf("Batiks"), false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, batiksLinks());
+
+				// The chart's Add of another fabric, File > Save: the fabric stays out of Batiks.
+				add("Meadow Solids Charcoal");
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, batiksLinks());
+			});
+		}
+
+		[Fact]
+		public void TheKeywordChartsNextSaveLeavesOutALinkItAddedThatTheFabricsFormTookOutSince()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Lichen " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/lichen";
+				CheckedListBox categories = form.checkedListBoxFabricCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Func<int> floralLinks = () => new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDISDELETED = false").Length;
+
+				// View Fabrics By Keyword gives it Floral, File > Save; its form opened from the tree takes Floral away, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				Action<string> add = fabric =>
+				{
+					driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = fabric; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add(name);
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditFabric.PerformClick();
+				form = module.openChartsManager.currentChart.currentForm;
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, floralLinks());
+
+				// The chart's Add of another fabric, File > Save: the fabric stays without Floral.
+				chart.Activate();
+				Application.DoEvents();
+				chart.Form_Activated(chart, EventArgs.Empty);
+				add("Meadow Solids Charcoal");
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, floralLinks());
+			});
+		}
+
+		[Fact]
+		public void AFabricGivenAKeywordAgainByTheKeywordChartLosesItAtItsFormsUntick()
+		{
+			run((suite, module, driver) =>
+			{
+				// A fabric saved with Floral, Floral taken away in its form, File > Save.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Sponge " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/sponge";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				CheckedListBox keywords = form.checkedListBoxFabricKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				keywords.SetItemChecked(keywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// View Fabrics By Keyword gives it Floral again (a second link beside the deleted one), File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Its form opened from the tree shows Floral ticked; the untick and File > Save leave it no live Floral link.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditFabric.PerformClick();
+				keywords = module.openChartsManager.currentChart.currentForm.checkedListBoxFabricKeywords;
+				Assert.Equal(new object[] { "Floral" }, keywords.CheckedItems.Cast<object>());
+				keywords.SetItemChecked(keywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
