@@ -860,6 +860,35 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternAddedAgainUnderTheNameOfADeletedOneIsTheOneAnImportedInventoryEntryIsOfAndIsFiledAsTheRowSays()
+		{
+			string name = "Jerkin " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "6"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[30] = "Skirts"; row[34] = "TRUE";
+			string import = Path.Combine(fixture.Root, "jerkin-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				int deleted = savedPattern(module, name, "Tops").currentForm.currentID;
+				deletedByTools(module, driver, name);
+				int id = savedPattern(module, name, "Tops").currentForm.currentID;
+
+				// File > Import of My Inventory, a row of the name filed under Skirts: the entry is of the pattern added
+				// again, and that pattern shows under Skirts in the tree.
+				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+					.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + id));
+				Assert.Empty(new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + deleted));
+				TreeNode skirts = module.availableSewingPatternsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Skirts");
+				Assert.Equal(id, Convert.ToInt32(((DataRow)skirts.Nodes.Cast<TreeNode>().Single(n => n.Text == name).Tag)["SEWINGPATTERNID"]));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
@@ -1626,6 +1655,20 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		private static bool onPage(Form wizard, string description)
 		{
 			return StartTests.Find<Label>(wizard).Any(l => l.Text == description);
+		}
+
+		/// <summary>
+		/// The first line of a My Inventory file as File > Export writes it.
+		/// </summary>
+		private static string header()
+		{
+			return "AMOUNT,DESCRIPTION,LASTUPDATED,SEWINGPATTERNNUMBER,SEWINGPATTERNNAME,SEWINGPATTERNDESCRIPTION,MODULEITEMIMAGEIMAGEFILENAME,MODULEITEMIMAGEEMBEDDEDIMAGE,"
+				+ "MANUFACTURERNAME,MANUFACTURERDESCRIPTION,MANUFACTURERWEBSITEURL,SEWINGPATTERNRATINGNAME,SEWINGPATTERNRATINGVALUE,SEWINGPATTERNRATINGIMAGEFILENAME,"
+				+ "SEWINGPATTERNRATINGEMBEDDEDIMAGE,MYINVENTORYSEWINGPATTERNRATINGNAME,MYINVENTORYSEWINGPATTERNRATINGVALUE,MYINVENTORYSEWINGPATTERNRATINGIMAGEFILENAME,"
+				+ "MYINVENTORYSEWINGPATTERNRATINGEMBEDDEDIMAGE,SEWINGPATTERNSIZENAME,SEWINGPATTERNSIZEDESCRIPTION,SEWINGPATTERNSIZEIMAGEFILENAME,SEWINGPATTERNSIZEEMBEDDEDIMAGE,"
+				+ "SEWINGPATTERNSIZEPARENTNAME,SEWINGPATTERNSIZEPARENTDESCRIPTION,SEWINGPATTERNSIZEPARENTIMAGEFILENAME,SEWINGPATTERNSIZEPARENTEMBEDDEDIMAGE,"
+				+ "SEWINGPATTERNSIZEPARENTPARENTNAME,MYINVENTORYLISTNAME,MYINVENTORYLISTNOTES,MYINVENTORYLISTSORT,MYINVENTORYLISTIMAGEFILENAME,MYINVENTORYLISTEMBEDDEDIMAGE,"
+				+ "KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
 		}
 
 

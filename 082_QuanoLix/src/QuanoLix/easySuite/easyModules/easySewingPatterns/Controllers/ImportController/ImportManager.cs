@@ -2408,6 +2408,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			return valid;
 		}
 
+		/// <summary>
+		/// A live sewing pattern of the name is taken before a deleted one of the same name; a deleted
+		/// one only when no live one has the name.
+		/// </summary>
 		private int getSewingPatternID(string sewingPatternName)
 		{
 			int sewingPatternID = 0;
@@ -2419,7 +2423,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			{
 				sewingPatternsDataTable = sewingPatterns.Load();
 			}
-			dataRow = sewingPatterns.Find(sewingPatternsDataTable, sewingPatternName);
+			dataRow = sewingPatterns.Find(new DataView(sewingPatternsDataTable, "Convert(" + sewingPatterns.FIELD_SEWINGPATTERNISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), sewingPatternName)
+				?? sewingPatterns.Find(sewingPatternsDataTable, sewingPatternName);
 			if (dataRow != null)
 			{
 				sewingPatternID = Convert.ToInt32(dataRow[sewingPatterns.FIELD_SEWINGPATTERNID].ToString());
