@@ -155,6 +155,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			{
 				addEditItemController.LoadFabricLineComboBox(this.comboBoxFabricLine);
 				addEditItemController.LoadFabricColorFamilyComboBox(this.comboBoxColorFamily);
+				// The list comes with its first colour family selected: a fabric shows none until SetData selects its own.
+				this.comboBoxColorFamily.SelectedIndex = -1;
 				addEditItemController.LoadFabricRatingComboBox(this.comboBoxFabricRating);
 
 				// A new fabric defaults to the line the caller was showing.

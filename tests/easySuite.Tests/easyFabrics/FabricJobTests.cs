@@ -2142,6 +2142,37 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheFabricsTablesEditShowsAndKeepsNoColorFamilyForAFabricThatHasNone()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Coral " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/coral";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Tools > System Tables > Fabrics: the Edit of the fabric shows no colour family; its OK of a new description, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == name);
+				object shown = "";
+				driver.On<FabricAddEditItemView>(v => { shown = v.comboBoxColorFamily.SelectedItem; v.textBoxDescription.Text = "Coral pink"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Null(shown);
+				DataRow saved = new Fabrics().Find(form.currentID);
+				Assert.Equal("Coral pink,0", saved["FABRICDESCRIPTION"] + "," + saved["FABRICCOLORFAMILYID"]);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
