@@ -2039,17 +2039,40 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             int CategoryItemID = this.openChartsManager.GetCategoryID("FABRICS");
 
+                            // The form's ticks, saved or not, are set again after the reload (as ReloadCategoryItemsInOpenCharts
+                            // and ReloadKeywordsInOpenCharts do), each category tick the user has not changed takes the link as
+                            // stored, and the form stays as changed as it was.
+                            bool isDirty = chartView.currentForm.IsDirty;
+                            CheckedListBox[] listBoxes = new CheckedListBox[] { chartView.currentForm.checkedListBoxFabricCategoryItems, chartView.currentForm.checkedListBoxFabricKeywords };
+                            object[][] checkedItems = new object[listBoxes.Length][];
+                            for (int l = 0; l < listBoxes.Length; l++)
+                            {
+                                checkedItems[l] = new object[listBoxes[l].CheckedItems.Count];
+                                listBoxes[l].CheckedItems.CopyTo(checkedItems[l], 0);
+                            }
+
                             chartView.currentForm.categoryItemsDataTable = null;
                             chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
                             chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxFabricCategoryItems, CategoryItemID);
-                            chartView.currentForm.SetCategoryItemsData();
-                            chartView.currentForm.checkedListBoxFabricCategoryItems.Refresh();
 
                             chartView.currentForm.keywordsDataTable = null;
                             chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricKeywords);
                             chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords);
-                            chartView.currentForm.SetKeywordsData();
-                            chartView.currentForm.checkedListBoxFabricKeywords.Refresh();
+
+                            for (int l = 0; l < listBoxes.Length; l++)
+                            {
+                                foreach (object checkedItem in checkedItems[l])
+                                {
+                                    int checkedItemIndex = listBoxes[l].Items.IndexOf(checkedItem.ToString());
+                                    if (checkedItemIndex >= 0)
+                                    {
+                                        listBoxes[l].SetItemChecked(checkedItemIndex, true);
+                                    }
+                                }
+                                listBoxes[l].Refresh();
+                            }
+                            chartView.currentForm.TakeInSavedCategoryItems();
+                            chartView.currentForm.IsDirty = isDirty;
 
                             blnReturnValue = true;
                         }

@@ -2173,6 +2173,46 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricFormKeepsItsUnsavedTicksAndStaysChangedThroughAnotherFormsSave()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<string, IChartView> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return module.openChartsManager.currentChart;
+				};
+				IChartView other = saved("Reef Sand " + unique);
+				IChartView chart = saved("Reef Kelp " + unique);
+				var form = chart.currentForm;
+
+				// Batiks and Floral ticked and a description in this form, unsaved; the other form's File > Save.
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				form.textBoxDescription.Text = "Kelp green";
+				other.Activate();
+				Application.DoEvents();
+				other.currentForm.textBoxDescription.Text = "Sand";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new object[] { "Batiks", "Cottons", "Floral" },
+					form.checkedListBoxFabricCategoryItems.CheckedItems.Cast<object>().Concat(form.checkedListBoxFabricKeywords.CheckedItems.Cast<object>()));
+				Assert.True(form.IsDirty);
+
+				// File > Save All stores them.
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Kelp green", new Fabrics().Find(form.currentID)["FABRICDESCRIPTION"].ToString());
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.Single(new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
