@@ -421,6 +421,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics
                         availableFabricsPanelView.currentInfoPanelView.EnableButtons() ;
                     }
                 }
+
+                // The panel's Form_Activated hands its own dirty flag to File > Save: the chart in front sets the File
+                // menu again, Save lit while its form (or chart) holds changes.
+                EnableMenuItems_File() ;
             }
             catch ( System.Exception error )
             {

@@ -2213,6 +2213,38 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void FileSaveStaysLitOnGoingBackToAChangedFabricFormAfterAnotherFormsSave()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<string, IChartView> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return module.openChartsManager.currentChart;
+				};
+				Action<IChartView> activate = c => { c.Activate(); Application.DoEvents(); c.Form_Activated(c, EventArgs.Empty); };
+				IChartView other = saved("Reef Tide " + unique);
+				IChartView chart = saved("Reef Wave " + unique);
+
+				// A description in this form, unsaved; the other form's File > Save; back to this form.
+				chart.currentForm.textBoxDescription.Text = "Wave blue";
+				activate(other);
+				other.currentForm.textBoxDescription.Text = "Tide grey";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				activate(chart);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Wave blue", new Fabrics().Find(chart.currentForm.currentID)["FABRICDESCRIPTION"].ToString());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
