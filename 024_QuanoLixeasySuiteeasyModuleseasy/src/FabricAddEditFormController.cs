@@ -490,12 +490,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
             if (currentID == 0) 
             {
                 //in this case the ID is zero and we are ready to ADD
+                // The lookup runs against the fabrics of the name not deleted (a deleted one's name
+                // may be given again). A match sets isDuplicate so the form can tell a duplicate
+                // apart from other failures.
+                DataRow[] liveRows = fabricsDAO.Load(name).Select("Convert(" + fabricsDAO.FIELD_FABRICISDELETED + ", 'System.Boolean') = false");
                 DataTable allList = fabricsDAO.Load();
-                // The lookup runs against every fabric loaded from the store. A match sets
-                // isDuplicate so the form can tell a duplicate apart from other failures.
-                DataRow existingDataRow = fabricsDAO.Find(allList, name);
 
-                if (existingDataRow != null)
+                if (liveRows.Length > 0)
                 {
                     //this is a duplicate so settiong the flag to true
                     isDuplicate = true;
@@ -531,12 +532,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
             {
                 //get the fabric's ID in order to save the ModuleItemKeywords
                 DataRow dataRow = null;
-                // A new fabric gets its ID from the store. So after saving, it is found again by
-                // name, which the duplicate check keeps unique on add.
+                // A new fabric is the row Add appended: a deleted fabric of the same name may come
+                // first by name.
                 if (currentID == 0)
                 {
                     //in this case the ID is zero and we are ready to ADD
-                    dataRow = fabricsDAO.Find(name);
+                    dataRow = fabricsDAO.currentDataTable.Rows[fabricsDAO.currentDataTable.Rows.Count - 1];
                 }
                 else
                 {

@@ -2245,6 +2245,39 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricAddedAgainUnderTheNameOfADeletedOneIsSavedByItsFormAndFiledUnderItsCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Reef Gravel " + unique;
+				Func<int> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/gravel";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return f.currentID;
+				};
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				Func<TreeNode> node = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().SingleOrDefault(n => n.Text == name);
+				int deleted = saved();
+				tree.SelectedNode = node();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+
+				// File > New of the name, Cottons ticked, File > Save: no duplicate message, a fabric of its own filed under Cottons.
+				int id = saved();
+				Assert.Equal(0, driver.Pending);
+				Assert.NotEqual(deleted, id);
+				Assert.False(Convert.ToBoolean(new Fabrics().Find(id)["FABRICISDELETED"]));
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(5, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5002 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.NotNull(node());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
