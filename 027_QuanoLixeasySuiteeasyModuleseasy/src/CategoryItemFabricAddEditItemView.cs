@@ -368,10 +368,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
                             Fabrics _Fabrics        = new Fabrics();
                             string selectedName     = this.listBoxFabrics.SelectedItem.ToString();
-                            // The row is found by the displayed name in fabricsDataTable. If no
-                            // row matches, currentID keeps its earlier value and the preview stays
-                            // empty.
-                            DataRow _dataRow        = _Fabrics.Find(this.fabricsDataTable, selectedName);
+                            // The row is found by the displayed name in fabricsDataTable (by name
+                            // from the store while there is none) among the fabrics not deleted, as
+                            // the list shows them: a fabric deleted and added again under its name
+                            // is the one added. If no row matches, currentID keeps its earlier value
+                            // and the preview stays empty.
+                            DataRow _dataRow        = _Fabrics.Find(new DataView(this.fabricsDataTable ?? _Fabrics.Load(selectedName), "Convert(" + _Fabrics.FIELD_FABRICISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), selectedName);
                             string encodedImageString  = "";
 
                             if(_dataRow != null)

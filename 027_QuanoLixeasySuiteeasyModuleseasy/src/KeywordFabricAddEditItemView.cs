@@ -326,8 +326,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 					QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics embroideryfabrics = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics();
 					string selectedFabricsName = listBoxFabrics.SelectedItem.ToString();
 
-					DataRow fabricDatarow = embroideryfabrics.Find(
-						fabricsDataTable, selectedFabricsName);
+					// Only the fabrics not deleted are matched, as the list shows them: a fabric
+					// deleted and added again under its name is the one added.
+					DataRow fabricDatarow = embroideryfabrics.Find(new DataView(fabricsDataTable ?? embroideryfabrics.Load(selectedFabricsName),
+						"Convert(" + embroideryfabrics.FIELD_FABRICISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), selectedFabricsName);
 
 					string data = "";
 					if (fabricDatarow != null)

@@ -2278,6 +2278,52 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryAndKeywordChartsAddsLink()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Reef Pebble " + unique;
+				Func<int> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/pebble";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return f.currentID;
+				};
+				int deleted = saved();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				int id = saved();
+
+				// View Fabrics By Category > Batiks and View Fabrics By Keyword > Floral: Add of the name, File > Save each.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Both links go to the fabric added again.
+				Func<int, string> links = fabric => new ModuleItemCategoryItems().LoadByModuleItem(5, fabric)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(5, fabric).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false").Length;
+				Assert.Equal("1,1 0,0", links(id) + " " + links(deleted));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
