@@ -143,6 +143,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         }  // Save
 
 
+        // One for the chart's Adds, as ManufacturerDatagridController keeps one since 97c3169: each new link's id
+        // follows the last one it gave out.
+        private ModuleItemKeywords addedModuleItemKeywords = new ModuleItemKeywords();
+
         /// <summary>
         /// Add to the DataBase.
         /// </summary>
@@ -151,7 +155,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         public override bool Add(int keywordID, int fabricID)
         {
             bool isSuccessful = false;
-            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+            ModuleItemKeywords moduleItemKeywords = addedModuleItemKeywords;
             // A keyword link is keyed by keyword, module and fabric, so the same keyword can be
             // linked to items in other modules.
             isSuccessful = moduleItemKeywords.Add(currentDataTable, keywordID, currentModuleID, fabricID);
