@@ -2142,6 +2142,220 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheFabricsTablesEditShowsAndKeepsNoColorFamilyForAFabricThatHasNone()
+		{
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Coral " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/coral";
+				form.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				form.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Tools > System Tables > Fabrics: the Edit of the fabric shows no colour family; its OK of a new description, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == name);
+				object shown = "";
+				driver.On<FabricAddEditItemView>(v => { shown = v.comboBoxColorFamily.SelectedItem; v.textBoxDescription.Text = "Coral pink"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Null(shown);
+				DataRow saved = new Fabrics().Find(form.currentID);
+				Assert.Equal("Coral pink,0", saved["FABRICDESCRIPTION"] + "," + saved["FABRICCOLORFAMILYID"]);
+			});
+		}
+
+		[Fact]
+		public void AFabricFormKeepsItsUnsavedTicksAndStaysChangedThroughAnotherFormsSave()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<string, IChartView> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return module.openChartsManager.currentChart;
+				};
+				IChartView other = saved("Reef Sand " + unique);
+				IChartView chart = saved("Reef Kelp " + unique);
+				var form = chart.currentForm;
+
+				// Batiks and Floral ticked and a description in this form, unsaved; the other form's File > Save.
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				form.textBoxDescription.Text = "Kelp green";
+				other.Activate();
+				Application.DoEvents();
+				other.currentForm.textBoxDescription.Text = "Sand";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new object[] { "Batiks", "Cottons", "Floral" },
+					form.checkedListBoxFabricCategoryItems.CheckedItems.Cast<object>().Concat(form.checkedListBoxFabricKeywords.CheckedItems.Cast<object>()));
+				Assert.True(form.IsDirty);
+
+				// File > Save All stores them.
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Kelp green", new Fabrics().Find(form.currentID)["FABRICDESCRIPTION"].ToString());
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.Single(new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void FileSaveStaysLitOnGoingBackToAChangedFabricFormAfterAnotherFormsSave()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<string, IChartView> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return module.openChartsManager.currentChart;
+				};
+				Action<IChartView> activate = c => { c.Activate(); Application.DoEvents(); c.Form_Activated(c, EventArgs.Empty); };
+				IChartView other = saved("Reef Tide " + unique);
+				IChartView chart = saved("Reef Wave " + unique);
+
+				// A description in this form, unsaved; the other form's File > Save; back to this form.
+				chart.currentForm.textBoxDescription.Text = "Wave blue";
+				activate(other);
+				other.currentForm.textBoxDescription.Text = "Tide grey";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				activate(chart);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Wave blue", new Fabrics().Find(chart.currentForm.currentID)["FABRICDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
+		public void AFabricAddedAgainUnderTheNameOfADeletedOneIsSavedByItsFormAndFiledUnderItsCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Reef Gravel " + unique;
+				Func<int> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/gravel";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return f.currentID;
+				};
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				Func<TreeNode> node = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().SingleOrDefault(n => n.Text == name);
+				int deleted = saved();
+				tree.SelectedNode = node();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+
+				// File > New of the name, Cottons ticked, File > Save: no duplicate message, a fabric of its own filed under Cottons.
+				int id = saved();
+				Assert.Equal(0, driver.Pending);
+				Assert.NotEqual(deleted, id);
+				Assert.False(Convert.ToBoolean(new Fabrics().Find(id)["FABRICISDELETED"]));
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(5, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5002 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.NotNull(node());
+			});
+		}
+
+		[Fact]
+		public void AFabricAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryAndKeywordChartsAddsLink()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Reef Pebble " + unique;
+				Func<int> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/pebble";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return f.currentID;
+				};
+				int deleted = saved();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				int id = saved();
+
+				// View Fabrics By Category > Batiks and View Fabrics By Keyword > Floral: Add of the name, File > Save each.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Both links go to the fabric added again.
+				Func<int, string> links = fabric => new ModuleItemCategoryItems().LoadByModuleItem(5, fabric)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(5, fabric).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false").Length;
+				Assert.Equal("1,1 0,0", links(id) + " " + links(deleted));
+			});
+		}
+
+		[Fact]
+		public void TwoFabricsAddedOnTheKeywordChartBeforeOneSaveAreBothGivenTheKeyword()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<string, int> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return f.currentID;
+				};
+				int[] ids = { saved("Reef Urchin " + unique), saved("Reef Wrasse " + unique) };
+
+				// View Fabrics By Keyword > Floral: Add of each, then one File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				foreach (string name in new[] { "Reef Urchin " + unique, "Reef Wrasse " + unique })
+				{
+					driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(ids, id => Assert.Single(new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false")));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
