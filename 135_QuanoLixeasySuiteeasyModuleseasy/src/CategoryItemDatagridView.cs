@@ -242,13 +242,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				// row selected.
 				categoryId = Convert.ToInt32(CurrentDataRow[categoryItems.FIELD_CATEGORYITEMID].ToString());
 			}
-			// As in BrandDatagridView.DeleteRow: a cell left open is ended in its own row before the row
-			// goes, or the grid writes its text into the row that then stands at its place.
-			if (DataSource != null)
-			{
-				EndEdit(TableStyles[0].GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
-				BindingContext[DataSource, DataMember].EndCurrentEdit();
-			}
+			EndCellEditInItsRow();
 			if (datagridController != null)
 			{
 				datagridController.DeleteRow(categoryId);

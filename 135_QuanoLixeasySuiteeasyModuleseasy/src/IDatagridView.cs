@@ -3228,6 +3228,19 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 
 
 		/// <summary>
+		/// Before a DeleteRow: a cell left open is ended in its own row before the row goes, or the grid
+		/// writes its text into the row that then stands at its place.
+		/// </summary>
+		public void EndCellEditInItsRow()
+		{
+			if (DataSource != null)
+			{
+				EndEdit(TableStyles[0].GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
+				BindingContext[DataSource, DataMember].EndCurrentEdit();
+			}
+		}
+
+		/// <summary>
 		/// After a DeleteRow of the last row, Mono's grid keeps its current row past the rows left and
 		/// takes no other current row from the next one made current on, so later deletes and a Redo
 		/// took the row it kept: it lets go of the view and is bound to it again, which also takes its

@@ -224,13 +224,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                 int threadid = Convert.ToInt32(CurrentDataRow[COLUMNNAME_THREADID].ToString());
                 int brandid = Convert.ToInt32(CurrentDataRow[threads.FIELD_THREADBRANDID].ToString());
                 bool isinventory = ccf.ConvertStringToBoolean(CurrentDataRow[threads.FIELD_ISININVENTORY].ToString());
-                // As in BrandDatagridView.DeleteRow: a cell left open is ended in its own row before the row
-                // goes, or the grid writes its text into the row that then stands at its place.
-                if (DataSource != null)
-                {
-                    EndEdit(TableStyles[0].GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
-                    BindingContext[DataSource, DataMember].EndCurrentEdit();
-                }
+                EndCellEditInItsRow();
                 if (datagridController != null)
                     datagridController.DeleteRow(brandid, threadid, isinventory);
             }

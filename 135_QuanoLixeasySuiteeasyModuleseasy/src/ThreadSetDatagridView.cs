@@ -198,13 +198,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             {
                 threadsetid = Convert.ToInt32(CurrentDataRow[threadsets.FIELD_THREADSETID].ToString());
             }
-            // As in BrandDatagridView.DeleteRow: a cell left open is ended in its own row before the row
-            // goes, or the grid writes its text into the row that then stands at its place.
-            if (DataSource != null)
-            {
-                EndEdit(TableStyles[0].GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
-                BindingContext[DataSource, DataMember].EndCurrentEdit();
-            }
+            EndCellEditInItsRow();
             if (datagridController != null)
                 datagridController.DeleteRow(threadsetid);
             BindAgainAtLastRowIfPast();

@@ -275,13 +275,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				intThreadSetThreadID = System.Convert.ToInt32(this.CurrentDataRow[threadsetthreads.FIELD_THREADSETTHREADID].ToString());
 			}
 
-			// As in BrandDatagridView.DeleteRow: a cell left open is ended in its own row before the row
-			// goes, or the grid writes its text into the row that then stands at its place.
-			if (DataSource != null)
-			{
-				EndEdit(TableStyles[0].GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
-				BindingContext[DataSource, DataMember].EndCurrentEdit();
-			}
+			EndCellEditInItsRow();
 			if (this.datagridController != null)
 			{
 				this.datagridController.DeleteRow(intThreadSetThreadID);
