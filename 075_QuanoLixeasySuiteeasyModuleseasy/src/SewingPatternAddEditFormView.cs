@@ -844,34 +844,25 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 
                 int loadedID = 0;
                 int savedID = 0;
-                int.TryParse(loadedDataRow[sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID].ToString(), out loadedID);
-                int.TryParse(savedDataRow[sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID].ToString(), out savedID);
-                if (addEditFormController.GetManufacturerID(Convert.ToString(comboBoxSewingPatternManufacturer.SelectedItem)) == loadedID)
+                ComboBox[] comboBoxes = new ComboBox[] { comboBoxSewingPatternManufacturer, comboBoxSewingPatternRating };
+                string[] idFieldNames = new string[] { sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID, sewingPatterns.FIELD_SEWINGPATTERNRATINGID };
+                Func<string, int>[] getIDs = new Func<string, int>[] { addEditFormController.GetManufacturerID, addEditFormController.GetRatingID };
+                for (int c = 0; c < comboBoxes.Length; c++)
                 {
-                    int index = -1;
-                    for (int i = 0; i < comboBoxSewingPatternManufacturer.Items.Count; i++)
+                    int.TryParse(loadedDataRow[idFieldNames[c]].ToString(), out loadedID);
+                    int.TryParse(savedDataRow[idFieldNames[c]].ToString(), out savedID);
+                    if (getIDs[c](Convert.ToString(comboBoxes[c].SelectedItem)) == loadedID)
                     {
-                        if (addEditFormController.GetManufacturerID(comboBoxSewingPatternManufacturer.Items[i].ToString()) == savedID)
+                        int index = -1;
+                        for (int i = 0; i < comboBoxes[c].Items.Count; i++)
                         {
-                            index = i;
+                            if (getIDs[c](comboBoxes[c].Items[i].ToString()) == savedID)
+                            {
+                                index = i;
+                            }
                         }
+                        comboBoxes[c].SelectedIndex = index;
                     }
-                    comboBoxSewingPatternManufacturer.SelectedIndex = index;
-                }
-
-                int.TryParse(loadedDataRow[sewingPatterns.FIELD_SEWINGPATTERNRATINGID].ToString(), out loadedID);
-                int.TryParse(savedDataRow[sewingPatterns.FIELD_SEWINGPATTERNRATINGID].ToString(), out savedID);
-                if (addEditFormController.GetRatingID(Convert.ToString(comboBoxSewingPatternRating.SelectedItem)) == loadedID)
-                {
-                    int index = -1;
-                    for (int i = 0; i < comboBoxSewingPatternRating.Items.Count; i++)
-                    {
-                        if (addEditFormController.GetRatingID(comboBoxSewingPatternRating.Items[i].ToString()) == savedID)
-                        {
-                            index = i;
-                        }
-                    }
-                    comboBoxSewingPatternRating.SelectedIndex = index;
                 }
 
                 textBoxLastUpdated.Text = savedDataRow[sewingPatterns.FIELD_SEWINGPATTERNLASTUPDATED].ToString();
