@@ -2043,34 +2043,18 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             // and ReloadKeywordsInOpenCharts do), each category tick the user has not changed takes the link as
                             // stored, and the form stays as changed as it was.
                             bool isDirty = chartView.currentForm.IsDirty;
-                            CheckedListBox[] listBoxes = new CheckedListBox[] { chartView.currentForm.checkedListBoxFabricCategoryItems, chartView.currentForm.checkedListBoxFabricKeywords };
-                            object[][] checkedItems = new object[listBoxes.Length][];
-                            for (int l = 0; l < listBoxes.Length; l++)
+                            ReloadKeepingTicks(chartView.currentForm.checkedListBoxFabricCategoryItems, delegate
                             {
-                                checkedItems[l] = new object[listBoxes[l].CheckedItems.Count];
-                                listBoxes[l].CheckedItems.CopyTo(checkedItems[l], 0);
-                            }
-
-                            chartView.currentForm.categoryItemsDataTable = null;
-                            chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
-                            chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxFabricCategoryItems, CategoryItemID);
-
-                            chartView.currentForm.keywordsDataTable = null;
-                            chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricKeywords);
-                            chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords);
-
-                            for (int l = 0; l < listBoxes.Length; l++)
+                                chartView.currentForm.categoryItemsDataTable = null;
+                                chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
+                                chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxFabricCategoryItems, CategoryItemID);
+                            });
+                            ReloadKeepingTicks(chartView.currentForm.checkedListBoxFabricKeywords, delegate
                             {
-                                foreach (object checkedItem in checkedItems[l])
-                                {
-                                    int checkedItemIndex = listBoxes[l].Items.IndexOf(checkedItem.ToString());
-                                    if (checkedItemIndex >= 0)
-                                    {
-                                        listBoxes[l].SetItemChecked(checkedItemIndex, true);
-                                    }
-                                }
-                                listBoxes[l].Refresh();
-                            }
+                                chartView.currentForm.keywordsDataTable = null;
+                                chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricKeywords);
+                                chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords);
+                            });
                             chartView.currentForm.TakeInSavedCategoryItems();
                             chartView.currentForm.IsDirty = isDirty;
 
@@ -2786,34 +2770,24 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 // The form's ticks, saved or not, are set again after the reload (as its line is), and
                                 // it stays as changed as it was.
-                                CheckedListBox categoryItemsListBox = chartView.currentForm.checkedListBoxFabricCategoryItems;
-                                object[] checkedItems = new object[categoryItemsListBox.CheckedItems.Count];
-                                categoryItemsListBox.CheckedItems.CopyTo(checkedItems, 0);
                                 bool isDirty = chartView.currentForm.IsDirty;
-
-                                chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
-                                int categoryID = chartView.currentForm.GetCategoryID("Fabrics");
-                                if (currentDataView == null)
+                                ReloadKeepingTicks(chartView.currentForm.checkedListBoxFabricCategoryItems, delegate
                                 {
-                                    chartView.currentForm.categoryItemsDataTable = null;
-                                }
-                                else
-                                {
-                                    chartView.currentForm.categoryItemsDataTable = currentDataView.Table;
-                                }
-                                chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxFabricCategoryItems, categoryID);
-                                foreach (object checkedItem in checkedItems)
-                                {
-                                    int checkedItemIndex = categoryItemsListBox.Items.IndexOf(checkedItem.ToString());
-                                    if (checkedItemIndex >= 0)
+                                    chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricCategoryItems);
+                                    int categoryID = chartView.currentForm.GetCategoryID("Fabrics");
+                                    if (currentDataView == null)
                                     {
-                                        categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
+                                        chartView.currentForm.categoryItemsDataTable = null;
                                     }
-                                }
+                                    else
+                                    {
+                                        chartView.currentForm.categoryItemsDataTable = currentDataView.Table;
+                                    }
+                                    chartView.currentForm.LoadCategoryItemListBox(chartView.currentForm.checkedListBoxFabricCategoryItems, categoryID);
+                                });
                                 // Then each tick the user has not changed takes the link as stored (another chart's Save).
                                 chartView.currentForm.TakeInSavedCategoryItems();
                                 chartView.currentForm.IsDirty = isDirty;
-                                chartView.currentForm.checkedListBoxFabricCategoryItems.Refresh();
                                 chartView.currentForm.Refresh();
                             }
                         }
@@ -2822,6 +2796,25 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             }
 
             this.setCursor(Cursors.Default, "");
+        }
+
+        /// <summary>
+        /// Reloads a fabric form's list and sets the form's ticks, saved or not, again after it.
+        /// </summary>
+        private void ReloadKeepingTicks(CheckedListBox listBox, MethodInvoker reload)
+        {
+            object[] checkedItems = new object[listBox.CheckedItems.Count];
+            listBox.CheckedItems.CopyTo(checkedItems, 0);
+            reload();
+            foreach (object checkedItem in checkedItems)
+            {
+                int checkedItemIndex = listBox.Items.IndexOf(checkedItem.ToString());
+                if (checkedItemIndex >= 0)
+                {
+                    listBox.SetItemChecked(checkedItemIndex, true);
+                }
+            }
+            listBox.Refresh();
         }
 
         public void ReloadKeywordsInOpenCharts()
@@ -2852,31 +2845,21 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 // The form's ticks, saved or not, are set again after the reload, and it stays as
                                 // changed as it was.
-                                CheckedListBox keywordsListBox = chartView.currentForm.checkedListBoxFabricKeywords;
-                                object[] checkedKeywords = new object[keywordsListBox.CheckedItems.Count];
-                                keywordsListBox.CheckedItems.CopyTo(checkedKeywords, 0);
                                 bool isDirty = chartView.currentForm.IsDirty;
-
-                                chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricKeywords);
-                                if (currentDataView == null)
+                                ReloadKeepingTicks(chartView.currentForm.checkedListBoxFabricKeywords, delegate
                                 {
-                                    chartView.currentForm.keywordsDataTable = null;
-                                }
-                                else
-                                {
-                                    chartView.currentForm.keywordsDataTable = currentDataView.Table;
-                                }
-                                chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords, chartView.currentForm.keywordsDataTable);
-                                foreach (object checkedKeyword in checkedKeywords)
-                                {
-                                    int checkedKeywordIndex = keywordsListBox.Items.IndexOf(checkedKeyword.ToString());
-                                    if (checkedKeywordIndex >= 0)
+                                    chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxFabricKeywords);
+                                    if (currentDataView == null)
                                     {
-                                        keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
+                                        chartView.currentForm.keywordsDataTable = null;
                                     }
-                                }
+                                    else
+                                    {
+                                        chartView.currentForm.keywordsDataTable = currentDataView.Table;
+                                    }
+                                    chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords, chartView.currentForm.keywordsDataTable);
+                                });
                                 chartView.currentForm.IsDirty = isDirty;
-                                chartView.currentForm.checkedListBoxFabricKeywords.Refresh();
                                 chartView.currentForm.Refresh();
                             }
                             else if (chartView.CurrentChartType == IChartView.ChartTypes.Keywords)
