@@ -441,7 +441,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
             if (infoPanelController != null) {
               // The new thread goes under the current brand with id 0. Its real id is looked up
               // afterwards by brand and name, which is why it cannot be reused from the add call.
+              // The grid lets go of its view while the thread comes in and is bound to it again
+              // after: under Mono a grid bound to an empty view that gets a row ended in
+              // IndexOutOfRange at the Select below.
+              currentDatagridView.SetDataBinding(null, "");
               added                             = infoPanelController.Add(id, currentID, origid, addEditItem.textBoxName.Text, addEditItem.textBoxDisplayName.Text, Convert.ToInt32(addEditItem.numericUpDownRed.Value), Convert.ToInt32(addEditItem.numericUpDownGreen.Value), Convert.ToInt32(addEditItem.numericUpDownBlue.Value), addEditItem.checkBoxIsVariegated.Checked, strcolor);
+              currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
               
               threadid                          = infoPanelController.GetThreadID(currentID, addEditItem.textBoxName.Text);
               if (added) {

@@ -1554,6 +1554,36 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AddInTheThreadsTableOfABrandWithNoThreadsListsTheThreadAndSaveStoresIt()
+		{
+			// A brand Zz Mara 100 of Robison-Anton, with no threads.
+			Brands brandsData = new Brands();
+			DataTable table = brandsData.Load();
+			Assert.True(brandsData.Add(table, 2, "Zz Mara 100", "Zz Mara 100", 6, 7, 8, "", true));
+			Assert.True(brandsData.Save(table));
+			int brandID = Convert.ToInt32(table.Rows[table.Rows.Count - 1][brandsData.FIELD_BRANDID]);
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Brand Zz Mara 100; the panel's Add, Color 5001, Name Mara Red, a Color
+				// Family, OK; File > Save (T32).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Mara 100";
+				driver.On<ThreadAddEditItemView>(v =>
+				{
+					v.textBoxDisplayName.Text = "5001";
+					v.textBoxName.Text = "Mara Red";
+					v.comboBoxColorFamily.SelectedIndex = 0;
+					DialogDriver.Press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal("Mara Red", names(chart.currentDatagridView));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { "Mara Red" }, new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void DeleteRowOfTheFirstRowWithItsCellOpenInTheOtherSystemTablesTakesItAndChangesNoOtherRow()
 		{
 			// A thread set Madeira Zz of Red in Drawer Zz1 and Dark Red in Drawer Zz2.
