@@ -238,9 +238,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
         }
       }
       // Sorting is switched on after the items are filled, so index 0 below is the first brand in
-      // alphabetical order.
+      // alphabetical order. Nothing is selected when no brand passed the filters.
       comboBox.Sorted                           = true;
-      comboBox.SelectedIndex                    = 0;
+      if (comboBox.Items.Count > 0) {
+        comboBox.SelectedIndex                  = 0;
+      }
       // The handler is called directly so that the grid filter and the status text follow the
       // first brand, even though no event was raised.
       comboBox_SelectedIndexChanged(new Object(), new EventArgs());

@@ -229,8 +229,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
             // Turning on Sorted reorders the items, so index 0 below is the first item
             // alphabetically, not the first row of the table.
             comboBox.Sorted = true;
-            // Setting SelectedIndex to 0 throws when no brand passed the filters.
-            comboBox.SelectedIndex = 0;
+            // Nothing is selected when no brand passed the filters.
+            if (comboBox.Items.Count > 0)
+                comboBox.SelectedIndex = 0;
             // The handler is called directly so the grid and status bar update even when the
             // selection did not change.
             comboBox_SelectedIndexChanged(new object(), new EventArgs());

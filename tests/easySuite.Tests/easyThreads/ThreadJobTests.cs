@@ -1584,6 +1584,46 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ThreadsAndThreadSetsOpenWithTheirBrandListEmptyWhenNoBrandIsListed()
+		{
+			// Included? unticked on every brand, as Brands' Edit stores it (T31); ticked again after the job.
+			Brands brandsData = new Brands();
+			int[] included = brandsData.Load().Rows.Cast<DataRow>().Where(r => Convert.ToBoolean(r["BRANDISINCLUDED"].ToString()))
+				.Select(r => Convert.ToInt32(r["BRANDID"])).ToArray();
+			Action<bool> include = isIncluded =>
+			{
+				DataTable table = brandsData.Load();
+				foreach (DataRow r in included.Select(id => brandsData.Find(table, id)))
+				{
+					Assert.True(brandsData.Change(table, Convert.ToInt32(r["BRANDID"]), Convert.ToInt32(r["BRANDMANUFACTURERID"]), r["BRANDNAME"].ToString(),
+						r["BRANDDISPLAYNAME"].ToString(), Convert.ToInt32(r["BRANDTYPEID"]), Convert.ToInt32(r["BRANDWEIGHTID"]),
+						Convert.ToInt32(r["BRANDSPOOLID"]), r["BRANDDESCRIPTION"].ToString(), isIncluded));
+				}
+				Assert.True(brandsData.Save(table));
+			};
+			include(false);
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// Tools > System Tables > Threads, then Thread Sets (T32, T33).
+					ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+					foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSets })
+					{
+						item.PerformClick();
+						IChartView chart = module.openChartsManager.currentChartView;
+						Assert.Empty(chart.currentInfoPanelView.comboBox.Items);
+						Assert.Equal(0, chart.currentDatagridView.CurrentDataView.Count);
+					}
+				});
+			}
+			finally
+			{
+				include(true);
+			}
+		}
+
+		[Fact]
 		public void DeleteRowOfTheFirstRowWithItsCellOpenInTheOtherSystemTablesTakesItAndChangesNoOtherRow()
 		{
 			// A thread set Madeira Zz of Red in Drawer Zz1 and Dark Red in Drawer Zz2.
