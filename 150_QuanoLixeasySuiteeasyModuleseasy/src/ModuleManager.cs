@@ -2075,8 +2075,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 		public void addMRUMenuItem(string mruFileName, int mruChartTypeID)
 		{
 			// Library charts are stored in the MRU list under their user-data file path, ignoring
-			// the name passed in. Design charts keep the name they were given. Brands uses the
-			// manufacturers file here.
+			// the name passed in. Design charts keep the name they were given.
 			switch ((IChartView.ChartTypes)Enum.Parse(typeof(IChartView.ChartTypes), mruChartTypeID.ToString()))
 			{
 				case (IChartView.ChartTypes.DesignChart):
@@ -2141,7 +2140,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ModuleControlle
 							{
 								if (currentModule.moduleConfig_Module != null)
 								{
-									mruFileName = currentModule.systemConfig_System.Directory_UserData + currentModule.moduleConfig_Module.File_UserManufacturersData;
+									mruFileName = currentModule.systemConfig_System.Directory_UserData + currentModule.moduleConfig_Module.File_UserBrandsData;
 								}
 							}
 						}

@@ -1624,6 +1624,23 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void TheRecentEntryOfTheManufacturersTableOpensItAfterBrandsWasOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Manufacturers, File > Close; the same in Brands; File > System Manufacturers (T30).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesManufacturers, tools.menuItemToolsSystemTablesThreadTypes })
+				{
+					item.PerformClick();
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				module.fileMenuUtility.FindMRUMenuItem("System Manufacturers").PerformClick();
+				Assert.Equal(IChartView.ChartTypes.Manufacturers, module.openChartsManager.currentChartView.currentChartType);
+			});
+		}
+
+		[Fact]
 		public void DeleteRowOfTheFirstRowWithItsCellOpenInTheOtherSystemTablesTakesItAndChangesNoOtherRow()
 		{
 			// A thread set Madeira Zz of Red in Drawer Zz1 and Dark Red in Drawer Zz2.
