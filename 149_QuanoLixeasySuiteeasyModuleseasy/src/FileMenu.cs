@@ -2122,6 +2122,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             {
                                 newMenuName = "System Thread Brands";
                             }
+                            else if (mruFileName.IndexOf(currentModule.moduleConfig_Module.File_UserThreadSetThreadsData) != -1)
+                            {
+                                newMenuName = "System Thread Set Threads";
+                            }
                             else if (mruFileName.IndexOf(currentModule.moduleConfig_Module.File_UserThreadsData) != -1)
                             {
                                 newMenuName = "System Threads";
@@ -2129,10 +2133,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                             else if (mruFileName.IndexOf(currentModule.moduleConfig_Module.File_UserThreadSetsData) != -1)
                             {
                                 newMenuName = "System Thread Sets";
-                            }
-                            else if (mruFileName.IndexOf(currentModule.moduleConfig_Module.File_UserThreadSetThreadsData) != -1)
-                            {
-                                newMenuName = "System Thread Set Threads";
                             }
                             else if (mruFileName.IndexOf(currentModule.moduleConfig_Module.File_UserCategoriesData) != -1)
                             {

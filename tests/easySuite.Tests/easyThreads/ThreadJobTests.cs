@@ -1641,6 +1641,23 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void TheRecentEntryOfTheThreadsTableOpensItAfterThreadSetThreadsWasOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, File > Close; the same in Thread Set Threads; File > System Threads (T32).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSetThreads })
+				{
+					item.PerformClick();
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				module.fileMenuUtility.FindMRUMenuItem("System Threads").PerformClick();
+				Assert.Equal(IChartView.ChartTypes.Threads, module.openChartsManager.currentChartView.currentChartType);
+			});
+		}
+
+		[Fact]
 		public void DeleteRowOfTheFirstRowWithItsCellOpenInTheOtherSystemTablesTakesItAndChangesNoOtherRow()
 		{
 			// A thread set Madeira Zz of Red in Drawer Zz1 and Dark Red in Drawer Zz2.
