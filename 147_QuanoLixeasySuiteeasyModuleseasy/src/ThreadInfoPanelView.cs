@@ -238,9 +238,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
         }
       }
       // Sorting is switched on after the items are filled, so index 0 below is the first brand in
-      // alphabetical order.
+      // alphabetical order. Nothing is selected when no brand passed the filters.
       comboBox.Sorted                           = true;
-      comboBox.SelectedIndex                    = 0;
+      if (comboBox.Items.Count > 0) {
+        comboBox.SelectedIndex                  = 0;
+      }
       // The handler is called directly so that the grid filter and the status text follow the
       // first brand, even though no event was raised.
       comboBox_SelectedIndexChanged(new Object(), new EventArgs());
@@ -441,7 +443,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
             if (infoPanelController != null) {
               // The new thread goes under the current brand with id 0. Its real id is looked up
               // afterwards by brand and name, which is why it cannot be reused from the add call.
+              // The grid lets go of its view while the thread comes in and is bound to it again
+              // after: under Mono a grid bound to an empty view that gets a row ended in
+              // IndexOutOfRange at the Select below.
+              currentDatagridView.SetDataBinding(null, "");
               added                             = infoPanelController.Add(id, currentID, origid, addEditItem.textBoxName.Text, addEditItem.textBoxDisplayName.Text, Convert.ToInt32(addEditItem.numericUpDownRed.Value), Convert.ToInt32(addEditItem.numericUpDownGreen.Value), Convert.ToInt32(addEditItem.numericUpDownBlue.Value), addEditItem.checkBoxIsVariegated.Checked, strcolor);
+              currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
               
               threadid                          = infoPanelController.GetThreadID(currentID, addEditItem.textBoxName.Text);
               if (added) {

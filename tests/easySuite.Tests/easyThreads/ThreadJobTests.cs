@@ -1554,6 +1554,110 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AddInTheThreadsTableOfABrandWithNoThreadsListsTheThreadAndSaveStoresIt()
+		{
+			// A brand Zz Mara 100 of Robison-Anton, with no threads.
+			Brands brandsData = new Brands();
+			DataTable table = brandsData.Load();
+			Assert.True(brandsData.Add(table, 2, "Zz Mara 100", "Zz Mara 100", 6, 7, 8, "", true));
+			Assert.True(brandsData.Save(table));
+			int brandID = Convert.ToInt32(table.Rows[table.Rows.Count - 1][brandsData.FIELD_BRANDID]);
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Brand Zz Mara 100; the panel's Add, Color 5001, Name Mara Red, a Color
+				// Family, OK; File > Save (T32).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Mara 100";
+				driver.On<ThreadAddEditItemView>(v =>
+				{
+					v.textBoxDisplayName.Text = "5001";
+					v.textBoxName.Text = "Mara Red";
+					v.comboBoxColorFamily.SelectedIndex = 0;
+					DialogDriver.Press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal("Mara Red", names(chart.currentDatagridView));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { "Mara Red" }, new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void ThreadsAndThreadSetsOpenWithTheirBrandListEmptyWhenNoBrandIsListed()
+		{
+			// Included? unticked on every brand, as Brands' Edit stores it (T31); ticked again after the job.
+			Brands brandsData = new Brands();
+			int[] included = brandsData.Load().Rows.Cast<DataRow>().Where(r => Convert.ToBoolean(r["BRANDISINCLUDED"].ToString()))
+				.Select(r => Convert.ToInt32(r["BRANDID"])).ToArray();
+			Action<bool> include = isIncluded =>
+			{
+				DataTable table = brandsData.Load();
+				foreach (DataRow r in included.Select(id => brandsData.Find(table, id)))
+				{
+					Assert.True(brandsData.Change(table, Convert.ToInt32(r["BRANDID"]), Convert.ToInt32(r["BRANDMANUFACTURERID"]), r["BRANDNAME"].ToString(),
+						r["BRANDDISPLAYNAME"].ToString(), Convert.ToInt32(r["BRANDTYPEID"]), Convert.ToInt32(r["BRANDWEIGHTID"]),
+						Convert.ToInt32(r["BRANDSPOOLID"]), r["BRANDDESCRIPTION"].ToString(), isIncluded));
+				}
+				Assert.True(brandsData.Save(table));
+			};
+			include(false);
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// Tools > System Tables > Threads, then Thread Sets (T32, T33).
+					ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+					foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSets })
+					{
+						item.PerformClick();
+						IChartView chart = module.openChartsManager.currentChartView;
+						Assert.Empty(chart.currentInfoPanelView.comboBox.Items);
+						Assert.Equal(0, chart.currentDatagridView.CurrentDataView.Count);
+					}
+				});
+			}
+			finally
+			{
+				include(true);
+			}
+		}
+
+		[Fact]
+		public void TheRecentEntryOfTheManufacturersTableOpensItAfterBrandsWasOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Manufacturers, File > Close; the same in Brands; File > System Manufacturers (T30).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesManufacturers, tools.menuItemToolsSystemTablesThreadTypes })
+				{
+					item.PerformClick();
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				module.fileMenuUtility.FindMRUMenuItem("System Manufacturers").PerformClick();
+				Assert.Equal(IChartView.ChartTypes.Manufacturers, module.openChartsManager.currentChartView.currentChartType);
+			});
+		}
+
+		[Fact]
+		public void TheRecentEntryOfTheThreadsTableOpensItAfterThreadSetThreadsWasOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, File > Close; the same in Thread Set Threads; File > System Threads (T32).
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				foreach (MenuItem item in new[] { tools.menuItemToolsSystemTablesThreads, tools.menuItemToolsSystemTablesThreadSetThreads })
+				{
+					item.PerformClick();
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				module.fileMenuUtility.FindMRUMenuItem("System Threads").PerformClick();
+				Assert.Equal(IChartView.ChartTypes.Threads, module.openChartsManager.currentChartView.currentChartType);
+			});
+		}
+
+		[Fact]
 		public void DeleteRowOfTheFirstRowWithItsCellOpenInTheOtherSystemTablesTakesItAndChangesNoOtherRow()
 		{
 			// A thread set Madeira Zz of Red in Drawer Zz1 and Dark Red in Drawer Zz2.
