@@ -368,10 +368,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 
                             Designs _Designs        = new Designs();
                             string selectedName     = this.listBoxDesigns.SelectedItem.ToString();
-                            // The row is found by the displayed name in designsDataTable. If no
-                            // row matches, currentID keeps its earlier value and the preview stays
-                            // empty.
-                            DataRow _dataRow        = _Designs.Find(this.designsDataTable, selectedName);
+                            // The row is found by the displayed name in designsDataTable (by name
+                            // from the store while there is none) among the designs not deleted, as
+                            // the list shows them: a design deleted and added again under its name
+                            // is the one added. If no row matches, currentID keeps its earlier value
+                            // and the preview stays empty.
+                            DataRow _dataRow        = _Designs.Find(new DataView(this.designsDataTable ?? _Designs.Load(selectedName), "Convert(" + _Designs.FIELD_DESIGNISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), selectedName);
                             string encodedImageString  = "";
 
                             if(_dataRow != null)

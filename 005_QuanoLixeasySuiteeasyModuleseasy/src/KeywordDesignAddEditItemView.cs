@@ -326,8 +326,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 					QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs embroiderydesigns = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 					string selectedDesignsName = listBoxDesigns.SelectedItem.ToString();
 
-					DataRow embroideryDesignDatarow = embroiderydesigns.Find(
-						designsDataTable, selectedDesignsName);
+					// Only the designs not deleted are matched, as the list shows them: a design
+					// deleted and added again under its name is the one added.
+					DataRow embroideryDesignDatarow = embroiderydesigns.Find(new DataView(designsDataTable ?? embroiderydesigns.Load(selectedDesignsName),
+						"Convert(" + embroiderydesigns.FIELD_DESIGNISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), selectedDesignsName);
 
 					string data = "";
 					if (embroideryDesignDatarow != null)

@@ -986,6 +986,47 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void ADesignAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryAndKeywordChartsAddsLink()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Moon " + unique, keyword = "Geometric " + unique;
+				int deleted = FiledDesign(module, name, "Holidays");
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteEmbroideryDesign.PerformClick();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays"));
+				IChartView again = SavedDesign(module, name);
+				int id = again.currentForm.currentID;
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				again.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// View Designs By Category > Flowers and View Designs By Keyword > the keyword: Add of the name, File > Save each.
+				IChartView chart = CategoryChart(module, "Flowers");
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Both links go to the design added again.
+				Func<int, string> links = design => new ModuleItemCategoryItems().LoadByModuleItem(2, design)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 2002 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(2, design).Select("MODULEITEMKEYWORDISDELETED = false").Length;
+				Assert.Equal("1,1 0,0", links(id) + " " + links(deleted));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
