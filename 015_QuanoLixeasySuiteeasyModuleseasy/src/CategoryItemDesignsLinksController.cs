@@ -126,6 +126,16 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
             if (result == true)
             {
                 QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems masterdetaildao = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
+                QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems stored = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
+                // Each link added here takes its id as it is stored: that of the stored link of its
+                // design and category item, else the next after those stored, so a link that a
+                // design's form has stored since the Add is not written over.
+                stored.Load();
+                foreach (DataRow added in currentDataTable.Select("", "", DataViewRowState.Added))
+                {
+                    DataRow link = stored.Find(currentModuleID, System.Convert.ToInt32(added[stored.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID]), System.Convert.ToInt32(added[stored.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID]));
+                    added[stored.FIELD_MODULEITEMCATEGORYITEMID] = (link != null) ? link[stored.FIELD_MODULEITEMCATEGORYITEMID] : masterdetaildao.GetNextID();
+                }
                 result = masterdetaildao.Save(currentDataTable);
                 masterdetaildao = null;
             }

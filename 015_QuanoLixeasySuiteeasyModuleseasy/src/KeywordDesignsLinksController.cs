@@ -116,6 +116,15 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
             bool result = false;
 
             QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords keywordlinksdao = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
+            QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords stored = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
+            // Each link added here takes its id as it is stored: that of the stored link of its
+            // design and keyword, else the next after those stored, so a link that a design's
+            // form has stored since the Add is not written over.
+            foreach (DataRow added in currentDataTable.Select("", "", DataViewRowState.Added))
+            {
+                DataRow[] links = stored.Find(currentModuleID, System.Convert.ToInt32(added[stored.FIELD_MODULEITEMKEYWORDMODULEITEMID]), System.Convert.ToInt32(added[stored.FIELD_MODULEITEMKEYWORDKEYWORDID]));
+                added[stored.FIELD_MODULEITEMKEYWORDID] = (links.Length > 0) ? links[0][stored.FIELD_MODULEITEMKEYWORDID] : keywordlinksdao.GetNextID();
+            }
             // Only the keyword links in currentDataTable are saved; the datatable argument is
             // ignored and designs are not written here. The links saved are accepted, as the DAO
             // leaves that to its caller, so a later Save does not send them again.

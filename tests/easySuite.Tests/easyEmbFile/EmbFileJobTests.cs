@@ -1027,6 +1027,49 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void LinksAddedOnTheCategoryAndKeywordChartsBeforeADesignFormsSaveAreStoredBesideTheFormsLinks()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Geometric " + unique;
+				int tri = FiledDesign(module, "Tri " + unique, "Animals");
+				IChartView square = SavedDesign(module, "Square " + unique);
+				IChartView moon = SavedDesign(module, "Moon " + unique);
+				FiledDesign(module, moon, "Holidays");
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				square.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				FiledDesign(module, square, "Holidays");
+
+				// Tri and Moon added on the Flowers chart and Tri on the keyword's chart, not saved; Square's form files
+				// Square under Animals and the keyword, and Moon's form Moon under Flowers, each saved; then File > Save All.
+				IChartView chart = CategoryChart(module, "Flowers");
+				foreach (string name in new[] { "Tri " + unique, "Moon " + unique })
+				{
+					driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Tri " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				CheckedListBox keywords = square.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				FiledDesign(module, square, "Animals");
+				FiledDesign(module, moon, "Flowers");
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Each link is stored in a row of its own, Moon's in Flowers once.
+				Func<int, int, int> links = (design, categoryItem) => new ModuleItemCategoryItems().LoadByModuleItem(2, design)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + categoryItem + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Func<int, int> keywordLinks = design => new ModuleItemKeywords().LoadByModuleItem(2, design).Select("MODULEITEMKEYWORDISDELETED = false").Length;
+				int squareID = square.currentForm.currentID, moonID = moon.currentForm.currentID;
+				Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { links(squareID, 2001), keywordLinks(squareID), links(tri, 2002), keywordLinks(tri), links(moonID, 2002) });
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
