@@ -419,6 +419,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
 				control = control.Parent;
 			}
 			SetCurrentPanel(control as System.Windows.Forms.Panel);
+			// The chart takes the focus from the tree, so the menus act on the tile picked here.
+			Focus();
 		}
 
 		/// <summary>

@@ -1070,6 +1070,32 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void ToolsDeleteEmbroideryFileAfterATileClickOnAViewDesignsByCategoryChartActsOnTheTileWhereTheTreeHadTheFocus()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique };
+				int[] ids = names.Select(name => FiledDesign(module, name, "Flowers")).ToArray();
+				IChartView chart = CategoryChart(module, "Flowers");
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode flowers = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				flowers.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(flowers.Nodes.Cast<TreeNode>().Single(n => n.Text == names[0]));
+				tree.Focus();
+
+				// Bee's tile clicked on the chart, then Tools > Delete Embroidery File picked with the mouse over the panel, Yes.
+				Panel tile = chart.currentLinksView.Controls.OfType<Panel>().Single(p => p.Name.StartsWith("linkPanel_") && p.Text == names[1]);
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tile, new object[] { EventArgs.Empty });
+				Cursor.Position = tree.PointToScreen(new Point(10, 10));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteEmbroideryDesign.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { false, true }, ids.Select(id => Removed(id, 2002)).ToArray());
+				Assert.All(ids, id => Assert.False(Convert.ToBoolean(new Designs().Find(id)["DESIGNISDELETED"])));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
