@@ -1236,6 +1236,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 				{
 					if(importManager.IsExistingFile(filePath))
 					{
+						// The lines are looked up among all designs and in the designs' category, as
+						// ImportManager.setDataTables has them for its own import.
+						currentCategoryID				= importManager.GetCategoryID("Designs");
+						importManager.currentCategoryID	= currentCategoryID;
+						importManager.designsDataTable	= new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs().LoadWithoutPics();
 						System.IO.FileInfo fileInfo		= new System.IO.FileInfo(filePath);
 						System.IO.StreamReader streamReader	= fileInfo.OpenText();
 						while(!streamReader.EndOfStream)

@@ -1096,6 +1096,30 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void StoredDesignsListedUnderACategoryLineOfAnImportedTextFileAreFiledUnderThatCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique, "Cat " + unique };
+				IChartView[] forms = names.Select(name => SavedDesign(module, name)).ToArray();
+				foreach (IChartView form in forms)
+				{
+					form.currentForm.textBoxFileLocation.Text = Path.Combine(fixture.Root, form.currentForm.textBoxName.Text + ".pes");
+					File.WriteAllBytes(form.currentForm.textBoxFileLocation.Text, Pes(form.currentForm.textBoxName.Text, 20));
+				}
+				int[] ids = forms.Select(form => FiledDesign(module, form, "Flowers")).ToArray();
+
+				// File > Import of a text list: the Holidays line, then the three designs' lines.
+				ImportList(module, driver, new[] { "Holidays" }.Concat(forms.Select(ListLine)).ToArray());
+				Assert.All(ids, id => Assert.Single(new Designs().LoadByCategoryItem(2003, false).Select("DESIGNID = " + id)));
+				Assert.All(names, name => Assert.Single(new Designs().Load(name).Rows.Cast<DataRow>().Select(r => r["DESIGNID"]).Distinct()));
+				TreeNode holidays = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				Assert.Subset(holidays.Nodes.Cast<TreeNode>().Select(n => n.Text).ToHashSet(), names.ToHashSet());
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
@@ -1173,6 +1197,30 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		private static string[] Tiles(IChartView chart)
 		{
 			return chart.currentLinksView.Controls.OfType<Panel>().Where(p => p.Name.StartsWith("linkPanel_")).Select(p => p.Text).ToArray();
+		}
+
+		/// <summary>File > Import (in the Pro edition) of a text list of the lines given, written for it.</summary>
+		private void ImportList(EmbFileModule module, DialogDriver driver, params string[] lines)
+		{
+			string list = Path.Combine(fixture.Root, "list-" + unique + ".txt");
+			File.WriteAllLines(list, lines);
+			pro(module);
+			driver.On<ImportWizardForm>(w =>
+			{
+				w.radioButtonSourceType_FromFile.Checked = true;
+				w.buttonNext.PerformClick();
+				w.textBoxFileName.Text = list;
+				w.buttonNext.PerformClick();
+				w.BeginInvoke((Action)w.buttonNext.PerformClick);
+			});
+			module.fileMenuUtility.menuItemFileImport.PerformClick();
+			Assert.Equal(0, driver.Pending);
+		}
+
+		/// <summary>A text list's line of the design form's design: name, file location, stitch count and empty fields.</summary>
+		private static string ListLine(IChartView design)
+		{
+			return design.currentForm.textBoxName.Text + "," + design.currentForm.textBoxFileLocation.Text + ",20,0,0,,,,,,";
 		}
 
 		/// <summary>The design's tile picked on the chart, as a click picks it, and its info panel's Delete answered Yes.</summary>
