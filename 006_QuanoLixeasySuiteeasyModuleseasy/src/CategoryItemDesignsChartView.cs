@@ -181,19 +181,19 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
             if (success)
             {
                 setAllDirtyFlag(false);
-                tickStoredLinksInOpenForms(changedLinks);
+                tickStoredLinksInOpenForms(mdiParent, changedLinks);
             }
 
             return success;
         }
 
         /// <summary>
-        /// Ticks the category item of each link stored by this chart in the open form of its
-        /// design, or unticks it where the link is stored deleted, as the form's Save would
-        /// otherwise store the link again as the form shows it; the form's other ticks and its
-        /// changed flag stay as they are.
+        /// Ticks the category item of each link stored by this chart (or by File > Import) in the
+        /// open form of its design, or unticks it where the link is stored deleted, as the form's
+        /// Save would otherwise store the link again as the form shows it; the form's other ticks
+        /// and its changed flag stay as they are.
         /// </summary>
-        private void tickStoredLinksInOpenForms(DataTable changedLinks)
+        public static void tickStoredLinksInOpenForms(Form mdiParent, DataTable changedLinks)
         {
             ModuleItemCategoryItems links = new ModuleItemCategoryItems();
 
@@ -209,7 +209,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
                             CategoryItems categoryItems = new CategoryItems();
                             DataRow categoryItem = categoryItems.Find(Convert.ToInt32(link[links.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID]));
                             CheckedListBox categoryItemsListBox = chart.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
-                            int index = categoryItemsListBox.Items.IndexOf(categoryItem[categoryItems.FIELD_CATEGORYITEMNAME].ToString());
+                            // An imported design line above every category line is filed under no category item.
+                            int index = (categoryItem != null) ? categoryItemsListBox.Items.IndexOf(categoryItem[categoryItems.FIELD_CATEGORYITEMNAME].ToString()) : -1;
                             if (index >= 0)
                             {
                                 bool isDirty = chart.currentForm.IsDirty;

@@ -1732,12 +1732,16 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ImportControlle
 			}
 			UpdateProgressBar(parentProgressBarDescription + " - Saving EmbroideryDesign Categories ... ");
 			ModuleItemCategoryItems moduleItemCategoryItemsDAO = new ModuleItemCategoryItems();
+			// The links stored here are ticked in the open forms of their designs, as a category
+			// chart's Save ticks its own, so a form's Save does not take them away again.
+			DataTable changedLinks = (moduleItemCategoryItemsDataTable != null) ? moduleItemCategoryItemsDataTable.GetChanges() : null;
 
 			successful = moduleItemCategoryItemsDAO.Save(moduleItemCategoryItemsDataTable, null);
 			if (userModuleItemCategoryItemsDataTable == null)
 			{
 				userModuleItemCategoryItemsDataTable = moduleItemCategoryItemsDAO.userDataTable;
 			}
+			Views.ChartView.CategoryItemDesignsChartView.tickStoredLinksInOpenForms(currentModule.mdiParent, changedLinks);
 
 			moduleItemCategoryItemsDAO = null;
 

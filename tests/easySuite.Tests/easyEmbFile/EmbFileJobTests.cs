@@ -1120,6 +1120,29 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void AnOpenDesignFormShowsTheCategoryFileImportFiledItUnderAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView wren = SavedDesign(module, "Wren " + unique);
+				int id = FiledDesign(module, wren, "Flowers");
+				CheckedListBox ticks = wren.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Animals"), false);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), false);
+
+				// Wren's form has Animals unticked, not saved, when File > Import files Wren under Holidays; then File > Save.
+				ImportList(module, driver, "Holidays", ListLine(wren));
+				Assert.Equal(new[] { "Flowers", "Holidays" }, ticks.CheckedItems.Cast<string>());
+				Assert.True(wren.currentForm.IsDirty);
+				wren.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("2002,2003", string.Join(",", new ModuleItemCategoryItems().LoadByModuleItem(2, id)
+					.Select("MODULEITEMCATEGORYITEMISDELETED = false", "MODULEITEMCATEGORYITEMCATEGORYITEMID").Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"])));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
