@@ -986,6 +986,163 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void ADesignAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryAndKeywordChartsAddsLink()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Moon " + unique, keyword = "Geometric " + unique;
+				int deleted = FiledDesign(module, name, "Holidays");
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode holidays = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(holidays.Nodes.Cast<TreeNode>().Single(n => n.Text == name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteEmbroideryDesign.PerformClick();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays"));
+				IChartView again = SavedDesign(module, name);
+				int id = again.currentForm.currentID;
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				again.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// View Designs By Category > Flowers and View Designs By Keyword > the keyword: Add of the name, File > Save each.
+				IChartView chart = CategoryChart(module, "Flowers");
+				driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Both links go to the design added again.
+				Func<int, string> links = design => new ModuleItemCategoryItems().LoadByModuleItem(2, design)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 2002 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(2, design).Select("MODULEITEMKEYWORDISDELETED = false").Length;
+				Assert.Equal("1,1 0,0", links(id) + " " + links(deleted));
+			});
+		}
+
+		[Fact]
+		public void LinksAddedOnTheCategoryAndKeywordChartsBeforeADesignFormsSaveAreStoredBesideTheFormsLinks()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Geometric " + unique;
+				int tri = FiledDesign(module, "Tri " + unique, "Animals");
+				IChartView square = SavedDesign(module, "Square " + unique);
+				IChartView moon = SavedDesign(module, "Moon " + unique);
+				FiledDesign(module, moon, "Holidays");
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				square.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				FiledDesign(module, square, "Holidays");
+
+				// Tri and Moon added on the Flowers chart and Tri on the keyword's chart, not saved; Square's form files
+				// Square under Animals and the keyword, and Moon's form Moon under Flowers, each saved; then File > Save All.
+				IChartView chart = CategoryChart(module, "Flowers");
+				foreach (string name in new[] { "Tri " + unique, "Moon " + unique })
+				{
+					driver.On<CategoryItemEmbroideryDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = "Tri " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				CheckedListBox keywords = square.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				FiledDesign(module, square, "Animals");
+				FiledDesign(module, moon, "Flowers");
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Each link is stored in a row of its own, Moon's in Flowers once.
+				Func<int, int, int> links = (design, categoryItem) => new ModuleItemCategoryItems().LoadByModuleItem(2, design)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + categoryItem + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Func<int, int> keywordLinks = design => new ModuleItemKeywords().LoadByModuleItem(2, design).Select("MODULEITEMKEYWORDISDELETED = false").Length;
+				int squareID = square.currentForm.currentID, moonID = moon.currentForm.currentID;
+				Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { links(squareID, 2001), keywordLinks(squareID), links(tri, 2002), keywordLinks(tri), links(moonID, 2002) });
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteEmbroideryFileAfterATileClickOnAViewDesignsByCategoryChartActsOnTheTileWhereTheTreeHadTheFocus()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique };
+				int[] ids = names.Select(name => FiledDesign(module, name, "Flowers")).ToArray();
+				IChartView chart = CategoryChart(module, "Flowers");
+				TreeView tree = module.availableDesignsPanelView.currentTreeViewView;
+				TreeNode flowers = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Flowers");
+				flowers.Expand();
+				module.availableDesignsPanelView.currentTreeViewView.SetCurrentRow(flowers.Nodes.Cast<TreeNode>().Single(n => n.Text == names[0]));
+				tree.Focus();
+
+				// Bee's tile clicked on the chart, then Tools > Delete Embroidery File picked with the mouse over the panel, Yes.
+				Panel tile = chart.currentLinksView.Controls.OfType<Panel>().Single(p => p.Name.StartsWith("linkPanel_") && p.Text == names[1]);
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tile, new object[] { EventArgs.Empty });
+				Cursor.Position = tree.PointToScreen(new Point(10, 10));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteEmbroideryDesign.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { false, true }, ids.Select(id => Removed(id, 2002)).ToArray());
+				Assert.All(ids, id => Assert.False(Convert.ToBoolean(new Designs().Find(id)["DESIGNISDELETED"])));
+			});
+		}
+
+		[Fact]
+		public void StoredDesignsListedUnderACategoryLineOfAnImportedTextFileAreFiledUnderThatCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Ant " + unique, "Bee " + unique, "Cat " + unique };
+				IChartView[] forms = names.Select(name => SavedDesign(module, name)).ToArray();
+				foreach (IChartView form in forms)
+				{
+					form.currentForm.textBoxFileLocation.Text = Path.Combine(fixture.Root, form.currentForm.textBoxName.Text + ".pes");
+					File.WriteAllBytes(form.currentForm.textBoxFileLocation.Text, Pes(form.currentForm.textBoxName.Text, 20));
+				}
+				int[] ids = forms.Select(form => FiledDesign(module, form, "Flowers")).ToArray();
+
+				// File > Import of a text list: the Holidays line, then the three designs' lines.
+				ImportList(module, driver, new[] { "Holidays" }.Concat(forms.Select(ListLine)).ToArray());
+				Assert.All(ids, id => Assert.Single(new Designs().LoadByCategoryItem(2003, false).Select("DESIGNID = " + id)));
+				Assert.All(names, name => Assert.Single(new Designs().Load(name).Rows.Cast<DataRow>().Select(r => r["DESIGNID"]).Distinct()));
+				TreeNode holidays = module.availableDesignsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Holidays");
+				holidays.Expand();
+				Assert.Subset(holidays.Nodes.Cast<TreeNode>().Select(n => n.Text).ToHashSet(), names.ToHashSet());
+			});
+		}
+
+		[Fact]
+		public void AnOpenDesignFormShowsTheCategoryFileImportFiledItUnderAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView wren = SavedDesign(module, "Wren " + unique);
+				int id = FiledDesign(module, wren, "Flowers");
+				CheckedListBox ticks = wren.currentForm.checkedListBoxEmbroideryDesignCategoryItems;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Animals"), false);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Holidays"), false);
+
+				// Wren's form has Animals unticked, not saved, when File > Import files Wren under Holidays; then File > Save.
+				ImportList(module, driver, "Holidays", ListLine(wren));
+				Assert.Equal(new[] { "Flowers", "Holidays" }, ticks.CheckedItems.Cast<string>());
+				Assert.True(wren.currentForm.IsDirty);
+				wren.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("2002,2003", string.Join(",", new ModuleItemCategoryItems().LoadByModuleItem(2, id)
+					.Select("MODULEITEMCATEGORYITEMISDELETED = false", "MODULEITEMCATEGORYITEMCATEGORYITEMID").Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"])));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
@@ -1063,6 +1220,30 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		private static string[] Tiles(IChartView chart)
 		{
 			return chart.currentLinksView.Controls.OfType<Panel>().Where(p => p.Name.StartsWith("linkPanel_")).Select(p => p.Text).ToArray();
+		}
+
+		/// <summary>File > Import (in the Pro edition) of a text list of the lines given, written for it.</summary>
+		private void ImportList(EmbFileModule module, DialogDriver driver, params string[] lines)
+		{
+			string list = Path.Combine(fixture.Root, "list-" + unique + ".txt");
+			File.WriteAllLines(list, lines);
+			pro(module);
+			driver.On<ImportWizardForm>(w =>
+			{
+				w.radioButtonSourceType_FromFile.Checked = true;
+				w.buttonNext.PerformClick();
+				w.textBoxFileName.Text = list;
+				w.buttonNext.PerformClick();
+				w.BeginInvoke((Action)w.buttonNext.PerformClick);
+			});
+			module.fileMenuUtility.menuItemFileImport.PerformClick();
+			Assert.Equal(0, driver.Pending);
+		}
+
+		/// <summary>A text list's line of the design form's design: name, file location, stitch count and empty fields.</summary>
+		private static string ListLine(IChartView design)
+		{
+			return design.currentForm.textBoxName.Text + "," + design.currentForm.textBoxFileLocation.Text + ",20,0,0,,,,,,";
 		}
 
 		/// <summary>The design's tile picked on the chart, as a click picks it, and its info panel's Delete answered Yes.</summary>
