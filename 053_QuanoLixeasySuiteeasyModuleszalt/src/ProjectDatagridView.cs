@@ -190,6 +190,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
             }
 
             dataTable = projects.Load();
+            // Each project is listed once, in its first row (the one its Find gives), as the other modules' tables list
+            // each item once: the load gives a row for each of its category links, whose columns the table does not show.
+            System.Collections.Generic.HashSet<string> listedIDs = new System.Collections.Generic.HashSet<string>();
+            foreach (DataRow dataRow in dataTable.Select())
+            {
+                if (!listedIDs.Add(dataRow[projects.FIELD_PROJECTID].ToString()))
+                {
+                    dataTable.Rows.Remove(dataRow);
+                }
+            }
             projects.SetForeignKeys();
             dataTable.TableName = projects.TABLE_NAME;
             TableName = projects.TABLE_NAME;

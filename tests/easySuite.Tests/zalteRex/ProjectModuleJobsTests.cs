@@ -1116,6 +1116,47 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void TheProjectsTableListsAProjectOfSeveralCategoriesOnceAndItsEditsKeepWhatWasSaved()
+		{
+			run((suite, module, driver) =>
+			{
+				// Chair filed under Oak and Ash, then taken out of Ash: a link for each, the one of Ash deleted.
+				foreach (string category in new[] { "Oak ", "Ash " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				CheckedListBox categories = form.checkedListBoxProjectCategoryItems;
+				form.textBoxName.Text = "Chair " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("Oak " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Ash " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				categories.SetItemChecked(categories.Items.IndexOf("Ash " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// In the Projects table, Edit of Chair's last row stores a description, and a second Edit there only a rating.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				Func<int> chairRow = () => table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindLastIndex(r => r["PROJECTNAME"].ToString() == "Chair " + unique);
+				table.currentGrid.SetCurrentRow(chairRow());
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxDescription.Text = "Cane seat"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				table.currentGrid.SetCurrentRow(chairRow());
+				driver.On<ProjectAddEditItemView>(v => { v.comboBoxProjectRating.SelectedIndex = v.comboBoxProjectRating.FindStringExact("Good"); DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow saved = new Projects().Find(form.currentID);
+				Assert.Equal("Cane seat", saved["PROJECTDESCRIPTION"].ToString());
+				Assert.Equal(form.addEditFormController.GetRatingID("Good"), Convert.ToInt32(saved["PROJECTRATINGID"]));
+				Assert.Single(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["PROJECTNAME"].ToString() == "Chair " + unique);
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>
