@@ -2514,7 +2514,19 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                             // the user has not changed show the stored values, and its Save keeps them.
                             if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                             {
-                                chartView.currentForm.TakeInSavedData();
+                                // A project stored deleted (the Projects table's Delete Row saved) closes its form without
+                                // the save question, as CloseDeletedCharts does for the panel's Delete.
+                                Projects projects = new Projects();
+                                DataRow savedDataRow = projects.Find(chartView.currentForm.currentID);
+                                if (savedDataRow != null && Convert.ToBoolean(savedDataRow[projects.FIELD_PROJECTISDELETED].ToString()))
+                                {
+                                    chartView.isDeleting = true;
+                                    ((Form)chartView).Close();
+                                }
+                                else
+                                {
+                                    chartView.currentForm.TakeInSavedData();
+                                }
                             }
 
                             // The Projects table, unless it sends this reload itself, takes in the projects as

@@ -1157,6 +1157,55 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ProjectsDeletedByTheProjectsTablesDeleteRowWithTheirFormsOpenAndChangedCloseAtTheTablesSaveAndStayDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Three projects filed in Shed, each left open in its form, and the Projects table opened.
+				foreach (string category in new[] { "Shed ", "Loft " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				string[] names = { "Awl " + unique, "Brad " + unique, "Cleat " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Shed " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+
+				// Awl's and Cleat's forms ticked into Loft, not saved; in the table Awl goes by Tools > Delete Row, Cleat by the
+				// panel's Delete, Yes: File > Save closes both forms without a question, and Save All leaves both deleted, not in Loft.
+				foreach (IChartView changed in new[] { forms[0], forms[2] })
+				{
+					((Form)changed).Activate();
+					changed.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(changed.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Loft " + unique), true);
+				}
+				((Form)table).Activate();
+				Func<string, int> row = name => table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentGrid.SetCurrentRow(row(names[0]));
+				tools.menuItemToolsDeleteRow.PerformClick();
+				table.currentGrid.SetCurrentRow(row(names[2]));
+				table.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { forms[1] }, module.openChartsManager.openedCharts.Where(c => forms.Contains(c)));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("True,False,True", string.Join(",", forms.Select(c => Convert.ToBoolean(new Projects().Find(c.currentForm.currentID)["PROJECTISDELETED"]))));
+				string loft = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Loft " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.All(forms, c => Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(3, c.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + loft)));
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>
