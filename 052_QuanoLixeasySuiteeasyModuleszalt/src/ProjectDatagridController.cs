@@ -171,9 +171,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 			
 			//Get the id of the new row
 			int projectid = 0;
-			// Lookup is by name, so with duplicate names the row found may not be the one just
-			// added.
-			DataRow dataRow = projects.Find(dataTable, name);
+			// The new project is the row Add appended (found by name, a deleted project of that name
+			// came first).
+			DataRow dataRow = result ? projects.currentDataTable.Rows[projects.currentDataTable.Rows.Count - 1] : null;
 			if(dataRow != null)
 			{
 				// If no row is found, projectid stays 0 and the category link below is made with

@@ -397,8 +397,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
                 string redodata = undodata;
                 AddToUndoRedoList(undoRedo_ActionIndex_AddRow, undodata, redodata);
 
-                //need to check the dataTable for the new addition
-                DataRow dataRowNew = datagridController.Find(name);
+                //need to check the dataTable for the new addition: the row the controller appended (found by
+                //name, a deleted project of that name came first)
+                DataRow dataRowNew = CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1];
                 if (dataRowNew != null)
                 {
                     //try to find the new record dataRow and, if it exists, take the ProjectID from it.

@@ -1206,6 +1206,39 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectAddedByTheProjectsTableUnderTheNameOfADeletedOneIsFiledInMyProjects()
+		{
+			run((suite, module, driver) =>
+			{
+				// In the Projects table Stool is added, saved, deleted by Tools > Delete Row and saved, then added again and saved.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Stool " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int deletedID = Convert.ToInt32(new Projects().Find(new Projects().Load(), "Stool " + unique)["PROJECTID"]);
+				table.currentGrid.SetCurrentRow(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Stool " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Stool " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+
+				// The tree takes no node of the deleted Stool at the Add; after the Save the new Stool is filed in My Projects and
+				// shows there.
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				Func<TreeNode[]> stools = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Where(n => n.Text == "Stool " + unique).ToArray();
+				Assert.DoesNotContain(stools(), n => ((DataRow)n.Tag)["PROJECTID"].ToString() == deletedID.ToString());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow added = new Projects().Load().Select("PROJECTNAME = 'Stool " + unique + "' AND PROJECTID <> " + deletedID).First();
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, Convert.ToInt32(added["PROJECTID"])).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 301 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.Single(stools());
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>
