@@ -427,6 +427,45 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ALinkAddedOnTheCategoryChartAndOneAProjectsFormSavesMeanwhileAreBothStored()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Patio ", "Porch " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				IChartView[] forms = new[] { "Bench ", "Swing " }.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name + unique;
+					form.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(form.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				}).ToArray();
+
+				// Bench added on the Patio chart, not saved; Swing's form saves Porch; File > Save All: each link in a row of its own.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Patio " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", forms[0].currentForm.currentID);
+				((Form)forms[1]).Activate();
+				forms[1].currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(forms[1].currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Porch " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataTable categories = new CategoryItems().Load();
+				for (int i = 0; i < 2; i++)
+				{
+					string category = categories.Select("CATEGORYITEMNAME = '" + new[] { "Patio ", "Porch " }[i] + unique + "'").Single()["CATEGORYITEMID"].ToString();
+					Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, forms[i].currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + category + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				}
+			});
+		}
+
+		[Fact]
 		public void AProjectDroppedOnACategoryChartWhereItStandsKeepsItsOneLink()
 		{
 			run((suite, module, driver) =>

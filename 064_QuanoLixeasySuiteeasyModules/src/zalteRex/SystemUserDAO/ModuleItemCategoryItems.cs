@@ -58,10 +58,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		public readonly string  MODULEITEMCATEGORYITEMCHANGECODE_PARAMETERNAME            = "@ModuleItemCategoryItemChangeCode";
 
         /// <summary>
-        /// Cached last ID handed out. Zero means it has not yet been seeded from the table's
-        /// current highest ID.
+        /// Last ID handed out, shared by every instance, so links not yet saved keep ids of their own.
+        /// Zero means it has not yet been seeded from the table's current highest ID.
         /// </summary>
-        private int nextID = 0;
+        private static int nextID = 0;
         #endregion
 
         #region *** TABLE OPERATIONS ***
@@ -613,8 +613,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		#region *** COLUMNS ***
         /// <summary>
         /// Seeds nextID once from the highest ID in currentDataTable, then lets
-        /// UserModuleItemCategoryItems work out the next value. The cache lives on this instance,
-        /// so it does not follow when a different table is made current.
+        /// UserModuleItemCategoryItems work out the next value, above every id handed out before by any
+        /// instance (a category chart's link not yet saved and a project form's link saved meanwhile).
         /// </summary>
         public int GetNextID()
         {
