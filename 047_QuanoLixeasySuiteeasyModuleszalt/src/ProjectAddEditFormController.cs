@@ -324,14 +324,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
 
 			this.isDuplicate = false;
 			if( this.currentID == 0 ){
+				// Only the projects of the name not deleted count (a deleted one's name may be given again).
 				dt = projectsDAO.Load();
-				DataRow dr = projectsDAO.Find( dt, name);
+				DataRow dr = projectsDAO.Find( new DataView( dt, "Convert(" + projectsDAO.FIELD_PROJECTISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows ).ToTable(), name);
 				if( dr != null ){
 					this.isDuplicate = true;
 					rtnVal = false;
 				}else{
 					rtnVal = projectsDAO.Add(
-							projectsDAO.currentDataTable
+							dt
 							, name
 							, description
 							, projectrating
@@ -362,7 +363,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
 			if( rtnVal == true){
 				DataRow projectDR = null;
 				if( this.currentID == 0 ){
-					projectDR = projectsDAO.Find( name );
+					// The new project is the row Add appended: a deleted project of the name may come first by name.
+					projectDR = projectsDAO.currentDataTable.Rows[ projectsDAO.currentDataTable.Rows.Count - 1 ];
 				}else{
 					projectDR = projectsDAO.Find( this.currentID );
 				}

@@ -466,6 +466,33 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectAddedAgainInItsFormUnderTheNameOfADeletedOneIsSavedAndFiledUnderItsCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<IAddEditFormView> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = "Lathe " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				};
+				int deletedID = saved().currentID;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+
+				// File > New of the name, My Projects ticked, File > Save: a project of its own, filed in My Projects.
+				int id = saved().currentID;
+				Assert.Equal(0, driver.Pending);
+				Assert.NotEqual(0, id);
+				Assert.NotEqual(deletedID, id);
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 301 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void AProjectDroppedOnACategoryChartWhereItStandsKeepsItsOneLink()
 		{
 			run((suite, module, driver) =>
