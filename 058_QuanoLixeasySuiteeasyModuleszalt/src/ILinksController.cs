@@ -1225,7 +1225,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             {
                 projectsDataTable = oProjects.Load();
             }
-            DataRow projectRow = oProjects.Find(oProjects.Load(), projectName);
+            // Only the projects not deleted are matched, as the Add's list shows them: a project deleted
+            // and added again under its name is the one added.
+            DataRow projectRow = oProjects.Find(new DataView(oProjects.Load(), "Convert(" + oProjects.FIELD_PROJECTISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), projectName);
             if (projectRow != null)
             {
                 projectID = Convert.ToInt32(projectRow[oProjects.FIELD_PROJECTID].ToString());

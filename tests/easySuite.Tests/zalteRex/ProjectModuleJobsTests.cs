@@ -493,6 +493,41 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryChartsAddLinks()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Attic " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				Func<IAddEditFormView> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = "Kiln " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				};
+				int deletedID = saved().currentID;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				int addedID = saved().currentID;
+
+				// View Projects By Category > Attic, Tools > Add Project of Kiln, File > Save: the link is the new Kiln's.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Attic " + unique;
+				driver.On<CategoryItemProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Kiln " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string attic = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Attic " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Equal(new[] { addedID.ToString() }, new ModuleItemCategoryItems().LoadByModule(3).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + attic)
+					.Select(r => r["MODULEITEMCATEGORYITEMMODULEITEMID"].ToString()).ToArray());
+				Assert.NotEqual(deletedID, addedID);
+			});
+		}
+
+		[Fact]
 		public void AProjectDroppedOnACategoryChartWhereItStandsKeepsItsOneLink()
 		{
 			run((suite, module, driver) =>
