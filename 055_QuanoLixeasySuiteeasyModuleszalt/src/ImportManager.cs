@@ -730,6 +730,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
 
             categoryItemsDataTable = categoryItems.LoadByModule(currentModuleID);
             moduleItemCategoryItemsDataTable = moduleItemCategoryItems.LoadByModule(currentModuleID);
+            moduleItemKeywordsDataTable = new ModuleItemKeywords().LoadByModule(currentModuleID);
             projectsDataTable = projects.Load();
 
             categoryItems = null;
@@ -1561,7 +1562,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
 
                 if (success)
                 {
-                    success = saveModuleItemCategoryItems();
+                    success = saveModuleItemCategoryItems() && saveKeywords();
 
                     if (success)
                     {
@@ -1645,6 +1646,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
             modulesItemCategoryItems = null;
 
             return success;
+        }
+
+        /// <summary>
+        /// The keywords the rows name (linked to the module as they are added), then the links of the
+        /// rows' projects to them, as easyQuiltPatterns' import saves them.
+        /// </summary>
+        private bool saveKeywords()
+        {
+            UpdateProgressBar("Saving Keywords ... ");
+
+            return ((keywordsDataTable == null) || new Keywords().Save(keywordsDataTable))
+                && ((moduleItemKeywordsDataTable == null) || new ModuleItemKeywords().Save(moduleItemKeywordsDataTable));
         }
 
         private bool saveRatings()
@@ -2022,7 +2035,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
 
                 if (success)
                 {
-                    success = saveModuleItemCategoryItems();
+                    success = saveModuleItemCategoryItems() && saveKeywords();
 
                     if (success)
                     {
@@ -2156,9 +2169,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
         {
             bool success = false;
 
-            // A keyword ID of 0 (empty keyword) is still passed through, unless a link with ID 0
-            // already exists.
-            if (!ModuleItemKeywordExists(moduleItemID, keywordID))
+            // A keyword ID of 0 (a row with no keyword) gives no link.
+            if ((keywordID > 0) && !ModuleItemKeywordExists(moduleItemID, keywordID))
             {
                 ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 

@@ -1340,6 +1340,42 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void FileImportStoresTheRowsKeywordOnceAndGivesEachRowsProjectIt()
+		{
+			// My Inventory rows of Anvil, Vise (stored before) and Tongs, each naming the keyword Forge.
+			string[] names = { "Anvil " + unique, "Vise " + unique, "Tongs " + unique };
+			string header = "AMOUNT,DESCRIPTION,LASTUPDATED,PROJECTNAME,PROJECTDESCRIPTION,PROJECTIMAGEFILENAME,PROJECTEMBEDDEDIMAGE,PROJECTRATINGNAME,PROJECTRATINGVALUE,PROJECTRATINGIMAGEFILENAME,PROJECTRATINGEMBEDDEDIMAGE,"
+				+ "MYINVENTORYPROJECTRATINGNAME,MYINVENTORYPROJECTRATINGVALUE,MYINVENTORYPROJECTRATINGIMAGEFILENAME,MYINVENTORYPROJECTRATINGEMBEDDEDIMAGE,PROJECTSIZENAME,PROJECTSIZEDESCRIPTION,PROJECTSIZEIMAGEFILENAME,"
+				+ "PROJECTSIZEEMBEDDEDIMAGE,PROJECTSIZEPARENTNAME,PROJECTSIZEPARENTDESCRIPTION,PROJECTSIZEPARENTIMAGEFILENAME,PROJECTSIZEPARENTEMBEDDEDIMAGE,PROJECTSIZEPARENTPARENTNAME,MYINVENTORYLISTNAME,MYINVENTORYLISTNOTES,"
+				+ "MYINVENTORYLISTSORT,MYINVENTORYLISTIMAGEFILENAME,MYINVENTORYLISTEMBEDDEDIMAGE,KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
+			string file = Path.Combine(fixture.Root, "forge-" + unique + ".csv");
+			File.WriteAllLines(file, new[] { header }.Concat(names.Select(name =>
+			{
+				string[] row = Enumerable.Repeat("", 37).ToArray();
+				row[0] = "1"; row[3] = name; row[24] = "Forge " + unique; row[26] = "1"; row[29] = "Forge KW " + unique;
+				return string.Join(",", row);
+			})));
+
+			run((suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView vise = module.openChartsManager.currentChart.currentForm;
+				vise.textBoxName.Text = names[1];
+				vise.checkedListBoxProjectCategoryItems.SetItemChecked(vise.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// File > Import of the file: the keyword is stored once in the module, and each row's project has it.
+				driver.On<Form>(f => { StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; DialogDriver.Press(f, "Open"); }, f => StartTests.Find<Button>(f).Any(b => b.Text.Replace("&", "") == "Open"));
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow keyword = new Keywords().LoadByModule(3).Select("KEYWORDNAME = 'Forge KW " + unique + "'").Single();
+				DataTable projects = new Projects().Load();
+				Assert.All(names, name => Assert.Single(new ModuleItemKeywords().LoadByModuleItem(3, Convert.ToInt32(projects.Select("PROJECTNAME = '" + name + "'").First()["PROJECTID"]))
+					.Select("MODULEITEMKEYWORDKEYWORDID = " + keyword["KEYWORDID"] + " AND MODULEITEMKEYWORDISDELETED = false")));
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>

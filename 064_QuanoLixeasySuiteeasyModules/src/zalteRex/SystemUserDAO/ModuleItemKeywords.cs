@@ -62,10 +62,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public readonly string MODULEITEMKEYWORDCHANGECODE_PARAMETERNAME = "@ModuleItemKeywordChangeCode";
 
         /// <summary>
-        /// Seed for GetNextID. It starts at 0 for each instance, and each call passes the last
-        /// value back in.
+        /// Seed for GetNextID, shared by every instance, so links not yet saved (an import's, one for
+        /// each row) keep ids of their own; each call passes the last value back in.
         /// </summary>
-        private int nextID = 0;
+        private static int nextID = 0;
         #endregion
         #endregion
 
