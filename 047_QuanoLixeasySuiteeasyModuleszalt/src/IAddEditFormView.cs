@@ -757,6 +757,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 		{
 		}
 
+		public virtual void TakeInSavedKeywords()
+		{
+		}
+
 		/// <summary>
 		/// After a reload of the category list: the record's links are read anew, and each category the user
 		/// has not ticked or unticked (ticked as the links the form had loaded have it) takes the link as

@@ -682,6 +682,36 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
             cff = null;
         }
 
+        /// <summary>
+        /// After a reload of the keyword list: each keyword the user has not ticked or unticked (ticked as the
+        /// links the form loaded have it) takes the link as stored (File > Import's), as the categories do in
+        /// TakeInSavedCategoryItems; a tick the user changed and has not saved stays.
+        /// </summary>
+        public override void TakeInSavedKeywords()
+        {
+            bool wasDirty = IsDirty;
+            Keywords keywords = new Keywords();
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+            DataTable loadedLinksDataTable = this.moduleItemKeywordsDataTable;
+            this.moduleItemKeywordsDataTable = moduleItemKeywords.LoadByModuleItem(currentModuleID, currentID);
+
+            for (int i = 0; i < this.checkedListBoxProjectKeywords.Items.Count; i++)
+            {
+                DataRow keywordRow = keywords.Find(this.addEditFormController.keywordsDataTable, this.checkedListBoxProjectKeywords.Items[i].ToString());
+                if (keywordRow != null)
+                {
+                    string linkFilter = "Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordRow[keywords.FIELD_KEYWORDID]
+                        + " AND Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false";
+                    if (this.checkedListBoxProjectKeywords.GetItemChecked(i) == (loadedLinksDataTable != null && loadedLinksDataTable.Select(linkFilter).Length > 0))
+                    {
+                        this.checkedListBoxProjectKeywords.SetItemChecked(i, this.moduleItemKeywordsDataTable.Select(linkFilter).Length > 0);
+                    }
+                }
+            }
+
+            IsDirty = wasDirty;
+        }
+
         #region public bool validateForm()
 
 		public override bool validateForm()

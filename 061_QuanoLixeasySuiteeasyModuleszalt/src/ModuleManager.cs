@@ -1598,7 +1598,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
                             chartView.currentForm.keywordsDataTable = null;
                             chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectKeywords);
-                            chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxProjectKeywords);
+                            chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxProjectKeywords, chartView.currentForm.keywordsDataTable);
                             foreach (object checkedKeyword in checkedKeywords)
                             {
                                 int checkedKeywordIndex = keywordsListBox.Items.IndexOf(checkedKeyword.ToString());
@@ -1607,6 +1607,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                     keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
                                 }
                             }
+                            // Then each keyword the user has not changed takes the link as stored (File > Import's).
+                            chartView.currentForm.TakeInSavedKeywords();
                             chartView.currentForm.IsDirty = isDirty;
                             chartView.currentForm.checkedListBoxProjectKeywords.Refresh();
 

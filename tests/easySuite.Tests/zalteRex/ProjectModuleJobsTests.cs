@@ -37,6 +37,12 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		private readonly DatabaseFixture fixture;
 		private readonly string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
 
+		/// <summary>The header row of a My Inventory file of File > Import.</summary>
+		private const string inventoryHeader = "AMOUNT,DESCRIPTION,LASTUPDATED,PROJECTNAME,PROJECTDESCRIPTION,PROJECTIMAGEFILENAME,PROJECTEMBEDDEDIMAGE,PROJECTRATINGNAME,PROJECTRATINGVALUE,PROJECTRATINGIMAGEFILENAME,PROJECTRATINGEMBEDDEDIMAGE,"
+			+ "MYINVENTORYPROJECTRATINGNAME,MYINVENTORYPROJECTRATINGVALUE,MYINVENTORYPROJECTRATINGIMAGEFILENAME,MYINVENTORYPROJECTRATINGEMBEDDEDIMAGE,PROJECTSIZENAME,PROJECTSIZEDESCRIPTION,PROJECTSIZEIMAGEFILENAME,"
+			+ "PROJECTSIZEEMBEDDEDIMAGE,PROJECTSIZEPARENTNAME,PROJECTSIZEPARENTDESCRIPTION,PROJECTSIZEPARENTIMAGEFILENAME,PROJECTSIZEPARENTEMBEDDEDIMAGE,PROJECTSIZEPARENTPARENTNAME,MYINVENTORYLISTNAME,MYINVENTORYLISTNOTES,"
+			+ "MYINVENTORYLISTSORT,MYINVENTORYLISTIMAGEFILENAME,MYINVENTORYLISTEMBEDDEDIMAGE,KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
+
 		public ProjectModuleJobsTests(DatabaseFixture fixture)
 		{
 			this.fixture = fixture;
@@ -1344,12 +1350,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		{
 			// My Inventory rows of Anvil, Vise (stored before) and Tongs, each naming the keyword Forge.
 			string[] names = { "Anvil " + unique, "Vise " + unique, "Tongs " + unique };
-			string header = "AMOUNT,DESCRIPTION,LASTUPDATED,PROJECTNAME,PROJECTDESCRIPTION,PROJECTIMAGEFILENAME,PROJECTEMBEDDEDIMAGE,PROJECTRATINGNAME,PROJECTRATINGVALUE,PROJECTRATINGIMAGEFILENAME,PROJECTRATINGEMBEDDEDIMAGE,"
-				+ "MYINVENTORYPROJECTRATINGNAME,MYINVENTORYPROJECTRATINGVALUE,MYINVENTORYPROJECTRATINGIMAGEFILENAME,MYINVENTORYPROJECTRATINGEMBEDDEDIMAGE,PROJECTSIZENAME,PROJECTSIZEDESCRIPTION,PROJECTSIZEIMAGEFILENAME,"
-				+ "PROJECTSIZEEMBEDDEDIMAGE,PROJECTSIZEPARENTNAME,PROJECTSIZEPARENTDESCRIPTION,PROJECTSIZEPARENTIMAGEFILENAME,PROJECTSIZEPARENTEMBEDDEDIMAGE,PROJECTSIZEPARENTPARENTNAME,MYINVENTORYLISTNAME,MYINVENTORYLISTNOTES,"
-				+ "MYINVENTORYLISTSORT,MYINVENTORYLISTIMAGEFILENAME,MYINVENTORYLISTEMBEDDEDIMAGE,KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
 			string file = Path.Combine(fixture.Root, "forge-" + unique + ".csv");
-			File.WriteAllLines(file, new[] { header }.Concat(names.Select(name =>
+			File.WriteAllLines(file, new[] { inventoryHeader }.Concat(names.Select(name =>
 			{
 				string[] row = Enumerable.Repeat("", 37).ToArray();
 				row[0] = "1"; row[3] = name; row[24] = "Forge " + unique; row[26] = "1"; row[29] = "Forge KW " + unique;
@@ -1372,6 +1374,38 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				DataTable projects = new Projects().Load();
 				Assert.All(names, name => Assert.Single(new ModuleItemKeywords().LoadByModuleItem(3, Convert.ToInt32(projects.Select("PROJECTNAME = '" + name + "'").First()["PROJECTID"]))
 					.Select("MODULEITEMKEYWORDKEYWORDID = " + keyword["KEYWORDID"] + " AND MODULEITEMKEYWORDISDELETED = false")));
+			});
+		}
+
+		[Fact]
+		public void AnOpenProjectFormShowsTheKeywordFileImportGaveItAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			string[] row = Enumerable.Repeat("", 37).ToArray();
+			row[0] = "1"; row[3] = "Clamp " + unique; row[24] = "Bench " + unique; row[26] = "1"; row[29] = "Forge KW " + unique;
+			string file = Path.Combine(fixture.Root, "clamp-" + unique + ".csv");
+			File.WriteAllLines(file, new[] { inventoryHeader, string.Join(",", row) });
+			Keywords keywords = new Keywords();
+			Assert.True(keywords.Add(keywords.LoadByModule(3), 3, "Rust KW " + unique) && keywords.Save());
+
+			run((suite, module, driver) =>
+			{
+				// Clamp's form open, Rust ticked and not saved; File > Import gives Clamp the keyword Forge.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView clamp = module.openChartsManager.currentChart.currentForm;
+				clamp.textBoxName.Text = "Clamp " + unique;
+				clamp.checkedListBoxProjectCategoryItems.SetItemChecked(clamp.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				CheckedListBox ticks = clamp.checkedListBoxProjectKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Rust KW " + unique), true);
+				driver.On<Form>(f => { StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; DialogDriver.Press(f, "Open"); }, f => StartTests.Find<Button>(f).Any(b => b.Text.Replace("&", "") == "Open"));
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The form shows Forge beside its own Rust, and its Save keeps both.
+				Assert.Equal(new[] { "Forge KW " + unique, "Rust KW " + unique }, ticks.CheckedItems.Cast<object>().Select(o => o.ToString()).OrderBy(s => s).ToArray());
+				((Form)module.openChartsManager.openedCharts.First(c => c != null && c.currentForm == clamp)).Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(3, clamp.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
 			});
 		}
 
