@@ -2431,7 +2431,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                 projectsDataTable = projects.Load();
             }
 
-            currentDataRow = projects.Find(projectsDataTable, projectName);
+            // A live project of the name is taken before a deleted one of the same name; a deleted one
+            // only when no live one has the name.
+            currentDataRow = projects.Find(new DataView(projectsDataTable, "Convert(" + projects.FIELD_PROJECTISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), projectName)
+                ?? projects.Find(projectsDataTable, projectName);
 
             if (currentDataRow != null)
             {

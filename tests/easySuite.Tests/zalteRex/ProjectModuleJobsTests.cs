@@ -1410,6 +1410,43 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectAddedAgainUnderTheNameOfADeletedOneIsTheOneAnImportedInventoryEntryIsOfAndIsFiledAsTheRowSays()
+		{
+			string[] row = Enumerable.Repeat("", 37).ToArray();
+			row[0] = "1"; row[3] = "Plane " + unique; row[24] = "Chest " + unique; row[26] = "1"; row[30] = "Joinery " + unique; row[34] = "TRUE";
+			string file = Path.Combine(fixture.Root, "plane-" + unique + ".csv");
+			File.WriteAllLines(file, new[] { inventoryHeader, string.Join(",", row) });
+
+			run((suite, module, driver) =>
+			{
+				// Plane made in its form, deleted by its form's Delete, and made again.
+				Func<IAddEditFormView> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = "Plane " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				};
+				int deletedID = saved().currentID;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				int id = saved().currentID;
+
+				// File > Import of a My Inventory row of Plane filed under Joinery: the entry and the link are the new Plane's.
+				driver.On<Form>(f => { StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; DialogDriver.Press(f, "Open"); }, f => StartTests.Find<Button>(f).Any(b => b.Text.Replace("&", "") == "Open"));
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				MyInventoryProjects entries = new MyInventoryProjects();
+				Assert.Equal(new[] { id.ToString() }, entries.Load().Select("MYINVENTORYPROJECTPROJECTID IN (" + id + ", " + deletedID + ")").Select(r => r["MYINVENTORYPROJECTPROJECTID"].ToString()).ToArray());
+				string joinery = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Joinery " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Equal(new[] { id.ToString() }, new ModuleItemCategoryItems().LoadByModule(3).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + joinery)
+					.Select(r => r["MODULEITEMCATEGORYITEMMODULEITEMID"].ToString()).ToArray());
+			});
+		}
+
+		[Fact]
 		public void TheProjectsTableOpensAgainAfterItWasClosedWhileAProjectWasOpen()
 		{
 			run((suite, module, driver) =>
