@@ -55,10 +55,11 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			{
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
 				Func<TreeNode> myProjects = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
-				Assert.Equal(new[] { "Sample project" }, myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+				// Other jobs file projects there too (a row added in the Projects table goes to My Projects).
+				Assert.Contains("Sample project", myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text));
 				// The Tools items follow the node selected: a project's, not a category's.
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
-				tree.SelectedNode = myProjects().Nodes[0];
+				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
 				Assert.True(tools.menuItemToolsEditProject.Enabled && !tools.menuItemToolsEditCategory.Enabled);
 				// With no chart open yet, Tools > Edit Project opens the selected project.
 				Assert.Null(module.openChartsManager.currentChart);
@@ -442,12 +443,12 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
 					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
 				}
-				IChartView[] forms = new[] { "Bench ", "Swing " }.Select(name =>
+				IChartView[] forms = new[] { "Bench ", "Swing " }.Select((name, i) =>
 				{
 					module.fileMenuUtility.menuItemFileNew.PerformClick();
 					IChartView form = module.openChartsManager.currentChart;
 					form.currentForm.textBoxName.Text = name + unique;
-					form.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(form.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					form.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(form.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf(new[] { "Porch ", "Patio " }[i] + unique), true);
 					module.fileMenuUtility.menuItemFileSave.PerformClick();
 					return form;
 				}).ToArray();
@@ -476,12 +477,14 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		{
 			run((suite, module, driver) =>
 			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Timber " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
 				Func<IAddEditFormView> saved = () =>
 				{
 					module.fileMenuUtility.menuItemFileNew.PerformClick();
 					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
 					form.textBoxName.Text = "Lathe " + unique;
-					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Timber " + unique), true);
 					module.fileMenuUtility.menuItemFileSave.PerformClick();
 					return form;
 				};
@@ -489,12 +492,13 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
 				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 
-				// File > New of the name, My Projects ticked, File > Save: a project of its own, filed in My Projects.
+				// File > New of the name, Timber ticked, File > Save: a project of its own, filed in Timber.
 				int id = saved().currentID;
 				Assert.Equal(0, driver.Pending);
 				Assert.NotEqual(0, id);
 				Assert.NotEqual(deletedID, id);
-				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 301 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				string timber = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Timber " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + timber + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
 			});
 		}
 
@@ -503,14 +507,17 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		{
 			run((suite, module, driver) =>
 			{
-				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Attic " + unique; DialogDriver.Press(v, "OK"); });
-				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				foreach (string category in new[] { "Vault ", "Veranda " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
 				Func<IAddEditFormView> saved = () =>
 				{
 					module.fileMenuUtility.menuItemFileNew.PerformClick();
 					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
 					form.textBoxName.Text = "Kiln " + unique;
-					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Vault " + unique), true);
 					module.fileMenuUtility.menuItemFileSave.PerformClick();
 					return form;
 				};
@@ -519,15 +526,15 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 				int addedID = saved().currentID;
 
-				// View Projects By Category > Attic, Tools > Add Project of Kiln, File > Save: the link is the new Kiln's.
+				// View Projects By Category > Veranda, Tools > Add Project of Kiln, File > Save: the link is the new Kiln's.
 				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
-				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Attic " + unique;
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Veranda " + unique;
 				driver.On<CategoryItemProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Kiln " + unique; DialogDriver.Press(v, "OK"); });
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal(0, driver.Pending);
-				string attic = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Attic " + unique + "'").Single()["CATEGORYITEMID"].ToString();
-				Assert.Equal(new[] { addedID.ToString() }, new ModuleItemCategoryItems().LoadByModule(3).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + attic)
+				string veranda = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Veranda " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Equal(new[] { addedID.ToString() }, new ModuleItemCategoryItems().LoadByModule(3).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + veranda)
 					.Select(r => r["MODULEITEMCATEGORYITEMMODULEITEMID"].ToString()).ToArray());
 				Assert.NotEqual(deletedID, addedID);
 			});
@@ -1227,8 +1234,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		{
 			run((suite, module, driver) =>
 			{
-				// Chair filed under Oak and Ash, then taken out of Ash: a link for each, the one of Ash deleted.
-				foreach (string category in new[] { "Oak ", "Ash " })
+				// Chair filed under Oak and Willow, then taken out of Willow: a link for each, the one of Willow deleted.
+				foreach (string category in new[] { "Oak ", "Willow " })
 				{
 					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
 					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
@@ -1238,9 +1245,9 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				CheckedListBox categories = form.checkedListBoxProjectCategoryItems;
 				form.textBoxName.Text = "Chair " + unique;
 				categories.SetItemChecked(categories.Items.IndexOf("Oak " + unique), true);
-				categories.SetItemChecked(categories.Items.IndexOf("Ash " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Willow " + unique), true);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				categories.SetItemChecked(categories.Items.IndexOf("Ash " + unique), false);
+				categories.SetItemChecked(categories.Items.IndexOf("Willow " + unique), false);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 
 				// In the Projects table, Edit of Chair's last row stores a description, and a second Edit there only a rating.
@@ -1269,7 +1276,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			run((suite, module, driver) =>
 			{
 				// Three projects filed in Shed, each left open in its form, and the Projects table opened.
-				foreach (string category in new[] { "Shed ", "Loft " })
+				foreach (string category in new[] { "Shed ", "Rafter " })
 				{
 					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
 					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
@@ -1288,12 +1295,12 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				tools.menuItemToolsSystemTablesProjects.PerformClick();
 				IChartView table = module.openChartsManager.currentChart;
 
-				// Awl's and Cleat's forms ticked into Loft, not saved; in the table Awl goes by Tools > Delete Row, Cleat by the
-				// panel's Delete, Yes: File > Save closes both forms without a question, and Save All leaves both deleted, not in Loft.
+				// Awl's and Cleat's forms ticked into Rafter, not saved; in the table Awl goes by Tools > Delete Row, Cleat by the
+				// panel's Delete, Yes: File > Save closes both forms without a question, and Save All leaves both deleted, not in Rafter.
 				foreach (IChartView changed in new[] { forms[0], forms[2] })
 				{
 					((Form)changed).Activate();
-					changed.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(changed.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Loft " + unique), true);
+					changed.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(changed.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Rafter " + unique), true);
 				}
 				((Form)table).Activate();
 				Func<string, int> row = name => table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == name);
@@ -1307,8 +1314,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(new[] { forms[1] }, module.openChartsManager.openedCharts.Where(c => forms.Contains(c)));
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				Assert.Equal("True,False,True", string.Join(",", forms.Select(c => Convert.ToBoolean(new Projects().Find(c.currentForm.currentID)["PROJECTISDELETED"]))));
-				string loft = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Loft " + unique + "'").Single()["CATEGORYITEMID"].ToString();
-				Assert.All(forms, c => Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(3, c.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + loft)));
+				string rafter = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Rafter " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.All(forms, c => Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(3, c.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + rafter)));
 			});
 		}
 
@@ -1360,10 +1367,12 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 
 			run((suite, module, driver) =>
 			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Toolbox " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IAddEditFormView vise = module.openChartsManager.currentChart.currentForm;
 				vise.textBoxName.Text = names[1];
-				vise.checkedListBoxProjectCategoryItems.SetItemChecked(vise.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				vise.checkedListBoxProjectCategoryItems.SetItemChecked(vise.checkedListBoxProjectCategoryItems.Items.IndexOf("Toolbox " + unique), true);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 
 				// File > Import of the file: the keyword is stored once in the module, and each row's project has it.
@@ -1389,11 +1398,13 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 
 			run((suite, module, driver) =>
 			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Toolbox " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
 				// Clamp's form open, Rust ticked and not saved; File > Import gives Clamp the keyword Forge.
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IAddEditFormView clamp = module.openChartsManager.currentChart.currentForm;
 				clamp.textBoxName.Text = "Clamp " + unique;
-				clamp.checkedListBoxProjectCategoryItems.SetItemChecked(clamp.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				clamp.checkedListBoxProjectCategoryItems.SetItemChecked(clamp.checkedListBoxProjectCategoryItems.Items.IndexOf("Toolbox " + unique), true);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				CheckedListBox ticks = clamp.checkedListBoxProjectKeywords;
 				ticks.SetItemChecked(ticks.Items.IndexOf("Rust KW " + unique), true);
@@ -1413,19 +1424,21 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		public void AProjectAddedAgainUnderTheNameOfADeletedOneIsTheOneAnImportedInventoryEntryIsOfAndIsFiledAsTheRowSays()
 		{
 			string[] row = Enumerable.Repeat("", 37).ToArray();
-			row[0] = "1"; row[3] = "Plane " + unique; row[24] = "Chest " + unique; row[26] = "1"; row[30] = "Joinery " + unique; row[34] = "TRUE";
+			row[0] = "1"; row[3] = "Plane " + unique; row[24] = "Chest " + unique; row[26] = "1"; row[30] = "Workshop " + unique; row[34] = "TRUE";
 			string file = Path.Combine(fixture.Root, "plane-" + unique + ".csv");
 			File.WriteAllLines(file, new[] { inventoryHeader, string.Join(",", row) });
 
 			run((suite, module, driver) =>
 			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Toolbox " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
 				// Plane made in its form, deleted by its form's Delete, and made again.
 				Func<IAddEditFormView> saved = () =>
 				{
 					module.fileMenuUtility.menuItemFileNew.PerformClick();
 					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
 					form.textBoxName.Text = "Plane " + unique;
-					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Toolbox " + unique), true);
 					module.fileMenuUtility.menuItemFileSave.PerformClick();
 					return form;
 				};
@@ -1434,14 +1447,14 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 				int id = saved().currentID;
 
-				// File > Import of a My Inventory row of Plane filed under Joinery: the entry and the link are the new Plane's.
+				// File > Import of a My Inventory row of Plane filed under Workshop: the entry and the link are the new Plane's.
 				driver.On<Form>(f => { StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; DialogDriver.Press(f, "Open"); }, f => StartTests.Find<Button>(f).Any(b => b.Text.Replace("&", "") == "Open"));
 				module.fileMenuUtility.menuItemFileImport.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				MyInventoryProjects entries = new MyInventoryProjects();
 				Assert.Equal(new[] { id.ToString() }, entries.Load().Select("MYINVENTORYPROJECTPROJECTID IN (" + id + ", " + deletedID + ")").Select(r => r["MYINVENTORYPROJECTPROJECTID"].ToString()).ToArray());
-				string joinery = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Joinery " + unique + "'").Single()["CATEGORYITEMID"].ToString();
-				Assert.Equal(new[] { id.ToString() }, new ModuleItemCategoryItems().LoadByModule(3).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + joinery)
+				string workshop = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Workshop " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Equal(new[] { id.ToString() }, new ModuleItemCategoryItems().LoadByModule(3).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + workshop)
 					.Select(r => r["MODULEITEMCATEGORYITEMMODULEITEMID"].ToString()).ToArray());
 			});
 		}
