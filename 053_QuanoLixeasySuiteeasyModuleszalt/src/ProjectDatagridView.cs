@@ -190,6 +190,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
             }
 
             dataTable = projects.Load();
+            // Each project is listed once, in its first row (the one its Find gives), as the other modules' tables list
+            // each item once: the load gives a row for each of its category links, whose columns the table does not show.
+            System.Collections.Generic.HashSet<string> listedIDs = new System.Collections.Generic.HashSet<string>();
+            foreach (DataRow dataRow in dataTable.Select())
+            {
+                if (!listedIDs.Add(dataRow[projects.FIELD_PROJECTID].ToString()))
+                {
+                    dataTable.Rows.Remove(dataRow);
+                }
+            }
             projects.SetForeignKeys();
             dataTable.TableName = projects.TABLE_NAME;
             TableName = projects.TABLE_NAME;
@@ -387,8 +397,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
                 string redodata = undodata;
                 AddToUndoRedoList(undoRedo_ActionIndex_AddRow, undodata, redodata);
 
-                //need to check the dataTable for the new addition
-                DataRow dataRowNew = datagridController.Find(name);
+                //need to check the dataTable for the new addition: the row the controller appended (found by
+                //name, a deleted project of that name came first)
+                DataRow dataRowNew = CurrentDataView.Table.Rows[CurrentDataView.Table.Rows.Count - 1];
                 if (dataRowNew != null)
                 {
                     //try to find the new record dataRow and, if it exists, take the ProjectID from it.

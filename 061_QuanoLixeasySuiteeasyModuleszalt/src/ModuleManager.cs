@@ -1598,7 +1598,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
                             chartView.currentForm.keywordsDataTable = null;
                             chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxProjectKeywords);
-                            chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxProjectKeywords);
+                            chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxProjectKeywords, chartView.currentForm.keywordsDataTable);
                             foreach (object checkedKeyword in checkedKeywords)
                             {
                                 int checkedKeywordIndex = keywordsListBox.Items.IndexOf(checkedKeyword.ToString());
@@ -1607,6 +1607,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                     keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
                                 }
                             }
+                            // Then each keyword the user has not changed takes the link as stored (File > Import's).
+                            chartView.currentForm.TakeInSavedKeywords();
                             chartView.currentForm.IsDirty = isDirty;
                             chartView.currentForm.checkedListBoxProjectKeywords.Refresh();
 
@@ -2514,7 +2516,19 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                             // the user has not changed show the stored values, and its Save keeps them.
                             if (chartView.CurrentChartType == IChartView.ChartTypes.ProjectChart && chartView.currentForm != null)
                             {
-                                chartView.currentForm.TakeInSavedData();
+                                // A project stored deleted (the Projects table's Delete Row saved) closes its form without
+                                // the save question, as CloseDeletedCharts does for the panel's Delete.
+                                Projects projects = new Projects();
+                                DataRow savedDataRow = projects.Find(chartView.currentForm.currentID);
+                                if (savedDataRow != null && Convert.ToBoolean(savedDataRow[projects.FIELD_PROJECTISDELETED].ToString()))
+                                {
+                                    chartView.isDeleting = true;
+                                    ((Form)chartView).Close();
+                                }
+                                else
+                                {
+                                    chartView.currentForm.TakeInSavedData();
+                                }
                             }
 
                             // The Projects table, unless it sends this reload itself, takes in the projects as

@@ -37,6 +37,12 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		private readonly DatabaseFixture fixture;
 		private readonly string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
 
+		/// <summary>The header row of a My Inventory file of File > Import.</summary>
+		private const string inventoryHeader = "AMOUNT,DESCRIPTION,LASTUPDATED,PROJECTNAME,PROJECTDESCRIPTION,PROJECTIMAGEFILENAME,PROJECTEMBEDDEDIMAGE,PROJECTRATINGNAME,PROJECTRATINGVALUE,PROJECTRATINGIMAGEFILENAME,PROJECTRATINGEMBEDDEDIMAGE,"
+			+ "MYINVENTORYPROJECTRATINGNAME,MYINVENTORYPROJECTRATINGVALUE,MYINVENTORYPROJECTRATINGIMAGEFILENAME,MYINVENTORYPROJECTRATINGEMBEDDEDIMAGE,PROJECTSIZENAME,PROJECTSIZEDESCRIPTION,PROJECTSIZEIMAGEFILENAME,"
+			+ "PROJECTSIZEEMBEDDEDIMAGE,PROJECTSIZEPARENTNAME,PROJECTSIZEPARENTDESCRIPTION,PROJECTSIZEPARENTIMAGEFILENAME,PROJECTSIZEPARENTEMBEDDEDIMAGE,PROJECTSIZEPARENTPARENTNAME,MYINVENTORYLISTNAME,MYINVENTORYLISTNOTES,"
+			+ "MYINVENTORYLISTSORT,MYINVENTORYLISTIMAGEFILENAME,MYINVENTORYLISTEMBEDDEDIMAGE,KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
+
 		public ProjectModuleJobsTests(DatabaseFixture fixture)
 		{
 			this.fixture = fixture;
@@ -49,10 +55,11 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			{
 				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
 				Func<TreeNode> myProjects = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
-				Assert.Equal(new[] { "Sample project" }, myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+				// Other jobs file projects there too (a row added in the Projects table goes to My Projects).
+				Assert.Contains("Sample project", myProjects().Nodes.Cast<TreeNode>().Select(n => n.Text));
 				// The Tools items follow the node selected: a project's, not a category's.
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
-				tree.SelectedNode = myProjects().Nodes[0];
+				tree.SelectedNode = myProjects().Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample project");
 				Assert.True(tools.menuItemToolsEditProject.Enabled && !tools.menuItemToolsEditCategory.Enabled);
 				// With no chart open yet, Tools > Edit Project opens the selected project.
 				Assert.Null(module.openChartsManager.currentChart);
@@ -423,6 +430,113 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal("Two doors", new Projects().Find(shed.currentForm.currentID)["PROJECTDESCRIPTION"].ToString());
 				string garden = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Garden " + unique + "'").Single()["CATEGORYITEMID"].ToString();
 				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, shed.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + garden));
+			});
+		}
+
+		[Fact]
+		public void ALinkAddedOnTheCategoryChartAndOneAProjectsFormSavesMeanwhileAreBothStored()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Patio ", "Porch " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				IChartView[] forms = new[] { "Bench ", "Swing " }.Select((name, i) =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name + unique;
+					form.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(form.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf(new[] { "Porch ", "Patio " }[i] + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				}).ToArray();
+
+				// Bench added on the Patio chart, not saved; Swing's form saves Porch; File > Save All: each link in a row of its own.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Patio " + unique;
+				chart.currentLinksView.OpenAddEditItem("Add", forms[0].currentForm.currentID);
+				((Form)forms[1]).Activate();
+				forms[1].currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(forms[1].currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Porch " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataTable categories = new CategoryItems().Load();
+				for (int i = 0; i < 2; i++)
+				{
+					string category = categories.Select("CATEGORYITEMNAME = '" + new[] { "Patio ", "Porch " }[i] + unique + "'").Single()["CATEGORYITEMID"].ToString();
+					Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, forms[i].currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + category + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				}
+			});
+		}
+
+		[Fact]
+		public void AProjectAddedAgainInItsFormUnderTheNameOfADeletedOneIsSavedAndFiledUnderItsCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Timber " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				Func<IAddEditFormView> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = "Lathe " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Timber " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				};
+				int deletedID = saved().currentID;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+
+				// File > New of the name, Timber ticked, File > Save: a project of its own, filed in Timber.
+				int id = saved().currentID;
+				Assert.Equal(0, driver.Pending);
+				Assert.NotEqual(0, id);
+				Assert.NotEqual(deletedID, id);
+				string timber = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Timber " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + timber + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void AProjectAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryChartsAddLinks()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Vault ", "Veranda " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				Func<IAddEditFormView> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = "Kiln " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Vault " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				};
+				int deletedID = saved().currentID;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				int addedID = saved().currentID;
+
+				// View Projects By Category > Veranda, Tools > Add Project of Kiln, File > Save: the link is the new Kiln's.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Veranda " + unique;
+				driver.On<CategoryItemProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Kiln " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string veranda = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Veranda " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Equal(new[] { addedID.ToString() }, new ModuleItemCategoryItems().LoadByModule(3).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + veranda)
+					.Select(r => r["MODULEITEMCATEGORYITEMMODULEITEMID"].ToString()).ToArray());
+				Assert.NotEqual(deletedID, addedID);
 			});
 		}
 
@@ -1112,6 +1226,236 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				Assert.Equal("True,False,True", string.Join(",", forms.Select(c => Convert.ToBoolean(new Projects().Find(c.currentForm.currentID)["PROJECTISDELETED"]))));
 				Assert.All(forms, c => Assert.Equal("", new Projects().Find(c.currentForm.currentID)["PROJECTDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void TheProjectsTableListsAProjectOfSeveralCategoriesOnceAndItsEditsKeepWhatWasSaved()
+		{
+			run((suite, module, driver) =>
+			{
+				// Chair filed under Oak and Willow, then taken out of Willow: a link for each, the one of Willow deleted.
+				foreach (string category in new[] { "Oak ", "Willow " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				CheckedListBox categories = form.checkedListBoxProjectCategoryItems;
+				form.textBoxName.Text = "Chair " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("Oak " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Willow " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				categories.SetItemChecked(categories.Items.IndexOf("Willow " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// In the Projects table, Edit of Chair's last row stores a description, and a second Edit there only a rating.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				Func<int> chairRow = () => table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindLastIndex(r => r["PROJECTNAME"].ToString() == "Chair " + unique);
+				table.currentGrid.SetCurrentRow(chairRow());
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxDescription.Text = "Cane seat"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				table.currentGrid.SetCurrentRow(chairRow());
+				driver.On<ProjectAddEditItemView>(v => { v.comboBoxProjectRating.SelectedIndex = v.comboBoxProjectRating.FindStringExact("Good"); DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow saved = new Projects().Find(form.currentID);
+				Assert.Equal("Cane seat", saved["PROJECTDESCRIPTION"].ToString());
+				Assert.Equal(form.addEditFormController.GetRatingID("Good"), Convert.ToInt32(saved["PROJECTRATINGID"]));
+				Assert.Single(table.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["PROJECTNAME"].ToString() == "Chair " + unique);
+			});
+		}
+
+		[Fact]
+		public void ProjectsDeletedByTheProjectsTablesDeleteRowWithTheirFormsOpenAndChangedCloseAtTheTablesSaveAndStayDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// Three projects filed in Shed, each left open in its form, and the Projects table opened.
+				foreach (string category in new[] { "Shed ", "Rafter " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				string[] names = { "Awl " + unique, "Brad " + unique, "Cleat " + unique };
+				IChartView[] forms = names.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name;
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Shed " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+
+				// Awl's and Cleat's forms ticked into Rafter, not saved; in the table Awl goes by Tools > Delete Row, Cleat by the
+				// panel's Delete, Yes: File > Save closes both forms without a question, and Save All leaves both deleted, not in Rafter.
+				foreach (IChartView changed in new[] { forms[0], forms[2] })
+				{
+					((Form)changed).Activate();
+					changed.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(changed.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Rafter " + unique), true);
+				}
+				((Form)table).Activate();
+				Func<string, int> row = name => table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentGrid.SetCurrentRow(row(names[0]));
+				tools.menuItemToolsDeleteRow.PerformClick();
+				table.currentGrid.SetCurrentRow(row(names[2]));
+				table.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { forms[1] }, module.openChartsManager.openedCharts.Where(c => forms.Contains(c)));
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("True,False,True", string.Join(",", forms.Select(c => Convert.ToBoolean(new Projects().Find(c.currentForm.currentID)["PROJECTISDELETED"]))));
+				string rafter = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Rafter " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.All(forms, c => Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(3, c.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + rafter)));
+			});
+		}
+
+		[Fact]
+		public void AProjectAddedByTheProjectsTableUnderTheNameOfADeletedOneIsFiledInMyProjects()
+		{
+			run((suite, module, driver) =>
+			{
+				// In the Projects table Stool is added, saved, deleted by Tools > Delete Row and saved, then added again and saved.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Stool " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int deletedID = Convert.ToInt32(new Projects().Find(new Projects().Load(), "Stool " + unique)["PROJECTID"]);
+				table.currentGrid.SetCurrentRow(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Stool " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Stool " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+
+				// The tree takes no node of the deleted Stool at the Add; after the Save the new Stool is filed in My Projects and
+				// shows there.
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				Func<TreeNode[]> stools = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Where(n => n.Text == "Stool " + unique).ToArray();
+				Assert.DoesNotContain(stools(), n => ((DataRow)n.Tag)["PROJECTID"].ToString() == deletedID.ToString());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow added = new Projects().Load().Select("PROJECTNAME = 'Stool " + unique + "' AND PROJECTID <> " + deletedID).First();
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, Convert.ToInt32(added["PROJECTID"])).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 301 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.Single(stools());
+			});
+		}
+
+		[Fact]
+		public void FileImportStoresTheRowsKeywordOnceAndGivesEachRowsProjectIt()
+		{
+			// My Inventory rows of Anvil, Vise (stored before) and Tongs, each naming the keyword Forge.
+			string[] names = { "Anvil " + unique, "Vise " + unique, "Tongs " + unique };
+			string file = Path.Combine(fixture.Root, "forge-" + unique + ".csv");
+			File.WriteAllLines(file, new[] { inventoryHeader }.Concat(names.Select(name =>
+			{
+				string[] row = Enumerable.Repeat("", 37).ToArray();
+				row[0] = "1"; row[3] = name; row[24] = "Forge " + unique; row[26] = "1"; row[29] = "Forge KW " + unique;
+				return string.Join(",", row);
+			})));
+
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Toolbox " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView vise = module.openChartsManager.currentChart.currentForm;
+				vise.textBoxName.Text = names[1];
+				vise.checkedListBoxProjectCategoryItems.SetItemChecked(vise.checkedListBoxProjectCategoryItems.Items.IndexOf("Toolbox " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// File > Import of the file: the keyword is stored once in the module, and each row's project has it.
+				driver.On<Form>(f => { StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; DialogDriver.Press(f, "Open"); }, f => StartTests.Find<Button>(f).Any(b => b.Text.Replace("&", "") == "Open"));
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow keyword = new Keywords().LoadByModule(3).Select("KEYWORDNAME = 'Forge KW " + unique + "'").Single();
+				DataTable projects = new Projects().Load();
+				Assert.All(names, name => Assert.Single(new ModuleItemKeywords().LoadByModuleItem(3, Convert.ToInt32(projects.Select("PROJECTNAME = '" + name + "'").First()["PROJECTID"]))
+					.Select("MODULEITEMKEYWORDKEYWORDID = " + keyword["KEYWORDID"] + " AND MODULEITEMKEYWORDISDELETED = false")));
+			});
+		}
+
+		[Fact]
+		public void AnOpenProjectFormShowsTheKeywordFileImportGaveItAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			string[] row = Enumerable.Repeat("", 37).ToArray();
+			row[0] = "1"; row[3] = "Clamp " + unique; row[24] = "Bench " + unique; row[26] = "1"; row[29] = "Forge KW " + unique;
+			string file = Path.Combine(fixture.Root, "clamp-" + unique + ".csv");
+			File.WriteAllLines(file, new[] { inventoryHeader, string.Join(",", row) });
+			Keywords keywords = new Keywords();
+			Assert.True(keywords.Add(keywords.LoadByModule(3), 3, "Rust KW " + unique) && keywords.Save());
+
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Toolbox " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				// Clamp's form open, Rust ticked and not saved; File > Import gives Clamp the keyword Forge.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView clamp = module.openChartsManager.currentChart.currentForm;
+				clamp.textBoxName.Text = "Clamp " + unique;
+				clamp.checkedListBoxProjectCategoryItems.SetItemChecked(clamp.checkedListBoxProjectCategoryItems.Items.IndexOf("Toolbox " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				CheckedListBox ticks = clamp.checkedListBoxProjectKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Rust KW " + unique), true);
+				driver.On<Form>(f => { StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; DialogDriver.Press(f, "Open"); }, f => StartTests.Find<Button>(f).Any(b => b.Text.Replace("&", "") == "Open"));
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The form shows Forge beside its own Rust, and its Save keeps both.
+				Assert.Equal(new[] { "Forge KW " + unique, "Rust KW " + unique }, ticks.CheckedItems.Cast<object>().Select(o => o.ToString()).OrderBy(s => s).ToArray());
+				((Form)module.openChartsManager.openedCharts.First(c => c != null && c.currentForm == clamp)).Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(3, clamp.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
+			});
+		}
+
+		[Fact]
+		public void AProjectAddedAgainUnderTheNameOfADeletedOneIsTheOneAnImportedInventoryEntryIsOfAndIsFiledAsTheRowSays()
+		{
+			string[] row = Enumerable.Repeat("", 37).ToArray();
+			row[0] = "1"; row[3] = "Plane " + unique; row[24] = "Chest " + unique; row[26] = "1"; row[30] = "Workshop " + unique; row[34] = "TRUE";
+			string file = Path.Combine(fixture.Root, "plane-" + unique + ".csv");
+			File.WriteAllLines(file, new[] { inventoryHeader, string.Join(",", row) });
+
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Toolbox " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				// Plane made in its form, deleted by its form's Delete, and made again.
+				Func<IAddEditFormView> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = "Plane " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Toolbox " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				};
+				int deletedID = saved().currentID;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				int id = saved().currentID;
+
+				// File > Import of a My Inventory row of Plane filed under Workshop: the entry and the link are the new Plane's.
+				driver.On<Form>(f => { StartTests.Find<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; DialogDriver.Press(f, "Open"); }, f => StartTests.Find<Button>(f).Any(b => b.Text.Replace("&", "") == "Open"));
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				MyInventoryProjects entries = new MyInventoryProjects();
+				Assert.Equal(new[] { id.ToString() }, entries.Load().Select("MYINVENTORYPROJECTPROJECTID IN (" + id + ", " + deletedID + ")").Select(r => r["MYINVENTORYPROJECTPROJECTID"].ToString()).ToArray());
+				string workshop = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Workshop " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Equal(new[] { id.ToString() }, new ModuleItemCategoryItems().LoadByModule(3).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + workshop)
+					.Select(r => r["MODULEITEMCATEGORYITEMMODULEITEMID"].ToString()).ToArray());
 			});
 		}
 
