@@ -2040,8 +2040,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             int CategoryItemID = this.openChartsManager.GetCategoryID("FABRICS");
 
                             // The form's ticks, saved or not, are set again after the reload (as ReloadCategoryItemsInOpenCharts
-                            // and ReloadKeywordsInOpenCharts do), each category tick the user has not changed takes the link as
-                            // stored, and the form stays as changed as it was.
+                            // and ReloadKeywordsInOpenCharts do), each tick the user has not changed takes the link as stored, and
+                            // the form stays as changed as it was.
                             bool isDirty = chartView.currentForm.IsDirty;
                             ReloadKeepingTicks(chartView.currentForm.checkedListBoxFabricCategoryItems, delegate
                             {
@@ -2056,6 +2056,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords);
                             });
                             chartView.currentForm.TakeInSavedCategoryItems();
+                            chartView.currentForm.TakeInSavedKeywords();
                             chartView.currentForm.IsDirty = isDirty;
 
                             blnReturnValue = true;
@@ -2843,7 +2844,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
-                                // The form's ticks, saved or not, are set again after the reload, and it stays as
+                                // The form's ticks, saved or not, are set again after the reload, then each tick the user
+                                // has not changed takes the link as stored (View Fabrics By Keyword's Save), and it stays as
                                 // changed as it was.
                                 bool isDirty = chartView.currentForm.IsDirty;
                                 ReloadKeepingTicks(chartView.currentForm.checkedListBoxFabricKeywords, delegate
@@ -2859,6 +2861,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                     }
                                     chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords, chartView.currentForm.keywordsDataTable);
                                 });
+                                chartView.currentForm.TakeInSavedKeywords();
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.Refresh();
                             }

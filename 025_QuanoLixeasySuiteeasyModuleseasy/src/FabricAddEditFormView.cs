@@ -1159,51 +1159,63 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
         /// </summary>
         public override void TakeInSavedCategoryItems()
         {
-            bool isDirty = IsDirty;
             CategoryItems categoryItems = new CategoryItems();
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-            DataTable savedLinksDataTable = moduleItemCategoryItems.LoadByModuleItem(currentModuleID, currentID);
-
-            for (int i = 0; i < checkedListBoxFabricCategoryItems.Items.Count; i++)
-            {
-                DataRow categoryItemRow = categoryItems.Find(categoryItemsDataTable, checkedListBoxFabricCategoryItems.Items[i].ToString());
-                if (categoryItemRow != null)
-                {
-                    string categoryItemID = categoryItemRow[categoryItems.FIELD_CATEGORYITEMID].ToString();
-                    if (checkedListBoxFabricCategoryItems.GetItemChecked(i) == IsLinked(moduleItemCategoryItemsDataTable, categoryItemID))
-                    {
-                        checkedListBoxFabricCategoryItems.SetItemChecked(i, IsLinked(savedLinksDataTable, categoryItemID));
-                    }
-                }
-            }
-
-            moduleItemCategoryItemsDataTable = savedLinksDataTable;
-            categoryItems = null;
-            moduleItemCategoryItems = null;
-            IsDirty = isDirty;
+            moduleItemCategoryItemsDataTable = TakeInSavedLinks(checkedListBoxFabricCategoryItems, moduleItemCategoryItemsDataTable, moduleItemCategoryItems.LoadByModuleItem(currentModuleID, currentID),
+                moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED,
+                delegate(string name) { DataRow row = categoryItems.Find(categoryItemsDataTable, name); return (row != null) ? row[categoryItems.FIELD_CATEGORYITEMID].ToString() : null; });
         }
 
         /// <summary>
-        /// True when the links hold a live one to the category item.
+        /// The same for the keyword list, after its reload: a keyword View Fabrics By Keyword gave the
+        /// fabric or took away shows, and the form's Save keeps it.
         /// </summary>
-        private bool IsLinked(DataTable linksDataTable, string categoryItemID)
+        public override void TakeInSavedKeywords()
+        {
+            Keywords keywords = new Keywords();
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+            moduleItemKeywordsDataTable = TakeInSavedLinks(checkedListBoxFabricKeywords, moduleItemKeywordsDataTable, moduleItemKeywords.LoadByModuleItem(currentModuleID, currentID),
+                moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID, moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED,
+                delegate(string name) { DataRow row = keywords.Find(keywordsDataTable, name); return (row != null) ? row[keywords.FIELD_KEYWORDID].ToString() : null; });
+        }
+
+        /// <summary>
+        /// Each item of the list ticked as the loaded links have it is ticked as the saved links have
+        /// it; the saved links are given back. The form stays as changed as it was.
+        /// </summary>
+        private DataTable TakeInSavedLinks(CheckedListBox listBox, DataTable loadedLinksDataTable, DataTable savedLinksDataTable, string idFieldName, string isDeletedFieldName, Func<string, string> getID)
+        {
+            bool isDirty = IsDirty;
+            for (int i = 0; i < listBox.Items.Count; i++)
+            {
+                string id = getID(listBox.Items[i].ToString());
+                if ((id != null) && (listBox.GetItemChecked(i) == IsLinked(loadedLinksDataTable, idFieldName, isDeletedFieldName, id)))
+                {
+                    listBox.SetItemChecked(i, IsLinked(savedLinksDataTable, idFieldName, isDeletedFieldName, id));
+                }
+            }
+            IsDirty = isDirty;
+
+            return savedLinksDataTable;
+        }
+
+        /// <summary>
+        /// True when the links hold a live one to the item.
+        /// </summary>
+        private bool IsLinked(DataTable linksDataTable, string idFieldName, string isDeletedFieldName, string id)
         {
             bool isLinked = false;
-            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
 
             if (linksDataTable != null)
             {
                 foreach (DataRow linkRow in linksDataTable.Rows)
                 {
-                    if ((linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString() == categoryItemID)
-                        && !Convert.ToBoolean(linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString()))
+                    if ((linkRow[idFieldName].ToString() == id) && !Convert.ToBoolean(linkRow[isDeletedFieldName].ToString()))
                     {
                         isLinked = true;
                     }
                 }
             }
-
-            moduleItemCategoryItems = null;
 
             return isLinked;
         }

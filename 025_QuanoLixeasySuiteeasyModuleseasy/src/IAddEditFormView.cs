@@ -1596,6 +1596,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 		{
 		}//TakeInSavedCategoryItems() end
 
+		public virtual void TakeInSavedKeywords()
+		{
+		}//TakeInSavedKeywords() end
+
 		public virtual void ClearListBox(System.Windows.Forms.ListBox listBox)
 		{
 			if(this.addEditFormController != null)
