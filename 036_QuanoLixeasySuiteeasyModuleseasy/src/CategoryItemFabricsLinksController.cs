@@ -83,9 +83,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         /// </summary>
         public override void InitializeDataTable()
         {
-            // The link table is loaded only on first use. Add and Delete here use
-            // currentDataTable directly, so this must run before them.
-            if (currentDataTable == null)
+            // The link table is loaded anew while none of its rows is changed, so a link a fabric's
+            // form stored since is the one Add finds. Add and Delete here use currentDataTable
+            // directly, so this must run before them.
+            if (currentDataTable == null || currentDataTable.GetChanges() == null)
             {
                 ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
                 currentDataTable = moduleItemCategoryItems.Load();
@@ -153,8 +154,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             bool isSuccessful = false;
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
             // A category item link is keyed by category item, module and fabric, so the same
-            // category item can be linked to items in other modules.
-            isSuccessful = moduleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, fabricID);
+            // category item can be linked to items in other modules. A fabric the category item has
+            // on a live link keeps that one: nothing is added.
+            InitializeDataTable();
+            if (currentDataTable.Select("Convert(" + moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEID + ", 'System.Int32') = " + currentModuleID + " and Convert(" + moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + fabricID
+                + " and Convert(" + moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID + " and Convert(" + moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false").Length == 0)
+            {
+                isSuccessful = moduleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, fabricID);
+            }
             moduleItemCategoryItems = null;
             return isSuccessful;
         }  // Add

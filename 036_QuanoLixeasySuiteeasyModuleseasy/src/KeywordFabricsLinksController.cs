@@ -83,9 +83,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         /// </summary>
         public override void InitializeDataTable()
         {
-            // The keyword table is loaded only on first use. Add and Delete here use
-            // currentDataTable directly, so this must run before them.
-            if (currentDataTable == null)
+            // The keyword table is loaded anew while none of its rows is changed, so a link a fabric's
+            // form stored since is the one Add finds. Add and Delete here use currentDataTable
+            // directly, so this must run before them.
+            if (currentDataTable == null || currentDataTable.GetChanges() == null)
             {
                 ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
                 currentDataTable = moduleItemKeywords.Load();
@@ -157,8 +158,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             bool isSuccessful = false;
             ModuleItemKeywords moduleItemKeywords = addedModuleItemKeywords;
             // A keyword link is keyed by keyword, module and fabric, so the same keyword can be
-            // linked to items in other modules.
-            isSuccessful = moduleItemKeywords.Add(currentDataTable, keywordID, currentModuleID, fabricID);
+            // linked to items in other modules. A fabric the keyword has on a live link keeps that
+            // one: nothing is added.
+            InitializeDataTable();
+            if (currentDataTable.Select("Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEID + ", 'System.Int32') = " + currentModuleID + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEITEMID + ", 'System.Int32') = " + fabricID
+                + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false").Length == 0)
+            {
+                isSuccessful = moduleItemKeywords.Add(currentDataTable, keywordID, currentModuleID, fabricID);
+            }
             moduleItemKeywords = null;
             return isSuccessful;
         }  // Add

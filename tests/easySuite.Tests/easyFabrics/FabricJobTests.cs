@@ -2388,6 +2388,47 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricAddedOnTheKeywordAndCategoryChartsWhereItStandsKeepsOneLinkThatItsFormsUntickTakesAway()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Keyword (Floral) and By Category (Batiks) open; then a fabric saved with Floral and Batiks by its form.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView categoryChart = module.openChartsManager.currentChart;
+				categoryChart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Kelp " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/kelp";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Each chart's Add of the fabric, File > Save All: one live link each.
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				keywordChart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				categoryChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Func<string> links = () => new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.Equal("1,1", links());
+
+				// The form's untick of both and File > Save leave it none.
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), false);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
