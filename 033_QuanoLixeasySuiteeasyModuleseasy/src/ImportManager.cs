@@ -1943,6 +1943,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                     // the top of the tree (LineDatagridController.Add).
                     if (fabricCategoryItemID == 0)
                         fabricCategoryItemID = GetCategoryItem(categoryID, lineName, 0);
+                    // A shipped line has no folder: it gets its maker's and its own, as AddLine gives a new line.
+                    if (fabricCategoryItemID == 0)
+                    {
+                        string lineParentName = string.IsNullOrEmpty(parentLineName) ? manufacturerName : parentLineName;
+                        AddCategoryItem(manufacturerName, "", CATEGORYNAME_FABRICS);
+                        AddCategoryItem(lineName, lineParentName, CATEGORYNAME_FABRICS);
+                        fabricCategoryItemID = GetCategoryItem(categoryID, lineName, GetCategoryItem(categoryID, lineParentName));
+                    }
                     // When the fabric add fails, fabricID stays 0. The link is still attempted,
                     // and its result replaces the add result.
                     returnValue = AddModuleItemCategoryItem(fabricID, fabricCategoryItemID);

@@ -2429,6 +2429,30 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricImportedOntoAShippedLineIsFiledUnderTheLinesFolderInItsMakersAndShownInTheTree()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > Import of a fabric onto each shipped line.
+				string file = Path.Combine(fixture.Root, "shipped-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Riverbend Mills,Island Batiks,Island Coral " + unique + ",1,Yards,,,Shipped " + unique + ",,\r\n"
+					+ "Northwind Textiles,Meadow Solids,Meadow Rust " + unique + ",1,Yards,,,Shipped " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				module.ClearAvailablePanelTables();
+				module.UpdateAvailablePanel();
+
+				// Each is in the tree under its maker's folder and its line's.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				foreach (string[] fabric in new[] { new[] { "Riverbend Mills", "Island Batiks", "Island Coral " + unique }, new[] { "Northwind Textiles", "Meadow Solids", "Meadow Rust " + unique } })
+				{
+					TreeNode line = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == fabric[0]).Nodes.Cast<TreeNode>().Single(n => n.Text == fabric[1]);
+					Assert.Single(line.Nodes.Cast<TreeNode>(), n => n.Text == fabric[2]);
+				}
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
