@@ -135,7 +135,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
             // This writes the table held in currentDataTable, which this controller gets from
             // InitializeDataTable (or from the first Add). The links saved are accepted, as the DAO
-            // leaves that to its caller, so a later Save does not send them again.
+            // leaves that to its caller, so a later Save does not send them again. Each link added
+            // here takes its id now, past one a fabric's form stored since the Add.
+            foreach (DataRow dataRow in currentDataTable.Select("", "", DataViewRowState.Added))
+                dataRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID] = moduleItemCategoryItems.GetNextID();
             isSuccessful = moduleItemCategoryItems.Save(currentDataTable);
             currentDataTable.AcceptChanges();
             moduleItemCategoryItems = null;

@@ -136,7 +136,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
             // This writes the table held in currentDataTable, which this controller only gets from
             // InitializeDataTable. The links saved are accepted, as the DAO leaves that to its
-            // caller, so a later Save does not send them again.
+            // caller, so a later Save does not send them again. Each link added here takes its id
+            // now, past one a fabric's form stored since the Add.
+            foreach (DataRow dataRow in currentDataTable.Select("", "", DataViewRowState.Added))
+                dataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDID] = moduleItemKeywords.GetNextID();
             isSuccessful = moduleItemKeywords.Save(currentDataTable);
             currentDataTable.AcceptChanges();
             moduleItemKeywords = null;

@@ -2453,6 +2453,47 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void LinksAddedOnTheCategoryAndKeywordChartsAndSavedAfterAFormsSaveAreStoredBesideTheFormsLinks()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<string, IChartView> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return module.openChartsManager.currentChart;
+				};
+				int tang = saved("Reef Tang " + unique).currentForm.currentID;
+				// View Fabrics By Keyword (Floral) and By Category (Batiks) open; another fabric saved, its form left open.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView categoryChart = module.openChartsManager.currentChart;
+				categoryChart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				var form = saved("Reef Goby " + unique).currentForm;
+
+				// Each chart's Add of the first fabric, not saved; the form's Floral and Batiks, File > Save; then File > Save All.
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = "Reef Tang " + unique; DialogDriver.Press(v, "OK"); });
+				keywordChart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = "Reef Tang " + unique; DialogDriver.Press(v, "OK"); });
+				categoryChart.currentInfoPanelView.buttonAdd.PerformClick();
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(new[] { tang, form.currentID }, id => Assert.Equal("1,1",
+					new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(5, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
