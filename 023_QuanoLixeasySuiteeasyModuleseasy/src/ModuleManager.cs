@@ -1053,8 +1053,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                     if (this.openChartsManager.currentChart != null)
                     {
                         // Save follows the chart's form when the chart has one, and otherwise the
-                        // chart's own dirty flag or its links view's (an inventory or wish-list
-                        // entry edited in the links view), as the first commit's modules do.
+                        // chart's own dirty flag, its grid's (a table's Tools > Delete Row) or its
+                        // links view's (an inventory or wish-list entry edited in the links view),
+                        // as the first commit's modules do.
                         if (this.openChartsManager.currentChart.currentForm != null)
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.currentForm.IsDirty;
@@ -1062,6 +1063,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         else
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.IsDirty;
+                            if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentGrid != null)
+                            {
+                                blnEnableFileSave = this.openChartsManager.currentChart.currentGrid.IsDirty;
+                            }
                             if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentLinksView != null)
                             {
                                 blnEnableFileSave = this.openChartsManager.currentChart.currentLinksView.IsDirty;

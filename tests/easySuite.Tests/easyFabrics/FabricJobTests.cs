@@ -2494,6 +2494,29 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void ToolsDeleteRowInATableLightsFileSaveWhichStoresTheDelete()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Lines: a line of Riverbend Mills added, File > Save; its row, Tools > Delete Row, Yes, File > Save.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesLines.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Riverbend Mills";
+				driver.On<LineAddEditItemView>(v => { v.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills"; v.textBoxName.Text = "Tide " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["LINENAME"].ToString() == "Tide " + unique), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new Lines().Load().Select("LINENAME = 'Tide " + unique + "'").Single()["LINEISDELETED"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
