@@ -3016,10 +3016,21 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         }
 
                         // An open fabric form takes in its fabric as stored (the Fabrics table's Save): the fields
-                        // the user has not changed show the stored values, and its Save keeps them.
+                        // the user has not changed show the stored values, and its Save keeps them. A fabric stored
+                        // deleted (the table's Delete Row saved) closes its form without the save question, as
+                        // CloseDeletedCharts does for the panel's Delete.
                         if ((chartView != null) && (chartView.CurrentChartType == IChartView.ChartTypes.Fabric) && (chartView.currentForm != null))
                         {
-                            chartView.currentForm.TakeInSavedData();
+                            DataRow savedDataRow = new Fabrics().Find(chartView.currentForm.currentID);
+                            if ((savedDataRow != null) && Convert.ToBoolean(savedDataRow[new Fabrics().FIELD_FABRICISDELETED].ToString()))
+                            {
+                                chartView.isDeleting = true;
+                                ((Form)chartView).Close();
+                            }
+                            else
+                            {
+                                chartView.currentForm.TakeInSavedData();
+                            }
                         }
 
                         // The Fabrics table, unless it sends this reload itself, takes in the fabrics as stored

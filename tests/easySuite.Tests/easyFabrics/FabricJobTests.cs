@@ -2517,6 +2517,42 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricDeletedByTheFabricsTablesDeleteRowClosesItsChangedFormUnsavedAndStaysDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// A fabric saved on Island Batiks, its form left open and changed.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				string name = "Reef Perch " + unique;
+				record.currentForm.textBoxName.Text = name;
+				record.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/perch";
+				record.currentForm.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				record.currentForm.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				record.currentForm.checkedListBoxFabricCategoryItems.SetItemChecked(record.currentForm.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				record.currentForm.textBoxDescription.Text = "Gone " + unique;
+				int id = record.currentForm.currentID;
+
+				// Tools > System Tables > Fabrics: its row, Tools > Delete Row, Yes, File > Save: the form closes without a question.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				table.currentGrid.unselectAllRows();
+				table.currentGrid.CurrentCell = new DataGridCell(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == name), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(record.IsDisposed);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow saved = new Fabrics().Find(id);
+				Assert.Equal("True,", Convert.ToBoolean(saved["FABRICISDELETED"]) + "," + saved["FABRICDESCRIPTION"]);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
