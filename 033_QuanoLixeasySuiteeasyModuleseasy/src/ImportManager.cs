@@ -2009,7 +2009,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
         }
 
         /// <summary>
-        /// Finds a fabric by name only, which matches the name-only uniqueness used by AddFabric.
+        /// Finds a fabric by name only, which matches the name-only uniqueness used by AddFabric. A
+        /// live fabric of the name is taken before a deleted one; a deleted one only when no live one
+        /// has the name.
         /// </summary>
         private int getFabricID(string fabricName)
         {
@@ -2019,7 +2021,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             if (fabricsDataTable == null)
                 fabricsDataTable = fabricsDAO.Load();
 
-            fabric = fabricsDAO.Find(fabricsDataTable, fabricName);
+            fabric = fabricsDAO.Find(new DataView(fabricsDataTable, "Convert(" + fabricsDAO.FIELD_FABRICISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), fabricName)
+                ?? fabricsDAO.Find(fabricsDataTable, fabricName);
             if (fabric != null)
             {
                 returnValue = Convert.ToInt32(fabric[fabricsDAO.FIELD_FABRICID].ToString());

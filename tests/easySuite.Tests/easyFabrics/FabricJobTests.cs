@@ -2553,6 +2553,40 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AFabricAddedAgainUnderTheNameOfADeletedOneIsTheOneAnImportedInventoryEntryIsOf()
+		{
+			run((suite, module, driver) =>
+			{
+				// A fabric saved, deleted by Tools > Delete Fabric, and saved again under its name by File > New.
+				string name = "Reef Eel " + unique;
+				Func<int> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/eel";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return f.currentID;
+				};
+				saved();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				int id = saved();
+
+				// File > Import of a My Inventory row of the name: the entry is the new fabric's.
+				string file = Path.Combine(fixture.Root, "again-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Northwind Textiles,Meadow Solids," + name + ",4,Yards,,,Again " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(id.ToString(), new MyInventoryFabrics().Load().Select("MYINVENTORYLISTNAME = 'Again " + unique + "'").Single()["MYINVENTORYFABRICFABRICID"].ToString());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
