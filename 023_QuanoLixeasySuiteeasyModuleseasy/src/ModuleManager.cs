@@ -2073,7 +2073,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 chartView.currentLinksView.dataTable = null;
 
-                                chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                                chartView.currentLinksView.ApplyFilter(chartView.currentLinksView.CurrentParentID);
                             }
                             blnReturnValue = true;
                         }
@@ -2116,7 +2116,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 chartView.currentLinksView.dataTable = null;
 
-                                chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                                chartView.currentLinksView.ApplyFilter(chartView.currentLinksView.CurrentParentID);
                             }
                         }
                     }
@@ -3012,7 +3012,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         if ((chartView != null) && (chartView.currentLinksView != null))
                         {
                             chartView.currentLinksView.dataTable = null;
-                            chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                            // The category or keyword the chart shows, picked in its list since it opened (the chart's
+                            // own id is the one it opened on), as easyEmbFile's ModuleManager does.
+                            chartView.currentLinksView.ApplyFilter(chartView.currentLinksView.CurrentParentID);
                         }
 
                         // An open fabric form takes in its fabric as stored (the Fabrics table's Save): the fields

@@ -2587,6 +2587,27 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AKeywordChartSwitchedToAnotherKeywordShowsThatOnesFabricsAfterAFormsSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Keyword, opened on Floral, switched to Solid; a fabric saved with Solid by its form.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Solid";
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Sole " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/sole";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Solid"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// The chart shows Solid's fabrics, the new one with them.
+				Assert.NotNull(chart.currentLinksView.FindPanel(form.currentID));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
