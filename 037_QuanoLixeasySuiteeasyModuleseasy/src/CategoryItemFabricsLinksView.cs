@@ -88,7 +88,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
         /// <summary>
         /// One panel per fabric linked to the current category item in this module. The links are
         /// read from the controller's link table, so links added or removed since the last save
-        /// show at once; the fabrics table itself is read once and reused.
+        /// show at once, and read anew while it holds none, so links a fabric's form stored show
+        /// too; the fabrics table itself is read once and reused.
         /// </summary>
         public void LoadFabrics()
         {
@@ -102,6 +103,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
             DataTable linksTable = null;
             if (linksController != null)
             {
+                linksController.InitializeDataTable();
                 linksTable = linksController.currentDataTable;
             }
 

@@ -2608,6 +2608,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void AnOpenCategoryChartShowsAFabricItsFormFiledUnderTheCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Category on Batiks; a fabric saved in Batiks by its form.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Ray " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/ray";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.NotNull(chart.currentLinksView.FindPanel(form.currentID));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
