@@ -185,7 +185,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             bool isSuccessful = false;
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
             // The data layer takes module, fabric, then keyword, which is the reverse of this
-            // method's keyword-then-fabric order; keep them aligned when editing.
+            // method's keyword-then-fabric order; keep them aligned when editing. The links are read
+            // anew first, as for Add, so one a fabric's form stored since is the one taken away.
+            InitializeDataTable();
             isSuccessful = moduleItemKeywords.Remove(currentDataTable, 
                 currentModuleID, fabricID, keywordID);
             moduleItemKeywords = null;

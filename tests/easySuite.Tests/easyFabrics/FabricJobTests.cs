@@ -2627,6 +2627,33 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartsDeleteTakesAwayAKeywordAFabricsFormGaveSinceItOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Keyword open on Floral; then a fabric saved with Floral by its form.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Squid " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/squid";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Its tile clicked, the panel's Delete, Yes; File > Save All: no live Floral link is left.
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel(form.currentID), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
