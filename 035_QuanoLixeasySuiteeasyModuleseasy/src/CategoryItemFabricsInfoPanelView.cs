@@ -433,9 +433,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 SetDirtyFlags(true);
                 if (this.currentLinksView != null)
                 {
-                    // The links are reloaded at this panel's width and the links view's current
-                    // height.
-                    currentLinksView.Reload(this.Width, this.currentLinksView.Height);
+                    // The links are reloaded in the links view as it stands: Reload(width, height) takes
+                    // its height for the chart's and shrank it to nothing.
+                    currentLinksView.Reload();
                 }
             }
 

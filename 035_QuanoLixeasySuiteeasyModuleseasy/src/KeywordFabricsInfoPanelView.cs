@@ -517,9 +517,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
                 if (currentLinksView != null)
                 {
-                    // The links view is reloaded at this panel's width and keeps its own current
-                    // height.
-                    currentLinksView.Reload(this.Width,currentLinksView.Height);
+                    // The links view is reloaded as it stands: Reload(width, height) takes its height
+                    // for the chart's and shrank it to nothing.
+                    currentLinksView.Reload();
                 }
             }
             // update the menus

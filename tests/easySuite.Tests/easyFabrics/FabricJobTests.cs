@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -2651,6 +2652,44 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void TheKeywordAndCategoryChartsKeepShowingTheirOtherFabricsAfterADelete()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two fabrics saved in Batiks with Floral; View Fabrics By Keyword (Floral) and By Category (Batiks).
+				foreach (string name in new[] { "Reef Crab " + unique, "Reef Dory " + unique })
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = name;
+					form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+					form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView categoryChart = module.openChartsManager.currentChart;
+				categoryChart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+
+				// On each, the first fabric's tile clicked, Delete, Yes: the second's tile still shows in the chart, which keeps its size.
+				foreach (IChartView chart in new[] { keywordChart, categoryChart })
+				{
+					Rectangle bounds = chart.currentLinksView.Bounds;
+					chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Reef Crab " + unique), EventArgs.Empty);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					Assert.Equal(bounds, chart.currentLinksView.Bounds);
+					Assert.NotNull(chart.currentLinksView.FindPanel("Reef Dory " + unique));
+				}
+				Assert.Equal(0, driver.Pending);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
