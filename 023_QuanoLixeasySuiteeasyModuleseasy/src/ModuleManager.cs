@@ -1053,8 +1053,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                     if (this.openChartsManager.currentChart != null)
                     {
                         // Save follows the chart's form when the chart has one, and otherwise the
-                        // chart's own dirty flag or its links view's (an inventory or wish-list
-                        // entry edited in the links view), as the first commit's modules do.
+                        // chart's own dirty flag, its grid's (a table's Tools > Delete Row) or its
+                        // links view's (an inventory or wish-list entry edited in the links view),
+                        // as the first commit's modules do.
                         if (this.openChartsManager.currentChart.currentForm != null)
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.currentForm.IsDirty;
@@ -1062,6 +1063,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         else
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.IsDirty;
+                            if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentGrid != null)
+                            {
+                                blnEnableFileSave = this.openChartsManager.currentChart.currentGrid.IsDirty;
+                            }
                             if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentLinksView != null)
                             {
                                 blnEnableFileSave = this.openChartsManager.currentChart.currentLinksView.IsDirty;
@@ -2040,8 +2045,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             int CategoryItemID = this.openChartsManager.GetCategoryID("FABRICS");
 
                             // The form's ticks, saved or not, are set again after the reload (as ReloadCategoryItemsInOpenCharts
-                            // and ReloadKeywordsInOpenCharts do), each category tick the user has not changed takes the link as
-                            // stored, and the form stays as changed as it was.
+                            // and ReloadKeywordsInOpenCharts do), each tick the user has not changed takes the link as stored, and
+                            // the form stays as changed as it was.
                             bool isDirty = chartView.currentForm.IsDirty;
                             ReloadKeepingTicks(chartView.currentForm.checkedListBoxFabricCategoryItems, delegate
                             {
@@ -2056,6 +2061,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords);
                             });
                             chartView.currentForm.TakeInSavedCategoryItems();
+                            chartView.currentForm.TakeInSavedKeywords();
                             chartView.currentForm.IsDirty = isDirty;
 
                             blnReturnValue = true;
@@ -2067,7 +2073,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 chartView.currentLinksView.dataTable = null;
 
-                                chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                                chartView.currentLinksView.ApplyFilter(chartView.currentLinksView.CurrentParentID);
                             }
                             blnReturnValue = true;
                         }
@@ -2110,7 +2116,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             {
                                 chartView.currentLinksView.dataTable = null;
 
-                                chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                                chartView.currentLinksView.ApplyFilter(chartView.currentLinksView.CurrentParentID);
                             }
                         }
                     }
@@ -2843,7 +2849,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         {
                             if (chartView.CurrentChartType == IChartView.ChartTypes.Fabric)
                             {
-                                // The form's ticks, saved or not, are set again after the reload, and it stays as
+                                // The form's ticks, saved or not, are set again after the reload, then each tick the user
+                                // has not changed takes the link as stored (View Fabrics By Keyword's Save), and it stays as
                                 // changed as it was.
                                 bool isDirty = chartView.currentForm.IsDirty;
                                 ReloadKeepingTicks(chartView.currentForm.checkedListBoxFabricKeywords, delegate
@@ -2859,6 +2866,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                                     }
                                     chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxFabricKeywords, chartView.currentForm.keywordsDataTable);
                                 });
+                                chartView.currentForm.TakeInSavedKeywords();
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.Refresh();
                             }
@@ -3004,14 +3012,27 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         if ((chartView != null) && (chartView.currentLinksView != null))
                         {
                             chartView.currentLinksView.dataTable = null;
-                            chartView.currentLinksView.ApplyFilter(chartView.currentID);
+                            // The category or keyword the chart shows, picked in its list since it opened (the chart's
+                            // own id is the one it opened on), as easyEmbFile's ModuleManager does.
+                            chartView.currentLinksView.ApplyFilter(chartView.currentLinksView.CurrentParentID);
                         }
 
                         // An open fabric form takes in its fabric as stored (the Fabrics table's Save): the fields
-                        // the user has not changed show the stored values, and its Save keeps them.
+                        // the user has not changed show the stored values, and its Save keeps them. A fabric stored
+                        // deleted (the table's Delete Row saved) closes its form without the save question, as
+                        // CloseDeletedCharts does for the panel's Delete.
                         if ((chartView != null) && (chartView.CurrentChartType == IChartView.ChartTypes.Fabric) && (chartView.currentForm != null))
                         {
-                            chartView.currentForm.TakeInSavedData();
+                            DataRow savedDataRow = new Fabrics().Find(chartView.currentForm.currentID);
+                            if ((savedDataRow != null) && Convert.ToBoolean(savedDataRow[new Fabrics().FIELD_FABRICISDELETED].ToString()))
+                            {
+                                chartView.isDeleting = true;
+                                ((Form)chartView).Close();
+                            }
+                            else
+                            {
+                                chartView.currentForm.TakeInSavedData();
+                            }
                         }
 
                         // The Fabrics table, unless it sends this reload itself, takes in the fabrics as stored

@@ -1943,6 +1943,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                     // the top of the tree (LineDatagridController.Add).
                     if (fabricCategoryItemID == 0)
                         fabricCategoryItemID = GetCategoryItem(categoryID, lineName, 0);
+                    // A shipped line has no folder: it gets its maker's and its own, as AddLine gives a new line.
+                    if (fabricCategoryItemID == 0)
+                    {
+                        string lineParentName = string.IsNullOrEmpty(parentLineName) ? manufacturerName : parentLineName;
+                        AddCategoryItem(manufacturerName, "", CATEGORYNAME_FABRICS);
+                        AddCategoryItem(lineName, lineParentName, CATEGORYNAME_FABRICS);
+                        fabricCategoryItemID = GetCategoryItem(categoryID, lineName, GetCategoryItem(categoryID, lineParentName));
+                    }
                     // When the fabric add fails, fabricID stays 0. The link is still attempted,
                     // and its result replaces the add result.
                     returnValue = AddModuleItemCategoryItem(fabricID, fabricCategoryItemID);
@@ -2001,7 +2009,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
         }
 
         /// <summary>
-        /// Finds a fabric by name only, which matches the name-only uniqueness used by AddFabric.
+        /// Finds a fabric by name only, which matches the name-only uniqueness used by AddFabric. A
+        /// live fabric of the name is taken before a deleted one; a deleted one only when no live one
+        /// has the name.
         /// </summary>
         private int getFabricID(string fabricName)
         {
@@ -2011,7 +2021,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             if (fabricsDataTable == null)
                 fabricsDataTable = fabricsDAO.Load();
 
-            fabric = fabricsDAO.Find(fabricsDataTable, fabricName);
+            fabric = fabricsDAO.Find(new DataView(fabricsDataTable, "Convert(" + fabricsDAO.FIELD_FABRICISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), fabricName)
+                ?? fabricsDAO.Find(fabricsDataTable, fabricName);
             if (fabric != null)
             {
                 returnValue = Convert.ToInt32(fabric[fabricsDAO.FIELD_FABRICID].ToString());

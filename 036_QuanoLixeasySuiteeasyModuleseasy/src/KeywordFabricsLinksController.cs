@@ -83,9 +83,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         /// </summary>
         public override void InitializeDataTable()
         {
-            // The keyword table is loaded only on first use. Add and Delete here use
-            // currentDataTable directly, so this must run before them.
-            if (currentDataTable == null)
+            // The keyword table is loaded anew while none of its rows is changed, so a link a fabric's
+            // form stored since is the one Add finds. Add and Delete here use currentDataTable
+            // directly, so this must run before them.
+            if (currentDataTable == null || currentDataTable.GetChanges() == null)
             {
                 ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
                 currentDataTable = moduleItemKeywords.Load();
@@ -135,7 +136,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
             // This writes the table held in currentDataTable, which this controller only gets from
             // InitializeDataTable. The links saved are accepted, as the DAO leaves that to its
-            // caller, so a later Save does not send them again.
+            // caller, so a later Save does not send them again. Each link added here takes its id
+            // now, past one a fabric's form stored since the Add.
+            foreach (DataRow dataRow in currentDataTable.Select("", "", DataViewRowState.Added))
+                dataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDID] = moduleItemKeywords.GetNextID();
             isSuccessful = moduleItemKeywords.Save(currentDataTable);
             currentDataTable.AcceptChanges();
             moduleItemKeywords = null;
@@ -157,8 +161,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             bool isSuccessful = false;
             ModuleItemKeywords moduleItemKeywords = addedModuleItemKeywords;
             // A keyword link is keyed by keyword, module and fabric, so the same keyword can be
-            // linked to items in other modules.
-            isSuccessful = moduleItemKeywords.Add(currentDataTable, keywordID, currentModuleID, fabricID);
+            // linked to items in other modules. A fabric the keyword has on a live link keeps that
+            // one: nothing is added.
+            InitializeDataTable();
+            if (currentDataTable.Select("Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEID + ", 'System.Int32') = " + currentModuleID + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEITEMID + ", 'System.Int32') = " + fabricID
+                + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false").Length == 0)
+            {
+                isSuccessful = moduleItemKeywords.Add(currentDataTable, keywordID, currentModuleID, fabricID);
+            }
             moduleItemKeywords = null;
             return isSuccessful;
         }  // Add
@@ -175,7 +185,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             bool isSuccessful = false;
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
             // The data layer takes module, fabric, then keyword, which is the reverse of this
-            // method's keyword-then-fabric order; keep them aligned when editing.
+            // method's keyword-then-fabric order; keep them aligned when editing. The links are read
+            // anew first, as for Add, so one a fabric's form stored since is the one taken away.
+            InitializeDataTable();
             isSuccessful = moduleItemKeywords.Remove(currentDataTable, 
                 currentModuleID, fabricID, keywordID);
             moduleItemKeywords = null;

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -2353,6 +2354,342 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.All(ids, id => Assert.Single(new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false")));
+			});
+		}
+
+		[Fact]
+		public void AnOpenFabricFormTicksTheKeywordTheKeywordChartGaveItAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			run((suite, module, driver) =>
+			{
+				// A fabric saved in Cottons; its form open with Solid ticked, not saved.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Coral " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/coral";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				CheckedListBox keywords = form.checkedListBoxFabricKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf("Solid"), true);
+
+				// View Fabrics By Keyword gives it Floral, File > Save: the form shows Floral beside its own Solid.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new object[] { "Floral", "Solid" }, keywords.CheckedItems.Cast<object>());
+
+				// File > Save All stores the form with both.
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
+			});
+		}
+
+		[Fact]
+		public void AFabricAddedOnTheKeywordAndCategoryChartsWhereItStandsKeepsOneLinkThatItsFormsUntickTakesAway()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Keyword (Floral) and By Category (Batiks) open; then a fabric saved with Floral and Batiks by its form.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView categoryChart = module.openChartsManager.currentChart;
+				categoryChart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				string name = "Reef Kelp " + unique;
+				form.textBoxName.Text = name;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/kelp";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Each chart's Add of the fabric, File > Save All: one live link each.
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				keywordChart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+				categoryChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Func<string> links = () => new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.Equal("1,1", links());
+
+				// The form's untick of both and File > Save leave it none.
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), false);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links());
+			});
+		}
+
+		[Fact]
+		public void AFabricImportedOntoAShippedLineIsFiledUnderTheLinesFolderInItsMakersAndShownInTheTree()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > Import of a fabric onto each shipped line.
+				string file = Path.Combine(fixture.Root, "shipped-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Riverbend Mills,Island Batiks,Island Coral " + unique + ",1,Yards,,,Shipped " + unique + ",,\r\n"
+					+ "Northwind Textiles,Meadow Solids,Meadow Rust " + unique + ",1,Yards,,,Shipped " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				module.ClearAvailablePanelTables();
+				module.UpdateAvailablePanel();
+
+				// Each is in the tree under its maker's folder and its line's.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				foreach (string[] fabric in new[] { new[] { "Riverbend Mills", "Island Batiks", "Island Coral " + unique }, new[] { "Northwind Textiles", "Meadow Solids", "Meadow Rust " + unique } })
+				{
+					TreeNode line = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == fabric[0]).Nodes.Cast<TreeNode>().Single(n => n.Text == fabric[1]);
+					Assert.Single(line.Nodes.Cast<TreeNode>(), n => n.Text == fabric[2]);
+				}
+			});
+		}
+
+		[Fact]
+		public void LinksAddedOnTheCategoryAndKeywordChartsAndSavedAfterAFormsSaveAreStoredBesideTheFormsLinks()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<string, IChartView> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return module.openChartsManager.currentChart;
+				};
+				int tang = saved("Reef Tang " + unique).currentForm.currentID;
+				// View Fabrics By Keyword (Floral) and By Category (Batiks) open; another fabric saved, its form left open.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView categoryChart = module.openChartsManager.currentChart;
+				categoryChart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				var form = saved("Reef Goby " + unique).currentForm;
+
+				// Each chart's Add of the first fabric, not saved; the form's Floral and Batiks, File > Save; then File > Save All.
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = "Reef Tang " + unique; DialogDriver.Press(v, "OK"); });
+				keywordChart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = "Reef Tang " + unique; DialogDriver.Press(v, "OK"); });
+				categoryChart.currentInfoPanelView.buttonAdd.PerformClick();
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(new[] { tang, form.currentID }, id => Assert.Equal("1,1",
+					new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(5, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length));
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteRowInATableLightsFileSaveWhichStoresTheDelete()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Lines: a line of Riverbend Mills added, File > Save; its row, Tools > Delete Row, Yes, File > Save.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesLines.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Riverbend Mills";
+				driver.On<LineAddEditItemView>(v => { v.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills"; v.textBoxName.Text = "Tide " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["LINENAME"].ToString() == "Tide " + unique), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new Lines().Load().Select("LINENAME = 'Tide " + unique + "'").Single()["LINEISDELETED"]));
+			});
+		}
+
+		[Fact]
+		public void AFabricDeletedByTheFabricsTablesDeleteRowClosesItsChangedFormUnsavedAndStaysDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				// A fabric saved on Island Batiks, its form left open and changed.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				string name = "Reef Perch " + unique;
+				record.currentForm.textBoxName.Text = name;
+				record.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/perch";
+				record.currentForm.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				record.currentForm.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				record.currentForm.checkedListBoxFabricCategoryItems.SetItemChecked(record.currentForm.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				record.currentForm.textBoxDescription.Text = "Gone " + unique;
+				int id = record.currentForm.currentID;
+
+				// Tools > System Tables > Fabrics: its row, Tools > Delete Row, Yes, File > Save: the form closes without a question.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				table.currentGrid.unselectAllRows();
+				table.currentGrid.CurrentCell = new DataGridCell(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == name), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(record.IsDisposed);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow saved = new Fabrics().Find(id);
+				Assert.Equal("True,", Convert.ToBoolean(saved["FABRICISDELETED"]) + "," + saved["FABRICDESCRIPTION"]);
+			});
+		}
+
+		[Fact]
+		public void AFabricAddedAgainUnderTheNameOfADeletedOneIsTheOneAnImportedInventoryEntryIsOf()
+		{
+			run((suite, module, driver) =>
+			{
+				// A fabric saved, deleted by Tools > Delete Fabric, and saved again under its name by File > New.
+				string name = "Reef Eel " + unique;
+				Func<int> saved = () =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var f = module.openChartsManager.currentChart.currentForm;
+					f.textBoxName.Text = name;
+					f.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/eel";
+					f.checkedListBoxFabricCategoryItems.SetItemChecked(f.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return f.currentID;
+				};
+				saved();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cottons").Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteFabric.PerformClick();
+				int id = saved();
+
+				// File > Import of a My Inventory row of the name: the entry is the new fabric's.
+				string file = Path.Combine(fixture.Root, "again-" + unique + ".csv");
+				File.WriteAllText(file, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Northwind Textiles,Meadow Solids," + name + ",4,Yards,,,Again " + unique + ",,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(file, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(id.ToString(), new MyInventoryFabrics().Load().Select("MYINVENTORYLISTNAME = 'Again " + unique + "'").Single()["MYINVENTORYFABRICFABRICID"].ToString());
+			});
+		}
+
+		[Fact]
+		public void AKeywordChartSwitchedToAnotherKeywordShowsThatOnesFabricsAfterAFormsSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Keyword, opened on Floral, switched to Solid; a fabric saved with Solid by its form.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Solid";
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Sole " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/sole";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Solid"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// The chart shows Solid's fabrics, the new one with them.
+				Assert.NotNull(chart.currentLinksView.FindPanel(form.currentID));
+			});
+		}
+
+		[Fact]
+		public void AnOpenCategoryChartShowsAFabricItsFormFiledUnderTheCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Category on Batiks; a fabric saved in Batiks by its form.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Ray " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/ray";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.NotNull(chart.currentLinksView.FindPanel(form.currentID));
+			});
+		}
+
+		[Fact]
+		public void TheKeywordChartsDeleteTakesAwayAKeywordAFabricsFormGaveSinceItOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Keyword open on Floral; then a fabric saved with Floral by its form.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Squid " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/squid";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Its tile clicked, the panel's Delete, Yes; File > Save All: no live Floral link is left.
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel(form.currentID), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void TheKeywordAndCategoryChartsKeepShowingTheirOtherFabricsAfterADelete()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two fabrics saved in Batiks with Floral; View Fabrics By Keyword (Floral) and By Category (Batiks).
+				foreach (string name in new[] { "Reef Crab " + unique, "Reef Dory " + unique })
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = name;
+					form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+					form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView categoryChart = module.openChartsManager.currentChart;
+				categoryChart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+
+				// On each, the first fabric's tile clicked, Delete, Yes: the second's tile still shows in the chart, which keeps its size.
+				foreach (IChartView chart in new[] { keywordChart, categoryChart })
+				{
+					Rectangle bounds = chart.currentLinksView.Bounds;
+					chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Reef Crab " + unique), EventArgs.Empty);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					Assert.Equal(bounds, chart.currentLinksView.Bounds);
+					Assert.NotNull(chart.currentLinksView.FindPanel("Reef Dory " + unique));
+				}
+				Assert.Equal(0, driver.Pending);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
 
