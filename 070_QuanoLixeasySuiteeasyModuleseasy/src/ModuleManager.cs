@@ -23,6 +23,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoManag
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChartsController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.PanelView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
@@ -2970,12 +2971,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                 chartView.currentForm.TakeInSavedData();
                             }
 
-                            // The QuiltPatterns table, unless it sends this reload itself, takes in the patterns as
-                            // stored (a pattern form's Save, a delete): each row takes the stored values of the
-                            // columns it has not changed itself, a row not changed stays so, and the table stays as
-                            // changed as it was, so its Save no longer writes older values back.
-                            if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPatternsChart && chartView.currentGrid != null
-                                && chartView.currentGrid.CurrentDataView != currentDataView)
+                            // The QuiltPatterns table, View QuiltPatterns By Category and By Keyword (one pattern grid),
+                            // unless one sends this reload itself, take in the patterns as stored (a pattern form's or
+                            // another chart's Save, a delete): each row takes the stored values of the columns it has not
+                            // changed itself, and the stored row becomes the one it changed them from, a row not changed
+                            // stays so, a pattern stored since is added, and the chart stays as changed as it was, so its
+                            // Save writes only its own changes; the category and keyword charts show the patterns linked now.
+                            if (chartView.currentGrid is QuiltPatternDatagridView && chartView.currentGrid.CurrentDataView != currentDataView)
                             {
                                 QuiltPatterns quiltPatternsDAO = new QuiltPatterns();
                                 DataTable savedDataTable = quiltPatternsDAO.Load();
@@ -2984,24 +2986,42 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                 {
                                     DataRow savedDataRow = quiltPatternsDAO.Find(savedDataTable, Convert.ToInt32(dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNID].ToString()));
                                     bool isChanged = dataRow.RowState == DataRowState.Modified;
+                                    object[] values = dataRow.ItemArray;
+                                    List<string> changedFieldNames = new List<string>();
                                     foreach (string fieldName in new string[] { quiltPatternsDAO.FIELD_QUILTPATTERNMANUFACTURERID, quiltPatternsDAO.FIELD_QUILTPATTERNNAME,
                                         quiltPatternsDAO.FIELD_QUILTPATTERNURL, quiltPatternsDAO.FIELD_QUILTPATTERNDESCRIPTION, quiltPatternsDAO.FIELD_QUILTPATTERNRATINGID,
                                         quiltPatternsDAO.FIELD_QUILTPATTERNIMAGEFILENAME, quiltPatternsDAO.FIELD_QUILTPATTERNEMBEDDEDIMAGE, quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED })
                                     {
-                                        if (savedDataRow != null && (!isChanged || dataRow[fieldName, DataRowVersion.Original].Equals(dataRow[fieldName])))
+                                        if (isChanged && !dataRow[fieldName, DataRowVersion.Original].Equals(dataRow[fieldName]))
+                                        {
+                                            changedFieldNames.Add(fieldName);
+                                        }
+                                        if (savedDataRow != null)
                                         {
                                             dataRow[fieldName] = savedDataRow[fieldName];
                                         }
                                     }
-                                    if (savedDataRow == null && (!isChanged || dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED, DataRowVersion.Original].Equals(dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED])))
+                                    if (savedDataRow == null && !changedFieldNames.Contains(quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED))
                                     {
                                         // A pattern no longer stored (one the user added, deleted since) is deleted here too.
                                         dataRow[quiltPatternsDAO.FIELD_QUILTPATTERNISDELETED] = true;
                                     }
-                                    if (!isChanged)
+                                    dataRow.AcceptChanges();
+                                    foreach (string fieldName in changedFieldNames)
                                     {
-                                        dataRow.AcceptChanges();
+                                        dataRow[fieldName] = values[dataRow.Table.Columns[fieldName].Ordinal];
                                     }
+                                }
+                                foreach (DataRow savedDataRow in savedDataTable.Rows)
+                                {
+                                    if (quiltPatternsDAO.Find(chartView.currentGrid.dataTable, Convert.ToInt32(savedDataRow[quiltPatternsDAO.FIELD_QUILTPATTERNID].ToString())) == null)
+                                    {
+                                        chartView.currentGrid.dataTable.ImportRow(savedDataRow);
+                                    }
+                                }
+                                if (chartView.CurrentChartType != IChartView.ChartTypes.QuiltPatternsChart)
+                                {
+                                    chartView.currentInfoPanelView.comboBox_SelectedIndexChanged(this, EventArgs.Empty);
                                 }
                                 chartView.currentGrid.IsDirty = isDirty;
                                 quiltPatternsDAO = null;

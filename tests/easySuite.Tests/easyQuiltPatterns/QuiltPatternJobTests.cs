@@ -1139,6 +1139,48 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void TheCategoryChartShowsWhatPatternFormsStoredAndItsSaveStoresItsOwnEditBesideIt()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView record = newPattern(module, "Anvil " + unique);
+				click(module.viewMenuUtility.menuItemViewQuiltPatternsByCategory);
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "My Quilt Patterns";
+				IDatagridView grid = byCategory.currentGrid;
+				Func<string, int> rowOf = name => grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == name);
+
+				// The chart's own edit, not saved: a website typed into Anvil's cell.
+				string url = "http://127.0.0.1:8790/q15/" + unique;
+				DataGridColumnStyle website = grid.dgTableStyle.GridColumnStyles["QUILTPATTERNURL"];
+				((DataGrid)grid).CurrentCell = new DataGridCell(rowOf("Anvil " + unique), grid.dgTableStyle.GridColumnStyles.IndexOf(website));
+				((DataGrid)grid).BeginEdit(website, rowOf("Anvil " + unique));
+				((DataGrid)grid).Controls.OfType<TextBox>().Single(box => box.Visible).Text = url;
+				((DataGrid)grid).CurrentCell = new DataGridCell(0, 1);
+
+				// Anvil's form stores two descriptions, one after the other, and a new pattern is filed under My Quilt Patterns.
+				foreach (string description in new[] { "Points " + unique, "Four points " + unique })
+				{
+					record.Activate();
+					Application.DoEvents();
+					record.currentForm.textBoxDescription.Text = description;
+					click(module.fileMenuUtility.menuItemFileSave);
+				}
+				newPattern(module, "Basket " + unique);
+
+				// The chart shows both and keeps its website; its Save stores the website beside the form's description.
+				byCategory.Activate();
+				Application.DoEvents();
+				Assert.Equal("Four points " + unique, grid.CurrentDataView[rowOf("Anvil " + unique)]["QUILTPATTERNDESCRIPTION"].ToString());
+				Assert.NotEqual(-1, rowOf("Basket " + unique));
+				click(module.fileMenuUtility.menuItemFileSave);
+				DataRow saved = new QuiltPatterns().Find(record.currentForm.currentID);
+				Assert.Equal(url, saved["QUILTPATTERNURL"].ToString());
+				Assert.Equal("Four points " + unique, saved["QUILTPATTERNDESCRIPTION"].ToString());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
@@ -1189,6 +1231,19 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			click(module.fileMenuUtility.menuItemFileSave);
 			Assert.Equal(0, driver.Pending);
 			return chart.currentForm.currentID;
+		}
+
+		/// <summary>
+		/// A pattern added by File > New under the name, filed under My Quilt Patterns and saved; its form stays open.
+		/// </summary>
+		private static IChartView newPattern(easyQuiltPattern module, string name)
+		{
+			click(module.fileMenuUtility.menuItemFileNew);
+			IChartView chart = module.openChartsManager.currentChart;
+			chart.currentForm.textBoxName.Text = name;
+			chart.currentForm.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("My Quilt Patterns"), true);
+			click(module.fileMenuUtility.menuItemFileSave);
+			return chart;
 		}
 
 		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
