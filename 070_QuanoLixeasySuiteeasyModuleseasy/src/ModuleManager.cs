@@ -2968,7 +2968,17 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                             // the user has not changed show the stored values, and its Save keeps them.
                             if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern && chartView.currentForm != null)
                             {
+                                DataRow loadedDataRow = chartView.currentForm.currentDataRow;
                                 chartView.currentForm.TakeInSavedData();
+                                // A pattern stored deleted since (a table's Delete Row and Save) closes its form
+                                // without the save prompt, as Tools > Delete QuiltPattern's does (CloseDeletedCharts).
+                                string isDeletedFieldName = new QuiltPatterns().FIELD_QUILTPATTERNISDELETED;
+                                if (loadedDataRow != null && !Convert.ToBoolean(loadedDataRow[isDeletedFieldName].ToString())
+                                    && Convert.ToBoolean(chartView.currentForm.currentDataRow[isDeletedFieldName].ToString()))
+                                {
+                                    chartView.isDeleting = true;
+                                    ((Form)chartView).Close();
+                                }
                             }
 
                             // The QuiltPatterns table, View QuiltPatterns By Category and By Keyword (one pattern grid),

@@ -1181,6 +1181,30 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void APatternDeletedInTheQuiltPatternsTableClosesItsChangedFormUnsavedAtTheTablesSave()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView record = newPattern(module, "Cabin " + unique);
+				int id = record.currentForm.currentID;
+				record.currentForm.textBoxDescription.Text = "Gone " + unique;
+
+				// The QuiltPatterns table's Delete of the pattern, Yes, File > Save: the form closes asking nothing.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				((DataGrid)table.currentGrid).CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Cabin " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentInfoPanelView.buttonDelete.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.True(record.IsDisposed);
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				DataRow saved = new QuiltPatterns().Find(id);
+				Assert.True(Convert.ToBoolean(saved["QUILTPATTERNISDELETED"]));
+				Assert.NotEqual("Gone " + unique, saved["QUILTPATTERNDESCRIPTION"].ToString());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
