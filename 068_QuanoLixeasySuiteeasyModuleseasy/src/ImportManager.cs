@@ -776,14 +776,17 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 
 			CategoryItems categoryItems = new CategoryItems();
 			ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+			ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 			QuiltPatterns quiltPatterns = new QuiltPatterns();
 
 			categoryItemsDataTable = categoryItems.LoadByModule(currentModuleID);
 			moduleItemCategoryItemsDataTable = moduleItemCategoryItems.LoadByModule(currentModuleID);
+			moduleItemKeywordsDataTable = moduleItemKeywords.LoadByModule(currentModuleID);
 			quiltPatternsDataTable = quiltPatterns.Load();
 
 			categoryItems = null;
 			moduleItemCategoryItems = null;
+			moduleItemKeywords = null;
 			quiltPatterns = null;
 
 			valid = true;
@@ -1484,7 +1487,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 				valid = saveCategoryItems();
 				if (valid)
 				{
-					valid = saveModuleItemCategoryItems();
+					valid = saveModuleItemCategoryItems() && saveKeywords();
 					if (valid)
 					{
 						valid = saveRatings();
@@ -1569,6 +1572,28 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 			}
 
 			moduleItemCategoryItems = null;
+
+			return valid;
+		}
+
+		/// <summary>
+		/// The keywords the rows name (linked to the module as they are stored), then the links of
+		/// the rows' patterns to them.
+		/// </summary>
+		private bool saveKeywords()
+		{
+			bool valid = false;
+
+			UpdateProgressBar("Saving Keywords ... ");
+
+			Keywords keywords = new Keywords();
+			ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+
+			valid = ((keywordsDataTable == null) || keywords.Save(keywordsDataTable))
+				&& ((moduleItemKeywordsDataTable == null) || moduleItemKeywords.Save(moduleItemKeywordsDataTable));
+
+			keywords = null;
+			moduleItemKeywords = null;
 
 			return valid;
 		}
@@ -1926,7 +1951,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 				valid = saveCategoryItems();
 				if (valid)
 				{
-					valid = saveModuleItemCategoryItems();
+					valid = saveModuleItemCategoryItems() && saveKeywords();
 					if (valid)
 					{
 						valid = saveRatings();
@@ -2052,13 +2077,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 		}
 
 		/// <summary>
-		/// Always returns true. An existing pattern and keyword pair is not added twice.
+		/// Always returns true. An existing pattern and keyword pair is not added twice, nor a pair
+		/// with no keyword (a row whose keyword is empty).
 		/// </summary>
 		public bool AddModuleItemKeyword(int moduleItemID, int keywordID)
 		{
 			bool valid = false;
 
-			if (!ModuleItemKeywordExists(moduleItemID, keywordID))
+			if ((keywordID > 0) && !ModuleItemKeywordExists(moduleItemID, keywordID))
 			{
 				ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 				moduleItemKeywords.Add(moduleItemKeywordsDataTable, keywordID, currentModuleID, moduleItemID);

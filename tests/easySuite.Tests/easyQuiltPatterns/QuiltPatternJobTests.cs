@@ -1205,6 +1205,42 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void FileImportStoresTheRowsKeywordOnceAndLinksEachRowsPatternToIt()
+		{
+			string keyword = "Imported KW " + unique;
+			string[] names = { "Star " + unique, "Rose " + unique, "Plain " + unique };
+			string import = Path.Combine(fixture.Root, "keyword-" + unique + ".csv");
+			File.WriteAllLines(import, new[] { header() }.Concat(names.Select((name, i) =>
+			{
+				string[] row = Enumerable.Repeat("", 40).ToArray();
+				row[0] = "1"; row[3] = name; row[8] = "Patchwork Press"; row[19] = "Twin"; row[24] = "Box " + unique; row[26] = "1";
+				row[29] = (i < 2) ? keyword : ""; row[30] = "Traditional Blocks"; row[34] = "TRUE";
+				return string.Join(",", row);
+			})));
+
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileImport);
+				Assert.Equal(0, driver.Pending);
+
+				// The keyword is stored once in the module; the first two patterns are given it, the third, whose row names none, nothing.
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(6).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				DataTable patterns = new QuiltPatterns().Load();
+				int[] ids = names.Select(name => Convert.ToInt32(new QuiltPatterns().Find(patterns, name)["QUILTPATTERNID"])).ToArray();
+				Func<int, DataRow[]> links = id => new ModuleItemKeywords().LoadByModuleItem(6, id).Select("MODULEITEMKEYWORDISDELETED = false");
+				Assert.Equal(keywordID, Convert.ToInt32(links(ids[0]).Single()["MODULEITEMKEYWORDKEYWORDID"]));
+				Assert.Equal(keywordID, Convert.ToInt32(links(ids[1]).Single()["MODULEITEMKEYWORDKEYWORDID"]));
+				Assert.Empty(links(ids[2]));
+
+				// The pattern's form shows it ticked.
+				module.OpenChart((int)IChartView.ChartTypes.QuiltPattern, ids[1]);
+				Assert.Contains(keyword, module.openChartsManager.currentChart.currentForm.checkedListBoxQuiltPatternKeywords.CheckedItems.Cast<object>().Select(o => o.ToString()));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
