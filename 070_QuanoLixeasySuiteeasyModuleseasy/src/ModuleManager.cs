@@ -2834,11 +2834,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                             if (chartView.CurrentChartType == IChartView.ChartTypes.QuiltPattern)
                             {
                                 // The form's ticks, saved or not, are set again after the reload, a ticked
-                                // keyword by its id (as the categories'), and only they: an untick stays.
+                                // keyword by its id (as the categories'), and only they: an untick stays. Then
+                                // each tick the user has not changed takes the link as stored (File > Import's).
                                 CheckedListBox keywordsListBox = chartView.currentForm.checkedListBoxQuiltPatternKeywords;
                                 object[] checkedItems = new object[keywordsListBox.CheckedItems.Count];
                                 keywordsListBox.CheckedItems.CopyTo(checkedItems, 0);
                                 DataTable checkedItemsDataTable = chartView.currentForm.keywordsDataTable;
+                                DataTable loadedLinksDataTable = chartView.currentForm.addEditItemController.moduleItemKeywordsDataTable;
                                 bool isDirty = chartView.currentForm.IsDirty;
 
                                 chartView.currentForm.ClearListBox(chartView.currentForm.checkedListBoxQuiltPatternKeywords);
@@ -2871,6 +2873,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                                         keywordsListBox.SetItemChecked(checkedItemIndex, true);
                                     }
                                 }
+                                chartView.currentForm.TakeInSavedKeywords(loadedLinksDataTable);
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxQuiltPatternKeywords.Refresh();
                                 chartView.currentForm.Refresh();

@@ -591,9 +591,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                     if (this.currentModule != null)
                     {
                         // The available panel is cleared and rebuilt whatever result the wizard
-                        // returned.
+                        // returned, and open charts take in what the import stored.
                         this.currentModule.ClearAvailablePanelTables();
                         this.currentModule.UpdateAvailablePanel();
+                        this.currentModule.ReloadCategoryItemsInOpenCharts();
+                        this.currentModule.ReloadQuiltPatternsInOpenCharts();
+                        this.currentModule.ReloadKeywordsInOpenCharts();
                     }
                 }
 

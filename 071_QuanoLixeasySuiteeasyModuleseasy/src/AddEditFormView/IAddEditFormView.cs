@@ -378,6 +378,36 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView
         }
 
         /// <summary>
+        /// As TakeInSavedCategoryItems, for the keywords after a reload of the keyword list: each keyword
+        /// the user has not ticked or unticked takes the link as stored (one File > Import gave the
+        /// record), a tick the user changed and has not saved stays.
+        /// </summary>
+        public virtual void TakeInSavedKeywords(DataTable loadedLinksDataTable)
+        {
+            bool wasDirty = IsDirty;
+            Keywords keywords = new Keywords();
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+
+            for (int i = 0; i < checkedListBoxQuiltPatternKeywords.Items.Count; i++)
+            {
+                DataRow keywordRow = keywords.Find(keywordsDataTable, commonFormatFunctions.FormatStringForSave(checkedListBoxQuiltPatternKeywords.Items[i].ToString()));
+                if ((keywordRow != null) && (addEditItemController.moduleItemKeywordsDataTable != null))
+                {
+                    string linkFilter = "Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordRow[keywords.FIELD_KEYWORDID].ToString()
+                        + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false";
+                    if (checkedListBoxQuiltPatternKeywords.GetItemChecked(i) == ((loadedLinksDataTable != null) && (loadedLinksDataTable.Select(linkFilter).Length > 0)))
+                    {
+                        checkedListBoxQuiltPatternKeywords.SetItemChecked(i, addEditItemController.moduleItemKeywordsDataTable.Select(linkFilter).Length > 0);
+                    }
+                }
+            }
+
+            keywords = null;
+            moduleItemKeywords = null;
+            IsDirty = wasDirty;
+        }
+
+        /// <summary>
         /// Ticks the keywords the record is given.
         /// </summary>
         public virtual void SetKeywordsData()

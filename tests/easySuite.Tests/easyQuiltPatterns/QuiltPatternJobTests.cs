@@ -1241,6 +1241,39 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void AnOpenPatternFormShowsWhatFileImportFiledItUnderAndItsSaveKeepsItBesideItsOwnTicks()
+		{
+			string name = "Churn Dash " + unique;
+			string keyword = "Dash KW " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "1"; row[3] = name; row[8] = "Patchwork Press"; row[19] = "Twin"; row[24] = "Tin " + unique; row[26] = "1";
+			row[29] = keyword; row[30] = "Traditional Blocks"; row[34] = "TRUE";
+			string import = Path.Combine(fixture.Root, "dash-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				// The pattern's form, filed under My Quilt Patterns, with Scrappy ticked and not saved.
+				IAddEditFormView form = newPattern(module, name).currentForm;
+				form.checkedListBoxQuiltPatternKeywords.SetItemChecked(form.checkedListBoxQuiltPatternKeywords.Items.IndexOf("Scrappy"), true);
+
+				// File > Import files it under Traditional Blocks with a keyword: the form shows both and keeps its own tick.
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileImport);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "My Quilt Patterns", "Traditional Blocks" }, form.checkedListBoxQuiltPatternCategoryItems.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+				Assert.Equal(new[] { keyword, "Scrappy" }, form.checkedListBoxQuiltPatternKeywords.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+				Assert.True(form.IsDirty);
+
+				// The form's Save keeps the import's links beside its own.
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(2, new ModuleItemCategoryItems().LoadByModuleItem(6, form.currentID).Select("MODULEITEMCATEGORYITEMISDELETED = false").Length);
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(6, form.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
