@@ -1274,6 +1274,30 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void APatternAddedInTheQuiltPatternsTableAndAPatternFormsNewPatternSavedMeanwhileAreEachStoredInTheirOwnRow()
+		{
+			run((suite, module, driver) =>
+			{
+				// The QuiltPatterns table's Add of a pattern, not saved; then a new pattern's form is saved.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Patchwork Press";
+				driver.On<QuiltPatternAddEditItemView>(d => { d.textBoxName.Text = "Table " + unique; DialogDriver.Press(d, "OK"); });
+				table.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				int formID = newPattern(module, "Form " + unique).currentForm.currentID;
+
+				// The table's Save stores its pattern in a row of its own and leaves the form's as it stored it.
+				table.Activate();
+				Application.DoEvents();
+				click(module.fileMenuUtility.menuItemFileSave);
+				DataTable stored = new QuiltPatterns().Load();
+				Assert.Equal("Form " + unique, new QuiltPatterns().Find(stored, formID)["QUILTPATTERNNAME"].ToString());
+				Assert.NotEqual(formID, Convert.ToInt32(new QuiltPatterns().Find(stored, "Table " + unique)["QUILTPATTERNID"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);

@@ -109,6 +109,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 		/// in the current table.
 		/// </summary>
 		private int nextID = 0;
+		/// <summary>
+		/// The last ID any instance handed out, so a pattern added in one chart and not yet saved
+		/// (the QuiltPatterns table's Add) and one another chart adds and saves meanwhile (a pattern
+		/// form's File > New) never take the same ID.
+		/// </summary>
+		private static int lastNextID = 0;
 		public int currentModuleID = 0;
 
 		#endregion
@@ -658,8 +664,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
 			DataRow dRow = this.currentDataTable.NewRow();
          
-			// The ID is only reserved in memory. Two instances, or two programs, can hand out the
-			// same number before either one saves.
+			// The ID is only reserved in memory. Two programs can hand out the same number before
+			// either one saves (two instances of this class can't: see lastNextID).
 			dRow[FIELD_QUILTPATTERNID] = GetNextID();
 			dRow[FIELD_QUILTPATTERNMANUFACTURERID] = manufacturerid;
 			dRow[FIELD_QUILTPATTERNNAME] = name;
@@ -802,8 +808,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
 		/// <summary>
 		/// Reads the highest existing ID only once for each instance; each later call moves on from
-		/// the last number it handed out. Rows added by other code after that first read are not
-		/// noticed.
+		/// the last number it or another instance handed out (lastNextID), or the highest stored.
 		/// </summary>
 		public int GetNextID()
 		{
@@ -815,7 +820,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 			}
 
 			UserQuiltPatterns quiltPatterns = new UserQuiltPatterns();
-			nextID = quiltPatterns.GetNextID(nextID);
+			nextID = quiltPatterns.GetNextID(Math.Max(nextID, lastNextID));
+			lastNextID = nextID;
 			quiltPatterns = null;
 
 			return nextID;
