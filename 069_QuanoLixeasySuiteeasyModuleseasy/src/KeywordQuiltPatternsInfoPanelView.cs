@@ -122,6 +122,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
             QuiltPatternDatagridView grid = currentDatagridView as QuiltPatternDatagridView;
             if (grid != null)
             {
+                // Every manufacturer's patterns show, not only those of the row the grid was on.
+                grid.CurrentParentID = 0;
                 grid.ShowQuiltPatterns(quiltPatternIDs.ToArray());
             }
 

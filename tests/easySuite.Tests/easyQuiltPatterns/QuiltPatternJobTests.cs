@@ -1298,6 +1298,24 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartListsAPatternWithNoManufacturerGivenTheKeywordByItsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				// View QuiltPatterns By Keyword on Beginner, whose patterns are Patchwork Press's (a chart brought back at a start).
+				module.OpenChart((int)IChartView.ChartTypes.KeywordQuiltPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Beginner";
+
+				// A pattern with no manufacturer given Beginner in its form shows on the chart.
+				IAddEditFormView form = newPattern(module, "Pinwheel " + unique).currentForm;
+				form.checkedListBoxQuiltPatternKeywords.SetItemChecked(form.checkedListBoxQuiltPatternKeywords.Items.IndexOf("Beginner"), true);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Contains(byKeyword.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Pinwheel " + unique);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
