@@ -1139,6 +1139,183 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void TheCategoryChartShowsWhatPatternFormsStoredAndItsSaveStoresItsOwnEditBesideIt()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView record = newPattern(module, "Anvil " + unique);
+				click(module.viewMenuUtility.menuItemViewQuiltPatternsByCategory);
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "My Quilt Patterns";
+				IDatagridView grid = byCategory.currentGrid;
+				Func<string, int> rowOf = name => grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == name);
+
+				// The chart's own edit, not saved: a website typed into Anvil's cell.
+				string url = "http://127.0.0.1:8790/q15/" + unique;
+				DataGridColumnStyle website = grid.dgTableStyle.GridColumnStyles["QUILTPATTERNURL"];
+				((DataGrid)grid).CurrentCell = new DataGridCell(rowOf("Anvil " + unique), grid.dgTableStyle.GridColumnStyles.IndexOf(website));
+				((DataGrid)grid).BeginEdit(website, rowOf("Anvil " + unique));
+				((DataGrid)grid).Controls.OfType<TextBox>().Single(box => box.Visible).Text = url;
+				((DataGrid)grid).CurrentCell = new DataGridCell(0, 1);
+
+				// Anvil's form stores two descriptions, one after the other, and a new pattern is filed under My Quilt Patterns.
+				foreach (string description in new[] { "Points " + unique, "Four points " + unique })
+				{
+					record.Activate();
+					Application.DoEvents();
+					record.currentForm.textBoxDescription.Text = description;
+					click(module.fileMenuUtility.menuItemFileSave);
+				}
+				newPattern(module, "Basket " + unique);
+
+				// The chart shows both and keeps its website; its Save stores the website beside the form's description.
+				byCategory.Activate();
+				Application.DoEvents();
+				Assert.Equal("Four points " + unique, grid.CurrentDataView[rowOf("Anvil " + unique)]["QUILTPATTERNDESCRIPTION"].ToString());
+				Assert.NotEqual(-1, rowOf("Basket " + unique));
+				click(module.fileMenuUtility.menuItemFileSave);
+				DataRow saved = new QuiltPatterns().Find(record.currentForm.currentID);
+				Assert.Equal(url, saved["QUILTPATTERNURL"].ToString());
+				Assert.Equal("Four points " + unique, saved["QUILTPATTERNDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
+		public void APatternDeletedInTheQuiltPatternsTableClosesItsChangedFormUnsavedAtTheTablesSave()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView record = newPattern(module, "Cabin " + unique);
+				int id = record.currentForm.currentID;
+				record.currentForm.textBoxDescription.Text = "Gone " + unique;
+
+				// The QuiltPatterns table's Delete of the pattern, Yes, File > Save: the form closes asking nothing.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				((DataGrid)table.currentGrid).CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Cabin " + unique);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentInfoPanelView.buttonDelete.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.True(record.IsDisposed);
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				DataRow saved = new QuiltPatterns().Find(id);
+				Assert.True(Convert.ToBoolean(saved["QUILTPATTERNISDELETED"]));
+				Assert.NotEqual("Gone " + unique, saved["QUILTPATTERNDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
+		public void FileImportStoresTheRowsKeywordOnceAndLinksEachRowsPatternToIt()
+		{
+			string keyword = "Imported KW " + unique;
+			string[] names = { "Star " + unique, "Rose " + unique, "Plain " + unique };
+			string import = Path.Combine(fixture.Root, "keyword-" + unique + ".csv");
+			File.WriteAllLines(import, new[] { header() }.Concat(names.Select((name, i) =>
+			{
+				string[] row = Enumerable.Repeat("", 40).ToArray();
+				row[0] = "1"; row[3] = name; row[8] = "Patchwork Press"; row[19] = "Twin"; row[24] = "Box " + unique; row[26] = "1";
+				row[29] = (i < 2) ? keyword : ""; row[30] = "Traditional Blocks"; row[34] = "TRUE";
+				return string.Join(",", row);
+			})));
+
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileImport);
+				Assert.Equal(0, driver.Pending);
+
+				// The keyword is stored once in the module; the first two patterns are given it, the third, whose row names none, nothing.
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(6).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				DataTable patterns = new QuiltPatterns().Load();
+				int[] ids = names.Select(name => Convert.ToInt32(new QuiltPatterns().Find(patterns, name)["QUILTPATTERNID"])).ToArray();
+				Func<int, DataRow[]> links = id => new ModuleItemKeywords().LoadByModuleItem(6, id).Select("MODULEITEMKEYWORDISDELETED = false");
+				Assert.Equal(keywordID, Convert.ToInt32(links(ids[0]).Single()["MODULEITEMKEYWORDKEYWORDID"]));
+				Assert.Equal(keywordID, Convert.ToInt32(links(ids[1]).Single()["MODULEITEMKEYWORDKEYWORDID"]));
+				Assert.Empty(links(ids[2]));
+
+				// The pattern's form shows it ticked.
+				module.OpenChart((int)IChartView.ChartTypes.QuiltPattern, ids[1]);
+				Assert.Contains(keyword, module.openChartsManager.currentChart.currentForm.checkedListBoxQuiltPatternKeywords.CheckedItems.Cast<object>().Select(o => o.ToString()));
+			});
+		}
+
+		[Fact]
+		public void AnOpenPatternFormShowsWhatFileImportFiledItUnderAndItsSaveKeepsItBesideItsOwnTicks()
+		{
+			string name = "Churn Dash " + unique;
+			string keyword = "Dash KW " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "1"; row[3] = name; row[8] = "Patchwork Press"; row[19] = "Twin"; row[24] = "Tin " + unique; row[26] = "1";
+			row[29] = keyword; row[30] = "Traditional Blocks"; row[34] = "TRUE";
+			string import = Path.Combine(fixture.Root, "dash-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				// The pattern's form, filed under My Quilt Patterns, with Scrappy ticked and not saved.
+				IAddEditFormView form = newPattern(module, name).currentForm;
+				form.checkedListBoxQuiltPatternKeywords.SetItemChecked(form.checkedListBoxQuiltPatternKeywords.Items.IndexOf("Scrappy"), true);
+
+				// File > Import files it under Traditional Blocks with a keyword: the form shows both and keeps its own tick.
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileImport);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "My Quilt Patterns", "Traditional Blocks" }, form.checkedListBoxQuiltPatternCategoryItems.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+				Assert.Equal(new[] { keyword, "Scrappy" }, form.checkedListBoxQuiltPatternKeywords.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+				Assert.True(form.IsDirty);
+
+				// The form's Save keeps the import's links beside its own.
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(2, new ModuleItemCategoryItems().LoadByModuleItem(6, form.currentID).Select("MODULEITEMCATEGORYITEMISDELETED = false").Length);
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(6, form.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
+			});
+		}
+
+		[Fact]
+		public void APatternAddedInTheQuiltPatternsTableAndAPatternFormsNewPatternSavedMeanwhileAreEachStoredInTheirOwnRow()
+		{
+			run((suite, module, driver) =>
+			{
+				// The QuiltPatterns table's Add of a pattern, not saved; then a new pattern's form is saved.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Patchwork Press";
+				driver.On<QuiltPatternAddEditItemView>(d => { d.textBoxName.Text = "Table " + unique; DialogDriver.Press(d, "OK"); });
+				table.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				int formID = newPattern(module, "Form " + unique).currentForm.currentID;
+
+				// The table's Save stores its pattern in a row of its own and leaves the form's as it stored it.
+				table.Activate();
+				Application.DoEvents();
+				click(module.fileMenuUtility.menuItemFileSave);
+				DataTable stored = new QuiltPatterns().Load();
+				Assert.Equal("Form " + unique, new QuiltPatterns().Find(stored, formID)["QUILTPATTERNNAME"].ToString());
+				Assert.NotEqual(formID, Convert.ToInt32(new QuiltPatterns().Find(stored, "Table " + unique)["QUILTPATTERNID"]));
+			});
+		}
+
+		[Fact]
+		public void TheKeywordChartListsAPatternWithNoManufacturerGivenTheKeywordByItsForm()
+		{
+			run((suite, module, driver) =>
+			{
+				// View QuiltPatterns By Keyword on Beginner, whose patterns are Patchwork Press's (a chart brought back at a start).
+				module.OpenChart((int)IChartView.ChartTypes.KeywordQuiltPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Beginner";
+
+				// A pattern with no manufacturer given Beginner in its form shows on the chart.
+				IAddEditFormView form = newPattern(module, "Pinwheel " + unique).currentForm;
+				form.checkedListBoxQuiltPatternKeywords.SetItemChecked(form.checkedListBoxQuiltPatternKeywords.Items.IndexOf("Beginner"), true);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Contains(byKeyword.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Pinwheel " + unique);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
@@ -1189,6 +1366,19 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			click(module.fileMenuUtility.menuItemFileSave);
 			Assert.Equal(0, driver.Pending);
 			return chart.currentForm.currentID;
+		}
+
+		/// <summary>
+		/// A pattern added by File > New under the name, filed under My Quilt Patterns and saved; its form stays open.
+		/// </summary>
+		private static IChartView newPattern(easyQuiltPattern module, string name)
+		{
+			click(module.fileMenuUtility.menuItemFileNew);
+			IChartView chart = module.openChartsManager.currentChart;
+			chart.currentForm.textBoxName.Text = name;
+			chart.currentForm.checkedListBoxQuiltPatternCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxQuiltPatternCategoryItems.Items.IndexOf("My Quilt Patterns"), true);
+			click(module.fileMenuUtility.menuItemFileSave);
+			return chart;
 		}
 
 		private static IEnumerable<TreeNode> nodes(TreeNodeCollection collection)
