@@ -242,10 +242,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 
                             Websites _Websites        = new Websites();
                             string selectedName     = this.listBoxWebsites.SelectedItem.ToString();
-                            // The row is found by the displayed name in websitesDataTable. If no
-                            // row matches, currentID keeps its earlier value and the preview stays
-                            // empty.
-                            DataRow _dataRow        = _Websites.Find(this.websitesDataTable, selectedName);
+                            // The row is found by the displayed name in websitesDataTable (by name
+                            // from the store while there is none) among the websites not deleted, as
+                            // the list shows them: a website deleted and added again under its name
+                            // is the one added. If no row matches, currentID keeps its earlier value
+                            // and the preview stays empty.
+                            DataRow _dataRow        = _Websites.Find(new DataView(this.websitesDataTable ?? _Websites.Load(selectedName), "Convert(" + _Websites.FIELD_WEBSITEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), selectedName);
                             string encodedImageString  = "";
 
                             if(_dataRow != null)

@@ -329,8 +329,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 					QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites websitesDAO = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites();
 					string selectedWebsitesName = listBoxWebsites.SelectedItem.ToString();
 
-					DataRow websiteDatarow = websitesDAO.Find(
-						websitesDataTable, selectedWebsitesName);
+					// Only the websites not deleted are matched, as the list shows them: a website
+					// deleted and added again under its name is the one added.
+					DataRow websiteDatarow = websitesDAO.Find(new DataView(websitesDataTable ?? websitesDAO.Load(selectedWebsitesName),
+						"Convert(" + websitesDAO.FIELD_WEBSITEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), selectedWebsitesName);
 
 					string data = "";
 					if (websiteDatarow != null)

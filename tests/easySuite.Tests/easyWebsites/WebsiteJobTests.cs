@@ -1598,6 +1598,58 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsiteAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryAndKeywordChartsAddLink()
+		{
+			run((suite, module, driver) =>
+			{
+				// Reef filed in Shopping, deleted by Tools > Delete Website and added again by the name.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string name = "Reef " + unique;
+				Func<int> added = () =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name;
+					form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+					form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return form.currentForm.currentID;
+				};
+				int deleted = added();
+				node(tree.Nodes, "Shopping").Expand();
+				click(tree, node(node(tree.Nodes, "Shopping").Nodes, name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				int id = added();
+
+				// View Websites By Category > Sewing and Quilting and View Websites By Keyword > a keyword made in the Keywords table:
+				// Add of the name, File > Save each.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				click(tree, node(tree.Nodes, "Sewing and Quilting"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Both links go to the website added again.
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				Func<int, string> links = website => new ModuleItemCategoryItems().LoadByModuleItem(7, website).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7002 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(7, website).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length;
+				Assert.Equal("1,1 0,0", links(id) + " " + links(deleted));
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
