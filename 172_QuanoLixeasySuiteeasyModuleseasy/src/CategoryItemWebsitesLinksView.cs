@@ -493,11 +493,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                 success = linksController.Delete(categoryItemID, websiteID);
             }
 
-            // The controller's delete is written by Save; until then the website's row is hidden
-            // here, and the reload keeps the table.
+            // The controller's delete is written by Save; until then the website's rows are hidden
+            // here (one added back on the chart stands beside the one taken out before), and the
+            // reload keeps the table.
             SystemUserDAO.Websites data = new SystemUserDAO.Websites();
-            DataRow drow = data.Find(dataTable, websiteID);
-            if (drow != null)
+            foreach (DataRow drow in dataTable.Select("Convert(" + data.FIELD_WEBSITEID + ", 'System.Int32') = " + websiteID))
             {
                 drow[data.FIELD_WEBSITEISDELETED] = true;
             }

@@ -371,12 +371,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                 success = linksController.Delete(categoryItemID, websiteID);
             }
             
-            // Marks the row deleted in memory, whatever the controller returned; the reload keeps
-            // the table, so the website stays hidden until Save writes the controller's delete.
+            // Marks the website's rows deleted in memory (one added back on the chart stands beside
+            // the one taken out before), whatever the controller returned; the reload keeps the
+            // table, so the website stays hidden until Save writes the controller's delete.
             SystemUserDAO.Websites data = new SystemUserDAO.Websites();
-            DataRow drow = data.Find(dataTable, websiteID);
 
-            if (drow != null)
+            foreach (DataRow drow in dataTable.Select("Convert(" + data.FIELD_WEBSITEID + ", 'System.Int32') = " + websiteID))
             {
                 drow[data.FIELD_WEBSITEISDELETED] = true;
             }

@@ -388,7 +388,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 
 		/// <summary>
 		/// Returns the first row matching module, module item and category item, or null. This is
-		/// the key used by the three-argument Remove.
+		/// the key used by the three-argument Remove. A live link comes before a deleted one (the
+		/// category chart's Add stores a new link beside the one taken out), and the latest deleted
+		/// one before an earlier one.
 		/// </summary>
 		public DataRow Find(int moduleid,
 					int moduleitemid,
@@ -408,7 +410,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
                     + FIELD_MODULEITEMCATEGORYITEMMODULEITEMID
                     + ", 'System.Int32') = " + moduleitemid + " and Convert(" 
                     + FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID
-                    + ", 'System.Int32') = " + categoryitemid);
+                    + ", 'System.Int32') = " + categoryitemid,
+                    FIELD_MODULEITEMCATEGORYITEMISDELETED + ", " + FIELD_MODULEITEMCATEGORYITEMID + " DESC");
                 if (rows != null)
 			    {
                     if (rows.Length > 0)

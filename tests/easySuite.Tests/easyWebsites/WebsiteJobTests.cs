@@ -1650,6 +1650,61 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsitePutBackIntoAFolderOrAKeywordOnItsChartLeavesItAtTheChartsNextDelete()
+		{
+			run((suite, module, driver) =>
+			{
+				// Kelp filed in Embroidery and given a keyword made in the Keywords table, by its form.
+				string name = "Kelp " + unique;
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = name;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/kelp";
+				form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Embroidery"), true);
+				form.currentForm.checkedListBoxWebsiteKeywords.SetItemChecked(form.currentForm.checkedListBoxWebsiteKeywords.Items.IndexOf(keyword), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentForm.currentID;
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+
+				// On View Websites By Category > Embroidery, then on View Websites By Keyword > the keyword: Delete, Save, Add,
+				// Save, Delete, Save; the tile is gone.
+				Action<IChartView> deleteAddDelete = chart =>
+				{
+					Action delete = () =>
+					{
+						chart.currentLinksView.SelectPanel(id);
+						driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+						chart.currentInfoPanelView.buttonDelete.PerformClick();
+						module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					};
+					delete();
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					delete();
+					Assert.DoesNotContain(StartTests.Find<Label>(chart), l => l.Text == name && l.Visible);
+				};
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Embroidery"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				deleteAddDelete(module.openChartsManager.currentChart);
+				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				deleteAddDelete(module.openChartsManager.currentChart);
+				Assert.Equal(0, driver.Pending);
+
+				// It stays out of both.
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(7, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7003 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(7, id).Select("MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
