@@ -217,8 +217,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
         }
 
         /// <summary>
-        /// Sized variant used once the container size is known. Unlike LoadWebsites(), it checks
-        /// only the website's own deleted flag and keys each panel by the website ID.
+        /// Sized variant used once the container size is known. Like LoadWebsites(), it hides a
+        /// row whose website or category-item link is flagged deleted, and keys each panel by the
+        /// website ID.
         /// </summary>
         public void LoadWebsites(int width, int height)
         {
@@ -264,8 +265,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                     else
                     {
                         // Convert.ToBoolean accepts only "True" or "False", ignoring case. Any
-                        // other text in the deleted column throws.
-                        bool isDeleted = Convert.ToBoolean(drow[currDataWebsites.FIELD_WEBSITEISDELETED].ToString());
+                        // other text in the website's deleted column throws.
+                        bool isDeleted = Convert.ToBoolean(drow[currDataWebsites.FIELD_WEBSITEISDELETED].ToString())
+                            || new QuanoLix.easySuite.Controllers.CommonFunctions.CommonConvertFunctions().ConvertStringToBoolean(drow[currDataWebsites.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString());
 
                         if (!isDeleted)
                         {

@@ -159,9 +159,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                     }
                     else
                     {
-                        // Only the website's own deleted flag is checked here. It must hold "True"
-                        // or "False", otherwise Convert.ToBoolean throws.
-                        bool isDeleted = Convert.ToBoolean(drow[currDataWebsites.FIELD_WEBSITEISDELETED].ToString());
+                        // The website's own deleted flag must hold "True" or "False", otherwise
+                        // Convert.ToBoolean throws; a row whose keyword link is flagged deleted is
+                        // hidden too.
+                        bool isDeleted = Convert.ToBoolean(drow[currDataWebsites.FIELD_WEBSITEISDELETED].ToString())
+                            || new QuanoLix.easySuite.Controllers.CommonFunctions.CommonConvertFunctions().ConvertStringToBoolean(drow[new SystemUserDAO.ModuleItemKeywords().FIELD_MODULEITEMKEYWORDISDELETED].ToString());
                         if (!isDeleted)
                         {
                             showRow = true;

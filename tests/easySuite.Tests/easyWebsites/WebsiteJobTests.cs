@@ -1705,6 +1705,67 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void WebsitesTakenOutOfAFolderOrOffAKeywordStayOffTheChartAtAnotherDeleteAndWhenItIsOpenedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Kelp and Moss filed in Embroidery and given a keyword made in the Keywords table, by their forms.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				string[] names = { "Kelp " + unique, "Moss " + unique };
+				int[] ids = names.Select(name =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name;
+					form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+					form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Embroidery"), true);
+					form.currentForm.checkedListBoxWebsiteKeywords.SetItemChecked(form.currentForm.checkedListBoxWebsiteKeywords.Items.IndexOf(keyword), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					int id = form.currentForm.currentID;
+					module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+					return id;
+				}).ToArray();
+				Action<int> delete = id =>
+				{
+					module.openChartsManager.currentChart.currentLinksView.SelectPanel(id);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete.PerformClick();
+				};
+				Func<string> shown = () => string.Join(",", names.Where(name => StartTests.Find<Label>(module.openChartsManager.currentChart).Any(l => l.Text == name && l.Visible)));
+
+				// View Websites By Category > Embroidery: Delete Kelp, Save; opened again: Delete Moss leaves neither shown.
+				// View Websites By Keyword > the keyword: Delete Kelp, Save; opened again it shows Moss alone.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string seen = "";
+				foreach (bool byKeyword in new[] { false, true })
+				{
+					for (int i = 0; i < 2; i++)
+					{
+						click(tree, node(tree.Nodes, "Embroidery"));
+						(byKeyword ? module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites : module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites).PerformClick();
+						module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = byKeyword ? keyword : "Embroidery";
+						if (i == 0 || !byKeyword)
+						{
+							delete(ids[i]);
+						}
+						module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+						if (i == 0)
+						{
+							module.openChartsManager.currentChart.Close();
+						}
+					}
+					seen += shown() + ";";
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(";" + names[1] + ";", seen);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
