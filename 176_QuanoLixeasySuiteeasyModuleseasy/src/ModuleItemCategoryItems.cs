@@ -60,10 +60,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 		public readonly string  MODULEITEMCATEGORYITEMCHANGECODE_PARAMETERNAME            = "@ModuleItemCategoryItemChangeCode";
 
         /// <summary>
-        /// Cached last ID handed out. Zero means it has not yet been seeded from the table's
-        /// current highest ID.
+        /// Cached last ID handed out, shared by every instance. Zero means it has not yet been
+        /// seeded from the table's current highest ID.
         /// </summary>
-        private int nextID = 0;
+        private static int nextID = 0;
         #endregion
 
         #region *** TABLE OPERATIONS ***
@@ -618,8 +618,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 		#region *** COLUMNS ***
         /// <summary>
         /// Seeds nextID once from the highest ID in currentDataTable, then lets
-        /// UserModuleItemCategoryItems work out the next value. The cache lives on this instance,
-        /// so it does not follow when a different table is made current.
+        /// UserModuleItemCategoryItems work out the next value. The cache is shared, so a chart's
+        /// unsaved links and a form's take ids of their own.
         /// </summary>
         public int GetNextID()
         {

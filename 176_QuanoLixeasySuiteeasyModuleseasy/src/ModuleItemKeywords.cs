@@ -64,10 +64,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
         public readonly string MODULEITEMKEYWORDCHANGECODE_PARAMETERNAME = "@ModuleItemKeywordChangeCode";
 
         /// <summary>
-        /// Seed for GetNextID. It starts from the highest id in currentDataTable, and each call
+        /// Seed for GetNextID, shared by every instance, so a chart's unsaved links and a form's
+        /// take ids of their own. It starts from the highest id in currentDataTable, and each call
         /// passes the last value back in.
         /// </summary>
-        private int nextID = 0;
+        private static int nextID = 0;
         #endregion
         #endregion
 

@@ -1766,6 +1766,59 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void ALinkAddedOnTheFolderOrKeywordChartAndSavedAfterAWebsiteFormsSaveIsStoredBesideTheFormsLink()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two keywords made in the Keywords table; Moss and Kelp filed in Shopping by their forms, Moss's left open.
+				string[] keywords = { "Corals " + unique, "Shells " + unique };
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				foreach (string keyword in keywords)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				IChartView[] forms = new[] { "Moss " + unique, "Kelp " + unique }.Select(name =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name;
+					form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+					form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				}).ToArray();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+
+				// View Websites By Category > Sewing and Quilting, then View Websites By Keyword > each keyword: Add Kelp, not saved;
+				// Moss's form ticks Sewing and Quilting, then the keyword, File > Save; File > Save All: both websites have the link.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string stored = "";
+				foreach (string item in new[] { "Sewing and Quilting" }.Concat(keywords))
+				{
+					bool byKeyword = keywords.Contains(item);
+					click(tree, node(tree.Nodes, "Sewing and Quilting"));
+					(byKeyword ? module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites : module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites).PerformClick();
+					module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = item;
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Kelp " + unique; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.openChartsManager.SetCurrentChart(forms[0].currentChartIndex);
+					CheckedListBox list = byKeyword ? forms[0].currentForm.checkedListBoxWebsiteKeywords : forms[0].currentForm.checkedListBoxWebsiteCategoryItems;
+					list.SetItemChecked(list.Items.IndexOf(item), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+					int keywordID = byKeyword ? Convert.ToInt32(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + item + "'").Single()["KEYWORDID"]) : 0;
+					stored += string.Join(",", forms.Select(form => byKeyword
+						? new ModuleItemKeywords().LoadByModuleItem(7, form.currentForm.currentID).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length
+						: new ModuleItemCategoryItems().LoadByModuleItem(7, form.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7002 AND MODULEITEMCATEGORYITEMISDELETED = false").Length)) + " ";
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("1,1 1,1 1,1 ", stored);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
