@@ -580,9 +580,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                     if (this.currentModule != null)
                     {
                         // The available panel is cleared and rebuilt whatever result the wizard
-                        // returned.
+                        // returned, and open website forms take in the folder links it stored.
                         this.currentModule.ClearAvailablePanelTables();
                         this.currentModule.UpdateAvailablePanel();
+                        this.currentModule.ReloadCategoryItemsInOpenCharts();
                     }
                 }
 

@@ -2874,6 +2874,26 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                         categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
                                     }
                                 }
+                                // Each folder the user has not ticked or unticked (ticked as the links the form
+                                // loaded have it) takes its link as stored, so one File > Import stored shows and the
+                                // form's Save keeps it; the stored links become the form's (as easySewingPatterns').
+                                WebsiteAddEditFormView websiteForm = (WebsiteAddEditFormView)currentChart.currentForm;
+                                ModuleItemCategoryItems moduleItemCategoryItemsDAO = new ModuleItemCategoryItems();
+                                DataTable savedLinksDataTable = moduleItemCategoryItemsDAO.LoadByModuleItem(currentModuleID, websiteForm.currentID);
+                                for (int i = 0; i < categoryItemsListBox.Items.Count; i++)
+                                {
+                                    DataRow categoryItemDataRow = categoryItemsDAO.Find(currentChart.currentForm.addEditFormController.categoryItemsDataTable, categoryItemsListBox.Items[i].ToString());
+                                    if (categoryItemDataRow != null)
+                                    {
+                                        string linkFilter = "Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMID]
+                                            + " AND Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false";
+                                        if (categoryItemsListBox.GetItemChecked(i) == (websiteForm.moduleItemCategoryItemsDataTable != null && websiteForm.moduleItemCategoryItemsDataTable.Select(linkFilter).Length > 0))
+                                        {
+                                            categoryItemsListBox.SetItemChecked(i, savedLinksDataTable.Select(linkFilter).Length > 0);
+                                        }
+                                    }
+                                }
+                                websiteForm.moduleItemCategoryItemsDataTable = savedLinksDataTable;
                                 currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
                                 currentChart.currentForm.checkedListBoxWebsiteCategoryItems.Refresh();
                                 currentChart.currentForm.Refresh();

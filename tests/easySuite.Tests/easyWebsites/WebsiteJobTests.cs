@@ -1819,6 +1819,43 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AnOpenWebsiteFormShowsTheFolderFileImportFiledItUnderKeepsItsOwnTicksAndItsSaveKeepsAll()
+		{
+			string file = System.IO.Path.Combine(fixture.Root, "websites-" + unique + ".csv");
+			System.IO.File.WriteAllText(file, "Moss " + unique + ",http://127.0.0.1:8790/moss,,,My Websites,,\n");
+			run((suite, module, driver) =>
+			{
+				// Moss filed in Shopping by its form, which stays open: Sewing and Quilting ticked and Shopping unticked, not saved.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = "Moss " + unique;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/moss";
+				CheckedListBox folders = form.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				folders.SetItemChecked(folders.Items.IndexOf("Sewing and Quilting"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+
+				// File > Import of a row filing Moss under My Websites: the form shows it ticked beside its own ticks, and its
+				// File > Save keeps all.
+				driver.On<ImportWizardForm>(w =>
+				{
+					w.radioButtonBrowserType_FromFile.Checked = true;
+					w.buttonNext.PerformClick();
+					w.textBoxFileName.Text = file;
+					w.buttonNext.PerformClick();
+					w.Close();
+				});
+				module.moduleFileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("My Websites,Sewing and Quilting", string.Join(",", folders.CheckedItems.Cast<object>()));
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("7001,7002", string.Join(",", new ModuleItemCategoryItems().LoadByModuleItem(7, form.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMISDELETED = false", "MODULEITEMCATEGORYITEMCATEGORYITEMID").Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"])));
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
