@@ -1937,7 +1937,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 							// renamed websites are refreshed.
 							if(currentChart.currentLinksView != null)
 							{
-								currentChart.currentLinksView.ApplyFilter(currentChart.currentLinksView.CurrentID);
+								currentChart.currentLinksView.ApplyFilter(currentChart.currentLinksView.CurrentParentID);
 							}
 							blnDone = true;
 						}

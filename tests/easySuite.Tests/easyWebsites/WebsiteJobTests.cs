@@ -1856,6 +1856,42 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AFolderChartOpenThroughAWebsiteFormsSaveShowsItsFolderAndToolsAddWebsiteFilesThere()
+		{
+			run((suite, module, driver) =>
+			{
+				// Kelp filed in Shopping and Reef in My Websites by their forms; View Websites By Category > Shopping open.
+				Func<string, string, IChartView> website = (name, folder) =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name + " " + unique;
+					form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/" + name;
+					form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf(folder), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				};
+				website("Kelp", "Shopping");
+				int reef = website("Reef", "My Websites").currentForm.currentID;
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Shopping"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+
+				// File > New Moss filed in Shopping, File > Save: the chart still shows Shopping's Kelp, and its Tools > Add
+				// Website of Reef files Reef in Shopping.
+				website("Moss", "Shopping");
+				module.openChartsManager.SetCurrentChart(chart.currentChartIndex);
+				Assert.Contains(StartTests.Find<Label>(chart), l => l.Text == "Kelp " + unique && l.Visible);
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Reef " + unique; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("7001,7004", string.Join(",", new ModuleItemCategoryItems().LoadByModuleItem(7, reef).Select("", "MODULEITEMCATEGORYITEMCATEGORYITEMID").Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"])));
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
