@@ -311,6 +311,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
             if (returnValue)
             {
                 this.setAllDirtyFlag(false);
+                // Open website forms take in the folder links stored, as after a website form's Save.
+                currentModule.UpdateOpenCharts();
             }
 
             return returnValue;

@@ -1925,6 +1925,24 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 									keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
 								}
 							}
+							// Each keyword the user has not ticked or unticked (ticked as the links the form
+							// loaded have it) takes its link as stored, so one a keyword chart stored shows and
+							// the form's Save keeps it; the stored links become the form's.
+							WebsiteAddEditFormView websiteForm = (WebsiteAddEditFormView)currentChart.currentForm;
+							Keywords keywordsDAO = new Keywords();
+							ModuleItemKeywords moduleItemKeywordsDAO = new ModuleItemKeywords();
+							DataTable savedLinksDataTable = moduleItemKeywordsDAO.LoadByModuleItem(currentModuleID, websiteForm.currentID);
+							foreach(DataRow keywordDataRow in currentChart.currentForm.addEditFormController.keywordsDataTable.Rows)
+							{
+								int keywordIndex = keywordsListBox.Items.IndexOf(keywordDataRow[keywordsDAO.FIELD_KEYWORDNAME].ToString());
+								string linkFilter = "Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordDataRow[keywordsDAO.FIELD_KEYWORDID]
+									+ " AND Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false";
+								if(keywordIndex >= 0 && keywordsListBox.GetItemChecked(keywordIndex) == (websiteForm.moduleItemKeywordsDataTable != null && websiteForm.moduleItemKeywordsDataTable.Select(linkFilter).Length > 0))
+								{
+									keywordsListBox.SetItemChecked(keywordIndex, savedLinksDataTable.Select(linkFilter).Length > 0);
+								}
+							}
+							websiteForm.moduleItemKeywordsDataTable = savedLinksDataTable;
 							currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
 							currentChart.currentForm.checkedListBoxWebsiteKeywords.Refresh();
 

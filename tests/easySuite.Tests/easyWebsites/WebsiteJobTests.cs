@@ -1892,6 +1892,51 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AnOpenWebsiteFormShowsWhatTheFolderAndKeywordChartsStoredKeepsItsOwnTicksAndItsSaveKeepsAll()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword made in the Keywords table; Moss filed in Shopping by its form, which stays open: My Websites
+				// ticked and Shopping unticked, not saved.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = "Moss " + unique;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/moss";
+				CheckedListBox folders = form.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				folders.SetItemChecked(folders.Items.IndexOf("My Websites"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+
+				// View Websites By Category > Sewing and Quilting and View Websites By Keyword > the keyword: Add Moss, File >
+				// Save each: the form shows both beside its own ticks, stays changed, and its File > Save keeps all.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Sewing and Quilting"));
+				foreach (MenuItem chart in new[] { module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites, module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites })
+				{
+					chart.PerformClick();
+					module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = chart == module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites ? keyword : "Sewing and Quilting";
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Moss " + unique; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("My Websites,Sewing and Quilting " + keyword + " True", string.Join(",", folders.CheckedItems.Cast<object>()) + " "
+					+ string.Join(",", form.currentForm.checkedListBoxWebsiteKeywords.CheckedItems.Cast<object>()) + " " + form.currentForm.IsDirty);
+				module.openChartsManager.SetCurrentChart(form.currentChartIndex);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("7001,7002 1", string.Join(",", new ModuleItemCategoryItems().LoadByModuleItem(7, form.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMISDELETED = false", "MODULEITEMCATEGORYITEMCATEGORYITEMID").Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"]))
+					+ " " + new ModuleItemKeywords().LoadByModuleItem(7, form.currentForm.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
