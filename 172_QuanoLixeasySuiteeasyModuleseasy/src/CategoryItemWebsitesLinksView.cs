@@ -217,8 +217,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
         }
 
         /// <summary>
-        /// Sized variant used once the container size is known. Unlike LoadWebsites(), it checks
-        /// only the website's own deleted flag and keys each panel by the website ID.
+        /// Sized variant used once the container size is known. Like LoadWebsites(), it hides a
+        /// row whose website or category-item link is flagged deleted, and keys each panel by the
+        /// website ID.
         /// </summary>
         public void LoadWebsites(int width, int height)
         {
@@ -264,8 +265,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                     else
                     {
                         // Convert.ToBoolean accepts only "True" or "False", ignoring case. Any
-                        // other text in the deleted column throws.
-                        bool isDeleted = Convert.ToBoolean(drow[currDataWebsites.FIELD_WEBSITEISDELETED].ToString());
+                        // other text in the website's deleted column throws.
+                        bool isDeleted = Convert.ToBoolean(drow[currDataWebsites.FIELD_WEBSITEISDELETED].ToString())
+                            || new QuanoLix.easySuite.Controllers.CommonFunctions.CommonConvertFunctions().ConvertStringToBoolean(drow[currDataWebsites.FIELD_MODULEITEMCATEGORYITEMISDELETED].ToString());
 
                         if (!isDeleted)
                         {
@@ -493,11 +495,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                 success = linksController.Delete(categoryItemID, websiteID);
             }
 
-            // The controller's delete is written by Save; until then the website's row is hidden
-            // here, and the reload keeps the table.
+            // The controller's delete is written by Save; until then the website's rows are hidden
+            // here (one added back on the chart stands beside the one taken out before), and the
+            // reload keeps the table.
             SystemUserDAO.Websites data = new SystemUserDAO.Websites();
-            DataRow drow = data.Find(dataTable, websiteID);
-            if (drow != null)
+            foreach (DataRow drow in dataTable.Select("Convert(" + data.FIELD_WEBSITEID + ", 'System.Int32') = " + websiteID))
             {
                 drow[data.FIELD_WEBSITEISDELETED] = true;
             }

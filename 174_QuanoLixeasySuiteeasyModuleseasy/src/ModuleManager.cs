@@ -1925,6 +1925,24 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 									keywordsListBox.SetItemChecked(checkedKeywordIndex, true);
 								}
 							}
+							// Each keyword the user has not ticked or unticked (ticked as the links the form
+							// loaded have it) takes its link as stored, so one a keyword chart stored shows and
+							// the form's Save keeps it; the stored links become the form's.
+							WebsiteAddEditFormView websiteForm = (WebsiteAddEditFormView)currentChart.currentForm;
+							Keywords keywordsDAO = new Keywords();
+							ModuleItemKeywords moduleItemKeywordsDAO = new ModuleItemKeywords();
+							DataTable savedLinksDataTable = moduleItemKeywordsDAO.LoadByModuleItem(currentModuleID, websiteForm.currentID);
+							foreach(DataRow keywordDataRow in currentChart.currentForm.addEditFormController.keywordsDataTable.Rows)
+							{
+								int keywordIndex = keywordsListBox.Items.IndexOf(keywordDataRow[keywordsDAO.FIELD_KEYWORDNAME].ToString());
+								string linkFilter = "Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordDataRow[keywordsDAO.FIELD_KEYWORDID]
+									+ " AND Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false";
+								if(keywordIndex >= 0 && keywordsListBox.GetItemChecked(keywordIndex) == (websiteForm.moduleItemKeywordsDataTable != null && websiteForm.moduleItemKeywordsDataTable.Select(linkFilter).Length > 0))
+								{
+									keywordsListBox.SetItemChecked(keywordIndex, savedLinksDataTable.Select(linkFilter).Length > 0);
+								}
+							}
+							websiteForm.moduleItemKeywordsDataTable = savedLinksDataTable;
 							currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
 							currentChart.currentForm.checkedListBoxWebsiteKeywords.Refresh();
 
@@ -1937,7 +1955,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 							// renamed websites are refreshed.
 							if(currentChart.currentLinksView != null)
 							{
-								currentChart.currentLinksView.ApplyFilter(currentChart.currentLinksView.CurrentID);
+								currentChart.currentLinksView.ApplyFilter(currentChart.currentLinksView.CurrentParentID);
 							}
 							blnDone = true;
 						}
@@ -2874,6 +2892,26 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
                                         categoryItemsListBox.SetItemChecked(checkedItemIndex, true);
                                     }
                                 }
+                                // Each folder the user has not ticked or unticked (ticked as the links the form
+                                // loaded have it) takes its link as stored, so one File > Import stored shows and the
+                                // form's Save keeps it; the stored links become the form's (as easySewingPatterns').
+                                WebsiteAddEditFormView websiteForm = (WebsiteAddEditFormView)currentChart.currentForm;
+                                ModuleItemCategoryItems moduleItemCategoryItemsDAO = new ModuleItemCategoryItems();
+                                DataTable savedLinksDataTable = moduleItemCategoryItemsDAO.LoadByModuleItem(currentModuleID, websiteForm.currentID);
+                                for (int i = 0; i < categoryItemsListBox.Items.Count; i++)
+                                {
+                                    DataRow categoryItemDataRow = categoryItemsDAO.Find(currentChart.currentForm.addEditFormController.categoryItemsDataTable, categoryItemsListBox.Items[i].ToString());
+                                    if (categoryItemDataRow != null)
+                                    {
+                                        string linkFilter = "Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemDataRow[categoryItemsDAO.FIELD_CATEGORYITEMID]
+                                            + " AND Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false";
+                                        if (categoryItemsListBox.GetItemChecked(i) == (websiteForm.moduleItemCategoryItemsDataTable != null && websiteForm.moduleItemCategoryItemsDataTable.Select(linkFilter).Length > 0))
+                                        {
+                                            categoryItemsListBox.SetItemChecked(i, savedLinksDataTable.Select(linkFilter).Length > 0);
+                                        }
+                                    }
+                                }
+                                websiteForm.moduleItemCategoryItemsDataTable = savedLinksDataTable;
                                 currentChart.currentForm.IsDirty = currentChart.currentForm.addEditFormController.IsDirty = isDirty;
                                 currentChart.currentForm.checkedListBoxWebsiteCategoryItems.Refresh();
                                 currentChart.currentForm.Refresh();

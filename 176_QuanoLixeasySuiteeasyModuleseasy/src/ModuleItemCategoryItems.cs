@@ -60,10 +60,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 		public readonly string  MODULEITEMCATEGORYITEMCHANGECODE_PARAMETERNAME            = "@ModuleItemCategoryItemChangeCode";
 
         /// <summary>
-        /// Cached last ID handed out. Zero means it has not yet been seeded from the table's
-        /// current highest ID.
+        /// Cached last ID handed out, shared by every instance. Zero means it has not yet been
+        /// seeded from the table's current highest ID.
         /// </summary>
-        private int nextID = 0;
+        private static int nextID = 0;
         #endregion
 
         #region *** TABLE OPERATIONS ***
@@ -388,7 +388,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 
 		/// <summary>
 		/// Returns the first row matching module, module item and category item, or null. This is
-		/// the key used by the three-argument Remove.
+		/// the key used by the three-argument Remove. A live link comes before a deleted one (the
+		/// category chart's Add stores a new link beside the one taken out), and the latest deleted
+		/// one before an earlier one.
 		/// </summary>
 		public DataRow Find(int moduleid,
 					int moduleitemid,
@@ -408,7 +410,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
                     + FIELD_MODULEITEMCATEGORYITEMMODULEITEMID
                     + ", 'System.Int32') = " + moduleitemid + " and Convert(" 
                     + FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID
-                    + ", 'System.Int32') = " + categoryitemid);
+                    + ", 'System.Int32') = " + categoryitemid,
+                    FIELD_MODULEITEMCATEGORYITEMISDELETED + ", " + FIELD_MODULEITEMCATEGORYITEMID + " DESC");
                 if (rows != null)
 			    {
                     if (rows.Length > 0)
@@ -615,8 +618,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 		#region *** COLUMNS ***
         /// <summary>
         /// Seeds nextID once from the highest ID in currentDataTable, then lets
-        /// UserModuleItemCategoryItems work out the next value. The cache lives on this instance,
-        /// so it does not follow when a different table is made current.
+        /// UserModuleItemCategoryItems work out the next value. The cache is shared, so a chart's
+        /// unsaved links and a form's take ids of their own.
         /// </summary>
         public int GetNextID()
         {

@@ -1598,6 +1598,345 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsiteAddedAgainUnderTheNameOfADeletedOneIsTheOneTheCategoryAndKeywordChartsAddLink()
+		{
+			run((suite, module, driver) =>
+			{
+				// Reef filed in Shopping, deleted by Tools > Delete Website and added again by the name.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string name = "Reef " + unique;
+				Func<int> added = () =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name;
+					form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+					form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return form.currentForm.currentID;
+				};
+				int deleted = added();
+				node(tree.Nodes, "Shopping").Expand();
+				click(tree, node(node(tree.Nodes, "Shopping").Nodes, name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteWebsite.PerformClick();
+				int id = added();
+
+				// View Websites By Category > Sewing and Quilting and View Websites By Keyword > a keyword made in the Keywords table:
+				// Add of the name, File > Save each.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				click(tree, node(tree.Nodes, "Sewing and Quilting"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// Both links go to the website added again.
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				Func<int, string> links = website => new ModuleItemCategoryItems().LoadByModuleItem(7, website).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7002 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(7, website).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length;
+				Assert.Equal("1,1 0,0", links(id) + " " + links(deleted));
+			});
+		}
+
+		[Fact]
+		public void AWebsitePutBackIntoAFolderOrAKeywordOnItsChartLeavesItAtTheChartsNextDelete()
+		{
+			run((suite, module, driver) =>
+			{
+				// Kelp filed in Embroidery and given a keyword made in the Keywords table, by its form.
+				string name = "Kelp " + unique;
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = name;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/kelp";
+				form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Embroidery"), true);
+				form.currentForm.checkedListBoxWebsiteKeywords.SetItemChecked(form.currentForm.checkedListBoxWebsiteKeywords.Items.IndexOf(keyword), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentForm.currentID;
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+
+				// On View Websites By Category > Embroidery, then on View Websites By Keyword > the keyword: Delete, Save, Add,
+				// Save, Delete, Save; the tile is gone.
+				Action<IChartView> deleteAddDelete = chart =>
+				{
+					Action delete = () =>
+					{
+						chart.currentLinksView.SelectPanel(id);
+						driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+						chart.currentInfoPanelView.buttonDelete.PerformClick();
+						module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					};
+					delete();
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					delete();
+					Assert.DoesNotContain(StartTests.Find<Label>(chart), l => l.Text == name && l.Visible);
+				};
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Embroidery"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				deleteAddDelete(module.openChartsManager.currentChart);
+				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				deleteAddDelete(module.openChartsManager.currentChart);
+				Assert.Equal(0, driver.Pending);
+
+				// It stays out of both.
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(7, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7003 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(7, id).Select("MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void WebsitesTakenOutOfAFolderOrOffAKeywordStayOffTheChartAtAnotherDeleteAndWhenItIsOpenedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Kelp and Moss filed in Embroidery and given a keyword made in the Keywords table, by their forms.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				string[] names = { "Kelp " + unique, "Moss " + unique };
+				int[] ids = names.Select(name =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name;
+					form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+					form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Embroidery"), true);
+					form.currentForm.checkedListBoxWebsiteKeywords.SetItemChecked(form.currentForm.checkedListBoxWebsiteKeywords.Items.IndexOf(keyword), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					int id = form.currentForm.currentID;
+					module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+					return id;
+				}).ToArray();
+				Action<int> delete = id =>
+				{
+					module.openChartsManager.currentChart.currentLinksView.SelectPanel(id);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete.PerformClick();
+				};
+				Func<string> shown = () => string.Join(",", names.Where(name => StartTests.Find<Label>(module.openChartsManager.currentChart).Any(l => l.Text == name && l.Visible)));
+
+				// View Websites By Category > Embroidery: Delete Kelp, Save; opened again: Delete Moss leaves neither shown.
+				// View Websites By Keyword > the keyword: Delete Kelp, Save; opened again it shows Moss alone.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string seen = "";
+				foreach (bool byKeyword in new[] { false, true })
+				{
+					for (int i = 0; i < 2; i++)
+					{
+						click(tree, node(tree.Nodes, "Embroidery"));
+						(byKeyword ? module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites : module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites).PerformClick();
+						module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = byKeyword ? keyword : "Embroidery";
+						if (i == 0 || !byKeyword)
+						{
+							delete(ids[i]);
+						}
+						module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+						if (i == 0)
+						{
+							module.openChartsManager.currentChart.Close();
+						}
+					}
+					seen += shown() + ";";
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(";" + names[1] + ";", seen);
+			});
+		}
+
+		[Fact]
+		public void ALinkAddedOnTheFolderOrKeywordChartAndSavedAfterAWebsiteFormsSaveIsStoredBesideTheFormsLink()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two keywords made in the Keywords table; Moss and Kelp filed in Shopping by their forms, Moss's left open.
+				string[] keywords = { "Corals " + unique, "Shells " + unique };
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				foreach (string keyword in keywords)
+				{
+					driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				IChartView[] forms = new[] { "Moss " + unique, "Kelp " + unique }.Select(name =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name;
+					form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+					form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				}).ToArray();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+
+				// View Websites By Category > Sewing and Quilting, then View Websites By Keyword > each keyword: Add Kelp, not saved;
+				// Moss's form ticks Sewing and Quilting, then the keyword, File > Save; File > Save All: both websites have the link.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				string stored = "";
+				foreach (string item in new[] { "Sewing and Quilting" }.Concat(keywords))
+				{
+					bool byKeyword = keywords.Contains(item);
+					click(tree, node(tree.Nodes, "Sewing and Quilting"));
+					(byKeyword ? module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites : module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites).PerformClick();
+					module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = item;
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Kelp " + unique; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.openChartsManager.SetCurrentChart(forms[0].currentChartIndex);
+					CheckedListBox list = byKeyword ? forms[0].currentForm.checkedListBoxWebsiteKeywords : forms[0].currentForm.checkedListBoxWebsiteCategoryItems;
+					list.SetItemChecked(list.Items.IndexOf(item), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+					int keywordID = byKeyword ? Convert.ToInt32(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + item + "'").Single()["KEYWORDID"]) : 0;
+					stored += string.Join(",", forms.Select(form => byKeyword
+						? new ModuleItemKeywords().LoadByModuleItem(7, form.currentForm.currentID).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length
+						: new ModuleItemCategoryItems().LoadByModuleItem(7, form.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7002 AND MODULEITEMCATEGORYITEMISDELETED = false").Length)) + " ";
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("1,1 1,1 1,1 ", stored);
+			});
+		}
+
+		[Fact]
+		public void AnOpenWebsiteFormShowsTheFolderFileImportFiledItUnderKeepsItsOwnTicksAndItsSaveKeepsAll()
+		{
+			string file = System.IO.Path.Combine(fixture.Root, "websites-" + unique + ".csv");
+			System.IO.File.WriteAllText(file, "Moss " + unique + ",http://127.0.0.1:8790/moss,,,My Websites,,\n");
+			run((suite, module, driver) =>
+			{
+				// Moss filed in Shopping by its form, which stays open: Sewing and Quilting ticked and Shopping unticked, not saved.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = "Moss " + unique;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/moss";
+				CheckedListBox folders = form.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				folders.SetItemChecked(folders.Items.IndexOf("Sewing and Quilting"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+
+				// File > Import of a row filing Moss under My Websites: the form shows it ticked beside its own ticks, and its
+				// File > Save keeps all.
+				driver.On<ImportWizardForm>(w =>
+				{
+					w.radioButtonBrowserType_FromFile.Checked = true;
+					w.buttonNext.PerformClick();
+					w.textBoxFileName.Text = file;
+					w.buttonNext.PerformClick();
+					w.Close();
+				});
+				module.moduleFileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("My Websites,Sewing and Quilting", string.Join(",", folders.CheckedItems.Cast<object>()));
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("7001,7002", string.Join(",", new ModuleItemCategoryItems().LoadByModuleItem(7, form.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMISDELETED = false", "MODULEITEMCATEGORYITEMCATEGORYITEMID").Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"])));
+			});
+		}
+
+		[Fact]
+		public void AFolderChartOpenThroughAWebsiteFormsSaveShowsItsFolderAndToolsAddWebsiteFilesThere()
+		{
+			run((suite, module, driver) =>
+			{
+				// Kelp filed in Shopping and Reef in My Websites by their forms; View Websites By Category > Shopping open.
+				Func<string, string, IChartView> website = (name, folder) =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView form = module.openChartsManager.currentChart;
+					form.currentForm.textBoxName.Text = name + " " + unique;
+					form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/" + name;
+					form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf(folder), true);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return form;
+				};
+				website("Kelp", "Shopping");
+				int reef = website("Reef", "My Websites").currentForm.currentID;
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Shopping"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+
+				// File > New Moss filed in Shopping, File > Save: the chart still shows Shopping's Kelp, and its Tools > Add
+				// Website of Reef files Reef in Shopping.
+				website("Moss", "Shopping");
+				module.openChartsManager.SetCurrentChart(chart.currentChartIndex);
+				Assert.Contains(StartTests.Find<Label>(chart), l => l.Text == "Kelp " + unique && l.Visible);
+				driver.On<CategoryItemWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Reef " + unique; d.buttonOK.PerformClick(); });
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("7001,7004", string.Join(",", new ModuleItemCategoryItems().LoadByModuleItem(7, reef).Select("", "MODULEITEMCATEGORYITEMCATEGORYITEMID").Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"])));
+			});
+		}
+
+		[Fact]
+		public void AnOpenWebsiteFormShowsWhatTheFolderAndKeywordChartsStoredKeepsItsOwnTicksAndItsSaveKeepsAll()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword made in the Keywords table; Moss filed in Shopping by its form, which stays open: My Websites
+				// ticked and Shopping unticked, not saved.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = "Moss " + unique;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/moss";
+				CheckedListBox folders = form.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				folders.SetItemChecked(folders.Items.IndexOf("My Websites"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+
+				// View Websites By Category > Sewing and Quilting and View Websites By Keyword > the keyword: Add Moss, File >
+				// Save each: the form shows both beside its own ticks, stays changed, and its File > Save keeps all.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Sewing and Quilting"));
+				foreach (MenuItem chart in new[] { module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites, module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites })
+				{
+					chart.PerformClick();
+					module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = chart == module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites ? keyword : "Sewing and Quilting";
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Moss " + unique; d.buttonOK.PerformClick(); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("My Websites,Sewing and Quilting " + keyword + " True", string.Join(",", folders.CheckedItems.Cast<object>()) + " "
+					+ string.Join(",", form.currentForm.checkedListBoxWebsiteKeywords.CheckedItems.Cast<object>()) + " " + form.currentForm.IsDirty);
+				module.openChartsManager.SetCurrentChart(form.currentChartIndex);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("7001,7002 1", string.Join(",", new ModuleItemCategoryItems().LoadByModuleItem(7, form.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMISDELETED = false", "MODULEITEMCATEGORYITEMCATEGORYITEMID").Select(r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"]))
+					+ " " + new ModuleItemKeywords().LoadByModuleItem(7, form.currentForm.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
