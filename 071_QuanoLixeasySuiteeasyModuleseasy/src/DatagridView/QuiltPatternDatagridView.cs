@@ -42,7 +42,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
             COLUMNNAME_PARENTID = quiltPatterns.FIELD_QUILTPATTERNMANUFACTURERID;
 
             CurrentIDFieldName = quiltPatterns.FIELD_QUILTPATTERNID;
-            CurrentParentIDFieldName = quiltPatterns.FIELD_QUILTPATTERNMANUFACTURERID;
+            // The grid shows every manufacturer's patterns or those of the one picked in its list: the row
+            // picked leaves the manufacturer it is filtered by as it is, as the Manufacturers grid's does.
+            CurrentParentIDFieldName = "";
 
             quiltPatterns = null;
         }

@@ -1316,6 +1316,29 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void ThePanelsDeleteInTheQuiltPatternsTableLeavesThePatternsOfOtherManufacturersShown()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ohio Star with no manufacturer and Bear Paw of Patchwork Press, saved by their forms.
+				newPattern(module, "Ohio Star " + unique);
+				IAddEditFormView form = newPattern(module, "Bear Paw " + unique).currentForm;
+				form.comboBoxQuiltPatternManufacturer.SelectedItem = "Patchwork Press";
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// The QuiltPatterns table, no manufacturer picked: Bear Paw picked and taken by the panel's Delete.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Bear Paw " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains(grid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Ohio Star " + unique);
+				click(module.fileMenuUtility.menuItemFileSave);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
