@@ -683,6 +683,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 													contextMenuItemToolsAddQuiltPattern,
 													contextMenuItemToolsEditQuiltPattern,
 													contextMenuItemToolsDeleteQuiltPattern,
+													contextMenuItemToolsViewKeywordQuiltPatterns,
 													contextMenuItemToolsSeparator2,
 													contextMenuItemToolsDeleteRow,
 													contextMenuItemToolsSeparator4,
@@ -788,6 +789,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 				if (contextMenuItemToolsDeleteQuiltPattern != null)
 					contextMenuItemToolsDeleteQuiltPattern.Click += 
 						new EventHandler(this.menuItemToolsDeleteQuiltPattern_Click);
+
+				if (contextMenuItemToolsViewKeywordQuiltPatterns != null)
+					contextMenuItemToolsViewKeywordQuiltPatterns.Click += new EventHandler(this.menuItemToolsViewKeywordQuiltPatterns_Click);
 
 				if (contextMenuItemToolsDeleteRow != null)
 					contextMenuItemToolsDeleteRow.Click += new EventHandler(this.menuItemToolsDeleteRow_Click);
@@ -1196,6 +1200,21 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 					}
 				moduleEnableMenuItems(); 
 			}
+		}
+
+		/// <summary>
+		/// Opens the chart of the quilt patterns given a keyword.
+		/// </summary>
+		public void menuItemToolsViewKeywordQuiltPatterns_Click(object sender, System.EventArgs e)
+		{
+			mdiParentRefresh();
+			if (openChartsManager != null)
+			{
+				// The keyword chart is opened by id (the file-name variant does not build it); 0 is
+				// no keyword chosen yet, as easyFabrics' does.
+				openChartsManager.OpenChart((int)IChartView.ChartTypes.KeywordQuiltPatternsChart, 0);
+			}
+			moduleEnableMenuItems();
 		}
 
 		/// <summary>
@@ -1856,6 +1875,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsAddQuiltPattern, enableToolsAddQuiltPattern);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsEditQuiltPattern, enableToolsEditQuiltPattern);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteQuiltPattern, enableToolsDeleteQuiltPattern);
+				moduleHandler.EnableContextMenuItem( contextMenuItemToolsViewKeywordQuiltPatterns, enableToolsViewKeywordQuiltPatterns);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
 				// Only the Reorder context item has a null check here; every other call passes the
 				// field straight to the handler.
@@ -2134,6 +2154,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsAddQuiltPattern, enableToolsAddQuiltPattern);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsEditQuiltPattern, enableToolsEditQuiltPattern);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteQuiltPattern, enableToolsDeleteQuiltPattern);
+				moduleHandler.EnableContextMenuItem( contextMenuItemToolsViewKeywordQuiltPatterns, enableToolsViewKeywordQuiltPatterns);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
 				// This overload makes no null check before the Reorder context item, unlike the
 				// others.

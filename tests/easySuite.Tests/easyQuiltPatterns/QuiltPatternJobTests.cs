@@ -1317,6 +1317,27 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void ViewQuiltPatternsByKeywordInTheContextMenuOpensTheChartOfTheKeywordPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// A pattern given Scrappy by its form.
+				IAddEditFormView form = newPattern(module, "Pinwheel " + unique).currentForm;
+				form.checkedListBoxQuiltPatternKeywords.SetItemChecked(form.checkedListBoxQuiltPatternKeywords.Items.IndexOf("Scrappy"), true);
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// A category picked in the tree, its context menu's View QuiltPatterns By Keyword, Scrappy picked in the chart.
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == "My Quilt Patterns");
+				click(tree.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&View QuiltPatterns By Keyword"));
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				Assert.IsType<KeywordQuiltPatternsChartView>(byKeyword);
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Scrappy";
+				Assert.Contains(byKeyword.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Pinwheel " + unique);
+			});
+		}
+
+		[Fact]
 		public void ThePanelsDeleteInTheQuiltPatternsTableLeavesThePatternsOfOtherManufacturersShown()
 		{
 			run((suite, module, driver) =>
