@@ -1871,8 +1871,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
         }
 
         /// <summary>
-        /// The Find results are not assigned to categoryItemDataRow, so this returns an empty
-        /// string.
+        /// The category item's name, an empty string when no category item has the id.
         /// </summary>
         public string GetCategoryItemName(int categoryItemID)
         {
@@ -1884,11 +1883,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
 
             if (this.categoryItemsDataTable == null)
             {
-                categoryItems.Find(categoryItemID);
+                categoryItemDataRow = categoryItems.Find(categoryItemID);
             }
             else
             {
-                categoryItems.Find(this.categoryItemsDataTable, categoryItemID);
+                categoryItemDataRow = categoryItems.Find(this.categoryItemsDataTable, categoryItemID);
             }
 
             if (categoryItemDataRow != null)

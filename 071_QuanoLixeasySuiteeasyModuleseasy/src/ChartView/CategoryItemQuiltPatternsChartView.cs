@@ -1,6 +1,8 @@
 using System;
+using System.Data;
 using System.Windows.Forms;
 
+using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ChartController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
@@ -43,6 +45,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView
             bool loaded = LoadGridChart(chartIndex, infoPanelView, grid, "QuiltPatterns By Category");
             if (loaded)
             {
+                // A chart opened on a category item (a double click on it in the tree) picks it.
+                CategoryItems categoryItems = new CategoryItems();
+                DataRow categoryItemRow = categoryItems.Find(currentID);
+                if (categoryItemRow != null)
+                {
+                    infoPanelView.comboBox.SelectedItem = new CommonFormatFunctions().FormatStringForDisplay(categoryItemRow[categoryItems.FIELD_CATEGORYITEMNAME].ToString());
+                }
                 // Until a category item is picked, the chart shows none of the patterns.
                 infoPanelView.comboBox_SelectedIndexChanged(this, EventArgs.Empty);
             }

@@ -500,7 +500,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.TreeViewView
 
                 case "CATEGORYITEM":
                     CategoryItems categoryItems = new CategoryItems();
-                    currentModule.OpenChart((int)ITreeViewController.ChartTypes.CategoryItemQuiltPatternsChart, 0, Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()));
+                    currentModule.OpenChart((int)ITreeViewController.ChartTypes.CategoryItemQuiltPatternsChart, Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()));
                     categoryItems = null;
                     break;
             }

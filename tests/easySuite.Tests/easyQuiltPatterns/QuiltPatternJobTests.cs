@@ -1338,6 +1338,28 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void ADoubleClickOnACategoryInTheTreeShowsItsPatternsOnViewQuiltPatternsByCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				newPattern(module, "Churn Dash " + unique);
+
+				// A double click on Traditional Blocks opens the chart on it; one on My Quilt Patterns then switches it there.
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				Func<string, IChartView> doubleClick = name =>
+				{
+					tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+					module.availableQuiltPatternsPanelView.currentTreeViewView.treeView_DoubleClick(tree, EventArgs.Empty);
+					return module.openChartsManager.currentChart;
+				};
+				IChartView byCategory = doubleClick("Traditional Blocks");
+				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Log Cabin");
+				Assert.Same(byCategory, doubleClick("My Quilt Patterns"));
+				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Churn Dash " + unique);
+			});
+		}
+
+		[Fact]
 		public void ThePanelsDeleteInTheQuiltPatternsTableLeavesThePatternsOfOtherManufacturersShown()
 		{
 			run((suite, module, driver) =>
