@@ -1316,6 +1316,72 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void ViewQuiltPatternsByKeywordInTheContextMenuOpensTheChartOfTheKeywordPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// A pattern given Scrappy by its form.
+				IAddEditFormView form = newPattern(module, "Pinwheel " + unique).currentForm;
+				form.checkedListBoxQuiltPatternKeywords.SetItemChecked(form.checkedListBoxQuiltPatternKeywords.Items.IndexOf("Scrappy"), true);
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// A category picked in the tree, its context menu's View QuiltPatterns By Keyword, Scrappy picked in the chart.
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == "My Quilt Patterns");
+				click(tree.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&View QuiltPatterns By Keyword"));
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				Assert.IsType<KeywordQuiltPatternsChartView>(byKeyword);
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Scrappy";
+				Assert.Contains(byKeyword.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Pinwheel " + unique);
+			});
+		}
+
+		[Fact]
+		public void ADoubleClickOnACategoryInTheTreeShowsItsPatternsOnViewQuiltPatternsByCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				newPattern(module, "Churn Dash " + unique);
+
+				// A double click on Traditional Blocks opens the chart on it; one on My Quilt Patterns then switches it there.
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				Func<string, IChartView> doubleClick = name =>
+				{
+					tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+					module.availableQuiltPatternsPanelView.currentTreeViewView.treeView_DoubleClick(tree, EventArgs.Empty);
+					return module.openChartsManager.currentChart;
+				};
+				IChartView byCategory = doubleClick("Traditional Blocks");
+				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Log Cabin");
+				Assert.Same(byCategory, doubleClick("My Quilt Patterns"));
+				Assert.Contains(byCategory.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Churn Dash " + unique);
+			});
+		}
+
+		[Fact]
+		public void ThePanelsDeleteInTheQuiltPatternsTableLeavesThePatternsOfOtherManufacturersShown()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ohio Star with no manufacturer and Bear Paw of Patchwork Press, saved by their forms.
+				newPattern(module, "Ohio Star " + unique);
+				IAddEditFormView form = newPattern(module, "Bear Paw " + unique).currentForm;
+				form.comboBoxQuiltPatternManufacturer.SelectedItem = "Patchwork Press";
+				click(module.fileMenuUtility.menuItemFileSave);
+
+				// The QuiltPatterns table, no manufacturer picked: Bear Paw picked and taken by the panel's Delete.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Bear Paw " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains(grid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == "Ohio Star " + unique);
+				click(module.fileMenuUtility.menuItemFileSave);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);
