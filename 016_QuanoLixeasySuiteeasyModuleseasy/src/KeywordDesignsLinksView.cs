@@ -67,14 +67,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
         }
 
         /// <summary>
-        /// Always clears the cached table, so any row added in memory by Add disappears unless the
-        /// fetch returns it.
+        /// Keeps the cached table, so a row added by Add or flagged by Delete shows as it stands;
+        /// ApplyFilter drops the table for another keyword.
         /// </summary>
         public override void Reload()
         {
             setCursor(Cursors.WaitCursor, "Loading designs ... ");
             ClearPanel();
-            dataTable = null;
             LoadDesigns();
             SetStatusBar();
             SelectPanelByIndex(1);
@@ -271,12 +270,17 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
             {
                 success = linksController.Save(dataTable);
             }
+            if (success)
+            {
+                // Saved: Add and Delete read the designs anew from here on.
+                dataTable.AcceptChanges();
+            }
             return success;
         }
 
         /// <summary>
-        /// Only the ID, name, image and deleted flag are copied into the new row. The Reload below
-        /// then clears the table and refetches it anyway.
+        /// Only the ID, name, image and deleted flags are copied into the new row, which the Reload
+        /// below shows.
         /// </summary>
         public override bool Add(int categoryItemID, int embroideryDesignID)
         {
@@ -288,6 +292,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
             }
             
             SystemUserDAO.Designs data = new SystemUserDAO.Designs();
+            // The designs are read anew while none is added or flagged here unsaved, as the
+            // controller reads its links, so what a design's form stored since shows.
+            if (dataTable == null || dataTable.GetChanges() == null)
+            {
+                dataTable = new SystemUserDAO.Designs().LoadByKeyword(CurrentParentID);
+            }
 
             DataRow drow = data.Find(embroideryDesignID);
 
@@ -300,6 +310,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                     datarow[data.FIELD_DESIGNNAME] = drow[data.FIELD_DESIGNNAME].ToString();
                     datarow[data.FIELD_DESIGNEMBEDDEDIMAGE] = drow[data.FIELD_DESIGNEMBEDDEDIMAGE].ToString();
                     datarow[data.FIELD_DESIGNISDELETED] = false;
+                    datarow[data.FIELD_MODULEITEMKEYWORDISDELETED] = false;
 
                     dataTable.Rows.Add(datarow);
                 }
@@ -320,9 +331,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                 success = linksController.Delete(categoryItemID, embroideryDesignID);
             }
             
-            // Marks the row deleted in memory, whatever the controller returned. The Reload that
-            // follows clears the table, so the mark does not survive it.
+            // Marks the row deleted in memory, whatever the controller returned, so the Reload that
+            // follows, which keeps the table, no longer shows it.
             SystemUserDAO.Designs data = new SystemUserDAO.Designs();
+            if (dataTable == null || dataTable.GetChanges() == null)
+            {
+                dataTable = new SystemUserDAO.Designs().LoadByKeyword(CurrentParentID);
+            }
             DataRow drow = data.Find(dataTable, embroideryDesignID);
 
             if (drow != null)

@@ -1143,6 +1143,35 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartShowsTheDesignItsAddPutsOnAndNoLongerTheOneItsDeleteTakesOffAlsoAfterFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Round " + unique, ant = "Ant " + unique, bee = "Bee " + unique;
+				IChartView design = SavedDesign(module, ant);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				design.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				CheckedListBox keywords = design.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				FiledDesign(module, design, "Flowers");
+				FiledDesign(module, bee, "Flowers");
+
+				// View Designs by Keyword on the keyword: Add of Bee, then Delete of Ant's tile, then File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordDesignAddEditItemView>(v => { v.listBoxDesigns.SelectedItem = bee; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(new[] { ant, bee }, Tiles(chart).OrderBy(t => t));
+				DeleteTile(chart, driver, ant);
+				Assert.Equal(new[] { bee }, Tiles(chart));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { bee }, Tiles(chart));
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
