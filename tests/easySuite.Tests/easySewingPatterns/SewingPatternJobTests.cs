@@ -693,6 +693,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void TheCategoryChartsDeleteWithNoAddBeforeItTakesThePatternsOutOfTheCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Gaucho " + unique, "Hakama " + unique, "Jodhpur " + unique };
+				int[] ids = names.Select(name => savedPattern(module, name, "Skirts").currentForm.currentID).ToArray();
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+
+				// The middle, last and first tile, each Delete answered Yes: the tile leaves the chart, and the Save the category.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					links.currentLinksView.SetCurrentPanel(links.currentLinksView.FindPanel(names[k]));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					links.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					Assert.Null(links.currentLinksView.FindPanel(names[k]));
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(ids, id => Assert.Empty(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = " + id + " AND MODULEITEMCATEGORYITEMISDELETED = false")));
+			});
+		}
+
+		[Fact]
 		public void PatternsDeletedByToolsCloseTheirChangedFormsUnsavedAndLeaveTheOpenCategoryChart()
 		{
 			run((suite, module, driver) =>

@@ -315,6 +315,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 
             if (this.linksController != null)
             {
+                // The controller flags the link in the folder's patterns this view shows, as Add does.
+                this.linksController.sewingPatternsDataTable = this.dataTable;
                 retVal = linksController.Delete(moduleItemCategoryItemID);
                 // The controller's table is always taken back here, even when the delete fails.
                 this.dataTable = this.linksController.sewingPatternsDataTable;
