@@ -914,6 +914,37 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AnOpenPatternFormShowsTheCategoryFileImportFiledItUnderAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			string name = "Empire " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "2"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[30] = "Skirts"; row[34] = "TRUE";
+			string import = Path.Combine(fixture.Root, "empire-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				IChartView record = savedPattern(module, name, "Tops");
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), true);
+
+				// File > Import of a My Inventory row filing the pattern under Skirts: the form shows Skirts beside its own Dresses.
+				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+					.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "Dresses", "Skirts", "Tops" }, categories.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+
+				// Its Save keeps the imported link and stores its own.
+				bringForward(record);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable links = new ModuleItemCategoryItems().LoadByModuleItem(19, record.currentForm.currentID);
+				Assert.All(new[] { 1902, 1903, 1904 }, id => Assert.Single(links.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + id + " AND MODULEITEMCATEGORYITEMISDELETED = false")));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
