@@ -718,6 +718,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void ALinkAddedOnTheCategoryChartAndOneAPatternsFormSavesMeanwhileAreBothStored()
+		{
+			run((suite, module, driver) =>
+			{
+				int added = savedPattern(module, "Kaftan " + unique, "Tops").currentForm.currentID;
+				IChartView record = savedPattern(module, "Lehenga " + unique, "Tops");
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Kaftan " + unique; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+
+				// Lehenga's form saves Skirts, then File > Save All: each link is stored in a row of its own.
+				bringForward(record);
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Skirts"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(19, added).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(19, record.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1904 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void PatternsDeletedByToolsCloseTheirChangedFormsUnsavedAndLeaveTheOpenCategoryChart()
 		{
 			run((suite, module, driver) =>
