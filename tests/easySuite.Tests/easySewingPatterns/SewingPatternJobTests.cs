@@ -769,6 +769,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternDeletedByTheSewingPatternsTablesDeleteRowWithItsChangedFormOpenClosesTheFormAtTheTablesSaveAndStaysDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Hobble " + unique;
+				IChartView record = savedPattern(module, name, "Skirts");
+				int id = record.currentForm.currentID;
+				record.currentForm.textBoxDescription.Text = "Gone " + unique;
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
+
+				// Tools > Delete Row, Yes, a click on the table, File > Save: the form closes without the save question and the pattern stays deleted.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				table.currentGrid.dataGrid_Click(table.currentGrid, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(record.IsDisposed);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
+				Assert.NotEqual("Gone " + unique, new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
 		public void APatternDeletedByItsFormsDeleteLeavesTheOpenSewingPatternsTableAndCategoryChart()
 		{
 			run((suite, module, driver) =>

@@ -2839,10 +2839,22 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         if (chartView != null)
                         {
                             // An open pattern form takes in its pattern as stored (the table's Save): the fields
-                            // the user has not changed show the stored values, and its Save keeps them.
+                            // the user has not changed show the stored values, and its Save keeps them. A pattern
+                            // stored deleted (the table's Delete Row saved) closes its form without the save
+                            // question, as CloseDeletedCharts does for the panel's Delete.
                             if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern && chartView.currentForm != null)
                             {
-                                chartView.currentForm.TakeInSavedData();
+                                SewingPatterns sewingPatterns = new SewingPatterns();
+                                DataRow savedDataRow = sewingPatterns.Find(chartView.currentForm.currentID);
+                                if (savedDataRow != null && Convert.ToBoolean(savedDataRow[sewingPatterns.FIELD_SEWINGPATTERNISDELETED].ToString()))
+                                {
+                                    chartView.isDeleting = true;
+                                    ((Form)chartView).Close();
+                                }
+                                else
+                                {
+                                    chartView.currentForm.TakeInSavedData();
+                                }
                             }
 
                             // The SewingPatterns table, unless it sends this reload itself, takes in the patterns as
