@@ -995,6 +995,41 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void FileImportStoresTheRowsKeywordOnceAndLinksEachRowsPatternToIt()
+		{
+			string keyword = "Imported KW " + unique;
+			string[] names = { "Kilt " + unique, "Lungi " + unique, "Midi " + unique };
+			string import = Path.Combine(fixture.Root, "keyword-" + unique + ".csv");
+			File.WriteAllLines(import, new[] { header() }.Concat(names.Select((name, i) =>
+			{
+				string[] row = Enumerable.Repeat("", 40).ToArray();
+				row[0] = "1"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[29] = (i < 2) ? keyword : ""; row[30] = "Skirts"; row[34] = "TRUE";
+				return string.Join(",", row);
+			})));
+
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+					.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The keyword is stored once in the module; the first two patterns are given it, the third, whose row names none, nothing.
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				int[] ids = names.Select(name => Convert.ToInt32(new SewingPatterns().Load(name).Rows[0]["SEWINGPATTERNID"])).ToArray();
+				Func<int, DataRow[]> links = id => new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDISDELETED = false");
+				Assert.Equal(keywordID, Convert.ToInt32(links(ids[0]).Single()["MODULEITEMKEYWORDKEYWORDID"]));
+				Assert.Equal(keywordID, Convert.ToInt32(links(ids[1]).Single()["MODULEITEMKEYWORDKEYWORDID"]));
+				Assert.Empty(links(ids[2]));
+
+				// The pattern's form shows it ticked.
+				module.OpenChart(ids[1]);
+				Assert.Contains(keyword, module.openChartsManager.currentChart.currentForm.checkedListBoxSewingPatternKeywords.CheckedItems.Cast<object>().Select(o => o.ToString()));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>

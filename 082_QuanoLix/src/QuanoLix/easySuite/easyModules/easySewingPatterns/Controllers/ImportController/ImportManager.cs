@@ -717,14 +717,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			CategoryItems categoryItems = new CategoryItems();
 			ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+			ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 			SewingPatterns sewingPatterns = new SewingPatterns();
 
 			categoryItemsDataTable = categoryItems.LoadByModule(currentModuleID);
 			moduleItemCategoryItemsDataTable = moduleItemCategoryItems.LoadByModule(currentModuleID);
+			moduleItemKeywordsDataTable = moduleItemKeywords.LoadByModule(currentModuleID);
 			sewingPatternsDataTable = sewingPatterns.Load();
 
 			categoryItems = null;
 			moduleItemCategoryItems = null;
+			moduleItemKeywords = null;
 			sewingPatterns = null;
 
 			valid = true;
@@ -1414,7 +1417,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 				valid = saveCategoryItems();
 				if (valid)
 				{
-					valid = saveModuleItemCategoryItems();
+					valid = saveModuleItemCategoryItems() && saveKeywords();
 					if (valid)
 					{
 						valid = saveRatings();
@@ -1477,6 +1480,28 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			}
 
 			categoryItems = null;
+
+			return valid;
+		}
+
+		/// <summary>
+		/// The keywords the rows name (linked to the module as they are stored), then the links of
+		/// the rows' patterns to them.
+		/// </summary>
+		private bool saveKeywords()
+		{
+			bool valid = false;
+
+			UpdateProgressBar("Saving Keywords ... ");
+
+			Keywords keywords = new Keywords();
+			ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+
+			valid = ((keywordsDataTable == null) || keywords.Save(keywordsDataTable))
+				&& ((moduleItemKeywordsDataTable == null) || moduleItemKeywords.Save(moduleItemKeywordsDataTable));
+
+			keywords = null;
+			moduleItemKeywords = null;
 
 			return valid;
 		}
@@ -1819,7 +1844,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 				valid = saveCategoryItems();
 				if (valid)
 				{
-					valid = saveModuleItemCategoryItems();
+					valid = saveModuleItemCategoryItems() && saveKeywords();
 					if (valid)
 					{
 						valid = saveRatings();
@@ -1946,13 +1971,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		}
 
 		/// <summary>
-		/// Always returns true. An existing pattern and keyword pair is not added twice.
+		/// Always returns true. An existing pattern and keyword pair is not added twice, nor a pair
+		/// with no keyword (a row whose keyword is empty).
 		/// </summary>
 		public bool AddModuleItemKeyword(int moduleItemID, int keywordID)
 		{
 			bool valid = false;
 
-			if (!ModuleItemKeywordExists(moduleItemID, keywordID))
+			if ((keywordID > 0) && !ModuleItemKeywordExists(moduleItemID, keywordID))
 			{
 				ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 				moduleItemKeywords.Add(moduleItemKeywordsDataTable, keywordID, currentModuleID, moduleItemID);
