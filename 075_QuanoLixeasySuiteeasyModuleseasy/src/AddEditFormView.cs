@@ -764,6 +764,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 		{
 		}//end TakeInSavedCategoryItems()
 
+		public virtual void TakeInSavedKeywords()
+		{
+		}//end TakeInSavedKeywords()
+
 		public virtual void ClearListBox(System.Windows.Forms.ListBox listBox)
 		{
 		  if (addEditFormController != null)

@@ -908,6 +908,32 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
         }
 
         /// <summary>
+        /// The same for the keyword list, after its reload: a keyword File > Import gave the pattern
+        /// shows ticked, and the form's Save keeps it.
+        /// </summary>
+        public override void TakeInSavedKeywords()
+        {
+            bool isDirty = IsDirty;
+            Keywords keywords = new Keywords();
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+            DataTable savedLinksDataTable = moduleItemKeywords.LoadByModuleItem(currentModuleID, currentID);
+            Func<DataTable, string, bool> isLinked = (linksDataTable, keywordID) => (linksDataTable != null) && (linksDataTable.Select("Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID
+                + ", 'System.Int32') = " + keywordID + " AND Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false").Length > 0);
+
+            for (int i = 0; i < checkedListBoxSewingPatternKeywords.Items.Count; i++)
+            {
+                DataRow keywordRow = keywords.Find(addEditFormController.keywordsDataTable, checkedListBoxSewingPatternKeywords.Items[i].ToString());
+                if ((keywordRow != null) && (checkedListBoxSewingPatternKeywords.GetItemChecked(i) == isLinked(moduleItemKeywordsDataTable, keywordRow[keywords.FIELD_KEYWORDID].ToString())))
+                {
+                    checkedListBoxSewingPatternKeywords.SetItemChecked(i, isLinked(savedLinksDataTable, keywordRow[keywords.FIELD_KEYWORDID].ToString()));
+                }
+            }
+
+            moduleItemKeywordsDataTable = savedLinksDataTable;
+            IsDirty = isDirty;
+        }
+
+        /// <summary>
         /// True when the links hold a live one to the category item.
         /// </summary>
         private bool IsLinked(DataTable linksDataTable, string categoryItemID)

@@ -1030,6 +1030,39 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AnOpenPatternFormTicksTheKeywordFileImportGaveItAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Cotton " + unique) && keywords.Save(keywordTable));
+			string name = "Nehru " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "1"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[29] = "Imported KW " + unique; row[30] = "Tops"; row[34] = "TRUE";
+			string import = Path.Combine(fixture.Root, "nehru-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				IChartView record = savedPattern(module, name, "Tops");
+				CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Cotton " + unique), true);
+
+				// File > Import of a row giving the pattern a new keyword: the form lists it ticked beside its own Cotton.
+				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+					.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "Cotton " + unique, "Imported KW " + unique }, ticks.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+
+				// Its Save keeps the imported link and stores its own.
+				bringForward(record);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(19, record.currentForm.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>

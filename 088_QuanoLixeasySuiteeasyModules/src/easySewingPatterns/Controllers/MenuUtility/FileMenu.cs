@@ -573,10 +573,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                     if (this.currentModule != null)
                     {
                         // The available panel is cleared and rebuilt whatever result the wizard
-                        // returned, and open pattern forms take in the category links it stored.
+                        // returned, and open pattern forms take in the category and keyword links it stored.
                         this.currentModule.ClearAvailablePanelTables();
                         this.currentModule.UpdateAvailablePanel();
                         this.currentModule.ReloadCategoryItemsInOpenCharts();
+                        this.currentModule.ReloadKeywordsInOpenCharts();
                     }
                 }
 

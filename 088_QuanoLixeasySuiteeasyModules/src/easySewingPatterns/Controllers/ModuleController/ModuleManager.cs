@@ -2730,6 +2730,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 }
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxSewingPatternKeywords, chartView.currentForm.keywordsDataTable);
                                 this.setCheckedItems(chartView.currentForm.checkedListBoxSewingPatternKeywords, checkedNames);
+                                // Each tick the user has not changed takes the link as stored (File > Import).
+                                chartView.currentForm.TakeInSavedKeywords();
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxSewingPatternKeywords.Refresh();
                                 chartView.currentForm.Refresh();
