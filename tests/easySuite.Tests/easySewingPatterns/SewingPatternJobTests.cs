@@ -1063,6 +1063,35 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AnImportOfAnEntryAlreadyInItsListStoresTheCategoryItsRowFilesThePatternUnder()
+		{
+			string name = "Obi " + unique;
+			string import = Path.Combine(fixture.Root, "obi-" + unique + ".csv");
+			Action<string> write = category =>
+			{
+				string[] row = Enumerable.Repeat("", 40).ToArray();
+				row[0] = "1"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[30] = category; row[34] = "TRUE";
+				File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+			};
+
+			run((suite, module, driver) =>
+			{
+				// The row imported under Tops, then again under Skirts: both imports finish, and the pattern is in both.
+				foreach (string category in new[] { "Tops", "Skirts" })
+				{
+					write(category);
+					driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+						.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+						.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+					module.fileMenuUtility.menuItemFileImport.PerformClick();
+					Assert.Equal(0, driver.Pending);
+				}
+				int id = Convert.ToInt32(new SewingPatterns().Load(name).Rows[0]["SEWINGPATTERNID"]);
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = " + id));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>

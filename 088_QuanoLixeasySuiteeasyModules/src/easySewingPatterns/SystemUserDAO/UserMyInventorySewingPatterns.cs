@@ -198,6 +198,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             {
                 if (systemDataTable.Rows.Count > 0)
                 {
+                    // A table with no row changed counts as saved (an import of entries the lists hold).
+                    retVal = true;
                     foreach (DataRow systemDataRow in systemDataTable.Rows)
                     {
                         // Unchanged rows are skipped. retVal ends up holding only the result of

@@ -183,6 +183,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 			{
 				if (systemDataTable.Rows.Count > 0)
 				{
+					// A table with no row changed counts as saved (an import of entries the lists hold).
+					result = true;
 					foreach (DataRow systemDataRow in systemDataTable.Rows)
 					{
 						// Unchanged rows are skipped. The result reflects only the last saved row,
