@@ -1091,9 +1091,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
 
             DataRow dataRow = manufacturersDAO.Find(manufacturerID);
 
-            manufacturerArray[MANUFACTURERINDEX_MANUFACTURERNAME] = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(dataRow[manufacturersDAO.FIELD_MANUFACTURERNAME].ToString()));
-            manufacturerArray[MANUFACTURERINDEX_MANUFACTURERDESCRIPTION] = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(dataRow[manufacturersDAO.FIELD_MANUFACTURERDESCRIPTION].ToString()));
-            manufacturerArray[MANUFACTURERINDEX_MANUFACTURERURL] = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(dataRow[manufacturersDAO.FIELD_MANUFACTURERWEBSITEURL].ToString()));
+            // A pattern with no maker leaves the maker's columns empty, as GetRatingArray does for no rating.
+            if (dataRow != null)
+            {
+                manufacturerArray[MANUFACTURERINDEX_MANUFACTURERNAME] = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(dataRow[manufacturersDAO.FIELD_MANUFACTURERNAME].ToString()));
+                manufacturerArray[MANUFACTURERINDEX_MANUFACTURERDESCRIPTION] = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(dataRow[manufacturersDAO.FIELD_MANUFACTURERDESCRIPTION].ToString()));
+                manufacturerArray[MANUFACTURERINDEX_MANUFACTURERURL] = replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(dataRow[manufacturersDAO.FIELD_MANUFACTURERWEBSITEURL].ToString()));
+            }
 
             return manufacturerArray;
         }

@@ -1092,6 +1092,34 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void FileExportOfTheInventoryWritesTheEntryOfAPatternWithNoMaker()
+		{
+			string name = "Pareo " + unique;
+			string export = Path.Combine(fixture.Root, "nomaker-" + unique + ".csv");
+			run((suite, module, driver) =>
+			{
+				// A pattern saved with no maker, put into My Inventory from the panel.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				record.currentForm.textBoxNumber.Text = "P-" + unique;
+				record.currentForm.textBoxName.Text = name;
+				record.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(record.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Skirts"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				((AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView).buttonAddToMyInventory_Click(this, EventArgs.Empty);
+
+				// File > Export of My Inventory: the file is written and names the pattern.
+				driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single().Text = export; DialogDriver.Press(f, "Export"); }, f => f.GetType().Name == "ExportWizardForm")
+					.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains(File.ReadAllLines(export), l => l.Contains(",P-" + unique + "," + name + ","));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
