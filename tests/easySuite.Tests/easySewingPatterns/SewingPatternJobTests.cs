@@ -776,6 +776,9 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				string name = "Hobble " + unique;
 				IChartView record = savedPattern(module, name, "Skirts");
 				int id = record.currentForm.currentID;
+				// Of the maker listed first, the one the table shows when it opens.
+				record.currentForm.comboBoxSewingPatternManufacturer.SelectedIndex = 0;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				record.currentForm.textBoxDescription.Text = "Gone " + unique;
 				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
 				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
