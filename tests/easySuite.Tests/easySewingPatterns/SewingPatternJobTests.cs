@@ -693,6 +693,56 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void TheCategoryChartsDeleteWithNoAddBeforeItTakesThePatternsOutOfTheCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Gaucho " + unique, "Hakama " + unique, "Jodhpur " + unique };
+				int[] ids = names.Select(name => savedPattern(module, name, "Skirts").currentForm.currentID).ToArray();
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+
+				// The middle, last and first tile, each Delete answered Yes: the tile leaves the chart, and the Save the category.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					links.currentLinksView.SetCurrentPanel(links.currentLinksView.FindPanel(names[k]));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					links.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					Assert.Null(links.currentLinksView.FindPanel(names[k]));
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(ids, id => Assert.Empty(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = " + id + " AND MODULEITEMCATEGORYITEMISDELETED = false")));
+			});
+		}
+
+		[Fact]
+		public void ALinkAddedOnTheCategoryChartAndOneAPatternsFormSavesMeanwhileAreBothStored()
+		{
+			run((suite, module, driver) =>
+			{
+				int added = savedPattern(module, "Kaftan " + unique, "Tops").currentForm.currentID;
+				IChartView record = savedPattern(module, "Lehenga " + unique, "Tops");
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Kaftan " + unique; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+
+				// Lehenga's form saves Skirts, then File > Save All: each link is stored in a row of its own.
+				bringForward(record);
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Skirts"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(19, added).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(19, record.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1904 AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
 		public void PatternsDeletedByToolsCloseTheirChangedFormsUnsavedAndLeaveTheOpenCategoryChart()
 		{
 			run((suite, module, driver) =>
@@ -715,6 +765,34 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
 				Assert.All(ids, id => Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"])));
 				Assert.All(ids, id => Assert.NotEqual("Gone " + unique, new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void APatternDeletedByTheSewingPatternsTablesDeleteRowWithItsChangedFormOpenClosesTheFormAtTheTablesSaveAndStaysDeleted()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Hobble " + unique;
+				IChartView record = savedPattern(module, name, "Skirts");
+				int id = record.currentForm.currentID;
+				// Of the maker listed first, the one the table shows when it opens.
+				record.currentForm.comboBoxSewingPatternManufacturer.SelectedIndex = 0;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				record.currentForm.textBoxDescription.Text = "Gone " + unique;
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
+
+				// Tools > Delete Row, Yes, a click on the table, File > Save: the form closes without the save question and the pattern stays deleted.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				table.currentGrid.dataGrid_Click(table.currentGrid, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(record.IsDisposed);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
+				Assert.NotEqual("Gone " + unique, new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString());
 			});
 		}
 
@@ -885,6 +963,162 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Empty(new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + deleted));
 				TreeNode skirts = module.availableSewingPatternsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>().Single(n => n.Text == "Skirts");
 				Assert.Equal(id, Convert.ToInt32(((DataRow)skirts.Nodes.Cast<TreeNode>().Single(n => n.Text == name).Tag)["SEWINGPATTERNID"]));
+			});
+		}
+
+		[Fact]
+		public void AnOpenPatternFormShowsTheCategoryFileImportFiledItUnderAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			string name = "Empire " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "2"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[30] = "Skirts"; row[34] = "TRUE";
+			string import = Path.Combine(fixture.Root, "empire-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				IChartView record = savedPattern(module, name, "Tops");
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), true);
+
+				// File > Import of a My Inventory row filing the pattern under Skirts: the form shows Skirts beside its own Dresses.
+				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+					.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "Dresses", "Skirts", "Tops" }, categories.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+
+				// Its Save keeps the imported link and stores its own.
+				bringForward(record);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataTable links = new ModuleItemCategoryItems().LoadByModuleItem(19, record.currentForm.currentID);
+				Assert.All(new[] { 1902, 1903, 1904 }, id => Assert.Single(links.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + id + " AND MODULEITEMCATEGORYITEMISDELETED = false")));
+			});
+		}
+
+		[Fact]
+		public void FileImportStoresTheRowsKeywordOnceAndLinksEachRowsPatternToIt()
+		{
+			string keyword = "Imported KW " + unique;
+			string[] names = { "Kilt " + unique, "Lungi " + unique, "Midi " + unique };
+			string import = Path.Combine(fixture.Root, "keyword-" + unique + ".csv");
+			File.WriteAllLines(import, new[] { header() }.Concat(names.Select((name, i) =>
+			{
+				string[] row = Enumerable.Repeat("", 40).ToArray();
+				row[0] = "1"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[29] = (i < 2) ? keyword : ""; row[30] = "Skirts"; row[34] = "TRUE";
+				return string.Join(",", row);
+			})));
+
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+					.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The keyword is stored once in the module; the first two patterns are given it, the third, whose row names none, nothing.
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				int[] ids = names.Select(name => Convert.ToInt32(new SewingPatterns().Load(name).Rows[0]["SEWINGPATTERNID"])).ToArray();
+				Func<int, DataRow[]> links = id => new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDISDELETED = false");
+				Assert.Equal(keywordID, Convert.ToInt32(links(ids[0]).Single()["MODULEITEMKEYWORDKEYWORDID"]));
+				Assert.Equal(keywordID, Convert.ToInt32(links(ids[1]).Single()["MODULEITEMKEYWORDKEYWORDID"]));
+				Assert.Empty(links(ids[2]));
+
+				// The pattern's form shows it ticked.
+				module.OpenChart(ids[1]);
+				Assert.Contains(keyword, module.openChartsManager.currentChart.currentForm.checkedListBoxSewingPatternKeywords.CheckedItems.Cast<object>().Select(o => o.ToString()));
+			});
+		}
+
+		[Fact]
+		public void AnOpenPatternFormTicksTheKeywordFileImportGaveItAndItsSaveKeepsItBesideItsOwnTick()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Cotton " + unique) && keywords.Save(keywordTable));
+			string name = "Nehru " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "1"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[29] = "Imported KW " + unique; row[30] = "Tops"; row[34] = "TRUE";
+			string import = Path.Combine(fixture.Root, "nehru-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				IChartView record = savedPattern(module, name, "Tops");
+				CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Cotton " + unique), true);
+
+				// File > Import of a row giving the pattern a new keyword: the form lists it ticked beside its own Cotton.
+				driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+					.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+					.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "Cotton " + unique, "Imported KW " + unique }, ticks.CheckedItems.Cast<object>().Select(o => o.ToString()).ToArray());
+
+				// Its Save keeps the imported link and stores its own.
+				bringForward(record);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(2, new ModuleItemKeywords().LoadByModuleItem(19, record.currentForm.currentID).Select("MODULEITEMKEYWORDISDELETED = false").Length);
+			});
+		}
+
+		[Fact]
+		public void AnImportOfAnEntryAlreadyInItsListStoresTheCategoryItsRowFilesThePatternUnder()
+		{
+			string name = "Obi " + unique;
+			string import = Path.Combine(fixture.Root, "obi-" + unique + ".csv");
+			Action<string> write = category =>
+			{
+				string[] row = Enumerable.Repeat("", 40).ToArray();
+				row[0] = "1"; row[4] = name; row[24] = "Drawer " + unique; row[26] = "1"; row[30] = category; row[34] = "TRUE";
+				File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+			};
+
+			run((suite, module, driver) =>
+			{
+				// The row imported under Tops, then again under Skirts: both imports finish, and the pattern is in both.
+				foreach (string category in new[] { "Tops", "Skirts" })
+				{
+					write(category);
+					driver.On<ImportWizardForm>(w => w.buttonNext.PerformClick())
+						.On<ImportWizardForm>(w => { w.textBoxFileName.Text = import; w.buttonNext.PerformClick(); }, w => onPage(w, "Click Next to import the file."))
+						.On<ImportWizardForm>(w => w.buttonNext.PerformClick(), w => w.buttonNext.Text.Replace("&", "") == "Finish");
+					module.fileMenuUtility.menuItemFileImport.PerformClick();
+					Assert.Equal(0, driver.Pending);
+				}
+				int id = Convert.ToInt32(new SewingPatterns().Load(name).Rows[0]["SEWINGPATTERNID"]);
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1904).Select("SEWINGPATTERNID = " + id));
+			});
+		}
+
+		[Fact]
+		public void FileExportOfTheInventoryWritesTheEntryOfAPatternWithNoMaker()
+		{
+			string name = "Pareo " + unique;
+			string export = Path.Combine(fixture.Root, "nomaker-" + unique + ".csv");
+			run((suite, module, driver) =>
+			{
+				// A pattern saved with no maker, put into My Inventory from the panel.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				record.currentForm.textBoxNumber.Text = "P-" + unique;
+				record.currentForm.textBoxName.Text = name;
+				record.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(record.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Skirts"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				((AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView).buttonAddToMyInventory_Click(this, EventArgs.Empty);
+
+				// File > Export of My Inventory: the file is written and names the pattern.
+				driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single().Text = export; DialogDriver.Press(f, "Export"); }, f => f.GetType().Name == "ExportWizardForm")
+					.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains(File.ReadAllLines(export), l => l.Contains(",P-" + unique + "," + name + ","));
 			});
 		}
 

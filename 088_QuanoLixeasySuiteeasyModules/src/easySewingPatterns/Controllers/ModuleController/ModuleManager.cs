@@ -2730,6 +2730,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 }
                                 chartView.currentForm.LoadKeywordListBox(chartView.currentForm.checkedListBoxSewingPatternKeywords, chartView.currentForm.keywordsDataTable);
                                 this.setCheckedItems(chartView.currentForm.checkedListBoxSewingPatternKeywords, checkedNames);
+                                // Each tick the user has not changed takes the link as stored (File > Import).
+                                chartView.currentForm.TakeInSavedKeywords();
                                 chartView.currentForm.IsDirty = isDirty;
                                 chartView.currentForm.checkedListBoxSewingPatternKeywords.Refresh();
                                 chartView.currentForm.Refresh();
@@ -2839,10 +2841,22 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         if (chartView != null)
                         {
                             // An open pattern form takes in its pattern as stored (the table's Save): the fields
-                            // the user has not changed show the stored values, and its Save keeps them.
+                            // the user has not changed show the stored values, and its Save keeps them. A pattern
+                            // stored deleted (the table's Delete Row saved) closes its form without the save
+                            // question, as CloseDeletedCharts does for the panel's Delete.
                             if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPattern && chartView.currentForm != null)
                             {
-                                chartView.currentForm.TakeInSavedData();
+                                SewingPatterns sewingPatterns = new SewingPatterns();
+                                DataRow savedDataRow = sewingPatterns.Find(chartView.currentForm.currentID);
+                                if (savedDataRow != null && Convert.ToBoolean(savedDataRow[sewingPatterns.FIELD_SEWINGPATTERNISDELETED].ToString()))
+                                {
+                                    chartView.isDeleting = true;
+                                    ((Form)chartView).Close();
+                                }
+                                else
+                                {
+                                    chartView.currentForm.TakeInSavedData();
+                                }
                             }
 
                             // The SewingPatterns table, unless it sends this reload itself, takes in the patterns as
