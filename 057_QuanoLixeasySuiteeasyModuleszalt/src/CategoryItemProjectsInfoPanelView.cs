@@ -332,6 +332,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
                         // currentID is what the linked project list is filtered by, so it must be
                         // updated before ApplyFilter is called further down.
                         currentID = Convert.ToInt32(infoPanelController.currentDataRow[categoryItems.FIELD_CATEGORYITEMID].ToString());
+                        // The panel's Edit and Delete take the category picked from this row.
+                        this.currentDataRow = infoPanelController.currentDataRow;
                     }
                 }
                 

@@ -1543,6 +1543,42 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TheCategoryChartsPanelEditsAndDeletesTheCategoryPickedInItsList()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Tower " + unique, "Tower " + unique + " B" })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Trunk " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Tower " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				System.Drawing.Rectangle bounds = chart.currentLinksView.Bounds;
+
+				// Tower B picked in the list: the panel's Edit shows it and renames it; its Delete, Yes, takes it away; File > Save.
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Tower " + unique + " B";
+				driver.On<CategoryItemAddEditItemView>(v => { Assert.Equal("Tower " + unique + " B", v.textBoxName.Text); v.textBoxName.Text = "Wharf " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow wharf = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Wharf " + unique + "'").Single();
+				Assert.True(Convert.ToBoolean(wharf["CATEGORYITEMISDELETED"]));
+				// The list shows Tower, the one above, and its project in the chart, which keeps its size.
+				Assert.Equal("Tower " + unique, chart.currentInfoPanelView.comboBox.SelectedItem);
+				Assert.Contains("Trunk " + unique, StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+				Assert.Equal(bounds.Size, chart.currentLinksView.Size);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
