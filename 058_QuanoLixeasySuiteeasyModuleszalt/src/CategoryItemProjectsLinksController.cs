@@ -158,6 +158,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             bool wasDeleted = false;
 
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+            // The links are read anew first, as for Add, so one a project's form stored since is the one taken away.
+            InitializeDataTable();
             wasDeleted = moduleItemCategoryItems.Remove(currentDataTable, moduleItemCategoryItemID);
 
             // Without a loaded projects table, only the link row is removed and no project row is

@@ -1579,6 +1579,37 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TheCategoryChartsDeleteTakesOutAProjectItsFormFiledThereSinceTheChartOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Turret " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Turret " + unique;
+				// Hinge saved in Turret by its form; the chart picks My Projects and Turret again, which shows it.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Hinge " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Turret " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)chart).Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "My Projects";
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Turret " + unique;
+
+				// Its tile clicked, Tools > Delete Project, Yes, File > Save: Hinge has no live link of Turret.
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Hinge " + unique), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string turret = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Turret " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(3, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + turret + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
