@@ -1610,6 +1610,38 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void SampleProjectEditedInTheProjectsTableStaysOnItsCategoryChartAndShowsTheEditOnEachOfItsCategories()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				// In the Projects table, Edit... of Sample project stores a description.
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentGrid.SetCurrentRow(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTID"].ToString() == "301"));
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxDescription.Text = "Pine " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// View Projects By Category > My Projects shows it; Tools > Add Project files it in Shelf, File > Save.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "My Projects";
+				Assert.Contains("Sample project", StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Shelf " + unique;
+				driver.On<CategoryItemProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Sample project"; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				// The Projects table and each of its rows as read show the description stored.
+				Assert.Equal("Pine " + unique, table.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["PROJECTID"].ToString() == "301")["PROJECTDESCRIPTION"]);
+				Assert.All(new Projects().Load().Select("PROJECTID = 301"), r => Assert.Equal("Pine " + unique, r["PROJECTDESCRIPTION"]));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);

@@ -105,6 +105,23 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             {
                 systemDataTable = systemUserDAO.LoadUserData(systemDataTable, userDataTable
                     , FIELD_PROJECTID, FIELD_MODULEITEMCATEGORYITEMID, FIELD_PROJECTISDELETED);
+                // Each row of a project the user stored takes its fields as stored (a blank picture leaves the
+                // row's, as the merge does), also the row of a link the user database does not hold: the
+                // Projects table stores a shipped project without its links.
+                foreach (DataRow userDataRow in userDataTable.Rows)
+                {
+                    foreach (DataRow dataRow in systemDataTable.Select(FIELD_PROJECTID + " = " + userDataRow[FIELD_PROJECTID]))
+                    {
+                        foreach (String fieldName in new String[] { FIELD_PROJECTNAME, FIELD_PROJECTDESCRIPTION, FIELD_PROJECTRATINGID,
+                            FIELD_PROJECTIMAGEFILENAME, FIELD_PROJECTEMBEDDEDIMAGE, FIELD_PROJECTISDELETED })
+                        {
+                            if (!fieldName.Contains("IMAGE") || userDataRow[fieldName].ToString() != "")
+                            {
+                                dataRow[fieldName] = userDataRow[fieldName];
+                            }
+                        }
+                    }
+                }
             }
 
             systemUserDAO = null;

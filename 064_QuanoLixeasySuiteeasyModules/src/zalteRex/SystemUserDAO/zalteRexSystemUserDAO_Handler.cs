@@ -656,8 +656,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                                     bool updateColumn = false;
 
                                     // A blank matching key never overwrites the system row's key,
-                                    // so the row stays findable by the pair.
-                                    if (columnName == matchingFieldName)
+                                    // so the row stays findable by the pair; nor do the other columns
+                                    // such a row, which names no link of its own, holds empty.
+                                    if (columnName == matchingFieldName || (!isNumber(userDataRow[matchingFieldName].ToString()) && userDataRow[columnName] == DBNull.Value))
                                     {
                                         if (!string.IsNullOrEmpty(userDataRow[columnName].ToString()))
                                         {
