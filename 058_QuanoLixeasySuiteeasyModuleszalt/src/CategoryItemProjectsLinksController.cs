@@ -141,8 +141,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             bool wasSaved = false;
 
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-            // Saves this controller's own link table, not the table passed in.
+            // Saves this controller's own link table, not the table passed in. The links saved are accepted, as
+            // the DAO leaves that to its caller, so a later Save does not send them again.
             wasSaved = moduleItemCategoryItems.Save(currentDataTable);
+            currentDataTable.AcceptChanges();
             moduleItemCategoryItems = null;
 
             return wasSaved;

@@ -1642,6 +1642,48 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TheCategoryChartsNextSaveLeavesOutAProjectItAddedThatTheProjectsFormTookOutSince()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Porch " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				CheckedListBox categories = form.currentForm.checkedListBoxProjectCategoryItems;
+				form.currentForm.textBoxName.Text = "Lamp " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string porch = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Porch " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Func<int> porchLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(3, form.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + porch + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// View Projects By Category puts Lamp into Porch, File > Save; its form takes it out again, File > Save.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Porch " + unique;
+				Action<string> add = project =>
+				{
+					((Form)chart).Activate();
+					driver.On<CategoryItemProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = project; DialogDriver.Press(v, "OK"); });
+					tools.menuItemToolsAddProject.PerformClick();
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add("Lamp " + unique);
+				((Form)form).Activate();
+				categories.SetItemChecked(categories.Items.IndexOf("Porch " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, porchLinks());
+
+				// The chart's Add of Sample project, File > Save: Lamp stays out of Porch.
+				add("Sample project");
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, porchLinks());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
