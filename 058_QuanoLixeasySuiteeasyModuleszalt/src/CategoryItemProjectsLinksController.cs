@@ -141,8 +141,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             bool wasSaved = false;
 
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-            // Saves this controller's own link table, not the table passed in.
+            // Saves this controller's own link table, not the table passed in. The links saved are accepted, as
+            // the DAO leaves that to its caller, so a later Save does not send them again.
             wasSaved = moduleItemCategoryItems.Save(currentDataTable);
+            currentDataTable.AcceptChanges();
             moduleItemCategoryItems = null;
 
             return wasSaved;
@@ -158,6 +160,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             bool wasDeleted = false;
 
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+            // The links are read anew first, as for Add, so one a project's form stored since is the one taken away.
+            InitializeDataTable();
             wasDeleted = moduleItemCategoryItems.Remove(currentDataTable, moduleItemCategoryItemID);
 
             // Without a loaded projects table, only the link row is removed and no project row is

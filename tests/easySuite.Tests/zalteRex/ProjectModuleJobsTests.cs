@@ -1543,6 +1543,147 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TheCategoryChartsPanelEditsAndDeletesTheCategoryPickedInItsList()
+		{
+			run((suite, module, driver) =>
+			{
+				foreach (string category in new[] { "Tower " + unique, "Tower " + unique + " B" })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Trunk " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Tower " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				System.Drawing.Rectangle bounds = chart.currentLinksView.Bounds;
+
+				// Tower B picked in the list: the panel's Edit shows it and renames it; its Delete, Yes, takes it away; File > Save.
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Tower " + unique + " B";
+				driver.On<CategoryItemAddEditItemView>(v => { Assert.Equal("Tower " + unique + " B", v.textBoxName.Text); v.textBoxName.Text = "Wharf " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow wharf = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Wharf " + unique + "'").Single();
+				Assert.True(Convert.ToBoolean(wharf["CATEGORYITEMISDELETED"]));
+				// The list shows Tower, the one above, and its project in the chart, which keeps its size.
+				Assert.Equal("Tower " + unique, chart.currentInfoPanelView.comboBox.SelectedItem);
+				Assert.Contains("Trunk " + unique, StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+				Assert.Equal(bounds.Size, chart.currentLinksView.Size);
+			});
+		}
+
+		[Fact]
+		public void TheCategoryChartsDeleteTakesOutAProjectItsFormFiledThereSinceTheChartOpened()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Turret " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Turret " + unique;
+				// Hinge saved in Turret by its form; the chart picks My Projects and Turret again, which shows it.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Hinge " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Turret " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)chart).Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "My Projects";
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Turret " + unique;
+
+				// Its tile clicked, Tools > Delete Project, Yes, File > Save: Hinge has no live link of Turret.
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Hinge " + unique), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string turret = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Turret " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Assert.Empty(new ModuleItemCategoryItems().LoadByModuleItem(3, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + turret + " AND MODULEITEMCATEGORYITEMISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void SampleProjectEditedInTheProjectsTableStaysOnItsCategoryChartAndShowsTheEditOnEachOfItsCategories()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				// In the Projects table, Edit... of Sample project stores a description.
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentGrid.SetCurrentRow(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTID"].ToString() == "301"));
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxDescription.Text = "Pine " + unique; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// View Projects By Category > My Projects shows it; Tools > Add Project files it in Shelf, File > Save.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "My Projects";
+				Assert.Contains("Sample project", StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Shelf " + unique;
+				driver.On<CategoryItemProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Sample project"; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				// The Projects table and each of its rows as read show the description stored.
+				Assert.Equal("Pine " + unique, table.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["PROJECTID"].ToString() == "301")["PROJECTDESCRIPTION"]);
+				Assert.All(new Projects().Load().Select("PROJECTID = 301"), r => Assert.Equal("Pine " + unique, r["PROJECTDESCRIPTION"]));
+			});
+		}
+
+		[Fact]
+		public void TheCategoryChartsNextSaveLeavesOutAProjectItAddedThatTheProjectsFormTookOutSince()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Porch " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				CheckedListBox categories = form.currentForm.checkedListBoxProjectCategoryItems;
+				form.currentForm.textBoxName.Text = "Lamp " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string porch = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Porch " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Func<int> porchLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(3, form.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + porch + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// View Projects By Category puts Lamp into Porch, File > Save; its form takes it out again, File > Save.
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Porch " + unique;
+				Action<string> add = project =>
+				{
+					((Form)chart).Activate();
+					driver.On<CategoryItemProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = project; DialogDriver.Press(v, "OK"); });
+					tools.menuItemToolsAddProject.PerformClick();
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add("Lamp " + unique);
+				((Form)form).Activate();
+				categories.SetItemChecked(categories.Items.IndexOf("Porch " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, porchLinks());
+
+				// The chart's Add of Sample project, File > Save: Lamp stays out of Porch.
+				add("Sample project");
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, porchLinks());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
