@@ -64,12 +64,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         }
 
         /// <summary>
-        /// Loads the link table only once; later calls keep the existing table and any unsaved
-        /// changes in it.
+        /// Loads the link table anew while none of its rows is changed, so a link a website's form
+        /// stored since is the one Add finds; a table with unsaved changes is kept.
         /// </summary>
         public override void InitializeDataTable()
         {
-            if (this.currentDataTable == null)
+            if (this.currentDataTable == null || this.currentDataTable.GetChanges() == null)
             {
                 QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
                     new SystemUserDAO.ModuleItemCategoryItems();
@@ -180,7 +180,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         /// <summary>
         /// Adds a category item link for the current module and the given website to the in-memory
-        /// table; it is written only by Save.
+        /// table; it is written only by Save. A website the category item has on a live link keeps
+        /// that one: nothing is added.
         /// </summary>
         public override bool Add(int categoryItemID, int websiteID)
         {
@@ -188,6 +189,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
                 new SystemUserDAO.ModuleItemCategoryItems();
+            this.InitializeDataTable();
+            if (this.currentDataTable.Select("Convert(" + moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMMODULEID + ", 'System.Int32') = " + this.currentModuleID + " and Convert(" + moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + websiteID
+                + " and Convert(" + moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID + " and Convert(" + moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false").Length == 0)
             added = moduleitemcategoryitems.Add(
                 this.currentDataTable,
                 categoryItemID,

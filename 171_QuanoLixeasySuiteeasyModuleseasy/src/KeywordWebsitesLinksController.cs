@@ -60,12 +60,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         }
 
         /// <summary>
-        /// Loads the link table only once; later calls keep the existing table and any unsaved
-        /// changes in it.
+        /// Loads the link table anew while none of its rows is changed, so a link a website's form
+        /// stored since is the one Add finds; a table with unsaved changes is kept.
         /// </summary>
         public override void InitializeDataTable()
         {
-            if (this.currentDataTable == null)
+            if (this.currentDataTable == null || this.currentDataTable.GetChanges() == null)
             {
                 QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemKeywords moduleitemkeywords =
                     new SystemUserDAO.ModuleItemKeywords();
@@ -168,7 +168,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         /// <summary>
         /// Adds a keyword link for the current module and the given website to the in-memory table;
-        /// it is written only by Save.
+        /// it is written only by Save. A website the keyword has on a live link keeps that one:
+        /// nothing is added.
         /// </summary>
         public override bool Add(int keywordID, int websiteID)
         {
@@ -176,6 +177,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemKeywords moduleitemkeywords =
                 new SystemUserDAO.ModuleItemKeywords();
+            this.InitializeDataTable();
+            if (this.currentDataTable.Select("Convert(" + moduleitemkeywords.FIELD_MODULEITEMKEYWORDMODULEID + ", 'System.Int32') = " + this.currentModuleID + " and Convert(" + moduleitemkeywords.FIELD_MODULEITEMKEYWORDMODULEITEMID + ", 'System.Int32') = " + websiteID
+                + " and Convert(" + moduleitemkeywords.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID + " and Convert(" + moduleitemkeywords.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false").Length == 0)
             added = moduleitemkeywords.Add(
                 this.currentDataTable,
                 keywordID,

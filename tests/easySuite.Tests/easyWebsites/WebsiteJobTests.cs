@@ -1937,6 +1937,62 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsiteAddedOnTheFolderAndKeywordChartsWhereItStandsKeepsOneLinkThatItsFormsUntickTakesAway()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword made in the Keywords table; View Websites By Keyword (the keyword) and By Category (Shopping) open;
+				// then Reef saved in Shopping with the keyword by its form.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Shopping"));
+				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				IChartView folderChart = module.openChartsManager.currentChart;
+				folderChart.currentInfoPanelView.comboBox.SelectedItem = "Shopping";
+				string name = "Reef " + unique;
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = name;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+				CheckedListBox folders = form.currentForm.checkedListBoxWebsiteCategoryItems;
+				CheckedListBox keywords = form.currentForm.checkedListBoxWebsiteKeywords;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentForm.currentID;
+				Func<string> links = () => new ModuleItemCategoryItems().LoadByModuleItem(7, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7004 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(7, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length;
+
+				// Each chart's Add of Reef, File > Save All: one live link each.
+				foreach (IChartView chart in new[] { keywordChart, folderChart })
+				{
+					module.openChartsManager.SetCurrentChart(chart.currentChartIndex);
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal("1,1", links());
+
+				// The form's untick of both (My Websites ticked instead) and File > Save All leave it none.
+				module.openChartsManager.SetCurrentChart(form.currentChartIndex);
+				folders.SetItemChecked(folders.Items.IndexOf("My Websites"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), false);
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links());
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
