@@ -163,7 +163,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         #region Execution functions
         /// <summary>
         /// Writes the link table. The passed table holds the websites shown on the chart, which
-        /// are only read here (a website added to the category is already stored).
+        /// are only read here (a website added to the category is already stored). The links saved
+        /// are accepted, as the DAO leaves that to its caller, so a later Save does not send them
+        /// again.
         /// </summary>
         public override bool Save(DataTable datatable)
         {
@@ -172,6 +174,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
                 new SystemUserDAO.ModuleItemCategoryItems();
             saved = moduleitemcategoryitems.Save(this.currentDataTable);
+            this.currentDataTable.AcceptChanges();
 
             moduleitemcategoryitems = null;
 

@@ -151,7 +151,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         #region Execution functions
         /// <summary>
         /// The datatable argument is not used; only the keyword link table held by this controller
-        /// is saved.
+        /// is saved. The links saved are accepted, as the DAO leaves that to its caller, so a later
+        /// Save does not send them again.
         /// </summary>
         public override bool Save(DataTable datatable)
         {
@@ -160,6 +161,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemKeywords moduleitemkeywords =
                 new SystemUserDAO.ModuleItemKeywords();
             saved = moduleitemkeywords.Save(this.currentDataTable);
+            this.currentDataTable.AcceptChanges();
 
             moduleitemkeywords = null;
 

@@ -1993,6 +1993,62 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void TheFolderAndKeywordChartsNextSaveLeavesOutAWebsiteTheyAddedThatItsFormTookOutSince()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword made in the Keywords table; Moss filed in My Websites by its form, which stays open.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				string name = "Moss " + unique;
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = name;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/moss";
+				CheckedListBox folders = form.currentForm.checkedListBoxWebsiteCategoryItems;
+				folders.SetItemChecked(folders.Items.IndexOf("My Websites"), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentForm.currentID;
+				Func<string> links = () => new ModuleItemCategoryItems().LoadByModuleItem(7, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7004 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(7, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length;
+
+				// View Websites By Category > Shopping and View Websites By Keyword > the keyword each put Moss in, File > Save;
+				// its form takes it out again, File > Save; each chart's Add of Easy Organizer Suite, File > Save: Moss stays out.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Shopping"));
+				string stored = "";
+				foreach (MenuItem item in new[] { module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites, module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites })
+				{
+					bool byKeyword = item == module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites;
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentInfoPanelView.comboBox.SelectedItem = byKeyword ? keyword : "Shopping";
+					Action<string> add = website =>
+					{
+						module.openChartsManager.SetCurrentChart(chart.currentChartIndex);
+						driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = website; d.buttonOK.PerformClick(); });
+						chart.currentInfoPanelView.buttonAdd.PerformClick();
+						module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					};
+					add(name);
+					module.openChartsManager.SetCurrentChart(form.currentChartIndex);
+					CheckedListBox list = byKeyword ? form.currentForm.checkedListBoxWebsiteKeywords : folders;
+					list.SetItemChecked(list.Items.IndexOf(byKeyword ? keyword : "Shopping"), false);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					stored += links() + " ";
+					add("Easy Organizer Suite");
+					stored += links() + " ";
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0 0,0 0,0 0,0 ", stored);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
