@@ -443,7 +443,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
         /// <summary>
         /// The link is added through the controller and also copied into the in-memory table, so it
-        /// shows before the next fetch. This copy is made even when the controller reports failure.
+        /// shows before the next fetch. No copy is made when the controller added none (the website
+        /// is on a live link there already, its tile shown).
         /// </summary>
         public override bool Add(int categoryItemID, int websiteID)
         {
@@ -458,7 +459,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
             DataRow drow = data.Find(websiteID);
 
-            if (drow != null)
+            if (drow != null && success)
             {
                 if (dataTable != null)
                 {

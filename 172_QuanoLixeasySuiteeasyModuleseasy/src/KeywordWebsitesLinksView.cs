@@ -326,8 +326,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
         }
 
         /// <summary>
-        /// Only the ID, name, image and deleted flag are copied into the new row. The Reload below
-        /// then clears the table and refetches it anyway.
+        /// Only the ID, name, image and deleted flag are copied into the new row, and none when the
+        /// controller added no link (the website is on a live link there already, its tile shown).
+        /// The Reload below keeps the table, so the row copied shows.
         /// </summary>
         public override bool Add(int categoryItemID, int websiteID)
         {
@@ -342,7 +343,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
             DataRow drow = data.Find(websiteID);
 
-            if (drow != null)
+            if (drow != null && success)
             {
                 if (dataTable != null)
                 {

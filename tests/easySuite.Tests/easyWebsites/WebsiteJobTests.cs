@@ -2049,6 +2049,45 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void TheFolderAndKeywordChartsAddOfAWebsiteTheyShowAlreadyShowsItOnce()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword made in the Keywords table; Kelp filed in Shopping with the keyword by its form.
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				string name = "Kelp " + unique;
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = name;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/kelp";
+				form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+				form.currentForm.checkedListBoxWebsiteKeywords.SetItemChecked(form.currentForm.checkedListBoxWebsiteKeywords.Items.IndexOf(keyword), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+
+				// View Websites By Category > Shopping and View Websites By Keyword > the keyword: Add Kelp: one tile of Kelp each.
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Shopping"));
+				string shown = "";
+				foreach (MenuItem item in new[] { module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites, module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites })
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentInfoPanelView.comboBox.SelectedItem = item == module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites ? keyword : "Shopping";
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = name; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					shown += StartTests.Find<Label>(chart).Count(l => l.Text == name && l.Visible) + " ";
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("1 1 ", shown);
+			});
+		}
+
 		/// <summary>Takes the shipped website Easy Organizer Suite out of the user's database, as a new install has it.</summary>
 		private void shipped()
 		{
