@@ -152,7 +152,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 
 			if (currentLinksView != null)
 			{
-				currentLinksView.ApplyFilter(currentID, checkBoxShowDeleted.Checked);
+				// By the id alone, as the links view filters by nothing else (its ApplyFilter(id,
+				// showDeleted) is the base's, which does nothing), as easyFabrics' keyword panel does.
+				currentLinksView.ApplyFilter(currentID);
 				currentLinksView.Refresh();
 			}
 

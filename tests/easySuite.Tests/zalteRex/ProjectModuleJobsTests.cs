@@ -1684,6 +1684,36 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void AKeywordPickedInTheKeywordChartsListShowsItsProjects()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Birch " + unique));
+				Assert.True(keywords.Add(keywordTable, 3, "Walnut " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				// A project given Walnut by its form.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Crate " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				form.checkedListBoxProjectKeywords.SetItemChecked(form.checkedListBoxProjectKeywords.Items.IndexOf("Walnut " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The keyword chart opened on Birch; Walnut picked in its Keyword list shows Crate, Birch picked again none.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Birch " + unique)["KEYWORDID"]));
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<string[]> tiles = () => StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text).ToArray();
+				Assert.Empty(tiles());
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Walnut " + unique;
+				Assert.Equal(new[] { "Crate " + unique }, tiles());
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Birch " + unique;
+				Assert.Empty(tiles());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
