@@ -609,6 +609,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 			this.contextMenuItemToolsAddProject,
 			this.contextMenuItemToolsEditProject,
 			this.contextMenuItemToolsDeleteProject,
+			this.contextMenuItemToolsViewKeywordProjects,
 			this.contextMenuItemToolsSeparator2,
 			this.contextMenuItemToolsDeleteRow,
 			this.contextMenuItemToolsSeparator4,
@@ -729,6 +730,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 			if (this.contextMenuItemToolsDeleteProject != null)
 			{
 				this.contextMenuItemToolsDeleteProject.Click += new System.EventHandler(this.menuItemToolsDeleteProject_Click);
+			}
+			if (this.contextMenuItemToolsViewKeywordProjects != null)
+			{
+				this.contextMenuItemToolsViewKeywordProjects.Click += new System.EventHandler(this.menuItemToolsViewKeywordProjects_Click);
 			}
 			if (this.contextMenuItemToolsDeleteRow != null)
 			{
@@ -1053,6 +1058,21 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
             }//if(openChartsManager...)
             this.moduleEnableMenuItems();
         }
+      }
+
+      /// <summary>
+      /// Opens the chart of the projects given a keyword.
+      /// </summary>
+      public void menuItemToolsViewKeywordProjects_Click(object sender, System.EventArgs e)
+      {
+        this.mdiParentRefresh();
+        if (this.openChartsManager != null)
+        {
+          // The keyword chart is opened by id (the file-name variant does not build it); 0 is
+          // no keyword chosen yet, as easyQuiltPatterns' does.
+          this.openChartsManager.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, 0);
+        }
+        this.moduleEnableMenuItems();
       }
 
       public void menuItemToolsDeleteRow_Click(object sender, System.EventArgs e)
@@ -1514,7 +1534,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 
       /// <summary>
       /// This full overload also drives the context menu and toolbar buttons, so one enable flag
-      /// keeps all three in step; the two View Projects flags are accepted but not applied.
+      /// keeps all three in step; of the two View Projects flags only the keyword one is applied, to its context item.
       /// </summary>
       public override void EnableMenuItems(
 					  bool enableToolsAddCategory,
@@ -1569,6 +1589,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsAddProject, enableToolsAddProject);
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsEditProject, enableToolsEditProject);
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsDeleteProject, enableToolsDeleteProject);
+				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsViewKeywordProjects, enableToolsViewKeywordProjects);
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
 				if (this.contextMenuItemToolsReorderColorStops != null)
 				{
@@ -1783,6 +1804,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsAddProject, enableToolsAddProject);
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsEditProject, enableToolsEditProject);
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsDeleteProject, enableToolsDeleteProject);
+				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsViewKeywordProjects, enableToolsViewKeywordProjects);
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsReorderColorStops, enableToolsReorderColorStops);
 				this.moduleHandler.EnableContextMenuItem(this.contextMenuItemToolsMoveRow, enableToolsMoveRow);

@@ -390,7 +390,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.IsType<CategoryItemProjectsChartView>(chart);
 				Assert.Contains("Sample project", StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
 
-				// A keyword's projects open in a chart of their own (no menu item of the module opens it).
+				// A keyword's projects open in a chart of their own, by the keyword's id.
 				Keywords keywords = new Keywords();
 				DataTable keywordTable = keywords.Load();
 				Assert.True(keywords.Add(keywordTable, 3, "Garden " + unique));
@@ -1711,6 +1711,36 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(new[] { "Crate " + unique }, tiles());
 				chart.currentInfoPanelView.comboBox.SelectedItem = "Birch " + unique;
 				Assert.Empty(tiles());
+			});
+		}
+
+		[Fact]
+		public void ViewProjectsByKeywordInTheContextMenuOpensTheChartOfTheKeywordPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Rustic " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				// A project given Rustic by its form.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Stool " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				form.checkedListBoxProjectKeywords.SetItemChecked(form.checkedListBoxProjectKeywords.Items.IndexOf("Rustic " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// A category picked in the tree, its context menu's View Projects By Keyword, Rustic picked in the chart.
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
+				MenuItem item = tree.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&View Projects By Keyword");
+				Assert.True(item.Enabled);
+				item.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<KeywordProjectsChartView>(chart);
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Rustic " + unique;
+				Assert.Contains("Stool " + unique, StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
 			});
 		}
 
