@@ -289,7 +289,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
             }
 
             // The project is copied into the cached table only when it exists and a table is
-            // loaded, and it is marked not deleted so LoadProjects will draw it.
+            // loaded, with the keyword LoadProjects filters by, and it is marked not deleted so
+            // LoadProjects will draw it.
             Projects projects = new Projects();
             DataRow dr = projects.Find(projectID);
             if (dr != null)
@@ -303,6 +304,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
                     projectRow[projects.FIELD_PROJECTIMAGEFILENAME] = dr[projects.FIELD_PROJECTIMAGEFILENAME].ToString();
                     projectRow[projects.FIELD_PROJECTEMBEDDEDIMAGE] = dr[projects.FIELD_PROJECTEMBEDDEDIMAGE].ToString();
                     projectRow[projects.FIELD_PROJECTISDELETED] = false;
+                    projectRow[projects.FIELD_KEYWORDID] = keywordID;
                     this.dataTable.Rows.Add(projectRow);
                 }
             }
@@ -313,6 +315,29 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
             projects = null;
 
             return result;
+        }
+
+        /// <summary>
+        /// Tools > Add Project: the project picked in the dialog is given the keyword shown.
+        /// </summary>
+        public override void OpenAddEditItem(string modeName)
+        {
+            using (KeywordProjectAddEditItemView addEditItemView = new KeywordProjectAddEditItemView(modeName, this.CurrentParentID, this.currentModule.mdiParent, this.currentModule))
+            {
+                if (addEditItemView.ShowDialog(this) == DialogResult.OK && addEditItemView.listBoxProjects.SelectedItem != null)
+                {
+                    this.OpenAddEditItem(modeName, this.linksController.GetProjectID(addEditItemView.listBoxProjects.SelectedItem.ToString()));
+                }
+            }
+        }
+
+        /// <summary>
+        /// A project picked by Tools > Add Project, or dropped on the chart, is given the keyword shown.
+        /// </summary>
+        public override void OpenAddEditItem(string modeName, int projectid)
+        {
+            this.Add(this.CurrentParentID, projectid);
+            this.SetIsDirtyFlags(true);
         }
 
         /// <summary>

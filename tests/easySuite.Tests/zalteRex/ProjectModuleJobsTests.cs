@@ -1744,6 +1744,29 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void ToolsAddProjectOnTheKeywordChartGivesThePickedProjectTheKeywordShown()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Maple " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				int maple = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Maple " + unique)["KEYWORDID"]);
+
+				// The keyword chart on Maple, Tools > Add Project, Sample project picked, OK, File > Save.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, maple);
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<KeywordProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Sample project"; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				Assert.Contains("Sample project", StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new ModuleItemKeywords().Load().Select("MODULEITEMKEYWORDMODULEITEMID = 301 AND MODULEITEMKEYWORDMODULEID = 3 AND MODULEITEMKEYWORDKEYWORDID = " + maple + " AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
