@@ -49,11 +49,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             programDirectory = GetProgramDirectory();
             }
         /// <summary>
-        /// Loads the keyword links only once; an existing table is kept.
+        /// Loads the keyword links anew while none of its rows is changed, so a link a project's
+        /// form stored since is the one Delete finds.
         /// </summary>
         public override void InitializeDataTable()
             {
-            if (currentDataTable == null)
+            if (currentDataTable == null || currentDataTable.GetChanges() == null)
                 {
                 ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
                 currentDataTable = moduleItemKeywords.Load();
@@ -120,7 +121,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 
             // The Remove argument order is module, project, keyword, which is not the same as the
-            // order in Add.
+            // order in Add. The links are read anew first, so one a project's form stored since is
+            // the one taken away.
+            InitializeDataTable();
             delete = moduleItemKeywords.Remove(currentDataTable, currentModuleID, projectID,keywordID);
             moduleItemKeywords = null;
             return delete;

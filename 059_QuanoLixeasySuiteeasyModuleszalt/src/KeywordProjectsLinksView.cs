@@ -143,9 +143,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
                     rowView = (DataRowView)drv;
                     dr = rowView.Row;
 
-                    // Rows flagged as deleted get no panel. The flag is parsed from its string
-                    // form, so a value other than "True" or "False" makes Convert.ToBoolean throw.
-                    deleted = System.Convert.ToBoolean(dr[systemProjects.FIELD_PROJECTISDELETED].ToString());
+                    // Rows whose project or keyword link is flagged deleted get no panel. The
+                    // project's flag is parsed from its string form, so a value other than "True" or
+                    // "False" makes Convert.ToBoolean throw; a row added here has no link flag.
+                    deleted = System.Convert.ToBoolean(dr[systemProjects.FIELD_PROJECTISDELETED].ToString())
+                        || new CommonConvertFunctions().ConvertStringToBoolean(dr[new ModuleItemKeywords().FIELD_MODULEITEMKEYWORDISDELETED].ToString());
                     if (deleted == false)
                     {
                         imageFileName = "";
@@ -341,6 +343,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
         }
 
         /// <summary>
+        /// Tools > Delete Project (or the Delete key) on a tile: its project loses the keyword shown.
+        /// </summary>
+        public override bool Delete(int projectID)
+        {
+            return this.Delete(this.CurrentParentID, projectID);
+        }
+
+        /// <summary>
         /// Deletes the associated link
         /// </summary>
         /// <returns></returns>
@@ -351,6 +361,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
             if (this.linksController != null)
             {
                 result = this.linksController.Delete(keywordID, projectID);
+            }
+
+            // The project's links are marked deleted, so LoadProjects leaves its tile out, and the
+            // chart is marked changed for File > Save.
+            if (result && this.dataTable != null)
+            {
+                foreach (DataRow dr in this.dataTable.Select("Convert(" + new Projects().FIELD_PROJECTID + ", System.Int32) = " + projectID))
+                {
+                    dr[new ModuleItemKeywords().FIELD_MODULEITEMKEYWORDISDELETED] = true;
+                }
+                this.SetIsDirtyFlags(true);
             }
 
             // Panels are rebuilt after the controller has handled the delete.

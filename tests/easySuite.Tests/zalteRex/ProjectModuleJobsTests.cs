@@ -1767,6 +1767,49 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void ToolsDeleteProjectOnTheKeywordChartTakesTheKeywordFromTheProjectAtSave()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Elm " + unique));
+				Assert.True(keywords.Add(keywordTable, 3, "Oak " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				int oak = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Oak " + unique)["KEYWORDID"]);
+				// The keyword chart open on Oak; then Bench, Chair and Desk given Oak by their forms, Elm and Oak picked again.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, oak);
+				IChartView chart = module.openChartsManager.currentChart;
+				int[] ids = new[] { "Bench", "Chair", "Desk" }.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = name + " " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					form.checkedListBoxProjectKeywords.SetItemChecked(form.checkedListBoxProjectKeywords.Items.IndexOf("Oak " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form.currentID;
+				}).ToArray();
+				((Form)chart).Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Elm " + unique;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Oak " + unique;
+
+				// Chair's tile, Tools > Delete Project, Yes, File > Save: Chair loses Oak, and stays out after a reopen.
+				Func<string[]> tiles = () => StartTests.Find<LinkLabel>((Control)module.openChartsManager.currentChart.currentLinksView).Select(l => l.Text).OrderBy(t => t).ToArray();
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Chair " + unique), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteProject.PerformClick();
+				Assert.Equal(new[] { "Bench " + unique, "Desk " + unique }, tiles());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { 1, 0, 1 }, ids.Select(id => new ModuleItemKeywords().LoadByModuleItem(3, id).Select("MODULEITEMKEYWORDKEYWORDID = " + oak + " AND MODULEITEMKEYWORDISDELETED = false").Length).ToArray());
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, oak);
+				Assert.Equal(new[] { "Bench " + unique, "Desk " + unique }, tiles());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
