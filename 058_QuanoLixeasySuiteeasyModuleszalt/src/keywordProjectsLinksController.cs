@@ -50,7 +50,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             }
         /// <summary>
         /// Loads the keyword links anew while none of its rows is changed, so a link a project's
-        /// form stored since is the one Delete finds.
+        /// form stored since is the one Add and Delete find.
         /// </summary>
         public override void InitializeDataTable()
             {
@@ -98,19 +98,27 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 
             save = moduleItemKeywords.Save(currentDataTable);
+            // The links saved are accepted, as the DAO leaves that to its caller, so a later Save
+            // does not send them again and the links are read anew.
+            currentDataTable.AcceptChanges();
             moduleItemKeywords = null;
             return save;
             }
         /// <summary>
-        /// Needs currentDataTable to be loaded first, since no table is passed in; the module ID
-        /// comes from the constructor.
+        /// Reads the links anew first while none is changed; the module ID comes from the
+        /// constructor. A project the keyword has on a live link keeps that one: nothing is added.
         /// </summary>
         public override bool Add(int keywordID, int projectID)
             {
             bool add = false;
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 
-            add = moduleItemKeywords.Add(currentDataTable, keywordID, currentModuleID, projectID);
+            InitializeDataTable();
+            if (currentDataTable.Select("Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEID + ", 'System.Int32') = " + currentModuleID + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEITEMID + ", 'System.Int32') = " + projectID
+                + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID + " and Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false").Length == 0)
+                {
+                add = moduleItemKeywords.Add(currentDataTable, keywordID, currentModuleID, projectID);
+                }
 
             moduleItemKeywords = null;
             return add;

@@ -290,14 +290,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
                 result = this.linksController.Add(keywordID, projectID);
             }
 
-            // The project is copied into the cached table only when it exists and a table is
-            // loaded, with the keyword LoadProjects filters by, and it is marked not deleted so
-            // LoadProjects will draw it.
+            // The project is copied into the cached table only when it exists, a table is loaded
+            // and the controller added its link (none for a project the keyword has), with the
+            // keyword LoadProjects filters by, and it is marked not deleted so LoadProjects will
+            // draw it.
             Projects projects = new Projects();
             DataRow dr = projects.Find(projectID);
             if (dr != null)
             {
-                if (this.dataTable != null)
+                if (result && this.dataTable != null)
                 {
                     DataRow projectRow = this.dataTable.NewRow();
 

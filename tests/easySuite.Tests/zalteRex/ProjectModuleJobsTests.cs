@@ -1810,6 +1810,48 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartsAddOfAProjectThatHasTheKeywordKeepsItsOneLinkAndTile()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Ash " + unique));
+				Assert.True(keywords.Add(keywordTable, 3, "Pine " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				int pine = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Pine " + unique)["KEYWORDID"]);
+				// The keyword chart on Pine: Tools > Add Project of Sample project, File > Save.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, pine);
+				IChartView chart = module.openChartsManager.currentChart;
+				Action<string> add = name =>
+				{
+					driver.On<KeywordProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				};
+				add("Sample project");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// Then Crate given Pine by its form; the chart picks Ash and Pine again.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Crate " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				form.checkedListBoxProjectKeywords.SetItemChecked(form.checkedListBoxProjectKeywords.Items.IndexOf("Pine " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)chart).Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Ash " + unique;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Pine " + unique;
+
+				// The chart's Add of Crate and of Sample project, File > Save: one tile and one live link each.
+				add("Crate " + unique);
+				add("Sample project");
+				Assert.Equal(new[] { "Crate " + unique, "Sample project" }, StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text).OrderBy(t => t).ToArray());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { 1, 1 }, new[] { form.currentID, 301 }.Select(id => new ModuleItemKeywords().LoadByModuleItem(3, id).Select("MODULEITEMKEYWORDKEYWORDID = " + pine + " AND MODULEITEMKEYWORDISDELETED = false").Length).ToArray());
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
