@@ -192,6 +192,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 						IsDirty = true;
 						comboBox.Items.Add(name);
 						comboBox.SelectedItem = name;
+						// After the pick, whose links view sets the menus by its own state, so
+						// File > Save is offered for the keyword added, as on the category chart.
+						EnableMenuItems();
 					}
 					keywords = null;
 				}
@@ -223,6 +226,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 							comboBox.Items[index] = name;
 						}
 						SetChartTitle();
+						EnableMenuItems();
 					}
 				}
 			}
@@ -251,6 +255,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 					{
 						comboBox.SelectedIndex = 0;
 					}
+					EnableMenuItems();
 				}
 				keywords = null;
 			}

@@ -1852,6 +1852,37 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartsPanelAddEditAndDeleteOfAKeywordAreStoredByFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Yew " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Yew " + unique)["KEYWORDID"]));
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<string, string> stored = name => string.Join(",", new Keywords().Load().Select("KEYWORDNAME = '" + name + " " + unique + "'").Select(r => r["KEYWORDISDELETED"].ToString()));
+
+				// The panel's Add of Teak, File > Save; its Edit to Cedar, File > Save; its Delete, Yes, File > Save; File > Close asks nothing.
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = "Teak " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("False", stored("Teak"));
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = "Cedar " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonEdit.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("False", stored("Cedar"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("True", stored("Cedar"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
