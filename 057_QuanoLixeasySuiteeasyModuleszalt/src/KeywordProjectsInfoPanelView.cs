@@ -152,7 +152,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 
 			if (currentLinksView != null)
 			{
-				currentLinksView.ApplyFilter(currentID, checkBoxShowDeleted.Checked);
+				// By the id alone, as the links view filters by nothing else (its ApplyFilter(id,
+				// showDeleted) is the base's, which does nothing), as easyFabrics' keyword panel does.
+				currentLinksView.ApplyFilter(currentID);
 				currentLinksView.Refresh();
 			}
 
@@ -190,6 +192,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 						IsDirty = true;
 						comboBox.Items.Add(name);
 						comboBox.SelectedItem = name;
+						// After the pick, whose links view sets the menus by its own state, so
+						// File > Save is offered for the keyword added, as on the category chart.
+						EnableMenuItems();
 					}
 					keywords = null;
 				}
@@ -221,6 +226,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 							comboBox.Items[index] = name;
 						}
 						SetChartTitle();
+						EnableMenuItems();
 					}
 				}
 			}
@@ -249,6 +255,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 					{
 						comboBox.SelectedIndex = 0;
 					}
+					EnableMenuItems();
 				}
 				keywords = null;
 			}

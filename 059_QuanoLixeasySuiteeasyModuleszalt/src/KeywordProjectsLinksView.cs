@@ -143,9 +143,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
                     rowView = (DataRowView)drv;
                     dr = rowView.Row;
 
-                    // Rows flagged as deleted get no panel. The flag is parsed from its string
-                    // form, so a value other than "True" or "False" makes Convert.ToBoolean throw.
-                    deleted = System.Convert.ToBoolean(dr[systemProjects.FIELD_PROJECTISDELETED].ToString());
+                    // Rows whose project or keyword link is flagged deleted get no panel. The
+                    // project's flag is parsed from its string form, so a value other than "True" or
+                    // "False" makes Convert.ToBoolean throw; a row added here has no link flag.
+                    deleted = System.Convert.ToBoolean(dr[systemProjects.FIELD_PROJECTISDELETED].ToString())
+                        || new CommonConvertFunctions().ConvertStringToBoolean(dr[new ModuleItemKeywords().FIELD_MODULEITEMKEYWORDISDELETED].ToString());
                     if (deleted == false)
                     {
                         imageFileName = "";
@@ -288,13 +290,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
                 result = this.linksController.Add(keywordID, projectID);
             }
 
-            // The project is copied into the cached table only when it exists and a table is
-            // loaded, and it is marked not deleted so LoadProjects will draw it.
+            // The project is copied into the cached table only when it exists, a table is loaded
+            // and the controller added its link (none for a project the keyword has), with the
+            // keyword LoadProjects filters by, and it is marked not deleted so LoadProjects will
+            // draw it.
             Projects projects = new Projects();
             DataRow dr = projects.Find(projectID);
             if (dr != null)
             {
-                if (this.dataTable != null)
+                if (result && this.dataTable != null)
                 {
                     DataRow projectRow = this.dataTable.NewRow();
 
@@ -303,6 +307,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
                     projectRow[projects.FIELD_PROJECTIMAGEFILENAME] = dr[projects.FIELD_PROJECTIMAGEFILENAME].ToString();
                     projectRow[projects.FIELD_PROJECTEMBEDDEDIMAGE] = dr[projects.FIELD_PROJECTEMBEDDEDIMAGE].ToString();
                     projectRow[projects.FIELD_PROJECTISDELETED] = false;
+                    projectRow[projects.FIELD_KEYWORDID] = keywordID;
                     this.dataTable.Rows.Add(projectRow);
                 }
             }
@@ -316,6 +321,37 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
         }
 
         /// <summary>
+        /// Tools > Add Project: the project picked in the dialog is given the keyword shown.
+        /// </summary>
+        public override void OpenAddEditItem(string modeName)
+        {
+            using (KeywordProjectAddEditItemView addEditItemView = new KeywordProjectAddEditItemView(modeName, this.CurrentParentID, this.currentModule.mdiParent, this.currentModule))
+            {
+                if (addEditItemView.ShowDialog(this) == DialogResult.OK && addEditItemView.listBoxProjects.SelectedItem != null)
+                {
+                    this.OpenAddEditItem(modeName, this.linksController.GetProjectID(addEditItemView.listBoxProjects.SelectedItem.ToString()));
+                }
+            }
+        }
+
+        /// <summary>
+        /// A project picked by Tools > Add Project, or dropped on the chart, is given the keyword shown.
+        /// </summary>
+        public override void OpenAddEditItem(string modeName, int projectid)
+        {
+            this.Add(this.CurrentParentID, projectid);
+            this.SetIsDirtyFlags(true);
+        }
+
+        /// <summary>
+        /// Tools > Delete Project (or the Delete key) on a tile: its project loses the keyword shown.
+        /// </summary>
+        public override bool Delete(int projectID)
+        {
+            return this.Delete(this.CurrentParentID, projectID);
+        }
+
+        /// <summary>
         /// Deletes the associated link
         /// </summary>
         /// <returns></returns>
@@ -326,6 +362,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
             if (this.linksController != null)
             {
                 result = this.linksController.Delete(keywordID, projectID);
+            }
+
+            // The project's links are marked deleted, so LoadProjects leaves its tile out, and the
+            // chart is marked changed for File > Save.
+            if (result && this.dataTable != null)
+            {
+                foreach (DataRow dr in this.dataTable.Select("Convert(" + new Projects().FIELD_PROJECTID + ", System.Int32) = " + projectID))
+                {
+                    dr[new ModuleItemKeywords().FIELD_MODULEITEMKEYWORDISDELETED] = true;
+                }
+                this.SetIsDirtyFlags(true);
             }
 
             // Panels are rebuilt after the controller has handled the delete.

@@ -390,7 +390,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.IsType<CategoryItemProjectsChartView>(chart);
 				Assert.Contains("Sample project", StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
 
-				// A keyword's projects open in a chart of their own (no menu item of the module opens it).
+				// A keyword's projects open in a chart of their own, by the keyword's id.
 				Keywords keywords = new Keywords();
 				DataTable keywordTable = keywords.Load();
 				Assert.True(keywords.Add(keywordTable, 3, "Garden " + unique));
@@ -1681,6 +1681,205 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				add("Sample project");
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(0, porchLinks());
+			});
+		}
+
+		[Fact]
+		public void AKeywordPickedInTheKeywordChartsListShowsItsProjects()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Birch " + unique));
+				Assert.True(keywords.Add(keywordTable, 3, "Walnut " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				// A project given Walnut by its form.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Crate " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				form.checkedListBoxProjectKeywords.SetItemChecked(form.checkedListBoxProjectKeywords.Items.IndexOf("Walnut " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// The keyword chart opened on Birch; Walnut picked in its Keyword list shows Crate, Birch picked again none.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Birch " + unique)["KEYWORDID"]));
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<string[]> tiles = () => StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text).ToArray();
+				Assert.Empty(tiles());
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Walnut " + unique;
+				Assert.Equal(new[] { "Crate " + unique }, tiles());
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Birch " + unique;
+				Assert.Empty(tiles());
+			});
+		}
+
+		[Fact]
+		public void ViewProjectsByKeywordInTheContextMenuOpensTheChartOfTheKeywordPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Rustic " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				// A project given Rustic by its form.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Stool " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				form.checkedListBoxProjectKeywords.SetItemChecked(form.checkedListBoxProjectKeywords.Items.IndexOf("Rustic " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// A category picked in the tree, its context menu's View Projects By Keyword, Rustic picked in the chart.
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
+				MenuItem item = tree.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&View Projects By Keyword");
+				Assert.True(item.Enabled);
+				item.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Assert.IsType<KeywordProjectsChartView>(chart);
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Rustic " + unique;
+				Assert.Contains("Stool " + unique, StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+			});
+		}
+
+		[Fact]
+		public void ToolsAddProjectOnTheKeywordChartGivesThePickedProjectTheKeywordShown()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Maple " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				int maple = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Maple " + unique)["KEYWORDID"]);
+
+				// The keyword chart on Maple, Tools > Add Project, Sample project picked, OK, File > Save.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, maple);
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<KeywordProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Sample project"; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				Assert.Contains("Sample project", StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new ModuleItemKeywords().Load().Select("MODULEITEMKEYWORDMODULEITEMID = 301 AND MODULEITEMKEYWORDMODULEID = 3 AND MODULEITEMKEYWORDKEYWORDID = " + maple + " AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteProjectOnTheKeywordChartTakesTheKeywordFromTheProjectAtSave()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Elm " + unique));
+				Assert.True(keywords.Add(keywordTable, 3, "Oak " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				int oak = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Oak " + unique)["KEYWORDID"]);
+				// The keyword chart open on Oak; then Bench, Chair and Desk given Oak by their forms, Elm and Oak picked again.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, oak);
+				IChartView chart = module.openChartsManager.currentChart;
+				int[] ids = new[] { "Bench", "Chair", "Desk" }.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = name + " " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					form.checkedListBoxProjectKeywords.SetItemChecked(form.checkedListBoxProjectKeywords.Items.IndexOf("Oak " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return form.currentID;
+				}).ToArray();
+				((Form)chart).Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Elm " + unique;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Oak " + unique;
+
+				// Chair's tile, Tools > Delete Project, Yes, File > Save: Chair loses Oak, and stays out after a reopen.
+				Func<string[]> tiles = () => StartTests.Find<LinkLabel>((Control)module.openChartsManager.currentChart.currentLinksView).Select(l => l.Text).OrderBy(t => t).ToArray();
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Chair " + unique), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteProject.PerformClick();
+				Assert.Equal(new[] { "Bench " + unique, "Desk " + unique }, tiles());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { 1, 0, 1 }, ids.Select(id => new ModuleItemKeywords().LoadByModuleItem(3, id).Select("MODULEITEMKEYWORDKEYWORDID = " + oak + " AND MODULEITEMKEYWORDISDELETED = false").Length).ToArray());
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, oak);
+				Assert.Equal(new[] { "Bench " + unique, "Desk " + unique }, tiles());
+			});
+		}
+
+		[Fact]
+		public void TheKeywordChartsAddOfAProjectThatHasTheKeywordKeepsItsOneLinkAndTile()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Ash " + unique));
+				Assert.True(keywords.Add(keywordTable, 3, "Pine " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				int pine = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Pine " + unique)["KEYWORDID"]);
+				// The keyword chart on Pine: Tools > Add Project of Sample project, File > Save.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, pine);
+				IChartView chart = module.openChartsManager.currentChart;
+				Action<string> add = name =>
+				{
+					driver.On<KeywordProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = name; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				};
+				add("Sample project");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// Then Crate given Pine by its form; the chart picks Ash and Pine again.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Crate " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				form.checkedListBoxProjectKeywords.SetItemChecked(form.checkedListBoxProjectKeywords.Items.IndexOf("Pine " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)chart).Activate();
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Ash " + unique;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Pine " + unique;
+
+				// The chart's Add of Crate and of Sample project, File > Save: one tile and one live link each.
+				add("Crate " + unique);
+				add("Sample project");
+				Assert.Equal(new[] { "Crate " + unique, "Sample project" }, StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text).OrderBy(t => t).ToArray());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { 1, 1 }, new[] { form.currentID, 301 }.Select(id => new ModuleItemKeywords().LoadByModuleItem(3, id).Select("MODULEITEMKEYWORDKEYWORDID = " + pine + " AND MODULEITEMKEYWORDISDELETED = false").Length).ToArray());
+			});
+		}
+
+		[Fact]
+		public void TheKeywordChartsPanelAddEditAndDeleteOfAKeywordAreStoredByFileSave()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Yew " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Yew " + unique)["KEYWORDID"]));
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<string, string> stored = name => string.Join(",", new Keywords().Load().Select("KEYWORDNAME = '" + name + " " + unique + "'").Select(r => r["KEYWORDISDELETED"].ToString()));
+
+				// The panel's Add of Teak, File > Save; its Edit to Cedar, File > Save; its Delete, Yes, File > Save; File > Close asks nothing.
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = "Teak " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("False", stored("Teak"));
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = "Cedar " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonEdit.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("False", stored("Cedar"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("True", stored("Cedar"));
 			});
 		}
 
