@@ -51,11 +51,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         }
 
 		/// <summary>
-		/// Loads only on first call; later calls keep the existing table and its unsaved edits.
+		/// Loads anew while none of the table's rows is changed, so a link a pattern's form stored
+		/// since is the one Add finds; otherwise the table keeps its unsaved edits.
 		/// </summary>
 		public override void InitializeDataTable()
 		{
-			if (currentDataTable == null)
+			if (currentDataTable == null || currentDataTable.GetChanges() == null)
 			{
 				ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
 				currentDataTable = moduleitemcategoryitems.Load();
@@ -106,6 +107,21 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 			}
 
 			return savedsuccessfully;
+		}
+
+		/// <summary>
+		/// A pattern the category item has on a live link keeps that one: nothing is added.
+		/// </summary>
+		public override bool Add(int categoryItemID, int sewingPatternID)
+		{
+			InitializeDataTable();
+			ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
+			if (currentDataTable.Select("Convert(" + moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMMODULEID + ", 'System.Int32') = " + currentModuleID + " and Convert(" + moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + sewingPatternID
+				+ " and Convert(" + moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID + " and Convert(" + moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false").Length > 0)
+			{
+				return false;
+			}
+			return base.Add(categoryItemID, sewingPatternID);
 		}
 
 		/// <summary>

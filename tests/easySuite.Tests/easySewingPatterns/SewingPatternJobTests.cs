@@ -1905,6 +1905,45 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				+ "KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
 		}
 
+		[Fact]
+		public void APatternAddedOnTheCategoryChartWhereItStandsKeepsOneLinkThatItsFormsUntickTakesAway()
+		{
+			run((suite, module, driver) =>
+			{
+				// Kilt filed in Skirts by its form, View SewingPatterns By Category switched to Skirts, then Sarong filed there by its form.
+				IChartView kilt = savedPattern(module, "Kilt " + unique, "Skirts");
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+				IChartView sarong = savedPattern(module, "Sarong " + unique, "Skirts");
+				IChartView[] forms = { kilt, sarong };
+				Func<string> skirtsLinks = () => string.Join(",", forms.Select(f => new ModuleItemCategoryItems().LoadByModuleItem(19, f.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1904 AND MODULEITEMCATEGORYITEMISDELETED = false").Length));
+
+				// The chart's Add of each, File > Save: one live link each.
+				bringForward(links);
+				foreach (IChartView form in forms)
+				{
+					driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = form.currentForm.textBoxName.Text; DialogDriver.Press(v, "OK"); });
+					links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal("1,1", skirtsLinks());
+
+				// Each form's untick of Skirts (Tops ticked instead) and File > Save leave it none.
+				foreach (IChartView form in forms)
+				{
+					bringForward(form);
+					CheckedListBox categories = form.currentForm.checkedListBoxSewingPatternCategoryItems;
+					categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+					categories.SetItemChecked(categories.Items.IndexOf("Skirts"), false);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", skirtsLinks());
+			});
+		}
+
 
 	}
 }
