@@ -1944,6 +1944,39 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void TheOpenCategoryChartTakesInWhatAPatternsFormStoresAndKeepsItsOwnUnsavedAdd()
+		{
+			run((suite, module, driver) =>
+			{
+				// View SewingPatterns By Category switched to Skirts; Sarong's form ticks Skirts, File > Save: its tile shows.
+				savedPattern(module, "Kilt " + unique, "Tops");
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+				IChartView sarong = savedPattern(module, "Sarong " + unique, "Skirts");
+				Assert.NotNull(links.currentLinksView.FindPanel("Sarong " + unique));
+
+				// Its untick of Skirts (Tops ticked), File > Save: the tile leaves.
+				CheckedListBox categories = sarong.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Skirts"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Null(links.currentLinksView.FindPanel("Sarong " + unique));
+
+				// The chart's Add of Kilt, unsaved, keeps its tile through Sarong's next File > Save.
+				bringForward(links);
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Kilt " + unique; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				bringForward(sarong);
+				sarong.currentForm.textBoxDescription.Text = "Wrap";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.NotNull(links.currentLinksView.FindPanel("Kilt " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
+
 
 	}
 }

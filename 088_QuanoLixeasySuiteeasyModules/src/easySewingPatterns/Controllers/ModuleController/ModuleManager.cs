@@ -1908,8 +1908,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
         #region Panel Methods
         /// <summary>
-        /// Pattern charts reload their category and keyword lists, and links charts apply their
-        /// filter again. The result is true when at least one chart was refreshed.
+        /// Pattern charts reload their category and keyword lists, and the charts showing patterns
+        /// take them in as stored. The result is true when at least one pattern chart was refreshed.
         /// </summary>
         public bool UpdateOpenCharts()
         {
@@ -1938,27 +1938,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
                             blnReturnValue = true;
                         }
-
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart)
-                        {
-                            if (chartView.currentLinksView != null)
-                            {
-                                chartView.currentLinksView.dataTable = null;
-
-                                chartView.currentLinksView.ApplyFilter(chartView.currentID);
-                            }
-                            blnReturnValue = true;
-                        }
                     }
                 }
+                this.ReloadSewingPatternsInOpenCharts();
             }
             return blnReturnValue;
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern without asking to save it, filters
-        /// every links chart again and has View SewingPatterns By Category and the SewingPatterns
-        /// table take in the delete. The result is always false.
+        /// Closes every pattern chart showing the deleted pattern without asking to save it and has
+        /// View SewingPatterns By Category and the SewingPatterns table take in the delete. The
+        /// result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int sewingPatternID)
         {
@@ -1994,16 +1984,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 dataRow.AcceptChanges();
                             }
                             chartView.currentLinksView.Reload();
-                        }
-
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart)
-                        {
-                            if (chartView.currentLinksView != null)
-                            {
-                                chartView.currentLinksView.dataTable = null;
-
-                                chartView.currentLinksView.ApplyFilter(chartView.currentID);
-                            }
                         }
                     }
                 }
@@ -2857,6 +2837,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 {
                                     chartView.currentForm.TakeInSavedData();
                                 }
+                            }
+
+                            // View SewingPatterns By Category, unless it holds an unsaved Add or Delete of its own, reads the
+                            // patterns of the category it shows anew, so a link a pattern's form stored shows or leaves.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.CategoryItemSewingPatternsChart && chartView.currentLinksView != null
+                                && !chartView.currentLinksView.IsDirty)
+                            {
+                                chartView.currentLinksView.dataTable = null;
+                                chartView.currentLinksView.Reload();
                             }
 
                             // The SewingPatterns table, unless it sends this reload itself, takes in the patterns as
