@@ -1977,6 +1977,30 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void FileSaveOfTheCategoryChartBroughtForwardAgainAfterItsAddStoresTheLink()
+		{
+			run((suite, module, driver) =>
+			{
+				// View SewingPatterns By Category > Dresses, Add of Sample pattern (unsaved); Window > the pattern's form.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Sample pattern"; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.OpenChart(1901);
+
+				// Window > the chart, then Window > Cascade: File > Save stays lit and stores the link.
+				bringForward(links);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.windowMenuUtility.menuItemWindowCascade.PerformClick();
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = 1901"));
+			});
+		}
+
 
 	}
 }

@@ -1182,7 +1182,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
                 if (currentChart.currentForm == null)
                 {
                     newItem = false;
-                    save = false;
+                    // A links chart (View SewingPatterns By Category) keeps Save lit while its links view holds an unsaved change.
+                    save = currentChart.currentLinksView != null && currentChart.currentLinksView.IsDirty;
                     saveAs = false;
                     refreshGrid = false;
                     duplicate = false;
