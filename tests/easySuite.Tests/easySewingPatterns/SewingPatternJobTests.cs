@@ -2001,6 +2001,31 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void ToolsDeleteRowInTheSewingPatternsTableLightsFileSaveWhichStoresTheDelete()
+		{
+			run((suite, module, driver) =>
+			{
+				// A pattern of the maker listed first (the one the table shows when it opens) saved and its form closed.
+				string name = "Tulip " + unique;
+				IChartView record = savedPattern(module, name, "Skirts");
+				int id = record.currentForm.currentID;
+				record.currentForm.comboBoxSewingPatternManufacturer.SelectedIndex = 0;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// The SewingPatterns table, its row, Tools > Delete Row, Yes: File > Save is lit and stores the delete.
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
+			});
+		}
+
 
 	}
 }

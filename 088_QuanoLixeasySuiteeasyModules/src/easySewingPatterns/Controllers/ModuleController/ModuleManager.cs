@@ -1020,8 +1020,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                     if (this.openChartsManager.currentChart != null)
                     {
                         // Save follows the chart's form when the chart has one, and otherwise the
-                        // chart's own dirty flag or its links view's (an Add on View SewingPatterns By
-                        // Category), as easyFabrics does.
+                        // chart's own dirty flag, its grid's (a table's Tools > Delete Row) or its links
+                        // view's (an Add on View SewingPatterns By Category), as easyFabrics does.
                         if (this.openChartsManager.currentChart.currentForm != null)
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.currentForm.IsDirty;
@@ -1029,6 +1029,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         else
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.IsDirty;
+                            if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentGrid != null)
+                            {
+                                blnEnableFileSave = this.openChartsManager.currentChart.currentGrid.IsDirty;
+                            }
                             if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentLinksView != null)
                             {
                                 blnEnableFileSave = this.openChartsManager.currentChart.currentLinksView.IsDirty;
