@@ -1905,6 +1905,127 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				+ "KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
 		}
 
+		[Fact]
+		public void APatternAddedOnTheCategoryChartWhereItStandsKeepsOneLinkThatItsFormsUntickTakesAway()
+		{
+			run((suite, module, driver) =>
+			{
+				// Kilt filed in Skirts by its form, View SewingPatterns By Category switched to Skirts, then Sarong filed there by its form.
+				IChartView kilt = savedPattern(module, "Kilt " + unique, "Skirts");
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+				IChartView sarong = savedPattern(module, "Sarong " + unique, "Skirts");
+				IChartView[] forms = { kilt, sarong };
+				Func<string> skirtsLinks = () => string.Join(",", forms.Select(f => new ModuleItemCategoryItems().LoadByModuleItem(19, f.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1904 AND MODULEITEMCATEGORYITEMISDELETED = false").Length));
+
+				// The chart's Add of each, File > Save: one live link each.
+				bringForward(links);
+				foreach (IChartView form in forms)
+				{
+					driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = form.currentForm.textBoxName.Text; DialogDriver.Press(v, "OK"); });
+					links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal("1,1", skirtsLinks());
+
+				// Each form's untick of Skirts (Tops ticked instead) and File > Save leave it none.
+				foreach (IChartView form in forms)
+				{
+					bringForward(form);
+					CheckedListBox categories = form.currentForm.checkedListBoxSewingPatternCategoryItems;
+					categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+					categories.SetItemChecked(categories.Items.IndexOf("Skirts"), false);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", skirtsLinks());
+			});
+		}
+
+		[Fact]
+		public void TheOpenCategoryChartTakesInWhatAPatternsFormStoresAndKeepsItsOwnUnsavedAdd()
+		{
+			run((suite, module, driver) =>
+			{
+				// View SewingPatterns By Category switched to Skirts; Sarong's form ticks Skirts, File > Save: its tile shows.
+				savedPattern(module, "Kilt " + unique, "Tops");
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+				IChartView sarong = savedPattern(module, "Sarong " + unique, "Skirts");
+				Assert.NotNull(links.currentLinksView.FindPanel("Sarong " + unique));
+
+				// Its untick of Skirts (Tops ticked), File > Save: the tile leaves.
+				CheckedListBox categories = sarong.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Skirts"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Null(links.currentLinksView.FindPanel("Sarong " + unique));
+
+				// The chart's Add of Kilt, unsaved, keeps its tile through Sarong's next File > Save.
+				bringForward(links);
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Kilt " + unique; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				bringForward(sarong);
+				sarong.currentForm.textBoxDescription.Text = "Wrap";
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.NotNull(links.currentLinksView.FindPanel("Kilt " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
+
+		[Fact]
+		public void FileSaveOfTheCategoryChartBroughtForwardAgainAfterItsAddStoresTheLink()
+		{
+			run((suite, module, driver) =>
+			{
+				// View SewingPatterns By Category > Dresses, Add of Sample pattern (unsaved); Window > the pattern's form.
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Sample pattern"; DialogDriver.Press(v, "OK"); });
+				links.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.OpenChart(1901);
+
+				// Window > the chart, then Window > Cascade: File > Save stays lit and stores the link.
+				bringForward(links);
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.windowMenuUtility.menuItemWindowCascade.PerformClick();
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new SewingPatterns().LoadByCategoryItem(1902).Select("SEWINGPATTERNID = 1901"));
+			});
+		}
+
+		[Fact]
+		public void ToolsDeleteRowInTheSewingPatternsTableLightsFileSaveWhichStoresTheDelete()
+		{
+			run((suite, module, driver) =>
+			{
+				// A pattern of the maker listed first (the one the table shows when it opens) saved and its form closed.
+				string name = "Tulip " + unique;
+				IChartView record = savedPattern(module, name, "Skirts");
+				int id = record.currentForm.currentID;
+				record.currentForm.comboBoxSewingPatternManufacturer.SelectedIndex = 0;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// The SewingPatterns table, its row, Tools > Delete Row, Yes: File > Save is lit and stores the delete.
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)["SEWINGPATTERNISDELETED"]));
+			});
+		}
+
 
 	}
 }

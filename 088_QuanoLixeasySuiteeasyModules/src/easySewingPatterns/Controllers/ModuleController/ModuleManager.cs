@@ -1020,7 +1020,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                     if (this.openChartsManager.currentChart != null)
                     {
                         // Save follows the chart's form when the chart has one, and otherwise the
-                        // chart's own dirty flag.
+                        // chart's own dirty flag, its grid's (a table's Tools > Delete Row) or its links
+                        // view's (an Add on View SewingPatterns By Category), as easyFabrics does.
                         if (this.openChartsManager.currentChart.currentForm != null)
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.currentForm.IsDirty;
@@ -1028,6 +1029,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         else
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.IsDirty;
+                            if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentGrid != null)
+                            {
+                                blnEnableFileSave = this.openChartsManager.currentChart.currentGrid.IsDirty;
+                            }
+                            if (blnEnableFileSave == false && this.openChartsManager.currentChart.currentLinksView != null)
+                            {
+                                blnEnableFileSave = this.openChartsManager.currentChart.currentLinksView.IsDirty;
+                            }
                         }
                     }
                 }
@@ -1908,8 +1917,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
         #region Panel Methods
         /// <summary>
-        /// Pattern charts reload their category and keyword lists, and links charts apply their
-        /// filter again. The result is true when at least one chart was refreshed.
+        /// Pattern charts reload their category and keyword lists, and the charts showing patterns
+        /// take them in as stored. The result is true when at least one pattern chart was refreshed.
         /// </summary>
         public bool UpdateOpenCharts()
         {
@@ -1938,27 +1947,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
                             blnReturnValue = true;
                         }
-
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart)
-                        {
-                            if (chartView.currentLinksView != null)
-                            {
-                                chartView.currentLinksView.dataTable = null;
-
-                                chartView.currentLinksView.ApplyFilter(chartView.currentID);
-                            }
-                            blnReturnValue = true;
-                        }
                     }
                 }
+                this.ReloadSewingPatternsInOpenCharts();
             }
             return blnReturnValue;
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern without asking to save it, filters
-        /// every links chart again and has View SewingPatterns By Category and the SewingPatterns
-        /// table take in the delete. The result is always false.
+        /// Closes every pattern chart showing the deleted pattern without asking to save it and has
+        /// View SewingPatterns By Category and the SewingPatterns table take in the delete. The
+        /// result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int sewingPatternID)
         {
@@ -1994,16 +1993,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 dataRow.AcceptChanges();
                             }
                             chartView.currentLinksView.Reload();
-                        }
-
-                        if (chartView.CurrentChartType == IChartView.ChartTypes.SewingPatternLinksChart)
-                        {
-                            if (chartView.currentLinksView != null)
-                            {
-                                chartView.currentLinksView.dataTable = null;
-
-                                chartView.currentLinksView.ApplyFilter(chartView.currentID);
-                            }
                         }
                     }
                 }
@@ -2857,6 +2846,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 {
                                     chartView.currentForm.TakeInSavedData();
                                 }
+                            }
+
+                            // View SewingPatterns By Category, unless it holds an unsaved Add or Delete of its own, reads the
+                            // patterns of the category it shows anew, so a link a pattern's form stored shows or leaves.
+                            if (chartView.CurrentChartType == IChartView.ChartTypes.CategoryItemSewingPatternsChart && chartView.currentLinksView != null
+                                && !chartView.currentLinksView.IsDirty)
+                            {
+                                chartView.currentLinksView.dataTable = null;
+                                chartView.currentLinksView.Reload();
                             }
 
                             // The SewingPatterns table, unless it sends this reload itself, takes in the patterns as
