@@ -1813,6 +1813,35 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartBroughtBackShowsThePatternsOnALiveLinkOfTheKeywordPicked()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Satin " + unique) && keywords.Save(keywordTable));
+
+			run((suite, module, driver) =>
+			{
+				// Two patterns given Satin by their forms; the second's form takes it away again.
+				IChartView[] records = new[] { "Gown " + unique, "Slip " + unique }.Select(name => savedPattern(module, name, "Dresses")).ToArray();
+				foreach (IChartView record in records)
+				{
+					bringForward(record);
+					record.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(record.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Satin " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				records[1].currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(records[1].currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Satin " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// View SewingPatterns By Keyword as an opened-charts row brings it back, Satin picked: Gown shows, Slip doesn't.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Satin " + unique;
+				Assert.NotNull(byKeyword.currentLinksView.FindPanel("Gown " + unique));
+				Assert.Null(byKeyword.currentLinksView.FindPanel("Slip " + unique));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

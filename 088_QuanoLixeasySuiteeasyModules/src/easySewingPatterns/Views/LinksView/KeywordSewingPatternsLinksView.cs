@@ -120,7 +120,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 
             if (isLoadNeeded == true)
             {
-                this.dataTable = systemSewingPatterns.Load();
+                // The patterns given the keyword by a live link; only these rows carry the KEYWORDID filtered on below.
+                this.dataTable = systemSewingPatterns.LoadByKeyword(this.CurrentParentID, false);
             }
 
             // The keyword column is converted to Int32 inside the filter so the comparison is
