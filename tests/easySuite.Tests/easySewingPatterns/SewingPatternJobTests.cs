@@ -1842,6 +1842,34 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void ViewSewingPatternsByKeywordInTheContextMenuOpensTheChartOfTheKeywordPicked()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Denim " + unique) && keywords.Save(keywordTable));
+
+			run((suite, module, driver) =>
+			{
+				// A pattern given Denim by its form.
+				IChartView record = savedPattern(module, "Overalls " + unique, "Dresses");
+				CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Denim " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// A category picked in the tree, its context menu's View SewingPatterns By Keyword, Denim picked in the chart.
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Dresses");
+				MenuItem byKeywordItem = tree.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&View SewingPatterns By Keyword");
+				Assert.True(byKeywordItem.Enabled);
+				byKeywordItem.PerformClick();
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				Assert.IsType<KeywordSewingPatternsChartView>(byKeyword);
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Denim " + unique;
+				Assert.NotNull(byKeyword.currentLinksView.FindPanel("Overalls " + unique));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

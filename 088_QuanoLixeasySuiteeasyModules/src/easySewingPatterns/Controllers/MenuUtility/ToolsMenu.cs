@@ -652,6 +652,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 													contextMenuItemToolsAddSewingPattern,
 													contextMenuItemToolsEditSewingPattern,
 													contextMenuItemToolsDeleteSewingPattern,
+													contextMenuItemToolsViewKeywordSewingPatterns,
 													contextMenuItemToolsSeparator2,
 													contextMenuItemToolsDeleteRow,
 													contextMenuItemToolsSeparator4,
@@ -748,6 +749,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				if (contextMenuItemToolsDeleteSewingPattern != null)
 					contextMenuItemToolsDeleteSewingPattern.Click += 
 						new EventHandler(this.menuItemToolsDeleteSewingPattern_Click);
+
+				if (contextMenuItemToolsViewKeywordSewingPatterns != null)
+					contextMenuItemToolsViewKeywordSewingPatterns.Click += new EventHandler(this.menuItemToolsViewKeywordSewingPatterns_Click);
 
 				if (contextMenuItemToolsDeleteRow != null)
 					contextMenuItemToolsDeleteRow.Click += new EventHandler(this.menuItemToolsDeleteRow_Click);
@@ -1151,6 +1155,21 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 					}
 				moduleEnableMenuItems(); 
 			}
+		}
+
+		/// <summary>
+		/// Opens the chart of the sewing patterns given a keyword.
+		/// </summary>
+		public void menuItemToolsViewKeywordSewingPatterns_Click(object sender, System.EventArgs e)
+		{
+			mdiParentRefresh();
+			if (openChartsManager != null)
+			{
+				// The keyword chart is opened by id (the file-name variant does not build it); 0 is
+				// no keyword chosen yet, as easyFabrics' does.
+				openChartsManager.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatternsChart, 0);
+			}
+			moduleEnableMenuItems();
 		}
 
 		/// <summary>
@@ -1753,6 +1772,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsAddSewingPattern, enableToolsAddSewingPattern);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsEditSewingPattern, enableToolsEditSewingPattern);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteSewingPattern, enableToolsDeleteSewingPattern);
+				moduleHandler.EnableContextMenuItem( contextMenuItemToolsViewKeywordSewingPatterns, enableToolsViewKeywordSewingPatterns);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
 				// Only the Reorder context item has a null check here; every other call passes the
 				// field straight to the handler.
@@ -2026,6 +2046,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsAddSewingPattern, enableToolsAddSewingPattern);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsEditSewingPattern, enableToolsEditSewingPattern);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteSewingPattern, enableToolsDeleteSewingPattern);
+				moduleHandler.EnableContextMenuItem( contextMenuItemToolsViewKeywordSewingPatterns, enableToolsViewKeywordSewingPatterns);
 				moduleHandler.EnableContextMenuItem( contextMenuItemToolsDeleteRow, enableToolsDeleteRow);
 				// This overload makes no null check before the Reorder context item, unlike the
 				// others.
