@@ -371,8 +371,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
                     pictureBox.Image = null;
                     SewingPatterns sewingPatterns = new SewingPatterns();
                     string sewingPatternName = listBoxSewingPatterns.SelectedItem.ToString();
-                    // The row is found by the displayed name in sewingPatternsDataTable. If no row
+                    // The row is found by the displayed name in sewingPatternsDataTable, all the patterns
+                    // with their pictures, loaded at the first pick (an Add sets no data before it). If no row
                     // matches, currentID keeps its old value and no image is shown.
+                    if( sewingPatternsDataTable == null )
+                    {
+                        sewingPatternsDataTable = sewingPatterns.Load();
+                    }
                     DataRow foundRow = sewingPatterns.Find( sewingPatternsDataTable, sewingPatternName );
                     string imageFileName = "";
                     string embeddedImageSource = "";

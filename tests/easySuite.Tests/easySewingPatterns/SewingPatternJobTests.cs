@@ -1870,6 +1870,32 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void APatternAddedOnTheKeywordChartShowsAndFileSaveStoresItsLink()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Tweed " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Tweed " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				int id = savedPattern(module, "Blazer " + unique, "Tops").currentForm.currentID;
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Tweed " + unique;
+
+				// The panel's Add, Blazer picked in its list, OK: its tile shows and File > Save lights and stores the link.
+				driver.On<KeywordSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Blazer " + unique; DialogDriver.Press(v, "OK"); });
+				byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.NotNull(byKeyword.currentLinksView.FindPanel("Blazer " + unique));
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

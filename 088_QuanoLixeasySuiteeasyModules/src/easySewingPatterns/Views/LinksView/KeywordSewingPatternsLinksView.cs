@@ -86,6 +86,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             this.ClearPanel();
             this.LoadSewingPatterns();
             this.SetStatusBar();
+            // The menus follow the links' changes (File > Save lights after an Add or Delete), as the category view's do.
+            this.EnableMenuItems();
             this.setCursor(Cursors.Default, "");
         }
 
@@ -301,11 +303,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                     sewingPatternRow[sewingPatterns.FIELD_MODULEITEMIMAGEIMAGEFILENAME] = dr[sewingPatterns.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
                     sewingPatternRow[sewingPatterns.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE] = dr[sewingPatterns.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
                     sewingPatternRow[sewingPatterns.FIELD_SEWINGPATTERNISDELETED] = false;
+                    sewingPatternRow[sewingPatterns.FIELD_KEYWORDID] = keywordID;
                     this.dataTable.Rows.Add(sewingPatternRow);
                 }
             }
 
-            // Reload rebuilds every panel from the cached table after the change.
+            // Reload rebuilds every panel from the cached table after the change; File > Save stores it.
+            this.SetIsDirtyFlags(true);
             this.Reload();
 
             sewingPatterns = null;
@@ -330,6 +334,24 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             this.Reload();
 
             return result;
+        }
+
+        /// <summary>
+        /// Add lists the patterns; the one picked is given the keyword shown.
+        /// </summary>
+        public override void OpenAddEditItem(string modeName)
+        {
+            if (modeName == "Add")
+            {
+                this.addEditItem = new KeywordSewingPatternAddEditItemView(modeName, this.CurrentParentID, this.currentModule.mdiParent, this.currentModule);
+                using (IAddEditItemView theAddEditItem = this.addEditItem)
+                {
+                    if ((((Form)this.addEditItem).ShowDialog(this) == DialogResult.OK) && (this.addEditItem.listBoxSewingPatterns.SelectedItem != null))
+                    {
+                        this.Add(this.CurrentParentID, this.linksController.GetSewingPatternID(this.addEditItem.listBoxSewingPatterns.SelectedItem.ToString()));
+                    }
+                }
+            }
         }
 
         /// <summary>
