@@ -1896,6 +1896,43 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartsDeleteTakesThePatternsOffTheKeywordAndFileSaveStoresTheirLinksDeleted()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Lace " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Lace " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Camisole " + unique, "Negligee " + unique, "Veil " + unique };
+				int[] ids = names.Select(name =>
+				{
+					IChartView record = savedPattern(module, name, "Dresses");
+					record.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(record.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Lace " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return record.currentForm.currentID;
+				}).ToArray();
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Lace " + unique;
+
+				// The middle, last and first tile, each the panel's Delete answered Yes: the tile leaves the chart, and File > Save the keyword.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					byKeyword.currentLinksView.SetCurrentPanel(byKeyword.currentLinksView.FindPanel(names[k]));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					byKeyword.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					Assert.Null(byKeyword.currentLinksView.FindPanel(names[k]));
+				}
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(ids, id => Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false")));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

@@ -330,6 +330,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                 result = this.linksController.Delete(keywordID, sewingPatternID);
             }
 
+            if (result)
+            {
+                // The pattern's tile leaves the keyword; File > Save stores its link deleted.
+                foreach (DataRow sewingPatternRow in this.dataTable.Select("Convert(SEWINGPATTERNID, 'System.Int32') = " + sewingPatternID))
+                {
+                    this.dataTable.Rows.Remove(sewingPatternRow);
+                }
+                this.SetIsDirtyFlags(true);
+            }
+
             // Panels are rebuilt after the controller has handled the delete.
             this.Reload();
 
@@ -352,6 +362,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The panel's Delete (ILinksView.Delete, after its question) of the tile picked: its pattern leaves the keyword shown.
+        /// </summary>
+        public override bool Delete(int sewingPatternID)
+        {
+            return this.Delete(this.CurrentParentID, sewingPatternID);
         }
 
         /// <summary>
