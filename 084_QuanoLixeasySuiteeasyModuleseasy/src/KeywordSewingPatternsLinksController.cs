@@ -71,12 +71,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         #endregion 
         #region InitializeDataTable
         /// <summary>
-        /// Loads only once. Add and Delete rely on this table having been loaded, because they take
-        /// no table argument.
+        /// Loads anew while none of the table's rows is changed, so a link a pattern's form stored
+        /// since is the one Add finds. Add and Delete rely on this table having been loaded, because
+        /// they take no table argument.
         /// </summary>
         public override void InitializeDataTable()
         {
-            if (currentDataTable == null)
+            if (currentDataTable == null || currentDataTable.GetChanges() == null)
             {
                 ModuleItemKeywords keywordsewingpatterns = new ModuleItemKeywords();
                 currentDataTable = keywordsewingpatterns.Load();
@@ -128,13 +129,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         #region Add
         /// <summary>
         /// The link is keyed by keyword, module and pattern. It is added only to the table in
-        /// memory.
+        /// memory; a pattern the keyword has a link of keeps that one, read anew first.
         /// </summary>
         public override bool Add(int keywordID, int sewingPatternID)
         {
             bool ereturn = false;
 
             // Add the link using Data Source object
+            InitializeDataTable();
             ModuleItemKeywords keywordsewingpatterns = new ModuleItemKeywords();
             ereturn = keywordsewingpatterns.Add(currentDataTable, keywordID, currentModuleID, sewingPatternID);
 

@@ -2025,6 +2025,55 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				+ "KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
 		}
 
+		[Fact]
+		public void APatternAddedOnTheKeywordChartWhereItHasTheKeywordKeepsOneLinkThatItsFormsUntickTakesAway()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Wool " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Wool " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				Action<IChartView, bool> wool = (record, on) =>
+				{
+					bringForward(record);
+					CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+					ticks.SetItemChecked(ticks.Items.IndexOf("Wool " + unique), on);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				// Tunic given Wool by its form, View SewingPatterns By Keyword switched to Wool, then Kaftan given Wool by its form.
+				IChartView tunic = savedPattern(module, "Tunic " + unique, "Tops");
+				wool(tunic, true);
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Wool " + unique;
+				IChartView kaftan = savedPattern(module, "Kaftan " + unique, "Tops");
+				wool(kaftan, true);
+				IChartView[] forms = { tunic, kaftan };
+				Func<string> woolLinks = () => string.Join(",", forms.Select(f => new ModuleItemKeywords().LoadByModuleItem(19, f.currentForm.currentID)
+					.Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length));
+
+				// The chart's Add of each, File > Save: one tile and one live link each.
+				foreach (IChartView form in forms)
+				{
+					bringForward(byKeyword);
+					driver.On<KeywordSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = form.currentForm.textBoxName.Text; DialogDriver.Press(v, "OK"); });
+					byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal("1,1", string.Join(",", forms.Select(f => byKeyword.currentLinksView.Controls.OfType<Panel>().Count(p => p.Text == f.currentForm.textBoxName.Text))));
+				Assert.Equal("1,1", woolLinks());
+
+				// Each form's untick of Wool and File > Save leave it none.
+				foreach (IChartView form in forms)
+				{
+					wool(form, false);
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", woolLinks());
+			});
+		}
 
 	}
 }

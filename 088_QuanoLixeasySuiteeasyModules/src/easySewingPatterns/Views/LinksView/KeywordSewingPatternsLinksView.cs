@@ -289,12 +289,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             }
 
             // The sewingPattern is copied into the cached table only when it exists and a table is
-            // loaded, and it is marked not deleted so LoadSewingPatterns will draw it.
+            // loaded without it (a pattern shown on the keyword keeps its one tile), and it is marked
+            // not deleted so LoadSewingPatterns will draw it.
             SewingPatterns sewingPatterns = new SewingPatterns();
             DataRow dr = sewingPatterns.Find(sewingPatternID);
             if (dr != null)
             {
-                if (this.dataTable != null)
+                if (this.dataTable != null && this.dataTable.Select("Convert(SEWINGPATTERNID, 'System.Int32') = " + sewingPatternID).Length == 0)
                 {
                     DataRow sewingPatternRow = this.dataTable.NewRow();
 
