@@ -148,13 +148,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         #region Delete
         /// <summary>
         /// Remove takes module, pattern and keyword in that order, which differs from the order of
-        /// this method's parameters. Keep the order when editing.
+        /// this method's parameters. Keep the order when editing. The links are read anew first, as
+        /// for Add, so one a pattern's form stored since is the one taken away.
         /// </summary>
         public override bool Delete(int keywordID, int sewingPatternID)
         {
             bool ereturn = false;
 
             // Remove the link using the Data Source object
+            InitializeDataTable();
             ModuleItemKeywords keywordsewingpatterns = new ModuleItemKeywords();
             ereturn = keywordsewingpatterns.Remove(currentDataTable, currentModuleID, sewingPatternID, keywordID);
 

@@ -2075,5 +2075,37 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartsDeleteTakesAwayALinkThePatternsFormStoredSinceTheChartOpened()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Linen " + unique) && keywords.Add(keywordTable, 19, "Hemp " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Linen " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				// View SewingPatterns By Keyword opened, then Smock given Linen by its form, then Hemp and Linen picked in the chart.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				IChartView smock = savedPattern(module, "Smock " + unique, "Tops");
+				smock.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(smock.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Linen " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				bringForward(byKeyword);
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Hemp " + unique;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Linen " + unique;
+
+				// Smock's tile, the panel's Delete answered Yes, File > Save: its link is stored deleted.
+				Assert.NotNull(byKeyword.currentLinksView.FindPanel("Smock " + unique));
+				byKeyword.currentLinksView.SetCurrentPanel(byKeyword.currentLinksView.FindPanel("Smock " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				byKeyword.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Null(byKeyword.currentLinksView.FindPanel("Smock " + unique));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(19, smock.currentForm.currentID).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
 	}
 }
