@@ -1813,6 +1813,126 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartBroughtBackShowsThePatternsOnALiveLinkOfTheKeywordPicked()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Satin " + unique) && keywords.Save(keywordTable));
+
+			run((suite, module, driver) =>
+			{
+				// Two patterns given Satin by their forms; the second's form takes it away again.
+				IChartView[] records = new[] { "Gown " + unique, "Slip " + unique }.Select(name => savedPattern(module, name, "Dresses")).ToArray();
+				foreach (IChartView record in records)
+				{
+					bringForward(record);
+					record.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(record.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Satin " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				records[1].currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(records[1].currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Satin " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// View SewingPatterns By Keyword as an opened-charts row brings it back, Satin picked: Gown shows, Slip doesn't.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Satin " + unique;
+				Assert.NotNull(byKeyword.currentLinksView.FindPanel("Gown " + unique));
+				Assert.Null(byKeyword.currentLinksView.FindPanel("Slip " + unique));
+			});
+		}
+
+		[Fact]
+		public void ViewSewingPatternsByKeywordInTheContextMenuOpensTheChartOfTheKeywordPicked()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Denim " + unique) && keywords.Save(keywordTable));
+
+			run((suite, module, driver) =>
+			{
+				// A pattern given Denim by its form.
+				IChartView record = savedPattern(module, "Overalls " + unique, "Dresses");
+				CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Denim " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// A category picked in the tree, its context menu's View SewingPatterns By Keyword, Denim picked in the chart.
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Dresses");
+				MenuItem byKeywordItem = tree.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&View SewingPatterns By Keyword");
+				Assert.True(byKeywordItem.Enabled);
+				byKeywordItem.PerformClick();
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				Assert.IsType<KeywordSewingPatternsChartView>(byKeyword);
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Denim " + unique;
+				Assert.NotNull(byKeyword.currentLinksView.FindPanel("Overalls " + unique));
+			});
+		}
+
+		[Fact]
+		public void APatternAddedOnTheKeywordChartShowsAndFileSaveStoresItsLink()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Tweed " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Tweed " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				int id = savedPattern(module, "Blazer " + unique, "Tops").currentForm.currentID;
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Tweed " + unique;
+
+				// The panel's Add, Blazer picked in its list, OK: its tile shows and File > Save lights and stores the link.
+				driver.On<KeywordSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Blazer " + unique; DialogDriver.Press(v, "OK"); });
+				byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.NotNull(byKeyword.currentLinksView.FindPanel("Blazer " + unique));
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
+
+		[Fact]
+		public void TheKeywordChartsDeleteTakesThePatternsOffTheKeywordAndFileSaveStoresTheirLinksDeleted()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Lace " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Lace " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				string[] names = { "Camisole " + unique, "Negligee " + unique, "Veil " + unique };
+				int[] ids = names.Select(name =>
+				{
+					IChartView record = savedPattern(module, name, "Dresses");
+					record.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(record.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Lace " + unique), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return record.currentForm.currentID;
+				}).ToArray();
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Lace " + unique;
+
+				// The middle, last and first tile, each the panel's Delete answered Yes: the tile leaves the chart, and File > Save the keyword.
+				foreach (int k in new[] { 1, 2, 0 })
+				{
+					byKeyword.currentLinksView.SetCurrentPanel(byKeyword.currentLinksView.FindPanel(names[k]));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					byKeyword.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					Assert.Null(byKeyword.currentLinksView.FindPanel(names[k]));
+				}
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.All(ids, id => Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false")));
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);
@@ -1945,6 +2065,56 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternAddedOnTheKeywordChartWhereItHasTheKeywordKeepsOneLinkThatItsFormsUntickTakesAway()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Wool " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Wool " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				Action<IChartView, bool> wool = (record, on) =>
+				{
+					bringForward(record);
+					CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+					ticks.SetItemChecked(ticks.Items.IndexOf("Wool " + unique), on);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				// Tunic given Wool by its form, View SewingPatterns By Keyword switched to Wool, then Kaftan given Wool by its form.
+				IChartView tunic = savedPattern(module, "Tunic " + unique, "Tops");
+				wool(tunic, true);
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Wool " + unique;
+				IChartView kaftan = savedPattern(module, "Kaftan " + unique, "Tops");
+				wool(kaftan, true);
+				IChartView[] forms = { tunic, kaftan };
+				Func<string> woolLinks = () => string.Join(",", forms.Select(f => new ModuleItemKeywords().LoadByModuleItem(19, f.currentForm.currentID)
+					.Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length));
+
+				// The chart's Add of each, File > Save: one tile and one live link each.
+				foreach (IChartView form in forms)
+				{
+					bringForward(byKeyword);
+					driver.On<KeywordSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = form.currentForm.textBoxName.Text; DialogDriver.Press(v, "OK"); });
+					byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal("1,1", string.Join(",", forms.Select(f => byKeyword.currentLinksView.Controls.OfType<Panel>().Count(p => p.Text == f.currentForm.textBoxName.Text))));
+				Assert.Equal("1,1", woolLinks());
+
+				// Each form's untick of Wool and File > Save leave it none.
+				foreach (IChartView form in forms)
+				{
+					wool(form, false);
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", woolLinks());
+			});
+		}
+
+		[Fact]
 		public void TheOpenCategoryChartTakesInWhatAPatternsFormStoresAndKeepsItsOwnUnsavedAdd()
 		{
 			run((suite, module, driver) =>
@@ -2026,6 +2196,37 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartsDeleteTakesAwayALinkThePatternsFormStoredSinceTheChartOpened()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Linen " + unique) && keywords.Add(keywordTable, 19, "Hemp " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Linen " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				// View SewingPatterns By Keyword opened, then Smock given Linen by its form, then Hemp and Linen picked in the chart.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				IChartView smock = savedPattern(module, "Smock " + unique, "Tops");
+				smock.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(smock.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Linen " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				bringForward(byKeyword);
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Hemp " + unique;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Linen " + unique;
+
+				// Smock's tile, the panel's Delete answered Yes, File > Save: its link is stored deleted.
+				Assert.NotNull(byKeyword.currentLinksView.FindPanel("Smock " + unique));
+				byKeyword.currentLinksView.SetCurrentPanel(byKeyword.currentLinksView.FindPanel("Smock " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				byKeyword.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Null(byKeyword.currentLinksView.FindPanel("Smock " + unique));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Empty(new ModuleItemKeywords().LoadByModuleItem(19, smock.currentForm.currentID).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false"));
+			});
+		}
 
 	}
 }

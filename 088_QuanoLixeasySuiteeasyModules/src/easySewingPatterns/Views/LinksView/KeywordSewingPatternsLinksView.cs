@@ -86,6 +86,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             this.ClearPanel();
             this.LoadSewingPatterns();
             this.SetStatusBar();
+            // The menus follow the links' changes (File > Save lights after an Add or Delete), as the category view's do.
+            this.EnableMenuItems();
             this.setCursor(Cursors.Default, "");
         }
 
@@ -120,7 +122,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 
             if (isLoadNeeded == true)
             {
-                this.dataTable = systemSewingPatterns.Load();
+                // The patterns given the keyword by a live link; only these rows carry the KEYWORDID filtered on below.
+                this.dataTable = systemSewingPatterns.LoadByKeyword(this.CurrentParentID, false);
             }
 
             // The keyword column is converted to Int32 inside the filter so the comparison is
@@ -286,12 +289,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
             }
 
             // The sewingPattern is copied into the cached table only when it exists and a table is
-            // loaded, and it is marked not deleted so LoadSewingPatterns will draw it.
+            // loaded without it (a pattern shown on the keyword keeps its one tile), and it is marked
+            // not deleted so LoadSewingPatterns will draw it.
             SewingPatterns sewingPatterns = new SewingPatterns();
             DataRow dr = sewingPatterns.Find(sewingPatternID);
             if (dr != null)
             {
-                if (this.dataTable != null)
+                if (this.dataTable != null && this.dataTable.Select("Convert(SEWINGPATTERNID, 'System.Int32') = " + sewingPatternID).Length == 0)
                 {
                     DataRow sewingPatternRow = this.dataTable.NewRow();
 
@@ -300,11 +304,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                     sewingPatternRow[sewingPatterns.FIELD_MODULEITEMIMAGEIMAGEFILENAME] = dr[sewingPatterns.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
                     sewingPatternRow[sewingPatterns.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE] = dr[sewingPatterns.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
                     sewingPatternRow[sewingPatterns.FIELD_SEWINGPATTERNISDELETED] = false;
+                    sewingPatternRow[sewingPatterns.FIELD_KEYWORDID] = keywordID;
                     this.dataTable.Rows.Add(sewingPatternRow);
                 }
             }
 
-            // Reload rebuilds every panel from the cached table after the change.
+            // Reload rebuilds every panel from the cached table after the change; File > Save stores it.
+            this.SetIsDirtyFlags(true);
             this.Reload();
 
             sewingPatterns = null;
@@ -325,10 +331,46 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                 result = this.linksController.Delete(keywordID, sewingPatternID);
             }
 
+            if (result)
+            {
+                // The pattern's tile leaves the keyword; File > Save stores its link deleted.
+                foreach (DataRow sewingPatternRow in this.dataTable.Select("Convert(SEWINGPATTERNID, 'System.Int32') = " + sewingPatternID))
+                {
+                    this.dataTable.Rows.Remove(sewingPatternRow);
+                }
+                this.SetIsDirtyFlags(true);
+            }
+
             // Panels are rebuilt after the controller has handled the delete.
             this.Reload();
 
             return result;
+        }
+
+        /// <summary>
+        /// Add lists the patterns; the one picked is given the keyword shown.
+        /// </summary>
+        public override void OpenAddEditItem(string modeName)
+        {
+            if (modeName == "Add")
+            {
+                this.addEditItem = new KeywordSewingPatternAddEditItemView(modeName, this.CurrentParentID, this.currentModule.mdiParent, this.currentModule);
+                using (IAddEditItemView theAddEditItem = this.addEditItem)
+                {
+                    if ((((Form)this.addEditItem).ShowDialog(this) == DialogResult.OK) && (this.addEditItem.listBoxSewingPatterns.SelectedItem != null))
+                    {
+                        this.Add(this.CurrentParentID, this.linksController.GetSewingPatternID(this.addEditItem.listBoxSewingPatterns.SelectedItem.ToString()));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The panel's Delete (ILinksView.Delete, after its question) of the tile picked: its pattern leaves the keyword shown.
+        /// </summary>
+        public override bool Delete(int sewingPatternID)
+        {
+            return this.Delete(this.CurrentParentID, sewingPatternID);
         }
 
         /// <summary>
