@@ -1190,9 +1190,11 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 					ProcessStartInfo start = new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -");
 					start.UseShellExecute = false;
 					start.RedirectStandardOutput = true;
+					start.StandardOutputEncoding = System.Text.Encoding.UTF8;
 					using (Process pdftotext = Process.Start(start))
 					{
-						string page = pdftotext.StandardOutput.ReadToEnd();
+						// The font sets "ff" of a random id as one ligature.
+						string page = pdftotext.StandardOutput.ReadToEnd().Replace("\uFB00", "ff");
 						pdftotext.WaitForExit();
 						if (page.Contains(text))
 						{
