@@ -728,14 +728,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
         }
 
         /// <summary>
-        /// Accepts only values that Convert.ToInt32 can parse, so an amount such as "1.5" is
-        /// treated as not a number and stored as 0.
+        /// Accepts values that Convert.ToDecimal can parse, as the amount is then converted, so
+        /// an amount such as "2.5" passes and one that is no number is stored as 0.
         /// </summary>
         private bool isNumber(string strNumber)
         {
             try
             {
-                int num = Convert.ToInt32(strNumber);
+                decimal num = Convert.ToDecimal(strNumber);
                 return true;
             }
             catch
@@ -996,7 +996,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                 int preCutID = AddPreCut(preCutName);
                 int ratingID = AddRating(ratingName);
                 decimal fabricAmount = 0.0M;
-                // An amount that is not an integer is stored as 0 rather than failing the row.
+                // An amount that is not a number is stored as 0 rather than failing the row.
                 if (isNumber(amount))
                 {
                     fabricAmount = Convert.ToDecimal(amount);

@@ -497,6 +497,32 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void FileImportStoresAnAmountWithADecimalPartInBothListsAndAnExportedListKeepsItsAmounts()
+		{
+			run((suite, module, driver) =>
+			{
+				string import = Path.Combine(fixture.Root, "decimal-" + unique + ".csv");
+				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Northwind Textiles,Meadow Solids,Rust " + unique + ",2.5,Yards,,2 Stars,Loft " + unique + ",Rust solid,\r\n"
+					+ "Northwind Textiles,Meadow Solids,Plum " + unique + ",plenty,Yards,,,Loft " + unique + ",,\r\n"
+					+ "Northwind Textiles,Meadow Solids,Moss " + unique + ",0.75,Meters,,,Loft " + unique + ",,\r\n");
+				// File > Import, Yes: the rows go to My Inventory; an amount that is no number is 0.
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyInventoryFabrics));
+				Func<string, double> stocked = name => Convert.ToDouble(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICFABRICID = " + new Fabrics().Load().Select("FABRICNAME = '" + name + " " + unique + "'").Single()["FABRICID"]).Single()["MYINVENTORYFABRICAMOUNT"]);
+				Assert.Equal(new[] { 2.5, 0.0, 0.75 }, new[] { stocked("Rust"), stocked("Plum"), stocked("Moss") });
+
+				// The list exported, and its rows imported again, with No: My Wish List gets the same amounts.
+				string export = Path.Combine(fixture.Root, "decimal-export-" + unique + ".csv");
+				Assert.True(new ExportManager(module).ExportFile(export, ExportManager.FileType.CSV, ExportManager.SourceType.MyInventoryFabrics));
+				string[] lines = File.ReadAllLines(export);
+				File.WriteAllLines(export, lines.Take(1).Concat(lines.Where(line => line.Contains(unique))));
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(export, ImportManager.FileType.CSV, ImportManager.SourceType.MyWishlistFabrics));
+				Func<string, double> wished = name => Convert.ToDouble(new MyWishListFabrics().Load().Select("MYWISHLISTFABRICFABRICID = " + new Fabrics().Load().Select("FABRICNAME = '" + name + " " + unique + "'").Single()["FABRICID"]).Single()["MYWISHLISTFABRICAMOUNT"]);
+				Assert.Equal(new[] { 2.5, 0.0, 0.75 }, new[] { wished("Rust"), wished("Plum"), wished("Moss") });
+			});
+		}
+
+		[Fact]
 		public void ModuleReadsItsOwnPreferencesAndRatingsAndOpensTheSystemTablesToTheTrial()
 		{
 			run((suite, module, driver) =>
