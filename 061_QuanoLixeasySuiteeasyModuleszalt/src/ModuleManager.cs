@@ -829,9 +829,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                 if (this.openChartsManager.openedCharts[index] != null)
                 {
                     // The target is made current first, because CloseChart acts on the current
-                    // chart.
+                    // chart; the chart current before is kept.
+                    IChartView keptChart = null;
                     if (this.openChartsManager.currentChart != this.openChartsManager.openedCharts[index])
                     {
+                        keptChart = this.openChartsManager.currentChart;
                         this.openChartsManager.SetCurrentChart(index);
                     }
 
@@ -841,6 +843,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                     {
                         this.openChartsManager.CloseChart();
                     }
+
+                    // A chart closed behind the one in front (a deleted project's form at the Projects
+                    // table's Save) leaves the one in front current.
+                    if (keptChart != null && Array.IndexOf(this.openChartsManager.openedCharts, keptChart) >= 0) this.openChartsManager.SetCurrentChart(Array.IndexOf(this.openChartsManager.openedCharts, keptChart));
 
                     // With no chart left, the status bar is filled from the tree panel; otherwise
                     // it is filled from the new current chart's grid and info panel.

@@ -1320,6 +1320,42 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AfterTheProjectsTablesSaveClosesADeletedProjectsFormFileSaveStoresTheTablesNextEdit()
+		{
+			run((suite, module, driver) =>
+			{
+				// Lamp's and Stool's forms open, Lamp first, then the Projects table.
+				IChartView[] forms = new[] { "Lamp ", "Stool " }.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name + unique;
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+
+				// Stool by Tools > Delete Row, Yes, File > Save: its form closes and the table stays the one File > Save acts on;
+				// Lamp's Edit... there and File > Save store its description.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentGrid.SetCurrentRow("Stool " + unique);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(((Form)forms[1]).IsDisposed);
+				Assert.Same(table, module.openChartsManager.currentChart);
+				table.currentGrid.SetCurrentRow("Lamp " + unique);
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxDescription.Text = "Brass X"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Brass X", new Projects().Find(forms[0].currentForm.currentID)["PROJECTDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
 		public void AProjectAddedByTheProjectsTableUnderTheNameOfADeletedOneIsFiledInMyProjects()
 		{
 			run((suite, module, driver) =>
