@@ -1356,6 +1356,48 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void SaveAllWithTheDeletedProjectsFormInFrontLeavesTheTableInFrontCurrentAndItsNextEditIsStored()
+		{
+			run((suite, module, driver) =>
+			{
+				// Desk's and Lamp's forms open, Desk first, then the Projects table: its Delete Row of Lamp, Yes, Window > Lamp
+				// and File > Save All store Lamp deleted and close its form.
+				IChartView[] forms = new[] { "Desk ", "Lamp " }.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name + unique;
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				int lampID = forms[1].currentForm.currentID;
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentGrid.SetCurrentRow("Lamp " + unique);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				((Form)forms[1]).Activate();
+				Assert.Same(forms[1], module.openChartsManager.currentChart);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(Convert.ToBoolean(new Projects().Find(lampID)["PROJECTISDELETED"]));
+				Assert.True(((Form)forms[1]).IsDisposed);
+
+				// The window in front is current: the table's Edit... of Desk and File > Save store its description.
+				Assert.Same(suite.ActiveMdiChild, module.openChartsManager.currentChart);
+				((Form)table).Activate();
+				Assert.Same(table, module.openChartsManager.currentChart);
+				table.currentGrid.SetCurrentRow("Desk " + unique);
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxDescription.Text = "Oak top"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Oak top", new Projects().Find(forms[0].currentForm.currentID)["PROJECTDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
 		public void AProjectAddedByTheProjectsTableUnderTheNameOfADeletedOneIsFiledInMyProjects()
 		{
 			run((suite, module, driver) =>
