@@ -59,9 +59,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelControlle
                 // initialize variables
                 CommonFormatFunctions commonformatfunctions = new CommonFormatFunctions();
                 Keywords keywords = new Keywords();
+                // The module's own keywords, as the project form lists them (not every module's).
                 if (parentDataTable == null)
                 {
-                    parentDataTable = keywords.Load();
+                    parentDataTable = keywords.LoadByModule(currentModuleID);
                 }
                 // Unlike the list controllers, this filter keeps the row with ID 0 and drops only
                 // the rows flagged as deleted.

@@ -34,6 +34,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 				currentModuleID = currentmodule.currentModuleID;
 			}
 			infoPanelController = new KeywordProjectsInfoPanelController(suitestatusbar, currentmodule, projectcharttypeid, currentid);
+			// Its Keyword list loads this module's keywords.
+			infoPanelController.currentModuleID = currentModuleID;
 		}
 
 		#region Initialize

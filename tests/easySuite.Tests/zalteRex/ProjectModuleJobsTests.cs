@@ -1763,6 +1763,26 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void TheKeywordChartsListOffersZalteRexsKeywordsOnly()
+		{
+			run((suite, module, driver) =>
+			{
+				// Elm, a zalteRex keyword, and Floral ..., one of easyFabrics', beside its shipped Floral and easyQuiltPatterns' Beginner.
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Elm " + unique));
+				Assert.True(keywords.Add(keywordTable, 5, "Floral " + unique));
+				Assert.True(keywords.Save(keywordTable));
+
+				// View Projects By Keyword's Keyword list offers Elm, and none of the other modules' keywords to pick, edit or delete.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Elm " + unique)["KEYWORDID"]));
+				string[] offered = module.openChartsManager.currentChart.currentInfoPanelView.comboBox.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+				Assert.Contains("Elm " + unique, offered);
+				Assert.Empty(offered.Intersect(new[] { "Floral " + unique, "Floral", "Solid", "Beginner", "Scrappy" }));
+			});
+		}
+
+		[Fact]
 		public void AKeywordPickedInTheKeywordChartsListShowsItsProjects()
 		{
 			run((suite, module, driver) =>
