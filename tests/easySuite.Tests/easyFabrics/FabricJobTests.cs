@@ -2555,6 +2555,59 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void SaveAllWithTheDeletedFabricsFormInFrontLeavesTheFabricsTableInFrontCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				// Reef Desk's and Reef Cot's forms open, the Fabrics table's Delete Row of Cot, Yes, Window > Cot, File > Save All.
+				IChartView[] forms = fabricForms(module, "Reef Desk ", "Reef Cot ");
+				int deskID = forms[0].currentForm.currentID;
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentInfoPanelView.comboBox.SelectedItem = "Island Batiks";
+				deleteFabricRow(module, table, driver, "Reef Cot ");
+				((Form)forms[1]).Activate();
+				Assert.Same(forms[1], module.openChartsManager.currentChart);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(((Form)forms[1]).IsDisposed);
+
+				// The table, in front, is current: Desk's Delete Row there and File > Save store Desk deleted.
+				Assert.Same(table, module.openChartsManager.currentChart);
+				deleteFabricRow(module, table, driver, "Reef Desk ");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new Fabrics().Find(deskID)["FABRICISDELETED"]));
+			});
+		}
+
+		/// <summary>Fabrics saved on Island Batiks, their forms left open in turn.</summary>
+		private IChartView[] fabricForms(easyFabric module, params string[] names)
+		{
+			return names.Select(name =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView record = module.openChartsManager.currentChart;
+				record.currentForm.textBoxName.Text = name + unique;
+				record.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+				record.currentForm.comboBoxFabricManufacturer.SelectedItem = "Riverbend Mills";
+				record.currentForm.comboBoxFabricLine.SelectedItem = "Island Batiks";
+				record.currentForm.checkedListBoxFabricCategoryItems.SetItemChecked(record.currentForm.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				return record;
+			}).ToArray();
+		}
+
+		/// <summary>The fabric's row picked in the Fabrics table, Tools > Delete Row, Yes.</summary>
+		private void deleteFabricRow(easyFabric module, IChartView table, DialogDriver driver, string name)
+		{
+			table.currentGrid.unselectAllRows();
+			table.currentGrid.CurrentCell = new DataGridCell(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["FABRICNAME"].ToString() == name + unique), 1);
+			driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+			((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+		}
+
+		[Fact]
 		public void AFabricAddedAgainUnderTheNameOfADeletedOneIsTheOneAnImportedInventoryEntryIsOf()
 		{
 			run((suite, module, driver) =>
