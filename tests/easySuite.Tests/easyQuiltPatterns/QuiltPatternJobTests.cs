@@ -1206,6 +1206,39 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void SaveAllWithTheDeletedPatternsFormInFrontLeavesTheQuiltPatternsTableInFrontCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				// Desk's and Cot's forms open, the QuiltPatterns table's Delete of Cot, Yes, Window > Cot, File > Save All.
+				IChartView[] forms = { newPattern(module, "Desk " + unique), newPattern(module, "Cot " + unique) };
+				int deskID = forms[0].currentForm.currentID;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				deletePatternRow(table, driver, "Cot " + unique);
+				((Form)forms[1]).Activate();
+				Assert.Same(forms[1], module.openChartsManager.currentChart);
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				Assert.True(((Form)forms[1]).IsDisposed);
+
+				// The table, in front, is current: Desk's Delete there and File > Save store Desk deleted.
+				Assert.Same(table, module.openChartsManager.currentChart);
+				deletePatternRow(table, driver, "Desk " + unique);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new QuiltPatterns().Find(deskID)["QUILTPATTERNISDELETED"]));
+			});
+		}
+
+		/// <summary>The pattern's row picked in the QuiltPatterns table, the panel's Delete, Yes.</summary>
+		private static void deletePatternRow(IChartView table, DialogDriver driver, string name)
+		{
+			((DataGrid)table.currentGrid).CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == name);
+			driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+			table.currentInfoPanelView.buttonDelete.PerformClick();
+		}
+
+		[Fact]
 		public void FileImportStoresTheRowsKeywordOnceAndLinksEachRowsPatternToIt()
 		{
 			string keyword = "Imported KW " + unique;
