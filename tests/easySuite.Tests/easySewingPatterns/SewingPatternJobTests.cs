@@ -797,6 +797,39 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void SaveAllWithTheDeletedPatternsFormInFrontLeavesTheSewingPatternsTableInFrontCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				// Desk's and Cot's forms open, the SewingPatterns table's Delete Row of Cot, Yes, Window > Cot, File > Save All.
+				IChartView[] forms = { savedPattern(module, "Desk " + unique, "Skirts"), savedPattern(module, "Cot " + unique, "Skirts") };
+				int deskID = forms[0].currentForm.currentID;
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				deletePatternRow(module, table, driver, "Cot " + unique);
+				bringForward(forms[1]);
+				Assert.Same(forms[1], module.openChartsManager.currentChart);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(((Form)forms[1]).IsDisposed);
+
+				// The table, in front, is current: Desk's Delete Row there and File > Save store Desk deleted.
+				Assert.Same(table, module.openChartsManager.currentChart);
+				deletePatternRow(module, table, driver, "Desk " + unique);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(Convert.ToBoolean(new SewingPatterns().Find(deskID)["SEWINGPATTERNISDELETED"]));
+			});
+		}
+
+		/// <summary>The pattern's row picked in the SewingPatterns table, Tools > Delete Row, Yes.</summary>
+		private static void deletePatternRow(easySewingPattern module, IChartView table, DialogDriver driver, string name)
+		{
+			table.currentGrid.unselectAllRows();
+			table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
+			driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+			((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+		}
+
+		[Fact]
 		public void APatternDeletedByItsFormsDeleteLeavesTheOpenSewingPatternsTableAndCategoryChart()
 		{
 			run((suite, module, driver) =>

@@ -488,8 +488,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                         }
                     }
 
-                    // Makes the chart that was current before the loop current again.
-                    this.openChartsManager.SetCurrentChart(currentChartID);
+                    // Makes the chart that was current before the loop current again, unless the loop closed it
+                    // (a deleted pattern's form at the SewingPatterns table's Save): the window in front then becomes current.
+                    if (this.openChartsManager.openedCharts == null || this.openChartsManager.openedCharts[currentChartID] != null)
+                        this.openChartsManager.SetCurrentChart(currentChartID);
+                    else if (this.mdiParent != null && this.mdiParent.ActiveMdiChild is IChartView && Array.IndexOf(this.openChartsManager.openedCharts, (IChartView)this.mdiParent.ActiveMdiChild) >= 0)
+                        this.openChartsManager.SetCurrentChart(Array.IndexOf(this.openChartsManager.openedCharts, (IChartView)this.mdiParent.ActiveMdiChild));
 
                     if (this.mdiParent != null)
                     {
