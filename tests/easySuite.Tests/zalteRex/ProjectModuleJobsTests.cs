@@ -1320,6 +1320,84 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AfterTheProjectsTablesSaveClosesADeletedProjectsFormFileSaveStoresTheTablesNextEdit()
+		{
+			run((suite, module, driver) =>
+			{
+				// Lamp's and Stool's forms open, Lamp first, then the Projects table.
+				IChartView[] forms = new[] { "Lamp ", "Stool " }.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name + unique;
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+
+				// Stool by Tools > Delete Row, Yes, File > Save: its form closes and the table stays the one File > Save acts on;
+				// Lamp's Edit... there and File > Save store its description.
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentGrid.SetCurrentRow("Stool " + unique);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.True(((Form)forms[1]).IsDisposed);
+				Assert.Same(table, module.openChartsManager.currentChart);
+				table.currentGrid.SetCurrentRow("Lamp " + unique);
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxDescription.Text = "Brass X"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Brass X", new Projects().Find(forms[0].currentForm.currentID)["PROJECTDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
+		public void SaveAllWithTheDeletedProjectsFormInFrontLeavesTheTableInFrontCurrentAndItsNextEditIsStored()
+		{
+			run((suite, module, driver) =>
+			{
+				// Desk's and Lamp's forms open, Desk first, then the Projects table: its Delete Row of Lamp, Yes, Window > Lamp
+				// and File > Save All store Lamp deleted and close its form.
+				IChartView[] forms = new[] { "Desk ", "Lamp " }.Select(name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentForm.textBoxName.Text = name + unique;
+					chart.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(chart.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return chart;
+				}).ToArray();
+				int lampID = forms[1].currentForm.currentID;
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentGrid.SetCurrentRow("Lamp " + unique);
+				tools.menuItemToolsDeleteRow.PerformClick();
+				((Form)forms[1]).Activate();
+				Assert.Same(forms[1], module.openChartsManager.currentChart);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.True(Convert.ToBoolean(new Projects().Find(lampID)["PROJECTISDELETED"]));
+				Assert.True(((Form)forms[1]).IsDisposed);
+
+				// The window in front is current: the table's Edit... of Desk and File > Save store its description.
+				Assert.Same(suite.ActiveMdiChild, module.openChartsManager.currentChart);
+				((Form)table).Activate();
+				Assert.Same(table, module.openChartsManager.currentChart);
+				table.currentGrid.SetCurrentRow("Desk " + unique);
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxDescription.Text = "Oak top"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Oak top", new Projects().Find(forms[0].currentForm.currentID)["PROJECTDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
 		public void AProjectAddedByTheProjectsTableUnderTheNameOfADeletedOneIsFiledInMyProjects()
 		{
 			run((suite, module, driver) =>
@@ -1681,6 +1759,26 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				add("Sample project");
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(0, porchLinks());
+			});
+		}
+
+		[Fact]
+		public void TheKeywordChartsListOffersZalteRexsKeywordsOnly()
+		{
+			run((suite, module, driver) =>
+			{
+				// Elm, a zalteRex keyword, and Floral ..., one of easyFabrics', beside its shipped Floral and easyQuiltPatterns' Beginner.
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Elm " + unique));
+				Assert.True(keywords.Add(keywordTable, 5, "Floral " + unique));
+				Assert.True(keywords.Save(keywordTable));
+
+				// View Projects By Keyword's Keyword list offers Elm, and none of the other modules' keywords to pick, edit or delete.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Elm " + unique)["KEYWORDID"]));
+				string[] offered = module.openChartsManager.currentChart.currentInfoPanelView.comboBox.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+				Assert.Contains("Elm " + unique, offered);
+				Assert.Empty(offered.Intersect(new[] { "Floral " + unique, "Floral", "Solid", "Beginner", "Scrappy" }));
 			});
 		}
 
