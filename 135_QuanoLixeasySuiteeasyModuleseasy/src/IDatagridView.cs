@@ -4436,14 +4436,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		#region SCROLL FUNCTIONS
 		// SCROLL TO ROW
 		/// <summary>
-		/// Scrolls to row.
+		/// Scrolls to row. As in .NET, a grid whose rows all fit (no vertical scroll bar) does not scroll:
+		/// Mono's grid scrolled anyway, so after a Replace or the panel's Add it showed the row and those
+		/// below it only.
 		/// </summary>
 		/// <param name="theRow">The row.</param>
 		public void ScrollToRow(int theRow)
 		{
 			try
 			{
-				if (DataSource != null)
+				if (DataSource != null && VertScrollBar.Visible)
 				{
 					if (CurrentDataView != null)
 					{

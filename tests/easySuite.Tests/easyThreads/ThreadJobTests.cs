@@ -88,6 +88,30 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AddInTheThreadsTableOfABrandWhoseThreadsAllFitTheGridShowsThemAll()
+		{
+			// A brand Zz Sulka 12 of Robison-Anton, with the thread Sulka Sky.
+			brandOfThreads("Zz Sulka 12", "Sulka Sky");
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Sulka 12; the panel's Add, Color 1002, Name Sulka Mint, OK (T32).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Sulka 12";
+				driver.On<ThreadAddEditItemView>(v =>
+				{
+					v.textBoxDisplayName.Text = "1002";
+					v.textBoxName.Text = "Sulka Mint";
+					v.comboBoxColorFamily.SelectedIndex = 0;
+					DialogDriver.Press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal("Sulka Sky,Sulka Mint", names(chart.currentDatagridView));
+				Assert.Equal(2, ((DataGrid)chart.currentDatagridView).VisibleRowCount);
+			});
+		}
+
+		[Fact]
 		public void NewMasterChartAndShoppingListOpenWhileTheInventoryIsOpen()
 		{
 			// A saved chart of Green, Blue matched by Poppy, and Red.
@@ -1938,6 +1962,24 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 				}
 			});
+		}
+
+		/// <summary>A stored brand of Robison-Anton with the threads named, in that order; its id.</summary>
+		private static int brandOfThreads(string brand, params string[] threadNames)
+		{
+			Brands brandsData = new Brands();
+			DataTable brands = brandsData.Load();
+			Assert.True(brandsData.Add(brands, 2, brand, brand, 6, 7, 8, "", true));
+			Assert.True(brandsData.Save(brands));
+			int brandID = Convert.ToInt32(brands.Rows[brands.Rows.Count - 1][brandsData.FIELD_BRANDID]);
+			Threads threadsData = new Threads();
+			DataTable threads = threadsData.LoadByBrand(brandID);
+			foreach (string name in threadNames)
+			{
+				Assert.True(threadsData.Add(threads, brandID, 1, name, "1", 1, 2, 3, false, "1,2,3"));
+			}
+			Assert.True(threadsData.Save(threads));
+			return brandID;
 		}
 
 		private static string names(IDatagridView grid)
