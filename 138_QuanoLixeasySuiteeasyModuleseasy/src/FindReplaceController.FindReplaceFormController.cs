@@ -735,7 +735,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                         }
                     }
                 }
-                if (currentChart.currentDatagridView != null)
+                // A search that found no more (the 9999 marker) leaves the grid where it is: under
+                // Mono the grid went to row 9999 and its next current cell ended the program.
+                if (currentChart.currentDatagridView != null && currentRowIndex != unfoundRowIndex)
                 {
                     currentChart.currentDatagridView.UnselectAllRows();
                     currentChart.currentDatagridView.SetCurrentRow(currentRowIndex);
@@ -796,13 +798,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
 
         /// <summary>
         /// Moves the grid's current cell to the matched column plus offset. The row stays the
-        /// grid's current row.
+        /// grid's current row. With no match (the 9999 marker) the cell stays.
         /// </summary>
         public void SetCurrentCell(int offset)
         {
             if (currentChart != null)
             {
-                if (currentChart.currentDatagridView != null)
+                if (currentChart.currentDatagridView != null && currentColumnIndex != unfoundColumnIndex)
                 {
                     DataGridCell dataGridCell = currentChart.currentDatagridView.CurrentCell;
                     // DataGridCell is a struct, so the changed copy must be assigned back for the

@@ -88,6 +88,40 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ReplaceAndReplaceAllInTheThreadsTableWriteEveryMatchToTheEndOfTheSearchAndSaveStoresThem()
+		{
+			// A brand Zz Cotona 30 of Robison-Anton, its first, a middle and its last thread Cotona Sky, Cotona Lemon and
+			// Cotona Mint, more than the grid shows at once.
+			int brandID = brandOfThreads("Zz Cotona 30", "Cotona Sky", "Zz 1", "Zz 2", "Zz 3", "Cotona Lemon", "Zz 4", "Zz 5", "Zz 6", "Cotona Mint");
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Cotona 30; Edit > Replace, Cotona by Kotona: Replace twice, then
+				// Replace All to the end of the search, its two messages' OK; Close; File > Save (T13, T32).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Cotona 30";
+				driver.On<FindReplaceForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
+					boxes[0].Text = "Cotona";
+					boxes[1].Text = "Kotona";
+					DialogDriver.Press(f, "Replace");
+					DialogDriver.Press(f, "Replace");
+					DialogDriver.Press(f, "Replace All");
+				});
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				module.editMenuUtility.menuItemEditReplace.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string replaced = "Kotona Sky,Zz 1,Zz 2,Zz 3,Kotona Lemon,Zz 4,Zz 5,Zz 6,Kotona Mint";
+				Assert.Equal(replaced, names(chart.currentDatagridView));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(replaced, string.Join(",", new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString())));
+			});
+		}
+
+		[Fact]
 		public void AddInTheThreadsTableOfABrandWhoseThreadsAllFitTheGridShowsThemAll()
 		{
 			// A brand Zz Sulka 12 of Robison-Anton, with the thread Sulka Sky.
