@@ -30,6 +30,31 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
             chartController = new ThreadChartController(paneltoolbarheight, suitestatusbar, mdiparent, currentmodule);
         }
 
+        /// <summary>
+        /// A thread added and not stored, when the close's save is declined, leaves the open charts and lists (their rows
+        /// of it go, unsaved, an inventory row by its id) and, flagged deleted and handed on, the Available Threads panel,
+        /// before the table is loaded again: it stayed there, and a list stored a row of a thread never stored.
+        /// </summary>
+        public override void Form_Closed(object sender, EventArgs e)
+        {
+            if (isSaveDeclined && currentDatagridView != null && currentModule != null)
+            {
+                System.Data.DataTable inventory = currentModule.GetInventoryDataTable();
+                foreach (System.Data.DataRow added in currentDatagridView.dataTable.Select("", "", System.Data.DataViewRowState.Added))
+                {
+                    int threadID = Convert.ToInt32(added["THREADID"]), brandID = Convert.ToInt32(added["THREADBRANDID"]);
+                    added["ISDELETED"] = true;
+                    currentModule.DeleteThreadInOpenCharts(brandID, threadID, false, 0, 0);
+                    foreach (System.Data.DataRow listRow in (inventory == null ? new System.Data.DataRow[0] : inventory.Select("Convert(INVENTORYTHREADTHREADID, 'System.Int32') = " + threadID)))
+                    {
+                        currentModule.DeleteThreadInOpenCharts(brandID, threadID, true, Convert.ToInt32(listRow["ITID"]), 0);
+                    }
+                }
+                currentModule.UpdateUnsavedDataInOpenCharts(currentChartTypeID);
+            }
+            base.Form_Closed(sender, e);
+        }
+
         public override bool LoadChart(int chartIndex, string fileName, string location, string size, string windowState)
         {
             bool success = false;

@@ -146,6 +146,67 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AThreadAddedInTheThreadsTableAndNotStoredAtItsCloseLeavesTheAvailableThreadsAndTheOpenLists()
+		{
+			// A brand Zz Mira 5 of Robison-Anton with the thread Mira Sky; a saved inventory list and favourites list of Cherry.
+			int brandID = brandOfThreads("Zz Mira 5", "Mira Sky");
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer M", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav M", new List<int[]> { new[] { 5, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Mira 5; the panel's Add, Color 1002, Name Mira Mint, OK (T32): the
+				// Available Threads panel lists it.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView threadsChart = module.openChartsManager.currentChartView;
+				threadsChart.currentInfoPanelView.comboBox.SelectedItem = "Zz Mira 5";
+				driver.On<ThreadAddEditItemView>(v =>
+				{
+					v.textBoxDisplayName.Text = "1002";
+					v.textBoxName.Text = "Mira Mint";
+					v.comboBoxColorFamily.SelectedIndex = 0;
+					DialogDriver.Press(v, "OK");
+				});
+				threadsChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				IDatagridView panel = module.availableThreadsPanelView.currentDatagridView;
+				Assert.Contains("Mira Mint", names(panel).Split(','));
+
+				// View > My Inventory, Drawer M, Mira Mint in the panel, Add Thread; File > Save (T15).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView inventoryChart = module.openChartsManager.currentChartView;
+				inventoryChart.currentInfoPanelView.comboBox.SelectedItem = "Drawer M";
+				panel.SetCurrentRow(Array.IndexOf(names(panel).Split(','), "Mira Mint"));
+				module.availableThreadsPanelView.currentInfoPanelView.buttonAddThreadToChart_Click(this, EventArgs.Empty);
+				IDatagridView inventory = inventoryChart.currentDatagridView;
+				Func<string> ids = () => string.Join(",", inventory.CurrentDataView.Cast<DataRowView>().Select(r => r[inventory.COLUMNNAME_THREADID]));
+				string mint = threadsChart.currentDatagridView.CurrentDataView.Cast<DataRowView>().Single(r => r["THREADNAME"].ToString() == "Mira Mint")["THREADID"].ToString();
+				Assert.Equal("5," + mint, ids());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// View > My Favorites, Fav M, Add Thread of Mira Mint, not saved.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
+				IChartView favoritesChart = module.openChartsManager.currentChartView;
+				favoritesChart.currentInfoPanelView.comboBox.SelectedItem = "Fav M";
+				module.availableThreadsPanelView.currentInfoPanelView.buttonAddThreadToChart_Click(this, EventArgs.Empty);
+				IDatagridView favorites = favoritesChart.currentDatagridView;
+				Func<string> favoriteIDs = () => string.Join(",", favorites.CurrentDataView.Cast<DataRowView>().Select(r => r[favorites.COLUMNNAME_THREADID]));
+				Assert.Equal("5," + mint, favoriteIDs());
+
+				// The Threads table's File > Close, No: Mira Mint leaves the panel, Drawer M, which File > Save then
+				// stores with Cherry only, and Fav M.
+				rightClick(threadsChart.currentDatagridView);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.True(threadsChart.IsDisposed);
+				Assert.DoesNotContain("Mira Mint", names(panel).Split(','));
+				Assert.Equal("5", ids());
+				Assert.Equal("5", favoriteIDs());
+				rightClick(inventory);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { 5 }, new InventoryThreads().LoadByInventory(Convert.ToInt32(inventoryChart.currentInfoPanelView.currentID)).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["INVENTORYTHREADTHREADID"])));
+				Assert.Equal(new[] { "Mira Sky" }, new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void NewMasterChartAndShoppingListOpenWhileTheInventoryIsOpen()
 		{
 			// A saved chart of Green, Blue matched by Poppy, and Red.
