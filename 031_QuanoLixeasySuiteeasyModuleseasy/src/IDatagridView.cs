@@ -1235,14 +1235,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 
 		// SCROLL TO ROW
 		/// <summary>
-		/// Scrolls to row.
+		/// Scrolls to row. As in .NET, a grid whose rows all fit (no vertical scroll bar) does not scroll:
+		/// Mono's grid scrolled anyway, so after a Replace it showed the found row and those below it only.
 		/// </summary>
 		/// <param name="theRow">The row.</param>
 		public void ScrollToRow(int theRow)
 		{
 			try
 			{
-				if (DataSource != null)
+				if (DataSource != null && VertScrollBar.Visible)
 				{
 					if (CurrentDataView != null)
 					{

@@ -580,6 +580,29 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void FindNextInTheFabricsTableOfALineWhoseFabricsAllFitTheGridShowsThemAll()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Fabrics, Meadow Solids (Charcoal, Snow); Edit > Find, Snow, Find Next, Close.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				driver.On<FindReplaceForm>(f =>
+				{
+					StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).First().Text = "Snow";
+					DialogDriver.Press(f, "Find Next");
+					DialogDriver.Press(f, "Close");
+				});
+				module.editMenuUtility.menuItemEditFind.PerformClick();
+				Application.DoEvents();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(1, chart.currentGrid.CurrentRowIndex);
+				Assert.Equal(2, ((DataGrid)chart.currentGrid).VisibleRowCount);
+			});
+		}
+
+		[Fact]
 		public void FabricsChartRowsAreReplacedDeletedUndoneCopiedAndSorted()
 		{
 			run((suite, module, driver) =>
