@@ -274,17 +274,20 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.FindReplaceView
             }
 
             int changed = 0;
-            System.Collections.Generic.HashSet<string> visited = new System.Collections.Generic.HashSet<string>();
+            System.Collections.Generic.HashSet<Tuple<object, int>> visited = new System.Collections.Generic.HashSet<Tuple<object, int>>();
             lastSearchText = null;
             while (findNext(searchText, replaceText))
             {
-                string cell = findReplaceFormController.currentRowIndex + "," + findReplaceFormController.currentColumnIndex;
-                if (!visited.Add(cell))
+                // A cell is known by its row, not the row's index, and after each replacement the search starts again
+                // at the top: a replacement in the column the chart is sorted by moves its row, and the fabric then at
+                // that index was left unreplaced.
+                Tuple<object, int> cell = Tuple.Create((object)findReplaceFormController.openChartsManager.currentChart.currentGrid.CurrentDataRow, findReplaceFormController.currentColumnIndex);
+                if (visited.Add(cell))
                 {
-                    break;
+                    findReplaceFormController.Replace();
+                    changed++;
+                    lastSearchText = null;
                 }
-                findReplaceFormController.Replace();
-                changed++;
             }
 
             CommonFormFunctions commonFormFunctions = new CommonFormFunctions();

@@ -603,6 +603,32 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ReplaceAllInTheFabricsTableReplacesAFabricWhoseRowAnEarlierReplacementMoved()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Fabrics, Meadow Solids (Charcoal, Snow, sorted by name); Edit > Replace, Meadow by
+				// Medow, Replace All (Medow Solids Charcoal goes after Meadow Solids Snow), OK, Close; the suite's close, No.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				driver.On<FindReplaceForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
+					boxes[0].Text = "Meadow";
+					boxes[1].Text = "Medow";
+					DialogDriver.Press(f, "Replace All");
+				});
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				module.editMenuUtility.menuItemEditReplace.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(new[] { "Medow Solids Charcoal", "Medow Solids Snow" }, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void FabricsChartRowsAreReplacedDeletedUndoneCopiedAndSorted()
 		{
 			run((suite, module, driver) =>
