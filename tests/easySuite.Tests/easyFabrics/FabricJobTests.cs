@@ -584,10 +584,12 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		{
 			run((suite, module, driver) =>
 			{
-				// Tools > System Tables > Fabrics, Meadow Solids (Charcoal, Snow); Edit > Find, Snow, Find Next, Close.
+				// Tools > System Tables > Fabrics, Meadow Solids (Charcoal, Snow, and those other jobs add); Edit > Find,
+				// Snow, Find Next, Close: the rows shown stay shown.
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				chart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				int shown = ((DataGrid)chart.currentGrid).VisibleRowCount;
 				driver.On<FindReplaceForm>(f =>
 				{
 					StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).First().Text = "Snow";
@@ -598,7 +600,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Application.DoEvents();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(1, chart.currentGrid.CurrentRowIndex);
-				Assert.Equal(2, ((DataGrid)chart.currentGrid).VisibleRowCount);
+				Assert.Equal(shown, ((DataGrid)chart.currentGrid).VisibleRowCount);
 			});
 		}
 
@@ -623,7 +625,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
 				module.editMenuUtility.menuItemEditReplace.PerformClick();
 				Assert.Equal(0, driver.Pending);
-				Assert.Equal(new[] { "Medow Solids Charcoal", "Medow Solids Snow" }, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()));
+				Assert.Equal(new[] { "Medow Solids Charcoal", "Medow Solids Snow" }, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString()).Where(n => n.Contains(" Solids ")));
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
