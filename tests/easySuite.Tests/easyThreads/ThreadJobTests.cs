@@ -88,6 +88,125 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ReplaceAndReplaceAllInTheThreadsTableWriteEveryMatchToTheEndOfTheSearchAndSaveStoresThem()
+		{
+			// A brand Zz Cotona 30 of Robison-Anton, its first, a middle and its last thread Cotona Sky, Cotona Lemon and
+			// Cotona Mint, more than the grid shows at once.
+			int brandID = brandOfThreads("Zz Cotona 30", "Cotona Sky", "Zz 1", "Zz 2", "Zz 3", "Cotona Lemon", "Zz 4", "Zz 5", "Zz 6", "Cotona Mint");
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Cotona 30; Edit > Replace, Cotona by Kotona: Replace twice, then
+				// Replace All to the end of the search, its two messages' OK; Close; File > Save (T13, T32).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Cotona 30";
+				driver.On<FindReplaceForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
+					boxes[0].Text = "Cotona";
+					boxes[1].Text = "Kotona";
+					DialogDriver.Press(f, "Replace");
+					DialogDriver.Press(f, "Replace");
+					DialogDriver.Press(f, "Replace All");
+				});
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				module.editMenuUtility.menuItemEditReplace.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string replaced = "Kotona Sky,Zz 1,Zz 2,Zz 3,Kotona Lemon,Zz 4,Zz 5,Zz 6,Kotona Mint";
+				Assert.Equal(replaced, names(chart.currentDatagridView));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(replaced, string.Join(",", new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString())));
+			});
+		}
+
+		[Fact]
+		public void AddInTheThreadsTableOfABrandWhoseThreadsAllFitTheGridShowsThemAll()
+		{
+			// A brand Zz Sulka 12 of Robison-Anton, with the thread Sulka Sky.
+			brandOfThreads("Zz Sulka 12", "Sulka Sky");
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Sulka 12; the panel's Add, Color 1002, Name Sulka Mint, OK (T32).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Sulka 12";
+				driver.On<ThreadAddEditItemView>(v =>
+				{
+					v.textBoxDisplayName.Text = "1002";
+					v.textBoxName.Text = "Sulka Mint";
+					v.comboBoxColorFamily.SelectedIndex = 0;
+					DialogDriver.Press(v, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal("Sulka Sky,Sulka Mint", names(chart.currentDatagridView));
+				Assert.Equal(2, ((DataGrid)chart.currentDatagridView).VisibleRowCount);
+			});
+		}
+
+		[Fact]
+		public void AThreadAddedInTheThreadsTableAndNotStoredAtItsCloseLeavesTheAvailableThreadsAndTheOpenLists()
+		{
+			// A brand Zz Mira 5 of Robison-Anton with the thread Mira Sky; a saved inventory list and favourites list of Cherry.
+			int brandID = brandOfThreads("Zz Mira 5", "Mira Sky");
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer M", new List<int[]> { new[] { 5, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav M", new List<int[]> { new[] { 5, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Mira 5; the panel's Add, Color 1002, Name Mira Mint, OK (T32): the
+				// Available Threads panel lists it.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView threadsChart = module.openChartsManager.currentChartView;
+				threadsChart.currentInfoPanelView.comboBox.SelectedItem = "Zz Mira 5";
+				driver.On<ThreadAddEditItemView>(v =>
+				{
+					v.textBoxDisplayName.Text = "1002";
+					v.textBoxName.Text = "Mira Mint";
+					v.comboBoxColorFamily.SelectedIndex = 0;
+					DialogDriver.Press(v, "OK");
+				});
+				threadsChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				IDatagridView panel = module.availableThreadsPanelView.currentDatagridView;
+				Assert.Contains("Mira Mint", names(panel).Split(','));
+
+				// View > My Inventory, Drawer M, Mira Mint in the panel, Add Thread; File > Save (T15).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView inventoryChart = module.openChartsManager.currentChartView;
+				inventoryChart.currentInfoPanelView.comboBox.SelectedItem = "Drawer M";
+				panel.SetCurrentRow(Array.IndexOf(names(panel).Split(','), "Mira Mint"));
+				module.availableThreadsPanelView.currentInfoPanelView.buttonAddThreadToChart_Click(this, EventArgs.Empty);
+				IDatagridView inventory = inventoryChart.currentDatagridView;
+				Func<string> ids = () => string.Join(",", inventory.CurrentDataView.Cast<DataRowView>().Select(r => r[inventory.COLUMNNAME_THREADID]));
+				string mint = threadsChart.currentDatagridView.CurrentDataView.Cast<DataRowView>().Single(r => r["THREADNAME"].ToString() == "Mira Mint")["THREADID"].ToString();
+				Assert.Equal("5," + mint, ids());
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				// View > My Favorites, Fav M, Add Thread of Mira Mint, not saved.
+				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
+				IChartView favoritesChart = module.openChartsManager.currentChartView;
+				favoritesChart.currentInfoPanelView.comboBox.SelectedItem = "Fav M";
+				module.availableThreadsPanelView.currentInfoPanelView.buttonAddThreadToChart_Click(this, EventArgs.Empty);
+				IDatagridView favorites = favoritesChart.currentDatagridView;
+				Func<string> favoriteIDs = () => string.Join(",", favorites.CurrentDataView.Cast<DataRowView>().Select(r => r[favorites.COLUMNNAME_THREADID]));
+				Assert.Equal("5," + mint, favoriteIDs());
+
+				// The Threads table's File > Close, No: Mira Mint leaves the panel, Drawer M, which File > Save then
+				// stores with Cherry only, and Fav M.
+				rightClick(threadsChart.currentDatagridView);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.True(threadsChart.IsDisposed);
+				Assert.DoesNotContain("Mira Mint", names(panel).Split(','));
+				Assert.Equal("5", ids());
+				Assert.Equal("5", favoriteIDs());
+				rightClick(inventory);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { 5 }, new InventoryThreads().LoadByInventory(Convert.ToInt32(inventoryChart.currentInfoPanelView.currentID)).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["INVENTORYTHREADTHREADID"])));
+				Assert.Equal(new[] { "Mira Sky" }, new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString()));
+			});
+		}
+
+		[Fact]
 		public void NewMasterChartAndShoppingListOpenWhileTheInventoryIsOpen()
 		{
 			// A saved chart of Green, Blue matched by Poppy, and Red.
@@ -1938,6 +2057,24 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 					driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 				}
 			});
+		}
+
+		/// <summary>A stored brand of Robison-Anton with the threads named, in that order; its id.</summary>
+		private static int brandOfThreads(string brand, params string[] threadNames)
+		{
+			Brands brandsData = new Brands();
+			DataTable brands = brandsData.Load();
+			Assert.True(brandsData.Add(brands, 2, brand, brand, 6, 7, 8, "", true));
+			Assert.True(brandsData.Save(brands));
+			int brandID = Convert.ToInt32(brands.Rows[brands.Rows.Count - 1][brandsData.FIELD_BRANDID]);
+			Threads threadsData = new Threads();
+			DataTable threads = threadsData.LoadByBrand(brandID);
+			foreach (string name in threadNames)
+			{
+				Assert.True(threadsData.Add(threads, brandID, 1, name, "1", 1, 2, 3, false, "1,2,3"));
+			}
+			Assert.True(threadsData.Save(threads));
+			return brandID;
 		}
 
 		private static string names(IDatagridView grid)
