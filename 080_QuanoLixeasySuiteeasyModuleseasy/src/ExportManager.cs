@@ -1145,12 +1145,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
 
             DataTable dataTable = moduleitemcategoryitemsDAO.LoadByModuleItem(currentModule.currentModuleID, sewingPatternID);
 
-            DataRow[] loopVariables = dataTable.Select("Convert(" + moduleitemcategoryitemsDAO.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + sewingPatternID);
+            // Only the live links: a category taken off the pattern is stored as a deleted link.
+            DataRow[] loopVariables = dataTable.Select("Convert(" + moduleitemcategoryitemsDAO.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + sewingPatternID
+                + " and Convert(" + moduleitemcategoryitemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false");
             
             // The array has one row per linked category, and the columns run up to the parent-name
             // index.
-            moduleItemCategoryItemArray = new string[dataTable.Rows.Count, CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME + 1];
-            foreach (DataRow dataRow in dataTable.Rows)
+            moduleItemCategoryItemArray = new string[loopVariables.Length, CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME + 1];
+            foreach (DataRow dataRow in loopVariables)
             {
                 string[] categoryItemArray = GetCategoryItemArray(Convert.ToInt32(dataRow[moduleitemcategoryitemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString()));
 
@@ -1251,10 +1253,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
             DataTable allKeywordsTable = keywordsDAO.LoadByModule(currentModule.currentModuleID);
             DataTable dataTable = moduleitemkeywordsDAO.LoadByModuleItem(currentModule.currentModuleID, sewingPatternID);
 
-            // The array is sized from the link rows, so its length always matches the number of
-            // links.
-            keywordArray = new string[dataTable.Rows.Count];
-            foreach (DataRow dataRow in dataTable.Rows)
+            // The array is sized from the live link rows, so its length always matches the number
+            // of links; a keyword taken off the pattern is stored as a deleted link.
+            DataRow[] liveRows = dataTable.Select("Convert(" + moduleitemkeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false");
+            keywordArray = new string[liveRows.Length];
+            foreach (DataRow dataRow in liveRows)
             {
                 DataRow keywordDataRow = keywordsDAO.Find(Convert.ToInt32(dataRow[moduleitemkeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString()));
                 if (keywordDataRow != null)

@@ -1123,6 +1123,48 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void FileExportOfTheInventoryListsOnlyTheCategoriesAndKeywordsThePatternHas()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Crepe " + unique) && keywords.Add(keywordTable, 19, "Denim " + unique)
+				&& keywords.Add(keywordTable, 19, "Silk " + unique) && keywords.Save(keywordTable));
+			string name = "Culottes " + unique;
+			string export = Path.Combine(fixture.Root, "untaken-" + unique + ".csv");
+			run((suite, module, driver) =>
+			{
+				// Culottes' form: Dresses and Skirts, Crepe, Denim and Silk ticked, File > Save; Dresses and Denim unticked, File > Save.
+				IChartView record = savedPattern(module, name, "Dresses");
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+				categories.SetItemChecked(categories.Items.IndexOf("Skirts"), true);
+				foreach (string keyword in new[] { "Crepe", "Denim", "Silk" })
+				{
+					ticks.SetItemChecked(ticks.Items.IndexOf(keyword + " " + unique), true);
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), false);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Denim " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == name);
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				((AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView).buttonAddToMyInventory_Click(this, EventArgs.Empty);
+
+				// File > Export of My Inventory: Culottes' rows name Skirts, Crepe and Silk, and neither Dresses nor Denim.
+				driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single().Text = export; DialogDriver.Press(f, "Export"); }, f => f.GetType().Name == "ExportWizardForm")
+					.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string[] rows = File.ReadAllLines(export).Where(l => l.Contains("," + name + ",")).ToArray();
+				Assert.Contains(rows, l => l.Contains(",Skirts,"));
+				Assert.Contains(rows, l => l.Contains(",Crepe " + unique + ","));
+				Assert.Contains(rows, l => l.Contains(",Silk " + unique + ","));
+				Assert.DoesNotContain(rows, l => l.Contains(",Dresses,") || l.Contains(",Denim " + unique + ","));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
