@@ -992,12 +992,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
 
             var dataTable = moduleItemCategoryItemsDAO.LoadByModuleItem(currentModule.currentModuleID, projectID);
 
-            // The result of this filter is never read. All rows of the loaded table are exported.
-            var dataRows = dataTable.Select("Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + projectID);
+            // Only the live links are exported: a category taken off the project is stored as a
+            // deleted link.
+            var dataRows = dataTable.Select("Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + projectID
+                + " and Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false");
 
-            categoryItemArray = new string[dataTable.Rows.Count, CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME + 1];
+            categoryItemArray = new string[dataRows.Length, CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME + 1];
 
-            foreach (DataRow dataRow in dataTable.Rows)
+            foreach (DataRow dataRow in dataRows)
             {
                 var categoryItemArrayTemp = GetCategoryItemArray(Convert.ToInt32(dataRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString()));
                 categoryItemArray[categoryItemCount, CATEGORYITEMINDEX_CATEGORYITEMNAME] = categoryItemArrayTemp[CATEGORYITEMINDEX_CATEGORYITEMNAME];
@@ -1075,7 +1077,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
         #endregion
 
         /// <summary>
-        /// The array has one slot per link. A keyword ID that is not found leaves a null slot,
+        /// The array has one slot per live link. A keyword ID that is not found leaves a null slot,
         /// which still counts as a row and writes an empty cell. Keyword names are not quoted.
         /// </summary>
         private string[] GetKeywordArray(int projectID)
@@ -1090,9 +1092,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
             var allKeywordsDataTable = keywordsDAO.LoadByModule(currentModule.currentModuleID);
             var moduleItemKeywordDataTable = moduleItemKeywordsDAO.LoadByModuleItem(currentModule.currentModuleID, projectID);
 
-            keywordArray = new string[moduleItemKeywordDataTable.Rows.Count];
+            // Only the live links: a keyword taken off the project is stored as a deleted link.
+            var liveRows = moduleItemKeywordDataTable.Select("Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false");
+            keywordArray = new string[liveRows.Length];
 
-            foreach (DataRow dataRow in moduleItemKeywordDataTable.Rows)
+            foreach (DataRow dataRow in liveRows)
             {
                 var dataRow2 = keywordsDAO.Find(Convert.ToInt32(dataRow[moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString()));
                 if (dataRow2 != null)

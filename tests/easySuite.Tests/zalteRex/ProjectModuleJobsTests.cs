@@ -950,6 +950,58 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void FileExportOfTheInventoryListsOnlyTheCategoriesAndKeywordsTheProjectHas()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Ash " + unique) && keywords.Add(keywordTable, 3, "Elm " + unique)
+					&& keywords.Add(keywordTable, 3, "Oak " + unique) && keywords.Save(keywordTable));
+				foreach (string category in new[] { "Porch ", "Attic " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				// Bench's form: Porch and Attic, Ash, Elm and Oak ticked, File > Save; Porch and Elm unticked, File > Save.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView bench = module.openChartsManager.currentChart;
+				CheckedListBox categories = bench.currentForm.checkedListBoxProjectCategoryItems;
+				CheckedListBox ticks = bench.currentForm.checkedListBoxProjectKeywords;
+				bench.currentForm.textBoxName.Text = "Bench " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("Porch " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Attic " + unique), true);
+				foreach (string keyword in new[] { "Ash ", "Elm ", "Oak " })
+				{
+					ticks.SetItemChecked(ticks.Items.IndexOf(keyword + unique), true);
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				categories.SetItemChecked(categories.Items.IndexOf("Porch " + unique), false);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Elm " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Bench put into My Inventory, then the export File > Export runs: its rows name Attic, Ash and Oak, and neither Porch nor Elm.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Loft " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", bench.currentForm.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string export = Path.Combine(fixture.Root, "bench-" + unique + ".csv");
+				Assert.True(new QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager(module).ExportFile(export,
+					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.FileType.CSV,
+					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.SourceType.MyInventoryProjects));
+				string[] rows = File.ReadAllLines(export).Where(l => l.Contains(",Bench " + unique + ",")).ToArray();
+				Assert.Contains(rows, l => l.Contains(",Attic " + unique + ","));
+				Assert.Contains(rows, l => l.Contains(",Ash " + unique + ","));
+				Assert.Contains(rows, l => l.Contains(",Oak " + unique + ","));
+				Assert.DoesNotContain(rows, l => l.Contains(",Porch " + unique + ",") || l.Contains(",Elm " + unique + ","));
+			});
+		}
+
+		[Fact]
 		public void UndoOfAnAddInTheProjectsTableTakesAwayTheProjectAddedWhereverItSortsAndRedoBringsItBack()
 		{
 			run((suite, module, driver) =>
