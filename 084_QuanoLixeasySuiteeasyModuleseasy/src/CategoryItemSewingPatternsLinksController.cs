@@ -51,17 +51,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         }
 
 		/// <summary>
-		/// Loads anew while none of the table's rows is changed, so a link a pattern's form stored
-		/// since is the one Add finds; otherwise the table keeps its unsaved edits.
+		/// Reads the links anew, keeping the table's unsaved edits, so a link a pattern's form
+		/// stored since is the one Add finds.
 		/// </summary>
 		public override void InitializeDataTable()
 		{
-			if (currentDataTable == null || currentDataTable.GetChanges() == null)
-			{
-				ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
-				currentDataTable = moduleitemcategoryitems.Load();
-				moduleitemcategoryitems = null;
-			}
+			ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
+			TakeInStoredLinks(moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID);
+			moduleitemcategoryitems = null;
 		}
 
 		/// <summary>

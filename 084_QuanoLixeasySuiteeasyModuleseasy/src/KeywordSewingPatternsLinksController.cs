@@ -71,19 +71,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         #endregion 
         #region InitializeDataTable
         /// <summary>
-        /// Loads anew while none of the table's rows is changed, so a link a pattern's form stored
-        /// since is the one Add finds. Add and Delete rely on this table having been loaded, because
-        /// they take no table argument.
+        /// Reads the links anew, keeping the table's unsaved changes, so a link a pattern's form
+        /// stored since is the one Add finds. Add and Delete rely on this table having been loaded,
+        /// because they take no table argument.
         /// </summary>
         public override void InitializeDataTable()
         {
-            if (currentDataTable == null || currentDataTable.GetChanges() == null)
-            {
-                ModuleItemKeywords keywordsewingpatterns = new ModuleItemKeywords();
-                currentDataTable = keywordsewingpatterns.Load();
+            ModuleItemKeywords keywordsewingpatterns = new ModuleItemKeywords();
+            TakeInStoredLinks(keywordsewingpatterns.Load(), keywordsewingpatterns.FIELD_MODULEITEMKEYWORDID);
 
-                keywordsewingpatterns = null;
-            }
+            keywordsewingpatterns = null;
         }
         #endregion
         #endregion

@@ -2157,6 +2157,65 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void TheKeywordAndCategoryChartsHoldingAnUnsavedDeleteAddNoSecondLinkForAPatternItsFormGaveTheLinkSince()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Denim " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Denim " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				Action<IChartView, bool> denimAndDresses = (record, on) =>
+				{
+					bringForward(record);
+					record.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(record.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Denim " + unique), on);
+					record.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(record.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Dresses"), on);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				Func<IChartView, string> links = record => new ModuleItemKeywords().LoadByModuleItem(19, record.currentForm.currentID)
+					.Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(19, record.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				// Smock on Denim and in Dresses by its form; View SewingPatterns By Keyword on Denim and By Category on Dresses,
+				// each holding the Delete of Smock's tile, answered Yes, unsaved.
+				IChartView smock = savedPattern(module, "Smock " + unique, "Tops");
+				denimAndDresses(smock, true);
+				IChartView gown = savedPattern(module, "Gown " + unique, "Tops");
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Denim " + unique;
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				foreach (IChartView chart in new[] { byKeyword, byCategory })
+				{
+					bringForward(chart);
+					chart.currentLinksView.SetCurrentPanel(chart.currentLinksView.FindPanel("Smock " + unique));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				}
+
+				// Gown's form ticks Denim and Dresses, File > Save; each chart's Add of Gown, File > Save: one live link each.
+				denimAndDresses(gown, true);
+				bringForward(byKeyword);
+				driver.On<KeywordSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Gown " + unique; DialogDriver.Press(v, "OK"); });
+				byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				bringForward(byCategory);
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Gown " + unique; DialogDriver.Press(v, "OK"); });
+				byCategory.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("1,1", links(gown));
+				Assert.Equal("0,0", links(smock));
+
+				// Gown's form unticks both, File > Save: it keeps neither.
+				denimAndDresses(gown, false);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links(gown));
+			});
+		}
+
+		[Fact]
 		public void TheOpenCategoryChartTakesInWhatAPatternsFormStoresAndKeepsItsOwnUnsavedAdd()
 		{
 			run((suite, module, driver) =>
