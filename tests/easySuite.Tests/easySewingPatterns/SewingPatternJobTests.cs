@@ -2216,6 +2216,50 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void APatternsFormsUntickTakesAwayBothLiveLinksOfAKeywordAndACategoryStoredTwice()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Tweed " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Tweed " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				// Sheath on Tweed and in Dresses by its form, each link stored a second time beside the form's (as a chart's Add
+				// stored it before), and its form closed.
+				IChartView sheath = savedPattern(module, "Sheath " + unique, "Dresses");
+				sheath.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(sheath.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Tweed " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = sheath.currentForm.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				ModuleItemKeywords keywordLinks = new ModuleItemKeywords();
+				DataTable keywordLinkTable = keywordLinks.LoadByModuleItem(19, id);
+				DataRow twice = keywordLinkTable.NewRow();
+				twice.ItemArray = keywordLinkTable.Rows[0].ItemArray;
+				twice["MODULEITEMKEYWORDID"] = keywordLinks.GetNextID();
+				keywordLinkTable.Rows.Add(twice);
+				Assert.True(keywordLinks.Save(keywordLinkTable));
+				ModuleItemCategoryItems categoryLinks = new ModuleItemCategoryItems();
+				DataTable categoryLinkTable = categoryLinks.LoadByModuleItem(19, id);
+				Assert.True(categoryLinks.Add(categoryLinkTable, 1902, 19, id) && categoryLinks.Save(categoryLinkTable));
+				Func<string> links = () => new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(19, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.Equal("2,2", links());
+
+				// Its form opened again: Tweed and Dresses unticked (Tops ticked), File > Save: neither link is left live.
+				module.OpenChart(id);
+				IChartView record = module.openChartsManager.currentChart;
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), false);
+				record.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(record.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Tweed " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links());
+			});
+		}
+
+		[Fact]
 		public void TheOpenCategoryChartTakesInWhatAPatternsFormStoresAndKeepsItsOwnUnsavedAdd()
 		{
 			run((suite, module, driver) =>
