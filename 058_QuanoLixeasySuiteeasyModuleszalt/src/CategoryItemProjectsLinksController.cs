@@ -66,18 +66,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
         }
 
         /// <summary>
-        /// Loads the module's links anew while none of its rows is changed, so a link stored
-        /// elsewhere since (by a project's form) is the one Add finds; links added or removed here
-        /// stay in memory until saved.
+        /// Reads the module's links anew, so a link stored elsewhere since (by a project's form) is
+        /// the one Add finds; links added or removed here stay in memory until saved.
         /// </summary>
         public override void InitializeDataTable()
         {
-            if (currentDataTable == null || currentDataTable.GetChanges() == null)
-            {
-                ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-                currentDataTable = moduleItemCategoryItems.LoadByModule(currentModuleID);
-                moduleItemCategoryItems = null;
-            }
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+            TakeInStoredLinks(moduleItemCategoryItems.LoadByModule(currentModuleID), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID);
+            moduleItemCategoryItems = null;
         }
 
         public override void EnableMenuItems_File()

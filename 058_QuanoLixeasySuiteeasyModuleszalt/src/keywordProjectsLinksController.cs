@@ -49,17 +49,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             programDirectory = GetProgramDirectory();
             }
         /// <summary>
-        /// Loads the keyword links anew while none of its rows is changed, so a link a project's
+        /// Reads the keyword links anew, keeping the table's unsaved changes, so a link a project's
         /// form stored since is the one Add and Delete find.
         /// </summary>
         public override void InitializeDataTable()
             {
-            if (currentDataTable == null || currentDataTable.GetChanges() == null)
-                {
-                ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
-                currentDataTable = moduleItemKeywords.Load();
-                moduleItemKeywords = null;
-                }
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+            TakeInStoredLinks(moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID);
+            moduleItemKeywords = null;
             }
         public override void EnableMenuItems_File()
             {
@@ -105,7 +102,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             return save;
             }
         /// <summary>
-        /// Reads the links anew first while none is changed; the module ID comes from the
+        /// Reads the links anew first, keeping the unsaved changes; the module ID comes from the
         /// constructor. A project the keyword has on a live link keeps that one: nothing is added.
         /// </summary>
         public override bool Add(int keywordID, int projectID)

@@ -1905,6 +1905,75 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void TheKeywordAndCategoryChartsHoldingAnUnsavedDeleteAddNoSecondLinkForAProjectItsFormGaveTheLinkSince()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Maple " + unique) && keywords.Save(keywordTable));
+				int maple = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Maple " + unique)["KEYWORDID"]);
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Shed " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				string shed = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Shed " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Func<string, IChartView> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView record = module.openChartsManager.currentChart;
+					record.currentForm.textBoxName.Text = name + " " + unique;
+					record.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(record.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return record;
+				};
+				Action<IChartView, bool> mapleAndShed = (record, on) =>
+				{
+					((Form)record).Activate();
+					record.currentForm.checkedListBoxProjectKeywords.SetItemChecked(record.currentForm.checkedListBoxProjectKeywords.Items.IndexOf("Maple " + unique), on);
+					record.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(record.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Shed " + unique), on);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				Func<IChartView, string> links = record => new ModuleItemKeywords().LoadByModuleItem(3, record.currentForm.currentID)
+					.Select("MODULEITEMKEYWORDKEYWORDID = " + maple + " AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(3, record.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + shed + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				// Stool on Maple and in Shed by its form; the keyword chart on Maple and View Projects By Category on Shed, each
+				// holding the Delete of Stool's tile (Tools > Delete Project, Yes), unsaved.
+				IChartView stool = saved("Stool");
+				mapleAndShed(stool, true);
+				IChartView crate = saved("Crate");
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, maple);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Shed " + unique;
+				foreach (IChartView chart in new[] { byKeyword, byCategory })
+				{
+					((Form)chart).Activate();
+					chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Stool " + unique), EventArgs.Empty);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteProject.PerformClick();
+				}
+
+				// Crate's form ticks Maple and Shed, File > Save; each chart's Add of Crate, File > Save: one live link each.
+				mapleAndShed(crate, true);
+				((Form)byKeyword).Activate();
+				driver.On<KeywordProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Crate " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)byCategory).Activate();
+				byCategory.currentLinksView.OpenAddEditItem("Add", crate.currentForm.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("1,1", links(crate));
+				Assert.Equal("0,0", links(stool));
+
+				// Crate's form unticks both, File > Save: it keeps neither.
+				mapleAndShed(crate, false);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links(crate));
+			});
+		}
+
+		[Fact]
 		public void TheKeywordChartsPanelAddEditAndDeleteOfAKeywordAreStoredByFileSave()
 		{
 			run((suite, module, driver) =>
