@@ -83,15 +83,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         /// </summary>
         public override void InitializeDataTable()
         {
-            // The link table is loaded anew while none of its rows is changed, so a link a fabric's
-            // form stored since is the one Add finds. Add and Delete here use currentDataTable
+            // The links are read anew, the table's unsaved changes kept, so a link a fabric's form
+            // stored since is the one Add finds. Add and Delete here use currentDataTable
             // directly, so this must run before them.
-            if (currentDataTable == null || currentDataTable.GetChanges() == null)
-            {
-                ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-                currentDataTable = moduleItemCategoryItems.Load();
-                moduleItemCategoryItems = null;
-            }
+            ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
+            TakeInStoredLinks(moduleItemCategoryItems.Load(), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID);
+            moduleItemCategoryItems = null;
         }  // InitializeDataTable
 
 

@@ -83,15 +83,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         /// </summary>
         public override void InitializeDataTable()
         {
-            // The keyword table is loaded anew while none of its rows is changed, so a link a fabric's
+            // The keyword links are read anew, the table's unsaved changes kept, so a link a fabric's
             // form stored since is the one Add finds. Add and Delete here use currentDataTable
             // directly, so this must run before them.
-            if (currentDataTable == null || currentDataTable.GetChanges() == null)
-            {
-                ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
-                currentDataTable = moduleItemKeywords.Load();
-                moduleItemKeywords = null;
-            }
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+            TakeInStoredLinks(moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID);
+            moduleItemKeywords = null;
         }  // InitializeDataTable
 
 

@@ -2431,6 +2431,64 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void TheKeywordAndCategoryChartsHoldingAnUnsavedDeleteAddNoSecondLinkForAFabricItsFormGaveTheLinkSince()
+		{
+			run((suite, module, driver) =>
+			{
+				Func<string, bool, IChartView> saved = (name, on) =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					var record = module.openChartsManager.currentChart.currentForm;
+					record.textBoxName.Text = name + " " + unique;
+					record.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+					record.checkedListBoxFabricCategoryItems.SetItemChecked(record.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+					record.checkedListBoxFabricCategoryItems.SetItemChecked(record.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), on);
+					record.checkedListBoxFabricKeywords.SetItemChecked(record.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), on);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return module.openChartsManager.currentChart;
+				};
+				// Reef Eel in Batiks with Floral by its form, Reef Gar in Cottons only; View Fabrics By Keyword (Floral) and By
+				// Category (Batiks), each holding the Delete of Reef Eel's tile, Yes, unsaved.
+				saved("Reef Eel", true);
+				IChartView gar = saved("Reef Gar", false);
+				var form = gar.currentForm;
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = "Floral";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFabricsByCategory.PerformClick();
+				IChartView categoryChart = module.openChartsManager.currentChart;
+				categoryChart.currentInfoPanelView.comboBox.SelectedItem = "Batiks";
+				foreach (IChartView chart in new[] { keywordChart, categoryChart })
+				{
+					chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Reef Eel " + unique), EventArgs.Empty);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				}
+
+				// Reef Gar's form ticks Floral and Batiks, File > Save; each chart's Add of it, File > Save All: one live link each.
+				((Form)gar).Activate();
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = "Reef Gar " + unique; DialogDriver.Press(v, "OK"); });
+				keywordChart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedItem = "Reef Gar " + unique; DialogDriver.Press(v, "OK"); });
+				categoryChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Func<string> links = () => new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.Equal("1,1", links());
+
+				// The form's untick of both and File > Save All leave it none.
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), false);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links());
+			});
+		}
+
+		[Fact]
 		public void AFabricImportedOntoAShippedLineIsFiledUnderTheLinesFolderInItsMakersAndShownInTheTree()
 		{
 			run((suite, module, driver) =>
