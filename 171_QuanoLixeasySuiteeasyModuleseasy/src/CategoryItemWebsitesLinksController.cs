@@ -64,19 +64,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         }
 
         /// <summary>
-        /// Loads the link table anew while none of its rows is changed, so a link a website's form
-        /// stored since is the one Add finds; a table with unsaved changes is kept.
+        /// Reads the link table anew, keeping its unsaved changes, so a link a website's form
+        /// stored since is the one Add finds.
         /// </summary>
         public override void InitializeDataTable()
         {
-            if (this.currentDataTable == null || this.currentDataTable.GetChanges() == null)
-            {
-                QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
-                    new SystemUserDAO.ModuleItemCategoryItems();
-                this.currentDataTable = moduleitemcategoryitems.Load();
+            QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
+                new SystemUserDAO.ModuleItemCategoryItems();
+            this.TakeInStoredLinks(moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID);
 
-                moduleitemcategoryitems = null;
-            }
+            moduleitemcategoryitems = null;
         }
 
         public override void EnableMenuItems_File()

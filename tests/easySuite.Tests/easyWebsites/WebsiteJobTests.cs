@@ -1994,6 +1994,79 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void TheFolderAndKeywordChartsHoldingAnUnsavedDeleteAddNoSecondLinkForAWebsiteItsFormGaveTheLinkSince()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Corals " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				Func<string, bool, IChartView> saved = (name, on) =>
+				{
+					module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView record = module.openChartsManager.currentChart;
+					record.currentForm.textBoxName.Text = name;
+					record.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+					record.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(record.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("My Websites"), true);
+					record.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(record.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), on);
+					record.currentForm.checkedListBoxWebsiteKeywords.SetItemChecked(record.currentForm.checkedListBoxWebsiteKeywords.Items.IndexOf(keyword), on);
+					module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+					return record;
+				};
+				// Eel in Shopping with the keyword by its form, Gar in My Websites only; View Websites By Keyword (the keyword) and
+				// By Category (Shopping), each holding the Delete of Eel's tile, Yes, unsaved.
+				int eel = saved("Eel " + unique, true).currentForm.currentID;
+				IChartView form = saved("Gar " + unique, false);
+				int id = form.currentForm.currentID;
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Shopping"));
+				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
+				IChartView keywordChart = module.openChartsManager.currentChart;
+				keywordChart.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				IChartView folderChart = module.openChartsManager.currentChart;
+				folderChart.currentInfoPanelView.comboBox.SelectedItem = "Shopping";
+				foreach (IChartView chart in new[] { keywordChart, folderChart })
+				{
+					module.openChartsManager.SetCurrentChart(chart.currentChartIndex);
+					chart.currentLinksView.SelectPanel(eel);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					chart.currentInfoPanelView.buttonDelete.PerformClick();
+				}
+
+				// Gar's form ticks Shopping and the keyword, File > Save; each chart's Add of Gar, File > Save All: one live link each.
+				module.openChartsManager.SetCurrentChart(form.currentChartIndex);
+				CheckedListBox folders = form.currentForm.checkedListBoxWebsiteCategoryItems;
+				CheckedListBox keywords = form.currentForm.checkedListBoxWebsiteKeywords;
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				foreach (IChartView chart in new[] { keywordChart, folderChart })
+				{
+					module.openChartsManager.SetCurrentChart(chart.currentChartIndex);
+					driver.On<IAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Gar " + unique; d.buttonOK.PerformClick(); });
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Func<int, string> links = website => new ModuleItemCategoryItems().LoadByModuleItem(7, website).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7004 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(7, website).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length;
+				Assert.Equal("1,1", links(id));
+				Assert.Equal("0,0", links(eel));
+
+				// The form's untick of both and File > Save All leave it none.
+				module.openChartsManager.SetCurrentChart(form.currentChartIndex);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), false);
+				module.moduleFileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links(id));
+			});
+		}
+
+		[Fact]
 		public void TheFolderAndKeywordChartsNextSaveLeavesOutAWebsiteTheyAddedThatItsFormTookOutSince()
 		{
 			run((suite, module, driver) =>
