@@ -732,11 +732,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
                     }
                     else
                     {
-                        // Only live links are removed. Removing a link that is already deleted, or
-                        // one that does not exist, is skipped.
-                        if (!b_isdeleted && id != 0)
+                        // Every live link of the project to the category item is removed (a second
+                        // one a chart stored beside the form's too); a deleted link is skipped.
+                        foreach (DataRow linkRow in dataTable.Select("Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID
+                            + " and Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false"))
                         {
-                            moduleItemCategoryItemsDAO.Remove(dataTable, id);
+                            moduleItemCategoryItemsDAO.Remove(dataTable, Convert.ToInt32(linkRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMID].ToString()));
                         }
                     }
                 }

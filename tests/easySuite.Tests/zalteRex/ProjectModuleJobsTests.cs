@@ -1002,6 +1002,38 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectsFormsUntickTakesAwayBothLiveLinksOfACategoryStoredTwice()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Cellar " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				int cellar = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Cellar " + unique + "'").Single()["CATEGORYITEMID"]);
+				// Vat in My Projects and Cellar by its form, its Cellar link stored a second time beside the form's (as a chart's
+				// Add stored it before).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				CheckedListBox categories = chart.currentForm.checkedListBoxProjectCategoryItems;
+				chart.currentForm.textBoxName.Text = "Vat " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Cellar " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentForm.currentID;
+				ModuleItemCategoryItems categoryLinks = new ModuleItemCategoryItems();
+				DataTable categoryLinkTable = categoryLinks.LoadByModuleItem(3, id);
+				Assert.True(categoryLinks.Add(categoryLinkTable, cellar, 3, id) && categoryLinks.Save(categoryLinkTable));
+				Func<int> links = () => new ModuleItemCategoryItems().LoadByModuleItem(3, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + cellar + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.Equal(2, links());
+
+				// The form's untick of Cellar, File > Save: neither link is left live.
+				categories.SetItemChecked(categories.Items.IndexOf("Cellar " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, links());
+			});
+		}
+
+		[Fact]
 		public void UndoOfAnAddInTheProjectsTableTakesAwayTheProjectAddedWhereverItSortsAndRedoBringsItBack()
 		{
 			run((suite, module, driver) =>
