@@ -518,11 +518,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                     }
                     else
                     {
-                        // Only live links are removed. Removing a link that is already deleted, or
-                        // one that does not exist, is skipped.
-                        if (!b_isdeleted && id != 0)
+                        // Every live link of the fabric to the category item is removed (a second
+                        // one a chart stored beside the form's too); a deleted link is skipped.
+                        foreach (DataRow linkRow in dataTable.Select("Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + categoryItemID
+                            + " and Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false"))
                         {
-                            moduleItemCategoryItemsDAO.Remove(dataTable, id);
+                            moduleItemCategoryItemsDAO.Remove(dataTable, Convert.ToInt32(linkRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMID].ToString()));
                         }
                     }
                 }
@@ -577,8 +578,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                             + " and Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID, moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED);
                         if (dataRows != null && dataRows.Length > 0)
                         {
-                            // Only the first matching link row is used, so any further duplicate
-                            // links for the same keyword are not un-deleted or removed here.
+                            // The first matching link row gives the id and state; an untick below
+                            // takes away every live one.
                             id = Convert.ToInt32(dataRows[0][moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDID].ToString());
                             b_isdeleted = Convert.ToBoolean(dataRows[0][moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED].ToString());
                         }
@@ -596,11 +597,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                             moduleItemKeywordsDAO.Unremove(dataTable, id);
                         }
                     }
-                    else
+                    else if (dataRows != null)
                     {
-                        if (!b_isdeleted && id != 0)
+                        // Every live link of the fabric to the keyword is removed (a second one a
+                        // chart stored beside the form's too); a deleted link is skipped.
+                        foreach (DataRow linkRow in dataRows)
                         {
-                            moduleItemKeywordsDAO.Remove(dataTable, id);
+                            if (!Convert.ToBoolean(linkRow[moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED].ToString()))
+                            {
+                                moduleItemKeywordsDAO.Remove(dataTable, Convert.ToInt32(linkRow[moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDID].ToString()));
+                            }
                         }
                     }
                 }

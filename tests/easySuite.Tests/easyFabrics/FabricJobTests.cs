@@ -2489,6 +2489,40 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AFabricsFormsUntickTakesAwayBothLiveLinksOfAKeywordAndACategoryStoredTwice()
+		{
+			run((suite, module, driver) =>
+			{
+				// Reef Ray in Cottons and Batiks with Floral by its form, each of the Batiks and Floral links stored a second time
+				// beside the form's (as a chart's Add stored it before).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Reef Ray " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/reef";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Cottons"), true);
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				ModuleItemKeywords keywordLinks = new ModuleItemKeywords();
+				DataTable keywordLinkTable = keywordLinks.LoadByModuleItem(5, form.currentID);
+				Assert.True(keywordLinks.Add(keywordLinkTable, 502, 5, form.currentID) && keywordLinks.Save(keywordLinkTable));
+				ModuleItemCategoryItems categoryLinks = new ModuleItemCategoryItems();
+				DataTable categoryLinkTable = categoryLinks.LoadByModuleItem(5, form.currentID);
+				Assert.True(categoryLinks.Add(categoryLinkTable, 5003, 5, form.currentID) && categoryLinks.Save(categoryLinkTable));
+				Func<string> links = () => new ModuleItemKeywords().LoadByModuleItem(5, form.currentID).Select("MODULEITEMKEYWORDKEYWORDID = 502 AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(5, form.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 5003 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.Equal("2,2", links());
+
+				// The form's untick of Floral and Batiks, File > Save: neither link is left live.
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), false);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Floral"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links());
+			});
+		}
+
+		[Fact]
 		public void AFabricImportedOntoAShippedLineIsFiledUnderTheLinesFolderInItsMakersAndShownInTheTree()
 		{
 			run((suite, module, driver) =>
