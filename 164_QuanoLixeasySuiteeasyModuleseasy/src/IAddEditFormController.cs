@@ -699,7 +699,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                     }
                     else if (isChecked == false && isExistColorRangeAssociation == true)
                     {
-                        moduleItemCategoryItems.Remove(moduleItemCategoryItemsDataTable, moduleItemCategoryItemID);
+                        // Every live link of the website to the category item is removed (a second one a
+                        // chart stored beside the form's too).
+                        foreach (DataRow linkRow in moduleItemCategoryItemsDataTable.Select("Convert(" + moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + ", 'System.Int32') = " + currentCategoryItemID
+                            + " and Convert(" + moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false"))
+                        {
+                            moduleItemCategoryItems.Remove(moduleItemCategoryItemsDataTable, Convert.ToInt32(linkRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID].ToString()));
+                        }
                     }
                 }
             }
@@ -740,8 +746,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                     DataRow[] moduleItemKeywordDataRows = null;
                     if (currentKeywordID != 0)
                     {
-                        // Find may return several rows; only the first one decides the id and the
-                        // deleted flag.
+                        // Find may return several rows; the first one decides the id and the
+                        // deleted flag, and an untick takes away every live one.
                         moduleItemKeywordDataRows = moduleItemKeywords.Find(currentModuleID, currentID, currentKeywordID);
                         if (moduleItemKeywordDataRows != null && moduleItemKeywordDataRows.Length > 0)
                         {
@@ -762,9 +768,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                     }
                     else if (isChecked == false && isExistColorRangeAssociation == true)
                     {
-                        if (itemDeleted == false)
+                        // Every live link of the website to the keyword is removed (a second one a
+                        // chart stored beside the form's too).
+                        foreach (DataRow linkRow in moduleItemKeywordDataRows)
                         {
-                            moduleItemKeywords.Remove(moduleItemKeywordsDataTable, moduleItemKeywordID);
+                            if (!Convert.ToBoolean(linkRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED].ToString()))
+                            {
+                                moduleItemKeywords.Remove(moduleItemKeywordsDataTable, Convert.ToInt32(linkRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDID].ToString()));
+                            }
                         }
                     }
                 }

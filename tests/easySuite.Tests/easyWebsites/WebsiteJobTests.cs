@@ -2067,6 +2067,48 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AWebsitesFormsUntickTakesAwayBothLiveLinksOfAKeywordAndAFolderStoredTwice()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Corals " + unique;
+				Keywords keywordsDAO = new Keywords();
+				DataTable keywordTable = keywordsDAO.LoadByModule(7);
+				Assert.True(keywordsDAO.Add(keywordTable, 7, keyword) && keywordsDAO.Save(keywordTable));
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(7).Select("KEYWORDNAME = '" + keyword + "'").Single()["KEYWORDID"]);
+				// Ray in My Websites and Shopping with the keyword by its form, each of the Shopping and keyword links stored a
+				// second time beside the form's (as a chart's Add stored it before).
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				CheckedListBox folders = form.currentForm.checkedListBoxWebsiteCategoryItems;
+				CheckedListBox keywords = form.currentForm.checkedListBoxWebsiteKeywords;
+				form.currentForm.textBoxName.Text = "Ray " + unique;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/reef";
+				folders.SetItemChecked(folders.Items.IndexOf("My Websites"), true);
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), true);
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentForm.currentID;
+				ModuleItemKeywords keywordLinks = new ModuleItemKeywords();
+				DataTable keywordLinkTable = keywordLinks.LoadByModuleItem(7, id);
+				Assert.True(keywordLinks.Add(keywordLinkTable, keywordID, 7, id) && keywordLinks.Save(keywordLinkTable));
+				ModuleItemCategoryItems categoryLinks = new ModuleItemCategoryItems();
+				DataTable categoryLinkTable = categoryLinks.LoadByModuleItem(7, id);
+				Assert.True(categoryLinks.Add(categoryLinkTable, 7004, 7, id) && categoryLinks.Save(categoryLinkTable));
+				Func<string> links = () => new ModuleItemCategoryItems().LoadByModuleItem(7, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 7004 AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(7, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length;
+				Assert.Equal("2,2", links());
+
+				// The form's untick of Shopping and the keyword, File > Save: neither link is left live.
+				folders.SetItemChecked(folders.Items.IndexOf("Shopping"), false);
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), false);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links());
+			});
+		}
+
+		[Fact]
 		public void TheFolderAndKeywordChartsNextSaveLeavesOutAWebsiteTheyAddedThatItsFormTookOutSince()
 		{
 			run((suite, module, driver) =>
