@@ -601,11 +601,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
 
                 // One row is written per category or keyword, whichever count is larger. For
                 // example, 3 categories and 1 keyword give 3 rows, and only the first row has a
-                // keyword. With no categories and no keywords, the entry produces no row at all.
+                // keyword. With no categories and no keywords (a pattern taken out of its only
+                // category), the entry still writes its one row.
                 int maxElements = sewingpatterndescriptionArray.GetLength(0);
                 if (maxElements < keywordArray.Length)
                 {
                     maxElements = keywordArray.Length;
+                }
+                if (maxElements == 0)
+                {
+                    maxElements = 1;
                 }
 
                 string[] myInventoryratingArray = this.GetRatingArray(Convert.ToInt32(listsewingpatternArray[LISTSEWINGPATTERNINDEX_LISTSEWINGPATTERNRATINGID].ToString()));
@@ -827,6 +832,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
                 if (maxElements < keywordArray.Length)
                 {
                     maxElements = keywordArray.Length;
+                }
+                if (maxElements == 0)
+                {
+                    maxElements = 1;
                 }
 
                 string[] myWishListratingArray = this.GetRatingArray(Convert.ToInt32(listsewingpatternArray[LISTSEWINGPATTERNINDEX_LISTSEWINGPATTERNRATINGID].ToString()));

@@ -1165,6 +1165,37 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void FileExportOfTheInventoryWritesTheEntryOfAPatternTakenOutOfItsOnlyCategory()
+		{
+			string name = "Jumpsuit " + unique;
+			string export = Path.Combine(fixture.Root, "nocategory-" + unique + ".csv");
+			run((suite, module, driver) =>
+			{
+				// Jumpsuit filed in Skirts only by its form and put into My Inventory from the panel; View SewingPatterns By
+				// Category > Skirts, its tile's Delete, Yes, File > Save.
+				savedPattern(module, name, "Skirts");
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == name);
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				((AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView).buttonAddToMyInventory_Click(this, EventArgs.Empty);
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+				links.currentLinksView.SetCurrentPanel(links.currentLinksView.FindPanel(name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				links.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// File > Export of My Inventory: the file has Jumpsuit's entry, in no category.
+				driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single().Text = export; DialogDriver.Press(f, "Export"); }, f => f.GetType().Name == "ExportWizardForm")
+					.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain(",Skirts,", Assert.Single(File.ReadAllLines(export), l => l.Contains("," + name + ",")));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
