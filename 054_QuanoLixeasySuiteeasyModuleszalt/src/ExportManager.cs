@@ -529,11 +529,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
                 var moduleItemCategoryItemsArray = GetModuleItemCategoryItemArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTPROJECTID].ToString()));
                 var keywordsArray = GetKeywordArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTPROJECTID].ToString()));
                 // Each project gives max(category item count, keyword count) rows, so a project
-                // with 3 category items and 5 keywords gives 5 rows. A project with neither gives
-                // no rows at all and so does not appear in the file.
+                // with 3 category items and 5 keywords gives 5 rows. A project with neither (taken
+                // out of its only category) still gives its one row.
                 var maxCount = moduleItemCategoryItemsArray.GetLength(0);
                 if (maxCount < keywordsArray.Length)
                     maxCount = keywordsArray.Length;
+                if (maxCount == 0)
+                    maxCount = 1;
                 var myInventoryProjectRatingArray = GetRatingArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTRATINGID].ToString()));
                 var projectSizeArray = GetCategoryItemArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTPROJECTSIZEID].ToString()));
                 var myInventoryListArray = GetListArray(SourceType.MyInventoryProjects, Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTLISTID].ToString()));
@@ -720,6 +722,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
                 var maxCount = moduleItemCategoryItemsArray.GetLength(0);
                 if (maxCount < keywordsArray.Length)
                     maxCount = keywordsArray.Length;
+                if (maxCount == 0)
+                    maxCount = 1;
                 var myWishListProjectRatingArray = GetRatingArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTRATINGID].ToString()));
                 var projectSizeArray = GetCategoryItemArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTPROJECTSIZEID].ToString()));
                 var myWishListArray = GetListArray(SourceType.MyWishListProjects, Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTLISTID].ToString()));

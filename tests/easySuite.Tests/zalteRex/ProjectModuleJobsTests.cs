@@ -958,19 +958,19 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				DataTable keywordTable = keywords.Load();
 				Assert.True(keywords.Add(keywordTable, 3, "Ash " + unique) && keywords.Add(keywordTable, 3, "Elm " + unique)
 					&& keywords.Add(keywordTable, 3, "Oak " + unique) && keywords.Save(keywordTable));
-				foreach (string category in new[] { "Porch ", "Attic " })
+				foreach (string category in new[] { "Porch ", "Pantry " })
 				{
 					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
 					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
 				}
-				// Bench's form: Porch and Attic, Ash, Elm and Oak ticked, File > Save; Porch and Elm unticked, File > Save.
+				// Bench's form: Porch and Pantry, Ash, Elm and Oak ticked, File > Save; Porch and Elm unticked, File > Save.
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IChartView bench = module.openChartsManager.currentChart;
 				CheckedListBox categories = bench.currentForm.checkedListBoxProjectCategoryItems;
 				CheckedListBox ticks = bench.currentForm.checkedListBoxProjectKeywords;
 				bench.currentForm.textBoxName.Text = "Bench " + unique;
 				categories.SetItemChecked(categories.Items.IndexOf("Porch " + unique), true);
-				categories.SetItemChecked(categories.Items.IndexOf("Attic " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Pantry " + unique), true);
 				foreach (string keyword in new[] { "Ash ", "Elm ", "Oak " })
 				{
 					ticks.SetItemChecked(ticks.Items.IndexOf(keyword + unique), true);
@@ -980,7 +980,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				ticks.SetItemChecked(ticks.Items.IndexOf("Elm " + unique), false);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 
-				// Bench put into My Inventory, then the export File > Export runs: its rows name Attic, Ash and Oak, and neither Porch nor Elm.
+				// Bench put into My Inventory, then the export File > Export runs: its rows name Pantry, Ash and Oak, and neither Porch nor Elm.
 				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Loft " + unique; DialogDriver.Press(v, "OK"); });
@@ -994,10 +994,49 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.FileType.CSV,
 					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.SourceType.MyInventoryProjects));
 				string[] rows = File.ReadAllLines(export).Where(l => l.Contains(",Bench " + unique + ",")).ToArray();
-				Assert.Contains(rows, l => l.Contains(",Attic " + unique + ","));
+				Assert.Contains(rows, l => l.Contains(",Pantry " + unique + ","));
 				Assert.Contains(rows, l => l.Contains(",Ash " + unique + ","));
 				Assert.Contains(rows, l => l.Contains(",Oak " + unique + ","));
 				Assert.DoesNotContain(rows, l => l.Contains(",Porch " + unique + ",") || l.Contains(",Elm " + unique + ","));
+			});
+		}
+
+		[Fact]
+		public void FileExportOfTheInventoryWritesTheEntryOfAProjectTakenOutOfItsOnlyCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				// Plank filed in Sill only by its form and put into My Inventory; View Projects By Category > Sill, its tile,
+				// Tools > Delete Project, Yes, File > Save.
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Sill " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Plank " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Sill " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", form.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Sill " + unique;
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Plank " + unique), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The export File > Export runs: the file has Plank's entry, in no category.
+				string export = Path.Combine(fixture.Root, "plank-" + unique + ".csv");
+				Assert.True(new QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager(module).ExportFile(export,
+					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.FileType.CSV,
+					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.SourceType.MyInventoryProjects));
+				Assert.DoesNotContain(",Sill " + unique + ",", Assert.Single(File.ReadAllLines(export), l => l.Contains(",Plank " + unique + ",")));
 			});
 		}
 
@@ -1006,27 +1045,27 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		{
 			run((suite, module, driver) =>
 			{
-				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Cellar " + unique; DialogDriver.Press(v, "OK"); });
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Silo " + unique; DialogDriver.Press(v, "OK"); });
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
-				int cellar = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Cellar " + unique + "'").Single()["CATEGORYITEMID"]);
-				// Vat in My Projects and Cellar by its form, its Cellar link stored a second time beside the form's (as a chart's
+				int silo = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Silo " + unique + "'").Single()["CATEGORYITEMID"]);
+				// Vat in My Projects and Silo by its form, its Silo link stored a second time beside the form's (as a chart's
 				// Add stored it before).
 				module.fileMenuUtility.menuItemFileNew.PerformClick();
 				IChartView chart = module.openChartsManager.currentChart;
 				CheckedListBox categories = chart.currentForm.checkedListBoxProjectCategoryItems;
 				chart.currentForm.textBoxName.Text = "Vat " + unique;
 				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), true);
-				categories.SetItemChecked(categories.Items.IndexOf("Cellar " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Silo " + unique), true);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				int id = chart.currentForm.currentID;
 				ModuleItemCategoryItems categoryLinks = new ModuleItemCategoryItems();
 				DataTable categoryLinkTable = categoryLinks.LoadByModuleItem(3, id);
-				Assert.True(categoryLinks.Add(categoryLinkTable, cellar, 3, id) && categoryLinks.Save(categoryLinkTable));
-				Func<int> links = () => new ModuleItemCategoryItems().LoadByModuleItem(3, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + cellar + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.True(categoryLinks.Add(categoryLinkTable, silo, 3, id) && categoryLinks.Save(categoryLinkTable));
+				Func<int> links = () => new ModuleItemCategoryItems().LoadByModuleItem(3, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + silo + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
 				Assert.Equal(2, links());
 
-				// The form's untick of Cellar, File > Save: neither link is left live.
-				categories.SetItemChecked(categories.Items.IndexOf("Cellar " + unique), false);
+				// The form's untick of Silo, File > Save: neither link is left live.
+				categories.SetItemChecked(categories.Items.IndexOf("Silo " + unique), false);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(0, links());
