@@ -529,11 +529,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
                 var moduleItemCategoryItemsArray = GetModuleItemCategoryItemArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTPROJECTID].ToString()));
                 var keywordsArray = GetKeywordArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTPROJECTID].ToString()));
                 // Each project gives max(category item count, keyword count) rows, so a project
-                // with 3 category items and 5 keywords gives 5 rows. A project with neither gives
-                // no rows at all and so does not appear in the file.
+                // with 3 category items and 5 keywords gives 5 rows. A project with neither (taken
+                // out of its only category) still gives its one row.
                 var maxCount = moduleItemCategoryItemsArray.GetLength(0);
                 if (maxCount < keywordsArray.Length)
                     maxCount = keywordsArray.Length;
+                if (maxCount == 0)
+                    maxCount = 1;
                 var myInventoryProjectRatingArray = GetRatingArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTRATINGID].ToString()));
                 var projectSizeArray = GetCategoryItemArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTPROJECTSIZEID].ToString()));
                 var myInventoryListArray = GetListArray(SourceType.MyInventoryProjects, Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTLISTID].ToString()));
@@ -720,6 +722,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
                 var maxCount = moduleItemCategoryItemsArray.GetLength(0);
                 if (maxCount < keywordsArray.Length)
                     maxCount = keywordsArray.Length;
+                if (maxCount == 0)
+                    maxCount = 1;
                 var myWishListProjectRatingArray = GetRatingArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTRATINGID].ToString()));
                 var projectSizeArray = GetCategoryItemArray(Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTPROJECTSIZEID].ToString()));
                 var myWishListArray = GetListArray(SourceType.MyWishListProjects, Convert.ToInt32(listProjectArray[LISTPROJECTINDEX_LISTPROJECTLISTID].ToString()));
@@ -992,12 +996,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
 
             var dataTable = moduleItemCategoryItemsDAO.LoadByModuleItem(currentModule.currentModuleID, projectID);
 
-            // The result of this filter is never read. All rows of the loaded table are exported.
-            var dataRows = dataTable.Select("Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + projectID);
+            // Only the live links are exported: a category taken off the project is stored as a
+            // deleted link.
+            var dataRows = dataTable.Select("Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + projectID
+                + " and Convert(" + moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false");
 
-            categoryItemArray = new string[dataTable.Rows.Count, CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME + 1];
+            categoryItemArray = new string[dataRows.Length, CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME + 1];
 
-            foreach (DataRow dataRow in dataTable.Rows)
+            foreach (DataRow dataRow in dataRows)
             {
                 var categoryItemArrayTemp = GetCategoryItemArray(Convert.ToInt32(dataRow[moduleItemCategoryItemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString()));
                 categoryItemArray[categoryItemCount, CATEGORYITEMINDEX_CATEGORYITEMNAME] = categoryItemArrayTemp[CATEGORYITEMINDEX_CATEGORYITEMNAME];
@@ -1075,7 +1081,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
         #endregion
 
         /// <summary>
-        /// The array has one slot per link. A keyword ID that is not found leaves a null slot,
+        /// The array has one slot per live link. A keyword ID that is not found leaves a null slot,
         /// which still counts as a row and writes an empty cell. Keyword names are not quoted.
         /// </summary>
         private string[] GetKeywordArray(int projectID)
@@ -1090,9 +1096,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController
             var allKeywordsDataTable = keywordsDAO.LoadByModule(currentModule.currentModuleID);
             var moduleItemKeywordDataTable = moduleItemKeywordsDAO.LoadByModuleItem(currentModule.currentModuleID, projectID);
 
-            keywordArray = new string[moduleItemKeywordDataTable.Rows.Count];
+            // Only the live links: a keyword taken off the project is stored as a deleted link.
+            var liveRows = moduleItemKeywordDataTable.Select("Convert(" + moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false");
+            keywordArray = new string[liveRows.Length];
 
-            foreach (DataRow dataRow in moduleItemKeywordDataTable.Rows)
+            foreach (DataRow dataRow in liveRows)
             {
                 var dataRow2 = keywordsDAO.Find(Convert.ToInt32(dataRow[moduleItemKeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString()));
                 if (dataRow2 != null)

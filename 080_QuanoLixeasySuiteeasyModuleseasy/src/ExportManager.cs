@@ -601,11 +601,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
 
                 // One row is written per category or keyword, whichever count is larger. For
                 // example, 3 categories and 1 keyword give 3 rows, and only the first row has a
-                // keyword. With no categories and no keywords, the entry produces no row at all.
+                // keyword. With no categories and no keywords (a pattern taken out of its only
+                // category), the entry still writes its one row.
                 int maxElements = sewingpatterndescriptionArray.GetLength(0);
                 if (maxElements < keywordArray.Length)
                 {
                     maxElements = keywordArray.Length;
+                }
+                if (maxElements == 0)
+                {
+                    maxElements = 1;
                 }
 
                 string[] myInventoryratingArray = this.GetRatingArray(Convert.ToInt32(listsewingpatternArray[LISTSEWINGPATTERNINDEX_LISTSEWINGPATTERNRATINGID].ToString()));
@@ -827,6 +832,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
                 if (maxElements < keywordArray.Length)
                 {
                     maxElements = keywordArray.Length;
+                }
+                if (maxElements == 0)
+                {
+                    maxElements = 1;
                 }
 
                 string[] myWishListratingArray = this.GetRatingArray(Convert.ToInt32(listsewingpatternArray[LISTSEWINGPATTERNINDEX_LISTSEWINGPATTERNRATINGID].ToString()));
@@ -1145,12 +1154,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
 
             DataTable dataTable = moduleitemcategoryitemsDAO.LoadByModuleItem(currentModule.currentModuleID, sewingPatternID);
 
-            DataRow[] loopVariables = dataTable.Select("Convert(" + moduleitemcategoryitemsDAO.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + sewingPatternID);
+            // Only the live links: a category taken off the pattern is stored as a deleted link.
+            DataRow[] loopVariables = dataTable.Select("Convert(" + moduleitemcategoryitemsDAO.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ", 'System.Int32') = " + sewingPatternID
+                + " and Convert(" + moduleitemcategoryitemsDAO.FIELD_MODULEITEMCATEGORYITEMISDELETED + ", 'System.Boolean') = false");
             
             // The array has one row per linked category, and the columns run up to the parent-name
             // index.
-            moduleItemCategoryItemArray = new string[dataTable.Rows.Count, CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME + 1];
-            foreach (DataRow dataRow in dataTable.Rows)
+            moduleItemCategoryItemArray = new string[loopVariables.Length, CATEGORYITEMINDEX_CATEGORYITEMPARENTNAME + 1];
+            foreach (DataRow dataRow in loopVariables)
             {
                 string[] categoryItemArray = GetCategoryItemArray(Convert.ToInt32(dataRow[moduleitemcategoryitemsDAO.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString()));
 
@@ -1251,10 +1262,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ExportCo
             DataTable allKeywordsTable = keywordsDAO.LoadByModule(currentModule.currentModuleID);
             DataTable dataTable = moduleitemkeywordsDAO.LoadByModuleItem(currentModule.currentModuleID, sewingPatternID);
 
-            // The array is sized from the link rows, so its length always matches the number of
-            // links.
-            keywordArray = new string[dataTable.Rows.Count];
-            foreach (DataRow dataRow in dataTable.Rows)
+            // The array is sized from the live link rows, so its length always matches the number
+            // of links; a keyword taken off the pattern is stored as a deleted link.
+            DataRow[] liveRows = dataTable.Select("Convert(" + moduleitemkeywordsDAO.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false");
+            keywordArray = new string[liveRows.Length];
+            foreach (DataRow dataRow in liveRows)
             {
                 DataRow keywordDataRow = keywordsDAO.Find(Convert.ToInt32(dataRow[moduleitemkeywordsDAO.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString()));
                 if (keywordDataRow != null)

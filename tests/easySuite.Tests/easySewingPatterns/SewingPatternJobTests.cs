@@ -1156,6 +1156,79 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void FileExportOfTheInventoryListsOnlyTheCategoriesAndKeywordsThePatternHas()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Crepe " + unique) && keywords.Add(keywordTable, 19, "Denim " + unique)
+				&& keywords.Add(keywordTable, 19, "Silk " + unique) && keywords.Save(keywordTable));
+			string name = "Culottes " + unique;
+			string export = Path.Combine(fixture.Root, "untaken-" + unique + ".csv");
+			run((suite, module, driver) =>
+			{
+				// Culottes' form: Dresses and Skirts, Crepe, Denim and Silk ticked, File > Save; Dresses and Denim unticked, File > Save.
+				IChartView record = savedPattern(module, name, "Dresses");
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+				categories.SetItemChecked(categories.Items.IndexOf("Skirts"), true);
+				foreach (string keyword in new[] { "Crepe", "Denim", "Silk" })
+				{
+					ticks.SetItemChecked(ticks.Items.IndexOf(keyword + " " + unique), true);
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), false);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Denim " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == name);
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				((AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView).buttonAddToMyInventory_Click(this, EventArgs.Empty);
+
+				// File > Export of My Inventory: Culottes' rows name Skirts, Crepe and Silk, and neither Dresses nor Denim.
+				driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single().Text = export; DialogDriver.Press(f, "Export"); }, f => f.GetType().Name == "ExportWizardForm")
+					.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string[] rows = File.ReadAllLines(export).Where(l => l.Contains("," + name + ",")).ToArray();
+				Assert.Contains(rows, l => l.Contains(",Skirts,"));
+				Assert.Contains(rows, l => l.Contains(",Crepe " + unique + ","));
+				Assert.Contains(rows, l => l.Contains(",Silk " + unique + ","));
+				Assert.DoesNotContain(rows, l => l.Contains(",Dresses,") || l.Contains(",Denim " + unique + ","));
+			});
+		}
+
+		[Fact]
+		public void FileExportOfTheInventoryWritesTheEntryOfAPatternTakenOutOfItsOnlyCategory()
+		{
+			string name = "Jumpsuit " + unique;
+			string export = Path.Combine(fixture.Root, "nocategory-" + unique + ".csv");
+			run((suite, module, driver) =>
+			{
+				// Jumpsuit filed in Skirts only by its form and put into My Inventory from the panel; View SewingPatterns By
+				// Category > Skirts, its tile's Delete, Yes, File > Save.
+				savedPattern(module, name, "Skirts");
+				TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == name);
+				driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				((AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView).buttonAddToMyInventory_Click(this, EventArgs.Empty);
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView links = module.openChartsManager.currentChart;
+				links.currentInfoPanelView.comboBox.SelectedItem = "Skirts";
+				links.currentLinksView.SetCurrentPanel(links.currentLinksView.FindPanel(name));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				links.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// File > Export of My Inventory: the file has Jumpsuit's entry, in no category.
+				driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single().Text = export; DialogDriver.Press(f, "Export"); }, f => f.GetType().Name == "ExportWizardForm")
+					.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.DoesNotContain(",Skirts,", Assert.Single(File.ReadAllLines(export), l => l.Contains("," + name + ",")));
+			});
+		}
+
+		[Fact]
 		public void AddOnTheMaximizedByCategoryChartLightsTheSaveShownAndSaveStoresTheLink()
 		{
 			run((suite, module, driver) =>
@@ -2144,6 +2217,109 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				}
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("0,0", woolLinks());
+			});
+		}
+
+		[Fact]
+		public void TheKeywordAndCategoryChartsHoldingAnUnsavedDeleteAddNoSecondLinkForAPatternItsFormGaveTheLinkSince()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Denim " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Denim " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				Action<IChartView, bool> denimAndDresses = (record, on) =>
+				{
+					bringForward(record);
+					record.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(record.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Denim " + unique), on);
+					record.currentForm.checkedListBoxSewingPatternCategoryItems.SetItemChecked(record.currentForm.checkedListBoxSewingPatternCategoryItems.Items.IndexOf("Dresses"), on);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				Func<IChartView, string> links = record => new ModuleItemKeywords().LoadByModuleItem(19, record.currentForm.currentID)
+					.Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(19, record.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				// Smock on Denim and in Dresses by its form; View SewingPatterns By Keyword on Denim and By Category on Dresses,
+				// each holding the Delete of Smock's tile, answered Yes, unsaved.
+				IChartView smock = savedPattern(module, "Smock " + unique, "Tops");
+				denimAndDresses(smock, true);
+				IChartView gown = savedPattern(module, "Gown " + unique, "Tops");
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Denim " + unique;
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Dresses";
+				foreach (IChartView chart in new[] { byKeyword, byCategory })
+				{
+					bringForward(chart);
+					chart.currentLinksView.SetCurrentPanel(chart.currentLinksView.FindPanel("Smock " + unique));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				}
+
+				// Gown's form ticks Denim and Dresses, File > Save; each chart's Add of Gown, File > Save: one live link each.
+				denimAndDresses(gown, true);
+				bringForward(byKeyword);
+				driver.On<KeywordSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Gown " + unique; DialogDriver.Press(v, "OK"); });
+				byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				bringForward(byCategory);
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Gown " + unique; DialogDriver.Press(v, "OK"); });
+				byCategory.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("1,1", links(gown));
+				Assert.Equal("0,0", links(smock));
+
+				// Gown's form unticks both, File > Save: it keeps neither.
+				denimAndDresses(gown, false);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links(gown));
+			});
+		}
+
+		[Fact]
+		public void APatternsFormsUntickTakesAwayBothLiveLinksOfAKeywordAndACategoryStoredTwice()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Tweed " + unique) && keywords.Save(keywordTable));
+			int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Tweed " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				// Sheath on Tweed and in Dresses by its form, each link stored a second time beside the form's (as a chart's Add
+				// stored it before), and its form closed.
+				IChartView sheath = savedPattern(module, "Sheath " + unique, "Dresses");
+				sheath.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(sheath.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Tweed " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = sheath.currentForm.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				ModuleItemKeywords keywordLinks = new ModuleItemKeywords();
+				DataTable keywordLinkTable = keywordLinks.LoadByModuleItem(19, id);
+				DataRow twice = keywordLinkTable.NewRow();
+				twice.ItemArray = keywordLinkTable.Rows[0].ItemArray;
+				twice["MODULEITEMKEYWORDID"] = keywordLinks.GetNextID();
+				keywordLinkTable.Rows.Add(twice);
+				Assert.True(keywordLinks.Save(keywordLinkTable));
+				ModuleItemCategoryItems categoryLinks = new ModuleItemCategoryItems();
+				DataTable categoryLinkTable = categoryLinks.LoadByModuleItem(19, id);
+				Assert.True(categoryLinks.Add(categoryLinkTable, 1902, 19, id) && categoryLinks.Save(categoryLinkTable));
+				Func<string> links = () => new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(19, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1902 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.Equal("2,2", links());
+
+				// Its form opened again: Tweed and Dresses unticked (Tops ticked), File > Save: neither link is left live.
+				module.OpenChart(id);
+				IChartView record = module.openChartsManager.currentChart;
+				CheckedListBox categories = record.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), false);
+				record.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(record.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Tweed " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links());
 			});
 		}
 

@@ -950,6 +950,129 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void FileExportOfTheInventoryListsOnlyTheCategoriesAndKeywordsTheProjectHas()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Ash " + unique) && keywords.Add(keywordTable, 3, "Elm " + unique)
+					&& keywords.Add(keywordTable, 3, "Oak " + unique) && keywords.Save(keywordTable));
+				foreach (string category in new[] { "Porch ", "Pantry " })
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category + unique; DialogDriver.Press(v, "OK"); });
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				}
+				// Bench's form: Porch and Pantry, Ash, Elm and Oak ticked, File > Save; Porch and Elm unticked, File > Save.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView bench = module.openChartsManager.currentChart;
+				CheckedListBox categories = bench.currentForm.checkedListBoxProjectCategoryItems;
+				CheckedListBox ticks = bench.currentForm.checkedListBoxProjectKeywords;
+				bench.currentForm.textBoxName.Text = "Bench " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("Porch " + unique), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Pantry " + unique), true);
+				foreach (string keyword in new[] { "Ash ", "Elm ", "Oak " })
+				{
+					ticks.SetItemChecked(ticks.Items.IndexOf(keyword + unique), true);
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				categories.SetItemChecked(categories.Items.IndexOf("Porch " + unique), false);
+				ticks.SetItemChecked(ticks.Items.IndexOf("Elm " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Bench put into My Inventory, then the export File > Export runs: its rows name Pantry, Ash and Oak, and neither Porch nor Elm.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Loft " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", bench.currentForm.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string export = Path.Combine(fixture.Root, "bench-" + unique + ".csv");
+				Assert.True(new QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager(module).ExportFile(export,
+					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.FileType.CSV,
+					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.SourceType.MyInventoryProjects));
+				string[] rows = File.ReadAllLines(export).Where(l => l.Contains(",Bench " + unique + ",")).ToArray();
+				Assert.Contains(rows, l => l.Contains(",Pantry " + unique + ","));
+				Assert.Contains(rows, l => l.Contains(",Ash " + unique + ","));
+				Assert.Contains(rows, l => l.Contains(",Oak " + unique + ","));
+				Assert.DoesNotContain(rows, l => l.Contains(",Porch " + unique + ",") || l.Contains(",Elm " + unique + ","));
+			});
+		}
+
+		[Fact]
+		public void FileExportOfTheInventoryWritesTheEntryOfAProjectTakenOutOfItsOnlyCategory()
+		{
+			run((suite, module, driver) =>
+			{
+				// Plank filed in Sill only by its form and put into My Inventory; View Projects By Category > Sill, its tile,
+				// Tools > Delete Project, Yes, File > Save.
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Sill " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Plank " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("Sill " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryProject.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryProjectAddEditItemView>(v => { v.numericUpDownAmount.Value = 1; DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", form.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Sill " + unique;
+				chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Plank " + unique), EventArgs.Empty);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The export File > Export runs: the file has Plank's entry, in no category.
+				string export = Path.Combine(fixture.Root, "plank-" + unique + ".csv");
+				Assert.True(new QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager(module).ExportFile(export,
+					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.FileType.CSV,
+					QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController.ExportManager.SourceType.MyInventoryProjects));
+				Assert.DoesNotContain(",Sill " + unique + ",", Assert.Single(File.ReadAllLines(export), l => l.Contains(",Plank " + unique + ",")));
+			});
+		}
+
+		[Fact]
+		public void AProjectsFormsUntickTakesAwayBothLiveLinksOfACategoryStoredTwice()
+		{
+			run((suite, module, driver) =>
+			{
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Silo " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				int silo = Convert.ToInt32(new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Silo " + unique + "'").Single()["CATEGORYITEMID"]);
+				// Vat in My Projects and Silo by its form, its Silo link stored a second time beside the form's (as a chart's
+				// Add stored it before).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				CheckedListBox categories = chart.currentForm.checkedListBoxProjectCategoryItems;
+				chart.currentForm.textBoxName.Text = "Vat " + unique;
+				categories.SetItemChecked(categories.Items.IndexOf("My Projects"), true);
+				categories.SetItemChecked(categories.Items.IndexOf("Silo " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentForm.currentID;
+				ModuleItemCategoryItems categoryLinks = new ModuleItemCategoryItems();
+				DataTable categoryLinkTable = categoryLinks.LoadByModuleItem(3, id);
+				Assert.True(categoryLinks.Add(categoryLinkTable, silo, 3, id) && categoryLinks.Save(categoryLinkTable));
+				Func<int> links = () => new ModuleItemCategoryItems().LoadByModuleItem(3, id).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + silo + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				Assert.Equal(2, links());
+
+				// The form's untick of Silo, File > Save: neither link is left live.
+				categories.SetItemChecked(categories.Items.IndexOf("Silo " + unique), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, links());
+			});
+		}
+
+		[Fact]
 		public void UndoOfAnAddInTheProjectsTableTakesAwayTheProjectAddedWhereverItSortsAndRedoBringsItBack()
 		{
 			run((suite, module, driver) =>
@@ -1947,6 +2070,75 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(new[] { 1, 1 }, new[] { form.currentID, 301 }.Select(id => new ModuleItemKeywords().LoadByModuleItem(3, id).Select("MODULEITEMKEYWORDKEYWORDID = " + pine + " AND MODULEITEMKEYWORDISDELETED = false").Length).ToArray());
+			});
+		}
+
+		[Fact]
+		public void TheKeywordAndCategoryChartsHoldingAnUnsavedDeleteAddNoSecondLinkForAProjectItsFormGaveTheLinkSince()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Maple " + unique) && keywords.Save(keywordTable));
+				int maple = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Maple " + unique)["KEYWORDID"]);
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Shed " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				string shed = new CategoryItems().Load().Select("CATEGORYITEMNAME = 'Shed " + unique + "'").Single()["CATEGORYITEMID"].ToString();
+				Func<string, IChartView> saved = name =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IChartView record = module.openChartsManager.currentChart;
+					record.currentForm.textBoxName.Text = name + " " + unique;
+					record.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(record.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					return record;
+				};
+				Action<IChartView, bool> mapleAndShed = (record, on) =>
+				{
+					((Form)record).Activate();
+					record.currentForm.checkedListBoxProjectKeywords.SetItemChecked(record.currentForm.checkedListBoxProjectKeywords.Items.IndexOf("Maple " + unique), on);
+					record.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(record.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Shed " + unique), on);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				Func<IChartView, string> links = record => new ModuleItemKeywords().LoadByModuleItem(3, record.currentForm.currentID)
+					.Select("MODULEITEMKEYWORDKEYWORDID = " + maple + " AND MODULEITEMKEYWORDISDELETED = false").Length + ","
+					+ new ModuleItemCategoryItems().LoadByModuleItem(3, record.currentForm.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + shed + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+				// Stool on Maple and in Shed by its form; the keyword chart on Maple and View Projects By Category on Shed, each
+				// holding the Delete of Stool's tile (Tools > Delete Project, Yes), unsaved.
+				IChartView stool = saved("Stool");
+				mapleAndShed(stool, true);
+				IChartView crate = saved("Crate");
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, maple);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Shed " + unique;
+				foreach (IChartView chart in new[] { byKeyword, byCategory })
+				{
+					((Form)chart).Activate();
+					chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel("Stool " + unique), EventArgs.Empty);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					tools.menuItemToolsDeleteProject.PerformClick();
+				}
+
+				// Crate's form ticks Maple and Shed, File > Save; each chart's Add of Crate, File > Save: one live link each.
+				mapleAndShed(crate, true);
+				((Form)byKeyword).Activate();
+				driver.On<KeywordProjectAddEditItemView>(v => { v.listBoxProjects.SelectedItem = "Crate " + unique; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddProject.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((Form)byCategory).Activate();
+				byCategory.currentLinksView.OpenAddEditItem("Add", crate.currentForm.currentID);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("1,1", links(crate));
+				Assert.Equal("0,0", links(stool));
+
+				// Crate's form unticks both, File > Save: it keeps neither.
+				mapleAndShed(crate, false);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0,0", links(crate));
 			});
 		}
 
