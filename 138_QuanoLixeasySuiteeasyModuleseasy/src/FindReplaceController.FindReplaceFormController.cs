@@ -831,7 +831,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                     if (dataRow != null)
                     {
                         string text = "";
-                        if (currentColumnIndex != unfoundColumnIndex)
+                        // An empty Find what matches every cell and replaces nothing: string.Replace ended the program.
+                        if (currentColumnIndex != unfoundColumnIndex && currentSearchText != "")
                         {
                             if (currentColumnIndex < dataRow.Table.Columns.Count)
                             {

@@ -122,6 +122,28 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void ReplaceWithAnEmptyFindWhatInTheThreadsTableChangesNoNameAndTheProgramGoesOn()
+		{
+			brandOfThreads("Zz Nilo 8", "Nilo Sky");
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Nilo 8; Edit > Replace, Find what left empty, Replace with X: Replace, Close.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Nilo 8";
+				driver.On<FindReplaceForm>(f =>
+				{
+					StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).Last().Text = "X";
+					DialogDriver.Press(f, "Replace");
+					DialogDriver.Press(f, "Close");
+				});
+				module.editMenuUtility.menuItemEditReplace.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Nilo Sky", names(chart.currentDatagridView));
+			});
+		}
+
+		[Fact]
 		public void AddInTheThreadsTableOfABrandWhoseThreadsAllFitTheGridShowsThemAll()
 		{
 			// A brand Zz Sulka 12 of Robison-Anton, with the thread Sulka Sky.
