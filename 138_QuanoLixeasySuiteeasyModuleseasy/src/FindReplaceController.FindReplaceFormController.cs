@@ -51,7 +51,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
         private int unfoundRowIndex = 9999;
         private int unfoundColumnIndex = 9999;
         public int foundCount = 0;
-        private int replacedCount = 0;
+        public int replacedCount = 0;
         public Form mdiParent;
 
         public enum Mode { Find = 0, Replace };
@@ -839,7 +839,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                                 if (dataRow.Table.Columns[currentColumnIndex].ReadOnly == false)
                                 {
                                     text = dataRow[currentColumnIndex].ToString();
-                                    dataRow[currentColumnIndex] = text.Replace(currentSearchText, currentReplaceText);                                    
+                                    dataRow[currentColumnIndex] = text.Replace(currentSearchText, currentReplaceText);
+                                    // The table is marked changed, so its Close offers to store the replacement.
+                                    currentChart.currentDatagridView.IsDirty = true;
                                 }
                             }
                         }

@@ -733,7 +733,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView
                             {
                                 if (currentChartView.currentDatagridView.CurrentDataRow.Table.Columns[currentColumnIndex].ReadOnly == false)
                                 {
-                                    replacedCount++;
+                                    findReplaceFormController.replacedCount++;
                                 }
                             }
                         }
