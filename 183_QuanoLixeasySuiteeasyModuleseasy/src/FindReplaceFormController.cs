@@ -1093,6 +1093,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
                                     // string.Replace replaces every occurrence in the cell and
                                     // compares with case, whatever matchCase was used to find it.
                                     dataRow[currentColumnIndex] = text.Replace(currentSearchText, currentReplaceText);
+                                    // The table is marked changed, so its Close offers to store the replacement.
+                                    currentChart.currentGrid.IsDirty = true;
                                 }
                             }
                         }

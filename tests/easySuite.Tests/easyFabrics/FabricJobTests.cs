@@ -657,6 +657,45 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ReplaceAllInTheFabricsTableCountsWhatItReplacedAndTheTablesCloseOffersToStoreIt()
+		{
+			// A line of three fabrics, the first and the last described in crimson.
+			Lines lines = new Lines();
+			DataTable lineTable = lines.Load();
+			Assert.True(lines.Add(lineTable, 501, "Dyed " + unique, "", 0) && lines.Save(lineTable));
+			int lineID = Convert.ToInt32(lineTable.Select("LINENAME = 'Dyed " + unique + "'").Single()["LINEID"]);
+			Fabrics fabrics = new Fabrics();
+			DataTable table = fabrics.LoadByLine(lineID);
+			Assert.True(fabrics.Add(table, lineID, "Dyed A " + unique, "", "Crimson cotton", 0, 0, "", ""));
+			Assert.True(fabrics.Add(table, lineID, "Dyed B " + unique, "", "Blue cotton", 0, 0, "", ""));
+			Assert.True(fabrics.Add(table, lineID, "Dyed C " + unique, "", "Dark Crimson", 0, 0, "", ""));
+			Assert.True(fabrics.Save(table));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Fabrics, the line; Edit > Replace, Crimson by Scarlet: Replace All, its message's OK,
+				// Close; File > Close, Yes to the save question.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Dyed " + unique;
+				string replaced = null, asked = null;
+				driver.On<FindReplaceForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
+					boxes[0].Text = "Crimson";
+					boxes[1].Text = "Scarlet";
+					DialogDriver.Press(f, "Replace All");
+				});
+				driver.On<Form>(f => { replaced = JobsTests.MessageText(f); DialogDriver.Press(f, "OK"); }, DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				module.editMenuUtility.menuItemEditReplace.PerformClick();
+				Assert.Equal("2 occurrence(s) replaced.", replaced);
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "Yes"); }, DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Contains("save changes", asked);
+				Assert.Equal("Scarlet cotton,Blue cotton,Dark Scarlet", string.Join(",", new Fabrics().LoadByLine(lineID).Rows.Cast<DataRow>().Select(r => r["FABRICDESCRIPTION"].ToString())));
+			});
+		}
+
+		[Fact]
 		public void FabricsChartRowsAreReplacedDeletedUndoneCopiedAndSorted()
 		{
 			run((suite, module, driver) =>
