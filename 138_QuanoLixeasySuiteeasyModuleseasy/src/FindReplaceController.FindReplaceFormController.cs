@@ -840,8 +840,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                                 {
                                     text = dataRow[currentColumnIndex].ToString();
                                     dataRow[currentColumnIndex] = text.Replace(currentSearchText, currentReplaceText);
-                                    // The table is marked changed, so its Close offers to store the replacement.
+                                    // The row is taken out of the grid's edit and the table marked changed, so its Close
+                                    // offers to store the replacement, and the open charts and the Available Threads
+                                    // panel take it, as after the panel's Edit.
+                                    dataRow.EndEdit();
                                     currentChart.currentDatagridView.IsDirty = true;
+                                    currentChart.currentDatagridView.currentModule.UpdateUnsavedDataInOpenCharts(currentChart.currentDatagridView.CurrentChartTypeID);
                                 }
                             }
                         }

@@ -122,32 +122,37 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
-		public void ReplaceAllInTheThreadsTableCountsWhatItReplacedAndTheTablesCloseOffersToStoreIt()
+		public void ReplaceAllInTheThreadsTableCountsWhatItReplacedHandsItToThePanelAndTheTablesCloseOffersToStoreIt()
 		{
 			int brandID = brandOfThreads("Zz Rayon 41", "Red", "Dark Red", "Green", "Blue");
 			run((suite, module, driver) =>
 			{
-				// Tools > System Tables > Threads, Zz Rayon 41; Edit > Replace, Red by Rot: Replace All, its messages' OK,
-				// Close; File > Close, Yes to the save question (T13, T32).
+				// Tools > System Tables > Threads, Zz Rayon 41, the Available Threads panel on it too; a click on Blue's Color
+				// Family cell, which the grid edits; Edit > Replace, Blue by Blau: Replace All, its messages' OK, Close; File >
+				// Close, Yes to the save question (T13, T32).
+				module.availableThreadsPanelView.currentInfoPanelView.comboBox.SelectedItem = "Zz Rayon 41";
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
 				module.openChartsManager.currentChartView.currentInfoPanelView.comboBox.SelectedItem = "Zz Rayon 41";
+				((DataGrid)grid).BeginEdit(grid.TableStyles[0].GridColumnStyles.OfType<DatagridComboBoxColumnView>().Single(), 3);
 				string replaced = null, asked = null;
 				driver.On<FindReplaceForm>(f =>
 				{
 					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
-					boxes[0].Text = "Red";
-					boxes[1].Text = "Rot";
+					boxes[0].Text = "Blue";
+					boxes[1].Text = "Blau";
 					DialogDriver.Press(f, "Replace All");
 				});
 				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				driver.On<Form>(f => { replaced = JobsTests.MessageText(f); DialogDriver.Press(f, "OK"); }, DialogDriver.IsMessage);
 				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
 				module.editMenuUtility.menuItemEditReplace.PerformClick();
-				Assert.Equal("2 occurrence(s) replaced.", replaced);
+				Assert.Equal("1 occurrence(s) replaced.", replaced);
+				Assert.Equal("Red,Dark Red,Green,Blau", names(module.availableThreadsPanelView.currentDatagridView));
 				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "Yes"); }, DialogDriver.IsMessage);
 				module.fileMenuUtility.menuItemFileClose.PerformClick();
 				Assert.Contains("save changes", asked);
-				Assert.Equal("Rot,Dark Rot,Green,Blue", string.Join(",", new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString())));
+				Assert.Equal("Red,Dark Red,Green,Blau", string.Join(",", new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString())));
 			});
 		}
 
