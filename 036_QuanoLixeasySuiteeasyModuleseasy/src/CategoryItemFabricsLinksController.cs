@@ -10,6 +10,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.Logger;
 #endregion
+using QuanoLix.easySuite.DALController;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
 {
@@ -87,7 +88,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             // stored since is the one Add finds. Add and Delete here use currentDataTable
             // directly, so this must run before them.
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-            TakeInStoredLinks(moduleItemCategoryItems.Load(), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemCategoryItems.Load(), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID);
             moduleItemCategoryItems = null;
         }  // InitializeDataTable
 

@@ -177,38 +177,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             }
         }
 
-        /// <summary>
-        /// Takes the stored links in: while currentDataTable holds no unsaved change they replace it;
-        /// otherwise a link stored since (by an item's form) joins it and a row not changed here
-        /// takes its link as stored, the rows changed here keeping their change.
-        /// </summary>
-        public void TakeInStoredLinks(DataTable storedTable, string idField)
-        {
-            if (currentDataTable == null || currentDataTable.GetChanges() == null)
-            {
-                currentDataTable = storedTable;
-                return;
-            }
-            System.Collections.Generic.Dictionary<string, DataRow> rows = new System.Collections.Generic.Dictionary<string, DataRow>();
-            foreach (DataRow row in currentDataTable.Rows)
-            {
-                if (row.RowState != DataRowState.Deleted) rows[row[idField].ToString()] = row;
-            }
-            foreach (DataRow storedRow in storedTable.Rows)
-            {
-                DataRow row;
-                if (!rows.TryGetValue(storedRow[idField].ToString(), out row))
-                {
-                    currentDataTable.ImportRow(storedRow);
-                }
-                else if (row.RowState == DataRowState.Unchanged)
-                {
-                    row.ItemArray = storedRow.ItemArray;
-                    row.AcceptChanges();
-                }
-            }
-        }
-
         public virtual void InitializeVariables()
         {
             programDirectory = GetProgramDirectory();

@@ -10,6 +10,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.Logger;
 #endregion
+using QuanoLix.easySuite.DALController;
 
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
 {
@@ -87,7 +88,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             // form stored since is the one Add finds. Add and Delete here use currentDataTable
             // directly, so this must run before them.
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
-            TakeInStoredLinks(moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID);
             moduleItemKeywords = null;
         }  // InitializeDataTable
 

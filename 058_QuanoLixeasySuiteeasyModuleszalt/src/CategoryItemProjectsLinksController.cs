@@ -4,6 +4,7 @@ using System.Data;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.DALController;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
 {
@@ -72,7 +73,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
         public override void InitializeDataTable()
         {
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-            TakeInStoredLinks(moduleItemCategoryItems.LoadByModule(currentModuleID), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemCategoryItems.LoadByModule(currentModuleID), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID);
             moduleItemCategoryItems = null;
         }
 

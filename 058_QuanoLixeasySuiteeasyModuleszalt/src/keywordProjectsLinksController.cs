@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.DALController;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
     {
@@ -55,7 +56,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
         public override void InitializeDataTable()
             {
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
-            TakeInStoredLinks(moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID);
             moduleItemKeywords = null;
             }
         public override void EnableMenuItems_File()

@@ -5,6 +5,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
     using System.Windows.Forms;
 
 	using QuanoLix.easySuite.Controllers.CommonFunctions;
+	using QuanoLix.easySuite.DALController;
 	using QuanoLix.easySuite.Views.StatusBarView;
 
 	using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
@@ -57,7 +58,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 		public override void InitializeDataTable()
 		{
 			ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
-			TakeInStoredLinks(moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID);
+			currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID);
 			moduleitemcategoryitems = null;
 		}
 

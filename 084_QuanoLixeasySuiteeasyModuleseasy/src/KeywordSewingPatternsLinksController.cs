@@ -6,6 +6,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
 
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
+using QuanoLix.easySuite.DALController;
 
 namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksController
 {
@@ -78,7 +79,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         public override void InitializeDataTable()
         {
             ModuleItemKeywords keywordsewingpatterns = new ModuleItemKeywords();
-            TakeInStoredLinks(keywordsewingpatterns.Load(), keywordsewingpatterns.FIELD_MODULEITEMKEYWORDID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, keywordsewingpatterns.Load(), keywordsewingpatterns.FIELD_MODULEITEMKEYWORDID);
 
             keywordsewingpatterns = null;
         }

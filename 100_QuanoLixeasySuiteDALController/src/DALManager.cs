@@ -622,5 +622,37 @@ namespace QuanoLix.easySuite.DALController
 			fileFunctions = null;
 			folderFunctions = null;
 		}
+
+		/// <summary>
+		/// Takes stored rows into a table a chart holds: while it holds no unsaved change the stored table
+		/// replaces it; otherwise a row stored since (by an item's form) joins it and a row not changed here
+		/// takes its stored values, the rows changed here keeping their change. Returns the table to hold.
+		/// </summary>
+		public static DataTable TakeInStoredRows(DataTable currentTable, DataTable storedTable, string idField)
+		{
+			if (currentTable == null || currentTable.GetChanges() == null)
+			{
+				return storedTable;
+			}
+			System.Collections.Generic.Dictionary<string, DataRow> rows = new System.Collections.Generic.Dictionary<string, DataRow>();
+			foreach (DataRow row in currentTable.Rows)
+			{
+				if (row.RowState != DataRowState.Deleted) rows[row[idField].ToString()] = row;
+			}
+			foreach (DataRow storedRow in storedTable.Rows)
+			{
+				DataRow row;
+				if (!rows.TryGetValue(storedRow[idField].ToString(), out row))
+				{
+					currentTable.ImportRow(storedRow);
+				}
+				else if (row.RowState == DataRowState.Unchanged)
+				{
+					row.ItemArray = storedRow.ItemArray;
+					row.AcceptChanges();
+				}
+			}
+			return currentTable;
+		}
 	}
 }

@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.DALController;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksController
 {
@@ -71,7 +72,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         {
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
                 new SystemUserDAO.ModuleItemCategoryItems();
-            this.TakeInStoredLinks(moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID);
+            this.currentDataTable = DALManager.TakeInStoredRows(this.currentDataTable, moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID);
 
             moduleitemcategoryitems = null;
         }

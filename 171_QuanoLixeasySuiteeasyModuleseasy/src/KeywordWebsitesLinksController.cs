@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 
 using QuanoLix.easySuite.Views.StatusBarView;
+using QuanoLix.easySuite.DALController;
 
 namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksController
 {
@@ -67,7 +68,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         {
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemKeywords moduleitemkeywords =
                 new SystemUserDAO.ModuleItemKeywords();
-            this.TakeInStoredLinks(moduleitemkeywords.Load(), moduleitemkeywords.FIELD_MODULEITEMKEYWORDID);
+            this.currentDataTable = DALManager.TakeInStoredRows(this.currentDataTable, moduleitemkeywords.Load(), moduleitemkeywords.FIELD_MODULEITEMKEYWORDID);
 
             moduleitemkeywords = null;
         }
