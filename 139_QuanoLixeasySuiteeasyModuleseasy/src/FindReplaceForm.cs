@@ -72,10 +72,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView
         /// </summary>
         private int foundCount = 0;
         /// <summary>
-        /// Count of the number of text values replaced to match the search text.
-        /// </summary>
-        private int replacedCount = 0;
-        /// <summary>
         /// Indicates the type of find form to display.
         /// 
         /// Options are: Find or Replace.
@@ -705,7 +701,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.FindReplaceView
 
         /// <summary>
         /// Each pass calls buttonReplace_Click, which disables and re-enables the Replace button.
-        /// replacedCount counts only replacements whose column in the current chart's data row is
+        /// The controller's replacedCount counts only replacements whose column in the current chart's data row is
         /// writable.
         /// </summary>
         private void buttonReplaceAll_Click(object sender, System.EventArgs e)
