@@ -947,18 +947,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                 {
                     //The currentmnode is null if there is no data currently displayed on the tree menu.
                     enableFileImport = true;
-                    // In the working modes, export is turned on when the tree view has a node
-                    // collection. Otherwise the caller's value is kept.
-                    if (this.availableWebsitesPanelView != null)
-                    {
-                        if (this.availableWebsitesPanelView.currentTreeViewView != null)
-                        {
-                            if (this.availableWebsitesPanelView.currentTreeViewView.Nodes != null)
-                            {
-                                enableFileExport = true;
-                            }
-                        }
-                    }
+                    // The module has no export: the caller's value is kept.
                 }
             }
 

@@ -1136,9 +1136,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 			bool menuItemEditClear = false;
 			bool menuItemEditSelectAll = true;
 			bool menuItemEditSeparator3 = true;
-			bool menuItemEditFind = true;
-			bool menuItemEditReplace = true;
-			bool menuItemEditGoTo = true;
+			// The module has no Find, Replace or Go To of its own.
+			bool menuItemEditFind = false;
+			bool menuItemEditReplace = false;
+			bool menuItemEditGoTo = false;
 			bool menuItemEditReorderColorStops = true;
 			bool menuItemEditMoveThreads = false;
 
@@ -1173,9 +1174,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 
 			if(editMenuUtility != null)
 			{
-				editMenuUtility.EnableMenuItems(menuItemEditSeparator1, menuItemEditCut, menuItemEditCopy, menuItemEditPaste,
+				// Undo and Redo keep the state the undo/redo handler gave them; this Edit menu has no
+				// reorder rows or move threads items.
+				editMenuUtility.EnableMenuItems(editMenuUtility.menuItemEditUndo.Enabled, editMenuUtility.menuItemEditRedo.Enabled,
+					menuItemEditSeparator1, menuItemEditCut, menuItemEditCopy, menuItemEditPaste,
                     menuItemEditPasteSpecial, menuItemEditSeparator2, menuItemEditClear, menuItemEditSelectAll, menuItemEditSeparator3,
-					menuItemEditFind, menuItemEditReplace, menuItemEditGoTo, menuItemEditReorderColorStops, menuItemEditMoveThreads);
+					menuItemEditFind, menuItemEditReplace, menuItemEditGoTo);
 			}
 		}
 
