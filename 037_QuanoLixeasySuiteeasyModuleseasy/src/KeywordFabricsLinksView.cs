@@ -114,8 +114,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
             RowFilter = "Convert(" + oFabrics.FIELD_KEYWORDID + ", System.Int32) = " + CurrentParentID;
             Sort = oFabrics.FIELD_FABRICNAME + " ASC";
             // CurrentRows hides rows removed in memory, and the deleted flag is checked per row
-            // below.
+            // below, with the keyword's link in the links the controller holds: a fabric whose link
+            // is taken away there, or held deleted in the user's database, gets no panel.
             CurrentDataView = new DataView(dataTable, RowFilter, Sort, DataViewRowState.CurrentRows);
+            ModuleItemKeywords oLinks = new ModuleItemKeywords();
+            linksController.InitializeDataTable();
+            string linkFilter = "Convert(" + oLinks.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + CurrentParentID + " and Convert(" + oLinks.FIELD_MODULEITEMKEYWORDMODULEID + ", 'System.Int32') = " + linksController.currentModuleID
+                + " and Convert(" + oLinks.FIELD_MODULEITEMKEYWORDISDELETED + ", 'System.Boolean') = false and Convert(" + oLinks.FIELD_MODULEITEMKEYWORDMODULEITEMID + ", 'System.Int32') = ";
             int linkPanelTop = 0;
             int linkPanelMarginTop = 2; // verticle space between link panels
             int linkPanelLeftRightMargin = 32;
@@ -127,7 +132,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
                     // Only "True" or "False" text converts here; an empty cell throws a
                     // FormatException.
                     bool isDeleted = System.Convert.ToBoolean(dr[oFabrics.FIELD_FABRICISDELETED].ToString());
-                    if (isDeleted == false)
+                    if (isDeleted == false && linksController.currentDataTable.Select(linkFilter + dr[oFabrics.FIELD_FABRICID]).Length > 0)
                     {
                         string fabricImageFileName = "";
                         string fabricEmbeddedImage = "";

@@ -2954,6 +2954,32 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartLeavesOutAShippedFabricWhoseFormTookTheKeywordAway()
+		{
+			run((suite, module, driver) =>
+			{
+				// Meadow Solids Snow's form (a shipped fabric and link) opened from the tree, Solid unticked, File > Save;
+				// View Fabrics By Keyword on Solid. Solid is ticked again and saved before the check, for the other jobs.
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Text == "Meadow Solids Snow");
+				module.availableFabricsPanelView.currentTreeViewView.treeView_DoubleClick(tree, EventArgs.Empty);
+				IChartView record = module.openChartsManager.currentChart;
+				CheckedListBox keywords = record.currentForm.checkedListBoxFabricKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf("Solid"), false);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Solid";
+				Panel snow = chart.currentLinksView.FindPanel(record.currentForm.currentID);
+				record.Activate();
+				Application.DoEvents();
+				keywords.SetItemChecked(keywords.Items.IndexOf("Solid"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Null(snow);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyFabric, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 5, job);
