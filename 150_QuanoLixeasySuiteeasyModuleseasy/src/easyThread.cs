@@ -773,8 +773,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads
 
 		/// <summary>
 		/// A thread deleted from the system tables leaves the open charts (of the given type, or
-		/// all for 999): its rows are deleted from their grids; in an inventory chart only the
-		/// inventory row given goes.
+		/// all for 999): its rows are flagged deleted, as a chart's own Delete Row does, so the
+		/// chart's Save stores the removal, and a grid left past its last row is bound again at it, as
+		/// after its own Delete Row; in an inventory chart only the inventory row given goes.
 		/// </summary>
 		public override bool DeleteThreadInOpenCharts(int charttypeid, int brandid, int threadid, bool isininventory,
 			int inventorythreadid, int inventoryid)
@@ -822,10 +823,18 @@ namespace QuanoLix.easySuite.easyModules.easyThreads
 					DataRow[] rows = dataTable.Select(filter);
 					foreach (DataRow row in rows)
 					{
-						row.Delete();
+						if (dataTable.Columns.Contains(datagridView.COLUMNNAME_ISDELETED))
+						{
+							row[datagridView.COLUMNNAME_ISDELETED] = true;
+						}
+						else
+						{
+							row.Delete();
+						}
 					}
 					if (rows.Length > 0)
 					{
+						datagridView.BindAgainAtLastRowIfPast();
 						datagridView.IsDirty = true;
 						success = true;
 					}

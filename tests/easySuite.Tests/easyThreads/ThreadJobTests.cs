@@ -237,8 +237,9 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Func<string> ids = () => string.Join(",", inventory.CurrentDataView.Cast<DataRowView>().Select(r => r[inventory.COLUMNNAME_THREADID]));
 				string mint = threadsChart.currentDatagridView.CurrentDataView.Cast<DataRowView>().Single(r => r["THREADNAME"].ToString() == "Mira Mint")["THREADID"].ToString();
 				Assert.Equal("5," + mint, ids());
+				rightClick(inventory);
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				// View > My Favorites, Fav M, Add Thread of Mira Mint, not saved.
+				// View > My Favorites, Fav M, Add Thread of Mira Mint; File > Save.
 				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
 				IChartView favoritesChart = module.openChartsManager.currentChartView;
 				favoritesChart.currentInfoPanelView.comboBox.SelectedItem = "Fav M";
@@ -246,9 +247,11 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				IDatagridView favorites = favoritesChart.currentDatagridView;
 				Func<string> favoriteIDs = () => string.Join(",", favorites.CurrentDataView.Cast<DataRowView>().Select(r => r[favorites.COLUMNNAME_THREADID]));
 				Assert.Equal("5," + mint, favoriteIDs());
+				rightClick(favorites);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
 
-				// The Threads table's File > Close, No: Mira Mint leaves the panel, Drawer M, which File > Save then
-				// stores with Cherry only, and Fav M.
+				// The Threads table's File > Close, No: Mira Mint leaves the panel, Drawer M and Fav M, whose File > Save
+				// then leaves their stored rows with Cherry only.
 				rightClick(threadsChart.currentDatagridView);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 				module.fileMenuUtility.menuItemFileClose.PerformClick();
@@ -256,9 +259,12 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.DoesNotContain("Mira Mint", names(panel).Split(','));
 				Assert.Equal("5", ids());
 				Assert.Equal("5", favoriteIDs());
-				rightClick(inventory);
+				inventoryChart.Activate();
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
-				Assert.Equal(new[] { 5 }, new InventoryThreads().LoadByInventory(Convert.ToInt32(inventoryChart.currentInfoPanelView.currentID)).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["INVENTORYTHREADTHREADID"])));
+				favoritesChart.Activate();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { 5 }, new UserInventoryThreads().FindByInventory(Convert.ToInt32(inventoryChart.currentInfoPanelView.currentID)).Select(r => Convert.ToInt32(r["INVENTORYTHREADTHREADID"])));
+				Assert.Equal(new[] { 5 }, new UserFavoriteThreads().FindByFavorite(Convert.ToInt32(favoritesChart.currentInfoPanelView.currentID)).Select(r => Convert.ToInt32(r["FAVORITETHREADTHREADID"])));
 				Assert.Equal(new[] { "Mira Sky" }, new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString()));
 			});
 		}
