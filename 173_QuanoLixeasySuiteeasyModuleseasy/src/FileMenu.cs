@@ -947,7 +947,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                 {
                     //The currentmnode is null if there is no data currently displayed on the tree menu.
                     enableFileImport = true;
-                    // The module has no export: the caller's value is kept.
+                    // The module has no export.
+                    enableFileExport = false;
                 }
             }
 
