@@ -1032,7 +1032,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             bool returnValue = false;
             SystemUserDAO.MyInventoryFabrics myLibraryFabrics = new SystemUserDAO.MyInventoryFabrics();
             DataRow[] dataRows = myLibraryFabrics.FindByMyInventoryList(myInventoryFabricsDataTable, listID, fabricID);
-            if ((dataRows != null) && (dataRows.Length > 0))
+            if ((dataRows != null) && Array.Exists(dataRows, row => !Convert.ToBoolean(row[myLibraryFabrics.FIELD_MYINVENTORYFABRICISDELETED].ToString())))
                 returnValue = true;
 
             myLibraryFabrics = null;
@@ -1302,7 +1302,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             bool returnValue = false;
             SystemUserDAO.MyWishListFabrics myLibraryFabrics = new SystemUserDAO.MyWishListFabrics();
             DataRow[] dataRows = myLibraryFabrics.FindByMyWishListList(myWishlistFabricsDataTable, listID, fabricID);
-            if ((dataRows != null) && (dataRows.Length > 0))
+            if ((dataRows != null) && Array.Exists(dataRows, row => !Convert.ToBoolean(row[myLibraryFabrics.FIELD_MYWISHLISTFABRICISDELETED].ToString())))
                 returnValue = true;
 
             myLibraryFabrics = null;

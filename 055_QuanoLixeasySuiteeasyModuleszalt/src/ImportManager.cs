@@ -1539,7 +1539,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
             DataRow[] currentDataRows = myInventoryProjects.FindByMyInventoryList(myInventoryProjectsDataTable,
                                                                                   listID, projectID);
 
-            if (currentDataRows != null && currentDataRows.Length > 0)
+            if (currentDataRows != null && Array.Exists(currentDataRows, row => !Convert.ToBoolean(row[myInventoryProjects.FIELD_MYINVENTORYPROJECTISDELETED].ToString())))
             {
                 success = true;
             }
@@ -2013,7 +2013,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
             DataRow[] currentDataRows = myWishListProjects.FindByMyWishListList(myWishListProjectsDataTable,
                                                                                 listID, projectID);
 
-            if (currentDataRows != null && currentDataRows.Length > 0)
+            if (currentDataRows != null && Array.Exists(currentDataRows, row => !Convert.ToBoolean(row[myWishListProjects.FIELD_MYWISHLISTPROJECTISDELETED].ToString())))
             {
                 success = true;
             }

@@ -1464,7 +1464,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 
 			MyInventoryQuiltPatterns myInventoryQuiltPatterns = new MyInventoryQuiltPatterns();
 			DataRow[] rows = myInventoryQuiltPatterns.FindByMyInventoryList(myInventoryQuiltPatternsDataTable, listID, quiltPatternID);
-			if (!(rows == null || rows.Length <= 0))
+			if (rows != null && Array.Exists(rows, row => !Convert.ToBoolean(row[myInventoryQuiltPatterns.FIELD_MYINVENTORYQUILTPATTERNISDELETED].ToString())))
 			{		
 				valid = true;
 			}
@@ -1927,7 +1927,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ImportCon
 
 			MyWishListQuiltPatterns myWishListQuiltPatterns = new MyWishListQuiltPatterns();
 			DataRow[] rows = myWishListQuiltPatterns.FindByMyWishListList(myWishListQuiltPatternsDataTable, listID, quiltPatternID);
-			if (!(rows == null || rows.Length <= 0))
+			if (rows != null && Array.Exists(rows, row => !Convert.ToBoolean(row[myWishListQuiltPatterns.FIELD_MYWISHLISTQUILTPATTERNISDELETED].ToString())))
 			{
 				valid = true;
 			}

@@ -1415,6 +1415,44 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			});
 		}
 
+		[Fact]
+		public void FileImportOfAListBringsBackAnEntryDeletedSinceAndDoesNotDoubleOneThatIsInIt()
+		{
+			string[] names = { "Den Star " + unique, "Log Cabyn " + unique };
+			string import = Path.Combine(fixture.Root, "again-" + unique + ".csv");
+			File.WriteAllLines(import, new[] { header() }.Concat(names.Select(name =>
+			{
+				string[] row = Enumerable.Repeat("", 40).ToArray();
+				row[0] = "1"; row[3] = name; row[8] = "Patchwork Press"; row[19] = "Twin"; row[24] = "Chest " + unique; row[26] = "1";
+				return string.Join(",", row);
+			})));
+
+			run((suite, module, driver) =>
+			{
+				Action fileImport = () =>
+				{
+					driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+					driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+					click(module.fileMenuUtility.menuItemFileImport);
+					Assert.Equal(0, driver.Pending);
+				};
+				fileImport();
+				int listID = Convert.ToInt32(new MyInventoryLists().Find(new MyInventoryLists().Load(), "Chest " + unique)["MYINVENTORYLISTID"]);
+				int logCabyn = Convert.ToInt32(new QuiltPatterns().Find(new QuiltPatterns().Load(), names[1])["QUILTPATTERNID"]);
+
+				// Log Cabyn's entry deleted and saved, as the list's Delete and File > Save store it: the import brings it back.
+				MyInventoryQuiltPatterns entries = new MyInventoryQuiltPatterns();
+				DataTable table = entries.Load();
+				entries.Remove(table, listID, logCabyn);
+				entries.Save(table);
+				Assert.Single(liveEntries(listID));
+				fileImport();
+				fileImport();
+				Assert.Equal(2, liveEntries(listID).Length);
+				Assert.Single(liveEntries(listID), e => Convert.ToInt32(e["MYINVENTORYQUILTPATTERNQUILTPATTERNID"]) == logCabyn);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easyQuiltPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 6, job);

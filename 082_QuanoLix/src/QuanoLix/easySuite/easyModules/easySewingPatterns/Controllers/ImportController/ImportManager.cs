@@ -1394,7 +1394,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			MyInventorySewingPatterns myInventorySewingPatterns = new MyInventorySewingPatterns();
 			DataRow[] rows = myInventorySewingPatterns.FindByMyInventoryList(myInventorySewingPatternsDataTable, listID, sewingPatternID);
-			if (!(rows == null || rows.Length <= 0))
+			if (rows != null && Array.Exists(rows, row => !Convert.ToBoolean(row[myInventorySewingPatterns.FIELD_MYINVENTORYSEWINGPATTERNISDELETED].ToString())))
 			{		
 				valid = true;
 			}
@@ -1820,7 +1820,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			MyWishListSewingPatterns myWishListSewingPatterns = new MyWishListSewingPatterns();
 			DataRow[] rows = myWishListSewingPatterns.FindByMyWishListList(myWishListSewingPatternsDataTable, listID, sewingPatternID);
-			if (!(rows == null || rows.Length <= 0))
+			if (rows != null && Array.Exists(rows, row => !Convert.ToBoolean(row[myWishListSewingPatterns.FIELD_MYWISHLISTSEWINGPATTERNISDELETED].ToString())))
 			{
 				valid = true;
 			}
