@@ -88,7 +88,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             // stored since is the one Add finds. Add and Delete here use currentDataTable
             // directly, so this must run before them.
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemCategoryItems.Load(), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemCategoryItems.Load(), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID, moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEID,
+                moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID, moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED);
             moduleItemCategoryItems = null;
         }  // InitializeDataTable
 
@@ -135,6 +136,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             // InitializeDataTable (or from the first Add). The links saved are accepted, as the DAO
             // leaves that to its caller, so a later Save does not send them again. Each link added
             // here takes its id now, past one a fabric's form stored since the Add.
+            InitializeDataTable();
             foreach (DataRow dataRow in currentDataTable.Select("", "", DataViewRowState.Added))
                 dataRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID] = moduleItemCategoryItems.GetNextID();
             isSuccessful = moduleItemCategoryItems.Save(currentDataTable);

@@ -88,7 +88,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             // form stored since is the one Add finds. Add and Delete here use currentDataTable
             // directly, so this must run before them.
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
-            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID, moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEID,
+                moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEITEMID, moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID, moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED);
             moduleItemKeywords = null;
         }  // InitializeDataTable
 
@@ -136,6 +137,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             // InitializeDataTable. The links saved are accepted, as the DAO leaves that to its
             // caller, so a later Save does not send them again. Each link added here takes its id
             // now, past one a fabric's form stored since the Add.
+            InitializeDataTable();
             foreach (DataRow dataRow in currentDataTable.Select("", "", DataViewRowState.Added))
                 dataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDID] = moduleItemKeywords.GetNextID();
             isSuccessful = moduleItemKeywords.Save(currentDataTable);

@@ -73,7 +73,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
         public override void InitializeDataTable()
         {
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemCategoryItems.LoadByModule(currentModuleID), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemCategoryItems.LoadByModule(currentModuleID), moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMID, moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEID,
+                moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID, moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMISDELETED);
             moduleItemCategoryItems = null;
         }
 
@@ -140,6 +141,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
             // Saves this controller's own link table, not the table passed in. The links saved are accepted, as
             // the DAO leaves that to its caller, so a later Save does not send them again.
+            InitializeDataTable();
             wasSaved = moduleItemCategoryItems.Save(currentDataTable);
             currentDataTable.AcceptChanges();
             moduleItemCategoryItems = null;

@@ -56,7 +56,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
         public override void InitializeDataTable()
             {
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
-            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleItemKeywords.Load(), moduleItemKeywords.FIELD_MODULEITEMKEYWORDID, moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEID,
+                moduleItemKeywords.FIELD_MODULEITEMKEYWORDMODULEITEMID, moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID, moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED);
             moduleItemKeywords = null;
             }
         public override void EnableMenuItems_File()
@@ -95,6 +96,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             bool save = false;
             ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
 
+            InitializeDataTable();
             save = moduleItemKeywords.Save(currentDataTable);
             // The links saved are accepted, as the DAO leaves that to its caller, so a later Save
             // does not send them again and the links are read anew.

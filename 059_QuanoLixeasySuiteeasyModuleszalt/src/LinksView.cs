@@ -263,6 +263,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
             {
                 retVal = this.linksController.Save(this.dataTable);
             }
+            // The tiles are read as stored, so the tile of an Add that gave way to the link a project's form
+            // stored since names that link, and the chart's Delete takes it away.
+            if (retVal)
+            {
+                this.dataTable = null;
+                this.Reload();
+            }
             return retVal;
         }
     #endregion Save

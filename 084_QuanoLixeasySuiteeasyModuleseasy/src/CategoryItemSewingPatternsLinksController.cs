@@ -58,7 +58,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 		public override void InitializeDataTable()
 		{
 			ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
-			currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID);
+			currentDataTable = DALManager.TakeInStoredRows(currentDataTable, moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID, moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMMODULEID,
+				moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID, moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMISDELETED);
 			moduleitemcategoryitems = null;
 		}
 
@@ -94,6 +95,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 		{
 			bool savedsuccessfully = false;
 
+			InitializeDataTable();
 			ModuleItemCategoryItems moduleitemcategoryitems = new ModuleItemCategoryItems();
 			savedsuccessfully = moduleitemcategoryitems.Save(currentDataTable);
 			moduleitemcategoryitems = null;

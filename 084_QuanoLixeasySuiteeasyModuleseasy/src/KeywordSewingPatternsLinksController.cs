@@ -79,7 +79,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         public override void InitializeDataTable()
         {
             ModuleItemKeywords keywordsewingpatterns = new ModuleItemKeywords();
-            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, keywordsewingpatterns.Load(), keywordsewingpatterns.FIELD_MODULEITEMKEYWORDID);
+            currentDataTable = DALManager.TakeInStoredRows(currentDataTable, keywordsewingpatterns.Load(), keywordsewingpatterns.FIELD_MODULEITEMKEYWORDID, keywordsewingpatterns.FIELD_MODULEITEMKEYWORDMODULEID,
+                keywordsewingpatterns.FIELD_MODULEITEMKEYWORDMODULEITEMID, keywordsewingpatterns.FIELD_MODULEITEMKEYWORDKEYWORDID, keywordsewingpatterns.FIELD_MODULEITEMKEYWORDISDELETED);
 
             keywordsewingpatterns = null;
         }
@@ -117,6 +118,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
             ModuleItemKeywords keywordsewingpatterns = new ModuleItemKeywords();
 
             // Save table using Data Source object
+            InitializeDataTable();
             ereturn = keywordsewingpatterns.Save(currentDataTable);
 
             keywordsewingpatterns = null;

@@ -626,9 +626,11 @@ namespace QuanoLix.easySuite.DALController
 		/// <summary>
 		/// Takes stored rows into a table a chart holds: while it holds no unsaved change the stored table
 		/// replaces it; otherwise a row stored since (by an item's form) joins it and a row not changed here
-		/// takes its stored values, the rows changed here keeping their change. Returns the table to hold.
+		/// takes its stored values, the rows changed here keeping their change; a row added here that agrees in
+		/// every one of linkFields with a row stored since (under another id or its own) gives way to it, so a
+		/// link stays stored once. Returns the table to hold.
 		/// </summary>
-		public static DataTable TakeInStoredRows(DataTable currentTable, DataTable storedTable, string idField)
+		public static DataTable TakeInStoredRows(DataTable currentTable, DataTable storedTable, string idField, params string[] linkFields)
 		{
 			if (currentTable == null || currentTable.GetChanges() == null)
 			{
@@ -642,8 +644,12 @@ namespace QuanoLix.easySuite.DALController
 			foreach (DataRow storedRow in storedTable.Rows)
 			{
 				DataRow row;
-				if (!rows.TryGetValue(storedRow[idField].ToString(), out row))
+				if (!rows.TryGetValue(storedRow[idField].ToString(), out row) || row.RowState == DataRowState.Added)
 				{
+					foreach (DataRow addedRow in currentTable.Select("", "", DataViewRowState.Added))
+					{
+						if (linkFields.Length > 0 && Array.TrueForAll(linkFields, field => addedRow[field].ToString() == storedRow[field].ToString())) addedRow.Delete();
+					}
 					currentTable.ImportRow(storedRow);
 				}
 				else if (row.RowState == DataRowState.Unchanged)

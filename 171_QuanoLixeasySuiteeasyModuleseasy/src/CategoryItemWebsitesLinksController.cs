@@ -72,7 +72,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         {
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
                 new SystemUserDAO.ModuleItemCategoryItems();
-            this.currentDataTable = DALManager.TakeInStoredRows(this.currentDataTable, moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID);
+            this.currentDataTable = DALManager.TakeInStoredRows(this.currentDataTable, moduleitemcategoryitems.Load(), moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMID, moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMMODULEID,
+                moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMMODULEITEMID, moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID, moduleitemcategoryitems.FIELD_MODULEITEMCATEGORYITEMISDELETED);
 
             moduleitemcategoryitems = null;
         }
@@ -171,6 +172,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemCategoryItems moduleitemcategoryitems =
                 new SystemUserDAO.ModuleItemCategoryItems();
+            this.InitializeDataTable();
             saved = moduleitemcategoryitems.Save(this.currentDataTable);
             this.currentDataTable.AcceptChanges();
 

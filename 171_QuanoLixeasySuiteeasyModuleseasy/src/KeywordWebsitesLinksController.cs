@@ -68,7 +68,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
         {
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemKeywords moduleitemkeywords =
                 new SystemUserDAO.ModuleItemKeywords();
-            this.currentDataTable = DALManager.TakeInStoredRows(this.currentDataTable, moduleitemkeywords.Load(), moduleitemkeywords.FIELD_MODULEITEMKEYWORDID);
+            this.currentDataTable = DALManager.TakeInStoredRows(this.currentDataTable, moduleitemkeywords.Load(), moduleitemkeywords.FIELD_MODULEITEMKEYWORDID, moduleitemkeywords.FIELD_MODULEITEMKEYWORDMODULEID,
+                moduleitemkeywords.FIELD_MODULEITEMKEYWORDMODULEITEMID, moduleitemkeywords.FIELD_MODULEITEMKEYWORDKEYWORDID, moduleitemkeywords.FIELD_MODULEITEMKEYWORDISDELETED);
 
             moduleitemkeywords = null;
         }
@@ -158,6 +159,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
             QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleItemKeywords moduleitemkeywords =
                 new SystemUserDAO.ModuleItemKeywords();
+            this.InitializeDataTable();
             saved = moduleitemkeywords.Save(this.currentDataTable);
             this.currentDataTable.AcceptChanges();
 

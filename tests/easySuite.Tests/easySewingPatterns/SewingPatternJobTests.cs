@@ -2437,5 +2437,39 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void ThePatternsFormFilingItWhereTheCategoryChartHoldsItsUnsavedAddLeavesOneLinkThatTheChartsDeleteTakesAway()
+		{
+			run((suite, module, driver) =>
+			{
+				// Gown filed in Dresses by its form; View SewingPatterns By Category on Tops, the Add of Gown, unsaved.
+				IChartView gown = savedPattern(module, "Gown " + unique, "Dresses");
+				((ViewMenu)module.viewMenuUtility).menuItemViewSewingPatternsByCategory.PerformClick();
+				IChartView byCategory = module.openChartsManager.currentChart;
+				byCategory.currentInfoPanelView.comboBox.SelectedItem = "Tops";
+				driver.On<CategoryItemSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Gown " + unique; DialogDriver.Press(v, "OK"); });
+				byCategory.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Func<int> topsLinks = () => new ModuleItemCategoryItems().LoadByModuleItem(19, gown.currentForm.currentID)
+					.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 1903 AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+
+				// Gown's form ticks Tops, File > Save; the chart's File > Save: one live link.
+				bringForward(gown);
+				CheckedListBox categories = gown.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Tops"), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				bringForward(byCategory);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(1, topsLinks());
+
+				// The chart's Delete of Gown's tile, Yes, File > Save: none.
+				byCategory.currentLinksView.SetCurrentPanel(byCategory.currentLinksView.FindPanel("Gown " + unique));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				byCategory.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, topsLinks());
+			});
+		}
+
 	}
 }
