@@ -2471,5 +2471,39 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void TheKeywordChartsUnsavedAddOfAPatternLeavesTheOtherKeywordItsFormGaveItMeanwhile()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Silk " + unique) && keywords.Add(keywordTable, 19, "Wool " + unique) && keywords.Save(keywordTable));
+			DataTable stored = new Keywords().LoadByModule(19);
+			Func<string, int> keywordID = name => Convert.ToInt32(stored.Select("KEYWORDNAME = '" + name + " " + unique + "'").Single()["KEYWORDID"]);
+
+			run((suite, module, driver) =>
+			{
+				// Gown given Silk by its form; View SewingPatterns By Keyword on Silk, the Add of Cape, unsaved.
+				IChartView gown = savedPattern(module, "Gown " + unique, "Dresses");
+				gown.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(gown.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Silk " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				IChartView cape = savedPattern(module, "Cape " + unique, "Dresses");
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Silk " + unique;
+				driver.On<KeywordSewingPatternAddEditItemView>(v => { v.listBoxSewingPatterns.SelectedItem = "Cape " + unique; DialogDriver.Press(v, "OK"); });
+				byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+
+				// Cape's form ticks Wool, File > Save; the chart's File > Save: Cape is on Silk and on Wool.
+				bringForward(cape);
+				cape.currentForm.checkedListBoxSewingPatternKeywords.SetItemChecked(cape.currentForm.checkedListBoxSewingPatternKeywords.Items.IndexOf("Wool " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				bringForward(byKeyword);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataTable links = new ModuleItemKeywords().LoadByModuleItem(19, cape.currentForm.currentID);
+				Assert.Equal("1,1", string.Join(",", new[] { "Silk", "Wool" }.Select(k => links.Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID(k) + " AND MODULEITEMKEYWORDISDELETED = false").Length)));
+			});
+		}
+
 	}
 }

@@ -39,7 +39,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         public readonly string MODULEITEMKEYWORDMODULEID_PARAMETERNAME = "@ModuleItemKeywordModuleID";
         public readonly string MODULEITEMKEYWORDMODULEITEMID_PARAMETERNAME = "@ModuleItemKeywordModuleItemID";
 
-        private int nextID = 0;
+        private static int nextID = 0;
 
         public ModuleItemKeywords()
         {
@@ -363,7 +363,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         #endregion
 
         /// <summary>
-        /// The next id, above both the working table's highest id and the user database's.
+        /// The next id, above both the working table's highest id and the user database's, and above
+        /// every id handed out before, so links not yet saved keep ids of their own.
         /// </summary>
         public int GetNextID()
         {
