@@ -353,7 +353,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
             currentColumnIndex = unfoundColumnIndex;
 
             bool datagridIsAlive = true;
-            if (datagridIsAlive == true)
+            // An empty Find what finds nothing: matching every cell, it took the search into the check-box columns,
+            // where the next Find Next ended the program.
+            if (datagridIsAlive == true && currentSearchText != "")
             {
                 if(searchUp == true)
                 {
@@ -831,8 +833,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                     if (dataRow != null)
                     {
                         string text = "";
-                        // An empty Find what matches every cell and replaces nothing: string.Replace ended the program.
-                        if (currentColumnIndex != unfoundColumnIndex && currentSearchText != "")
+                        if (currentColumnIndex != unfoundColumnIndex)
                         {
                             if (currentColumnIndex < dataRow.Table.Columns.Count)
                             {

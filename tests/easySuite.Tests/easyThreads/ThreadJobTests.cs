@@ -157,12 +157,13 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
-		public void ReplaceWithAnEmptyFindWhatInTheThreadsTableChangesNoNameAndTheProgramGoesOn()
+		public void ReplaceAndReplaceAllWithAnEmptyFindWhatInTheThreadsTableChangeNoNameAndTheProgramGoesOn()
 		{
 			brandOfThreads("Zz Nilo 8", "Nilo Sky");
 			run((suite, module, driver) =>
 			{
-				// Tools > System Tables > Threads, Zz Nilo 8; Edit > Replace, Find what left empty, Replace with X: Replace, Close.
+				// Tools > System Tables > Threads, Zz Nilo 8; Edit > Replace, Find what left empty, Replace with X: Replace,
+				// Replace All, their messages' OK, Close.
 				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
 				IChartView chart = module.openChartsManager.currentChartView;
 				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Nilo 8";
@@ -170,10 +171,16 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				{
 					StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).Last().Text = "X";
 					DialogDriver.Press(f, "Replace");
-					DialogDriver.Press(f, "Close");
+					DialogDriver.Press(f, "Replace All");
 				});
+				string replaced = null;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<Form>(f => { replaced = JobsTests.MessageText(f); DialogDriver.Press(f, "OK"); }, DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
 				module.editMenuUtility.menuItemEditReplace.PerformClick();
 				Assert.Equal(0, driver.Pending);
+				Assert.Equal("0 occurrence(s) replaced.", replaced);
 				Assert.Equal("Nilo Sky", names(chart.currentDatagridView));
 			});
 		}
