@@ -173,6 +173,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.FindRepla
 
         private bool replaceInRow(IDatagridView grid, DataRow dataRow, string searchText, string replaceText, bool matchCase)
         {
+            // A cell left open is ended in its own row first: ended later, it wrote its old text back over the replacement.
+            grid.EndEdit(grid.dgTableStyle.GridColumnStyles[grid.CurrentCell.ColumnNumber], grid.CurrentRowIndex, false);
             int columnIndex = findColumn(grid, dataRow, searchText, matchCase);
             if (columnIndex < 0)
             {

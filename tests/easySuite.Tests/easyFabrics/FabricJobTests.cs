@@ -2985,6 +2985,45 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			ModuleJobs.Run(fixture, 5, job);
 		}
 
-
+		[Fact]
+		public void ReplaceInTheFabricsTableOfANameLeftOpenInItsCellKeepsTheReplacementThatSaveStores()
+		{
+			// A line of two fabrics, the first misspelt Crimzon.
+			Lines lines = new Lines();
+			DataTable lineTable = lines.Load();
+			Assert.True(lines.Add(lineTable, 501, "Open " + unique, "", 0) && lines.Save(lineTable));
+			int lineID = Convert.ToInt32(lineTable.Select("LINENAME = 'Open " + unique + "'").Single()["LINEID"]);
+			Fabrics fabrics = new Fabrics();
+			DataTable table = fabrics.LoadByLine(lineID);
+			Assert.True(fabrics.Add(table, lineID, "Crimzon " + unique, "", "", 0, 0, "", ""));
+			Assert.True(fabrics.Add(table, lineID, "Navy " + unique, "", "", 0, 0, "", ""));
+			Assert.True(fabrics.Save(table));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Fabrics, the line; a click into the text of Crimzon's Name cell; Edit > Replace, Crimzon
+				// by Crimson: Replace, its message's OK, Close; a click on the other row; File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Open " + unique;
+				DataGrid grid = (DataGrid)module.openChartsManager.currentChart.currentGrid;
+				DataGridColumnStyle name = grid.TableStyles[0].GridColumnStyles["FABRICNAME"];
+				grid.CurrentCell = new DataGridCell(0, grid.TableStyles[0].GridColumnStyles.IndexOf(name));
+				grid.BeginEdit(name, 0);
+				grid.Controls.OfType<DataGridTextBox>().Single(box => box.Visible).IsInEditOrNavigateMode = false;
+				driver.On<FindReplaceForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
+					boxes[0].Text = "Crimzon";
+					boxes[1].Text = "Crimson";
+					DialogDriver.Press(f, "Replace");
+				});
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				module.editMenuUtility.menuItemEditReplace.PerformClick();
+				grid.CurrentCell = new DataGridCell(1, 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Crimson " + unique + ",Navy " + unique, string.Join(",", new Fabrics().LoadByLine(lineID).Rows.Cast<DataRow>().Select(r => r["FABRICNAME"].ToString())));
+			});
+		}
 	}
 }

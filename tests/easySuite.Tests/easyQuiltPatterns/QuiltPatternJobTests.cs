@@ -14,6 +14,7 @@ using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.BackupRecoveryView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.FindReplaceView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ImportWizard;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.MoveRowView;
 using QuanoLix.easySuite.Tests.Database;
@@ -1539,6 +1540,37 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				+ "QUILTSIZEPARENTDESCRIPTION,QUILTSIZEPARENTIMAGEFILENAME,QUILTSIZEPARENTEMBEDDEDIMAGE,QUILTSIZEPARENTPARENTNAME,MYINVENTORYLISTNAME,MYINVENTORYLISTNOTES,"
 				+ "MYINVENTORYLISTSORT,MYINVENTORYLISTIMAGEFILENAME,MYINVENTORYLISTEMBEDDEDIMAGE,KEYWORDNAME,CATEGORYITEMNAME,CATEGORYITEMDESCRIPTION,"
 				+ "CATEGORYITEMIMAGEFILENAME,CATEGORYITEMEMBEDDEDIMAGE,CATEGORYITEMLINK,CATEGORYITEMPARENTNAME,";
+		}
+
+		[Fact]
+		public void ReplaceInTheQuiltPatternsTableOfANameLeftOpenInItsCellKeepsTheReplacementThatSaveStores()
+		{
+			run((suite, module, driver) =>
+			{
+				// Zz Nyne saved by its form; the QuiltPatterns table, a click into its Name cell; Edit > Replace, Nyne by Nine:
+				// Replace, its message's OK, Close; a click on another row; File > Save.
+				int id = newPattern(module, "Zz Nyne " + unique).currentForm.currentID;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				int row = grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Zz Nyne " + unique);
+				DataGridColumnStyle name = grid.dgTableStyle.GridColumnStyles["QUILTPATTERNNAME"];
+				((DataGrid)grid).CurrentCell = new DataGridCell(row, grid.dgTableStyle.GridColumnStyles.IndexOf(name));
+				((DataGrid)grid).BeginEdit(name, row);
+				driver.On<FindReplaceForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
+					boxes[0].Text = "Nyne";
+					boxes[1].Text = "Nine";
+					DialogDriver.Press(f, "Replace");
+				});
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				click(module.editMenuUtility.menuItemEditReplace);
+				((DataGrid)grid).CurrentCell = new DataGridCell(row == 0 ? 1 : 0, 1);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Zz Nine " + unique, new QuiltPatterns().Find(id)["QUILTPATTERNNAME"].ToString());
+			});
 		}
 	}
 }
