@@ -435,7 +435,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                                 for (int columnIndex = columnBegin; columnIndex >= 0; columnIndex--)
                                 {
                                     string text = Convert.ToString(dataView[rowIndex][columnIndex]);
-                                    bool columnFound = containsText(currentSearchText, text, matchWholeWord, matchCase);
+                                    // A check-box column holds no text to find or replace.
+                                    bool columnFound = dataView.Table.Columns[columnIndex].DataType != typeof(bool) && containsText(currentSearchText, text, matchWholeWord, matchCase);
                                     if (columnFound == true)
                                     {
                                         currentRowIndex = rowIndex;
@@ -497,7 +498,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                                     {
                                         string text = Convert.ToString(dataView[rowIndex][columnIndex]);
 
-                                        bool columnFound = containsText(currentSearchText, text, matchWholeWord, matchCase);
+                                        // A check-box column holds no text to find or replace.
+                                        bool columnFound = dataView.Table.Columns[columnIndex].DataType != typeof(bool) && containsText(currentSearchText, text, matchWholeWord, matchCase);
                                         if (columnFound == true)
                                         {
                                             currentRowIndex = rowIndex;

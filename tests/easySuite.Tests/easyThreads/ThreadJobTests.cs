@@ -157,7 +157,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
-		public void ReplaceAndReplaceAllWithAnEmptyFindWhatInTheThreadsTableChangeNoNameAndTheProgramGoesOn()
+		public void ReplaceAndReplaceAllWithAnEmptyFindWhatOrTextOfACheckBoxInTheThreadsTableChangeNoNameAndTheProgramGoesOn()
 		{
 			brandOfThreads("Zz Nilo 8", "Nilo Sky");
 			run((suite, module, driver) =>
@@ -177,10 +177,20 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
 				driver.On<Form>(f => { replaced = JobsTests.MessageText(f); DialogDriver.Press(f, "OK"); }, DialogDriver.IsMessage);
+				// Then Find what "als", which the check-box columns' False holds: Replace All.
+				driver.On<FindReplaceForm>(f =>
+				{
+					StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).First().Text = "als";
+					DialogDriver.Press(f, "Replace All");
+				}, f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				string replacedAls = null;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<Form>(f => { replacedAls = JobsTests.MessageText(f); DialogDriver.Press(f, "OK"); }, DialogDriver.IsMessage);
 				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
 				module.editMenuUtility.menuItemEditReplace.PerformClick();
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("0 occurrence(s) replaced.", replaced);
+				Assert.Equal("0 occurrence(s) replaced.", replacedAls);
 				Assert.Equal("Nilo Sky", names(chart.currentDatagridView));
 			});
 		}
