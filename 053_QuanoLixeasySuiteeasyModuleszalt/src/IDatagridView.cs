@@ -877,6 +877,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 		public virtual bool Save()
 		{
 			bool saved = true;
+			// A cell still being typed in and the row's edit are ended first, as easySewingPatterns'
+			// Save ends them: the typed text stays in the grid's text box until then, and the row went without it.
+			// A grid laying out no rows (Mono's, for rows a filter brought into a view that showed none) has no
+			// cell to end, and its EndEdit throws.
+			if (this.DataSource != null && this.VisibleRowCount > 0)
+			{
+				this.EndEdit(this.dgTableStyle.GridColumnStyles[this.CurrentCell.ColumnNumber], this.CurrentRowIndex, false);
+				this.ListManager.EndCurrentEdit();
+			}
 			if (this.datagridController != null)
 			{
 				this.datagridController.dataTable = this.dataTable;

@@ -1160,6 +1160,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 		public virtual bool Save()
 		{
 			bool isSaved = true;
+			// A cell still being typed in and the row's edit are ended first, as DeleteRows ends them: the typed
+			// text stays in the grid's text box until then, and the row went without it.
+			// A grid laying out no rows (Mono's, for rows a filter brought into a view that showed none) has no
+			// cell to end, and its EndEdit throws.
+			if(DataSource != null && VisibleRowCount > 0)
+			{
+				EndEdit(dgTableStyle.GridColumnStyles[CurrentCell.ColumnNumber], CurrentRowIndex, false);
+				ListManager.EndCurrentEdit();
+			}
 			if(datagridController != null)
 			{
 				datagridController.dataTable = dataTable;

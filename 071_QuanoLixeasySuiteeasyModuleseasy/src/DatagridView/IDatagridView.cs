@@ -190,6 +190,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
         /// </summary>
         public override bool Save()
         {
+            // A cell still being typed in and the row's edit are ended first, as easyThreads' Save ends them:
+            // the typed text stays in the grid's text box until then, and the row went without it.
+            // A grid laying out no rows (Mono's, for rows a filter brought into a view that showed none) has no
+            // cell to end, and its EndEdit throws.
+            if (this.VisibleRowCount > 0)
+            {
+                EndCellEditInItsRow();
+            }
             // A row added and marked deleted again before any save was never stored; the data
             // classes add rows without their deleted flag, so it goes here rather than be stored
             // as a live row.

@@ -354,7 +354,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(rows + 1, chart.currentGrid.CurrentDataView.Count);
 				DataRowView added = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added);
-				added["RATINGNAME"] = "Superb " + unique;
+				// The name is typed in the new row's name cell, which the Add leaves in its edit.
+				((DataGrid)chart.currentGrid).Controls.OfType<TextBox>().Single(box => box.Visible).Text = "Superb " + unique;
 				added["RATINGVALUE"] = "6";
 				added.EndEdit();
 				module.fileMenuUtility.menuItemFileSave.PerformClick();
@@ -374,7 +375,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 					Assert.Equal(rows + 1, chart.currentGrid.CurrentDataView.Count);
 					DataRowView row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added);
-					row[table.Value] = "Vintage " + unique;
+					((DataGrid)chart.currentGrid).Controls.OfType<TextBox>().Single(box => box.Visible).Text = "Vintage " + unique;
 					row.EndEdit();
 					module.fileMenuUtility.menuItemFileSave.PerformClick();
 				}
@@ -2502,6 +2503,20 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal(0, driver.Pending);
 				DataTable links = new ModuleItemKeywords().LoadByModuleItem(19, cape.currentForm.currentID);
 				Assert.Equal("1,1", string.Join(",", new[] { "Silk", "Wool" }.Select(k => links.Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID(k) + " AND MODULEITEMKEYWORDISDELETED = false").Length)));
+			});
+		}
+
+		[Fact]
+		public void FileSaveOfTheKeywordsTableStoresTheNameTypedInTheNewRowsCellStillInItsEdit()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Keywords, the panel's Add, Silk typed in the new row's name cell, left in its edit; File > Save.
+				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords);
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				((DataGrid)chart.currentGrid).Controls.OfType<TextBox>().Single(box => box.Visible).Text = "Silk " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Single(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Silk " + unique + "'"));
 			});
 		}
 
