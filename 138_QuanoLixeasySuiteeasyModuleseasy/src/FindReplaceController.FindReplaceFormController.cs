@@ -353,8 +353,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
             currentColumnIndex = unfoundColumnIndex;
 
             bool datagridIsAlive = true;
-            // An empty Find what finds nothing: matching every cell, it took the search into the check-box columns,
-            // where the next Find Next ended the program.
+            // An empty Find what finds nothing: it matches every cell, and string.Replace of it ends the program.
             if (datagridIsAlive == true && currentSearchText != "")
             {
                 if(searchUp == true)

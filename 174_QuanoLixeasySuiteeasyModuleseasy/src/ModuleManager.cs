@@ -1132,7 +1132,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 			bool menuItemEditPaste = true;
 			bool menuItemEditPasteSpecial = true;
 			bool menuItemEditSeparator2 = true;
-			// Clear and Move Threads are off in every state this method sets.
+			// Clear is off in every state this method sets.
 			bool menuItemEditClear = false;
 			bool menuItemEditSelectAll = true;
 			bool menuItemEditSeparator3 = true;
@@ -1140,8 +1140,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 			bool menuItemEditFind = false;
 			bool menuItemEditReplace = false;
 			bool menuItemEditGoTo = false;
-			bool menuItemEditReorderColorStops = true;
-			bool menuItemEditMoveThreads = false;
 
 			if(openChartsManager != null)
 			{
@@ -1156,19 +1154,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 					menuItemEditClear = false;
 					menuItemEditSelectAll = false;
 					menuItemEditSeparator3 = false;
-					menuItemEditFind = false;
-					menuItemEditReplace = false;
-					menuItemEditGoTo = false;
-					menuItemEditReorderColorStops = false;
-					menuItemEditMoveThreads = false;
-				}
-				else
-				{
-					// Reordering rows does not apply to a website form.
-					if(openChartsManager.currentChart.CurrentChartType == IChartView.ChartTypes.WebsiteChart)
-					{     
-						menuItemEditReorderColorStops = false;
-					}
 				}
 			}
 
