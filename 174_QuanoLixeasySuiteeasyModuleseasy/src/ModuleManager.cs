@@ -1132,9 +1132,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 			bool menuItemEditPaste = true;
 			bool menuItemEditPasteSpecial = true;
 			bool menuItemEditSeparator2 = true;
-			// Clear is off in every state this method sets.
+			// Clear and Select All are off in every state this method sets: their handlers in
+			// IEditMenu are empty.
 			bool menuItemEditClear = false;
-			bool menuItemEditSelectAll = true;
+			bool menuItemEditSelectAll = false;
 			bool menuItemEditSeparator3 = true;
 			// The module has no Find, Replace or Go To of its own.
 			bool menuItemEditFind = false;

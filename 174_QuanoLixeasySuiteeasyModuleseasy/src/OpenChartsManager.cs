@@ -1193,21 +1193,24 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsCont
 				{
 					if(this.currentModule.editMenuUtility != null)
 					{
+						// In IEditMenu's order: Undo and Redo keep the state the undo/redo handler gave
+						// them; Clear, Select All, Find, Replace and Go To stay off, as their handlers in
+						// IEditMenu are empty.
 						this.currentModule.editMenuUtility.EnableMenuItems(
-							enableAddMenuItem,
-							enableEditMenuItem,
-							enableCopyMenuItem,
-							enableDeleteMenuItem,
-							enableSelectAllMenuItem,
-							enableDeselectAllMenuItem,
-							enablePasteSpecialMenuItem,
-							enableSelectInvertMenuItem,
-							enablePasteMenuItem,
+							this.currentModule.editMenuUtility.menuItemEditUndo.Enabled,
+							this.currentModule.editMenuUtility.menuItemEditRedo.Enabled,
+							currentChart != null,
 							enableCutMenuItem,
-							enableUndoMenuItem,
-							enableRedoMenuItem,
-							enableFindReplaceMenuItem,
-							enableReverseSortMenuItem);
+							enableCopyMenuItem,
+							enablePasteMenuItem,
+							enablePasteSpecialMenuItem,
+							currentChart != null,
+							false,
+							false,
+							currentChart != null,
+							false,
+							false,
+							false);
 					}
 				}
 			}
