@@ -1680,6 +1680,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			if (dataGridTextBoxColumn != null)
 			{
 				dataGridTextBoxColumn.TextBox.TextAlign	= horizontalAlignment;
+				dataGridTextBoxColumn.TextBox.TextChanged	+= new EventHandler(dataGridTextBox_TextChanged);
 				if (this.datagridController != null)
 				{
 					if (isReadOnly)
@@ -2794,6 +2795,22 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 				 e.Column.ColumnName != COLUMNNAME_DISPLAYNAME)
 			{
 				SetStatusBar();
+			}
+		}
+
+		/// <summary>
+		/// Text typed into a cell marks the grid changed, as easyThreads' column marks a cell a typed key
+		/// opens, so File > Save, Save All and Close store it, the cell's edit ended or still open (the
+		/// table handlers above sit on the table made before Load, and mark nothing). The cell's own value,
+		/// put into the hidden box as its edit begins, changes nothing.
+		/// </summary>
+		private void dataGridTextBox_TextChanged(object sender, EventArgs e)
+		{
+			TextBox textBox = (TextBox)sender;
+			if (textBox.Visible && textBox.Text != this[this.CurrentCell].ToString())
+			{
+				this.IsDirty = true;
+				this.EnableMenuItems();
 			}
 		}
 

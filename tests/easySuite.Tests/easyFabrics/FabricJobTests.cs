@@ -3025,5 +3025,39 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal("Crimson " + unique + ",Navy " + unique, string.Join(",", new Fabrics().LoadByLine(lineID).Rows.Cast<DataRow>().Select(r => r["FABRICNAME"].ToString())));
 			});
 		}
+			[Fact]
+		public void ANameTypedOverAStoredKeywordOrMakerIsStoredBySaveAllOrCloseYesItsCellLeftOrStillOpen()
+		{
+			run((suite, module, driver) =>
+			{
+				// The table opened, the panel's Add, File > Save; the Name cell of the row clicked, " Co" typed.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				Func<MenuItem, IChartView> typeOverTheRowAdded = item =>
+				{
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					GridColumnStylesCollection columns = chart.currentGrid.TableStyles[0].GridColumnStyles;
+					int row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r[chart.currentGrid.COLUMNNAME_NAME].ToString().EndsWith(unique));
+					chart.currentGrid.CurrentCell = new DataGridCell(row, columns.IndexOf(columns[chart.currentGrid.COLUMNNAME_NAME]));
+					((DataGrid)chart.currentGrid).Controls.OfType<TextBox>().Single(box => box.Visible).Text += " Co";
+					return chart;
+				};
+				// Keywords: Tartan, a click on the other row, File > Save All.
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = "Tartan " + unique; DialogDriver.Press(v, "OK"); });
+				IChartView keywords = typeOverTheRowAdded(tools.menuItemToolsSystemTablesKeywords);
+				keywords.currentGrid.CurrentCell = new DataGridCell(keywords.currentGrid.CurrentRowIndex == 0 ? 1 : 0, 1);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Single(new Keywords().LoadByModule(5).Select("KEYWORDNAME = 'Tartan " + unique + " Co'"));
+				// Manufacturers: Heron, its cell still open; File > Close asks, Yes.
+				driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = "Heron " + unique; DialogDriver.Press(v, "OK"); });
+				typeOverTheRowAdded(tools.menuItemToolsSystemTablesManufacturers);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Single(new Manufacturers().LoadByModule(5).Select("MANUFACTURERNAME = 'Heron " + unique + " Co'"));
+			});
+		}
 	}
 }
