@@ -360,6 +360,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 				else
 				{
 					columnStyle = new DataGridTextBoxColumn();
+					((DataGridTextBoxColumn)columnStyle).TextBox.TextChanged += new EventHandler(dataGridTextBox_TextChanged);
 				}
 				columnStyle.MappingName = columnName;
 				columnStyle.HeaderText = caption;
@@ -576,6 +577,22 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 		{
 			this.IsDirty = true;
 			this.EnableMenuItems();
+		}
+
+		/// <summary>
+		/// Text typed into a cell marks the grid changed while the cell is still open, as easyThreads'
+		/// column marks a cell a typed key opens: the edit reaches the table only when it ends, and
+		/// Save, Save All and Close end it only once they see the grid changed. The cell's own value,
+		/// put into the hidden box as its edit begins, changes nothing.
+		/// </summary>
+		private void dataGridTextBox_TextChanged(object sender, EventArgs e)
+		{
+			TextBox textBox = (TextBox)sender;
+			if (textBox.Visible && textBox.Text != this[this.CurrentCell].ToString())
+			{
+				this.IsDirty = true;
+				this.EnableMenuItems();
+			}
 		}
 
 		private void dataGrid_MouseUp(object sender, MouseEventArgs e)

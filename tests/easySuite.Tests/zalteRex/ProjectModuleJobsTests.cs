@@ -2178,6 +2178,34 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			ModuleJobs.Run(fixture, 3, job);
 		}
 
+		[Fact]
+		public void ANameTypedOverAStoredKeywordItsCellStillOpenLightsFileSaveAndIsStoredBySaveAllOrCloseYes()
+		{
+			run((suite, module, driver) =>
+			{
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Brass " + unique) && keywords.Add(keywordTable, 3, "Wool " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				Action<string, string> typeOver = (name, typed) =>
+				{
+					grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name + " " + unique), 1);
+					grid.Controls.OfType<TextBox>().Single(box => box.Visible).Text = typed + " " + unique;
+				};
 
+				// Brass's Name cell clicked, Bronze typed, the cell left open: File > Save is lit; File > Save All.
+				typeOver("Brass", "Bronze");
+				Assert.True(module.fileMenuUtility.menuItemFileSave.Enabled);
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				// Wool's Name cell clicked, Merino typed, the cell left open: File > Close asks, Yes.
+				typeOver("Wool", "Merino");
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(2, new Keywords().LoadByModule(3).Select("KEYWORDNAME IN ('Bronze " + unique + "', 'Merino " + unique + "')").Length);
+			});
+		}
 	}
 }
