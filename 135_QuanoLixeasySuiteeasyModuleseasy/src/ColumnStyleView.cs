@@ -403,6 +403,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 						currentDataRow = currentDatagridView.CurrentDataRow;
 					}
 					updateSwatch(currentDataRow);
+					// Text typed into the open cell marks the grid changed, as a typed key that opens it
+					// does (Edit), so Save All and Close end the edit and store it. The cell's own value,
+					// put into the box as its edit begins, changes nothing.
+					if (currentDatagridView != null && m_Source != null && _textBox.Text != GetColumnValueAtRow(m_Source, m_RowNum).ToString())
+					{
+						currentDatagridView.IsDirty = true;
+						currentDatagridView.EnableMenuItems();
+					}
 				}
 			}
 		}

@@ -1572,5 +1572,23 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal("Zz Nine " + unique, new QuiltPatterns().Find(id)["QUILTPATTERNNAME"].ToString());
 			});
 		}
+		[Fact]
+		public void ANameTypedOverAStoredKeywordItsCellStillOpenIsStoredBySaveAll()
+		{
+			run((suite, module, driver) =>
+			{
+				// The Keywords table, the panel's Add of Quilted, File > Save; Quilted's name cell clicked, Stitched typed, the
+				// cell left open; File > Save All.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				grid.dataTable.Rows[grid.dataTable.Rows.Count - 1]["KEYWORDNAME"] = "Quilted " + unique;
+				click(module.fileMenuUtility.menuItemFileSave);
+				grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Quilted " + unique), 1);
+				grid.Controls.OfType<TextBox>().Single(box => box.Visible).Text = "Stitched " + unique;
+				click(module.fileMenuUtility.menuItemFileSaveAll);
+				Assert.Single(new Keywords().LoadByModule(6).Select("KEYWORDNAME = 'Stitched " + unique + "'"));
+			});
+		}
 	}
 }
