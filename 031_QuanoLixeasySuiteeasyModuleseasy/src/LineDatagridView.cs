@@ -316,6 +316,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                 }
 
                 CurrentDataView.AllowNew = false;
+                Refresh();
                 // The row selected before is cleared, so the undo data covers the new row alone.
                 unselectAllRows();
                 SetCurrentRow(rowIndex);

@@ -332,6 +332,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                     SetDirtyFlags(true);
                     if (currentDatagridView != null)
                     {
+                        currentDatagridView.Refresh();
                         currentDatagridView.EnableMenuItems();
                     }
                     enableEditButtons();

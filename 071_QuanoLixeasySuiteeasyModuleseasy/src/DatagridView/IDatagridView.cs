@@ -439,6 +439,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
                 {
                     rowIndex = getRowIndex(addedRow);
                 }
+                // Mono's grid lays out no row for the first row to come into an empty view, and a
+                // click into the grid then ended the program in IndexOutOfRange: bound to the view
+                // again, as BindAgainAtLastRowIfPast binds it, it lays the row out.
+                if (this.VisibleRowCount == 0)
+                {
+                    this.SetDataBinding(null, "");
+                    this.SetDataBinding(this.CurrentDataView, "");
+                }
                 SetCurrentRow(rowIndex);
                 // Where Mono's grid no longer moves its current row (after an Undo refilled an
                 // emptied grid), the binding's place still goes to the row added.

@@ -2173,6 +2173,35 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void TheFirstKeywordAddedToAnEmptyKeywordsTableIsShownTakesAClickAndIsStoredWithItsLink()
+		{
+			// No live zalteRex keyword, as on a new install or after each was deleted and saved.
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(3);
+			foreach (DataRow row in keywordTable.Select())
+			{
+				Assert.True(keywords.Remove(keywordTable, Convert.ToInt32(row["KEYWORDID"])));
+			}
+			Assert.True(keywords.Save(keywordTable));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Keywords, the panel's Add of brass, OK: the grid lays out its row, and a click's edit finds its cell.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				Assert.Equal(0, grid.CurrentDataView.Count);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = "brass " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				Assert.Equal(1, grid.VisibleRowCount);
+				((DataGrid)grid).GetCellBounds(grid.CurrentRowIndex, 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+			});
+			DataRow brass = new Keywords().Find(new Keywords().Load(), "brass " + unique);
+			Assert.NotNull(brass);
+			Assert.Equal("False", brass["KEYWORDISDELETED"].ToString());
+			Assert.Single(new ModuleKeywords().Load().Select("MODULEKEYWORDMODULEID = 3 AND MODULEKEYWORDKEYWORDID = " + brass["KEYWORDID"]));
+		}
+
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
