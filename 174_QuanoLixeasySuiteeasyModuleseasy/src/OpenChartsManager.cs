@@ -1111,80 +1111,30 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsCont
 		{
 			bool formSuccess = true;
 
-			bool enableAddMenuItem			= true,
-				enableEditMenuItem			= true,
-				enableCopyMenuItem			= true,
-				enableDeleteMenuItem		= true,
-				enableSelectAllMenuItem		= true,
-				enableDeselectAllMenuItem	= true,
+			bool enableCopyMenuItem			= true,
 				enablePasteSpecialMenuItem	= false,
-				enableSelectInvertMenuItem	= true,
 				enablePasteMenuItem			= true,
-				enableCutMenuItem			= true,
-				enableUndoMenuItem			= true,
-				enableRedoMenuItem			= true,
-				enableFindReplaceMenuItem	= true,
-				enableReverseSortMenuItem   = false;
+				enableCutMenuItem			= true;
 
 			if(currentChart == null)
 			{
-				enableAddMenuItem			= false;
-				enableEditMenuItem			= false;
 				enableCopyMenuItem			= false;
-				enableDeleteMenuItem		= false;
-				enableSelectAllMenuItem		= false;
-				enableDeselectAllMenuItem	= false;
 				enablePasteSpecialMenuItem	= false;
-				enableSelectInvertMenuItem	= false;
 				enablePasteMenuItem			= false;
 				enableCutMenuItem			= false;
-				enableUndoMenuItem			= false;
-				enableRedoMenuItem			= false;
-				enableFindReplaceMenuItem	= false;
 			}
-			else
+			else if(currentChart.currentForm == null)
 			{
-				if(currentChart.currentGrid == null)
-				{
-					if(currentChart.currentForm == null)
-					{
-						enableDeleteMenuItem		= false;
-						enableSelectAllMenuItem		= false;
-						enablePasteMenuItem			= false;
-						enableCutMenuItem			= false;
-						enableUndoMenuItem			= false;
-						enableRedoMenuItem			= false;
-						enableFindReplaceMenuItem	= false;
-					}
-				}
-				else
-				{
-					if(currentChart.currentForm == null)
-					{
-						enableDeleteMenuItem		= false;
-						enableSelectAllMenuItem		= false;
-						enablePasteMenuItem			= false;
-						enableCutMenuItem			= false;
-						enableUndoMenuItem			= false;
-						enableRedoMenuItem			= false;
-						enableFindReplaceMenuItem	= false;
-					}
-					else
-					{
-						if(!this.findReplaceEligibleOpenCharts())
-						{
-							enableFindReplaceMenuItem = false;
-						}
-						else
-						{
-							currentChart.currentGrid.EnableMenuItems();
+				enablePasteMenuItem			= false;
+				enableCutMenuItem			= false;
+			}
+			else if(currentChart.currentGrid != null && this.findReplaceEligibleOpenCharts())
+			{
+				currentChart.currentGrid.EnableMenuItems();
 
-							// The grid sets the Edit menu itself, so the module-level update below
-							// is skipped to keep it from overwriting the grid's choices.
-							formSuccess = false;
-						}
-					}
-				}
+				// The grid sets the Edit menu itself, so the module-level update below
+				// is skipped to keep it from overwriting the grid's choices.
+				formSuccess = false;
 			}
 
 			if(formSuccess)
