@@ -161,14 +161,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 		}
 
 		/// <summary>
-		/// Moves into the grid's current row, where its values are edited.
+		/// Moves into the name cell of the grid's current row, where its values are edited.
 		/// </summary>
 		public override void buttonEdit_Click(object sender, EventArgs e)
 		{
 			if (currentDatagridView != null)
 			{
 				currentDatagridView.Focus();
-				currentDatagridView.BeginEdit(null, currentDatagridView.CurrentRowIndex);
+				currentDatagridView.BeginEdit(currentDatagridView.dgTableStyle.GridColumnStyles[currentDatagridView.COLUMNNAME_NAME], currentDatagridView.CurrentRowIndex);
 			}
 		}
 
