@@ -21,6 +21,10 @@ args=("$@")
 case " $* " in *" --program-dir "*) ;; *) args+=(--program-dir "$here/../bin/Debug/net48") ;; esac
 case " $* " in *" --user-dir "*) ;; *) args+=(--user-dir "$HOME/Easy Organizer Suite") ;; esac
 
+# One build and run at a time (this file locked): test processes side by side (tests/run.sh) each make their databases
+# here, and a build with another HOME compiles EOSInstall.exe again into the same bin/ and obj/.
+exec 9<"$0"
+flock 9
 if ! build_log="$(dotnet build "$here/EOSInstall.csproj" -c Release -nologo 2>&1)"; then
   echo "$build_log" >&2
   exit 1
