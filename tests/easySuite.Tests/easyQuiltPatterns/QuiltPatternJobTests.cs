@@ -1590,5 +1590,43 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Single(new Keywords().LoadByModule(6).Select("KEYWORDNAME = 'Stitched " + unique + "'"));
 			});
 		}
+
+		[Fact]
+		public void AShippedManufacturerRenamedInTheManufacturersTableShowsItsNewNameThereAndInANewPatternsForm()
+		{
+			// Patchwork Hexagons shipped in the system database with its link to the module, as Patchwork Press is shipped (its
+			// name sorts neither first nor last in easyThreads' table of every maker, whose jobs take those rows).
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.SystemDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "INSERT INTO MANUFACTURER (MANUFACTURERID, MANUFACTURERNAME, MANUFACTURERISDELETED) VALUES (690, 'Patchwork Hexagons', 0);"
+						+ " INSERT INTO MODULEMANUFACTURER (MODULEMANUFACTURERID, MODULEMANUFACTURERMODULEID, MODULEMANUFACTURERMANUFACTURERID, MODULEMANUFACTURERISDELETED) VALUES (690, 6, 690, 0)";
+					command.ExecuteNonQuery();
+				}
+			}
+			run((suite, module, driver) =>
+			{
+				// Patchwork Hexagons' name cell typed over, a click on another row, File > Save, and the table closed.
+				string name = "Patchwork Hexagons " + unique;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				int row = grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["MANUFACTURERID"].ToString() == "690");
+				grid.CurrentCell = new DataGridCell(row, 1);
+				StartTests.Find<TextBox>(grid).Single(t => t.Visible).Text = name;
+				grid.CurrentCell = new DataGridCell(row == 0 ? 1 : 0, 1);
+				click(module.fileMenuUtility.menuItemFileSave);
+				click(module.fileMenuUtility.menuItemFileClose);
+
+				// The table opened again lists it once under its new name, and so does a new pattern's form.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers);
+				Assert.Equal(name, module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["MANUFACTURERID"].ToString() == "690")["MANUFACTURERNAME"].ToString());
+				click(module.fileMenuUtility.menuItemFileNew);
+				List<string> makers = module.openChartsManager.currentChart.currentForm.comboBoxQuiltPatternManufacturer.Items.Cast<object>().Select(i => i.ToString()).ToList();
+				Assert.Single(makers, name);
+				Assert.DoesNotContain("Patchwork Hexagons", makers);
+			});
+		}
 	}
 }
