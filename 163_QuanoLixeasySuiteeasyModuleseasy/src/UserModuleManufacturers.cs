@@ -198,6 +198,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			systemDataTable = userDAOHandler.LoadUserData(systemDataTable, userDataTable,
                                                                 FIELD_MODULEMANUFACTURERID,
                                                                 FIELD_MODULEMANUFACTURERISDELETED,
+																FIELD_MODULEMANUFACTURERMODULEID,
 																moduleid);
             
 			userDAOHandler  = null;

@@ -1628,5 +1628,37 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.DoesNotContain("Patchwork Hexagons", makers);
 			});
 		}
+
+		[Fact]
+		public void AManufacturerAddedInTheManufacturersTableIsLinkedToTheModuleOnceHoweverOftenItIsSaved()
+		{
+			run((suite, module, driver) =>
+			{
+				// The panel's Add, File > Save; the maker's name cell typed over, a click on another row, File > Save.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers);
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				DataRow maker = grid.dataTable.Rows[grid.dataTable.Rows.Count - 1];
+				maker["MANUFACTURERNAME"] = "Quay " + unique;
+				click(module.fileMenuUtility.menuItemFileSave);
+				int row = grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["MANUFACTURERNAME"].ToString() == "Quay " + unique);
+				grid.CurrentCell = new DataGridCell(row, 1);
+				StartTests.Find<TextBox>(grid).Single(t => t.Visible).Text = "Quay Quilt " + unique;
+				grid.CurrentCell = new DataGridCell(row == 0 ? 1 : 0, 1);
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal("Quay Quilt " + unique, new Manufacturers().Find(Convert.ToInt32(maker["MANUFACTURERID"]))["MANUFACTURERNAME"].ToString());
+
+				// One link of the maker to the module in the user database.
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "SELECT COUNT(*) FROM MODULEMANUFACTURER WHERE MODULEMANUFACTURERMODULEID = 6 AND MODULEMANUFACTURERMANUFACTURERID = " + maker["MANUFACTURERID"];
+						Assert.Equal(1L, command.ExecuteScalar());
+					}
+				}
+			});
+		}
 	}
 }
