@@ -1217,10 +1217,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 		}
 
 		/// <summary>
-		/// Redraws the grid. When a filter or an Add has brought rows into a view that showed none, the
-		/// list's binding is refreshed first, as Mono's DataGrid lays out no rows for them until then (a
-		/// click into the grid ended the program in IndexOutOfRange; not before the grid has its window,
-		/// when Mono's grid refuses the current row it would move to).
+		/// Redraws the grid. When a filter has brought rows into a view that showed none, the list's
+		/// binding is refreshed first, as Mono's DataGrid lays out no rows for them until then (not
+		/// before the grid has its window, when Mono's grid refuses the current row it would move to).
 		/// </summary>
 		public override void Refresh()
 		{

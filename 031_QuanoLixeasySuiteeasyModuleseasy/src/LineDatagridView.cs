@@ -299,7 +299,17 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
             {
                 if (datagridController != null)
                 {
+                    // As in IInfoPanelView's keyword Add, a grid on an empty view lets go of it while the
+                    // first row comes in.
+                    if (CurrentDataView.Count == 0)
+                    {
+                        SetDataBinding(null, "");
+                    }
                     datagridController.Add(manufacturerID, name, description, parentLineID);
+                    if (DataSource == null)
+                    {
+                        SetDataBinding(CurrentDataView, "");
+                    }
                     // The controller may replace its tables on add, so the local references are
                     // refreshed from it.
                     dataTable = datagridController.dataTable;
@@ -316,7 +326,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                 }
 
                 CurrentDataView.AllowNew = false;
-                Refresh();
                 // The row selected before is cleared, so the undo data covers the new row alone.
                 unselectAllRows();
                 SetCurrentRow(rowIndex);

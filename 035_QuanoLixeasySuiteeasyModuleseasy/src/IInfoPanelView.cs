@@ -775,7 +775,19 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 					string name = keywordView.textBoxName.Text;
 					if (dataRow == null)
 					{
+						// A grid on an empty view lets go of it while the first row comes in and is bound to
+						// it again after, as ColumnInfoPanelView's does: Mono's grid, bound to an empty view
+						// that gets a row, fails to make that row current and then moves its current row no
+						// more (a click, Edit and Delete stayed on that row).
+						if (currentDatagridView != null && currentDatagridView.CurrentDataView.Count == 0)
+						{
+							currentDatagridView.SetDataBinding(null, "");
+						}
 						isSaved = keywords.Add(dataTable, moduleID, name);
+						if (currentDatagridView != null && currentDatagridView.DataSource == null)
+						{
+							currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
+						}
 					}
 					else
 					{
@@ -815,7 +827,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 					string embeddedImage = ratingView.labelEmbeddedImage.Text;
 					if (dataRow == null)
 					{
+						// As for a keyword, a grid on an empty view lets go of it while the first row comes in.
+						if (currentDatagridView != null && currentDatagridView.CurrentDataView.Count == 0)
+						{
+							currentDatagridView.SetDataBinding(null, "");
+						}
 						isSaved = ratings.Add(dataTable, name, value, imageFileName, embeddedImage, DateTime.Now);
+						if (currentDatagridView != null && currentDatagridView.DataSource == null)
+						{
+							currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
+						}
 					}
 					else
 					{

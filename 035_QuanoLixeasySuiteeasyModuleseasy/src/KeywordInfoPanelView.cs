@@ -286,7 +286,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                     SetDirtyFlags(true);
                     if (currentDatagridView != null)
                     {
-                        currentDatagridView.Refresh();
                         currentDatagridView.EnableMenuItems();
                     }
                     EnableMenuItems();

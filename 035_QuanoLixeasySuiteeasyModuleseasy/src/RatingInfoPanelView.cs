@@ -332,7 +332,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                     SetDirtyFlags(true);
                     if (currentDatagridView != null)
                     {
-                        currentDatagridView.Refresh();
                         currentDatagridView.EnableMenuItems();
                     }
                     enableEditButtons();

@@ -450,14 +450,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
 				{
 					try
 					{
-						// Mono's grid lays out no row for the first row to enter an empty view, and
-						// its Select threw there (a click into the grid then ended the program):
-						// bound to the view again, as easyThreads' grids are, it lays the row out.
-						if (this.VisibleRowCount == 0)
-						{
-							this.SetDataBinding(null, "");
-							this.SetDataBinding(this.CurrentDataView, "");
-						}
 						this.CurrentRowIndex = rowIndex;
 						this.Select(rowIndex);
 					}

@@ -27,7 +27,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 			if (currentDatagridView != null && currentDatagridView.datagridController != null)
 			{
 				int count = currentDatagridView.CurrentDataView != null ? currentDatagridView.CurrentDataView.Count : 0;
+				// As in KeywordInfoPanelView, a grid on an empty view lets go of it while the first row comes in.
+				if (count == 0)
+				{
+					currentDatagridView.SetDataBinding(null, "");
+				}
 				currentDatagridView.datagridController.Add(currentModuleID, "New Rating " + (count + 1), Convert.ToString(count + 1), "", "");
+				if (currentDatagridView.DataSource == null)
+				{
+					currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
+				}
 				added = true;
 			}
 			return added;

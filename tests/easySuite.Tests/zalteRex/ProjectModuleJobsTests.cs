@@ -2236,5 +2236,40 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(2, new Keywords().LoadByModule(3).Select("KEYWORDNAME IN ('Bronze " + unique + "', 'Merino " + unique + "')").Length);
 			});
 		}
+
+		[Fact]
+		public void AfterTheFirstKeywordAddedToAnEmptyKeywordsTableClicksMoveTheCurrentRowAndWhatIsTypedIsStoredBySave()
+		{
+			// No live zalteRex keyword, as on a new install or after each was deleted and saved.
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(3);
+			foreach (DataRow row in keywordTable.Select())
+			{
+				Assert.True(keywords.Remove(keywordTable, Convert.ToInt32(row["KEYWORDID"])));
+			}
+			Assert.True(keywords.Save(keywordTable));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Keywords, the panel's Add of brass, then of wool; a click on brass's Name cell, then on wool's: each
+				// becomes the current row; Merino typed over wool, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				Assert.Equal(0, grid.CurrentDataView.Count);
+				foreach (string name in new[] { "Brass", "Wool" })
+				{
+					driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = name + " " + unique; DialogDriver.Press(v, "OK"); });
+					module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				}
+				foreach (string name in new[] { "Brass", "Wool" })
+				{
+					int row = grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == name + " " + unique);
+					grid.CurrentCell = new DataGridCell(row, 1);
+					Assert.Equal(row, grid.CurrentRowIndex);
+				}
+				grid.Controls.OfType<TextBox>().Single(box => box.Visible).Text = "Merino " + unique;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+			});
+			Assert.Equal(new[] { "Brass " + unique, "Merino " + unique }, new Keywords().LoadByModule(3).Select("KEYWORDNAME LIKE '% " + unique + "'", "KEYWORDNAME").Select(r => r["KEYWORDNAME"].ToString()));
+		}
 	}
 }
