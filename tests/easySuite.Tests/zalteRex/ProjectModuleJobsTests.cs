@@ -2176,14 +2176,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		[Fact]
 		public void TheFirstKeywordAddedToAnEmptyKeywordsTableIsShownTakesAClickAndIsStoredWithItsLink()
 		{
-			// No live zalteRex keyword, as on a new install or after each was deleted and saved.
-			Keywords keywords = new Keywords();
-			DataTable keywordTable = keywords.LoadByModule(3);
-			foreach (DataRow row in keywordTable.Select())
-			{
-				Assert.True(keywords.Remove(keywordTable, Convert.ToInt32(row["KEYWORDID"])));
-			}
-			Assert.True(keywords.Save(keywordTable));
+			removeEveryKeyword();
 			run((suite, module, driver) =>
 			{
 				// Tools > System Tables > Keywords, the panel's Add of brass, OK: the grid lays out its row, and a click's edit finds its cell.
@@ -2205,6 +2198,18 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		private void run(Action<FormeasySuite, easyProject, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 3, job);
+		}
+
+		private static void removeEveryKeyword()
+		{
+			// No live zalteRex keyword, as on a new install or after each was deleted and saved.
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(3);
+			foreach (DataRow row in keywordTable.Select())
+			{
+				Assert.True(keywords.Remove(keywordTable, Convert.ToInt32(row["KEYWORDID"])));
+			}
+			Assert.True(keywords.Save(keywordTable));
 		}
 
 		[Fact]
@@ -2240,14 +2245,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		[Fact]
 		public void AfterTheFirstKeywordAddedToAnEmptyKeywordsTableClicksMoveTheCurrentRowAndWhatIsTypedIsStoredBySave()
 		{
-			// No live zalteRex keyword, as on a new install or after each was deleted and saved.
-			Keywords keywords = new Keywords();
-			DataTable keywordTable = keywords.LoadByModule(3);
-			foreach (DataRow row in keywordTable.Select())
-			{
-				Assert.True(keywords.Remove(keywordTable, Convert.ToInt32(row["KEYWORDID"])));
-			}
-			Assert.True(keywords.Save(keywordTable));
+			removeEveryKeyword();
 			run((suite, module, driver) =>
 			{
 				// Tools > System Tables > Keywords, the panel's Add of brass, then of wool; a click on brass's Name cell, then on wool's: each
