@@ -2269,5 +2269,42 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 			Assert.Equal(new[] { "Brass " + unique, "Merino " + unique }, new Keywords().LoadByModule(3).Select("KEYWORDNAME LIKE '% " + unique + "'", "KEYWORDNAME").Select(r => r["KEYWORDNAME"].ToString()));
 		}
+
+		[Fact]
+		public void TwoRatingsAddedInTheRatingsTableBeforeASaveAreBothListedWhenItIsOpenedAgainEachWithALinkOfItsOwn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings, the panel's Add, Add again; Modest typed over the first new row's name, Stellar over the second's; File > Save, File > Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				string[] names = { "Modest", "Stellar" };
+				object[] ids = grid.CurrentDataView.Cast<DataRowView>().Where(r => r.Row.RowState == DataRowState.Added).Select(r => r["RATINGID"]).ToArray();
+				for (int i = 0; i < names.Length; i++)
+				{
+					grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGID"].Equals(ids[i])), 1);
+					grid.Controls.OfType<TextBox>().Single(box => box.Visible).Text = names[i] + " " + unique;
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Application.DoEvents();
+
+				// Tools > System Tables > Ratings again: Modest and Stellar are listed, each linked to zalteRex by a MODULERATING row of its own.
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				DataRow[] added = module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r.Row).Where(r => r["RATINGNAME"].ToString().EndsWith(" " + unique)).OrderBy(r => r["RATINGNAME"].ToString()).ToArray();
+				Assert.Equal(new[] { "Modest " + unique, "Stellar " + unique }, added.Select(r => r["RATINGNAME"].ToString()));
+				DataTable links = new ModuleRatings().Load();
+				Assert.All(added, rating => Assert.Single(links.Select("MODULERATINGMODULEID = 3 AND MODULERATINGRATINGID = " + rating["RATINGID"] + " AND MODULERATINGISDELETED = false")));
+
+				// Both deleted again, so the other tests find the shipped ratings only.
+				Ratings ratings = new Ratings();
+				DataTable ratingTable = ratings.LoadByModule(3);
+				Assert.All(added, rating => Assert.True(ratings.Remove(ratingTable, Convert.ToInt32(rating["RATINGID"]))));
+				Assert.True(ratings.Save(ratingTable));
+			});
+		}
 	}
 }

@@ -508,8 +508,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
             DataRow row = this.currentDataTable.NewRow();
 
-            // The id comes from this instance's counter, so two instances can hand out the same
-            // id.
             row[this.FIELD_MODULERATINGID] = GetNextID();
             row[this.FIELD_MODULERATINGMODULEID] = moduleid;
             row[this.FIELD_MODULERATINGRATINGID] = ratingid;
@@ -702,10 +700,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
         /// <summary>
         /// Passes the previous id to UserModuleRatings and stores the result, so each call moves
-        /// this instance's counter on. The counter starts at 0.
+        /// this instance's counter on. The counter starts from the highest id in currentDataTable.
         /// </summary>
         public int GetNextID()
         {
+            if (this.nextID == 0)
+            {
+                zalteRexSystemUserDAO_Handler handler = new zalteRexSystemUserDAO_Handler();
+                this.nextID = handler.GetCurrentHighestID(this.currentDataTable, this.FIELD_MODULERATINGID);
+                handler = null;
+            }
             UserModuleRatings dataAccess = new UserModuleRatings();
             this.nextID = dataAccess.GetNextID(this.nextID);
             dataAccess = null;
