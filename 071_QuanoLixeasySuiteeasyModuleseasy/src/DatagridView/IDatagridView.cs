@@ -16,6 +16,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
     public class IDatagridView : QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.IDatagridView
     {
         private const string MODULENAME = "IDatagridView.cs";
+        // The parent whose rows ApplyFilter shows (0: all); CurrentParentID follows the current row's (SetCurrentIDs).
+        private int shownParentID = 0;
 
         public IDatagridView()
             : base()
@@ -160,6 +162,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
         public override void ApplyFilter(int id, bool showDeleted)
         {
             this.CurrentParentID = id;
+            this.shownParentID = id;
             this.rowFilter = GetRowFilter(id, showDeleted);
 
             if (this.CurrentDataView != null)
@@ -256,7 +259,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
                 }
 
                 // The grid is bound again to the rows still shown.
-                this.ApplyFilter(this.CurrentParentID, this.CurrentShowDeleted);
+                this.ApplyFilter(this.shownParentID, this.CurrentShowDeleted);
 
                 this.IsDirty = true;
                 SetStatusBar();

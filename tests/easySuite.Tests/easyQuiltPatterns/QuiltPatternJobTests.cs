@@ -1660,5 +1660,48 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				}
 			});
 		}
+
+		[Fact]
+		public void ShippedFoldersAndASizeDeletedOneAfterAnotherInTheCategoriesTableAndSavedAreListedThereAndInTheTreeNoMore()
+		{
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// My Quilt Patterns and Traditional Blocks (folders, shipped in the system database only), then Baby (a size),
+					// each picked in the table as it shows and deleted by the panel's Delete, then File > Save and the table closed.
+					click(module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems);
+					IChartView chart = module.openChartsManager.currentChart;
+					string[] names = { "My Quilt Patterns", "Traditional Blocks", "Baby" };
+					foreach (string name in names)
+					{
+						chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["CATEGORYITEMNAME"].ToString() == name));
+						driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+						chart.currentInfoPanelView.buttonDelete.PerformClick();
+						Assert.Equal(0, driver.Pending);
+					}
+					click(module.fileMenuUtility.menuItemFileSave);
+					click(module.fileMenuUtility.menuItemFileClose);
+
+					// The table opened again lists none of them, nor does the tree of quilt patterns.
+					click(module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems);
+					Assert.DoesNotContain(module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => names.Contains(r["CATEGORYITEMNAME"].ToString()));
+					Assert.DoesNotContain(nodes(module.availableQuiltPatternsPanelView.currentTreeViewView.Nodes), n => names.Contains(n.Text));
+				});
+			}
+			finally
+			{
+				// The other jobs file their patterns under the shipped folders: the user's rows of the three go again.
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM CATEGORYITEM WHERE CATEGORYITEMID IN (601, 602, 603)";
+						command.ExecuteNonQuery();
+					}
+				}
+			}
+		}
 	}
 }
