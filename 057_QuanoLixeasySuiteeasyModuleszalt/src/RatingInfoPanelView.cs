@@ -32,7 +32,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 				{
 					currentDatagridView.SetDataBinding(null, "");
 				}
-				currentDatagridView.datagridController.Add(currentModuleID, "New Rating " + (count + 1), Convert.ToString(count + 1), "", "");
+				// The controller finds the new row's id by its name, so a name already in the table (a new rating
+				// saved without a rename, also one flagged deleted) is passed over.
+				int number = count + 1;
+				while (currentDatagridView.CurrentDataView != null && currentDatagridView.CurrentDataView.Table.Select(currentDatagridView.COLUMNNAME_NAME + " = 'New Rating " + number + "'").Length > 0)
+				{
+					number++;
+				}
+				currentDatagridView.datagridController.Add(currentModuleID, "New Rating " + number, Convert.ToString(count + 1), "", "");
 				if (currentDatagridView.DataSource == null)
 				{
 					currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");

@@ -2306,5 +2306,44 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.True(ratings.Save(ratingTable));
 			});
 		}
+
+		[Fact]
+		public void ARatingAddedInTheRatingsTableAfterAnEarlierNewRatingWasSavedAndDeletedIsListedWhenItIsOpenedAgainWithALinkOfItsOwn()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings, the panel's Add, File > Save; the new row clicked, the panel's Delete, Yes, File > Save;
+				// the panel's Add again (as many rows shown as at the first Add), File > Save, File > Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				Func<object> added = () => grid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added)["RATINGID"];
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				object first = added();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGID"].Equals(first)), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				string newest = added().ToString();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Application.DoEvents();
+				Assert.Equal(0, driver.Pending);
+
+				// Tools > System Tables > Ratings again: the newest rating is listed, linked to zalteRex by a live MODULERATING row of its own.
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				Assert.Single(module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["RATINGID"].ToString() == newest);
+				Assert.Single(new ModuleRatings().Load().Select("MODULERATINGMODULEID = 3 AND MODULERATINGRATINGID = " + newest + " AND MODULERATINGISDELETED = false"));
+
+				// Deleted again, so the other tests find the shipped ratings only.
+				Ratings ratings = new Ratings();
+				DataTable ratingTable = ratings.LoadByModule(3);
+				Assert.True(ratings.Remove(ratingTable, Convert.ToInt32(newest)));
+				Assert.True(ratings.Save(ratingTable));
+			});
+		}
 	}
 }
