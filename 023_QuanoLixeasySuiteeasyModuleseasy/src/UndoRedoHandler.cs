@@ -167,6 +167,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.UndoRedoManager
                     {
                         setCurrentRowBefore(grid, rows);
                     }
+                    // As at an Add (IInfoPanelView), a grid on an empty view lets go of it while rows come back.
+                    if (grid.CurrentDataView.Count == 0)
+                    {
+                        grid.SetDataBinding(null, "");
+                    }
 
                     foreach (KeyValuePair<DataRow, string[]> entry in rows)
                     {
@@ -197,6 +202,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.UndoRedoManager
                                 }
                                 break;
                         }
+                    }
+                    if (grid.DataSource == null)
+                    {
+                        grid.SetDataBinding(grid.CurrentDataView, "");
                     }
                 }
 

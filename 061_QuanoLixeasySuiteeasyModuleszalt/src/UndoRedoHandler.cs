@@ -209,6 +209,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.UndoRedoManager
 		/// </summary>
 		private void forEachRow(string[] parts, IDatagridView grid, bool restore)
 		{
+			// As at an Add (KeywordInfoPanelView), a grid on an empty view lets go of it while rows come back.
+			if (grid.CurrentDataView.Count == 0)
+			{
+				grid.SetDataBinding(null, "");
+			}
 			for (int index = 3; index < parts.Length; index++)
 			{
 				if (parts[index] == "")
@@ -276,6 +281,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.UndoRedoManager
 						dataRow.Delete();
 					}
 				}
+			}
+			if (grid.DataSource == null)
+			{
+				grid.SetDataBinding(grid.CurrentDataView, "");
 			}
 		}
 

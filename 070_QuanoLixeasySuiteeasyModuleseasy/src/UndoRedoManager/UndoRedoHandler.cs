@@ -131,6 +131,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
                 // grid, bound again, writes its text into the row that then stands at its place.
                 grid.EndEdit(grid.dgTableStyle.GridColumnStyles[grid.CurrentCell.ColumnNumber], grid.CurrentRowIndex, false);
                 grid.BindingContext[grid.DataSource, grid.DataMember].EndCurrentEdit();
+                // As at an Add (KeywordDatagridView), a grid on an empty view lets go of it while rows
+                // come back; ApplyFilter binds it again.
+                if (grid.CurrentDataView.Count == 0)
+                {
+                    grid.SetDataBinding(null, "");
+                }
 
                 foreach (DataRow dataRow in findRows(grid, data))
                 {

@@ -451,8 +451,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
                     this.SetDataBinding(this.CurrentDataView, "");
                 }
                 SetCurrentRow(rowIndex);
-                // Where Mono's grid no longer moves its current row (after an Undo refilled an
-                // emptied grid), the binding's place still goes to the row added.
+                // The binding's place goes to the row added too.
                 this.BindingContext[this.DataSource, this.DataMember].Position = rowIndex;
             }
 

@@ -133,7 +133,16 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (this.dataTable != null)
             {
+                // As in KeywordDatagridView, a grid on an empty view lets go of it while the first row comes in.
+                if (CurrentDataView.Count == 0)
+                {
+                    SetDataBinding(null, "");
+                }
                 manufacturers.Add(this.dataTable, name, websiteurl, description);
+                if (DataSource == null)
+                {
+                    SetDataBinding(CurrentDataView, "");
+                }
                 selectAddedRow(rowIndex);
             }
 

@@ -152,7 +152,8 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				click(module.editMenuUtility.menuItemEditCopy);
 				click(module.editMenuUtility.menuItemEditPaste);
 				Assert.Equal(2, chart.currentGrid.CurrentDataView.Count);
-				// A row pasted and deleted again before the save is not stored.
+				// A row pasted and deleted again before the save is not stored. A click on the first row's header makes it current.
+				((DataGrid)chart.currentGrid).CurrentRowIndex = 0;
 				((DataGrid)chart.currentGrid).UnSelect(1);
 				((DataGrid)chart.currentGrid).Select(0);
 				click(module.editMenuUtility.menuItemEditCopy);
@@ -1701,6 +1702,60 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 						command.ExecuteNonQuery();
 					}
 				}
+			}
+		}
+
+		[Fact]
+		public void AfterThePatternsAddedToAnEmptiedQuiltPatternsTableAClickMovesTheCurrentRowAndWhatIsTypedThereIsStoredBySave()
+		{
+			// Every pattern deleted and saved, as Log Cabin and Nine Patch by the table's Delete and File > Save; the user
+			// database's patterns are put back after, for the other jobs.
+			Action<string> userDatabase = sql =>
+			{
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = sql;
+						command.ExecuteNonQuery();
+					}
+				}
+			};
+			userDatabase("CREATE TABLE KEPTQUILTPATTERN AS SELECT * FROM QUILTPATTERN");
+			QuiltPatterns patterns = new QuiltPatterns();
+			DataTable stored = patterns.Load();
+			foreach (DataRow row in stored.Select("QUILTPATTERNISDELETED = false"))
+			{
+				Assert.True(patterns.Remove(stored, Convert.ToInt32(row["QUILTPATTERNID"])));
+			}
+			Assert.True(patterns.Save(stored));
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// The QuiltPatterns table, the panel's Add of Ohio Star, then of Flying Geese; a click on Ohio Star's Website
+					// cell, ohiosite typed, File > Save.
+					click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+					IChartView table = module.openChartsManager.currentChart;
+					IDatagridView grid = table.currentGrid;
+					Assert.Equal(0, grid.CurrentDataView.Count);
+					foreach (string name in new[] { "Ohio Star ", "Flying Geese " })
+					{
+						driver.On<QuiltPatternAddEditItemView>(d => { d.textBoxName.Text = name + unique; DialogDriver.Press(d, "OK"); });
+						table.currentInfoPanelView.buttonAdd.PerformClick();
+					}
+					int row = grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == "Ohio Star " + unique);
+					grid.CurrentCell = new DataGridCell(row, grid.dgTableStyle.GridColumnStyles.IndexOf(grid.dgTableStyle.GridColumnStyles["QUILTPATTERNURL"]));
+					Assert.Equal(row, grid.CurrentRowIndex);
+					StartTests.Find<TextBox>(grid).Single(t => t.Visible).Text = "ohiosite";
+					click(module.fileMenuUtility.menuItemFileSave);
+				});
+				Assert.Equal("ohiosite", new QuiltPatterns().Find("Ohio Star " + unique)["QUILTPATTERNURL"].ToString());
+			}
+			finally
+			{
+				userDatabase("DELETE FROM QUILTPATTERN; INSERT INTO QUILTPATTERN SELECT * FROM KEPTQUILTPATTERN; DROP TABLE KEPTQUILTPATTERN");
 			}
 		}
 	}
