@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Resources;
@@ -1667,7 +1668,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
 
             if (this.mdiParent != null)
             {
-                foreach (Form form in this.mdiParent.MdiChildren)
+                // The chart in front is written last, so LoadModuleStartOptions, which opens each chart
+                // over the one before, brings it back in front; the system tables open at one place and
+                // size, and one restored behind another is hidden under it.
+                foreach (Form form in this.mdiParent.MdiChildren.OrderBy(child => child == this.mdiParent.ActiveMdiChild))
                 {
                     // The module selector is an MDI child too but is not a chart. Every other
                     // child is cast to IChartView, and any other non-chart form would throw here.

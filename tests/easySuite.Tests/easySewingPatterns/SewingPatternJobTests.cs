@@ -2520,5 +2520,29 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void TheManufacturersTableInFrontOfTheKeywordsTableWhenTheModuleClosedIsInFrontWhenItOpensAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Manufacturers, then Keywords, which opens over it at the same place; Window >
+				// Manufacturers brings it in front again.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				IChartView makers = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
+				systemTable(module, tools.menuItemToolsSystemTablesKeywords);
+				bringForward(makers);
+
+				// Modules > easyQuiltPatterns and back to easySewingPatterns: both tables come back, Manufacturers in front.
+				driver.On<easySuite.Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(6);
+				driver.On<easySuite.Views.ActivationWizard.ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(19);
+				easySewingPattern reopened = Assert.IsType<easySewingPattern>(suite.CurrentModule);
+				Assert.Single(suite.MdiChildren.OfType<KeywordChartView>());
+				Assert.IsType<ManufacturerChartView>(suite.ActiveMdiChild);
+				Assert.Same(suite.ActiveMdiChild, reopened.openChartsManager.currentChart);
+			});
+		}
+
 	}
 }
