@@ -152,7 +152,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 					if (currentDatagridView != null)
 					{
 						currentDatagridView.IsDirty = true;
-						currentDatagridView.SetCurrentRow(currentDatagridView.CurrentDataView.Count - 1);
+						// The row added is the table's last row; the view, sorted by name, shows it where its name falls.
+						System.Data.DataTable table = currentDatagridView.CurrentDataView.Table;
+						for (int i = 0; i < currentDatagridView.CurrentDataView.Count; i++)
+						{
+							if (currentDatagridView.CurrentDataView[i].Row == table.Rows[table.Rows.Count - 1])
+							{
+								currentDatagridView.SetCurrentRow(i);
+							}
+						}
 						currentDatagridView.EnableMenuItems();
 					}
 					EnableEditButtons();

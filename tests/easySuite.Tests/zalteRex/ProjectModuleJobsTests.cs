@@ -2345,5 +2345,24 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.True(ratings.Save(ratingTable));
 			});
 		}
+
+		[Fact]
+		public void TheRatingsPanelsDeleteRightAfterItsAddDeletesTheRatingJustAddedAndNotVeryGoodTheLastRatingByName()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings, the panel's Add, then its Delete, Yes: the new rating goes, the five shipped ones stay;
+				// File > Close, No, so nothing is stored.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete.PerformClick();
+				Assert.Equal(new[] { "Excellent", "Fair", "Good", "Poor", "Very Good" }, chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["RATINGNAME"].ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+			});
+		}
 	}
 }
