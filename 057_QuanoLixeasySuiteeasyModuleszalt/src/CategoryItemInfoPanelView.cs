@@ -35,17 +35,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 						{
 							parentID = infoPanelController.GetCategoryItemID(categoryID, categoryItemAddEditItemView.comboBoxParent.SelectedItem.ToString());
 						}
-						// As in KeywordInfoPanelView, a grid on an empty view lets go of it while the first row comes in.
-						if (currentDatagridView.CurrentDataView.Count == 0)
-						{
-							currentDatagridView.SetDataBinding(null, "");
-						}
-						currentDatagridView.datagridController.Add(categoryID, categoryItemAddEditItemView.textBoxName.Text, categoryItemAddEditItemView.textBoxDescription.Text,
-							parentID, categoryItemAddEditItemView.labelImageFileName.Text, categoryItemAddEditItemView.labelEmbeddedImage.Text);
-						if (currentDatagridView.DataSource == null)
-						{
-							currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
-						}
+						addToGrid(() => currentDatagridView.datagridController.Add(categoryID, categoryItemAddEditItemView.textBoxName.Text, categoryItemAddEditItemView.textBoxDescription.Text,
+							parentID, categoryItemAddEditItemView.labelImageFileName.Text, categoryItemAddEditItemView.labelEmbeddedImage.Text));
 						added = true;
 					}
 				}

@@ -31,19 +31,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 				{
 					if (keywordAddEditItemView.ShowDialog(mdiParent) == DialogResult.OK)
 					{
-						// A grid on an empty view lets go of it while the first row comes in and is bound to it
-						// again after, as easyFabrics' ColumnInfoPanelView's does: Mono's grid, bound to an empty
-						// view that gets a row, fails to make that row current and then moves its current row no
-						// more (a click, Edit and Delete stayed on that row).
-						if (currentDatagridView.CurrentDataView.Count == 0)
-						{
-							currentDatagridView.SetDataBinding(null, "");
-						}
-						currentDatagridView.datagridController.Add(currentModuleID, keywordAddEditItemView.textBoxName.Text);
-						if (currentDatagridView.DataSource == null)
-						{
-							currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
-						}
+						addToGrid(() => currentDatagridView.datagridController.Add(currentModuleID, keywordAddEditItemView.textBoxName.Text));
 						added = true;
 					}
 				}

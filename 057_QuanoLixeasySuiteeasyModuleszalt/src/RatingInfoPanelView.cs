@@ -27,11 +27,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 			if (currentDatagridView != null && currentDatagridView.datagridController != null)
 			{
 				int count = currentDatagridView.CurrentDataView != null ? currentDatagridView.CurrentDataView.Count : 0;
-				// As in KeywordInfoPanelView, a grid on an empty view lets go of it while the first row comes in.
-				if (count == 0)
-				{
-					currentDatagridView.SetDataBinding(null, "");
-				}
 				// The controller finds the new row's id by its name, so a name already in the table (a new rating
 				// saved without a rename, also one flagged deleted) is passed over.
 				int number = count + 1;
@@ -39,11 +34,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 				{
 					number++;
 				}
-				currentDatagridView.datagridController.Add(currentModuleID, "New Rating " + number, Convert.ToString(count + 1), "", "");
-				if (currentDatagridView.DataSource == null)
-				{
-					currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
-				}
+				addToGrid(() => currentDatagridView.datagridController.Add(currentModuleID, "New Rating " + number, Convert.ToString(count + 1), "", ""));
 				added = true;
 			}
 			return added;

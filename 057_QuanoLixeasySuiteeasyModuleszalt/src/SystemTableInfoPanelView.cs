@@ -142,6 +142,25 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 			return false;
 		}
 
+		/// <summary>
+		/// Runs add, which puts a row into the grid's table. A grid on an empty view lets go of it while the
+		/// first row comes in and is bound to it again after, as easyFabrics' ColumnInfoPanelView's does: Mono's
+		/// grid, bound to an empty view that gets a row, fails to make that row current and then moves its
+		/// current row no more (a click, Edit and Delete stayed on that row).
+		/// </summary>
+		protected void addToGrid(Action add)
+		{
+			if (currentDatagridView.CurrentDataView.Count == 0)
+			{
+				currentDatagridView.SetDataBinding(null, "");
+			}
+			add();
+			if (currentDatagridView.DataSource == null)
+			{
+				currentDatagridView.SetDataBinding(currentDatagridView.CurrentDataView, "");
+			}
+		}
+
 		public override void buttonAdd_Click(object sender, EventArgs e)
 		{
 			if (buttonAdd.Enabled && buttonAdd.Visible)

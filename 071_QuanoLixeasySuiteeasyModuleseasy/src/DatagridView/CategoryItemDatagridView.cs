@@ -95,16 +95,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (this.dataTable != null)
             {
-                // As in KeywordDatagridView, a grid on an empty view lets go of it while the first row comes in.
-                if (CurrentDataView.Count == 0)
-                {
-                    SetDataBinding(null, "");
-                }
-                categoryItems.Add(this.dataTable, categoryid, name, description, parentid, DateTime.Now, imagefilename, embeddedimage);
-                if (DataSource == null)
-                {
-                    SetDataBinding(CurrentDataView, "");
-                }
+                addToView(() => categoryItems.Add(this.dataTable, categoryid, name, description, parentid, DateTime.Now, imagefilename, embeddedimage));
                 selectAddedRow(rowIndex);
             }
 

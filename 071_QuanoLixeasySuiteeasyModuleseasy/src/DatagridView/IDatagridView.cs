@@ -429,6 +429,25 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
         }
 
         /// <summary>
+        /// Runs add, which puts a row into the grid's table. A grid on an empty view lets go of it
+        /// while the first row comes in and is bound to it again after, as ApplyFilter binds it:
+        /// Mono's grid, bound to an empty view that gets a row, fails to make that row current and
+        /// then moves its current row no more (a click, Edit and Delete stayed on that row).
+        /// </summary>
+        protected void addToView(Action add)
+        {
+            if (CurrentDataView.Count == 0)
+            {
+                SetDataBinding(null, "");
+            }
+            add();
+            if (DataSource == null)
+            {
+                SetDataBinding(CurrentDataView, "");
+            }
+        }
+
+        /// <summary>
         /// Selects the row just added (the table's last row) at rowIndex (where the view shows it
         /// for -1), marks the grid changed and records the add of that row for undo.
         /// </summary>

@@ -93,19 +93,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (this.dataTable != null)
             {
-                // A grid on an empty view lets go of it while the first row comes in and is bound to it
-                // again after, as ApplyFilter does: Mono's grid, bound to an empty view that gets a row,
-                // fails to make that row current and then moves its current row no more (a click, Edit
-                // and Delete stayed on that row).
-                if (CurrentDataView.Count == 0)
-                {
-                    SetDataBinding(null, "");
-                }
-                keywords.Add(this.dataTable, moduleid, name);
-                if (DataSource == null)
-                {
-                    SetDataBinding(CurrentDataView, "");
-                }
+                addToView(() => keywords.Add(this.dataTable, moduleid, name));
                 selectAddedRow(rowIndex);
             }
 

@@ -133,16 +133,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (this.dataTable != null)
             {
-                // As in KeywordDatagridView, a grid on an empty view lets go of it while the first row comes in.
-                if (CurrentDataView.Count == 0)
-                {
-                    SetDataBinding(null, "");
-                }
-                manufacturers.Add(this.dataTable, name, websiteurl, description);
-                if (DataSource == null)
-                {
-                    SetDataBinding(CurrentDataView, "");
-                }
+                addToView(() => manufacturers.Add(this.dataTable, name, websiteurl, description));
                 selectAddedRow(rowIndex);
             }
 

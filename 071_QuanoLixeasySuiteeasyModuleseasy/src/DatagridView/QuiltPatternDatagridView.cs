@@ -173,16 +173,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (this.dataTable != null)
             {
-                // As in KeywordDatagridView, a grid on an empty view lets go of it while the first row comes in.
-                if (CurrentDataView.Count == 0)
-                {
-                    SetDataBinding(null, "");
-                }
-                quiltPatterns.Add(this.dataTable, manufacturerid, name, url, description, ratingid, imagefilename, embeddedimage);
-                if (DataSource == null)
-                {
-                    SetDataBinding(CurrentDataView, "");
-                }
+                addToView(() => quiltPatterns.Add(this.dataTable, manufacturerid, name, url, description, ratingid, imagefilename, embeddedimage));
             }
 
             selectAddedRow(rowIndex);

@@ -162,16 +162,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
 
             if (this.dataTable != null)
             {
-                // As in KeywordDatagridView, a grid on an empty view lets go of it while the first row comes in.
-                if (CurrentDataView.Count == 0)
-                {
-                    SetDataBinding(null, "");
-                }
-                ratings.Add(this.dataTable, name, value, imagefilename, embeddedimage, DateTime.Now);
-                if (DataSource == null)
-                {
-                    SetDataBinding(CurrentDataView, "");
-                }
+                addToView(() => ratings.Add(this.dataTable, name, value, imagefilename, embeddedimage, DateTime.Now));
                 selectAddedRow(rowIndex);
             }
 
