@@ -2544,5 +2544,67 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void AfterUndoBringsBackBothKeywordsDeletedFromTheKeywordsTableAClickMovesTheCurrentRowAndWhatIsTypedThereIsStoredBySave()
+		{
+			// The module's keywords put aside for Vintage and Casual alone; the user database's keywords are put back after, for the
+			// other jobs.
+			Action<string> userDatabase = sql =>
+			{
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = sql;
+						command.ExecuteNonQuery();
+					}
+				}
+			};
+			userDatabase("CREATE TABLE KEPTKEYWORD AS SELECT * FROM KEYWORD; CREATE TABLE KEPTMODULEKEYWORD AS SELECT * FROM MODULEKEYWORD");
+			Keywords keywords = new Keywords();
+			DataTable stored = keywords.LoadByModule(19);
+			foreach (DataRow row in stored.Select("KEYWORDISDELETED = false"))
+			{
+				Assert.True(keywords.Remove(stored, Convert.ToInt32(row["KEYWORDID"])));
+			}
+			Assert.True(keywords.Add(stored, 19, "Vintage " + unique) && keywords.Add(stored, 19, "Casual " + unique) && keywords.Save(stored));
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// Tools > System Tables > Keywords, both rows deleted with the panel's Delete, Yes, no Save; Edit > Undo twice.
+					IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords);
+					IDatagridView grid = table.currentGrid;
+					Assert.Equal(2, grid.CurrentDataView.Count);
+					for (int i = 0; i < 2; i++)
+					{
+						driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+						table.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					}
+					Assert.Equal(0, grid.CurrentDataView.Count);
+					EditMenu edit = (EditMenu)module.editMenuUtility;
+					edit.menuItemEditUndo.PerformClick();
+					edit.menuItemEditUndo.PerformClick();
+					Assert.Equal(2, grid.CurrentDataView.Count);
+
+					// A click on the other row's name cell, Everyday typed there, File > Save.
+					int other = 1 - grid.CurrentRowIndex;
+					string name = grid.CurrentDataView[other]["KEYWORDNAME"].ToString();
+					grid.CurrentCell = new DataGridCell(other, grid.dgTableStyle.GridColumnStyles.IndexOf(grid.dgTableStyle.GridColumnStyles["KEYWORDNAME"]));
+					Assert.Equal(other, grid.CurrentRowIndex);
+					((DataGrid)grid).Controls.OfType<TextBox>().Single(box => box.Visible).Text = "Everyday " + unique;
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					Assert.Equal(0, driver.Pending);
+					Assert.Equal(new[] { "Everyday " + unique, name == "Casual " + unique ? "Vintage " + unique : "Casual " + unique }.OrderBy(n => n),
+						new Keywords().LoadByModule(19).Select("KEYWORDISDELETED = false", "KEYWORDNAME").Select(r => r["KEYWORDNAME"].ToString()));
+				});
+			}
+			finally
+			{
+				userDatabase("DELETE FROM KEYWORD; INSERT INTO KEYWORD SELECT * FROM KEPTKEYWORD; DROP TABLE KEPTKEYWORD; "
+					+ "DELETE FROM MODULEKEYWORD; INSERT INTO MODULEKEYWORD SELECT * FROM KEPTMODULEKEYWORD; DROP TABLE KEPTMODULEKEYWORD");
+			}
+		}
 	}
 }

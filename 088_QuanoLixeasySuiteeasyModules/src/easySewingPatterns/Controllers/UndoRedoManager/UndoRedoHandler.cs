@@ -132,6 +132,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.UndoRedo
                 // the row that then stands at its place, and Mono's grid keeps its box drawn there.
                 grid.EndEdit(grid.dgTableStyle.GridColumnStyles[grid.CurrentCell.ColumnNumber], grid.CurrentRowIndex, false);
                 grid.BindingContext[grid.DataSource, grid.DataMember].EndCurrentEdit();
+                // A grid on an empty view lets go of it while rows come back (bound, Mono's grid keeps
+                // its current row where it was); it is bound again below.
+                if (grid.CurrentDataView.Count == 0)
+                {
+                    grid.SetDataBinding(null, "");
+                }
 
                 foreach (DataRow dataRow in findRows(grid, data))
                 {
