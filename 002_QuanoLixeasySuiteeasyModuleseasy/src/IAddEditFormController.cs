@@ -928,7 +928,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormCont
             {
                 ratingsDataTable = rating.Load();
             }
-            DataRow currentRatingDataRow = rating.Find(ratingsDataTable, ratingName);
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            DataRow currentRatingDataRow = rating.Find(new DataView(ratingsDataTable, "Convert(" + rating.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
             if (currentRatingDataRow != null)
             {
                 ratingID = Convert.ToInt32(currentRatingDataRow[rating.FIELD_RATINGID].ToString());

@@ -1070,7 +1070,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
             {
                 ratingsDataTable = ratingsDAO.Load();
             }
-            DataRow dataRow = ratingsDAO.Find(ratingsDataTable, ratingName);
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            DataRow dataRow = ratingsDAO.Find(new DataView(ratingsDataTable, "Convert(" + ratingsDAO.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
 
             if (dataRow != null)
             {

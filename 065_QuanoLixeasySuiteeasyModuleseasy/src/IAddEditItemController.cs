@@ -490,7 +490,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditIt
                 ratingsDataTable = ratings.LoadByModule(currentModuleID);
             }
 
-            DataRow ratingDataRow = ratings.Find(ratingsDataTable, commonFormatFunctions.FormatStringForSave(ratingName));
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            DataRow ratingDataRow = ratings.Find(new DataView(ratingsDataTable, "Convert(" + ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), commonFormatFunctions.FormatStringForSave(ratingName));
             if (ratingDataRow != null)
             {
                 ratingID = Convert.ToInt32(ratingDataRow[ratings.FIELD_RATINGID].ToString());

@@ -2364,5 +2364,67 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(0, driver.Pending);
 			});
 		}
+
+		[Fact]
+		public void ARatingPickedInAProjectsFormAfterARatingOfItsNameWasDeletedIsStoredAndShownWhenTheProjectIsOpenedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Two ratings named Keen, zalteRex's and (added after it) easyQuiltPatterns', as Good stands in both.
+				Ratings ratings = new Ratings();
+				Func<int, int> addKeen = moduleID =>
+				{
+					DataTable ratingTable = ratings.Load();
+					Assert.True(ratings.Add(ratingTable, "Keen " + unique, "3", "", "", DateTime.Now) && ratings.Save(ratingTable));
+					int id = new Ratings().Load().Select("RATINGNAME = 'Keen " + unique + "'").Max(r => Convert.ToInt32(r["RATINGID"]));
+					ModuleRatings moduleRatings = new ModuleRatings();
+					DataTable links = moduleRatings.Load();
+					Assert.True(moduleRatings.Add(links, moduleID, id) && moduleRatings.Save(links));
+					return id;
+				};
+				int deleted = addKeen(3);
+				int live = addKeen(6);
+
+				// Tools > System Tables > Ratings, zalteRex's Keen picked, the panel's Delete, Yes, File > Save, File > Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				table.currentGrid.UnselectAllRows();
+				table.currentGrid.SetCurrentRow(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGID"].ToString() == deleted.ToString()));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentInfoPanelView.buttonDelete.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Application.DoEvents();
+
+				// Tools > Add Project, a name, My Projects ticked, the rating picked, File > Save, File > Close; then the tree's project, Tools > Edit Project:
+				// Keen (after the delete) and Very Good (nothing deleted) are each stored as a live rating of that name and shown again.
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				foreach (string rating in new[] { "Keen " + unique, "Very Good" })
+				{
+					tools.menuItemToolsAddProject.PerformClick();
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = "Rated " + rating + " " + unique;
+					form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+					form.comboBoxProjectRating.SelectedIndex = form.comboBoxProjectRating.FindStringExact(rating);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					int project = form.currentID;
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+					Application.DoEvents();
+					tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects").Nodes.Cast<TreeNode>().Single(n => n.Text == "Rated " + rating + " " + unique);
+					tools.menuItemToolsEditProject.PerformClick();
+					Assert.Equal(rating, module.openChartsManager.currentChart.currentForm.comboBoxProjectRating.SelectedItem?.ToString());
+					DataRow stored = new Ratings().Find(new Ratings().Load(), Convert.ToInt32(new Projects().Find(project)["PROJECTRATINGID"]));
+					Assert.Equal(rating, stored["RATINGNAME"].ToString());
+					Assert.False(Convert.ToBoolean(stored["RATINGISDELETED"]));
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				Assert.Equal(0, driver.Pending);
+
+				// The live Keen deleted again, so the other tests find the shipped ratings only.
+				DataTable keenTable = ratings.Load();
+				Assert.True(ratings.Remove(keenTable, live) && ratings.Save(keenTable));
+			});
+		}
 	}
 }
