@@ -78,12 +78,14 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
         }
 
         /// <summary>
-        /// Adds a new item, named "New Category", under the category shown and selects it for
-        /// editing.
+        /// Adds a new item, named "New Category", under the category shown (the folders' category
+        /// QuiltPatterns, as Tools > Add Category files one, where no row gives one) and selects it
+        /// for editing.
         /// </summary>
         public override void AddRowToChart()
         {
-            AddRow(-1, CurrentParentID, "New Category", "", 0, "", "");
+            Categories categories = new Categories();
+            AddRow(-1, (CurrentParentID != 0) ? CurrentParentID : Convert.ToInt32(categories.Find(categories.Load(), "QuiltPatterns")[categories.FIELD_CATEGORYID]), "New Category", "", 0, "", "");
         }
 
         /// <summary>

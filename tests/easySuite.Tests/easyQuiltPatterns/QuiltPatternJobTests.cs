@@ -1758,5 +1758,57 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				userDatabase("DELETE FROM QUILTPATTERN; INSERT INTO QUILTPATTERN SELECT * FROM KEPTQUILTPATTERN; DROP TABLE KEPTQUILTPATTERN");
 			}
 		}
+
+		[Fact]
+		public void AFolderAddedToTheEmptiedCategoriesTableIsListedThereInTheTreeAndInANewPatternsFormWhenItIsOpenedAgain()
+		{
+			// The user's category items are put back after, for the other jobs.
+			Action<string> userDatabase = sql =>
+			{
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = sql;
+						command.ExecuteNonQuery();
+					}
+				}
+			};
+			userDatabase("CREATE TABLE KEPTCATEGORYITEM AS SELECT * FROM CATEGORYITEM");
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// Every row of the Categories table deleted by the panel's Delete, File > Save; the panel's Add, Sampler Quilts
+					// typed over its name, File > Save, and the table closed.
+					string name = "Sampler Quilts " + unique;
+					click(module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems);
+					IChartView chart = module.openChartsManager.currentChart;
+					while (chart.currentGrid.CurrentDataView.Count > 0)
+					{
+						driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+						chart.currentInfoPanelView.buttonDelete.PerformClick();
+					}
+					click(module.fileMenuUtility.menuItemFileSave);
+					chart.currentInfoPanelView.buttonAdd.PerformClick();
+					chart.currentGrid.CurrentCell = new DataGridCell(0, 1);
+					StartTests.Find<TextBox>(chart.currentGrid).Single(t => t.Visible).Text = name;
+					click(module.fileMenuUtility.menuItemFileSave);
+					click(module.fileMenuUtility.menuItemFileClose);
+
+					// The table opened again lists it, and so do the tree and a new pattern's form.
+					click(module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems);
+					Assert.Contains(module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["CATEGORYITEMNAME"].ToString() == name);
+					Assert.Contains(nodes(module.availableQuiltPatternsPanelView.currentTreeViewView.Nodes), n => n.Text == name);
+					click(module.fileMenuUtility.menuItemFileNew);
+					Assert.Contains(name, module.openChartsManager.currentChart.currentForm.checkedListBoxQuiltPatternCategoryItems.Items.Cast<object>().Select(i => i.ToString()));
+				});
+			}
+			finally
+			{
+				userDatabase("DELETE FROM CATEGORYITEM; INSERT INTO CATEGORYITEM SELECT * FROM KEPTCATEGORYITEM; DROP TABLE KEPTCATEGORYITEM");
+			}
+		}
 	}
 }
