@@ -176,7 +176,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ExportWizard
         public int Export(string filePath, bool isWishList)
         {
             int moduleID = (currentModule != null) ? currentModule.currentModuleID : 0;
-            quiltPatternsTable = new QuiltPatterns().Load();
+            quiltPatternsTable = new QuiltPatterns().Load_Domestic();
             manufacturersTable = new Manufacturers().LoadByModule(moduleID);
             ratingsTable = new Ratings().LoadByModule(moduleID);
             categoryItemsTable = new CategoryItems().LoadByModule(moduleID);

@@ -1810,5 +1810,43 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				userDatabase("DELETE FROM CATEGORYITEM; INSERT INTO CATEGORYITEM SELECT * FROM KEPTCATEGORYITEM; DROP TABLE KEPTCATEGORYITEM");
 			}
 		}
+
+		[Fact]
+		public void AnInventoryEntryOfAPatternDeletedSinceIsExportedWithThePatternItsChartListsItWith()
+		{
+			string name = "Ohio Star R" + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "2"; row[3] = name; row[5] = "Star block"; row[8] = "Patchwork Press"; row[11] = "Good"; row[19] = "Twin"; row[24] = "Shelf " + unique; row[26] = "1";
+			string import = Path.Combine(fixture.Root, "gone-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+			string export = Path.Combine(fixture.Root, "gone-export-" + unique + ".csv");
+
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileImport);
+
+				// The pattern picked in the tree, Tools > Delete QuiltPattern > Yes; its entry stays, listed with its name on its list.
+				TreeView tree = module.availableQuiltPatternsPanelView.currentTreeViewView;
+				tree.SelectedNode = nodes(tree.Nodes).First(n => n.Text == name);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				click(module.toolsMenuUtility.menuItemToolsDeleteQuiltPattern);
+				click(module.viewMenuUtility.menuItemViewMyInventoryQuiltPattern);
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Shelf " + unique;
+				Assert.Contains(module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>(), r => r["QUILTPATTERNNAME"].ToString() == name);
+
+				driver.On<ExportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = export; DialogDriver.Press(w, "Export"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileExport);
+				Assert.Equal(0, driver.Pending);
+			});
+
+			string[] exported = File.ReadAllLines(export).Single(l => l.Contains("Shelf " + unique)).Split(',');
+			Assert.Equal(name, exported[3]);
+			Assert.Equal("Star block", exported[5]);
+			Assert.Equal("Patchwork Press", exported[8]);
+			Assert.Equal("Good", exported[11]);
+		}
 	}
 }
