@@ -442,6 +442,30 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                                 datagridView.DataSource = datagridView.CurrentDataView;
                                                 datagridView.BindingContext[datagridView.DataSource, datagridView.DataMember].Position = datagridView.CurrentCell.RowNumber;
                                                 datagridView.IsDirty = true;
+                                                // A thread comes back too in the open charts its Delete Row took it from
+                                                // (easyThread.DeleteThreadInOpenCharts), so their Save keeps its rows; a grid
+                                                // on an empty view lets go of it meanwhile, as above.
+                                                foreach (IChartView openChart in openChartsManager.openedCharts)
+                                                {
+                                                    if (chartView.currentChartType == IChartView.ChartTypes.Threads && openChart != null && openChart.currentChartType != IChartView.ChartTypes.Threads
+                                                        && openChart.currentDatagridView != null && openChart.currentDatagridView.dataTable != null && openChart.currentDatagridView.dataTable.Columns.Contains(openChart.currentDatagridView.COLUMNNAME_THREADID))
+                                                    {
+                                                        IDatagridView openGrid = openChart.currentDatagridView;
+                                                        if (openGrid.CurrentDataView.Count == 0)
+                                                        {
+                                                            openGrid.DataSource = null;
+                                                        }
+                                                        foreach (DataRow threadRow in openGrid.dataTable.Select("Convert(" + openGrid.COLUMNNAME_THREADID + ", 'System.Int32') = " + Number1
+                                                            + " AND Convert(" + openGrid.COLUMNNAME_ISDELETED + ", 'System.Boolean') = true"))
+                                                        {
+                                                            threadRow[openGrid.COLUMNNAME_ISDELETED] = false;
+                                                        }
+                                                        if (openGrid.DataSource == null)
+                                                        {
+                                                            openGrid.DataSource = openGrid.CurrentDataView;
+                                                        }
+                                                    }
+                                                }
                                                 break;
 
                                             default:

@@ -2167,5 +2167,39 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		{
 			grid.dataGrid_MouseDown(grid, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
 		}
+
+		[Fact]
+		public void AThreadDeletedInTheThreadsTableAndBroughtBackByUndoStaysInTheOpenMyInventoryAndMyFavoritesListsAndTheirSaveKeepsIt()
+		{
+			// A brand Zz Mira 7 of Robison-Anton with the thread Mira Sky, held in a saved inventory list and favourites list.
+			int brandID = brandOfThreads("Zz Mira 7", "Mira Sky");
+			int sky = Convert.ToInt32(new Threads().LoadByBrand(brandID).Rows[0]["THREADID"]);
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer Sky", new List<int[]> { new[] { sky, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav Sky", new List<int[]> { new[] { sky, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer Sky, and View > My Favorites, Fav Sky; Tools > System Tables > Threads, Zz Mira 7,
+				// Tools > Delete Row of Mira Sky, Yes, Edit > Undo; File > Save of each list (T15, T16, T32, T22, T11).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView inventoryChart = module.openChartsManager.currentChartView;
+				inventoryChart.currentInfoPanelView.comboBox.SelectedItem = "Drawer Sky";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
+				IChartView favoritesChart = module.openChartsManager.currentChartView;
+				favoritesChart.currentInfoPanelView.comboBox.SelectedItem = "Fav Sky";
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				module.openChartsManager.currentChartView.currentInfoPanelView.comboBox.SelectedItem = "Zz Mira 7";
+				module.openChartsManager.currentChartView.currentDatagridView.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				foreach (IChartView list in new[] { inventoryChart, favoritesChart })
+				{
+					list.Activate();
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				}
+				Assert.Equal(new[] { sky }, new UserInventoryThreads().FindByInventory(Convert.ToInt32(inventoryChart.currentInfoPanelView.currentID)).Select(r => Convert.ToInt32(r["INVENTORYTHREADTHREADID"])));
+				Assert.Equal(new[] { sky }, new UserFavoriteThreads().FindByFavorite(Convert.ToInt32(favoritesChart.currentInfoPanelView.currentID)).Select(r => Convert.ToInt32(r["FAVORITETHREADTHREADID"])));
+			});
+		}
 	}
 }
