@@ -333,7 +333,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
         {
             if (currentDatagridView != null)
             {
-                currentDatagridView.ApplyFilter(currentDatagridView.CurrentParentID, checkBoxShowDeleted.Checked);
+                currentDatagridView.ApplyFilter(currentDatagridView.shownParentID, checkBoxShowDeleted.Checked);
             }
         }
 

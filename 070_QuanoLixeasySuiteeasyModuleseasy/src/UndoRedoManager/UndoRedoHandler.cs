@@ -161,7 +161,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.UndoRedoM
                 }
 
                 grid.IsDirty = true;
-                grid.ApplyFilter(grid.CurrentParentID, grid.CurrentShowDeleted);
+                grid.ApplyFilter(grid.shownParentID, grid.CurrentShowDeleted);
                 grid.Refresh();
             }
             catch (Exception applyEx)

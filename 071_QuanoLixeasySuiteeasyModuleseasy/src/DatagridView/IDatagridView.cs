@@ -17,7 +17,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView
     {
         private const string MODULENAME = "IDatagridView.cs";
         // The parent whose rows ApplyFilter shows (0: all); CurrentParentID follows the current row's (SetCurrentIDs).
-        private int shownParentID = 0;
+        public int shownParentID = 0;
 
         public IDatagridView()
             : base()

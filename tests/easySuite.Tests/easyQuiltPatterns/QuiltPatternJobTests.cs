@@ -1848,5 +1848,56 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			Assert.Equal("Patchwork Press", exported[8]);
 			Assert.Equal("Good", exported[11]);
 		}
+
+		[Fact]
+		public void AfterAnUndoOfADeleteInTheCategoriesTableEveryCategoryIsListedNotOnlyThoseOfTheRowClickedAndSaveStoresWhatIsTyped()
+		{
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// Baby (a size) clicked and deleted by the panel's Delete, My Quilt Patterns (a folder) clicked, Edit > Undo.
+					click(module.toolsMenuUtility.menuItemToolsSystemTablesCategoryItems);
+					IChartView chart = module.openChartsManager.currentChart;
+					IDatagridView grid = chart.currentGrid;
+					Func<string, int> row = name => grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["CATEGORYITEMNAME"].ToString() == name);
+					grid.SetCurrentRow(row("Baby"));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					chart.currentInfoPanelView.buttonDelete.PerformClick();
+					grid.SetCurrentRow(row("My Quilt Patterns"));
+					click(module.editMenuUtility.menuItemEditUndo);
+
+					// Every category not deleted is listed, Baby with the other sizes and the folders; and every row, the deleted ones
+					// too, with My Quilt Patterns clicked and Show deleted ticked.
+					Assert.Equal(grid.dataTable.Select(grid.GetRowFilter(0, false)).Length, grid.CurrentDataView.Count);
+					Assert.All(new[] { "Baby", "Twin", "Queen", "King", "My Quilt Patterns", "Traditional Blocks" }, name => Assert.NotEqual(-1, row(name)));
+					grid.SetCurrentRow(row("My Quilt Patterns"));
+					chart.currentInfoPanelView.checkBoxShowDeleted.Checked = true;
+					Assert.Equal(grid.dataTable.Select(grid.GetRowFilter(0, true)).Length, grid.CurrentDataView.Count);
+					chart.currentInfoPanelView.checkBoxShowDeleted.Checked = false;
+
+					// Cot quilts typed into Baby's Description cell, File > Save.
+					grid.CurrentCell = new DataGridCell(row("Baby"), 2);
+					StartTests.Find<TextBox>(grid).Single(t => t.Visible).Text = "Cot quilts " + unique;
+					click(module.fileMenuUtility.menuItemFileSave);
+				});
+				DataRow baby = new CategoryItems().LoadByModule(6).Select("CATEGORYITEMID = 603").Single();
+				Assert.Equal("Cot quilts " + unique, baby["CATEGORYITEMDESCRIPTION"].ToString());
+				Assert.False(Convert.ToBoolean(baby["CATEGORYITEMISDELETED"]));
+			}
+			finally
+			{
+				// Baby's user row goes again, for the other jobs.
+				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM CATEGORYITEM WHERE CATEGORYITEMID = 603";
+						command.ExecuteNonQuery();
+					}
+				}
+			}
+		}
 	}
 }
