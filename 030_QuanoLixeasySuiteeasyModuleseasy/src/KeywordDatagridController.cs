@@ -117,6 +117,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
         {
             bool retVal = false;
             Keywords keywords = new Keywords();
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+            ModuleKeywords moduleKeywords = new ModuleKeywords();
+
+            // The links DeleteRow removed take their keyword's deleted flag, so those of a keyword whose
+            // Delete was undone are stored live again (a link stored deleted before stays deleted).
+            this.setLinksDeletedAsTheirKeywords(this.moduleItemKeywordsDataTable, moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID, moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED);
+            this.setLinksDeletedAsTheirKeywords(this.moduleKeywordsDataTable, moduleKeywords.FIELD_MODULEKEYWORDKEYWORDID, moduleKeywords.FIELD_MODULEKEYWORDISDELETED);
 
             retVal = keywords.Save(this.dataTable);
             if (retVal && this.moduleItemKeywordsDataTable != null)
@@ -134,6 +141,23 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 
             keywords = null;
             return retVal;
+        }
+
+        private void setLinksDeletedAsTheirKeywords(DataTable links, string keywordIDFieldName, string isDeletedFieldName)
+        {
+            Keywords keywords = new Keywords();
+            if (links != null)
+            {
+                foreach (DataRow link in links.Select("", "", DataViewRowState.ModifiedCurrent))
+                {
+                    DataRow keyword = keywords.Find(this.dataTable, Convert.ToInt32(link[keywordIDFieldName].ToString()));
+                    if (keyword != null && link[isDeletedFieldName, DataRowVersion.Original].ToString().ToLower() != "true")
+                    {
+                        link[isDeletedFieldName] = keyword[keywords.FIELD_KEYWORDISDELETED];
+                    }
+                }
+            }
+            keywords = null;
         }
     }
 }

@@ -3059,5 +3059,48 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Single(new Manufacturers().LoadByModule(5).Select("MANUFACTURERNAME = 'Heron " + unique + " Co'"));
 			});
 		}
+
+		[Fact]
+		public void AKeywordDeletedInTheKeywordsTableAndBroughtBackByUndoKeepsItsLinksThroughSaveAndItsFabricShowsItTicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: the panel's Add of Plaid, File > Save, File > Close; File > New, Tide Voile with Plaid ticked, File > Save, File > Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = "Plaid " + unique; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				var form = module.openChartsManager.currentChart.currentForm;
+				form.textBoxName.Text = "Tide Voile " + unique;
+				form.textBoxUrl.Text = "http://127.0.0.1:8790/fabrics/tidevoile";
+				form.checkedListBoxFabricCategoryItems.SetItemChecked(form.checkedListBoxFabricCategoryItems.Items.IndexOf("Batiks"), true);
+				form.checkedListBoxFabricKeywords.SetItemChecked(form.checkedListBoxFabricKeywords.Items.IndexOf("Plaid " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = form.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Keywords again: Plaid clicked, the panel's Delete, Yes; Edit > Undo; File > Save.
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Plaid " + unique), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The fabric's link and the module's link are stored live, and Tide Voile opened again shows Plaid ticked.
+				int keywordID = Convert.ToInt32(new Keywords().Load().Select("KEYWORDNAME = 'Plaid " + unique + "'").Single()["KEYWORDID"]);
+				Assert.Single(new ModuleItemKeywords().LoadByModuleItem(5, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false"));
+				Assert.Single(new ModuleKeywords().Load().Select("MODULEKEYWORDKEYWORDID = " + keywordID + " AND MODULEKEYWORDISDELETED = false"));
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Batiks").Nodes.Cast<TreeNode>().Single(n => n.Text == "Tide Voile " + unique);
+				module.availableFabricsPanelView.currentTreeViewView.treeView_DoubleClick(tree, EventArgs.Empty);
+				Assert.Contains("Plaid " + unique, module.openChartsManager.currentChart.currentForm.checkedListBoxFabricKeywords.CheckedItems.Cast<object>().Select(k => k.ToString()));
+			});
+		}
 	}
 }
