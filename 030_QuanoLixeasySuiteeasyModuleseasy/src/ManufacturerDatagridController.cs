@@ -424,14 +424,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                 if (currentModule != null)
                     moduleid = currentModule.currentModuleID;
 
-                // A link added this session takes its maker's deleted flag, so the link of a maker
-                // whose Add was undone is not stored either (UserModuleManufacturers.SaveData).
+                // A link added or removed this session takes its maker's deleted flag, so the link of a
+                // maker whose Add was undone is not stored either (UserModuleManufacturers.SaveData), and
+                // the link of a maker whose Delete was undone is stored live (one stored deleted before stays so).
                 if (moduleManufacturersDataTable != null)
                 {
-                    foreach (DataRow link in moduleManufacturersDataTable.Select("", "", DataViewRowState.Added))
+                    foreach (DataRow link in moduleManufacturersDataTable.Select("", "", DataViewRowState.Added | DataViewRowState.ModifiedCurrent))
                     {
                         DataRow maker = manufacturers.Find(dataTable, Convert.ToInt32(link[moduleManufacturers.FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()));
-                        if (maker != null)
+                        if (maker != null && (link.RowState == DataRowState.Added || link[moduleManufacturers.FIELD_MODULEMANUFACTURERISDELETED, DataRowVersion.Original].ToString().ToLower() != "true"))
                             link[moduleManufacturers.FIELD_MODULEMANUFACTURERISDELETED] = maker[manufacturers.FIELD_MANUFACTURERISDELETED];
                     }
                 }
