@@ -14,6 +14,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
     {
         private const string MODULENAME = "KeywordDatagridController.cs";
 
+        // The live links Delete removed: each Save gives them their keyword's deleted flag, so those of a
+        // keyword whose Delete was undone are stored live again (a Save in between accepts the changes).
+        private System.Collections.Generic.List<DataRow> removedLinks = new System.Collections.Generic.List<DataRow>();
+
         public KeywordDatagridController(string tableName, SuiteStatusBar suitestatusbar, easyModule currentmodule)
         {
             this.TableName = tableName;
@@ -80,6 +84,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
                 }
                 foreach (DataRow dataRow in this.moduleItemKeywordsDataTable.Select("Convert(" + moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordID))
                 {
+                    if (dataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED].ToString().ToLower() != "true")
+                    {
+                        this.removedLinks.Add(dataRow);
+                    }
                     moduleItemKeywords.Remove(this.moduleItemKeywordsDataTable, Convert.ToInt32(dataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDID].ToString()));
                 }
             }
@@ -97,6 +105,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
         {
             bool retVal = false;
             Keywords keywords = new Keywords();
+            ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+
+            foreach (DataRow link in this.removedLinks)
+            {
+                DataRow keyword = keywords.Find(this.dataTable, Convert.ToInt32(link[moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString()));
+                if (keyword != null)
+                {
+                    link[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED] = keyword[keywords.FIELD_KEYWORDISDELETED];
+                }
+            }
 
             retVal = keywords.Save(this.dataTable);
             if (retVal && this.moduleItemKeywordsDataTable != null)

@@ -2606,5 +2606,39 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 					+ "DELETE FROM MODULEKEYWORD; INSERT INTO MODULEKEYWORD SELECT * FROM KEPTMODULEKEYWORD; DROP TABLE KEPTMODULEKEYWORD");
 			}
 		}
+
+		[Fact]
+		public void AKeywordDeletedInTheKeywordsTableAndBroughtBackByUndoKeepsItsLinkThroughSaveAndItsPatternShowsItTicked()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Vintage " + unique) && keywords.Save(keywordTable));
+
+			run((suite, module, driver) =>
+			{
+				// A pattern saved with Vintage ticked by its form, File > Close.
+				IChartView record = savedPattern(module, "Tea Dress " + unique, "Dresses");
+				CheckedListBox ticks = record.currentForm.checkedListBoxSewingPatternKeywords;
+				ticks.SetItemChecked(ticks.Items.IndexOf("Vintage " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = record.currentForm.currentID;
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				// Keywords: Vintage clicked, the panel's Delete, Yes; Edit > Undo; File > Save.
+				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesKeywords);
+				chart.currentGrid.CurrentCell = new DataGridCell(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["KEYWORDNAME"].ToString() == "Vintage " + unique), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.editMenuUtility.menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				// The pattern's link is stored live, and its form opened again shows Vintage ticked.
+				int keywordID = Convert.ToInt32(new Keywords().LoadByModule(19).Select("KEYWORDNAME = 'Vintage " + unique + "'").Single()["KEYWORDID"]);
+				Assert.Single(new ModuleItemKeywords().LoadByModuleItem(19, id).Select("MODULEITEMKEYWORDKEYWORDID = " + keywordID + " AND MODULEITEMKEYWORDISDELETED = false"));
+				module.OpenChart(id);
+				Assert.Contains("Vintage " + unique, module.openChartsManager.currentChart.currentForm.checkedListBoxSewingPatternKeywords.CheckedItems.Cast<object>().Select(o => o.ToString()));
+			});
+		}
 	}
 }
