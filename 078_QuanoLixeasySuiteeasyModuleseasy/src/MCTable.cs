@@ -519,6 +519,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
     public class ManufacturerDatagridController : IDatagridController
     {
         private const string MODULENAME = "ManufacturerDatagridController.cs";
+        // The live links DeleteRow removed: each Save gives them their maker's deleted flag, so the link of a
+        // maker whose Delete was undone is stored live again (a Save in between accepts the changes).
+        private System.Collections.Generic.List<DataRow> removedLinks = new System.Collections.Generic.List<DataRow>();
         public ManufacturerDatagridController(string tableName, SuiteStatusBar suitestatusbar, easyModule currentmodule, Form mdiparent)
         {
             this.TableName = tableName;
@@ -627,6 +630,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
             // The module link is removed only when the manufacturer row itself was removed.
             if (retVal)
             {
+                moduleManufacturers.currentDataTable = this.moduleManufacturersDataTable;
+                DataRow link = moduleManufacturers.Find(this.currentModule.currentModuleID, id);
+                if (link != null)
+                {
+                    this.removedLinks.Add(link);
+                }
                 moduleManufacturers.Remove(this.moduleManufacturersDataTable, this.currentModule.currentModuleID, id);
             }
             this.IsDirty = true;    //so the save button is enabled
@@ -817,6 +826,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
                 for (int i = 0; i < addedFolders.Length && i < addedManufacturers.Length; i++)
                 {
                     addedFolders[i][categoryItems.FIELD_CATEGORYITEMISDELETED] = addedManufacturers[i][manufacturers.FIELD_MANUFACTURERISDELETED];
+                }
+            }
+            ModuleManufacturers moduleManufacturers = new ModuleManufacturers();
+            foreach (DataRow link in this.removedLinks)
+            {
+                DataRow maker = manufacturers.Find(this.dataTable, Convert.ToInt32(link[moduleManufacturers.FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()));
+                if (maker != null)
+                {
+                    link[moduleManufacturers.FIELD_MODULEMANUFACTURERISDELETED] = maker[manufacturers.FIELD_MANUFACTURERISDELETED];
                 }
             }
 
