@@ -1338,7 +1338,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             {
                 ratingsDataTable = oRatings.Load();
             }
-            DataRow ratingRow = oRatings.Find(ratingsDataTable, ratingName);
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            DataRow ratingRow = oRatings.Find(new DataView(ratingsDataTable, "Convert(" + oRatings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
             if (ratingRow != null)
             {
                 ratingID = Convert.ToInt32(ratingRow[oRatings.FIELD_RATINGID].ToString());

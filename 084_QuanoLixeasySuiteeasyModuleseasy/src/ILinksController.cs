@@ -1336,7 +1336,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
             {
                 ratingsDataTable = oRatings.Load();
             }
-            DataRow ratingRow = oRatings.Find(ratingsDataTable, ratingName);
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            DataRow ratingRow = oRatings.Find(new DataView(ratingsDataTable, "Convert(" + oRatings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
             if (ratingRow != null)
             {
                 ratingID = Convert.ToInt32(ratingRow[oRatings.FIELD_RATINGID].ToString());

@@ -3102,5 +3102,71 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Contains("Plaid " + unique, module.openChartsManager.currentChart.currentForm.checkedListBoxFabricKeywords.CheckedItems.Cast<object>().Select(k => k.ToString()));
 			});
 		}
+
+		[Fact]
+		public void ARatingPickedForAnInventoryOrWishListFabricAfterARatingOfItsNameWasDeletedIsStoredAndShownWhenTheEntryIsOpenedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings: the panel's Add "Keen", value 3, File > Save; Keen clicked, the panel's Delete, Yes,
+				// File > Save; the panel's Add "Keen", value 3, again, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				string keen = "Keen " + unique;
+				driver.On<RatingAddEditItemView>(v => { v.textBoxName.Text = keen; v.textBoxDescription.Text = "3"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				table.currentGrid.CurrentCell = new DataGridCell(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == keen), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				table.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<RatingAddEditItemView>(v => { v.textBoxName.Text = keen; v.textBoxDescription.Text = "3"; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				DataRow[] keens = new Ratings().Load().Select("RATINGNAME = '" + keen + "'", "RATINGID");
+				Assert.Equal(new[] { true, false }, keens.Select(r => Convert.ToBoolean(r["RATINGISDELETED"])).ToArray());
+				string live = keens[1]["RATINGID"].ToString();
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+				// View > My Inventory Fabrics: a list, the panel's Add, an entry rated Keen, File > Save; a double click on it.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryFabric.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Bin " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact(keen); DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string shown = "";
+				driver.On<MyInventoryFabricAddEditItemView>(v => { shown = v.comboBoxFabricRating.Text; DialogDriver.Press(v, "Cancel"); });
+				typeof(Control).GetMethod("OnDoubleClick", flags).Invoke(StartTests.Find<Panel>(chart.currentLinksView).Single(p => p.Name.StartsWith("linkPanel_")), new object[] { EventArgs.Empty });
+				Assert.Equal(0, driver.Pending);
+				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Bin " + unique + "'").Single();
+				Assert.Equal(live, new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single()["MYINVENTORYFABRICRATINGID"].ToString());
+				Assert.Equal(keen, shown);
+
+				// View > My Wish List Fabrics: the same.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListFabric.PerformClick();
+				chart = module.openChartsManager.currentChart;
+				driver.On<MyWishListListAddEditItemView>(v => { v.textBoxName.Text = "Wants " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				driver.On<MyWishListFabricAddEditItemView>(v => { v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact(keen); DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				shown = "";
+				driver.On<MyWishListFabricAddEditItemView>(v => { shown = v.comboBoxFabricRating.Text; DialogDriver.Press(v, "Cancel"); });
+				typeof(Control).GetMethod("OnDoubleClick", flags).Invoke(StartTests.Find<Panel>(chart.currentLinksView).Single(p => p.Name.StartsWith("linkPanel_")), new object[] { EventArgs.Empty });
+				Assert.Equal(0, driver.Pending);
+				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Wants " + unique + "'").Single();
+				Assert.Equal(live, new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single()["MYWISHLISTFABRICRATINGID"].ToString());
+				Assert.Equal(keen, shown);
+
+				// The live Keen deleted again, so the other tests find the shipped ratings only.
+				Ratings ratings = new Ratings();
+				DataTable keenTable = ratings.Load();
+				Assert.True(ratings.Remove(keenTable, Convert.ToInt32(live)) && ratings.Save(keenTable));
+			});
+		}
 	}
 }
