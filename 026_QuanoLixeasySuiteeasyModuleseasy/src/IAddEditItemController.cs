@@ -815,7 +815,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
             }
 
 
-            DataRow ratingDataRow = dAO_Ratings.Find(ratingsDataTable, ratingName);
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            DataRow ratingDataRow = dAO_Ratings.Find(new DataView(ratingsDataTable, "Convert(" + dAO_Ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
             if (ratingDataRow != null)
             {
                 ratingID = Convert.ToInt32(ratingDataRow[dAO_Ratings.FIELD_RATINGID].ToString());

@@ -89,7 +89,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.InfoPanel
             int ratingID = 0;
             Ratings ratings = new Ratings();
 
-            DataTable ratingsTable = ratings.LoadByModule(GetModuleID());
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            DataTable ratingsTable = new DataView(ratings.LoadByModule(GetModuleID()), "Convert(" + ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable();
             DataRow dataRow = ratings.Find(ratingsTable, commonFormatFunctions.FormatStringForSave(ratingName));
             if (dataRow == null)
             {

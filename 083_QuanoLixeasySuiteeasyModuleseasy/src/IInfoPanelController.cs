@@ -128,7 +128,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.InfoPane
             {
                 ratingsDataTable = ratings.LoadByModule(GetModuleID());
             }
-            currentRow = ratings.Find(ratingsDataTable, ratingName);
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            currentRow = ratings.Find(new DataView(ratingsDataTable, "Convert(" + ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
             if (currentRow != null)
             {
                 ratingID = Convert.ToInt32(currentRow[ratings.FIELD_RATINGID].ToString());

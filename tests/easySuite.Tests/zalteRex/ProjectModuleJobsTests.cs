@@ -2426,5 +2426,70 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.True(ratings.Remove(keenTable, live) && ratings.Save(keenTable));
 			});
 		}
+
+		[Fact]
+		public void ARatingPickedInTheProjectsTablesDialogAfterARatingOfItsNameWasDeletedIsStoredAndShownWhenTheProjectIsOpenedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings: the panel's Add, Keen typed, File > Save; Keen clicked, the panel's Delete, Yes,
+				// File > Save; the panel's Add, Keen typed again, File > Save, File > Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView ratingsTable = module.openChartsManager.currentChart;
+				IDatagridView ratingsGrid = ratingsTable.currentGrid;
+				string keen = "Keen " + unique;
+				Action addKeen = () =>
+				{
+					ratingsTable.currentInfoPanelView.buttonAdd.PerformClick();
+					object id = ratingsGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added)["RATINGID"];
+					ratingsGrid.CurrentCell = new DataGridCell(ratingsGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGID"].Equals(id)), 1);
+					ratingsGrid.Controls.OfType<TextBox>().Single(box => box.Visible).Text = keen;
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				addKeen();
+				ratingsGrid.CurrentCell = new DataGridCell(ratingsGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == keen), 1);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				ratingsTable.currentInfoPanelView.buttonDelete.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				addKeen();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Application.DoEvents();
+				DataRow[] keens = new Ratings().Load().Select("RATINGNAME = '" + keen + "'", "RATINGID");
+				Assert.Equal(new[] { true, false }, keens.Select(r => Convert.ToBoolean(r["RATINGISDELETED"])).ToArray());
+
+				// Tools > System Tables > Projects: the panel's Add, a project rated Keen (after the delete) and one rated Very Good
+				// (nothing deleted), File > Save; each clicked, the panel's Edit shows its rating; the Very Good one's Edit picks Keen, OK, File > Save.
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				IDatagridView grid = table.currentGrid;
+				string[] ratings = { keen, "Very Good" };
+				foreach (string rating in ratings)
+				{
+					driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Rated " + rating + " " + unique; v.comboBoxProjectRating.SelectedIndex = v.comboBoxProjectRating.FindStringExact(rating); DialogDriver.Press(v, "OK"); });
+					table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Func<string, DataRow> storedRating = rating => new Ratings().Find(new Ratings().Load(), Convert.ToInt32(new Projects().Load().Select("PROJECTNAME = 'Rated " + rating + " " + unique + "'").Single()["PROJECTRATINGID"]));
+				foreach (string rating in ratings)
+				{
+					grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Rated " + rating + " " + unique));
+					string shown = null;
+					driver.On<ProjectAddEditItemView>(v => { shown = v.comboBoxProjectRating.Text; if (rating != keen) v.comboBoxProjectRating.SelectedIndex = v.comboBoxProjectRating.FindStringExact(keen); DialogDriver.Press(v, "OK"); });
+					table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+					Assert.Equal(rating, shown);
+					Assert.Equal(rating, storedRating(rating)["RATINGNAME"].ToString());
+					Assert.False(Convert.ToBoolean(storedRating(rating)["RATINGISDELETED"]));
+				}
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(keens[1]["RATINGID"].ToString(), storedRating("Very Good")["RATINGID"].ToString());
+
+				// The live Keen deleted again, so the other tests find the shipped ratings only.
+				Ratings ratingsDAO = new Ratings();
+				DataTable keenTable = ratingsDAO.LoadByModule(3);
+				Assert.True(ratingsDAO.Remove(keenTable, Convert.ToInt32(keens[1]["RATINGID"])) && ratingsDAO.Save(keenTable));
+			});
+		}
 	}
 }
