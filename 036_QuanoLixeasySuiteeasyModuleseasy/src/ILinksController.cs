@@ -495,17 +495,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         }
 
         /// <summary>
-        /// Returns 0 when no rating matches. The ratings table is cached after the first load.
+        /// Returns 0 when no rating matches. The ratings are read at each call, as the dialog's list reads them.
         /// </summary>
         public int GetRatingID(string ratingName)
         {
             int ratingID = 0;
          
             Ratings oRatings = new Ratings();
-            if (ratingsDataTable == null)
-            {
-                ratingsDataTable = oRatings.Load();
-            }
+            ratingsDataTable = oRatings.Load();
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
             // same name came first.
             DataRow ratingRow = oRatings.Find(new DataView(ratingsDataTable, "Convert(" + oRatings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);

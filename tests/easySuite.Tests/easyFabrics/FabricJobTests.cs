@@ -3168,5 +3168,59 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.True(ratings.Remove(keenTable, Convert.ToInt32(live)) && ratings.Save(keenTable));
 			});
 		}
+
+		[Fact]
+		public void ARatingAddedInTheRatingsTableWhileMyInventoryWasOpenIsStoredForAnEntryRatedWithItThereAndShownWhenTheEntryIsOpenedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory Fabrics: a list, the panel's Add, an entry rated 4 Stars, OK, File > Save.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryFabric.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Shelf " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				driver.On<MyInventoryFabricAddEditItemView>(v => { v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact("4 Stars"); DialogDriver.Press(v, "OK"); });
+				chart.currentLinksView.OpenAddEditItem("Add", 1);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Tools > System Tables > Ratings: the panel's Add "Keen", value 3, OK, File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesRatings.PerformClick();
+				string keen = "Keen " + unique;
+				driver.On<RatingAddEditItemView>(v => { v.textBoxName.Text = keen; v.textBoxDescription.Text = "3"; DialogDriver.Press(v, "OK"); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string live = new Ratings().Load().Select("RATINGNAME = '" + keen + "'").Single()["RATINGID"].ToString();
+
+				// Window > My Inventory Fabrics: a double click on the entry, Keen, OK, File > Save; a double click on it again shows Keen.
+				chart.Activate();
+				Application.DoEvents();
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Action<Action<MyInventoryFabricAddEditItemView>> open = answer =>
+				{
+					driver.On<MyInventoryFabricAddEditItemView>(answer);
+					typeof(Control).GetMethod("OnDoubleClick", flags).Invoke(StartTests.Find<Panel>(chart.currentLinksView).Single(p => p.Name.StartsWith("linkPanel_")), new object[] { EventArgs.Empty });
+				};
+				open(v => { v.comboBoxFabricRating.SelectedIndex = v.comboBoxFabricRating.FindStringExact(keen); DialogDriver.Press(v, "OK"); });
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string shown = "";
+				open(v => { shown = v.comboBoxFabricRating.Text; DialogDriver.Press(v, "Cancel"); });
+				Assert.Equal(0, driver.Pending);
+				DataRow list = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Shelf " + unique + "'").Single();
+				Assert.Equal(live, new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICMYINVENTORYLISTID = " + list["MYINVENTORYLISTID"]).Single()["MYINVENTORYFABRICRATINGID"].ToString());
+				Assert.Equal(keen, shown);
+
+				// Keen taken out of the user's database, so the other tests find the five shipped ratings only (a deleted one is still read).
+				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
+						command.Parameters.AddWithValue("@id", Convert.ToInt32(live));
+						command.ExecuteNonQuery();
+					}
+				}
+			});
+		}
 	}
 }
