@@ -1068,7 +1068,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
             QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.Ratings ratingsDAO = new QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.Ratings();
             if (ratingsDataTable == null)
             {
-                ratingsDataTable = ratingsDAO.Load();
+                ratingsDataTable = ratingsDAO.LoadByModule(currentModuleID);
             }
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
             // same name came first.

@@ -681,7 +681,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 			Ratings ratings = new Ratings();
 			if(ratingsDataTable == null)
 			{
-				ratingsDataTable = ratings.Load();
+				ratingsDataTable = ratings.LoadByModule(currentModuleID);
 			}
 			if(addEditFormController != null)
 			{

@@ -1255,7 +1255,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 			// table, so rows added elsewhere after the first load are not seen here.
 			if( this.ratingsDataTable == null )
 			{
-				this.ratingsDataTable = ratings.Load();
+				this.ratingsDataTable = ratings.LoadByModule(currentModule != null ? currentModule.currentModuleID : 0);
 			}
 			if(this.addEditItemController != null)
 			{

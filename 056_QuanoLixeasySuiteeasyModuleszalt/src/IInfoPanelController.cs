@@ -437,7 +437,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelControlle
 
             if (ratingsDataTable == null)
             {
-                ratingsDataTable = ratings.Load();
+                ratingsDataTable = ratings.LoadByModule(currentModule.currentModuleID);
             }
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
             // same name came first.

@@ -1334,7 +1334,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             int ratingID = 0;
          
             Ratings oRatings = new Ratings();
-            ratingsDataTable = oRatings.Load();
+            ratingsDataTable = oRatings.LoadByModule(currentModuleID);
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
             // same name came first.
             DataRow ratingRow = oRatings.Find(new DataView(ratingsDataTable, "Convert(" + oRatings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);

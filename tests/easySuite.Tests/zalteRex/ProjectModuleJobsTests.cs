@@ -2370,7 +2370,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		{
 			run((suite, module, driver) =>
 			{
-				// Two ratings named Keen, zalteRex's and (added after it) easyQuiltPatterns', as Good stands in both.
+				// Two ratings of zalteRex's named Keen, the second added after the first.
 				Ratings ratings = new Ratings();
 				Func<int, int> addKeen = moduleID =>
 				{
@@ -2383,7 +2383,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 					return id;
 				};
 				int deleted = addKeen(3);
-				int live = addKeen(6);
+				int live = addKeen(3);
 
 				// Tools > System Tables > Ratings, zalteRex's Keen picked, the panel's Delete, Yes, File > Save, File > Close.
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
@@ -2489,6 +2489,56 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Ratings ratingsDAO = new Ratings();
 				DataTable keenTable = ratingsDAO.LoadByModule(3);
 				Assert.True(ratingsDAO.Remove(keenTable, Convert.ToInt32(keens[1]["RATINGID"])) && ratingsDAO.Save(keenTable));
+			});
+		}
+
+		[Fact]
+		public void AfterZalteRexsGoodIsDeletedAProjectsFormOffersZalteRexsOwnRatingsOnlyAndTheProjectsTableNamesTheRatingPicked()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings: Good clicked, the panel's Delete, Yes, File > Save, File > Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView ratingsTable = module.openChartsManager.currentChart;
+				ratingsTable.currentGrid.UnselectAllRows();
+				ratingsTable.currentGrid.SetCurrentRow(ratingsTable.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == "Good"));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				ratingsTable.currentInfoPanelView.buttonDelete.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Application.DoEvents();
+
+				// Tools > Add Project: the Rating list offers zalteRex's four live ratings, no other module's Good; a project rated
+				// Very Good, My Projects ticked, File > Save, File > Close.
+				tools.menuItemToolsAddProject.PerformClick();
+				IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+				Assert.Equal(new[] { "Excellent", "Fair", "Poor", "Very Good" }, form.comboBoxProjectRating.Items.Cast<object>().Select(i => i.ToString()).OrderBy(n => n));
+				form.textBoxName.Text = "Rated " + unique;
+				form.checkedListBoxProjectCategoryItems.SetItemChecked(form.checkedListBoxProjectCategoryItems.Items.IndexOf("My Projects"), true);
+				form.comboBoxProjectRating.SelectedIndex = form.comboBoxProjectRating.FindStringExact("Very Good");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Application.DoEvents();
+
+				// Tools > System Tables > Projects lists the project with its rating's name.
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				Assert.Equal("Very Good", module.openChartsManager.currentChart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["PROJECTNAME"].ToString() == "Rated " + unique)["RATINGNAME"].ToString());
+				Assert.Equal(0, driver.Pending);
+
+				// Good's deletion taken out of the user's database, so the other tests find the five shipped ratings.
+				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
+						command.Parameters.AddWithValue("@id", 303);
+						command.ExecuteNonQuery();
+					}
+				}
+				Assert.Equal("Good", new Ratings().Find(new Ratings().LoadByModule(3), 303)["RATINGNAME"].ToString());
+				Assert.False(Convert.ToBoolean(new Ratings().Find(new Ratings().LoadByModule(3), 303)["RATINGISDELETED"]));
 			});
 		}
 	}
