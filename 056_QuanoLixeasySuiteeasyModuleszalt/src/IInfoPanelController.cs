@@ -435,10 +435,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelControlle
             Ratings ratings = new Ratings();
             DataRow currentRow;
 
-            if (ratingsDataTable == null)
-            {
-                ratingsDataTable = ratings.LoadByModule(currentModule.currentModuleID);
-            }
+            ratingsDataTable = ratings.LoadByModule(currentModule.currentModuleID);
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
             // same name came first.
             currentRow = ratings.Find(new DataView(ratingsDataTable, "Convert(" + ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);

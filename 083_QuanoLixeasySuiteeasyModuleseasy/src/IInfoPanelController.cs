@@ -124,10 +124,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.InfoPane
             Ratings ratings = new Ratings();
             DataRow currentRow;
 
-            if (ratingsDataTable == null)
-            {
-                ratingsDataTable = ratings.LoadByModule(GetModuleID());
-            }
+            ratingsDataTable = ratings.LoadByModule(GetModuleID());
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
             // same name came first.
             currentRow = ratings.Find(new DataView(ratingsDataTable, "Convert(" + ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);

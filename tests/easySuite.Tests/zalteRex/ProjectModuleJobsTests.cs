@@ -2541,5 +2541,59 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.False(Convert.ToBoolean(new Ratings().Find(new Ratings().LoadByModule(3), 303)["RATINGISDELETED"]));
 			});
 		}
+
+		[Fact]
+		public void ARatingAddedInTheRatingsTableWhileTheProjectsTableWasOpenIsStoredForAProjectRatedWithItThereAndShownWhenItIsOpenedAgain()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Projects: the panel's Add, a project rated Very Good, OK, File > Save.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView table = module.openChartsManager.currentChart;
+				driver.On<ProjectAddEditItemView>(v => { v.textBoxName.Text = "Rated " + unique; v.comboBoxProjectRating.SelectedIndex = v.comboBoxProjectRating.FindStringExact("Very Good"); DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				// Tools > System Tables > Ratings: the panel's Add, Keen typed, File > Save.
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView ratingsTable = module.openChartsManager.currentChart;
+				IDatagridView ratingsGrid = ratingsTable.currentGrid;
+				string keen = "Keen " + unique;
+				ratingsTable.currentInfoPanelView.buttonAdd.PerformClick();
+				object added = ratingsGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added)["RATINGID"];
+				ratingsGrid.CurrentCell = new DataGridCell(ratingsGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGID"].Equals(added)), 1);
+				ratingsGrid.Controls.OfType<TextBox>().Single(box => box.Visible).Text = keen;
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string live = new Ratings().LoadByModule(3).Select("RATINGNAME = '" + keen + "'").Single()["RATINGID"].ToString();
+
+				// Window > Projects: the project clicked, the panel's Edit, Keen, OK, File > Save; the panel's Edit again shows Keen, Cancel.
+				((Form)table).Activate();
+				Application.DoEvents();
+				IDatagridView grid = table.currentGrid;
+				grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Rated " + unique));
+				driver.On<ProjectAddEditItemView>(v => { v.comboBoxProjectRating.SelectedIndex = v.comboBoxProjectRating.FindStringExact(keen); DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				string shown = "";
+				driver.On<ProjectAddEditItemView>(v => { shown = v.comboBoxProjectRating.Text; DialogDriver.Press(v, "Cancel"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(keen, shown);
+				Assert.Equal(live, new Projects().Load().Select("PROJECTNAME = 'Rated " + unique + "'").Single()["PROJECTRATINGID"].ToString());
+
+				// Keen taken out of the user's database, so the other tests find the five shipped ratings only.
+				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
+						command.Parameters.AddWithValue("@id", Convert.ToInt32(live));
+						command.ExecuteNonQuery();
+					}
+				}
+			});
+		}
 	}
 }
