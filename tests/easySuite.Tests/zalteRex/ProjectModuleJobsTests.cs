@@ -2595,5 +2595,47 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				}
 			});
 		}
+
+		[Fact]
+		public void ADoubleClickOnAnInventoryOrWishListEntrysTileOpensItsDialogAndSaveStoresWhatIsChangedThere()
+		{
+			run((suite, module, driver) =>
+			{
+				ViewMenu view = (ViewMenu)module.viewMenuUtility;
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Func<Form, bool> entryDialog = f => f is MyInventoryProjectAddEditItemView || f is MyWishListProjectAddEditItemView;
+				foreach (MenuItem item in new[] { view.menuItemViewMyInventoryProject, view.menuItemViewMyWishListProject })
+				{
+					// View > My Inventory (My Wish List): a list, the panel's Add, three entries of Sample project noted One, Two and Three, File > Save.
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single(b => b.Name == "textBoxName").Text = "Bench " + unique; DialogDriver.Press(f, "OK"); }, f => !DialogDriver.IsMessage(f));
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					string[] notes = { "One", "Two", "Three" };
+					foreach (string note in notes)
+					{
+						driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single(b => b.Name == "textBoxNotes").Text = note; DialogDriver.Press(f, "OK"); }, entryDialog);
+						chart.currentLinksView.OpenAddEditItem("Add", 301);
+					}
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+					// A double click on the first, the middle and the last tile: the entry's dialog opens showing its notes, which are changed, OK, File > Save.
+					for (int i = 0; i < notes.Length; i++)
+					{
+						string shown = null;
+						driver.On<Form>(f => { TextBox box = StartTests.Find<TextBox>(f).Single(b => b.Name == "textBoxNotes"); shown = box.Text; box.Text = shown + " changed"; DialogDriver.Press(f, "OK"); }, entryDialog);
+						Panel tile = StartTests.Find<Panel>((Control)chart.currentLinksView).Where(p => p.Name.StartsWith("linkPanel_")).OrderBy(p => p.TabIndex).ElementAt(i);
+						typeof(Control).GetMethod("OnDoubleClick", flags).Invoke(tile, new object[] { EventArgs.Empty });
+						Assert.Equal(notes[i], shown);
+						module.fileMenuUtility.menuItemFileSave.PerformClick();
+					}
+					Assert.Equal(0, driver.Pending);
+				}
+				DataRow inventory = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Bench " + unique + "'").Single();
+				Assert.Equal(new[] { "One changed", "Three changed", "Two changed" }, new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + inventory["MYINVENTORYLISTID"]).Select(r => r["MYINVENTORYPROJECTDESCRIPTION"].ToString()).OrderBy(n => n).ToArray());
+				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Bench " + unique + "'").Single();
+				Assert.Equal(new[] { "One changed", "Three changed", "Two changed" }, new MyWishListProjects().Load().Select("MYWISHLISTPROJECTMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Select(r => r["MYWISHLISTPROJECTDESCRIPTION"].ToString()).OrderBy(n => n).ToArray());
+			});
+		}
 	}
 }

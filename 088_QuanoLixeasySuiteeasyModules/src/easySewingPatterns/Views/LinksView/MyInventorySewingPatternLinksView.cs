@@ -103,7 +103,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
         /// opens the edit dialog, but only when the panel's Tag parses as a number, which is the
         /// link id.
         /// </summary>
-        public virtual void linkPanel_DoubleClick(object sender, EventArgs e)
+        public override void linkPanel_DoubleClick(object sender, EventArgs e)
         {
             Panel linkPanel;
             

@@ -73,7 +73,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
         /// A double click selects the panel and then opens it for editing. Only a plain Panel is
         /// accepted, since the exact type is compared and subclasses are rejected.
         /// </summary>
-        public virtual void linkPanel_DoubleClick(object sender, EventArgs e)
+        public override void linkPanel_DoubleClick(object sender, EventArgs e)
         {
             if (sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
             {
