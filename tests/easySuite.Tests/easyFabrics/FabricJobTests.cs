@@ -3162,10 +3162,17 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(live, new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single()["MYWISHLISTFABRICRATINGID"].ToString());
 				Assert.Equal(keen, shown);
 
-				// The live Keen deleted again, so the other tests find the shipped ratings only.
-				Ratings ratings = new Ratings();
-				DataTable keenTable = ratings.Load();
-				Assert.True(ratings.Remove(keenTable, Convert.ToInt32(live)) && ratings.Save(keenTable));
+				// The Keens taken out of the user's database, so the other tests find the shipped ratings only (a deleted one is still read).
+				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name";
+						command.Parameters.AddWithValue("@name", keen);
+						command.ExecuteNonQuery();
+					}
+				}
 			});
 		}
 

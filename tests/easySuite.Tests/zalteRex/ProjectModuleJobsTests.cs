@@ -2421,9 +2421,17 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				}
 				Assert.Equal(0, driver.Pending);
 
-				// The live Keen deleted again, so the other tests find the shipped ratings only.
-				DataTable keenTable = ratings.Load();
-				Assert.True(ratings.Remove(keenTable, live) && ratings.Save(keenTable));
+				// The Keens taken out of the user's database, so the other tests find the shipped ratings only (a deleted one is still read).
+				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name";
+						command.Parameters.AddWithValue("@name", "Keen " + unique);
+						command.ExecuteNonQuery();
+					}
+				}
 			});
 		}
 
@@ -2485,10 +2493,17 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal(keens[1]["RATINGID"].ToString(), storedRating("Very Good")["RATINGID"].ToString());
 
-				// The live Keen deleted again, so the other tests find the shipped ratings only.
-				Ratings ratingsDAO = new Ratings();
-				DataTable keenTable = ratingsDAO.LoadByModule(3);
-				Assert.True(ratingsDAO.Remove(keenTable, Convert.ToInt32(keens[1]["RATINGID"])) && ratingsDAO.Save(keenTable));
+				// The Keens taken out of the user's database, so the other tests find the shipped ratings only (a deleted one is still read).
+				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
+				{
+					connection.Open();
+					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name";
+						command.Parameters.AddWithValue("@name", keen);
+						command.ExecuteNonQuery();
+					}
+				}
 			});
 		}
 
