@@ -66,6 +66,25 @@ namespace QuanoLix.easySuite.Tests.Database
 			get { return UserDirectory + "Data/EOSUser.accdb"; }
 		}
 
+		/// <summary>Runs statements on the user database, with one parameter where a name is given (a job putting back
+		/// what it changed there, for the other jobs).</summary>
+		public void RunOnUserDatabase(string sql, string parameterName = null, object value = null)
+		{
+			using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + UserDatabase))
+			{
+				connection.Open();
+				using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = sql;
+					if (parameterName != null)
+					{
+						command.Parameters.AddWithValue(parameterName, value);
+					}
+					command.ExecuteNonQuery();
+				}
+			}
+		}
+
 		public void Dispose()
 		{
 			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(REGISTRY_KEY))

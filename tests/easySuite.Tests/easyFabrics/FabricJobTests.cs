@@ -3163,16 +3163,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(keen, shown);
 
 				// The Keens taken out of the user's database, so the other tests find the shipped ratings only (a deleted one is still read).
-				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name";
-						command.Parameters.AddWithValue("@name", keen);
-						command.ExecuteNonQuery();
-					}
-				}
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name", "@name", keen);
 			});
 		}
 
@@ -3217,16 +3208,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(keen, shown);
 
 				// Keen taken out of the user's database, so the other tests find the five shipped ratings only (a deleted one is still read).
-				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
-						command.Parameters.AddWithValue("@id", Convert.ToInt32(live));
-						command.ExecuteNonQuery();
-					}
-				}
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id", "@id", Convert.ToInt32(live));
 			});
 		}
 	}

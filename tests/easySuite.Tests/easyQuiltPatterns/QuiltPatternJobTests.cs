@@ -1763,18 +1763,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		public void AFolderAddedToTheEmptiedCategoriesTableIsListedThereInTheTreeAndInANewPatternsFormWhenItIsOpenedAgain()
 		{
 			// The user's category items are put back after, for the other jobs.
-			Action<string> userDatabase = sql =>
-			{
-				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = sql;
-						command.ExecuteNonQuery();
-					}
-				}
-			};
+			Action<string> userDatabase = sql => fixture.RunOnUserDatabase(sql);
 			userDatabase("CREATE TABLE KEPTCATEGORYITEM AS SELECT * FROM CATEGORYITEM");
 			try
 			{
@@ -1888,15 +1877,7 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			finally
 			{
 				// Baby's user row goes again, for the other jobs.
-				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = "DELETE FROM CATEGORYITEM WHERE CATEGORYITEMID = 603";
-						command.ExecuteNonQuery();
-					}
-				}
+				fixture.RunOnUserDatabase("DELETE FROM CATEGORYITEM WHERE CATEGORYITEMID = 603");
 			}
 		}
 	}

@@ -2549,18 +2549,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		{
 			// The module's keywords put aside for Vintage and Casual alone; the user database's keywords are put back after, for the
 			// other jobs.
-			Action<string> userDatabase = sql =>
-			{
-				using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = sql;
-						command.ExecuteNonQuery();
-					}
-				}
-			};
+			Action<string> userDatabase = sql => fixture.RunOnUserDatabase(sql);
 			userDatabase("CREATE TABLE KEPTKEYWORD AS SELECT * FROM KEYWORD; CREATE TABLE KEPTMODULEKEYWORD AS SELECT * FROM MODULEKEYWORD");
 			Keywords keywords = new Keywords();
 			DataTable stored = keywords.LoadByModule(19);

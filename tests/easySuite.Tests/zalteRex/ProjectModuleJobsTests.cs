@@ -2422,16 +2422,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(0, driver.Pending);
 
 				// The Keens taken out of the user's database, so the other tests find the shipped ratings only (a deleted one is still read).
-				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name";
-						command.Parameters.AddWithValue("@name", "Keen " + unique);
-						command.ExecuteNonQuery();
-					}
-				}
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name", "@name", "Keen " + unique);
 			});
 		}
 
@@ -2494,16 +2485,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(keens[1]["RATINGID"].ToString(), storedRating("Very Good")["RATINGID"].ToString());
 
 				// The Keens taken out of the user's database, so the other tests find the shipped ratings only (a deleted one is still read).
-				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name";
-						command.Parameters.AddWithValue("@name", keen);
-						command.ExecuteNonQuery();
-					}
-				}
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name", "@name", keen);
 			});
 		}
 
@@ -2542,16 +2524,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(0, driver.Pending);
 
 				// Good's deletion taken out of the user's database, so the other tests find the five shipped ratings.
-				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
-						command.Parameters.AddWithValue("@id", 303);
-						command.ExecuteNonQuery();
-					}
-				}
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id", "@id", 303);
 				Assert.Equal("Good", new Ratings().Find(new Ratings().LoadByModule(3), 303)["RATINGNAME"].ToString());
 				Assert.False(Convert.ToBoolean(new Ratings().Find(new Ratings().LoadByModule(3), 303)["RATINGISDELETED"]));
 			});
@@ -2598,16 +2571,7 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(live, new Projects().Load().Select("PROJECTNAME = 'Rated " + unique + "'").Single()["PROJECTRATINGID"].ToString());
 
 				// Keen taken out of the user's database, so the other tests find the five shipped ratings only.
-				using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
-				{
-					connection.Open();
-					using (System.Data.SQLite.SQLiteCommand command = connection.CreateCommand())
-					{
-						command.CommandText = "DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id";
-						command.Parameters.AddWithValue("@id", Convert.ToInt32(live));
-						command.ExecuteNonQuery();
-					}
-				}
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id", "@id", Convert.ToInt32(live));
 			});
 		}
 
