@@ -775,7 +775,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads
 		/// A thread deleted from the system tables leaves the open charts (of the given type, or
 		/// all for 999): its rows are flagged deleted, as a chart's own Delete Row does, so the
 		/// chart's Save stores the removal, and a grid left past its last row is bound again at it, as
-		/// after its own Delete Row; in an inventory chart only the inventory row given goes.
+		/// after its own Delete Row; in an inventory chart only the inventory row given goes. A row it takes out
+		/// of the list is remembered in the chart's table (ExtendedProperties), so the Threads table's Undo
+		/// brings back only those rows, not the ones deleted in the list itself.
 		/// </summary>
 		public override bool DeleteThreadInOpenCharts(int charttypeid, int brandid, int threadid, bool isininventory,
 			int inventorythreadid, int inventoryid)
@@ -825,6 +827,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads
 					{
 						if (dataTable.Columns.Contains(datagridView.COLUMNNAME_ISDELETED))
 						{
+							if (!Convert.ToBoolean(row[datagridView.COLUMNNAME_ISDELETED]))
+							{
+								dataTable.ExtendedProperties[row] = threadid;
+							}
 							row[datagridView.COLUMNNAME_ISDELETED] = true;
 						}
 						else

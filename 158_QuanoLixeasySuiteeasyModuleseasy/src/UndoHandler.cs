@@ -443,8 +443,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                                 datagridView.BindingContext[datagridView.DataSource, datagridView.DataMember].Position = datagridView.CurrentCell.RowNumber;
                                                 datagridView.IsDirty = true;
                                                 // A thread comes back too in the open charts its Delete Row took it from
-                                                // (easyThread.DeleteThreadInOpenCharts), so their Save keeps its rows; a grid
-                                                // on an empty view lets go of it meanwhile, as above.
+                                                // (easyThread.DeleteThreadInOpenCharts), only in the rows it took out (remembered
+                                                // in the chart's table), and the chart is marked changed, so Save All stores them
+                                                // and Close asks; a grid on an empty view lets go of it meanwhile, as above.
                                                 foreach (IChartView openChart in openChartsManager.openedCharts)
                                                 {
                                                     if (chartView.currentChartType == IChartView.ChartTypes.Threads && openChart != null && openChart.currentChartType != IChartView.ChartTypes.Threads
@@ -458,7 +459,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                                         foreach (DataRow threadRow in openGrid.dataTable.Select("Convert(" + openGrid.COLUMNNAME_THREADID + ", 'System.Int32') = " + Number1
                                                             + " AND Convert(" + openGrid.COLUMNNAME_ISDELETED + ", 'System.Boolean') = true"))
                                                         {
-                                                            threadRow[openGrid.COLUMNNAME_ISDELETED] = false;
+                                                            if (openGrid.dataTable.ExtendedProperties.Contains(threadRow))
+                                                            {
+                                                                threadRow[openGrid.COLUMNNAME_ISDELETED] = false;
+                                                                openGrid.dataTable.ExtendedProperties.Remove(threadRow);
+                                                                openGrid.IsDirty = true;
+                                                            }
                                                         }
                                                         if (openGrid.DataSource == null)
                                                         {

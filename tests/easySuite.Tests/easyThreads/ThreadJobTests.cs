@@ -2201,5 +2201,46 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal(new[] { sky }, new UserFavoriteThreads().FindByFavorite(Convert.ToInt32(favoritesChart.currentInfoPanelView.currentID)).Select(r => Convert.ToInt32(r["FAVORITETHREADTHREADID"])));
 			});
 		}
+
+		[Fact]
+		public void UndoOfAThreadsDeleteAfterSaveAllBringsBackOnlyTheListEntriesItTookOutAndTheNextSaveAllStoresThem()
+		{
+			// A brand Zz Mira 8 of Robison-Anton with the thread Mira Dew, in a saved inventory list and two favourites lists.
+			int brandID = brandOfThreads("Zz Mira 8", "Mira Dew");
+			int dew = Convert.ToInt32(new Threads().LoadByBrand(brandID).Rows[0]["THREADID"]);
+			Assert.True(new ImportManager(1, null).ImportIntoInventory("Drawer Dew", new List<int[]> { new[] { dew, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav Dew", new List<int[]> { new[] { dew, 0 } }));
+			Assert.True(new ImportManager(1, null).ImportIntoFavorites("Fav Dew Gone", new List<int[]> { new[] { dew, 0 } }));
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, Drawer Dew; View > My Favorites, Fav Dew Gone, Tools > Delete Row of Mira Dew, Yes,
+				// File > Save, then Fav Dew (T15, T16, T11).
+				((ViewMenu)module.viewMenuUtility).menuItemViewInventory.PerformClick();
+				IChartView inventoryChart = module.openChartsManager.currentChartView;
+				inventoryChart.currentInfoPanelView.comboBox.SelectedItem = "Drawer Dew";
+				((ViewMenu)module.viewMenuUtility).menuItemViewFavorites.PerformClick();
+				IChartView favoritesChart = module.openChartsManager.currentChartView;
+				favoritesChart.currentInfoPanelView.comboBox.SelectedItem = "Fav Dew Gone";
+				int gone = Convert.ToInt32(favoritesChart.currentInfoPanelView.currentID);
+				favoritesChart.currentDatagridView.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				favoritesChart.currentInfoPanelView.comboBox.SelectedItem = "Fav Dew";
+				// Tools > System Tables > Threads, Zz Mira 8, Tools > Delete Row of Mira Dew, Yes; File > Save All; Edit > Undo;
+				// File > Save All (T32, T22, T11).
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				module.openChartsManager.currentChartView.currentInfoPanelView.comboBox.SelectedItem = "Zz Mira 8";
+				module.openChartsManager.currentChartView.currentDatagridView.SetCurrentRow(0);
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsDeleteRow.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				((EditMenu)module.editMenuUtility).menuItemEditUndo.PerformClick();
+				module.fileMenuUtility.menuItemFileSaveAll.PerformClick();
+				Assert.Equal(new[] { dew }, new UserInventoryThreads().FindByInventory(Convert.ToInt32(inventoryChart.currentInfoPanelView.currentID)).Select(r => Convert.ToInt32(r["INVENTORYTHREADTHREADID"])));
+				Assert.Equal(new[] { dew }, new UserFavoriteThreads().FindByFavorite(Convert.ToInt32(favoritesChart.currentInfoPanelView.currentID)).Select(r => Convert.ToInt32(r["FAVORITETHREADTHREADID"])));
+				Assert.Empty(new UserFavoriteThreads().FindByFavorite(gone));
+			});
+		}
 	}
 }
