@@ -1880,5 +1880,56 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				fixture.RunOnUserDatabase("DELETE FROM CATEGORYITEM WHERE CATEGORYITEMID = 603");
 			}
 		}
+
+		[Fact]
+		public void AnOpenPatternFormKeepsARatingPickedAfterOneOfItsNameWasDeletedThroughItsSavesAndItsNextSaveStoresIt()
+		{
+			string keen = "Keen " + unique;
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// Tools > System Tables > Ratings: the panel's Add, Keen typed, File > Save; Keen clicked, the panel's Delete, Yes,
+					// File > Save; the panel's Add, Keen typed again, File > Save, File > Close.
+					click(module.toolsMenuUtility.menuItemToolsSystemTablesRatings);
+					IChartView ratingsTable = module.openChartsManager.currentChart;
+					IDatagridView grid = ratingsTable.currentGrid;
+					Action addKeen = () =>
+					{
+						ratingsTable.currentInfoPanelView.buttonAdd.PerformClick();
+						object id = grid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added)["RATINGID"];
+						grid.CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGID"].Equals(id)), 1);
+						StartTests.Find<TextBox>(grid).Single(t => t.Visible).Text = keen;
+						click(module.fileMenuUtility.menuItemFileSave);
+					};
+					addKeen();
+					grid.SetCurrentRow(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == keen));
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					ratingsTable.currentInfoPanelView.buttonDelete.PerformClick();
+					click(module.fileMenuUtility.menuItemFileSave);
+					addKeen();
+					click(module.fileMenuUtility.menuItemFileClose);
+					string live = new Ratings().LoadByModule(6).Select("RATINGNAME = '" + keen + "'").Single(r => !Convert.ToBoolean(r["RATINGISDELETED"]))["RATINGID"].ToString();
+
+					// File > New, a pattern rated Keen, File > Save: the form still shows Keen; its description typed, File > Save stores Keen.
+					click(module.fileMenuUtility.menuItemFileNew);
+					IAddEditFormView form = module.openChartsManager.currentChart.currentForm;
+					form.textBoxName.Text = "Rated " + unique;
+					form.comboBoxQuiltPatternRating.SelectedItem = keen;
+					click(module.fileMenuUtility.menuItemFileSave);
+					Assert.Equal(keen, form.comboBoxQuiltPatternRating.SelectedItem);
+					form.textBoxDescription.Text = "Rated twice " + unique;
+					click(module.fileMenuUtility.menuItemFileSave);
+					Assert.Equal(0, driver.Pending);
+					Assert.Equal(keen, form.comboBoxQuiltPatternRating.SelectedItem);
+					Assert.Equal(live, new QuiltPatterns().Find(form.currentID)["QUILTPATTERNRATINGID"].ToString());
+				});
+			}
+			finally
+			{
+				// The Keens go again, so the other jobs find the shipped ratings only (a deleted one is still read).
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name", "@name", keen);
+			}
+		}
 	}
 }
