@@ -2468,11 +2468,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                     int ratingID = 0;
                                     // The rating the form shows, saved or not, is kept by its id so the
                                     // combo box selects it again after the reload (as easyQuiltPatterns');
-                                    // none shown passes 0.
+                                    // none shown passes 0. It is found among those not deleted, the ones
+                                    // the list shows: a deleted rating of the same name came first.
                                     if (chartView.currentForm.comboBoxProjectRating.SelectedItem != null)
                                     {
                                         Ratings ratingsDAO = new Ratings();
-                                        DataRow ratingDataRow = ratingsDAO.Find(chartView.currentForm.ratingsDataTable, chartView.currentForm.comboBoxProjectRating.SelectedItem.ToString());
+                                        DataRow ratingDataRow = ratingsDAO.Find(new DataView(chartView.currentForm.ratingsDataTable, "Convert(" + ratingsDAO.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), chartView.currentForm.comboBoxProjectRating.SelectedItem.ToString());
                                         ratingID = ratingDataRow == null ? 0 : Convert.ToInt32(ratingDataRow[ratingsDAO.FIELD_RATINGID].ToString());
                                         ratingsDAO = null;
                                     }
