@@ -1178,7 +1178,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
             {
                 ratingsDataTable = ratings.Load();
             }
-            dataRow = ratings.Find(ratingsDataTable, ratingName);
+            // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
+            // same name came first.
+            dataRow = ratings.Find(new System.Data.DataView(ratingsDataTable, "Convert(" + ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", System.Data.DataViewRowState.CurrentRows).ToTable(), ratingName);
 
             if (dataRow != null)
             {

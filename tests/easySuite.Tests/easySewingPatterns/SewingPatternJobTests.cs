@@ -2629,5 +2629,71 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Contains("Vintage " + unique, module.openChartsManager.currentChart.currentForm.checkedListBoxSewingPatternKeywords.CheckedItems.Cast<object>().Select(o => o.ToString()));
 			});
 		}
+
+		[Fact]
+		public void MyInventoryAndMyWishListOfThePanelStoreTheLiveRatingPickedAfterARatingOfItsNameWasDeletedAndShowItWhenOpenedAgain()
+		{
+			string stunning = "Stunning " + unique;
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					// Tools > System Tables > Ratings: the panel's Add, "Stunning", value 6, File > Save; Stunning deleted, Yes, File > Save;
+					// the same Add again, File > Save.
+					IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesRatings);
+					Action addStunning = () =>
+					{
+						table.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+						DataRowView added = table.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r.Row.RowState == DataRowState.Added);
+						((DataGrid)table.currentGrid).Controls.OfType<TextBox>().Single(box => box.Visible).Text = stunning;
+						added["RATINGVALUE"] = "6";
+						added.EndEdit();
+						module.fileMenuUtility.menuItemFileSave.PerformClick();
+					};
+					addStunning();
+					table.currentGrid.CurrentCell = new DataGridCell(table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["RATINGNAME"].ToString() == stunning), 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+					table.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					addStunning();
+					DataRow[] stunnings = new Ratings().Load().Select("RATINGNAME = '" + stunning + "'", "RATINGID");
+					Assert.Equal(new[] { true, false }, stunnings.Select(r => Convert.ToBoolean(r["RATINGISDELETED"])).ToArray());
+					string live = stunnings[1]["RATINGID"].ToString();
+
+					// A pattern picked in the tree, with no list chart open: My Inventory..., Amount 2, Rating Stunning, OK; My Wish List..., the same.
+					string name = "Peasant Blouse " + unique;
+					int id = savedPattern(module, name, "Tops").currentForm.currentID;
+					TreeView tree = module.availableSewingPatternsPanelView.currentTreeViewView;
+					tree.SelectedNode = nodes(tree.Nodes).Single(n => n.Text == name);
+					AvailableSewingPatternsInfoPanelView panel = (AvailableSewingPatternsInfoPanelView)module.availableSewingPatternsPanelView.currentInfoPanelView;
+					driver.On<MyInventorySewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.comboBoxSewingPatternRating.SelectedIndex = v.comboBoxSewingPatternRating.FindStringExact(stunning); DialogDriver.Press(v, "OK"); })
+						.On<MyWishListSewingPatternAddEditItemView>(v => { v.numericUpDownAmount.Value = 2; v.comboBoxSewingPatternRating.SelectedIndex = v.comboBoxSewingPatternRating.FindStringExact(stunning); DialogDriver.Press(v, "OK"); });
+					panel.buttonAddToMyInventory_Click(this, EventArgs.Empty);
+					panel.buttonAddToMyWishList_Click(this, EventArgs.Empty);
+					Assert.Equal(0, driver.Pending);
+					Assert.Equal(live, new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNSEWINGPATTERNID = " + id).Single()["MYINVENTORYSEWINGPATTERNRATINGID"].ToString());
+					Assert.Equal(live, new MyWishListSewingPatterns().Load().Select("MYWISHLISTSEWINGPATTERNSEWINGPATTERNID = " + id).Single()["MYWISHLISTSEWINGPATTERNRATINGID"].ToString());
+
+					// View > My Inventory (My Wish List), a double click on the pattern's tile: its dialog shows Stunning.
+					System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+					foreach (MenuItem item in new[] { ((ViewMenu)module.viewMenuUtility).menuItemViewMyInventorySewingPattern, ((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListSewingPattern })
+					{
+						item.PerformClick();
+						IChartView chart = module.openChartsManager.currentChart;
+						string shown = "";
+						driver.On<Form>(f => { shown = StartTests.Find<ComboBox>(f).Single(b => b.Name == "comboBoxSewingPatternRating").Text; DialogDriver.Press(f, "Cancel"); },
+							f => f is MyInventorySewingPatternAddEditItemView || f is MyWishListSewingPatternAddEditItemView);
+						typeof(Control).GetMethod("OnDoubleClick", flags).Invoke(chart.currentLinksView.FindPanel(name), new object[] { EventArgs.Empty });
+						Assert.Equal(0, driver.Pending);
+						Assert.Equal(stunning, shown);
+					}
+				});
+			}
+			finally
+			{
+				// The Stunnings taken out of the user's database, so the other tests find the shipped ratings only (a deleted one is still read).
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name", "@name", stunning);
+			}
+		}
 	}
 }
