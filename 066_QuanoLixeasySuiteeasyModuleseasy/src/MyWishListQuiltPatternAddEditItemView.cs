@@ -741,7 +741,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 					quiltSizeName = addEditItemController.GetCategoryItemName(System.Convert.ToInt32(addEditItemController.currentDataRow[quiltPatterns.FIELD_MYWISHLISTQUILTPATTERNQUILTSIZEID].ToString()));
 
 					//quiltPattern rating
-					quiltPatternRatingName = addEditItemController.GetCategoryItemName(System.Convert.ToInt32(addEditItemController.currentDataRow[quiltPatterns.FIELD_MYWISHLISTQUILTPATTERNRATINGID].ToString()));
+					quiltPatternRatingName = addEditItemController.GetRatingName(System.Convert.ToInt32(addEditItemController.currentDataRow[quiltPatterns.FIELD_MYWISHLISTQUILTPATTERNRATINGID].ToString()));
 
 					//notes
 					notes = addEditItemController.currentDataRow[quiltPatterns.FIELD_MYWISHLISTQUILTPATTERNDESCRIPTION].ToString();

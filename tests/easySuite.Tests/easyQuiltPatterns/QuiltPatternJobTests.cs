@@ -1931,5 +1931,35 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name", "@name", keen);
 			}
 		}
+
+		[Fact]
+		public void AWishListEntryOpenedAgainByTheChartsEditShowsItsRatingAndOKKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// View > My Wish List, the panel's Add: Log Cabin, Amount 2, Rating Good, Notes typed, OK.
+				click(module.viewMenuUtility.menuItemViewMyWishListQuiltPattern);
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<IAddEditItemView>(d =>
+				{
+					d.comboBoxQuiltPattern.SelectedItem = "Log Cabin";
+					d.numericUpDownAmount.Value = 2;
+					d.comboBoxQuiltPatternRating.SelectedItem = "Good";
+					d.textBoxNotes.Text = "Wished " + unique;
+					DialogDriver.Press(d, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+
+				// The entry clicked, the panel's Edit: the Rating box shows Good, and OK stores Good again.
+				chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["MYWISHLISTQUILTPATTERNDESCRIPTION"].ToString() == "Wished " + unique));
+				object rating = null;
+				driver.On<MyWishListQuiltPatternAddEditItemView>(d => { rating = d.comboBoxQuiltPatternRating.SelectedItem; DialogDriver.Press(d, "OK"); });
+				chart.currentInfoPanelView.buttonEdit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Good", rating);
+				DataRow entry = new MyWishListQuiltPatterns().Load().Select("MYWISHLISTQUILTPATTERNDESCRIPTION = 'Wished " + unique + "'").Single();
+				Assert.Equal(603, Convert.ToInt32(entry["MYWISHLISTQUILTPATTERNRATINGID"]));
+			});
+		}
 	}
 }
