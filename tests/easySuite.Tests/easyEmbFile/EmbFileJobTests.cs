@@ -1193,8 +1193,9 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 					start.StandardOutputEncoding = System.Text.Encoding.UTF8;
 					using (Process pdftotext = Process.Start(start))
 					{
-						// The font sets "ff" of a random id as one ligature.
-						string page = pdftotext.StandardOutput.ReadToEnd().Replace("\uFB00", "ff");
+						// The font sets "ff" of a random id as one ligature, which pdftotext gives as U+FB00 or, where
+						// the glyph is drawn from a Type 3 font of its own, as that font's first code, 1.
+						string page = pdftotext.StandardOutput.ReadToEnd().Replace("\uFB00", "ff").Replace("\u0001", "ff");
 						pdftotext.WaitForExit();
 						if (page.Contains(text))
 						{
