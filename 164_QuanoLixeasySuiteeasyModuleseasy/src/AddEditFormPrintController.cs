@@ -362,9 +362,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
 
             if (arrPageHeaderRows != null)
             {
-                // A C# array created with new has a lower bound of 0. For such an array this
-                // condition is false and row 3 is not written; only the rule below is drawn.
-                if (arrPageHeaderRows.GetLowerBound(0) > 0 && arrPageHeaderRows.GetUpperBound(0) > 0)
+                // Row 3 is written only when the array has that row; the rule below is always
+                // drawn.
+                if (arrPageHeaderRows.GetUpperBound(0) >= i)
                 {
                     writeTextLine(arrPageHeaderRows[i, cValue], arrPageHeaderRows[i, tValue],
                         Convert.ToDecimal(arrPageHeaderRows[i, fSizeValue]),
@@ -572,6 +572,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                     Rectangle rect = new Rectangle(Convert.ToInt32(rightMargin - 176 - 10), Convert.ToInt32(currentY), 176, 144);
                     e.Graphics.DrawRectangle(new Pen(System.Drawing.Color.Black), rect);
                 }
+                image.Dispose();
 
                 // Narrows the text area so that the following header lines do not overlap the
                 // picture. The caller must restore rightMargin afterwards.
@@ -631,6 +632,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                 }
 
                 returnImageWidth = newX + newWidth;
+                image.Dispose();
             }
             return returnImageWidth;
         }
@@ -683,7 +685,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
             if (fontSize > 0)
             {
                 // A size of 0 keeps the previous printFont, including its style.
+                Font previousFont = printFont;
                 printFont = new Font(fontName, (Single)fontSize, fontStyle);
+                if (previousFont != null)
+                {
+                    previousFont.Dispose();
+                }
             }
 
             if (printFont != null)
@@ -800,7 +807,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                         // character.
                         if (printLineLength == 0)
                         {
-                            if (printString == "\t\t")
+                            if (printString == "\t\t" || printString == "")
                             {
                                 startCharacter = startCharacter + 1;
                             }
@@ -820,7 +827,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                         }
                         incrementCurrentY();
                         rect.Y = (int)currentY;
-                    } while (startCharacter < text.Length);
+                    } while (startCharacter < textString.Length);
                 }
             }
         }
@@ -990,7 +997,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                         {
                             // The check mark is loaded from disk, from the program directory, on
                             // each checked cell.
-                            e.Graphics.DrawImage(System.Drawing.Image.FromFile(currentModule.systemConfig_System.Directory_Program + @"images/CHECKMRK.ICO"), rectangle.X + rectangle.Width / 2 - imageWidth / 2, rectangle.Y + rectangle.Height / 2 - imageHeight / 2, imageWidth, imageHeight);
+                            using (System.Drawing.Image checkImage = System.Drawing.Image.FromFile(currentModule.systemConfig_System.Directory_Program + @"images/CHECKMRK.ICO"))
+                            {
+                                e.Graphics.DrawImage(checkImage, rectangle.X + rectangle.Width / 2 - imageWidth / 2, rectangle.Y + rectangle.Height / 2 - imageHeight / 2, imageWidth, imageHeight);
+                            }
                         }
                     }
                 }
@@ -1000,10 +1010,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
         protected void writeBorderColumn(Rectangle rectangle, Pen pen, PrintPageEventArgs e)
         {
             // Every border is drawn in gray 150, whatever pen is passed in.
-            Pen pen2 = new System.Drawing.Pen(System.Drawing.Color.FromArgb(150, 150, 150));
-            if (e.Graphics != null)
+            using (Pen pen2 = new System.Drawing.Pen(System.Drawing.Color.FromArgb(150, 150, 150)))
             {
-                e.Graphics.DrawRectangle(pen2, rectangle);
+                if (e.Graphics != null)
+                {
+                    e.Graphics.DrawRectangle(pen2, rectangle);
+                }
             }
         }
         protected void writeAbovelineColumn(Rectangle rectangle, Pen pen, PrintPageEventArgs e)
@@ -1166,8 +1178,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                 }
                 else if (restype == "System.Drawing.Image")
                 {
-                    // The stream is closed after Image.FromStream. GDI+ requires that stream to
-                    // stay open for the image's lifetime, so drawing afterwards may fail.
+                    // The stream is left open after Image.FromStream, because GDI+ requires that
+                    // stream to stay open for the image's lifetime.
                     rv = System.Drawing.Image.FromStream(s);
                 }
                 else if (restype == "System.Drawing.Icon")
@@ -1179,7 +1191,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                     rv = new System.Windows.Forms.Cursor(s);
                 }
 
-                s.Close();
+                if (!(rv is System.Drawing.Image))
+                {
+                    s.Close();
+                }
             }
             return rv;
         }
@@ -1223,8 +1238,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
         }
         /// <summary>
         /// Counts lines by finding Environment.NewLine. Text with no newline counts as 1 and empty
-        /// text counts as 0. A newline at index 0 is skipped because the search starts at i + 1,
-        /// and the line after the last newline is not counted. Example: "a\r\nb" gives 1, not 2. A
+        /// text counts as 0. Otherwise the count is one more than the number of newlines, so the
+        /// line after the last newline is counted, unless the text ends with a newline, as the
+        /// category and keyword lists do. Example: "a\r\nb" and "a\r\nb\r\n" give 2. A
         /// null text throws on IndexOf.
         /// </summary>
         public int GetNumberOfLines(string text)
@@ -1239,7 +1255,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                 }
                 else
                 {
-                    i = 0;
+                    i = -1;
+                    returnValue = 1;
                     do
                     {
                         i = text.IndexOf(Environment.NewLine, i + 1);
@@ -1248,6 +1265,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                             returnValue++;
                         }
                     } while (i < text.Length && i != -1);
+                    if (text.EndsWith(Environment.NewLine))
+                    {
+                        returnValue--;
+                    }
                 }
             }
             return returnValue;
