@@ -871,8 +871,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormCont
 
             isSuccess = categoryItem.Add(categoryItemsDataTable, designsCategoryID, name, description, parentID, DateTime.Now, imageFileName, embeddedImage);
             
-            // Only the result of Save is returned; the result of Add is overwritten.
-            isSuccess = categoryItem.Save();
+            // Success needs both Add and Save to succeed.
+            isSuccess = categoryItem.Save() && isSuccess;
                         
             categoryItem = null;
             return isSuccess;
