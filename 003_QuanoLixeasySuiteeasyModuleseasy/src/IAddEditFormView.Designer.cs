@@ -326,7 +326,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
             this.textBoxFileLocation.TabIndex = 3;
             this.textBoxFileLocation.Text = "";
             this.textBoxFileLocation.Visible = true;
-            this.textBoxFileLocation.Click += new System.EventHandler(this.textBoxFileLocation_TextChanged);
+            this.textBoxFileLocation.TextChanged += new System.EventHandler(this.textBoxFileLocation_TextChanged);
 
             #endregion
 
@@ -413,7 +413,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
             this.labelDesignedBy.Name = "labelDesignedBy";
             this.labelDesignedBy.Size = new System.Drawing.Size(80, 17);
             this.labelDesignedBy.TabIndex = 2;
-            this.labelDesignedBy.Text = "File Location:";
+            this.labelDesignedBy.Text = "Designed By:";
             this.labelDesignedBy.Visible = true;
 
             #endregion
