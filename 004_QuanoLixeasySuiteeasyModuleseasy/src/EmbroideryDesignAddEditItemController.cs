@@ -17,8 +17,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemCont
 		#region Constructors
 		
 			/// <summary>
-			/// Row-based form for a design. The ID argument is not stored, so currentID keeps its
-			/// base value.
+			/// Row-based form for a design. The ID argument is stored in currentID.
 			/// </summary>
 			public EmbroideryDesignAddEditItemController(DataRow datarow, 
 		                                 string mode, 
@@ -28,6 +27,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemCont
                currentDataRow = datarow;
                currentMode = GetMode(mode);
                mdiParent = mdiparent;
+               currentID = currentid;
 		     }
 		     
 		   public EmbroideryDesignAddEditItemController(DataRow datarow, 
@@ -40,6 +40,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemCont
                currentMode = GetMode(mode);
                mdiParent = mdiparent;
                currentModule = currentmodule;
+               currentID = currentid;
 		     }
 
 		  #endregion
