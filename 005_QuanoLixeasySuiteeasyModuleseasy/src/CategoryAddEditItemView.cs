@@ -223,7 +223,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 			this.buttonOK.Left = this.buttonCancel.Left - this.margin - this.buttonOK.Width;
 			this.buttonOK.Top = this.buttonCancel.Top;
 
-			this.buttonPicture.Left = this.buttonOK.Left - this.margin - this.buttonOK.Width;
+			this.buttonPicture.Left = this.buttonOK.Left - this.margin - this.buttonPicture.Width;
 			this.buttonPicture.Top = this.ClientSize.Height - this.margin - this.buttonPicture.Height;
 
 			this.labelRequiredText.Left = this.margin;
@@ -278,8 +278,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 				// This is edit mode, populate fields
 				this.textBoxName.Text = currentDataRow[categories.FIELD_CATEGORYNAME].ToString();
 				
-				// A DBNull parent ID gives "" here, so a category without a parent leaves both the
-				// combo and the description box untouched.
+				// A DBNull parent ID gives "" here, so a category without a parent leaves the
+				// combo untouched.
 				if(currentDataRow[categories.FIELD_CATEGORYPARENTID].ToString() != "")
 				{
 					if(this.comboBoxParent != null)
@@ -288,9 +288,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 						// caller.
 						this.comboBoxParent.SelectedItem = addEditItemController.GetCategoryName(Convert.ToInt32(currentDataRow[categories.FIELD_CATEGORYPARENTID].ToString()));
 					}
-					
-					this.textBoxDescription.Text = currentDataRow[categories.FIELD_CATEGORYDESCRIPTION].ToString();
 				}
+					
+				this.textBoxDescription.Text = currentDataRow[categories.FIELD_CATEGORYDESCRIPTION].ToString();
 			}
 
 			return result;
