@@ -400,13 +400,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 			string itemimagefilename = "";
 			string itemembeddedimage = "";
 
-			// While a data row exists, the picture dialog always opens with the row's stored
-			// values. Otherwise it uses the hidden labels, which carry the choice for a new item.
+			// While a data row exists, the hidden labels hold the row's stored values or the
+			// pending choice. Otherwise they carry the choice for a new item.
 			if(currentDataRow != null)
 			{
 				// This is edit mode
-				itemimagefilename = currentDataRow[categoryitem.FIELD_CATEGORYITEMIMAGEFILENAME].ToString().Replace("&apos;", "'");
-				itemembeddedimage = currentDataRow[categoryitem.FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString();
+				itemimagefilename = this.labelImageFileName.Text.Replace("&apos;", "'");
+				itemembeddedimage = this.labelEmbeddedImage.Text;
 			}
 			else
 			{

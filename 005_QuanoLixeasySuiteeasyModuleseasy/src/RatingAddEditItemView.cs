@@ -427,8 +427,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 		}
 
 		/// <summary>
-		/// Opens the picture picker seeded with the current image. A loaded row takes precedence
-		/// over anything already picked in this session.
+		/// Opens the picture picker seeded with the current image: the hidden labels hold the
+		/// loaded row's values or the picture already picked in this session.
 		/// </summary>
 		public override void buttonPicture_Click(object sender, System.EventArgs e)
 		{
@@ -439,11 +439,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 
 			if(currentDataRow != null)
 			{
-				currentFileName = currentDataRow[ratingDAO.FIELD_RATINGIMAGEFILENAME].ToString();
+				currentFileName = labelImageFileName.Text;
 				// Stored names encode apostrophes as &apos;, so they are decoded before display
 				// and re-encoded when the result is saved.
 				currentFileName = currentFileName.Replace("&apos;", "'");
-				currentEmbeddedImage = currentDataRow[ratingDAO.FIELD_RATINGEMBEDDEDIMAGE].ToString();
+				currentEmbeddedImage = labelEmbeddedImage.Text;
 			}
 			else
 			{
