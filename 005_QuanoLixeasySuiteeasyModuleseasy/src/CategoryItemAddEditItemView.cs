@@ -410,7 +410,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 			}
 			else
 			{
-				itemimagefilename = this.labelImageFileName.Text;
+				itemimagefilename = this.labelImageFileName.Text.Replace("&apos;", "'");
 				itemembeddedimage = this.labelEmbeddedImage.Text;
 			}
 

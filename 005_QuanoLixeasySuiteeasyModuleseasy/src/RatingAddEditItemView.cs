@@ -447,7 +447,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 			}
 			else
 			{
-				currentFileName = labelImageFileName.Text;
+				currentFileName = labelImageFileName.Text.Replace("&apos;", "'");
 				currentEmbeddedImage = labelEmbeddedImage.Text;
 			}
 
