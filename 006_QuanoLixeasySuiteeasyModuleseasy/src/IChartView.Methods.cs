@@ -32,6 +32,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
 		
 		public virtual bool LoadChart(int chartIndex, int chartNumber, string fileName, string location, string size, string windowState)
 		{
+			this.currentFilePath = fileName;
 			bool retVal = LoadChart(chartIndex);
 			currentChartNumber = chartNumber;
 			setWindow(location, size, windowState);
@@ -94,7 +95,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
 			this.currentFilePath = fileName;
 			bool retval = LoadChart(chartIndex);
 			this.Visible = true;
-			return true;
+			return retval;
 		}
 		
 		public virtual bool LoadChart(int chartIndex, int chartNumber, string fileName)
@@ -108,7 +109,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView
 		public virtual bool LoadChart()
 		{
 			bool retval = LoadChart(0);
-			return true;
+			return retval;
 		}
 		
 		public virtual bool LoadChart(int chartIndex)
