@@ -627,9 +627,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertControll
 
         /// <summary>
         /// Builds a new form on every call. Each target format other than NONE is converted in
-        /// turn. An exception is logged and sets errorMessage, and the loop moves on to the next
-        /// format. The result is true for any existing file when currentModule is set. The FROM
-        /// list is not consulted.
+        /// turn. An exception is logged, sets errorMessage and makes the result false, so the
+        /// remaining formats are skipped. Otherwise the result is true for any existing file when
+        /// currentModule is set. The FROM list is not consulted.
         /// </summary>
         public bool ConvertEmbroideryDesign(string filePath, EmbroideryDesignFormat[] embroiderydesignformats_FROM, EmbroideryDesignFormat[] embroiderydesignformats_TO)
         {
@@ -665,6 +665,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertControll
                                     {
                                         errorLogger.LogError(MODULENAME, "ConvertEmbroideryDesign(string filePath, EmbroideryDesignFormat[] embroiderydesignformats_FROM, EmbroideryDesignFormat[] embroiderydesignformats_TO)", ex.Message, ex.StackTrace, ex);
                                         errorMessage = "There was a problem converting the file (" + filePath + ") to the " + extension_TO.ToUpper() + " embroidery format.";
+                                        success = false;
                                     }
 
                                     if (!string.IsNullOrEmpty(newFilePath))
@@ -1585,7 +1586,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertControll
             string[] fileNameArray = tempInventoryScanResultsDataFile.Split(charDelimiter);
             string directoryName = dialogHelper.GetDirectoryFromFileName(fileNameArray[0]);
 
-            SetLastDirectory(directoryName);
+            SetLastDirectory(fileNameArray[0]);
 
             commonOpenDialogFunctions = null;
             dialogHelper = null;
@@ -1874,7 +1875,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ConvertControll
 
             string embroideryExtensionList = GetEmbroideryExtensionList();
             embroideryExtensionList += ";*.hus;*.vip;*.art";
-            if (embroideryExtensionList.Contains("*." + extension.ToLower()))
+            string[] embroideryExtensionArray = embroideryExtensionList.Split(';');
+            if (Array.IndexOf(embroideryExtensionArray, "*." + extension.ToLower()) != -1)
             {
                 success = true;
             }
