@@ -516,6 +516,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard {
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Convert Wizard";
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Closing);
             this.Load += new System.EventHandler(this.Form_Load);
             this.Resize += new System.EventHandler(this.Form_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxTop)).EndInit();
