@@ -254,6 +254,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
                         HideControls();
                         OpenSelectEmbroideryDesignFormats_FROM();
                     }
+                    else
+                    {
+                        SetControls();
+                    }
                 }
             }
         }
