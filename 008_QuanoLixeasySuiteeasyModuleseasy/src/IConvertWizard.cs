@@ -1397,13 +1397,6 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
             {
                 DirectoryInfo mainDirectoryInfo = new DirectoryInfo(folderPath);
                 isSuccessful = ProcessFolder(mainDirectoryInfo, embroiderydesignformats_FROM, embroiderydesignformats_TO);
-
-                DirectoryInfo[] directoryInfoList = mainDirectoryInfo.GetDirectories();
-                for (int i = 0; i < directoryInfoList.Length; i++)
-                {
-                    DirectoryInfo subdirectoryInfo = directoryInfoList[i];
-                    isSuccessful = ProcessFolder(subdirectoryInfo, embroiderydesignformats_FROM, embroiderydesignformats_TO);
-                }
             }
             return isSuccessful;
         }
@@ -1432,7 +1425,6 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
                 {
                     //Process Folder
                     ConvertEmbroideryDesignsFromFolder(objFolder, embroiderydesignformats_FROM, embroiderydesignformats_TO);
-                    ConvertEmbroideryDesignsFromFolderPath(currentFolderPath, embroiderydesignformats_FROM, embroiderydesignformats_TO);
                 }
                 isSuccessful = true;
             }
@@ -1580,9 +1572,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ConvertWizard
                         }
 
                         objEmbroideryDesignModel = GetEmbroideryDesign(filePath);
-                        System.Drawing.Image embroideryDesignImage = convertManager.GetImageFromEmbeddedImage(objEmbroideryDesignModel.EmbroideryDesignEmbeddedImage);
-                        this.pictureBoxDesignImage.Image = embroideryDesignImage;
-                        convertManager.UpdateProgressBar("Converting the " + objEmbroideryDesignModel.EmbroideryDesignName + " embroidery design ... ");
+                        if (objEmbroideryDesignModel != null)
+                        {
+                            System.Drawing.Image embroideryDesignImage = convertManager.GetImageFromEmbeddedImage(objEmbroideryDesignModel.EmbroideryDesignEmbeddedImage);
+                            this.pictureBoxDesignImage.Image = embroideryDesignImage;
+                            convertManager.UpdateProgressBar("Converting the " + objEmbroideryDesignModel.EmbroideryDesignName + " embroidery design ... ");
+                        }
                         
                         isSuccessful = convertManager.ConvertEmbroideryDesign(filePath, embroiderydesignformats_FROM, embroiderydesignformats_TO);
 
