@@ -401,12 +401,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ExportControlle
 				
 
 				dataRowText += replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(dataRow[designs.FIELD_DESIGNNAME].ToString())) + delimiter;
-				dataRowText += dataRow[designs.FIELD_DESIGNFILELOCATION].ToString() + delimiter;
+				dataRowText += replaceSpecialCharacters(dataRow[designs.FIELD_DESIGNFILELOCATION].ToString()) + delimiter;
 				dataRowText += dataRow[designs.FIELD_DESIGNSTITCHCOUNT].ToString() + delimiter;
 				dataRowText += dataRow[designs.FIELD_DESIGNDESIGNSIZE_WIDTH].ToString() + delimiter;
 				dataRowText += dataRow[designs.FIELD_DESIGNDESIGNSIZE_HEIGHT].ToString() + delimiter;
-				dataRowText += dataRow[designs.FIELD_DESIGNDESIGNEDBY].ToString() + delimiter;
-				dataRowText += dataRow[designs.FIELD_DESIGNCOMPANYNAME].ToString() + delimiter;
+				dataRowText += replaceSpecialCharacters(dataRow[designs.FIELD_DESIGNDESIGNEDBY].ToString()) + delimiter;
+				dataRowText += replaceSpecialCharacters(dataRow[designs.FIELD_DESIGNCOMPANYNAME].ToString()) + delimiter;
 				dataRowText += replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(dataRow[designs.FIELD_DESIGNDESCRIPTION].ToString())) + delimiter;
 				dataRowText += replaceSpecialCharacters(commonFormatFunctions.FormatStringForDisplay(rating)) + delimiter;
 				dataRowText += dataRow[designs.FIELD_DESIGNEMBEDDEDIMAGE].ToString() + delimiter;
