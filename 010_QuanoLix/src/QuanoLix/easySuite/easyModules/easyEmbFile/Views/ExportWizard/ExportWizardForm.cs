@@ -455,6 +455,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard {
             bool defaultMode = false;
             bool setButtons = true;
             SetMode(defaultMode, setButtons);
+            try {
             if (exportWizard != null) {
                 if (exportWizard.currentExportWizard != null) {
                     exportWizard.currentExportWizard.HideControls();
@@ -465,9 +466,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard {
                     } else {
                         setButtons = true;
                     }
-                    defaultMode = true;
-                    SetMode(defaultMode, setButtons);
                 }
+            }
+            } finally {
+                defaultMode = true;
+                SetMode(defaultMode, setButtons);
             }
         }
         /// <summary>
