@@ -401,7 +401,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard
 			this.selectFileForm = new ExportWizard_SelectFile(this.treeNodes, this.currentModuleID, this.mdiParent);
 
 			this.SetVariables(this.selectFileForm);
-			this.currentExportWizard = this.congratulationsForm;
+			this.currentExportWizard = this.selectFileForm;
 
 			// Form_Load is called directly, not raised by a form, so the sender and event
 			// arguments are dummies.
