@@ -1243,6 +1243,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 						importManager.designsDataTable	= new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs().LoadWithoutPics();
 						System.IO.FileInfo fileInfo		= new System.IO.FileInfo(filePath);
 						System.IO.StreamReader streamReader	= fileInfo.OpenText();
+						try
+						{
 						while(!streamReader.EndOfStream)
 						{
 							String theLine				= streamReader.ReadLine();
@@ -1261,7 +1263,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 									// Skip the column names
 									theLine					= streamReader.ReadLine();
 								}
-								if(theLine != "")
+								if(!String.IsNullOrEmpty(theLine))
 								{
 									theLine						= theLine.Replace("\\\\t", delimiter);
 									theLine						= theLine.Replace("\\t", delimiter);
@@ -1285,8 +1287,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 								} // End if(theLine != "")
 							} // End if(theLine != "")
 						} // End while(!streamReader.EndOfStream)
-
-						streamReader.Close();
+						}
+						finally
+						{
+							streamReader.Close();
+						}
 						streamReader			= null;
 					} // if(importManager.IsExistingFile(filePath))
 				} // End if(!(importManager == null))
