@@ -317,6 +317,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
                         HideControls();
                         OpenSelectEmbroideryDesignFormats();
                     }
+                    else
+                    {
+                        SetControls();
+                    }
                 }
             }
         }
