@@ -397,9 +397,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView {
 			if (bRefresh) {
 				if (currentDatagridView != null) {
 					currentDatagridView.EnableMenuItems();
-
-					enableEditButtons();
+				} else if (currentTreeViewView != null) {
+					currentTreeViewView.EnableMenuItems();
 				}
+
+				enableEditButtons();
 			}
 		}
 
@@ -486,8 +488,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView {
 						dCategoryItems = null;
 					}
 
-					setCursor(Cursors.Default, "");
 				}
+				setCursor(Cursors.Default, "");
 
 				// Everything below runs only after a successful removal. The current row is
 				// cleared before the labels, menus and buttons are rebuilt from it.
