@@ -619,9 +619,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
 
         public override void SetButtonsBounds(int intLeft)
         {
+            // width
+            if (panelButtons.Width != widthMargin + buttonAdd.Width + widthMargin + buttonEdit.Width + widthMargin + buttonDelete.Width + widthMargin)
+                panelButtons.Width = widthMargin + buttonAdd.Width + widthMargin + buttonEdit.Width + widthMargin + buttonDelete.Width + widthMargin;
+
             // set left
-            if (panelButtons.Left != heightMargin)
-                panelButtons.Left = heightMargin;
+            if (panelButtons.Left != Width - panelButtons.Width - widthMargin)
+                panelButtons.Left = Width - panelButtons.Width - widthMargin;
 
             // set top
             if (panelButtons.Top != panelChartInformation.Top + panelChartInformation.Height + heightMargin)
@@ -664,10 +668,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
                 }
             }
 
-            // height and width
-            if (panelButtons.Width != widthMargin + buttonAdd.Width + widthMargin + buttonEdit.Width + widthMargin + buttonDelete.Width + widthMargin)
-                panelButtons.Width = widthMargin + buttonAdd.Width + widthMargin + buttonEdit.Width + widthMargin + buttonDelete.Width + widthMargin;
-
+            // height
             int intTotalHeight = GetHeightOfPanelControls(panelButtons);
             // Height is the contents plus four margins.
             if (panelButtons.Height != heightMargin + intTotalHeight + heightMargin + heightMargin + heightMargin)

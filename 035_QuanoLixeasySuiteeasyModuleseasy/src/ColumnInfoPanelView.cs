@@ -625,6 +625,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
         public override void SetButtonsBounds(int intLeft)
         {
+            // width
+            if (panelButtons.Width != widthMargin + buttonAdd.Width + widthMargin + buttonEdit.Width + widthMargin + buttonDelete.Width + widthMargin)
+                panelButtons.Width = widthMargin + buttonAdd.Width + widthMargin + buttonEdit.Width + widthMargin + buttonDelete.Width + widthMargin;
+
             // set left: against the right edge, so the chart type filter keeps the space before it
             if (panelButtons.Left != Width - panelButtons.Width - widthMargin)
                 panelButtons.Left = Width - panelButtons.Width - widthMargin;
@@ -670,10 +674,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 }
             }
 
-            // height and width
-            if (panelButtons.Width != widthMargin + buttonAdd.Width + widthMargin + buttonEdit.Width + widthMargin + buttonDelete.Width + widthMargin)
-                panelButtons.Width = widthMargin + buttonAdd.Width + widthMargin + buttonEdit.Width + widthMargin + buttonDelete.Width + widthMargin;
-
+            // height
             int intTotalHeight = GetHeightOfPanelControls(panelButtons);
             // Height is the contents plus four margins.
             if (panelButtons.Height != heightMargin + intTotalHeight + heightMargin + heightMargin + heightMargin)
