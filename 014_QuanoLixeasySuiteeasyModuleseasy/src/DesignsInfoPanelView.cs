@@ -450,6 +450,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
                             {
                                 infoPanelController.Edit(currentid, designName, designDisplayName, stitchcount, designsizewidth, designsizeheight, measurementtype, 
                                                          designedby, companyname, rating, embeddedImage, description, notDisplayedInList);
+                                newLinkedRecord = true;
                             }
 
                             if (newLinkedRecord)
