@@ -355,6 +355,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
                     }
                 }
             }
+            pictureBoxDesignImage.Image = image;
 
             if (pictureBoxDesignImage.Image != null)
             {
@@ -1000,15 +1001,15 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
         #region Module Routines
 
         /// <summary>
-        /// Both this panel and the owning form are set to dirty, so either one can trigger the
+        /// Both this panel and the owning form are set to the given state, so either one can trigger the
         /// unsaved-change handling.
         /// </summary>
         public override void SetDirtyFlags(bool isdirty)
         {
-            IsDirty = true;
+            IsDirty = isdirty;
             if (currentForm != null)
             {
-                currentForm.IsDirty = true;
+                currentForm.IsDirty = isdirty;
             }
         }
 
