@@ -337,7 +337,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
             string strMessage = "Are you sure you want to delete this keyword?";
             if (currentDatagridView != null)
             {
-                currentDatagridView.GetDeleteMessage();
+                strMessage = currentDatagridView.GetDeleteMessage();
             }
 
             String strCaption = "Confirm Delete";
