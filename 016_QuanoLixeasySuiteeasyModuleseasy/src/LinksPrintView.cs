@@ -147,6 +147,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                 return;
             }
 
+            if (grayPen != null) grayPen.Dispose();
+            if (blackPen != null) blackPen.Dispose();
+            if (whitePen != null) whitePen.Dispose();
             grayPen = new Pen(colorGray);
             blackPen = new Pen(colorBlack);
             whitePen = new Pen(colorWhite);
@@ -207,7 +210,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                 dataTable = dataView.Table;
 
                 // 20110220
-                if (linksController.fontSize > 0)
+                if (linksController.fontSize > 0 && (printFont == null || printFont.OriginalFontName != linksController.fontName || printFont.Unit != GraphicsUnit.Point || printFont.Size != Convert.ToSingle(linksController.fontSize)))
                 {
                     // A font size set in the controller replaces the font picked above for the
                     // panel text. A size of zero or less keeps that font.
@@ -219,15 +222,16 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
 
                 int spaceBetweenPrintables = 10;
                 Size imageSize = GetImageSize();
-                // This local panelSize is used only for the row count and the end-of-page test.
+                // This local panelSize is used only for the row count.
                 // PrintRow sets this.panelSize separately, and that one also includes three lines
                 // of text height.
                 Size panelSize = new Size(imageSize.Width + (spaceBetweenPrintables * 3), imageSize.Height + (spaceBetweenPrintables * 3));
                 float panelWidth = rightMargin - leftMargin;
                 // Integer division: a 500-unit printable width with 130-unit panels gives 3 panels
                 // per row, and leftover width is left blank. If the image is wider than the
-                // printable width this is 0, and the print loop never moves forward.
-                int panelsPerRow = (int)panelWidth / panelSize.Width;
+                // printable width one panel is still printed per row.
+                int panelsPerRow = Math.Max(1, (int)panelWidth / panelSize.Width);
+                bool footerWritten = false;
                 
                 // Each pass prints one row of panels; the loop index is reset to startRowIndex
                 // afterwards, so it moves forward by whole rows and not one record at a time.
@@ -245,13 +249,14 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
 
                     // Breaks the page when there is no room for one more panel and its gap above
                     // the page bottom.
-                    if (currentY >= pageBottomYPos - panelSize.Height - spaceBetweenPrintables)
+                    if (currentY >= pageBottomYPos - this.panelSize.Height - spaceBetweenPrintables)
                     {
                         // Lettering on bottom of page onward
                         linksController.WriteFooter(currentPage, e);
+                        footerWritten = true;
 
                         // 20080626 
-                        if (startRowIndex + panelsPerRow <= dataView.Count)
+                        if (startRowIndex + panelsPerRow < dataView.Count)
                         {
                             SetCurrentY();
                             currentPage++;
@@ -289,12 +294,17 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                 }
 
                 //20080813 end of print job
-                if (startRowIndex + panelsPerRow >= dataView.Count)
+                if (!footerWritten && startRowIndex + panelsPerRow >= dataView.Count)
                 {
                     // Lettering on bottom of page onward
                     linksController.WriteFooter(currentPage, e);
                 }
             }
+
+            blackBrush.Dispose();
+            grayBrush.Dispose();
+            stringFormat.Dispose();
+            lineBlackPen.Dispose();
         }
 
 
@@ -379,6 +389,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
             }
 
             // 20080624
+            blackPen.Dispose();
+            blackBrush.Dispose();
+            stringFormat.Dispose();
             success = true;
             return success;
 
@@ -501,8 +514,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                             // lines used for the column heading.
                             if (printY >= pageBottomYPos - currentLineHeight - currentLineHeight)
                             {
-                                // iss has 100 slots with slot 0 left at 0 for page one. More than
-                                // 99 page breaks would go past the end of the array.
+                                // iss starts with 100 slots with slot 0 left at 0 for page one,
+                                // and it grows when more page breaks are found.
+                                if (column >= iss.Length)
+                                {
+                                    Array.Resize(ref iss, iss.Length * 2);
+                                }
                                 iss[column] = rowIndex;
                                 column++;
                                 printY = 0;
@@ -518,6 +535,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
             // stores one index past the last row.
             if (printY >= pageBottomYPos - currentLineHeight - currentLineHeight)
             {
+                if (column >= iss.Length)
+                {
+                    Array.Resize(ref iss, iss.Length * 2);
+                }
                 iss[column] = rowIndex;
                 column++;
             }
