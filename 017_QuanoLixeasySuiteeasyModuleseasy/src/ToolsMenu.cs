@@ -140,10 +140,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
         /// <param name="parentMenuItem"></param>
         public ToolsMenu(MenuItem parentMenuItem, ToolBar parenttoolbar, OpenChartsManager openchartsmanager)
         {
-            // The handler and the window settings are built before currentModule is taken from the
-            // manager, so they see the field's initial null.
-            InitializeHandler();
-            SetDefaultWindowSettings();
+            // The handler and the window settings are built after currentModule is taken from the
+            // manager, so they see the real module.
             this.parentMenuItem = parentMenuItem;
             this.parentToolBar = parenttoolbar;
             this.openChartsManager = openchartsmanager;
@@ -153,6 +151,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
             {
                 this.currentModule = openChartsManager.currentModule;
             }
+            InitializeHandler();
+            SetDefaultWindowSettings();
             methodsPreviouslyAppended = false;
 
         }//End constructor
@@ -1799,8 +1799,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.MenuUtility
 
                         switch (toolBarClickedButtonName)
                         {
-                            // Only Delete Row is dispatched. The Move Row button's "ToolsMoveRow"
-                            // tag matches no case, so clicking it does nothing here.
+                            // Delete Row and Move Row are dispatched by their tags.
+                            case "ToolsMoveRow":
+                                this.menuItemToolsMoveRow_Click(sender, new System.EventArgs());
+                                break;
                             case "ToolsDeleteRow":
                                 // The shared handler runs its own availability check, so the
                                 // button acts only when the main-menu Delete Row item is enabled

@@ -138,8 +138,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 		public ToolsMenu(MenuItem parentMenuItem, ToolBar parenttoolbar, 
 			OpenChartsManager openchartsmanager)
 		{
-			InitializeHandler();
-			SetDefaultWindowSettings();
 			this.parentMenuItem = parentMenuItem;
 			parentToolBar = parenttoolbar;
 			openChartsManager = openchartsmanager;
@@ -147,6 +145,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 			{
 				currentModule = openChartsManager.currentModule;
 			}
+			InitializeHandler();
+			SetDefaultWindowSettings();
 			methodsPreviouslyAppended = false;
 		}
 
@@ -1701,6 +1701,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
 							// The toolbar goes through the same handler as the menu, so the
 							// availability check on menuItemToolsDeleteRow also governs the
 							// toolbar button.
+							case "ToolsMoveRow":
+								menuItemToolsMoveRow_Click(sender, new EventArgs());
+							break;
 							case "ToolsDeleteRow":
 								menuItemToolsDeleteRow_Click(sender, new EventArgs());
 							break;

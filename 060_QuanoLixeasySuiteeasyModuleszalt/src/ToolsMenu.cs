@@ -128,10 +128,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 
       public ToolsMenu(MenuItem parentMenuItem, ToolBar parenttoolbar, OpenChartsManager openchartsmanager)
       {
-        // InitializeHandler and SetDefaultWindowSettings run before currentModule is copied from
-        // the charts manager, so they still see it as null.
-        InitializeHandler();
-        SetDefaultWindowSettings();
+        // InitializeHandler and SetDefaultWindowSettings run after currentModule is copied from
+        // the charts manager, so they see the real module.
         this.parentMenuItem = parentMenuItem;
         this.parentToolBar = parenttoolbar;
         this.openChartsManager = openchartsmanager;
@@ -139,6 +137,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
         {
           this.currentModule = this.openChartsManager.currentModule;
         }
+        InitializeHandler();
+        SetDefaultWindowSettings();
         methodsPreviouslyAppended = false;
       }
 
@@ -1519,10 +1519,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 				 {
 					 if (e.Button.Tag != null)
 					 {
-						 // Only the Delete Row button is routed; Move Rows has a tag but no case,
-						 // so clicking it on the toolbar does nothing here.
+						 // The Move Rows and Delete Row buttons are routed by their tags.
 						 switch (e.Button.Tag.ToString())
 						 {
+                        case "ToolsMoveRow":
+                            this.menuItemToolsMoveRow_Click(sender, new System.EventArgs());
+                            break;
                         case "ToolsDeleteRow":
                             this.menuItemToolsDeleteRow_Click(sender, new System.EventArgs());
                             break;

@@ -192,9 +192,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
 			if (openChartsManager != null)
 			{
-				// The module comes from the charts manager. Without a manager, currentModule stays
-				// null, and the handler and the INVENTORY check see null.
+				// The module comes from the charts manager, and the handler is built again with it.
+				// Without a manager, currentModule stays null, and the handler and the INVENTORY
+				// check see null.
 				currentModule = openChartsManager.currentModule;
+				InitializeHandler();
 			} // END if (openChartsManager != null)
 
 			methodsPreviouslyAppended = false;

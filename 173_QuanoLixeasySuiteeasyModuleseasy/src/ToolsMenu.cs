@@ -67,16 +67,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
         /// </summary>
         public ToolsMenu(MenuItem parentMenuItem, ToolBar parenttoolbar, OpenChartsManager openchartsmanager)
         {
-            InitializeHandler();
-
-            this.SetDefaultWindowSettings();
-
             this.parentMenuItem = parentMenuItem;
             this.parentToolBar = parenttoolbar;
             this.openChartsManager = openchartsmanager;
             
             if (this.openChartsManager != null)
             { this.currentModule = this.openChartsManager.currentModule; }
+
+            InitializeHandler();
+
+            this.SetDefaultWindowSettings();
 
             this.methodsPreviouslyAppended = false;
         } //End Constructor
@@ -1519,10 +1519,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                     if (e.Button.Tag != null)
                     {
                         string buttonTag = e.Button.Tag.ToString();
-                        // Dispatch uses the button Tag, not its position. Only ToolsDeleteRow is
-                        // handled, and every other tag falls through with no action.
+                        // Dispatch uses the button Tag, not its position. ToolsMoveRow and
+                        // ToolsDeleteRow are handled, and every other tag falls through with no action.
                         switch (buttonTag)
                         {
+                            case "ToolsMoveRow":
+                                this.menuItemToolsMoveRow_Click(sender,new EventArgs());
+                                break;
                             case "ToolsDeleteRow":
                                 // The toolbar goes through the menu handler, so it gets the same
                                 // availability check and confirmation as the menu item.

@@ -140,8 +140,6 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 		public ToolsMenu(MenuItem parentMenuItem, ToolBar parenttoolbar, 
 			OpenChartsManager openchartsmanager)
 		{
-			InitializeHandler();
-			SetDefaultWindowSettings();
 			this.parentMenuItem = parentMenuItem;
 			parentToolBar = parenttoolbar;
 			openChartsManager = openchartsmanager;
@@ -149,6 +147,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 			{
 				currentModule = openChartsManager.currentModule;
 			}
+			InitializeHandler();
+			SetDefaultWindowSettings();
 			methodsPreviouslyAppended = false;
 		}
 
@@ -1783,6 +1783,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
 							// The toolbar goes through the same handler as the menu, so the
 							// availability check on menuItemToolsDeleteRow also governs the
 							// toolbar button.
+							case "ToolsMoveRow":
+								menuItemToolsMoveRow_Click(sender, new EventArgs());
+							break;
 							case "ToolsDeleteRow":
 								menuItemToolsDeleteRow_Click(sender, new EventArgs());
 							break;

@@ -130,8 +130,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 		public ToolsMenu(MenuItem parentMenuItem, ToolBar parenttoolbar, 
 			OpenChartsManager openchartsmanager)
 		{
-			InitializeHandler();
-			SetDefaultWindowSettings();
 			this.parentMenuItem = parentMenuItem;
 			parentToolBar = parenttoolbar;
 			openChartsManager = openchartsmanager;
@@ -139,6 +137,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 			{
 				currentModule = openChartsManager.currentModule;
 			}
+			InitializeHandler();
+			SetDefaultWindowSettings();
 			methodsPreviouslyAppended = false;
 		}
 
@@ -1681,6 +1681,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 							// The toolbar goes through the same handler as the menu, so the
 							// availability check on menuItemToolsDeleteRow also governs the
 							// toolbar button.
+							case "ToolsMoveRow":
+								menuItemToolsMoveRow_Click(sender, new EventArgs());
+							break;
 							case "ToolsDeleteRow":
 								menuItemToolsDeleteRow_Click(sender, new EventArgs());
 							break;
