@@ -419,6 +419,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
 			isUserDirectoryOk = checkDirectory(currentDirectory, systemDirectory, realDirectory, preferencesFieldName, directoryName);
 
+			if(currentDirectory == systemDirectory || currentDirectory == systemDirectory.Replace(@"\", "/"))
+			{
+				currentDirectory = realDirectory;
+			}
+
 			#endregion
 
 			// The user data folder is created here even when checkDirectory did not match, so it
@@ -796,8 +801,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
 			if(openChartsManager != null && openChartsManager.openedCharts != null)
 			{
-				// The first empty slot from index 1 onward ends the loop, so charts are expected
-				// to fill the array from the front. Slot 0 may be empty without ending the loop.
+				// Empty slots are skipped, so charts after a cleared slot also get the new
+				// parent.
 				for(int i = 0;i<openChartsManager.openedCharts.Length;i++)
 				{
 					if(openChartsManager.openedCharts[i] != null)
@@ -808,7 +813,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 					{
 						if(i != 0)
 						{
-							break;
+							continue;
 						}
 					}
 				}
@@ -1788,7 +1793,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 		{
 			int intAvailableThreadsPanelHeight = 0;
 			// The second part after the split still starts with a space, as in " Height=400}", so
-			// this StartsWith check fails on that exact text and the default of 25 is returned.
+			// that space is trimmed before the prefix check.
 			string HEIGHT = "Height=";
 
 			if(currentModule != null)
@@ -1800,9 +1805,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.ModuleControlle
 
 				if(panelDimensions.Length > 1)
 				{
-					if(panelDimensions[1].StartsWith(HEIGHT))
+					if(panelDimensions[1].TrimStart().StartsWith(HEIGHT))
 					{
-						string height = panelDimensions[1].Substring(HEIGHT.Length).TrimEnd('}');
+						string height = panelDimensions[1].TrimStart().Substring(HEIGHT.Length).TrimEnd('}');
 						if(isNumber(height))
 						{
 							intAvailableThreadsPanelHeight = Convert.ToInt32(height);

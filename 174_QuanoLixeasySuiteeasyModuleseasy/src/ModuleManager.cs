@@ -416,6 +416,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 
 			isUserDirectoryOk = checkDirectory(currentDirectory, systemDirectory, realDirectory, preferencesFieldName, directoryName);
 
+			if(currentDirectory == systemDirectory || currentDirectory == systemDirectory.Replace(@"\", "/"))
+			{
+				currentDirectory = realDirectory;
+			}
+
 			#endregion
 
 			// The user data folder is created here even when checkDirectory did not match, so it
@@ -785,8 +790,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 
 			if(openChartsManager != null && openChartsManager.openedCharts != null)
 			{
-				// The first empty slot from index 1 onward ends the loop, so charts are expected
-				// to fill the array from the front. Slot 0 may be empty without ending the loop.
+				// Empty slots are skipped, so charts after a cleared slot also get the new
+				// parent.
 				for(int i = 0;i<openChartsManager.openedCharts.Length;i++)
 				{
 					if(openChartsManager.openedCharts[i] != null)
@@ -797,7 +802,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 					{
 						if(i != 0)
 						{
-							break;
+							continue;
 						}
 					}
 				}
