@@ -836,6 +836,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewControl
 		public Brush getForeBrush(string mappingName, int rowNum)
 		{
 			Brush brush = new SolidBrush(SystemColors.HighlightText); 
+			brush.Dispose();
 			brush = new SolidBrush(GetEditableFontColor());
 			return brush;
 		}
@@ -1870,9 +1871,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewControl
 							{
 								foreach (TreeNode tempTreeNode in node.Nodes)
 								{
-									if (tempTreeNode == currentTreeNode)
+									if (tempTreeNode == currentTreeNode || IsChildTreeNode(tempTreeNode.Nodes, currentTreeNode))
 									{
-										// The current node is a direct child of this node.
+										// The current node is somewhere below this node.
 										// Revisiting the parent starts the forward scan there so
 										// its subtree is searched.
 										i--;
@@ -2065,10 +2066,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.TreeViewControl
 			//	hus, vip, art are not a part of the embroidery extension list supported
 			extensionList = extensionList + ";*.hus;*.vip;*.art";
 
-			// This is a substring test on the joined pattern list, so a short extension can match
-			// the start of a longer one. For example "pe" matches inside "*.pes". An empty
-			// extension matches any "*." entry.
-			if (extensionList.Contains("*." + extension.ToLower()))
+			// Each pattern in the joined list is compared whole, so "pe" does not match "*.pes".
+			// An empty extension matches only a bare "*." entry.
+			if (Array.IndexOf(extensionList.Split(';'), "*." + extension.ToLower()) >= 0)
 			{
 				isEmbroideryDesign = true;
 			}

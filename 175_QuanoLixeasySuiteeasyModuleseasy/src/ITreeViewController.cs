@@ -856,6 +856,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 		public Brush getForeBrush(string mappingName, int rowNum)
 		{
 			Brush brush = new SolidBrush(SystemColors.HighlightText); 
+			brush.Dispose();
 			brush = new SolidBrush(GetEditableFontColor());
 			return brush;
 		}
@@ -1890,9 +1891,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 							{
 								foreach (TreeNode tempTreeNode in node.Nodes)
 								{
-									if (tempTreeNode == currentTreeNode)
+									if (tempTreeNode == currentTreeNode || IsChildTreeNode(tempTreeNode.Nodes, currentTreeNode))
 									{
-										// The current node is a direct child of this node.
+										// The current node is somewhere below this node.
 										// Revisiting the parent starts the forward scan there so
 										// its subtree is searched.
 										i--;
