@@ -1400,8 +1400,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 		{
 			bool designsAreRemoved = false;
 			
-			foreach(TreeNode childTreeNode in treeNode.Nodes)
+			for(int childIndex = treeNode.Nodes.Count - 1; childIndex >= 0; childIndex--)
 			{
+				TreeNode childTreeNode = treeNode.Nodes[childIndex];
 				if(childTreeNode != null)
 				{
 					DataRow nodeDataRow = (DataRow)childTreeNode.Tag;
@@ -1999,7 +2000,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 				unselectAllRows();
 				if(currentSelectedTreeNodes != null)
 				{
-					SetCurrentRow(currentSelectedTreeNodes[0] != null ? currentSelectedTreeNodes[0].Index : 0);
+					SetCurrentRow(currentSelectedTreeNodes.Length > 0 && currentSelectedTreeNodes[0] != null ? currentSelectedTreeNodes[0].Index : 0);
 				}
 				
 				currentSelectedTreeNodes = null;
@@ -2257,6 +2258,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 					if(nodeIndexUnderMouseToDrag != -1)
 					{
 						Size dragSize = System.Windows.Forms.SystemInformation.DragSize;
+						Point mouseDownPoint = this.PointToClient(new Point(e.X, e.Y));
+						dragBoxFromMouseDown = new Rectangle(new Point(mouseDownPoint.X - (dragSize.Width / 2), mouseDownPoint.Y - (dragSize.Height / 2)), dragSize);
 					}
 				}
 			}
@@ -2920,8 +2923,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 						undoData = undoData + treeViewController.getDataFromRow(dataRow)
 									+ Delimiter;
 					}
-					// getRowIndex returns 0 when the row is not on a root node, so such rows are
-					// recorded at position 0.
+					// getRowIndex gives a child row the position of its root and returns 0 when
+					// the row is on neither level, so such rows are recorded at position 0.
 					undoData = undoData + getRowIndex(dataRow)
 								+ this.undoRedoDelimiter;
 				}
@@ -3301,7 +3304,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 								for(int jj = 0; jj < Nodes[j].Nodes.Count; jj++)
 								{
 									DataRow tmpChildDataRow = (DataRow)Nodes[j].Nodes[jj].Tag;
-									if(tmpDataRow == dataRow)
+									if(tmpChildDataRow == dataRow)
 									{
 										rowIndex = j;
 										break;
@@ -3564,7 +3567,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 	        // test the TreeView.
 	        TreeViewHitTestInfo info = HitTest(p.X, p.Y);
 
-	        int currentItemIndex = info.Node.Index;
+	        int currentItemIndex = info.Node != null ? info.Node.Index : -1;
 	        
 	        return currentItemIndex;
 		}
@@ -3671,7 +3674,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 
 		/// <summary>
 		/// Every node with a row gets the folder indexes 1 and 2 back, design nodes included. The
-		/// key removed is built from the node text and the list's current last index.
+		/// key removed is the image key stored on the node.
 		/// </summary>
 		private void RemoveNodeImages(System.Windows.Forms.TreeNodeCollection nodes)
 		{
@@ -3701,7 +3704,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 				
 					if(dataRow != null)
 					{
-						string key = treeNode.Text + "-" + (currentImageList.Images.Count-1);
+						string key = treeNode.ImageKey;
 						bool removed = RemoveImageFromImageList(key);
 
 						useDefaultImage = true;
@@ -3724,6 +3727,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 		{
 			Size imageSize = GetImageSize();
 			
+			if(currentImageList != null)
+			{
+				currentImageList.Dispose();
+			}
 			currentImageList = new ImageList();
 			currentImageList.ImageSize = imageSize;
 			currentImageList.ColorDepth = ColorDepth.Depth32Bit;
@@ -3743,31 +3750,36 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 				image = Image.FromFile(programDirectory + "/images/clearpixel.gif");
 				if(image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 							
 				image = Image.FromFile(programDirectory + "/images/CLSDFOLD.ICO");
 				if(image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 				
 				image = Image.FromFile(programDirectory + "/images/OPENFOLD.ICO");
 				if(image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 				
 				image = Image.FromFile(programDirectory + "/images/embroideryhoop.ico");
 				if(image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 				
 				image = Image.FromFile(programDirectory + "/images/embroideryhoop.ico");
 				if(image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 			}
 		}
@@ -3994,7 +4006,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 				{
 					if(i != rowIndex)
 					{
-						if(SelectedNode != null && SelectedNode.Index == rowIndex)
+						if(SelectedNode != null && SelectedNode.Index == i)
 						{
 							SelectedNode = null;
 						}
@@ -4093,7 +4105,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 
 		public virtual void EnableMenuItems(bool isDirty)
 		{
-			EnableMenuItems_File(IsDirty);
+			EnableMenuItems_File(isDirty);
 			EnableMenuItems_Edit();
 			EnableMenuItems_Tools();
 		}
@@ -4314,7 +4326,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.TreeViewView
 			
 			if(treeViewController != null)
 			{
-				treeViewController.Save(dataTable);
+				isSuccessful = treeViewController.Save(dataTable);
 			}
 			
 			return isSuccessful;

@@ -1030,7 +1030,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 
 		public virtual void EnableMenuItems(Boolean isDirty)
 		{
-			EnableMenuItems_File(IsDirty);
+			EnableMenuItems_File(isDirty);
 			EnableMenuItems_Edit();
 			EnableMenuItems_Tools();
 		}
@@ -2221,7 +2221,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 				{
 					if (i != rowIndex)
 					{
-						if (SelectedNode.Index == rowIndex)
+						if (SelectedNode.Index == i)
 						{
 							SelectedNode = null;	
 						}

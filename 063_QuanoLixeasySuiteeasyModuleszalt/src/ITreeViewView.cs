@@ -3465,7 +3465,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 				{
 					if (i != rowIndex)
 					{
-						if (SelectedNode.Index == rowIndex)
+						if (SelectedNode.Index == i)
 						{
 							SelectedNode = null;	
 						}
@@ -3535,7 +3535,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 		public virtual void EnableMenuItems(Boolean isDirty)
 		{
-			EnableMenuItems_File(IsDirty);
+			EnableMenuItems_File(isDirty);
 			EnableMenuItems_Edit();
 			EnableMenuItems_Tools();
 		}

@@ -3586,7 +3586,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 				{
 					if (i != rowIndex)
 					{
-						if (SelectedNode.Index == rowIndex)
+						if (SelectedNode.Index == i)
 						{
 							SelectedNode = null;	
 						}
@@ -3670,7 +3670,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 
 		public virtual void EnableMenuItems(Boolean isDirty)
 		{
-			EnableMenuItems_File(IsDirty);
+			EnableMenuItems_File(isDirty);
 			EnableMenuItems_Edit();
 			EnableMenuItems_Tools();
 		}

@@ -1997,7 +1997,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 				unselectAllRows();
 				if(currentSelectedTreeNodes != null)
 				{
-					SetCurrentRow(currentSelectedTreeNodes[0] != null ? currentSelectedTreeNodes[0].Index : 0);
+					SetCurrentRow(currentSelectedTreeNodes.Length > 0 && currentSelectedTreeNodes[0] != null ? currentSelectedTreeNodes[0].Index : 0);
 				}
 				
 				currentSelectedTreeNodes = null;
@@ -2249,6 +2249,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 					if(nodeIndexUnderMouseToDrag != -1)
 					{
 						Size dragSize = System.Windows.Forms.SystemInformation.DragSize;
+						Point mouseDownPoint = this.PointToClient(new Point(e.X, e.Y));
+						dragBoxFromMouseDown = new Rectangle(new Point(mouseDownPoint.X - (dragSize.Width / 2), mouseDownPoint.Y - (dragSize.Height / 2)), dragSize);
 					}
 				}
 			}
@@ -2912,8 +2914,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 						undoData = undoData + treeViewController.getDataFromRow(dataRow)
 									+ Delimiter;
 					}
-					// getRowIndex returns 0 when the row is not on a root node, so such rows are
-					// recorded at position 0.
+					// getRowIndex gives a child row the position of its root and returns 0 when
+					// the row is on neither level, so such rows are recorded at position 0.
 					undoData = undoData + getRowIndex(dataRow)
 								+ this.undoRedoDelimiter;
 				}
@@ -3293,7 +3295,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 								for(int jj = 0; jj < Nodes[j].Nodes.Count; jj++)
 								{
 									DataRow tmpChildDataRow = (DataRow)Nodes[j].Nodes[jj].Tag;
-									if(tmpDataRow == dataRow)
+									if(tmpChildDataRow == dataRow)
 									{
 										rowIndex = j;
 										break;
@@ -3556,7 +3558,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 	        // test the TreeView.
 	        TreeViewHitTestInfo info = HitTest(p.X, p.Y);
 
-	        int currentItemIndex = info.Node.Index;
+	        int currentItemIndex = info.Node != null ? info.Node.Index : -1;
 	        
 	        return currentItemIndex;
 		}
@@ -3667,7 +3669,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 
 		/// <summary>
 		/// Every node with a row gets the folder indexes 1 and 2 back, website nodes included. The
-		/// key removed is built from the node text and the list's current last index.
+		/// key removed is the image key stored on the node.
 		/// </summary>
 		private void RemoveNodeImages(System.Windows.Forms.TreeNodeCollection nodes)
 		{
@@ -3697,7 +3699,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 				
 					if(dataRow != null)
 					{
-						string key = treeNode.Text + "-" + (currentImageList.Images.Count-1);
+						string key = treeNode.ImageKey;
 						bool removed = RemoveImageFromImageList(key);
 
 						useDefaultImage = true;
@@ -3985,7 +3987,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 				{
 					if(i != rowIndex)
 					{
-						if(SelectedNode != null && SelectedNode.Index == rowIndex)
+						if(SelectedNode != null && SelectedNode.Index == i)
 						{
 							SelectedNode = null;
 						}
@@ -4084,7 +4086,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 
 		public virtual void EnableMenuItems(bool isDirty)
 		{
-			EnableMenuItems_File(IsDirty);
+			EnableMenuItems_File(isDirty);
 			EnableMenuItems_Edit();
 			EnableMenuItems_Tools();
 		}
@@ -4303,7 +4305,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 			
 			if(treeViewController != null)
 			{
-				treeViewController.Save(dataTable);
+				isSuccessful = treeViewController.Save(dataTable);
 			}
 			
 			return isSuccessful;
