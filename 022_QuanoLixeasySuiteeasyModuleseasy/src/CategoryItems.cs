@@ -493,7 +493,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 
                 // A table without the name column, such as a failed or empty load, gives null
                 // instead of a Select error.
-                if (currentDataTable.Columns.Contains(FIELD_CATEGORYITEMNAME))
+                if (currentDataTable != null && currentDataTable.Columns.Contains(FIELD_CATEGORYITEMNAME))
                 {
                     DataRow[] foundRows = currentDataTable.Select(FIELD_CATEGORYITEMNAME + " = '" + foundBydString + "' AND Convert(" + FIELD_CATEGORYITEMPARENTID + ", 'System.Int32') = " + categoryItemParentID);
                     if (foundRows != null)
