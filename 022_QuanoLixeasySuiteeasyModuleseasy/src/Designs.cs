@@ -665,7 +665,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 
             easyEmbFileSystemUserDAO_Handler = null;
 
-            recordCount = this.currentDataTable.Rows.Count;
+            if (dataTable != null)
+                recordCount = dataTable.Rows.Count;
             return recordCount;
         }
 
@@ -1126,7 +1127,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
                 changed = easyEmbFileSystemUserDAO_Handler.SetField(this.currentDataTable, designDataRow, FIELD_DESIGNNAME, name);
                 if (changed)
                 {
-                    changed = easyEmbFileSystemUserDAO_Handler.SetField(this.currentDataTable, designDataRow, FIELD_DESIGNFILELOCATION, filelocation);
+                    changed = easyEmbFileSystemUserDAO_Handler.SetField(this.currentDataTable, designDataRow, FIELD_DESIGNFILELOCATION, easyEmbFileSystemUserDAO_Handler.ConvertSpecialCharacters(filelocation, true));
                 }
                 if (changed)
                 {
@@ -1252,9 +1253,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 
             easyEmbFileSystemUserDAO_Handler easyEmbFileSystemUserDAO_Handler = new easyEmbFileSystemUserDAO_Handler();
             DataTable dataTable_ModuleItems_MaxID = easyEmbFileSystemUserDAO_Handler.GetSystemDataTable(SP_SELECT_MAXID, null, TABLE_NAME);
-            returnValue = Convert.ToInt32(dataTable_ModuleItems_MaxID.Rows[dataTable_ModuleItems_MaxID.Rows.Count - 1][FIELD_DESIGNMAXID].ToString());
             if (dataTable_ModuleItems_MaxID != null)
             {
+                if (dataTable_ModuleItems_MaxID.Rows.Count > 0)
+                    returnValue = Convert.ToInt32(dataTable_ModuleItems_MaxID.Rows[dataTable_ModuleItems_MaxID.Rows.Count - 1][FIELD_DESIGNMAXID].ToString());
                 UserDesigns userDesigns = new UserDesigns();
                 returnValue2 = userDesigns.GetMaxID(dataTable_ModuleItems_MaxID);
                 userDesigns = null;
