@@ -334,7 +334,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
                     currentDataTable = Load(id);
                 }
 
-                if (currentDataTable.Columns.Contains(FIELD_MODULEITEMCATEGORYITEMID))
+                if ((currentDataTable != null) && currentDataTable.Columns.Contains(FIELD_MODULEITEMCATEGORYITEMID))
                 {
                     DataRow[] foundRows = currentDataTable.Select("Convert(" + FIELD_MODULEITEMCATEGORYITEMID + ", 'System.Int32') = " + id);
 
