@@ -510,6 +510,15 @@ public class UserCategoryItems
         String currentChangeCodeText = Enum.GetName(typeof(easyEmbFileSystemUserDAO_Handler.ChangeCode), easyEmbFileSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
         int itemID = 0;
 
+        // A row in Deleted state is replaced by a detached copy of its original values.
+        if(systemDataRow.RowState == DataRowState.Deleted) { 
+            DataRow originalRow = systemDataRow.Table.NewRow();
+            foreach (DataColumn column in systemDataRow.Table.Columns) {
+                originalRow[column] = systemDataRow[column, DataRowVersion.Original];
+            }
+            systemDataRow = originalRow;
+        }
+
         // A row in Deleted state has no current version, and reading its fields throws. So the ID,
         // flag and procedure call are only used when the row is not in that state.
         if(systemDataRow.RowState != DataRowState.Deleted) { 
