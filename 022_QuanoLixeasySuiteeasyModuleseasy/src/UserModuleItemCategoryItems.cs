@@ -400,7 +400,14 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             string currentChangeCodeText = Enum.GetName(typeof(easyEmbFileSystemUserDAO_Handler.ChangeCode), easyEmbFileSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
             int id = 0;
             // Field values of a row in the Deleted state cannot be read through the default
-            // version, so the id lookup and the flag are done only for rows that are not Deleted.
+            // version, so such a row is first copied from its original values into a detached row.
+            if (systemDataRow.RowState == System.Data.DataRowState.Deleted)
+            {
+                DataRow originalRow = systemDataRow.Table.NewRow();
+                foreach (DataColumn c in systemDataRow.Table.Columns)
+                    originalRow[c] = systemDataRow[c, DataRowVersion.Original];
+                systemDataRow = originalRow;
+            }
             if (systemDataRow.RowState != System.Data.DataRowState.Deleted)
             {
                 id = Convert.ToInt32(systemDataRow[FIELD_MODULEITEMCATEGORYITEMID].ToString());
