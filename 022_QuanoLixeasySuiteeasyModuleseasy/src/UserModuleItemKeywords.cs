@@ -366,9 +366,18 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
                 birdingparams[MODULEITEMKEYWORDID_INDEX] = kidparam;
                 actionSuccessful = userDAO.ExecuteSproc(SP_DELETE, birdingparams, userDAO.UserConnectionString);
             }
-            // The design refresh runs on every path, including when the guarded block above is
-            // skipped.
-            actionSuccessful = AddDesign(systemDataRow);
+            else
+            {
+                System.Data.OleDb.OleDbParameter[] birdingparams = new System.Data.OleDb.OleDbParameter[1];
+                System.Data.OleDb.OleDbParameter kidparam = new System.Data.OleDb.OleDbParameter(MODULEITEMKEYWORDID_PARAMETERNAME, systemDataRow[FIELD_MODULEITEMKEYWORDID, System.Data.DataRowVersion.Original]);
+                birdingparams[MODULEITEMKEYWORDID_INDEX] = kidparam;
+                actionSuccessful = userDAO.ExecuteSproc(SP_DELETE, birdingparams, userDAO.UserConnectionString);
+            }
+            // The design refresh runs only for rows whose current values can still be read.
+            if (systemDataRow.RowState != System.Data.DataRowState.Deleted)
+            {
+                actionSuccessful = AddDesign(systemDataRow);
+            }
             userDAO = null;
             return userDataTable;
         }
