@@ -510,9 +510,17 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 		/// <returns></returns>
 		public DataTable LoadUserData(DataTable systemDataTable, DataTable userDataTable, string idFieldName, string isDeletedFieldName, string isIncludedFieldName, bool isIncluded)
 		{
-			// isIncludedFieldName and isIncluded are not used. This always loads only the user
-			// rows whose is-deleted flag is false.
-			systemDataTable = LoadUserData(systemDataTable, userDataTable, idFieldName, isDeletedFieldName, false);
+			// This loads only the user rows whose is-deleted flag is false and whose included
+			// flag equals isIncluded.
+			systemDataTable = SetColumns(systemDataTable, userDataTable);
+
+			foreach (DataRow userDataRow in userDataTable.Rows)
+			{
+				if (Convert.ToBoolean(userDataRow[isDeletedFieldName].ToString()) == false && Convert.ToBoolean(userDataRow[isIncludedFieldName].ToString()) == isIncluded)
+				{
+					systemDataTable = SetUserData(systemDataTable, userDataRow, idFieldName, isDeletedFieldName);
+				}
+			}
 			return systemDataTable;
 		}
 
@@ -765,9 +773,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 					systemDataTableIsDeleted = Convert.ToBoolean(systemDataRow[isDeletedFieldName].ToString());
 					if (systemDataTableIsDeleted == isDeleted)
 					{
-						// The result of SetSystemData is the user table, so after the first match
-						// this method returns the user table, not the system table.
-						systemDataTable = SetSystemData(userDataTable, systemDataRow, idFieldName, isDeletedFieldName);
+						// SetSystemData merges into the user table in place. This method returns
+						// the system table.
+						SetSystemData(userDataTable, systemDataRow, idFieldName, isDeletedFieldName);
 					}
 				}
 			}
@@ -791,7 +799,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 					systemDataTableThreadId = Convert.ToInt32(systemDataRow[threadIDFieldName].ToString());
 					if (systemDataTableThreadId == threadid)
 					{
-						systemDataTable = SetSystemData(userDataTable, systemDataRow, tableIdFieldName, isDeletedFieldName);
+						SetSystemData(userDataTable, systemDataRow, tableIdFieldName, isDeletedFieldName);
 					}
 				}
 			}
@@ -817,7 +825,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 				// forwarded as the key arguments.
 				if ((systemDataTableId == id && systemDataTableCategoryItemId == categoryItemID) && (systemDataTableKeywordId == keywordID))
 				{
-					systemDataTable = SetSystemData(userDataTable, systemDataRow, tableIdFieldName, isDeletedFieldName, categoryItemIDFieldName, keywordIDFieldName, systemDataTableId, systemDataTableCategoryItemId, systemDataTableKeywordId);
+					SetSystemData(userDataTable, systemDataRow, tableIdFieldName, isDeletedFieldName, categoryItemIDFieldName, keywordIDFieldName, systemDataTableId, systemDataTableCategoryItemId, systemDataTableKeywordId);
 				}
 			}
 			return systemDataTable;
@@ -841,12 +849,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 				systemDataTableKeywordId = Convert.ToInt32(systemDataRow[keywordIDFieldName].ToString());
 
 				// The system row is merged into the user table only when the user table already
-				// has a row with the same ID, category item and keyword. The returned value is the
-				// user table from SetSystemData, even though it is assigned to systemDataTable.
+				// has a row with the same ID, category item and keyword. The user table is merged
+				// in place and the system table is returned.
 				systemDataRowExistsInUserData = exists(userDataTable, systemDataRow, idFieldName, categoryItemIDFieldName, keywordIDFieldName);
 				if (systemDataRowExistsInUserData)
 				{
-					systemDataTable = SetSystemData(userDataTable, systemDataRow, tableIdFieldName, isDeletedFieldName, categoryItemIDFieldName, keywordIDFieldName, systemDataTableId, systemDataTableCategoryItemId, systemDataTableKeywordId);
+					SetSystemData(userDataTable, systemDataRow, tableIdFieldName, isDeletedFieldName, categoryItemIDFieldName, keywordIDFieldName, systemDataTableId, systemDataTableCategoryItemId, systemDataTableKeywordId);
 				}
 			}
 			return systemDataTable;
@@ -1636,14 +1644,14 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 					conn.Open();
 					try
 					{
-						// Update failures are swallowed, so rows that fail keep their pending
-						// state and the caller gets the table back with no error signal.
+						// Update failures are passed on to the caller.
 						dataAdapter.Update(dataTable);
 					}
 					catch (Exception ex)
 					{
 						string errMsg = ex.Message;
 						string trace = ex.StackTrace;
+						throw;
 					}
 					dataAdapter = null;
 					conn.Close();
@@ -1653,6 +1661,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 			{
 				string errMsg = argEx.Message;
 				string trace = argEx.StackTrace;
+				throw;
 			}
 			return dataTable;
 		}
@@ -1725,11 +1734,15 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 				if (returnDataRow.Table.Columns.Contains(columnName))
 				{
 					string text = returnDataRow[columnName].ToString();
-					// The literals "true" and "false" and empty text are left alone. The patterns
-					// lack the leading ampersand, so "&apos;" decodes to "&'", with the ampersand
-					// left behind.
+					// The literals "true" and "false" and empty text are left alone. The full
+					// entities are decoded first, so "&apos;" decodes to "'", and then the forms
+					// without the ampersand that FormatStringForSave stores, so "apos;" does too.
 					if ((text != "true" && text != "false") && text != "")
 					{
+						text = text.Replace("&apos;", "'");
+						text = text.Replace("&#37;", "%");
+						text = text.Replace("&#91;", "[");
+						text = text.Replace("&#93;", "]");
 						text = text.Replace("apos;", "'");
 						text = text.Replace("#37;", "%");
 						text = text.Replace("#91;", "[");
@@ -1860,10 +1873,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 			{
 				if (dataTable.Columns.Contains(idFieldName))
 				{
-					// The maximum of the is-deleted column is added to the maximum ID, so this
-					// only works when that column can convert to an int. Compute returns DBNull on
-					// an empty table, and Convert.ToInt32 throws on DBNull.
-					nextID = Convert.ToInt32(dataTable.Compute("max(" + idFieldName + ")", String.Empty)) + Convert.ToInt32(dataTable.Compute("max(" + isDeletedFieldName + ")", String.Empty));
+					// Compute returns DBNull on an empty table, in which case nextID stays 0.
+					object maxValue = dataTable.Compute("max(" + idFieldName + ")", String.Empty);
+					if (!DBNull.Value.Equals(maxValue))
+						nextID = Convert.ToInt32(maxValue);
 				}
 			}
 			return nextID;
@@ -2079,8 +2092,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 			DataRow[] dataRows;
 			if (dataTable.Columns.Contains(fieldName))
 			{
-				// The deleted flag is compared as text. The fallback query ignores it, so it can
-				// return a row with either deleted state.
+				// The deleted flag is compared as text, in both the first and the fallback query.
 				dataRows = dataTable.Select(fieldName + " = '" + cff.FormatStringForSave(name) + "'" + " AND " + isDeletedFieldName + " = '" + isDeleted + "'");
 				if (dataRows.Length > 0)
 				{
@@ -2093,7 +2105,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 					{
 						name = name.Replace(quote, quote + quote);
 					}
-					dataRows = dataTable.Select(fieldName + " = '" + name + "'");
+					dataRows = dataTable.Select(fieldName + " = '" + name + "'" + " AND " + isDeletedFieldName + " = '" + isDeleted + "'");
 					if (dataRows.Length > 0)
 					{
 						entityDataRow = dataRows[0];
