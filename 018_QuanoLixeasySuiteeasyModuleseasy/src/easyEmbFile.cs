@@ -1035,7 +1035,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile
 
 			if(openChartsManager != null && openChartsManager.currentChart != null && availableDesignsPanelView != null)
 			{
-				if(Control.MousePosition.X <= availableDesignsPanelView.Width)
+				if(mdiParent.PointToClient(Control.MousePosition).X <= availableDesignsPanelView.Width)
 				{
 					if(availableDesignsPanelView.currentTreeViewView != null)
 					{
@@ -1410,7 +1410,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile
 		private void StopTimer(string timedObject)
 		{
 			TimeSpan elapsed = DateTime.Now.Subtract(timerStart);
-			errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + elapsed.Minutes.ToString() + ":" + elapsed.Seconds.ToString() + ".");
+			errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + ((int)elapsed.TotalMinutes).ToString() + ":" + elapsed.Seconds.ToString("00") + ".");
 		}
 
 		#endregion

@@ -1007,9 +1007,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics
         {
             DateTime end = DateTime.Now ;
             string minutes = "" ;
-            // Uses the Minutes and Seconds parts of the span, without padding or hours. For
-            // example, 75 s logs as "1:15", 65 s as "1:5", and 3675 s as "1:15".
-            minutes = ( end.Subtract( this.timerStart).Minutes ).ToString() + ":" + ( end.Subtract( this.timerStart ).Seconds ).ToString() ;
+            // Uses the total whole minutes and the two-digit seconds of the span. For
+            // example, 75 s logs as "1:15", 65 s as "1:05", and 3675 s as "61:15".
+            minutes = ( (int)end.Subtract( this.timerStart ).TotalMinutes ).ToString() + ":" + ( end.Subtract( this.timerStart ).Seconds ).ToString( "00" ) ;
 
             this.errorLogger.LogInfo( MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + minutes + "." ) ;
         }
@@ -1136,7 +1136,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics
             if ( moduleManager != null )
             {
                 moduleManager.currentModeNumber = this.currentModeNumber ;
-                moduleManager.EnableMenuItems_File() ;
+                moduleManager.EnableMenuItems_Edit() ;
             }
         }
 
@@ -1261,7 +1261,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics
         }
 
         /// <summary>
-        /// True only when a chart is open, the mouse's screen X is within the fabrics panel's
+        /// True only when a chart is open, the mouse's main window X is within the fabrics panel's
         /// width, and that panel's tree view has focus. Otherwise false.
         /// </summary>
         public override bool IsPanelOptionsClick()
@@ -1280,9 +1280,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics
 
                 if ( blnChart )
                 {
-                    // Control.MousePosition is in screen coordinates and is compared directly with
-                    // the panel width.
-                    intX = Control.MousePosition.X ;
+                    // Control.MousePosition is in screen coordinates, so it is converted to the
+                    // main window's client coordinates before comparing with the panel width.
+                    intX = mdiParent.PointToClient( Control.MousePosition ).X ;
 
                     if ( this.openChartsManager.availableFabricsPanelView != null )
                     {

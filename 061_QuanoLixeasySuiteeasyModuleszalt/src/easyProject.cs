@@ -629,7 +629,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
         private void StopTimer(string timedObject)
         {
             TimeSpan elapsed = DateTime.Now.Subtract(this.timerStart);
-            this.errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + elapsed.Minutes + ":" + elapsed.Seconds + ".");
+            this.errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + (int)elapsed.TotalMinutes + ":" + elapsed.Seconds.ToString("00") + ".");
         }
         #endregion
 
@@ -861,7 +861,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
 
             if ((this.openChartsManager != null) && (this.openChartsManager.currentChart != null) && (this.availableProjectsPanelView != null))
             {
-                if (Control.MousePosition.X <= this.availableProjectsPanelView.Width)
+                if (mdiParent.PointToClient(Control.MousePosition).X <= this.availableProjectsPanelView.Width)
                 {
                     if (this.availableProjectsPanelView.currentTreeViewView != null)
                     {

@@ -683,7 +683,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns
         private void StopTimer(string timedObject)
         {
             TimeSpan elapsed = DateTime.Now.Subtract(this.timerStart);
-            this.errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + elapsed.Minutes + ":" + elapsed.Seconds + ".");
+            this.errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + (int)elapsed.TotalMinutes + ":" + elapsed.Seconds.ToString("00") + ".");
         }
         #endregion
 
@@ -900,7 +900,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns
 
             if ((this.openChartsManager != null) && (this.openChartsManager.currentChart != null) && (this.availableQuiltPatternsPanelView != null))
             {
-                if (Control.MousePosition.X <= this.availableQuiltPatternsPanelView.Width)
+                if (mdiParent.PointToClient(Control.MousePosition).X <= this.availableQuiltPatternsPanelView.Width)
                 {
                     if (this.availableQuiltPatternsPanelView.currentTreeViewView != null)
                     {

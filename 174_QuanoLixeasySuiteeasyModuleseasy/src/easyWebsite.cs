@@ -1060,7 +1060,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites
 
 			if(openChartsManager != null && openChartsManager.currentChart != null && availableWebsitesPanelView != null)
 			{
-				if(Control.MousePosition.X <= availableWebsitesPanelView.Width)
+				if(mdiParent.PointToClient(Control.MousePosition).X <= availableWebsitesPanelView.Width)
 				{
 					if(availableWebsitesPanelView.currentTreeViewView != null)
 					{
@@ -1433,7 +1433,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites
 		private void StopTimer(string timedObject)
 		{
 			TimeSpan elapsed = DateTime.Now.Subtract(timerStart);
-			errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + elapsed.Minutes.ToString() + ":" + elapsed.Seconds.ToString() + ".");
+			errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + ((int)elapsed.TotalMinutes).ToString() + ":" + elapsed.Seconds.ToString("00") + ".");
 		}
 
 		#endregion

@@ -628,7 +628,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
         private void StopTimer(string timedObject)
         {
             TimeSpan elapsed = DateTime.Now.Subtract(this.timerStart);
-            this.errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + elapsed.Minutes + ":" + elapsed.Seconds + ".");
+            this.errorLogger.LogInfo(MODULENAME, "StopTimer", "", "The elapsed time for " + timedObject + " is : " + (int)elapsed.TotalMinutes + ":" + elapsed.Seconds.ToString("00") + ".");
         }
         #endregion
 
@@ -859,7 +859,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
 
             if ((this.openChartsManager != null) && (this.openChartsManager.currentChart != null) && (this.availableSewingPatternsPanelView != null))
             {
-                if (Control.MousePosition.X <= this.availableSewingPatternsPanelView.Width)
+                if (mdiParent.PointToClient(Control.MousePosition).X <= this.availableSewingPatternsPanelView.Width)
                 {
                     if (this.availableSewingPatternsPanelView.currentTreeViewView != null)
                     {
