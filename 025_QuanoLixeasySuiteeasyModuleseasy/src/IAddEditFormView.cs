@@ -892,7 +892,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 			this.Controls.Add(this.textBoxUrl);
 			this.Controls.Add(this.buttonVisit);
 			//add remaining controls to form.
-			this.Controls.Add(this.textBoxName);
+			this.Controls.Add(this.linkLabelFabricKeywords);
 			this.Controls.Add(this.labelLastUpdated);
 			this.Controls.Add(this.checkedListBoxFabricKeywords);
 			this.Controls.Add(this.comboBoxFabricRating);
@@ -910,7 +910,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 			this.Controls.Add(this.labelDescription);
 			this.Controls.Add(this.labelName);
 			this.Controls.Add(this.labelUrl);
-			this.Controls.Add(this.labelName);
+			this.Controls.Add(this.labelNameRequired);
+			this.Controls.Add(this.labelUrlRequired);
+			this.Controls.Add(this.labelFabricCategoryItemsRequired);
+			this.Controls.Add(this.labelRequiredText);
 			//</Add Controls to form>
 			//VSPUserComment
 			//<AddEditForm Settings>
