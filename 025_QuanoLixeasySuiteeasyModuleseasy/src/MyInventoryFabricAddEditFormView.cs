@@ -153,7 +153,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             this.numericUpDownAmount.TabIndex = 3;
             this.numericUpDownAmount.Text = "";
             this.numericUpDownAmount.Visible = true;
-            this.numericUpDownAmount.Click +=
+            this.numericUpDownAmount.ValueChanged +=
                 new System.EventHandler(this.numericUpDownAmount_ValueChanged);
             this.numericUpDownAmount.AutoSize = true;
 
@@ -165,7 +165,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             this.labelMeasurement.Name = "labelMeasurement";
             this.labelMeasurement.Size = new System.Drawing.Size(80, 17);
             this.labelMeasurement.TabIndex = 1;
-            this.labelMeasurement.Text = "Name:";
+            this.labelMeasurement.Text = "Measurement:";
             this.labelMeasurement.Visible = true;
             this.labelMeasurement.AutoSize = true;
 
@@ -193,7 +193,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             this.labelPreCut.Name = "labelPreCut";
             this.labelPreCut.Size = new System.Drawing.Size(80, 17);
             this.labelPreCut.TabIndex = 1;
-            this.labelPreCut.Text = "Name:";
+            this.labelPreCut.Text = "Pre-Cut:";
             this.labelPreCut.Visible = true;
             this.labelPreCut.AutoSize = true;
 
@@ -573,7 +573,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                 {
                     this.comboBoxMeasurement.Left = this.labelMeasurement.Left + this.labelMeasurement.Width + margin;
                     this.comboBoxMeasurement.Top = this.labelMeasurement.Top;
-                    this.comboBoxMeasurement.Width = this.ClientSize.Width / 2 - this.comboBoxMeasurement.Left - margin;
+                    this.comboBoxMeasurement.Width = this.ClientSize.Width - (margin * 2) - this.comboBoxMeasurement.Left;
                 }
             }
 
@@ -747,6 +747,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                     // filled in the load handler before this runs.
                     this.comboBoxFabric.SelectedItem = fabricName;
 
+                    if (fabricAmount > numericUpDownAmount.Maximum)
+                    {
+                        numericUpDownAmount.Maximum = fabricAmount;
+                    }
                     numericUpDownAmount.Value = fabricAmount;
 
                     this.comboBoxMeasurement.SelectedItem = amountMeasurement;

@@ -718,8 +718,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                     // SelectedItem only takes effect when the string equals an entry in Items.
                     // Otherwise the combo selection is left unchanged.
                     comboBoxFabric.SelectedItem = strFabricName;
-                    // The cast throws if the value is outside the control's Minimum–Maximum range.
-                    // With the default range of 0–100, an amount of 150 throws.
+                    // The Maximum is raised to a stored amount above the default 100, so the
+                    // value fits the control's range.
+                    if (intAmount > numericUpDownAmount.Maximum)
+                    {
+                        numericUpDownAmount.Maximum = intAmount;
+                    }
                     numericUpDownAmount.Value = (decimal)intAmount;
                     comboBoxMeasurement.SelectedItem = strMeasurementName;
                     comboBoxPreCut.SelectedItem = strPreCutName;

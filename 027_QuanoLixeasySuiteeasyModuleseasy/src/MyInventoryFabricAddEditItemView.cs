@@ -719,6 +719,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
             comboBoxFabricManufacturer.SelectedItem = manufacturerName;
             comboBoxFabricLine.SelectedItem = lineName;
             comboBoxFabric.SelectedItem = fabricName;
+            if (amount > numericUpDownAmount.Maximum)
+            {
+                numericUpDownAmount.Maximum = amount;
+            }
             numericUpDownAmount.Value = amount;
             comboBoxMeasurement.SelectedItem = measurementName;
             comboBoxPreCut.SelectedItem = precutName;

@@ -770,6 +770,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			comboBoxFabric.SelectedItem = fabricName;
 
 			// Set the value of the numericalUpDown control.
+			if (amount > numericUpDownAmount.Maximum)
+			{
+				numericUpDownAmount.Maximum = amount;
+			}
 			numericUpDownAmount.Value = amount;
 
 			// Set the value of the comboBox control.
