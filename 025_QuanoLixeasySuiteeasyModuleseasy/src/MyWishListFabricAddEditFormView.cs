@@ -167,7 +167,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             this.numericUpDownAmount.TabIndex = 3;
             this.numericUpDownAmount.Text = "";
             this.numericUpDownAmount.Visible = true;
-            this.numericUpDownAmount.Click += new System.EventHandler(this.numericUpDownAmount_ValueChanged);
+            this.numericUpDownAmount.ValueChanged += new System.EventHandler(this.numericUpDownAmount_ValueChanged);
             this.numericUpDownAmount.AutoSize = true;
 
             // 
@@ -177,7 +177,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             this.labelMeasurement.Name = "labelMeasurement";
             this.labelMeasurement.Size = new System.Drawing.Size(80, 17);
             this.labelMeasurement.TabIndex = 1;
-            this.labelMeasurement.Text = "Name:";
+            this.labelMeasurement.Text = "Measurement:";
             this.labelMeasurement.Visible = true;
             this.labelMeasurement.AutoSize = true;
             // 
@@ -201,7 +201,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             this.labelPreCut.Name = "labelPreCut";
             this.labelPreCut.Size = new System.Drawing.Size(80, 17);
             this.labelPreCut.TabIndex = 1;
-            this.labelPreCut.Text = "Name:";
+            this.labelPreCut.Text = "Pre-Cut:";
             this.labelPreCut.Visible = true;
             this.labelPreCut.AutoSize = true;
             // 
@@ -552,7 +552,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                 {
                     comboBoxMeasurement.Left = this.labelMeasurement.Left + this.labelMeasurement.Width + this.margin;
                     comboBoxMeasurement.Top = this.labelMeasurement.Top;
-                    comboBoxMeasurement.Width = this.ClientSize.Width / 2 - comboBoxMeasurement.Left - this.margin;
+                    comboBoxMeasurement.Width = this.ClientSize.Width - this.margin * 2 - comboBoxMeasurement.Left;
                 }
             }
 
@@ -1082,11 +1082,19 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                 MyWishListFabrics myWishListFabrics = new MyWishListFabrics();
                 DataRow myWishListFabricsRow = null;
 
-                // For a new record currentID is 0, so no row is read and currentID stays 0 for
-                // AddToAvailablePanel.
                 if (currentID != 0)
                 {
                     myWishListFabricsRow = myWishListFabrics.Find(intFabricID);
+                }
+                else if (intFabricID != 0)
+                {
+                    // A new record has no ID yet: the newest wish-list row of its fabric is the
+                    // one just saved, so it gets its ID here before AddToAvailablePanel.
+                    DataRow[] savedRows = myWishListFabrics.Load().Select(myWishListFabrics.FIELD_MYWISHLISTFABRICFABRICID + " = " + intFabricID, myWishListFabrics.FIELD_MYWISHLISTFABRICID + " DESC");
+                    if (savedRows.Length > 0)
+                    {
+                        myWishListFabricsRow = savedRows[0];
+                    }
                 }
 
                 if (myWishListFabricsRow != null)
