@@ -239,7 +239,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
             this.numericUpDownAmount.DecimalPlaces = 2;
             this.numericUpDownAmount.Text = "";
             this.numericUpDownAmount.Visible = true;
-            this.numericUpDownAmount.Click += new EventHandler(this.numericUpDownAmount_ValueChanged);
+            this.numericUpDownAmount.ValueChanged += new EventHandler(this.numericUpDownAmount_ValueChanged);
 
             //labelMeasurement
             this.labelMeasurement.Location = new System.Drawing.Point(8, 10);

@@ -262,7 +262,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			numericUpDownAmount.DecimalPlaces = 2;
 			numericUpDownAmount.Text = "";
 			numericUpDownAmount.Visible = true;
-			numericUpDownAmount.Click += new EventHandler(numericUpDownAmount_ValueChanged);
+			numericUpDownAmount.ValueChanged += new EventHandler(numericUpDownAmount_ValueChanged);
 
 			//
 			// labelMeasurement
