@@ -440,7 +440,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ChartController
                         // The second check runs afterwards and overrides the first, clamping from
                         // the given top down to the status bar. For example, 800 - 100 - 22 gives
                         // 678.
-                        if (clientSizeHeight > mdiParent.ClientSize.Height - top)
+                        if (clientSizeHeight > mdiParent.ClientSize.Height - top - suiteStatusBar.Height)
                         {
                             height = mdiParent.ClientSize.Height - top - suiteStatusBar.Height;
                         }

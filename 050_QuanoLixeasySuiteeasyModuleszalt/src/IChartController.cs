@@ -350,7 +350,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ChartController
                         // Checked second so it overrides the cap above when the window would run
                         // past the bottom from its current top. Example: top 100 gives 800 - 100 -
                         // 20 = 680.
-                        if (clientSizeHeight > mdiParent.ClientSize.Height - top)
+                        if (clientSizeHeight > mdiParent.ClientSize.Height - top - suiteStatusBar.Height)
                         {
                             height = mdiParent.ClientSize.Height - top - suiteStatusBar.Height;
                         }

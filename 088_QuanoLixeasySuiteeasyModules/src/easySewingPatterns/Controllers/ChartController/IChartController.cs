@@ -261,7 +261,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ChartCon
                         // This test is checked second, so when the window runs past the parent's
                         // bottom from its top it wins over the toolbar limit. For example, a
                         // parent height of 600 with top 100 and a 20-pixel status bar gives 480.
-                        if (clientSizeHeight > (mdiParent.ClientSize.Height - top))
+                        if (clientSizeHeight > (mdiParent.ClientSize.Height - top - suiteStatusBar.Height))
                         {
                             height = mdiParent.ClientSize.Height - top - suiteStatusBar.Height;
                         }
