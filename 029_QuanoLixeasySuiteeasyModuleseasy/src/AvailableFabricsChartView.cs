@@ -82,8 +82,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
             bool returnValue = false;
 
             returnValue = setData(); 
-            returnValue = setGrid();
-            returnValue = setInfoPanelView();
+            returnValue &= setGrid();
+            returnValue &= setInfoPanelView();
 
             // The window is placed at a fixed 2,2 offset in its parent and sized from the options
             // panel width and the given height.
