@@ -104,9 +104,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
                         System.Windows.Forms.DialogResult msgBoxResult = this.chartController.MsgBox(messageText, "Save", System.Windows.Forms.MessageBoxButtons.YesNo);
                         if (msgBoxResult.Equals(System.Windows.Forms.DialogResult.Yes))
                         {
-                            // Closing goes on whatever the save returns, because e.Cancel is never
-                            // set.
+                            // Closing is cancelled when the save does not succeed.
                             isSaved = this.SaveChart();
+                            if (!isSaved)
+                            {
+                                e.Cancel = true;
+                                return;
+                            }
                         }
                         else
                         {
