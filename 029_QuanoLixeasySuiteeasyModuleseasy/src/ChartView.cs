@@ -129,6 +129,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 
 			bRetVal = LoadChart(chartIndex);
 
+			this.currentFilePath	= fileName;
+
 			return bRetVal;
 		}
 
@@ -399,6 +401,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 			this.currentFilePath	= fileName;
 
 			bRetVal = LoadChart(chartIndex);
+
+			this.currentFilePath	= fileName;
 
 			return bRetVal;
 		}
