@@ -208,9 +208,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 
 				if (dlgResult == DialogResult.Yes)
 				{
-					// The close is never cancelled, even when the save returns false, so a failed
-					// save still lets the window close.
+					// The close is cancelled when the save returns false, so the unsaved edits
+					// stay in the window.
 					saved = SaveChart();
+
+					if (saved == false)
+					{
+						e.Cancel = true;
+						return;
+					}
 				}
 				else
 				{
