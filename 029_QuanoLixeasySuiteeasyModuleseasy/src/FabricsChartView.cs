@@ -95,6 +95,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 				if (dlgResult == DialogResult.Yes)
 				{
 					saved = SaveChart();
+
+					if (saved == false)
+					{
+						e.Cancel = true;
+						return;
+					}
 				}
 				else
 				{
@@ -155,10 +161,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 			bool returnValue = false;
 
 			currentChartIndex = chartIndex;
-			// The path set here is cleared at once by LoadChart(chartIndex), so the file name has
-			// no effect afterwards.
+			// The path set here is cleared by LoadChart(chartIndex), so it is set again after
+			// the load.
 			currentFilePath = fileName;
 			returnValue = LoadChart(chartIndex);
+			currentFilePath = fileName;
 
 			return returnValue;
 		}
