@@ -853,7 +853,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
 
 			if(chartController != null) 
 			{
-				chartController.SaveChartAs(newFilePath);
+				blnResult = chartController.SaveChartAs(newFilePath);
 			}
 
 			return blnResult;
