@@ -72,6 +72,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
                         if(result == DialogResult.Yes)
                         {
                             saved = this.SaveChart();
+                            if(saved == false)
+                            {
+                                e.Cancel = true;
+                                return;
+                            }
                         }
                         else
                         {
@@ -80,7 +85,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
                     }
                 }
             }
-            // Cleanup always runs: the MDI child is released by index, the associations panel is
+            // Cleanup runs unless the close was cancelled: the MDI child is released by index, the associations panel is
             // refreshed with 0, and the menu item is unchecked.
             if(this.chartController != null && this.chartController.currentModule != null)
             {
