@@ -71,6 +71,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView
                         if(result == DialogResult.Yes)
                         {
                             saved = this.SaveChart();
+                            if(saved == false)
+                            {
+                                e.Cancel = true;
+                                return;
+                            }
                         }
                         else
                         {
