@@ -111,7 +111,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 
         #region abstract methods from IDatagridController class
         /// <summary>
-        /// The category item is added only when the new line can be found by name afterwards.
+        /// The category item is added only when the line add succeeds and the new line can be found by name afterwards.
         /// </summary>
         public override void Add(Int32 manufacturerID, String name, String description, Int32 parentID)
         {
@@ -121,7 +121,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
             Boolean success = line.Add(dataTable, manufacturerID, name, description, parentID);
             DataRow currentdatarow = line.Find(dataTable, name);
 
-            if (currentdatarow != null)
+            if (success && currentdatarow != null)
             {
                 // The category item table loads once, on first use, and is then reused so that
                 // items added later are kept until Save.
