@@ -323,13 +323,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             CategoryItems categoryItems = new CategoryItems();
             DataRow currentRow;
 
-            // The cache is filled with the items of the first categoryID passed. Later calls reuse
-            // it even when they pass a different category.
-            if (categoryItemsDataTable == null)
-            {
-                categoryItemsDataTable = categoryItems.LoadByCategory(categoryID);
-            }
-            currentRow = categoryItems.Find(categoryItemsDataTable, categoryItemName);
+            // The items of the categoryID passed are loaded on each call. The shared cache is
+            // not used here.
+            DataTable categoryItemsByCategory = categoryItems.LoadByCategory(categoryID);
+            currentRow = categoryItems.Find(categoryItemsByCategory, categoryItemName);
             if (currentRow != null)
             {
                 categoryItemID = Convert.ToInt32(currentRow[categoryItems.FIELD_CATEGORYITEMID].ToString());
@@ -458,9 +455,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             bool saveSuccess = false;
             Keywords keywords = new Keywords();
 
-            // The table is loaded only on first use. If the first call loaded one keyword by id,
-            // later adds and changes work against that partial table.
-            if (keywordsDataTable == null)
+            // The table is loaded on first use and again for each change, so a change always
+            // works against a table holding the keyword being changed.
+            if (keywordsDataTable == null || id != 0)
             {
                 if (id == 0)
                 {
@@ -575,9 +572,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             Ratings ratings = new Ratings();
             ModuleRatings moduleRatings = new ModuleRatings();
 
-            // The cached table is filled only once. After an id-specific load, later calls with
-            // other ids reuse that same table.
-            if (ratingsDataTable == null)
+            // The cached table is filled on first use, and reloaded when a change names an id
+            // that it does not hold.
+            if (ratingsDataTable == null || (id != 0 && ratings.Find(ratingsDataTable, id) == null))
             {
                 if (id == 0)
                 {
@@ -633,10 +630,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
                     }
                 }
             }
-            // Both Save calls always run, whatever the Add or Change calls returned. Only the
-            // ModuleRatings save result is returned, so a failed rating save is not reported.
-            saveSuccess = ratings.Save();
-            saveSuccess = moduleRatings.Save();
+            // Both Save calls always run, whatever the Add or Change calls returned. Any earlier
+            // failure or a failed save of either table is reported.
+            saveSuccess = ratings.Save() && saveSuccess;
+            saveSuccess = moduleRatings.Save() && saveSuccess;
             ratings = null;
             moduleRatings = null;
             return saveSuccess;
@@ -706,13 +703,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             Lines lines = new Lines();
             DataRow currentRow;
 
-            // The lines cache is shared by both GetLineID overloads. Whichever overload runs first
-            // decides whether it holds one manufacturer's lines or all lines.
-            if (linesDataTable == null)
-            {
-                linesDataTable = lines.LoadByManufacturer(manufacturerID);
-            }
-            currentRow = lines.Find(linesDataTable, lineName);
+            // This overload loads the given manufacturer's lines on each call. The lines cache
+            // is used by the name-only GetLineID overload.
+            DataTable manufacturerLinesDataTable = lines.LoadByManufacturer(manufacturerID);
+            currentRow = lines.Find(manufacturerLinesDataTable, lineName);
             if (currentRow != null)
             {
                 lineID = Convert.ToInt32(currentRow[lines.FIELD_LINEID].ToString());
@@ -1048,12 +1042,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             // Square and wider images count as landscape (currH <= currW), so a 100x100 picture
             // takes the landscape branch.
             string imageType = ((currH <= currW) ? "landscape" : "portrait");
-            // Both branches use the same rule: scale by width when the target is taller than wide,
-            // otherwise by height. Example: 400x200 into 100x150 gives scale 0.25 and size 100x50.
+            // Both branches use the same rule: scale by width when the target is relatively taller
+            // than the image, otherwise by height. Example: 400x200 into 100x150 gives scale 0.25
+            // and size 100x50.
             switch (imageType.ToLower())
             {
                 case "portrait":
-                    if (destH > destW)
+                    if ((long)destH * currW > (long)destW * currH)
                     {
                         scale = (double)destW / currW;
                     }
@@ -1063,7 +1058,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
                     }
                     break;
                 case "landscape":
-                    if (destH > destW)
+                    if ((long)destH * currW > (long)destW * currH)
                     {
                         scale = (double)destW / currW;
                     }
