@@ -141,8 +141,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
                         DataRow drFabricImages = oFabrics.Find(System.Convert.ToInt32(dr[oFabrics.FIELD_FABRICID].ToString()));
                         if (drFabricImages != null)
                         {
-                            fabricImageFileName = dr[oFabrics.FIELD_FABRICIMAGEFILENAME].ToString();
-                            fabricEmbeddedImage = dr[oFabrics.FIELD_FABRICEMBEDDEDIMAGE].ToString();
+                            fabricImageFileName = drFabricImages[oFabrics.FIELD_FABRICIMAGEFILENAME].ToString();
+                            fabricEmbeddedImage = drFabricImages[oFabrics.FIELD_FABRICEMBEDDEDIMAGE].ToString();
                         }
                         Panel p = CreatePanel(System.Convert.ToInt32(dr[oFabrics.FIELD_FABRICID].ToString()),
                                                 fabricImageFileName, fabricEmbeddedImage, dr[oFabrics.FIELD_FABRICNAME].ToString());
