@@ -69,6 +69,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 			parentDataTable = categoryItems.Load();
 			parentDataTable.TableName = categoryItems.TABLE_NAME;
 			sort = "";
+			rowFilter = "";
 			System.Windows.Forms.TreeNode currentTreeNode;
 			// A CurrentParentID of 0 means no parent filter. Only the deleted flag is filtered
 			// then.
@@ -235,7 +236,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 								fabrics.Remove(dataTable, System.Convert.ToInt32(dataRow[fabrics.FIELD_FABRICID].ToString()));
 								break;
 							case "CATEGORYITEM" :
-								categoryItems.Remove(dataTable, System.Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()));
+								categoryItems.Remove(parentDataTable, System.Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()));
 								break;
 							default :
 								break;
