@@ -683,13 +683,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                 string sMessage = eException.Message;
                 string sTrace = eException.StackTrace;
 
-                // The module link step below still runs, and its result replaces this value as the
-                // method's return.
+                // The module link step below is then skipped, and false is the method's return.
                 success = false;
             }
 
             // store keyword in ModuleKeyWord table.
-			success = AddModuleKeyword(moduleid, id);
+			if (success)
+			{
+				success = AddModuleKeyword(moduleid, id);
+			}
 
             // finished
             return success;
@@ -713,11 +715,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             // save Module to ModuleKeyWord table.
             if (dataTable != null)
             {
-                // The result of Add is replaced by the result of Save on the next line, so only
-                // the save outcome is returned.
+                // Save runs only when Add succeeds, so both outcomes are returned.
                 success = objectModuleKeywords.Add(dataTable, moduleid, keywordid);
-                // The returned value reflects only whether the link was saved.
-                success = objectModuleKeywords.Save();
+                // The returned value reflects whether the link was added and saved.
+                success = success && objectModuleKeywords.Save();
             }
 
             // clean-up
