@@ -217,7 +217,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
             // Build a new system Domain data table schema
             systemDataTable = currentUserDAOHandler.LoadUserData(systemDataTable, currentUserDataTable,
-                this.FIELD_MODULELINEID, this.FIELD_MODULELINEISDELETED, moduleid);
+                this.FIELD_MODULELINEID, this.FIELD_MODULELINEISDELETED, this.FIELD_MODULELINEMODULEID, moduleid.ToString());
 
             // Clear the currently active instance of the reusable functions custom object
             currentUserDAOHandler = null;
@@ -245,7 +245,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             System.Data.OleDb.OleDbParameter[] theseParameters = new System.Data.OleDb.OleDbParameter[2];
             System.Data.OleDb.OleDbParameter thisParameter;
             thisParameter = new System.Data.OleDb.OleDbParameter(this.MODULELINEMODULEID_PARAMETERNAME, moduleid);
-            theseParameters[this.MODULELINEMODULEID_INDEX] = thisParameter;
+            theseParameters[this.MODULELINEID_INDEX] = thisParameter;
             thisParameter = new System.Data.OleDb.OleDbParameter(this.MODULELINEMODULEID_PARAMETERNAME, moduleitemid);
             theseParameters[this.MODULELINEMODULEID_INDEX] = thisParameter;
 
@@ -556,7 +556,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             string currentChangeCodeText = Enum.GetName(typeof(easyFabricsSystemUserDAO_Handler.ChangeCode), easyFabricsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
             // Reinitialize values
-            int currentID = Convert.ToInt32(systemDataRow[this.FIELD_MODULELINEID].ToString());
+            int currentID = Convert.ToInt32(systemDataRow[this.FIELD_MODULELINEID, DataRowVersion.Original].ToString());
+
+            // A deleted row has no current values, so its original values are restored while
+            // the flag is set and Create runs, and the row is deleted again afterwards.
+            bool wasDeleted = systemDataRow.RowState == DataRowState.Deleted;
+            if (wasDeleted)
+            {
+                systemDataRow.RejectChanges();
+            }
 
             // Flag the data row as deleted
             systemDataRow[this.FIELD_MODULELINEISDELETED] = true;
@@ -569,12 +577,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             {
                 userDataTable = this.Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            if (wasDeleted)
+            {
+                systemDataRow.Delete();
+            }
 
             // Build the parameters
             System.Data.OleDb.OleDbParameter[] theseParameters = new System.Data.OleDb.OleDbParameter[1];
             System.Data.OleDb.OleDbParameter thisParameter;
             // The delete procedure receives only the row id.
-            thisParameter = new System.Data.OleDb.OleDbParameter(this.MODULELINEID_PARAMETERNAME, systemDataRow[this.FIELD_MODULELINEID]);
+            thisParameter = new System.Data.OleDb.OleDbParameter(this.MODULELINEID_PARAMETERNAME, currentID);
             theseParameters[this.MODULELINEID_INDEX] = thisParameter;
 
             // Call the execution sproc
