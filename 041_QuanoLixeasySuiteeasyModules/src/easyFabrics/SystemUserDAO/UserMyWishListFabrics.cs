@@ -297,9 +297,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                         }
                     }
                 }
-                // This runs even after a failure. Rows that were never saved are then marked
-                // Unchanged and will not be picked up by a later Save call.
-                systemDataTable.AcceptChanges();
+                // This runs only when every changed row was saved, so rows left unsaved after a
+                // failure are still picked up by a later Save call.
+                if (returnValue || anyStateChanged == false)
+                {
+                    systemDataTable.AcceptChanges();
+                }
 
                 // An empty or untouched table counts as success.
                 if (anyStateChanged == false)
@@ -675,7 +678,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             easyFabricsSystemUserDAO_Handler userHandler = new easyFabricsSystemUserDAO_Handler();
             string currentChangeCodeText = Enum.GetName(typeof(easyFabricsSystemUserDAO_Handler.ChangeCode), easyFabricsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            int id = Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTFABRICID].ToString());
+            int id = Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTFABRICID, DataRowVersion.Original].ToString());
+            // A deleted row has no current values, so its original values are restored while
+            // the flag is set and Create runs, and the row is deleted again afterwards.
+            bool wasDeleted = systemDataRow.RowState == DataRowState.Deleted;
+            if (wasDeleted)
+            {
+                systemDataRow.RejectChanges();
+            }
             // The flag is set on the system row before Create may copy that row into the user
             // store.
             systemDataRow[FIELD_MYWISHLISTFABRICISDELETED] = true;
@@ -687,9 +697,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             {
                 returnValue = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            if (wasDeleted)
+            {
+                systemDataRow.Delete();
+            }
             
             OleDbParameter[] userParameters = new OleDbParameter[1];
-            OleDbParameter userParameter = new OleDbParameter(MYWISHLISTFABRICID_PARAMETERNAME, systemDataRow[FIELD_MYWISHLISTFABRICID]);
+            OleDbParameter userParameter = new OleDbParameter(MYWISHLISTFABRICID_PARAMETERNAME, systemDataRow[FIELD_MYWISHLISTFABRICID, DataRowVersion.Original]);
             userParameters[MYWISHLISTFABRICID_INDEX] = userParameter;
             // This overwrites any result from Create, so the return value reflects only the delete
             // procedure.
