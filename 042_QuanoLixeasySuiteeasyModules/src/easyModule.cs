@@ -159,7 +159,7 @@ namespace QuanoLix.easySuite.easyModules
         }
 
         /// <summary>
-        /// Only components is disposed here, and base.Dispose is not called from this override.
+        /// Disposes components and the print document, then calls base.Dispose from this override.
         /// </summary>
         protected override void Dispose( bool disposing )
         {
@@ -169,7 +169,12 @@ namespace QuanoLix.easySuite.easyModules
                 {
                     components.Dispose();
                 }
+                if (printDocument != null)
+                {
+                    printDocument.Dispose();
+                }
             }
+            base.Dispose( disposing );
         }
 
         /// <summary>
@@ -850,9 +855,8 @@ namespace QuanoLix.easySuite.easyModules
         }
 
         /// <summary>
-        /// Treats a click as inside the options panel when the cursor's screen X is less than that
-        /// panel's width; it compares screen coordinates with the width only, so the parent window
-        /// is assumed to sit near the left screen edge.
+        /// Treats a click as inside the options panel when the cursor's X, converted to that
+        /// panel's client coordinates, is less than the panel's width.
         /// </summary>
         public virtual bool IsPanelOptionsClick()
         {
@@ -869,7 +873,7 @@ namespace QuanoLix.easySuite.easyModules
                 // with no parent, the result stays false.
                 if(mdiParent.Controls.Count>panelOptionIndex)
                 {
-                    if(xpos<mdiParent.Controls[panelOptionIndex].Width)
+                    if(mdiParent.Controls[panelOptionIndex].PointToClient(new Point(xpos, ypos)).X<mdiParent.Controls[panelOptionIndex].Width)
                     {
                         panelOptionClicked=true;
                     }
@@ -1379,18 +1383,12 @@ namespace QuanoLix.easySuite.easyModules
         }
 
         /// <summary>
-        /// Closes the parent window first, then starts a new process with the "runas" verb so
-        /// Windows shows its elevation prompt; this process does not exit here, so the caller
+        /// Starts a new process with the "runas" verb so Windows shows its elevation prompt, then
+        /// closes the parent window; this process does not exit here, so the caller
         /// decides what happens after the new instance starts.
         /// </summary>
         public void ReopenWithAdministratorPrivileges()
         {
-            //Close This Window
-            if (this.mdiParent != null)
-            {
-                this.mdiParent.Close();
-            }
-
             string programDirectory = this.GetProgramDirectory();
             string programFileName = this.GetProgramFileName();
 
@@ -1407,9 +1405,23 @@ namespace QuanoLix.easySuite.easyModules
             //Relaunch the Application as an Administrator
             process.StartInfo.Verb = "runas";
             // Start with a verb needs UseShellExecute, which is the default on .NET Framework; if
-            // the user declines the elevation prompt, Start throws a Win32Exception that is not
-            // caught here.
-            process.Start();
+            // the user declines the elevation prompt, Start throws a Win32Exception, and this
+            // window stays open.
+            try
+            {
+                process.Start();
+            }
+            catch (System.ComponentModel.Win32Exception Excep)
+            {
+                this.errorLogger.LogError(MODULENAME, "ReopenWithAdministratorPrivileges()", Excep.Message, Excep.StackTrace, Excep);
+                return;
+            }
+
+            //Close This Window
+            if (this.mdiParent != null)
+            {
+                this.mdiParent.Close();
+            }
         }
 
         /// <summary>
