@@ -987,6 +987,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 				// The resolver hands back the Windows Forms assembly, so a name with no assembly
 				// part, such as "System.Windows.Forms.TextBox", can still resolve through
 				// Type.GetType.
+				domain.TypeResolve -= new ResolveEventHandler(MyResolver);
 				domain.TypeResolve += new ResolveEventHandler(MyResolver);
 
 				try 
