@@ -21,6 +21,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 	{
 		#region Private/Protected Variables
 		private string selectedTabName;
+		private static System.Random tempFileRandom = new System.Random();
 
 		#endregion
 
@@ -268,6 +269,8 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 						msg += System.Environment.NewLine + "ERROR: " + errException.Message;
 						msg += System.Environment.NewLine + "STACK TRACE: " + errException.StackTrace;
 						msg += System.Environment.NewLine;
+
+						MessageBox.Show(msg, "easyThreads", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 				}
 
@@ -772,7 +775,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 		/// </summary>
 		public virtual string GetTempFileName()
 		{
-			System.Random objRand = new System.Random();
+			System.Random objRand = tempFileRandom;
 			int nextNumber = objRand.Next(10000000);
 			objRand = null;
 

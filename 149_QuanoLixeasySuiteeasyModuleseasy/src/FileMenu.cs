@@ -33,6 +33,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
         private const string MODULENAME = "FileMenu.cs";
 
         /// <summary>
+        /// One generator for all temp file names, so names asked for in quick succession differ.
+        /// </summary>
+        private static Random tempFileRandom = new Random();
+
+        /// <summary>
         /// A class containing all the menu images.
         /// </summary>
         public MenuImage _moduleMenuImages;
@@ -2493,7 +2498,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
         /// </summary>
         public override string GetTempFileName()
         {
-            Random rand = new Random();
+            Random rand = tempFileRandom;
             // The number is between 0 and 9,999,999. No check is made for an existing file with
             // the same name.
             int tempNumber = rand.Next(10000000);
