@@ -165,20 +165,20 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
             this.menuItemHelpContents = this.handler.FindMenuItem(this.parentMenuItem, "&Contents...");
             this.menuItemHelpSearch = this.handler.FindMenuItem(this.parentMenuItem, "&Search...");
             this.menuItemHelpIndex = this.handler.FindMenuItem(this.parentMenuItem, "&Index...");
-            this.menuItemHelpSeparator1 = this.handler.FindMenuItem(this.parentMenuItem, "-");
+            this.menuItemHelpSeparator1 = this.FindSeparator(1);
             this.menuItemHelpTipOfTheDay = this.handler.FindMenuItem(this.parentMenuItem, "&Tip of the Day...");
-            this.menuItemHelpSeparator2 = this.handler.FindMenuItem(this.parentMenuItem, "-");
+            this.menuItemHelpSeparator2 = this.FindSeparator(2);
             this.menuItemHelpOnTheWeb = this.FindOnTheWebMenuItem();
             this.menuItemHelpCheckForUpdates = this.handler.FindMenuItem(this.parentMenuItem, "Check For Updates...");
-            this.menuItemHelpSeparator3 = this.handler.FindMenuItem(this.parentMenuItem, "-");
+            this.menuItemHelpSeparator3 = this.FindSeparator(3);
             this.menuItemHelpSendEmailToSupport = this.handler.FindMenuItem(this.parentMenuItem, "Send Email To Support...");
-            this.menuItemHelpSeparator4 = this.handler.FindMenuItem(this.parentMenuItem, "-");
+            this.menuItemHelpSeparator4 = this.FindSeparator(4);
             this.menuItemHelpUpgradeToStandardEdition = this.handler.FindMenuItem(this.parentMenuItem, "Upgrade To Standard Edition...");
             this.menuItemHelpUpgradeToProEdition = this.handler.FindMenuItem(this.parentMenuItem, "Upgrade To Pro Edition...");
             this.menuItemHelpActivateServiceAgreement = this.handler.FindMenuItem(this.parentMenuItem, "Activate Service Agreement...");
-            this.menuItemHelpSeparator5 = this.handler.FindMenuItem(this.parentMenuItem, "-");
+            this.menuItemHelpSeparator5 = this.FindSeparator(5);
             this.menuItemHelpAbout = this.handler.FindMenuItem(this.parentMenuItem, "About");
-            this.menuItemHelpSeparator6 = this.handler.FindMenuItem(this.parentMenuItem, "-");
+            this.menuItemHelpSeparator6 = this.FindSeparator(6);
 
 			// lastly, initialize the menu images control ------------------
 			// this MUST go after initializing the menu items
@@ -193,6 +193,27 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
         public virtual void InitializeHandler()
         {
             this.handler = new IMenuUtility_Handler();
+        }
+
+        private MenuItem FindSeparator(int occurrence)
+        {
+            if (this.parentMenuItem == null)
+            {
+                return null;
+            }
+            int count = 0;
+            foreach (MenuItem item in this.parentMenuItem.MenuItems)
+            {
+                if (item.Text == "-")
+                {
+                    count++;
+                    if (count == occurrence)
+                    {
+                        return item;
+                    }
+                }
+            }
+            return null;
         }
 
 		/// <summary>
