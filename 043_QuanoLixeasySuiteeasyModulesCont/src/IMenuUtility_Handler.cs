@@ -413,7 +413,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
         public DialogResult MsgBox(IWin32Window window, string message, string caption, MessageBoxButtons buttons)
         {
             CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
-            DialogResult result = commonFormFunctions.MsgBox(null, message, caption, buttons);
+            DialogResult result = commonFormFunctions.MsgBox(window, message, caption, buttons);
             commonFormFunctions = null;
             return result;
         }
