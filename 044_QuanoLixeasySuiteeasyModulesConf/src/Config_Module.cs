@@ -421,6 +421,46 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 				{
 					this.directory_SystemDefaultThreadCharts = drFoundConfig[FIELD_KEYVALUE].ToString();
 				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_USERMANUFACTURERSDATA)
+				{
+					this.file_UserManufacturersData = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_USERBRANDSDATA)
+				{
+					this.file_UserBrandsData = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_USERTHREADSETSDATA)
+				{
+					this.file_UserThreadSetsData = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_USERCATEGORIESDATA)
+				{
+					this.file_UserCategoriesData = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_USERCATEGORYITEMSDATA)
+				{
+					this.file_UserCategoryItemsData = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_USERCOLUMNSDATA)
+				{
+					this.file_UserColumnsData = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_USERTHREADS)
+				{
+					this.file_UserThreadsData = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_USERTHREADSETTHREADS)
+				{
+					this.file_UserThreadSetThreadsData = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_INVENTORY)
+				{
+					this.file_Inventory = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
+				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_FAVORITES)
+				{
+					this.file_Favorites = drFoundConfig[FIELD_KEYVALUE].ToString();
+				}
 				if (drFoundConfig[FIELD_KEYNAME].ToString() == FIELD_FILE_ERRORLOG)
 				{
 					this.file_ErrorLog = drFoundConfig[FIELD_KEYVALUE].ToString();
