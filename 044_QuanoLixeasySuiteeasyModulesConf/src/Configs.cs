@@ -20,6 +20,7 @@ Access CONFIG Table
 		// ******************************
 		private const string MODULENAME = "Configs.cs";
 		public DataTable currentDataTable;
+		private DataTable subsetTable;
 		// Table Declarations
 		public readonly string TABLE_NAME				= "CONFIG";
 		public readonly string PLURAL_TABLE_NAME		= "CONFIGS";
@@ -79,6 +80,7 @@ Access CONFIG Table
 			{
 				retVal.TableName = TABLE_NAME;
 				currentDataTable = retVal;
+				subsetTable = retVal;
 				currentDataTable.AcceptChanges();
 			}
 			dao = null;
@@ -98,6 +100,7 @@ Access CONFIG Table
 			{
 				retVal.TableName = TABLE_NAME;
 				currentDataTable = retVal;
+				subsetTable = retVal;
 				currentDataTable.AcceptChanges();
 			}
 			dao = null;
@@ -117,6 +120,7 @@ Access CONFIG Table
 			{
 				retVal.TableName = TABLE_NAME;
 				currentDataTable = retVal;
+				subsetTable = retVal;
 				currentDataTable.AcceptChanges();
 			}
 			dao = null;
@@ -141,9 +145,9 @@ Access CONFIG Table
 			DataRow retVal = null;
 			DataRow[] foundRows;
 
-			// A table with no columns and no rows counts as unloaded. Only then is a keyed reload
-			// done, and that reload replaces currentDataTable with the subset for this id.
-			if (this.currentDataTable == null || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
+			// A table with no columns and no rows counts as unloaded, and a subset from an earlier
+			// keyed load is reloaded too. That reload replaces currentDataTable with the subset for this id.
+			if (this.currentDataTable == null || this.currentDataTable == this.subsetTable || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
 			{
 				currentDataTable = this.Load(id);
 			}
@@ -173,7 +177,7 @@ Access CONFIG Table
 			DataRow retVal = null;
 			DataRow[] foundRows;
 
-			if (this.currentDataTable == null || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
+			if (this.currentDataTable == null || this.currentDataTable == this.subsetTable || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
 			{
 				currentDataTable = this.Load(name);
 			}
@@ -202,7 +206,7 @@ Access CONFIG Table
 
 		public DataRow[] FindByModuleID(int id)
 		{			
-			if (this.currentDataTable == null || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
+			if (this.currentDataTable == null || this.currentDataTable == this.subsetTable || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
 			{
 				currentDataTable = this.LoadByModule(id);
 			}
