@@ -275,7 +275,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
             get { return title_DefaultInventoryChart; }
             set
             {
-                title_DefaultChart = value; //using this temporarily...
+                title_DefaultInventoryChart = value;
                 setDataRow(FIELD_TITLE_DEFAULTINVENTORYCHART, title_DefaultInventoryChart);
             }
         }
@@ -1018,11 +1018,11 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
         {
             string currentChangeCodeText;
             currentChangeCodeText = Enum.GetName(typeof(easyModulesConfigDAO_Handler.ChangeCode), easyModulesConfigDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            int currentID = Convert.ToInt32(systemDataRow[FIELD_KEYID].ToString());
+            int currentID = Convert.ToInt32(systemDataRow[FIELD_KEYID, DataRowVersion.Original].ToString());
 
             easyModulesConfigDAO_Handler easyModulesConfigDAOHandler = new easyModulesConfigDAO_Handler();
             bool result;
-            OleDbParameter[] parameters = { new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID]) };
+            OleDbParameter[] parameters = { new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID, DataRowVersion.Original]) };
 
             result = easyModulesConfigDAOHandler.ExecuteSproc(SP_DELETE, parameters, easyModulesConfigDAOHandler.UserConnectionString);//UserConnectionString is provided by the easyModulesConfigDAO_Handler class;
 
