@@ -272,7 +272,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 			if (currentDataTable == null || (currentDataTable.TableName=="" && currentDataTable.Rows.Count < 1)) 
 			{
 				//load data table
-				currentDataTable = Load(moduleid);
+				currentDataTable = LoadByModule(moduleid);
 			}
 			
 			// The result stays null when the table has no MODULEID column, so callers must handle
@@ -321,7 +321,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 			if (currentDataTable == null || (currentDataTable.TableName=="" && currentDataTable.Rows.Count < 1)) 
 			{
 				//load data table
-				currentDataTable = Load(moduleid);
+				currentDataTable = LoadByModule(moduleid);
 			}
 			
 			records = null;
