@@ -59,6 +59,8 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 
 		private int nextID;
 
+		private bool saveFailed;
+
 		#endregion
 
 		/// <summary>
@@ -153,6 +155,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 
 			// load the current data into memory to check row state.
 			DataTable userDataTable = handler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+			saveFailed = false;
 
 			if (systemDataTable != null)
             {
@@ -162,8 +165,8 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 					// case and nothing is written for them.
 					if (row.RowState != DataRowState.Unchanged)
                     {
-						// Reading KEYID from a Deleted row throws, because a deleted row exposes
-						// only its Original version and SaveData reads the Current one.
+						// A Deleted row exposes only its Original version, so SaveData reads
+						// KEYID from that version.
 						userDataTable = SaveData(userDataTable, row);
 					}
 								
@@ -176,9 +179,8 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 
 			userDataTable = null;
 
-			// This returns true even when a stored procedure reports failure, since the results of
-			// the insert, update and delete calls are never checked.
-			return true;
+			// This returns false when any insert, update or delete procedure reports failure.
+			return !saveFailed;
 		}
 
 		/// <summary>
@@ -238,7 +240,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 
 			// This makes one database round trip for every row saved, because Exists calls Find,
 			// which runs the select-by-id procedure.
-			bool exists = Exists(Convert.ToInt32(systemDataRow[FIELD_KEYID].ToString()));
+			bool exists = Exists(Convert.ToInt32(systemDataRow[FIELD_KEYID, state == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default].ToString()));
 
 			// determine the saving method
 			switch(state)  
@@ -328,9 +330,9 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 			parm = new OleDbParameter(KEYVALUE_PARAMETERNAME, systemDataRow[FIELD_KEYVALUE].ToString());
 			parameter[KEYVALUE_INDEX] = parm;
 
-			// The result of the stored procedure is ignored, so a failed insert is not reported to
-			// Save.
+			// A failed insert is recorded so that Save can report it.
 			bool isSaved = handler.ExecuteSproc(SP_INSERT, parameter, handler.UserConnectionString);
+			saveFailed |= !isSaved;
 
 			return userDataTable;
 		}
@@ -405,6 +407,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 					parameter[KEYVALUE_INDEX] = parm;
 
 					bool isSaved = handler.ExecuteSproc(SP_UPDATE, parameter, handler.UserConnectionString);
+					saveFailed |= !isSaved;
 				}
 			}
 
@@ -422,7 +425,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 		{
 			String currentChangeCodeText = Enum.GetName(typeof(easyModulesConfigDAO_Handler.ChangeCode), easyModulesConfigDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-			int id = Convert.ToInt32(systemDataRow[FIELD_KEYID].ToString());
+			int id = Convert.ToInt32(systemDataRow[FIELD_KEYID, DataRowVersion.Original].ToString());
 
 			easyModulesConfigDAO_Handler handler = new easyModulesConfigDAO_Handler();
 
@@ -430,10 +433,11 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
 			OleDbParameter[] parameter = new OleDbParameter[1];
 			// Only the key id is passed to the delete procedure; the other columns don't affect
 			// which row is deleted.
-			OleDbParameter parm = new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID]);
+			OleDbParameter parm = new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID, DataRowVersion.Original]);
 			parameter[KEYID_INDEX] = parm;
 
 			bool isSaved = handler.ExecuteSproc(SP_DELETE, parameter, handler.UserConnectionString);
+			saveFailed |= !isSaved;
 
 			handler = null;
 
