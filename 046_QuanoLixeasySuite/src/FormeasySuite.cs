@@ -1584,10 +1584,13 @@ namespace QuanoLix.easySuite
 				}
 				else
 				{
-					// Falls back to the module that was open before. SetCurrentModule calls back
-					// into OpenModule, so if the previous module is also refused, this recursion
-					// repeats.
-					this.SetCurrentModule(this.previousModuleID);
+					// Falls back to the module that was open before. That module was already
+					// closed, and previousModuleID is cleared first, so a second refusal goes to
+					// the selector path above.
+					int fallbackModuleID = this.previousModuleID;
+					this.previousModuleID = 0;
+					this.currentModule = null;
+					this.SetCurrentModule(fallbackModuleID);
 				}
 			}
 			
@@ -2061,7 +2064,6 @@ namespace QuanoLix.easySuite
 					// must equal the module name known to moduleManager.
 					int moduleID = moduleManager.GetModuleID(moduleName);
 
-					InitializeWindow();
 					this.SetCurrentModule(moduleID);
 
 					if(moduleManager.moduleSelecter != null)
@@ -2363,7 +2365,7 @@ namespace QuanoLix.easySuite
 
 				if(this.Size.Width >= 0 || this.Size.Height >= 0)
 				{
-					pref.MainWindow_Size = this.Size.ToString();
+					pref.MainWindow_Size = (this.WindowState == FormWindowState.Normal ? this.Size : this.RestoreBounds.Size).ToString();
 				}
 
 				if( moduleManager != null )
@@ -2651,7 +2653,14 @@ namespace QuanoLix.easySuite
 			// The "runas" verb requests elevation through the shell, so a UAC prompt is shown.
 			process.StartInfo.Verb = "runas";
 
-			process.Start();
+			try
+			{
+				process.Start();
+			}
+			catch(System.ComponentModel.Win32Exception Excep)
+			{
+				errorLogger.LogError(MODULENAME, "ReopenWithAdministratorPrivileges()", Excep.Message, Excep.StackTrace, Excep);
+			}
 		}
 
 		public string GetProgramDirectory()
