@@ -458,7 +458,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 
 
 
-			this.Controls.Add(this.labelName);
+			this.Controls.Add(this.labelNameRequired);
 			this.Name = "IAddEditFormView";
 			this.Text = "Add/Edit Information";
 			this.Resize += new System.EventHandler(this.AddEditFormView_Resize);
