@@ -131,8 +131,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
             this.numericUpDownAmount.Size = new System.Drawing.Size(240, 20);
             this.numericUpDownAmount.TabIndex = 3;
             this.numericUpDownAmount.Text = "";
+            this.numericUpDownAmount.Maximum = Int32.MaxValue;
             this.numericUpDownAmount.Visible = true;
-            this.numericUpDownAmount.Click += new System.EventHandler(this.numericUpDownAmount_ValueChanged);
+            this.numericUpDownAmount.ValueChanged += new System.EventHandler(this.numericUpDownAmount_ValueChanged);
             this.numericUpDownAmount.AutoSize = true;
 
             // labelProjectSize
@@ -142,7 +143,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
             this.labelProjectSize.Name = "labelProjectSize";
             this.labelProjectSize.Size = new System.Drawing.Size(80, 17);
             this.labelProjectSize.TabIndex = 1;
-            this.labelProjectSize.Text = "Name:";
+            this.labelProjectSize.Text = "Size:";
             this.labelProjectSize.Visible = true;
             this.labelProjectSize.AutoSize = true;
 
@@ -462,12 +463,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
             if (labelProjectSize != null)
             {
                 labelProjectSize.Left = this.ClientSize.Width / 2;
+                labelProjectSize.Top = labelAmount.Top;
 
                 if (comboBoxProjectSize != null)
                 {
                     comboBoxProjectSize.Left = labelProjectSize.Left + labelProjectSize.Width + this.margin;
                     comboBoxProjectSize.Top = labelProjectSize.Top;
-                    comboBoxProjectSize.Width = (this.ClientSize.Width / 2) - comboBoxProjectSize.Left - this.margin;
+                    comboBoxProjectSize.Width = this.ClientSize.Width - (this.margin * 2) - comboBoxProjectSize.Left;
                 }
             }
 
