@@ -154,7 +154,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
             this.numericUpDownAmount.TabIndex = 3;
             this.numericUpDownAmount.Text = "";
             this.numericUpDownAmount.Visible = true;
-            this.numericUpDownAmount.Click += new EventHandler( numericUpDownAmount_ValueChanged );
+            this.numericUpDownAmount.Maximum = Int32.MaxValue;
+            this.numericUpDownAmount.ValueChanged += new EventHandler( numericUpDownAmount_ValueChanged );
             this.numericUpDownAmount.AutoSize = true;
 
 
@@ -163,7 +164,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 			this.labelProjectSize.Name = "labelProjectSize";
 			this.labelProjectSize.Size = new System.Drawing.Size(80, 17);
 			this.labelProjectSize.TabIndex = 1;
-			this.labelProjectSize.Text = "Name:";
+			this.labelProjectSize.Text = "Size:";
             this.labelProjectSize.Visible = true;
             this.labelProjectSize.AutoSize = true;
 
@@ -681,9 +682,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 				{
 					Int32 categoryItemID = Convert.ToInt32( moduleItemCategoryItemDataRow[moduleItemCategoryItems.FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID].ToString() );
 
-					// Find searches categoryItemsDataTable. If no category item matches, the next
-					// line indexes a null row.
+					// Find searches categoryItemsDataTable. If no category item matches, the link
+					// is skipped.
 					DataRow categoryItemsDataRow = categoryItems.Find( categoryItemsDataTable, categoryItemID );
+
+					if( categoryItemsDataRow == null )
+						continue;
 
 					String categoryItemName = categoryItemsDataRow[categoryItems.FIELD_CATEGORYITEMNAME].ToString();
 
@@ -731,6 +735,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 					Int32 keywordID = Convert.ToInt32( moduleItemKeywordDataRow[moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString() );
 
 					DataRow keywordsDataRow = keywords.Find( keywordsDataTable, keywordID );
+
+					if( keywordsDataRow == null )
+						continue;
 
 					String keywordName = keywordsDataRow[keywords.FIELD_KEYWORDNAME].ToString();
 
@@ -845,11 +852,20 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditFormView
 				DataRow projectDataRow = null;
 
 				// projectDataRow is looked up by the id of the project chosen in the combo box,
-				// not by the entry id. For a new entry, currentID is still 0 here, so no row is
-				// read and currentID stays 0 when it is passed to AddToAvailablePanel.
+				// not by the entry id.
 				if( currentID != 0 )
 				{
 					projectDataRow = myWishListProjectsDAO.Find( projectID );
+				}
+				else if( projectID != 0 )
+				{
+					// A new entry has no id yet: the newest wish-list row of its project is the one
+					// just saved, so it gets its id here before AddToAvailablePanel.
+					DataRow[] savedRows = myWishListProjectsDAO.Load().Select( myWishListProjectsDAO.FIELD_MYWISHLISTPROJECTPROJECTID + " = " + projectID, myWishListProjectsDAO.FIELD_MYWISHLISTPROJECTID + " DESC" );
+					if( savedRows.Length > 0 )
+					{
+						projectDataRow = savedRows[0];
+					}
 				}
 
 				if( projectDataRow != null )
