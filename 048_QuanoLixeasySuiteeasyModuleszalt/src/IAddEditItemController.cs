@@ -311,6 +311,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
                 // An embedded image takes priority over a file name when both are present.
                 if (embeddedImage != "")
                 {
+                    if (image != null)
+                    {
+                        image.Dispose();
+                    }
                     image = commonFormFunctions.GetDecodedImage(embeddedImage);
                 }
                 else if (imageFileName.Trim() != "")
@@ -330,6 +334,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
 
                     if (!string.IsNullOrEmpty(parentPath))
                     {
+                        if (image != null)
+                        {
+                            image.Dispose();
+                        }
                         image = Image.FromFile(parentPath + imageFileName);
                     }
                 }
@@ -601,8 +609,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
 
         /// <summary>
         /// New items always go under the category named "Projects". The parent id is found by name,
-        /// with currentID passed as the category id. A parent name that is not found gives parent
-        /// id 0.
+        /// with that category's id passed as the category id. A parent name that is not found gives
+        /// parent id 0.
         /// </summary>
         public bool SaveCategoryItem(string parentName, string name, string description, string imageFileName, string embeddedImage)
         {
@@ -611,7 +619,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
 
             zalteRexSystemUserDAO.CategoryItems dAO_CategoryItems = new zalteRexSystemUserDAO.CategoryItems();
 
-            int parentID = GetCategoryItemID(currentID, parentName);
+            int parentID = GetCategoryItemID(categoryID, parentName);
             if (categoryItemsDataTable == null)
             {
                 categoryItemsDataTable = dAO_CategoryItems.Load();
@@ -727,8 +735,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
         }
 
         /// <summary>
-        /// If the cache is empty, it is filled with this category's items only. Later lookups by
-        /// other categories then search that partial table until it is cleared.
+        /// If the cache is empty, only this category's items are loaded for this lookup, and the
+        /// cache stays empty.
         /// </summary>
         public int GetCategoryItemID(int categoryID, string categoryItemName)
         {
@@ -736,13 +744,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
 
             zalteRexSystemUserDAO.CategoryItems dAO_CategoryItems = new zalteRexSystemUserDAO.CategoryItems();
 
-            if (categoryItemsDataTable == null)
+            DataTable searchDataTable = categoryItemsDataTable;
+            if (searchDataTable == null)
             {
-                categoryItemsDataTable = dAO_CategoryItems.LoadByCategory(categoryID);
+                searchDataTable = dAO_CategoryItems.LoadByCategory(categoryID);
             }
 
 
-            DataRow categoryItemDataRow = dAO_CategoryItems.Find(categoryItemsDataTable, categoryItemName);
+            DataRow categoryItemDataRow = dAO_CategoryItems.Find(searchDataTable, categoryItemName);
             if (categoryItemDataRow != null)
             {
                 categoryItemID = Convert.ToInt32(categoryItemDataRow[dAO_CategoryItems.FIELD_CATEGORYITEMID].ToString());
@@ -996,11 +1005,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
 
             }
 
-            dAO_ModuleItemKeywords.Save();
+            recordSaved = dAO_ModuleItemKeywords.Save();
 
             dAO_ModuleItemKeywords = null;
-
-            recordSaved = true;
             return recordSaved;
 
         }
