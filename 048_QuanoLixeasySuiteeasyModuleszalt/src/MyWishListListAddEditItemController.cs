@@ -41,7 +41,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
       //********************************************************************************************
       currentDataRow = datarow;
       mdiParent = mdiparent;
-      // The mode argument is ignored, so currentMode keeps whatever value the base class sets.
+      // The mode argument sets currentMode.
+      currentMode = GetMode(mode);
       currentModule = currentmodule;
     }
 
