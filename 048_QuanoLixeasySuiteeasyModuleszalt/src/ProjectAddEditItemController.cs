@@ -25,7 +25,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
     /// <summary>This constructor is used by the ProjectAddEditItemController.cs</summary>
     public ProjectAddEditItemController(DataRow datarow, String mode, int currentid, Form mdiparent)
     {
-      // The currentid argument is ignored in both constructors, so currentID keeps its base value.
+      // The currentid argument is stored in currentID by both constructors.
+      currentID = currentid;
       currentDataRow = datarow;
       currentMode = GetMode(mode);
       mdiParent = mdiparent;
@@ -37,6 +38,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
       currentDataRow = datarow;
       currentMode = GetMode(mode);
       mdiParent = mdiparent;
+      currentID = currentid;
       currentModule = currentmodule;
       // currentModuleID is copied from the module only when a module is passed in.
       if (currentModule != null)
