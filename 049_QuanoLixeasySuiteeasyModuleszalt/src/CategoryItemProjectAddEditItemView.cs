@@ -106,8 +106,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 		{
 			InitializeComponent();
 
-			// Only the module and controller are set here. parentID, mdiParent and currentMode
-			// keep their default values.
+			// Sets the parent, the mode, the module and the controller.
+			this.parentID = parentid;
+			this.mdiParent = mdiparent;
+			if(mode.ToLower() == "add") currentMode = Mode.Add;
+			else currentMode = Mode.Edit;
 			this.currentModule = currentmodule;
 			this.addEditItemController = new Controllers.AddEditItemController.CategoryItemProjectAddEditItemController(mode, currentcategoryid, parentid, name, mdiparent, this.currentModule);
 		}
@@ -116,6 +119,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 		{
 			InitializeComponent();
 
+			this.parentID = parentid;
+			this.mdiParent = mdiparent;
+			if(mode.ToLower() == "add") currentMode = Mode.Add;
+			else currentMode = Mode.Edit;
 			this.currentModule = currentmodule;
 			this.addEditItemController = new Controllers.AddEditItemController.CategoryItemProjectAddEditItemController(mode, currentcategoryid, parentid, name, description, mdiparent, currentModule);
 			// The designer has no textBoxName or textBoxDescription, so these checks guard against
@@ -138,6 +145,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 			currentID = currentid;
 			currentParentID = currentparentid;
 			mdiParent = mdiparent;
+			if(mode.ToLower() == "add") currentMode = Mode.Add;
+			else currentMode = Mode.Edit;
 			this.currentModule = currentmodule;
 			if(currentmodule != null)
 			{
@@ -346,7 +355,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 					CommonFormatFunctions objCommonFormatFunctions = new CommonFormatFunctions();
 
 					// Make the Image Box of the picture blank
+					Image objOldImage = pictureBox.Image;
 					pictureBox.Image = null;
+					if(objOldImage != null) objOldImage.Dispose();
 
 					// Create our Projects Object
 					Projects objProjects = new Projects();
