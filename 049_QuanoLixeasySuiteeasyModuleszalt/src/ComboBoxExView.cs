@@ -94,7 +94,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
         {
             ea.DrawBackground();
             ea.DrawFocusRectangle();
-            // With no ImageList, nothing is drawn here, only the background and focus.
+            SolidBrush brush = new SolidBrush(ea.ForeColor);
+            // With no ImageList, only the entry's text is drawn, with no icon.
             if (imageList != null)
             {
                 Size imageSize = imageList.ImageSize;
@@ -109,27 +110,32 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
                         ea.Graphics.DrawImage(imageList.Images[cmbExItem.ImageIndex], bounds.Left, bounds.Top);
                         // The text starts right after the icon. For example, with a 16-pixel
                         // image, the text begins at Left + 16.
-                        ea.Graphics.DrawString(cmbExItem.Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left + imageSize.Width, bounds.Top);
+                        ea.Graphics.DrawString(cmbExItem.Text, ea.Font, brush, bounds.Left + imageSize.Width, bounds.Top);
                     }
                     else
                     {
-                        ea.Graphics.DrawString(cmbExItem.Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        ea.Graphics.DrawString(cmbExItem.Text, ea.Font, brush, bounds.Left, bounds.Top);
                     }
                 }
                 catch
                 {
                     if (ea.Index != -1)
                     {
-                        ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, brush, bounds.Left, bounds.Top);
                     }
                     else
                     {
                         // An index of -1 is the edit area with no item, so the combo's current
                         // Text is drawn instead.
-                        ea.Graphics.DrawString(Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        ea.Graphics.DrawString(Text, ea.Font, brush, bounds.Left, bounds.Top);
                     }
                 }
             }
+            else
+            {
+                ea.Graphics.DrawString(ea.Index != -1 ? Items[ea.Index].ToString() : Text, ea.Font, brush, ea.Bounds.Left, ea.Bounds.Top);
+            }
+            brush.Dispose();
             base.OnDrawItem(ea);
         }
 
