@@ -787,11 +787,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 				this.Text += " Item";
 
 				this.SetLocation();
-				this.SetFields();
 
-				// firstTextBox is set after SetFields has run, so the base form always focuses the
-				// Name box unless a subclass changes it afterwards.
+				// firstTextBox defaults to the Name box before SetFields runs, so a subclass can
+				// choose its own first field there.
 				this.firstTextBox = textBoxName;
+				this.SetFields();
 
 				// The resize handler is called directly so that subclasses lay out their controls
 				// once before the first focus is set.
@@ -1435,6 +1435,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 						}
 					}
 				}
+				this.categoryItemAddEditItemView.Dispose();
 				this.categoryItemAddEditItemView = null;
 			}
 			else
