@@ -302,13 +302,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 				this.buttonPicture.Left = this.buttonOK.Left - margin - buttonOK.Width;
 				this.buttonPicture.Top = this.ClientSize.Height - margin - buttonPicture.Height;
 			}
-			// The list is placed relative to labelRequiredText, not to the form edge, so moving
-			// that label in the designer moves and resizes the list too.
-			this.listBoxProjects.Left = this.labelRequiredText.Left + margin;
+			// The list is placed one margin from the left form edge.
+			this.listBoxProjects.Left = margin;
 			this.listBoxProjects.Top = margin;
 			// Half of the width left after the list's left offset and two margins. With a 406-wide
-			// client, margin 8 and Left 348, the result is (406 - 16 - 348) / 2 = 21, so the list
-			// narrows as labelRequiredText sits further right.
+			// client, margin 8 and Left 8, the result is (406 - 16 - 8) / 2 = 191.
 			this.listBoxProjects.Width = (this.ClientSize.Width - (margin * 2) - this.listBoxProjects.Left)/2;
 			// The list stops one margin above the OK button; if the client height is small enough
 			// this goes negative and WinForms clamps it.
@@ -334,7 +332,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 				{
 					// The old picture is cleared first so a project without an image shows an
 					// empty box instead of the previous project's picture.
+					System.Drawing.Image oldimage = this.pictureBox.Image;
 					this.pictureBox.Image = null;
+					if (oldimage != null)
+					{
+						oldimage.Dispose();
+					}
 					zalteRex.SystemUserDAO.Projects projects = new zalteRex.SystemUserDAO.Projects();
 					string projectname = listBoxProjects.SelectedItem.ToString();
 					System.Data.DataRow datarow = projects.Find(this.projectsDataTable, projectname);
@@ -361,9 +364,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 								programpath = addEditItemController.GetProgramDirectory();
 							}
 						}
-						// Image.FromFile throws if the file is missing or is not an image; nothing
-						// here catches it, so the exception leaves this handler.
-						image = System.Drawing.Image.FromFile(programpath + filename);
+						// Image.FromFile throws if the file is missing or is not an image; the
+						// error is logged and the picture box stays empty.
+						try
+						{
+							image = System.Drawing.Image.FromFile(programpath + filename);
+						}
+						catch (Exception ex)
+						{
+							errorLogger.LogError(MODULENAME, "listBox_SelectedIndexChanged()", ex.Message, ex.StackTrace, ex);
+							image = null;
+						}
 					}
 					if (image != null)
 					{
