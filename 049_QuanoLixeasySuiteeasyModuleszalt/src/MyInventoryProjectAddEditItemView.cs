@@ -224,9 +224,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
             this.numericUpDownAmount.TabIndex = 3;
             this.numericUpDownAmount.Text = "";
             this.numericUpDownAmount.DecimalPlaces = 2;
+            this.numericUpDownAmount.Maximum = Int32.MaxValue;
             this.numericUpDownAmount.Visible = true;
-            //Add a Click event handler
-            this.numericUpDownAmount.Click += new EventHandler(this.numericUpDownAmount_ValueChanged);
+            //Add a ValueChanged event handler
+            this.numericUpDownAmount.ValueChanged += new EventHandler(this.numericUpDownAmount_ValueChanged);
 
             //Project Size Label Object
             this.labelProjectSize = new Label();
@@ -531,7 +532,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
             pictureBoxProject.Top = (margin * 2) + labelOffset;
             // The picture height follows the group height, so a taller project box gives a taller
             // picture; its width stays fixed.
-            pictureBoxProject.Height = this.groupBoxProject.Height - (margin * 2);
+            pictureBoxProject.Height = this.groupBoxProject.Height - pictureBoxProject.Top - margin;
 
             labelProjectRequired.Left = margin;
             labelProjectRequired.Top = pictureBoxProject.Top;
@@ -664,7 +665,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 
             comboBoxProject.SelectedItem = currentProjectName;
             // NumericUpDown.Value throws if the amount is outside the control's Minimum and
-            // Maximum, which are left at their defaults here.
+            // Maximum; Maximum is set to Int32.MaxValue in InitializeComponent.
             numericUpDownAmount.Value = currentAmount;
             comboBoxProjectSize.SelectedItem = currentProjectSize;
             comboBoxProjectRating.SelectedItem = currentRating;

@@ -181,6 +181,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 			this.numericUpDownAmount.TabIndex = 3;
 			this.numericUpDownAmount.Text = "";
 			this.numericUpDownAmount.DecimalPlaces = 2;
+			this.numericUpDownAmount.Maximum = Int32.MaxValue;
 			this.numericUpDownAmount.Visible = true;
 			this.numericUpDownAmount.Click += new EventHandler(numericUpDownAmount_ValueChanged);
 
