@@ -183,7 +183,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 			this.numericUpDownAmount.DecimalPlaces = 2;
 			this.numericUpDownAmount.Maximum = Int32.MaxValue;
 			this.numericUpDownAmount.Visible = true;
-			this.numericUpDownAmount.Click += new EventHandler(numericUpDownAmount_ValueChanged);
+			this.numericUpDownAmount.ValueChanged += new EventHandler(numericUpDownAmount_ValueChanged);
 
 			// 
 			// labelProjectSize
