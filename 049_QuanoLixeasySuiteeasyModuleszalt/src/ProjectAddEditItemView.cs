@@ -398,9 +398,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 				textBoxName.Text =
 					commonFormat.FormatStringForDisplay(currentDataRow[projectsTable.FIELD_PROJECTNAME].ToString());
 					
-				// Convert.ToInt32 throws FormatException on an empty or non-numeric rating ID.
-				// During Load, that exception is caught and logged.
-				comboBoxProjectRating.SelectedItem = addEditItemController.GetRatingName(Convert.ToInt32(currentDataRow[projectsTable.FIELD_PROJECTRATINGID].ToString()));
+				// An empty or non-numeric rating ID leaves the rating selection as loaded.
+				if(isNumber(currentDataRow[projectsTable.FIELD_PROJECTRATINGID].ToString()))
+				{
+					comboBoxProjectRating.SelectedItem = addEditItemController.GetRatingName(Convert.ToInt32(currentDataRow[projectsTable.FIELD_PROJECTRATINGID].ToString()));
+				}
 			
 				textBoxDescription.Text =
 					commonFormat.FormatStringForDisplay(currentDataRow[projectsTable.FIELD_PROJECTDESCRIPTION].ToString());
