@@ -73,15 +73,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 		#region closingForm
 		/// <summary>
 		/// The save prompt is skipped while a delete is in progress. The menu and panel cleanup
-		/// below runs whether or not anything was saved.
+		/// below runs whenever the window closes, whether or not anything was saved.
 		/// </summary>
 		public override void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
 			bool retValue = false;
 			bool isSaveNeeded = false;
 			string message = "";
 			DialogResult result;
-			// The close is never cancelled here: e.Cancel is not set, and a failed save still lets
-			// the window close.
+			// The close is cancelled when the chosen save fails, so the unsaved edits stay in the
+			// window.
 			if (!this.isDeleting) {
 				isSaveNeeded = this.isSaveNeeded();
 				if (isSaveNeeded) {
@@ -96,6 +96,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 						result = this.chartController.MsgBox(message, "Save", MessageBoxButtons.YesNo);
 						if (result == DialogResult.Yes) {
 							retValue = this.SaveChart();
+							if (!retValue) {
+								e.Cancel = true;
+								return;
+							}//if
 						} else {
 							// Choosing No drops the dirty flags so the discarded edits are not
 							// offered for saving again.

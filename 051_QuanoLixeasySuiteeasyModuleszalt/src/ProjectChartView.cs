@@ -149,6 +149,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 				result = this.MsgBox(message, "Save", MessageBoxButtons.YesNo);
 				if (result == DialogResult.Yes) {
 					retValue = this.SaveChart();
+					if (!retValue) {
+						e.Cancel = true;
+						return;
+					}//if
 				} else {
 					this.SetAllDirtyFlag(false);
 					// On No, the grid table is reloaded so it drops the edits that were not saved.
@@ -232,7 +236,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 					this.currentInfoPanelView.ResizePanel(this.ClientSize.Width, panelHeight, 10);
 
 					if (this.currentForm != null) {
-						this.currentForm.ResizePanel(this.Width, this.Height, this.currentInfoPanelView.Top + this.currentInfoPanelView.Height);
+						this.currentForm.ResizePanel(this.ClientSize.Width, this.ClientSize.Height, this.currentInfoPanelView.Top + this.currentInfoPanelView.Height);
 					}//if
 
 				}//if
