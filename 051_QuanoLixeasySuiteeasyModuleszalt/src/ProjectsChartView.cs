@@ -63,8 +63,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 
 		#region closingForm
 		/// <summary>
-		/// Same prompt as in the project view. The window closes whatever the answer or save
-		/// result.
+		/// Same prompt as in the project view. The window stays open if the chosen save
+		/// fails.
 		/// </summary>
 		public override void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
 			bool retValue = false;
@@ -76,6 +76,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView {
 				result = this.MsgBox(message, "Save", MessageBoxButtons.YesNo);
 				if (result == DialogResult.Yes) {
 					retValue = this.SaveChart();
+					if (!retValue) {
+						e.Cancel = true;
+						return;
+					}//if
 				} else {
 					this.SetAllDirtyFlag(false);
 					if (this.currentGrid != null) {
