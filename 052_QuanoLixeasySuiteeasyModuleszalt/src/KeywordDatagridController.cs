@@ -286,9 +286,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 					moduleid = currentModule.currentModuleID;
 				}
 
-				// Only the module-keyword join table is saved here; item-keyword changes made in
-				// Delete are not saved by this method.
+				// The module-keyword join table is saved here; item-keyword changes made in
+				// Delete are saved below.
 				result = moduleKeywords.Save(moduleKeywordsDataTable);
+			}
+
+			if(result && moduleItemKeywordsDataTable != null)
+			{
+				//Save ModuleItemKeywords
+				ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
+				result = moduleItemKeywords.Save(moduleItemKeywordsDataTable);
 			}
 		
 			//Cleanup
