@@ -176,15 +176,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 			DataRow dataRow = result ? projects.currentDataTable.Rows[projects.currentDataTable.Rows.Count - 1] : null;
 			if(dataRow != null)
 			{
-				// If no row is found, projectid stays 0 and the category link below is made with
-				// ID 0.
+				// If no row is found, projectid stays 0 and the category link below is skipped.
 				projectid = System.Convert.ToInt32(dataRow[projects.FIELD_PROJECTID].ToString());
 			}
 			//Add it to the default category
 			int categoryItemID = GetCategoryItemID(DEFAULTCATEGORYITEMNAME);
-			// This replaces the result of projects.Add, so the value returned reports only the
-			// category link.
-			result = AddModuleItemToCategoryItem(projectid, categoryItemID);
+			// The value returned reports both the add and the category link.
+			result = result && AddModuleItemToCategoryItem(projectid, categoryItemID);
 
 			//Update menu
 			EnableMenuItems(CurrentDataView);
