@@ -760,9 +760,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView
             }
 
 
-            // The message already adds "the ", so the name part starts with another " the " or "
-            // these "; with no rows selected it ends with just " the  Project?".
-            string message = "Are you sure you want to delete the "
+            // The name part supplies the article, starting with " the " or " these "; with no
+            // rows selected it ends with just " the  Project?".
+            string message = "Are you sure you want to delete"
                 + blah + blah2 + "?";
 
             projects = null;
