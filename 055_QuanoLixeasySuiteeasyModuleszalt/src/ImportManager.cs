@@ -153,10 +153,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
 
                     if (success)
                     {
-                        // Replace swaps every "zip" in the path, not just the extension. For
-                        // example "C:\packs\a.zip" becomes "C:\packs\a.txt", but a folder whose
-                        // name contains "zip" is changed too.
-                        filePath = filePath.Replace("zip", "txt");
+                        // Only the extension is swapped. For example "C:\packs\a.zip" becomes
+                        // "C:\packs\a.txt".
+                        filePath = Path.ChangeExtension(filePath, "txt");
                         // Image file names in the pack are resolved against this folder. It is the
                         // text file path minus ".txt", plus a trailing backslash.
                         folderPath = filePath.Replace(".txt", "") + "\\";
@@ -226,10 +225,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
 
                 FileInfo fileInfo = new FileInfo(filePath);
                 StreamReader fileStreamReader = fileInfo.OpenText();
+                bool allRowsSet = true;
 
                 // Each non-empty line is read, expanded and passed to setData. A header row is
                 // recognised only by an exact string match, and the line after it is read in the
                 // same pass.
+                try
+                {
                 while (!fileStreamReader.EndOfStream)
                 {
                     string textLine = fileStreamReader.ReadLine();
@@ -264,6 +266,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                             textArray = replaceSpecialCharacters(textArray, textLine);
 
                             success = setData(textArray, sourceType);
+                            allRowsSet = allRowsSet && success;
 
                             // A batch is written once more than 100 rows are pending. currentCount
                             // reaches 101 after 101 rows, so the save happens on the 102nd row,
@@ -281,16 +284,19 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                     }
                 }
 
-                fileStreamReader.Close();
+                }
+                finally
+                {
+                    fileStreamReader.Close();
+                }
                 fileStreamReader = null;
 
-                // The final save depends on the last value of success, which comes from the last
-                // row or the last batch save. One failing last row therefore skips saving the
-                // remaining rows.
-                if (success)
+                // The final save runs when the last value of success is true or rows are still
+                // pending. Any failing row makes the result false.
+                if (success || currentCount > 0)
                 {
                     UpdateProgressBar("Saving data ... ");
-                    success = saveData(sourceType);
+                    success = saveData(sourceType) && allRowsSet;
                 }
             }
 
@@ -462,9 +468,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                 case SourceType.MyWishlistProjects:
                 {
                     success = SaveMyWishlistProjectData();
-                    // The wishlist-list save result replaces the result of
-                    // SaveMyWishlistProjectData. A failure in the first call is not reported.
-                    success = SaveMyWishListLists();
+                    // The wishlist lists are saved only after SaveMyWishlistProjectData succeeds.
+                    if (success)
+                    {
+                        success = SaveMyWishListLists();
+                    }
                     break;
                 }
 
@@ -472,7 +480,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                 {
                     // These save steps are chained. Category items are only saved after projects
                     // succeed, and links only after category items succeed.
-                    success = SaveProjectData();
+                    success = saveRatings() && SaveProjectData();
 
                     if (success)
                     {
@@ -874,18 +882,19 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                 CommonFormFunctions commonLib = new CommonFormFunctions();
 
                 // The random suffix keeps one run from reusing a previous temp file name.
-                // Collisions within 0 to 99999 are still possible, and the file is not removed
-                // here.
+                // Collisions within 0 to 99999 are still possible. The file is removed after
+                // encoding.
                 Random rndNumber = new Random();
                 int i = rndNumber.Next(100000);
                 rndNumber = null;
 
-                string filePath = "C:\\temp\\tempimage" + i + ".gif";
+                string filePath = Path.Combine(Path.GetTempPath(), "tempimage" + i + ".gif");
                 // The image is written to disk because EncodeResource takes a file path, not an
                 // Image.
                 image.Save(filePath);
 
                 embeddedImage = commonLib.EncodeResource(filePath, "System.Image");
+                File.Delete(filePath);
 
                 commonLib = null;
             }
@@ -1430,6 +1439,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                 }
 
                 i = i + 6;
+                categoryItemName = categoryItemParentName;
             }
 
             // Add the MyInventoryProjects for each
@@ -1910,6 +1920,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                 }
 
                 i = i + 6;
+                categoryItemName = categoryItemParentName;
             }
 
             // Add the MyWishlistProjects for each
@@ -2247,6 +2258,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
                     // Images come from the folder the pack was extracted to.
                     Image currentImage = GetImage(folderPath + "/" + imageFileName);
                     string embeddedImage = getEmbeddedImage(currentImage);
+                    if (currentImage != null)
+                    {
+                        currentImage.Dispose();
+                    }
 
                     UpdateProgressBar("Adding the " + name + " project ... ");
                     success = AddProject(name, description, ratingName,
@@ -3306,7 +3321,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
             
             string dirName = dialogHelper.GetDirectoryFromFileName(fileNames[0]);
 
-            SetLastDirectory(dirName);
+            SetLastDirectory(fileNames[0]);
 
             dialog = null;
             dialogHelper = null;
@@ -3439,6 +3454,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
             removeProcess.Start();
             // The import blocks until the unzip process exits.
             removeProcess.WaitForExit();
+            removeProcess.Dispose();
 
             // After extraction, this loop advances one step per change of the clock's seconds. It
             // takes about 60 seconds while keeping the UI responsive through DoEvents.
