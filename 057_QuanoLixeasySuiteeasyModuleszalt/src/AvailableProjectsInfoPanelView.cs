@@ -505,10 +505,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView {
                         currentCategoryItems = null;
                     }
 
-                    // The cursor goes back to normal only when a row was found. If no tree node
-                    // was selected, the wait cursor set above stays in place.
-                    setCursor(Cursors.Default, "");
                 }
+
+                // The cursor goes back to normal whether or not a row was found.
+                setCursor(Cursors.Default, "");
 
                 // Everything below runs only when Remove reports success; a failed or cancelled
                 // delete leaves the panel as it was.
@@ -675,8 +675,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView {
                 findBox.Left = labelFindBox.Left + labelFindBox.Width + widthMargin;
 
             //Verify that findBox.Width is set correctly, correct if needed.
-            if (findBox.Width != comboBox.Width)
-                findBox.Width = comboBox.Width;
+            if (findBox.Width != this.Width - findBox.Left - widthMargin)
+                findBox.Width = this.Width - findBox.Left - widthMargin;
 
             //Change the height of panelFilteringObjects to the new height.
             int newHeight = GetHeightOfPanelControls(panelFilteringObjects);
