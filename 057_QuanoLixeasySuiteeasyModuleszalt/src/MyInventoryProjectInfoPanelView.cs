@@ -79,7 +79,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
 						if (comboBox.SelectedItem != null)
 						{
 							// Use the Select method to find the desired Data Row in the DataTable.
-							dataRows = parentDataTable.Select(comboBox.SelectedItem.ToString());
+							dataRows = parentDataTable.Select(new MyInventoryLists().FIELD_MYINVENTORYLISTNAME + " = '" + comboBox.SelectedItem.ToString().Replace("'", "''") + "'");
 						}
 					}
 					if (dataRows != null)
