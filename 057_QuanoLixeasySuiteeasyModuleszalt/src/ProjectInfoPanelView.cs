@@ -265,8 +265,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
                                 // directory and joined to it by plain concatenation. Any other
                                 // name is passed to Image.FromFile as it stands, which throws if
                                 // the file is missing or is not an image.
-                                Image image = Image.FromFile(currentprogramdirectory + filename);
-                                pictureBoxDesignImage.Image = image;
+                                using (Image image = Image.FromFile(currentprogramdirectory + filename))
+                                {
+                                    pictureBoxDesignImage.Image = new Bitmap(image);
+                                }
                             }
                             else
                                 pictureBoxDesignImage.Image = null;
