@@ -652,8 +652,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
         {
             if (this.currentForm != null)
             {
-                // The count is taken from the controls on currentForm.
-                string strText = categoryItemName + " - " + this.currentForm.Controls.Count + " Projects";
+                // The count is taken from the rows visible in the grid's current view.
+                int intProjectCount = 0;
+                if (this.currentDatagridView != null && this.currentDatagridView.CurrentDataView != null)
+                {
+                    intProjectCount = this.currentDatagridView.CurrentDataView.Count;
+                }
+                string strText = categoryItemName + " - " + intProjectCount + " Projects";
                 this.suiteStatusBar.UpdateCurrentParentPanel(strText);
             }
         }
