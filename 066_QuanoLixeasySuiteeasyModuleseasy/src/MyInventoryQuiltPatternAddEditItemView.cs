@@ -216,7 +216,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
             this.numericUpDownAmount.Text = "";
             this.numericUpDownAmount.DecimalPlaces = 2;
             this.numericUpDownAmount.Visible = true;
-            this.numericUpDownAmount.Click += new System.EventHandler(this.numericUpDownAmount_ValueChanged);
+            this.numericUpDownAmount.ValueChanged += new System.EventHandler(this.numericUpDownAmount_ValueChanged);
             // 
             // labelQuiltSize
             // 

@@ -264,7 +264,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 			this.numericUpDownAmount.Text = "";
 			this.numericUpDownAmount.DecimalPlaces = 2;
 			this.numericUpDownAmount.Visible = true;
-			this.numericUpDownAmount.Click += new EventHandler(numericUpDownAmount_ValueChanged);
+			this.numericUpDownAmount.ValueChanged += new EventHandler(numericUpDownAmount_ValueChanged);
 			
 			//component label
 			this.labelQuiltSize.Location = new System.Drawing.Point(8, 10);
