@@ -151,7 +151,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 			this.numericUpDownAmount.TabIndex = 3;
 			this.numericUpDownAmount.Text = "";
 			this.numericUpDownAmount.Visible = true;
-			this.numericUpDownAmount.Click += new EventHandler(this.numericUpDownAmount_ValueChanged);
+			this.numericUpDownAmount.ValueChanged += new EventHandler(this.numericUpDownAmount_ValueChanged);
 			this.numericUpDownAmount.AutoSize = true;
 				
 				

@@ -315,7 +315,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
             this.numericUpDownAmount.Text = "";
             this.numericUpDownAmount.DecimalPlaces = 2;
             this.numericUpDownAmount.Visible = true;
-			this.numericUpDownAmount.Click += 
+			this.numericUpDownAmount.ValueChanged += 
 				new System.EventHandler(this.numericUpDownAmount_ValueChanged);
 			this.numericUpDownAmount.AutoSize = true;
             // 
