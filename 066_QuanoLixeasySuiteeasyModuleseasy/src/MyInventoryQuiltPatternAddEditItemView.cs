@@ -651,8 +651,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
             // matched once that list holds it.
             comboBoxQuiltPatternManufacturer.SelectedItem = manufacturername;
             comboBoxQuiltPattern.SelectedItem = quiltpatternname;
-            // NumericUpDown.Value throws ArgumentOutOfRangeException when the amount lies outside
-            // the control's Minimum and Maximum.
+            // The Maximum is raised to a stored amount above the default 100, so the value fits the
+            // control's range.
+            if (amount > numericUpDownAmount.Maximum)
+            {
+                numericUpDownAmount.Maximum = amount;
+            }
             numericUpDownAmount.Value = amount;
             comboBoxQuiltSize.SelectedItem = quiltsize;
             comboBoxQuiltPatternRating.SelectedItem = quiltpatternrating;

@@ -769,6 +769,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 			comboBoxQuiltPattern.SelectedItem = quiltPatternName;
 			
 			//amount
+			if (amount > this.numericUpDownAmount.Maximum)
+			{
+				this.numericUpDownAmount.Maximum = amount;
+			}
 			this.numericUpDownAmount.Value = amount;
 
 			//quilt size combobox
