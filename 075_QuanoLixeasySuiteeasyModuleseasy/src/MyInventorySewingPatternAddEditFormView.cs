@@ -618,8 +618,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 					lastUpdated = addEditFormController.currentDataRow[myInventorySewingPattern.FIELD_MYINVENTORYSEWINGPATTERNLASTUPDATED].ToString();
 					//
 					comboBoxSewingPattern.SelectedItem = sewingPatternName;
-					// NumericUpDown throws if the stored amount is outside its Minimum and
-					// Maximum, which are left at their defaults in InitializeComponent.
+					// The Maximum is raised to a stored amount above the default 100, so the
+					// value fits the control's range.
+					if (amount > numericUpDownAmount.Maximum)
+					{
+						numericUpDownAmount.Maximum = amount;
+					}
 					numericUpDownAmount.Value = amount;
 					comboBoxSewingSize.SelectedItem = sewingSizeName;
 					comboBoxSewingPatternRating.SelectedItem = ratingName;

@@ -714,6 +714,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 					// SelectedItem is matched against the combo box's item list. A name that is
 					// not in the list leaves the selection unchanged.
 					comboBoxSewingPattern.SelectedItem = strSewingPattern;
+					if (intAmount > numericUpDownAmount.Maximum)
+					{
+						numericUpDownAmount.Maximum = intAmount;
+					}
 					numericUpDownAmount.Value = intAmount;
 					comboBoxSewingSize.SelectedItem = strSewingSize;
 					comboBoxSewingPatternRating.SelectedItem = strSewingPatternRating;

@@ -908,8 +908,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 			//set editable fields
 			this.comboBoxSewingPatternManufacturer.SelectedItem = manufacturerName;
             this.comboBoxSewingPattern.SelectedItem = sewingPatternName;
-            // NumericUpDown.Value throws ArgumentOutOfRangeException if the amount is outside the
-            // control's Minimum and Maximum.
+            // The Maximum is raised to a stored amount above the default 100, so the value fits the
+            // control's range.
+            if (amount > this.numericUpDownAmount.Maximum)
+            {
+                this.numericUpDownAmount.Maximum = amount;
+            }
             this.numericUpDownAmount.Value = amount;
             this.comboBoxSewingPatternSize.SelectedItem = sewingPatternSize;
             this.comboBoxSewingPatternRating.SelectedItem = sewingPatternRating;

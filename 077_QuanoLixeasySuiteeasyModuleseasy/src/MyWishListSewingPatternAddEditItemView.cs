@@ -666,7 +666,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
             // text exactly.
             comboBoxSewingPatternManufacturer.SelectedItem = manufacturerName;
             comboBoxSewingPattern.SelectedItem = sewingPatternDescription;
-            // NumericUpDown throws if the value is outside its Minimum to Maximum range.
+            // The Maximum is raised to a stored amount above the default 100, so the value fits the
+            // control's range.
+            if (sewingPatternAmount > numericUpDownAmount.Maximum)
+            {
+                numericUpDownAmount.Maximum = sewingPatternAmount;
+            }
             numericUpDownAmount.Value = sewingPatternAmount;
             comboBoxSewingPatternSize.SelectedItem = sewingPatternSizeName;
             comboBoxSewingPatternRating.SelectedItem = sewingPatternRatingName;
