@@ -1350,6 +1350,28 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			stream.Write(bytes, 0, bytes.Length);
 		}
 
+		[Fact]
+		public void BothLinesOfATwoLineDescriptionArePrinted()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddEmbroideryDesign.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Iris " + unique;
+				chart.currentForm.textBoxDescription.Text = "First line" + Environment.NewLine + "Second line";
+
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				Assert.Equal(0, driver.Pending);
+
+				string page = PrintedPage(printed, "Iris " + unique);
+				Assert.Contains("First line", page);
+				Assert.Contains("Second line", page);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 
 	}
 }
