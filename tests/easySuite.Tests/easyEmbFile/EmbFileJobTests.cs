@@ -1372,6 +1372,30 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void ACompanyNameWithACommaStaysOneFieldOfItsDesignsLineInTheExportedCatalogue()
+		{
+			string file = Path.Combine(fixture.Root, "comma-" + unique + ".csv");
+			run((suite, module, driver) =>
+			{
+				IChartView design = SavedDesign(module, "Comma " + unique);
+				design.currentForm.textBoxCompanyName.Text = "Stitch, Inc";
+				FiledDesign(module, design, "Flowers");
+				pro(module);
+				driver.On<ExportWizardForm>(w =>
+				{
+					w.textBoxFileName.Text = file;
+					w.radioButtonFileType_CSV.Checked = true;
+					w.buttonNext.PerformClick();
+					w.BeginInvoke((Action)w.buttonNext.PerformClick);
+				});
+				module.fileMenuUtility.menuItemFileExport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				string line = File.ReadAllLines(file).First(l => l.StartsWith("Comma " + unique + ","));
+				Assert.Contains(",\"Stitch, Inc\",", line);
+			});
+		}
+
 
 	}
 }
