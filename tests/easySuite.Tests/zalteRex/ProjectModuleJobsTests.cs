@@ -2616,5 +2616,66 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(new[] { "One changed", "Three changed", "Two changed" }, new MyWishListProjects().Load().Select("MYWISHLISTPROJECTMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Select(r => r["MYWISHLISTPROJECTDESCRIPTION"].ToString()).OrderBy(n => n).ToArray());
 			});
 		}
+
+		[Fact]
+		public void TheKeywordChartsAddProjectListIsWideAndTakesAProjectWhosePictureFileIsGone()
+		{
+			run((suite, module, driver) =>
+			{
+				// A project whose picture file was moved away since it was picked.
+				ProjectAddEditFormController add = new ProjectAddEditFormController(0, null, module);
+				Assert.True(add.Save("Ghost " + unique, Path.Combine(fixture.Root, "gone-" + unique + ".png"), "", "", "", new CheckedListBox(), new CheckedListBox(), new ComboBox()));
+				Keywords keywords = new Keywords();
+				DataTable keywordTable = keywords.Load();
+				Assert.True(keywords.Add(keywordTable, 3, "Attic " + unique));
+				Assert.True(keywords.Save(keywordTable));
+				int attic = Convert.ToInt32(new Keywords().Find(new Keywords().Load(), "Attic " + unique)["KEYWORDID"]);
+
+				// The keyword chart on Attic, Tools > Add Project: the list fills the left half; the project is picked, OK, File > Save.
+				module.OpenChart((int)IChartView.ChartTypes.KeywordProjectsChart, attic);
+				IChartView chart = module.openChartsManager.currentChart;
+				int width = 0;
+				driver.On<KeywordProjectAddEditItemView>(v => { width = v.listBoxProjects.Width; v.listBoxProjects.SelectedItem = "Ghost " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddProject.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.True(width > 100, width.ToString());
+				Assert.Contains("Ghost " + unique, StartTests.Find<LinkLabel>((Control)chart.currentLinksView).Select(l => l.Text));
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+			});
+		}
+
+		[Fact]
+		public void AnInventoryOrWishListEntryOfMoreThanAHundredIsStoredAndItsDialogShowsItAndItsNotes()
+		{
+			run((suite, module, driver) =>
+			{
+				ViewMenu view = (ViewMenu)module.viewMenuUtility;
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Func<Form, bool> entryDialog = f => f is MyInventoryProjectAddEditItemView || f is MyWishListProjectAddEditItemView;
+				foreach (MenuItem item in new[] { view.menuItemViewMyInventoryProject, view.menuItemViewMyWishListProject })
+				{
+					// A list, an entry of 150 noted Lots, File > Save; a double click on its tile opens its dialog.
+					item.PerformClick();
+					IChartView chart = module.openChartsManager.currentChart;
+					driver.On<Form>(f => { StartTests.Find<TextBox>(f).Single(b => b.Name == "textBoxName").Text = "Hoard " + unique; DialogDriver.Press(f, "OK"); }, f => !DialogDriver.IsMessage(f));
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					driver.On<IAddEditItemView>(v => { v.numericUpDownAmount.Value = 150; v.textBoxNotes.Text = "Lots"; DialogDriver.Press(v, "OK"); }, entryDialog);
+					chart.currentLinksView.OpenAddEditItem("Add", 301);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+					decimal amount = 0;
+					string notes = null;
+					driver.On<IAddEditItemView>(v => { amount = v.numericUpDownAmount.Value; notes = v.textBoxNotes.Text; DialogDriver.Press(v, "Cancel"); }, entryDialog);
+					Panel tile = StartTests.Find<Panel>((Control)chart.currentLinksView).Single(p => p.Name.StartsWith("linkPanel_"));
+					typeof(Control).GetMethod("OnDoubleClick", flags).Invoke(tile, new object[] { EventArgs.Empty });
+					Assert.Equal(0, driver.Pending);
+					Assert.Equal(150, amount);
+					Assert.Equal("Lots", notes);
+				}
+				DataRow inventory = new MyInventoryLists().Load().Select("MYINVENTORYLISTNAME = 'Hoard " + unique + "'").Single();
+				Assert.Equal("150", new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + inventory["MYINVENTORYLISTID"]).Single()["MYINVENTORYPROJECTAMOUNT"].ToString());
+				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Hoard " + unique + "'").Single();
+				Assert.Equal("150", new MyWishListProjects().Load().Select("MYWISHLISTPROJECTMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single()["MYWISHLISTPROJECTAMOUNT"].ToString());
+			});
+		}
 	}
 }
