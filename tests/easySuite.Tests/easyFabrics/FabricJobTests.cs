@@ -3211,5 +3211,28 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID = @id; DELETE FROM RATING WHERE RATINGID = @id", "@id", Convert.ToInt32(live));
 			});
 		}
+
+		[Fact]
+		public void ACategoryItemAddedUnderAnItemAddedBeforeOnTheSamePanelStoresThatParent()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Category Items: Add, under Cottons, and File > Save; Add, under the item just saved, and File > Save.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesCategoryItems.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Action<string, string> add = (name, parent) =>
+				{
+					driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = name; v.comboBoxParent.SelectedIndex = v.comboBoxParent.FindStringExact(parent); DialogDriver.Press(v, "OK"); });
+					chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+					module.fileMenuUtility.menuItemFileSave.PerformClick();
+				};
+				add("Lawns " + unique, "Cottons");
+				add("Voiles " + unique, "Lawns " + unique);
+				Assert.Equal(0, driver.Pending);
+				Func<string, DataRow> item = name => new CategoryItems().Load().Select("CATEGORYITEMNAME = '" + name + "'").Single();
+				Assert.Equal("5002", item("Lawns " + unique)["CATEGORYITEMPARENTID"].ToString());
+				Assert.Equal(item("Lawns " + unique)["CATEGORYITEMID"].ToString(), item("Voiles " + unique)["CATEGORYITEMPARENTID"].ToString());
+			});
+		}
 	}
 }
