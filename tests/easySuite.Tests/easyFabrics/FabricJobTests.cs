@@ -3234,5 +3234,32 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(item("Lawns " + unique)["CATEGORYITEMID"].ToString(), item("Voiles " + unique)["CATEGORYITEMPARENTID"].ToString());
 			});
 		}
+
+		[Fact]
+		public void AWishListEntryOfMoreThan100IsShownWholeWhenOpenedAndKeepsItsAmount()
+		{
+			run((suite, module, driver) =>
+			{
+				// File > Import, No: a wish-list entry of 150 yards in a list of its own.
+				string import = Path.Combine(fixture.Root, "bolt-" + unique + ".csv");
+				File.WriteAllText(import, "MANUFACTURER,LINE,FABRIC,AMOUNT,MEASUREMENT,PRECUT,RATING,LIST,DESCRIPTION,LASTUPDATED\r\n"
+					+ "Northwind Textiles,Meadow Solids,Bolt " + unique + ",150,Yards,,,Lots " + unique + ",Whole bolt,\r\n");
+				Assert.True(new ImportManager(null, null, module.currentModuleID, module).Import(import, ImportManager.FileType.CSV, ImportManager.SourceType.MyWishlistFabrics));
+
+				// View > My Wish List Fabrics, the list; a double click on the entry shows its amount and notes; OK, File > Save.
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyWishListFabric.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Lots " + unique;
+				string shown = "";
+				driver.On<MyWishListFabricAddEditItemView>(v => { shown = v.numericUpDownAmount.Value + " " + v.textBoxNotes.Text; DialogDriver.Press(v, "OK"); });
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				typeof(Control).GetMethod("OnDoubleClick", flags).Invoke(StartTests.Find<Panel>(chart.currentLinksView).Single(p => p.Name.StartsWith("linkPanel_")), new object[] { EventArgs.Empty });
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("150 Whole bolt", shown);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Lots " + unique + "'").Single();
+				Assert.Equal(150.0, Convert.ToDouble(new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single()["MYWISHLISTFABRICAMOUNT"]));
+			});
+		}
 	}
 }
