@@ -360,5 +360,45 @@ namespace QuanoLix.easySuite.Tests.Shell
 			FieldInfo field = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
 			return field == null ? box.Text : (string)field.GetValue(box);
 		}
+
+		[Fact]
+		public void RefusingTheModuleChosenAndThenTheOneBeforeItShowsTheSelectorInsteadOfAskingAgain()
+		{
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = StartWithModule(driver, THREADS))
+			{
+				// The user closes the wizard of the module chosen and then that of the module open before; a third
+				// wizard would ask again for the module before.
+				driver.On<ActivationWizardForm>(wizard => wizard.Close()).On<ActivationWizardForm>(wizard => wizard.Close())
+					.On<ActivationWizardForm>(StartTests.ContinueTrial);
+				suite.SetCurrentModule(QUILTPATTERNS);
+				Application.DoEvents();
+				Assert.Equal(1, driver.Pending);
+				Assert.Null(suite.CurrentModule);
+				Assert.Single(suite.MdiChildren.OfType<QuanoLix.easySuite.Views.ModuleSelecterView.ModuleSelecterForm>());
+				suite.Close();
+			}
+		}
+
+		[Fact]
+		public void ChoosingAModuleFromTheModulesMenuKeepsTheWindowWhereTheUserPutIt()
+		{
+			using (new ServerStandIns(fixture))
+			using (DialogDriver driver = new DialogDriver())
+			using (FormeasySuite suite = StartWithModule(driver, THREADS))
+			{
+				suite.WindowState = FormWindowState.Normal;
+				suite.Location = new System.Drawing.Point(70, 50);
+				suite.Size = new System.Drawing.Size(880, 660);
+				Application.DoEvents();
+				driver.On<ActivationWizardForm>(StartTests.ContinueTrial);
+				ClickMenu(suite, "&Modules", new ConfigDAO.Modules().Find(QUILTPATTERNS)["MODULENAME"].ToString());
+				Assert.Equal(QUILTPATTERNS, suite.CurrentModuleID);
+				Assert.Equal(new System.Drawing.Point(70, 50), suite.Location);
+				Assert.Equal(new System.Drawing.Size(880, 660), suite.Size);
+				suite.Close();
+			}
+		}
 	}
 }
