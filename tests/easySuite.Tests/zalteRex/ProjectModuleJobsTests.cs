@@ -2645,6 +2645,30 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void AProjectWindowClosedWithYesWhoseSaveFailsStaysOpenWithWhatWasTyped()
+		{
+			Projects projects = new Projects();
+			DataTable projectTable = projects.Load();
+			Assert.True(projects.Add(projectTable, "Kite " + unique, "", 303, "", "") && projects.Save(projectTable));
+			run((suite, module, driver) =>
+			{
+				// Kite is stored; File > New, Kite typed, File > Close, Yes: the save refuses the name (Duplicate Entry, OK).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Kite " + unique;
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), f => DialogDriver.IsMessage(f) && f.Text == "Save")
+					.On<Form>(f => DialogDriver.Press(f, "OK"), f => DialogDriver.IsMessage(f) && f.Text == "Duplicate Entry");
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Contains((Form)chart, suite.MdiChildren);
+				Assert.Equal("Kite " + unique, chart.currentForm.textBoxName.Text);
+				// Closed again with No.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+				((Form)chart).Close();
+			});
+		}
+
+		[Fact]
 		public void AnInventoryOrWishListEntryOfMoreThanAHundredIsStoredAndItsDialogShowsItAndItsNotes()
 		{
 			run((suite, module, driver) =>
@@ -2675,6 +2699,25 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal("150", new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + inventory["MYINVENTORYLISTID"]).Single()["MYINVENTORYPROJECTAMOUNT"].ToString());
 				DataRow wishes = new MyWishListLists().Load().Select("MYWISHLISTLISTNAME = 'Hoard " + unique + "'").Single();
 				Assert.Equal("150", new MyWishListProjects().Load().Select("MYWISHLISTPROJECTMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single()["MYWISHLISTPROJECTAMOUNT"].ToString());
+			});
+		}
+
+		[Fact]
+		public void TheProjectsTablesDeleteAsksAboutTheRowWithOneArticle()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Projects, Sample project's row current, the panel's Delete, No.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				IDatagridView grid = chart.currentGrid;
+				grid.UnselectAllRows();
+				((DataGrid)grid).CurrentCell = new DataGridCell(grid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["PROJECTNAME"].ToString() == "Sample project"), 1);
+				string asked = null;
+				driver.On<Form>(f => { asked = JobsTests.MessageText(f); DialogDriver.Press(f, "No"); }, DialogDriver.IsMessage);
+				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Are you sure you want to delete the Sample project Project?", asked);
 			});
 		}
 	}
