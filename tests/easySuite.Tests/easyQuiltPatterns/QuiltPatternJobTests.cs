@@ -1961,5 +1961,39 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(603, Convert.ToInt32(entry["MYWISHLISTQUILTPATTERNRATINGID"]));
 			});
 		}
+
+		[Fact]
+		public void AnInventoryEntryOf150TypedInTheTableOpensAgainShowing150AndOKKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory, the panel's Add: Log Cabin, Amount 2, Notes typed, OK.
+				click(module.viewMenuUtility.menuItemViewMyInventoryQuiltPattern);
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryQuiltPatternAddEditItemView>(d =>
+				{
+					d.comboBoxQuiltPattern.SelectedItem = "Log Cabin";
+					d.numericUpDownAmount.Value = 2;
+					d.textBoxNotes.Text = "Stocked " + unique;
+					DialogDriver.Press(d, "OK");
+				});
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+
+				// 150 typed into the entry's Amount cell, File > Save; the panel's Edit shows 150, and OK stores 150 again.
+				int row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["MYINVENTORYQUILTPATTERNDESCRIPTION"].ToString() == "Stocked " + unique);
+				chart.currentGrid.CurrentCell = new DataGridCell(row, 2);
+				StartTests.Find<TextBox>(chart.currentGrid).Single(t => t.Visible).Text = "150";
+				click(module.fileMenuUtility.menuItemFileSave);
+				Func<DataRow> entry = () => new MyInventoryQuiltPatterns().Load().Select("MYINVENTORYQUILTPATTERNDESCRIPTION = 'Stocked " + unique + "'").Single();
+				Assert.Equal(150.0, Convert.ToDouble(entry()["MYINVENTORYQUILTPATTERNAMOUNT"]));
+				chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["MYINVENTORYQUILTPATTERNDESCRIPTION"].ToString() == "Stocked " + unique));
+				decimal shown = 0;
+				driver.On<MyInventoryQuiltPatternAddEditItemView>(d => { shown = d.numericUpDownAmount.Value; DialogDriver.Press(d, "OK"); });
+				chart.currentInfoPanelView.buttonEdit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(150m, shown);
+				Assert.Equal(150.0, Convert.ToDouble(entry()["MYINVENTORYQUILTPATTERNAMOUNT"]));
+			});
+		}
 	}
 }
