@@ -1396,6 +1396,32 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void ACategoryChartPrintedOnPagesNarrowerThanATileComesToAnEnd()
+		{
+			run((suite, module, driver) =>
+			{
+				FiledDesign(module, "Aster " + unique, "Flowers");
+				FiledDesign(module, "Daisy " + unique, "Flowers");
+				IChartView chart = CategoryChart(module, "Flowers");
+				// A page 1.5 inches wide: no 64-pixel tile fits between its margins.
+				PageSettings narrow = new PageSettings();
+				narrow.PaperSize = new PaperSize("Narrow", 150, 1100);
+				int pages = 0;
+				PrintPageEventArgs args;
+				using (Bitmap bitmap = new Bitmap(150, 1100))
+				using (Graphics graphics = Graphics.FromImage(bitmap))
+				{
+					do
+					{
+						args = new PrintPageEventArgs(graphics, new Rectangle(0, 0, 150, 1100), new Rectangle(0, 0, 150, 1100), narrow);
+						chart.currentLinksView.Print(this, args, null, null, null, null);
+					} while (args.HasMorePages && ++pages < 50);
+				}
+				Assert.False(args.HasMorePages, "the print job ends");
+			});
+		}
+
 
 	}
 }
