@@ -75,7 +75,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
         /// </summary>
         public override void linkPanel_DoubleClick(object sender, EventArgs e)
         {
-            if (sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+            if (sender.GetType() == typeof(Panel))
             {
                 Panel currentpanel = (Panel)sender;
                 linkPanel_Click(sender, e);
@@ -108,12 +108,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
             Panel currentparentpanel = null;
 
             // A sender of any other type leaves both panels null, and nothing happens.
-            if (sender.GetType() == System.Type.GetType("System.Windows.Forms.PictureBox"))
+            if (sender.GetType() == typeof(PictureBox))
             {
                 currentimagebox = (PictureBox)sender;
                 currentavailablefeaturepanel = (Panel)currentimagebox.Parent;
             }
-            else if (sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+            else if (sender.GetType() == typeof(Panel))
             {
                 currentavailablefeaturepanel = (Panel)sender;
             }
@@ -358,9 +358,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
         {
             // Set current ID. (category.)
             CurrentParentID = id;
-            // CurrentID is set to the list id here; Reload then tries to select a panel with that
-            // id.
-            CurrentID = id;
+            // CurrentID is cleared here, so Reload selects the first panel of the new list.
+            CurrentID = 0;
             ShowDeleted = showDeleted;
 
             if (linksController != null)
@@ -730,7 +729,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.LinksView
 
             foreach (Control ctrl in this.Controls)
             {
-                if (ctrl.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+                if (ctrl.GetType() == typeof(Panel))
                 {
                     Panel currentpanel = (Panel)ctrl;
 						
