@@ -313,7 +313,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
                             case "PROJECT":
                                 projects.Remove(dataTable, Convert.ToInt32(datarow[projects.FIELD_PROJECTID].ToString())); break;
                             case "CATEGORYITEM":
-                                categories.Remove(dataTable, Convert.ToInt32(datarow[categories.FIELD_CATEGORYITEMID].ToString())); break;
+                                categories.Remove(parentDataTable, Convert.ToInt32(datarow[categories.FIELD_CATEGORYITEMID].ToString())); break;
                         }
                     }
                     treenodenum--;
@@ -376,6 +376,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
             categoryitem = null;
 
+            rowFilter = "";
+            if ((CurrentParentID != 0) && dataTable.Columns.Contains(COLUMNNAME_PARENTID))
+            {
+                rowFilter = "Convert(" + COLUMNNAME_PARENTID + ", '" + "System.Int32" + "') = " + CurrentParentID + " and ";
+            }
             rowFilter = rowFilter + "Convert(" + projects.FIELD_PROJECTISDELETED +
                             ", '" + "System.Boolean" + "') = false";
 
@@ -530,7 +535,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
                             {
                                 switch (tablename.ToLower())
                                 {
-                                    case "category":
+                                    case "categoryitem":
                                         foundcategory = true;
                                         break;
                                     case "project":
@@ -558,6 +563,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
                 }
                 else
                 {
+                    objecttype = "";
                     int selectednum = numtreenodesselected - 1;
                     while (selectednum >= 0)
                     {
@@ -616,17 +622,19 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
                             }
                         }
 
-                        // Each name is prefixed with " the ", giving for two nodes " the B the A",
-                        // in reverse selection order.
-                        message = message + " the " + CurrentSelectedTreeNodes[selectednum].Text.Trim();
+                        // Each name is prefixed with andstring, giving for two nodes
+                        // " and the B and the A", in reverse selection order.
+                        message = message + andstring + CurrentSelectedTreeNodes[selectednum].Text.Trim();
                         selectednum--;
                     }
 
+                    if (objecttype == "") { objecttype = " Project"; }
+
                     if (message != "")
                     {
-                        // Cutting andstring.Length - 1 characters keeps the space before the
-                        // remaining text. For example, " and the Alpha" becomes " Alpha".
-                        if (message.StartsWith(andstring)) { message = message.Substring(andstring.Length - 1); }
+                        // Cutting the leading " and" keeps the space before the remaining text.
+                        // For example, " and the Alpha" becomes " the Alpha".
+                        if (message.StartsWith(andstring)) { message = message.Substring(" and".Length); }
                     }
                 }
             }
