@@ -269,10 +269,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                     }
                 }
 
-                // This runs whether or not the saves succeeded. After it, every row is Unchanged
-                // and every Deleted row is gone, so a later Save will not retry rows that failed
-                // here.
-                systemDataTable.AcceptChanges();
+                // This runs only when every pending row was saved. Otherwise the rows keep their
+                // states, so a later Save retries rows that were not saved here.
+                if (saveSucceeded || !hasChanges)
+                {
+                    systemDataTable.AcceptChanges();
+                }
 
                 // If no row was pending, the call counts as a success. A null table skips this
                 // whole block and returns false.
@@ -502,7 +504,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 }
 
                 // When every compared value matches the stored row, no procedure runs and the
-                // method returns false.
+                // method returns true.
+                saveSucceeded = !myWishListProjectChanged;
                 if (myWishListProjectChanged)
                 {
                     OleDbParameter[] arrParms = new OleDbParameter[8];
@@ -594,10 +597,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
 
             //cast DataRow index into an Integer parameter value
-            int myWishListProjectID = Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTPROJECTID].ToString());
+            int myWishListProjectID = Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTPROJECTID, DataRowVersion.Original].ToString());
 
-            // The row is flagged as deleted before anything else, so the Create path below inserts
-            // it already marked as deleted.
+            // The row is restored to its original values and flagged as deleted before anything
+            // else, so the Create path below inserts it already marked as deleted.
+            systemDataRow.RejectChanges();
             systemDataRow[FIELD_MYWISHLISTPROJECTISDELETED] = true;
 
             // An id that is not yet in the store is first inserted through Create. SP_DELETE then
@@ -608,10 +612,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             {
                 saveSucceeded = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            systemDataRow.Delete();
 
             OleDbParameter[] arrParms = new OleDbParameter[1];
 
-            OleDbParameter dbParm = new OleDbParameter(MYWISHLISTPROJECTID_PARAMETERNAME, systemDataRow[FIELD_MYWISHLISTPROJECTID]);
+            OleDbParameter dbParm = new OleDbParameter(MYWISHLISTPROJECTID_PARAMETERNAME, myWishListProjectID);
             arrParms[MYWISHLISTPROJECTID_INDEX] = dbParm;
 
             saveSucceeded = userDataAccessLayer.ExecuteSproc(SP_DELETE, arrParms, userDataAccessLayer.UserConnectionString);
@@ -723,8 +728,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         }
         /// <summary>
         /// Values are compared through their ToString forms, so a cell holding DBNull and one
-        /// holding an empty string count as equal. If either row is null, the result is false. The
-        /// wish list id column is not part of this comparison.
+        /// holding an empty string count as equal. If either row is null, the result is false.
         /// </summary>
         public bool IsChanged(DataRow userDataRow, DataRow systemDataRow)
         {
@@ -738,6 +742,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 || (userDataRow[FIELD_MYWISHLISTPROJECTPROJECTSIZEID].ToString() != systemDataRow[FIELD_MYWISHLISTPROJECTPROJECTSIZEID].ToString())
                 || (userDataRow[FIELD_MYWISHLISTPROJECTRATINGID].ToString() != systemDataRow[FIELD_MYWISHLISTPROJECTRATINGID].ToString())
                 || (userDataRow[FIELD_MYWISHLISTPROJECTDESCRIPTION].ToString() != systemDataRow[FIELD_MYWISHLISTPROJECTDESCRIPTION].ToString())
+                || (userDataRow[FIELD_MYWISHLISTPROJECTMYWISHLISTLISTID].ToString() != systemDataRow[FIELD_MYWISHLISTPROJECTMYWISHLISTLISTID].ToString())
                 || (userDataRow[FIELD_MYWISHLISTPROJECTLASTUPDATED].ToString() != systemDataRow[FIELD_MYWISHLISTPROJECTLASTUPDATED].ToString())
                 || (userDataRow[FIELD_MYWISHLISTPROJECTISDELETED].ToString() != systemDataRow[FIELD_MYWISHLISTPROJECTISDELETED].ToString())
                 || (userDataRow[FIELD_CHANGECODE].ToString() != systemDataRow[FIELD_CHANGECODE].ToString()))
