@@ -68,7 +68,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
         public easyModule currentModule;
         public int currentModeNumber = 0;
         private string commaDelimiter = ",";
-        private char[] charCommaDelimiter;
+        private char[] charCommaDelimiter = new char[] { ',' };
 
         public DataTable modulesDataTable;
         public DataTable licensesDataTable;
@@ -386,8 +386,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
 
             blnCheckInstallLocation = this.checkDirectory(currentDirectory, systemDirectory, realDirectory, preferencesFieldName, friendlyDirectoryName);
 
-            // The directory check here uses the preference value read above. Changes made inside
-            // checkDirectory affect only its own parameter copy.
+            // The directory check here uses the resolved folder when the preference still holds the
+            // default. Changes made inside checkDirectory affect only its own parameter copy.
+            if (currentDirectory == systemDirectory || currentDirectory == systemDirectory.Replace("\\", "/"))
+            {
+                currentDirectory = realDirectory;
+            }
             blnCheckInstallLocation = this.setDirectory(currentDirectory, friendlyDirectoryName);
 
             return blnCheckInstallLocation;
@@ -748,11 +752,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                         }
                         else
                         {
-                            // A null slot at index 0 is skipped, but a null at any later index
-                            // ends the loop, so charts after a gap keep the old parent.
+                            // A null slot is skipped, so charts after a gap also move to the new
+                            // parent.
                             if (i != 0)
                             {
-                                break;
+                                continue;
                             }
                         }
                     }
@@ -1830,9 +1834,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.ModuleCon
                     string[] array = preferenceValue.Split(this.charCommaDelimiter);
                     if (array.Length > 1)
                     {
-                        if (array[1].StartsWith(heightText) == true)
+                        if (array[1].Trim().StartsWith(heightText) == true)
                         {
-                            string newPanelSize = array[0].Substring(heightText.Length, (array[1]).Length - 1);
+                            string newPanelSize = array[1].Trim().Substring(heightText.Length).TrimEnd('}');
                             bool blnIsNumber = this.isNumber(newPanelSize);
                             if (blnIsNumber == true)
                             {
