@@ -342,11 +342,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 			if (dr == null)
 			{
 				result = Add(name, moduleID, imagefilename, embeddedimage, lastupdated, notes, sort);
-				// The new row is found again by name, so a list whose name is already in use can
-				// cause the wrong row to get the id.
-				dr = Find(name);
+				// The new row is the last row added to the table, and it is given the id asked for.
 				if (result)
 				{
+					dr = currentDataTable.Rows[currentDataTable.Rows.Count - 1];
 					result = uHandler.SetField(currentDataTable, dr, FIELD_MYINVENTORYLISTID, id);
 				}
 			}
@@ -408,8 +407,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 		
 		/// <summary>
 		/// Soft delete: it sets the deleted flag instead of removing the row, then removes the
-		/// patterns filed in this list. The result reflects only the pattern removal; the outcome
-		/// of setting the flag is overwritten.
+		/// patterns filed in this list. The result is false when setting the flag or the pattern
+		/// removal fails.
 		/// </summary>
 		public bool Remove(int id)
 		{
@@ -423,7 +422,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 				// pattern removal.
 				int myinventorylistid = Convert.ToInt32(dr[FIELD_MYINVENTORYLISTID].ToString());
 				result = uHandler.SetField(currentDataTable, dr, FIELD_MYINVENTORYLISTISDELETED, true);
-                result = removeMyInventoryListQuiltPatterns(myinventorylistid);
+                result = removeMyInventoryListQuiltPatterns(myinventorylistid) && result;
 
                 uHandler = null;
 			}
@@ -453,7 +452,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 				result = uHandler.SetField(currentDataTable, dr, FIELD_MYINVENTORYLISTISDELETED, true);
 
                 myinventorylistid = Convert.ToInt32(dr[FIELD_MYINVENTORYLISTID].ToString());
-                result = removeMyInventoryListQuiltPatterns(myinventorylistid);
+                result = removeMyInventoryListQuiltPatterns(myinventorylistid) && result;
 
 				uHandler = null;
 			}
