@@ -68,6 +68,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 		/// </summary>
 		private int nextID = 0;
 
+		/// <summary>
+		/// Set when a stored procedure call made during Save does not succeed.
+		/// </summary>
+		private bool saveFailed = false;
+
 		public UserMyInventoryLists()
 		{
 		}
@@ -157,6 +162,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             easyQuiltPatternsSystemUserDAO_Handler handler = new easyQuiltPatternsSystemUserDAO_Handler();
             DataTable userDataTable = handler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+            saveFailed = false;
 
             if (systemDataTable != null)
             {
@@ -169,10 +175,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                         hasChanges = true;
 
                         //------------------------------------//
-                        systemDataTable = SaveData(userDataTable, systemDataRow);
+                        userDataTable = SaveData(userDataTable, systemDataRow);
                         //------------------------------------//
 
-                        result = true;
+                        result = !saveFailed;
                     }
                 }
 
@@ -219,7 +225,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
                     if (systemDataRow.Length > 0)
                     {
-                        systemDataTable = SaveData(systemDataTable, systemDataRow[0]);
+                        SaveData(new easyQuiltPatternsSystemUserDAO_Handler().GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME), systemDataRow[0]);
                     }
                 }
             }
@@ -251,7 +257,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
                     if (systemDataRow.Length > 0)
                     {
-                        systemDataTable = SaveData(systemDataTable, systemDataRow[0]);
+                        SaveData(new easyQuiltPatternsSystemUserDAO_Handler().GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME), systemDataRow[0]);
                     }
                 }
             }
@@ -345,9 +351,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                     // FormatStringForSave like the text columns.
                     oledbPrm = new OleDbParameter(MYINVENTORYLISTISDELETED_PARAMETERNAME, systemDataRow [FIELD_MYINVENTORYLISTISDELETED]); prm[MYINVENTORYLISTISDELETED_INDEX] = oledbPrm;
 	
-                    // The result of the insert is not checked. The method returns the user table
+                    // A failed insert is recorded for Save. The method returns the user table
                     // whether or not the insert succeeded.
                     bool result = handler.ExecuteSproc(SP_INSERT, prm, handler.UserConnectionString);
+                    saveFailed = saveFailed || !result;
                 }
             }
             else
@@ -457,8 +464,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                         oledbPrm = new OleDbParameter(MYINVENTORYLISTNOTES_PARAMETERNAME, formatter.FormatStringForSave(systemDataRow [FIELD_MYINVENTORYLISTNOTES].ToString())); prm[MYINVENTORYLISTLASTUPDATED_INDEX] = oledbPrm;
                         oledbPrm = new OleDbParameter(MYINVENTORYLISTSORT_PARAMETERNAME, formatter.FormatStringForSave(systemDataRow [FIELD_MYINVENTORYLISTSORT].ToString())); prm[MYINVENTORYLISTNOTES_INDEX] = oledbPrm;
                         
-                        // As with the insert, the result of the update is not checked.
+                        // As with the insert, a failed update is recorded for Save.
                         bool result = handler.ExecuteSproc(SP_UPDATE, prm, handler.UserConnectionString);
+                        saveFailed = saveFailed || !result;
                     }
                 }
             }
@@ -487,14 +495,19 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             // The change code is passed on as "DELETE" if Create is reached below.
             string currentChangeCodeText=System.Enum.GetName(typeof(easyQuiltPatternsSystemUserDAO_Handler.ChangeCode), easyQuiltPatternsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            int id=Convert.ToInt32(systemDataRow [FIELD_MYINVENTORYLISTID].ToString());
-            // The deleted flag is set on the catalogue row before anything else. Any later Create
-            // or Update call then sees the row as deleted and skips the insert.
-            systemDataRow[FIELD_MYINVENTORYLISTISDELETED] = true;
+            bool isRowDeleted = systemDataRow.RowState == DataRowState.Deleted;
+            int id=Convert.ToInt32(systemDataRow [FIELD_MYINVENTORYLISTID, isRowDeleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
+            // The deleted flag is set on the catalogue row before anything else, unless the row
+            // itself is already deleted. Any later Create or Update call then sees the row as
+            // deleted and skips the insert.
+            if (!isRowDeleted)
+            {
+                systemDataRow[FIELD_MYINVENTORYLISTISDELETED] = true;
+            }
 
             // This call cannot insert a row whose flag was just set to true, because Create skips
             // rows flagged as deleted.
-            if (!Exists(id))
+            if (!Exists(id) && !isRowDeleted)
             {
                 userDataTable=Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
@@ -511,6 +524,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
                 result = handler.ExecuteSproc(SP_DELETE, prm, handler.UserConnectionString);
             }
+            saveFailed = saveFailed || !result;
 
 
             handler = null;
