@@ -53,6 +53,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
         private int nextID = 0;
 
+        private bool saveFailed = false;
+
         public UserMyWishListLists()
         {
         }
@@ -130,6 +132,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
         {
             bool result = false;
             bool isChanged = false;
+            saveFailed = false;
 
             easyQuiltPatternsSystemUserDAO_Handler UserDAO = new easyQuiltPatternsSystemUserDAO_Handler();
             DataTable userDataTable = UserDAO.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
@@ -144,9 +147,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                     {
                         isChanged = true;
 
-                        systemDataTable = SaveData(userDataTable, systemDataRow);
+                        userDataTable = SaveData(userDataTable, systemDataRow);
 
-                        result = true;
+                        result = !saveFailed;
                     }
                 }
 
@@ -183,7 +186,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
                     if (systemDataRows.Length > 0)
                     {
-                        systemDataTable = SaveData(systemDataTable, systemDataRows[0]);
+                        easyQuiltPatternsSystemUserDAO_Handler UserDAO = new easyQuiltPatternsSystemUserDAO_Handler();
+                        SaveData(UserDAO.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME), systemDataRows[0]);
                     }
                 }
             }
@@ -206,7 +210,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
                     if (systemDataRows.Length > 0)
                     {
-                        systemDataTable = SaveData(systemDataTable, systemDataRows[0]);
+                        easyQuiltPatternsSystemUserDAO_Handler UserDAO = new easyQuiltPatternsSystemUserDAO_Handler();
+                        SaveData(UserDAO.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME), systemDataRows[0]);
                     }
                 }
             }
@@ -296,6 +301,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                     parameter[MYWISHLISTLISTISDELETED_INDEX] = parameter0;
 
                     bool result = UserDAO.ExecuteSproc(SP_INSERT, parameter, UserDAO.UserConnectionString);
+                    if (!result)
+                    {
+                        saveFailed = true;
+                    }
                 }
             }
 
@@ -387,6 +396,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                         parameter[MYWISHLISTLISTNOTES_INDEX] = parameter0;
 
                         bool runSproc = UserDAO.ExecuteSproc(SP_UPDATE, parameter, UserDAO.UserConnectionString);
+                        if (!runSproc)
+                        {
+                            saveFailed = true;
+                        }
                     }
                 }
             }
@@ -407,16 +420,19 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             String currentChangeCodeText = Enum.GetName(typeof(easyQuiltPatternsSystemUserDAO_Handler.ChangeCode), easyQuiltPatternsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            int id = Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTLISTID].ToString());
+            int id = Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTLISTID, systemDataRow.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
 
-            // The flag is set before Create runs. An id that is not yet stored therefore reaches
-            // Create as deleted, and no insert takes place.
-            systemDataRow[FIELD_MYWISHLISTLISTISDELETED] = true;
-
-            bool exists = Exists(id);
-            if (!exists)
+            if (systemDataRow.RowState != DataRowState.Deleted)
             {
-                userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
+                // The flag is set before Create runs. An id that is not yet stored therefore reaches
+                // Create as deleted, and no insert takes place.
+                systemDataRow[FIELD_MYWISHLISTLISTISDELETED] = true;
+
+                bool exists = Exists(id);
+                if (!exists)
+                {
+                    userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
+                }
             }
 
             // The list row is removed only when removing its patterns reports success. If that
@@ -430,6 +446,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                 parameter[MYWISHLISTLISTID_INDEX] = parameter0;
 
                 bool result = UserDAO.ExecuteSproc(SP_DELETE, parameter, UserDAO.UserConnectionString);
+                if (!result)
+                {
+                    saveFailed = true;
+                }
             }
 
             UserDAO = null;
