@@ -830,6 +830,19 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                 // outcome is returned.
                 isSuccessful = systemUserDAO.ExecuteSproc(SP_DELETE, parameters, systemUserDAO.UserConnectionString);
             }
+            else
+            {
+                // A row in the Deleted state still exposes its original values, so its ID is read
+                // from that version and the delete procedure runs by ID.
+                easyQuiltPatternsSystemUserDAO_Handler systemUserDAO = new easyQuiltPatternsSystemUserDAO_Handler();
+                OleDbParameter[] parameters = new OleDbParameter[1];
+                OleDbParameter parameter = new OleDbParameter(QUILTPATTERNID_PARAMETERNAME
+                    , systemDataRow[FIELD_QUILTPATTERNID, DataRowVersion.Original]);
+                parameters[QUILTPATTERNID_INDEX] = parameter;
+
+                isSuccessful = systemUserDAO.ExecuteSproc(SP_DELETE, parameters, systemUserDAO.UserConnectionString);
+                systemUserDAO = null;
+            }
 
             return isSuccessful;
         }
@@ -922,6 +935,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                     userDataRow[FIELD_QUILTPATTERNURL].ToString() == systemDataRow[FIELD_QUILTPATTERNURL].ToString() &&
                     userDataRow[FIELD_QUILTPATTERNDESCRIPTION].ToString() == systemDataRow[FIELD_QUILTPATTERNDESCRIPTION].ToString() &&
                     userDataRow[FIELD_QUILTPATTERNMANUFACTURERID].ToString() == systemDataRow[FIELD_QUILTPATTERNMANUFACTURERID].ToString() &&
+                    userDataRow[FIELD_QUILTPATTERNRATINGID].ToString() == systemDataRow[FIELD_QUILTPATTERNRATINGID].ToString() &&
                     userDataRow[FIELD_QUILTPATTERNIMAGEFILENAME].ToString() == systemDataRow[FIELD_QUILTPATTERNIMAGEFILENAME].ToString() &&
                     userDataRow[FIELD_QUILTPATTERNEMBEDDEDIMAGE].ToString() == systemDataRow[FIELD_QUILTPATTERNEMBEDDEDIMAGE].ToString() &&
                     userDataRow[FIELD_QUILTPATTERNLASTUPDATED].ToString() == systemDataRow[FIELD_QUILTPATTERNLASTUPDATED].ToString() &&
