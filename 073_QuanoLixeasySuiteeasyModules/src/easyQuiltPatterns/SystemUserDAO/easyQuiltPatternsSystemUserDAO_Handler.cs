@@ -893,7 +893,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
             if (!string.IsNullOrEmpty(id))
                 filterScript = idFieldName + " = " + id;
             if (!string.IsNullOrEmpty(matchingid))
-                filterScript = filterScript + " AND " + matchingFieldName + " = " + matchingid;
+                filterScript = filterScript + (filterScript == "" ? "" : " AND ") + matchingFieldName + " = " + matchingid;
 
             DataRow[] matchingDataRows = systemDataTable.Select(filterScript);
 
@@ -1247,6 +1247,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
                     if (columnContents != "true" && columnContents != "false" && columnContents != "")
                     {
+                        columnContents = columnContents.Replace("&apos;", "'");
                         columnContents = columnContents.Replace("apos;", "'");
                         newDataRow[columnName] = columnContents;
                     }
@@ -1420,8 +1421,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
         }
 
         /// <summary>
-        /// Rows are read from the table of dataRows[0], and that table is the one returned after
-        /// being cleared and given extra columns, so the source table itself is changed.
+        /// Rows are read from the table of dataRows[0] and copied into a new table that takes that
+        /// table's name and the given columns, so the source table itself is not changed.
         /// </summary>
         public DataTable GetDataTableFromDataRows(DataRow[] dataRows, DataColumn[] columns, bool limitRows, int numberOfRows)
         {
@@ -1432,16 +1433,16 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                 if (dataRows.Length > 0)
                 {
                     DataRow[] dataRowsClone = new DataRow[dataRows.Length];
-                    // Copies the array of row references before the source table is cleared, so
-                    // the list of rows to copy stays fixed.
+                    // Copies the array of row references so the list of rows to copy stays
+                    // fixed.
                     dataRowsClone = (DataRow[])dataRows.Clone();
 
-                    newDataTable = dataRows[0].Table;
+                    newDataTable.TableName = dataRows[0].Table.TableName;
 
                     newDataTable.Rows.Clear();
                     newDataTable.AcceptChanges();
 
-                    // With columns null the cleared source table is returned empty.
+                    // With columns null the new table is returned empty.
                     if (columns != null)
                     {
                         // Create a new DataTable
