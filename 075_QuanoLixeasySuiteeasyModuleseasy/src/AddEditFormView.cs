@@ -1039,9 +1039,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 			if (addEditFormController.currentDataRow != null)
 			{
 			  SewingPatterns sewingPatterns = new SewingPatterns();
-			  // The stored ID is parsed from its string form, so a DBNull value (empty text) makes
-			  // Convert.ToInt32 throw.
-			  manufacturerID = Convert.ToInt32(addEditFormController.currentDataRow[sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID].ToString());
+			  // The stored ID is parsed from its string form; a DBNull value leaves the ID at 0.
+			  if (!addEditFormController.currentDataRow.IsNull(sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID))
+			    manufacturerID = Convert.ToInt32(addEditFormController.currentDataRow[sewingPatterns.FIELD_SEWINGPATTERNMANUFACTURERID].ToString());
 			sewingPatterns = null;
 			}
 		  }
