@@ -147,8 +147,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
         public ErrorLogger errorLogger = new ErrorLogger();
 
         /// <summary>
-        /// Zero means no item has been chosen yet. SaveCategoryItem passes this ID into
-        /// GetCategoryItemID as a category ID, and the link-saving methods use it as the item whose
+        /// Zero means no item has been chosen yet. The link-saving methods use it as the item whose
         /// links are written.
         /// </summary>
         public int currentID = 0;
@@ -459,6 +458,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
                 currentImageFileName = replacePathCharacters(dataView[i].Row[ratings.FIELD_RATINGIMAGEFILENAME].ToString());
                 if (embeddedImage != "")
                 {
+                    if (image != null)
+                    {
+                        image.Dispose();
+                    }
                     image = commonFormFunctions.GetDecodedImage(embeddedImage);
                 }
                 else if (currentImageFileName.Trim() != "")
@@ -483,6 +486,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
                     }
                     if (!string.IsNullOrEmpty(filepath))
                     {
+                        if (image != null)
+                        {
+                            image.Dispose();
+                        }
                         image = System.Drawing.Image.FromFile(filepath + currentImageFileName);
                     }
                 }
@@ -780,9 +787,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
 
             CategoryItems categoryItems = new CategoryItems();
             int parentid = 0;
-            // The parent is looked up by name with currentID as the category ID. If no parent
+            // The parent is looked up by name with categoryID as the category ID. If no parent
             // matches, parentid is 0.
-            parentid = GetCategoryItemID(currentID, parentName);
+            parentid = GetCategoryItemID(categoryID, parentName);
             if (categoryItemsDataTable == null)
             {
                 categoryItemsDataTable = categoryItems.Load();
@@ -911,11 +918,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
             CategoryItems categoryItems = new CategoryItems();
             System.Data.DataRow dataRow;
 
-            if (categoryItemsDataTable == null)
+            System.Data.DataTable searchDataTable = categoryItemsDataTable;
+            if (searchDataTable == null)
             {
-                categoryItemsDataTable = categoryItems.LoadByCategory(categoryID);
+                searchDataTable = categoryItems.LoadByCategory(categoryID);
             }
-            dataRow = categoryItems.Find(categoryItemsDataTable, categoryItemName);
+            dataRow = categoryItems.Find(searchDataTable, categoryItemName);
 
             if (dataRow != null)
             {
@@ -1005,7 +1013,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
                         }
                     }
                     //If the item is checked and it's not already there, add it.
-                    if (isChecked == true && found == false)
+                    if (isChecked == true && found == false && categoryItemID != 0)
                     {
                         moduleItemCategoryItems.Add(dataTable, categoryItemID, currentModuleID, currentID);
                     }
@@ -1142,7 +1150,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
                         }
                     }
                     //If the item is checked and it's not already there, add it.
-                    if (isChecked == true && found == false)
+                    if (isChecked == true && found == false && keywordID != 0)
                     {
                         moduleItemKeywords.Add(dataTable, keywordID, currentModuleID, currentID);
                     }
