@@ -351,8 +351,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
             /// get id and update this.currentID
             if (success == true )
             {
-                // The lookup uses the id held before saving; for a new entry that is still zero.
-                DataRow row = myWishListSewingPatterns.Find(this.currentID);
+                // A new entry is the last row added to the table; an existing one is found by id.
+                DataRow row = (this.currentID == 0)
+                    ? myWishListSewingPatterns.currentDataTable.Rows[myWishListSewingPatterns.currentDataTable.Rows.Count - 1]
+                    : myWishListSewingPatterns.Find(this.currentID);
                 if (row != null)
                 {
                     this.currentID = Convert.ToInt32 (row[myWishListSewingPatterns.FIELD_MYWISHLISTSEWINGPATTERNID].ToString());
