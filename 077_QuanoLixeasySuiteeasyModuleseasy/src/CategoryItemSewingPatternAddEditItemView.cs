@@ -306,17 +306,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 			buttonOK.Left = buttonCancel.Left - margin - buttonOK.Width;
 			buttonOK.Top = buttonCancel.Top;
 			// Set the rest of the fields
-			listBoxSewingPatterns.Left = labelRequiredText.Left + margin; 
-			listBoxSewingPatterns.Top = margin;
-			// Gives the list half of the width left over, and the picture box fills the rest to
-			// the right edge. For example, at width 406 with margin 8 and list left 16, the list
+			listBoxSewingPatterns.Left = labelSewingPattern.Left + margin; 
+			listBoxSewingPatterns.Top = labelSewingPattern.Top + labelSewingPattern.Height + margin;
+			// Below the label, gives the list half of the width left over, and the picture box fills the rest to
+			// the right edge, both above the buttons. For example, at width 406 with margin 8 and list left 16, the list
 			// is (406 - 16 - 16) / 2 = 187 wide.
 			listBoxSewingPatterns.Width = (ClientSize.Width - margin * 2 - listBoxSewingPatterns.Left) / 2;
 			listBoxSewingPatterns.Height = buttonOK.Top - margin - listBoxSewingPatterns.Top; 
 			pictureBox.Top = listBoxSewingPatterns.Top;
 			pictureBox.Left = listBoxSewingPatterns.Left + listBoxSewingPatterns.Width + margin;
 			pictureBox.Width = (ClientSize.Width - margin) - pictureBox.Left;
-			pictureBox.Height = (ClientSize.Height - margin) - pictureBox.Top;
+			pictureBox.Height = buttonOK.Top - margin - pictureBox.Top;
 		}
 		#endregion Methods - Events - AddEditItemView_Resize
 
@@ -333,7 +333,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 				{
 					CommonFormatFunctions commonFormatFunctions = new CommonFormatFunctions();
 					// Clear the picture box
+					Image previousImage = pictureBox.Image;
 					pictureBox.Image = null;
+					if (previousImage != null)
+					{
+						previousImage.Dispose();
+					}
 
 					// Get the SewingPattern and load the text boxes
 					SewingPatterns sewingPatterns = new SewingPatterns();
