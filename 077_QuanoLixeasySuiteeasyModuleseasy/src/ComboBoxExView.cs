@@ -75,6 +75,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 			ComboBoxExItemView cbexItem;
 			Size imageSize;
 			Rectangle bounds;
+			SolidBrush brush = new SolidBrush(ea.ForeColor);
 
 			// With no ImageList set, only the background and focus rectangle are drawn, so no
 			// entry text appears.
@@ -92,13 +93,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 					{
 						ea.Graphics.DrawImage(imageList.Images[cbexItem.ImageIndex], bounds.Left, bounds.Top);
 						ea.Graphics.DrawString(cbexItem.Text, ea.Font,
-						   new SolidBrush(ea.ForeColor),
+						   brush,
 						   bounds.Left + imageSize.Width, bounds.Top);
 					}
 					else
 					{
 						ea.Graphics.DrawString(cbexItem.Text, 
-						   ea.Font, new SolidBrush(ea.ForeColor), 
+						   ea.Font, brush, 
 						   bounds.Left, 
 						   bounds.Top);
 					}
@@ -110,16 +111,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 					// may not be an item to reference.
 					if (ea.Index != -1)
 					{
-						ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, new SolidBrush(ea.ForeColor),
+						ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, brush,
 						   bounds.Left, bounds.Top);
 					}
 					else
 					{
-						ea.Graphics.DrawString(Text, ea.Font, new SolidBrush(ea.ForeColor),
+						ea.Graphics.DrawString(Text, ea.Font, brush,
 						   bounds.Left, bounds.Top);
 					}
 				}
 			}
+			brush.Dispose();
 			// Lets any DrawItem handlers run after the default drawing.
 			base.OnDrawItem(ea);
 		}
