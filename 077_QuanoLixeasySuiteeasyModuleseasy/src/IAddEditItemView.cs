@@ -1056,9 +1056,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 			else
 			{
 				// The form is centred inside the parent's client area; for example, a parent
-				// 1000x800 and this form 336x605 give a location of (332, 97).
-				int tempX = (this.mdiParent.ClientSize.Width - this.ClientSize.Width) / 2;
-				int tempY = (this.mdiParent.ClientSize.Height - this.ClientSize.Height) / 2;
+				// 1000x800 and this form 336x605 give an offset of (332, 97) from the client area's
+				// top-left corner on screen.
+				Point tempOrigin = this.mdiParent.PointToScreen(Point.Empty);
+				int tempX = tempOrigin.X + (this.mdiParent.ClientSize.Width - this.ClientSize.Width) / 2;
+				int tempY = tempOrigin.Y + (this.mdiParent.ClientSize.Height - this.ClientSize.Height) / 2;
 
 				this.Location = new Point(tempX, tempY);
 			}
@@ -1333,6 +1335,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 					}
 				}
 
+                this.categoryItemAddEditItemView.Dispose();
                 // The reference is cleared so the next call opens a fresh dialog.
                 this.categoryItemAddEditItemView = null;
 			}
