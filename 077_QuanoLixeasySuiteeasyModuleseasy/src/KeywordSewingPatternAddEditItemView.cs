@@ -167,6 +167,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
             currentModule = currentmodule;
             addEditItemController = new KeywordSewingPatternAddEditItemController( mode, currentkeywordid,
                 parentid, name, mdiparent, currentModule );
+            parentID = parentid;
+            mdiParent = mdiparent;
+            currentMode = mode.ToLower() == "add" ? Mode.Add : Mode.Edit;
         }
 
         /// <summary>
@@ -184,6 +187,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
             currentModule = currentmodule;
             addEditItemController = new KeywordSewingPatternAddEditItemController( mode, 
                 currentkeywordid, parentid, name, description, mdiparent, currentModule );
+            parentID = parentid;
+            mdiParent = mdiparent;
+            currentMode = mode.ToLower() == "add" ? Mode.Add : Mode.Edit;
             // This view's InitializeComponent creates no name or description box, so these are
             // filled only if something else has created them.
             if( textBoxName != null )
@@ -337,7 +343,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
             this.buttonOK.Top = this.buttonCancel.Top;
 
             // The list
-            this.listBoxSewingPatterns.Left = this.labelRequiredText.Left + margin;
+            this.listBoxSewingPatterns.Left = this.labelSewingPatternRequired.Left + margin;
             this.listBoxSewingPatterns.Top = margin;
             // The list takes half the width left after its own left edge and two margins. Integer
             // division drops an odd pixel: with 2*margin + Left = 31, (406 - 31) / 2 = 187.
@@ -368,7 +374,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
                 {
                     // The old picture is cleared first, so a pattern with no image file shows a
                     // blank box instead of the previous pattern's picture.
+                    Image oldImage = pictureBox.Image;
                     pictureBox.Image = null;
+                    if( oldImage != null )
+                    {
+                        oldImage.Dispose();
+                    }
                     SewingPatterns sewingPatterns = new SewingPatterns();
                     string sewingPatternName = listBoxSewingPatterns.SelectedItem.ToString();
                     // The row is found by the displayed name in sewingPatternsDataTable, all the patterns
@@ -401,10 +412,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
                                 programDirectory = addEditItemController.GetProgramDirectory();
                             }
                         }
-                        // Image.FromFile throws if the file is missing or is not an image, and
-                        // nothing here catches it. GDI+ keeps the file open while the image is in
+                        // Image.FromFile throws if the file is missing or is not an image; that is
+                        // logged and no picture is shown. GDI+ keeps the file open while the image is in
                         // use.
-                        image = Image.FromFile( programDirectory + imageFileName );
+                        try
+                        {
+                            image = Image.FromFile( programDirectory + imageFileName );
+                        }
+                        catch( Exception ex )
+                        {
+                            errorLogger.LogError( MODULENAME, "listBox_SelectedIndexChanged()", ex.Message, ex.StackTrace, ex );
+                        }
                     }
                     if( image != null )
                     {
