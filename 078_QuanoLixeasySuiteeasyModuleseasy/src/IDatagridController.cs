@@ -1004,10 +1004,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
                     {
                         for (x = 0; x < dataTable.Columns.Count; x++)
                         {
-                            // The operator != compares the boxed column values by reference, not
-                            // by value. Two equal values held in separate boxes therefore count as
-                            // different.
-                            if (currentDataRow[x] != e.Row[x])
+                            // The column values are compared by value, so equal values held in
+                            // separate boxes count as the same.
+                            if (!object.Equals(currentDataRow[x], e.Row[x]))
                             {
                                 message = "This field cannot be edited.";
 
@@ -1042,7 +1041,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
                     {
                         for (x = 0; x < dataTable.Columns.Count; x++)
                         {
-                            if (currentDataRow[x] != e.Row[x])
+                            if (!object.Equals(currentDataRow[x], e.Row[x]))
                             {
                                 message = "This field cannot be edited.";
 
