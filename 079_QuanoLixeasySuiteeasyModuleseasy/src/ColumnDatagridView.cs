@@ -506,7 +506,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
                 }
             }
 
-            string message = "Are you sure you want to delete the " + theword + wordcolumn + "?";
+            string message = "Are you sure you want to delete" + theword + wordcolumn + "?";
 
             columns = null;
 
