@@ -285,10 +285,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 							}
 							else if (this.arrFirstRowOfPage != null) {
 								// A start page lower than the number of row pages indexes the
-								// array directly; the -1 below makes this read the entry at
-								// currentPage, e.g. page 2 reads arrFirstRowOfPage[2].
+								// array directly; the -1 below makes this read the entry before
+								// currentPage, e.g. page 2 reads arrFirstRowOfPage[1].
 								if (this.currentPage < this.arrFirstRowOfPage.Length) {
-									dividend = this.currentPage + 1;
+									dividend = Math.Max(this.currentPage, 1);
 								}
 								else {
 									if (this.currentPage != 0) {
@@ -331,6 +331,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 			// The header is drawn before the rows so that currentY has already moved past it when
 			// row printing starts.
 			this.printHeaderInfo(sender, e);
+			if (this.grayPen != null) { this.grayPen.Dispose(); }
+			if (this.blackPen != null) { this.blackPen.Dispose(); }
+			if (this.whitePen != null) { this.whitePen.Dispose(); }
 			this.grayPen = new Pen(this.colorGray);
 			this.blackPen = new Pen(this.colorBlack);
 			this.whitePen = new Pen(this.colorWhite);
@@ -395,6 +398,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 					if (this.datagridController.fontSize > 0) {
 						// The print font is rebuilt from the controller's font settings whenever a
 						// positive size is set, overriding the font obtained above.
+						if (this.printFont != null) { this.printFont.Dispose(); }
 						this.printFont = new Font(this.datagridController.fontName, (float)this.datagridController.fontSize);
 					}
 				}
@@ -412,8 +416,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 									printThisRow = true;
 								}
 								else {
-									// In Selection mode an unselected row is not drawn, but
-									// currentY still advances below, so it leaves a blank line.
+									// In Selection mode an unselected row is not drawn and
+									// does not advance currentY.
 									printThisRow = false;
 								}
 							}
@@ -425,7 +429,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 
 						this.PrintRow(dataRowView, lastColumnIndexOfPage, e);
 					}
-					if (this.datagridController != null) {
+					if (printThisRow && (this.datagridController != null)) {
 						this.IncrementCurrentY();
 						// A page ends one line height before the bottom position so that room is
 						// left for the footer.
@@ -549,6 +553,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 					}
 				}
 			}
+			brush.Dispose();
+			grayBrush.Dispose();
+			stringFormat.Dispose();
 		}
 
 		/// <summary>
@@ -635,6 +642,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 					}
 				}
 			}
+			brush.Dispose();
+			stringFormat.Dispose();
 			returnValue = true;
 			return returnValue;
 		}
@@ -878,8 +887,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 		/// </summary>
 		public void initializeFirstRowOfPages() {
 			int rowCount = 0;
-			// No more than 99 row pages can be recorded; slot 0 stays 0 so that page 1 begins at
-			// row 0.
+			// The array is sized to the row count once it is known; slot 0 stays 0 so that page 1
+			// begins at row 0.
 			int[] rowTotals = new int[100];
 			float pageHeightCounter = 0;
 			int pageNumberCounter = 1;
@@ -907,6 +916,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 			if (this.currentDatagridView != null) {
 				currentDataView = this.currentDatagridView.CurrentDataView;
 				if (currentDataView != null) {
+					rowTotals = new int[currentDataView.Count + 2];
 					for (rowCount = 0; rowCount < currentDataView.Count; rowCount++) {
 						if (this.printerSettings != null) {
 							if (this.printerSettings.PrintRange == PrintRange.Selection) {
