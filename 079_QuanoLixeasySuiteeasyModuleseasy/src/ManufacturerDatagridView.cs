@@ -348,9 +348,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 			if (showDeleted)
 			{
-				// Showing deleted rows clears the whole filter, so the ID-0 exclusion from
-				// GetRowFilter no longer applies.
+				// Showing deleted rows clears the deleted filter but keeps the ID-0 exclusion
+				// from GetRowFilter.
 				this.rowFilter	= "";
+				if (this.dataTable != null && this.dataTable.Columns.Contains(this.COLUMNNAME_ID))
+				{
+					this.rowFilter	= "Convert(" + this.COLUMNNAME_ID + ", 'System.Int32') <> 0";
+				}
 				if(this.datagridController!=null)
 				{
 					DataGridColumnStyle	columnStyle	= this.datagridController.getColumnStyle(this.COLUMNNAME_ISDELETED);
@@ -363,8 +367,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			}
 			else 
 			{
-				// Hiding deleted rows also replaces the filter and drops the ID-0 exclusion.
+				// Hiding deleted rows also replaces the filter and keeps the ID-0 exclusion.
 				this.rowFilter	= "Convert(" + this.COLUMNNAME_ISDELETED + ", 'System.Boolean') = false";
+				if (this.dataTable != null && this.dataTable.Columns.Contains(this.COLUMNNAME_ID))
+				{
+					this.rowFilter	= "Convert(" + this.COLUMNNAME_ID + ", 'System.Int32') <> 0 and " + this.rowFilter;
+				}
 				if(this.datagridController!=null)
 				{
 					DataGridColumnStyle	columnStyle	= this.datagridController.getColumnStyle(this.COLUMNNAME_ISDELETED);
