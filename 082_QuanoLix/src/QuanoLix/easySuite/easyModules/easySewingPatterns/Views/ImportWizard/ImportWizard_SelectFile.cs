@@ -426,7 +426,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImportWizard
                                         // set the back button
                                         if (buttonBack != null)
                                         {
-                                            buttonBack.Enabled = false;
+                                            buttonBack.Enabled = true;
                                         }
                                     }
                                 }
