@@ -657,7 +657,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView 
 
 			if (currentForm != null) {
 				// The status bar text has the form "<name> - <count> SewingPatterns".
-				statusText = categoryItemName + " - " + currentForm.Controls.Count + " SewingPatterns";
+				statusText = categoryItemName + " - " + (currentDatagridView != null && currentDatagridView.CurrentDataView != null ? currentDatagridView.CurrentDataView.Count : 0) + " SewingPatterns";
 				suiteStatusBar.UpdateCurrentParentPanel(statusText);
 			}
 		}
