@@ -385,8 +385,15 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
                         }
 
                         //loads image from existing filename
-                        Image img = Image.FromFile(programDirectory + this.imageFileName);
-                        pictureBoxDesignImage.Image = img;
+                        try
+                        {
+                            Image img = Image.FromFile(programDirectory + this.imageFileName);
+                            pictureBoxDesignImage.Image = img;
+                        }
+                        catch (Exception exc)
+                        {
+                            this.errorLogger.LogError(MODULENAME, "AddEditItemView_Load()", exc.Message, exc.StackTrace, exc);
+                        }
                         this.buttonAdd.Visible = false;
                         this.buttonPrevImage.Visible = false;
                         this.buttonNextImage.Visible = false;
@@ -514,6 +521,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
             {
                 string fileName = pictureFormController.GetFilePath();
                 this.Refresh();
+                if (fileName.Length == 0)
+                {
+                    return;
+                }
                 this.textBoxFileName.Text = fileName;
                 if (fileName.Length > 0)
                 {
@@ -568,7 +579,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
                         {
                             try
                             {
-                                pictureBoxDesignImage.Image = System.Drawing.Image.FromFile(fileName);
+                                this.ReplaceImage(System.Drawing.Image.FromFile(fileName));
                             }
                             catch (OutOfMemoryException outOfMemoryExc)
                             {
@@ -611,8 +622,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
             }
 
 
-            // This block runs even when the file dialog returned nothing, so the current row is
-            // still written with whatever file name is in the text box, possibly an empty one.
+            // The current row is written with the file name in the text box.
             if (this.moduleItemImagesDataTable != null)
             {
                 ModuleItemImages moduleItemImages = new ModuleItemImages();
@@ -650,9 +660,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
                 if (addModuleItemImagesDataRow == true)
                 {
                     moduleItemImagesDataTable.Rows.Add(moduleItemImagesDataRow);
-                    // After an append the index is moved forward by one; with 3 rows and an index
-                    // of 3, the new row sits at 3 and the index becomes 4.
-                    this.currentImageIndex++;
+                    // After an append the index points to the new row; with 3 rows and an index
+                    // of 3, the new row sits at 3 and the index stays 3.
+                    this.currentImageIndex = moduleItemImagesDataTable.Rows.Count - 1;
                 }
                 moduleItemImages = null;
             }
@@ -771,8 +781,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
             {
                 bool isReadyToClose = false;
                 bool isExistingFile = false;
-                // Web addresses are accepted without checking for a file; paths starting with
-                // "/images" are never marked ready here, so OK does nothing for them.
+                // Web addresses and paths starting with "/images" are accepted without checking
+                // for a file.
                 if (this.textBoxFileName.Text.StartsWith("http") == true)
                 {
                     isExistingFile = false;
@@ -782,6 +792,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
                     if (this.textBoxFileName.Text.StartsWith("/images") == true)
                     {
                         isExistingFile = false;
+                        isReadyToClose = true;
                     }
                     else
                     {
@@ -883,7 +894,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
             // This uses currentImageIndex, not index, because the deleted-row branch above may
             // have moved it.
             Image image = GetImage(currentImageIndex);
-            this.pictureBoxDesignImage.Image = image;
+            this.ReplaceImage(image);
 
             string fileName = GetImageFileName(currentImageIndex);
             this.textBoxFileName.Text = fileName;
@@ -972,7 +983,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
                                         programDirectory = this.pictureFormController.GetProgramDirectory();
                                     }
 
-                                    image = Image.FromFile(programDirectory + imageFileName);
+                                    try
+                                    {
+                                        image = Image.FromFile(programDirectory + imageFileName);
+                                    }
+                                    catch (Exception exc)
+                                    {
+                                        this.errorLogger.LogError(MODULENAME, "GetImage()", exc.Message, exc.StackTrace, exc);
+                                    }
                                 }
                             }
                         }
@@ -1096,6 +1114,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView
             string result = moduleItemImages.FIELD_MODULEITEMIMAGEISDELETED;
             moduleItemImages = null;
             return result;
+        }
+
+        private void ReplaceImage(Image image)
+        {
+            Image oldImage = this.pictureBoxDesignImage.Image;
+            this.pictureBoxDesignImage.Image = image;
+            if (oldImage != null && oldImage != image)
+            {
+                oldImage.Dispose();
+            }
         }
 
 
