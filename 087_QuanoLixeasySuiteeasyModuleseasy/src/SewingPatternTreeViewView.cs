@@ -294,7 +294,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView {
                 break;
 
               case "CATEGORYITEM":
-                categoryItems.Remove(dataTable, Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()));
+                categoryItems.Remove(parentDataTable, Convert.ToInt32(dataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()));
 
                 break;
             }
@@ -410,6 +410,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView {
         if (Nodes.Count == 0) {
           menuItem_ToolsAdd_Category_Enabled_value = false;
           menuItem_ToolsAdd_SewingPattern_Enabled_value = false;
+          menuItem_ToolsDelete_Enabled_value = false;
           menuItem_ToolsGoToURL_Enabled_value = false;
           toolStripButton_ToolDelete_Enabled_value = false;
           toolStripButton_ToolGoToURL_Enabled_value = false;
@@ -498,12 +499,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView {
               if (in_what_path_do_you_want_to_save_added_sewing_pattern_text.ToLower().IndexOf(
                 tableName.Substring(0, tableName.Length - 1).ToLower()) == -1) {
                 switch (tableName.ToLower()) {
-                  case "category":
+                  case "categoryitem":
                     foundHasChildCategory = true;
 
                     break;
 
-                  case "sewingPattern":
+                  case "sewingpattern":
                     foundHasChildSewingPattern = true;
 
                     break;
@@ -544,7 +545,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView {
 
                     break;
 
-                  case "sewingPattern":
+                  case "sewingpattern":
                     foundHasChildSewingPattern = true;
 
                     break;
@@ -585,12 +586,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView {
               }
             }
 
-            THE += " the " + CurrentSelectedTreeNodes[i].Text.Trim();
+            THE += AND + CurrentSelectedTreeNodes[i].Text.Trim();
           }
 
           if (THE != "") {
             if (THE.StartsWith(AND + "")) {
-              THE = THE.Substring((AND.Length - 1));
+              THE = THE.Substring((AND.Length - " the ".Length));
             }
           }
         }
