@@ -508,6 +508,10 @@ namespace
                         easySewingPatternsSystemUserDAO_Handler.ChangeCode),
                     easySewingPatternsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
+            // The row arrives in Deleted state; restoring its original values makes its fields
+            // readable and writable again for the steps below.
+            systemDataRow.RejectChanges ();
+
             var id = Convert.ToInt32 (systemDataRow[FIELD_MODULEITEMIMAGEID].ToString());
 
             systemDataRow[FIELD_MODULEITEMIMAGEISDELETED] = true;
