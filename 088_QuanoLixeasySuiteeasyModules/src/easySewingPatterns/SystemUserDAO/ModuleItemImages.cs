@@ -302,7 +302,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
 		    if((currentDataTable == null) || ((currentDataTable.Columns.Count==0) && (currentDataTable.Rows.Count==0)))
 		    {
-			    currentDataTable = this.Load(moduleitemid);
+			    currentDataTable = this.LoadByModuleItem(moduleid, moduleitemid);
 		    }
 		    
 		    if((currentDataTable.Columns.Contains(this.FIELD_MODULEITEMIMAGEMODULEID) == true) && (currentDataTable.Columns.Contains(this.FIELD_MODULEITEMIMAGEMODULEITEMID) == true))
