@@ -751,9 +751,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
                         break;
                     // In this case, the row will be modified.
                     case ChangeCode.CHANGE:
-                        // Both keys go through Convert.ToInt32, so an empty matching value throws
-                        // here even though exists() allowed it.
-                        DataRow systemDataRow1 = getDataRow(systemDataTable, idFieldName, Convert.ToInt32(userDataRow[idFieldName].ToString()),
+                        // An empty matching value leaves the lookup to the id alone, as in
+                        // exists(). Otherwise both keys go through Convert.ToInt32.
+                        DataRow systemDataRow1 = string.IsNullOrEmpty(userDataRow[matchingFieldName].ToString()) ?
+                                                 getDataRow(systemDataTable, idFieldName, Convert.ToInt32(userDataRow[idFieldName].ToString())) :
+                                                 getDataRow(systemDataTable, idFieldName, Convert.ToInt32(userDataRow[idFieldName].ToString()),
                                                                              matchingFieldName, Convert.ToInt32(userDataRow[matchingFieldName].ToString()));
 
                         if (systemDataRow1 != null)
@@ -858,9 +860,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
                         break;
                     // In this case, the row will be modified.
                     case ChangeCode.CHANGE:
-                        // All three keys must parse as integers. The three-key exists() also
-                        // accepts empty keys, but this lookup would throw on them.
-                        DataRow systemDataRow1 = getDataRow(systemDataTable, idFieldName, Convert.ToInt32(userDataRow[idFieldName].ToString()),
+                        // When the second key is empty only the id and first key are used, as in
+                        // exists(). Other empty keys still make this lookup throw.
+                        DataRow systemDataRow1 = string.IsNullOrEmpty(userDataRow[secondmatchingFieldName].ToString()) ?
+                                                 getDataRow(systemDataTable, idFieldName, Convert.ToInt32(userDataRow[idFieldName].ToString()),
+                                                                             matchingFieldName, Convert.ToInt32(userDataRow[matchingFieldName].ToString())) :
+                                                 getDataRow(systemDataTable, idFieldName, Convert.ToInt32(userDataRow[idFieldName].ToString()),
                                                                              matchingFieldName, Convert.ToInt32(userDataRow[matchingFieldName].ToString()),
                                                                              secondmatchingFieldName, Convert.ToInt32(userDataRow[secondmatchingFieldName].ToString()));
 
@@ -1534,11 +1539,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
                     string stringTextToConvert = editedDataRow[columnName].ToString();
 
                     // Empty values and the exact lower-case strings "true" and "false" are
-                    // skipped, so they keep their original type. The match is "apos;" without the
-                    // ampersand, so a stored "&apos;" comes back as "&'".
+                    // skipped, so they keep their original type. Both "&apos;" and a bare "apos;"
+                    // are turned back into a quote.
                     if (stringTextToConvert != "true" && stringTextToConvert != "false" && stringTextToConvert != "")
                     {
-                        stringTextToConvert = stringTextToConvert.Replace("apos;", "'");
+                        stringTextToConvert = stringTextToConvert.Replace("&apos;", "'").Replace("apos;", "'");
                         editedDataRow[columnName] = stringTextToConvert;
                     }
                 }
@@ -1765,13 +1770,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
                 if (dataRows.Length > 0)
                 {
                     DataRow[] newDataRows = new DataRow[dataRows.Length];
-                    // The array is cloned, but the rows are not. Copying values from them after
-                    // the table is cleared depends on the rows keeping their data.
+                    // The array is cloned, but the rows are not. Values are copied from the
+                    // original rows, which stay in their own table.
                     newDataRows = (DataRow[])dataRows.Clone();
 
-                    // The source rows' own table is reused and cleared, so the caller's table is
-                    // emptied and dataRows then point at detached rows.
-                    newDataTable = dataRows[0].Table;
+                    // A new, empty table with the source table's name is filled, so the caller's
+                    // table and rows are left as they are.
+                    newDataTable = new DataTable(dataRows[0].Table.TableName);
                     newDataTable.Rows.Clear();
                     newDataTable.AcceptChanges();
 
