@@ -769,7 +769,7 @@ namespace QuanoLix.easySuite.Views.AboutView
                 labelProductName.Left = panelLeftSide.Left + panelLeftSide.Width + widthMargin;
                 labelProductName.Top = heightMargin;
 
-                labelBuild.Left = this.ClientSize.Width - widthMargin - labelVersion.Width;
+                labelBuild.Left = this.ClientSize.Width - widthMargin - labelBuild.Width;
                 labelBuild.Top = heightMargin;
 
                 labelVersion.Left = labelBuild.Left - widthMargin - labelVersion.Width;
