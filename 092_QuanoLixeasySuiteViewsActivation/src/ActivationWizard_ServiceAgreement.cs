@@ -120,7 +120,7 @@ namespace QuanoLix.easySuite.Views.ActivationWizard
             textBoxActivationKey.Visible = false;
             panelLine3.Visible = false;
             radioButtonPurchase.Visible = false;
-            panelLine4.Visible = false;
+            panelLine2.Visible = false;
             radioButtonNoThanks.Visible = false;
 
             Refresh();
