@@ -347,10 +347,10 @@ namespace QuanoLix.easySuite.Views.AddEditItemView
                 addEditItemController.LoadCheckedListBox(checkedListBoxChildModuleItem, childModuleID);
                 addEditItemController.LoadTreeView(treeViewChildModuleItem, childModuleID);
                 
+                currentChildModuleID = childModuleID;
+
                 // Walks the nodes LoadTreeView just built, so it must come after it.
                 this.SetCheckedItems();
-              
-                currentChildModuleID = childModuleID;
             }
         }
 
@@ -660,7 +660,12 @@ namespace QuanoLix.easySuite.Views.AddEditItemView
                 }
             }
             // A null image clears the picture box.
+            Image previousImage = this.pictureBoxChildModuleItem.Image;
             this.pictureBoxChildModuleItem.Image = myImage;
+            if (previousImage != null && previousImage != myImage)
+            {
+                previousImage.Dispose();
+            }
             this.pictureBoxChildModuleItem.Refresh();
         }
 
