@@ -104,7 +104,10 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
                 if (buttonNext != null)
                 {
                     if (buttonNext.Text == buttonText_Finish)
+                    {
                         Close();
+                        return;
+                    }
                     else
                     {
                         String downloadUpdateWebsitePage = GetWebsite_Update();
