@@ -134,7 +134,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
                     {
                         result = ValidateFileExistence(fileName);
                         if (result)
-                            result = ValidateFileExistence(fileName.Replace(fileType, "exe"));
+                            result = ValidateFileExistence(fileName.Substring(0, fileName.Length - fileType.Length) + "exe");
                         if (result)
                         {
                             //-- Reset the Auto Check Date
@@ -142,7 +142,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
 
                             //-- Open the unzipped file
                             String programName = GetFileName(updateType);
-                            System.Diagnostics.Process.Start(defaultDownloadFolderName + programName);
+                            using (System.Diagnostics.Process.Start(defaultDownloadFolderName + programName)) { }
                             Close();
                             CloseOwner();
                         }
@@ -219,6 +219,8 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
             process.Start();
 
             process.WaitForExit();
+            Boolean exitedCleanly = process.ExitCode == 0;
+            process.Dispose();
 
             //-- Perform the loop to set the progress bar
             int seconds = 60;
@@ -248,7 +250,7 @@ namespace QuanoLix.easySuite.Views.CheckForUpdatesWizard
 
             //-- Terminate the progress bar
             this.TerminateProgressBar();
-            result = true;
+            result = exitedCleanly;
 
             return result;
         }
