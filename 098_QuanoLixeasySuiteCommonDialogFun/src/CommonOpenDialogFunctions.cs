@@ -96,7 +96,8 @@ namespace QuanoLix.easySuite.CommonDialogFunctions
                 // so the result depends on this order. For example "C:/Data" becomes "C:\\Data",
                 // which is then checked with IsExistingDirectory and used only if that check
                 // passes.
-                initialDirectory = initialDirectory.Replace("\\\\", "\\").Replace("\\\\", "\\").Replace("/", "\\\\").Replace("/\\", "\\\\");
+                bool isSharePath = initialDirectory.StartsWith("\\\\", StringComparison.Ordinal);
+                initialDirectory = (isSharePath ? "\\" : "") + initialDirectory.Replace("\\\\", "\\").Replace("\\\\", "\\").Replace("/", "\\\\").Replace("/\\", "\\\\");
                 // A start folder that fails the existence check is not set, so the dialog opens
                 // where the system chooses after Reset.
                 if (folderFunctions.IsExistingDirectory(initialDirectory))
@@ -194,7 +195,8 @@ namespace QuanoLix.easySuite.CommonDialogFunctions
 
                 // Applies the same separator clean-up as the file dialog. Any folder that fails
                 // the existence check becomes "", so GetFolder gets no starting folder.
-                defaultDir = defaultDir.Replace("\\\\", "\\").Replace("\\\\", "\\").Replace("/", "\\\\").Replace("/\\", "\\\\");
+                bool isSharePath = defaultDir.StartsWith("\\\\", StringComparison.Ordinal);
+                defaultDir = (isSharePath ? "\\" : "") + defaultDir.Replace("\\\\", "\\").Replace("\\\\", "\\").Replace("/", "\\\\").Replace("/\\", "\\\\");
                 if (!folderFunctions.IsExistingDirectory(defaultDir))
                 {
                     defaultDir = "";
