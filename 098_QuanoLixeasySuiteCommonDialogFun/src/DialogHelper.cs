@@ -18,13 +18,13 @@ namespace QuanoLix.easySuite.CommonDialogFunctions
         {
             string defaultDir = "";
 
-            // Returns "" when there is no module or no module preferences. The value is read from
-            // the module preferences, not from systemPreference, which SetDefaultDirectory writes.
+            // Returns "" when there is no module or no system preferences. The value is read from
+            // systemPreference, which SetDefaultDirectory writes.
             if (currentModule != null)
             {
-                if (currentModule.modulePreference != null)
+                if (currentModule.systemPreference != null)
                 {
-                    defaultDir = currentModule.modulePreference.DefaultThreadChartsDirectory;
+                    defaultDir = currentModule.systemPreference.DefaultDirectory;
                 }
             }
             return defaultDir;
