@@ -322,11 +322,10 @@ namespace QuanoLix.easySuite.Controllers.CommonFunctions
             {
                 returnFontStyle = FontStyle.Italic;
             }
-            // "Bold, Italic" is the flags-enum text for both styles, but it maps to Italic alone,
-            // so the bold flag is lost.
+            // "Bold, Italic" is the flags-enum text for both styles, and it maps to both flags.
             if (fontStyle == Convert.ToString(FontStyle.Bold) + ", " + Convert.ToString(FontStyle.Italic))
             {
-                returnFontStyle = FontStyle.Italic;
+                returnFontStyle = FontStyle.Bold | FontStyle.Italic;
             }
             if (fontStyle == Convert.ToString(FontStyle.Regular))
             {
