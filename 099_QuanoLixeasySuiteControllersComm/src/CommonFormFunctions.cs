@@ -190,7 +190,15 @@ namespace QuanoLix.easySuite.Controllers.CommonFunctions
                 {
                     // Timeout is in milliseconds, so a request waits at most 10 seconds; any
                     // failure gives null.
-                    WebRequest webRequest = WebRequest.Create(resource);
+                    WebRequest webRequest;
+                    try
+                    {
+                        webRequest = WebRequest.Create(resource);
+                    }
+                    catch (UriFormatException )
+                    {
+                        return null;
+                    }
                     //set timeout for the request..if url is invalid, ignore it
 
                     webRequest.Timeout = 10000;
@@ -246,7 +254,7 @@ namespace QuanoLix.easySuite.Controllers.CommonFunctions
                     }
                     catch (Exception )
                     {
-                        return buffer;
+                        return null;
                     }
                 }
             }
