@@ -198,6 +198,7 @@ namespace QuanoLix.easySuite.DALController
 					{
 						string msg = invalidOperationException.Message;
 						displayAccessError(msg);
+						errorLogger.LogError(MODULENAME, "GetDataTable(string sqlScript, string tableName, string connectionString)", msg + Environment.NewLine + "SQL Script: " + sqlScript, invalidOperationException.StackTrace, invalidOperationException);
 					}
 					catch (Exception ex)
 					{
@@ -225,6 +226,7 @@ namespace QuanoLix.easySuite.DALController
 					connection.Close();
 				}
 			}
+			returnDataTable.TableName = tableName;
 			return returnDataTable;
 		}
 
@@ -263,6 +265,7 @@ namespace QuanoLix.easySuite.DALController
 					{
 						string msg = ex.Message;
 						string stackTrace = ex.StackTrace;
+						errorLogger.LogError(MODULENAME, "GetDataTable(string sprocName, OleDbParameter[] parameters, string connectionString)", msg + Environment.NewLine + "Sproc Name: " + sprocName, stackTrace, ex);
 					}
 
 					// A procedure that returns no rowset leaves the data set empty.
@@ -447,7 +450,7 @@ namespace QuanoLix.easySuite.DALController
 
 		/// <summary>
 		/// All three commands must be non-null because each one is given the connection. An error
-		/// during Update is not reported, and rows not yet written keep their pending row state in
+		/// during Update is logged but not thrown, and rows not yet written keep their pending row state in
 		/// the returned table.
 		/// </summary>
 		public System.Data.DataTable SaveTable(System.Data.DataTable dataTable, string connectionString, OleDbCommand insertCommand, OleDbCommand updateCommand,
@@ -476,6 +479,7 @@ namespace QuanoLix.easySuite.DALController
 					{
 						string msg = ex.Message;
 						string stackTrace = ex.StackTrace;
+						errorLogger.LogError(MODULENAME, "SaveTable(DataTable dataTable, string connectionString, OleDbCommand insertCommand, OleDbCommand updateCommand, OleDbCommand deleteCommand)", msg, stackTrace, ex);
 					}
 					adapter = null;
 
@@ -603,6 +607,7 @@ namespace QuanoLix.easySuite.DALController
 			catch (Exception ex)
 			{
 				errorLogger.LogError(MODULENAME, "CompactDatabase()", ex.Message, ex.StackTrace, ex);
+				return;
 			}
 
 			String backupDestination = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\/My Easy Organizer Suite Backups\\";
