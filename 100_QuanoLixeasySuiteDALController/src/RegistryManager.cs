@@ -95,21 +95,21 @@ namespace QuanoLix.easySuite.DALController
 				RegistrySecurity sec = new RegistrySecurity();
 				sec.AddAccessRule(rule);
 				subKey = Registry.LocalMachine.OpenSubKey(SUBKEY_QUANOLIXSUITE, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.FullControl);
-				if (subKey != null) subKey.SetAccessControl(sec);
+				if (subKey != null) { sec = subKey.GetAccessControl(); sec.AddAccessRule(rule); subKey.SetAccessControl(sec); }
 				if (subKey == null)
 				{
 					subKey = Registry.CurrentUser.OpenSubKey(SUBKEY_QUANOLIXSUITE, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.FullControl);
-					if (subKey != null) subKey.SetAccessControl(sec);
+					if (subKey != null) { sec = subKey.GetAccessControl(); sec.AddAccessRule(rule); subKey.SetAccessControl(sec); }
 				}
 				if (subKey == null)
 				{
 					subKey = Registry.LocalMachine.OpenSubKey(SUBKEY_QUANOLIX, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.FullControl);
-					if (subKey != null) subKey.SetAccessControl(sec);
+					if (subKey != null) { sec = subKey.GetAccessControl(); sec.AddAccessRule(rule); subKey.SetAccessControl(sec); }
 				}
 				if (subKey == null)
 				{
 					subKey = Registry.CurrentUser.OpenSubKey(SUBKEY_QUANOLIX, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.FullControl);
-					if (subKey != null) subKey.SetAccessControl(sec);
+					if (subKey != null) { sec = subKey.GetAccessControl(); sec.AddAccessRule(rule); subKey.SetAccessControl(sec); }
 				}
 				return subKey;
 			}
@@ -136,6 +136,7 @@ namespace QuanoLix.easySuite.DALController
 					{
 						returnValue = key.GetValue(valuename).ToString();
 					}
+					key.Close();
 				}
 				key = null;
 				return returnValue;
@@ -161,6 +162,7 @@ namespace QuanoLix.easySuite.DALController
 				{
 					key.SetValue(valuename, text);
 					textSaved = true;
+					key.Close();
 				}
 				key = null;
 				return textSaved;
