@@ -340,7 +340,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 			embroideryextensions
 				+= ";*.hus;*.vip;*.art" ;
 
-			if ( embroideryextensions.Contains( ( "*." + extension.ToLower() ) ) ) {
+			if ( ( ";" + embroideryextensions + ";" ).Contains( ( ";*." + extension.ToLower() + ";" ) ) ) {
 				isembroiderydesign = true;
 			}
 
@@ -534,7 +534,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 				= new System.Diagnostics.Process();
 
 			p.StartInfo.FileName = winDir;
-			p.StartInfo.Arguments = ( "/s " + AppDomain.CurrentDomain.BaseDirectory + fileName );
+			p.StartInfo.Arguments = ( "/s \"" + AppDomain.CurrentDomain.BaseDirectory + fileName + "\"" );
 			p.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
 			p.StartInfo.Verb = "runas";
 
@@ -878,7 +878,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 
 							this.attemptRegisterOCX = true;
 
-							newFilePath = this.ConvertFile( filePath );
+							newFilePath = this.ConvertFile( filePath, extension, newFilePath );
 						}
 
 						this.errorLogger.LogError(
@@ -917,6 +917,9 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 				finally {
 
 				}
+			}
+			else {
+				newFilePath = "";
 			}
 
 			return newFilePath;
