@@ -144,9 +144,9 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
                     allocated_stitches = BLOCK_ALLOCATE_SIZE;
                     _filename = filename;
 
-                    // With ASCII encoding each ReadChar consumes exactly one byte, so buffer[i]
-                    // lines up with byte i of the file.
-                    using (fileIn = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read), System.Text.Encoding.ASCII))
+                    // With Latin-1 encoding each ReadChar consumes exactly one byte and keeps its
+                    // value, so buffer[i] lines up with byte i of the file.
+                    using (fileIn = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read), System.Text.Encoding.GetEncoding(28591)))
                     {
                         char[] buffer = new char[65];
                         for (int i = 0; i < 42; i++)
@@ -155,7 +155,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
                             buffer[i] = val;
                         }
 
-                        if (buffer[0] != '[' && buffer[1] != 0xaf && buffer[2] != 0xc8 && buffer[3] != 0x00)
+                        if (buffer[0] != '[' || buffer[1] != 0xaf || buffer[2] != 0xc8 || buffer[3] != 0x00)
                         {
                             // Returning here leaves stitchlist and colorlist null.
                             readyStatus = statusEnum.ParseError;
@@ -356,7 +356,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
                         done = true;
                         break;
                     }
-                    yy = fileIn.ReadInt16();
+                    yy = file.ReadInt16();
                     if (yy == 16716 || yy == 8224) //0x2020
                     {
                         done = true;
@@ -443,6 +443,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
                     output.Add(s);
                     localStitch = new List<Point>();
                 }
+                localStitch = new List<Point>();
             }
             return output;
         }
@@ -758,6 +759,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
                         blockPen.LineJoin = LineJoin.Round;
                         criticalGraphics.SmoothingMode = SmoothingMode.HighQuality;
                         criticalGraphics.DrawLines(blockPen, localBlocks[i].stitches);
+                        blockPen.Dispose();
                     }
                 }
                 criticalGraphics.Dispose();
@@ -783,7 +785,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
         private stitch[] reallocateStitchlist(stitch[] oldstitchlist, int allocatedBlockSize)
         {
             // Entries keep their indices, so stitchIndex stays valid in the new array.
-            stitch[] newstitchlist = new stitch[oldstitchlist.Length * allocatedBlockSize];
+            stitch[] newstitchlist = new stitch[Math.Max(oldstitchlist.Length, allocatedBlockSize)];
             int i = 0;
             foreach (stitch s in oldstitchlist)
             {
@@ -794,7 +796,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
         }
         private color[] reallocateColorlist(color[] oldcolorlist, int allocatedBlockSize)
         {
-            color[] newcolorlist = new color[oldcolorlist.Length * allocatedBlockSize];
+            color[] newcolorlist = new color[Math.Max(oldcolorlist.Length, allocatedBlockSize)];
             int i = 0;
             foreach (color c in oldcolorlist)
             {
@@ -818,8 +820,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
                 colorlist = reallocateColorlist(colorlist, allocated_colors);
             }
 
-            // The grown array's length is a multiple of the old one, so an empty list stays empty
-            // and lands here.
+            // An empty list here means the array could not be grown.
             if (colorlist.Length == 0)
             {
                 readyStatus = statusEnum.ParseError;
