@@ -46,6 +46,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
     {
         private double startX_;
         private double startY_;
+        private double control1X_;
         private double control1Y_;
         private double control2X_;
         private double control2Y_;
@@ -62,6 +63,12 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
         {
             get { return this.startY_; }
             set { this.startY_ = value; }
+        }
+
+        public double control1X
+        {
+            get { return this.control1X_; }
+            set { this.control1X_ = value; }
         }
 
         public double control1Y
