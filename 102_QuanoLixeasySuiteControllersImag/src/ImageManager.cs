@@ -187,6 +187,7 @@ namespace QuanoLix.easySuite.Controllers.ImageController
         /// </summary>
         public Image ChangeColor(Image image, int oldRed, int oldGreen, int oldBlue, int newRed, int newGreen, int newBlue)
         {
+            currentImage = image;
             bitmappedImage = getBitmap(image);
             if (bitmappedImage != null)
             {
@@ -311,7 +312,7 @@ namespace QuanoLix.easySuite.Controllers.ImageController
                     if (currentUPC != 0)
                     {
                         int[] rgbValues = getThreadRGBValues(currentUPC);
-                        if (rgbValues == noColor)
+                        if (rgbValues.SequenceEqual(noColor))
                         {
 
                             rgbValues = blackColor;
@@ -430,7 +431,7 @@ namespace QuanoLix.easySuite.Controllers.ImageController
             int rowcount = 0;
             foreach (string row in rgbValues)
             {
-                string[] rgb = row.Split(delimiters);
+                string[] rgb = row != null ? row.Split(delimiters) : new string[0];
                 if (matchingRGBValues.Length > rowcount)
                 {
                     if (matchingRGBValues[rowcount] != null)
@@ -527,7 +528,7 @@ namespace QuanoLix.easySuite.Controllers.ImageController
                     foreach (string rgbEntry in rgbvalues)
                     {
                         bool isDuplicate = false;
-                        string[] rgb = rgbEntry.Split(delimiters);
+                        string[] rgb = rgbEntry != null ? rgbEntry.Split(delimiters) : new string[0];
                         if (rgb.Length > blueIndex)
                         {
                             Color entryColor = Color.FromArgb(Convert.ToInt32(rgb[redIndex]), Convert.ToInt32(rgb[greenIndex]), Convert.ToInt32(rgb[blueIndex]));
@@ -578,7 +579,7 @@ namespace QuanoLix.easySuite.Controllers.ImageController
 
             foreach (string rgbEntry in rgbvalues)
             {
-                isDuplicate = false;
+                isDuplicate = rgbEntry == null;
                 foreach (string color in distinctEntries)
                 {
                     if (color != string.Empty)
@@ -955,6 +956,10 @@ namespace QuanoLix.easySuite.Controllers.ImageController
                     // The arguments are passed as they stand to the design renderer.
                     img = pesFile.designToBitmap(5.0f, true, 75);
                     pesFile = null;
+                    if (needToDelete)
+                    {
+                        File.Delete(newFilePath);
+                    }
 
                 }
             }//end if
