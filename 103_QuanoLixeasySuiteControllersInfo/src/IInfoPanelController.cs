@@ -298,8 +298,8 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 		}
 
 		/// <summary>
-		/// Always returns false whatever the dialog outcome, so callers cannot use the result to
-		/// tell whether links were saved.
+		/// Returns true only when the dialog is confirmed and the links are saved, so callers can use
+		/// the result to tell whether links were saved.
 		/// </summary>
 		public bool OpenAssociatesAddEditItemForm(Form mdiParent, int parentModuleID, int parentModuleItemID)
 		{
@@ -311,7 +311,7 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 			this.associationsDataTable = associations.LoadByModuleAndModuleItem(parentModuleID, parentModuleItemID);
 			associations = null;
 
-			this.addEditItem = new AssociationAddEditItemView(this.mdiParent, parentModuleID, parentModuleItemID, currentModule, associationsDataTable);
+			this.addEditItem = new AssociationAddEditItemView(mdiParent, parentModuleID, parentModuleItemID, currentModule, associationsDataTable);
 
 			// Disposes the dialog on leaving; SaveAssociations reads addEditItem inside this
 			// block, while the dialog has not yet been disposed.
@@ -325,7 +325,7 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 					}
 
 					// Saving runs before Reload so the reloaded links show the new rows.
-					this.SaveAssociations(parentModuleID, parentModuleItemID);
+					returnValue = this.SaveAssociations(parentModuleID, parentModuleItemID);
 
 					if (this.currentLinkView != null)
 					{
@@ -346,8 +346,8 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 
 		/// <summary>
 		/// Clears every link for the parent and then re-adds the dialog's picks, so a pick missing
-		/// from the list is deleted; the result reflects only the last add, or the clear when
-		/// nothing is added.
+		/// from the list is deleted; the result is false when the save fails and otherwise reflects
+		/// the last add, or the clear when nothing is added.
 		/// </summary>
 		public bool SaveAssociations(int parentModuleID, int parentModuleItemID)
 		{
@@ -391,7 +391,7 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 				}
 			}
 
-			SaveAssociations();
+			returnValue = SaveAssociations() && returnValue;
 			return returnValue;
 		}
 
@@ -433,15 +433,18 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 			// Int32.
 			DataRow[] associationRows = this.associationsDataTable.Select("(Convert(" + associations.FIELD_ASSOCIATIONPARENTMODULEID + ", 'System.Int32') = " + parentModuleID + "And Convert(" + associations.FIELD_ASSOCIATIONPARENTMODULEITEMID + ", 'System.Int32') = " + parentModuleItemID + ") Or (Convert(" + associations.FIELD_ASSOCIATIONCHILDMODULEID + ", 'System.Int32') = " + parentModuleID + "And Convert(" + associations.FIELD_ASSOCIATIONCHILDMODULEITEMID + ", 'System.Int32') = " + parentModuleItemID + ") ");
 
+			returnValue = true;
 			foreach (DataRow row in associationRows)
 			{
 				int associationIDToRemove = Convert.ToInt32(row[associations.FIELD_ASSOCIATIONID].ToString());
-				returnValue = associations.Remove(this.associationsDataTable, associationIDToRemove);
+				if (!associations.Remove(this.associationsDataTable, associationIDToRemove))
+				{
+					returnValue = false;
+				}
 			}
 
 			// remove the association between the module panel and any item in the associated panel
 			//     don't actually save the data until we're completely done
-			returnValue = true;
 
 			associations = null;
 
@@ -463,7 +466,6 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 			returnValue = associations.Add(this.associationsDataTable, parentModuleID, parentModuleItemID, childModuleID, childModuleItemID);
 			
 			//     don't actually save the data until we're completely done
-			returnValue = true;
 
 			associations = null;
 
@@ -471,7 +473,7 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 		}
 
 		/// <summary>
-		/// Removes from a separate table loaded for this id and never saves it, so the held
+		/// Removes from a separate table loaded for this id and saves that table, so the held
 		/// associationsDataTable is not changed here.
 		/// </summary>
 		public bool DeleteAssociation(int associationID)
@@ -482,12 +484,14 @@ namespace QuanoLix.easySuite.Controllers.InfoPanelController
 			DataTable associationsTable = associations.Load(associationID);
 
 			returnValue = associations.Remove(associationsTable, associationID);
+			if (returnValue)
+			{
+				returnValue = associations.Save(associationsTable);
+			}
 
 			// remove the association between the module panel and any item in the associated panel
-			//     don't actually save the data until we're completely done
+			//     the separate table is saved straight away
 			associations = null;
-
-			returnValue = true;
 
 			return returnValue;
 		}
