@@ -109,14 +109,18 @@ namespace QuanoLix.easySuite.Controllers.InternetController
                 os.Write(bytes, 0, bytes.Length);
                 os.Close();
 
-                System.Net.WebResponse resp = req.GetResponse();
-                if (resp == null)
-                    return null;
+                using (System.Net.WebResponse resp = req.GetResponse())
+                {
+                    if (resp == null)
+                        return null;
 
-                System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream());
-                // Trimming keeps a response made only of whitespace equal to "", which callers
-                // treat as not found.
-                return sr.ReadToEnd().Trim();
+                    using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
+                    {
+                        // Trimming keeps a response made only of whitespace equal to "", which callers
+                        // treat as not found.
+                        return sr.ReadToEnd().Trim();
+                    }
+                }
             }
             catch (System.Net.WebException ex)
             {
@@ -365,7 +369,7 @@ namespace QuanoLix.easySuite.Controllers.InternetController
                 // once.
                 for (int i = 0; i < systemVersion.Length; i++)
                 {
-                    systemCompareVersion = systemCompareVersion + Convert.ToInt32(userVersion[i]);
+                    systemCompareVersion = systemCompareVersion + (i < userVersion.Length ? Convert.ToInt32(userVersion[i]) : 0);
                     userCompareVersion = userCompareVersion + Convert.ToInt32(systemVersion[i]);
 
                     if (systemCompareVersion == userCompareVersion)
@@ -381,7 +385,7 @@ namespace QuanoLix.easySuite.Controllers.InternetController
                     // loop only when all compared parts matched.
                     if (!bEqualVersions)
                     {
-                        if (Convert.ToInt32(userVersion[i]) < Convert.ToInt32(systemVersion[i]))
+                        if ((i < userVersion.Length ? Convert.ToInt32(userVersion[i]) : 0) < Convert.ToInt32(systemVersion[i]))
                         {
                             bReturnVal = true;
                         }
