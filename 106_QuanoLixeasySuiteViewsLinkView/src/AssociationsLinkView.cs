@@ -166,11 +166,11 @@ namespace QuanoLix.easySuite.Views.LinkView
 
                         if (this.Height < currentControlTop)
                         {
-                            this.HorizontalScroll.Enabled = true;
+                            this.VerticalScroll.Enabled = true;
                         }
                         else
                         {
-                            this.HorizontalScroll.Enabled = false;
+                            this.VerticalScroll.Enabled = false;
                         }
                     }
                 }
