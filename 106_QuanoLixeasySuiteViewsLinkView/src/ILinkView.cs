@@ -193,13 +193,13 @@ namespace QuanoLix.easySuite.Views.LinkView
 
 			currentModule = currentmodule;
 			
-            // linkController is not assigned until after this call. The controller-dependent
-            // branches inside InitializeLinkView are skipped on this path.
-            InitializeLinkView();
-			InitializeToolTip();
-
             linkController = new ILinkController(currentmodule);
             linkController.InitializeVariables();
+
+            // linkController is assigned before this call, so the controller-dependent
+            // branches inside InitializeLinkView run on this path.
+            InitializeLinkView();
+			InitializeToolTip();
 
 		}
 
@@ -289,6 +289,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 				string errorMsg = eCreate.Message;
 				string stackTrace = eCreate.StackTrace;
 
+				errorLogger.LogError(MODULENAME, "CreatePanel()", errorMsg, stackTrace, eCreate);
 				// On an exception the panel returned may be empty or only partly built.
 				return mainPanel;
 			}
@@ -316,6 +317,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 			Panel designPanel = new Panel();
 			designPanel.Name = "panelDesignImage";
 			designPanel.Size = new System.Drawing.Size(80, 80);
+			designPanel.Tag = associationid + commaDelimiter + moduleID + commaDelimiter + moduleItemID;
 
 			PictureBox pictureBoxDesignImage = new PictureBox();
             pictureBoxDesignImage.Name = "pictureBoxDesignImage";
@@ -444,6 +446,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 				string errorMsg = eCreate.Message;
 				string stackTrace = eCreate.StackTrace;
 
+				errorLogger.LogError(MODULENAME, "CreateDesignChartPanel()", errorMsg, stackTrace, eCreate);
 				return chartPanel;
 			}
 		}//CreateDesignChartPanel
@@ -1113,7 +1116,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 			height = ResizeLinkPanels(this.Controls, height);
 			if (height > this.Height)
 			{
-				this.HorizontalScroll.Enabled = true;
+				this.VerticalScroll.Enabled = true;
 				// Tiles are laid out again from the top only while the view is visible.
 				if (this.Visible == true)
 				{
@@ -1122,7 +1125,7 @@ namespace QuanoLix.easySuite.Views.LinkView
 			}
 			else
 			{
-				this.HorizontalScroll.Enabled = false;
+				this.VerticalScroll.Enabled = false;
                 if (this.Visible == true)
                 {
                     height = ResizeLinkPanels(this.Controls, 0);
