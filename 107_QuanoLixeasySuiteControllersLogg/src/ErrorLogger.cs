@@ -24,6 +24,7 @@ namespace QuanoLix.easySuite.Controllers.Logger
         private string errorLogFileName = "EasyOrganizerSuite.log";
         private string directory_UserData;
         private string directory_Logs;
+        private bool loggingRegistryError = false;
 
         public ErrorLogger()
         {}
@@ -136,6 +137,10 @@ namespace QuanoLix.easySuite.Controllers.Logger
                         subKeyValue = value.ToString();
                     }
                 }
+                if (subKey != null)
+                {
+                    subKey.Close();
+                }
                 subKey = null;
                 return subKeyValue;
             }
@@ -175,7 +180,18 @@ namespace QuanoLix.easySuite.Controllers.Logger
             }
             catch (Exception ex)
             {
-                LogError(MODULENAME, "GetSubKey()",   ex.Message, ex.StackTrace, ex);
+                if (!loggingRegistryError)
+                {
+                    loggingRegistryError = true;
+                    try
+                    {
+                        LogError(MODULENAME, "GetSubKey()",   ex.Message, ex.StackTrace, ex);
+                    }
+                    finally
+                    {
+                        loggingRegistryError = false;
+                    }
+                }
                 return null;
             }
         }
