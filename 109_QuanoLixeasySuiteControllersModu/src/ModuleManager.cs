@@ -1151,8 +1151,8 @@ namespace QuanoLix.easySuite.Controllers.ModuleController
 
             if (string.IsNullOrEmpty(strResult) == false)
             {
-                strResult = strResult.Replace("\r\n", "&#10;");
                 strResult = strResult.Replace("&", "amp;");
+                strResult = strResult.Replace("\r\n", "&#10;");
                 strResult = strResult.Replace("'", "apos;");
                 strResult = strResult.Replace("®", "(R)");
                 strResult = strResult.Replace("©", "(C)");
@@ -1350,6 +1350,8 @@ namespace QuanoLix.easySuite.Controllers.ModuleController
             {
                 blnResult = true;
             }
+
+            p.Dispose();
 
             return blnResult;
         }
