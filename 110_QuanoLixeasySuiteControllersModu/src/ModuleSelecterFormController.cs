@@ -135,6 +135,7 @@ namespace QuanoLix.easySuite.Controllers.ModuleSelecterController
 		{
 			int result = 0;
 			Modules modules = new Modules();
+			if (modulesDataTable != null)
 			foreach(DataRow row in modulesDataTable.Rows)
 			{
 				if (Convert.ToInt32(row[modules.FIELD_MODULEID].ToString()) == Convert.ToInt32(row[modules.FIELD_MODULEID].ToString()))
@@ -250,7 +251,7 @@ namespace QuanoLix.easySuite.Controllers.ModuleSelecterController
 			int controlIndex = GetControlIndex(controlName);
 			if (mdiParent != null)
 			{
-				if (mdiParent.Controls.Count > controlIndex)
+				if (controlIndex >= 0 && mdiParent.Controls.Count > controlIndex)
 				{
 					if (mdiParent.Controls[controlIndex] != null)
 					{
@@ -269,16 +270,16 @@ namespace QuanoLix.easySuite.Controllers.ModuleSelecterController
 			int controlIndex = GetControlIndex(controlName);
 			if (mdiParent != null)
 			{
-				if (mdiParent.Controls.Count > controlIndex)
+				if (controlIndex >= 0 && mdiParent.Controls.Count > controlIndex)
 				{
 					if (mdiParent.Controls[controlIndex] != null)
 					{
 						mdiParent.Controls[controlIndex].Width = controlWidth;
 						mdiParent.Controls[controlIndex].Visible = true;
+						result = true;
 					}
 				}
 			}
-			result = true;
 			return result;
 		}
 		/// <summary>
@@ -286,7 +287,7 @@ namespace QuanoLix.easySuite.Controllers.ModuleSelecterController
 		/// </summary>
 		public int GetControlIndex(string controlName)
 		{
-			int result = 0;
+			int result = -1;
 			if (mdiParent != null)
 			{
 				for (int i=0; i < mdiParent.Controls.Count; i++)
