@@ -87,6 +87,7 @@ namespace QuanoLix.easySuite.Views.ThreadedProgressView
 			{	
 				progressForm=new QuanoLix.easySuite.Views.ProgressView.ProgressForm();
 				progressForm.Owner=mdiParent;
+				InitializeProgress(minimum,step,maximum,description);
 				// Application.Run blocks this thread and pumps messages for the dialog until it
 				// closes, so this is meant to be called on a thread of its own.
 				Application.Run(progressForm);
@@ -326,11 +327,11 @@ namespace QuanoLix.easySuite.Views.ThreadedProgressView
 					}
 					else
 					{
-						// Unlike the overload above, a cancel already set on the dialog returns
-						// false here.
+						// As in the overload above, a cancel already set on the dialog returns
+						// true here.
 						if(progressForm.isCancelling==true)
 						{
-							returnBool=false;
+							returnBool=true;
 						}
 						else
 						{
@@ -340,9 +341,9 @@ namespace QuanoLix.easySuite.Views.ThreadedProgressView
 							}
 							else
 							{
-								// percentageComplete is not passed on; this overload advances by
-								// one step like the others.
-								PerformUpdateProgress(descriptionText);
+								// percentageComplete is passed on, so the bar shows that value or,
+								// for -1, wraps and steps.
+								PerformUpdateProgress(descriptionText,percentageComplete);
 								if(progressForm==null)
 								{
 									returnBool=true;
@@ -389,11 +390,11 @@ namespace QuanoLix.easySuite.Views.ThreadedProgressView
 				{
 					if(progressForm.labelDescription!=null)
 					{
-						// From a worker thread the whole method is re-run on the dialog's thread
-						// through Invoke, which sets the text and also performs a step there.
+						// From a worker thread the description is set on the dialog's thread
+						// through Invoke.
 						if(progressForm.labelDescription.InvokeRequired==true)
 						{
-							SetTextCallback f= new SetTextCallback(PerformUpdateProgress);
+							SetTextCallback f= new SetTextCallback(SetDescription);
 							try
 							{
 								progressForm.Invoke(f,new object[]{descriptionText});
@@ -412,12 +413,11 @@ namespace QuanoLix.easySuite.Views.ThreadedProgressView
 				// Step forward and increment
 				if(progressForm!=null)
 				{
-					// From a worker thread this is the second marshalled run of the method, so one
-					// call from that thread can advance the bar twice.
+					// From a worker thread the step is performed once on the dialog's thread
+					// through Invoke.
 					if(progressForm.progressBar.InvokeRequired==true)
 					{
-						SetTextCallback f= new SetTextCallback(PerformUpdateProgress);
-						progressForm.Invoke(f,new object[]{descriptionText});
+						progressForm.Invoke(new MethodInvoker(SetStep));
 					}
 					else
 					{
