@@ -90,6 +90,9 @@ namespace QuanoLix.easySuite.Views.ThreadedSplashView
 
 			// Invoke takes a delegate for a target, EventHandler expects
 			// parameters (Object, EventArgs) so need a dummy param.
+			// Wait until the splash thread has created the window handle.
+			while (!splash.IsHandleCreated)
+				System.Threading.Thread.Sleep(10);
 			splash.Invoke(new EventHandler(splash.KillMe));
 			splash.Dispose();			// Lets run on new thread dispose & exit now
 			splash = null;				// Remove reference - thread gets cleaned up
@@ -114,10 +117,18 @@ namespace QuanoLix.easySuite.Views.ThreadedSplashView
 			//static method
 			if (splash != null)
 			{
-				splash.labelProcess.Text = strMessage;
-				splash.SetLabels( );
-				Control bringtofront = splash;
-				bringtofront.BringToFront();
+				SplashForm s = splash;
+				MethodInvoker update = delegate
+				{
+					s.labelProcess.Text = strMessage;
+					s.SetLabels( );
+					Control bringtofront = s;
+					bringtofront.BringToFront();
+				};
+				if (s.InvokeRequired)
+					s.Invoke(update);
+				else
+					update();
 			}
 
 
