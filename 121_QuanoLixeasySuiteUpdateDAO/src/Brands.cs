@@ -443,12 +443,11 @@ namespace QuanoLix.easySuite.UpdateDAO
         {
             DataRow currentDataRow = null;
 
-            // The lazy load here fetches only the row with this id. The field then keeps that
-            // one-row table, so later Find and Add calls on this instance run against it and not
-            // the full list.
+            // The lazy load here fetches the full list. The field then keeps that table, so later
+            // Find and Add calls on this instance run against every row.
             if (currentDataTable == null)
             {
-                currentDataTable = Load(id);
+                currentDataTable = Load();
             }
 
             if (currentDataTable.Columns.Contains(FIELD_BRANDID))
@@ -685,7 +684,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         {
             bool isSucceed = false;
 
-            // Find uses the current table and loads by id only when none is set. A missing id
+            // Find uses the current table and loads the full list only when none is set. A missing id
             // returns false with nothing changed.
             DataRow currentDataRow = Find(id);
             if (currentDataRow != null)
