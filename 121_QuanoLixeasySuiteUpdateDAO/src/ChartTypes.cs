@@ -90,11 +90,11 @@ namespace QuanoLix.easySuite.UpdateDAO
         public DataRow Find(int id)
         {
             DataRow dataRow = null;
-            // With no table loaded, only the row with this ID is fetched, and currentDataTable
-            // stays narrowed to it for later lookups on this instance.
+            // With no table loaded, every chart type is fetched, so later lookups on this
+            // instance can match any ID or name.
             if (currentDataTable == null)
             {
-                currentDataTable = Load(id);
+                currentDataTable = Load();
             }
             if (currentDataTable.Columns.Contains(FIELD_CHARTTYPEID))
             {
