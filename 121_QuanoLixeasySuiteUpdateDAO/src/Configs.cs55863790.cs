@@ -114,11 +114,11 @@ namespace QuanoLix.easySuite.UpdateDAO
         {
             //// FIND by ID ////
             System.Data.DataRow returnRow = null;
-            // With no cached table, only the row with this id is loaded. A later Find for another
-            // id then searches that one-row table and returns null.
+            // With no cached table, the whole table is loaded and kept, so a later Find for another
+            // id searches all rows.
             if (currentDataTable == null)
             {
-                currentDataTable = Load(id);
+                currentDataTable = Load();
             }
 
             /// make sure this table has a column named "KEYID"
@@ -170,11 +170,11 @@ namespace QuanoLix.easySuite.UpdateDAO
 
         public System.Data.DataRow[] FindByModuleID(int id)
         {
-            // The cache is filled with only this module's rows. A later call for a different
-            // module searches those rows and finds nothing.
+            // The cache is filled with the whole table, so a later call for a different
+            // module searches all rows.
             if (currentDataTable == null)
             {
-                currentDataTable = LoadByModule(id);
+                currentDataTable = Load();
             }
             // The result stays null, not an empty array, when the table has no MODULEID column;
             // callers must check for null.
