@@ -136,14 +136,14 @@ namespace QuanoLix.easySuite.UpdateDAO
             easySuiteUpdateDAO_Handler dao = new easySuiteUpdateDAO_Handler();
             string mainSql = this.getMainSelectScript();
 
-            // An empty string adds no WHERE clause, so every favourite thread is loaded. A null
-            // string is not equal to "" and goes on to GetNumericIDList.
+            // An empty string adds no WHERE clause, so every favourite thread is loaded.
             if (favoriteChartIDs != "")
             {
                 // Only parsed integers reach the IN list. For example, "3, x,7" becomes IN (3,7).
-                // If no part parses, the list is empty and the statement becomes "IN ()".
+                // A null string, or one where no part parses, becomes IN (NULL), which matches no row.
+                string numericIDs = this.GetNumericIDList(favoriteChartIDs);
                 mainSql += dao.SQLSCRIPT_WHERE + this.FIELD_FAVORITETHREADFAVORITEID + dao.SQLSCRIPT_IN + dao.SQLSCRIPT_LEFT_PARENTHESIS
-                           + this.GetNumericIDList(favoriteChartIDs) + dao.SQLSCRIPT_RIGHT_PARENTHESIS;
+                           + (string.IsNullOrEmpty(numericIDs) ? "NULL" : numericIDs) + dao.SQLSCRIPT_RIGHT_PARENTHESIS;
             }
             DataTable dataTable = dao.GetUserDataTable(mainSql, TABLE_NAME);
             dataTable.TableName = TABLE_NAME;
@@ -159,7 +159,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         /// </summary>
         private string GetNumericIDList(string ids)
         {
-            // Null is passed straight through and ends up as an empty IN list in the caller.
+            // Null is passed straight through, and the caller then matches no row.
             if (ids == null)
             {
                 return null;
