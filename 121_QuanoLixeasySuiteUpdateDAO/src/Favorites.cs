@@ -152,11 +152,11 @@ namespace QuanoLix.easySuite.UpdateDAO
       {
           DataRow row = null;
 
-          // A lazy load here fetches only the requested id, so a later Find or Add on the same
-          // instance sees just that row, and GetNextID counts only it.
+          // A lazy load here fetches the whole table, so a later Find or Add on the same
+          // instance sees every row, and GetNextID counts them all.
           if (currentDataTable == null)
           {
-              currentDataTable = Load(id);
+              currentDataTable = Load();
           }
           if (currentDataTable.Columns.Contains(FIELD_FAVORITEID))
           {
@@ -187,7 +187,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 
           if (currentDataTable == null)
           {
-              // Name lookups load the whole table, unlike lookups by id.
+              // Name lookups load the whole table, as lookups by id do.
               currentDataTable = Load();
           }
 
@@ -292,10 +292,9 @@ namespace QuanoLix.easySuite.UpdateDAO
           if (row == null)
           {
               // An unknown id results in adding under a generated ID and then forcing the
-              // requested id onto the row, found again by name; if another row shares the name,
-              // the first match gets the id.
+              // requested id onto the newly added row, the last one in the table.
               success = Add(name, imagefilename, embeddedimage, lastupdated, notes, sort);
-              row = Find(name);
+              row = success ? currentDataTable.Rows[currentDataTable.Rows.Count - 1] : null;
               if (success)
               {
                   success = userHandler.SetField(currentDataTable, row, FIELD_FAVORITEID, id);
