@@ -195,24 +195,24 @@ namespace QuanoLix.easySuite.UpdateDAO
                   // Names the relation explicitly so the expression stays valid however many child
                   // relations the table has.
                   dataTable.Columns[threads.FIELD_ISININVENTORY].Expression =  
-                    "IIF(ISNULL(First(Child(" + itemsRelationName + ")." 
+                    "IIF(ISNULL(Min(Child(" + itemsRelationName + ")." 
                     + ithreads.FIELD_INVENTORYTHREADTHREADID + "), 0) = 0, 0, 1)";
                 }
 
                 if (dataTable.Columns[threads.FIELD_INVENTORYAMOUNT] != null)
                 {
                   dataTable.Columns[threads.FIELD_INVENTORYAMOUNT].Expression = 
-                    "First(Child(" + itemsRelationName + ")." + ithreads.FIELD_INVENTORYTHREADAMOUNT + ")";
+                    "Min(Child(" + itemsRelationName + ")." + ithreads.FIELD_INVENTORYTHREADAMOUNT + ")";
                 }
                 if (dataTable.Columns[threads.FIELD_INVENTORYLOCATION] != null)
                 {
                   dataTable.Columns[threads.FIELD_INVENTORYLOCATION].Expression = 
-                    "First(Child(" + itemsRelationName + ")." + ithreads.FIELD_INVENTORYTHREADLOCATION + ")";
+                    "Min(Child(" + itemsRelationName + ")." + ithreads.FIELD_INVENTORYTHREADLOCATION + ")";
                 }
                 if (dataTable.Columns[threads.FIELD_INVENTORYNOTES] != null)
                 {
                   dataTable.Columns[threads.FIELD_INVENTORYNOTES].Expression = 
-                    "First(Child(" + itemsRelationName + ")." + ithreads.FIELD_INVENTORYTHREADNOTES + ")";
+                    "Min(Child(" + itemsRelationName + ")." + ithreads.FIELD_INVENTORYTHREADNOTES + ")";
                 }
               }
               catch (Exception savEx)
