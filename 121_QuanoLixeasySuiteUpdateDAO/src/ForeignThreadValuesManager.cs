@@ -329,14 +329,13 @@ namespace QuanoLix.easySuite.UpdateDAO
                 }
                 else
                 {
-                    // When the thread is not found, the non-match columns are cleared even when
-                    // isMatch is true.
-                    handler.SetField(dataRow.Table, dataRow, FIELD_BRANDNAME, "");
-                    handler.SetField(dataRow.Table, dataRow, FIELD_THREADSWATCH, "");
-                    handler.SetField(dataRow.Table, dataRow, FIELD_THREADCOLOR, "");
-                    handler.SetField(dataRow.Table, dataRow, FIELD_THREADNAME, "");
-                    handler.SetField(dataRow.Table, dataRow, FIELD_THREADCOLORFAMILYID, "");
-                    handler.SetField(dataRow.Table, dataRow, FIELD_THREADCOLORFAMILYNAME, "");
+                    // When the thread is not found, the columns chosen by isMatch are cleared.
+                    handler.SetField(dataRow.Table, dataRow, matchStr + FIELD_BRANDNAME, "");
+                    handler.SetField(dataRow.Table, dataRow, matchStr + FIELD_THREADSWATCH, "");
+                    handler.SetField(dataRow.Table, dataRow, matchStr + FIELD_THREADCOLOR, "");
+                    handler.SetField(dataRow.Table, dataRow, matchStr + FIELD_THREADNAME, "");
+                    handler.SetField(dataRow.Table, dataRow, matchStr + FIELD_THREADCOLORFAMILYID, "");
+                    handler.SetField(dataRow.Table, dataRow, matchStr + FIELD_THREADCOLORFAMILYNAME, "");
                 }
                 loThreads = null;
                 dr = null;
