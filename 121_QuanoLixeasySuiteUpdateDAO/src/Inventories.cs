@@ -119,8 +119,8 @@ namespace QuanoLix.easySuite.UpdateDAO
 		}
 
 		/// <summary>
-		/// When no table is loaded yet, only the row with this ID is loaded, so currentDataTable
-		/// then holds at most that one row. The ID column is converted to Int32 in the filter so
+		/// When no table is loaded yet, the full list is loaded, so currentDataTable then holds
+		/// every existing row. The ID column is converted to Int32 in the filter so
 		/// the comparison works whatever type the column was loaded as.
 		/// </summary>
 		public DataRow Find (int id)
@@ -128,7 +128,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 			DataRow dataRow = null;
 			if (currentDataTable == null)
 			{
-				currentDataTable = this.Load(id);
+				currentDataTable = this.Load();
 			}
 			if (currentDataTable.Columns.Contains(FIELD_INVENTORYID))
 			{
@@ -236,9 +236,8 @@ namespace QuanoLix.easySuite.UpdateDAO
 		}
 
 		/// <summary>
-		/// When no row has this ID, a row is added and then found again by name so the requested ID
-		/// can replace the generated one. In that case the row returned by name lookup is the first
-		/// with that name, which may not be the new row.
+		/// When no row has this ID, a row is added and then taken as the last row of the table so
+		/// the requested ID can replace the generated one.
 		/// </summary>
 		public bool Change(int id, string name, string imagefilename, string embeddedimage, DateTime lastupdated, string notes, string sort)
 		{
@@ -248,9 +247,9 @@ namespace QuanoLix.easySuite.UpdateDAO
 			if (row == null)
 			{
 				success = Add(name, imagefilename, embeddedimage, lastupdated, notes, sort);
-				row = Find(name);
 				if (success == true)
 				{
+					row = currentDataTable.Rows[currentDataTable.Rows.Count - 1];
 					success = handler.SetField(currentDataTable, row, FIELD_INVENTORYID, id);
 				}
 			}
