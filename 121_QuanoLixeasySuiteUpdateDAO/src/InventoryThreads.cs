@@ -812,6 +812,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                         {
                         easySuiteUpdateDAO_Handler handler = new easySuiteUpdateDAO_Handler();
                         dataRow.Delete();
+                        retVal = true;
                         handler = null;
                     }
                 }
