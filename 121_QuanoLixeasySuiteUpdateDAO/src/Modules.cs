@@ -104,9 +104,9 @@ namespace QuanoLix.easySuite.UpdateDAO
             DataRow result = null;
             if (this.currentDataTable == null)
             {
-                // When nothing is cached, only the single matching row is loaded, so later id
-                // lookups on this instance search that one row.
-                this.currentDataTable = this.Load(id);
+                // When nothing is cached, the whole table is loaded, so later lookups on this
+                // instance search every row.
+                this.currentDataTable = this.Load();
             }
 
             if (this.currentDataTable.Columns.Contains(this.FIELD_MODULEID))
