@@ -1736,7 +1736,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             string sqlScript = commonDALObject.SQLSCRIPT_CREATE + TABLE_NAME + " ("
                                                             + FIELD_KEYID + commonDALObject.SQLSCRIPT_FIELDDELIMITER
                                                             + FIELD_KEYNAME + commonDALObject.SQLSCRIPT_FIELDDELIMITER
-                                                            + FIELD_KEYVALUE + commonDALObject.SQLSCRIPT_FIELDDELIMITER
+                                                            + FIELD_KEYVALUE
                                                           + ") " + commonDALObject.SQLSCRIPT_VALUES + "(" 
                                                             + systemDataRow[FIELD_KEYID].ToString() + commonDALObject.SQLSCRIPT_FIELDDELIMITER
                                                             + "'" + EscapeQuotes(systemDataRow[FIELD_KEYNAME].ToString()) + "'" + commonDALObject.SQLSCRIPT_FIELDDELIMITER
@@ -1838,15 +1838,15 @@ namespace QuanoLix.easySuite.UpdateDAO
         }
 
         /// <summary>
-        /// Looks up a row by KEYNAME through the handler's Find. The table is loaded, with fields
-        /// set, if it is null.
+        /// Looks up a row by KEYNAME through the handler's Find. The table is loaded, without
+        /// setting fields, if it is null.
         /// </summary>
         public DataRow Find(string name)
         {
             DataRow retVal = null;
             if (currentDataTable == null)
             {
-                bool retValue = Load();
+                bool retValue = Load(false);
             }
 
             easySuiteUpdateDAO_Handler commonDALObject = new easySuiteUpdateDAO_Handler();
@@ -1930,6 +1930,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             string Text = strText;
             if (Text != null)
             {
+                Text = Text.Replace("amp;#10;", "\r\n");
                 Text = Text.Replace("#10;", "\r\n");
                 Text = Text.Replace("apos;", "'");
                 Text = Text.Replace("amp;", "&");
