@@ -371,8 +371,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         }
 
         /// <summary>
-        /// The result is never set to true, so these Remove overloads return false even when a row
-        /// was deleted.
+        /// The result is set to true when a matching row was found and marked deleted.
         /// </summary>
         public bool Remove(int keyid)
         {
@@ -383,6 +382,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                 // Delete only marks the row; the database is changed only when Save runs on this
                 // table.
                 dr.Delete();
+                result = true;
             }
             return result;
         }
@@ -437,7 +437,8 @@ namespace QuanoLix.easySuite.UpdateDAO
             foreach (DataRow dr in currentDataTable.Rows)
             {
                 //obtain the highest key id - set max to returned id
-                max = Math.Max(max, Convert.ToInt32(dr[FIELD_KEYID].ToString()));
+                object keyValue = dr.RowState == DataRowState.Deleted ? dr[FIELD_KEYID, DataRowVersion.Original] : dr[FIELD_KEYID];
+                max = Math.Max(max, Convert.ToInt32(keyValue.ToString()));
             }
             //add one to the max number and set
             nat = max + 1;
