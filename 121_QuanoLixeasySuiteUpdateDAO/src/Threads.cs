@@ -1075,7 +1075,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             easySuiteUpdateDAO_Handler handler = new easySuiteUpdateDAO_Handler();
 
             // Fix Matching Percentage
-            if (matchingPercentage > 0)
+            if (matchingPercentage > 1)
             {
                 matchingPercentage = matchingPercentage / 100;
             }
@@ -1837,9 +1837,9 @@ namespace QuanoLix.easySuite.UpdateDAO
             // Determin if currentDataTable is ready to go.
             if (this.currentDataTable == null)
             {
-                // With no table yet, only the new thread's brand is loaded. That is enough for
-                // GetNextID and gives the row its columns.
-                currentDataTable = this.LoadByBrand(brandid);
+                // With no table yet, all threads are loaded. That lets GetNextID see every brand's
+                // ids and gives the row its columns.
+                currentDataTable = this.Load();
             }
 
             // Create a new row
