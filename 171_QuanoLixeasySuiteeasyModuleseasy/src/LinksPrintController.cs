@@ -313,9 +313,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 			        WriteEmbeddedImage(embeddedImageText, e);
 			        if (arrPageHeaderRows != null)
 			        {
-				        // GetUpperBound(0) is the last index, so with the strict comparison the
-				        // final header row is never printed. WriteImage uses GetLength(0) instead.
-				        for (int i = 0; i < arrPageHeaderRows.GetUpperBound(0); i++)
+				        // GetLength(0) is the number of rows, so every header row is printed,
+				        // as in WriteImage.
+				        for (int i = 0; i < arrPageHeaderRows.GetLength(0); i++)
 				        {
 					        // A header row prints only while its index is below the number of
 					        // lines that fit on a page.
@@ -377,9 +377,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
 	        if (arrPageHeaderRows != null)
 	        {
-		        // Length counts every cell of the 2D array, not just its rows. With two or more
-		        // rows, row 1 always exists.
-		        if (arrPageHeaderRows.Length > tr_chartorientationfooter_title)
+		        // GetLength(0) counts only the rows of the 2D array. With two or more rows,
+		        // row 1 always exists.
+		        if (arrPageHeaderRows.GetLength(0) > tr_chartorientationfooter_title)
 		        {
 			        WriteTextLine(	arrPageHeaderRows[tr_chartorientationfooter_title, headerRows_text],
 									arrPageHeaderRows[tr_chartorientationfooter_title, headerRows_fontname],
@@ -532,7 +532,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 	        stringFormatHeader.Alignment = StringAlignment.Near;
 	        if (arrPageHeaderRows != null)
 	        {
-		        // Unlike WriteHeader, this loop covers every header row, including the last.
+		        // Like WriteHeader, this loop covers every header row, including the last.
 		        for (int i = 0; i < arrPageHeaderRows.GetLength(0); i++)
 		        {
 			        if (i < linesPerPage)
@@ -925,7 +925,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 					        // the text after the break starts the next line.
 					        if (lastsplitindex + delimiter.Length >= splitIndex)
 					        {
-						        thisPagesCharCount = lastsplitindex - splitIndex;
+						        thisPagesCharCount = lastsplitindex == splitIndex ? delimiter.Length : lastsplitindex - splitIndex;
 					        }
 					        else
 					        {
@@ -1002,11 +1002,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 		        // the loop from running forever.
 		        if (lastTextIndex == splitIndex)
 		        {
-			        splitIndex = text.Length;
+			        splitIndex = splitText.Length;
 		        }
 		        lastTextIndex = splitIndex;
 	        }
-	        while (splitIndex < text.Length);
+	        while (splitIndex < splitText.Length);
         }
 
         /// <summary>
@@ -1073,8 +1073,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 			        {
 				        //find the last space in here and calculate numCharsToDraw from there so we don't
 				        //split a line in the middle of the word.
-				        thisPagesCharCount = splitText.LastIndexOf(" ", splitIndex + thisPagesCharCount);
-				        if (thisPagesCharCount < 0 || thisPagesCharCount > splitText.Length)
+				        thisPagesCharCount = splitText.LastIndexOf(" ", splitIndex + thisPagesCharCount) - splitIndex;
+				        if (thisPagesCharCount <= 0 || thisPagesCharCount > splitText.Length)
 				        {
 					        thisPagesCharCount = splitText.Length;
 				        }
@@ -1238,7 +1238,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 						        // The check mark is loaded from the images folder under the
 						        // program directory on each checked cell, and is drawn over the 10
 						        // by 10 box.
-						        e.Graphics.DrawImage(global::System.Drawing.Image.FromFile(currentModule.systemConfig_System.Directory_Program + "images/CHECKMRK.ICO"), rectangle.X + rectangle.Width / 2 - width / 2, rectangle.Y + rectangle.Height / 2 - height / 2, width, height);
+						        using (Image checkMark = global::System.Drawing.Image.FromFile(currentModule.systemConfig_System.Directory_Program + "images/CHECKMRK.ICO"))
+						        {
+							        e.Graphics.DrawImage(checkMark, rectangle.X + rectangle.Width / 2 - width / 2, rectangle.Y + rectangle.Height / 2 - height / 2, width, height);
+						        }
 					        }
 				        }
 			        }
@@ -1265,6 +1268,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 			        e.Graphics.DrawRectangle(myPen, rectangle);
 		        }
 	        }
+	        myPen.Dispose();
         }
         public override void WriteAbovelineColumn(Rectangle rectangle, Pen pen, PrintPageEventArgs e)
         {
@@ -1331,15 +1335,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 	        Pen myPen = new Pen(colorGray);
 	        //left
 	        Rectangle rec = new Rectangle(rectangle.X, rectangle.Y, 2, rectangle.Height);
-	        // All four sides are drawn with WriteLeftBorderColumn, which draws only the left
-	        // vertical edge of each rectangle.
+	        // The left and right sides are drawn with WriteLeftBorderColumn, which draws only the
+	        // left vertical edge of each rectangle. The top and bottom use WriteAbovelineColumn.
 	        WriteLeftBorderColumn(rec, pen, e);
 	        //top
 	        rec = new Rectangle(rectangle.X, rectangle.Y, rectangle.Width, 5);
-	        WriteLeftBorderColumn(rec, pen, e);
+	        WriteAbovelineColumn(rec, pen, e);
 	        //bottom
 	        rec = new Rectangle(rectangle.X, rectangle.Y + rectangle.Height, rectangle.Width, 10);
-	        WriteLeftBorderColumn(rec, pen, e);
+	        WriteAbovelineColumn(rec, pen, e);
 	        //right
 	        rec = new Rectangle(rectangle.X + rectangle.Width, rectangle.Y, 2, rectangle.Height);
 	        WriteLeftBorderColumn(rec, pen, e);
@@ -1883,7 +1887,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 				        errorLogger.LogError(MODULENAME, "decodeResourceFromBase64(string resource, string restype)", e.Message + Environment.NewLine + "resource = " + resource + Environment.NewLine + "restype = " + restype, e.StackTrace, e);
 			        }
 		        }
-		        memoryStream.Close();
+		        // An image keeps reading from its stream, so the stream stays open for it.
+		        if (!(res is Image)) memoryStream.Close();
 	        }
 	        return res;
         }
