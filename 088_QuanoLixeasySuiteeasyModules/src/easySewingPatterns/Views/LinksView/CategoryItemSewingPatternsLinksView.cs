@@ -621,6 +621,18 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
         {
             if (this.linksController != null)
             {
+                if (this.grayPen != null)
+                {
+                    this.grayPen.Dispose();
+                }
+                if (this.blackPen != null)
+                {
+                    this.blackPen.Dispose();
+                }
+                if (this.whitePen != null)
+                {
+                    this.whitePen.Dispose();
+                }
                 this.grayPen = new Pen(colorGray);
                 this.blackPen = new Pen(colorBlack);
                 this.whitePen = new Pen(colorWhite);
@@ -684,10 +696,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                         this.IncrementCurrentY(this.panelSize.Height + spaceBetween);
                         // A new page starts when another panel row would not fit above the bottom
                         // margin, or when every row is printed.
-                        if ((currentY >= (pageBottomYPos - pagePanelSize.Height) - spaceBetween) || (startRowIndex > dv.Count))
+                        if ((currentY >= (pageBottomYPos - pagePanelSize.Height) - spaceBetween) || (startRowIndex + numPanelsWide >= dv.Count))
                         {
                             // More pages are needed only if the next row starts inside the view.
-                            if (startRowIndex + numPanelsWide <= dv.Count)
+                            if (startRowIndex + numPanelsWide < dv.Count)
                             {
                                 hasMorePages = true;
                             }
@@ -719,9 +731,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                             break;
                         }
                         startRowIndex = startRowIndex + numPanelsWide ;
-                        nextRow = startRowIndex;
+                        nextRow = startRowIndex - 1;
                     }
                 }
+                fontBrush.Dispose();
+                grayBrush.Dispose();
+                stringFormat.Dispose();
+                pen.Dispose();
             }
         }
         private bool PrintRow(System.Data.DataView dataView, int startIndex, int endIndex, System.Drawing.Printing.PrintPageEventArgs e)
@@ -766,8 +782,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                             }
                             // Image.FromFile throws when the file is missing or is not an image,
                             // which ends this print page.
-                            System.Drawing.Image image = System.Drawing.Image.FromFile(directory + imageFileName);
-                            this.writeImage(image, imageRect, e);
+                            using (System.Drawing.Image image = System.Drawing.Image.FromFile(directory + imageFileName))
+                            {
+                                this.writeImage(image, imageRect, e);
+                            }
                         }
                     }
                     else
@@ -784,6 +802,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                     left = left + panelSize.Width + spaceBetween;
                 }
             }
+            fontBrush.Dispose();
+            pen.Dispose();
+            stringFormat.Dispose();
             retVal = true;
             return retVal;
         }
