@@ -320,8 +320,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                             {
                                 directory = linksController.GetProgramDirectory();
                             }
-                            System.Drawing.Image image = System.Drawing.Image.FromFile(directory + websiteImageFileName);
-                            this.writeImage(image, rectImage, e);
+                            using (System.Drawing.Image image = System.Drawing.Image.FromFile(directory + websiteImageFileName))
+                            {
+                                this.writeImage(image, rectImage, e);
+                            }
                         }
                     }
                     else
