@@ -369,8 +369,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
                             {
                                 imageDirectory = linksController.GetProgramDirectory();
                             }
-                            Image image = Image.FromFile(imageDirectory + designImageFilename);
-                            writeImage(image, rect, e);
+                            using (Image image = Image.FromFile(imageDirectory + designImageFilename))
+                            {
+                                writeImage(image, rect, e);
+                            }
                         }
                     }
 
