@@ -290,6 +290,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 		public string delimiter = ",";
 		public string undoRedoDelimiter = ";";
 		private bool isDirty = false;
+		private bool retryingEmbeddedImage = false;
 
 		/// <summary>
 		/// This constructor only creates the controller. No events, tooltip or layout are set up,
@@ -912,13 +913,17 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
 		/// <summary>
 		/// Only a Panel sender with a numeric Tag opens a chart. The image panel has no Tag set by
-		/// CreatePanel, so a double click on it reads Tag from null.
+		/// CreatePanel, so a double click on it uses the Tag of its tile.
 		/// </summary>
 		public virtual void panelDesignImage_DoubleClick(object sender, System.EventArgs e)
 		{
 			if(sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
 			{
 				System.Windows.Forms.Panel senderPanel = (System.Windows.Forms.Panel)sender;
+				if(senderPanel.Tag == null && senderPanel.Parent != null && senderPanel.Parent.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+				{
+					senderPanel = (System.Windows.Forms.Panel)senderPanel.Parent;
+				}
 				string idString = senderPanel.Tag.ToString();
 				if(isNumber(idString))
 				{
@@ -1043,6 +1048,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 				if(!string.IsNullOrEmpty(programDirectory) && System.IO.File.Exists(programDirectory + "/images/clearpixel.gif"))
 				{
 					spacerImage = System.Drawing.Image.FromFile(programDirectory + "/images/clearpixel.gif");
+					spacerImage.Dispose();
 				}
 			}
 		}
@@ -2226,6 +2232,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 			string tempFileName = "C:\\temp\\tempimage" + rd + ".jpg";
 			image.Save(tempFileName);
 			string embeddedImage = commonFormFunctions.EncodeResource(tempFileName, "System.Image");
+			System.IO.File.Delete(tempFileName);
 			commonFormFunctions = null;
 			return embeddedImage;
 		}
@@ -2251,7 +2258,18 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 						+ "File Name: " + tempFileName
 						+ System.Environment.NewLine
 						+ exception.Message, exception.StackTrace, exception);
-					result = getEmbeddedImage(image);
+					if(!retryingEmbeddedImage)
+					{
+						retryingEmbeddedImage = true;
+						try
+						{
+							result = getEmbeddedImage(image);
+						}
+						finally
+						{
+							retryingEmbeddedImage = false;
+						}
+					}
 
 				}
 				catch(System.Exception exception)
