@@ -191,13 +191,17 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 
 		/// <summary>
 		/// Only a Panel sender with a numeric Tag opens a chart. The image panel has no Tag set by
-		/// CreatePanel, so a double click on it reads Tag from null.
+		/// CreatePanel, so a double click on it uses the Tag of its tile.
 		/// </summary>
 		public virtual void panelDesignImage_DoubleClick(object sender, System.EventArgs e)
 		{
 			if(sender.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
 			{
 				System.Windows.Forms.Panel senderPanel = (System.Windows.Forms.Panel)sender;
+				if(senderPanel.Tag == null && senderPanel.Parent != null && senderPanel.Parent.GetType() == System.Type.GetType("System.Windows.Forms.Panel"))
+				{
+					senderPanel = (System.Windows.Forms.Panel)senderPanel.Parent;
+				}
 				string idString = senderPanel.Tag.ToString();
 				if(isNumber(idString))
 				{
@@ -825,6 +829,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 				if(!string.IsNullOrEmpty(programDirectory))
 				{
 					spacerImage = System.Drawing.Image.FromFile(programDirectory + "/images/clearpixel.gif");
+					spacerImage.Dispose();
 				}
 			}
 		}
@@ -1190,6 +1195,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 			string tempFileName = "C:\\temp\\tempimage" + rd + ".jpg";
 			image.Save(tempFileName);
 			string embeddedImage = commonFormFunctions.EncodeResource(tempFileName, "System.Image");
+			System.IO.File.Delete(tempFileName);
 			commonFormFunctions = null;
 			return embeddedImage;
 		}
@@ -1215,7 +1221,18 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 						+ "File Name: " + tempFileName
 						+ System.Environment.NewLine
 						+ exception.Message, exception.StackTrace, exception);
-					result = getEmbeddedImage(image);
+					if(!retryingEmbeddedImage)
+					{
+						retryingEmbeddedImage = true;
+						try
+						{
+							result = getEmbeddedImage(image);
+						}
+						finally
+						{
+							retryingEmbeddedImage = false;
+						}
+					}
 
 				}
 				catch(System.Exception exception)
@@ -1260,6 +1277,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 		public ErrorLogger errorLogger = new ErrorLogger();
 
 		private bool isDirty = false;
+		private bool retryingEmbeddedImage = false;
 
 		private void linkView_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
