@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -2718,6 +2719,70 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				chart.currentInfoPanelView.buttonDelete_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				Assert.Equal("Are you sure you want to delete the Sample project Project?", asked);
+			});
+		}
+
+		[Fact]
+		public void ADoubleClickOnATilesPictureAreaInTheCategoryChartOpensItsProject()
+		{
+			run((suite, module, driver) =>
+			{
+				// View > Projects by Category on My Projects: a double click on Sample project's tile, on the picture area around its picture.
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "My Projects");
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "My Projects";
+				Panel picture = module.openChartsManager.currentChart.currentLinksView.FindPanel("Sample project").Controls.OfType<Panel>().Single();
+				typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(picture, new object[] { EventArgs.Empty });
+				Assert.IsType<ProjectChartView>(module.openChartsManager.currentChart);
+				Assert.Equal("Sample project", module.openChartsManager.currentChart.currentForm.textBoxName.Text);
+			});
+		}
+
+		[Fact]
+		public void ACategoryChartWhosePagesHoldOneTileEachPrintsNoBlankPageAfterItsLastTile()
+		{
+			run((suite, module, driver) =>
+			{
+				// A category with one project, Bench.
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = "Loft " + unique; DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsAddCategory.PerformClick();
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView bench = module.openChartsManager.currentChart;
+				bench.currentForm.textBoxName.Text = "Bench " + unique;
+				bench.currentForm.checkedListBoxProjectCategoryItems.SetItemChecked(bench.currentForm.checkedListBoxProjectCategoryItems.Items.IndexOf("Loft " + unique), true);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				TreeView tree = module.availableProjectsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Loft " + unique);
+				((ViewMenu)module.viewMenuUtility).menuItemViewProjectsByCategory.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Loft " + unique;
+				ILinksView links = module.openChartsManager.currentChart.currentLinksView;
+				Assert.NotNull(links.FindPanel("Bench " + unique));
+
+				// File > Print on short pages (one row of tiles a page) with room for one and a half tiles in the width the print
+				// reads: the page's bounds less the margins of the preferences.
+				string[] margins = module.systemPreference.Margins.Split(' ');
+				Func<int, string, int> margin = (i, side) => Convert.ToInt32(margins[i].Replace(side + "=", "").Replace("]", "").Trim());
+				int tile = links.GetImageSize().Width + 30;
+				PageSettings page = new PageSettings();
+				page.Margins = new Margins(margin(1, "Left"), margin(2, "Right"), margin(3, "Top"), margin(4, "Bottom"));
+				page.PaperSize = new PaperSize("Strip", 1000, 300);
+				page.PaperSize = new PaperSize("Strip", 1000 - page.Bounds.Width + page.Margins.Left + page.Margins.Right + tile * 3 / 2, 300);
+				int pages = 0;
+				PrintPageEventArgs args;
+				using (PageSetupDialog setup = new PageSetupDialog())
+				using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(page.PaperSize.Width, page.PaperSize.Height))
+				using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
+				{
+					setup.PageSettings = page;
+					do
+					{
+						args = new PrintPageEventArgs(graphics, page.Bounds, page.Bounds, page);
+						links.Print(this, args, setup, null, null, null);
+						pages++;
+					} while (args.HasMorePages && pages < 10);
+				}
+				Assert.Equal(1, pages);
 			});
 		}
 	}
