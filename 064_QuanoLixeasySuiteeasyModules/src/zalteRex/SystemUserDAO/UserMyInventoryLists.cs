@@ -169,7 +169,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                         hasChanges = true;
 
                         //------------------------------------//
-                        systemDataTable = SaveData(userDataTable, systemDataRow);
+                        userDataTable = SaveData(userDataTable, systemDataRow);
                         //------------------------------------//
 
                         result = true;

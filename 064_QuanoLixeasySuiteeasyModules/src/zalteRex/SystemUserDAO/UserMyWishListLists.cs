@@ -144,7 +144,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                     {
                         isChanged = true;
 
-                        systemDataTable = SaveData(userDataTable, systemDataRow);
+                        userDataTable = SaveData(userDataTable, systemDataRow);
 
                         result = true;
                     }
