@@ -248,6 +248,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 				StreamReader streamReader = fileInfo.OpenText();
 
+				try
+				{
 				while (!streamReader.EndOfStream)
 				{
 					string textLine = streamReader.ReadLine();
@@ -297,10 +299,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 						}
 					}
 				}
-				// The reader is closed only on this path. An exception while parsing a row leaves
-				// the file open.
+				}
+				finally
+				{
+				// The reader is closed on every path, including when parsing a row throws.
 				streamReader.Close();
 				streamReader = null;
+				}
 
 				// The final save is skipped when the last row failed, even if earlier batches were
 				// already written.
@@ -484,8 +489,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 		/// <summary>
 		/// The data-pack branch stops at the first failing save, in the order patterns,
-		/// manufacturers, category items, item links. The wishlist branch keeps only the result of
-		/// the list save.
+		/// manufacturers, category items, item links, ratings. The wishlist branch fails if either
+		/// of its saves fails.
 		/// </summary>
 		private bool saveData(SourceType sourceType)
 		{
@@ -502,7 +507,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 				case SourceType.MyWishListSewingPatterns:
 				{
 					valid = SaveMyWishlistSewingPatternData();
-					valid = SaveMyWishListLists();
+					valid = SaveMyWishListLists() && valid;
 
 					break;
 				}
@@ -518,6 +523,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 							if (valid)
 							{
 								valid = SaveModuleItemCategoryItems();
+								if (valid)
+								{
+									valid = saveRatings();
+								}
 							}
 						}
 					}
@@ -1303,9 +1312,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 			categoryItemName = categoryItemParentName;
 			// Further category groups of 6 fields start after the 40 header columns. The loop
 			// starts when field 35 is non-empty and stops after reading a group whose name is
-			// empty. A row without such an empty group throws when indexing runs past its end.
+			// empty, or when fewer than 6 fields remain.
 			int i = 40;
-			while(!String.IsNullOrEmpty(categoryItemName))
+			while(!String.IsNullOrEmpty(categoryItemName) && i + 5 < textArray.Length)
 			{
 				categoryItemName = textArray[i];
 				string categoryItemDescription1 = textArray[i + 1];
@@ -1737,7 +1746,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			categoryItemName = categoryItemParentName;
 			int i = 40;
-			while (!String.IsNullOrEmpty(categoryItemName))
+			while (!String.IsNullOrEmpty(categoryItemName) && i + 5 < textArray.Length)
 			{
 				categoryItemName = textArray[i];
 				string categoryItemDescription1 = textArray[i + 1];
@@ -2982,9 +2991,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 		}
 
 		/// <summary>
-		/// Only the first pair of double quotes is handled. Its commas are swapped for a marker,
-		/// the text is split, and the commas are restored. Example: a,"b,c",d gives a | b,c | d. A
-		/// single unmatched quote gives a negative length and throws.
+		/// Each pair of double quotes is handled in turn. Their commas are swapped for a marker,
+		/// the text is split, and the commas are restored. Example: a,"b,c",d gives a | b,c | d. An
+		/// unmatched first quote gives a negative length and throws.
 		/// </summary>
 		private string[] replaceSpecialCharacters(string[] textArray, string text)
 		{
@@ -2995,9 +3004,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 				string FixedText = text;
 
 				int firstquote = FixedText.IndexOf("\"");
+				do
+				{
 				int lastquote = FixedText.IndexOf("\"", firstquote + 1);
 				string goodText = FixedText.Substring(firstquote, lastquote - firstquote + 1);
 				FixedText = FixedText.Replace(goodText, goodText.Replace("\"", "").Replace(",", "x;x"));
+				firstquote = FixedText.IndexOf("\"");
+				}
+				while (firstquote != -1 && FixedText.IndexOf("\"", firstquote + 1) != -1);
 				fixedTextArray = FixedText.Split(charDelimiter);
 
 				for (int i = 0; i < fixedTextArray.Length; i++)
@@ -3131,7 +3145,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 			string directoryName = dialogHelper.GetDirectoryFromFileName(selectedFileNames[0]);
 
-			SetLastDirectory(directoryName);
+			SetLastDirectory(selectedFileNames[0]);
 
 			commonOpenDialog = null;
 			dialogHelper = null;
