@@ -388,8 +388,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
             blnCheckInstallLocation = this.checkDirectory(currentDirectory, systemDirectory, realDirectory, preferencesFieldName, friendlyDirectoryName);
 
-            // The directory check here uses the preference value read above. Changes made inside
-            // checkDirectory affect only its own parameter copy.
+            // The directory check here uses the resolved folder when the preference still holds the
+            // default. Changes made inside checkDirectory affect only its own parameter copy.
+            if (currentDirectory == systemDirectory || currentDirectory == systemDirectory.Replace("\\", "/"))
+            {
+                currentDirectory = realDirectory;
+            }
             blnCheckInstallLocation = this.setDirectory(currentDirectory, friendlyDirectoryName);
 
             return blnCheckInstallLocation;
@@ -744,11 +748,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         }
                         else
                         {
-                            // A null slot at index 0 is skipped, but a null at any later index
-                            // ends the loop, so charts after a gap keep the old parent.
+                            // A null slot is skipped, so charts after a gap also move to the new
+                            // parent.
                             if (i != 0)
                             {
-                                break;
+                                continue;
                             }
                         }
                     }
