@@ -1995,5 +1995,57 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(150.0, Convert.ToDouble(entry()["MYINVENTORYQUILTPATTERNAMOUNT"]));
 			});
 		}
+
+		[Fact]
+		public void FileImportOfARowFilingItsPatternUnderAChildCategoryStoresTheRowsEntry()
+		{
+			// A row of the 40 headings whose category names its parent (Traditional Blocks) in its last field.
+			string name = "Nine Patch " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "2"; row[3] = name; row[8] = "Patchwork Press"; row[19] = "Twin"; row[24] = "Basket " + unique; row[26] = "1";
+			row[30] = "Small Blocks " + unique; row[34] = "TRUE"; row[35] = "Traditional Blocks";
+			string import = Path.Combine(fixture.Root, "child-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileImport);
+				Assert.Equal(0, driver.Pending);
+
+				int listID = Convert.ToInt32(new MyInventoryLists().Find(new MyInventoryLists().Load(), "Basket " + unique)["MYINVENTORYLISTID"]);
+				int patternID = Convert.ToInt32(new QuiltPatterns().Find(new QuiltPatterns().Load(), name)["QUILTPATTERNID"]);
+				DataRow entry = liveEntries(listID).Single();
+				Assert.Equal(patternID, Convert.ToInt32(entry["MYINVENTORYQUILTPATTERNQUILTPATTERNID"]));
+				Assert.Equal(2m, Convert.ToDecimal(entry["MYINVENTORYQUILTPATTERNAMOUNT"]));
+			});
+		}
+
+		[Fact]
+		public void FileImportOfARowWithTwoQuotedFieldsHoldingCommasStoresEachFieldWhereItsHeadingSays()
+		{
+			string name = "Bear Paw " + unique;
+			string[] row = Enumerable.Repeat("", 40).ToArray();
+			row[0] = "1"; row[1] = "\"Blue, white\""; row[3] = name; row[5] = "\"Star, block\""; row[8] = "Patchwork Press"; row[19] = "Twin";
+			row[24] = "Crate " + unique; row[26] = "1";
+			string import = Path.Combine(fixture.Root, "quoted-" + unique + ".csv");
+			File.WriteAllText(import, header() + Environment.NewLine + string.Join(",", row) + Environment.NewLine);
+
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w => { StartTests.Find<TextBox>(w).Single().Text = import; DialogDriver.Press(w, "Import"); });
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				click(module.fileMenuUtility.menuItemFileImport);
+				Assert.Equal(0, driver.Pending);
+
+				DataRow pattern = new QuiltPatterns().Find(new QuiltPatterns().Load(), name);
+				Assert.Equal("Star, block", pattern["QUILTPATTERNDESCRIPTION"].ToString());
+				int listID = Convert.ToInt32(new MyInventoryLists().Find(new MyInventoryLists().Load(), "Crate " + unique)["MYINVENTORYLISTID"]);
+				DataRow entry = liveEntries(listID).Single();
+				Assert.Equal(Convert.ToInt32(pattern["QUILTPATTERNID"]), Convert.ToInt32(entry["MYINVENTORYQUILTPATTERNQUILTPATTERNID"]));
+				Assert.Equal("Blue, white", entry["MYINVENTORYQUILTPATTERNDESCRIPTION"].ToString());
+			});
+		}
 	}
 }
