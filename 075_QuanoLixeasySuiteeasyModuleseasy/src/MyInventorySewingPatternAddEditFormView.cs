@@ -193,7 +193,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 			this.labelSewingSize.Name = "labelSewingSize";
 			this.labelSewingSize.Size = new System.Drawing.Size(80, 17);
 			this.labelSewingSize.TabIndex = 1;
-			this.labelSewingSize.Text = "Name:";
+			this.labelSewingSize.Text = "Size:";
 			this.labelSewingSize.Visible = true;
 			this.labelSewingSize.AutoSize = true;
 
@@ -596,7 +596,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 			string sewingPatternName;
             int amount;
 			string sewingSizeName;
-			string ratingName;
 			string description;
 			string lastUpdated;
 
@@ -613,7 +612,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 					// LoadSewingSizeComboBox uses GetSewingSizeName. Both must return the same
 					// text as the combo box items for the selection to match.
 					sewingSizeName = addEditFormController.GetCategoryItemName(Convert.ToInt32(addEditFormController.currentDataRow[myInventorySewingPattern.FIELD_MYINVENTORYSEWINGPATTERNSIZEID].ToString()));
-					ratingName = addEditFormController.GetCategoryItemName(Convert.ToInt32(addEditFormController.currentDataRow[myInventorySewingPattern.FIELD_MYINVENTORYSEWINGPATTERNRATINGID].ToString()));
 					description = commonFormatFunctions.FormatStringForDisplay(addEditFormController.currentDataRow[myInventorySewingPattern.FIELD_MYINVENTORYSEWINGPATTERNDESCRIPTION].ToString());
 					lastUpdated = addEditFormController.currentDataRow[myInventorySewingPattern.FIELD_MYINVENTORYSEWINGPATTERNLASTUPDATED].ToString();
 					//
@@ -626,7 +624,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
 					}
 					numericUpDownAmount.Value = amount;
 					comboBoxSewingSize.SelectedItem = sewingSizeName;
-					comboBoxSewingPatternRating.SelectedItem = ratingName;
+					// The rating stays as LoadSewingPatternRatingComboBox selected it by its id.
 					textBoxDescription.Text = description;
 					textBoxLastUpdated.Text = lastUpdated;
 					//
