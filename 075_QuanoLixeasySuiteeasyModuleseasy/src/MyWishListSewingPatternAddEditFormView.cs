@@ -1016,12 +1016,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditFormVie
                 MyWishListSewingPatterns myWishListSewingPatterns = new MyWishListSewingPatterns();
 
 				DataRow dr = null;
-				// In add mode currentID is still 0, so no row is looked up, currentID stays 0 and
-				// the panel is added with that id. The lookup uses the sewing pattern id taken
-				// from the combo box, not currentID.
+				// The lookup uses the sewing pattern id taken from the combo box, not currentID.
 				if (currentID != 0)
 				{
                     dr = myWishListSewingPatterns.Find(intSewingPatternID);
+				}
+				else if (intSewingPatternID != 0)
+				{
+					// A new entry has no id yet: the newest wish-list row of its pattern is the one
+					// just saved, so it gets its id here before AddToAvailablePanel.
+					DataRow[] savedRows = myWishListSewingPatterns.Load().Select(myWishListSewingPatterns.FIELD_MYWISHLISTSEWINGPATTERNSEWINGPATTERNID + " = " + intSewingPatternID, myWishListSewingPatterns.FIELD_MYWISHLISTSEWINGPATTERNID + " DESC");
+					if (savedRows.Length > 0)
+					{
+						dr = savedRows[0];
+					}
 				}
 
 				if (dr != null)
