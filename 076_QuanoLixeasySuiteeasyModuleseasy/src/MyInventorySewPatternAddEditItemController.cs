@@ -368,9 +368,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditI
             /// get id and update this.currentID
             if (success == true )
             {
-                // The entry is looked up with the id held before saving; for a new entry that id
-                // is still zero.
-                DataRow row = myInventorySewingPatterns.Find(this.currentID);
+                // A new entry is the last row added to the table; an existing one is found by id.
+                DataRow row = (this.currentID == 0)
+                    ? myInventorySewingPatterns.currentDataTable.Rows[myInventorySewingPatterns.currentDataTable.Rows.Count - 1]
+                    : myInventorySewingPatterns.Find(this.currentID);
                 if (row != null)
                 {
                     this.currentID = Convert.ToInt32 (row[myInventorySewingPatterns.FIELD_MYINVENTORYSEWINGPATTERNID].ToString());
