@@ -1149,7 +1149,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 				int width = (mdiParent.ClientSize.Width - this.ClientSize.Width)/2;
 				int height = (mdiParent.ClientSize.Height - this.ClientSize.Height)/2;
 
-				this.Location = new Point(width,height);
+				this.Location = mdiParent.PointToScreen(new Point(width,height));
 			}
 		}
 		#endregion
