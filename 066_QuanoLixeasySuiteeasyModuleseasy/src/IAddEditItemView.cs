@@ -368,7 +368,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
                 int tempX = (this.mdiParent.ClientSize.Width - this.ClientSize.Width) / 2;
                 int tempY = (this.mdiParent.ClientSize.Height - this.ClientSize.Height) / 2;
 
-                this.Location = new Point(tempX, tempY);
+                this.Location = this.mdiParent.PointToScreen(new Point(tempX, tempY));
             }
         }
 
