@@ -974,7 +974,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView
             {
                 int x = (mdiParent.ClientSize.Width - this.ClientSize.Width) / 2;
                 int y = (mdiParent.ClientSize.Height - this.ClientSize.Height) / 2;
-                this.Location   = new Point(x, y);    
+                this.Location   = mdiParent.PointToScreen(new Point(x, y));    
             }
         }
 
