@@ -387,7 +387,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
                 // is negative.
                 int x = (mdiParent.ClientSize.Width - ClientSize.Width) / 2;
                 int y = (mdiParent.ClientSize.Height - ClientSize.Height) / 2;
-                Location = new Point(x, y);
+                Location = mdiParent.PointToScreen(new Point(x, y));
             }
             else
             {
