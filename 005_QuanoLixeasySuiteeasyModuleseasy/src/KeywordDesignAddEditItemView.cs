@@ -322,7 +322,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
 				{
 					// Clears the old preview first, so a design with no stored image shows an
 					// empty box instead of the previous picture.
+					Image previousImage = pictureBox.Image;
 					pictureBox.Image = null;
+					if (previousImage != null)
+						previousImage.Dispose();
 					QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs embroiderydesigns = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs();
 					string selectedDesignsName = listBoxDesigns.SelectedItem.ToString();
 
