@@ -364,7 +364,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                         {
                             // The old image is cleared first, so a chart with no stored image does
                             // not keep showing the previous chart's preview.
+                            Image previousImage = pictureBox.Image;
                             pictureBox.Image = null;
+                            if (previousImage != null)
+                                previousImage.Dispose();
 
                             Fabrics _Fabrics        = new Fabrics();
                             string selectedName     = this.listBoxFabrics.SelectedItem.ToString();

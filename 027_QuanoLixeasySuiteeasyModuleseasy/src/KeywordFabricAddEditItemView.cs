@@ -322,7 +322,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 				{
 					// Clears the old preview first, so a fabric with no stored image shows an
 					// empty box instead of the previous picture.
+					Image previousImage = pictureBox.Image;
 					pictureBox.Image = null;
+					if (previousImage != null)
+						previousImage.Dispose();
 					QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics embroideryfabrics = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics();
 					string selectedFabricsName = listBoxFabrics.SelectedItem.ToString();
 
