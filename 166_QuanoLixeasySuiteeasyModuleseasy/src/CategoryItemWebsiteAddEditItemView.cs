@@ -238,7 +238,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
                         {
                             // The old image is cleared first, so a chart with no stored image does
                             // not keep showing the previous chart's preview.
+                            Image previousImage = pictureBox.Image;
                             pictureBox.Image = null;
+                            if (previousImage != null)
+                                previousImage.Dispose();
 
                             Websites _Websites        = new Websites();
                             string selectedName     = this.listBoxWebsites.SelectedItem.ToString();

@@ -325,7 +325,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 				{
 					// Clears the old preview first, so a website with no stored image shows an
 					// empty box instead of the previous picture.
+					Image previousImage = pictureBox.Image;
 					pictureBox.Image = null;
+					if (previousImage != null)
+						previousImage.Dispose();
 					QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites websitesDAO = new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Websites();
 					string selectedWebsitesName = listBoxWebsites.SelectedItem.ToString();
 
