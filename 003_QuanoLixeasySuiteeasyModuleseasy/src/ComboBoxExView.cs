@@ -61,6 +61,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
 			{
 				imageSize = imageList.ImageSize;
 				bounds = ea.Bounds;
+				using (SolidBrush foreBrush = new SolidBrush(ea.ForeColor))
 				try
 				{
 					// An item of another type throws here, and the catch then draws it using
@@ -71,13 +72,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
 					{
 						ea.Graphics.DrawImage(imageList.Images[cbexItem.ImageIndex], bounds.Left, bounds.Top);
 						ea.Graphics.DrawString(cbexItem.Text, ea.Font,
-						   new SolidBrush(ea.ForeColor),
+						   foreBrush,
 						   bounds.Left + imageSize.Width, bounds.Top);
 					}
 					else
 					{
 						ea.Graphics.DrawString(cbexItem.Text, 
-						   ea.Font, new SolidBrush(ea.ForeColor), 
+						   ea.Font, foreBrush, 
 						   bounds.Left, 
 						   bounds.Top);
 					}
@@ -89,12 +90,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditFormView
 					// may not be an item to reference.
 					if (ea.Index != -1)
 					{
-						ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, new SolidBrush(ea.ForeColor),
+						ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, foreBrush,
 						   bounds.Left, bounds.Top);
 					}
 					else
 					{
-						ea.Graphics.DrawString(Text, ea.Font, new SolidBrush(ea.ForeColor),
+						ea.Graphics.DrawString(Text, ea.Font, foreBrush,
 						   bounds.Left, bounds.Top);
 					}
 				}
