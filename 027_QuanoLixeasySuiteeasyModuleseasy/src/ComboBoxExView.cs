@@ -79,6 +79,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
             {
                 Size imageSize = imageList.ImageSize;
                 Rectangle bounds = ea.Bounds;
+                using (SolidBrush foreBrush = new SolidBrush(ea.ForeColor))
                 try
                 {
                     // The cast throws for items that are not ComboBoxExItemView, and so does an
@@ -89,24 +90,24 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                         ea.Graphics.DrawImage(imageList.Images[cmbExItem.ImageIndex], bounds.Left, bounds.Top);
                         // The text starts right after the icon. For example, with a 16-pixel
                         // image, the text begins at Left + 16.
-                        ea.Graphics.DrawString(cmbExItem.Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left + imageSize.Width, bounds.Top);
+                        ea.Graphics.DrawString(cmbExItem.Text, ea.Font, foreBrush, bounds.Left + imageSize.Width, bounds.Top);
                     }
                     else
                     {
-                        ea.Graphics.DrawString(cmbExItem.Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        ea.Graphics.DrawString(cmbExItem.Text, ea.Font, foreBrush, bounds.Left, bounds.Top);
                     }
                 }
                 catch
                 {
                     if (ea.Index != -1)
                     {
-                        ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, foreBrush, bounds.Left, bounds.Top);
                     }
                     else
                     {
                         // An index of -1 is the edit area with no item, so the combo's current
                         // Text is drawn instead.
-                        ea.Graphics.DrawString(Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);
+                        ea.Graphics.DrawString(Text, ea.Font, foreBrush, bounds.Left, bounds.Top);
                     }
                 }
             }
