@@ -40,6 +40,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
             {
                 Size imageSize = this.imageList.ImageSize;
                 Rectangle rect = ea.Bounds;
+                using (SolidBrush foreBrush = new SolidBrush(ea.ForeColor))
                 try
                 {
                     ComboBoxExItemView item = (ComboBoxExItemView)this.Items[ea.Index];
@@ -48,11 +49,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
                     if (item.ImageIndex != -1)
                     {
                         ea.Graphics.DrawImage(imageList.Images[item.ImageIndex], rect.Left, rect.Top);
-                        ea.Graphics.DrawString(item.Text, ea.Font, new SolidBrush(ea.ForeColor), rect.Left + imageSize.Width, rect.Top);
+                        ea.Graphics.DrawString(item.Text, ea.Font, foreBrush, rect.Left + imageSize.Width, rect.Top);
                     }
                     else
                     {
-                        ea.Graphics.DrawString(item.Text, ea.Font, new SolidBrush(ea.ForeColor), rect.Left, rect.Top);
+                        ea.Graphics.DrawString(item.Text, ea.Font, foreBrush, rect.Left, rect.Top);
                     }
                 }
                 catch
@@ -60,11 +61,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
                     // Index -1 draws the edit area, so the combo's own Text is shown.
                     if (ea.Index != -1)
                     {
-                        ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, new SolidBrush(ea.ForeColor), rect.Left, rect.Top);
+                        ea.Graphics.DrawString(Items[ea.Index].ToString(), ea.Font, foreBrush, rect.Left, rect.Top);
                     }
                     else
                     {
-                        ea.Graphics.DrawString(Text, ea.Font, new SolidBrush(ea.ForeColor), rect.Left, rect.Top);
+                        ea.Graphics.DrawString(Text, ea.Font, foreBrush, rect.Left, rect.Top);
                     }
                 }
 
