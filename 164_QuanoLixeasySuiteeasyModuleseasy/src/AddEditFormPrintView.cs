@@ -137,6 +137,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
         {
             // Pens and brushes are made again on every page from the colour fields, so colour
             // changes apply to the next page printed.
+            if (this.grayPen != null) this.grayPen.Dispose();
+            if (this.blackPen != null) this.blackPen.Dispose();
+            if (this.whitePen != null) this.whitePen.Dispose();
             this.grayPen = new Pen(this.colorGray);
             this.blackPen = new Pen(this.colorBlack);
             this.whitePen = new Pen(this.colorWhite);
@@ -154,6 +157,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
                 // on the first page.
                 if (addEditFormPrintController.fontSize > 0)
                 {
+                    if (this.printFont != null) this.printFont.Dispose();
                     this.printFont = new Font(addEditFormPrintController.fontName, (float)addEditFormPrintController.fontSize);
                 }
             }
@@ -215,6 +219,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 
                 ((IAddEditFormController)this.addEditFormPrintController).writeFooter(this.addEditFormPrintController.currentPage, e);
             }
+            grayBrush.Dispose();
+            blackBrush.Dispose();
+            stringFormat.Dispose();
         }
         #endregion ///End Of Methods
 
