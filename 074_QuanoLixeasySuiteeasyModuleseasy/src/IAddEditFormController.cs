@@ -961,8 +961,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
         }
 
         /// <summary>
-        /// The new item is placed in the "SewingPatterns" category. The parent is looked up with
-        /// currentID passed as the category ID, and an unknown parent gives parentCategoryItemID 0.
+        /// The new item is placed in the "SewingPatterns" category. The parent is looked up in that
+        /// category, and an unknown parent gives parentCategoryItemID 0.
         /// </summary>
         public bool SaveCategoryItem(string parentName, string name, string description, string imageFileName, string embeddedImage)
         {
@@ -972,7 +972,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.AddEditF
 
             QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.CategoryItems categoryItemsDAO = new QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO.CategoryItems();
 
-            int parentCategoryItemID = GetCategoryItemID(currentID, parentName);
+            int parentCategoryItemID = GetCategoryItemID(categoryID, parentName);
 
             if (categoryItemsDataTable == null)
             {
