@@ -855,14 +855,14 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditFormCont
 
         public bool SaveCategoryItem(string parentName, string name, string description, string imageFileName, string embeddedImage)
         {
-            // New items always go under the "Designs" category. The parent is looked up with
-            // currentID used as the category id.
+            // New items always go under the "Designs" category. The parent is looked up in that
+            // category.
             bool isSuccess = false;
 
             int designsCategoryID = GetCategoryID("Designs");
             
             CategoryItems categoryItem = new CategoryItems();
-            int parentID = GetCategoryItemID(currentID, parentName);
+            int parentID = GetCategoryItemID(designsCategoryID, parentName);
 
             if (categoryItemsDataTable == null)
             {
