@@ -663,8 +663,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
         }
 
         /// <summary>
-        /// The new item is placed in the "Fabrics" category. The parent is looked up with
-        /// currentID passed as the category ID, and an unknown parent gives parentCategoryItemID 0.
+        /// The new item is placed in the "Fabrics" category. The parent is looked up in that
+        /// category, and an unknown parent gives parentCategoryItemID 0.
         /// </summary>
         public bool SaveCategoryItem(string parentName, string name, string description, string imageFileName, string embeddedImage)
         {
@@ -674,7 +674,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
 
             QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.CategoryItems categoryItemsDAO = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.CategoryItems();
 
-            int parentCategoryItemID = GetCategoryItemID(currentID, parentName);
+            int parentCategoryItemID = GetCategoryItemID(categoryID, parentName);
 
             if (categoryItemsDataTable == null)
             {
