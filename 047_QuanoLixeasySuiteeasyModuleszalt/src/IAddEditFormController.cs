@@ -937,8 +937,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
         }
 
         /// <summary>
-        /// The new item is placed in the "Projects" category. The parent is looked up with
-        /// currentID passed as the category ID, and an unknown parent gives parentCategoryItemID 0.
+        /// The new item is placed in the "Projects" category. The parent is looked up in that
+        /// category, and an unknown parent gives parentCategoryItemID 0.
         /// </summary>
         public bool SaveCategoryItem(string parentName, string name, string description, string imageFileName, string embeddedImage)
         {
@@ -948,7 +948,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
 
             QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.CategoryItems categoryItemsDAO = new QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO.CategoryItems();
 
-            int parentCategoryItemID = GetCategoryItemID(currentID, parentName);
+            int parentCategoryItemID = GetCategoryItemID(categoryID, parentName);
 
             if (categoryItemsDataTable == null)
             {
