@@ -867,14 +867,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
 
         public bool SaveCategoryItem(string parentName, string name, string description, string imageFileName, string embeddedImage)
         {
-            // New items always go under the "Websites" category. The parent is looked up with
-            // currentID used as the category id.
+            // New items always go under the "Websites" category. The parent is looked up in that
+            // category.
             bool isSuccess = false;
 
             int websitesCategoryID = GetCategoryID("Websites");
             
             CategoryItems categoryItem = new CategoryItems();
-            int parentID = GetCategoryItemID(currentID, parentName);
+            int parentID = GetCategoryItemID(websitesCategoryID, parentName);
 
             if (categoryItemsDataTable == null)
             {

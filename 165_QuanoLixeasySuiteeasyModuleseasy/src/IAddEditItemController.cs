@@ -599,9 +599,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditItemCon
         }
 
         /// <summary>
-        /// New items always go under the category named "Websites". The parent id is found by name,
-        /// with currentID passed as the category id. A parent name that is not found gives parent
-        /// id 0.
+        /// New items always go under the category named "Websites". The parent id is found by name
+        /// in that category. A parent name that is not found gives parent id 0.
         /// </summary>
         public bool SaveCategoryItem(string parentName, string name, string description, string imageFileName, string embeddedImage)
         {
@@ -610,7 +609,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditItemCon
 
             easyWebsitesSystemUserDAO.CategoryItems dAO_CategoryItems = new easyWebsitesSystemUserDAO.CategoryItems();
 
-            int parentID = GetCategoryItemID(currentID, parentName);
+            int parentID = GetCategoryItemID(categoryID, parentName);
             if (categoryItemsDataTable == null)
             {
                 categoryItemsDataTable = dAO_CategoryItems.Load();
