@@ -1945,12 +1945,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 			int returnValue = 0;
 			if(this.addEditFormController != null)
 			{
-				// Returns 0 when there is no current row, as on a new record. Convert.ToInt32
-				// throws on an empty or non-numeric manufacturer value.
+				// Returns 0 when there is no current row, as on a new record, or no manufacturer
+				// is stored.
 				if(this.addEditFormController.currentDataRow != null)
 				{
 					Fabrics fabrics = new Fabrics();
-					returnValue = Convert.ToInt32(this.addEditFormController.currentDataRow[fabrics.FIELD_FABRICMANUFACTURERID].ToString());
+					if(!this.addEditFormController.currentDataRow.IsNull(fabrics.FIELD_FABRICMANUFACTURERID))
+						returnValue = Convert.ToInt32(this.addEditFormController.currentDataRow[fabrics.FIELD_FABRICMANUFACTURERID].ToString());
 					fabrics = null;
 				}//if(currentDataRow != null) end
 			}
