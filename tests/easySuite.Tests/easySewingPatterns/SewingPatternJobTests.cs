@@ -2695,5 +2695,38 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGRATINGID IN (SELECT RATINGID FROM RATING WHERE RATINGNAME = @name); DELETE FROM RATING WHERE RATINGNAME = @name", "@name", stunning);
 			}
 		}
+
+		[Fact]
+		public void APatternWhosePictureFileIsGoneIsPickedInTheKeywordChartsAddWithNoPicture()
+		{
+			Keywords keywords = new Keywords();
+			DataTable keywordTable = keywords.LoadByModule(19);
+			Assert.True(keywords.Add(keywordTable, 19, "Chiffon " + unique) && keywords.Save(keywordTable));
+			string gone = Path.Combine(fixture.Root, "gone-" + unique + ".png");
+
+			run((suite, module, driver) =>
+			{
+				// A pattern whose picture is a file no longer there.
+				int id = savedPattern(module, "Shrug " + unique, "Tops").currentForm.currentID;
+				ModuleItemImages images = new ModuleItemImages();
+				DataTable imageTable = images.LoadByModuleItem(19, id);
+				Assert.True(images.Add(imageTable, 19, id, gone, "") && images.Save(imageTable));
+				module.OpenChart((int)IChartView.ChartTypes.KeywordSewingPatterns, 0);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Chiffon " + unique;
+
+				// The panel's Add, Shrug picked in its list: the dialog stays, with no picture shown, until Cancel.
+				bool picked = false;
+				driver.On<KeywordSewingPatternAddEditItemView>(v =>
+				{
+					v.listBoxSewingPatterns.SelectedItem = "Shrug " + unique;
+					picked = v.Visible && v.pictureBox.Image == null;
+					DialogDriver.Press(v, "Cancel");
+				});
+				byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.True(picked);
+			});
+		}
 	}
 }
