@@ -629,7 +629,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 
 		/// <summary>
 		/// Besides the designer components, only the references to shared tables and helpers are
-		/// dropped. The controller and the image list are left as they are.
+		/// dropped, and the tooltip, pens and image list are disposed. The controller is left as
+		/// it is.
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
@@ -638,6 +639,17 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 				if ( components != null )
 				{
 					components.Dispose();
+				}
+				if (toolTip1 != null)
+				{
+					toolTip1.Dispose();
+				}
+				if (grayPen != null) grayPen.Dispose();
+				if (blackPen != null) blackPen.Dispose();
+				if (whitePen != null) whitePen.Dispose();
+				if (currentImageList != null)
+				{
+					currentImageList.Dispose();
 				}
 				commonFormatFunctions = null;
                 columns = null;
@@ -3341,6 +3353,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
         {
             Size size = GetImageSize();
 
+            System.Windows.Forms.ImageList oldImageList = currentImageList;
             currentImageList = new System.Windows.Forms.ImageList();
             currentImageList.ImageSize = size;
             currentImageList.ColorDepth = ColorDepth.Depth32Bit;
@@ -3348,6 +3361,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
             // Assigning a new list drops all images loaded earlier, so the node image indices must
             // be rebuilt afterwards, as LoadCategoryItems does.
             ImageList = currentImageList;
+            if (oldImageList != null)
+            {
+                oldImageList.Dispose();
+            }
 
 			string workingDirectory = "";
 			if (treeViewController != null)
@@ -3362,31 +3379,36 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 				image = Image.FromFile(workingDirectory + @"/images/clearpixel.gif");
 				if (image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 
 				image = Image.FromFile(workingDirectory + "/images/CLSDFOLD.ICO");
 				if (image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 
 				image = Image.FromFile(workingDirectory + "/images/OPENFOLD.ICO");
 				if (image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 
 				image = Image.FromFile(workingDirectory + "/images/easySewingPatterns.ico");
 				if (image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 
 				image = Image.FromFile(workingDirectory + "/images/easySewingPatterns.ico");
 				if (image != null)
 				{
-					ImageList.Images.Add(image);
+					ImageList.Images.Add(new Bitmap(image));
+					image.Dispose();
 				}
 			}
         }
@@ -3629,6 +3651,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.TreeViewView
 
 			if (!isItemSelected)
 			{
+				b.Dispose();
 				b = new System.Drawing.SolidBrush(Color.White);
 			}
 
