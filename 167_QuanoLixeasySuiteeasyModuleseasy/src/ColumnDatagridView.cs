@@ -507,7 +507,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                 }
             }
 
-            string message = "Are you sure you want to delete the " + theword + wordcolumn + "?";
+            string message = "Are you sure you want to delete" + theword + wordcolumn + "?";
 
             columns = null;
 
