@@ -519,9 +519,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ImportWizard
 
                                     if (buttonBack != null)
                                     {
-                                        // After a missing file, Back stays disabled. The
-                                        // rejected-extension path leaves it enabled.
-                                        buttonBack.Enabled = false;
+                                        // After a missing file, Back is enabled again, as on
+                                        // the rejected-extension path.
+                                        buttonBack.Enabled = true;
                                     }
 
                                 } // end if else existing file
