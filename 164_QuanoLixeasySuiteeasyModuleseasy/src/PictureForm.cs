@@ -375,6 +375,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.PictureView
                 string fileName = pictureFormController.GetFilePath();
                 // Repaint after the file dialog closes so no remnant of it stays on the form.
                 this.Refresh();
+                if (fileName.Length == 0)
+                {
+                    return;
+                }
                 this.textBoxFileName.Text = fileName;
                 if (fileName.Length > 0)
                 {
