@@ -28,6 +28,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
         #region Control Variables
         bool _inEdit = false;
         string _oldValue = "";
+        bool _invalidImageReported = false;
         #endregion
 
 
@@ -49,6 +50,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
         #region Fonts
 
         private Font _font = new Font(FontFamily.GenericSansSerif, 8.25f);
+        private readonly Font _defaultFont = new Font(FontFamily.GenericSansSerif, 8.25f);
 
         #endregion
 
@@ -185,24 +187,35 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                     catch (System.Data.ReadOnlyException)
                     {
                         // A read-only column is briefly made writable for this one assignment and
-                        // then set back to read-only. If the second write throws, the flag stays
-                        // false and the outer catch logs the error.
+                        // then set back to read-only. If the second write throws, the flag is
+                        // still set back and the outer catch logs the error.
                         currentDatagridView.CurrentDataView.Table.Columns[MappingName].ReadOnly = false;
-                        SetColumnValueAtRow(DataSource, RowNum, val);
-                        currentDatagridView.CurrentDataView.Table.Columns[MappingName].ReadOnly = true;
+                        try
+                        {
+                            SetColumnValueAtRow(DataSource, RowNum, val);
+                        }
+                        finally
+                        {
+                            currentDatagridView.CurrentDataView.Table.Columns[MappingName].ReadOnly = true;
+                        }
                     }
                     catch (Exception ex)
                     {
                         exception = ex;
                         message = exception.Message;
                         trace = exception.StackTrace;
+                        throw;
                     }
                 }
 
                 
-                // Writes the raw text, not the DBNull substitute, straight into the grid's current
-                // DataRow. This is a second write of the same cell, and it runs even when the
-                // position check above skipped the first one.
+                // Writes the raw text straight into the grid's current DataRow. This is a second
+                // write of the same cell, so it is skipped when the position check above skipped
+                // the first one or when the value was stored as DBNull.
+                if (DataSource.Position != RowNum || Convert.IsDBNull(val))
+                {
+                    return true;
+                }
                 dataRow = currentDatagridView.CurrentDataRow;
                  try
                 {
@@ -234,6 +247,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                      exception = ex;
                      message = exception.Message;
                      trace = exception.StackTrace;
+                     throw;
                  }
 
             }
@@ -389,9 +403,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
             // Resets the font and both brushes to black defaults, and clears the swatch brushes,
             // each time. This stops state from the previously painted cell carrying over to this
             // one; rows past Source.Count then paint as an empty black cell.
-            _font = new Font(FontFamily.GenericSansSerif, 8.25f);
-            _backBrush = new SolidBrush(Color.FromArgb(0, 0, 0));
-            _foreBrush = new SolidBrush(Color.FromArgb(0, 0, 0));
+            _font = _defaultFont;
+            _backBrush = Brushes.Black;
+            _foreBrush = Brushes.Black;
 
             _backBrush1 = null;
             _foreBrush1 = null;
@@ -471,13 +485,18 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
                 string message = "This is not a valid image.";
                 string caption = "Invalid Image";
 
-                myCommonFormFunctions.MsgBox(null, message, caption, MessageBoxButtons.OK);
+                if (!_invalidImageReported)
+                {
+                    _invalidImageReported = true;
+                    myCommonFormFunctions.MsgBox(null, message, caption, MessageBoxButtons.OK);
+                }
 
             }
 
             if (imageCell != null)
             {
                 g.DrawImage(imageCell, Bounds);
+                imageCell.Dispose();
             }
 
             myCommonFormFunctions = null;
