@@ -149,8 +149,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
             int currentColIndex      = currentDatagridView.GetCurrentColumnIndex();
 
             Brush paintBackBrush = currentDatagridView.getBackBrush(MappingName, RowNum);
-            Brush wBrush1 = new SolidBrush(Color.FromArgb(255, 255, 255));
-            if (paintBackBrush != null && (paintBackBrush != wBrush1))
+            // White cells are filled too: the grid paints no background under its cells.
+            if (paintBackBrush != null)
             {
                 g.FillRectangle(paintBackBrush, Bounds);
             }
@@ -181,7 +181,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
             else { i = Image.FromFile(myEasyModuleDir + "Checkbox_Unchecked.jpg"); }
 
             Rectangle box = new Rectangle(Bounds.X + Bounds.Width / 2 - 7, Bounds.Y + 2, 14, 14);
-            g.DrawImage(i, box);
+            using (i)
+            {
+                g.DrawImage(i, box);
+            }
         }
 
         private void setCursor(Cursor cursor)
