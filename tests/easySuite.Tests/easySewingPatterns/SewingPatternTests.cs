@@ -1,7 +1,16 @@
 using System;
 using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easySewingPatterns;
 using QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ChartView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView;
+using QuanoLix.easySuite.easyModules.easySewingPatterns.Views.PictureView;
 using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
 
 namespace QuanoLix.easySuite.Tests.easySewingPatterns
@@ -64,6 +73,60 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			Assert.True(sewingPatterns.Remove(patterns, id));
 			Assert.True(sewingPatterns.Save(patterns));
 			Assert.True(Convert.ToBoolean(new SewingPatterns().Find(id)[sewingPatterns.FIELD_SEWINGPATTERNISDELETED]));
+		}
+
+		[Fact]
+		public void BrowseCancelledInThePictureFormKeepsThePatternsPicture()
+		{
+			string unique = Guid.NewGuid().ToString("N").Substring(0, 6);
+			string front = Path.Combine(fixture.Root, "cape-" + unique + ".png");
+			using (Bitmap bitmap = new Bitmap(40, 30))
+			{
+				bitmap.Save(front, System.Drawing.Imaging.ImageFormat.Png);
+			}
+
+			ModuleJobs.Run<easySewingPattern>(fixture, 19, (suite, module, driver) =>
+			{
+				// A new pattern with a picture on its list (as the form's Browse puts it there), saved.
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxNumber.Text = "C-" + unique;
+				chart.currentForm.textBoxName.Text = "Cape " + unique;
+				CheckedListBox categories = chart.currentForm.checkedListBoxSewingPatternCategoryItems;
+				categories.SetItemChecked(categories.Items.IndexOf("Dresses"), true);
+				SewingPatternInfoPanelView panel = Assert.IsType<SewingPatternInfoPanelView>(chart.currentInfoPanelView);
+				ModuleItemImages images = new ModuleItemImages();
+				driver.On<PictureForm>(f =>
+				{
+					DataRow row = f.moduleItemImagesDataTable.NewRow();
+					row[images.FIELD_MODULEITEMIMAGEID] = images.GetNextID(f.moduleItemImagesDataTable);
+					row[images.FIELD_MODULEITEMIMAGEMODULEID] = module.currentModuleID;
+					row[images.FIELD_MODULEITEMIMAGEMODULEITEMID] = f.currentModuleItemID;
+					row[images.FIELD_MODULEITEMIMAGEIMAGEFILENAME] = front;
+					row[images.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE] = "";
+					row[images.FIELD_MODULEITEMIMAGELASTUPDATED] = DateTime.Now.ToString();
+					row[images.FIELD_MODULEITEMIMAGEISDELETED] = 0;
+					f.moduleItemImagesDataTable.Rows.Add(row);
+					f.SetImage(0, true);
+					DialogDriver.Press(f, "OK");
+				});
+				panel.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentInfoPanelView.currentID;
+				Assert.NotEqual(0, id);
+
+				// Edit Image again: Browse..., its file dialog cancelled, then OK and Save: the picture stays.
+				string shown = null;
+				driver.On<PictureForm>(f => DialogDriver.Press(f, "Browse..."))
+					.On<Form>(f => DialogDriver.Press(f, "Cancel"), f => f.Text == "Open Image")
+					.On<PictureForm>(f => { shown = f.textBoxFileName.Text; DialogDriver.Press(f, "OK"); });
+				panel.buttonEdit_Click(this, EventArgs.Empty);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(front, shown);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { front }, new ModuleItemImages().LoadByModuleItem(19, id).Rows.Cast<DataRow>()
+					.Select(r => r[images.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString()).ToArray());
+			});
 		}
 	}
 }
