@@ -114,5 +114,39 @@ namespace QuanoLix.easySuite.Tests.Shell
 			Assert.True(licenses.IsExpired(3));
 			Assert.False(licenses.IsExpired(99));
 		}
+
+		[Fact]
+		public void CompactingTheUserDatabaseWhileAnotherProgramLocksItLeavesTheDatabaseInPlace()
+		{
+			QuanoLix.easySuite.ConfigDAO.UserPreferences preferences = new QuanoLix.easySuite.ConfigDAO.UserPreferences();
+			int before = preferences.Load(null).Rows.Count;
+			Assert.True(before > 0);
+
+			// Another program holds the database locked, so the compaction fails.
+			using (System.Data.SQLite.SQLiteConnection connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				using (System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand("BEGIN EXCLUSIVE", connection))
+				{
+					command.ExecuteNonQuery();
+				}
+				new QuanoLix.easySuite.DALController.DALManager().CompactDatabase();
+				using (System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand("ROLLBACK", connection))
+				{
+					command.ExecuteNonQuery();
+				}
+			}
+
+			Assert.True(System.IO.File.Exists(fixture.UserDatabase));
+			Assert.Equal(before, preferences.Load(null).Rows.Count);
+		}
+
+		[Fact]
+		public void ABoldItalicFontStyleIsReadBackBoldAndItalic()
+		{
+			CommonConvertFunctions convert = new CommonConvertFunctions();
+			System.Drawing.FontStyle boldItalic = System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic;
+			Assert.Equal(boldItalic, convert.ConvertFontStyle(boldItalic.ToString()));
+		}
 	}
 }
