@@ -400,5 +400,37 @@ namespace QuanoLix.easySuite.Tests.Shell
 				suite.Close();
 			}
 		}
+
+		[Fact]
+		public void AHusDesignWithMoreThan127ColoursListsEveryColour()
+		{
+			// A HUS file: its magic 5B AF C8 00, 9 stitches, 130 colours (0x82), the colour table at 42 to 302,
+			// then one two-byte entry per colour (palette index 1 to 30, in turn).
+			byte[] header = new byte[42];
+			new byte[] { 0x5B, 0xAF, 0xC8, 0x00, 9, 0, 0, 0, 130, 0, 0, 0, 42, 0, 0x2E, 0x01 }.CopyTo(header, 0);
+			MemoryStream hus = new MemoryStream();
+			hus.Write(header, 0, header.Length);
+			for (int i = 0; i < 130; i++)
+			{
+				hus.WriteByte((byte)(i % 30 + 1));
+				hus.WriteByte(0);
+			}
+			string folder = Path.Combine(fixture.Root, "hus-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			string path = Path.Combine(folder, "wreath.hus");
+			File.WriteAllBytes(path, hus.ToArray());
+
+			// The viewer as the modules make it, with the converter the shell creates.
+			using (QuanoLix.easySuite.Views.EmbroideryDesignView.EmbroideryDesignForm viewer = new QuanoLix.easySuite.Views.EmbroideryDesignView.EmbroideryDesignForm((QuanoLix.easySuite.easyModules.easyModule)null, new D7DiscIO.clsDiscIOClass()))
+			{
+				ConfigDAO.EmbroideryDesignModel design = viewer.GetEmbroideryDesignFromFile(path);
+				Assert.NotNull(design);
+				object[] threads = design.EmbroideryDesignThreads.ToArray();
+				Assert.Equal(130, threads.Length);
+				Assert.Equal("0,0,0", threads[0]);
+				Assert.Equal("0,0,255", threads[1]);
+				Assert.Equal("0,0,0", threads[30]);
+			}
+		}
 	}
 }
