@@ -199,28 +199,28 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 							string StrackTraceException = eEx.StackTrace;
 							try
 							{
-								// The fallback names the relation explicitly and takes the First
+								// The fallback names the relation explicitly and takes the Min
 								// child value. If this also fails, the error is swallowed and the
 								// columns keep whatever expressions were already set.
 								if (dataTable.Columns[threads.FIELD_ISININVENTORY] != null)
 								{
-									dataTable.Columns[threads.FIELD_ISININVENTORY].Expression = "IIF(ISNULL(First(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADTHREADID + "), 0) = 0, 0, 1)";
+									dataTable.Columns[threads.FIELD_ISININVENTORY].Expression = "IIF(ISNULL(Min(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADTHREADID + "), 0) = 0, 0, 1)";
 								}
 								if (dataTable.Columns["INVENTORY" + threads.FIELD_THREADINVENTORYID] != null)
 								{
-									dataTable.Columns["INVENTORY" + threads.FIELD_THREADINVENTORYID].Expression = "First(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADINVENTORYID + ")";
+									dataTable.Columns["INVENTORY" + threads.FIELD_THREADINVENTORYID].Expression = "Min(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADINVENTORYID + ")";
 								}
 								if (dataTable.Columns[threads.FIELD_INVENTORYAMOUNT] != null)
 								{
-									dataTable.Columns[threads.FIELD_INVENTORYAMOUNT].Expression = "First(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADAMOUNT + ")";
+									dataTable.Columns[threads.FIELD_INVENTORYAMOUNT].Expression = "Min(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADAMOUNT + ")";
 								}
 								if (dataTable.Columns[threads.FIELD_INVENTORYLOCATION] != null)
 								{
-									dataTable.Columns[threads.FIELD_INVENTORYLOCATION].Expression = "First(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADLOCATION + ")";
+									dataTable.Columns[threads.FIELD_INVENTORYLOCATION].Expression = "Min(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADLOCATION + ")";
 								}
 								if (dataTable.Columns[threads.FIELD_INVENTORYNOTES] != null)
 								{
-									dataTable.Columns[threads.FIELD_INVENTORYNOTES].Expression = "First(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADNOTES + ")";
+									dataTable.Columns[threads.FIELD_INVENTORYNOTES].Expression = "Min(Child(" + dataRelationName + ")." + inventoryThreads.FIELD_INVENTORYTHREADNOTES + ")";
 								}
 							}
 							catch (Exception ex)
