@@ -507,9 +507,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             if (row == null) // not in local table
             {
                 success = this.Add(name, imagefilename, embeddedimage, lastupdated, notes, sort); // add it
-                // The lookup is by name, so with duplicate names the row found may not be the one
-                // just added; it can also be null.
-                row = this.Find(name); // find the ID for the past add
+                // The row just added is the last one in the table.
+                row = success ? this.currentDataTable.Rows[this.currentDataTable.Rows.Count - 1] : null;
 
                 if (success) // if added successfully, set the current row ID
                 {
