@@ -247,9 +247,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
         /// <summary>
         /// Updates the row with this ID. If none exists, a row is added with the next free ID and
-        /// then found by name to give it the requested ID, so a duplicate name can pick up an
-        /// earlier row. The field writes stop at the first one that fails, and earlier fields stay
-        /// changed.
+        /// then given the requested ID. The field writes stop at the first one that fails, and
+        /// earlier fields stay changed.
         /// </summary>
         public bool Change(int id, string name, string imagefilename, string embeddedimage, System.DateTime lastupdated, string notes, string sort)
         {
@@ -259,9 +258,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             if (dataRow == null)
             {
                 pass = this.Add(name, imagefilename, embeddedimage, lastupdated, notes, sort);
-                // Find(name) searches with the quotes already doubled by Add, so a name holding a
-                // quote may not be found and dataRow can be null here.
-                dataRow = this.Find(name);
+                // The row just added is the last one in the table.
+                dataRow = pass ? this.currentDataTable.Rows[this.currentDataTable.Rows.Count - 1] : null;
                 if (pass)
                 {
                     pass = userDAO.SetField(this.currentDataTable, dataRow, FIELD_INVENTORYID, id);
