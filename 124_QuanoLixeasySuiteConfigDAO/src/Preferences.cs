@@ -386,7 +386,7 @@ namespace QuanoLix.easySuite.ConfigDAO
 
 		/// <summary>
 		/// Delete marks an Unchanged or Modified row for removal on the next Save, and discards an
-		/// Added row at once. The returned value stays false even when a row was deleted.
+		/// Added row at once. The returned value is true when a row was found and deleted.
 		/// </summary>
 		public bool Remove(int keyid)
 		{
@@ -395,6 +395,7 @@ namespace QuanoLix.easySuite.ConfigDAO
 			if (rowToDelete != null)
 			{
 				rowToDelete.Delete();
+				succeeded 									= true;
 			}
 			return succeeded;
 		}
