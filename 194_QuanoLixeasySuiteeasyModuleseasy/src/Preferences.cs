@@ -406,8 +406,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
         }
 
         /// <summary>
-        /// Delete only marks the row. The removal reaches the database on Save. The result stays
-        /// false whether or not a row was found.
+        /// Delete only marks the row. The removal reaches the database on Save. The result is
+        /// true when a row was found.
         /// </summary>
         public bool Remove( int keyid )
         {
@@ -417,6 +417,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
             if (trow != null)
             {
                 trow.Delete();
+                success = true;
             }
 
             return success;
