@@ -759,7 +759,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 				{
 					programDirectory = GetProgramDirectory();
 				}
-				theImage = System.Drawing.Image.FromFile(programDirectory + imageFileName);
+				// A missing or unreadable picture file is logged and the tile gets the default image.
+				try
+				{
+					theImage = System.Drawing.Image.FromFile(programDirectory + imageFileName);
+				}
+				catch(Exception ex)
+				{
+					errorLogger.LogError(MODULENAME, "GetImage()", ex.Message, ex.StackTrace, ex);
+				}
 			}
 
 			if(theImage == null)
