@@ -2697,7 +2697,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
-		public void APatternWhosePictureFileIsGoneIsPickedInTheKeywordChartsAddWithNoPicture()
+		public void APatternWhosePictureFileIsGoneIsTakenInTheKeywordChartsAddWithNoPicture()
 		{
 			Keywords keywords = new Keywords();
 			DataTable keywordTable = keywords.LoadByModule(19);
@@ -2715,17 +2715,19 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				IChartView byKeyword = module.openChartsManager.currentChart;
 				byKeyword.currentInfoPanelView.comboBox.SelectedItem = "Chiffon " + unique;
 
-				// The panel's Add, Shrug picked in its list: the dialog stays, with no picture shown, until Cancel.
+				// The panel's Add, Shrug picked in its list: the dialog stays, with no picture shown, and OK makes its tile.
 				bool picked = false;
 				driver.On<KeywordSewingPatternAddEditItemView>(v =>
 				{
 					v.listBoxSewingPatterns.SelectedItem = "Shrug " + unique;
 					picked = v.Visible && v.pictureBox.Image == null;
-					DialogDriver.Press(v, "Cancel");
+					DialogDriver.Press(v, "OK");
 				});
 				byKeyword.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
 				Assert.Equal(0, driver.Pending);
 				Assert.True(picked);
+				Assert.Contains("Shrug " + unique, byKeyword.currentLinksView.Controls.Cast<Control>().Select(c => c.Text));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 		}
 	}
