@@ -7,6 +7,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 	public class UserBrands
 	{
 	    public DataTable currentDataTable;
+	    private bool saveFailed = false;
 		public readonly string TABLE_NAME                       = "BRAND";
 		public readonly string PLURAL_TABLE_NAME                = "BRANDS";
 		public readonly string FIELD_BRANDID                    = "BRANDID";
@@ -128,18 +129,22 @@ namespace QuanoLix.easySuite.UpdateDAO
 			string selectScript = getMainSelectScript();
 			DataTable userDataTable = handler.GetUserDataTable(selectScript, this.TABLE_NAME);
 			
+			this.saveFailed = false;
 			if (systemDataTable != null)
 			{
 				foreach(DataRow systemDataRow in systemDataTable.Rows)
 				{
 					userDataTable = this.SaveData(userDataTable, systemDataRow);
 				}
-			    systemDataTable.AcceptChanges();
+			    if (this.saveFailed == false)
+			    {
+			        systemDataTable.AcceptChanges();
+			    }
 			}
 
 			handler = null;
 	        userDataTable = null;
-			return true;
+			return !this.saveFailed;
 		}
 		public DataTable Save(DataTable systemDataTable, int id)
 		{
@@ -263,6 +268,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 				                                                        + isDeletedText + handler.SQLSCRIPT_FIELDDELIMITER
 					                                                    + "'" + currentChangeCodeText + "') " + handler.SQLSCRIPT_END;
 				bool result = handler.ExecuteScript(script, handler.UserConnectionString);
+				if (result == false) { this.saveFailed = true; }
 			}
 
 			handler = null;
@@ -314,6 +320,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 									  this.FIELD_CHANGECODE + " = '" + currentChangeCodeText + "' " +
 									  handler.SQLSCRIPT_WHERE + this.FIELD_BRANDID + " = " + recordID + handler.SQLSCRIPT_END;
 				bool result = handler.ExecuteScript(script, handler.UserConnectionString);
+				if (result == false) { this.saveFailed = true; }
 			}
 			
 			handler = null;
@@ -324,7 +331,8 @@ namespace QuanoLix.easySuite.UpdateDAO
 	    private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
 	    {
             string currentChangeCodeText = System.Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-			int recordID = Convert.ToInt32(systemDataRow[this.FIELD_BRANDID].ToString());
+			int recordID = Convert.ToInt32(systemDataRow[this.FIELD_BRANDID, DataRowVersion.Original].ToString());
+			systemDataRow.RejectChanges();
 			
 			systemDataRow[this.FIELD_BRANDISDELETED] = true;
 			bool recordExists = this.Exists(recordID);
@@ -337,6 +345,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 			{
 				userDataTable = this.Update(userDataTable, systemDataRow, currentChangeCodeText);
 			}
+			systemDataRow.Delete();
 			
 			return userDataTable;
 	    }
