@@ -6,6 +6,8 @@ namespace QuanoLix.easySuite.UpdateDAO
     {
         public System.Data.DataTable currentDataTable = null;
 
+        private bool saveSucceeded = true;
+
         public readonly string TABLE_NAME = "CATEGORYITEM";
         public readonly string PLURAL_TABLE_NAME = "CATEGORYITEMS";
         public readonly string CATEGORY_TABLE_NAME = "CATEGORY";
@@ -125,6 +127,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         
         public bool Save(System.Data.DataTable systemDataTable)
         {
+            saveSucceeded = true;
             easySuiteUpdateDAO_Handler easySuiteUpdateDAO_Handler = new easySuiteUpdateDAO_Handler();
 
             string currentSQLScript = getMainSelectScript();
@@ -143,7 +146,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             easySuiteUpdateDAO_Handler = null;
             userDataTable = null;
 
-            return true;
+            return saveSucceeded;
         }
 
         public System.Data.DataTable Save(System.Data.DataTable systemDataTable, int id)
@@ -286,6 +289,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                      + "'" + currentChangeCodeText + "') " + easySuiteUpdateDAO_Handler.SQLSCRIPT_END;
 
                 bool scriptResult = easySuiteUpdateDAO_Handler.ExecuteScript(sqlScript, easySuiteUpdateDAO_Handler.UserConnectionString);
+                if (scriptResult == false) saveSucceeded = false;
             }
 
             easySuiteUpdateDAO_Handler = null;
@@ -343,6 +347,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                     + easySuiteUpdateDAO_Handler.SQLSCRIPT_WHERE + FIELD_CATEGORYITEMID + " = " + id + easySuiteUpdateDAO_Handler.SQLSCRIPT_END;
 
                 bool scriptResult = easySuiteUpdateDAO_Handler.ExecuteScript(sqlScript, easySuiteUpdateDAO_Handler.UserConnectionString);
+                if (scriptResult == false) saveSucceeded = false;
             }
 
             easySuiteUpdateDAO_Handler = null;
@@ -357,6 +362,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         {
             string currentChangeCodeText = System.Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
+            systemDataRow.RejectChanges();
             int id = System.Convert.ToInt32(systemDataRow[FIELD_CATEGORYITEMID].ToString());
 
             systemDataRow[FIELD_CATEGORYITEMISDELETED] = true;
