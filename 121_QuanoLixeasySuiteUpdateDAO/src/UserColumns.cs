@@ -327,12 +327,12 @@ namespace QuanoLix.easySuite.UpdateDAO {
         /// <summary>
         /// Formats numbers with the invariant culture so a decimal separator never becomes a comma
         /// inside the value list. For example, 120.5 gives "120.5" even under a culture that would
-        /// print "120,5", which would otherwise split into two values. Null and DBNull return empty
-        /// text, leaving that slot blank in the script.
+        /// print "120,5", which would otherwise split into two values. Null and DBNull return the
+        /// SQL NULL literal, so that slot still holds a value in the script.
         /// </summary>
         private static string FormatNumberForScript(object value) {
             if (value == null || value == DBNull.Value) {
-                return string.Empty;
+                return "NULL";
             }
             return Convert.ToDecimal(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
         }
@@ -344,7 +344,7 @@ namespace QuanoLix.easySuite.UpdateDAO {
         public bool Exists(int id) {
             bool isValid = false;
             DataRow[] rows = this.Find(id);
-            if (rows.Length > 0) {
+            if (rows != null && rows.Length > 0) {
                 isValid = true;
             }
             return isValid;
