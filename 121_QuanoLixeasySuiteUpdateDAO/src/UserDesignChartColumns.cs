@@ -28,6 +28,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 
         #region INTERNAL
         public DataTable currentDataTable;
+        private bool hasWriteFailed;
         public UserDesignChartColumns()
         {
             ;
@@ -61,7 +62,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         }
 
         /// <summary>
-        /// Returns false only on SqlException; any other exception, such as a missing column in the
+        /// Returns false only on SqlException and marks the save as failed; any other exception, such as a missing column in the
         /// row, reaches the caller. The change code is put into the script text, not bound, so only
         /// the seven fields here are parameters.
         /// </summary>
@@ -91,6 +92,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             }
             catch (SqlException)
             {
+                hasWriteFailed = true;
                 return false;
             }
         }
@@ -179,6 +181,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             easySuiteUpdateDAO_Handler handler = new easySuiteUpdateDAO_Handler();
             string currentScriptText = getMainSelectScript();
             DataTable userDataTable = handler.GetUserDataTable(currentScriptText, TABLE_NAME);
+            hasWriteFailed = false;
             foreach (DataRow systemRow in systemDataTable.Rows)
             {
                 userDataTable = SaveData(userDataTable, systemRow);
@@ -188,8 +191,8 @@ namespace QuanoLix.easySuite.UpdateDAO
             userDataTable.AcceptChanges();
             handler = null;
             userDataTable = null;
-            // Always true: failures from ExecuteUserScript are not passed back.
-            return true;
+            // False when any write in ExecuteUserScript failed.
+            return !hasWriteFailed;
         }
         public DataTable Save(DataTable systemDataTable, int id)
         {
@@ -275,8 +278,8 @@ namespace QuanoLix.easySuite.UpdateDAO
                     }
                     break;
                 // Reading fields from a row in the Deleted state throws unless the Original
-                // version is asked for, and Delete reads the id and sets the deleted flag without
-                // one.
+                // version is asked for, so Delete first restores the row's original values before
+                // reading the id and setting the deleted flag.
                 case DataRowState.Deleted:
                     userDataTable = Delete(userDataTable, systemDataRow);
                     break;
@@ -390,6 +393,10 @@ namespace QuanoLix.easySuite.UpdateDAO
         private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
         {
             string currentChangeCodeText = System.Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+            if (systemDataRow.RowState == DataRowState.Deleted)
+            {
+                systemDataRow.RejectChanges();
+            }
             int currentID = Convert.ToInt32(systemDataRow[FIELD_COLUMNID].ToString());
             // The system row is marked deleted before it is written, and the insert or update then
             // stores it with the DELETE change code instead of removing the user row, so the
