@@ -11,6 +11,8 @@ namespace QuanoLix.easySuite.UpdateDAO
         /// </summary>
         public System.Data.DataTable currentDataTable;
 
+        private bool scriptFailed;
+
         /// <summary>
         /// TABLE_NAME is the only table every script in this class reads or writes. The other table
         /// names and the FIELD_DESIGNCHARTID, FIELD_BRANDID and FIELD_THREADID constants are not
@@ -148,6 +150,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             // Only rows in the Added or Modified state issue a script. Unchanged and Detached rows
             // fall through SaveData without effect, and Deleted rows pass through Delete without
             // issuing one.
+            this.scriptFailed = false;
             foreach (DataRow systemDataRow in systemDataTable.Rows)
             {
                 systemDataTable = SaveData(systemDataTable, systemDataRow);
@@ -156,6 +159,10 @@ namespace QuanoLix.easySuite.UpdateDAO
             // row's RowState. Calling it earlier would make every row look Unchanged, and nothing
             // would be saved. An exception from any row stops the loop before this line, so no row
             // states are reset.
+            if (this.scriptFailed == true)
+            {
+                return false;
+            }
             systemDataTable.AcceptChanges();
             return true;
         }
@@ -291,6 +298,10 @@ namespace QuanoLix.easySuite.UpdateDAO
                      daoHandler.SQLSCRIPT_END;
 
                 bool resultScript = daoHandler.ExecuteScript(insertScript, daoHandler.UserConnectionString);
+                if (resultScript == false)
+                {
+                    this.scriptFailed = true;
+                }
             }
             daoHandler = null;
             return userDataTable;
@@ -365,6 +376,10 @@ namespace QuanoLix.easySuite.UpdateDAO
                             daoHandler.SQLSCRIPT_END;
 
                     bool resultScript = daoHandler.ExecuteScript(updateScript, daoHandler.UserConnectionString);
+                    if (resultScript == false)
+                    {
+                        this.scriptFailed = true;
+                    }
                 }
                 else
                 {
@@ -401,6 +416,10 @@ namespace QuanoLix.easySuite.UpdateDAO
                     daoHandler.SQLSCRIPT_END;
 
                 bool resultScript = daoHandler.ExecuteScript(deleteScript, daoHandler.UserConnectionString);
+                if (resultScript == false)
+                {
+                    this.scriptFailed = true;
+                }
             }
             return userDataTable;
         }
