@@ -384,7 +384,8 @@ namespace QuanoLix.easySuite.UpdateDAO
         private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
         {
             string currentChangeCodeText = Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            int id = Convert.ToInt32(systemDataRow[FIELD_DESIGNCHARTID].ToString());
+            DataRowVersion idVersion = systemDataRow.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current;
+            int id = Convert.ToInt32(systemDataRow[FIELD_DESIGNCHARTID, idVersion].ToString());
             var daoHandler = new easySuiteUpdateDAO_Handler();
             string executableScript =
                 daoHandler.SQLSCRIPT_DELETE + TABLE_NAME + " " +
