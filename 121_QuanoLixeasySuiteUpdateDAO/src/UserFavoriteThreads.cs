@@ -139,7 +139,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                 {
                     // The id is an int, so the filter always compares a number. Only the first
                     // matching row is saved.
-                    DataRow[] mySelectedRows = systemDataTable.Select(FIELD_FAVORITETHREADID + " = " + id);
+                    DataRow[] mySelectedRows = systemDataTable.Select(FIELD_FAVORITETHREADID + " = " + id, "", DataViewRowState.CurrentRows | DataViewRowState.Deleted);
                     if (mySelectedRows != null)
                     {
                         if (mySelectedRows.Length > 0)
@@ -292,7 +292,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         {
             // This yields the upper-case DELETE code name.
             String currentChangeCodeText = Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            int id = Convert.ToInt32(systemDataRow[FIELD_FAVORITETHREADID].ToString());
+            int id = Convert.ToInt32(systemDataRow[FIELD_FAVORITETHREADID, systemDataRow.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
             easySuiteUpdateDAO_Handler myUpdateDAOHandler = new easySuiteUpdateDAO_Handler();
             // The delete matches on FTID, so it removes at most the one stored entry with this id.
             string mySQL = myUpdateDAOHandler.SQLSCRIPT_DELETE + 
