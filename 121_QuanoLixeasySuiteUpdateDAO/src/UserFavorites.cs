@@ -179,7 +179,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             {
                 if (systemDataTable.Columns.Contains(this.FIELD_FAVORITEID))
                 {
-                    DataRow[] rows = systemDataTable.Select(this.FIELD_FAVORITEID + " = " + id);
+                    DataRow[] rows = systemDataTable.Select(this.FIELD_FAVORITEID + " = " + id, "", DataViewRowState.CurrentRows | DataViewRowState.Deleted);
                     if (rows != null)
                     {
                         if (rows.Length > 0)
@@ -206,7 +206,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                 {
                     // The name is escaped with the same FormatStringForSave used in SQL, so quotes
                     // in it cannot break the Select filter.
-                    DataRow[] rows = systemDataTable.Select(this.FIELD_FAVORITENAME + " = '" + formatFunctions.FormatStringForSave(name) + "'");
+                    DataRow[] rows = systemDataTable.Select(this.FIELD_FAVORITENAME + " = '" + formatFunctions.FormatStringForSave(name) + "'", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted);
                     if (rows != null)
                     {
                         if (rows.Length > 0)
@@ -422,7 +422,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             System.Enum currentChangeCode = easySuiteUpdateDAO_Handler.ChangeCode.DELETE;
             string currentChangeCodeText = System.Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), currentChangeCode).ToString().ToUpper();
 
-            int targetId = Convert.ToInt32(systemDataRow[this.FIELD_FAVORITEID].ToString());
+            int targetId = Convert.ToInt32(systemDataRow[this.FIELD_FAVORITEID, systemDataRow.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
             easySuiteUpdateDAO_Handler handler = new easySuiteUpdateDAO_Handler();
 
 
@@ -497,7 +497,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 
             DataRow[] rows = this.Find(id);
 
-            if (rows.Length > 0)
+            if (rows != null && rows.Length > 0)
             {
                 exists = true;
             }
