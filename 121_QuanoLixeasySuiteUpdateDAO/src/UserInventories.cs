@@ -301,7 +301,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         {
             bool result = false;
             DataRow[] currentDataRows = this.Find(id);
-            if (currentDataRows.Length > 0)
+            if (currentDataRows != null && currentDataRows.Length > 0)
             {
                 result = true;
             }
