@@ -383,6 +383,10 @@ namespace QuanoLix.easySuite.UpdateDAO
         private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
         {
             string currentChangeCodeText = Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+            if (systemDataRow.RowState == DataRowState.Deleted)
+            {
+                systemDataRow.RejectChanges();
+            }
             int id = Convert.ToInt32(systemDataRow[this.FIELD_MANUFACTURERID].ToString());
             // Writing to a row whose state is Deleted raises an exception in ADO.NET. This line
             // can only succeed for rows that are not in that state.
