@@ -21,6 +21,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         public readonly string FIELD_KEYNAME = "KEYNAME";
         public readonly string FIELD_KEYVALUE = "KEYVALUE";
         public readonly string FIELD_CHANGECODE = "CHANGECODE";
+        private bool saveSucceeded = true;
 
         public UserPreferences()
         {
@@ -92,6 +93,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             DataTable userDataTable = scriptUtility.GetUserDataTable(selectScript, this.TABLE_NAME);
 
             //Save Preference Records
+            this.saveSucceeded = true;
             if (systemDataTable != null)
             {
                 foreach (DataRow currentSystemDataRow in systemDataTable.Rows)
@@ -107,7 +109,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             }
             scriptUtility = null;
             userDataTable = null;
-            return true;
+            return this.saveSucceeded;
         }
 
         /// <summary>
@@ -156,10 +158,11 @@ namespace QuanoLix.easySuite.UpdateDAO
             if (systemDataRow != null)
             {
                 DataRowState currentRowState = systemDataRow.RowState;
-                // Checks for the key once, before the switch. KEYID is read before the row state
-                // is checked, and reading a field from a Deleted row's current version throws in
+                // Checks for the key once, before the switch. KEYID is read from the original
+                // version of a Deleted row, because reading its current version throws in
                 // ADO.NET.
-                bool currentDataExists = this.Exists(Convert.ToInt32(systemDataRow[this.FIELD_KEYID].ToString()));
+                DataRowVersion keyVersion = currentRowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default;
+                bool currentDataExists = this.Exists(Convert.ToInt32(systemDataRow[this.FIELD_KEYID, keyVersion].ToString()));
                 switch (currentRowState)
                 {
                     case DataRowState.Added:
@@ -228,6 +231,10 @@ namespace QuanoLix.easySuite.UpdateDAO
                                         + scriptUtility.SQLSCRIPT_END;
 
             queryResult = scriptUtility.ExecuteScript(createSQL, scriptUtility.UserConnectionString);
+            if (!queryResult)
+            {
+                this.saveSucceeded = false;
+            }
             
             return userDataTable;
         }
@@ -264,6 +271,10 @@ namespace QuanoLix.easySuite.UpdateDAO
                                             + scriptUtility.SQLSCRIPT_WHERE + this.FIELD_KEYID + " = " + id + " "
                                             + scriptUtility.SQLSCRIPT_END;
                 queryResult = scriptUtility.ExecuteScript(updateSQL, scriptUtility.UserConnectionString);
+                if (!queryResult)
+                {
+                    this.saveSucceeded = false;
+                }
             }
             scriptUtility = null;
             return userDataTable;
@@ -275,7 +286,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
         {
             string currentChangeCodeText = Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            int id = Convert.ToInt32(systemDataRow[this.FIELD_KEYID].ToString());
+            int id = Convert.ToInt32(systemDataRow[this.FIELD_KEYID, DataRowVersion.Original].ToString());
             easySuiteUpdateDAO_Handler scriptUtility = new easySuiteUpdateDAO_Handler();
 
             string updateSQL;
@@ -285,6 +296,10 @@ namespace QuanoLix.easySuite.UpdateDAO
                                         + scriptUtility.SQLSCRIPT_WHERE + this.FIELD_KEYID + " = " + id 
                                         + scriptUtility.SQLSCRIPT_END;
             queryResult = scriptUtility.ExecuteScript(updateSQL, scriptUtility.UserConnectionString);
+            if (!queryResult)
+            {
+                this.saveSucceeded = false;
+            }
             
             return userDataTable;
         }
