@@ -238,16 +238,15 @@ namespace QuanoLix.easySuite.UpdateDAO
                 {
                     // DataTable.Select takes a filter expression, so quotes are doubled here too.
                     // Without that, a name containing an apostrophe would break the filter.
-                    System.Data.DataRow[] foundRows = systemDataTable.Select(FIELD_USERNAME + " = '" + (name ?? string.Empty).Replace("'", "''") + "'");
+                    System.Data.DataRow[] foundRows = systemDataTable.Select(FIELD_USERNAME + " = '" + (name ?? string.Empty).Replace("'", "''") + "'", null, System.Data.DataViewRowState.CurrentRows | System.Data.DataViewRowState.Deleted);
 
                     if (foundRows != null)
                     {
                         if (foundRows.Length > 0)
                         {
                             // A deleted row still holds its original USERNAME for Select to match,
-                            // because DataTable.Select searches current rows by default and
-                            // deleted rows are not current. So a deleted user is normally not
-                            // found here and is not removed by this overload.
+                            // and deleted rows are searched along with current rows, so a deleted
+                            // user is found here and removed by this overload.
                             if (foundRows[0].RowState != System.Data.DataRowState.Unchanged)
                             {
                                 currentDataTable = this.SaveData(currentDataTable, foundRows[0]);
@@ -406,8 +405,8 @@ namespace QuanoLix.easySuite.UpdateDAO
             else
             {
                 // The SET list rewrites USERNAME from the row's current value, and the WHERE
-                // clause matches on the same current value. Renaming a user therefore matches no
-                // stored row, because the old name is never used.
+                // clause matches on the original value, so a renamed user still matches its
+                // stored row.
                 string currentUpdateScript = myHandler.SQLSCRIPT_UPDATE + myHandler.SQLSCRIPT_LEFT_BRACKET + TABLE_NAME + myHandler.SQLSCRIPT_RIGHT_BRACKET + " " +
                         myHandler.SQLSCRIPT_SET +
                         FIELD_USERNAME + " = '" + myHandler.ConvertSpecialCharacters(systemDataRow[FIELD_USERNAME].ToString(), true) + "'" + myHandler.SQLSCRIPT_FIELDDELIMITER + " " +
@@ -421,7 +420,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                         FIELD_USERPHONE + " = '" + myHandler.ConvertSpecialCharacters(systemDataRow[FIELD_USERPHONE].ToString(), true) + "'" + myHandler.SQLSCRIPT_FIELDDELIMITER + " " +
                         FIELD_USERPURCHASEDFROM + " = '" + systemDataRow[FIELD_USERPURCHASEDFROM].ToString().Replace("'", "''") + "'" + myHandler.SQLSCRIPT_FIELDDELIMITER + " " +
                         FIELD_USERCOMPUTERNAME + " = '" + myHandler.ConvertSpecialCharacters(systemDataRow[FIELD_USERCOMPUTERNAME].ToString(), true) + "' " +
-                        myHandler.SQLSCRIPT_WHERE + FIELD_USERNAME + " = '" + myHandler.ConvertSpecialCharacters(userName, true) + "' " + myHandler.SQLSCRIPT_END;
+                        myHandler.SQLSCRIPT_WHERE + FIELD_USERNAME + " = '" + myHandler.ConvertSpecialCharacters(systemDataRow[FIELD_USERNAME, System.Data.DataRowVersion.Original].ToString(), true) + "' " + myHandler.SQLSCRIPT_END;
                 // The result is ignored, so an update that touches no row goes unnoticed.
                 bool updatedUser = myHandler.ExecuteScript(currentUpdateScript, myHandler.UserConnectionString);
             }
@@ -440,7 +439,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         private System.Data.DataTable Delete(System.Data.DataTable userDataTable, System.Data.DataRow systemDataRow)
         {
             string currentChangeCodeText = System.Enum.GetName(typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            string userName = systemDataRow[FIELD_USERNAME].ToString();
+            string userName = systemDataRow[FIELD_USERNAME, System.Data.DataRowVersion.Original].ToString();
 
             easySuiteUpdateDAO_Handler myHandler = new easySuiteUpdateDAO_Handler();
 
