@@ -130,7 +130,7 @@ namespace QuanoLix.easySuite.UpdateDAO
         public System.Data.DataRow Find(System.Data.DataTable dataTable, int id)
         {
             // Overwrites the cached table with the argument. Passing null makes Find(int) reload
-            // by id.
+            // the full list.
             this.currentDataTable = dataTable;
 
             System.Data.DataRow returnDataRow = Find(id);
@@ -149,9 +149,8 @@ namespace QuanoLix.easySuite.UpdateDAO
 
             if (this.currentDataTable == null)
             {
-                // Lazily loads only the single row with this id. That narrows the cache for every
-                // later lookup in this object.
-                this.currentDataTable = Load(id);
+                // Lazily loads the full list, so later lookups by id or name search all rows.
+                this.currentDataTable = Load();
             }
 
             if (this.currentDataTable.Columns.Contains(this.FIELD_WEBSITEURLID))
