@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Reflection;
 using System.Data.SqlTypes;
+using System.Text.RegularExpressions;
 using QuanoLix.easySuite.DALController;
 using QuanoLix.easySuite.Controllers.IOFunctions;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
@@ -351,6 +352,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                 // The codes written by FormatStringForSave are mapped back here. #10; becomes a
                 // Windows line break.
                 returnText = returnText.Replace("#10;", "\r\n");
+                returnText = Regex.Replace(returnText, "(?<!&)apos;", "'");
                 returnText = returnText.Replace("amp;", "&");
                 // (R) gets converted to the REGISTERED TRADEMARK character
                 returnText = returnText.Replace("(R)", "®");
@@ -518,9 +520,10 @@ namespace QuanoLix.easySuite.UpdateDAO
             long convertedNumber = System.Convert.ToInt64("0");
             if (numberString != null)
             {
-                // The check uses the Int32 range. For example, "3000000000" fits a long but still
-                // returns 0.
-                if (isNumber(numberString) == true)
+                // The check uses the Int64 range. For example, "3000000000" fits a long and is
+                // converted.
+                long parsedNumber;
+                if (long.TryParse(numberString, out parsedNumber) == true)
                 {
                     convertedNumber = System.Convert.ToInt64(numberString);
                 }
@@ -895,6 +898,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                     {
                         string strErrorMessage = ex.Message;
                         string strStackMessage = ex.StackTrace;
+                        throw;
                     }
                     finally
                     {
@@ -1845,9 +1849,9 @@ namespace QuanoLix.easySuite.UpdateDAO
                         if (!dataTable.DataSet.Tables.Contains(PARENT_TABLENAME))
                         {
                             DataTable parentDataTable = categoryItems.Load();
-                            parentDataTable.TableName = PARENT_TABLENAME;
                             if (parentDataTable != null)
                             {
+                                parentDataTable.TableName = PARENT_TABLENAME;
                                 parentDataTable.AcceptChanges();
                                 dataTable.DataSet.Tables.Add(parentDataTable.Copy());
                             }
