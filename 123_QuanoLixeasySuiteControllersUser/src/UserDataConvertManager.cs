@@ -242,13 +242,15 @@ namespace QuanoLix.easySuite.Controllers.UserDataConvertController
         
 						if (xmlDocument.DocumentElement != null)
 						{
-							// The attribute goes onto the document's root element, not onto each
-							// matched node. Appending an attribute with a name the element already
-							// has replaces the existing one.
-							XmlAttributeCollection attributes = xmlDocument.DocumentElement.Attributes;
-							if (attributes != null)
+							// The attribute goes onto each matched node. Appending an attribute with
+							// a name the node already has replaces the existing one.
+							for (int i = 0; i < nodeList.Count; i++)
 							{
-								attributes.Append(attribute);
+								XmlAttributeCollection attributes = nodeList[i].Attributes;
+								if (attributes != null)
+								{
+									attributes.Append((XmlAttribute)attribute.Clone());
+								}
 							}
 						}
 					}
