@@ -93,12 +93,12 @@ namespace QuanoLix.easySuite.ConfigDAO
         public DataRow Find(string name)
         {
             DataRow country = null;
-            // A missing cache, or one with no columns and no rows, is loaded by name. If that load
-            // returns null, Select below throws.
+            // A missing cache, or one with no columns and no rows, is loaded with every country. If
+            // that load returns null, Select below throws.
             if (currentDataTable == null ||
                 (currentDataTable.Columns.Count == 0 && currentDataTable.Rows.Count == 0))
             {
-                currentDataTable = Load(name);
+                currentDataTable = Load();
             }
             string quote = "'";
             // Doubles each single quote so it stays inside the quoted filter literal. For example,
