@@ -1224,7 +1224,7 @@ namespace QuanoLix.easySuite.ConfigDAO
             string currentChangeCodeText = Enum.GetName(typeof(easySuiteConfigDAO_Handler.ChangeCode),
                 easySuiteConfigDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            int keyId = Convert.ToInt32(systemDataRow[FIELD_KEYID].ToString());
+            int keyId = Convert.ToInt32(systemDataRow[FIELD_KEYID, DataRowVersion.Original].ToString());
 
             // initialize needed variables
             easySuiteConfigDAO_Handler controllerObject = new easySuiteConfigDAO_Handler();
@@ -1233,7 +1233,7 @@ namespace QuanoLix.easySuite.ConfigDAO
 
             // parameter keyId
             targetParameter = new OleDbParameter(KEYID_PARAMETERNAME,
-                systemDataRow[FIELD_KEYID]);
+                systemDataRow[FIELD_KEYID, DataRowVersion.Original]);
             targetparameters[KEYID_INDEX] = targetParameter;
 
 
@@ -1296,7 +1296,7 @@ namespace QuanoLix.easySuite.ConfigDAO
             if (currentDataTable == null ||
                 (currentDataTable.Columns.Count == 0 && currentDataTable.Rows.Count == 0))
             {
-                bool isSuccessful = Load();
+                bool isSuccessful = Load(false);
             }// if, first time object loaded
 
 
