@@ -444,7 +444,7 @@ namespace QuanoLix.easySuite.ConfigDAO
 
 		#region Utility Functions
 		/// <summary>
-		/// Seeds once from the table's highest KEYID and then lets UserPreferences produce the next
+		/// Seeds once from the highest KEYID in the table or the stored preferences and then lets UserPreferences produce the next
 		/// value from it. The result is kept for later calls, so ids added in the same session stay
 		/// unique.
 		/// </summary>
@@ -463,6 +463,13 @@ namespace QuanoLix.easySuite.ConfigDAO
 				}
 				this.nextID 								= dataMgr
 																.GetCurrentHighestID(this.currentDataTable, FIELD_KEYID);
+				DataTable allPreferences 					= dataMgr
+																.GetUserDataTable (SP_SELECT_ALL, null, TABLE_NAME);
+				if (allPreferences != null)
+				{
+					this.nextID 							= Math.Max(this.nextID, dataMgr
+																.GetCurrentHighestID(allPreferences, FIELD_KEYID));
+				}
 				dataMgr 										= null;
 			}
 
