@@ -84,8 +84,8 @@ namespace QuanoLix.easySuite.ConfigDAO
 			if ((currentDataTable == null) 
 				|| ((currentDataTable.Columns.Count == 0) && (currentDataTable.Rows.Count == 0)))
 			{
-				// find relevant state; store in memory
-				currentDataTable 				= Load(name);		
+				// load all states; store in memory
+				currentDataTable 				= Load();		
 			}
 
 			// Escapes single quotes for the Select filter; "Côte d'Or" becomes 'Côte d''Or'.
