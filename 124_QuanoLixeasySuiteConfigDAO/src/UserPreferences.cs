@@ -156,7 +156,8 @@ namespace QuanoLix.easySuite.ConfigDAO
 
             // AcceptChanges runs on the table read from the database, not on systemDataTable. The
             // caller's rows keep their RowState after the save.
-            userDataTable.AcceptChanges();
+            if (userDataTable != null)
+                userDataTable.AcceptChanges();
 
             objeasySuiteConfigDAO_Handler = null;
             userDataTable = null;
@@ -213,7 +214,8 @@ namespace QuanoLix.easySuite.ConfigDAO
             // Existence is checked against the database through Exists, not against userDataTable,
             // so each row costs one SP_SELECT call. The key is parsed from its text form, so an
             // empty or non-numeric KEYID throws FormatException.
-            bool isExisting = Exists(Convert.ToInt32(systemDataRow[FIELD_KEYID].ToString()));
+            DataRowVersion keyVersion = (systemDataRowState == DataRowState.Deleted) ? DataRowVersion.Original : DataRowVersion.Default;
+            bool isExisting = Exists(Convert.ToInt32(systemDataRow[FIELD_KEYID, keyVersion].ToString()));
 
             // Only Added, Modified and Deleted rows reach the database. Unchanged and Detached
             // rows match no case and are skipped.
@@ -396,7 +398,8 @@ namespace QuanoLix.easySuite.ConfigDAO
                                                          easySuiteConfigDAO_Handler.ChangeCode.DELETE
                                                          ).ToString().ToUpper();
 
-            int objKeyID = Convert.ToInt32(systemDataRow[FIELD_KEYID].ToString());
+            DataRowVersion keyVersion = (systemDataRow.RowState == DataRowState.Deleted) ? DataRowVersion.Original : DataRowVersion.Default;
+            int objKeyID = Convert.ToInt32(systemDataRow[FIELD_KEYID, keyVersion].ToString());
             bool isExisting = Exists(objKeyID);
             if ( ! isExisting )
             {
@@ -407,7 +410,7 @@ namespace QuanoLix.easySuite.ConfigDAO
 
             OleDbParameter[] oleDbParameters = new OleDbParameter[1];
 
-            OleDbParameter keyIDParameter = new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID]);
+            OleDbParameter keyIDParameter = new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID, keyVersion]);
             oleDbParameters[KEYID_INDEX] = keyIDParameter;
 
             bool objSuccessful = objeasySuiteConfigDAO_Handler.ExecuteSproc(SP_DELETE, oleDbParameters, objeasySuiteConfigDAO_Handler.UserConnectionString);
@@ -442,7 +445,7 @@ namespace QuanoLix.easySuite.ConfigDAO
             }
 
             // The filter is built from an int, so the value needs no quoting.
-            DataRow[] foundDataRows = currentDataTable.Select(FIELD_KEYID + " = " + id);
+            DataRow[] foundDataRows = (currentDataTable != null) ? currentDataTable.Select(FIELD_KEYID + " = " + id) : new DataRow[0];
             if (foundDataRows.Length > 0)
             {
                 foundDataRow = foundDataRows[0];
