@@ -159,7 +159,10 @@ namespace QuanoLix.easySuite.ConfigDAO
 
             // This marks the freshly read copy as accepted. The caller's systemDataTable keeps its
             // row states, so the caller is responsible for accepting them.
-            dataTable.AcceptChanges();
+            if (dataTable != null)
+            {
+                dataTable.AcceptChanges();
+            }
 
             easySuiteConfigDAO_Handler = null;
             dataTable = null;
@@ -328,7 +331,7 @@ namespace QuanoLix.easySuite.ConfigDAO
             {
                 // Looks in the table read at the start of the save. If the name is missing there
                 // but Exists found it, the row is treated as changed so the update still runs.
-                DataRow userDataRow = Find(userDataTable, name);
+                DataRow userDataRow = userDataTable == null ? null : Find(userDataTable, name);
                 bool isChanged = false;
                 if (userDataRow != null)
                 {
@@ -387,8 +390,12 @@ namespace QuanoLix.easySuite.ConfigDAO
             easySuiteConfigDAO_Handler easySuiteConfigDAO_Handler = new easySuiteConfigDAO_Handler();
             string currentChangeCodeText = Enum.GetName(typeof(easySuiteConfigDAO_Handler.ChangeCode), easySuiteConfigDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
             // For a row in the Deleted state, reading the current version throws
-            // DeletedRowInaccessibleException. This read is therefore only safe on rows that the
-            // indexer can still reach.
+            // DeletedRowInaccessibleException, so the row's original values are copied into a
+            // separate table first and read from there.
+            DataTable originalDataTable = systemDataRow.Table.Clone();
+            originalDataTable.ImportRow(systemDataRow);
+            originalDataTable.RejectChanges();
+            systemDataRow = originalDataTable.Rows[0];
             string name = systemDataRow[FIELD_USERNAME].ToString();
 
             bool exists = Exists(name);
