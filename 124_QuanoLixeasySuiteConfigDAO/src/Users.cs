@@ -355,7 +355,7 @@ namespace QuanoLix.easySuite.ConfigDAO
             if (dataRow == null)
             {
                 currentDataTable = Load();
-                Add(username
+                objSuccessful = Add(username
                     , useremail
                     , usercompany
                     , useraddress
