@@ -146,11 +146,11 @@ namespace QuanoLix.easySuite.ConfigDAO
         {
             DataRow foundDataRow = null;
 
-            // A null table, or one with no columns and no rows, triggers a load by id first. A
+            // A null table, or one with no columns and no rows, triggers a load of all links first. A
             // table that is loaded but lacks the id leaves the result null and is not reloaded.
             if (this.currentDataTable == null || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
             {
-                this.currentDataTable = Load(id);
+                this.currentDataTable = Load();
             }
 
             // The id column is converted to Int32 so that the match works whether the provider
@@ -179,11 +179,11 @@ namespace QuanoLix.easySuite.ConfigDAO
         {
             DataRow foundDataRow = null;
 
-            // Loads by name only when there is no usable table. An existing table that lacks the
+            // Loads all links only when there is no usable table. An existing table that lacks the
             // name returns null.
             if (this.currentDataTable == null || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
             {
-                this.currentDataTable = Load(name);
+                this.currentDataTable = Load();
             }
 
             string quote = "'";
