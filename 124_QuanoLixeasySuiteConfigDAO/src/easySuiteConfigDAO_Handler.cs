@@ -208,10 +208,12 @@ namespace QuanoLix.easySuite.ConfigDAO
 
                 if (extraFormatting)
                 {
-                    // Only the entity form is handled here. The save side writes "apos;" without
-                    // the ampersand, so that form is not reversed.
+                    // Only the entity form is handled here. The form without the ampersand, as
+                    // written by the save side, is reversed below for every call.
                     stringText = stringText.Replace("&apos;", "'");
                 }
+
+                stringText = stringText.Replace("apos;", "'");
             }
 
             return stringText;
@@ -670,9 +672,8 @@ namespace QuanoLix.easySuite.ConfigDAO
             int userDataTableModuleitemID;
             foreach (DataRow userDataRow in userDataTable.Rows)
             {
-                // The numeric check is on idFieldName, but the value converted below comes from
-                // moduleIDFieldName, so a non-numeric module ID still throws.
-                if (easySuiteConfigDAO_Handler.IsNumber(userDataRow[idFieldName].ToString()))
+                // Rows with a non-numeric module ID or module item ID are skipped, not rejected.
+                if (easySuiteConfigDAO_Handler.IsNumber(userDataRow[moduleIDFieldName].ToString()))
                 {
                     userDataTableModuleID = Convert.ToInt32(userDataRow[moduleIDFieldName].ToString());
                     if (userDataTableModuleID == moduleID)
