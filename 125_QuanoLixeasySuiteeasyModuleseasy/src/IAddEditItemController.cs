@@ -353,11 +353,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.AddEditItemCont
         /// <returns></returns>
         public bool ValidateFileName(string fileName, string idText, string systemFileNamePrefix)
         {
-            // True only when fileName exactly equals prefix + idText + "." + the text
+            // True only when fileName exactly equals prefix + idText + the text
             // GetExtension_DataFiles returns; the comparison is case-sensitive.
             bool returnValue = false;
 
-            string extensionDataFilesValue = "." + GetExtension_DataFiles();
+            string extensionDataFilesValue = GetExtension_DataFiles();
 
             if (fileName == systemFileNamePrefix + idText + extensionDataFilesValue)
             {
