@@ -304,7 +304,7 @@ public class BrandAddEditItemView : IAddEditItemView
 		textBoxName.Width = ClientSize.Width - margin - textBoxName.Left;
 
 		labelDisplayNameRequired.Left = margin;
-		labelDisplayNameRequired.Top = margin;
+		labelDisplayNameRequired.Top = labelName.Top + labelName.Height + margin + labelOffset;
 		labelDisplayName.Left = labelDisplayNameRequired.Left + margin;
 		labelDisplayName.Top = labelName.Top + labelName.Height + margin + labelOffset;
 		textBoxDisplayName.Left = labelDisplayName.Left + labelDisplayName.Width + margin;
@@ -312,7 +312,7 @@ public class BrandAddEditItemView : IAddEditItemView
 		textBoxDisplayName.Width = ClientSize.Width - margin - textBoxDisplayName.Left;
 
 		labelBrandTypeRequired.Left = margin;
-		labelBrandTypeRequired.Top = margin;
+		labelBrandTypeRequired.Top = labelDisplayName.Top + labelDisplayName.Height + margin + labelOffset;
 		labelBrandType.Left = labelName.Left;
 		labelBrandType.Top = labelDisplayName.Top + labelDisplayName.Height + margin + labelOffset;
 		comboBoxBrandType.Left = labelBrandType.Left + labelBrandType.Width + margin;
@@ -320,7 +320,7 @@ public class BrandAddEditItemView : IAddEditItemView
 		comboBoxBrandType.Width = ClientSize.Width - margin - comboBoxBrandType.Left;
 																	
 		labelBrandWeightRequired.Left = margin;
-		labelBrandWeightRequired.Top = margin;
+		labelBrandWeightRequired.Top = labelBrandType.Top + labelBrandType.Height + margin + labelOffset;
 		labelBrandWeight.Left = labelName.Left;
 		labelBrandWeight.Top = labelBrandType.Top + labelBrandType.Height + margin + labelOffset;
 		comboBoxBrandWeight.Left = labelBrandWeight.Left + labelBrandWeight.Width + margin;
@@ -328,7 +328,7 @@ public class BrandAddEditItemView : IAddEditItemView
 		comboBoxBrandWeight.Width = ClientSize.Width - margin - comboBoxBrandWeight.Left;
 
 		labelBrandSpoolSizeRequired.Left = margin;
-		labelBrandSpoolSizeRequired.Top = margin;
+		labelBrandSpoolSizeRequired.Top = labelBrandWeight.Top + labelBrandWeight.Height + margin + labelOffset;
 		labelBrandSpoolSize.Left = labelName.Left;
 		labelBrandSpoolSize.Top = labelBrandWeight.Top + labelBrandWeight.Height + margin + labelOffset;
 		comboBoxBrandSpoolSize.Left = labelBrandSpoolSize.Left + labelBrandSpoolSize.Width + margin;
