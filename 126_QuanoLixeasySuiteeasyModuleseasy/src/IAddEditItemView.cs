@@ -710,6 +710,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView
 
         public virtual void AddEditItemView_Activated(object sender, System.EventArgs e)
         {
+            this.SetFirstFocus();
         }
 
         public virtual void AddEditItemView_Resize(object sender, System.EventArgs e)
@@ -853,9 +854,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.AddEditItemView
             {
                 if (firstTextBox != null)
                 {
-                    firstTextBox.Focus();
+                    setFocus       = firstTextBox.Focus();
                     firstTextBox.Select(0,0);
-                    setFocus       = true;
                 }
             }
         }
