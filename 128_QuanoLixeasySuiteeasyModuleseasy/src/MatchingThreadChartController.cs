@@ -91,14 +91,15 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ChartController
                     {
                         hassIDText = currentChildDatagridView.CurrentDataRow[currentChildDatagridView.COLUMNNAME_THREADID].ToString();
 
-                        // isNumber also accepts decimals such as "12.5", but ToInt32 then rounds
-                        // them, e.g. "12.5" becomes 12.
-                        if (isNumber(hassIDText))
+                        // isNumber also accepts decimals such as "12.5"; such values, and values
+                        // outside the int range, are not whole IDs, so no ID is set for them.
+                        int hassID;
+                        if (isNumber(hassIDText) && int.TryParse(hassIDText, out hassID))
                         {
                             // The same ID is kept on the grid and on this controller.
-                            currentDatagridView.CurrentID = Convert.ToInt32(hassIDText);
+                            currentDatagridView.CurrentID = hassID;
 
-                            this.currentID = Convert.ToInt32(hassIDText);
+                            this.currentID = hassID;
                         }
                     }
                 }
