@@ -58,8 +58,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
         {
             // Stays false when no save is needed or the user answers No.
             bool saved = false;
-            // Nothing here sets e.Cancel, so the window always closes, whatever the user answers
-            // or whether the save succeeds.
+            // The window stays open only when the user answers Yes and the save fails, unless the
+            // module closes.
             bool isSaveNeeded = IsSaveNeeded();
 
             if (isSaveNeeded == true)
@@ -73,6 +73,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView
                 if (result == DialogResult.Yes)
                 {
                     saved = SaveChart();
+                    if (saved == false && !isModuleClosing)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
                 }
             }
 
