@@ -893,9 +893,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ConvertControll
 
                             if (this.InventoryChartID == 0)
                             {
-                                // A stored 0 means "all inventory charts" and checks index 0. This
-                                // assumes the "all" entry is still first after sorting.
-                                checkedListBoxInventories.SetItemChecked(0, true);
+                                // A stored 0 means "all inventory charts" and checks that entry,
+                                // found by its caption wherever sorting placed it.
+                                checkedListBoxInventories.SetItemChecked(this.GetCheckedListBoxIndex(checkedListBoxInventories, this.allSelection_Inventory), true);
                             }
                             else
                             {
@@ -999,7 +999,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ConvertControll
 
                             if (this.FavoriteChartID == 0)
                             {
-                                checkedListBoxFavorites.SetItemChecked(0, true);
+                                checkedListBoxFavorites.SetItemChecked(this.GetCheckedListBoxIndex(checkedListBoxFavorites, this.allSelection_Favorites), true);
                             }
                             else
                             {
@@ -1620,6 +1620,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ConvertControll
             categoriesDao = null;
             categoryItemsDao = null;
 
+            if (!comboBox.Items.Contains(currentSelectedItem))
+            {
+                currentSelectedItem = "";
+            }
+
             return currentSelectedItem;
         }
 
@@ -1758,8 +1763,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ConvertControll
                 new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.Inventories();
             CommonFormatFunctions commonFormatFunctions = new CommonFormatFunctions();
 
-            // The "all" entry is added before the charts. SetInventoryLists treats index 0 as that
-            // entry when a stored ID is 0.
+            // The "all" entry is added before the charts. SetInventoryLists finds that entry by its
+            // caption when a stored ID is 0.
             checkedListBoxInventories.Items.Add(this.allSelection_Inventory);
 
             if (this.inventoriesDataTable != null)
@@ -1802,8 +1807,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ConvertControll
                 new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.Favorites();
             CommonFormatFunctions commonFormatFunctions = new CommonFormatFunctions();
 
-            // The "all" entry is added before the favourite charts, and index 0 stands for it when
-            // a stored ID is 0.
+            // The "all" entry is added before the favourite charts, and SetFavoriteLists finds it
+            // by its caption when a stored ID is 0.
             checkedListBoxFavorites.Items.Add(this.allSelection_Favorites);
 
             if (this.favoritesDataTable != null)
