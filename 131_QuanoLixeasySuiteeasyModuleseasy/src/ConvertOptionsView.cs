@@ -1431,9 +1431,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView
 				// buttonMoreLess pointed down, so we are in the "Less" state
 			}
 
-			if (this.groupBoxThreadBrands.Height != lastControlVerticalBottom)
+			if (this.groupBoxThreads.Height < lastControlVerticalBottom)
 			{
-				this.groupBoxThreadBrands.Height = lastControlVerticalBottom;
+				this.groupBoxThreads.Height = lastControlVerticalBottom;
 			}
 			this.Focus();
 			this.BringToFront();
@@ -1809,7 +1809,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView
 				checkBoxUseMyFavorites.Location = new Point(margin, margin*2);
 				checkBoxUseMyFavorites.Size = new Size(newColumnWidth - margin*2, checkBoxHeight);
 				checkedListBoxFavorites.Location = new Point(margin, checkBoxUseMyFavorites.Top + checkBoxUseMyFavorites.Height);
-				checkedListBoxFavorites.Size = new Size(groupBoxFavorites.Width - margin * 2, groupBoxFavorites.Height - checkedListBoxFavorites.Top);
+				checkedListBoxFavorites.Size = new Size(groupBoxFavorites.Width - margin * 2, groupBoxFavorites.Height - checkedListBoxFavorites.Top - margin);
 
 				lastControlVerticalBottom = checkedListBoxFavorites.Top + checkedListBoxFavorites.Height + margin;
 			}
