@@ -142,16 +142,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.
             {
                 if (currentChart.currentDatagridView != null)
                 {
-                    if (currentDataRows != null && currentDataRows.Length > 0)
+                    if (dataRows != null && dataRows.Length > 0)
                     {
                         currentChart.currentDatagridView.columnsDataTable =
-                            currentDataRows[0].Table;
+                            dataRows[0].Table;
                     }
 
                     if (currentChart.currentDatagridView.dgTableStyle != null)
                     {
                         currentChart.currentDatagridView.SetUserColumns(
-                            currentDataRows,
+                            dataRows,
                             currentChart.currentDatagridView.dgTableStyle.
                                 GridColumnStyles);
 
@@ -546,6 +546,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.
 
                                 foreach (
                                     DataRow dataRow in
+                                        (System.Collections.IEnumerable)currentDataRows ??
                                         currentChart.currentDatagridView.
                                             columnsDataTable.Rows)
                                 {
