@@ -209,7 +209,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 					QuanoLixEntities.SystemUserDAO.Brands brands = new QuanoLixEntities.SystemUserDAO.Brands();
 					QuanoLixEntities.SystemUserDAO.Threads threads = new QuanoLixEntities.SystemUserDAO.Threads();
 
-					dataTable = threads.LoadByBrand(id, true, true);
+					DataTable loadedtable = threads.LoadByBrand(id, true, true);
+					if (loadedtable == null)
+					{
+						return;
+					}
+					dataTable = loadedtable;
 					// Accepting changes straight after the load leaves the new rows unchanged, so
 					// they are not counted as unsaved data.
 					dataTable.AcceptChanges();
