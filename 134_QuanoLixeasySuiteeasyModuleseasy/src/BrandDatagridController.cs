@@ -257,7 +257,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 			
 			// If the view has no manufacturer column, the previous rowFilter is kept and the
 			// deleted clause is added to it.
-			if (CurrentDataView.Table.Columns.Contains(brands.FIELD_BRANDMANUFACTURERID) == true)
+			if (CurrentDataView != null && CurrentDataView.Table.Columns.Contains(brands.FIELD_BRANDMANUFACTURERID) == true)
 			{
 				rowFilter = "Convert(" + brands.FIELD_BRANDMANUFACTURERID + ", 'System.Int32') = " + id;
 			}
