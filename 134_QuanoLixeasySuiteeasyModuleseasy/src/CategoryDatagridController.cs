@@ -206,7 +206,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 		public override void ApplyFilter(bool showDeleted)
 		{
 
-			if (CurrentDataView.Table.Columns.Contains(COLUMNNAME_ID) == true)
+			if (CurrentDataView != null && CurrentDataView.Table.Columns.Contains(COLUMNNAME_ID) == true)
 			{
 				rowFilter = "Convert(" + COLUMNNAME_ID + ", 'System.Int32') <> 0";
 				if ( showDeleted == true )
