@@ -279,9 +279,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 			if (CurrentID != 0) {
 
 				DesignChartThreads designChartThreads = new DesignChartThreads();
-				// CurrentID is compared with the thread ID column here. Only the first row that
+				// CurrentID is compared with the row ID column here. Only the first row that
 				// matches is changed.
-				DataRow[] drow = CurrentDataView.Table.Select("Convert(" + designChartThreads.FIELD_DESIGNCHARTTHREADTHREADID + ", 'System.Int32') = " + CurrentID);
+				DataRow[] drow = CurrentDataView.Table.Select("Convert(" + designChartThreads.FIELD_DESIGNCHARTTHREADID + ", 'System.Int32') = " + CurrentID);
 
 				if (drow != null) {
 					if (drow.Length > 0) {
