@@ -1783,10 +1783,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 		/// </summary>
 		public System.Drawing.Font GetColumnFont(string mappingName)
 		{
-			System.Drawing.Font currentFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 8.25f);
+			System.Drawing.Font currentFont = null;
 
 			int columnNumber = this.GetColumnNumberAtRow(mappingName);
-			bool blnReadOnly  =this.IsColumnReadOnly(columnNumber);
+			bool blnReadOnly  =this.IsColumnReadOnly(mappingName);
 			if (blnReadOnly == true)
 			{
 				currentFont = GetUneditableFont();
@@ -2165,7 +2165,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 					// error.
 					if ((dataRow[columnName].GetType()) == System.Type.GetType("System.Int32"))
 					{
-						if (this.isNumber(columnValue) == true)
+						if (this.IsNumber(columnValue) == true)
 						{
 							dataRow[columnName]	= System.Convert.ToInt32(columnValue);
 						}
