@@ -136,14 +136,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
             if (this.sort == "")
                 this.sort = inventoryThreads.FIELD_INVENTORYTHREADROWNUMBER + " ASC";
 
-            // Rows[0] is read without a row count check, so building the filter needs at least one
-            // inventory row even though the sort step above tolerates none. Converting both
+            // With no inventory row the current inventory id is used for the filter, as the sort
+            // step above also tolerates none. Converting both
             // columns keeps the comparison working whatever type the stored values have.
             if (this.dataTable != null)
             {
                 // Get the rules to filter the datatable by. This removes rows marked isdeleted = true.
                 //
-                this.rowFilter = "Convert(" + inventoryThreads.FIELD_INVENTORYTHREADINVENTORYID + ", 'System.Int32') = " + Convert.ToInt32(parentDataTable.Rows[0][inventories.FIELD_INVENTORYID].ToString()) + " and Convert(" + inventoryThreads.FIELD_INVENTORYTHREADISDELETED + ", 'System.Boolean') = false";
+                this.rowFilter = "Convert(" + inventoryThreads.FIELD_INVENTORYTHREADINVENTORYID + ", 'System.Int32') = " + (parentDataTable.Rows.Count > 0 ? Convert.ToInt32(parentDataTable.Rows[0][inventories.FIELD_INVENTORYID].ToString()) : CurrentGrandparentID) + " and Convert(" + inventoryThreads.FIELD_INVENTORYTHREADISDELETED + ", 'System.Boolean') = false";
             }
 
             // Add a new DataView to the data grid
@@ -243,12 +243,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
                     if (drFind != null)
                     {
                         // For an existing thread the stored amount is kept, and the new location
-                        // and notes are appended to the stored text with no separator. For
-                        // example, stored location "Box A" plus a new "Shelf 2" gives "Box AShelf
+                        // and notes are appended to the stored text, separated by a space. For
+                        // example, stored location "Box A" plus a new "Shelf 2" gives "Box A Shelf
                         // 2".
                         amount = drFind[inventoryThreads.FIELD_INVENTORYTHREADAMOUNT].ToString();
-                        location = drFind[inventoryThreads.FIELD_INVENTORYTHREADLOCATION] + location;
-                        notes = drFind[inventoryThreads.FIELD_INVENTORYTHREADNOTES] + notes;
+                        location = AppendText(drFind[inventoryThreads.FIELD_INVENTORYTHREADLOCATION].ToString(), location);
+                        notes = AppendText(drFind[inventoryThreads.FIELD_INVENTORYTHREADNOTES].ToString(), notes);
                     }
 
                     UpdateRow(brandid, threadid, amount, location, notes);
@@ -276,6 +276,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
             }
 
             inventoryThreads = null;
+        }
+
+        private static string AppendText(string stored, string added)
+        {
+            if (String.IsNullOrEmpty(stored) || String.IsNullOrEmpty(added))
+                return stored + added;
+
+            return stored + " " + added;
         }
 
         /// <summary>
