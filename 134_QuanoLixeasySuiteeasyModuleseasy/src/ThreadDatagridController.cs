@@ -498,11 +498,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 
             SystemUserDAO.Threads Thread = new SystemUserDAO.Threads();
 
-            // Changes are accepted even when the DAO save fails, so after a failure the table no
-            // longer marks those rows as changed.
+            // Changes are accepted only when the DAO save succeeds, so after a failure the table
+            // still marks those rows as changed.
             saved = Thread.Save(dataTable);
 
-            if (dataTable != null)
+            if (saved && dataTable != null)
             {
                 dataTable.AcceptChanges();
             }
