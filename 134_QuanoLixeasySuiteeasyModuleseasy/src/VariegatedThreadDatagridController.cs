@@ -304,9 +304,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 			dataTable.TableName         = dao.TABLE_NAME;
 
 			CurrentParentID = id;
-			// This checks the columns of the old view's table, before line 324 swaps in the newly
-			// loaded table, so CurrentDataView must already exist when this runs.
-			if(CurrentDataView.Table.Columns.Contains(dao.FIELD_COLORTHREADID))
+			// This checks the columns of the newly loaded table, which is swapped into the view below.
+			if(dataTable.Columns.Contains(dao.FIELD_COLORTHREADID))
 			{
 				rowFilter = "Convert(" + dao.FIELD_COLORTHREADID + ", 'System.Int32') = " + id; 
 			}
@@ -352,6 +351,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 				CurrentDataView.Table      = dataTable;
 				CurrentDataView.RowFilter  = rowFilter;
 				CurrentDataView.Sort       = sort;
+			}
+			else
+			{
+				CurrentDataView = new DataView(dataTable, rowFilter, sort, DataViewRowState.CurrentRows);
 			}
 			dao   = null;
 		}
