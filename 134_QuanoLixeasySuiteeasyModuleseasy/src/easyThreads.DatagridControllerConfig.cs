@@ -356,7 +356,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.DatagridControl
 
 			// filter on the chart type ID, because all the columns have the id of the chart type
 			// they belong to as one of their fields.
-			if (CurrentDataView.Table.Columns.Contains(columnsDAO.FIELD_COLUMNCHARTTYPEID))
+			if (CurrentDataView != null && CurrentDataView.Table.Columns.Contains(columnsDAO.FIELD_COLUMNCHARTTYPEID))
 			{
 				// Replaces the whole filter, so the ColumnID <> 0 condition from GetDataView is
 				// dropped once a chart type is picked from here.
