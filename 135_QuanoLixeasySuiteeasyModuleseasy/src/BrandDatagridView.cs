@@ -40,7 +40,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 					if (CurrentDataRow.RowState != DataRowState.Detached)
 					{
 						CommonFunctions.CommonFormatFunctions commonFormat = new CommonFunctions.CommonFormatFunctions();
-						threadBrand = commonFormat.FormatStringForDisplay(CurrentDataRow[COLUMNNAME_NAME].ToString());
+						threadBrand = commonFormat.FormatStringForDisplay(CurrentDataRow[COLUMNNAME_DISPLAYNAME].ToString());
 						commonFormat = null;
 					}
 				}
@@ -172,13 +172,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				// table.
 				if (rowIndex == -1)
 				{
-					rowIndex = CurrentDataView.Table.Rows.Count - 1;
+					rowIndex = GetAddedRowViewIndex();
 				}
 				else
 				{
 					// Otherwise the appended row, the last in the table, is moved to the requested
 					// index.
-					MoveRow(CurrentDataView.Table.Rows.Count - 1, rowIndex);
+					MoveRow(GetAddedRowViewIndex(), rowIndex);
 				}
 			}
 			SetCurrentRow(rowIndex);
@@ -191,6 +191,26 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 			// or repeat.
 			string redoData = undoData;
 			AddToUndoRedoList(this.undoRedo_ActionIndex_AddRow, undoData, redoData);
+		}
+
+		/// <summary>
+		/// Returns the position in the current view of the row last appended to the table.
+		/// </summary>
+		private int GetAddedRowViewIndex()
+		{
+			DataTable table = CurrentDataView.Table;
+			if (table.Rows.Count > 0)
+			{
+				DataRow addedRow = table.Rows[table.Rows.Count - 1];
+				for (int i = 0; i < CurrentDataView.Count; i++)
+				{
+					if (CurrentDataView[i].Row == addedRow)
+					{
+						return i;
+					}
+				}
+			}
+			return CurrentDataView.Count - 1;
 		}
 
 		public override void AddDefaultColumns()
