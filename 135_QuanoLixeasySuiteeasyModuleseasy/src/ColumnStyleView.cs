@@ -39,6 +39,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		private Brush[] _backBrush1 = null;
 		private Brush[] _foreBrush1 = null;
 		private Font _font = new Font(FontFamily.GenericSansSerif, 8.25f);
+		private Font _defaultFont = new Font(FontFamily.GenericSansSerif, 8.25f);
+		private bool _invalidImageReported = false;
 
 		public ColumnStyleView(IDatagridView datagridView): base()
 		{
@@ -222,6 +224,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 								if( String.IsNullOrEmpty( currentDatagridView.CurrentDataView.Table.Columns[this.MappingName].Expression ))
 								{
 									currentDatagridView.CurrentDataView.Table.Columns[this.MappingName].ReadOnly = false;
+									try
+									{
 									
 									if (_textBox.Text == null)
 									{
@@ -239,7 +243,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 											returnValue = true;
 										}
 									}
-									currentDatagridView.CurrentDataView.Table.Columns[this.MappingName].ReadOnly = true;
+									}
+									finally
+									{
+										currentDatagridView.CurrentDataView.Table.Columns[this.MappingName].ReadOnly = true;
+									}
 								}
 							}
 						}
@@ -247,6 +255,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 						{
 							string errorMessage = ex.Message;
 							string stackTrace = ex.StackTrace;
+							throw;
 						}
 					}
 
@@ -490,11 +499,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		{
 			string columnValueText = "";
 			string[] variegatedRGBValues = null;
-			// Brushes and font are rebuilt on every paint, with black as the default. A row past
+			// Brushes and font are reset on every paint, with black as the default. A row past
 			// Source.Count keeps these defaults and paints black with no text.
-			_font = new Font(FontFamily.GenericSansSerif, 8.25f);
-			_backBrush = new SolidBrush(Color.FromArgb(0, 0, 0));
-			_foreBrush = new SolidBrush(Color.FromArgb(0, 0, 0));
+			_font = _defaultFont;
+			_backBrush = Brushes.Black;
+			_foreBrush = Brushes.Black;
 			_backBrush1 = null;
 			_foreBrush1 = null;
 			
@@ -543,6 +552,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 					PaintCellText(g, columnValueText, Bounds);
 				}
 			}
+			if (variegatedRGBValues != null)
+			{
+				disposeSwatchBrushes();
+			}
 		}
 
 		private void PaintCellText(Graphics g, string columnValueText, Rectangle Bounds)
@@ -572,13 +585,18 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				string msgText = "This is not a valid image.";
 				string msgCaption = "Invalid Image";
 
-				// A value that fails to decode shows a message box during painting, and nothing is
-				// drawn in that case.
-				formFunctions.MsgBox(null, msgText, msgCaption, MessageBoxButtons.OK);
+				// The first value in this column that fails to decode shows a message box during
+				// painting, and nothing is drawn in that case.
+				if (!_invalidImageReported)
+				{
+					_invalidImageReported = true;
+					formFunctions.MsgBox(null, msgText, msgCaption, MessageBoxButtons.OK);
+				}
 			}
 			if (retImage != null)
 			{
 				g.DrawImage(retImage, Bounds);
+				retImage.Dispose();
 			}
 			formFunctions = null;
 		}
@@ -718,6 +736,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				}
 				// After the loop, _backBrush holds the last segment's colour, and that colour
 				// fills the whole cell before the strips are drawn.
+				if (i > 0)
+				{
+					_backBrush.Dispose();
+					_foreBrush.Dispose();
+				}
 				_backBrush = new SolidBrush(Color.FromArgb(red, green, blue));
 				_foreBrush = new SolidBrush(Color.FromArgb(red, green, blue));
 
@@ -739,6 +762,20 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				blue = 255;
 			}
 			return variegatedRGBValues;
+		}
+
+		private void disposeSwatchBrushes()
+		{
+			_backBrush.Dispose();
+			_foreBrush.Dispose();
+			if (_backBrush1 != null)
+			{
+				for (int i = 0; i < _backBrush1.Length; i++)
+				{
+					_backBrush1[i].Dispose();
+					_foreBrush1[i].Dispose();
+				}
+			}
 		}
 
 		private StringFormat getAlignment()
