@@ -207,7 +207,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                     if (Convert.ToBoolean(
                         currentDataRow[currentDatagridView.COLUMNNAME_ISINCLUDED].ToString()) != this._checkBox.Checked)
                     {
+                        this._checkBox.CheckedChanged -= new System.EventHandler(_checkBox_CheckedChanged);
                         this._checkBox.Checked = !this._checkBox.Checked;
+                        this._checkBox.CheckedChanged += new System.EventHandler(_checkBox_CheckedChanged);
                     }
 
                     // Unlike the other branches, this call is not guarded by a null controller
@@ -335,7 +337,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             DataRowView currentDataRowView;
             // The view is used here before its null check below, so painting with no view throws.
             int currentColumnIndex = currentDatagridView.GetCurrentColumnIndex();
-            Brush currentBackBrush = new SolidBrush(System.Drawing.Color.FromArgb(255, 255, 255));
+            Brush currentBackBrush = Brushes.White;
             if (currentDatagridView != null)
             {
                 currentBackBrush = currentDatagridView.getBackBrush(this.MappingName, RowNum);
@@ -348,6 +350,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             {
                 Graphics.FillRectangle(currentBackBrush, Bounds);
             }
+            whiteBrush.Dispose();
 
             if (currentDatagridView != null)
             {
@@ -390,6 +393,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                 14);
 
             Graphics.DrawImage(checkImage, checkBoxImageBounds);
+            checkImage.Dispose();
         }
 
         #region Status Bar ##########################################################
