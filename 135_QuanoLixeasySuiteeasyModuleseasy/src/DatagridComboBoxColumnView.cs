@@ -81,6 +81,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                 if (currentSizeF.Width > maxPixelWidth)
                     maxPixelWidth = currentSizeF.Width;
             }
+            gr.Dispose();
 
             if (maxPixelWidth != 0)
             {
@@ -146,7 +147,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                     value = Convert.DBNull;
                 // The value is only written when the currency manager is still on the edited row,
                 // so a commit after the position has moved is dropped silently. A failure inside
-                // the write is swallowed and still reported as success.
+                // the write is reported as a failed commit.
                 if (dataSource.Position == rowNum)
                 {
                     try
@@ -157,6 +158,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                     {
                         string message = exception.Message;
                         string stack = exception.StackTrace;
+                        return false;
                     }
                 }
             }
@@ -325,10 +327,19 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                             }
                             catch
                             {
-                                // The retry repeats the same assignment after nothing has changed,
-                                // so if the first attempt threw, this one is expected to throw too
-                                // and leave the handler.
-                                currentDataRow[currentChildIDFieldName] = _comboBox.SelectedValue.ToString();
+                                // The retry repeats the same assignment once; a second failure is
+                                // logged and the grid is scrolled back to the row.
+                                try
+                                {
+                                    currentDataRow[currentChildIDFieldName] = _comboBox.SelectedValue.ToString();
+                                }
+                                catch (System.Exception exception)
+                                {
+                                    errorLogger.LogError(
+                                        MODULENAME,
+                                        "_comboBox_SelectedIndexChanged(object sender, System.EventArgs e)",
+                                        exception.Message, exception.StackTrace, exception);
+                                }
                                 currentDatagridView.ScrollToRow(currentDatagridView.CurrentRowIndex);
                             }
                         }
@@ -569,8 +580,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             StringFormat format1 = new StringFormat();
             if (alignToRight)
             {
-                // This flag is overwritten a few lines down, so right-to-left alignment never
-                // takes effect.
+                // This flag is combined with NoWrap a few lines down.
                 format1.FormatFlags = StringFormatFlags.DirectionRightToLeft;
             }
             if (currentDatagridView != null)
@@ -580,9 +590,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                     format1.Alignment = currentDatagridView.datagridController.GetStringAlignment(this.MappingName);
                 }
             }
-            format1.FormatFlags = StringFormatFlags.NoWrap;
-            // The shrunk rectangle is not the one drawn into; the text uses the unshifted layout
-            // rectangle.
+            format1.FormatFlags |= StringFormatFlags.NoWrap;
+            // The text is drawn into the rectangle shrunk by the top margin.
             rect.Offset(0, _yMargin);
             rect.Height -= _yMargin;
 
@@ -594,7 +603,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                 }
             }
 
-            g.DrawString(text, _font, _foreBrush, layoutRectangle, format1);
+            g.DrawString(text, _font, _foreBrush, (RectangleF)rect, format1);
 
             format1.Dispose();
         }
