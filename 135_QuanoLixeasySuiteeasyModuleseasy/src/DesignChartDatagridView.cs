@@ -516,6 +516,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 
                 AddToUndoRedoList(undoRedo_ActionIndex_RemoveMatch, prevrowdata, currrowdata);
             }
+            IsDirty = true;
             EnableMenuItems();
         }
         public override void RemoveMatch(int rowIndex)
