@@ -639,7 +639,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView {
 			AddColumn(System.Type.GetType("System.String"), false, "SpacerSwatch", "", "", 11, true, false, 5, HorizontalAlignment.Center);
 			// This index must match where the spacer column sits in the column order above; moving
 			// columns means updating it.
-			spacerSwatchColumnIndex = 10;
+			spacerSwatchColumnIndex = 12;
 			AddColumn(System.Type.GetType("System.Int32"), false, COLUMNNAME_MATCHTHREADID, "", "0", 5, true, false, 0, HorizontalAlignment.Right);
 			AddColumn(System.Type.GetType("System.Int32"), false, COLUMNNAME_MATCHTHREADTYPEID, "", "0", 5, true, false, 0, HorizontalAlignment.Right);
 			AddColumn(System.Type.GetType("System.String"), true, COLUMNNAME_MATCHSWATCH, "Swatch", "", 50, true, false, 50, HorizontalAlignment.Center);
