@@ -497,6 +497,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 			this.datagridController.SetChartTypeID();
 			this.CurrentChartTypeID				= datagridController.CurrentChartTypeID;
 			this.datagridController.dgTableStyle = this.dgTableStyle;
+			if	(this.datagridController.currentModule == null)
+			{
+				this.datagridController.currentModule = this.currentModule;
+			}
+			this.Font							= this.datagridController.GetUneditableFont();
+			this.lineHeight						= this.Font.GetHeight() + 3F;
 		}
 
 		// -------------------------------------------------------------
@@ -787,7 +793,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		{
 			if (e.KeyCode == Keys.Delete)
 			{
-				DeleteSelectedRows();
+				// Delete is confirmed and handled on key down in PreProcessMessage.
+				e.Handled = true;
 			}
 		}
 
@@ -1900,13 +1907,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				// Height is read and set through reflection on the internal row object. The cursor
 				// is then shifted by the change in height.
 				System.Reflection.PropertyInfo		propertyInfo	= datagridViewRows[rowIndex].GetType().GetProperty("Height");
-				if (System.Convert.ToInt32(propertyInfo.GetValue(datagridViewRows[rowIndex], null)) != rowHeight)
+				int				oldRowHeight				= System.Convert.ToInt32(propertyInfo.GetValue(datagridViewRows[rowIndex], null));
+				if (oldRowHeight != rowHeight)
 				{
 					propertyInfo.SetValue (datagridViewRows[rowIndex], rowHeight, null);									// readjust expanded row to desired size
 					Rectangle		myCursor					= new Rectangle(Cursor.Position, this.Cursor.Size);
 					myCursor.Y								= Cursor.Position.Y
 																+ (rowHeight
-																- System.Convert.ToInt32(propertyInfo.GetValue(datagridViewRows[rowIndex], null)));															// set rect's upper left vertical corner to be where the hotspot is
+																- oldRowHeight);															// set rect's upper left vertical corner to be where the hotspot is
 					Cursor.Position							= myCursor.Location;					// move the cursor to hotspot
 				}			
 			}
@@ -2803,7 +2811,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 								{
 									if (dataRow != null)
 									{
-										if (dataRow[i] != e.Row[i])
+										if (!object.Equals(dataRow[i], e.Row[i]))
 										{
 											MsgText		= ("This field cannot be edited.");
 											MsgBox(MsgText, "", MessageBoxButtons.OK);
@@ -4195,6 +4203,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				{
 					dataGridColumnStyle				= new ColumnStyleView(this);
 				}
+				else
+				{
+					dataGridTextBoxColumn			= new ColumnStyleView(this);
+				}
+			}
+			else
+			{
+				dataGridCheckBoxColumn			= new DatagridCheckBoxColumnView(columnName, captionText, this, this.currentModule);
 			}
 
 			if (dataGridTextBoxColumn != null)
@@ -4270,6 +4286,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		{
 			//	Create graphics object for measuring text
 			System.Drawing.Graphics		gfx					= this.CreateGraphics();
+			try
+			{
 
 			if (currentDataView != null)
 			{
@@ -4320,6 +4338,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				//	Resize the grid to accommodate contents
 				//
 				this.resizeGrid();
+			}
+			}
+			finally
+			{
 				gfx.Dispose();
 			}
 		}
@@ -4590,7 +4612,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 					dataGridCell.RowNumber				= i;
 					CurrentCell							= dataGridCell;						// select row that has been moved
 
-					System.Data.DataRow		dataRow							= this.currentDataRow;
+					System.Data.DataRow		dataRow							= this.currentDataView[i].Row;
 					if (dataTable != null)
 					{
 						dataTable.ImportRow(dataRow);
@@ -4725,12 +4747,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				{
 					foreBrushIsReadOnly				= datagridController.IsColumnReadOnly(mappingName);
 				}
+				foreBrush.Dispose();
 				if (foreBrushIsReadOnly)
 				{
 					foreBrush							= new System.Drawing.SolidBrush
 															(System.Drawing.Color.Black);
 					if(this.datagridController != null)
 					{
+						foreBrush.Dispose();
 						foreBrush						= new System.Drawing.SolidBrush
 															(datagridController.GetUneditableFontColor());
 					}
@@ -4741,6 +4765,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 															(System.Drawing.Color.Black);
 					if (this.datagridController != null)
 					{
+						foreBrush.Dispose();
 						foreBrush						= new System.Drawing.SolidBrush
 															(datagridController.GetEditableFontColor());
 					}
@@ -4784,6 +4809,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 			}
 			if (!isSelectedValue)
 			{
+				backBrush.Dispose();
 				backBrush						= new System.Drawing.SolidBrush
 													(System.Drawing.Color.White);
 			}
@@ -5006,7 +5032,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 		/// <param name="isDirty">if set to <c>true</c> [is dirty].</param>
 		public virtual void EnableMenuItems(bool isDirty)
 		{
-			this.EnableMenuItems_File(this.IsDirty);
+			this.EnableMenuItems_File(isDirty);
 			this.EnableMenuItems_Edit();
 			this.EnableMenuItems_Tools();
 		}
