@@ -194,6 +194,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             dataTable = d.Load();
             dataTable.TableName = d.TABLE_NAME;
             TableName = d.TABLE_NAME;
+            datagridController.dataTable = dataTable;
             Inventories i = new Inventories();
             parentDataTable = i.Load();
             parentDataTable.TableName = i.TABLE_NAME;
@@ -210,6 +211,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                           + " and Convert(" +  d.FIELD_INVENTORYTHREADISDELETED + ", 'System.Boolean') = false";
             }
             CurrentDataView = new DataView(dataTable, rowFilter, sort, DataViewRowState.CurrentRows);
+            datagridController.CurrentDataView = CurrentDataView;
             SetDataBinding(CurrentDataView, "");
             // New rows come only through AddRow, never from the grid's blank new-row line.
             CurrentDataView.AllowNew = false;
