@@ -110,12 +110,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                     // call below returns true once the user cancels, and every remaining step is
                     // then skipped.
                     this.currentChartsDatagridView.threadedProgressView.OpenProgress(0, 1, 7, progressMessage);
+                    try
+                    {
                     this.currentChartsDatagridView.isCancellingProgress = this.currentChartsDatagridView.threadedProgressView.UpdateProgress(progressMessage + "\n");
                     if (!this.currentChartsDatagridView.isCancellingProgress)
                     {
                         if (datagridController != null)
                             if (this.currentChartsDatagridView.CurrentDataRow != null)
-                                CurrentDataView = datagridController.Load(Convert.ToInt32(this.currentChartsDatagridView.CurrentDataRow[this.currentChartsDatagridView.COLUMNNAME_THREADID].ToString()));
+                                CurrentDataView = datagridController.Load(CurrentID);
                     }
 
                     this.currentChartsDatagridView.isCancellingProgress = this.currentChartsDatagridView.threadedProgressView.UpdateProgress(progressMessage + "\n");
@@ -155,10 +157,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
                     ScrollToRow(0);
                     SetCurrentRow(0);
                     IsDirty = false;
-
-                    this.currentChartsDatagridView.threadedProgressView.CloseProgress();
-                    // The progress form is cleared so the next Load creates a fresh one.
-                    this.currentChartsDatagridView.threadedProgressView = null;
+                    }
+                    finally
+                    {
+                        this.currentChartsDatagridView.threadedProgressView.CloseProgress();
+                        // The progress form is cleared so the next Load creates a fresh one.
+                        this.currentChartsDatagridView.threadedProgressView = null;
+                    }
                 }
             }
         }
