@@ -649,17 +649,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
 				this.datagridController.AddRow(threadid, colorfamilyid, red, green, blue, swatch);
 			}
 
-			// The index here comes from the underlying table's row count, not the view's count, so
-			// rows hidden by the filter or sort are included in it.
+			// The index here comes from the view's row count, so rows hidden by the filter or
+			// deleted rows are not included in it.
 			if (CurrentDataView != null)
 			{
 				if (rowIndex == -1)
 				{
-					rowIndex = CurrentDataView.Table.Rows.Count - 1;
+					rowIndex = CurrentDataView.Count - 1;
 				}
 				else
 				{
-					MoveRow(CurrentDataView.Table.Rows.Count - 1, rowIndex);
+					MoveRow(CurrentDataView.Count - 1, rowIndex);
 				}
 			}
 
