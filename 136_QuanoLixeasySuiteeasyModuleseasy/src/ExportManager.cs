@@ -237,7 +237,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ExportControlle
 
                 if (point == -1)
                 {
-                    newFilePath = filePath + "." + newExtension;
+                    newFilePath = filePath + newExtension;
                 }
                 else
                 {
@@ -774,7 +774,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ExportControlle
             }
             else
             {
-                convertedText = convertedText + delimiter;
+                convertedText = convertedText + delimiter + delimiter;
             }
 
             objBrands = null;
@@ -784,8 +784,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ExportControlle
         }
 
         /// <summary>
-        /// When color, name and color family are all empty, one extra delimiter is appended after
-        /// the four fields.
+        /// Writes the four fields separated by three delimiters, even when color, name and color
+        /// family are all empty.
         /// </summary>
         private string ConvertText_Thread(string brandDisplayName, string threadColor, string threadName, string colorFamilyName, string delim)
         {
@@ -796,15 +796,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ExportControlle
             convertedText = convertedText + threadColor + delimiter;
             convertedText = convertedText + threadName + delimiter;
             convertedText = convertedText + colorFamilyName;
-
-            // All three must be null or empty for the extra delimiter to be added. A single
-            // non-empty field is enough to stop it.
-            if (string.IsNullOrEmpty(threadColor)
-                && string.IsNullOrEmpty(threadName)
-                && string.IsNullOrEmpty(colorFamilyName))
-            {
-                convertedText = convertedText + delim;
-            }
 
             return convertedText;
         }
@@ -858,7 +849,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ExportControlle
                     break;
 
                 case ExportManager.FileType.TabDelimited:
-                    delimiter = "\\t";
+                    delimiter = "\t";
                     break;
             }
 
