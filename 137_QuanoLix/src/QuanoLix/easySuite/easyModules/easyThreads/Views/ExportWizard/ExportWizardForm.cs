@@ -483,6 +483,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Export Wizard";
             this.Load += new System.EventHandler(this.Form_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.Form_Closing);
             this.Resize += new System.EventHandler(this.Form_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxTop)).EndInit();
             this.panelDetails.ResumeLayout(false);
@@ -576,7 +577,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
 					if(this.panelD7Line != null) this.panelLeftSide.Height = this.panelD7Line.Top - bottomMargin - this.panelLeftSide.Top;
 				}
 			
-				if(this.panelD7Line != null)this.panelD7Line.Height = this.panelD7Line.Top - bottomMargin;
+				if(this.panelD7Line != null && this.linkLabelD7 != null)this.panelD7Line.Height = this.linkLabelD7.Top - this.panelD7Line.Top;
 
 				if(this.panelDetails != null)
 				{
@@ -658,6 +659,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
 
 			SetMode(defaultMode, setButtons);
 
+			try
+			{
 			if(this.exportWizard != null)
 			{
 				if(this.exportWizard.currentExportWizard != null)
@@ -673,10 +676,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
 					{
 						setButtons = true;
 					}
-
-					defaultMode = true;
-					SetMode(defaultMode, setButtons);
 				}
+			}
+			}
+			finally
+			{
+				defaultMode = true;
+				SetMode(defaultMode, setButtons);
 			}
 		}
 
@@ -923,7 +929,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
 
 		/// <summary>
 		/// Centres the dialog in the parent's client area. A parent of 1024x768 and a dialog of
-		/// 800x400 give (112, 184). A parent smaller than the dialog gives negative coordinates.
+		/// 800x400 give an offset of (112, 184) from the parent's client origin. A parent smaller
+		/// than the dialog gives negative offsets.
 		/// Without a parent the dialog goes to (50, 50).
 		/// </summary>
 		public void SetLocation()
@@ -937,7 +944,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
 				int width = (this.mdiParent.ClientSize.Width - this.ClientSize.Width) / 2;
 				int height = (this.mdiParent.ClientSize.Height - this.ClientSize.Height) / 2;
 
-				this.Location = new Point(width, height);
+				Point origin = this.mdiParent.PointToScreen(Point.Empty);
+				this.Location = new Point(origin.X + width, origin.Y + height);
 			}
 		}
 
