@@ -238,6 +238,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
         public override void buttonNext_Click(object sender, System.EventArgs e)
         {
             bool result = false;
+            bool attempted = false;
             bool validateResult = ValidateForm();
             ExportManager.FileType filetype;
             string message;
@@ -280,8 +281,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
                 }
 
                 // Continues only with a non-empty name and a full chain of chart view, info panel
-                // and manager. Otherwise the method ends with no page change and the inputs stay
-                // hidden.
+                // and manager. Otherwise the page controls are shown again with no page change.
                 if (fileName != "")
                 {
                     if (openChartsManager != null)
@@ -291,6 +291,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
                         {
                             if (openChartsManager.currentChartView.currentInfoPanelView != null)
                             {
+                                attempted = true;
+
                                 if (exportManager != null)
                                 {
                                     // Header data comes from the info panel table.
@@ -327,6 +329,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ExportWizard
                             }
                         }
                     }
+                }
+
+                if (attempted == false)
+                {
+                    SetControls();
                 }
             }
             else
