@@ -29,6 +29,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImageViewerView
 		public easyModule currentModule;
 		public System.Windows.Forms.Form mdiParent;
         private System.ComponentModel.Container components = null;
+        private Image fileImage = null;
         #endregion
 
 		#region Instantiations
@@ -113,6 +114,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImageViewerView
                 if (components != null) 
                 {
                     components.Dispose();
+                }
+                if (fileImage != null)
+                {
+                    fileImage.Dispose();
                 }
             }
             base.Dispose( disposing );
@@ -257,6 +262,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImageViewerView
 							= Image.FromFile (imagefilepath
 								+ imageFileName);
 						pictureBoxDesignImage.Image = image;
+						fileImage = image;
 					}
 				}
                 commonFormatFunctions = null;
