@@ -764,8 +764,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					if (this.panelD7Line != null)
 						this.panelLeftSide.Height = this.panelD7Line.Top - labelsTopMargin - this.panelLeftSide.Top;
 				}
-				if (this.panelD7Line != null)
-					this.panelD7Line.Height = this.panelD7Line.Top - labelsTopMargin;
+				if ((this.panelD7Line != null) && (this.panelLine5 != null))
+					this.panelD7Line.Height = this.panelLine5.Height;
 
 				//resize the panelDetails
 				if (this.panelDetails != null)
