@@ -78,8 +78,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
         public string selectedFavoritesList = "";
         public int brandToID = 0;
         public string brandToName = "";
-        public bool autoConvert = false;
-        public bool useColorFile = false;
+        public bool autoConvert = true;
+        public bool useColorFile = true;
 
         public string message = "";
         public int errorCode = 0;

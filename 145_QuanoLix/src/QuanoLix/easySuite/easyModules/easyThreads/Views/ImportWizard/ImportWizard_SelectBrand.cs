@@ -280,15 +280,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 					if (checkBoxAutoConvert != null)
 					{
 						checkBoxAutoConvert.Visible = true;
-						// Checking this box raises checkBoxAutoConvert_CheckedChanged, which sets
-						// autoConvert and disables the To Brand controls. SetFormFieldValues then
-						// replaces the check state with the stored autoConvert value.
-						checkBoxAutoConvert.Checked = true;
+						// Setting the stored autoConvert value raises checkBoxAutoConvert_CheckedChanged
+						// when the state changes, which sets the To Brand controls to match.
+						checkBoxAutoConvert.Checked = autoConvert;
 					}
 					if (checkBoxUseColorFile != null)
 					{
 						checkBoxUseColorFile.Visible = true;
-						checkBoxUseColorFile.Checked = true;
+						checkBoxUseColorFile.Checked = useColorFile;
 					}
 					break;
 
@@ -850,8 +849,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
 			else
 			{
 				// Runs the layout and data loading again after a failed check, so the step is
-				// shown afresh.
+				// shown afresh with the earlier choices kept.
+				bool manualbrands = radioButtonChartType_SystemThreadChart != null && radioButtonChartType_SystemThreadChart.Checked;
 				SetControls();
+				SetFormFieldValues();
+				if (manualbrands)
+				{
+					radioButtonChartType_SystemThreadChart.Checked = true;
+				}
 			}
 		}
 
