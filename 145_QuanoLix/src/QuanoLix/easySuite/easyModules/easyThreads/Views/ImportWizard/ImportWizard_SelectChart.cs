@@ -411,10 +411,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ImportWizard
                             }
                         }
                     }
-                    // Set after the empty-list fallback above. The fallback's own change to the
-                    // new-chart option may already have set newChart to true before this line
-                    // runs.
-                    this.newChart = false;
+                    // Set after the empty-list fallback above. It follows the existing-target
+                    // option as it stands after that fallback, so newChart stays true when the
+                    // fallback switched to the new-chart option.
+                    this.newChart = !this.radioButtonChartType_Inventory.Checked;
                 }
                 else
                 {
