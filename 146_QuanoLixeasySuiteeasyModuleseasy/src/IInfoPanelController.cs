@@ -400,12 +400,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelContro
         }
 
         /// <summary>
-        /// This writes an empty string through SetStatusBar, which goes to the parent panel, not
-        /// the process panel.
+        /// This writes an empty string to the process panel, not the parent panel.
         /// </summary>
         public virtual void SetStatusBar_Process()
         {
-            SetStatusBar("");
+            SetStatusBar_Process("");
         }
 
         public virtual void SetStatusBar_Process(string description)
@@ -738,8 +737,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelContro
         }
 
         /// <summary>
-        /// Both overloads pass the IsDirty property to the File menu. The isDirty parameter of the
-        /// second overload does not affect the result.
+        /// The first overload passes the IsDirty property to the File menu; the second passes its
+        /// isDirty parameter.
         /// </summary>
         public virtual void EnableMenuItems()
         {
@@ -750,7 +749,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelContro
 
         public virtual void EnableMenuItems(bool isDirty)
         {
-            this.EnableMenuItems_File(IsDirty);
+            this.EnableMenuItems_File(isDirty);
             this.EnableMenuItems_Edit(0, false);
             this.EnableMenuItems_Tools();
         }
@@ -789,9 +788,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelContro
                 }
 
 
-                // This line reads currentModule without the null check used above, so a grid with
-                // no module throws here.
-                if (currentDatagridView.currentModule.fileMenuUtility != null)
+                // The File menu is updated only when the grid has a module.
+                if (currentDatagridView.currentModule != null && currentDatagridView.currentModule.fileMenuUtility != null)
                 {
                     currentDatagridView.currentModule.fileMenuUtility.EnableMenuItems(addClick, isDirtyClick, getModuleVersionClick, getModuleChangeLogClick, exitClick, isModuleClick, isSystemTablesClick, isConfigClick, isPreferencesClick);
                 }
@@ -1050,9 +1048,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelContro
 
         #region "image functions"
         /// <summary>
-        /// Scales by one ratio so the aspect ratio is kept. The ratio is chosen only by which
-        /// destination side is longer; the current orientation has no effect, since both branches
-        /// are the same. For example, 400x200 into 100x300 uses 100/400=0.25 and gives 100x50. A
+        /// Scales by one ratio so the aspect ratio is kept. A portrait image uses the smaller side
+        /// ratio; a landscape image picks the ratio by which destination side is longer.
+        /// For example, 400x200 into 100x300 uses 100/400=0.25 and gives 100x50. A
         /// current width or height of 0 leads to division by zero.
         /// </summary>
         public Size GenerateImageDimensions(int currW, int currH, int destW, int destH)
@@ -1064,7 +1062,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelContro
                 case "portrait":
                     if (destH > destW)
                     {
-                        ration = (double)destW / currW;
+                        ration = Math.Min((double)destW / currW, (double)destH / currH);
                     }
                     else
                     {
