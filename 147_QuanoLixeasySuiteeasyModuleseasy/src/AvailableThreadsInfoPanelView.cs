@@ -37,7 +37,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
 
 		public AvailableThreadsInfoPanelView(IDatagridView currentdatagrid, SuiteStatusBar suitestatusbar,  Form mdiparent, easyModule currentmodule)
 		{
-			// This constructor does not call InitializeComponent, unlike the other two. The brand
+			InitializeComponent();
+			
+			// This constructor calls InitializeComponent, like the other two. The brand
 			// table is copied from the controller before InitializeData runs.
 			currentDatagridView = currentdatagrid;
 			suiteStatusBar = suitestatusbar;
