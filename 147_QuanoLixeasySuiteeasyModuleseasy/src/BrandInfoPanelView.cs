@@ -330,14 +330,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
                             SetChartInformationData();
                             SetChartInformationDataBounds();
 
-                            IsDirty = true;
-                            currentDatagridView.IsDirty = true;
-                            if (currentDatagridView.currentModule != null) {
-                                currentDatagridView.currentModule.UpdateUnsavedDataInOpenCharts(currentDatagridView.CurrentChartTypeID);
-                            }
-                            currentDatagridView.EnableMenuItems();
+                            if (success) {
+                                IsDirty = true;
+                                currentDatagridView.IsDirty = true;
+                                if (currentDatagridView.currentModule != null) {
+                                    currentDatagridView.currentModule.UpdateUnsavedDataInOpenCharts(currentDatagridView.CurrentChartTypeID);
+                                }
+                                currentDatagridView.EnableMenuItems();
 
-                            EnableEditButtons();
+                                EnableEditButtons();
+                            }
                         }
                     }
                 }
