@@ -223,6 +223,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
                         success = infoPanelController.Edit(categoryID, addEditItem.textBoxName.Text, addEditItem.textBoxDescription.Text, categoryParentID);
                     }
 
+                    if (success) {
                     // set the chart information labels
                     SetChartInformationData();
                     SetChartInformationDataBounds();
@@ -237,6 +238,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
                     }
 
                     EnableEditButtons();
+                    }
                 }
             }
 
