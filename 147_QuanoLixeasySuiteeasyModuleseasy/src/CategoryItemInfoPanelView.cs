@@ -468,8 +468,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                         categoryItemsDAO = null;
                     }
 
-                    // This step and the grid refresh below run whenever the dialog returns OK,
-                    // whatever the value of success.
+                    // This step and the grid refresh below run only when the controller reports
+                    // that the edit succeeded.
+                    if (success)
+                    {
                     this.SetChartInformationData();
                     this.SetChartInformationDataBounds();
                                 
@@ -490,6 +492,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                     }
 
                     this.EnableEditButtons();
+                    }
                 }
             }
 
