@@ -254,6 +254,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                 if (addEditItem.ShowDialog(this) == DialogResult.OK)
                 {
                     Columns col = new Columns();
+                    bool r = false;
                     string parent  = "";
                     if (addEditItem.comboBoxParent.SelectedItem != null)
                     {
@@ -264,27 +265,29 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                         if (currentDatagridView.CurrentDataRow != null)
                         {
                             // The column id is read from the current row as text and parsed, so a
-                            // missing or non-numeric id throws a FormatException. The result of
-                            // Change is not used, and the panel is marked dirty below whatever it
-                            // returns.
-                            bool r = col.Change(currentDatagridView.dataTable, Convert.ToInt32(currentDatagridView.CurrentDataRow[col.FIELD_COLUMNID].ToString()), currentID, addEditItem.textBoxName.Text, addEditItem.textBoxDisplayName.Text, Convert.ToInt32(addEditItem.numericUpDownRed.Value), parent);
+                            // missing or non-numeric id throws a FormatException. The panel is
+                            // only marked dirty below when Change returns true.
+                            r = col.Change(currentDatagridView.dataTable, Convert.ToInt32(currentDatagridView.CurrentDataRow[col.FIELD_COLUMNID].ToString()), currentID, addEditItem.textBoxName.Text, addEditItem.textBoxDisplayName.Text, Convert.ToInt32(addEditItem.numericUpDownRed.Value), parent);
                         }
                     }
                     // The information text and bounds are refreshed after the change so the panel
                     // shows the edited values.
                     SetChartInformationData();
                     SetChartInformationDataBounds();
-                    IsDirty = true;
-                    if (currentDatagridView != null)
+                    if (r)
                     {
-                        currentDatagridView.IsDirty = true;
-                        if (currentDatagridView.currentModule != null)
+                        IsDirty = true;
+                        if (currentDatagridView != null)
                         {
-                            currentDatagridView.currentModule.UpdateUnsavedDataInOpenCharts(currentDatagridView.CurrentChartTypeID);
+                            currentDatagridView.IsDirty = true;
+                            if (currentDatagridView.currentModule != null)
+                            {
+                                currentDatagridView.currentModule.UpdateUnsavedDataInOpenCharts(currentDatagridView.CurrentChartTypeID);
+                            }
+                            currentDatagridView.EnableMenuItems();
                         }
-                        currentDatagridView.EnableMenuItems();
+                        EnableEditButtons();
                     }
-                    EnableEditButtons();
                     col = null;
                 }
             }
