@@ -382,7 +382,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                     {
                         added = infoPanelController.Add(tempName, addEditItem.labelImageFileName.Text, addEditItem.labelEmbeddedImage.Text, addEditItem.textBoxNotes.Text, "");
                     }
-                    if (parentDataTable != null)
+                    if (added && parentDataTable != null)
                     {
                         // The last row of the table is taken to be the one the controller just
                         // added.
@@ -494,7 +494,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                     // deleting index 3 selects index 2, and deleting index 0 selects the new index
                     // 0. No selection is made if the list is now empty.
                     int selectedindex = comboBox.SelectedIndex;
-                    comboBox.Items.Remove(comboBox.SelectedItem.ToString());
+                    if (deleted)
+                        comboBox.Items.Remove(comboBox.SelectedItem.ToString());
                     if (selectedindex - 1 < 0)
                     {
                         selectedindex = 0;
@@ -503,13 +504,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                     {
                         selectedindex--;
                     }
-                    if (comboBox.Items.Count > 0)
+                    if (deleted && comboBox.Items.Count > 0)
                     {
                         comboBox.SelectedIndex = selectedindex;
                         comboBox_SelectedIndexChanged(sender, e);
                     }
                     // The panel and grid are only marked dirty when the controller reports a
-                    // successful delete, but the combo item has already been removed.
+                    // successful delete, as is the removal of the combo item above.
                     if (deleted)
                     {
                         ResetData();
@@ -546,9 +547,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                 SetPictureBounds();
                 SetChartInformationBounds();
                 SetSwatchBounds();
-                SetGroupColumnsBounds();
                 SetButtonsBounds(0);
                 SetFiltersBounds();
+                SetGroupColumnsBounds();
                 // The panel height ends at the bottom of the headings plus two margins.
                 this.Height = panelGroupColumnHeadings.Top + panelGroupColumnHeadings.Height + heightMargin + heightMargin;
 
