@@ -468,11 +468,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
 							addEditItem.textBoxNotes.Text, "");
 					}
 
-                    if (parentDataTable != null)
+                    if (success && parentDataTable != null && parentDataTable.Rows.Count > 0)
                     {
-                        // Taken before the success check, so even a failed add moves
-                        // currentDataRow to the last row of the table; it relies on the new row
-                        // being appended at the end.
+                        // Only after a successful add is currentDataRow moved to the last row of
+                        // the table; it relies on the new row being appended at the end.
                         currentDataRow = parentDataTable.Rows[parentDataTable.Rows.Count - 1];
                     }
 
@@ -607,10 +606,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
 						inventories = null;
 					}
 
+					if (success)
+					{
 					// Remove current comboBox item
 					int indexPlacement = comboBox.SelectedIndex;
-					// The item is removed from the box whether or not the delete succeeded, so a
-					// failed delete still drops the list from view until the next reload.
+					// The item is removed from the box only when the delete succeeded.
 					comboBox.Items.Remove(comboBox.SelectedItem.ToString());
 
 					// Select previous filter
@@ -639,6 +639,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                             currentDatagridView.ApplyFilter(0);
                         }
                     }
+					}
 					// If delete successful
 					if (success)
 					{
