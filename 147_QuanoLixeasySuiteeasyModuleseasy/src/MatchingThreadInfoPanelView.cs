@@ -163,6 +163,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                 {
                     string[] rgb = this.panelDesignImage.Tag.ToString().Split(colorCharArray);
 
+                    for (int j = this.panelDesignImage.Controls.Count - 1; j >= 0; j--)
+                    {
+                        if (this.panelDesignImage.Controls[j] is Panel)
+                        {
+                            this.panelDesignImage.Controls[j].Dispose();
+                        }
+                    }
+
 
                     // No "/" means one colour; otherwise the text is split into stripes.
                     if (this.panelDesignImage.Tag.ToString().IndexOf(colorsCharArray[0]) == -1)
@@ -184,8 +192,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                     }
                     else
                     {
-                        // Stripe panels are added to the ones already present, so each call puts
-                        // more controls on top of earlier ones.
+                        // Stripe panels from an earlier call were removed above, so only the
+                        // current thread's stripes are added.
                         string[] rgbs = this.panelDesignImage.Tag.ToString().Split(colorsCharArray);
 
                         int intLeftPosition = 0;
