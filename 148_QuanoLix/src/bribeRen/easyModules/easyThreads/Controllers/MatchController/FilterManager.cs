@@ -360,14 +360,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 				percentageMatchFilter = "";
 				if (threadID != 0)
 				{
-					threadFilter = threadFilter + "(Convert(" + threads.FIELD_THREADPERCENTAGEMATCH + ", 'System.Decimal') >= " + percentageMatch + ")";
+					percentageMatchFilter = percentageMatchFilter + "(Convert(" + threads.FIELD_THREADPERCENTAGEMATCH + ", 'System.Decimal') >= " + percentageMatch + ")";
 				}
 
 				threads = null;				
 	
 				return percentageMatchFilter; 
 			}
-			set{ threadFilter = value; }
+			set{ percentageMatchFilter = value; }
 		}
 
 		private string limitBrandFilter(string brandFilter)
@@ -445,7 +445,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
  
 				favoriteThreadFilter = "";
 
-				if (threadID != 0)
+				if (favoriteThreadID != 0)
 				{
 					favoriteThreadFilter = favoriteThreadFilter + "(Convert(" + favoriteThreads.FIELD_FAVORITETHREADTHREADID + ", 'System.Int32') = " + favoriteThreadID + ")";
 				}
@@ -471,7 +471,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 					favoriteChartFilter = "";
 
 					// Chart ids are split on "," and empty entries, such as those from a trailing
-					// comma, are skipped. The remaining terms are joined with " and ".
+					// comma, are skipped. The remaining terms are joined with " or ".
 					string chartIDs = getConvertOptionSelectionsValue(convertOptionSelection.FIELD_FAVORITECHARTIDS);
 					string[] t = chartIDs.Split(delimiter);
 					if (t.Length == 0)
@@ -484,14 +484,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 						{
 							if (t[i] != "")
 							{
-								favoriteChartFilter = favoriteChartFilter + "Convert(" + favoriteThreads.FIELD_FAVORITETHREADFAVORITEID + ", 'System.Int32') = " + t[i] + filterDelimiter_And;
+								favoriteChartFilter = favoriteChartFilter + "Convert(" + favoriteThreads.FIELD_FAVORITETHREADFAVORITEID + ", 'System.Int32') = " + t[i] + filterDelimiter_Or;
 							}
 						}
 					}
 
 					if (favoriteChartFilter != "")
 					{
-						// This removes the trailing " and " left by the loop. The wrapping
+						// This removes the trailing " or " left by the loop. The wrapping
 						// parentheses are added only when at least one id was present.
 						favoriteChartFilter = "(" + CleanUpFilterExpression(favoriteChartFilter) + ")";
 					}
@@ -582,7 +582,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 						{
 							if (t[i] != "")
 							{
-								inventoryChartFilter = inventoryChartFilter + "Convert(" + inventoryThreads.FIELD_INVENTORYTHREADINVENTORYID + ", 'System.Int32') = " + t[i] + filterDelimiter_And;
+								inventoryChartFilter = inventoryChartFilter + "Convert(" + inventoryThreads.FIELD_INVENTORYTHREADINVENTORYID + ", 'System.Int32') = " + t[i] + filterDelimiter_Or;
 							}
 						}
 					}
@@ -640,21 +640,21 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 					{
 						if (isNumber(values[0]))
 						{
-							red[i] = Convert.ToInt32(values[0]);
+							red[i] = Convert.ToInt32(Convert.ToDecimal(values[0]));
 						}
 					}
 					if (values.Length > 1) 
 					{
 						if (isNumber(values[1]))
 						{
-							green[i] = Convert.ToInt32(values[1]);
+							green[i] = Convert.ToInt32(Convert.ToDecimal(values[1]));
 						}
 					}
 					if (values.Length > 2) 
 					{
 						if (isNumber(values[2]))
 						{
-							blue[i] = Convert.ToInt32(values[2]);
+							blue[i] = Convert.ToInt32(Convert.ToDecimal(values[2]));
 						}
 					}
 				}
@@ -666,6 +666,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 		public bool setRGBRangeValues()
 		{
 			bool returnValue = false;
+			redMinValue = 0;
+			redMaxValue = 0;
+			greenMinValue = 0;
+			greenMaxValue = 0;
+			blueMinValue = 0;
+			blueMaxValue = 0;
 			if (red != null)
 			{
 				for (int i = 0; i < red.Length; i++ )
@@ -846,7 +852,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 
 					// The duplicate check compares text, so it relies on terms always being
 					// formatted the same way.
-					if (currentFilter.IndexOf(f) == -1)
+					if (currentFilter.IndexOf(f + filterDelimiter_Or) == -1)
 					{
 						currentFilter = currentFilter + f + filterDelimiter_Or;
 						filter = filter + f + filterDelimiter_Or;
