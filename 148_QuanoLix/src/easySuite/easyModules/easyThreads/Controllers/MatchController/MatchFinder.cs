@@ -219,7 +219,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
             this.InventoryChartIDs,
             this.NumberOfRows,
             this.LimitMatches,
-            this.inventoryForeignValues);
+            this.threadsForeignValues);
 
             threadsData = null;
             return myMatchingThreads;
