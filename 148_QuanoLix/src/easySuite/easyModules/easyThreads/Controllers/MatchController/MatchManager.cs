@@ -139,6 +139,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
                 {
                     //Make the cursor a 'wait' cursor
                     setCursor(Cursors.WaitCursor);
+                    noMatchFound = false;
                     int[] tempIntArray = null;
 
                     // The original selection is captured before SelectAllRows can replace it. It
@@ -175,6 +176,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
                         // Sized with one spare row beyond the row count, because every processed
                         // row adds exactly one pair.
                         currentMatchingPairs = new int[currentDatagridView.CurrentDataView.Count + 1, 4];
+                        currentMatchingPairsCount = 0;
 
                         DataRow tempDataRow;
                         for (int rowCounter = 0; rowCounter < currentDatagridView.CurrentDataView.Count; rowCounter++)
@@ -217,6 +219,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
                     ((Control)currentDatagridView).Refresh();
 
                     refresh();
+
+                    currentDatagridView.currentSelectedRowIndexes = tempIntArray;
+                    if (shouldProcessSelected == false)
+                    {
+                        currentDatagridView.SelectAllRows();
+                        currentDatagridView.currentSelectedRowIndexes = tempIntArray;
+                    }
+                    else
+                    {
+                        setSelectedRows();
+                    }
 
                     // Undo metadata is prepended to both images so that undo and redo can rebuild
                     // the rows. The "after" image is read from the same selected rows as the
@@ -1028,10 +1041,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
             int result = 0;
 
             easyThreadsSystemUserDAO_Handler systemUserDAO = new easyThreadsSystemUserDAO_Handler();
-            // Text that only passes the decimal test, such as "2.5", still goes to ToInt32 here.
+            // Text that only passes the decimal test, such as "2.5", gives 0 here.
             if (isNumber(intText))
             {
-                result = System.Convert.ToInt32(intText);
+                int.TryParse(intText, out result);
             }
             systemUserDAO = null;
 
