@@ -81,7 +81,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 							currentControl_DataGridTextBox.Cut();
 							setPasteEnabled(true);
 						}
-						// Clears only the text-box references, not currentControl_DataRows.
+						// Clears the text-box references and currentControl_DataRows.
 						clearCurrentControls();
 					}
 		}
@@ -132,6 +132,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 												}
 											}
 										}
+										setPasteEnabled(true);
 									}
 						}
 						else if (currentControl_TextBox != null)
@@ -164,9 +165,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 						setCurrentControl();
 
 						// Row paste uses the copied rows in copyRowDetailArray and not the
-						// clipboard text. The clipboard still has to hold text for any paste to
-						// run.
-						if (System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.Text) == true)
+						// clipboard text. The clipboard has to hold text only for a text-box
+						// paste.
+						if (currentControl_DataRows != null || System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.Text) == true)
 						{
 							if (currentControl_DataRows != null)
 							{
@@ -195,6 +196,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 														{
 															// Move the row so that it is in the original position
 															int intNewLastRow					=	openChartsManager.currentChartView.currentDatagridView.CurrentDataView.Count - 1;
+															strRowIdentifierArray[i]			=	Convert.ToString(intNewLastRow);
 															// The row added by AddRow is taken to be the last
 															// row of the view. It is moved back only when the
 															// grid's row index differs from that last row.
@@ -204,10 +206,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 
 																openChartsManager.currentChartView.currentDatagridView.MoveRow(intNewLastRow, intOriginalRowIndex);
 																System.Windows.Forms.DataGridCell	objCell	=	openChartsManager.currentChartView.currentDatagridView.CurrentCell;
-																// An entry is recorded only when the row was moved.
-																// Entries left null become 0 in Convert.ToInt32, so
-																// the selection loop below then selects row 0 for
-																// them.
+																// The entry is changed to the restored index when the
+																// row was moved.
 																strRowIdentifierArray[i]					=	Convert.ToString(intOriginalRowIndex);
 
 																// The current cell goes one row below the restored
@@ -263,9 +263,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 		{
 			Type type							=	null;
 			AppDomain calldomain				=	AppDomain.CurrentDomain;
-			// Adds another handler every time this method runs, so two are added per constructor
-			// call. The resolver sends any type name that cannot be resolved to the Windows Forms
+			// Removes the handler before adding it, so only one stays registered. The resolver
+			// sends any type name that cannot be resolved to the Windows Forms
 			// assembly.
+			calldomain.TypeResolve				-=	new ResolveEventHandler(MyResolver);
 			calldomain.TypeResolve				+=	new ResolveEventHandler(MyResolver);
 
 			try
@@ -394,10 +395,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 				if (openChartsManager.currentChartView != null)
 					if (openChartsManager.currentChartView.currentDatagridView != null)
 					{
-						// A selected row wins over a focused text box. Because
-						// currentControl_DataRows is never cleared by clearCurrentControls, once
-						// set it keeps Copy and Paste in row mode even after the selection is
-						// gone.
+						// A selected row wins over a focused text box. clearCurrentControls
+						// clears currentControl_DataRows after each command.
 						int	intSelectedRows		=	openChartsManager.currentChartView.currentDatagridView.getNumberOfSelectedRows();
 
 						if (intSelectedRows > 0)
@@ -443,6 +442,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 			currentControl_TextBox							= null;
 			currentControl_DataGridTextBox					= null;
 			currentControl_Unknown							= null;
+			currentControl_DataRows							= null;
 
 		}
 
@@ -502,11 +502,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 					{
 						currentControl_TextBox				=	(System.Windows.Forms.TextBox) objCurrentForm.Controls[i];
 
-						// Without focus the loop goes on, but the last TextBox seen stays
-						// assigned. This method can therefore return a text box without focus,
-						// unlike getTextBox.
+						// Without focus the loop goes on and the TextBox is dropped, as in
+						// getTextBox.
 						if (currentControl_TextBox.Focused == true)
 							break;
+
+						currentControl_TextBox				=	null;
 					}
 					else
 					{
