@@ -59,7 +59,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 			string filter = programName + " Thread Chart files (*." + defaultExtension + ")|*." + defaultExtension + "|All files (*.*)|*.*";
 			bool supportMultiselect = true;
 			string text = commonOpenDialogFunctions.OpenAFileDialog(title, defaultExtension, lastDirectory, filter, supportMultiselect);
-			SetLastDirectory(text);
+			if (!string.IsNullOrEmpty(text))
+			{
+				SetLastDirectory(GetDirectoryFromFileName(text.Split(',')[0]));
+			}
 			return text;
 		}
 
@@ -198,7 +201,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 			string defaultThreadChartsDirectory = preference.DefaultThreadChartsDirectory;
 			// The reset is needed only when the folder lies outside the preferred default chart
 			// folder.
-			if (currentDirectory.StartsWith(defaultThreadChartsDirectory))
+			string defaultDirectory = defaultThreadChartsDirectory.TrimEnd('\\', '/');
+			if (defaultThreadChartsDirectory == "" || currentDirectory == defaultDirectory || currentDirectory.StartsWith(defaultDirectory + "\\") || currentDirectory.StartsWith(defaultDirectory + "/"))
 			{
 				result = false;
 			}
