@@ -103,12 +103,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MultipleChartCo
                         DataTable infotable = openChartsManager.currentChartView.currentInfoPanelView.currentDataTable;
 
                         // If the info panel has no table, a freshly loaded one is attached to the
-                        // chart view and used from here on.
+                        // info panel and used from here on.
                         if (infotable == null)
                         {
-                            currentchart.currentDataTable = designchartsDAO.Load();
-                            currentchart.currentDataTable.TableName = designchartsDAO.TABLE_NAME;
-                            infotable = currentchart.currentDataTable;
+                            currentinfopanelview.currentDataTable = designchartsDAO.Load();
+                            currentinfopanelview.currentDataTable.TableName = designchartsDAO.TABLE_NAME;
+                            infotable = currentinfopanelview.currentDataTable;
                         }
 
                         // An empty table gets one blank row so the name and notes have somewhere
