@@ -156,16 +156,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.PanelController
             GridColumnStylesCollection gridColumnStyles;
             DataRow dataRow;
 
-            // currentPanelType.ToString() yields the enum member name, such as "AvailableThreads",
-            // so this test only passes for a value with no named member; for every listed panel
-            // type tableID stays 0.
-            if (IsNumber(currentPanelType.ToString()) == true)
+            // The panel type's integer value is used as the table ID.
+            if (IsNumber(((int)currentPanelType).ToString()) == true)
             {
-                tableID = Convert.ToInt32(currentPanelType.ToString());
+                tableID = Convert.ToInt32(((int)currentPanelType).ToString());
             }
 
-            // Column rows are loaded for tableID, which is 0 unless the panel type renders as a
-            // number.
+            // Column rows are loaded for tableID, the integer value of the panel type.
             dt = columns.Load(tableID);
 
             // Without a grid or table style nothing is copied, but Save is still called on
