@@ -178,7 +178,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.PictureControll
 
             //get list of extensions ..
             string[] arr_validExtensions = getEmbroideryExtensions();
-            foreach (string strValidExt in arr_validExtensions)
+            foreach (string strValidExt in arr_validExtensions ?? new string[0])
             {
                 if (fileExtension.ToLower() == strValidExt.ToLower())
                 {
