@@ -254,6 +254,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView
                 // Set location
                 this.SetLocation();
 
+                // Lay the controls out for the current client size first, so the image scaling
+                // below measures the laid out panel.
+                this.AddEditPicture_Resize(sender, e);
+
                 CommonFormatFunctions cff = new CommonFormatFunctions();
                 this.textBoxFileName.Text = cff.FormatStringForDisplay(this.imageFileName);
                 if (this.embeddedImage != "" && this.embeddedImage != null)
@@ -307,9 +311,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView
 
                 cff = null;
 
-                // Lay the controls out for the current client size once here, after the image has
-                // been set.
-                this.AddEditPicture_Resize(sender, e);
                 this.BringToFront();
             }
             catch (Exception ex)
@@ -385,6 +386,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView
                     //get extension
                     string extension = fileName.Substring(fileName.Length - 3);
 
+                    string previousEmbeddedImage = this.labelEmbeddedImage.Text;
+
                     //encode the file
                     try
                     {
@@ -427,6 +430,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView
                             catch (Exception ex)
                             {
                                 string msg = "This image is too large or too complex.  Please use a different image.  Generally, an image smaller than 64KB works best.";
+                                this.labelEmbeddedImage.Text = previousEmbeddedImage;
                                 this.pictureFormController.DisplayMessage(msg);
                                 this.textBoxFileName.Text = "";
                                 this.Refresh();
@@ -442,11 +446,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView
                                 // GDI+ reports an unsupported or corrupt image file as
                                 // OutOfMemoryException, which is why that is the only exception
                                 // caught here.
+                                Image oldImage = this.pictureBoxDesignImage.Image;
                                 this.pictureBoxDesignImage.Image = Image.FromFile(fileName);
+                                if (oldImage != null)
+                                {
+                                    oldImage.Dispose();
+                                }
                             }
                             catch (System.OutOfMemoryException ex)
                             {
                                 string msg = "This image is too large or too complex.  Please use a different image.  Generally, an image smaller than 64KB works best.";
+                                this.labelEmbeddedImage.Text = previousEmbeddedImage;
                                 this.pictureFormController.DisplayMessage(msg);
                                 this.textBoxFileName.Text = "";
                                 this.Refresh();
@@ -458,6 +468,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView
                     else
                     {
                         string msg = "This file is not an image and cannot be used for an image.";
+                        this.labelEmbeddedImage.Text = previousEmbeddedImage;
                         this.pictureFormController.DisplayMessage(msg);
                         this.textBoxFileName.Text = "";
                         this.Refresh();
@@ -504,7 +515,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.PictureView
         public virtual void buttonRemove_Click(object sender, System.EventArgs e)
         {
             this.textBoxFileName.Text = "";
+            Image oldImage = this.pictureBoxDesignImage.Image;
             this.pictureBoxDesignImage.Image = null;
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+            }
             this.labelEmbeddedImage.Text = "";
         }
 
