@@ -92,7 +92,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
             IChartView chartView = GetChartView();
             if (chartView != null)
             {
-                chartView.GetRowIDColumnName();
+                rowIDColumnName = chartView.GetRowIDColumnName();
             }
 
             return rowIDColumnName;
@@ -122,8 +122,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 DataRow rowField;
                 // This branch runs only when the grid returned a selected-row count above zero, so
                 // the grid is not null here. The grid's current row index is turned into a string
-                // and read back with GetNumber, then used as a position in dataTable.Rows.
-                rowField = (DataRow)datagrid.dataTable.Rows[(int)GetNumber(((DataGrid)datagrid).CurrentRowIndex.ToString())];
+                // and read back with GetNumber, then used as a position in the grid's current view.
+                rowField = datagrid.CurrentDataView[(int)GetNumber(((DataGrid)datagrid).CurrentRowIndex.ToString())].Row;
 
                 this.currentControl_DataRows = rowField;
             }
