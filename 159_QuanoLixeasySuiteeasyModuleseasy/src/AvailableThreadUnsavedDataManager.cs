@@ -22,6 +22,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         public override bool UpdateUnsavedDataInChart()
         {
             bool isSuccessful = false;
+            bool anyFailed = false;
             // Each target manager receives this ID, so it knows the update comes from the
             // available-threads screen.
             int chartTypeID = GetChartTypeID(QuanoLix.easySuite.easyModules.easyThreads.Views.ChartView.IChartView.ChartTypes.AvailableThreads);
@@ -35,6 +36,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 BrandUnsavedDataManager unsavedBrandManager = new BrandUnsavedDataManager(this.openChartsManager, this.suiteStatusBar,
                                                                     this.availableThreadsCurrentGrid, this.availableThreadsCurrentInformationPanel);
                 isSuccessful = unsavedBrandManager.UpdateUnsavedDataInChart(chartTypeID);
+                anyFailed |= !isSuccessful;
             }
 
             // Thread chart
@@ -44,6 +46,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 ThreadUnsavedDataManager unsavedThreadManager = new ThreadUnsavedDataManager(this.openChartsManager, this.suiteStatusBar,
                                                                     this.availableThreadsCurrentGrid, this.availableThreadsCurrentInformationPanel);
                 isSuccessful = unsavedThreadManager.UpdateUnsavedDataInChart(chartTypeID);
+                anyFailed |= !isSuccessful;
             }
 
             // Category item chart
@@ -54,6 +57,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 CategoryItemUnsavedDataManager unsavedCategoryItemManager = new CategoryItemUnsavedDataManager(this.openChartsManager, this.suiteStatusBar,
                                                                                 this.availableThreadsCurrentGrid);
                 isSuccessful = unsavedCategoryItemManager.UpdateUnsavedDataInChart(chartTypeID);
+                anyFailed |= !isSuccessful;
             }
 
             // Inventory chart
@@ -63,11 +67,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 InventoryUnsavedDataManager unsavedInventoryManager = new InventoryUnsavedDataManager(this.openChartsManager, this.suiteStatusBar,
                                                                                 this.availableThreadsCurrentGrid, this.availableThreadsCurrentInformationPanel);
                 isSuccessful = unsavedInventoryManager.UpdateUnsavedDataInChart(chartTypeID);
+                anyFailed |= !isSuccessful;
             }
 
-            // Only the last open screen's update decides the result; earlier ones are overwritten.
+            // The result is successful only if every open screen's update succeeded.
             // With none of the four screens open, false is returned.
-            return isSuccessful;
+            return isSuccessful && !anyFailed;
         }
     }
 }
