@@ -607,7 +607,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                         _result = this.Remove();
 
                         //Reload InfoPanel
-                        if(_openchart.currentInfoPanelView != null)
+                        if(_selectedchart.currentInfoPanelView != null)
                         {
                             _selectedchart.currentInfoPanelView.ReloadComboBox();
                         }
