@@ -79,12 +79,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                             {
                                 // Add, Change and Remove run in that order so that a row added and
                                 // then deleted in the same edit is first copied and then removed.
-                                // Only the result of Remove reaches the caller.
+                                // The result is true when any of them synced rows.
                                 if (targetDataTable != null)
                                 {
                                     results = Add();
-                                    results = Change();
-                                    results = Remove();
+                                    results = Change() | results;
+                                    results = Remove() | results;
                                 }
                             }
                         }
