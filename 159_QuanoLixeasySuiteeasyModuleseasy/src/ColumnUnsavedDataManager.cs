@@ -66,13 +66,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                         // The target table is read before the three steps because add, change and
                         // remove all look up and write rows in it.
                         targetDataTable = GetDataTable(openedChart, TABLENAME_COLUMN);
-                        // Each step overwrites ret, so the caller only sees what Remove returned.
+                        // The results of all three steps are combined, so ret is true when any step ran.
                         // Add runs before Change so that rows copied over already carry their
                         // current values. Remove runs last so it also sees rows that Add just
                         // copied.
-                        ret = Add();
-                        ret = Change();
-                        ret = Remove();
+                        ret = Add() | Change() | Remove();
                     }
                 }
                 else
