@@ -33,6 +33,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         public override bool UpdateUnsavedDataInChart()
         {
             bool results = false;
+            bool failed = false;
             IChartView currentChart = GetOpenedChart(IChartView.ChartTypes.DesignChart);
             // Every manager below receives the design chart's type id, so each one copies into the
             // design chart.
@@ -46,9 +47,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                      , suiteStatusBar
                      , availableThreadsCurrentGrid
                      , availableThreadsCurrentInformationPanel);
-                // results is overwritten by each manager in turn, so only the last one that ran
-                // sets the return value. If none of these charts is open, it stays false.
+                // results is true only when every manager that ran updated the design chart. If
+                // none of these charts is open, it stays false.
                 results = threadbranddatamanager.UpdateUnsavedDataInChart(chartypeid);
+                failed |= !results;
             }
 
             IChartView threadsChart = GetOpenedChart(IChartView.ChartTypes.Threads);
@@ -60,6 +62,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                      , availableThreadsCurrentGrid
                      , availableThreadsCurrentInformationPanel);
                 results = threaddatamanager.UpdateUnsavedDataInChart(chartypeid);
+                failed |= !results;
             }
 
             IChartView categoryitemsChart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
@@ -72,6 +75,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                      , suiteStatusBar
                      , availableThreadsCurrentGrid);
                 results = categoryitemsmanager.UpdateUnsavedDataInChart(chartypeid);
+                failed |= !results;
             }
 
             IChartView inventoryChart = GetOpenedChart(IChartView.ChartTypes.Inventory);
@@ -83,9 +87,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                      , availableThreadsCurrentGrid
                      , availableThreadsCurrentInformationPanel);
                 results = inventorymanager.UpdateUnsavedDataInChart(chartypeid);
+                failed |= !results;
             }
 
-            return results;
+            return results && !failed;
         }
     }
 }
