@@ -42,9 +42,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         /// </summary>
         public override bool UpdateUnsavedDataInChart()
         {
-            // ret is overwritten by each manager that runs, so it reflects only the last open
-            // dependent chart. It stays false when none is open.
+            // ret is true only when a dependent chart is open and every manager that runs
+            // succeeds. It stays false when none is open.
             bool ret = false;
+            bool failed = false;
 
             IChartView brandChart = GetOpenedChart(IChartView.ChartTypes.Favorites);
             // Every dependent manager receives the favourites type id. That id is resolved back to
@@ -58,12 +59,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             {
                 BrandUnsavedDataManager brandUnsavedDataManager = new BrandUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 ret = brandUnsavedDataManager.UpdateUnsavedDataInChart(chartTypeID);
+                failed |= !ret;
             }
             IChartView matchChart = GetOpenedChart(IChartView.ChartTypes.Threads);
             if (matchChart != null)
             {
                 ThreadUnsavedDataManager threadUnsavedDataManager = new ThreadUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 ret = threadUnsavedDataManager.UpdateUnsavedDataInChart(chartTypeID);
+                failed |= !ret;
             }
             IChartView categoryItemChart = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
             if (categoryItemChart != null)
@@ -71,14 +74,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 // This manager is built without the information panel, unlike the others.
                 CategoryItemUnsavedDataManager categoryItemUnsavedDataManager = new CategoryItemUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid);
                 ret = categoryItemUnsavedDataManager.UpdateUnsavedDataInChart(chartTypeID);
+                failed |= !ret;
             }
             IChartView inventoryChart = GetOpenedChart(IChartView.ChartTypes.Inventory);
             if (inventoryChart != null)
             {
                 InventoryUnsavedDataManager inventoryUnsavedDataManager = new InventoryUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 ret = inventoryUnsavedDataManager.UpdateUnsavedDataInChart(chartTypeID);
+                failed |= !ret;
             }
-            return ret;
+            return ret && !failed;
         }
 
         /// <summary>
@@ -107,11 +112,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                         // The target table is set before the three steps because they all read and
                         // write it.
                         targetDataTable = GetDataTable(openedChart, TABLENAME_FAVORITETHREAD);
-                        // Only Remove's result reaches the caller. Add and Change run first so
+                        // The caller gets true when any of the three steps synced rows. Add and Change run first so
                         // that Remove sees rows that were just copied or updated.
                         ret = Add();
-                        ret = Change();
-                        ret = Remove();
+                        ret = Change() | ret;
+                        ret = Remove() | ret;
                     }
                 }
                 else
@@ -201,12 +206,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             DataRow[] favoriteThread = favoriteThreads.Find(sourceDataTable, favoriteThreadID);
             if (favoriteThread != null)
             {
-                // New rows are written only inside the loop over rows found for this id in the
-                // target. If Find returns no rows, the loop body never runs.
+                // A new row is written only when Find returns no rows for this id in the
+                // target, once for each source row found for this id.
                 DataRow[] matchFavoriteThreads = favoriteThreads.Find(targetDataTable, favoriteThreadID);
-                if (matchFavoriteThreads != null)
+                if (matchFavoriteThreads == null || matchFavoriteThreads.Length == 0)
                 {
-                    foreach (DataRow matchFavoriteThread in matchFavoriteThreads)
+                    foreach (DataRow matchFavoriteThread in favoriteThread)
                     {
                         if (targetDataTable != null)
                         {
