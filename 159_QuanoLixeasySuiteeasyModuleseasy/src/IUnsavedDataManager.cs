@@ -147,23 +147,22 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
 
         /// <summary>
         /// Runs Add, Change and Remove in that order, so later steps see what earlier ones did to
-        /// the target table. Only Remove's result is returned, because each call overwrites the one
-        /// before. A false from Add or Change is therefore lost.
+        /// the target table. Every step runs, and true is returned when any of them synced rows.
         /// </summary>
         public virtual bool UpdateUnsavedData()
         {
             bool blnReturn = false;
 
             blnReturn = Add();
-            blnReturn = Change();
-            blnReturn = Remove();
+            blnReturn = Change() | blnReturn;
+            blnReturn = Remove() | blnReturn;
 
             return blnReturn;
         }
 
         /// <summary>
-        /// The source table is set before the target, and both before the update runs. As above,
-        /// only the last step's result reaches the caller.
+        /// The source table is set before the target, and both before the update runs. Only the
+        /// last step's result reaches the caller.
         /// </summary>
         public virtual bool UpdateUnsavedData(DataTable targetdatatable)
         {
