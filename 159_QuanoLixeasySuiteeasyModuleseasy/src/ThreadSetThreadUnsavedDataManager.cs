@@ -31,6 +31,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         public override Boolean UpdateUnsavedDataInChart()
         {
             Boolean doneflag = false;
+            Boolean anyfailed = false;
 
             // The thread-set-thread chart's ID is passed to each related manager as the target.
             // Each related manager then updates this chart from its own open chart.
@@ -42,6 +43,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             {
                 ThreadSetUnsavedDataManager threadsetunsaveddatamanager = new ThreadSetUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 doneflag = threadsetunsaveddatamanager.UpdateUnsavedDataInChart(availablethreadsviewid);
+                anyfailed = anyfailed || !doneflag;
                 // availablethreadsview is used without a null check. This line relies on the
                 // thread-set-thread chart being open whenever the thread-set chart is.
                 if (threadsetunsaveddatamanager.hasChanges) availablethreadsview.currentInfoPanelView.ReloadComboBox();
@@ -51,9 +53,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             if (threadsview != null)
             {
                 BrandUnsavedDataManager brandunsaveddatamanager = new BrandUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
-                // Each related manager assigns doneflag in turn, so the returned value reflects
-                // only the last open chart that ran, not all of them.
+                // Each related manager assigns doneflag in turn and any failure is kept, so the
+                // returned value reflects all open charts that ran.
                 doneflag = brandunsaveddatamanager.UpdateUnsavedDataInChart(availablethreadsviewid);
+                anyfailed = anyfailed || !doneflag;
             }
 
             IChartView threadcolorsview = GetOpenedChart(IChartView.ChartTypes.Threads);
@@ -61,6 +64,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             {
                 ThreadUnsavedDataManager threadunsaveddatamanager = new ThreadUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
                 doneflag = threadunsaveddatamanager.UpdateUnsavedDataInChart(availablethreadsviewid);
+                anyfailed = anyfailed || !doneflag;
             }
 
             IChartView threaditemprefixview = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
@@ -68,6 +72,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
             {
                 CategoryItemUnsavedDataManager categoryitemunsaveddatamanager = new CategoryItemUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid);
                 doneflag = categoryitemunsaveddatamanager.UpdateUnsavedDataInChart(availablethreadsviewid);
+                anyfailed = anyfailed || !doneflag;
             }
 
             IChartView inventoryview = GetOpenedChart(IChartView.ChartTypes.Inventory);
@@ -77,7 +82,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 doneflag = inventoryunsaveddatamanager.UpdateUnsavedDataInChart(availablethreadsviewid);
             }
 
-            return doneflag;
+            return doneflag && !anyfailed;
         }
 
         /// <summary>
@@ -107,15 +112,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                     {
                         targetDataTable = GetDataTable(availablethreadschartview, TABLENAME_THREADSETTHREAD);
                         doneflag = Add();
-                        // Each of Add, Change and Remove overwrites doneflag, so only Remove's
-                        // result is returned. Its result is true only when at least one
-                        // soft-deleted row was found; with none it stays false even if rows were
-                        // added or changed.
-                        doneflag = Change();
+                        // The results of Add, Change and Remove are combined, so the returned
+                        // value is true when any of them found rows to copy.
+                        doneflag = Change() || doneflag;
                         // Remove runs after Change, so Change has already copied a true deleted
                         // flag onto the target row. Remove then finds that flag set and leaves the
                         // row alone.
-                        doneflag = Remove();
+                        doneflag = Remove() || doneflag;
                         // Reloading the combo box only when a row was actually touched avoids
                         // refreshing the other chart's panel for no reason.
                         if (hasChanges) availablethreadschartview.currentInfoPanelView.ReloadComboBox();
