@@ -69,10 +69,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                     {
                         targetDataTable = GetDataTable(sourceForm, TABLENAME_THREADSET);
 
-                        // Each step overwrites output, so only Remove's result is returned.
+                        // Each step runs; the result is true when any step merged rows.
                         output = Add();
-                        output = Change();
-                        output = Remove();
+                        output |= Change();
+                        output |= Remove();
 
                         // The source chart's combo box is reloaded after every merge, even when
                         // nothing changed, so it lists the merged thread sets.
