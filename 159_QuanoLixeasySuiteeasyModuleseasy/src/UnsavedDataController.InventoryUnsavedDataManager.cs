@@ -102,11 +102,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                         // nothing.
                         targetDataTable = GetDataTable(openedchartview, TABLENAME_INVENTORYTHREAD);
                         // The passes run in this order so that Change and Remove also see rows
-                        // that Add has just inserted. Each assignment overwrites the last, so only
-                        // Remove's result is returned.
+                        // that Add has just inserted. All three passes always run, and the result
+                        // is true when any of them succeeded.
                         isSuccess = Add();
-                        isSuccess = Change();
-                        isSuccess = Remove();
+                        isSuccess = Change() | isSuccess;
+                        isSuccess = Remove() | isSuccess;
                     }
                 }
                 else { isSuccess = true; }
