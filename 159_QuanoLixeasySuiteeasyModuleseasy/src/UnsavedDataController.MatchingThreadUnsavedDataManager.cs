@@ -32,6 +32,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         public override bool UpdateUnsavedDataInChart()
         {
             bool isSuccess = false;
+            bool allUpdated = true;
             IChartView availableMatchingThreadChartView = GetOpenedChart(IChartView.ChartTypes.MatchingThread);
             // The MatchingThread type ID tells each target manager which chart type to read its
             // source data from.
@@ -42,28 +43,29 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
                 // availableThreadsCurrentInformationPanel is not set by this class's constructor.
                 // It is passed on as whatever the base class holds.
                 BrandUnsavedDataManager brandchartunsaveddatamanager = new BrandUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
-                isSuccess = brandchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
+                allUpdated &= brandchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
             IChartView threadChartView = GetOpenedChart(IChartView.ChartTypes.Threads);
             if (threadChartView != null)
             {
                 ThreadUnsavedDataManager threadchartunsaveddatamanager = new ThreadUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
-                isSuccess = threadchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
+                allUpdated &= threadchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
             IChartView categoryItemChartView = GetOpenedChart(IChartView.ChartTypes.CategoryItems);
             if (categoryItemChartView != null)
             {
                 CategoryItemUnsavedDataManager categoryitemchartunsaveddatamanager = new CategoryItemUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid);
-                isSuccess = categoryitemchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
+                allUpdated &= categoryitemchartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
             IChartView inventoryThreadChartView = GetOpenedChart(IChartView.ChartTypes.Inventory);
             if (inventoryThreadChartView != null)
             {
                 InventoryUnsavedDataManager inventorychartunsaveddatamanager = new InventoryUnsavedDataManager(openChartsManager, suiteStatusBar, availableThreadsCurrentGrid, availableThreadsCurrentInformationPanel);
-                // isSuccess is overwritten by each open chart. The result returned is that of the
-                // last chart updated, or false when none of the four is open.
-                isSuccess = inventorychartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
+                // Each open chart's result is combined. The result returned is true only when every
+                // open chart was updated, or false when none of the four is open.
+                allUpdated &= inventorychartunsaveddatamanager.UpdateUnsavedDataInChart(currentChartTypeID);
             }
+            isSuccess = allUpdated && (brandChartView != null || threadChartView != null || categoryItemChartView != null || inventoryThreadChartView != null);
             return isSuccess;
         }
         #endregion recursive public method
