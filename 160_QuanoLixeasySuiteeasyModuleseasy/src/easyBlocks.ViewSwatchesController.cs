@@ -152,6 +152,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ViewSwatchesCon
             bool retVal = false;
             if (currentPanel != null)
             {
+                while (currentPanel.Controls.Count > 0)
+                {
+                    currentPanel.Controls[0].Dispose();
+                }
                 currentPanel.Controls.Clear();
             }
             retVal = true;
@@ -171,11 +175,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ViewSwatchesCon
             if (originalDataGrid != null)
             {
                 FilterManager originalfm = GetFilterManager(originalDataGrid, originalDataGrid.COLUMNNAME_THREADSWATCH);
+                FilterManager fm = GetFilterManager(matchDataGrid, GetMatchSwatchColumnName());
+                if (originalfm == null || fm == null)
+                {
+                    return percent;
+                }
                 int ored = GetAverage(originalfm.red);
                 int ogreen = GetAverage(originalfm.green);
                 int oblue = GetAverage(originalfm.blue);
-
-                FilterManager fm = GetFilterManager(matchDataGrid, GetMatchSwatchColumnName());
                 int red = GetAverage(fm.red);
                 int green = GetAverage(fm.green);
                 int blue = GetAverage(fm.blue);
