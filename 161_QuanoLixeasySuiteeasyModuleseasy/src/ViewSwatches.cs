@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
+using System.Globalization;
 
 using QuanoLix.easySuite.Controllers.Logger;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
@@ -537,9 +538,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ViewSwatchesView {
 			buttonCancel.Top = buttonBack.Top;
 			buttonCancel.Left = this.ClientSize.Width - widthMargin - buttonCancel.Width;
 			buttonOK.Top = buttonBack.Top;
-			// OK is placed relative to Cancel, so Cancel must be positioned first. Accept is not
-			// moved and keeps its designer location.
+			// OK is placed relative to Cancel, so Cancel must be positioned first. Accept is
+			// centred horizontally on the button row.
 			buttonOK.Left = buttonCancel.Left - buttonOK.Width - widthMargin;
+			buttonAccept.Top = buttonBack.Top;
+			buttonAccept.Left = (this.ClientSize.Width - buttonAccept.Width) / 2;
 		}
 		#endregion
 		#endregion
@@ -834,11 +837,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ViewSwatchesView {
 					percentmatch = viewSwatchesManager.GetPercentageMatch().ToString();
 				}
 
-				// GetPercentageMatch().ToString() drops the decimals for whole numbers, so ".00"
-				// is appended: 85 shows as "85.00%". A value such as 85.5 already has a point and
-				// is shown as "85.5%" without padding.
-				if (percentmatch.IndexOf(".") == -1) {
-					percentmatch = percentmatch += ".00";
+				// GetPercentageMatch().ToString() drops the decimals for whole numbers, so the
+				// culture's decimal separator and "00" are appended: 85 shows as "85.00%". A value
+				// such as 85.5 already has a separator and is shown as "85.5%" without padding.
+				string decimalSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+				if (percentmatch.IndexOf(decimalSeparator) == -1) {
+					percentmatch = percentmatch += decimalSeparator + "00";
 				}
 				labelPercentageMatch.Text = percentmatch + "%";
 			}
@@ -865,13 +869,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ViewSwatchesView {
 			}
 
 			int totalCurrentRecords = 0;
-			if (originalDataGrid != null) {
+			if (originalDataGrid != null && originalDataGrid.CurrentDataView != null) {
 				// Last valid zero-based index. With 5 rows in the view this is 4, so Next is
 				// enabled for indexes 0 to 3. An empty view gives -1 and Next stays disabled.
 				totalCurrentRecords = (originalDataGrid.CurrentDataView.Count - 1);
 			}
 			if (fromShowMatches) {
-				if (matchDataGrid != null) {
+				if (matchDataGrid != null && matchDataGrid.CurrentDataView != null) {
 					// When navigating the match grid, its row count sets the Next limit in place
 					// of the original grid's count.
 					totalCurrentRecords = (matchDataGrid.CurrentDataView.Count - 1);
