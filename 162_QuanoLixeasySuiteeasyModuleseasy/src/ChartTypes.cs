@@ -140,7 +140,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
             // but empty table is searched as it stands and yields null.
             if (this.currentDataTable == null || (this.currentDataTable.TableName == "" && this.currentDataTable.Rows.Count == 0))
             {
-                this.currentDataTable = Load(id);
+                this.currentDataTable = Load();
             }
 
             // A table without the id column gives null instead of letting Select throw.
@@ -177,7 +177,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
 
             if (this.currentDataTable == null || (this.currentDataTable.TableName == "" && this.currentDataTable.Rows.Count == 0))
             {
-                this.currentDataTable = Load(name);
+                this.currentDataTable = Load();
             }
 
             if (this.currentDataTable.Columns.Contains(FIELD_CHARTTYPENAME))
