@@ -239,7 +239,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
         }
         /// <summary>
         /// Deleting only marks the row; the delete reaches the store on the next Save. The result
-        /// stays false whether or not a row was found and deleted.
+        /// is true when a row was found and marked deleted, and false otherwise.
         /// </summary>
         public bool Remove(string name)
         {
@@ -249,6 +249,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
             if (dataRow != null)
             {
                 dataRow.Delete();
+                result = true;
             }
 
             return result;
