@@ -119,6 +119,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
                 // Converts the column before comparing so the lookup works whether the id column
                 // is stored as text or as a number.
                 drArr = currentDataTable.Select("Convert(" + FIELD_FILETYPEID + ", 'System.Int32') = " + id);
+                // A table filled by an earlier lookup may not hold this id, so load it before
+                // giving up.
+                if ((drArr == null || drArr.Length == 0) && Load(id) != null)
+                {
+                    drArr = currentDataTable.Select("Convert(" + FIELD_FILETYPEID + ", 'System.Int32') = " + id);
+                }
                 if (drArr != null)
                 {
                     if (drArr.Length > 0)
@@ -154,6 +160,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
                 // Doubles single quotes so a name containing an apostrophe stays a valid filter
                 // expression; null is searched as an empty name.
                 drArr = currentDataTable.Select(FIELD_FILETYPENAME + " = '" + (name ?? "").Replace("'", "''") + "'");
+                // A table filled by an earlier lookup may not hold this name, so load it before
+                // giving up.
+                if ((drArr == null || drArr.Length == 0) && Load(name) != null)
+                {
+                    drArr = currentDataTable.Select(FIELD_FILETYPENAME + " = '" + (name ?? "").Replace("'", "''") + "'");
+                }
                 if (drArr != null)
                 {
                     if (drArr.Length > 0)
