@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using System.Security;
 using System.Xml;
 
 namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
@@ -338,11 +339,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				}
 				else
 				{
-					// The parent of the first COLUMN node has its whole content replaced by the
+					// The parent of the first COLUMN node is replaced as a whole by the
 					// new block. Any other children of that parent, and COLUMN nodes under other
 					// parents, are handled no differently from how the SelectNodes result places
 					// them.
-					xmlNodeList[0].ParentNode.InnerXml = xml;	
+					XmlNode columnsNode = xmlNodeList[0].ParentNode;
+					XmlDocumentFragment xmlFragment = xmlDocument.CreateDocumentFragment();
+					xmlFragment.InnerXml = xml;
+					columnsNode.ParentNode.ReplaceChild(xmlFragment, columnsNode);
 				}
 				
 				string fullFileContents = xmlDocument.OuterXml;
@@ -426,14 +430,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 					{
 						xml += "<" + this.NODE_NAME + " ";
 					
-						// Attribute values are quoted with apostrophes and joined in without
-						// escaping. A title such as O'Brien therefore yields text that later needs
-						// the repair pass to load.
-						xml += this.FIELD_COLUMNID + "='" + dataRow[this.FIELD_COLUMNID].ToString() + "' ";
-						xml += this.FIELD_COLUMNMAPPINGNAME + "='" + dataRow[this.FIELD_COLUMNMAPPINGNAME].ToString() + "' ";
-						xml += this.FIELD_COLUMNNAME + "='" + dataRow[this.FIELD_COLUMNNAME].ToString() + "' ";
-						xml += this.FIELD_COLUMNWIDTH + "='" + dataRow[this.FIELD_COLUMNWIDTH].ToString() + "' ";
-						xml += this.FIELD_COLUMNALIGNMENT + "='" + dataRow[this.FIELD_COLUMNALIGNMENT].ToString() + "' ";
+						// Attribute values are quoted with apostrophes and escaped before they
+						// are joined in, so a title such as O'Brien yields well formed text.
+						xml += this.FIELD_COLUMNID + "='" + SecurityElement.Escape(dataRow[this.FIELD_COLUMNID].ToString()) + "' ";
+						xml += this.FIELD_COLUMNMAPPINGNAME + "='" + SecurityElement.Escape(dataRow[this.FIELD_COLUMNMAPPINGNAME].ToString()) + "' ";
+						xml += this.FIELD_COLUMNNAME + "='" + SecurityElement.Escape(dataRow[this.FIELD_COLUMNNAME].ToString()) + "' ";
+						xml += this.FIELD_COLUMNWIDTH + "='" + SecurityElement.Escape(dataRow[this.FIELD_COLUMNWIDTH].ToString()) + "' ";
+						xml += this.FIELD_COLUMNALIGNMENT + "='" + SecurityElement.Escape(dataRow[this.FIELD_COLUMNALIGNMENT].ToString()) + "' ";
 
 						xml += " />";
 					}
@@ -514,9 +517,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             DataRow dataRow = null;
             if (currentDataTable == null || (currentDataTable.Columns.Count == 0 && currentDataTable.Rows.Count == 0))
             {
-                // This reload passes chartindex and name to Load(int, string), so name is used as
-                // the file path.
-                currentDataTable = Load(chartindex, name);
+                // This reload passes chartindex and the current file path to Load(int, string).
+                currentDataTable = Load(chartindex, currentFilePath);
             }
 
             if (currentDataTable.Columns.Contains(FIELD_COLUMNCHARTINDEX) && currentDataTable.Columns.Contains(this.FIELD_COLUMNMAPPINGNAME))
@@ -704,6 +706,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				// Delete only marks the row, or drops it if it was added since the last
 				// AcceptChanges. The file and the store change only when Save is called.
 				dataRow.Delete();
+				removed = true;
 			}
 
 			return removed;
@@ -727,6 +730,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			if(dataRow != null)
 			{
 				dataRow.Delete();
+				removed = true;
 			}
 
 			return removed;
@@ -783,13 +787,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			Int32 secondFieldNameIndex = returnXML.IndexOf(secondFieldName);
 			if(secondFieldNameIndex != -1)
 			{
-				secondFieldNameIndex -= space.Length - quote.Length;
+				secondFieldNameIndex -= space.Length + quote.Length;
 			}			
 			
 			string originalField = returnXML;
-			if(firstFieldNameIndex != -1)
+			if(firstFieldNameIndex != -1 && secondFieldNameIndex != -1)
 			{
-				// When the first field is missing, originalField stays the whole text and its
+				// When either field is missing, originalField stays the whole text and its
 				// quotes are still examined. The Replace calls below match only when the exact
 				// name='value' form is present.
 				originalField = returnXML.Substring(firstFieldNameIndex, (secondFieldNameIndex-firstFieldNameIndex));
