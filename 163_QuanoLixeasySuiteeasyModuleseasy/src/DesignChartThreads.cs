@@ -831,13 +831,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
     }
 
     /// <summary>
-    /// designChartid is not used; every row with the ID is flagged, whatever its chart.
+    /// Only rows with the ID in the given chart are flagged.
     /// </summary>
     public bool Remove(DataTable dataTable, int id, int designChartid)
     {
       bool _returnValue = false;
       currentDataTable = dataTable;
-      _returnValue = Remove(id);
+      _returnValue = Remove(id, designChartid);
       return _returnValue;
     }
 
@@ -852,7 +852,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         if (Convert.ToInt32(_currentRow[FIELD_DESIGNCHARTTHREADDESIGNCHARTID].ToString()) == designChartid)
         {
           _returnValue = _system_threadsDataAccessHandler.SetField(currentDataTable, _currentRow, FIELD_DESIGNCHARTTHREADISDELETED, true);
-          int _chartID = Convert.ToInt32(_currentRow[FIELD_DESIGNCHARTID].ToString());
         }
       }
 
@@ -980,15 +979,15 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
       int _getName2Index = _repairedXML.IndexOf(secondFieldName);
       if (_getName2Index != -1)
       {
-        // Minus one space plus one apostrophe nets to zero, so the end is the start of the second
-        // field's name.
-        _getName2Index = _getName2Index - _spacesCharacter.Length + _apostropheCharacter.Length;
+        // Minus one space and one closing apostrophe, so the end is just before the closing
+        // apostrophe of the first field's value.
+        _getName2Index = _getName2Index - _spacesCharacter.Length - _apostropheCharacter.Length;
       }
 
-      // When the first field is missing, the whole document is checked, but the Replace patterns
-      // below can then match nothing.
+      // When either field is missing or out of order, the whole document is checked, but the
+      // Replace patterns below can then match nothing.
       string _name = _repairedXML;
-      if (_getName1Index != -1)
+      if (_getName1Index != -1 && _getName2Index >= _getName1Index)
       {
         _name = _repairedXML.Substring(_getName1Index, _getName2Index - _getName1Index);
       }
