@@ -154,9 +154,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
             if (currentdatatable != null)
             {
-                // This overload merges through UserBrands, while the other loads use
-                // UserManufacturers.
-                UserBrands loaduser = new UserBrands();
+                // This overload merges through UserManufacturers, like the other loads.
+                UserManufacturers loaduser = new UserManufacturers();
                 currentdatatable = loaduser.Load(currentdatatable, name);
                 currentdatatable.TableName = TABLE_NAME;
                 currentDataTable = currentdatatable;
