@@ -175,5 +175,43 @@ namespace QuanoLix.easySuite.Tests.Programs
 			listener.Stop();
 			return port;
 		}
+
+		[Fact]
+		public void RemovedPreferenceIsDeletedFromTheUserDatabase()
+		{
+			// The update step's data classes (UpdateDAO, 121): a preference removed from the loaded table is deleted
+			// from the user database when the table is saved.
+			fixture.RunOnUserDatabase("INSERT INTO PREFERENCE (KEYID, MODULEID, KEYNAME, KEYVALUE) VALUES (9178, 0, 'UPDATEWIZARD_TEST', 'x')");
+			try
+			{
+				QuanoLix.easySuite.UpdateDAO.Preferences preferences = new QuanoLix.easySuite.UpdateDAO.Preferences();
+				preferences.Load();
+				Assert.True(preferences.Remove(9178));
+				Assert.True(preferences.Save());
+				Assert.Equal(0L, CountUserRows("SELECT COUNT(*) FROM PREFERENCE WHERE KEYID = 9178"));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM PREFERENCE WHERE KEYID = 9178");
+			}
+		}
+
+		[Fact]
+		public void FailedQueryScriptIsReportedAsFailed()
+		{
+			// The update step makes its tables and saved queries through ExecuteQueryScript and stops on false.
+			QuanoLix.easySuite.UpdateDAO.easySuiteUpdateDAO_Handler handler = new QuanoLix.easySuite.UpdateDAO.easySuiteUpdateDAO_Handler();
+			Assert.False(handler.ExecuteQueryScript("DROP TABLE [UPDATEWIZARD_NOSUCHTABLE];", handler.UserConnectionString));
+		}
+
+		private long CountUserRows(string sql)
+		{
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.UserDatabase))
+			{
+				connection.Open();
+				SQLiteCommand command = new SQLiteCommand(sql, connection);
+				return (long)command.ExecuteScalar();
+			}
+		}
 	}
 }
