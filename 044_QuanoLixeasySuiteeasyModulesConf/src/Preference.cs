@@ -1071,7 +1071,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
             //Assume currentDataTable is already loaded.  If not...load it now
             if (currentDataTable == null || (currentDataTable.TableName == "" && currentDataTable.Rows.Count == 0))
             {
-                rslt = this.Load();
+                rslt = this.Load(false);
             }
 
             DataRow[] foundDataRows;
@@ -1110,7 +1110,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
             //Assume currentDataTable is already loaded.  If not...load it now
             if (currentDataTable == null || (currentDataTable.TableName == "" && currentDataTable.Rows.Count == 0))
             {
-                rslt = this.Load();
+                rslt = this.Load(false);
             }
 
             if (currentDataTable != null)
