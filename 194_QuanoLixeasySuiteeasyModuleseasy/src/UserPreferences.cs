@@ -185,8 +185,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 
         /// <summary>
         /// Added and Modified both update when the ID already exists in the user database and
-        /// insert otherwise; Deleted issues a delete only for existing IDs. Reading KEYID from a
-        /// Deleted row throws, since its current values cannot be read.
+        /// insert otherwise; Deleted issues a delete only for existing IDs. KEYID of a Deleted row
+        /// is read from its original values, since its current values cannot be read.
         /// </summary>
         private DataTable SaveData(DataTable userDataTable, DataRow systemDataRow)
         {
@@ -194,7 +194,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 
             DataRowState currentDataRowState = systemDataRow.RowState;
 
-            bool exists = this.Exists(Convert.ToInt32(systemDataRow[this.FIELD_KEYID].ToString()));
+            bool exists = this.Exists(Convert.ToInt32(systemDataRow[this.FIELD_KEYID, currentDataRowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default].ToString()));
 
             switch (currentDataRowState)
             {
@@ -331,12 +331,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
         private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
         {
             string currentChangeCodeText = System.Enum.GetName(typeof(easyWebsitesConfigDAO_Handler.ChangeCode), easyWebsitesConfigDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            int id = Convert.ToInt32(systemDataRow[this.FIELD_KEYID].ToString());
+            int id = Convert.ToInt32(systemDataRow[this.FIELD_KEYID, DataRowVersion.Original].ToString());
             easyWebsitesConfigDAO_Handler DAOhandler = new easyWebsitesConfigDAO_Handler();
 
             OleDbParameter[] parameters = new OleDbParameter[1];
 
-            OleDbParameter parameter1 = new OleDbParameter(this.KEYID_PARAMETERNAME, systemDataRow[this.FIELD_KEYID]);
+            OleDbParameter parameter1 = new OleDbParameter(this.KEYID_PARAMETERNAME, systemDataRow[this.FIELD_KEYID, DataRowVersion.Original]);
             parameters[this.KEYID_INDEX] = parameter1;
 
             bool deleteResult = DAOhandler.ExecuteSproc(this.SP_DELETE, parameters, DAOhandler.UserConnectionString);
