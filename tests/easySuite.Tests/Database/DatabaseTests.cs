@@ -113,5 +113,55 @@ namespace QuanoLix.easySuite.Tests.Database
 			Assert.Equal(before, preferences.Load(null).Rows.Count);
 			Assert.NotNull(preferences.Find("DEFAULTMODULEID"));
 		}
+
+		[Fact]
+		public void PreferenceRemovedThroughPreferencesIsDeletedFromTheUserDatabase()
+		{
+			// Preferences.Remove marks the stored row Deleted; the save (UserPreferences) reads its KEYID to send the delete.
+			const int keyID = 900002;
+			fixture.RunOnUserDatabase("INSERT INTO PREFERENCE (KEYID, MODULEID, KEYNAME, KEYVALUE, KEYISDELETED, CHANGECODE) VALUES (@id, 0, 'TESTS_REMOVEDPREFERENCE', 'remove me', 0, 'ADD')", "@id", keyID);
+			try
+			{
+				ConfigDAO.Preferences preferences = new ConfigDAO.Preferences();
+				preferences.Load();
+				Assert.True(preferences.Remove(keyID));
+				preferences.Save();
+
+				Assert.False(new UserPreferences().Exists(keyID));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM PREFERENCE WHERE KEYID = @id", "@id", keyID);
+			}
+		}
+
+		[Fact]
+		public void PreferenceRowDeletedAndSavedThroughPreferenceIsRemoved()
+		{
+			// Preference.Save sends each changed row of its table: the added row is inserted, then the deleted one removed.
+			const int keyID = 900001;
+			try
+			{
+				ConfigDAO.Preference preference = new ConfigDAO.Preference();
+				preference.Load(false);
+				DataRow row = preference.currentDataTable.NewRow();
+				row[preference.FIELD_KEYID] = keyID;
+				row[preference.FIELD_MODULEID] = 0;
+				row[preference.FIELD_KEYNAME] = "TESTS_DELETEDPREFERENCE";
+				row[preference.FIELD_KEYVALUE] = "delete me";
+				preference.currentDataTable.Rows.Add(row);
+				preference.Save();
+				Assert.True(new UserPreferences().Exists(keyID));
+
+				row.Delete();
+				preference.Save();
+
+				Assert.False(new UserPreferences().Exists(keyID));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM PREFERENCE WHERE KEYID = @id", "@id", keyID);
+			}
+		}
 	}
 }
