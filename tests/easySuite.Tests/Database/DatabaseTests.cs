@@ -163,5 +163,34 @@ namespace QuanoLix.easySuite.Tests.Database
 				fixture.RunOnUserDatabase("DELETE FROM PREFERENCE WHERE KEYID = @id", "@id", keyID);
 			}
 		}
+
+		[Fact]
+		public void UpgradeAddsTheNewFieldToEveryMatchedRecord()
+		{
+			// An upgrade config's ADDNEWFIELD row for threads (file type 4), applied to the records the path selects.
+			QuanoLix.easySuite.Controllers.UserDataConvertController.UserDataConvertManager manager =
+				new QuanoLix.easySuite.Controllers.UserDataConvertController.UserDataConvertManager();
+			DataTable addNewFields = new DataTable("ADDNEWFIELD");
+			addNewFields.Columns.Add("FILETYPE");
+			addNewFields.Columns.Add("NEWFIELDNAME");
+			addNewFields.Columns.Add("NEWFIELDVALUE");
+			addNewFields.Rows.Add("4", "THREADISDELETED", "false");
+			manager.dataSet.Tables.Add(addNewFields);
+			manager.currentXPath = "/THREADS/THREAD";
+
+			string converted = manager.AddFields(
+				QuanoLix.easySuite.Controllers.UserDataConvertController.UserDataConvertManager.FileType.Thread,
+				"<THREADS><THREAD THREADID=\"1\" /><THREAD THREADID=\"2\" /></THREADS>");
+
+			System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+			document.LoadXml(converted);
+			System.Xml.XmlNodeList threads = document.SelectNodes("/THREADS/THREAD");
+			Assert.Equal(2, threads.Count);
+			foreach (System.Xml.XmlNode thread in threads)
+			{
+				Assert.Equal("false", thread.Attributes["THREADISDELETED"]?.Value);
+			}
+			Assert.Null(document.DocumentElement.Attributes["THREADISDELETED"]);
+		}
 	}
 }
