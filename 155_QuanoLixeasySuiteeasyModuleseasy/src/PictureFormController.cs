@@ -158,7 +158,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.PictureControll
             {
                 //get list of image extensions ..
                 string[] arr_validImageExtensions = getImageExtensions();
-                foreach (string strValidExt in arr_validImageExtensions)
+                foreach (string strValidExt in arr_validImageExtensions ?? new string[0])
                 {
                     // The match ignores case. The argument must look like the configured entries,
                     // which have no dot, so "png" matches and ".png" does not.
