@@ -93,5 +93,49 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.False(importManager.IsLegalFileExtension(Path.Combine(fixture.UserDirectory, "picture.bmp")));
 			Assert.Empty(importManager.ReadThreads(new[] { path }, 1));
 		}
+
+		[Fact]
+		public void ChartExportedTabDelimitedToANameWithoutExtensionImportsBack()
+		{
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, "");
+			Assert.True(designCharts.Add(details, "Roses", "", "", "", "", "", "", DateTime.Now, "", "", ""));
+			DesignChartThreads designChartThreads = new DesignChartThreads();
+			DataTable rows = designChartThreads.Load(0, 1, "", false);
+			Assert.True(designChartThreads.Add(rows, 0, 1, 1, 2, 6));
+
+			string path = Path.Combine(fixture.UserDirectory, "Roses");
+			ExportManager exportManager = new ExportManager(details, rows);
+			Assert.True(exportManager.ExportFile(IChartView.ChartTypes.DesignChart, path, ExportManager.FileType.TabDelimited));
+
+			// The file gets the tab-delimited extension once, and its fields are split by tabs.
+			Assert.True(File.Exists(path + ".txt"));
+			string[] lines = File.ReadAllLines(path + ".txt");
+			Assert.Contains(lines, l => l.Contains("1147\tRed") && l.Contains("2013\tPoppy"));
+			Assert.Contains(new ImportManager(1, null).ReadThreads(new[] { path + ".txt" }, 1), p => p[0] == 1 && p[1] == 6);
+		}
+
+		[Fact]
+		public void ExportedChartRowWithoutAThreadKeepsItsMatchUnderTheMatchColumns()
+		{
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, "");
+			Assert.True(designCharts.Add(details, "Lilies", "", "", "", "", "", "", DateTime.Now, "", "", ""));
+			DesignChartThreads designChartThreads = new DesignChartThreads();
+			DataTable rows = designChartThreads.Load(0, 1, "", false);
+			Assert.True(designChartThreads.Add(rows, 0, 1, 1, 2, 6));
+			Assert.True(designChartThreads.Add(rows, 0, 1, 0, 2, 6));
+
+			string path = Path.Combine(fixture.UserDirectory, "Lilies.csv");
+			ExportManager exportManager = new ExportManager(details, rows);
+			Assert.True(exportManager.ExportFile(IChartView.ChartTypes.DesignChart, path, ExportManager.FileType.CSV));
+
+			string[] lines = File.ReadAllLines(path);
+			string[] withThread = Array.Find(lines, l => l.StartsWith("1,")).Split(',');
+			string[] withoutThread = Array.Find(lines, l => l.StartsWith("2,")).Split(',');
+			Assert.Equal(withThread.Length, withoutThread.Length);
+			Assert.Equal("R-A Polyester 40", withoutThread[5]);
+			Assert.Equal("2013", withoutThread[6]);
+		}
 	}
 }
