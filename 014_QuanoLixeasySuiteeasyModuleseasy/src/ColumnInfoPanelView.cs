@@ -374,11 +374,12 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
                         {
                             strParentClass = addEditItem.comboBoxParent.SelectedItem.ToString();
                         }
+                        bool blnReturnValue = false;
                         if (currentDatagridView.CurrentDataRow != null)
                         {
                             // The row is located by its column ID. The current chart type ID is
                             // written back with the edited values.
-                            bool blnReturnValue = currentColumns.Change(
+                            blnReturnValue = currentColumns.Change(
                                 currentDatagridView.dataTable
                                 , Convert.ToInt32(currentDatagridView.CurrentDataRow[currentColumns.FIELD_COLUMNID].ToString())
                                 , currentID
@@ -387,14 +388,16 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
                                 , Convert.ToInt32(addEditItem.numericUpDownRed.Value)
                                 , strParentClass);
                         }
-                        // The dirty flags and menus are set whenever the dialog returns OK,
-                        // whether or not a current row was changed.
+                        // The dirty flags and menus are set only when a current row was changed.
                         SetChartInformationData();
                         SetChartInformationDataBounds();
-                        IsDirty = true;
-                        currentDatagridView.IsDirty = true;
-                        currentDatagridView.EnableMenuItems();
-                        enableEditButtons();
+                        if (blnReturnValue)
+                        {
+                            IsDirty = true;
+                            currentDatagridView.IsDirty = true;
+                            currentDatagridView.EnableMenuItems();
+                            enableEditButtons();
+                        }
                         currentColumns = null;
                     }
                 }
