@@ -286,23 +286,25 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                         }
                     }
 
-                    // The panel is refreshed and marked dirty even when Change returned false or
-                    // was never called.
-                    this.SetChartInformationData();
-                    this.SetChartInformationDataBounds();
-
-                    this.IsDirty = true;
-
-                    if (this.currentDatagridView != null)
+                    // The panel is refreshed and marked dirty only when Change succeeded.
+                    if (blnReturn == true)
                     {
-                        this.currentDatagridView.IsDirty = true;
-                        if (this.currentDatagridView.currentModule != null)
+                        this.SetChartInformationData();
+                        this.SetChartInformationDataBounds();
+
+                        this.IsDirty = true;
+
+                        if (this.currentDatagridView != null)
                         {
-                            this.currentDatagridView.currentModule.UpdateUnsavedDataInOpenCharts(this.currentDatagridView.CurrentChartTypeID);
+                            this.currentDatagridView.IsDirty = true;
+                            if (this.currentDatagridView.currentModule != null)
+                            {
+                                this.currentDatagridView.currentModule.UpdateUnsavedDataInOpenCharts(this.currentDatagridView.CurrentChartTypeID);
+                            }
+                            this.currentDatagridView.EnableMenuItems();
                         }
-                        this.currentDatagridView.EnableMenuItems();
+                        EnableEditButtons();
                     }
-                    EnableEditButtons();
                     manufacturerSystemUserDAO = null;
                 }
             }
