@@ -135,9 +135,8 @@ public	UndoRedoHandler()
 							if(openChartsManager.currentChart.currentGrid.dataTable!=null)
 							{
 								// The selected rows are not read here; the grid's current row
-								// index picks the DataRow, so it must fall inside dataTable.Rows
-								// or this throws.
-								DataRow dr = openChartsManager.currentChart.currentGrid.dataTable.Rows[Convert.ToInt32(((DataGrid)openChartsManager.currentChart.currentGrid).CurrentRowIndex)];
+								// index picks the DataRow at that place in the grid's current view.
+								DataRow dr = openChartsManager.currentChart.currentGrid.CurrentDataRow;
 								currentControl_DataRows = dr;
 							}
 						}
