@@ -1,7 +1,15 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ViewSwatchesView;
 using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
 
 namespace QuanoLix.easySuite.Tests.easyThreads
@@ -74,6 +82,53 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			DataTable remaining = afterRemove.Load();
 			Assert.Null(afterRemove.Find(remaining, id));
 			Assert.NotNull(afterRemove.Find(remaining, 1));
+		}
+
+		[Fact]
+		public void ViewSwatchesShowsTheMatchPercentageAsTheUsersCultureWritesIt()
+		{
+			// A chart's Red row (200,10,30) with Poppy (205,12,28) as its match, and Tools > View Swatches on it, for a
+			// user whose culture writes decimals with a comma: the match shows as 98,83%, with no ".00" after it (T20).
+			easyThread module = new easyThread(null, null, 0, null, null, null, null, null);
+			module.systemPreference = new QuanoLix.easySuite.ConfigDAO.Preference();
+			module.systemPreference.LoadByModule(0, true);
+			module.systemConfig_System = new QuanoLix.easySuite.UpdateDAO.Config_System();
+			module.systemConfig_System.Load();
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			string shown = null;
+			using (Form chart = new Form())
+			{
+				DesignChartDatagridView grid = new DesignChartDatagridView("DESIGNCHARTTHREAD", null, module);
+				grid.currentFilePath = Path.Combine(fixture.UserDirectory, "charts", "Tulips.etc");
+				grid.Load(0, 1);
+				chart.Controls.Add(grid);
+				chart.Show();
+				Application.DoEvents();
+				grid.AddRow(1, 1);
+				int red = grid.CurrentDataView.Count - 1;
+				grid.AddMatch(red, 6);
+				Application.DoEvents();
+				grid.CurrentRowIndex = red;
+				((CurrencyManager)grid.BindingContext[grid.DataSource, grid.DataMember]).Position = red;
+				try
+				{
+					CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+					using (DialogDriver driver = new DialogDriver().On<ViewSwatches>(form =>
+					{
+						shown = StartTests.Find<Label>(form).Single(l => l.Name == "labelPercentageMatch").Text;
+						DialogDriver.Press(form, "Cancel");
+					}))
+					using (ViewSwatches swatches = new ViewSwatches(grid, grid, false))
+					{
+						swatches.ShowDialog(chart);
+					}
+				}
+				finally
+				{
+					CultureInfo.CurrentCulture = culture;
+				}
+			}
+			Assert.Equal("98,83%", shown);
 		}
 	}
 }
