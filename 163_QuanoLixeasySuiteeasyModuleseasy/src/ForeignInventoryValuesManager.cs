@@ -69,7 +69,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		public DataTable SetInventoryForeignValues(DataTable dataTable, string threadIDFieldName, string inventoryChartIDs, bool isMatch)
 		{
 			InventoryThreads inventoryThreads = new InventoryThreads();
-			DataTable inventoryThreadsDataTable = inventoryThreads.LoadWithoutDuplicates();
+			DataTable inventoryThreadsDataTable = inventoryThreads.LoadWithoutDuplicates(inventoryChartIDs);
 
 			dataTable = setExpressions(dataTable, inventoryThreadsDataTable, threadIDFieldName);
 
