@@ -73,7 +73,7 @@ namespace QuanoLix.easySuite.UpdateDAO
       bool isMatch)
     {
       InventoryThreads inventoryThreads = new InventoryThreads();
-      DataTable inventoryThreadsDataTable = inventoryThreads.LoadWithoutDuplicates();
+      DataTable inventoryThreadsDataTable = inventoryThreads.LoadWithoutDuplicates(inventoryChartIDs);
       dataTable = setExpressions(dataTable, inventoryThreadsDataTable, threadIDFieldName);      
 
       inventoryThreads = null;
