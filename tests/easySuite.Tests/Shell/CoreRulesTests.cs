@@ -148,5 +148,53 @@ namespace QuanoLix.easySuite.Tests.Shell
 			System.Drawing.FontStyle boldItalic = System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic;
 			Assert.Equal(boldItalic, convert.ConvertFontStyle(boldItalic.ToString()));
 		}
+
+		[Fact]
+		public void ADesignChartsColumnLayoutSavedAgainStaysOneColumnsBlock()
+		{
+			// A saved design chart whose grid column layout (the easyThreads defaults) is saved, loaded and saved again,
+			// as closing the chart after a column resize does each time.
+			string path = System.IO.Path.Combine(fixture.UserDirectory, "charts", "Layout-" + Guid.NewGuid().ToString("N") + ".etc");
+			QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts designCharts = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Layout", "", "", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			for (int save = 0; save < 2; save++)
+			{
+				QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignChartColumns columns = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignChartColumns();
+				DataTable layout = columns.Load(0, 1, path);
+				Assert.True(layout.Rows.Count > 0);
+				layout.Rows[0][columns.FIELD_COLUMNWIDTH] = 120 + save;
+				Assert.True(columns.Save(layout));
+			}
+
+			System.Xml.XmlDocument design = new System.Xml.XmlDocument();
+			design.LoadXml(new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.easyThreadsSystemUserDAO_Handler().GetChartXML(path, false));
+			Assert.Equal(1, design.SelectNodes("//COLUMNS").Count);
+			Assert.Equal(0, design.SelectNodes("//COLUMNS/COLUMNS").Count);
+		}
+
+		[Fact]
+		public void ADesignChartsColumnNamedWithAnApostropheAndAnAmpersandIsSavedAndReadBack()
+		{
+			// A design chart's column renamed "Maker's Shade & Name", then the layout saved.
+			string path = System.IO.Path.Combine(fixture.UserDirectory, "charts", "Names-" + Guid.NewGuid().ToString("N") + ".etc");
+			QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts designCharts = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Names", "", "", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignChartColumns columns = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignChartColumns();
+			DataTable layout = columns.Load(0, 1, path);
+			Assert.True(layout.Rows.Count > 0);
+			string mappingName = layout.Rows[0][columns.FIELD_COLUMNMAPPINGNAME].ToString();
+			layout.Rows[0][columns.FIELD_COLUMNNAME] = "Maker's Shade & Name";
+			Assert.True(columns.Save(layout));
+
+			System.Xml.XmlDocument design = new System.Xml.XmlDocument();
+			design.LoadXml(new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.easyThreadsSystemUserDAO_Handler().GetChartXML(path, false));
+			System.Xml.XmlNode column = design.SelectSingleNode("//COLUMN[@COLUMNMAPPINGNAME='" + mappingName + "']");
+			Assert.NotNull(column);
+			Assert.Equal("Maker's Shade & Name", column.Attributes["COLUMNNAME"].Value);
+		}
 	}
 }
