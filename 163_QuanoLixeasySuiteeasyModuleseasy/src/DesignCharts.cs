@@ -1135,15 +1135,15 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			int endattribute = newString.IndexOf(secondFieldName);
 			if(endattribute != -1)
 			{
-				// The space and the quote are each one character long, so this subtracts zero and
-				// endattribute stays at the start of the next name.
-				endattribute = endattribute - (second_item.Length - third_item.Length);
+				// This steps back over the space, so with the - 1 below the value ends before its
+				// closing quote.
+				endattribute = endattribute - second_item.Length;
 			}
 
-			// If the first name is absent, the whole markup is scanned for quotes and ampersands
+			// If either name is absent, the whole markup is scanned for quotes and ampersands
 			// instead of a single value.
 			string attributevalue = newString;
-			if(beginattribute != -1)
+			if(beginattribute != -1 && endattribute != -1)
 			{
 				attributevalue = newString.Substring(beginattribute, endattribute - beginattribute - 1);
 			}
