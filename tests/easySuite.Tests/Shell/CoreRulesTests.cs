@@ -196,5 +196,26 @@ namespace QuanoLix.easySuite.Tests.Shell
 			Assert.NotNull(column);
 			Assert.Equal("Maker's Shade & Name", column.Attributes["COLUMNNAME"].Value);
 		}
+
+		[Fact]
+		public void ADesignChartWhoseTitleHoldsABareApostropheOpensWithItsTitle()
+		{
+			// A saved design chart "Tom's Roses" whose file holds the apostrophe as typed, as a file written by hand or
+			// by an older version does.
+			string path = System.IO.Path.Combine(fixture.UserDirectory, "charts", "Roses-" + Guid.NewGuid().ToString("N") + ".etc");
+			QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts designCharts = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Tom's Roses", "", "", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.easyThreadsSystemUserDAO_Handler handler = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.easyThreadsSystemUserDAO_Handler();
+			string design = handler.GetChartXML(path, false);
+			Assert.Contains("Tomapos;s Roses", design);
+			Assert.True(handler.SaveFile(path, design.Replace("Tomapos;s Roses", "Tom's Roses")));
+
+			QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts opened = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts();
+			DataTable chart = opened.Load(0, 1, path);
+			Assert.Equal(1, chart.Rows.Count);
+			Assert.Equal("Tom's Roses", chart.Rows[0][opened.FIELD_DESIGNCHARTNAME].ToString());
+		}
 	}
 }
