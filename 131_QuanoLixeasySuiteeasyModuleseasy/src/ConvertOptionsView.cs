@@ -1768,13 +1768,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView
 						convertOptionsController.RemoveFromInventoryChartIDs(itemData);
 					}
 
-					// The loop starts at 1 because the "All" entry is expected at index 0. Each
+					// The "All" entry is skipped wherever sorting placed it. Each
 					// SetItemChecked call raises ItemCheck again for that row, and the else branch
 					// below adds or removes that row's chart with the controller.
-					for (itemIndex = 1; itemIndex < checkedListBoxInventories.Items.Count; itemIndex++)
+					for (itemIndex = 0; itemIndex < checkedListBoxInventories.Items.Count; itemIndex++)
 					{
 						testItemData = checkedListBoxInventories.Items[itemIndex].ToString();
-						checkedListBoxInventories.SetItemChecked(itemIndex, unChecked);
+						if (testItemData != allSelection_Inventory)
+						{
+							checkedListBoxInventories.SetItemChecked(itemIndex, unChecked);
+						}
 					}
 				} // end of if item = all selection item
 				else
@@ -1924,13 +1927,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView
 						convertOptionsController.RemoveFromFavoriteChartIDs(itemData);
 					}
 
-					// Starts after the "All" entry at index 0. Each call re-enters this handler
+					// Skips the "All" entry wherever sorting placed it. Each call re-enters this handler
 					// for that row, so every favorite chart is added to or removed from the
 					// controller one by one.
-					for (itemIndex = 1; itemIndex < checkedListBoxFavorites.Items.Count; itemIndex++)
+					for (itemIndex = 0; itemIndex < checkedListBoxFavorites.Items.Count; itemIndex++)
 					{
 						testItemData = checkedListBoxFavorites.Items[itemIndex].ToString();
-						checkedListBoxFavorites.SetItemChecked(itemIndex, unChecked);
+						if (testItemData != allSelection_Favorites)
+						{
+							checkedListBoxFavorites.SetItemChecked(itemIndex, unChecked);
+						}
 					}
 				} // end of if item = all selection item
 				else
