@@ -142,16 +142,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.
             {
                 if (currentChart.currentGrid != null)
                 {
-                    if (currentDataRows != null && currentDataRows.Length > 0)
+                    if (dataRows != null && dataRows.Length > 0)
                     {
                         currentChart.currentGrid.columnsDataTable =
-                            currentDataRows[0].Table;
+                            dataRows[0].Table;
                     }
 
                     if (currentChart.currentGrid.dgTableStyle != null)
                     {
                         currentChart.currentGrid.SetUserColumns(
-                            currentDataRows,
+                            dataRows,
                             currentChart.currentGrid.dgTableStyle.
                                 GridColumnStyles);
 
@@ -546,6 +546,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.
 
                                 foreach (
                                     DataRow dataRow in
+                                        (System.Collections.IEnumerable)currentDataRows ??
                                         currentChart.currentGrid.
                                             columnsDataTable.Rows)
                                 {
