@@ -466,9 +466,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.CustomizeColumnsView
 		public void SetFormField(string columnName, string columnWidth, string columnAlignment) {
 			this.textBoxName.Text = columnName;
 			// A width that is not a number leaves the spinner unchanged. A number above 500 makes
-			// NumericUpDown throw, because nothing clamps it here.
+			// the spinner show its range limit, because the value is clamped here.
 			if(customizeColumnsFormController!=null && customizeColumnsFormController.isNumber(columnWidth)) {
-				this.numericUpDownWidth.Value = Convert.ToInt32(columnWidth);
+				this.numericUpDownWidth.Value = Math.Max(this.numericUpDownWidth.Minimum, Math.Min(this.numericUpDownWidth.Maximum, Convert.ToInt32(columnWidth)));
 			}
 			// Setting the text, value and selection raises the change handlers, which write the
 			// same values straight back into the current row.
