@@ -241,8 +241,9 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 		private Type getType(string strTypeName){
 			Type t=null;
 			AppDomain domain=AppDomain.CurrentDomain;
-			// A handler is added on every call; it answers any unresolved type with the Windows
-			// Forms assembly, where TextBox and Label live.
+			// The handler is removed and added again on every call, so one stays; it answers
+			// any unresolved type with the Windows Forms assembly, where TextBox and Label live.
+			domain.TypeResolve-=new ResolveEventHandler(MyResolver);
 			domain.TypeResolve+=new ResolveEventHandler(MyResolver);              
 			try{
 				t=System.Type.GetType(strTypeName,true);

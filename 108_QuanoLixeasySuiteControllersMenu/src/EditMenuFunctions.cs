@@ -229,13 +229,14 @@ namespace QuanoLix.easySuite.Controllers.MenuUtility
 
 		/// <summary>
 		/// Returns null rather than throwing when the type cannot be loaded, since GetType is
-		/// called with throwOnError set and the exception is swallowed. Each call adds one more
-		/// TypeResolve handler to the AppDomain, and the handler is never removed.
+		/// called with throwOnError set and the exception is swallowed. Each call removes and re-adds
+		/// its TypeResolve handler, so one stays attached to the AppDomain.
 		/// </summary>
 		private System.Type getType(string strTypeName)
 		{
 			System.Type objType = null; // object representing the type
 			System.AppDomain thisDomain = System.AppDomain.CurrentDomain; // the current application domain
+			thisDomain.TypeResolve -= new System.ResolveEventHandler(MyResolver);
 			thisDomain.TypeResolve += new System.ResolveEventHandler(MyResolver);
 			try
 			{
