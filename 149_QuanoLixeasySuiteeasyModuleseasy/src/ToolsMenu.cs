@@ -1116,7 +1116,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 								moduleHandler.setCursor(Cursors.WaitCursor, "Opening Convert Option Selections Form ...");
 							} // END if (moduleHandler != null)
 
-							if (convertOptionsView == null)
+							if (convertOptionsView == null || convertOptionsView.IsDisposed)
 							{
 								if (openChartsManager != null)
 								{
@@ -1124,10 +1124,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 									{
 										convertOptionsView		= new QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView.ConvertOptionsView(openChartsManager.currentChartView.currentDatagridView, mdiParent);
 										convertOptionsView.Show(mdiParent);
-										// The reference is dropped right after Show, so each click
-										// builds a new Convert form rather than focusing the one
-										// already open.
-										convertOptionsView		= null;
+										// The reference is kept after Show, so a later click
+										// focuses the Convert form already open.
 									} // END if (openChartsManager.currentChartView != null)
 								} // END if (openChartsManager != null)
 							} // END if (convertOptionsView == null)
@@ -1145,9 +1143,15 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 						} // END try
 						catch (System.Exception ex)
 						{
-							// The exception is logged and not shown to the user. Because the reset
-							// comes after the failing step, the wait cursor set above may stay on.
+							// The exception is logged, the wait cursor is reset and the user is told.
 							errorLogger.LogError(MODULENAME, "menuItemToolsConvert_Click(object sender, System.EventArgs e)",ex.Message, ex.StackTrace, ex);
+
+							if (moduleHandler != null)
+							{
+								moduleHandler.setCursor(Cursors.Default, "");
+							} // END if (moduleHandler != null)
+
+							msgBox("The Convert form could not be opened.", "Convert", MessageBoxButtons.OK);
 						} // END catch (System.Exception ex)
 
 					} // END if-else (openChartsManager.currentChartView == null)
@@ -2004,8 +2008,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 				{
 					if (e.Button.Tag != null)
 					{
-						// Only tags with a case do anything. Separator tags such as "-1" and the
-						// ToolsMoveThreads tag are ignored.
+						// Only tags with a case do anything. Separator tags such as "-1" are
+						// ignored.
 						switch (e.Button.Tag.ToString())
 						{
 							#region VIEW OPERATIONS
@@ -2028,6 +2032,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
 								break;
 							case "ToolsDeleteRow":
 								this.menuItemToolsDeleteRow_Click(sender, new System.EventArgs());
+								break;
+							case "ToolsMoveThreads":
+								this.menuItemToolsMoveThreads_Click(sender, new System.EventArgs());
 								break;
 							#endregion
 						} // END switch (e.Button.Tag.ToString())
