@@ -196,5 +196,58 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			form.Show();
 			Application.DoEvents();
 		}
+
+		[Fact]
+		public void CustomizeColumnsShowsAColumnWiderThanItsSpinnerAtTheSpinnersLimit()
+		{
+			// The user has dragged the chart's Name column wider than the dialog's width box goes (500), then steps to
+			// it in Tools > Customize Columns and renames it: the box shows its limit and the new name reaches the grid.
+			DesignChartDatagridView chart = OpenGrid(Path.Combine(fixture.UserDirectory, "charts", "Irises.etc"));
+			chart.AddRow(1, 1);
+			chart.dgTableStyle.GridColumnStyles[chart.COLUMNNAME_THREADNAME].Width = 600;
+			decimal shownWidth = -1;
+			using (DialogDriver driver = new DialogDriver().On<CustomizeColumnsForm>(form =>
+			{
+				for (int i = 0; i < 10 && form.textBoxName.Text != "Name"; i++)
+				{
+					form.buttonNextColumn.PerformClick();
+				}
+				shownWidth = form.numericUpDownWidth.Value;
+				form.textBoxName.Text = "Thread Name";
+				form.buttonOK.PerformClick();
+			}))
+			using (CustomizeColumnsForm customize = new CustomizeColumnsForm(ChartOf(chart), null))
+			{
+				customize.ShowDialog();
+			}
+			Assert.Equal(500m, shownWidth);
+			Assert.Equal("Thread Name", chart.dgTableStyle.GridColumnStyles[chart.COLUMNNAME_THREADNAME].HeaderText);
+		}
+
+		[Fact]
+		public void MoveThreadsToolbarButtonOpensTheMoveThreadsWindow()
+		{
+			// The toolbar's Move Threads button on a chart's row opens the Move Threads window, as Tools > Move
+			// Threads does (T24).
+			ModuleJobs.Run<easyThread>(fixture, 1, (suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				grid.AddRow(1, 1);
+				grid.UnselectAllRows();
+				grid.SetCurrentRow(0);
+				QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility.ToolsMenu tools =
+					(QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility.ToolsMenu)module.toolsMenuUtility;
+				tools.toolBar_ButtonClick(tools.parentToolBar, new ToolBarButtonClickEventArgs(tools.toolBarButtonToolsMoveThreads));
+				Form move = null;
+				foreach (Form form in Application.OpenForms)
+				{
+					move = form is QuanoLix.easySuite.easyModules.easyThreads.Views.MoveRowView.MoveRowForm ? form : move;
+				}
+				Assert.NotNull(move);
+				move.Close();
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
 	}
 }
