@@ -792,6 +792,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
 		public virtual void AddEditItemView_Activated(object sender, System.EventArgs e)
 		{
+			this.SetFirstFocus();
 		}
 
 		public virtual void buttonOK_Click(object sender, System.EventArgs e)
@@ -891,18 +892,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			{
 				if(firstTextBox != null)
 				{
-					firstTextBox.Focus();
+					setFocus = firstTextBox.Focus();
 					// Select(0,0) puts the caret at the start without selecting the existing text.
 					firstTextBox.Select(0,0);
-					setFocus = true;
 				}
 				// If both a first text box and a first numeric box are set, the numeric box is
 				// focused second, so it ends up with focus.
 				if(firstNumericUpDown != null)
 				{
-					firstNumericUpDown.Focus();
+					setFocus = firstNumericUpDown.Focus();
 					firstNumericUpDown.Select(0,0);
-					setFocus = true;
 				}
 			}
 		}

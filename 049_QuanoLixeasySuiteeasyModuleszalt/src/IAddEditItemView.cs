@@ -808,6 +808,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 		#region AddEditItemView_Activated()
 		public virtual void AddEditItemView_Activated(object sender, System.EventArgs e)
 		{
+			this.SetFirstFocus();
 		}
 		#endregion
 		
@@ -1013,18 +1014,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 			{
 				if(firstTextBox != null)
 				{
-					firstTextBox.Focus();
+					setFocus = firstTextBox.Focus();
 					// Select(0,0) puts the caret at the start without selecting the existing text.
 					firstTextBox.Select(0,0);
-					setFocus = true;
 				}
 				// If both a first text box and a first numeric box are set, the numeric box is
 				// focused second, so it ends up with focus.
 				if(firstNumericUpDown != null)
 				{
-					firstNumericUpDown.Focus();
+					setFocus = firstNumericUpDown.Focus();
 					firstNumericUpDown.Select(0,0);
-					setFocus = true;
 				}
 			}
 		}

@@ -149,6 +149,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 
         public virtual void AddEditItemView_Activated(object sender, System.EventArgs e)
         {
+            this.SetFirstFocus();
         }
 
         public virtual void AddEditItemView_Resize(object sender, System.EventArgs e)
@@ -226,9 +227,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
             {
                 if (this.firstTextBox != null)
                 {
-                    this.firstTextBox.Focus();
+                    this.setFocus = this.firstTextBox.Focus();
                     this.firstTextBox.Select(0, 0);
-                    this.setFocus = true;
                 }
             }
         }

@@ -761,7 +761,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 
 		public virtual void AddEditItemView_Activated(object sender, System.EventArgs e)
 		{
-
+			this.SetFirstFocus();
 		}
 
 		public virtual void AddEditItemView_Resize(object sender, System.EventArgs e)
@@ -932,18 +932,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 			{
 				if(this.firstTextBox != null)
 				{
-					this.firstTextBox.Focus();
+					this.setFocus = this.firstTextBox.Focus();
 					firstTextBox.Select(0,0);
-					this.setFocus = true;
 				}
 
 				// When both a first text box and a first numeric box are set, the numeric box is
 				// focused last and keeps the focus.
 				if(this.firstNumericUpDown != null)
 				{
-					this.firstNumericUpDown.Focus();
+					this.setFocus = this.firstNumericUpDown.Focus();
 					firstNumericUpDown.Select(0,0);
-					this.setFocus = true;
 				}
 			}
 		}

@@ -204,6 +204,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
         
         public virtual void AddEditItemView_Activated(object sender, EventArgs e)
         {
+            SetFirstFocus();
         }
         
         /// <summary>
@@ -336,9 +337,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
             {
                 if (firstTextBox != null)
                 {
-                    firstTextBox.Focus();
+                    setFocus = firstTextBox.Focus();
                     firstTextBox.Select(0, 0);
-                    setFocus = true;
                 }
             }
         }
