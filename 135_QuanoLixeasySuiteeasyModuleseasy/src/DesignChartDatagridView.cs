@@ -632,7 +632,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             AddColumn(Type.GetType("System.String"), false, "SpacerSwatch", "", "", 11, true, false, 5, HorizontalAlignment.Center);
             // Hard-coded index of the spacer column that divides thread columns from match
             // columns; it has to be changed whenever a column is added or removed before it.
-            spacerSwatchColumnIndex = 10;
+            spacerSwatchColumnIndex = 12;
             AddColumn(Type.GetType("System.Int32"), false, COLUMNNAME_MATCHTHREADID, "", "0", 5, true, false, 0, HorizontalAlignment.Right);
             AddColumn(Type.GetType("System.Int32"), false, COLUMNNAME_MATCHTHREADTYPEID, "", "0", 5, true, false, 0, HorizontalAlignment.Right);
 
