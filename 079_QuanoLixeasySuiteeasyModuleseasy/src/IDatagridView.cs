@@ -751,7 +751,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 		{
 			if (e.KeyCode == Keys.Delete)
 			{
-				DeleteSelectedRows();
+				// Delete is confirmed and handled on key down in PreProcessMessage.
+				e.Handled = true;
 			}
 		}
 
