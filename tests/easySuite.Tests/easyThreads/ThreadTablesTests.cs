@@ -94,5 +94,36 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			}
 			return ids;
 		}
+
+		[Fact]
+		public void InventoryGridReloadedAfterAnotherSaveShowsTheRowsStoredInItsList()
+		{
+			// The inventory list Drawer Y of Cherry, open in its grid (View > My Inventory, Drawer Y).
+			Assert.True(new QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportController.ImportManager(1, null).ImportIntoInventory("Drawer Y", new System.Collections.Generic.List<int[]> { new[] { 5, 0 } }));
+			Inventories inventories = new Inventories();
+			int inventoryID = Convert.ToInt32(inventories.Find(inventories.Load(), "Drawer Y")[inventories.FIELD_INVENTORYID]);
+			QuanoLix.easySuite.easyModules.easyThreads.easyThread module = new QuanoLix.easySuite.easyModules.easyThreads.easyThread(null, null, 0, null, null, null, null, null);
+			module.systemPreference = new QuanoLix.easySuite.ConfigDAO.Preference();
+			module.systemPreference.LoadByModule(0, true);
+			QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.InventoryDatagridView grid = new QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.InventoryDatagridView(new InventoryThreads().TABLE_NAME, null, module);
+			grid.Load(0);
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				form.Controls.Add(grid);
+				form.Show();
+				System.Windows.Forms.Application.DoEvents();
+				grid.ApplyFilter(inventoryID);
+				Assert.Equal(new[] { 5 }, Ids(grid.CurrentDataView.ToTable(), grid.COLUMNNAME_THREADID));
+
+				// Poppy stored into Drawer Y by another chart's File > Save, which then reloads the open inventory grid
+				// and chooses its list again in the panel: the grid shows both stored rows.
+				Assert.True(new QuanoLix.easySuite.easyModules.easyThreads.Controllers.ImportController.ImportManager(1, null).ImportIntoInventory("Drawer Y", new System.Collections.Generic.List<int[]> { new[] { 6, 0 } }));
+				grid.Reload();
+				grid.ApplyFilter(inventoryID);
+				int[] shown = Ids(grid.CurrentDataView.ToTable(), grid.COLUMNNAME_THREADID);
+				Array.Sort(shown);
+				Assert.Equal(new[] { 5, 6 }, shown);
+			}
+		}
 	}
 }
