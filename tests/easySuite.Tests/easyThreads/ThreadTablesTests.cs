@@ -125,5 +125,58 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal(new[] { 5, 6 }, shown);
 			}
 		}
+
+		[Fact]
+		public void MatchRemovedFromADesignChartRowLeavesTheChartToBeSaved()
+		{
+			// A chart Tulips with Red matched to Poppy, saved, then opened again (T4, T20).
+			string path = System.IO.Path.Combine(fixture.UserDirectory, "charts", "Tulips.etc");
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Tulips", "Spring", "Ann", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			QuanoLix.easySuite.easyModules.easyThreads.easyThread module = new QuanoLix.easySuite.easyModules.easyThreads.easyThread(null, null, 0, null, null, null, null, null);
+			module.systemPreference = new QuanoLix.easySuite.ConfigDAO.Preference();
+			module.systemPreference.LoadByModule(0, true);
+			module.systemConfig_System = new QuanoLix.easySuite.UpdateDAO.Config_System();
+			module.systemConfig_System.Load();
+			Func<QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.DesignChartDatagridView> open = () =>
+			{
+				QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.DesignChartDatagridView chart = new QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.DesignChartDatagridView("DESIGNCHARTTHREAD", null, module);
+				chart.currentFilePath = path;
+				chart.Load(0, 1);
+				return chart;
+			};
+			QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.DesignChartDatagridView grid = open();
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				form.Controls.Add(grid);
+				form.Show();
+				System.Windows.Forms.Application.DoEvents();
+				grid.AddRow(1, 1);
+				int red = grid.CurrentDataView.Count - 1;
+				grid.AddMatch(red, 6);
+				Assert.True(grid.Save());
+			}
+
+			// Tools > Remove Match on the Red row and nothing else: the chart has a change to save.
+			grid = open();
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				form.Controls.Add(grid);
+				form.Show();
+				System.Windows.Forms.Application.DoEvents();
+				int red = -1;
+				for (int i = 0; i < grid.CurrentDataView.Count; i++)
+				{
+					red = Convert.ToInt32(grid.CurrentDataView[i][grid.COLUMNNAME_MATCHTHREADID]) == 6 ? i : red;
+				}
+				Assert.Equal(1, Convert.ToInt32(grid.CurrentDataView[red][grid.COLUMNNAME_THREADID]));
+				Assert.False(grid.IsDirty);
+				grid.RemoveMatch(red);
+				Assert.Equal(0, Convert.ToInt32(grid.CurrentDataView[red][grid.COLUMNNAME_MATCHTHREADID]));
+				Assert.True(grid.IsDirty);
+			}
+		}
 	}
 }
