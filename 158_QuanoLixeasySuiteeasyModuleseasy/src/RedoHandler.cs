@@ -314,9 +314,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
 
                     if (datagridView.CurrentDataView.Count != 0)
                     {
-                        // Each stored match is applied to every currently selected row, so the
-                        // result depends on the grid's selection at redo time, not on rows
-                        // recorded in the entry.
+                        // Each stored row gets back its own match, at the row index that ends
+                        // its values, as Undo_AddMatch does.
                         for (int rowCount = currentRedoArrayListDetail.Length - 1; rowCount > 2; rowCount--)
                         {
                             if (currentRedoArrayListDetail[rowCount] != "")
@@ -325,16 +324,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                                 string[] parameters = currentRedoArrayListDetail[rowCount].Split(charParameterDelimiter);
 
                                 int matchIDIndex = datagridView.GetColumnIndexByName(datagridView.COLUMNNAME_MATCHTHREADID);
-                                // The match thread ID is read at the grid's MATCHTHREADID column
-                                // position within the row parameters.
-                                int matchThreadID = getNumber(parameters[matchIDIndex]);
+                                // The match thread ID sits two places after the grid's MATCHTHREADID
+                                // column index, as Undo_AddMatch reads it.
+                                int matchThreadID = getNumber(parameters[matchIDIndex + 2]);
 
-                                for (int i = 0; i < datagridView.currentSelectedRowIndexes.Length; i++)
-                                {
-                                    rowIndex = datagridView.currentSelectedRowIndexes[i];
+                                rowIndex = getNumber(parameters[parameters.Length - 1]);
 
-                                    datagridView.AddMatch(rowIndex, matchThreadID);
-                                }
+                                datagridView.AddMatch(rowIndex, matchThreadID);
                             }
                         }
                     }
