@@ -1,8 +1,15 @@
 using System;
 using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView;
+using QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView;
 using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
 
 namespace QuanoLix.easySuite.Tests.easyThreads
@@ -100,6 +107,31 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				ids[i] = Convert.ToInt32(table.Rows[i][column]);
 			}
 			return ids;
+		}
+
+		[Fact]
+		public void RedoOfAConvertOfTwoRowsPutsBackEachRowsMatch()
+		{
+			ModuleJobs.Run<easyThread>(fixture, 1, (suite, module, driver) =>
+			{
+				// File > New with Red and Dark Red of Madeira; Tools > Convert, OK; Edit > Undo; Edit > Redo (T20, T11).
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+				grid.AddRow(1, 1);
+				grid.AddRow(1, 2);
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsConvert.PerformClick();
+				DialogDriver.Press(Application.OpenForms.OfType<ConvertOptionsView>().Last(), "OK");
+				Func<int[]> matches = () => new[] { 0, 1 }.Select(i => Convert.ToInt32(grid.CurrentDataView[i][grid.COLUMNNAME_MATCHTHREADID])).ToArray();
+				int[] converted = matches();
+				Assert.DoesNotContain(0, converted);
+				EditMenu edit = (EditMenu)module.editMenuUtility;
+				edit.menuItemEditUndo.PerformClick();
+				Assert.Equal(new[] { 0, 0 }, matches());
+				// Each row gets back its own match, whichever row is selected.
+				edit.menuItemEditRedo.PerformClick();
+				Assert.Equal(converted, matches());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
 		}
 	}
 }
