@@ -141,8 +141,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		int nextID = 0;
 		int threadID = 0;
 		/// <summary>
-		/// Filled only by the inventory filter. When sourceForMatch is set, the current threadID is
-		/// appended to it on each call.
+		/// Filled only by the inventory filter. It holds the current threadID when sourceForMatch is
+		/// set, and is empty otherwise.
 		/// </summary>
 		string threadIDList = "";
 		string swatch = "";
@@ -407,7 +407,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
 				//If we didnt get any records back but we want to match with the color family... lets search the entire set
 				//and match the nearest...
-				if (SourceForMatch && dataRows.Length == 0)
+				if (SourceForMatch && dataRows != null && dataRows.Length == 0)
 				{
 					SourceForMatch = false;
 					try
@@ -469,9 +469,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 						this.Swatch = dataRow[favoriteThreads.FIELD_MATCHTHREADSWATCH].ToString();
 						this.matchingPercentage = 1M;
 						// getThreadDataRow returns null when the thread has no row. In that case
-						// Table cannot be read.
+						// the rows are loaded below as usual.
 						DataRow tmpDataRow = this.getThreadDataRow(threadID);
-						dataRows = tmpDataRow.Table.Select();
+						if (tmpDataRow != null) dataRows = tmpDataRow.Table.Select();
 						favoriteThreads = null;
 					}
 				}
@@ -520,7 +520,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
 				//If we didnt get any records back but we want to match with the color family... lets search the entire set
 				//and match the nearest...
-				if (SourceForMatch && dataRows.Length == 0)
+				if (SourceForMatch && dataRows != null && dataRows.Length == 0)
 				{
 					SourceForMatch = false;
 					try
@@ -730,8 +730,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			if (drThreads != null)
 			{
 				DataRow drCurrentDataTable = currentDataTable.NewRow();
-				// GetNextID returns the same value once nextID is set, so rows added through one
-				// instance get the same ID.
+				// GetNextID returns one more than the last ID it gave out, so each row added
+				// through one instance gets its own ID.
 				drCurrentDataTable[FIELD_MATCHINGTHREADID] = GetNextID();
 				drCurrentDataTable[FIELD_MATCHINGTHREADBRANDID] = drThreads[threads.FIELD_THREADBRANDID].ToString();
 				drCurrentDataTable[FIELD_MATCHINGTHREADTHREADID] = threadid;
@@ -796,11 +796,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			Brands brands = new Brands();
 			Threads threads = new Threads();
 			CategoryItems categoryItems = new CategoryItems();
-			// drBrands and drCategoryItems are used without a null check, so a missing brand or
-			// colour family stops the method with an exception.
+			// drCategoryItems is used without a null check, so a missing colour family stops the
+			// method with an exception.
 			DataRow drBrands = brands.Find(brandid);
 			DataRow drThreads = threads.Find(threadid);
-			if(drThreads != null)
+			if(drThreads != null && drBrands != null)
 			{
 				DataRow drCategoryItems = categoryItems.Find(Convert.ToInt32(drThreads[threads.FIELD_THREADCOLORFAMILYID].ToString()));
 			
@@ -1053,8 +1053,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		#region Private Methods
 
 		/// <summary>
-		/// The highest ID is read from currentDataTable only while nextID is 0. After that the
-		/// cached value is returned unchanged.
+		/// The highest ID is read from currentDataTable only while nextID is 0. The cached value
+		/// is then incremented on each call.
 		/// </summary>
 		public	int GetNextID()
 		{
@@ -1065,6 +1065,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				easyThreadsSystemUserDAOHandler = null;
 			}
 
+			nextID = nextID + 1;
 			return nextID;
 			
 		}
@@ -1488,9 +1489,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			// Builds one group in parentheses so it is ANDed as a unit with the other parts.
 			if(showOnlyInventory == true)
 			{
+				threadIDList = "";
 				if(sourceForMatch == true)
 				{
-					threadIDList = this.threadIDList + this.delimiter + threadID; 
+					threadIDList = this.delimiter + threadID; 
 				}
 				
 				if(threadIDList != "") 
@@ -1519,9 +1521,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 					isInInvetoryField = favoriteThreads.FIELD_FAVORITETHREADISININVENTORY;
 					favoriteThreads = null;
 				}
-				// This assignment sets the expression to the in-inventory test. The ID list built
-				// above is not part of the final text.
-				filterExpressionInventory = "Convert(" + isInInvetoryField + ", 'System.Boolean') = true";
+				// The in-inventory test is added after the ID clause built above.
+				filterExpressionInventory = filterExpressionInventory + "Convert(" + isInInvetoryField + ", 'System.Boolean') = true";
 				if(this.inventoryListIDs != "") 
 				{
 					string tmpInventoryListIDs = "";
@@ -1557,8 +1558,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		}
 
 		/// <summary>
-		/// The percentage text is joined straight after "0.", so the value must already have the
-		/// form that makes sense after a decimal point.
+		/// A value above 1 is read as a whole percentage, so 65 and 0.65 give the same
+		/// threshold.
 		/// </summary>
 		private string getFilterExpression_MatchingPercentage(bool forFavoriteThreads)
 		{
@@ -1567,7 +1568,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			//create the easyThreadssSystemUserDAOHandler...
 			easyThreadsSystemUserDAO_Handler easyThreadsSystemUserDAOHandler = new easyThreadsSystemUserDAO_Handler();
 			string field = this.FIELD_MATCHINGTHREADPERCENTAGEMATCH;
-			filterExpressionMatchingPercentage = and + "Convert(" + field + ", 'System.Decimal') " + easyThreadsSystemUserDAOHandler.SQLSCRIPT_GREATERTHANOREQUALTO + "0." + matchingPercentage; 
+			filterExpressionMatchingPercentage = and + "Convert(" + field + ", 'System.Decimal') " + easyThreadsSystemUserDAOHandler.SQLSCRIPT_GREATERTHANOREQUALTO + (matchingPercentage > 1 ? matchingPercentage / 100 : matchingPercentage).ToString(System.Globalization.CultureInfo.InvariantCulture); 
 
 
 			easyThreadsSystemUserDAOHandler = null;
