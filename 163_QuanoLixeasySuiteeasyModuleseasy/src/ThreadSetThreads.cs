@@ -355,7 +355,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             System.Data.DataRow brand = brands.Find(brandid);
             System.Data.DataRow thread = threads.Find(threadid);
 
-            if (thread != null)
+            if (thread != null && brand != null)
             {
                 // The colour family is taken from the thread's own record, not from a parameter,
                 // so it always follows the chosen thread.
@@ -380,7 +380,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                 dataRow[this.FIELD_THREADSWATCH] = thread[threads.FIELD_THREADSWATCH].ToString();
                 dataRow[this.FIELD_THREADCOLOR] = thread[threads.FIELD_THREADCOLOR].ToString();
                 dataRow[this.FIELD_THREADNAME] = thread[threads.FIELD_THREADNAME].ToString();
-                dataRow[this.FIELD_COLORFAMILYDISPLAYNAME] = category[categoryItems.FIELD_CATEGORYITEMNAME].ToString();
+                dataRow[this.FIELD_COLORFAMILYDISPLAYNAME] = category != null ? category[categoryItems.FIELD_CATEGORYITEMNAME].ToString() : string.Empty;
                 dataRow[this.FIELD_THREADSETTHREADAMOUNT] = amount;
                 dataRow[this.FIELD_THREADSETTHREADLOCATION] = location;
                 // New rows always start as not deleted, so Find(false) includes them straight
