@@ -2563,7 +2563,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                         }
 
                         // check if there is a value
-                        if (colors.Length > 1)
+                        if (containedColors.Length > 1)
                         {
                             // check if it is a vlaid number
                             if (dataCommon.isNumber(containedColors[1]) == true)
@@ -2573,7 +2573,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                             }
 
                             // check if there is a value
-                            if (colors.Length > 2)
+                            if (containedColors.Length > 2)
                             {
                                 // check if it is a vlaid number
                                 if (dataCommon.isNumber(containedColors[2]) == true)
@@ -2588,7 +2588,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     #region RedMin
 
                     // check if the default is to be used
-                    if (result[REDMIN_INDEX] == 0)
+                    if (colorsIndex == 0)
                     {
                         // generate the limits
                         result[REDMIN_INDEX] = this.getColorLimit_Min(red, rangeBase);
@@ -2632,7 +2632,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     #region GreenMin
 
                     // check if the default is to be used
-                    if (result[GREENMIN_INDEX] == 0)
+                    if (colorsIndex == 0)
                     {
                         // generate the limits
                         result[GREENMIN_INDEX] = this.getColorLimit_Min(green, rangeBase);
@@ -2676,7 +2676,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     #region BlueMin
 
                     // check if the default is to be used
-                    if (result[BLUEMIN_INDEX] == 0)
+                    if (colorsIndex == 0)
                     {
                         // generate the limits
                         result[BLUEMIN_INDEX] = this.getColorLimit_Min(blue, rangeBase);
