@@ -136,8 +136,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             return systemDataTable;
         }
 
+        /// <summary>
+        /// Set when an update procedure reports a failure during Save.
+        /// </summary>
+        private bool updateFailed = false;
+
         public bool Save(DataTable systemDataTable)
         {
+            updateFailed = false;
             foreach (DataRow systemDataRow in systemDataTable.Rows)
             {
                 // Only added, modified or deleted rows reach the store. Unchanged rows cause no
@@ -149,7 +155,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             }
 
             // Runs once after every row is handled, so row states are not reset partway through
-            // the loop. The method returns true whatever the procedures reported.
+            // the loop. When an update failed, the changes are kept and false is returned.
+            if (updateFailed)
+            {
+                return false;
+            }
             systemDataTable.AcceptChanges();
 
             return true;
@@ -249,10 +259,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				}
 				// This passes 0, so the maximum is always read fresh, and the 500000 lift in
 				// GetNextID is not applied here. The row is renumbered in place and the insert is
-				// tried again. Each failure repeats this step until the insert succeeds.
-				id = getNextID(0, designChartID, SP_SELECT_MAXID, TABLE_NAME, FIELD_DESIGNCHARTTHREADID);
-				systemDataRow[FIELD_DESIGNCHARTTHREADID] = id;
-				Create(userDataTable, systemDataRow, currentChangeCodeText);
+				// tried again. Each failure repeats this step until the insert succeeds or the new
+				// number is the one that just failed.
+				int newID = getNextID(0, designChartID, SP_SELECT_MAXID, TABLE_NAME, FIELD_DESIGNCHARTTHREADID);
+				if (newID != id)
+				{
+					systemDataRow[FIELD_DESIGNCHARTTHREADID] = newID;
+					Create(userDataTable, systemDataRow, currentChangeCodeText);
+				}
 			}
 			
 			handler = null;
@@ -286,9 +300,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                 return userDataTable;
             }
 
-            // The row is looked up in the table passed in, not in the database. If it is not
+            // The row is looked up in the user store. If it is not
             // there, the update is sent anyway.
-            DataRow userDataRow = Find(userDataTable, id);
+            DataRow[] userDataRows = Find(id);
+            DataRow userDataRow = userDataRows.Length > 0 ? userDataRows[0] : null;
             bool isChanged = false;
             if (userDataRow != null)
             {
@@ -304,6 +319,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                 return userDataTable;
             }
 
+            // The update procedure takes the id last (after the fields it sets), so each value
+            // goes one slot before its own index and the id goes into the last slot.
             OleDbParameter[] parameters = new OleDbParameter[7];
             OleDbParameter param = new OleDbParameter(DESIGNCHARTTHREADID_PARAMETERNAME, systemDataRow[FIELD_DESIGNCHARTTHREADID]);
 			parameters[DESIGNCHARTTHREADISDELETED_INDEX] = param;
@@ -321,6 +338,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			parameters[DESIGNCHARTTHREADMATCHTHREADID_INDEX] = param;
 
 			bool result = handler.ExecuteSproc(SP_UPDATE, parameters, handler.UserConnectionString);
+			if (!result)
+			{
+				updateFailed = true;
+			}
 
             return userDataTable;
         }
