@@ -394,9 +394,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			}
 			else
 			{
-				// userDataTable is the table passed in from Save, so the comparison looks for the
-				// row in that same table, not in the database.
-				DataRow userDataRow = Find(userDataTable, id);
+				// The comparison looks for the stored row in the database, not in the table
+				// passed in from Save.
+				DataRow[] userDataRows = Find(id);
+				DataRow userDataRow = userDataRows.Length > 0 ? userDataRows[0] : null;
 
 				bool dataChanged = false;
 				if (userDataRow != null)
@@ -468,20 +469,22 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
 			string currentChangeCodeText = System.Enum.GetName(typeof(easyThreadsSystemUserDAO_Handler.ChangeCode), easyThreadsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-			int id = System.Convert.ToInt32(systemDataRow[FIELD_DESIGNCHARTID].ToString());
+			int id = System.Convert.ToInt32(systemDataRow[FIELD_DESIGNCHARTID, DataRowVersion.Original].ToString());
 			// The deleted flag is set on the row before the existence check. A row that was never
 			// stored is first inserted with the flag already set, so the delete procedure always
-			// has a stored row to act on.
+			// has a stored row to act on. The row is restored for this and deleted again after.
+			systemDataRow.RejectChanges();
 			systemDataRow[FIELD_DESIGNCHARTISDELETED] = true;
 
 			if (!(Exists(id)))
 			{
 			   userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
 			}
+			systemDataRow.Delete();
 
 			// The delete procedure takes only the id.
 			OleDbParameter[] oleDbParameters = new OleDbParameter[1];
-			OleDbParameter oleDbParameter = new OleDbParameter(DESIGNCHARTID_PARAMETERNAME, systemDataRow[FIELD_DESIGNCHARTID]);
+			OleDbParameter oleDbParameter = new OleDbParameter(DESIGNCHARTID_PARAMETERNAME, systemDataRow[FIELD_DESIGNCHARTID, DataRowVersion.Original]);
 			oleDbParameters[DESIGNCHARTID_INDEX] = oleDbParameter;
 
 			bool wasCreated = plugIn.ExecuteSproc(SP_DELETE, oleDbParameters, plugIn.UserConnectionString);
