@@ -80,6 +80,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
     /// </summary>
     private int nextID = 0;
 
+    /// <summary>
+    /// Set when an insert, update or delete procedure reports failure during a save.
+    /// </summary>
+    private bool saveFailed = false;
+
     //------------------------------------------------
     public UserFavoriteThreads()
     {
@@ -131,6 +136,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
       bool success = false;
       easyThreadsSystemUserDAO_Handler userDAOHndlr = new easyThreadsSystemUserDAO_Handler();
       DataTable userDataTable = userDAOHndlr.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+      saveFailed = false;
 
       // A null table counts as a successful save with nothing written.
       if (systemDataTable != null)
@@ -143,7 +149,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
           {
             if (systemDataRow.RowState != DataRowState.Unchanged)
             {
-              systemDataTable = SaveData(userDataTable, systemDataRow);
+              SaveData(userDataTable, systemDataRow);
             }
           }
         }
@@ -152,7 +158,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         // rows again. Deleted rows are removed from the table at this point.
         systemDataTable.AcceptChanges();
 
-        success = true;
+        success = !saveFailed;
       }
       else
       {
@@ -182,7 +188,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
           {
             // Only the first row with the matching id is saved; any duplicate ids after it are
             // ignored.
-            systemDataTable = SaveData(systemDataTable, systemDataRows[0]);
+            easyThreadsSystemUserDAO_Handler userDAOHndlr = new easyThreadsSystemUserDAO_Handler();
+            DataTable userDataTable = userDAOHndlr.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+            SaveData(userDataTable, systemDataRows[0]);
           }
         }
       }
@@ -279,6 +287,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
           params_array[FAVORITETHREADMATCHTHREADID_INDEX] = FAVORITETHREADMATCHTHREADID_param;
 
           bool success = userDAOHndlr.ExecuteSproc(SP_INSERT, params_array, userDAOHndlr.UserConnectionString);
+          if (!success)
+          {
+            saveFailed = true;
+          }
         }
       }
 
@@ -367,6 +379,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             params_array[FAVORITETHREADMATCHBRANDID_INDEX] = FAVORITETHREADMATCHTHREADID_param;
 
             bool success = userDAOHndlr.ExecuteSproc(SP_UPDATE, params_array, userDAOHndlr.UserConnectionString);
+            if (!success)
+            {
+              saveFailed = true;
+            }
           }
         }
       }
@@ -401,6 +417,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
           params_array[FAVORITETHREADID_INDEX] = FAVORITETHREADID_param;
 
           bool success = userDAOHndlr.ExecuteSproc(SP_DELETE, params_array, userDAOHndlr.UserConnectionString);
+          if (!success)
+          {
+            saveFailed = true;
+          }
         }
       }
 
