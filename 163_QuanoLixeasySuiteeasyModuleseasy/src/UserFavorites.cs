@@ -58,6 +58,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		/// call.
 		/// </summary>
 		private int             nextID                                  = 0;
+		/// <summary>
+		/// Set when a stored procedure or thread removal reports failure during a save.
+		/// </summary>
+		private bool            saveFailed                              = false;
 		public UserFavorites()
 		{
 
@@ -146,6 +150,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                         //	Save each row from the SystemDataTable
                         if ( systemDataTable != null )
                         {
+		                saveFailed      = false;
+
 		                // Only rows that are added, modified or deleted reach SaveData.
 		                foreach ( DataRow systemDataRow in systemDataTable.Rows )
 		                {
@@ -153,7 +159,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		                        {
 		                                if ( systemDataRow.RowState != DataRowState.Unchanged )
 		                                {
-		                                        systemDataTable = SaveData( userDataTable, systemDataRow );
+		                                        SaveData( userDataTable, systemDataRow );
 		                                }
 		                        }
 		                }
@@ -162,7 +168,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		                // states stay readable during the loop. Afterwards all rows read as
 		                // unchanged.
 		                systemDataTable.AcceptChanges();
-		                saveSuccess     = true;
+		                saveSuccess     = ( saveFailed == false );
 		        }
 		        else
 		        {
@@ -192,7 +198,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
 		                        if( systemDataRows.Length > 0 )
 		                        {
-		                                systemDataTable = SaveData( systemDataTable, systemDataRows[ 0 ] );
+		                                SaveData( new easyThreadsSystemUserDAO_Handler().GetUserDataTable( SP_SELECT_ALL, null, TABLE_NAME ), systemDataRows[ 0 ] );
 		                        }
 		                }
 		        }
@@ -216,7 +222,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		
 		                        if( systemDataRows.Length > 0 )
 		                        {
-			                        systemDataTable = SaveData( systemDataTable, systemDataRows[ 0 ] );
+			                        SaveData( new easyThreadsSystemUserDAO_Handler().GetUserDataTable( SP_SELECT_ALL, null, TABLE_NAME ), systemDataRows[ 0 ] );
 		                        }
 		                }
 		        }
@@ -322,6 +328,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		
 		                        // The insert goes to the user's own connection string.
 		                        bool                            success                 = dataAccessObject.ExecuteSproc( SP_INSERT, parameters, dataAccessObject.UserConnectionString );
+
+		                        if ( success == false )
+		                        {
+		                                saveFailed      = true;
+		                        }
 		                }
 		        }
 		        
@@ -430,6 +441,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         		                        // deleted flag, because deleted rows take the Delete path
         		                        // before this point.
         		                        bool            success                 = dataAccessObject.ExecuteSproc( SP_UPDATE, parameters, dataAccessObject.UserConnectionString );
+
+        		                        if ( success == false )
+        		                        {
+        		                                saveFailed      = true;
+        		                        }
 		                        }
                         }
 		        }
@@ -449,15 +465,19 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		        // The DELETE change code is used when a missing record is passed to Create.
 		        string                                  currentChangeCodeText           = Enum.GetName( typeof(easyThreadsSystemUserDAO_Handler.ChangeCode ), easyThreadsSystemUserDAO_Handler.ChangeCode.DELETE ).ToString().ToUpper();
 
-		        int                                     currentID                       = Convert.ToInt32( systemDataRow[ FIELD_FAVORITEID ].ToString() );
-		        // The row is flagged deleted before Exists runs. If the record is missing, the
-		        // Create call below sees this flag and inserts nothing, so a deleted favourite is
-		        // never re-created.
-		        systemDataRow[ FIELD_FAVORITEISDELETED ]= true;
+		        DataRowVersion                          idVersion                       = ( systemDataRow.RowState == DataRowState.Deleted ) ? DataRowVersion.Original : DataRowVersion.Current;
+		        int                                     currentID                       = Convert.ToInt32( systemDataRow[ FIELD_FAVORITEID, idVersion ].ToString() );
+		        // A row still present in its table is flagged deleted before Exists runs. If the
+		        // record is missing, the Create call below sees this flag and inserts nothing, so a
+		        // deleted favourite is never re-created. A row removed from its table skips Create.
+		        if ( systemDataRow.RowState != DataRowState.Deleted )
+		        {
+		                systemDataRow[ FIELD_FAVORITEISDELETED ]= true;
+		        }
 		        
 		        bool                                    isExists                        = Exists( currentID );
 
-		        if ( isExists == false )
+		        if ( isExists == false && systemDataRow.RowState != DataRowState.Deleted )
 		        {
 		                //	If not found, to Create
 		                userDataTable                   = Create( userDataTable, systemDataRow, currentChangeCodeText );
@@ -477,6 +497,15 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		                parameters[ FAVORITEID_INDEX ]          = parameter;
 
 		                bool                                    success                 = dataAccessObject.ExecuteSproc( SP_DELETE, parameters, dataAccessObject.UserConnectionString );
+
+		                if ( success == false )
+		                {
+		                        saveFailed      = true;
+		                }
+                }
+                else
+                {
+                        saveFailed      = true;
                 }
 		
 		        //	Clean up
