@@ -149,7 +149,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     {
                         if (systemDataRow.RowState != System.Data.DataRowState.Unchanged)
                         {
-                            systemDataTable = this.SaveData(userDataTable, systemDataRow);
+                            userDataTable = this.SaveData(userDataTable, systemDataRow);
                         }
                     }
                 }
@@ -180,7 +180,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     System.Data.DataRow[] systemDataRows = systemDataTable.Select(this.FIELD_INVENTORYID + " = " + id);
                     if (systemDataRows.Length > 0)
                     {
-                        systemDataTable = this.SaveData(systemDataTable, systemDataRows[0]);
+                        this.SaveData(new easyThreadsSystemUserDAO_Handler().GetUserDataTable(SP_SELECT_ALL, null, this.TABLE_NAME), systemDataRows[0]);
                     }
                 }
             }
@@ -202,7 +202,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     System.Data.DataRow[] systemDataRows = systemDataTable.Select(this.FIELD_INVENTORYNAME + " = '" + commonFormatFunctions.FormatStringForSave(name) + "'");
                     if (systemDataRows.Length > 0)
                     {
-                        systemDataTable = this.SaveData(systemDataTable, systemDataRows[0]);
+                        this.SaveData(new easyThreadsSystemUserDAO_Handler().GetUserDataTable(SP_SELECT_ALL, null, this.TABLE_NAME), systemDataRows[0]);
                     }
                 }
             }
@@ -424,13 +424,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             String currentChangeCodeText = System.Enum.GetName(typeof(QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.easyThreadsSystemUserDAO_Handler.ChangeCode),
                 QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.easyThreadsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            Int32 id = Convert.ToInt32(systemDataRow[this.FIELD_INVENTORYID].ToString());
+            Int32 id = Convert.ToInt32(systemDataRow[this.FIELD_INVENTORYID, systemDataRow.RowState == System.Data.DataRowState.Deleted ? System.Data.DataRowVersion.Original : System.Data.DataRowVersion.Default].ToString());
             // The flag is set before Exists and Create are called, so a Create made from here sees
             // the row as deleted.
-            systemDataRow[FIELD_INVENTORYISDELETED] = true;
+            if (systemDataRow.RowState != System.Data.DataRowState.Deleted) { systemDataRow[FIELD_INVENTORYISDELETED] = true; }
 
             bool currentRowExists = this.Exists(id);
-            if (!currentRowExists)
+            if (!currentRowExists && systemDataRow.RowState != System.Data.DataRowState.Deleted)
             {
                 userDataTable = this.Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
