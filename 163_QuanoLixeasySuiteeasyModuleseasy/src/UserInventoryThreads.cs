@@ -133,7 +133,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     {
                         if (systemDataRow.RowState != System.Data.DataRowState.Unchanged)
                         {
-                            systemDataTable = SaveData(userDataTable, systemDataRow);
+                            userDataTable = SaveData(userDataTable, systemDataRow);
                         }
                     }
                 }
@@ -165,7 +165,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     DataRow[] drows = systemDataTable.Select(FIELD_INVENTORYTHREADID + " = " + id);
                     if (drows.Length > 0)
                     {
-                        systemDataTable = SaveData(systemDataTable, drows[0]);
+                        SaveData(new easyThreadsSystemUserDAO_Handler().GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME), drows[0]);
                     }
                 }
             }            
@@ -352,10 +352,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             string currentChangeCodeText = System.Enum.GetName(typeof(easyThreadsSystemUserDAO_Handler.ChangeCode), easyThreadsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
             // A row in the Deleted state cannot be read by its current values and throws on
-            // access, so only rows that can still be read have their id looked up here.
-            if (systemDataRow.RowState != DataRowState.Deleted)
+            // access, so its id is read from its original values instead.
+            if (systemDataRow.RowState != DataRowState.Deleted || systemDataRow.HasVersion(DataRowVersion.Original))
             {
-                int id = Convert.ToInt32(systemDataRow[FIELD_INVENTORYTHREADID].ToString());
+                int id = Convert.ToInt32(systemDataRow[FIELD_INVENTORYTHREADID, systemDataRow.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
                 easyThreadsSystemUserDAO_Handler dao = new easyThreadsSystemUserDAO_Handler();
 
                 // The delete procedure is called only when the id is found in the database, so
@@ -364,7 +364,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                 if (exists)
                 {
                     OleDbParameter[] sqlparams = new OleDbParameter[1];
-                    OleDbParameter sqlparam = new OleDbParameter(INVENTORYTHREADID_PARAMETERNAME, Convert.ToInt32(systemDataRow[FIELD_INVENTORYTHREADID].ToString()));
+                    OleDbParameter sqlparam = new OleDbParameter(INVENTORYTHREADID_PARAMETERNAME, id);
                     sqlparams[INVENTORYTHREADID_INDEX] = sqlparam;
 
                     bool response = dao.ExecuteSproc(SP_DELETE, sqlparams, dao.UserConnectionString);
