@@ -223,7 +223,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         {
             easyThreadsSystemUserDAO_Handler    userDAOHandler  = new easyThreadsSystemUserDAO_Handler();
             OleDbParameter[] parameter = new System.Data.OleDb.OleDbParameter[2];
-            parameter[MODULEMANUFACTURERMODULEID_INDEX] =  new System.Data.OleDb.OleDbParameter(MODULEMANUFACTURERMODULEID_PARAMETERNAME, moduleid);
+            parameter[MODULEMANUFACTURERID_INDEX] =  new System.Data.OleDb.OleDbParameter(MODULEMANUFACTURERMODULEID_PARAMETERNAME, moduleid);
 			parameter[MODULEMANUFACTURERMODULEID_INDEX] =  new System.Data.OleDb.OleDbParameter(MODULEMANUFACTURERMODULEID_PARAMETERNAME, moduleitemid);
 
             System.Data.DataTable userDataTable = userDAOHandler.GetUserDataTable(SP_SELECT_BYMODULE, parameter, TABLE_NAME);
@@ -322,10 +322,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             // it came in.
             if (systemDataTable.Columns.Contains(FIELD_MODULEMANUFACTURERID))
             {
-                // The filter reads, for example, "MODULEMANUFACTURERID = 42". DataTable.Select
-                // with only a filter searches current rows, so a row in the Deleted state is not
-                // found here.
-                systemDataRows  = systemDataTable.Select(FIELD_MODULEMANUFACTURERID + " = " + id);
+                // The filter reads, for example, "MODULEMANUFACTURERID = 42". Rows in the Deleted
+                // state are searched as well as current rows.
+                systemDataRows  = systemDataTable.Select(FIELD_MODULEMANUFACTURERID + " = " + id, "", System.Data.DataViewRowState.CurrentRows | System.Data.DataViewRowState.Deleted);
                 if (systemDataRows != null)
                 {
                     if (systemDataRows.Length > 0)
@@ -502,6 +501,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			// be inserted first.
 			String				currentChangeCodeText		= System.Enum.GetName(typeof(easyThreadsSystemUserDAO_Handler.ChangeCode), easyThreadsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
+			// A row in the Deleted state is restored so its values can be read and its flag set.
+			if (systemDataRow.RowState.Equals(System.Data.DataRowState.Deleted))
+			{
+				systemDataRow.RejectChanges();
+			}
+
 			int id  = Convert.ToInt32(systemDataRow[FIELD_MODULEMANUFACTURERID].ToString());
 
 			// Set the isDeleted flag anyway for the SystemDataTable.
@@ -617,7 +622,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			{
 				// Values are compared as text, so DBNull and an empty string count as equal, as do
 				// values that format the same.
-				if (!(userDataRow[FIELD_MODULEMANUFACTURERID].ToString()                         != systemDataRow[FIELD_MODULEMANUFACTURERID].ToString()
+				if ((userDataRow[FIELD_MODULEMANUFACTURERID].ToString()                         != systemDataRow[FIELD_MODULEMANUFACTURERID].ToString()
 					    || userDataRow[FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()        != systemDataRow[FIELD_MODULEMANUFACTURERMANUFACTURERID].ToString()
 					    || userDataRow[FIELD_MODULEMANUFACTURERMODULEID].ToString()              != systemDataRow[FIELD_MODULEMANUFACTURERMODULEID].ToString()
 
