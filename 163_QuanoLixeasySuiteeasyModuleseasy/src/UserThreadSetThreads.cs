@@ -72,6 +72,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		public readonly string THREADSETTHREADISDELETED_PARAMETERNAME = "@ThreadSetThreadIsDeleted";
 		public readonly string CHANGECODE_PARAMETERNAME = "@ChangeCode";
 		private int nextID = 0;
+		private bool saveFailed = false;
 		# endregion
 		#region Methods
 
@@ -191,6 +192,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 						if (currentDataRows.Length > 0)
 						{
 							DataRow currentRow = currentDataRows[0];
+							brandName = "";
+							threadName = "";
+							threadColor = "";
+							threadSwatch = "";
+							colorFamilyName = "";
 							//lookup brand name
 							DataTable currentTable = currentBrand.Load(brandId);
 							DataRow currentBrandDataRow = null;
@@ -252,6 +258,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			easyThreadsSystemUserDAO_Handler currentUserDataHandler = new easyThreadsSystemUserDAO_Handler();
 			//get current user data set as baseline
 			DataTable userDataTable = currentUserDataHandler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
+			saveFailed = false;
 			if (systemDataTable != null)
 			{
 				//find modified rows, then call appropriate methods.
@@ -269,7 +276,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			// Marks the baseline table as current after all rows have been written.
 			userDataTable.AcceptChanges();
 			userDataTable = null;
-			return true;
+			return !saveFailed;
 		}
 		/// <summary>
 		/// Save a specific record
@@ -390,6 +397,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				parameters[THREADSETTHREADISDELETED_INDEX] = parameter1;
 				//save record
 				Boolean success = currentUserDataHandler.ExecuteSproc(SP_INSERT, parameters, currentUserDataHandler.UserConnectionString);
+				if (!success) { saveFailed = true; }
 			}
 
 			currentUserDataHandler = null;
@@ -475,6 +483,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 					parameters[THREADSETTHREADLOCATION_INDEX] = parameter1;
 					//save record
 					Boolean success = currentUserDataHandler.ExecuteSproc(SP_UPDATE, parameters, currentUserDataHandler.UserConnectionString);
+					if (!success) { saveFailed = true; }
 				}
 			}
 			currentUserDataHandler = null;
@@ -514,6 +523,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				parameters[THREADSETTHREADID_INDEX] = parameter1;
 				//save record
 				Boolean success = currentUserDataHandler.ExecuteSproc(SP_DELETE, parameters, currentUserDataHandler.UserConnectionString);
+				if (!success) { saveFailed = true; }
 			}
 			//clean up
 			currentUserDataHandler = null;
