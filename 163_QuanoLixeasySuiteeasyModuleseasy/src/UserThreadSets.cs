@@ -393,6 +393,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		{
 			easyThreadsSystemUserDAO_Handler myHandler	= new easyThreadsSystemUserDAO_Handler();
 			string currentChangeCodeText = Enum.GetName(typeof(easyThreadsSystemUserDAO_Handler.ChangeCode), easyThreadsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+			// A removed row keeps its values only as the original version, so it is restored
+			// and then marked through the deleted flag below.
+			if (systemDataRow.RowState == DataRowState.Deleted)
+			{
+				systemDataRow.RejectChanges();
+			}
 			int id = Convert.ToInt32(systemDataRow[FIELD_THREADSETID].ToString());
    
 			// The flag is set on the system row before any insert, so a set that was never stored
