@@ -388,9 +388,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				}
 			}
 
-			if(userDataTable.Columns.Contains(this.FIELD_THREADISVARIEGATED))
+			if(includeVariegated == false && userDataTable.Columns.Contains(this.FIELD_THREADISVARIEGATED))
 			{
-				addedWhereClause = addedWhereClause + and + "Convert(" + this.FIELD_THREADISVARIEGATED + ", 'System.Int32') = " + 1;
+				addedWhereClause = addedWhereClause + and + "Convert(" + this.FIELD_THREADISVARIEGATED + ", 'System.Int32') = " + 0;
 			}
 
 			if(notThreadID != 0)
@@ -478,7 +478,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
 				System.Data.DataTable userDataTable = dao.GetUserDataTable(this.SP_SELECT_BYTHREADS, parameters, this.TABLE_NAME);
 
-				systemDataTable = dao.LoadUserData(systemDataTable, userDataTable, this.FIELD_THREADID, this.FIELD_THREADISDELETED, this.FIELD_THREADBRANDID, threadIDList, ",");
+				systemDataTable = dao.LoadUserData(systemDataTable, userDataTable, this.FIELD_THREADID, this.FIELD_THREADISDELETED, this.FIELD_THREADID, threadIDList, ",");
 
 				dao = null;
 				userDataTable = null;
@@ -597,8 +597,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				case System.Data.DataRowState.Modified:
 					userDataTable = this.Update(userDataTable, systemDataRow);
 					break;
-				// A row already in the Deleted state is skipped inside Delete, because reading its
-				// current values would throw DeletedRowInaccessibleException.
+				// A row already in the Deleted state is deleted by its original id inside Delete,
+				// because reading its current values would throw DeletedRowInaccessibleException.
 				case System.Data.DataRowState.Deleted:
 					userDataTable = this.Delete(userDataTable, systemDataRow);
 					break;
@@ -806,6 +806,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				parameters[this.THREADID_INDEX] = parameter;
 
 				// The delete always uses the user connection, whatever saveSystemThreads is.
+				bool success = dao.ExecuteSproc(SP_DELETE, parameters, dao.UserConnectionString);
+			}
+			else
+			{
+				System.Data.OleDb.OleDbParameter[] parameters = new System.Data.OleDb.OleDbParameter[1];
+				parameters[this.THREADID_INDEX] = new System.Data.OleDb.OleDbParameter(THREADID_PARAMETERNAME, systemDataRow[this.FIELD_THREADID, System.Data.DataRowVersion.Original]);
 				bool success = dao.ExecuteSproc(SP_DELETE, parameters, dao.UserConnectionString);
 			}
 			dao = null;
@@ -1087,10 +1093,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 						}
 					}
 
-					// A stored 0 counts as "not yet set", so the next swatch colour's limit simply
-					// replaces it rather than being compared. After that, each limit keeps the
+					// The first swatch colour sets each minimum. A stored maximum of 0 counts as
+					// "not yet set", so the next swatch colour's maximum simply replaces it rather
+					// than being compared. After that, each limit keeps the
 					// lowest minimum and the highest maximum across all swatch colours.
-					if(limits[this.REDMIN_INDEX] == 0)
+					if(i == 0)
 					{
 						limits[this.REDMIN_INDEX] = getColorLimit_Min(red, range);
 					}
@@ -1115,7 +1122,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 						}
 					}
 
-					if(limits[this.GREENMIN_INDEX] == 0)
+					if(i == 0)
 					{
 						limits[this.GREENMIN_INDEX] = getColorLimit_Min(green, range);
 					}
@@ -1140,7 +1147,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 						}
 					}
 
-					if(limits[this.BLUEMIN_INDEX] == 0)
+					if(i == 0)
 					{
 						limits[this.BLUEMIN_INDEX] = getColorLimit_Min(blue, range);
 					}
