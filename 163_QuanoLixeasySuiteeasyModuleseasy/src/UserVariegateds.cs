@@ -263,7 +263,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                 // The swatch is sent as text, so DBNull becomes an empty string.
                 parameter = new OleDbParameter(COLORSWATCH_PARAMETERNAME, systemDataRow[FIELD_COLORSWATCH].ToString());
                 parameters[COLORSWATCH_INDEX] = parameter;
-                parameter = new OleDbParameter(CHANGECODE_PARAMETERNAME, systemDataRow[FIELD_CHANGECODE]);
+                parameter = new OleDbParameter(CHANGECODE_PARAMETERNAME, currentChangeCodeText);
                 parameters[COLORISDELETED_INDEX] = parameter;
 
                 bSuccess = helper.ExecuteSproc(SP_INSERT, parameters, helper.UserConnectionString);
@@ -344,8 +344,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             easyThreadsSystemUserDAO_Handler helper = new easyThreadsSystemUserDAO_Handler();
 
             string currentChangeCodeText = Enum.GetName(typeof(easyThreadsSystemUserDAO_Handler.ChangeCode), easyThreadsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            // Read before the flag is set. On a row that is already in Deleted state this indexer
-            // throws, because only the original version can be read.
+            // A row already in Deleted state is first restored to its original version, so its
+            // values can be read and the flag set on it.
+            if (systemDataRow.RowState == DataRowState.Deleted)
+            {
+                systemDataRow.RejectChanges();
+            }
             int id = Convert.ToInt32(systemDataRow[FIELD_COLORID].ToString());
             systemDataRow[FIELD_COLORISDELETED] = true;
 
