@@ -427,9 +427,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             if (systemDataTable.Columns.Contains(threadBrandIDFieldName))
             {
                 // When the table lacks the brand column, the array stays null and the next call
-                // leaves every row in place. An empty included list gives "IN ()", which
-                // DataTable.Select rejects.
-                dataRows = systemDataTable.Select(threadBrandIDFieldName + " IN (" + includedBrandIDsList + ")");
+                // leaves every row in place. An empty included list selects no rows.
+                if (String.IsNullOrEmpty(includedBrandIDsList))
+                    dataRows = new DataRow[0];
+                else
+                    dataRows = systemDataTable.Select(threadBrandIDFieldName + " IN (" + includedBrandIDsList + ")");
             }
             bool limitRows = false;
             int numberOfRows = 0;
@@ -762,12 +764,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             string newChartXML = chartXML;
 
             // Takes the text between the first occurrence of the element name plus two characters
-            // and the first occurrence of the next name minus two. Both names must be present and
+            // and the first occurrence of the next name minus two, or minus one when the next name
+            // begins with a space. Both names must be present and
             // in that order, or Substring throws. For example, with IMAGEFILENAME='a.png'
             // EMBEDDEDIMAGE, the start skips the = and the opening quote, and the end steps back
             // before the closing quote and the space.
             int fromIndex = newChartXML.IndexOf(elementName) + elementName.Length + 2;
-            int toIndex = newChartXML.IndexOf(nextElementName) - 2;
+            int toIndex = newChartXML.IndexOf(nextElementName) - (nextElementName.StartsWith(" ") ? 1 : 2);
             string filePath = newChartXML.Substring(fromIndex, (toIndex - fromIndex));
             string fixedFilePath = filePath.Replace("'", "apos;");
             if (!String.IsNullOrEmpty(filePath) && !String.IsNullOrEmpty(fixedFilePath))
@@ -825,8 +828,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
         /// <summary>
         /// The column's read-only flag is cleared just long enough to write, and then restored. If
-        /// the write fails, the exception is swallowed, so the flag may stay cleared. The method
-        /// always returns true.
+        /// the write fails, the flag is still restored and the method returns false; otherwise it
+        /// returns true.
         /// </summary>
         public bool SetField(DataTable dataTable, DataRow dataRow, string fieldName, Object value)
         {
@@ -840,12 +843,16 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     {
                         dataTable.Columns[fieldName].ReadOnly = false;
                         dataRow[fieldName] = value;
-                        dataTable.Columns[fieldName].ReadOnly = isReadOnly;
                     }
                     catch (Exception e)
                     {
                         string message = e.Message;
                         string stackTrace = e.StackTrace;
+                        return false;
+                    }
+                    finally
+                    {
+                        dataTable.Columns[fieldName].ReadOnly = isReadOnly;
                     }
                 }
             }
@@ -1131,10 +1138,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             {
                 if (dataTable.Columns.Contains(childNameFieldName))
                 {
-                    // Unlike the manufacturer version, this copies the brand's included flag, not
-                    // its name, into the target column.
+                    // Like the manufacturer version, this copies the brand's display name into
+                    // the target column.
                     dataTable.Columns[childNameFieldName].Expression
-                       = "Parent(" + relationName + ")." + brands.FIELD_BRANDISINCLUDED;
+                       = "Parent(" + relationName + ")." + brands.FIELD_BRANDDISPLAYNAME;
                 }
             }
             brands = null;
@@ -1945,9 +1952,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     DataRow[] tempDataRows = new DataRow[dataRows.Length];
                     tempDataRows = (DataRow[])dataRows.Clone();
 
-                    // The result is the source rows' own table, cleared, not a new table. The rows
-                    // were copied into tempDataRows first, but they are detached by the clear.
-                    newDataTable = dataRows[0].Table;
+                    // The result is a new table named like the source rows' table. The rows were
+                    // copied into tempDataRows first and stay in their own table.
+                    newDataTable.TableName = dataRows[0].Table.TableName;
                     newDataTable.Rows.Clear();
                     newDataTable.AcceptChanges();
                     if (columns != null)
