@@ -219,7 +219,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
             this.textBoxUrl.TabIndex = 3;
             this.textBoxUrl.Text = "";
             this.textBoxUrl.Visible = true;
-            this.textBoxUrl.Click += new System.EventHandler(this.textBoxUrl_TextChanged);
+            this.textBoxUrl.TextChanged += new System.EventHandler(this.textBoxUrl_TextChanged);
             // 
             // buttonVisit
             // 
@@ -905,7 +905,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
             using (this.categoryItemAddEditItemView = new CategoryItemAddEditItemView("Add", currentCategoryID, (Form)this.mdiParent, this.currentModule))
             {
 
-                categoryItemAddEditItemView = new CategoryItemAddEditItemView("Add", currentCategoryID, (Form)this.mdiParent, this.currentModule);
                 categoryItemAddEditItemView.ShowDialog((Form)this.mdiParent);
                 dialogResult = categoryItemAddEditItemView.DialogResult;
                 if (dialogResult == DialogResult.OK)
