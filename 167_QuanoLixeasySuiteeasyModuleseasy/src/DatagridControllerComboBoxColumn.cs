@@ -60,6 +60,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 					}
 				}
 
+				graphs.Dispose();
+
 				// The width is rounded up so text is not clipped, for example 112.6 becomes 113;
 				// an empty source leaves the default width.
 				if(maxWidth != 0) 
