@@ -1231,6 +1231,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 						returnRow = tempRow;
 						break;
 					}
+				}
+				foreach(DataRow tempRow in dataRows)
+				{
+					if(returnRow != null)
+					{
+						break;
+					}
 					// The length check keeps Substring from throwing when a name is shorter than
 					// the search text.
 					if(tempRow[websites.FIELD_WEBSITENAME].ToString().Length >= findText.Length)
@@ -1240,6 +1247,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 							returnRow = tempRow;
 							break;
 						}
+					}
+				}
+				foreach(DataRow tempRow in dataRows)
+				{
+					if(returnRow != null)
+					{
+						break;
+					}
+					if(tempRow[websites.FIELD_WEBSITENAME].ToString().Length >= findText.Length)
+					{
 						if(tempRow[websites.FIELD_WEBSITENAME].ToString().IndexOf(findText) != -1)
 						{
 							returnRow = tempRow;
