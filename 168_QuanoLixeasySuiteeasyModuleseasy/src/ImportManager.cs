@@ -233,7 +233,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportControll
                 string strQuerySelect = @"SELECT p.title,p.url,b.title as categoryitemname, f.url as iconfile, b1.title as categoryitemparentname FROM moz_bookmarks b LEFT JOIN moz_places p LEFT JOIN moz_favicons f ON p.favicon_id = f.id INNER JOIN moz_bookmarks b1 ON b.parent = b1.id WHERE b.fk = p.id AND b.title != 'null' AND p.url LIKE '%http%';";
 
                 command.CommandText = strQuerySelect;
-                SQLiteDataReader dataReader = command.ExecuteReader();
+                using (SQLiteDataReader dataReader = command.ExecuteReader())
 
                 if (dataReader != null)
                     {
@@ -280,6 +280,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportControll
                 }
             finally
                 {
+                command.Dispose();
                 connection.Close();
 
                 commonFunctions = null;
@@ -331,6 +332,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportControll
                 FileInfo fileinfo = new FileInfo(filePath);
                 StreamReader reader = fileinfo.OpenText();
 
+                try
+                {
                 // Empty lines are skipped, and the result of the last processed row is what is
                 // returned.
                 while(!reader.EndOfStream)
@@ -356,7 +359,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportControll
                             line = reader.ReadLine();
                             }
 
-                        if (line != "")
+                        if (line != null && line != "")
                             {
                             line = line.Replace(@"\\t", delimiter);
                             line = line.Replace(@"\t", delimiter);
@@ -395,9 +398,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportControll
                 moduleItemData = null;
                 categoryItemData = null;
                 moduleItemCategoryItemData = null;
-
+                }
+                finally
+                {
                 reader.Close();
                 reader = null;
+                }
                 }
 
             return bolResult;
@@ -1424,7 +1430,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ImportControll
             {
             string[] strResult = textArray;
 
-            if (text.IndexOf("\"") != -1)
+            if (text.IndexOf("\"") != -1 && text.IndexOf("\"", text.IndexOf("\"") + 1) != -1)
                 {
                 string strText = text;
                 int intStart = strText.IndexOf("\"");
