@@ -130,16 +130,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
         }
 
         /// <summary>
-        /// Saves parentDataTable, the category list, not currentDataTable where items were added or
-        /// changed.
+        /// Saves currentDataTable, where items were added or changed.
         /// </summary>
         public override bool Save()
         {
-            Categories parentCategoriesDAO = new Categories();
+            CategoryItems itemsDAO = new CategoryItems();
 
-            bool saved = parentCategoriesDAO.Save(parentDataTable);
+            bool saved = itemsDAO.Save(currentDataTable);
 
-            parentCategoriesDAO = null;
+            itemsDAO = null;
 
             return saved;
         }
