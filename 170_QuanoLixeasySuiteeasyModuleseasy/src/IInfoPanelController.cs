@@ -276,8 +276,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
         }
 
         /// <summary>
-        /// The cache is filled from categoryID only when empty; if another category was cached
-        /// first, the lookup searches that table and may return 0.
+        /// The cache is filled from categoryID when empty; on a miss it is replaced with the items
+        /// of categoryID and searched once more.
         /// </summary>
         public int GetCategoryItemID(int categoryID, string categoryItemName)
         {
@@ -291,6 +291,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
             }
 
             DataRow dataRow = categoryItemsDAO.Find(categoryItemsDataTable,categoryItemName);
+
+            if (dataRow == null)
+            {
+                categoryItemsDataTable = categoryItemsDAO.LoadByCategory(categoryID);
+                dataRow = categoryItemsDAO.Find(categoryItemsDataTable, categoryItemName);
+            }
 
             if (dataRow != null)
             {
@@ -541,6 +547,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
         public bool SaveRating(int id, string name, string value, string imageFileName, string embeddedImage)
         {
             bool ratingSaved = false;
+            bool ratingStored = false;
 
             Ratings ratingsDAO = new Ratings();
             ModuleRatings moduleRatingsDAO = new ModuleRatings();
@@ -559,7 +566,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
 
             if (id == 0)
             {
-                ratingSaved = ratingsDAO.Add(ratingsDataTable, name, value, imageFileName, embeddedImage, System.DateTime.Now);
+                ratingSaved = ratingStored = ratingsDAO.Add(ratingsDataTable, name, value, imageFileName, embeddedImage, System.DateTime.Now);
                 // The new rating's ID is found by name after the add, so two ratings with the same
                 // name may give the ID of the wrong one.
                 DataRow dataRow = ratingsDAO.Find(name);
@@ -578,7 +585,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
             }
             else
             {
-                ratingSaved = ratingsDAO.Change(ratingsDataTable, id, name, value, imageFileName, embeddedImage, System.DateTime.Now);
+                ratingSaved = ratingStored = ratingsDAO.Change(ratingsDataTable, id, name, value, imageFileName, embeddedImage, System.DateTime.Now);
                 int moduleratingid = 0;
                 DataRow moduleRatingsDataRow = null;
                 if (currentModule != null)
@@ -600,9 +607,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
             }
 
             // Both saves always run whatever the add or change returned; the value returned
-            // reflects only the module ratings save.
-            ratingSaved = ratingsDAO.Save();
-            ratingSaved = moduleRatingsDAO.Save();
+            // reflects the rating add or change, the ratings save and the module ratings save.
+            ratingStored = ratingsDAO.Save() && ratingStored;
+            ratingSaved = moduleRatingsDAO.Save() && ratingStored;
 
             ratingsDAO = null;
             moduleRatingsDAO = null;
