@@ -456,8 +456,43 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
                 this.currentDataTable = this.LoadByCategory(categoryid);
             }
 
-			// find the existing row
-			selectedRow = this.Find(name);
+			// find the existing row within the category
+			if (!string.IsNullOrEmpty(name) && this.currentDataTable != null)
+			{
+				string categoryCriteria = "Convert(" + this.FIELD_CATEGORYITEMCATEGORYID + ", 'System.Int32') = " + categoryid;
+				DataRow[] categoryRows = this.currentDataTable.Select(categoryCriteria);
+
+				// the category is not in the loaded table, so load it
+				if (categoryRows.Length == 0)
+				{
+					this.currentDataTable = this.LoadByCategory(categoryid);
+					categoryRows = (this.currentDataTable != null) ? this.currentDataTable.Select(categoryCriteria) : new DataRow[0];
+				}
+
+				if (categoryRows.Length > 0)
+				{
+					DataTable categoryTable = this.currentDataTable.Clone();
+					foreach (DataRow categoryRow in categoryRows)
+					{
+						categoryTable.ImportRow(categoryRow);
+					}
+
+					// new handler object
+					easyWebsitesSystemUserDAO_Handler theHandler = new easyWebsitesSystemUserDAO_Handler();
+
+					// find the row by name among the category rows
+					DataRow copiedRow = theHandler.Find(categoryTable, name, FIELD_CATEGORYITEMNAME);
+
+					// release the object
+					theHandler = null;
+
+					// return the matching row of the current table
+					if (copiedRow != null)
+					{
+						selectedRow = this.Find(Convert.ToInt32(copiedRow[FIELD_CATEGORYITEMID]));
+					}
+				}
+			}
 
             // return the row
             return selectedRow;
