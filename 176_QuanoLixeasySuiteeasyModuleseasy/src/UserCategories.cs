@@ -68,6 +68,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			nextID = 0;
 
 		/// <summary>
+		/// Cleared when a procedure call made while saving fails.
+		/// </summary>
+		bool
+			saveSucceeded = true;
+
+		/// <summary>
 		/// Public field kept on the instance; the methods here work on the table passed in rather
 		/// than on this field.
 		/// </summary>
@@ -214,6 +220,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			DataTable
 				userDataTable = objDAOHandler.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
 			
+			saveSucceeded = true;
+
 			// A null table saves nothing and still reports success.
 			if(systemDataTable != null)
 			{
@@ -235,8 +243,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			objDAOHandler = null;
 			userDataTable = null;
 	
-			// Always true; the results of the individual procedure calls are not checked here.
-			return true;
+			// False when any procedure call made during this save failed.
+			return saveSucceeded;
 		}
 
 
@@ -446,10 +454,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 				parameter = new OleDbParameter(CATEGORYPARENTID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYPARENTID]);
 				parameters[CATEGORYPARENTID_INDEX] = parameter;
 				
-				// The result of the insert is not used; a failed insert leaves the user table as
-				// it was.
+				// A failed insert leaves the user table as it was and marks the save as failed.
 				bool
 					success = objDAOHandler.ExecuteSproc(SP_INSERT, parameters, objDAOHandler.UserConnectionString);
+
+				if(!success)
+				{
+					saveSucceeded = false;
+				}
 			}
 
 			return userDataTable;
@@ -545,6 +557,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 					
 					bool
 					success = objDAOHandler.ExecuteSproc(SP_UPDATE, parameters, objDAOHandler.UserConnectionString);
+
+					if(!success)
+					{
+						saveSucceeded = false;
+					}
 				}
 			}
 	
@@ -568,6 +585,17 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			
 			string
 				currentChangeCodeText = Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode), easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+
+			// A deleted row only exposes its original values, so work on a detached copy of them.
+			DataRow
+				originalDataRow = systemDataRow.Table.NewRow();
+
+			foreach(DataColumn currentDataColumn in systemDataRow.Table.Columns)
+			{
+				originalDataRow[currentDataColumn] = systemDataRow[currentDataColumn, DataRowVersion.Original];
+			}
+
+			systemDataRow = originalDataRow;
 
 			// The id is read before the deleted flag is set, and it decides whether the row must
 			// first be created.
@@ -593,10 +621,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 				parameter = new OleDbParameter(CATEGORYID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYID]);
 			parameters[CATEGORYID_INDEX] = parameter;
 
-			// The delete is always sent, whether or not the row was just created; its result is
-			// not checked.
+			// The delete is always sent, whether or not the row was just created; a failure marks
+			// the save as failed.
 			bool
 				success = objDAOHandler.ExecuteSproc(SP_DELETE, parameters, objDAOHandler.UserConnectionString);
+
+			if(!success)
+			{
+				saveSucceeded = false;
+			}
 			
 			objDAOHandler = null;
 
