@@ -459,7 +459,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             easyWebsitesSystemUserDAO_Handler dalhandler = new easyWebsitesSystemUserDAO_Handler();
 
             string currentChangeCodeText = System.Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode), easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            int currentID = Convert.ToInt32(systemDataRow[FIELD_CATEGORYITEMID].ToString());
+            int currentID = Convert.ToInt32(systemDataRow[FIELD_CATEGORYITEMID, DataRowVersion.Original].ToString());
+            systemDataRow.RejectChanges();
             // Must come before Create, so that a row inserted at this point already carries the
             // deleted flag.
             systemDataRow[FIELD_CATEGORYITEMISDELETED] = true;
@@ -474,6 +475,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             OleDbParameter[] parameters = new OleDbParameter[1];
             OleDbParameter parameter = new OleDbParameter(CATEGORYITEMID_PARAMETERNAME, systemDataRow[FIELD_CATEGORYITEMID]);
             parameters[CATEGORYITEMID_INDEX] = parameter;
+            systemDataRow.Delete();
 
             Boolean updated = dalhandler.ExecuteSproc(SP_DELETE, parameters, dalhandler.UserConnectionString);
 
