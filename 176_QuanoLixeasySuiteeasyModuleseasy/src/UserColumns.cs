@@ -425,8 +425,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
         }
 
         /// <summary>
-        /// If the id is not stored yet, the row is first written through Create, so the delete
-        /// procedure runs after the row has been inserted.
+        /// If the id is not stored yet, a row not in the Deleted state is first written through
+        /// Create; a Deleted row only gives its original values, and COLUMN_DELETE removes the
+        /// stored row anyway, so for it the delete procedure runs on its id alone.
         /// </summary>
         private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
         {
@@ -435,18 +436,19 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             string currentChangeCodeText = Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode),
                                                             easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            int id = Convert.ToInt32(systemDataRow[FIELD_COLUMNID].ToString());
+            int id = Convert.ToInt32(systemDataRow[FIELD_COLUMNID, DataRowVersion.Original].ToString());
 
-            systemDataRow[FIELD_COLUMNISDELETED] = true;
+            if (systemDataRow.RowState != DataRowState.Deleted)
+                systemDataRow[FIELD_COLUMNISDELETED] = true;
 
             bool exists = Exists(id);
-            if (!exists)
+            if (!exists && systemDataRow.RowState != DataRowState.Deleted)
             {
                 userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
 
-            OleDbParameter[] sqlParameters = new OleDbParameter[6];
-            OleDbParameter sqlParameter = new OleDbParameter(COLUMNID_PARAMETERNAME, UserDAOHandler.ConvertBooleanToInt(UserDAOHandler.ConvertStringToBoolean(systemDataRow[FIELD_COLUMNID].ToString())));
+            OleDbParameter[] sqlParameters = new OleDbParameter[1];
+            OleDbParameter sqlParameter = new OleDbParameter(COLUMNID_PARAMETERNAME, id);
             sqlParameters[COLUMNID_INDEX] = sqlParameter;
             bool result = UserDAOHandler.ExecuteSproc(SP_DELETE, sqlParameters, UserDAOHandler.UserConnectionString);
 
