@@ -188,26 +188,26 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			if (systemDataTable.Columns.Contains(FIELD_KEYWORDID))
 			{
 				// The filter matches on the numeric id. Only the first match is saved.
-				systemDataRows = systemDataTable.Select(FIELD_KEYWORDID + " = " + id);
+				systemDataRows = systemDataTable.Select(FIELD_KEYWORDID + " = " + id, "", DataViewRowState.CurrentRows | DataViewRowState.Deleted);
 
 				if (systemDataRows != null)
 				{
 					if (systemDataRows.Length > 0)
 					{
 						// Only the first matching row is saved, and only if it has pending
-						// changes. AcceptChanges below still resets the whole table.
+						// changes. Only that row's changes are then accepted.
 						if (systemDataRows[0].RowState != DataRowState.Unchanged)
 						{
 							userDataTable = SaveData(userDataTable, systemDataRows[0]);
+							systemDataRows[0].AcceptChanges();
 						}
 					}
 				}
 			}
 
 			userDataTable.AcceptChanges();
-			// A null systemDataTable throws here and at the Columns check. Only the table-wide
+			// A null systemDataTable throws at the Columns check. Only the table-wide
 			// Save guards against null.
-			systemDataTable.AcceptChanges();
 
 			dataAccessLayerHandler = null;
 			userDataTable = null;
@@ -231,7 +231,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 				// The name is put in quotes inside a DataTable.Select filter. It is formatted the
 				// same way as the stored procedure parameter, so both lookups compare the same
 				// text.
-				systemDataRows = systemDataTable.Select(FIELD_KEYWORDNAME + " = '" + commonFormatFunctions.FormatStringForSave(name) + "'");
+				systemDataRows = systemDataTable.Select(FIELD_KEYWORDNAME + " = '" + commonFormatFunctions.FormatStringForSave(name) + "'", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted);
 
 				if (systemDataRows != null)
 				{
@@ -240,13 +240,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 						if (systemDataRows[0].RowState != DataRowState.Unchanged)
 						{
 							userDataTable = SaveData(userDataTable, systemDataRows[0]);
+							systemDataRows[0].AcceptChanges();
 						}
 					}
 				}
 			}
 
 			userDataTable.AcceptChanges();
-			systemDataTable.AcceptChanges();
 
 			dataAccessLayerHandler = null;
 			userDataTable = null;
@@ -423,10 +423,19 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			easyWebsitesSystemUserDAO_Handler dataAccessLayerHandler = new easyWebsitesSystemUserDAO_Handler();
 
 			string currentChangeCodeText = Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode), easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+			if (systemDataRow.RowState == DataRowState.Deleted)
+			{
+				DataRow originalDataRow = systemDataRow.Table.NewRow();
+				foreach (DataColumn column in systemDataRow.Table.Columns)
+				{
+					originalDataRow[column] = systemDataRow[column, DataRowVersion.Original];
+				}
+				systemDataRow = originalDataRow;
+			}
 			int id = Convert.ToInt32(systemDataRow[FIELD_KEYWORDID].ToString());
 
-			// The deleted flag is set on the caller's row before any fallback insert, so it is
-			// already set if Create or Update reads the row.
+			// The deleted flag is set on the caller's row (or on a detached copy of a deleted row)
+			// before any fallback insert, so it is already set if Create or Update reads the row.
 			systemDataRow[FIELD_KEYWORDISDELETED] = true;
 
 			bool exists = Exists(id);
