@@ -323,6 +323,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 		{
 			easyWebsitesSystemUserDAO_Handler userWebsites = new easyWebsitesSystemUserDAO_Handler();
 			string currentChangeCodeText = Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode), easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+			DataRow originalDataRow = systemDataRow.Table.NewRow();
+			foreach (DataColumn column in systemDataRow.Table.Columns)
+			{
+				originalDataRow[column] = systemDataRow[column, DataRowVersion.Original];
+			}
+			systemDataRow = originalDataRow;
 			int id = Convert.ToInt32(systemDataRow[FIELD_MODULEITEMCATEGORYITEMID].ToString());
 			systemDataRow[FIELD_MODULEITEMCATEGORYITEMISDELETED] = true;
 			// Unlike Create and Update, this queries the database through Find(int) rather than
