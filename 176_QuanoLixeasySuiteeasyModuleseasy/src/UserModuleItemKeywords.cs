@@ -379,10 +379,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 		{
             easyWebsitesSystemUserDAO_Handler daoHandler = new easyWebsitesSystemUserDAO_Handler();
 			String changeCodeText = Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode), easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+            // A row in the Deleted state cannot be read or written by its current values, so it is
+            // brought back to its original values first and deleted again after the procedure runs.
+            systemDataRow.RejectChanges();
 		    int recordID = Convert.ToInt32(systemDataRow[FIELD_MODULEITEMKEYWORDID].ToString());
 
-            // A row in the Deleted state cannot be read or written by its current values, so this
-            // assignment and the id read above throw for such rows.
             systemDataRow[FIELD_MODULEITEMKEYWORDISDELETED] = true;
 
 			bool exists = Exists(recordID);
@@ -401,6 +402,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			bool result = daoHandler.ExecuteSproc(SP_DELETE, 
                                                 sqlParameters, 
                                                 daoHandler.UserConnectionString);
+            systemDataRow.Delete();
 		
             daoHandler = null;
 
