@@ -206,7 +206,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             OleDbParameter myParm;
 
             myParm = new OleDbParameter(MODULERATINGMODULEID_PARAMETERNAME, moduleid);
-            myParms[MODULERATINGMODULEID_INDEX] = myParm;
+            myParms[MODULERATINGID_INDEX] = myParm;
             myParm = new OleDbParameter(MODULERATINGMODULEID_PARAMETERNAME, moduleitemid);
             myParms[MODULERATINGMODULEID_INDEX] = myParm;
             System.Data.DataTable myDataTable = myDAO.GetUserDataTable(SP_SELECT_BYMODULE, myParms, TABLE_NAME);
@@ -473,6 +473,17 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             easyWebsitesSystemUserDAO_Handler myDAO = new easyWebsitesSystemUserDAO_Handler();
 
             string currentChangeCodeText = System.Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode), easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+            // A row in the Deleted state only gives its original values, so a detached copy of them
+            // is written instead.
+            if (systemDataRow.RowState == System.Data.DataRowState.Deleted)
+            {
+                System.Data.DataRow originalDataRow = systemDataRow.Table.NewRow();
+                foreach (System.Data.DataColumn column in systemDataRow.Table.Columns)
+                {
+                    originalDataRow[column] = systemDataRow[column, System.Data.DataRowVersion.Original];
+                }
+                systemDataRow = originalDataRow;
+            }
             int id = (System.Convert.ToInt32(systemDataRow[FIELD_MODULERATINGID].ToString()));
 
             // The deleted flag is set on the outgoing row before anything is written, so a row
