@@ -392,9 +392,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO {
 		private DataTable Delete(DataTable userDataTable, DataRow systemDataRow) {
 			easyWebsitesSystemUserDAO_Handler systemUserDAOHandler = new easyWebsitesSystemUserDAO_Handler();
 			string currentChangeCodeText = System.Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode), easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
+			// A row in DataRowState.Deleted throws on current-value access in ADO.NET, so its
+			// original values are copied into a detached row that can be read and written.
+			if(systemDataRow.RowState == DataRowState.Deleted) {
+				DataRow originalDataRow = systemDataRow.Table.NewRow();
+				foreach(DataColumn dataColumn in systemDataRow.Table.Columns) {
+					originalDataRow[dataColumn] = systemDataRow[dataColumn, DataRowVersion.Original];
+				}
+				systemDataRow = originalDataRow;
+			}
 			int id = System.Convert.ToInt32(systemDataRow[FIELD_RATINGID].ToString());
-			// A row in DataRowState.Deleted throws on field access in ADO.NET, so this path only
-			// works for rows whose RowState still allows reading and writing their columns.
 			systemDataRow[FIELD_RATINGISDELETED] = true;
 
 			bool exists = Exists(id);
