@@ -662,8 +662,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 
 		/// <summary>
 		/// The filter is built only from the key values the user row actually has. With only a
-		/// matching value, the clause starts with " AND ". With neither value, the clause is empty,
-		/// Select returns every row, and any non-empty table counts as a match.
+		/// matching value, the clause holds just that comparison. With neither value, the clause
+		/// is empty and no row counts as a match.
 		/// </summary>
 		private bool exists(DataTable systemDataTable, DataRow userDataRow, string idFieldName, string matchingFieldName)
 		{
@@ -684,8 +684,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 			if(!String.IsNullOrEmpty(idFieldValue))
 				whereClause = idFieldName + " = " + idFieldValue;
 			if(!String.IsNullOrEmpty(matchingFieldValue))
-				whereClause = whereClause + " AND " + matchingFieldName + " = " + matchingFieldValue;
-			DataRow[] dataRows = systemDataTable.Select(whereClause);
+				whereClause = (whereClause == "" ? "" : whereClause + " AND ") + matchingFieldName + " = " + matchingFieldValue;
+			DataRow[] dataRows = whereClause == "" ? new DataRow[0] : systemDataTable.Select(whereClause);
 			if(dataRows.Length > 0)
 			{
 				exist = true;
