@@ -643,6 +643,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                         this.currentModule.UpdateAvailablePanel();
                     }
                 }
+                this.exportWizard.Dispose();
                 // The field is cleared so the next click builds a new wizard.
                 this.exportWizard = null;
 
@@ -920,7 +921,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
             DataTable mruDataTable = mrus.Load();
             // This is an exact type comparison, so a sender of a MenuItem subclass does not match
             // and nothing opens.
-            if (sender.GetType() == System.Type.GetType("System.Windows.Forms.MenuItem"))
+            if (sender.GetType() == typeof(System.Windows.Forms.MenuItem))
             {
                 MenuItem menuItem = (System.Windows.Forms.MenuItem)sender;
                 if (menuItem != null)
@@ -1695,9 +1696,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
             if (this.pageSetupDialog == null)
             {
                 this.pageSetupDialog = new PageSetupDialog();
+                this.pageSetupDialog.PageSettings = new PageSettings();
+                this.pageSetupDialog.PrinterSettings = new PrinterSettings();
             }
-            this.pageSetupDialog.PageSettings = new PageSettings();
-            this.pageSetupDialog.PrinterSettings = new PrinterSettings();
             this.pageSetupDialog.ShowNetwork = false;
             this.pageSetupDialog.AllowMargins = true;
             this.pageSetupDialog.AllowOrientation = true;
@@ -1713,6 +1714,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                     this.pageSetupDialog.PageSettings.Landscape = this.currentModule.systemPreference.Landscape;
                 }
             }
+            this.printerSettings = this.pageSetupDialog.PrinterSettings;
         }
 
         //Sets the margins of the system preference object...
