@@ -217,7 +217,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
             if (isMenuItemAvailable(menuItemHelpSearch))
             {
                 string tmphelpfilepath = getHelpFileURL();
-                System.Windows.Forms.Help.ShowHelp(mdiParent, tmphelpfilepath, System.Windows.Forms.HelpNavigator.TableOfContents);
+                System.Windows.Forms.Help.ShowHelp(mdiParent, tmphelpfilepath, System.Windows.Forms.HelpNavigator.Find);
 
                 moduleEnableMenuItems();
             }
@@ -372,6 +372,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.MenuUtili
                 {
                     checkForUpdatesWizard = new easySuite.Views.CheckForUpdatesWizard.CheckForUpdatesWizardForm(currentModuleID, mdiParent);
                     checkForUpdatesWizard.ShowDialog(mdiParent);
+                    checkForUpdatesWizard.Dispose();
                     checkForUpdatesWizard = null;
                 }
                 else
