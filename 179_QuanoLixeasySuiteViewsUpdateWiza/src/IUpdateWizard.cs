@@ -875,6 +875,8 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
 			
 			// Start the child process.
 			System.Diagnostics.Process proc = new System.Diagnostics.Process();
+			try
+			{
 
 			// Run the file with parameters
 			proc.StartInfo.FileName = filePath + fileName;
@@ -888,6 +890,11 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
 			if( waitForExit )
 			{
 				proc.WaitForExit();
+			}
+			}
+			finally
+			{
+				proc.Dispose();
 			}
 
 			success = true;
