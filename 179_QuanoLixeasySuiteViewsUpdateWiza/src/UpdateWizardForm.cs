@@ -369,7 +369,7 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                     Process current = Process.GetCurrentProcess();
                     // Under the Visual Studio hosting process the name can match a lingering host,
                     // so the wizard still starts instead of deferring to it.
-                    if (current.StartInfo.FileName.EndsWith(".vshost"))
+                    if (current.ProcessName.EndsWith(".vshost"))
                     {
                         Application.Run(new UpdateWizardForm());
                     }
@@ -478,7 +478,7 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
             {
                 // This fallback logs the original exception. It does not log the one raised while
                 // showing the dialog.
-                errorLogger.LogError(MODULENAME, "Application_ThreadException()", "UNHANDLED EXCEPTION in Application_ThreadException: " + t.Exception.Message + System.Environment.NewLine + "Exception String: " + t.Exception.Message, t.Exception.StackTrace, t.Exception);
+                errorLogger.LogError(MODULENAME, "Application_ThreadException()", "UNHANDLED EXCEPTION in Application_ThreadException: " + t.Exception.Message + System.Environment.NewLine + "Exception String: " + t.Exception.ToString(), t.Exception.StackTrace, t.Exception);
             }
             finally
             {
@@ -489,8 +489,8 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
         /// <summary>
         /// Startup order matters. InitializeVariables hands the label and progress bar to
         /// updateManager before the welcome step is built, so the version checks can already report
-        /// progress. SetLocation places the form at (50, 50), which replaces any location passed to
-        /// the constructor.
+        /// progress. SetLocation places the form at (50, 50) unless a location was passed to the
+        /// constructor.
         /// </summary>
         public virtual void Form_Load(Object sender, EventArgs e)
         {
@@ -783,20 +783,22 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
         {
             bool bolRun = false;
 
-            Process p = new Process();
-            p.StartInfo.FileName = filePath + fileName;
-            p.StartInfo.Arguments = arguments;
-
-            if (hidden)
+            using (Process p = new Process())
             {
-                p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            }
+                p.StartInfo.FileName = filePath + fileName;
+                p.StartInfo.Arguments = arguments;
 
-            p.Start();
+                if (hidden)
+                {
+                    p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                }
 
-            if (waitForExit)
-            {
-                p.WaitForExit();
+                p.Start();
+
+                if (waitForExit)
+                {
+                    p.WaitForExit();
+                }
             }
 
             bolRun = true;
@@ -1011,11 +1013,14 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
 
 
         /// <summary>
-        /// Fixed screen position. It is applied on every load.
+        /// Fixed screen position. It is applied on load unless the constructor set a location.
         /// </summary>
         public void SetLocation()
         {
-            this.Location = new Point(50, 50);
+            if (this.StartPosition != FormStartPosition.Manual)
+            {
+                this.Location = new Point(50, 50);
+            }
         }
         #endregion G. Functions
 
