@@ -50,9 +50,13 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
 			bool successfulOperation = false;
 			if( updateManager != null )
 			{
-				// The next step opens whatever this returns, so a failed backup still moves on to
-				// updating system files.
+				// A failed backup stops here, so system files are not updated without a backup.
 				successfulOperation = updateManager.BackupUserDataFiles();
+				if( !successfulOperation )
+				{
+					MessageBox.Show( "Your data files could not be backed up." );
+					return;
+				}
 			}
 
 			// Refresh the window
