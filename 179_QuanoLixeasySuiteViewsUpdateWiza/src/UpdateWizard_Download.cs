@@ -70,6 +70,7 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                     if (buttonNext.Text == this.buttonText_Finish)
                     {
                         Close();
+                        return;
                     }
                     else
                     {
@@ -119,14 +120,24 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
 
                             downloadResult = initializeDefaultDownloadFolder();
 
-                            downloadResult = downloadFile(downloadUpgradeWebsitePage);
+                            if (downloadResult)
+                            {
+                                downloadResult = downloadFile(downloadUpgradeWebsitePage);
+                            }
+                            else
+                            {
+                                OpenProblem("The download folder " + defaultDownloadFolderName + " could not be emptied.  Please close any program using its files and try again.", UpdateWizardFormType.Download, UpdateWizardFormType.None);
+                            }
                         }
                     }
                 } //end of null button if ...
 
                 Refresh();
 
-                OpenUnzipFile(currentFormType, UpdateWizardFormType.None);
+                if (!isNeededToDownloadFile || (downloadResult && !base.isCancelling))
+                {
+                    OpenUnzipFile(currentFormType, UpdateWizardFormType.None);
+                }
             }
             catch (WebException ex)
             {
@@ -327,6 +338,7 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                     {
                         string errorMessage = ex.Message;
                         string errorStackTrace = ex.StackTrace;
+                        errorLogger.LogError(MODULENAME, "initializeDefaultDownloadFolder()", errorMessage, errorStackTrace, ex);
 
                         createDirectoryFlag = false;
                     }
@@ -345,8 +357,10 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                 }
 
             } // end of updatemanager if ...
-
-            createDirectoryFlag = true;
+            else
+            {
+                createDirectoryFlag = true;
+            }
 
             return createDirectoryFlag;
         }
