@@ -100,7 +100,7 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                     //
                     // validate upgrade file
                     // 
-                    unzipResult = ValidateFileExistence(downloadFileName);
+                    unzipResult = ValidateFileExistence(GetFileName("Upgrade") == "UpgradeWizard.exe" ? "Upgrade.exe" : GetFileName("Upgrade"));
 
                     if (unzipResult)
                     {
