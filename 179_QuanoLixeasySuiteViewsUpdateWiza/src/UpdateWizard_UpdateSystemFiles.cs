@@ -53,27 +53,27 @@ namespace QuanoLix.easySuite.Views.UpdateWizard
                 //
                 // update system files
                 //
-                actionResult = updateManager.UpdateSystemFiles();
+                actionResult &= updateManager.UpdateSystemFiles();
 
                 //
                 // register system files
                 //
-                actionResult = updateManager.RegisterSystemFiles();
+                actionResult &= updateManager.RegisterSystemFiles();
 
                 //
                 // update system data files
                 //
-                actionResult = updateManager.UpdateSystemDataFiles();
+                actionResult &= updateManager.UpdateSystemDataFiles();
 
                 //
                 // update system image files
                 //
-                actionResult = updateManager.UpdateSystemImageFiles();
+                actionResult &= updateManager.UpdateSystemImageFiles();
 
                 //
                 // delete system files
                 //
-                actionResult = updateManager.DeleteSystemFiles();
+                actionResult &= updateManager.DeleteSystemFiles();
             }
 
             if (actionResult)
