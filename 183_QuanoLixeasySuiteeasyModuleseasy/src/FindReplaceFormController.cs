@@ -120,6 +120,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
         private string currentReplaceText;
 
         /// <summary>
+        /// Match case option of the last find, used when replacing.
+        /// </summary>
+        private bool lastMatchCase = true;
+
+        /// <summary>
         /// List of searched text.
         /// </summary>
         public string[] currentSearchTextList;
@@ -231,6 +236,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
             {
                 //set new search parameters
                 searchedOpenChartIndexes = new int[maxItems];
+                for (int k = 0; k < searchedOpenChartIndexes.Length; k++)
+                {
+                    searchedOpenChartIndexes[k] = -1;
+                }
 
                 replacedCount = 0;
                 foundCount = 0;
@@ -271,10 +280,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
                     // Empty or null preferences leave the current lists unchanged rather than
                     // clearing them.
                     if (currentModule.modulePreference.SearchText != null && currentModule.modulePreference.SearchText != "") //get search text list
-                        currentSearchTextList = currentModule.modulePreference.SearchText.Split(charDelimiter);
+                        currentSearchTextList = currentModule.modulePreference.SearchText.Split(new string[] { delimiter }, StringSplitOptions.None);
 
                     if (currentModule.modulePreference.ReplaceText != null && currentModule.modulePreference.ReplaceText != "") //get replace text list
-                        currentReplaceTextList = currentModule.modulePreference.ReplaceText.Split(charDelimiter);
+                        currentReplaceTextList = currentModule.modulePreference.ReplaceText.Split(new string[] { delimiter }, StringSplitOptions.None);
                 }
             }
         }
@@ -455,6 +464,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
             int previousRowIndex = 0;
             int previousColumnIndex = 0;
             bool nextFind = true;
+            lastMatchCase = matchCase;
             
             //get previous index
             if(currentRowIndex != unfoundRowIndex)
@@ -569,6 +579,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
                                     {
                                         j = previousColumnIndex - 1;
                                     }
+                                    else
+                                    {
+                                        continue;
+                                    }
                                 }
 
                                 for (; j >= 0; j--)
@@ -638,6 +652,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
                                     if ((previousColumnIndex + 1) < dataView.Table.Columns.Count)
                                     {
                                         j = previousColumnIndex + 1;
+                                    }
+                                    else
+                                    {
+                                        continue;
                                     }
                                 }
 
@@ -864,15 +882,19 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
 
             if(!exists)
             {
-                // The array grows by one each time. The new index is written at the first 0 entry
+                // The array grows by one each time. The new index is written at the first -1 entry
                 // or at the end.
                 if (searchedOpenChartIndexes != null)
                 {
                     i = 0;
                     temp = new int[(searchedOpenChartIndexes.Length + 1)];
+                    for (i = 0; i < temp.Length; i++)
+                    {
+                        temp[i] = -1;
+                    }
                     for (i = 0; i < searchedOpenChartIndexes.Length; i++)
                     {
-                        if(searchedOpenChartIndexes[i] == 0)
+                        if(searchedOpenChartIndexes[i] == -1)
                         {
                             break;
                         }
@@ -882,7 +904,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
                         }
                     }
 
-                    // After the loop, i is either the first 0 slot or the old length. Both fit in
+                    // After the loop, i is either the first -1 slot or the old length. Both fit in
                     // the new array.
                     temp[i] = chartIndex;
 
@@ -900,8 +922,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
             {
                 for (i = 0; i < searchedOpenChartIndexes.Length; i ++)
                 {
-                    // Unused 0 slots also compare equal, so a chart index of 0 counts as already
-                    // present.
+                    // Unused slots hold -1, so they never equal a chart index.
                     if(searchedOpenChartIndexes[i] == chartIndex)
                     {
                         exists = true;
@@ -1093,9 +1114,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
                                     currentChart.currentGrid.EndEdit(currentChart.currentGrid.TableStyles[0].GridColumnStyles[currentChart.currentGrid.CurrentCell.ColumnNumber], currentChart.currentGrid.CurrentRowIndex, false);
                                     text = dataRow[currentColumnIndex].ToString();
 
-                                    // string.Replace replaces every occurrence in the cell and
-                                    // compares with case, whatever matchCase was used to find it.
-                                    dataRow[currentColumnIndex] = text.Replace(currentSearchText, currentReplaceText);
+                                    // Every occurrence in the cell is replaced, comparing with or
+                                    // without case as in the last find.
+                                    if (lastMatchCase)
+                                    {
+                                        dataRow[currentColumnIndex] = text.Replace(currentSearchText, currentReplaceText);
+                                    }
+                                    else
+                                    {
+                                        dataRow[currentColumnIndex] = System.Text.RegularExpressions.Regex.Replace(text, System.Text.RegularExpressions.Regex.Escape(currentSearchText), currentReplaceText.Replace("$", "$$"), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                    }
                                     // The table is marked changed, so its Close offers to store the replacement.
                                     currentChart.currentGrid.IsDirty = true;
                                 }
