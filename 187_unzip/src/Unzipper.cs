@@ -16,6 +16,7 @@ namespace unzip
 			Shell32.ShellClass objShell = new Shell32.ShellClass();
 
 			Folder srcFile = objShell.NameSpace(args[0]);
+			System.IO.Directory.CreateDirectory(args[1]);
 			Folder destFile = objShell.NameSpace(args[1]);
 			FolderItems items = srcFile.Items();
 			// Flags 20 combine 4 (no progress window) and 16 (answer yes to all prompts).
