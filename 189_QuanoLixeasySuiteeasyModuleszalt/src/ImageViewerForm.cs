@@ -114,6 +114,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.ImageViewerView
 				{
 					components.Dispose();
 				}
+				if (pictureBoxDesignImage != null && pictureBoxDesignImage.Image != null)
+				{
+					pictureBoxDesignImage.Image.Dispose();
+					pictureBoxDesignImage.Image = null;
+				}
 			}
 			base.Dispose(disposing);
 		}
