@@ -36,6 +36,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView
 
 			this.mdiParent = mdiparent;
 
+			this.currentModule = currentmodule;
+
 			// This constructor receives a data table and no toolbar panel, so the Top adjustment
 			// in Panel_Resize is skipped.
 			this.panelController = new AvailableProjectsPanelController(parentToolBarPanelheight, currentdatatable, suitestatusbar, mdiparent, currentmodule);
