@@ -389,6 +389,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView
 					if(messageResult == DialogResult.Yes)
 					{
 						result = this.panelController.SavePanel();
+						if (result == false) {e.Cancel = true;}
 					}
 					else
 					{
@@ -595,7 +596,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.PanelView
 		public virtual string getRowIDColumnName()
 		{
 			string result = "";
-			if(panelController != null) panelController.getRowIDColumnName();
+			if(panelController != null) result = panelController.getRowIDColumnName();
 			return result;
 		}//*** END getRowIDColumnName
 	}//*** END IPanelView
