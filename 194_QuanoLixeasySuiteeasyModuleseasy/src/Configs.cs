@@ -425,7 +425,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 
 			// initialize dataset if we have too
 			if ( ! ( null != this.currentDataTable && ("" != this.currentDataTable.TableName || 0 != this.currentDataTable.Rows.Count ) ) )
-				this.currentDataTable = this.Load ( id );
+				this.currentDataTable = this.LoadByModule ( id );
 			
 			// The module id filter matches every row of that module after converting the column to
 			// Int32.
