@@ -381,16 +381,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
             {
                 string currentChangeCodeText = QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO.easyWebsitesConfigDAO_Handler.ChangeCode.DELETE.ToString("G").ToUpper();
 
-                // Reading the number from a Deleted row throws, because only original values can
-                // be read from such a row.
-                int id = Convert.ToInt32(systemDataRow[FIELD_MRUNUMBER].ToString());
+                // A Deleted row only holds original values, so the number is read from that
+                // version.
+                int id = Convert.ToInt32(systemDataRow[FIELD_MRUNUMBER, DataRowVersion.Original].ToString());
 
                 easyWebsitesConfigDAO_Handler easyWebsitesConfigDAO_Handler = new easyWebsitesConfigDAO_Handler();
 
                 OleDbParameter[] parameters = new OleDbParameter[1];
                 OleDbParameter parameter;
 
-                parameter = new OleDbParameter(MRUNUMBER_PARAMETERNAME, systemDataRow[FIELD_MRUNUMBER]);
+                parameter = new OleDbParameter(MRUNUMBER_PARAMETERNAME, systemDataRow[FIELD_MRUNUMBER, DataRowVersion.Original]);
                 parameters[MRUNUMBER_INDEX] = parameter;
 
                 bool result = easyWebsitesConfigDAO_Handler.ExecuteSproc(SP_DELETE, parameters, easyWebsitesConfigDAO_Handler.UserConnectionString);
