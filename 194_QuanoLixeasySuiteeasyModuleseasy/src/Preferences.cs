@@ -442,6 +442,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
             if (trow != null)
             {
                 trow.Delete();
+                success = true;
             }
 
             return success;
@@ -466,6 +467,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
             if (trow != null)
             {
                 trow.Delete();
+                success = true;
             }
 
             return success;
