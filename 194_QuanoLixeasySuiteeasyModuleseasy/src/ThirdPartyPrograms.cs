@@ -120,7 +120,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
             // Load then returns null, the Columns access below throws.
             if ((this.currentDataTable == null) || ((this.currentDataTable.TableName == "") && (this.currentDataTable.Rows.Count == 0)))
             {
-                this.currentDataTable = Load(id);
+                this.currentDataTable = Load();
             }
 
             if (this.currentDataTable.Columns.Contains(FIELD_THIRDPARTYPROGRAMID) == true)
@@ -155,7 +155,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 
             if ((this.currentDataTable == null) || ((this.currentDataTable.TableName == "") && (this.currentDataTable.Rows.Count == 0)))
             {
-                this.currentDataTable = Load(name);
+                this.currentDataTable = Load();
             }
 
             // The column in question is NAME. A table without it gives null rather than an error.
