@@ -34,6 +34,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO {
         public readonly string KEYVALUE_PARAMETERNAME = "@KeyValue";
 
         private int nextID = 0;
+        private bool saveFailed = false;
         #endregion Reference Varaibles
 
 
@@ -136,6 +137,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO {
         {
             easyWebsitesConfigDAO_Handler easyModulesDAOConfig = new easyWebsitesConfigDAO_Handler();
 
+            saveFailed = false;
+
             // Stored rows are fetched once and reused as the baseline that Update compares each
             // edited row against.
             DataTable userDataTable = easyModulesDAOConfig.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
@@ -153,15 +156,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO {
                 }
             }
 
-            // The result is true whenever this method runs to the end. It does not reflect whether
-            // the individual stored procedures succeeded.
+            // The result is false if any insert, update or delete procedure reported a failure.
             userDataTable.AcceptChanges();
 
 
             easyModulesDAOConfig = null;
             userDataTable = null;
 
-            return true;
+            return !saveFailed;
         }
 
         public DataTable Save(DataTable systemDataTable, string name)
@@ -281,6 +283,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO {
             parameters[KEYVALUE_INDEX] = param1;
 
             bool result = easyModulesDAOConfig.ExecuteSproc(SP_INSERT, parameters, easyModulesDAOConfig.UserConnectionString);
+            if (!result)
+            {
+                saveFailed = true;
+            }
 
             easyModulesDAOConfig = null;
             commonFormat = null;
@@ -304,10 +310,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO {
             easyWebsitesConfigDAO_Handler easyModulesDAOConfig = new easyWebsitesConfigDAO_Handler();
             CommonFormatFunctions commonFormat = new CommonFormatFunctions();
 
-            // Exists searches currentDataTable, loading it first if it is empty. Find below
-            // searches the baseline passed in. The two can differ, so a row absent from the
-            // baseline but present in currentDataTable is still updated rather than inserted.
-            bool exists = Exists(id);
+            // Existence is checked against the stored rows with this id, read from the user
+            // database. Find below searches the baseline passed in for the comparison.
+            OleDbParameter[] idParameters = new OleDbParameter[1];
+            idParameters[KEYID_INDEX] = new OleDbParameter(KEYID_PARAMETERNAME, id);
+            DataTable storedDataTable = easyModulesDAOConfig.GetUserDataTable(SP_SELECT, idParameters, TABLE_NAME);
+            bool exists = storedDataTable.Rows.Count > 0;
 
             // An edited row with no stored counterpart is inserted instead, so editing a row that
             // was never saved still persists it.
@@ -344,6 +352,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO {
                     parameters[KEYVALUE_INDEX] = param1;
 
                     bool result = easyModulesDAOConfig.ExecuteSproc(SP_UPDATE, parameters, easyModulesDAOConfig.UserConnectionString);
+                    if (!result)
+                    {
+                        saveFailed = true;
+                    }
                 }
             }
 
@@ -359,15 +371,20 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO {
 
             // KEYID must parse as an integer here, or the conversion throws before the delete
             // procedure runs.
-            int id = Convert.ToInt32(systemDataRow[FIELD_KEYID].ToString());
+            DataRowVersion version = systemDataRow.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current;
+            int id = Convert.ToInt32(systemDataRow[FIELD_KEYID, version].ToString());
 
             easyWebsitesConfigDAO_Handler easyModulesDAOConfig = new easyWebsitesConfigDAO_Handler();
 
             OleDbParameter[] parameters = new OleDbParameter[1];
-            OleDbParameter param1 = new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID]);
+            OleDbParameter param1 = new OleDbParameter(KEYID_PARAMETERNAME, systemDataRow[FIELD_KEYID, version]);
             parameters[KEYID_INDEX] = param1;
 
             bool result = easyModulesDAOConfig.ExecuteSproc(SP_DELETE, parameters, easyModulesDAOConfig.UserConnectionString);
+            if (!result)
+            {
+                saveFailed = true;
+            }
 
             easyModulesDAOConfig = null;
 
