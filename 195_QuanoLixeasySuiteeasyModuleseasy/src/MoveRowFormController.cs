@@ -3,6 +3,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsControlle
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
+using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using System.Windows.Forms;
 using System.Data;
 
@@ -34,14 +35,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MoveRowControll
             toRowIndex = targetRowIndex;
             if (! moveRow)
             {
-                CopyRows(chartName);
+                result = CopyRows(chartName);
             }
             else
             {
-                MoveRows(chartName);
+                result = MoveRows(chartName);
             }
-            // Always returns true; the result of CopyRows or MoveRows is not passed on.
-            result = true;
+            // Returns the result of CopyRows or MoveRows.
             return result;
         }
         private bool CopyRows(string chartName)
@@ -60,13 +60,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MoveRowControll
                         currentSelectedRowIndexes = currentGrid.currentSelectedRowIndexes;
                         if (currentSelectedRowIndexes != null)
                         {
+                            currentSelectedRowIndexes = (int[])currentSelectedRowIndexes.Clone();
+                            DataRow[] selectedRows = getSelectedRows(currentGrid);
                             for (int index = 0; index < currentSelectedRowIndexes.Length; index++)
                             {
-                                // Each selected row is made current first so CurrentDataRow yields
-                                // its values; a null current row is skipped but still advances the
-                                // target position.
-                                currentGrid.SetCurrentRow(currentSelectedRowIndexes[index]);
-                                DataRow currentRow = currentGrid.CurrentDataRow;
+                                // The selected rows are taken before the first copy goes in, as
+                                // each copy shifts the rows shown after it.
+                                DataRow currentRow = selectedRows[index];
                                 if (currentRow != null)
                                 {
                                     object[] rowValues = currentRow.ItemArray;
@@ -74,16 +74,22 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MoveRowControll
                                     {
                                         DataRow newRow = currentGrid.CurrentDataView.Table.NewRow();
                                         newRow.ItemArray = rowValues;
-                                        // The copied row gets an ID equal to the table's row count
-                                        // before insertion, e.g. a table with 12 rows gives the
-                                        // copy ID 12.
-                                        newRow[currentGrid.COLUMNNAME_ID] = currentGrid.CurrentDataView.Table.Rows.Count;
+                                        // The copy is a new row of the user's, numbered as the DAO
+                                        // classes number one (TABLE_SELECT_MAXID).
+                                        DataTable table = currentGrid.CurrentDataView.Table;
+                                        easyFabricsSystemUserDAO_Handler handler = new easyFabricsSystemUserDAO_Handler();
+                                        newRow[currentGrid.COLUMNNAME_ID] = handler.GetNextID(handler.GetCurrentHighestID(table, currentGrid.COLUMNNAME_ID), table.TableName + "_SELECT_MAXID", table.TableName, currentGrid.COLUMNNAME_ID);
                                         currentGrid.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
                                     }
                                 }
                                     // Copies are inserted one after another, so selected rows keep
                                     // their relative order starting at the target index.
                                     toRowIndex++;
+                            }
+                            // RemoveRows deletes the selected rows where they are shown now.
+                            for (int index = 0; index < selectedRows.Length; index++)
+                            {
+                                currentSelectedRowIndexes[index] = getRowIndex(currentGrid, selectedRows[index]);
                             }
                         }
                     }
@@ -113,6 +119,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MoveRowControll
                         currentSelectedRowIndexes = currentGrid.currentSelectedRowIndexes;
                         if (currentSelectedRowIndexes != null)
                         {
+                            currentSelectedRowIndexes = (int[])currentSelectedRowIndexes.Clone();
+                            DataRow[] selectedRows = getSelectedRows(currentGrid);
                             for (int index = 0; index < currentSelectedRowIndexes.Length; index++)
                             {
                                  // Only when the named chart is the current chart are rows moved
@@ -120,9 +128,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MoveRowControll
                                  // removed.
                                  if (selectedChart == openChartsManager.currentChart)
                                 {
-                                    // Each selected index is moved to the advancing target, so the
-                                    // moved rows end up consecutive from the target index.
-                                    selectedChart.currentGrid.MoveRow(currentSelectedRowIndexes[index], toRowIndex);
+                                    // Each selected row is moved from where it is shown now to the
+                                    // advancing target, so the moved rows end up consecutive. A row
+                                    // moved down goes before the row at the target, which then
+                                    // stays at the target for the next row.
+                                    int fromRowIndex = getRowIndex(currentGrid, selectedRows[index]);
+                                    selectedChart.currentGrid.MoveRow(fromRowIndex, toRowIndex);
+                                    if (fromRowIndex < toRowIndex)
+                                    {
+                                        toRowIndex--;
+                                    }
                                 }
                                 else
                                 {
@@ -130,6 +145,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MoveRowControll
                                     // grid RemoveRows deletes from.
                                     result = CopyRows(chartName);
                                     result = RemoveRows();
+                                    break;
                                 }
                                 toRowIndex++;
                             }
@@ -178,6 +194,28 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MoveRowControll
 
             return result;
 
+        }
+
+        private DataRow[] getSelectedRows(IDatagridView grid)
+        {
+            DataRow[] rows = new DataRow[currentSelectedRowIndexes.Length];
+            for (int i = 0; i < rows.Length; i++)
+            {
+                rows[i] = grid.CurrentDataView[currentSelectedRowIndexes[i]].Row;
+            }
+            return rows;
+        }
+
+        private int getRowIndex(IDatagridView grid, DataRow row)
+        {
+            for (int i = 0; i < grid.CurrentDataView.Count; i++)
+            {
+                if (grid.CurrentDataView[i].Row == row)
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         /// <summary>
