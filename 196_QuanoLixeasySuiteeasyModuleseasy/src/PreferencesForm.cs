@@ -1058,11 +1058,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.PreferencesView
 					}
 
 					this.textBoxDefaultFont.Text = this.preferencesFormController.GetFontText(this.fontDialogDefault.Font.Name, this.fontDialogDefault.Font.Size.ToString(), this.fontDialogDefault.Font.Style.ToString(), this.fontDialogDefault.Font.Strikeout, this.fontDialogDefault.Font.Underline);
-					// The size given to the text box font comes from the stored DefaultFontSize,
-					// not from the dialog, and the style is not carried over. The dialog's size
-					// and style reach only the Text line. setPreferences_Fonts saves from Font,
-					// not Text.
-					this.textBoxDefaultFont.Font = new System.Drawing.Font(fontDialogDefault.Font.Name, (float)fontSize);
+					// The text box font takes the dialog's name, size and style.
+					// setPreferences_Fonts saves from Font, not Text.
+					this.textBoxDefaultFont.Font = new System.Drawing.Font(fontDialogDefault.Font.Name, this.fontDialogDefault.Font.Size, this.fontDialogDefault.Font.Style);
 
 					this.applyChanges_Fonts = true;
 				}
