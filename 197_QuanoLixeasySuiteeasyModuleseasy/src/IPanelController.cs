@@ -233,12 +233,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PanelControlle
             return true;
         }
         /// <summary>
-        /// Reports whether anything needs saving; the tree view's flag is not consulted here,
-        /// although setAllDirtyFlag sets it.
+        /// Reports whether anything needs saving; the controller, info panel, grid and tree view
+        /// flags are all consulted.
         /// </summary>
         public bool isSaveNeeded()
         {
-            // The controller's own flag is checked first; the info panel and grid are consulted
+            // The controller's own flag is checked first; the info panel, grid and tree view are consulted
             // only while nothing has been found dirty, so the first true wins.
             bool retvalue = isDirty;
 
@@ -252,6 +252,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PanelControlle
                 {
                     if (currentGrid != null)
                         retvalue = currentGrid.IsDirty;
+                }
+
+                if (!(retvalue))
+                {
+                    if (currentTreeViewView != null)
+                        retvalue = currentTreeViewView.IsDirty;
                 }
             }
             return retvalue;
