@@ -178,5 +178,44 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.True(grid.IsDirty);
 			}
 		}
+
+		[Fact]
+		public void MatchRemovedFromASavedDesignChartRowIsStoredWithoutItsMatch()
+		{
+			// A chart Lilies with Red matched to Poppy, saved (File > Save), then Tools > Remove Match on the Red row and
+			// File > Save again: the user database's row of the chart keeps Red and no longer holds Poppy.
+			string path = System.IO.Path.Combine(fixture.UserDirectory, "charts", "Lilies.etc");
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Lilies", "", "", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			QuanoLix.easySuite.easyModules.easyThreads.easyThread module = new QuanoLix.easySuite.easyModules.easyThreads.easyThread(null, null, 0, null, null, null, null, null);
+			module.systemPreference = new QuanoLix.easySuite.ConfigDAO.Preference();
+			module.systemPreference.LoadByModule(0, true);
+			module.systemConfig_System = new QuanoLix.easySuite.UpdateDAO.Config_System();
+			module.systemConfig_System.Load();
+			QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.DesignChartDatagridView grid = new QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView.DesignChartDatagridView("DESIGNCHARTTHREAD", null, module);
+			grid.currentFilePath = path;
+			grid.Load(0, 1);
+			UserDesignChartThreads stored = new UserDesignChartThreads();
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				form.Controls.Add(grid);
+				form.Show();
+				System.Windows.Forms.Application.DoEvents();
+				grid.AddRow(1, 1);
+				int red = grid.CurrentDataView.Count - 1;
+				grid.AddMatch(red, 6);
+				Assert.True(grid.Save());
+				int id = Convert.ToInt32(grid.CurrentDataView[red][stored.FIELD_DESIGNCHARTTHREADID]);
+				Assert.Equal(6, Convert.ToInt32(stored.Find(id)[0][stored.FIELD_DESIGNCHARTTHREADMATCHTHREADID]));
+
+				grid.RemoveMatch(red);
+				Assert.True(grid.Save());
+				DataRow row = stored.Find(id)[0];
+				Assert.Equal(0, Convert.ToInt32(row[stored.FIELD_DESIGNCHARTTHREADMATCHTHREADID]));
+				Assert.Equal(1, Convert.ToInt32(row[stored.FIELD_DESIGNCHARTTHREADTHREADID]));
+			}
+		}
 	}
 }
