@@ -217,5 +217,24 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal(1, Convert.ToInt32(row[stored.FIELD_DESIGNCHARTTHREADTHREADID]));
 			}
 		}
+
+		[Fact]
+		public void DesignChartRenamedAndSavedIsListedUnderItsNewName()
+		{
+			// A chart Irises saved, then renamed to Irises in May in its details and saved again: the charts the user
+			// database lists (the list an association's Add Item shows) hold the new name.
+			string path = System.IO.Path.Combine(fixture.UserDirectory, "charts", "Irises.etc");
+			DesignCharts designCharts = new DesignCharts();
+			DataTable details = designCharts.Load(0, 1, path);
+			Assert.True(designCharts.Add(details, "Irises", "", "", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			int id = Convert.ToInt32(details.Rows[details.Rows.Count - 1][designCharts.FIELD_DESIGNCHARTID]);
+
+			Assert.True(designCharts.Change(details, id, "Irises in May", "", "", "", "", "", "", DateTime.Now, "", "", path));
+			Assert.True(designCharts.Save(details));
+			DataRow[] listed = new DesignCharts().LoadAll().Select(designCharts.FIELD_DESIGNCHARTID + " = " + id);
+			Assert.Single(listed);
+			Assert.Equal("Irises in May", listed[0][designCharts.FIELD_DESIGNCHARTNAME].ToString());
+		}
 	}
 }
