@@ -236,5 +236,28 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.Single(listed);
 			Assert.Equal("Irises in May", listed[0][designCharts.FIELD_DESIGNCHARTNAME].ToString());
 		}
+
+		[Fact]
+		public void ThreadRenamedInTheThreadsChartIsReadUnderItsNewNameByItsId()
+		{
+			// White renamed to Snow White in the Threads chart and saved: the threads read by their ids (the favourites'
+			// matches, a chart's printed swatches) show the new name.
+			Threads threads = new Threads();
+			DataTable table = threads.LoadByBrand(2);
+			Assert.True(threads.Change(table, 8, 2, 4, "Snow White", "2001", 255, 255, 255, false, "255,255,255"));
+			Assert.True(threads.Save(table));
+			try
+			{
+				DataTable listed = new Threads().LoadByList("8");
+				Assert.Single(listed.Rows);
+				Assert.Equal("Snow White", listed.Rows[0][threads.FIELD_THREADNAME].ToString());
+			}
+			finally
+			{
+				DataTable again = threads.LoadByBrand(2);
+				threads.Change(again, 8, 2, 4, "White", "2001", 255, 255, 255, false, "255,255,255");
+				threads.Save(again);
+			}
+		}
 	}
 }
