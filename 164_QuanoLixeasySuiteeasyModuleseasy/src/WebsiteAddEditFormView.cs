@@ -145,7 +145,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditFormView
 			this.textBoxUrl.TabIndex = 5;
 			this.textBoxUrl.Text = "";
 			this.textBoxUrl.Visible = true;
-			this.textBoxUrl.Click += new System.EventHandler(this.textBoxUrl_TextChanged);
+			this.textBoxUrl.TextChanged += new System.EventHandler(this.textBoxUrl_TextChanged);
 			this.textBoxUrl.AutoSize = true;
 			// 
 			// buttonVisit
