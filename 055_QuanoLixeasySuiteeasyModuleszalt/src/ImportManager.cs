@@ -3179,12 +3179,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController
             // Only the first pair of double quotes is handled. Commas inside it become the
             // placeholder "x;x", the line is split again, and the placeholder is restored. For
             // example a,"b,c",d gives a | b,c | d.
-            if (text.IndexOf("\"") != -1)
+            if (text.IndexOf("\"") != -1 && text.IndexOf("\"", text.IndexOf("\"") + 1) != -1)
             {
                 string strHolder = text;
                 int strStart = strHolder.IndexOf("\"");
-                // A lone quote makes strEnd -1 and the Substring length negative, so Substring
-                // throws.
                 int strEnd = strHolder.IndexOf("\"", strStart + 1);
                 string substring = strHolder.Substring(strStart, ((strEnd - strStart) + 1));
                 strHolder = strHolder.Replace(substring, substring.Replace("\"", "").Replace(",", "x;x"));
