@@ -2992,14 +2992,14 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ImportCo
 
 		/// <summary>
 		/// Each pair of double quotes is handled in turn. Their commas are swapped for a marker,
-		/// the text is split, and the commas are restored. Example: a,"b,c",d gives a | b,c | d. An
-		/// unmatched first quote gives a negative length and throws.
+		/// the text is split, and the commas are restored. Example: a,"b,c",d gives a | b,c | d. A
+		/// line with one lone quote keeps its plain split.
 		/// </summary>
 		private string[] replaceSpecialCharacters(string[] textArray, string text)
 		{
 			string[] fixedTextArray = textArray;
 
-			if (text.IndexOf("\"") != -1)
+			if (text.IndexOf("\"") != -1 && text.IndexOf("\"", text.IndexOf("\"") + 1) != -1)
 			{
 				string FixedText = text;
 
