@@ -170,6 +170,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                 System.IO.FileInfo fi = new System.IO.FileInfo(filePath);
                 
                 System.IO.StreamReader objFileStreamReader = fi.OpenText();
+                try
+                {
                 while (!objFileStreamReader.EndOfStream)
                 {
                     string textLine = objFileStreamReader.ReadLine();
@@ -222,7 +224,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
                         }
                     }
                 }
+                }
+                finally
+                {
                 objFileStreamReader.Close();
+                }
                 objFileStreamReader = null;
 
                 // The final save is skipped when the last row or batch returned false. Rows
