@@ -156,12 +156,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
                     this.currentLineHeight = (printFont.GetHeight(e.Graphics) + 3);
                 }
 
-                currentPage = 1;
-                linksController.currentPage = 1;
+                if (nextRow == 0)
+                {
+                    currentPage = 1;
+                    linksController.currentPage = 1;
+                }
 
                 // The header comes before the underline because the underline is drawn at the
                 // currentY left after the header.
                 printHeaderInfo(sender, e);
+                this.currentY = linksController.currentY;
 
                 //Draw the line under the titles
                 System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle((int)this.leftMargin, (int)this.currentY, (int)this.rightMargin - (int)this.leftMargin, 1);
@@ -197,8 +201,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
                     System.Drawing.Size pnlImageSize = GetImageSize();
 
-                    // This size is used only to count tiles per row and to check space near the
-                    // bottom. For example, a 100x100 image gives 130x130.
+                    // This size is used only to count tiles per row. For example, a 100x100
+                    // image gives 130x130.
                     System.Drawing.Size pnlSize = new System.Drawing.Size(pnlImageSize.Width + (pnlLeftMargin * 3), pnlImageSize.Height + (pnlLeftMargin * 3));
 
                     //Determine if the panel will fit on the page
@@ -226,7 +230,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
                         // The page ends when there is no room for one more tile and gap above
                         // pageBottomYPos, or when this row reached the last site.
-                        if (currentY >= ((pageBottomYPos - (pnlSize.Height) - pnlLeftMargin)) || ((startRow + numPanelsPerRow)) >= dataView.Count)
+                        if (currentY >= ((pageBottomYPos - (panelSize.Height) - pnlLeftMargin)) || ((startRow + numPanelsPerRow)) >= dataView.Count)
                         {
                             if ((((startRow + numPanelsPerRow)) >= dataView.Count))
                             {
