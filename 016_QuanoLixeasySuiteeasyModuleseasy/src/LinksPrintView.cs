@@ -191,6 +191,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
             hasMorePages = false;
 
             printHeaderInfo(sender, e);
+            currentY = linksController.currentY;
 
             Rectangle lineRectangle = new Rectangle((int)leftMargin, (int)currentY, ((int)rightMargin - (int)leftMargin), 1);
             Pen lineBlackPen = new Pen(blackBrush);
