@@ -1426,6 +1426,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                         foundDataRow = dataRow;
                         break;
                     }
+                }
+                foreach (DataRow dataRow in dataRows)
+                {
+                    if (foundDataRow != null)
+                    {
+                        break;
+                    }
 
                     // The length check guards the Substring call, which would throw if the name
                     // were shorter than the search text.
