@@ -1319,6 +1319,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.Datagrid
                         foundDataRow = dataRow;
                         break;
                     }
+                }
+                foreach (DataRow dataRow in dataRows)
+                {
+                    if (foundDataRow != null)
+                    {
+                        break;
+                    }
 
                     // The length check guards the Substring call, which would throw if the name
                     // were shorter than the search text.
