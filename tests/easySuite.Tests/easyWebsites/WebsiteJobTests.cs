@@ -2246,6 +2246,30 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			return nodes.Cast<TreeNode>().Single(n => n.Text == text);
 		}
 
+		[Fact]
+		public void AWebsiteWhoseAddressAloneWasTypedAsksAtCloseAndStoresTheAddress()
+		{
+			run((suite, module, driver) =>
+			{
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "Shopping"));
+				module.moduleToolsMenuUtility.menuItemToolsAddWebsite.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentForm.textBoxName.Text = "Button Box " + unique;
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/buttons";
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				int id = chart.currentID;
+
+				// Only the address is typed anew: closing asks whether to save it, and Yes stores it.
+				chart.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/button-box";
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Websites websites = new Websites();
+				Assert.Equal("http://127.0.0.1:8790/button-box", websites.Load().Select(websites.FIELD_WEBSITENAME + " = 'Button Box " + unique + "'").Single()[websites.FIELD_WEBSITEURL].ToString());
+			});
+		}
+
 
 	}
 }
