@@ -2270,6 +2270,29 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AWebsiteImportedFromAFileWithOneDoubleQuoteInItsNameIsStored()
+		{
+			string file = System.IO.Path.Combine(fixture.Root, "quote-" + unique + ".csv");
+			System.IO.File.WriteAllText(file, "Quilt 12\" Ruler " + unique + ",http://127.0.0.1:8790/ruler,A ruler,Good,Blogs,,\n");
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w =>
+				{
+					w.radioButtonBrowserType_FromFile.Checked = true;
+					w.buttonNext.PerformClick();
+					w.textBoxFileName.Text = file;
+					w.buttonNext.PerformClick();
+					w.Close();
+				});
+				module.moduleFileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Websites websites = new Websites();
+				DataRow website = websites.Load().Select(websites.FIELD_WEBSITEURL + " = 'http://127.0.0.1:8790/ruler'").Single(r => r[websites.FIELD_WEBSITENAME].ToString().EndsWith(unique));
+				Assert.Equal("Quilt 12\" Ruler " + unique, website[websites.FIELD_WEBSITENAME].ToString());
+			});
+		}
+
 
 	}
 }
