@@ -2293,6 +2293,29 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void AFileHoldingOnlyTheHeaderRowIsImportedToTheEndOfTheWizard()
+		{
+			string file = System.IO.Path.Combine(fixture.Root, "header-" + unique + ".csv");
+			System.IO.File.WriteAllText(file, "NAME,URL,DESCRIPTION,CATEGORY,IMAGEFILENAME,EMBEDDEDIMAGE\n");
+			string next = "";
+			run((suite, module, driver) =>
+			{
+				driver.On<ImportWizardForm>(w =>
+				{
+					w.radioButtonBrowserType_FromFile.Checked = true;
+					w.buttonNext.PerformClick();
+					w.textBoxFileName.Text = file;
+					w.buttonNext.PerformClick();
+					next = w.buttonNext.Text;
+					w.Close();
+				});
+				module.moduleFileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("&Finish", next);
+			});
+		}
+
 
 	}
 }
