@@ -394,13 +394,26 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             DataRow foundRow = null;
 
             // The table is loaded by category only when nothing is loaded yet. Otherwise the name
-            // search runs over whatever table is current, which may span other categories.
+            // search runs over the current table's rows of this category.
             if (currentDataTable == null || (currentDataTable.Columns.Count == 0 && currentDataTable.Rows.Count == 0))
             {
                 currentDataTable = LoadByCategory(categoryid);
             }
 
-            foundRow = Find(name);
+            DataTable categoryTable = currentDataTable.Clone();
+            foreach (DataRow categoryRow in currentDataTable.Select("Convert(" + FIELD_CATEGORYITEMCATEGORYID + ", 'System.Int32') = " + categoryid))
+            {
+                categoryTable.ImportRow(categoryRow);
+            }
+            easyEmbFileSystemUserDAO_Handler dbHandler = new easyEmbFileSystemUserDAO_Handler();
+            foundRow = dbHandler.Find(categoryTable, name, FIELD_CATEGORYITEMNAME);
+            dbHandler = null;
+
+            // The row of the current table is returned, not its copy.
+            if (foundRow != null)
+            {
+                foundRow = Find(Convert.ToInt32(foundRow[FIELD_CATEGORYITEMID]));
+            }
 
             return foundRow;
         }
