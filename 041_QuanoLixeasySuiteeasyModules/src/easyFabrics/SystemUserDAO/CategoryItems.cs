@@ -499,8 +499,24 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                 this.currentDataTable = this.LoadByCategory(categoryid);
             }
 
-			// find the existing row
-			selectedRow = this.Find(name);
+			// find the existing row among the rows of the category
+			if (!string.IsNullOrEmpty(name))
+			{
+				DataTable categoryTable = this.currentDataTable.Clone();
+				foreach (DataRow categoryRow in this.currentDataTable.Select("Convert(" + this.FIELD_CATEGORYITEMCATEGORYID + ", 'System.Int32') = " + categoryid))
+				{
+					categoryTable.ImportRow(categoryRow);
+				}
+				easyFabricsSystemUserDAO_Handler theHandler = new easyFabricsSystemUserDAO_Handler();
+				selectedRow = theHandler.Find(categoryTable, name, FIELD_CATEGORYITEMNAME);
+				theHandler = null;
+
+				// return the row of the current table, not its copy
+				if (selectedRow != null)
+				{
+					selectedRow = this.Find(Convert.ToInt32(selectedRow[FIELD_CATEGORYITEMID]));
+				}
+			}
 
             // return the row
             return selectedRow;
