@@ -192,5 +192,19 @@ namespace QuanoLix.easySuite.Tests.Database
 			}
 			Assert.Null(document.DocumentElement.Attributes["THREADISDELETED"]);
 		}
+
+		[Fact]
+		public void WebsitesCategoryItemFoundByCategoryAndNameIsTheOneOfThatCategory()
+		{
+			// "Small" is an item of category 302 (302) and of category 1902 (1905); the table holds every category's items.
+			QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.CategoryItems categoryItems =
+				new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.CategoryItems();
+			DataTable allItems = categoryItems.Load();
+
+			DataRow found = categoryItems.Find(allItems, 1902, "Small");
+
+			Assert.NotNull(found);
+			Assert.Equal(1905, Convert.ToInt32(found[categoryItems.FIELD_CATEGORYITEMID]));
+		}
 	}
 }
