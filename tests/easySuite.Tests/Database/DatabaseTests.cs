@@ -206,5 +206,15 @@ namespace QuanoLix.easySuite.Tests.Database
 			Assert.NotNull(found);
 			Assert.Equal(1905, Convert.ToInt32(found[categoryItems.FIELD_CATEGORYITEMID]));
 		}
+
+		[Fact]
+		public void EmbFileInfoPanelGivesTheIdOfTheNamedItemInTheGivenCategory()
+		{
+			// The info panel looks a parent item up by category and name among all the category items it loads.
+			QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController.IInfoPanelController controller =
+				new QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController.IInfoPanelController();
+
+			Assert.Equal(1905, controller.GetCategoryItemID(1902, "Small"));
+		}
 	}
 }
