@@ -216,5 +216,30 @@ namespace QuanoLix.easySuite.Tests.Database
 
 			Assert.Equal(1905, controller.GetCategoryItemID(1902, "Small"));
 		}
+
+		[Fact]
+		public void WebsitesModuleRatingDeletedFromItsTableIsStoredAsDeleted()
+		{
+			// A shipped module rating (701, module 7) deleted from its table is saved to the user database flagged deleted.
+			const int id = 701;
+			QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleRatings moduleRatings =
+				new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.ModuleRatings();
+			QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.UserModuleRatings userModuleRatings =
+				new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.UserModuleRatings();
+			try
+			{
+				DataTable table = moduleRatings.LoadByModule(7);
+				moduleRatings.Find(table, id).Delete();
+				moduleRatings.Save(table);
+
+				DataRow[] stored = userModuleRatings.Find(id);
+				Assert.Single(stored);
+				Assert.True(Convert.ToBoolean(stored[0][userModuleRatings.FIELD_MODULERATINGISDELETED]));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGID = @id", "@id", id);
+			}
+		}
 	}
 }
