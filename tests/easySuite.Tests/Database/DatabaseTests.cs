@@ -241,5 +241,29 @@ namespace QuanoLix.easySuite.Tests.Database
 				fixture.RunOnUserDatabase("DELETE FROM MODULERATING WHERE MODULERATINGID = @id", "@id", id);
 			}
 		}
+
+		[Fact]
+		public void WebsitesColumnDeletedFromItsTableIsRemovedFromTheUserDatabase()
+		{
+			// A column the user stored (900701) deleted from its table: the save sends the delete for its id.
+			const int id = 900701;
+			fixture.RunOnUserDatabase("INSERT INTO [COLUMN] (COLUMNID, COLUMNCHARTTYPEID, COLUMNMAPPINGNAME, COLUMNNAME, COLUMNWIDTH, COLUMNALIGNMENT, COLUMNISDELETED, CHANGECODE) VALUES (@id, 9, 'TESTS', 'Tests', 30, 'Left', false, 'ADD')", "@id", id);
+			QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Columns columns =
+				new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.Columns();
+			QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.UserColumns userColumns =
+				new QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO.UserColumns();
+			try
+			{
+				DataTable table = columns.Load();
+				columns.Find(table, id).Delete();
+				columns.Save(table);
+
+				Assert.False(userColumns.Exists(id));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM [COLUMN] WHERE COLUMNID = @id", "@id", id);
+			}
+		}
 	}
 }
