@@ -349,9 +349,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
         #region Data Access Methods
 
         /// <summary>
-        /// Always queries the database by ID. A row is returned only when currentDataTable has
-        /// already been loaded and has a KEYID column; otherwise the result is null even if the
-        /// database has the row.
+        /// Always queries the database by ID. A row is returned when the query result has rows
+        /// and a KEYID column; otherwise the result is null.
         /// </summary>
         public DataRow Find(int id)
         {
@@ -367,9 +366,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 
             if (userDataTable != null)
             {
-                if (this.currentDataTable != null)
+                if (userDataTable.Rows.Count > 0)
                 {
-                    if (this.currentDataTable.Columns.Contains(this.FIELD_KEYID))
+                    if (userDataTable.Columns.Contains(this.FIELD_KEYID))
                     {
                         DataRow[] dataRowArray = userDataTable.Select(this.FIELD_KEYID + " = " + id);
                         if (dataRowArray != null)
