@@ -146,13 +146,13 @@ public	UndoRedoHandler()
 			else
 			{
 				// store the current control (text box control, if it is) to the global variable
-				if(openChartsManager!=null)
+				if(openChartsManager!=null && openChartsManager.currentChart!=null)
 				{
 					// The search only runs when no grid row is selected; if no focused text box is
 					// found on the form, the editing box of the grid's current cell is used
 					// instead.
 					currentControl_TextBox = GetCurrentTextBox((Form)openChartsManager.currentChart);
-					if(currentControl_TextBox == null)
+					if(currentControl_TextBox == null && openChartsManager.currentChart.currentGrid!=null)
 					{
 						currentControl_DataGridTextBox = getCurrentDataGridTextBox(openChartsManager.currentChart);
 					}
