@@ -187,9 +187,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
             // load sets the name, so a loaded table never counts as unnamed here.
             if (this.currentDataTable == null || (this.currentDataTable.TableName == "" && this.currentDataTable.Rows.Count == 0))
             {
-                // Only the row with this ID is loaded, so the current table then holds that row
-                // alone.
-                this.currentDataTable = Load(id);
+                // The whole table is loaded, then searched in memory.
+                this.currentDataTable = Load();
             }
             if (this.currentDataTable.Columns.Contains(this.FIELD_OPENEDCHARTID) == true)
             {
@@ -397,7 +396,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
         public bool Change(int id, int moduleid, int charttypeid, string filepath, string location, string size, string windowstate, int sessionid)
         {
             bool isSuccess = false;
-            // Find may load the row by ID when no table is set, and it replaces the current table
+            // Find may load the table when no table is set, and it replaces the current table
             // when it does.
             System.Data.DataRow aRow = this.Find(id);
             if (aRow != null)
@@ -522,14 +521,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
             bool isSuccess = false;
 
             // The table is loaded by module only when none is set. An already loaded table is used
-            // as it stands, even if it holds rows of other modules.
+            // as it stands, and only rows of the given module are flagged.
             if (this.currentDataTable == null || (this.currentDataTable.TableName == "" && this.currentDataTable.Rows.Count == 0))
             {
                 this.currentDataTable = LoadByModule(moduleid);
             }
             foreach (System.Data.DataRow aRow in this.currentDataTable.Rows)
             {
-                isSuccess = Remove(System.Convert.ToInt32(aRow[this.FIELD_OPENEDCHARTID].ToString()));
+                if (System.Convert.ToInt32(aRow[this.FIELD_OPENEDCHARTMODULEID].ToString()) == moduleid)
+                {
+                    isSuccess = Remove(System.Convert.ToInt32(aRow[this.FIELD_OPENEDCHARTID].ToString()));
+                }
             }
             // The returned value comes only from Save, as in Clear().
             isSuccess = Save();
