@@ -401,6 +401,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             if (dr != null)
             {
                 dr.Delete();
+                result = true;
             }
             return result;
         }
@@ -419,6 +420,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             if (dr != null)
             {
                 dr.Delete();
+                result = true;
             }
             return result;
         }
