@@ -415,6 +415,7 @@ namespace QuanoLix.easySuite.ConfigDAO
 			if (rowToDelete != null)
 			{
 				rowToDelete.Delete();
+				succeeded 									= true;
 			}
 			return succeeded;
 		}
@@ -437,6 +438,7 @@ namespace QuanoLix.easySuite.ConfigDAO
 			if (rowToDelete != null)
 			{
 				rowToDelete.Delete();
+				succeeded 									= true;
 			}
 			return succeeded;
 		}
