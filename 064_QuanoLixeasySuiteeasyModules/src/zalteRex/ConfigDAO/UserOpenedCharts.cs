@@ -168,10 +168,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
 		{
 			QuanoLix.easySuite.easyModules.ConfigDAO.easyModulesConfigDAO_Handler handler = new QuanoLix.easySuite.easyModules.ConfigDAO.easyModulesConfigDAO_Handler();
 			OleDbParameter[] parameters = new OleDbParameter[1];
-			OleDbParameter parameter = new OleDbParameter(this.OPENEDCHARTMODULEID_PARAMETERNAME, charttypeid);
+			OleDbParameter parameter = new OleDbParameter(this.OPENEDCHARTCHARTTYPEID_PARAMETERNAME, charttypeid);
 			parameters[this.OPENEDCHARTID_INDEX] = parameter;
 
-			DataTable userOpenedChart = handler.GetUserDataTable(this.SP_SELECT_BYMODULE, parameters, this.TABLE_NAME);
+			DataTable userOpenedChart = handler.GetUserDataTable(this.SP_SELECT_BYCHARTTYPE, parameters, this.TABLE_NAME);
 
 			if(userOpenedChart != null)
 			{
@@ -385,10 +385,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
 			//use this one to change from 1 to another
 			int id = Convert.ToInt32(systemDataRow[this.FIELD_OPENEDCHARTID].ToString());
 			QuanoLix.easySuite.easyModules.ConfigDAO.easyModulesConfigDAO_Handler handler = new QuanoLix.easySuite.easyModules.ConfigDAO.easyModulesConfigDAO_Handler();
-			// Exists goes through Find(id), which only searches currentDataTable; when that holds
-			// no row with this id, the record is sent through Create instead of the update
-			// procedure.
-			bool exists = this.Exists(id);
+			// Exists goes through Find(id), which only searches currentDataTable, so the freshly
+			// read userDataTable is searched too; when neither holds a row with this id, the
+			// record is sent through Create instead of the update procedure.
+			bool exists = this.Exists(id) || this.Find(userDataTable, id) != null;
 			if(!exists)
 			{
 				userDataTable = this.Create(userDataTable, systemDataRow, currentChangeCodeText);
@@ -453,16 +453,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
 			string currentChangeCodeText = Enum.GetName(typeof(QuanoLix.easySuite.easyModules.ConfigDAO.easyModulesConfigDAO_Handler.ChangeCode), QuanoLix.easySuite.easyModules.ConfigDAO.easyModulesConfigDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 			if(systemDataRow != null)
 			{
-				// A DataRow in the Deleted state throws when its current values are read, so only
-				// rows flagged through ISDELETED while still present reach the delete procedure
-				// here.
-				if(systemDataRow.RowState != DataRowState.Deleted)  //system data row state
+				// A DataRow in the Deleted state throws when its current values are read, so its
+				// original values are read instead; rows flagged through ISDELETED while still
+				// present use their current values.
+				DataRowVersion version = (systemDataRow.RowState == DataRowState.Deleted) ? DataRowVersion.Original : DataRowVersion.Default;
+				if(systemDataRow.HasVersion(version))  //system data row state
 				{
-					int id = Convert.ToInt32(systemDataRow[this.FIELD_OPENEDCHARTID].ToString());
+					int id = Convert.ToInt32(systemDataRow[this.FIELD_OPENEDCHARTID, version].ToString());
 					QuanoLix.easySuite.easyModules.ConfigDAO.easyModulesConfigDAO_Handler handler = new QuanoLix.easySuite.easyModules.ConfigDAO.easyModulesConfigDAO_Handler();
 					OleDbParameter[] parameters = new OleDbParameter[this.OPENEDCHARTID_INDEX + 1];
 					OleDbParameter parameter = new OleDbParameter(
-						this.OPENEDCHARTID_PARAMETERNAME, systemDataRow[this.FIELD_OPENEDCHARTID]);
+						this.OPENEDCHARTID_PARAMETERNAME, systemDataRow[this.FIELD_OPENEDCHARTID, version]);
 					parameters[this.OPENEDCHARTID_INDEX] = parameter;
 
 					bool delete = handler.ExecuteSproc(this.SP_DELETE, parameters, handler.UserConnectionString);
