@@ -82,5 +82,24 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			Assert.Equal("Easy Organizer Suite", rows[0][websites.FIELD_WEBSITENAME].ToString());
 			Assert.Equal("My Websites", rows[0][websites.FIELD_CATEGORYITEMNAME].ToString());
 		}
+
+		[Fact]
+		public void APreferenceRemovedOnAFreshListIsDeletedBySave()
+		{
+			// A preference of the module is added and saved, then removed on a fresh list loaded from the database and
+			// saved.
+			string key = "TESTKEY" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			Func<DataRow[]> stored = () => new easySuite.easyModules.easyWebsites.ConfigDAO.Preferences().Load().Select("KEYNAME = '" + key + "'");
+			easySuite.easyModules.easyWebsites.ConfigDAO.Preferences adding = new easySuite.easyModules.easyWebsites.ConfigDAO.Preferences();
+			Assert.True(adding.Add(7, key, "on"));
+			Assert.True(adding.Save());
+			Assert.Single(stored());
+
+			easySuite.easyModules.easyWebsites.ConfigDAO.Preferences removing = new easySuite.easyModules.easyWebsites.ConfigDAO.Preferences();
+			removing.Load();
+			Assert.True(removing.Remove(7, key));
+			Assert.True(removing.Save());
+			Assert.Empty(stored());
+		}
 	}
 }
