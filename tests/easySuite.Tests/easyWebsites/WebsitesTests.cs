@@ -101,5 +101,33 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			Assert.True(removing.Save());
 			Assert.Empty(stored());
 		}
+
+		[Fact]
+		public void TwoOpenChartsChangedOnAFreshListAreEachStoredOnceWithTheirChange()
+		{
+			// Two charts left open (of a module id no module uses) are stored, then both are changed on a fresh list.
+			const int moduleID = 97;
+			string first = "701 " + Guid.NewGuid().ToString("N").Substring(0, 6), second = "702 " + first.Substring(4);
+			easySuite.easyModules.easyWebsites.ConfigDAO.OpenedCharts adding = new easySuite.easyModules.easyWebsites.ConfigDAO.OpenedCharts();
+			DataTable charts = adding.LoadByModule(moduleID);
+			Assert.True(adding.Add(charts, moduleID, 0, first, "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+			Assert.True(adding.Add(charts, moduleID, 0, second, "{X=0,Y=0}", "{Width=640, Height=480}", "Normal", 1));
+			Assert.True(adding.Save(charts));
+			Func<string, DataRow[]> stored = path => new easySuite.easyModules.easyWebsites.ConfigDAO.OpenedCharts().LoadByModule(moduleID).Select("FILEPATH = '" + path + "'");
+			int firstID = Convert.ToInt32(Assert.Single(stored(first))["OPENEDCHARTID"]);
+			int secondID = Convert.ToInt32(Assert.Single(stored(second))["OPENEDCHARTID"]);
+
+			easySuite.easyModules.easyWebsites.ConfigDAO.OpenedCharts changing = new easySuite.easyModules.easyWebsites.ConfigDAO.OpenedCharts();
+			Assert.True(changing.Change(firstID, moduleID, 0, first, "{X=10,Y=10}", "{Width=640, Height=480}", "Maximized", 2));
+			Assert.True(changing.Change(secondID, moduleID, 0, second, "{X=20,Y=20}", "{Width=640, Height=480}", "Minimized", 2));
+			Assert.True(changing.Save());
+			DataRow changedFirst = Assert.Single(stored(first));
+			Assert.Equal("{X=10,Y=10}", changedFirst["LOCATION"].ToString());
+			Assert.Equal("Maximized", changedFirst["WINDOWSTATE"].ToString());
+			DataRow changedSecond = Assert.Single(stored(second));
+			Assert.Equal("{X=20,Y=20}", changedSecond["LOCATION"].ToString());
+			Assert.Equal("Minimized", changedSecond["WINDOWSTATE"].ToString());
+			fixture.RunOnUserDatabase("DELETE FROM OPENEDCHART WHERE MODULEID = @module", "@module", moduleID);
+		}
 	}
 }
