@@ -129,5 +129,35 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			Assert.Equal("Minimized", changedSecond["WINDOWSTATE"].ToString());
 			fixture.RunOnUserDatabase("DELETE FROM OPENEDCHART WHERE MODULEID = @module", "@module", moduleID);
 		}
+
+		[Fact]
+		public void EditUndoOfAFolderEditWithAWebsitesFormInFrontLeavesTheFolderAndTheProgramGoesOn()
+		{
+			Shell.ModuleJobs.Run<easySuite.easyModules.easyWebsites.easyWebsite>(fixture, 7, (suite, module, driver) =>
+			{
+				// Tools > System Tables > Folders: a folder is added and then edited (Edit records a text change).
+				string name = "Fabric Shops " + Guid.NewGuid().ToString("N").Substring(0, 6);
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				easySuite.easyModules.easyWebsites.Views.ChartView.IChartView folders = module.openChartsManager.currentChart;
+				driver.On<easySuite.easyModules.easyWebsites.Views.AddEditItemView.CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name; d.buttonOK.PerformClick(); });
+				folders.currentInfoPanelView.buttonAdd.PerformClick();
+				driver.On<easySuite.easyModules.easyWebsites.Views.AddEditItemView.CategoryItemAddEditItemView>(d => { d.textBoxName.Text = name + " edited"; d.buttonOK.PerformClick(); });
+				folders.currentInfoPanelView.buttonEdit.PerformClick();
+
+				// File > New opens a website's form (a chart with no grid) in front; its folder list is clicked and Edit >
+				// Undo picked there: nothing of the form is undone, and the folder keeps its new name.
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				easySuite.easyModules.easyWebsites.Views.ChartView.IChartView website = module.openChartsManager.currentChart;
+				website.currentForm.checkedListBoxWebsiteCategoryItems.Focus();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Same(website, module.openChartsManager.currentChart);
+				Assert.Single(folders.currentGrid.dataTable.Select("CATEGORYITEMNAME = '" + name + " edited'"));
+				// The charts are closed unsaved.
+				for (int i = 0; i < 3; i++)
+				{
+					driver.On<System.Windows.Forms.Form>(f => Shell.DialogDriver.Press(f, "No"), Shell.DialogDriver.IsMessage);
+				}
+			});
+		}
 	}
 }
