@@ -2730,5 +2730,34 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 		}
+
+		[Fact]
+		public void ToolsSortByASecondColumnAloneWithNoFirstSortsTheTableByIt()
+		{
+			run((suite, module, driver) =>
+			{
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				Func<string[]> names = () => chart.currentGrid.CurrentDataView.Cast<DataRowView>().Select(r => r["SEWINGPATTERNNAME"].ToString()).ToArray();
+
+				// No sort saved yet: the first list starts empty, and only the second list is given Name, descending.
+				module.modulePreference.LastSortOrderColumnName_1 = "";
+				module.modulePreference.LastSortOrderColumnName_2 = "";
+				module.modulePreference.LastSortOrderColumnName_3 = "";
+				driver.On<Form>(f =>
+				{
+					GroupBox second = StartTests.Find<GroupBox>(f).Where(g => g.Text == "Then by").OrderBy(g => g.Top).First();
+					StartTests.Find<ComboBox>(second).Single().SelectedItem = "Name";
+					StartTests.Find<RadioButton>(second).Single(r => r.Text == "Descending").Checked = true;
+					DialogDriver.Press(f, "OK");
+				}, f => f.GetType().Name == "SortForm");
+				tools.menuItemToolsSort.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("SEWINGPATTERNNAME DESC", chart.currentGrid.CurrentDataView.Sort.Trim());
+				Assert.True(names().OrderByDescending(n => n, StringComparer.Ordinal).SequenceEqual(names()), string.Join(" | ", names()));
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
 	}
 }
