@@ -2759,5 +2759,48 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 		}
+
+		[Fact]
+		public void ToolsMoveRowsOnTheLastRowWithADeletedRowShownOpensOnCopyToTheLastRowNotDeleted()
+		{
+			SewingPatterns added = new SewingPatterns();
+			DataTable table = added.Load();
+			Assert.True(added.Add(table, 1901, "M-" + unique, "Mantle " + unique, "", 1903));
+			Assert.True(added.Save(table));
+
+			run((suite, module, driver) =>
+			{
+				IChartView chart = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				deletePatternRow(module, chart, driver, "Mantle " + unique);
+				Assert.Equal(0, driver.Pending);
+				// Show Deleted: the deleted row stays listed, and the last row of the table is picked.
+				chart.currentInfoPanelView.checkBoxShowDeleted.Checked = true;
+				int last = chart.currentGrid.CurrentDataView.Count - 1;
+				Assert.Equal(1, chart.currentGrid.GetDeletedRowCount());
+				chart.currentGrid.unselectAllRows();
+				chart.currentGrid.CurrentRowIndex = last;
+				chart.currentGrid.Select(last);
+
+				// Tools > Move Rows opens on Copy, to the last row that is not deleted.
+				bool copy = false;
+				decimal row = 0;
+				driver.On<Form>(f =>
+				{
+					copy = StartTests.Find<RadioButton>(f).Single(r => r.Text == "Copy").Checked;
+					row = StartTests.Find<NumericUpDown>(f).Single().Value;
+					DialogDriver.Press(f, "Cancel");
+				}, f => f.GetType().Name == "MoveRowForm");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsMoveRow.PerformClick();
+				for (int i = 0; i < 50 && driver.Pending > 0; i++)
+				{
+					System.Threading.Thread.Sleep(100);
+					Application.DoEvents();
+				}
+				Assert.Equal(0, driver.Pending);
+				Assert.True(copy);
+				Assert.Equal(last, row);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
+			});
+		}
 	}
 }
