@@ -217,7 +217,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
             if (isMenuItemAvailable(menuItemHelpSearch))
             {
                 string tmphelpfilepath = getHelpFileURL();
-                System.Windows.Forms.Help.ShowHelp(mdiParent, tmphelpfilepath, System.Windows.Forms.HelpNavigator.TableOfContents);
+                System.Windows.Forms.Help.ShowHelp(mdiParent, tmphelpfilepath, System.Windows.Forms.HelpNavigator.Find);
 
                 moduleEnableMenuItems();
             }

@@ -202,7 +202,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
             if (isMenuItemAvailable(menuItemHelpSearch))
             {
                 string tmphelpfilepath = getHelpFileURL();
-                System.Windows.Forms.Help.ShowHelp(mdiParent, tmphelpfilepath, System.Windows.Forms.HelpNavigator.TableOfContents);
+                System.Windows.Forms.Help.ShowHelp(mdiParent, tmphelpfilepath, System.Windows.Forms.HelpNavigator.Find);
 
                 moduleEnableMenuItems();
             }

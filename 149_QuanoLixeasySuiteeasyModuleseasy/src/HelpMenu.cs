@@ -289,10 +289,9 @@ public class HelpMenu : IHelpMenu
 		if (isMenuItemAvailable(menuItemHelpSearch))
 		{
 			string				helpFile		= getHelpFileURL();
-			// Search opens the table of contents as well, the same as Contents.
 			Help.ShowHelp		(mdiParent
 								, helpFile
-								, HelpNavigator.TableOfContents);
+								, HelpNavigator.Find);
 			moduleEnableMenuItems();
 		}
 	}

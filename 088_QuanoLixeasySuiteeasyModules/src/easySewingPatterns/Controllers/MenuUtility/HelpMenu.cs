@@ -218,7 +218,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             if (isMenuItemAvailable(menuItemHelpSearch))
             {
                 string tmphelpfilepath = getHelpFileURL();
-                System.Windows.Forms.Help.ShowHelp(mdiParent, tmphelpfilepath, System.Windows.Forms.HelpNavigator.TableOfContents);
+                System.Windows.Forms.Help.ShowHelp(mdiParent, tmphelpfilepath, System.Windows.Forms.HelpNavigator.Find);
 
                 moduleEnableMenuItems();
             }
