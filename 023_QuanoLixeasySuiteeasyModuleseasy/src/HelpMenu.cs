@@ -372,6 +372,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                 {
                     checkForUpdatesWizard = new easySuite.Views.CheckForUpdatesWizard.CheckForUpdatesWizardForm(currentModuleID, mdiParent);
                     checkForUpdatesWizard.ShowDialog(mdiParent);
+                    checkForUpdatesWizard.Dispose();
                     checkForUpdatesWizard = null;
                 }
                 else

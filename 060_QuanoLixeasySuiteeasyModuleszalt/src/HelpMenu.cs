@@ -278,6 +278,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
                 {
                     checkForUpdatesWizard = new easySuite.Views.CheckForUpdatesWizard.CheckForUpdatesWizardForm(currentModuleID, mdiParent);
                     checkForUpdatesWizard.ShowDialog(mdiParent);
+                    checkForUpdatesWizard.Dispose();
                     checkForUpdatesWizard = null;
                 }
                 else

@@ -373,6 +373,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                 {
                     checkForUpdatesWizard = new easySuite.Views.CheckForUpdatesWizard.CheckForUpdatesWizardForm(currentModuleID, mdiParent);
                     checkForUpdatesWizard.ShowDialog(mdiParent);
+                    checkForUpdatesWizard.Dispose();
                     checkForUpdatesWizard = null;
                 }
                 else
