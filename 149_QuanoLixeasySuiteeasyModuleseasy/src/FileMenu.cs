@@ -1163,6 +1163,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     exportWizard = new ExportWizardForm(openChartsManager, fileParentModuleID, mdiParent, currentModule);
 
                     DialogResult dgrExportWizardResult = exportWizard.ShowDialog();
+                    exportWizard.Dispose();
 
                     // The field is cleared only after the modal dialog closes, so it is non-null
                     // only while the wizard is showing.

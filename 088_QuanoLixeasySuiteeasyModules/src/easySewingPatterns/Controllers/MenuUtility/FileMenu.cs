@@ -624,6 +624,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                         this.currentModule.UpdateAvailablePanel();
                     }
                 }
+                this.exportWizard.Dispose();
                 // The field is cleared so the next click builds a new wizard.
                 this.exportWizard = null;
 
