@@ -1631,9 +1631,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
             if (this.pageSetupDialog == null)
             {
                 this.pageSetupDialog = new PageSetupDialog();
+                this.pageSetupDialog.PageSettings = new PageSettings();
+                this.pageSetupDialog.PrinterSettings = new PrinterSettings();
             }
-            this.pageSetupDialog.PageSettings = new PageSettings();
-            this.pageSetupDialog.PrinterSettings = new PrinterSettings();
             this.pageSetupDialog.ShowNetwork = false;
             this.pageSetupDialog.AllowMargins = true;
             this.pageSetupDialog.AllowOrientation = true;
@@ -1649,6 +1649,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                     this.pageSetupDialog.PageSettings.Landscape = this.currentModule.systemPreference.Landscape;
                 }
             }
+            this.printerSettings = this.pageSetupDialog.PrinterSettings;
         }
 
         //Sets the margins of the system preference object...

@@ -2409,12 +2409,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
             //if it already exists.
             if (pageSetupDialog == null)
             {
-                // This sets up pageSetupDialog in the same way as InitializePageSetupDialog; it
-                // does not assign the printerSettings field.
+                // An existing dialog keeps its page and printer settings, and the printerSettings
+                // field takes the dialog's.
                 pageSetupDialog = new PageSetupDialog();
+                pageSetupDialog.PageSettings = new PageSettings();
+                pageSetupDialog.PrinterSettings = new PrinterSettings();
             }
-            pageSetupDialog.PageSettings = new PageSettings();
-            pageSetupDialog.PrinterSettings = new PrinterSettings();
             pageSetupDialog.ShowNetwork = false;
             pageSetupDialog.AllowMargins = true;
             pageSetupDialog.AllowOrientation = true;
@@ -2432,6 +2432,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     pageSetupDialog.PageSettings.Landscape = currentModule.systemPreference.Landscape;
                 }
             }
+            printerSettings = pageSetupDialog.PrinterSettings;
 
         }
         #endregion       

@@ -1627,9 +1627,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
             if (this.pageSetupDialog == null)
             {
                 this.pageSetupDialog = new PageSetupDialog();
+                this.pageSetupDialog.PageSettings = new PageSettings();
+                this.pageSetupDialog.PrinterSettings = new PrinterSettings();
             }
-            this.pageSetupDialog.PageSettings = new PageSettings();
-            this.pageSetupDialog.PrinterSettings = new PrinterSettings();
             this.pageSetupDialog.ShowNetwork = false;
             this.pageSetupDialog.AllowMargins = true;
             this.pageSetupDialog.AllowOrientation = true;
@@ -1645,6 +1645,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
                     this.pageSetupDialog.PageSettings.Landscape = this.currentModule.systemPreference.Landscape;
                 }
             }
+            this.printerSettings = this.pageSetupDialog.PrinterSettings;
         }
 
         //Sets the margins of the system preference object...

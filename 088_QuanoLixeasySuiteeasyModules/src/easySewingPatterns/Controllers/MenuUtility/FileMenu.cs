@@ -1554,9 +1554,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             if (this.pageSetupDialog == null)
             {
                 this.pageSetupDialog = new PageSetupDialog();
+                this.pageSetupDialog.PageSettings = new PageSettings();
+                this.pageSetupDialog.PrinterSettings = new PrinterSettings();
             }
-            this.pageSetupDialog.PageSettings = new PageSettings();
-            this.pageSetupDialog.PrinterSettings = new PrinterSettings();
             this.pageSetupDialog.ShowNetwork = false;
             this.pageSetupDialog.AllowMargins = true;
             this.pageSetupDialog.AllowOrientation = true;
@@ -1572,6 +1572,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
                     this.pageSetupDialog.PageSettings.Landscape = this.currentModule.systemPreference.Landscape;
                 }
             }
+            this.printerSettings = this.pageSetupDialog.PrinterSettings;
         }
 
         //Sets the margins of the system preference object...
