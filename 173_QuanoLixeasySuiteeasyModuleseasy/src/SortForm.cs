@@ -401,26 +401,27 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView
 			{
 				if (this.Controls != null)
 				{
-					for (int i = 0; i < this.Controls.Count; i++)
+					Control[] sortLists = new Control[] { this.comboBoxFirstColumn, this.comboBoxSecondColumn, this.comboBoxThirdColumn };
+					for (int i = 0; i < sortLists.Length; i++)
 					{
-						// Only combo boxes that are direct children of the form are matched here;
-						// controls nested inside a group box are not in this collection.
-						if (this.Controls[i].GetType() == System.Type.GetType("System.Windows.Forms.ComboBox"))
+						// The three sort lists sit inside group boxes, so they are taken from their
+						// fields rather than from this form's own collection.
+						if (sortLists[i] is ComboBox)
 						{
-							if (this.Controls[i] != comboBox)
+							if (sortLists[i] != comboBox)
 							{
 								// Set before reloading the other list, because reloading and
 								// reselecting raise that list's SelectedIndexChanged, which would
 								// otherwise call back into this method and rebuild the lists
 								// again.
 								this.isResetting = true;
-								ComboBox thisone = ((ComboBox)this.Controls[i]);
+								ComboBox thisone = ((ComboBox)sortLists[i]);
 								if (thisone != null)
 								{
 									// The current choice is read before the reload clears the
 									// items, so it can be selected again afterwards if it is still
 									// in the rebuilt list.
-									string curSelectedItem = thisone.SelectedItem.ToString();
+									string curSelectedItem = thisone.SelectedItem != null ? thisone.SelectedItem.ToString() : null;
 									this.LoadColumnComboBox(thisone);
 									// Takes the column just picked in the other list out of this
 									// one, so the same column is not offered at two sort levels.
@@ -545,8 +546,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView
 			{
 				if (this.comboBoxFirstColumn.SelectedItem != null)
 				{
-					// When no first column is chosen but a second one is, the result starts with
-					// the separator, as in ", SIZE".
+					// When no first column is chosen, the next chosen column starts the result
+					// without a separator, as in "SIZE".
 					sortString = this.sortController.GetColumnMappingName(this.comboBoxFirstColumn.SelectedItem.ToString());
 					if ( this.radioButtonFirstColumnDesc.Checked == true)
 					{	
@@ -557,7 +558,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView
 				{
 					if (this.comboBoxSecondColumn.SelectedItem.ToString() != "")
 					{
-						sortString += separator + this.sortController.GetColumnMappingName(this.comboBoxSecondColumn.SelectedItem.ToString());
+						sortString += (sortString == "" ? "" : separator) + this.sortController.GetColumnMappingName(this.comboBoxSecondColumn.SelectedItem.ToString());
 						if ( this.radioButtonSecondColumnDesc.Checked == true)
 						{	
 							sortString += " DESC ";
@@ -568,7 +569,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.SortView
 				{
 					if (this.comboBoxThirdColumn.SelectedItem.ToString() != "")
 					{
-						sortString += separator + this.sortController.GetColumnMappingName(this.comboBoxThirdColumn.SelectedItem.ToString());
+						sortString += (sortString == "" ? "" : separator) + this.sortController.GetColumnMappingName(this.comboBoxThirdColumn.SelectedItem.ToString());
 						if ( this.radioButtonThirdColumnDesc.Checked == true)
 						{	
 							sortString += " DESC ";
