@@ -274,7 +274,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.MoveRowView
 
                                 // Copy is only made the default when a data view exists. Otherwise
                                 // neither radio button starts checked.
-                                numericUpDownRowNumber.Value = initialRow;
+                                numericUpDownRowNumber.Value = Math.Min(Math.Max((decimal)initialRow, numericUpDownRowNumber.Minimum), numericUpDownRowNumber.Maximum);
 
                                 radioButtonCopy.Checked = true;
                             }
