@@ -161,8 +161,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility {
 														// construction does not change the split character.
 														string[] strSplitArray=this.copyRowDetailArray[k].Split(charDelimiter);
 														// The value passed first to AddRow is read from the
-														// last delimited field of the copied entry.
-														int result=Convert.ToInt32(strSplitArray[strSplitArray.Length-1]);
+														// last delimited field of the copied entry, before
+														// its trailing delimiter.
+														int result=Convert.ToInt32(strSplitArray[strSplitArray.Length-2]);
 														// Only CategoryItems, Keywords and Ratings grids add
 														// rows; for any other chart type the copied entries
 														// are passed over without effect.
@@ -496,7 +497,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 			currentControl_DataGridTextBox=null;
 			if (objCurrentGrid!=null){
 				for(int k=0;k<objCurrentGrid.Controls.Count;k++){
-					if (objCurrentGrid.Controls[k].GetType()==this.typeTextBox){
+					if (objCurrentGrid.Controls[k] is DataGridTextBox){
 						this.currentControl_DataGridTextBox=(DataGridTextBox)objCurrentGrid.Controls[k];
 						if (this.currentControl_DataGridTextBox.Focused){
 							break;
@@ -550,7 +551,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 			currentControl_DataGridTextBox=null;
 			if (objControl!=null){
 				for(int k=0;k<objControl.Controls.Count;k++){
-					if (objControl.Controls[k].GetType()==this.typeTextBox){
+					if (objControl.Controls[k] is DataGridTextBox){
 						this.currentControl_DataGridTextBox=(DataGridTextBox)objControl.Controls[k];
 						if (this.currentControl_DataGridTextBox.Focused){
 							break;

@@ -157,8 +157,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 														// construction does not change the split character.
 														string[] strSplitArray=this.copyRowDetailArray[k].Split(charDelimiter);
 														// The value passed first to AddRow is read from the
-														// last delimited field of the copied entry.
-														int result=Convert.ToInt32(strSplitArray[strSplitArray.Length-1]);
+														// last delimited field of the copied entry, before
+														// its trailing delimiter.
+														int result=Convert.ToInt32(strSplitArray[strSplitArray.Length-2]);
 														// Only CategoryItems, Keywords and Ratings grids add
 														// rows; for any other chart type the copied entries
 														// are passed over without effect.
