@@ -62,8 +62,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
             this.methodsPreviouslyAppended = false;
         } //End Constructor
         /// <summary>
-        /// InitializeHandler and SetDefaultWindowSettings run before currentModule is taken from
-        /// the charts manager. Both therefore see the module as it was before that assignment.
+        /// InitializeHandler and SetDefaultWindowSettings run after currentModule is taken from
+        /// the charts manager, so both see that module.
         /// </summary>
         public ToolsMenu(MenuItem parentMenuItem, ToolBar parenttoolbar, OpenChartsManager openchartsmanager)
         {

@@ -123,9 +123,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
 		}
 
 		/// <summary>
-		/// Here InitializeHandler and SetDefaultWindowSettings run before currentModule is
-		/// assigned. Both see a null module, so the handler gets null and the default window fields
-		/// stay as they were.
+		/// Here InitializeHandler and SetDefaultWindowSettings run after currentModule is
+		/// assigned. Both see the module taken from the charts manager, so the handler and the
+		/// default window fields come from that module.
 		/// </summary>
 		public ToolsMenu(MenuItem parentMenuItem, ToolBar parenttoolbar, 
 			OpenChartsManager openchartsmanager)
