@@ -116,7 +116,7 @@ namespace QuanoLix.easySuite.Views.AutoImportView
           Process process_me = Process.GetCurrentProcess();
           // When running under the Visual Studio hosting process, a second instance is started
           // normally instead.
-          if (process_me.StartInfo.FileName.EndsWith(".vshost"))
+          if (process_me.ProcessName.EndsWith(".vshost"))
           {
             Application.Run(new AutoImportForm());
           }
