@@ -207,7 +207,7 @@ namespace QuanoLix.easySuite.Views.AutoImportView
       }
       catch
       {
-        (logger).LogError(MODULENAME, "Application_ThreadException()", "UNHANDLED EXCEPTION in Application_ThreadException: " + t.Exception.Message + System.Environment.NewLine + "Exception String: " + t.Exception.Message,
+        (logger).LogError(MODULENAME, "Application_ThreadException()", "UNHANDLED EXCEPTION in Application_ThreadException: " + t.Exception.Message + System.Environment.NewLine + "Exception String: " + t.Exception.ToString(),
           t.Exception.StackTrace, t.Exception);
       }
       finally
