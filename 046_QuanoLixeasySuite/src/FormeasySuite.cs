@@ -773,7 +773,7 @@ namespace QuanoLix.easySuite
 					// The inner catch cannot rethrow. Here t.Exception is logged without the
 					// dialog, and the finally block still saves and exits.
 					errorLogger.LogError(MODULENAME, "Application_ThreadException()", "UNHANDLED EXCEPTION in Application_ThreadException: " + t.Exception.Message + Environment.NewLine
-						+ "Exception String: " + t.Exception.Message,
+						+ "Exception String: " + t.Exception.ToString(),
 						t.Exception.StackTrace, t.Exception);
 				}
 			}
