@@ -213,5 +213,28 @@ namespace QuanoLix.easySuite.Tests.Programs
 				return (long)command.ExecuteScalar();
 			}
 		}
+
+		[Fact]
+		public void FailedBackupStopsBeforeTheSystemFilesAreUpdated()
+		{
+			// The backup folder can't be made: a file stands where its parent folder should be.
+			File.WriteAllText(folder + "file", "");
+			Preference preference = new Preference();
+			preference.Load();
+			preference.AutoBackup_Directory = folder + "file/backups";
+			preference.Save();
+			PointConfigAt(FreePort());
+			using (UpdateWizardForm form = new UpdateWizardForm(1))
+			using (Shell.DialogDriver driver = new Shell.DialogDriver())
+			{
+				form.Show();
+				form.updateWizard.OpenBackupUserDataFiles(IUpdateWizard.UpdateWizardFormType.Welcome, IUpdateWizard.UpdateWizardFormType.UpdateSystemFiles);
+				driver.On<System.Windows.Forms.Form>(f => Shell.DialogDriver.Press(f, "OK"), Shell.DialogDriver.IsMessage);
+				form.updateWizard.buttonNext_Click(form, EventArgs.Empty);
+
+				Assert.IsType<UpdateWizard_BackupUserDataFiles>(form.updateWizard);
+				Assert.Equal(0, driver.Pending);
+			}
+		}
 	}
 }
