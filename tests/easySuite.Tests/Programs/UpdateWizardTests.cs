@@ -236,5 +236,23 @@ namespace QuanoLix.easySuite.Tests.Programs
 				Assert.Equal(0, driver.Pending);
 			}
 		}
+
+		[Fact]
+		public void SystemFileMissingFromTheUpdateShowsTheProblemPage()
+		{
+			PointConfigAt(FreePort());
+			using (UpdateWizardForm form = new UpdateWizardForm(1))
+			{
+				form.Show();
+				form.updateWizard.OpenUpdateSystemFiles(IUpdateWizard.UpdateWizardFormType.BackupUserDataFiles, IUpdateWizard.UpdateWizardFormType.UpdateUserDataFiles);
+				// update.ini (read into the manager's data set) lists a system file the update doesn't hold.
+				System.Data.DataTable systemFiles = form.updateWizard.updateManager.dataSet.Tables.Add("SYSTEMFILE");
+				systemFiles.Columns.Add("FILENAME");
+				systemFiles.Rows.Add("NotInTheUpdate.dll");
+				form.updateWizard.buttonNext_Click(form, EventArgs.Empty);
+
+				Assert.IsType<UpdateWizard_Problem>(form.updateWizard);
+			}
+		}
 	}
 }
