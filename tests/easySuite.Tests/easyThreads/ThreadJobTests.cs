@@ -2242,5 +2242,38 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Empty(new UserFavoriteThreads().FindByFavorite(gone));
 			});
 		}
+
+		[Fact]
+		public void ConvertAtAHundredPercentMatchFindsNoThreadOfAnotherColour()
+		{
+			// File > New with Red (200, 10, 30) of Madeira; Tools > Convert into Robison-Anton at 100% match, OK (T20):
+			// Poppy is the closest there, but only 98%, so the row stays without a match.
+			ConvertOptionSelection selection = new ConvertOptionSelection();
+			Assert.True(selection.Load());
+			decimal percentage = selection.MatchingPercentage;
+			int brand = selection.ThreadBrandID;
+			selection.MatchingPercentage = 100;
+			selection.ThreadBrandID = 2;
+			Assert.True(selection.Save());
+			try
+			{
+				run((suite, module, driver) =>
+				{
+					module.fileMenuUtility.menuItemFileNew.PerformClick();
+					IDatagridView grid = module.openChartsManager.currentChartView.currentDatagridView;
+					grid.AddRow(1, 1);
+					driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+					((ToolsMenu)module.toolsMenuUtility).menuItemToolsConvert.PerformClick();
+					DialogDriver.Press(Application.OpenForms.OfType<QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView.ConvertOptionsView>().Last(), "OK");
+					Assert.Equal(0, Convert.ToInt32(grid.CurrentDataView[0][grid.COLUMNNAME_MATCHTHREADID]));
+				});
+			}
+			finally
+			{
+				selection.MatchingPercentage = percentage;
+				selection.ThreadBrandID = brand;
+				selection.Save();
+			}
+		}
 	}
 }
