@@ -874,7 +874,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 			// The second argument is passed on to Threads.Find. The other Add overloads use the
 			// one-argument form.
 			DataRow drThreads = threads.Find(threadid, false);
-			if (drThreads != null)
+			if (drThreads != null && drBrands != null)
 			{
 				DataRow drCategoryItems = categoryItems.Find(Convert.ToInt32(drThreads[threads.FIELD_THREADCOLORFAMILYID].ToString()));
 				DataRow[] drInventoryThreads = inventoryThreads.Find(threadid);
