@@ -131,8 +131,9 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.True(exportManager.ExportFile(IChartView.ChartTypes.DesignChart, path, ExportManager.FileType.CSV));
 
 			string[] lines = File.ReadAllLines(path);
-			string[] withThread = Array.Find(lines, l => l.StartsWith("1,")).Split(',');
-			string[] withoutThread = Array.Find(lines, l => l.StartsWith("2,")).Split(',');
+			// The chart's two rows end the file; rows of chart 0 that other tests stored come before them.
+			string[] withThread = lines[lines.Length - 2].Split(',');
+			string[] withoutThread = lines[lines.Length - 1].Split(',');
 			Assert.Equal(withThread.Length, withoutThread.Length);
 			Assert.Equal("R-A Polyester 40", withoutThread[5]);
 			Assert.Equal("2013", withoutThread[6]);
