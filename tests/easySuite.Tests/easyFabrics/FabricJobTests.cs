@@ -3261,5 +3261,39 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(150.0, Convert.ToDouble(new MyWishListFabrics().Load().Select("MYWISHLISTFABRICMYWISHLISTLISTID = " + wishes["MYWISHLISTLISTID"]).Single()["MYWISHLISTFABRICAMOUNT"]));
 			});
 		}
+
+		[Fact]
+		public void ReplaceAllWithoutMatchCaseReplacesTheTextFoundInAnotherCase()
+		{
+			// A line of one fabric described in Crimson.
+			Lines lines = new Lines();
+			DataTable lineTable = lines.Load();
+			Assert.True(lines.Add(lineTable, 501, "Tint " + unique, "", 0) && lines.Save(lineTable));
+			int lineID = Convert.ToInt32(lineTable.Select("LINENAME = 'Tint " + unique + "'").Single()["LINEID"]);
+			Fabrics fabrics = new Fabrics();
+			DataTable table = fabrics.LoadByLine(lineID);
+			Assert.True(fabrics.Add(table, lineID, "Tint A " + unique, "", "Crimson cotton", 0, 0, "", "") && fabrics.Save(table));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Fabrics, the line; Edit > Replace, crimson by Scarlet, Match case left off: Replace
+				// All, its message's OK, Close.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Tint " + unique;
+				driver.On<FindReplaceForm>(f =>
+				{
+					ComboBox[] boxes = StartTests.Find<ComboBox>(f).OrderBy(c => c.Top).ToArray();
+					boxes[0].Text = "crimson";
+					boxes[1].Text = "Scarlet";
+					DialogDriver.Press(f, "Replace All");
+				});
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				driver.On<FindReplaceForm>(f => DialogDriver.Press(f, "Close"), f => !Application.OpenForms.Cast<Form>().Any(DialogDriver.IsMessage));
+				module.editMenuUtility.menuItemEditReplace.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Scarlet cotton", chart.currentGrid.CurrentDataView[0]["FABRICDESCRIPTION"].ToString());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
 	}
 }
