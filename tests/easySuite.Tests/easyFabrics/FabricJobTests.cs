@@ -3295,5 +3295,29 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
+
+		[Fact]
+		public void TheFindFormOffersAgainATextWithAnXThatWasSearchedBefore()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Fabrics, Meadow Solids; Edit > Find, Wax print, Find Next, its message's OK, Close;
+				// Edit > Find again: the list of texts searched holds Wax print.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesFabrics.PerformClick();
+				module.openChartsManager.currentChart.currentInfoPanelView.comboBox.SelectedItem = "Meadow Solids";
+				string text = "Wax print " + unique;
+				module.editMenuUtility.menuItemEditFind.PerformClick();
+				FindReplaceForm find = Application.OpenForms.OfType<FindReplaceForm>().Single();
+				StartTests.Find<ComboBox>(find).OrderBy(c => c.Top).First().Text = text;
+				driver.On<Form>(f => DialogDriver.Press(f, "OK"), DialogDriver.IsMessage);
+				DialogDriver.Press(find, "Find Next");
+				Assert.Equal(0, driver.Pending);
+				DialogDriver.Press(find, "Close");
+				module.editMenuUtility.menuItemEditFind.PerformClick();
+				find = Application.OpenForms.OfType<FindReplaceForm>().Single();
+				Assert.Contains(text, StartTests.Find<ComboBox>(find).OrderBy(c => c.Top).First().Items.Cast<object>());
+				DialogDriver.Press(find, "Close");
+			});
+		}
 	}
 }
