@@ -3319,5 +3319,45 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				DialogDriver.Press(find, "Close");
 			});
 		}
+
+		[Fact]
+		public void MoveRowsCopyOfTwoFabricsToARowBelowThemCopiesEachOnce()
+		{
+			// A line of three fabrics.
+			Lines lines = new Lines();
+			DataTable lineTable = lines.Load();
+			Assert.True(lines.Add(lineTable, 501, "Twin " + unique, "", 0) && lines.Save(lineTable));
+			int lineID = Convert.ToInt32(lineTable.Select("LINENAME = 'Twin " + unique + "'").Single()["LINEID"]);
+			Fabrics fabrics = new Fabrics();
+			DataTable table = fabrics.LoadByLine(lineID);
+			foreach (string name in new[] { "Ash", "Birch", "Cedar" })
+			{
+				Assert.True(fabrics.Add(table, lineID, name + " " + unique, "", "", 0, 0, "", ""));
+			}
+			Assert.True(fabrics.Save(table));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Fabrics, the line; Ash and Birch highlighted; Tools > Move Rows, row 3, Copy, Close.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesFabrics.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Twin " + unique;
+				IDatagridView grid = chart.currentGrid;
+				grid.unselectAllRows();
+				grid.SetCurrentRow(0);
+				grid.Select(0);
+				grid.Select(1);
+				tools.menuItemToolsMoveRow.PerformClick();
+				Application.DoEvents();
+				MoveRowForm move = Application.OpenForms.OfType<MoveRowForm>().Single();
+				StartTests.Find<NumericUpDown>(move).Single().Value = 3;
+				DialogDriver.Press(move, "Copy");
+				move.Close();
+				string[] names = grid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICNAME"].ToString().Split(' ')[0]).ToArray();
+				Assert.Equal(new[] { "Ash", "Ash", "Birch", "Birch", "Cedar" }, names);
+				Assert.Equal(5, grid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICID"]).Distinct().Count());
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
 	}
 }
