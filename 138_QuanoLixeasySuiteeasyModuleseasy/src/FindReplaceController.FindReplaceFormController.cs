@@ -187,11 +187,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                 {
                     if (string.IsNullOrEmpty(currentModule.modulePreference.SearchText) == false)
                     {
-                        currentSearchTextList = currentModule.modulePreference.SearchText.Split(charDelimiter);
+                        currentSearchTextList = currentModule.modulePreference.SearchText.Split(new string[] { delimiter }, StringSplitOptions.None);
                     }
                     if (string.IsNullOrEmpty(currentModule.modulePreference.ReplaceText) == false)
                     {
-                        currentReplaceTextList = currentModule.modulePreference.ReplaceText.Split(charDelimiter);
+                        currentReplaceTextList = currentModule.modulePreference.ReplaceText.Split(new string[] { delimiter }, StringSplitOptions.None);
                     }
                 }
             }
