@@ -430,6 +430,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                                     {
                                         columnBegin = previousColumnIndex - 1;
                                     }
+                                    else
+                                    {
+                                        continue;
+                                    }
                                 }
                                 for (int columnIndex = columnBegin; columnIndex >= 0; columnIndex--)
                                 {
