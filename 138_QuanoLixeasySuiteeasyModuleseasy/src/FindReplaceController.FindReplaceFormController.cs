@@ -491,6 +491,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                                     {
                                         columnStart = previousColumnIndex + 1;
                                     }
+                                    else
+                                    {
+                                        continue;
+                                    }
                                 }
                                 for (int columnIndex = columnStart; columnIndex < dataView.Table.Columns.Count; columnIndex++)
                                 {
