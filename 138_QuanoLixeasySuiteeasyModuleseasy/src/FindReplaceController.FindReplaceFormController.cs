@@ -149,9 +149,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
 
             if (all == true)
             {
-                // A fresh array of maxItems zeros. The helpers treat a zero entry as the end of
-                // the list.
+                // A fresh array of maxItems -1 entries. The helpers treat a -1 entry as the end
+                // of the list.
                 searchedOpenChartIndexes = new int[maxItems];
+                for (int k = 0; k < searchedOpenChartIndexes.Length; k++)
+                {
+                    searchedOpenChartIndexes[k] = -1;
+                }
 
                 replacedCount = 0;
                 foundCount = 0;
@@ -682,7 +686,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
         }
 
         /// <summary>
-        /// Grows the array by one each call. Copying stops at the first zero entry, and the new
+        /// Grows the array by one each call. Copying stops at the first -1 entry, and the new
         /// index is written at that position.
         /// </summary>
         private void addSearchedChartIndex(int chartIndex)
@@ -694,9 +698,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                 {
                     int index = 0;
                     int[] newSearchedChartIndexes = new int[searchedOpenChartIndexes.Length + 1];
+                    for (index = 0; index < newSearchedChartIndexes.Length; index++)
+                    {
+                        newSearchedChartIndexes[index] = -1;
+                    }
                     for (index = 0; index < searchedOpenChartIndexes.Length; index++)
                     {
-                        if (searchedOpenChartIndexes[index] == 0)
+                        if (searchedOpenChartIndexes[index] == -1)
                         {
                             break;
                         }
