@@ -37,6 +37,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
         private string currentColumnName;
         private string currentSearchText;
         private string currentReplaceText;
+        /// <summary>
+        /// Match case option of the last find, used when replacing.
+        /// </summary>
+        private bool lastMatchCase = true;
         public string[] currentSearchTextList;
         public string[] currentReplaceTextList;
 
@@ -339,6 +343,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
         /// </summary>
         public void FindNext(bool searchUp, bool allOpenCharts, bool matchWholeWord, bool matchCase)
         {
+            lastMatchCase = matchCase;
             // A position still at the "not found" marker restarts from row 0 and column 0, so a
             // failed search does not carry 9999 into the next scan.
             int previousRowIndex = 0;
@@ -857,7 +862,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.FindReplaceCont
                                 if (dataRow.Table.Columns[currentColumnIndex].ReadOnly == false)
                                 {
                                     text = dataRow[currentColumnIndex].ToString();
-                                    dataRow[currentColumnIndex] = text.Replace(currentSearchText, currentReplaceText);
+                                    if (lastMatchCase)
+                                    {
+                                        dataRow[currentColumnIndex] = text.Replace(currentSearchText, currentReplaceText);
+                                    }
+                                    else
+                                    {
+                                        dataRow[currentColumnIndex] = System.Text.RegularExpressions.Regex.Replace(text, System.Text.RegularExpressions.Regex.Escape(currentSearchText), currentReplaceText.Replace("$", "$$"), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                    }
                                     // The row is taken out of the grid's edit and the table marked changed, so its Close
                                     // offers to store the replacement, and the open charts and the Available Threads
                                     // panel take it, as after the panel's Edit.
