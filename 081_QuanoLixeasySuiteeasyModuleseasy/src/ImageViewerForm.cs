@@ -130,6 +130,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.ImageViewerVie
 				{
           components.Dispose();
 				}
+				if (pictureBoxDesignImage != null && pictureBoxDesignImage.Image != null)
+				{
+					pictureBoxDesignImage.Image.Dispose();
+					pictureBoxDesignImage.Image = null;
+				}
 			}
 			base.Dispose( disposing );
 		}
