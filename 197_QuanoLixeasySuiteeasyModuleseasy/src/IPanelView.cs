@@ -301,8 +301,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.PanelView
         }
 
         /// <summary>
-        /// The CancelEventArgs is never cancelled, so closing always goes ahead, whatever the
-        /// answer or the save result.
+        /// The CancelEventArgs is cancelled only when the user chose to save and the save
+        /// failed. Otherwise closing goes ahead.
         /// </summary>
         public virtual void Panel_Closing(object sender, CancelEventArgs e)
         {
@@ -327,6 +327,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.PanelView
                     if (p_result == DialogResult.Yes)
                     {
                         p_saveflag = panelController.SavePanel();
+                        if (!p_saveflag) { e.Cancel = true; }
                     }
                     else
                     {
