@@ -35,6 +35,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.PanelView
             this.currentDataTable = currentdatatable;
             this.suiteStatusBar = suitestatusbar;
             this.mdiParent = mdiparent;
+            this.currentModule = currentmodule;
             this.panelController = new QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.PanelController.AvailableDesignsPanelController(parentToolBarPanelheight, currentdatatable, suitestatusbar, mdiparent, currentmodule);
         }
 
