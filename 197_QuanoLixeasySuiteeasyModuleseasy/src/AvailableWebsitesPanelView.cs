@@ -35,6 +35,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.PanelView
             this.currentDataTable = currentdatatable;
             this.suiteStatusBar = suitestatusbar;
             this.mdiParent = mdiparent;
+            this.currentModule = currentmodule;
             this.panelController = new QuanoLix.easySuite.easyModules.easyWebsites.Controllers.PanelController.AvailableWebsitesPanelController(parentToolBarPanelheight, currentdatatable, suitestatusbar, mdiparent, currentmodule);
         }
 
