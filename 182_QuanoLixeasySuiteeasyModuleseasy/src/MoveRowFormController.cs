@@ -75,14 +75,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MoveRowC
                                     {
                                         DataRow newRow = currentGrid.CurrentDataView.Table.NewRow();
                                         newRow.ItemArray = rowValues;
-                                        // The copied row gets an ID equal to the table's row count
-                                        // before insertion, e.g. a table with 12 rows gives the
-                                        // copy ID 12; in the sewing patterns grid the ID is the
-                                        // table's key, and the copy takes a new one, as the grid's
-                                        // own Add gives it.
+                                        // The copy is a new row of the user's, numbered as the DAO
+                                        // classes number one (TABLE_SELECT_MAXID).
+                                        DataTable table = currentGrid.CurrentDataView.Table;
+                                        easySewingPatternsSystemUserDAO_Handler handler = new easySewingPatternsSystemUserDAO_Handler();
                                         newRow[currentGrid.COLUMNNAME_ID] = (currentGrid is SewingPatternDatagridView)
-                                            ? new SewingPatterns().GetNextID(currentGrid.CurrentDataView.Table)
-                                            : currentGrid.CurrentDataView.Table.Rows.Count;
+                                            ? new SewingPatterns().GetNextID(table)
+                                            : handler.GetNextID(handler.GetCurrentHighestID(table, currentGrid.COLUMNNAME_ID), table.TableName + "_SELECT_MAXID", table.TableName, currentGrid.COLUMNNAME_ID);
                                         currentGrid.CurrentDataView.Table.Rows.InsertAt(newRow, toRowIndex);
                                     }
                                 }
