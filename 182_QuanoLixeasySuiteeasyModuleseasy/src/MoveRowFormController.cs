@@ -122,6 +122,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MoveRowC
                         currentSelectedRowIndexes = currentGrid.currentSelectedRowIndexes;
                         if (currentSelectedRowIndexes != null)
                         {
+                            DataRow[] selectedRows = getSelectedRows(currentGrid);
                             for (int index = 0; index < currentSelectedRowIndexes.Length; index++)
                             {
                                  // Only when the named chart is the current chart are rows moved
@@ -129,9 +130,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MoveRowC
                                  // removed.
                                  if (selectedChart == openChartsManager.currentChart)
                                 {
-                                    // Each selected index is moved to the advancing target, so the
-                                    // moved rows end up consecutive from the target index.
-                                    selectedChart.currentGrid.MoveRow(currentSelectedRowIndexes[index], toRowIndex);
+                                    // Each selected row is moved from where it is shown now to the
+                                    // advancing target, so the moved rows end up consecutive. A row
+                                    // moved down goes before the row at the target, which then
+                                    // stays at the target for the next row.
+                                    int fromRowIndex = getRowIndex(currentGrid, selectedRows[index]);
+                                    selectedChart.currentGrid.MoveRow(fromRowIndex, toRowIndex);
+                                    if (fromRowIndex < toRowIndex)
+                                    {
+                                        toRowIndex--;
+                                    }
                                 }
                                 else
                                 {
