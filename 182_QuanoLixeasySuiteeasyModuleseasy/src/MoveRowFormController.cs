@@ -147,6 +147,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MoveRowC
                                     // grid RemoveRows deletes from.
                                     result = CopyRows(chartName);
                                     result = RemoveRows();
+                                    break;
                                 }
                                 toRowIndex++;
                             }
