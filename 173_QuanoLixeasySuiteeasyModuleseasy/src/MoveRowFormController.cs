@@ -64,13 +64,13 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                         currentSelectedRowIndexes = currentGrid.currentSelectedRowIndexes;
                         if (currentSelectedRowIndexes != null)
                         {
+                            currentSelectedRowIndexes = (int[])currentSelectedRowIndexes.Clone();
+                            DataRow[] selectedRows = getSelectedRows(currentGrid);
                             for (int index = 0; index < currentSelectedRowIndexes.Length; index++)
                             {
-                                // Each selected row is made current first so CurrentDataRow yields
-                                // its values; a null current row is skipped but still advances the
-                                // target position.
-                                currentGrid.SetCurrentRow(currentSelectedRowIndexes[index]);
-                                DataRow currentRow = currentGrid.CurrentDataRow;
+                                // The selected rows are taken before the first copy goes in, as
+                                // a copy into the same chart shifts the rows shown after it.
+                                DataRow currentRow = selectedRows[index];
                                 if (currentRow != null)
                                 {
                                     object[] rowValues = currentRow.ItemArray;
@@ -102,6 +102,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                                     // Copies are inserted one after another, so selected rows keep
                                     // their relative order starting at the target index.
                                     toRowIndex++;
+                            }
+                            // RemoveRows deletes the selected rows where they are shown now.
+                            for (int index = 0; index < selectedRows.Length; index++)
+                            {
+                                currentSelectedRowIndexes[index] = getRowIndex(currentGrid, selectedRows[index]);
                             }
                         }
                     }
@@ -200,6 +205,28 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
 
             return result;
 
+        }
+
+        private DataRow[] getSelectedRows(IDatagridView grid)
+        {
+            DataRow[] rows = new DataRow[currentSelectedRowIndexes.Length];
+            for (int i = 0; i < rows.Length; i++)
+            {
+                rows[i] = grid.CurrentDataView[currentSelectedRowIndexes[i]].Row;
+            }
+            return rows;
+        }
+
+        private int getRowIndex(IDatagridView grid, DataRow row)
+        {
+            for (int i = 0; i < grid.CurrentDataView.Count; i++)
+            {
+                if (grid.CurrentDataView[i].Row == row)
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         /// <summary>
