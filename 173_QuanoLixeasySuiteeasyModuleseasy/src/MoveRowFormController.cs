@@ -136,6 +136,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                         currentSelectedRowIndexes = currentGrid.currentSelectedRowIndexes;
                         if (currentSelectedRowIndexes != null)
                         {
+                            DataRow[] selectedRows = getSelectedRows(currentGrid);
                             for (int index = 0; index < currentSelectedRowIndexes.Length; index++)
                             {
                                  // Only when the named chart is the current chart are rows moved
@@ -147,8 +148,16 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                                     // moved rows end up consecutive from the target index. The indexes are
                                     // the grid's; MoveRow takes the table's, which holds the deleted rows
                                     // too, hidden, so each is handed the table index of the row shown there.
+                                    // Each row is looked up where it is shown now. A row moved down
+                                    // takes the target's place, so a later row from above goes to the
+                                    // place of the row moved before it, which then ends up before it.
                                     DataView view = selectedChart.currentGrid.CurrentDataView;
-                                    selectedChart.currentGrid.MoveRow(view.Table.Rows.IndexOf(view[currentSelectedRowIndexes[index]].Row),
+                                    int fromRowIndex = getRowIndex(currentGrid, selectedRows[index]);
+                                    if (index > 0 && fromRowIndex < toRowIndex)
+                                    {
+                                        toRowIndex--;
+                                    }
+                                    selectedChart.currentGrid.MoveRow((fromRowIndex >= 0) ? view.Table.Rows.IndexOf(view[fromRowIndex].Row) : -1,
                                         (toRowIndex < view.Count) ? view.Table.Rows.IndexOf(view[toRowIndex].Row) : -1);
                                 }
                                 else
