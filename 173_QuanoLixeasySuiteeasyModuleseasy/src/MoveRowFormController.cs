@@ -166,6 +166,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MoveRowControl
                                     // grid RemoveRows deletes from.
                                     result = CopyRows(chartName);
                                     result = RemoveRows();
+                                    break;
                                 }
                                 toRowIndex++;
                             }
