@@ -90,12 +90,18 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MoveRowControll
                         currentSelectedRowIndexes = currentDataGridView.currentSelectedRowIndexes;
                         if (currentSelectedRowIndexes != null)
                         {
+                            // The rows are read from the view at their indexes (made current and read as
+                            // CurrentDataRow, the row current before was read again where Mono's grid could
+                            // not make the row current), all before the first copy goes in: a copy into this
+                            // chart shifts the rows shown after it.
+                            DataRow[] selectedRows = new DataRow[currentSelectedRowIndexes.Length];
+                            for (int i = 0; i < selectedRows.Length; i++)
+                            {
+                                selectedRows[i] = currentDataGridView.CurrentDataView[currentSelectedRowIndexes[i]].Row;
+                            }
                             for (int i = 0; i < currentSelectedRowIndexes.Length; i++)
                             {
-                                // The row is read from the view at its index: made current and read as
-                                // CurrentDataRow, the row current before was read again where Mono's grid
-                                // could not make the row current.
-                                DataRow currentDataRow = currentDataGridView.CurrentDataView[currentSelectedRowIndexes[i]].Row;
+                                DataRow currentDataRow = selectedRows[i];
                                 if (currentDataRow != null)
                                 {
                                     // The values are copied through ItemArray into a new row of the
