@@ -995,7 +995,7 @@ namespace QuanoLix.easySuite.easyModules.ConfigDAO
             }
             else
             {
-                // PREFERENCE_UPDATE takes the key id last, as the suite's Preference (124) passes it.
+                // PREFERENCE_UPDATE takes the key id last, as the suite's ConfigDAO.Preference passes it.
                 OleDbParameter[] parameters = { new OleDbParameter(MODULEID_PARAMETERNAME,systemDataRow[FIELD_MODULEID].ToString()),
                     new OleDbParameter(KEYNAME_PARAMETERNAME,systemDataRow[FIELD_KEYNAME].ToString()),
                     new OleDbParameter(KEYVALUE_PARAMETERNAME, systemDataRow[FIELD_KEYVALUE].ToString()),
