@@ -775,9 +775,7 @@ namespace QuanoLix.easySuite.easyModules.Controllers.MenuUtility
 		/// </summary>
 		public virtual string GetTempFileName()
 		{
-			System.Random objRand = tempFileRandom;
-			int nextNumber = objRand.Next(10000000);
-			objRand = null;
+			int nextNumber = tempFileRandom.Next(10000000);
 
 			//--	Get the Filename extension
             QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO.Config_Module_easyThreads c = new QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO.Config_Module_easyThreads();
