@@ -576,7 +576,6 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.DatagridView
             bool alignToRight)
         {
             Rectangle rect = bounds;
-            RectangleF layoutRectangle = (RectangleF)rect;
             StringFormat format1 = new StringFormat();
             if (alignToRight)
             {
