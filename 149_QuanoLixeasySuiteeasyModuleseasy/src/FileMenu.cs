@@ -675,7 +675,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
         public bool SaveChart(IChartView chart, System.Object sender, System.EventArgs e)
         {
             bool wasSaved = false;
-            bool wasCancelled = false;
+            bool wasNameAsked = false;
 
             string previousFilePath = chart.currentFilePath;
 
@@ -692,10 +692,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     if (chart.currentInfoPanelView != null)
                     {
                         chart.currentFilePath = moduleHandler.OpenSaveFileDialog(chart.currentInfoPanelView.labelChartTitle.Text);
-                        // Despite its name, this flag marks that the user was
-                        // asked for a name, and the chart is added to the recent
-                        // files list below only in that case.
-                        wasCancelled = true;
+                        // The user was asked for a name: the chart is added to the
+                        // recent files list below only in that case.
+                        wasNameAsked = true;
                     }
                 }
                 else
@@ -731,7 +730,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility
                     if (!chart.currentFilePath.StartsWith(tempDirectory))
                     {
                         //Add this thread chart to the MRU.  Remove the oldest MRU.
-                        if (wasCancelled)
+                        if (wasNameAsked)
                         {
                             // The chart type is stored with the file so that
                             // opening it from the MRU list opens the right kind of
