@@ -254,7 +254,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                 if (addEditItem.ShowDialog(this) == DialogResult.OK)
                 {
                     Columns col = new Columns();
-                    bool r = false;
+                    bool success = false;
                     string parent  = "";
                     if (addEditItem.comboBoxParent.SelectedItem != null)
                     {
@@ -267,14 +267,14 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView
                             // The column id is read from the current row as text and parsed, so a
                             // missing or non-numeric id throws a FormatException. The panel is
                             // only marked dirty below when Change returns true.
-                            r = col.Change(currentDatagridView.dataTable, Convert.ToInt32(currentDatagridView.CurrentDataRow[col.FIELD_COLUMNID].ToString()), currentID, addEditItem.textBoxName.Text, addEditItem.textBoxDisplayName.Text, Convert.ToInt32(addEditItem.numericUpDownRed.Value), parent);
+                            success = col.Change(currentDatagridView.dataTable, Convert.ToInt32(currentDatagridView.CurrentDataRow[col.FIELD_COLUMNID].ToString()), currentID, addEditItem.textBoxName.Text, addEditItem.textBoxDisplayName.Text, Convert.ToInt32(addEditItem.numericUpDownRed.Value), parent);
                         }
                     }
                     // The information text and bounds are refreshed after the change so the panel
                     // shows the edited values.
                     SetChartInformationData();
                     SetChartInformationDataBounds();
-                    if (r)
+                    if (success)
                     {
                         IsDirty = true;
                         if (currentDatagridView != null)
