@@ -123,7 +123,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UndoRedoManager
                 // This branch runs only when the grid returned a selected-row count above zero, so
                 // the grid is not null here. The grid's current row index is turned into a string
                 // and read back with GetNumber, then used as a position in the grid's current view.
-                rowField = datagrid.CurrentDataView[(int)GetNumber(((DataGrid)datagrid).CurrentRowIndex.ToString())].Row;
+                rowField = datagrid.CurrentDataView[GetNumber(((DataGrid)datagrid).CurrentRowIndex.ToString())].Row;
 
                 this.currentControl_DataRows = rowField;
             }
