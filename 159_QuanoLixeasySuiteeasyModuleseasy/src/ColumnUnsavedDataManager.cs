@@ -100,7 +100,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             // If no column chart is open, or it has no grid, sourceDataTable keeps its earlier
             // value. The method still returns true.
-            IChartView openedChart = (IChartView)GetOpenedChart(IChartView.ChartTypes.Columns);
+            IChartView openedChart = GetOpenedChart(IChartView.ChartTypes.Columns);
             if (openedChart != null)
             {
                 if (openedChart.currentDatagridView != null)

@@ -134,7 +134,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.UnsavedDataCont
         {
             // If no favourites chart or grid is open, the earlier source table stays in use and
             // the method still returns true.
-            IChartView openedChart = (IChartView)GetOpenedChart(IChartView.ChartTypes.Favorites);
+            IChartView openedChart = GetOpenedChart(IChartView.ChartTypes.Favorites);
             if (openedChart != null)
             {
                 if (openedChart.currentDatagridView != null)
