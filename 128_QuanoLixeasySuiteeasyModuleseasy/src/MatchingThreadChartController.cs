@@ -83,23 +83,23 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.ChartController
             // ID is set and Load runs without one.
             if (currentChildDatagridView != null)
             {
-                string hassIDText = "0";
+                string threadIDText = "0";
 
                 if (currentChildDatagridView.CurrentDataRow != null)
                 {
                     if (currentChildDatagridView.CurrentDataRow.Table.Columns.Contains(currentChildDatagridView.COLUMNNAME_THREADID))
                     {
-                        hassIDText = currentChildDatagridView.CurrentDataRow[currentChildDatagridView.COLUMNNAME_THREADID].ToString();
+                        threadIDText = currentChildDatagridView.CurrentDataRow[currentChildDatagridView.COLUMNNAME_THREADID].ToString();
 
                         // isNumber also accepts decimals such as "12.5"; such values, and values
                         // outside the int range, are not whole IDs, so no ID is set for them.
-                        int hassID;
-                        if (isNumber(hassIDText) && int.TryParse(hassIDText, out hassID))
+                        int threadID;
+                        if (isNumber(threadIDText) && int.TryParse(threadIDText, out threadID))
                         {
                             // The same ID is kept on the grid and on this controller.
-                            currentDatagridView.CurrentID = hassID;
+                            currentDatagridView.CurrentID = threadID;
 
-                            this.currentID = hassID;
+                            this.currentID = threadID;
                         }
                     }
                 }
