@@ -22,7 +22,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		public KeywordFabricAddEditItemView(DataRow datarow, string mode, int keywordid, Form mdiparent, easyModule currentmodule)
 		{
 			//
-			// Required for Windows Form Fabricer support
+			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 			currentDataRow = datarow;
@@ -42,7 +42,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		public KeywordFabricAddEditItemView(DataRow datarow, string mode, int keywordid, int parentid, Form mdiparent, easyModule currentmodule)
 		{
 			//
-			// Required for Windows Form Fabricer support
+			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 			currentDataRow = datarow;
@@ -60,7 +60,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		public KeywordFabricAddEditItemView(string mode, int keywordid, Form mdiparent, easyModule currentmodule)
 		{
 			//
-			// Required for Windows Form Fabricer support
+			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 			parentID = keywordid;
@@ -77,7 +77,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		public KeywordFabricAddEditItemView(string mode, int keywordid, int parentid, Form mdiparent, easyModule currentmodule)
 		{
 			//
-			// Required for Windows Form Fabricer support
+			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 			parentID = parentid;
@@ -94,7 +94,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		public KeywordFabricAddEditItemView(string mode, int keywordid, string name, Form mdiparent, easyModule currentmodule)
 		{
 			//
-			// Required for Windows Form Fabricer support
+			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 			parentID = keywordid;
@@ -115,7 +115,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		public KeywordFabricAddEditItemView(string mode, int keywordid, int parentid, string name, Form mdiparent, easyModule currentmodule)
 		{
 			//
-			// Required for Windows Form Fabricer support
+			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 			// This constructor sets only the module and controller, so mode, parent id and MDI
@@ -127,13 +127,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		public KeywordFabricAddEditItemView(string mode, int keywordid, int parentid, string name, string description, Form mdiparent, easyModule currentmodule)
 		{
 			//
-			// Required for Windows Form Fabricer support
+			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
 			currentModule = currentmodule;
 			addEditItemController = new KeywordFabricAddEditItemController(mode, keywordid, parentid, name, description, mdiparent, currentModule);
 
-			// Sets the name and description boxes only when the fabricer created them, so a
+			// Sets the name and description boxes only when the designer created them, so a
 			// missing box is skipped rather than throwing.
 			if (textBoxName != null)
 				textBoxName.Text = name;
@@ -141,9 +141,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 				textBoxDescription.Text = description;
 		}
 
-		#region Windows Form Fabricer generated code
+		#region Windows Form Designer generated code
 		/// <summary>
-		/// Required method for Fabricer support - do not modify
+		/// Required method for Designer support - do not modify
 		/// the contents of this method with the code editor.
 		/// </summary>
 		public override void InitializeComponent()
@@ -272,7 +272,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 				//	Set the input focus in the top most control possible
 				listBoxFabrics.Focus();
 				// Applies the resize layout once before the form is shown, so the controls leave
-				// their fabricer positions even if the user never resizes.
+				// their designer positions even if the user never resizes.
 				AddEditItemView_Resize(sender, e);
 				//	Set the first focused control on the form.
 				SetFirstFocus();
@@ -299,7 +299,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			listBoxFabrics.Left = labelRequiredText.Left + margin;
 			listBoxFabrics.Top = margin;
 			// Takes half the width left after the margins. For example, with a margin of 8 and the
-			// fabricer's left of 340+8=348 on a 670 wide client, the width is (670-16-348)/2 =
+			// designer's left of 340+8=348 on a 670 wide client, the width is (670-16-348)/2 =
 			// 153.
 			listBoxFabrics.Width = (ClientSize.Width - margin * 2 - listBoxFabrics.Left) / 2;
 			listBoxFabrics.Height = buttonOK.Top - margin - listBoxFabrics.Top;

@@ -33,7 +33,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
         /// </summary>
         public ColumnInfoPanelView(SuiteStatusBar suitestatusbar, IDatagridView currentdatagrid)
         {
-            // This call is required by the Windows Form Fabricer.
+            // This call is required by the Windows Form Designer.
             InitializeComponent();
 
             // suite status bar

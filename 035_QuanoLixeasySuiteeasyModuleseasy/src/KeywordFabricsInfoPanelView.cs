@@ -35,7 +35,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             , ILinksView currentlinkview)
         {
             //
-            // Required by the Windows Form Fabricer
+            // Required by the Windows Form Designer
             //
             InitializeComponent();
             //
@@ -61,7 +61,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             , int currentid)
         {
             //
-            // Required by the Windows Form Fabricer
+            // Required by the Windows Form Designer
             //
             InitializeComponent();
             //
@@ -91,7 +91,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
             , Panel paneltoolbarpanel)
         {
             //
-            // Required by the Windows Form Fabricer
+            // Required by the Windows Form Designer
             //
             InitializeComponent();
             //
