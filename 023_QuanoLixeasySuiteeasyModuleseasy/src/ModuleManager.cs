@@ -1060,7 +1060,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         // Save follows the chart's form when the chart has one, and otherwise the
                         // chart's own dirty flag, its grid's (a table's Tools > Delete Row) or its
                         // links view's (an inventory or wish-list entry edited in the links view),
-                        // as the first commit's modules do.
+                        // as the suite's other modules do.
                         if (this.openChartsManager.currentChart.currentForm != null)
                         {
                             blnEnableFileSave = this.openChartsManager.currentChart.currentForm.IsDirty;

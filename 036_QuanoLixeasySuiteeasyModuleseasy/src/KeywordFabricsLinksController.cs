@@ -147,7 +147,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
         }  // Save
 
 
-        // One for the chart's Adds, as ManufacturerDatagridController keeps one since 97c3169: each new link's id
+        // One for the chart's Adds, as ManufacturerDatagridController keeps one: each new link's id
         // follows the last one it gave out.
         private ModuleItemKeywords addedModuleItemKeywords = new ModuleItemKeywords();
 
