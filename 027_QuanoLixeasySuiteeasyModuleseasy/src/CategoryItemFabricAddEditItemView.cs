@@ -11,7 +11,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemControll
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 {
     /// <summary>
-    /// Dialog for picking an embroidery fabric chart for a category item. It previews the chart's
+    /// Dialog for picking a fabric chart for a category item. It previews the chart's
     /// stored image, and a chart must be selected before OK succeeds.
     /// </summary>
     public class CategoryItemFabricAddEditItemView : IAddEditItemView

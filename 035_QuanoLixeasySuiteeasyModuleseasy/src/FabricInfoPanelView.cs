@@ -18,7 +18,7 @@ using QuanoLix.easySuite.Controllers.Logger;
 namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 {
     /// <summary>
-    /// Header panel for one embroidery fabric. It shows the title, the preview picture and the Add,
+    /// Header panel for one fabric. It shows the title, the preview picture and the Add,
     /// Edit Image and Delete buttons, and keeps the status bar, the tool menu and the form's
     /// unsaved state in step with that fabric. Each constructor builds the matching controller
     /// overload, so the fields it sets decide which controller state is available later.

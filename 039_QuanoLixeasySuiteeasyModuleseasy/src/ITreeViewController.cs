@@ -271,7 +271,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
         }
 
         /// <summary>
-        /// Looks up a non-deleted pattern row by name using DataTable.Select wildcards. The user's
+        /// Looks up a non-deleted fabric row by name using DataTable.Select wildcards. The user's
         /// "?" becomes "_" and "*" becomes "%", and single quotes are dropped so the text cannot
         /// end the literal early. A trailing "%" is added for a prefix search, so "Log*Cab" becomes
         /// LIKE 'Log%Cab%'.
@@ -473,7 +473,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
             }
         }
 
-        //return first instance of TreeNode with quiltpatternid
+        //return first instance of TreeNode with parentid
         public TreeNode FindTreeNode(TreeNodeCollection nodes, int parentid)
         {
             TreeNode currentTreeNode = null;
@@ -540,9 +540,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
         }
 
         /// <summary>
-        /// Finds the node for pattern id under category parentid. A FABRIC match needs both
-        /// the pattern id and the row's module-item category-item id to equal the arguments,
-        /// because the same pattern can appear under several categories. Nodes from other tables
+        /// Finds the node for fabric id under category parentid. A FABRIC match needs both
+        /// the fabric id and the row's module-item category-item id to equal the arguments,
+        /// because the same fabric can appear under several categories. Nodes from other tables
         /// are not compared but are descended into. Nodes with a null Tag are skipped entirely,
         /// including their children.
         /// </summary>
@@ -654,7 +654,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
         }
 
         /// <summary>
-        /// Depth-first search by exact, case-sensitive node text. A node whose pattern has a
+        /// Depth-first search by exact, case-sensitive node text. A node whose fabric has a
         /// matching keyword counts as a hit too. The first hit in tree order is returned.
         /// </summary>
         public TreeNode FindTreeNode(TreeNodeCollection nodes, string parentName)
@@ -949,9 +949,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
         }
 
         /// <summary>
-        /// Matches by the node's own table: a FABRIC node compares its pattern id and a
+        /// Matches by the node's own table: a FABRIC node compares its fabric id and a
         /// CATEGORYITEM node compares its category item id, both against parentid. So the same
-        /// number can match a pattern or a category, whichever comes first in the tree. Nodes from
+        /// number can match a fabric or a category, whichever comes first in the tree. Nodes from
         /// any other table, or with a null Tag, stop the descent below them.
         /// </summary>
         private TreeNode findTreeNode(TreeNode node, int parentid)
@@ -1039,7 +1039,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
         }
 
         /// <summary>
-        /// True when the node's pattern is linked to any keyword whose text matches parentName,
+        /// True when the node's fabric is linked to any keyword whose text matches parentName,
         /// using the keyword DAO's FindLike. Both the module keyword links and the keyword list are
         /// loaded once and cached in fields, so keywords added later are not seen until those
         /// fields are cleared. A null node or an empty search text returns false without touching
@@ -1061,7 +1061,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
                 }
 
                 int id;
-                // Nodes whose row has no pattern id column give 0 here, and that id is then looked
+                // Nodes whose row has no fabric id column give 0 here, and that id is then looked
                 // up like any other.
                 id = GetFabricID((DataRow)treeNode.Tag);
 
@@ -1181,7 +1181,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
         public DataTable fabricsDataTable;
 
         /// <summary>
-        /// Returns 0 when the row is null or its table has no pattern id column, so rows from other
+        /// Returns 0 when the row is null or its table has no fabric id column, so rows from other
         /// tables can be passed safely. A non-numeric value in that column throws.
         /// </summary>
         /// <summary>
@@ -1508,7 +1508,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
 
         /// <summary>
         /// Finds the next node after currentTreeNode whose text contains nextNodeName
-        /// (case-insensitive) or whose pattern carries a matching keyword. Every node it returns is
+        /// (case-insensitive) or whose fabric carries a matching keyword. Every node it returns is
         /// recorded in foundTreeNodeNames, wrapped in delimiters, so repeated calls move forward
         /// through the matches instead of returning the same node again. A null currentTreeNode
         /// means the search starts from the first root node.
