@@ -326,24 +326,24 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 					pictureBox.Image = null;
 					if (previousImage != null)
 						previousImage.Dispose();
-					QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics embroideryfabrics = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics();
+					QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics fabrics = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics();
 					string selectedFabricsName = listBoxFabrics.SelectedItem.ToString();
 
 					// Only the fabrics not deleted are matched, as the list shows them: a fabric
 					// deleted and added again under its name is the one added.
-					DataRow fabricDatarow = embroideryfabrics.Find(new DataView(fabricsDataTable ?? embroideryfabrics.Load(selectedFabricsName),
-						"Convert(" + embroideryfabrics.FIELD_FABRICISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), selectedFabricsName);
+					DataRow fabricDatarow = fabrics.Find(new DataView(fabricsDataTable ?? fabrics.Load(selectedFabricsName),
+						"Convert(" + fabrics.FIELD_FABRICISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), selectedFabricsName);
 
 					string data = "";
 					if (fabricDatarow != null)
 					{
 						// currentID changes only when the name matches a row in fabricsDataTable.
 						currentID = Convert.ToInt32(fabricDatarow[
-							embroideryfabrics.FIELD_FABRICID].ToString());
+							fabrics.FIELD_FABRICID].ToString());
 
 						//	Get the encoded image data from the Datarow
 						data = fabricDatarow[
-							embroideryfabrics.FIELD_FABRICEMBEDDEDIMAGE].ToString();
+							fabrics.FIELD_FABRICEMBEDDEDIMAGE].ToString();
 					}
 
 					Image myImage = null;
@@ -362,7 +362,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 					{
 						pictureBox.Image = myImage;
 					}
-					embroideryfabrics = null;
+					fabrics = null;
 				}
 			}
 		}
@@ -376,7 +376,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 		public override bool SetData()
 		{
 			bool result = true;
-			QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics embroideryfabrics = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics();
+			QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics fabrics = new QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO.Fabrics();
 			//
 			//	We have to initialize the datarow that was not passed to our
 			//	constructor
@@ -385,7 +385,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			{
 				// Loads the fabrics for this keyword when no row was passed in. The first row
 				// becomes current only if the table has any rows.
-				fabricsDataTable = embroideryfabrics.Load(currentKeywordID);
+				fabricsDataTable = fabrics.Load(currentKeywordID);
 				if (fabricsDataTable != null)
 				{
 					if (fabricsDataTable.Rows.Count > 0)
@@ -397,15 +397,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 			else
 			{
 				currentFabricID = Convert.ToInt32(currentDataRow[
-					embroideryfabrics.FIELD_FABRICID].ToString());
+					fabrics.FIELD_FABRICID].ToString());
 
 				currentFabricName = currentDataRow[
-					embroideryfabrics.FIELD_FABRICNAME].ToString();
+					fabrics.FIELD_FABRICNAME].ToString();
 				// Selecting by name raises SelectedIndexChanged, which loads the preview. If the
 				// name is not in the list, the selection does not change.
 				listBoxFabrics.SelectedItem = currentFabricName;
 			}
-			embroideryfabrics = null;
+			fabrics = null;
 			return result;
 		}
 		#endregion
