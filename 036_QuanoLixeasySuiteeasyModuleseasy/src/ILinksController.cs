@@ -287,11 +287,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             }
         }
 
-        public virtual bool AddModuleItemCategoryItem(int categoryItemID, int sewingPatternID)
+        public virtual bool AddModuleItemCategoryItem(int categoryItemID, int fabricID)
         {
             bool Success = false;
             ModuleItemCategoryItems oModuleItemCategoryItems = new ModuleItemCategoryItems();
-            Success = oModuleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, sewingPatternID); 
+            Success = oModuleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, fabricID); 
             oModuleItemCategoryItems = null;
             // Success is set to true whatever the Add call returned, so callers of this method
             // always see true.
