@@ -355,7 +355,7 @@ cell.RowNumber = Convert.ToInt32(selectedRows[0]);
 							if (this.openChartsManager.currentChart.currentGrid.dataTable!=null){
 								// The row is taken from dataTable at the grid's CurrentRowIndex,
 								// which is a position in the grid and not a row id.
-								drSetCurrentControl=this.openChartsManager.currentChart.currentGrid.dataTable.Rows[Convert.ToInt32(((DataGrid)this.openChartsManager.currentChart.currentGrid).CurrentRowIndex)];
+								drSetCurrentControl=this.openChartsManager.currentChart.currentGrid.dataTable.Rows[((DataGrid)this.openChartsManager.currentChart.currentGrid).CurrentRowIndex];
 								this.currentControl_DataRow=drSetCurrentControl;
 							}
 						}

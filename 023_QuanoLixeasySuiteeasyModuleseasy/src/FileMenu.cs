@@ -744,7 +744,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility
                                         if (this.currentModule.systemPreference.Landscape.ToString() != Convert.ToString(this.pageSetupDialog.PageSettings.Landscape))
                                         {
                                             needSavePrefs = true;
-                                            this.currentModule.systemPreference.Landscape = Convert.ToBoolean(this.pageSetupDialog.PageSettings.Landscape);
+                                            this.currentModule.systemPreference.Landscape = this.pageSetupDialog.PageSettings.Landscape;
                                         }
 
                                         if (needSavePrefs == true)
