@@ -821,7 +821,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 			dtFavoriteItemList.Columns.Add(new System.Data.DataColumn("Name", typeof(System.String)));
 			// Row 0 (ID 0, empty name) is the blank choice, so a combo box can show "no item".
 			// Real items follow in table order.
-			dtFavoriteItemList.Rows.Add(new object[]{Convert.ToInt32(0), ""});
+			dtFavoriteItemList.Rows.Add(new object[]{0, ""});
 
 			for (int i = 0; i < rows.Length; i++)
 			{

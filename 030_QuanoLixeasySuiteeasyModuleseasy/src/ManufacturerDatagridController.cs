@@ -483,7 +483,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 
                     for (iElements = countOfRows - 1; iElements >= 0; iElements--)
                     {
-                        iCurrent = Convert.ToInt32(this.CurrentSelectedRowIndexes[iElements]);
+                        iCurrent = this.CurrentSelectedRowIndexes[iElements];
 
                         if (iCurrent != largestElement)
                         {
