@@ -313,7 +313,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
             if (dataRowInDataTable != null)
             {
                 // Unlike AddRow, this line uses currentModule before the null check that follows.
-                bool panelUpdated = currentModule.UpdateAvailablePanel(dataRowInDataTable, CurrentChartTypeID, System.Convert.ToInt32(categoryItemID));
+                bool panelUpdated = currentModule.UpdateAvailablePanel(dataRowInDataTable, CurrentChartTypeID, categoryItemID);
             }
             if (this.currentModule != null)
             {
@@ -543,7 +543,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                     int counter = CurrentSelectedRowsCount - 1;
                     while (counter >= 0)
                     {
-                        int currentRowIndex = System.Convert.ToInt32(CurrentSelectedRowIndexes[counter]);
+                        int currentRowIndex = CurrentSelectedRowIndexes[counter];
                         if (currentRowIndex != lastSelectedRow)
                         {
                             deleteMessage += linefeed;

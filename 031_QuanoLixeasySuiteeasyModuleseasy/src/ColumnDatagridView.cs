@@ -501,7 +501,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                     // names.
                     for (i = count - 1; i >= 0; i--)
                     {
-                        rowindex = Convert.ToInt32(CurrentSelectedRowIndexes[i]);
+                        rowindex = CurrentSelectedRowIndexes[i];
                         if (rowindex != lastselectedrowindex)
                         {
                             theword += andword;

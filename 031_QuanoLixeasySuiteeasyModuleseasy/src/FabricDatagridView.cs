@@ -355,7 +355,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 				this.CurrentDataView.AllowNew		= false;
 				// The row selected before is cleared, so the undo data covers the new row alone.
 				this.unselectAllRows();
-				this.SetCurrentRow((int)rowIndex);
+				this.SetCurrentRow(rowIndex);
 				this.IsDirty						= true;
 				datagridController.EnableMenuItems(this.CurrentDataView);
 				this.resizeHeadingColumn();
@@ -393,7 +393,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			// view is kept.
 			this.dataTable			= datagridController.Update(fabricID, lineid, name, url, description, ratingid, colorfamilyid, imagefilename, embeddedimage);
 			this.unselectAllRows();
-			this.SetCurrentRow((int)rowIndex);
+			this.SetCurrentRow(rowIndex);
 			this.IsDirty						= true;
 			this.resizeHeadingColumn();
 
@@ -677,14 +677,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 					int		lastIndex					= 0;
 					if (CurrentSelectedRowIndexes.Length > 0)
 					{
-						lastIndex							= (int)CurrentSelectedRowIndexes[CurrentSelectedRowIndexes.Length - 1];
+						lastIndex							= CurrentSelectedRowIndexes[CurrentSelectedRowIndexes.Length - 1];
 					}
 					// With one or two rows, their names are read from the view and joined by " and
 					// ". The first row read is the last one selected, and it gets no "and" before
 					// it.
 					for (int currentRow = _countnum-1; currentRow >= 0; currentRow--)
 					{
-						int		rowIndex					= System.Convert.ToInt32(CurrentSelectedRowIndexes[currentRow]);
+						int		rowIndex					= CurrentSelectedRowIndexes[currentRow];
 						if(rowIndex!=lastIndex)
 						{
 							the							+= and;

@@ -2959,7 +2959,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 				{
 					if (i < selectedRows.Length)
 					{
-						currentRowIndex					= System.Convert.ToInt32(selectedRows[i]);
+						currentRowIndex					= selectedRows[i];
 						this.DeleteRow(currentRowIndex);
 					}
 				}

@@ -522,7 +522,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                     // and " prefix.
                     for(int i = (selectedCount - 1); i >= 0; i--)
                     {
-                        int rowNumber = Convert.ToInt32(CurrentSelectedRowIndexes[i]);
+                        int rowNumber = CurrentSelectedRowIndexes[i];
                         if(rowNumber != lastSelectedRow)
                         {
                             startMessage += message;

@@ -539,7 +539,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
                     // separator, so it is written first without one.
                     for(int i = (selectedCount - 1); i >= 0; i--)
                     {
-                        int rowNumber = Convert.ToInt32(CurrentSelectedRowIndexes[i]);
+                        int rowNumber = CurrentSelectedRowIndexes[i];
                         if(rowNumber != lastSelectedRow)
                         {
                             startMessage += message;
