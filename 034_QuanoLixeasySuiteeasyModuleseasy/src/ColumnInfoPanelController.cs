@@ -52,7 +52,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
                     // Only the chart types of this module's charts are listed.
                     if (Enum.IsDefined(typeof(QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView.IChartView.ChartTypes), Convert.ToInt32(dr[chartTypes.FIELD_CHARTTYPEID].ToString())))
                     {
-                        combobox.Items.Add((string)commonFormatFunctions.FormatStringForDisplay(dr[chartTypes.FIELD_CHARTTYPENAME].ToString()));
+                        combobox.Items.Add(commonFormatFunctions.FormatStringForDisplay(dr[chartTypes.FIELD_CHARTTYPENAME].ToString()));
                     }
                 }
 

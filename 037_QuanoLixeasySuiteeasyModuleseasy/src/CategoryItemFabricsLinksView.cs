@@ -128,7 +128,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 
                 foreach (DataRowView drv in CurrentDataView)
                 {
-                    DataRow dr = (DataRow)drv.Row;
+                    DataRow dr = drv.Row;
                     int fabricID = System.Convert.ToInt32(dr[oFabrics.FIELD_FABRICID].ToString());
                     if (System.Convert.ToBoolean(dr[oFabrics.FIELD_FABRICISDELETED].ToString()) == true)
                     {
@@ -322,8 +322,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
             // Assign values into header rows
             int counter = 0;
             // For example, a default size of 10 and a multiplier of 1.5 give "15.0".
-            string largeFontSize = System.Convert.ToString(fontSize * System.Convert.ToDecimal((double)largeMultiplier));
-            string mediumLargeFontSize = System.Convert.ToString(fontSize * System.Convert.ToDecimal((double)mediumLargeMultiplier));
+            string largeFontSize = System.Convert.ToString(fontSize * System.Convert.ToDecimal(largeMultiplier));
+            string mediumLargeFontSize = System.Convert.ToString(fontSize * System.Convert.ToDecimal(mediumLargeMultiplier));
 
             // Category item details
             CategoryItems oCategoryItems = new CategoryItems();

@@ -558,7 +558,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.TreeViewControl
             {
                 foreach (TreeNode objnode in nodes)
                 {
-                    TreeNode treeNode = (TreeNode)objnode;
+                    TreeNode treeNode = objnode;
 
                     DataRow dataRow = (DataRow)treeNode.Tag;
                     if (dataRow != null)
