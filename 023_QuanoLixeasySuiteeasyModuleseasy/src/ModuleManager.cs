@@ -2161,7 +2161,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             {
                 switch (chartTypeID)
                 {
-                    case 22:
+                    case (int)IChartView.ChartTypes.Fabric:
                         Fabrics fabrics = new Fabrics();
                         dataRow = fabrics.Find(id);
                         tableName = fabrics.TABLE_NAME;
@@ -2170,7 +2170,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
 
                         fabrics = null;
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItems:
                         CategoryItems qpCategoryItems = new CategoryItems();
                         dataRow = qpCategoryItems.Find(id);
                         tableName = qpCategoryItems.TABLE_NAME;
@@ -2245,7 +2245,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
 
                         fabrics = null;
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItems:
                         CategoryItems qpCategoryItems = new CategoryItems();
                         tableName = qpCategoryItems.TABLE_NAME;
 
@@ -2369,13 +2369,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
             DataRow dataRow = null;
             switch (chartTypeID)
             {
-                case 22:
+                case (int)IChartView.ChartTypes.Fabric:
                     Fabrics fabrics = new Fabrics();
                     dataRow = fabrics.Find(id);
 
                     fabrics = null;
                     break;
-                case 9:
+                case (int)IChartView.ChartTypes.CategoryItems:
                     CategoryItems qpCategoryItems = new CategoryItems();
                     dataRow = qpCategoryItems.Find(id);
 
@@ -2422,7 +2422,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
 
                 switch (chartTypeID)
                 {
-                    case 22:
+                    case (int)IChartView.ChartTypes.Fabric:
                         if (dataRow != null)
                         {
                             Fabrics fabrics = new Fabrics();
@@ -2464,7 +2464,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                             moduleItemCategoryItems = null;
                         }
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItems:
                         if (dataRow != null)
                         {
                             CategoryItems qpCategoryItems = new CategoryItems();
