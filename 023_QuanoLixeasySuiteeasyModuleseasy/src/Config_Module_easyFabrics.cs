@@ -17,7 +17,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO
         /// <summary>
         /// Passed to LoadByModule; only keys stored under this module id are read.
         /// </summary>
-        private readonly int MODULEID = 5;
+        private readonly int MODULEID = (int)ModuleEnum.easyFabrics;
 
         public readonly string FIELD_FABRIC_WELCOME = "FABRIC_WELCOME";
         public readonly string FIELD_FILE_USERRATINGSDATA = "FILE_USERRATINGSDATA";

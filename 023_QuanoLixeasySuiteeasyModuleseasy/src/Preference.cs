@@ -6,7 +6,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO
     /// </summary>
     public class Preference : QuanoLix.easySuite.easyModules.ConfigDAO.Preference
     {
-        private const int MODULEID = 5;
+        private const int MODULEID = (int)ModuleEnum.easyFabrics;
 
         public Preference()
         {

@@ -76,7 +76,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 		/// <summary>
 		/// easyFabrics' module id, whose ratings Load gives.
 		/// </summary>
-		private readonly int MODULEID = 5;
+		private readonly int MODULEID = (int)ModuleEnum.easyFabrics;
 		
 		public Ratings()
 		{
