@@ -1827,11 +1827,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 					{
 						for (int i = 0; i < currentDataView.Count; i++)
 						{
-							System.Data.DataRow				foobar			= currentDataView[i].Row;
+							System.Data.DataRow				viewRow			= currentDataView[i].Row;
 							string							data2			= "";
 							if (this.datagridController != null)
 							{
-								data2						= this.datagridController.GetDataFromRow(foobar);
+								data2						= this.datagridController.GetDataFromRow(viewRow);
 							}
 
 							if (data == data2)
@@ -1866,12 +1866,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			{
 				for(int i=0; i < CurrentDataView.Count; i++)
 				{
-					System.Data.DataRowView		foobar		= CurrentDataView[i];
+					System.Data.DataRowView		viewRow		= CurrentDataView[i];
 					string						data2		= "";
 
 					if (this.datagridController != null)
 					{
-						data2							= this.datagridController.GetDataFromRowWithoutRowIndex(foobar);
+						data2							= this.datagridController.GetDataFromRowWithoutRowIndex(viewRow);
 					}
 
 					if (data == data2)
