@@ -628,7 +628,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView {
 
 			if (currentTreeViewView != null) {
 				if (currentTreeViewView.CurrentDataView != null) {
-					// For example: "Threads - 12 Fabrics". The name is the last combo selection
+					// For example: "Batik - 12 Fabrics". The name is the last combo selection
 					// and is empty until one is made.
 					strMsg = CurrentCategoryItemDisplayName + " - " + currentTreeViewView.CurrentDataView.Count + " Fabrics";
 					if (suiteStatusBar != null) {
