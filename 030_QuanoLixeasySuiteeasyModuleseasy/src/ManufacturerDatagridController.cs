@@ -459,7 +459,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 
             string index = " and ";
             string strCaption = " the ";
-            string whichbrands = " Manufacturer";
+            string whichmanufacturers = " Manufacturer";
             string strDelete;
             int countOfRows, iElements, iCurrent;
 
@@ -472,7 +472,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                 if (countOfRows > 2)
                 {
                     strCaption = " these " + countOfRows;
-                    whichbrands = " Manufacturers";
+                    whichmanufacturers = " Manufacturers";
                 }
                 else
                 {
@@ -488,7 +488,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                         if (iCurrent != largestElement)
                         {
                             strCaption = strCaption + index;
-                            whichbrands = " Manufacturers";
+                            whichmanufacturers = " Manufacturers";
                         }
 
                         if (CurrentDataView != null)
@@ -497,7 +497,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
                 }
             }
 
-            strDelete = "Are you sure you want to delete" + strCaption + whichbrands + "?";
+            strDelete = "Are you sure you want to delete" + strCaption + whichmanufacturers + "?";
             strDelete = strDelete.Replace("  ", " ");
 
             manufacturers = null;
