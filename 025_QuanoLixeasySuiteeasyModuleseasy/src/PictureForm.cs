@@ -270,8 +270,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.PictureView
                         if (this.pictureBoxDesignImage.Image.Height > this.panelDesignImage.Height)
                         {
                             decimal canvasheight = (decimal)this.panelDesignImage.Height;
-                            decimal patternimageheight = (decimal)this.pictureBoxDesignImage.Image.Height;
-                            decimal ratio = canvasheight / patternimageheight;
+                            decimal imageheight = (decimal)this.pictureBoxDesignImage.Image.Height;
+                            decimal ratio = canvasheight / imageheight;
                             this.pictureBoxDesignImage.Width = System.Convert.ToInt32((decimal)this.pictureBoxDesignImage.Image.Width * ratio);
                         }
                         // Centre horizontally. With a 144 wide panel and a 100 wide box, Left is
@@ -469,8 +469,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.PictureView
                         if (this.pictureBoxDesignImage.Image.Height > this.panelDesignImage.Height)
                         {
                             decimal canvasheight = (decimal)this.panelDesignImage.Height;
-                            decimal patternimageheight = (decimal)this.pictureBoxDesignImage.Image.Height;
-                            decimal ratio = canvasheight / patternimageheight;
+                            decimal imageheight = (decimal)this.pictureBoxDesignImage.Image.Height;
+                            decimal ratio = canvasheight / imageheight;
                             this.pictureBoxDesignImage.Width = System.Convert.ToInt32((decimal)this.pictureBoxDesignImage.Image.Width * ratio);
                         }
                     }
