@@ -280,7 +280,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.FindReplaceView
             {
                 // A cell is known by its row, not the row's index, and after each replacement the search starts again
                 // at the top: a replacement in the column the chart is sorted by moves its row, and the fabric then at
-                // that index was left unreplaced.
+                // that index would be left unreplaced.
                 Tuple<object, int> cell = Tuple.Create((object)findReplaceFormController.openChartsManager.currentChart.currentGrid.CurrentDataRow, findReplaceFormController.currentColumnIndex);
                 if (visited.Add(cell))
                 {

@@ -3046,7 +3046,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ModuleControlle
                         // The Fabrics table, unless it sends this reload itself, takes in the fabrics as stored
                         // (a fabric form's Save, a delete): each row takes the stored values of the columns it has
                         // not changed itself, a row not changed stays so, and the table stays as changed as it
-                        // was, so its Save no longer writes older values back.
+                        // was, so its Save does not write older values back.
                         if ((chartView != null) && (chartView.CurrentChartType == IChartView.ChartTypes.Fabrics) && (chartView.currentGrid != null)
                             && (chartView.currentGrid.CurrentDataView != currentDataView))
                         {

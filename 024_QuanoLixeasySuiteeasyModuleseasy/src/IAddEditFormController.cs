@@ -811,7 +811,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditFormCont
                 ratingsDataTable = ratingsDAO.Load();
             }
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
-            // same name came first.
+            // same name would come first.
             DataRow dataRow = ratingsDAO.Find(new DataView(ratingsDataTable, "Convert(" + ratingsDAO.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
 
             if (dataRow != null)

@@ -816,7 +816,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
 
 
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
-            // same name came first.
+            // same name would come first.
             DataRow ratingDataRow = dAO_Ratings.Find(new DataView(ratingsDataTable, "Convert(" + dAO_Ratings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
             if (ratingDataRow != null)
             {
@@ -1208,7 +1208,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
             }
 
             // The line is found among those not deleted, the ones the list shows: a deleted or undone
-            // line of the same name came first, or another maker's.
+            // line of the same name would come first, or another maker's.
             DataTable lines = new DataView(linesDataTable, "Convert(" + dAO_Lines.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable();
             DataRow lineDataRow = manufacturerID == 0 ? dAO_Lines.Find(lines, lineName) : dAO_Lines.Find(lines, manufacturerID, lineName);
             if (lineDataRow != null)

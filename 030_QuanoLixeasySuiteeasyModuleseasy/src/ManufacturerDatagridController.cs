@@ -159,7 +159,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.DatagridControl
 
             success = manufacturers.Add(name, websiteurl, description);
             // The maker linked is the row Add appended (found by name, a maker of that name added
-            // and undone before came first).
+            // and undone before would come first).
             dataRow = success ? manufacturers.currentDataTable.Rows[manufacturers.currentDataTable.Rows.Count - 1] : null;
 
             if (dataRow != null)

@@ -1324,7 +1324,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 			bool				isSaved					= false;
 
 			// A cell still being typed in and the row's edit are ended first, as easySewingPatterns'
-			// Save ends them: the typed text stays in the grid's text box until then, and the row went without it.
+			// Save ends them: the typed text stays in the grid's text box until then, and the row would go without it.
 			// A grid laying out no rows (Mono's, for rows a filter brought into a view that showed none) has no
 			// cell to end, and its EndEdit throws.
 			if (this.DataSource != null && this.VisibleRowCount > 0)

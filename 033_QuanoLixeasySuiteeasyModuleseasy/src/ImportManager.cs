@@ -1766,7 +1766,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportControlle
             if (linesDataTable == null)
                 linesDataTable = linesDAO.Load();
 
-            // The first line of the name was taken, a deleted or undone one or another maker's.
+            // By name alone, the first line of the name would be taken, a deleted or undone one or another maker's.
             DataTable lines = new DataView(linesDataTable, "Convert(" + linesDAO.FIELD_LINEISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable();
             dataRow = string.IsNullOrEmpty(manufacturerName) ? linesDAO.Find(lines, lineName) : linesDAO.Find(lines, getManufacturerID(manufacturerName), lineName);
             if (dataRow != null)

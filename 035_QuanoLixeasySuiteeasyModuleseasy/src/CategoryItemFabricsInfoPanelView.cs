@@ -434,7 +434,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 if (this.currentLinksView != null)
                 {
                     // The links are reloaded in the links view as it stands: Reload(width, height) takes
-                    // its height for the chart's and shrank it to nothing.
+                    // its height for the chart's and would shrink it to nothing.
                     currentLinksView.Reload();
                 }
             }

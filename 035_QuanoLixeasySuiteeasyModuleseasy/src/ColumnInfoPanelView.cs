@@ -323,7 +323,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                             // The new column goes into the grid's own data table under the current
                             // chart type ID. The red numeric value is truncated to an int. The grid
                             // lets go of its view while the column comes in and is bound to it again
-                            // after: under Mono a grid bound to an empty view that gets a row ended
+                            // after: under Mono a grid bound to an empty view that gets a row ends
                             // in IndexOutOfRange at the Select below.
                             currentDatagridView.SetDataBinding(null, "");
                             bool blnReturnValue = currentColumns.Add(
@@ -436,7 +436,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 {
                     // With a grid, the grid's DeleteRow takes the row picked, saved or not, as
                     // Tools > Delete Row does (the controller has no Delete of its own, so it
-                    // refused every column).
+                    // would refuse every column).
                     infoPanelController.currentDataRow = currentDatagridView.CurrentDataRow;
                     blnReturnValue = currentDatagridView != null || infoPanelController.Delete();
                 }

@@ -591,7 +591,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                     infoPanelController.currentID = currentID;
 
                     // A fabric not yet saved (id 0) has nothing stored: its form is only closed.
-                    // The controller looks for the fabric in the database and refused it.
+                    // The controller looks for the fabric in the database and would refuse it.
                     bool deleted = currentID == 0 || infoPanelController.Delete();
 
                     if (deleted)

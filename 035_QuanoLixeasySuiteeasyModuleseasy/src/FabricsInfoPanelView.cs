@@ -274,7 +274,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 
                 // The line is found among those not deleted, the ones the list shows; lines of one
                 // name (of other makers) are told apart by their order, the n-th of the name in the
-                // list being the n-th of the name in the table: the first of the name was taken for each.
+                // list being the n-th of the name in the table: the first of the name would be taken for each.
                 CommonFormatFunctions commonFormatFunctions = new CommonFormatFunctions();
                 selectDataRow = parentDataTable.Select("Convert(" + currentDAO.FIELD_LINEISDELETED + ", 'System.Boolean') = false")
                     .Where(row => commonFormatFunctions.FormatStringForDisplay(row[currentDAO.FIELD_LINENAME].ToString()) == comboBox.SelectedItem.ToString())

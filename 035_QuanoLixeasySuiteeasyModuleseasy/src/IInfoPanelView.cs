@@ -778,7 +778,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
 						// A grid on an empty view lets go of it while the first row comes in and is bound to
 						// it again after, as ColumnInfoPanelView's does: Mono's grid, bound to an empty view
 						// that gets a row, fails to make that row current and then moves its current row no
-						// more (a click, Edit and Delete stayed on that row).
+						// more (a click, Edit and Delete stay on that row).
 						if (currentDatagridView != null && currentDatagridView.CurrentDataView.Count == 0)
 						{
 							currentDatagridView.SetDataBinding(null, "");

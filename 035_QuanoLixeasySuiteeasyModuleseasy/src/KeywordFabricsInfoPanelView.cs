@@ -518,7 +518,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                 if (currentLinksView != null)
                 {
                     // The links view is reloaded as it stands: Reload(width, height) takes its height
-                    // for the chart's and shrank it to nothing.
+                    // for the chart's and would shrink it to nothing.
                     currentLinksView.Reload();
                 }
             }

@@ -355,7 +355,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                     {
                         // The controller is pointed at the grid's selected row; the grid's DeleteRow takes
                         // it, saved or not, as Tools > Delete Row does (the controller finds a keyword in the
-                        // database only, so it refused one added since the last Save).
+                        // database only, so it would refuse one added since the last Save).
                         infoPanelController.currentDataRow = currentDatagridView.CurrentDataRow;
                         deleteOk = true;
                     }

@@ -504,7 +504,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             Ratings oRatings = new Ratings();
             ratingsDataTable = oRatings.Load();
             // The rating is found among those not deleted, the ones the list shows: a deleted rating of the
-            // same name came first.
+            // same name would come first.
             DataRow ratingRow = oRatings.Find(new DataView(ratingsDataTable, "Convert(" + oRatings.FIELD_RATINGISDELETED + ", 'System.Boolean') = false", "", DataViewRowState.CurrentRows).ToTable(), ratingName);
             if (ratingRow != null)
             {

@@ -1109,7 +1109,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.FindReplaceCont
                             {
                                 if (!dataRow.Table.Columns[currentColumnIndex].ReadOnly)
                                 {
-                                    // A cell left open is ended in its own row first: ended later, it wrote its old text back over
+                                    // A cell left open is ended in its own row first: ended later, it would write its old text back over
                                     // the replacement.
                                     currentChart.currentGrid.EndEdit(currentChart.currentGrid.TableStyles[0].GridColumnStyles[currentChart.currentGrid.CurrentCell.ColumnNumber], currentChart.currentGrid.CurrentRowIndex, false);
                                     text = dataRow[currentColumnIndex].ToString();

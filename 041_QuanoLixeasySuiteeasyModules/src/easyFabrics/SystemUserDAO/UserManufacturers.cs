@@ -302,7 +302,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                 case DataRowState.Added:
                     //Create new database row from system changed row
                     // A maker added and deleted again before the save (an Add undone) is not stored:
-                    // Create would write it as not deleted, and it came back in the grid.
+                    // Create would write it as not deleted, and it would come back in the grid.
                     if (!Convert.ToBoolean(systemDataRow[FIELD_MANUFACTURERISDELETED]))
                     {
                         userDataTable = Create(userDataTable, systemDataRow);
