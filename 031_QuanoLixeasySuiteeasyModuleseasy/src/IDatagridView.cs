@@ -1236,7 +1236,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 		// SCROLL TO ROW
 		/// <summary>
 		/// Scrolls to row. As in .NET, a grid whose rows all fit (no vertical scroll bar) does not scroll:
-		/// Mono's grid scrolled anyway, so after a Replace it showed the found row and those below it only.
+		/// Mono's grid would scroll anyway, so after a Replace it would show the found row and those below it only.
 		/// </summary>
 		/// <param name="theRow">The row.</param>
 		public void ScrollToRow(int theRow)
