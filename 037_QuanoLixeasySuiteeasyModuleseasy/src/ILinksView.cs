@@ -1386,7 +1386,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 		}
 
 		/// <summary>
-		/// Only module id 13 (Fabrics) has a default image, and it is fetched from the controller.
+		/// Only module id 13 has a default image, and it is fetched from the controller.
 		/// Every other id returns null, so its tiles show no picture.
 		/// </summary>
 		public virtual System.Drawing.Image GetDefaultImage(int moduleID)
@@ -1395,7 +1395,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 
 			switch (moduleID)
 			{
-			//Fabrics
 			case 13:
 				if(linksController != null)
 				{
