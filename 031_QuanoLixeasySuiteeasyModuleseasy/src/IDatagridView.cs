@@ -2626,7 +2626,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 				
 						if (CurrentChartType == IDatagridView.ChartTypes.AvailableFabrics)
 						{
-							// Drags from Available Threads carry the row index as a string, which
+							// Drags from Available Fabrics carry the row index as a string, which
 							// DragOver maps to Copy. Other grids carry an Int32, which maps to
 							// Move. DragDrop relies on this type difference.
 							dropEffect					= 

@@ -254,7 +254,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
         public string COLUMNNAME_ROWID = "ROWID";
 
         /// <summary>
-        /// Generic aliases that let shared code address the pattern table without knowing its real
+        /// Generic aliases that let shared code address the fabric table without knowing its real
         /// column names.
         /// </summary>
         public string COLUMNNAME_ID = "FABRICID";                
@@ -829,7 +829,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Finds a pattern row through the controller and selects its node by name. If nothing is
+		/// Finds a fabric row through the controller and selects its node by name. If nothing is
 		/// found, the previous selection is restored. Any lookup error shows a "not valid value"
 		/// message and is logged.
 		/// </summary>
@@ -1230,8 +1230,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Builds the category level and its patterns. Categories are sorted by name, using the
-		/// DAO's name field as the sort expression. The image list is reset first, because pattern
+		/// Builds the category level and its fabrics. Categories are sorted by name, using the
+		/// DAO's name field as the sort expression. The image list is reset first, because fabric
 		/// images are appended to it with indices that count from the built-in images. Any
 		/// exception ends the load quietly, with whatever nodes were added so far.
 		/// </summary>
@@ -1594,7 +1594,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
         }
 
 		/// <summary>
-		/// Adds one category node, its pattern children, and under it any parent category it needs.
+		/// Adds one category node, its fabric children, and under it any parent category it needs.
 		/// A row flagged as deleted is skipped but still reported as added. A category whose parent
 		/// ID is 0 goes to the root. Otherwise it is attached below its parent node.
 		/// </summary>
@@ -1663,7 +1663,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 						if (!isExistingTreeNode)
 						{
 							TreeNode treeNodeCategoryItem = CreateTreeNode(categoryItemDataRow, categoryItemName, categoryItemDescription, categoryItemEmbeddedImage, categoryItemImageFileName, true);
-                            // The pattern children are built before the node is placed in the
+                            // The fabric children are built before the node is placed in the
                             // tree. A null result simply means no children.
                             TreeNode[] treeNodeFabrics = GetFabricsTreeNodeByCategoryItem(System.Convert.ToInt32(categoryItemDataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()));
 								try
@@ -2010,7 +2010,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 
 		/// <summary>
 		/// Loads the images of child nodes once the parent is expanded, and frees them again on
-		/// collapse. This keeps the image list limited to visible patterns.
+		/// collapse. This keeps the image list limited to visible fabrics.
 		/// </summary>
 		private void treeView_DrawNode(System.Object sender, System.Windows.Forms.DrawTreeNodeEventArgs e)
 		{
@@ -2065,7 +2065,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Frees the loaded images of collapsed children and falls back to the pattern icon.
+		/// Frees the loaded images of collapsed children and falls back to the fabric icon.
 		/// Because removal shifts later indices down, nodes that still point at later images may
 		/// end up showing a different image.
 		/// </summary>
@@ -2564,7 +2564,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 
 		/// <summary>
 		/// Indices refer to the order set by ResetImageList: 0 is the clear pixel, 1 and 2 are the
-		/// closed and open folder (categories), and 3 and 4 are the pattern icon (patterns).
+		/// closed and open folder (categories), and 3 and 4 are the fabric icon (fabrics).
 		/// Category nodes show an open folder while selected.
 		/// </summary>
 		public virtual TreeNode SetDefaultTreeNodeImage(TreeNode treeNode, Boolean useDefaultImage)
@@ -2647,7 +2647,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 
 		/// <summary>
 		/// Returns the root index that holds the row, either as the root itself or as one of its
-		/// direct children. A pattern under the third category therefore gives 2. Returns 0 when
+		/// direct children. A fabric under the third category therefore gives 2. Returns 0 when
 		/// the row is not found, which cannot be told apart from the first root.
 		/// </summary>
 		public int getRowIndex(DataRow dataRow)
@@ -2762,7 +2762,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 		public DataTable fabricsDataTable;
 
 		/// <summary>
-		/// Returns the non-deleted patterns linked to one category through the module-item link
+		/// Returns the non-deleted fabrics linked to one category through the module-item link
 		/// table, or null when there are none or on any error. Both tables are loaded once and
 		/// cached. Reload nulls them to force a refresh.
 		/// </summary>
@@ -2803,8 +2803,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 				if (moduleItemCategoryItemDataRows != null && moduleItemCategoryItemDataRows.Length > 0)
 				{
 					// The array is sized by the number of link rows. Slots stay null for deleted
-					// or missing patterns and for duplicate names, and cleanTreeNode removes those
-					// slots afterwards. For example, 5 links with 1 deleted pattern leaves 4
+					// or missing fabrics and for duplicate names, and cleanTreeNode removes those
+					// slots afterwards. For example, 5 links with 1 deleted fabric leaves 4
 					// filled slots and 1 null.
 					treeNodes = new TreeNode[moduleItemCategoryItemDataRows.Length];
 
@@ -2827,7 +2827,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 								String text = commonFormatFunctions.FormatStringForDisplay(fabricDataRow[fabricDAO.FIELD_FABRICNAME].ToString());
 								
 								String manufacturerName = commonFormatFunctions.FormatStringForDisplay(fabricDataRow[fabricDAO.FIELD_MANUFACTURERNAME].ToString());
-								// When the pattern row has no manufacturer name, the controller
+								// When the fabric row has no manufacturer name, the controller
 								// looks it up by the manufacturer ID (a fabric with no line has none).
 								if (string.IsNullOrEmpty(manufacturerName) && fabricDataRow[fabricDAO.FIELD_FABRICMANUFACTURERID].ToString() != "")
 									manufacturerName = treeViewController.GetManufacturerName(System.Convert.ToInt32(fabricDataRow[fabricDAO.FIELD_FABRICMANUFACTURERID].ToString()));
@@ -2836,7 +2836,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 								String toolTipText = manufacturerName + " " + commonFormatFunctions.FormatStringForDisplay(fabricDataRow[fabricDAO.FIELD_LINENAME].ToString().Trim());
 								
                                 String embeddedImage = fabricDataRow[fabricDAO.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();                                                                
-                                // The embedded image is cleared on purpose, so pattern nodes are
+                                // The embedded image is cleared on purpose, so fabric nodes are
                                 // built from the image file name or from the default icon.
                                 embeddedImage = "";
 
@@ -2845,7 +2845,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.TreeViewView
 
 								TreeNode treeNode = CreateTreeNode(fabricDataRow, text, toolTipText, embeddedImage, imageFileName, false);
 
-								// A pattern linked to the same category twice is listed only once,
+								// A fabric linked to the same category twice is listed only once,
 								// matched by display name.
 								TreeNode existingtreeNode = treeViewController.FindTreeNode(treeNodes, text);
 								if (existingtreeNode == null)

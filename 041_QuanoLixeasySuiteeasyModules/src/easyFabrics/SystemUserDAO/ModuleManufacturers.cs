@@ -7,7 +7,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 {
 	/// <summary>
-	/// Plain data holder for one link between a program module and a thread manufacturer; it does
+	/// Plain data holder for one link between a program module and a fabric manufacturer; it does
 	/// no loading or saving of its own.
 	/// </summary>
 	public class ModuleManufacturer
