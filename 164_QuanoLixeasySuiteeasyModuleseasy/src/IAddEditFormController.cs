@@ -200,8 +200,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
         /// <returns>True if successful, false if unsuccessful.</returns>
         public virtual bool LoadWebsiteData(int id)
         {
-            bool isSuccess = false;
-            return isSuccess;
+            return false;
         }
 
         /// <summary>
@@ -221,8 +220,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
         /// <returns>True if successful, false if unsuccessful.</returns>
         public virtual bool LoadKeywordData(int id)
         {
-            bool isSuccess = false;
-            return isSuccess;
+            return false;
         }
 
         /// <summary>

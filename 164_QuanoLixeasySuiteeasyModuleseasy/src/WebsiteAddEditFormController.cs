@@ -445,8 +445,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
         {
             // The name is inserted as given, so an empty name leaves a double space in the
             // message.
-            string msg = "Are you sure you want to delete the " + websiteName + " website?";
-            return msg;
+            return "Are you sure you want to delete the " + websiteName + " website?";
         }
 
         #endregion logic

@@ -649,8 +649,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditItemCon
 
         public virtual string GetDeleteMessage(string websiteName)
         {
-            string MESSAGE_DELETE = "Are you sure you want to delete the " + websiteName + " website?";
-            return MESSAGE_DELETE;
+            return "Are you sure you want to delete the " + websiteName + " website?";
         }
 
         /// <summary>

@@ -349,8 +349,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
         /// </summary>
         public virtual bool SetData()
         {
-            bool success = true;
-            return success;
+            return true;
         }
         
         /// <summary>
