@@ -913,8 +913,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
         // Not used in this form
         public override Boolean Save()
         {
-            Boolean saved = true;
-            return saved;
+            return true;
         }
 
 
