@@ -1007,8 +1007,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         public virtual bool Save(DataTable datatable)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         /// <summary>
@@ -1073,26 +1072,22 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         public virtual bool Add(string name, string description, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Add(int categoryID, string name, string description, int parentID, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Add(DataTable dataTable, string name, string description, int ratingID, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Add(DataTable dataTable, int websiteID, decimal amount, int websiteSizeid, int ratingid, string description)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool AddModuleItemCategoryItem(int categoryItemID, int websiteID)
@@ -1109,51 +1104,43 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         public virtual bool Edit(int id, string name, string description, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Edit(int id, string name, int ratingID, string imageFileName, string embeddedImage, string description)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Edit(int categoryItemID, int categoryID, string name, string description, int parentID, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Edit(DataTable dataTable, int id, int websiteID, decimal amount, int websiteSizeid, int ratingid, string description)
         {
             
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Delete()
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Delete(DataTable dataTable, int websiteID)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Delete(int websiteID)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Delete(int categoryItemID,int websiteID)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
         #endregion ADD, EDIT, DELETE
 
@@ -1161,8 +1148,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         public virtual string GetDeleteMessage(string linkName)
         {
-            string message = "";            
-            return message;
+            return "";
         }        
         #endregion BATCH PROCESS FUNCTIONS
 

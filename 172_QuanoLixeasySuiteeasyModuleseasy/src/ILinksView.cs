@@ -1425,8 +1425,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 		
 		public string getDataFromPanel()
 		{
-			string undoData = getDataFromPanel(CurrentSelectedLinkPanel);
-			return undoData;
+			return getDataFromPanel(CurrentSelectedLinkPanel);
 		}
 		
 		/// <summary>
@@ -1872,8 +1871,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 			string imageFileName,
 			string embeddedImage)
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 		
 		public virtual bool Add(		 
@@ -1883,14 +1881,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 			int ratingid,
 			string description)
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 		
 		public virtual bool Add(int websiteID)
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 		
 		/// <summary>
@@ -1952,8 +1948,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 		 int ratingid,
 			string description)
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 				
 		/// <summary>
@@ -2014,8 +2009,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 		
 		public virtual string GetDeleteMessage()
 		{
-			string result = "";
-			return result;
+			return "";
 		}
 
 		public void setCursor(System.Windows.Forms.Cursor cursor)
