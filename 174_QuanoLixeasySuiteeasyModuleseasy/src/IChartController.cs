@@ -177,8 +177,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ChartControlle
         {
             // The default fill only refreshes the filter boxes for the given index, so a subclass
             // that overrides setInfoData(int) changes what setData(int) does too.
-            bool isSuccess = setInfoData(chartIndex);
-            return isSuccess;
+            return setInfoData(chartIndex);
         }
 
         public virtual bool setButtonPanel()

@@ -101,8 +101,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 		{
 			currentChartNumber = chartNumber;
 			this.currentFilePath = fileName;
-			bool retVal = LoadChart(chartIndex);
-			return retVal;
+			return LoadChart(chartIndex);
 		}
 		
 		public virtual bool LoadChart()
@@ -130,8 +129,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 		#region Save chart
 		public virtual bool SaveChart()
 		{
-			bool isSaved = true;
-			return isSaved;
+			return true;
 		}
 		
 		public virtual bool SaveChartAs(string newFilePath)
@@ -433,8 +431,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView
 		
 		public virtual string getRowIDColumnName()
 		{
-			string retVal = "";
-			return retVal;
+			return "";
 		}
 		
 		/// <summary>
