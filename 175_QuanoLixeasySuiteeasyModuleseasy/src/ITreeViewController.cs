@@ -679,14 +679,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 
 		public string getDataFromRowWithoutRowIndex(DataRow dataRow)
 		{
-			string returnData = getDataFromRow(dataRow);
-			return returnData;
+			return getDataFromRow(dataRow);
 		}
 
 		public string getDataFromRowWithoutRowIndex(DataRowView dataRowView)
 		{
-			string returnData = getDataFromRow(dataRowView);
-			return returnData;
+			return getDataFromRow(dataRowView);
 		}
 
 		/// <summary>

@@ -3264,8 +3264,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 		}
 		public int getRowIndex()
 		{
-			int rowIndex = CurrentNodeIndex;
-			return rowIndex;
+			return CurrentNodeIndex;
 		}
 
 		/// <summary>
@@ -4316,8 +4315,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 		/// </summary>
 		public virtual string GetDeleteMessage()
 		{
-			string message = "";
-			return message;
+			return "";
 		}
 		#endregion
 		
