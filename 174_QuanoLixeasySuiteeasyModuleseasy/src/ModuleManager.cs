@@ -1563,7 +1563,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 						if(currentModule != null)
 							if(currentModule.modulePreference != null)
 						{
-							defaultChartTitle = (string)(currentModule.modulePreference.Title_DefaultChart + " " + openChart.currentChartNumber);
+							defaultChartTitle = currentModule.modulePreference.Title_DefaultChart + " " + openChart.currentChartNumber;
 						}
 						int noOfRows = openChart.getNumberOfRows();
 
