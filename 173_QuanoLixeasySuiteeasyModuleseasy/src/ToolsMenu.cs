@@ -34,7 +34,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.MenuUtility
         public MenuUtility_Handler moduleHandler;
 
         /// <summary>
-        /// Declared nowhere in the first commit. The handler (IMenuUtility_Handler.SetToolBarSize)
+        /// The handler (IMenuUtility_Handler.SetToolBarSize)
         /// reads the pair passed with it as (buttons, separators) and widens the shared toolbar by
         /// them; the two tools buttons sit on the toolbar the other menus have already sized, so
         /// 0 leaves its width as it is.
