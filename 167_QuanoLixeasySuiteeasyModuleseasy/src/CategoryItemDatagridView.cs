@@ -313,7 +313,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
             if (dataRowInDataTable != null)
             {
                 // Unlike AddRow, this line uses currentModule before the null check that follows.
-                bool panelUpdated = currentModule.UpdateAvailablePanel(dataRowInDataTable, CurrentChartTypeID, System.Convert.ToInt32(categoryItemID));
+                bool panelUpdated = currentModule.UpdateAvailablePanel(dataRowInDataTable, CurrentChartTypeID, categoryItemID);
             }
             if (this.currentModule != null)
             {

@@ -326,7 +326,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
         {
             bool valid;
 
-            if (Convert.ToString(datagridController._textBox.Text) != NullText)
+            if (datagridController._textBox.Text != NullText)
             {
                 valid = isValidValue(datagridController._textBox.Text);
                 if (!valid)
