@@ -209,7 +209,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.
                                         columnStyle.Alignment.ToString();
                                     // Width is stored as an integer, for example 75.
                                     columnRow[columns.FIELD_COLUMNWIDTH] =
-                                        Convert.ToInt32(columnStyle.Width);
+                                        columnStyle.Width;
                                     columnRow[columns.FIELD_COLUMNNAME] =
                                         columnStyle.HeaderText;
                                 }
