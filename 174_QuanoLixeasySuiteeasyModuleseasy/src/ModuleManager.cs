@@ -1606,7 +1606,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 			bool needToDoAutoSave = false;
 
 			// A value of zero or less turns autosave off.
-			if(System.Convert.ToInt32(autoSaveMinutes) > 0)
+			if(autoSaveMinutes > 0)
 			{
 				// timer_AutoSave starts at DateTime.MinValue, so the first call with autosave on
 				// finds a very large gap and saves at once.
@@ -1615,7 +1615,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.ModuleControll
 				// 4 and no save yet.
 				int currentDifferenceInMinutes = (int)currentTimeDifference.TotalMinutes;
 
-				if(currentDifferenceInMinutes >= System.Convert.ToInt32(autoSaveMinutes))
+				if(currentDifferenceInMinutes >= autoSaveMinutes)
 				{
 					needToDoAutoSave = true;
 				}
