@@ -136,8 +136,7 @@ public	UndoRedoHandler()
 							{
 								// The selected rows are not read here; the grid's current row
 								// index picks the DataRow at that place in the grid's current view.
-								DataRow dr = openChartsManager.currentChart.currentGrid.CurrentDataRow;
-								currentControl_DataRows = dr;
+								currentControl_DataRows = openChartsManager.currentChart.currentGrid.CurrentDataRow;
 							}
 						}
 					}
