@@ -386,14 +386,14 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
                         if (tempHeight > rightSideLimit)
                         {
                             percent = ((decimal)rightSideLimit / (decimal)(tempHeight));
-                            tempHeight = (int)((decimal)(tempHeight) * (decimal)(percent));
-                            tempWidth = (int)((decimal)(tempWidth) * (decimal)(percent));
+                            tempHeight = (int)((decimal)(tempHeight) * percent);
+                            tempWidth = (int)((decimal)(tempWidth) * percent);
                         }
                         else if (tempWidth > rightSideLimit)
                         {
                             percent = ((decimal)rightSideLimit / (decimal)(tempWidth));
-                            tempWidth = (int)((decimal)(tempWidth) * (decimal)(percent));
-                            tempHeight = (int)((decimal)(tempHeight) * (decimal)(percent));
+                            tempWidth = (int)((decimal)(tempWidth) * percent);
+                            tempHeight = (int)((decimal)(tempHeight) * percent);
                         }
 
                         Size tempSize = new Size(tempWidth, tempHeight);
