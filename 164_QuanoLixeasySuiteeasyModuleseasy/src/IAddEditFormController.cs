@@ -182,9 +182,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
         /// <returns>True if successful, false if unsuccessful.</returns>
         public virtual bool SetData()
         {
-            bool isSuccess = true;
-
-            return isSuccess;
+            return true;
         }
 
         /// <summary>
@@ -209,9 +207,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
         /// <returns>True if successful, false if unsuccessful.</returns>
         public virtual bool LoadCategoryItemData(int id)
         {
-            bool isSuccess = false;
-
-            return isSuccess;
+            return false;
         }
 
         /// <summary>
@@ -1121,9 +1117,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.AddEditFormCon
 
         public virtual string GetDeleteMessage(string websiteName)
         {
-            string deleteMessage = "";
-           
-            return deleteMessage;
+            return "";
         }
 
         /// <summary>
