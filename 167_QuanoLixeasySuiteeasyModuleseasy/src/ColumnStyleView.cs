@@ -369,9 +369,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 
         protected override Size GetPreferredSize(Graphics g, object Value)
         {
-            Size preferredSize = new Size(75, 15);
-
-            return preferredSize;
+            return new Size(75, 15);
         }
 
         protected override void Paint(Graphics g, System.Drawing.Rectangle Bounds, System.Windows.Forms.CurrencyManager Source, int RowNum)
@@ -731,9 +729,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.DatagridView
 
         private bool isValidValue(String text)
         {
-            bool valid = false;
-
-            return valid;
+            return false;
         }
 
         #endregion
