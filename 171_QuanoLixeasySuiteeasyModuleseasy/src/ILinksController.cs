@@ -757,9 +757,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         public string getDataFromPanel()
         {
-            string returnValue = getDataFromPanel(CurrentSelectedLinkPanel);
-
-            return returnValue;
+            return getDataFromPanel(CurrentSelectedLinkPanel);
         }
 
         /// <summary>
@@ -1463,9 +1461,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         public virtual int GetNumberOfPrintableColumns(GridColumnStylesCollection gridColumnStyles)
         {
-            int columnNumber = 0;
-
-            return columnNumber;
+            return 0;
         }
 
         public virtual int[] InitializeFirstColumnOfPages(GridColumnStylesCollection gridColumnStyles)
@@ -1478,9 +1474,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         public virtual int GetMaxColumnTextWidth(int columnIndex, GridColumnStylesCollection gridColumnStyles, ChartTypes currentChartType, DataView dataView, Graphics graphics)
         {
-            int maxWidth = 0;
-
-            return maxWidth;
+            return 0;
         }
 
 
@@ -1534,9 +1528,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
 
         public virtual Image GetDecodedImage(string resource)
         {
-            Image returnImage = null;
-            
-            return returnImage;
+            return null;
         }
 
         public virtual void PrintHeaderInfo(

@@ -1804,9 +1804,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.LinksView
 
 		public virtual bool Save()
 		{
-			bool result = false;
-
-			return result;
+			return false;
 		}
 		
 		/// <summary>
