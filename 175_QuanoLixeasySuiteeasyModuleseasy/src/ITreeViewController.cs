@@ -1349,9 +1349,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.TreeViewContro
 
 		public virtual string GetDeleteMessage()
 		{
-			string deleteMessage = "";
-
-			return deleteMessage;
+			return "";
 		}
 
 		/// <summary>

@@ -3557,9 +3557,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.TreeViewView
 	        // test the TreeView.
 	        TreeViewHitTestInfo info = HitTest(p.X, p.Y);
 
-	        int currentItemIndex = info.Node != null ? info.Node.Index : -1;
-	        
-	        return currentItemIndex;
+	        return info.Node != null ? info.Node.Index : -1;
 		}
 
 		private void treeView_DrawNode(object sender, System.Windows.Forms.DrawTreeNodeEventArgs e)
