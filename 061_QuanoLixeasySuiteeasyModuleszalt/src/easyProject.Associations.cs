@@ -9,7 +9,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
     /// <summary>
     /// The projects module's part that reaches the suite's associations panel
     /// (AvailableAssociationsPanelView, part of the shell's top). It joins the build with the
-    /// issue "The suite starts", together with ModuleManager.Associations.cs.
+    /// shell's top, together with ModuleManager.Associations.cs.
     /// </summary>
     public partial class easyProject
     {
