@@ -784,7 +784,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
             IInfoPanelView projectsInfoPanel = getAvailableProjectsPanel();
             if (projectsInfoPanel != null)
             {
-                foreach (Control control in ((Control)projectsInfoPanel).Controls)
+                foreach (Control control in projectsInfoPanel.Controls)
                 {
                     if (retval == null)
                     {

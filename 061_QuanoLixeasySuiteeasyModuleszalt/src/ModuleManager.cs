@@ -268,7 +268,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
                                 if (this.openChartsManager.currentChart != null)
                                 {
-                                    ((Control)this.openChartsManager.currentChart).Refresh();
+                                    this.openChartsManager.currentChart.Refresh();
                                 }
                             }
 
@@ -602,7 +602,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                 {
                     if (chartForm != null)
                     {
-                        ((Form)chartForm).Close();
+                        chartForm.Close();
                     }
                 }
             }
@@ -1307,9 +1307,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                         {
                             if (this.openChartsManager.currentChart != null)
                             {
-                                this.currentModule.modulePreference.NewChart_Window_Size = ((Form)this.openChartsManager.currentChart).Size.ToString();
-                                this.currentModule.modulePreference.NewChart_Window_Location = ((Form)this.openChartsManager.currentChart).Location.ToString();
-                                this.currentModule.modulePreference.NewChart_Window_WindowState = ((Form)this.openChartsManager.currentChart).WindowState.ToString();
+                                this.currentModule.modulePreference.NewChart_Window_Size = this.openChartsManager.currentChart.Size.ToString();
+                                this.currentModule.modulePreference.NewChart_Window_Location = this.openChartsManager.currentChart.Location.ToString();
+                                this.currentModule.modulePreference.NewChart_Window_WindowState = this.openChartsManager.currentChart.WindowState.ToString();
                             }
 
                             this.SetOpenedCharts();
@@ -1373,7 +1373,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                 // Location, size and state are stored as Point, Size and
                                 // FormWindowState ToString text, e.g. "{X=10,Y=20}", and are
                                 // passed back to OpenChart in that form.
-                                blnReturnValue = openedCharts.Add(dataTable, this.currentModuleID, chartTypeID, chartFilePath, ((Form)chartView).Location.ToString(), ((Form)chartView).Size.ToString(), ((Form)chartView).WindowState.ToString(), this.currentSessionID);
+                                blnReturnValue = openedCharts.Add(dataTable, this.currentModuleID, chartTypeID, chartFilePath, chartView.Location.ToString(), chartView.Size.ToString(), chartView.WindowState.ToString(), this.currentSessionID);
                             }
                         }
                     }
@@ -1664,7 +1664,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                 {
                                     // Closed without the save question, which would store the deleted project's form.
                                     chartView.isDeleting = true;
-                                    ((Form)chartView).Close();
+                                    chartView.Close();
                                 }
                             }
                         }
@@ -2109,7 +2109,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                 else
                                 {
                                     this.openChartsManager.currentChart.currentInfoPanelView.labelChartTitle.Text = newTitle;
-                                    ((Control)this.openChartsManager.currentChart).Text = newTitle;
+                                    this.openChartsManager.currentChart.Text = newTitle;
                                 }
 
                                 this.openChartsManager.currentChart.currentInfoPanelView.IsDirty = true;
@@ -2534,7 +2534,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                                 if (savedDataRow != null && Convert.ToBoolean(savedDataRow[projects.FIELD_PROJECTISDELETED].ToString()))
                                 {
                                     chartView.isDeleting = true;
-                                    ((Form)chartView).Close();
+                                    chartView.Close();
                                 }
                                 else
                                 {
