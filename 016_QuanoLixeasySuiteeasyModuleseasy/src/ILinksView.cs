@@ -173,7 +173,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.LinksView
 						commonFormatFunctions.CFontStyle(currentModule.systemPreference.UneditableFontStyle));
 					commonFormatFunctions = null;
 				}
-				this.ContextMenu = ((Control)currentModule).ContextMenu;
+				this.ContextMenu = currentModule.ContextMenu;
 			}
 
 			this.Resize += new EventHandler(linkView_Resize);
