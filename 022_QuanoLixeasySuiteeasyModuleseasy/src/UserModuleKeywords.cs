@@ -314,8 +314,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             System.Data.DataRow systemDataRow)
         {
             // The change code is the enum member's name in upper case, for example ADD.
-            string currentChangeCodeText = ((easyEmbFileSystemUserDAO_Handler.ChangeCode)(
-                easyEmbFileSystemUserDAO_Handler.ChangeCode.ADD)).ToString().ToUpper();
+            string currentChangeCodeText = easyEmbFileSystemUserDAO_Handler.ChangeCode.ADD.ToString().ToUpper();
 
             userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
 
@@ -384,8 +383,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
         private System.Data.DataTable Update(System.Data.DataTable userDataTable,
             System.Data.DataRow systemDataRow)
         {
-            string currentChangeCodeText = ((easyEmbFileSystemUserDAO_Handler.ChangeCode)(
-                easyEmbFileSystemUserDAO_Handler.ChangeCode.CHANGE)).ToString().ToUpper();
+            string currentChangeCodeText = easyEmbFileSystemUserDAO_Handler.ChangeCode.CHANGE.ToString().ToUpper();
 
             userDataTable = Update(userDataTable, systemDataRow, currentChangeCodeText);
 
@@ -481,8 +479,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             System.Data.DataRow systemDataRow)
         {
             easyEmbFileSystemUserDAO_Handler handler = new easyEmbFileSystemUserDAO_Handler();
-            string currentChangeCodeText = ((easyEmbFileSystemUserDAO_Handler.ChangeCode)(
-                easyEmbFileSystemUserDAO_Handler.ChangeCode.DELETE)).ToString().ToUpper();
+            string currentChangeCodeText = easyEmbFileSystemUserDAO_Handler.ChangeCode.DELETE.ToString().ToUpper();
 
             int id = Convert.ToInt32(systemDataRow[FIELD_MODULEKEYWORDID].ToString());
 
