@@ -314,8 +314,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             System.Data.DataRow systemDataRow)
         {
             // The change code is the enum member's name in upper case, for example ADD.
-            string currentChangeCodeText = ((zalteRexSystemUserDAO_Handler.ChangeCode)(
-                zalteRexSystemUserDAO_Handler.ChangeCode.ADD)).ToString().ToUpper();
+            string currentChangeCodeText = zalteRexSystemUserDAO_Handler.ChangeCode.ADD.ToString().ToUpper();
 
             userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
 
@@ -384,8 +383,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         private System.Data.DataTable Update(System.Data.DataTable userDataTable,
             System.Data.DataRow systemDataRow)
         {
-            string currentChangeCodeText = ((zalteRexSystemUserDAO_Handler.ChangeCode)(
-                zalteRexSystemUserDAO_Handler.ChangeCode.CHANGE)).ToString().ToUpper();
+            string currentChangeCodeText = zalteRexSystemUserDAO_Handler.ChangeCode.CHANGE.ToString().ToUpper();
 
             userDataTable = Update(userDataTable, systemDataRow, currentChangeCodeText);
 
@@ -481,8 +479,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             System.Data.DataRow systemDataRow)
         {
             zalteRexSystemUserDAO_Handler handler = new zalteRexSystemUserDAO_Handler();
-            string currentChangeCodeText = ((zalteRexSystemUserDAO_Handler.ChangeCode)(
-                zalteRexSystemUserDAO_Handler.ChangeCode.DELETE)).ToString().ToUpper();
+            string currentChangeCodeText = zalteRexSystemUserDAO_Handler.ChangeCode.DELETE.ToString().ToUpper();
 
             int id = Convert.ToInt32(systemDataRow[FIELD_MODULEKEYWORDID].ToString());
 
