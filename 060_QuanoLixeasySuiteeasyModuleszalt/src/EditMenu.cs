@@ -240,7 +240,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
                     {
                         if (moduleUndoRedoHandler != null)
                         {
-                            ((IUndoRedoHandler)moduleUndoRedoHandler).Undo(sender, e);
+                            moduleUndoRedoHandler.Undo(sender, e);
                         }
                     }
                 }
@@ -271,7 +271,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
                 }
                 else if (moduleUndoRedoHandler != null)
                 {
-                    ((IUndoRedoHandler)moduleUndoRedoHandler).Redo(sender, e);
+                    moduleUndoRedoHandler.Redo(sender, e);
                 }
                 moduleEnableMenuItems();
             }
@@ -627,7 +627,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
                                 // Count minus 1. An empty view selects nothing.
                                 for (int ctr = 0; ctr < openChartsManager.currentChart.currentGrid.CurrentDataView.Count; ctr++)
                                 {
-                                    (openChartsManager.currentChart.currentGrid as DataGrid).Select(ctr);
+                                    openChartsManager.currentChart.currentGrid.Select(ctr);
                                 }
                             }
                         }
