@@ -721,7 +721,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                     {
                         if (this.openChartsManager.openedCharts[i] != null)
                         {
-                            ((System.Windows.Forms.Form)this.openChartsManager.openedCharts[i]).MdiParent = mdiparent;
+                            this.openChartsManager.openedCharts[i].MdiParent = mdiparent;
                         }
                         else
                         {
@@ -2291,7 +2291,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
         public void ReloadCategoryItemsInOpenCharts()
         {
-            this.ReloadCategoryItemsInOpenCharts(null as DataView);
+            this.ReloadCategoryItemsInOpenCharts(null);
         }
         /// <summary>
         /// A null view makes each pattern chart reload its categories itself; otherwise all charts
@@ -2365,7 +2365,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
         public void ReloadKeywordsInOpenCharts()
         {
-            this.ReloadKeywordsInOpenCharts(null as DataView);
+            this.ReloadKeywordsInOpenCharts(null);
         }
         /// <summary>
         /// A KeywordsChart that is current is not reloaded here; other keyword charts reload their
@@ -2446,7 +2446,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
         public void ReloadRatingsInOpenCharts()
         {
-            this.ReloadRatingsInOpenCharts(null as DataView);
+            this.ReloadRatingsInOpenCharts(null);
         }
         public void ReloadRatingsInOpenCharts(DataView currentDataView)
         {
@@ -2507,7 +2507,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
         public void ReloadProjectsInOpenCharts()
         {
-            this.ReloadProjectsInOpenCharts(null as DataView);
+            this.ReloadProjectsInOpenCharts(null);
         }
         public void ReloadProjectsInOpenCharts(DataView currentDataView)
         {

@@ -459,7 +459,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
 
         protected bool LoadMenu_File()
         {
-            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu as MainMenu, "&File");
+            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu, "&File");
             ToolBar parentToolBar = moduleManager.FindToolBar(this.mdiParent, "toolBarFile");
 
             this.fileMenuUtility = new FileMenu(parentMenuItem, parentToolBar, mdiParent, suiteStatusBar, availableProjectsPanelView, openChartsManager, this);
@@ -476,7 +476,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
 
         protected bool LoadMenu_Edit()
         {
-            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu as MainMenu, "&Edit");
+            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu, "&Edit");
             ToolBar parentToolBar = moduleManager.FindToolBar(this.mdiParent, "toolBarEdit");
 
             this.undoRedoHandler = new UndoRedoHandler(openChartsManager);
@@ -503,7 +503,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
 
         protected bool LoadMenu_Tools()
         {
-            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu as MainMenu, "&Tools");
+            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu, "&Tools");
             ToolBar parentToolBar = moduleManager.FindToolBar(this.mdiParent, "toolBarTools");
 
             if (parentToolBar != null)
@@ -534,7 +534,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
 
         protected bool LoadMenu_View()
         {
-            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu as MainMenu, "&View");
+            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu, "&View");
             ToolBar parentToolBar = moduleManager.FindToolBar(this.mdiParent, "toolBarView");
 
             this.viewMenuUtility = new ViewMenu(parentMenuItem, parentToolBar, this.mdiParent, openChartsManager, this.editMenuUtility, this.toolsMenuUtility, this);
@@ -553,7 +553,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
 
         protected bool LoadMenu_Window()
         {
-            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu as MainMenu, "&Window");
+            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu, "&Window");
             ToolBar parentToolBar = moduleManager.FindToolBar(this.mdiParent, "toolBarWindow");
 
             this.windowMenuUtility = new WindowMenu(parentMenuItem, parentToolBar, this.fileMenuUtility, openChartsManager, mdiParent);
@@ -570,7 +570,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex
 
         protected bool LoadMenu_Help()
         {
-            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu as MainMenu, "&Help");
+            MenuItem parentMenuItem = moduleManager.GetMainMenuItem(mdiParent.Menu, "&Help");
             ToolBar parentToolBar = moduleManager.FindToolBar(this.mdiParent, "toolBarHelp");
 
             this.helpMenuUtility = new HelpMenu(parentMenuItem, parentToolBar, mdiParent, this, this.modulesDataTable, this.licensesDataTable, this.usersDataTable);
