@@ -105,7 +105,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
 		public DialogResult DisplayMessage(string message, string caption)
 		{
 			CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
-			DialogResult button = commonFormFunctions.MsgBox((IWin32Window)mdiParent, message, caption, MessageBoxButtons.OK);
+			DialogResult button = commonFormFunctions.MsgBox(mdiParent, message, caption, MessageBoxButtons.OK);
 			commonFormFunctions = null;
 			return button;
 		}
