@@ -201,7 +201,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelControlle
         public DialogResult DisplayMessage(string message, string caption)
         {
             CommonFormFunctions commonFormFunctions = new CommonFormFunctions();
-            DialogResult button = commonFormFunctions.MsgBox((IWin32Window)null, message, caption, MessageBoxButtons.OK);
+            DialogResult button = commonFormFunctions.MsgBox(null, message, caption, MessageBoxButtons.OK);
             commonFormFunctions = null;
             return button;
         }

@@ -82,7 +82,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 			zalteRexSystemUserDAO_Handler theHandler = new zalteRexSystemUserDAO_Handler();
 
             // get the data table (via procedure only)
-            DataTable theDataTable = theHandler.GetSystemDataTable(SP_SELECT_ALL, (System.Data.OleDb.OleDbParameter[])null, TABLE_NAME);
+            DataTable theDataTable = theHandler.GetSystemDataTable(SP_SELECT_ALL, null, TABLE_NAME);
 
 			// A null table from the handler leaves currentDataTable as it was, so callers must
 			// check the return value before using it.

@@ -102,7 +102,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 			zalteRexSystemUserDAO_Handler theHandler = new zalteRexSystemUserDAO_Handler();
 
             // get the data table (via procedure only)
-            DataTable theDataTable = theHandler.GetSystemDataTable(SP_SELECT_ALL, (System.Data.OleDb.OleDbParameter[])null, TABLE_NAME);
+            DataTable theDataTable = theHandler.GetSystemDataTable(SP_SELECT_ALL, null, TABLE_NAME);
 
 			// A null table from the handler leaves currentDataTable unchanged; callers must check
 			// the returned value.
