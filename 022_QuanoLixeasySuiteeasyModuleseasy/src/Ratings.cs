@@ -243,9 +243,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             // Set the current dataTable variable.
             this.currentDataTable = dataTable;
 
-            DataRow selectedDataRow = Find(id);
-
-            return selectedDataRow;
+            return Find(id);
         }
 
         /// <summary>
@@ -285,9 +283,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
 			// Set the current dataTable variable.
 			this.currentDataTable = dataTable;
 
-			DataRow selectedDataRow = Find(name);
-
-			return selectedDataRow;
+			return Find(name);
 		}
 
 		/// <summary>
@@ -325,9 +321,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             // Set the current dataTable variable.
             this.currentDataTable = dataTable;
 
-            DataRow[] selectedDataRows = Find(isDeleted);
-
-            return selectedDataRows;
+            return Find(isDeleted);
 
         }
 
