@@ -1649,8 +1649,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 
 		public QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel GetEmbroideryDesign(System.IO.FileInfo objFile)
 		{
-			QuanoLix.easySuite.ConfigDAO.EmbroideryDesignModel embroideryDesign		= GetEmbroideryDesign(objFile.FullName);
-			return embroideryDesign;
+			return GetEmbroideryDesign(objFile.FullName);
 		}
 
 		/// <summary>
