@@ -228,9 +228,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         {
             currentDataTable = dataTable;
 
-            DataRow dataRow = Find(id);
-
-            return dataRow;
+            return Find(id);
         }
 
         public DataRow Find(int id)
@@ -266,9 +264,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         {
             currentDataTable = dataTable;
 
-            DataRow dataRow = Find(name);
-
-            return dataRow;
+            return Find(name);
         }
 
         public DataRow Find(string name)
@@ -295,9 +291,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         {
             currentDataTable = dataTable;
 
-            DataRow dataRow = Find(charttypeid, name);
-
-            return dataRow;
+            return Find(charttypeid, name);
         }
 
         /// <summary>

@@ -213,8 +213,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 					int id)
 		{
 			currentDataTable = dataTable;
-			DataRow result = Find(id);
-			return result;
+			return Find(id);
 		}
 
 		/// <summary>
@@ -256,8 +255,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 					string name)
 		{
 			currentDataTable = dataTable;
-			DataRow result = Find(categoryid, name);
-			return result;
+			return Find(categoryid, name);
 		}
 
 		/// <summary>
@@ -305,8 +303,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 					bool isDeleted)
 		{
 			currentDataTable = dataTable;
-			DataRow[] result = Find(isDeleted);
-			return result;
+			return Find(isDeleted);
 		}
 
 		/// <summary>
@@ -338,8 +335,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 					int categoryitemid)
 		{
 			currentDataTable = dataTable;
-			DataRow result = Find(moduleitemid, categoryitemid);
-			return result;
+			return Find(moduleitemid, categoryitemid);
 		}
 
 		/// <summary>
@@ -380,8 +376,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 					int categoryitemid)
 		{
 			currentDataTable = dataTable;
-			DataRow result = Find(moduleid, moduleitemid, categoryitemid);
-			return result;
+			return Find(moduleid, moduleitemid, categoryitemid);
 		}
 
 		/// <summary>

@@ -191,8 +191,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public DataRow Find(DataTable dataTable, int id)
         {
             currentDataTable = dataTable;
-            DataRow dataRow = Find(id);
-            return dataRow;
+            return Find(id);
         }
 
         public DataRow Find(int id)
@@ -227,8 +226,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public DataRow Find(DataTable dataTable, int categoryid, string name)
         {
             currentDataTable = dataTable;
-            DataRow dataRow = Find(categoryid, name);
-            return dataRow;
+            return Find(categoryid, name);
         }
 
         public DataRow Find(int moduleid, string name)
@@ -263,8 +261,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public DataRow[] Find(DataTable dataTable, bool isDeleted)
         {
             currentDataTable = dataTable;
-            DataRow[] dataRow = Find(isDeleted);
-            return dataRow;
+            return Find(isDeleted);
         }
 
         public DataRow[] Find(bool isDeleted)
@@ -292,8 +289,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public DataRow Find(DataTable dataTable, int moduleitemid, int keywordid)
         {
             currentDataTable = dataTable;
-            DataRow dataRow = Find(moduleitemid, keywordid);
-            return dataRow;
+            return Find(moduleitemid, keywordid);
         }
 
         public DataRow Find(int moduleitemid, int keywordid)
@@ -323,8 +319,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public DataRow[] Find(DataTable dataTable, int moduleid, int moduleitemid, int keywordid)
         {
             currentDataTable = dataTable;
-            DataRow[] dataRow = Find(moduleid, moduleitemid, keywordid);
-            return dataRow;
+            return Find(moduleid, moduleitemid, keywordid);
         }
 
         /// <summary>
@@ -348,8 +343,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public DataRow[] FindByModule(DataTable dataTable, int moduleid)
         {
             currentDataTable = dataTable;
-            DataRow[] dataRow = FindByModule(moduleid);
-            return dataRow;
+            return FindByModule(moduleid);
         }
 
         /// <summary>

@@ -253,9 +253,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		/// </summary>
 		public DataRow Find(DataTable dataTable, int id) {
 			currentDataTable = dataTable;
-			DataRow foundDataRow = Find(id);
-
-			return foundDataRow;
+			return Find(id);
 		}
 		
 		/// <summary>
@@ -296,9 +294,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		/// </summary>
 		public DataRow Find(DataTable dataTable, int moduleid, string name) {
 			currentDataTable = dataTable;
-			DataRow foundDataRow = Find(moduleid, name);
-
-			return foundDataRow;
+			return Find(moduleid, name);
 		}
 		
 		/// <summary>
@@ -378,9 +374,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		/// </summary>
 		public DataRow Find(DataTable dataTable, int moduleitemid, int keywordid) {
 			currentDataTable = dataTable;
-			DataRow foundDataRow = Find(moduleitemid, keywordid);
-
-			return foundDataRow;
+			return Find(moduleitemid, keywordid);
 		}
 		
 		/// <summary>
@@ -416,9 +410,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		/// </summary>
 		public DataRow Find(DataTable dataTable, int moduleid, int moduleitemid, int keywordid) {
 			currentDataTable = dataTable;
-			DataRow foundDataRow = Find(moduleid, moduleitemid, keywordid);
-
-			return foundDataRow;
+			return Find(moduleid, moduleitemid, keywordid);
 		}
 		
 		/// <summary>

@@ -257,9 +257,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             // Set the current dataTable variable.
             this.currentDataTable = dataTable;
 
-            DataRow selectedDataRow = Find(id);
-
-            return selectedDataRow;
+            return Find(id);
         }
 
         /// <summary>
@@ -306,9 +304,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 			// Set the current dataTable variable.
 			this.currentDataTable = dataTable;
 
-			DataRow selectedDataRow = Find(moduleid, name);
-
-			return selectedDataRow;
+			return Find(moduleid, name);
 		}
 
 		/// <summary>
@@ -360,9 +356,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             // Set the current dataTable variable.
             this.currentDataTable = dataTable;
 
-            DataRow[] selectedDataRows = Find(isDeleted);
-
-            return selectedDataRows;
+            return Find(isDeleted);
 
         }
 
@@ -402,9 +396,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 			// Set the current dataTable variable.
 			this.currentDataTable = dataTable;
 
-			DataRow selectedDataRow = Find(moduleid, ratingid);
-
-			return selectedDataRow;
+			return Find(moduleid, ratingid);
 		}
 
 		/// <summary>
@@ -447,9 +439,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             // Set the current dataTable variable.
             this.currentDataTable = dataTable;
 
-            DataRow[] selectedDataRows = FindByModule(moduleid);
-
-            return selectedDataRows;
+            return FindByModule(moduleid);
 
         }
 

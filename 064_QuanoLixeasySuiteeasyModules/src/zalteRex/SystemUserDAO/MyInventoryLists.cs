@@ -203,9 +203,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		public DataRow Find(DataTable dataTable, int id)
 		{
 			currentDataTable = dataTable;
-			DataRow result = Find(id);
-
-			return result;
+			return Find(id);
 		}
 
 		/// <summary>
@@ -241,9 +239,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		public DataRow Find(DataTable dataTable, string name)
 		{
 			currentDataTable = dataTable;
-			DataRow result = Find(name);
-
-			return result;
+			return Find(name);
 		}
 
 		/// <summary>

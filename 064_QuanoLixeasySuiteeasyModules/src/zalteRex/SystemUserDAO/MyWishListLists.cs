@@ -204,9 +204,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public DataRow Find(DataTable dataTable, int id)
         {
             currentDataTable = dataTable;
-            DataRow result = Find(id);
-
-            return result;
+            return Find(id);
         }
 
         /// <summary>
@@ -242,9 +240,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         public DataRow Find(DataTable dataTable, string name)
         {
             currentDataTable = dataTable;
-            DataRow result = Find(name);
-
-            return result;
+            return Find(name);
         }
 
         /// <summary>

@@ -235,9 +235,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             // Set the current dataTable variable.
             this.currentDataTable = dataTable;
 
-            DataRow selectedDataRow = Find(id);
-
-            return selectedDataRow;
+            return Find(id);
         }
 
         /// <summary>
@@ -277,9 +275,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 			// Set the current dataTable variable.
 			this.currentDataTable = dataTable;
 
-			DataRow selectedDataRow = Find(name);
-
-			return selectedDataRow;
+			return Find(name);
 		}
 
 		/// <summary>
@@ -317,9 +313,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             // Set the current dataTable variable.
             this.currentDataTable = dataTable;
 
-            DataRow[] selectedDataRows = Find(isDeleted);
-
-            return selectedDataRows;
+            return Find(isDeleted);
 
         }
 
