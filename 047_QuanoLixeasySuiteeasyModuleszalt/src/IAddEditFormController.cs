@@ -119,9 +119,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
         #region Save Module Item Data
         public virtual bool SetData()
         {
-            bool result = true;
-
-            return result;
+            return true;
         }
 
         public virtual void SetKeywordsData(System.Windows.Forms.CheckedListBox checkedListBoxProjectKeywords)
@@ -133,26 +131,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
         #region Load Module Item Data
         public virtual bool LoadProjectData(int id)
         {
-            bool result = false;
-
-
-            return result;
+            return false;
         }
 
         public virtual bool LoadCategoryItemData(int id)
         {
-            bool result = false;
-
-
-            return result;
+            return false;
         }
 
         public virtual bool LoadKeywordData(int id)
         {
-            bool result = false;
-
-
-            return result;
+            return false;
         }
         #endregion
 
@@ -645,16 +634,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
 
         public virtual bool Save(string projectName, decimal amount, string projectSizeName, string ratingName, string description, System.Windows.Forms.CheckedListBox categoryItemsCheckedListBox, System.Windows.Forms.CheckedListBox keywordCheckedListBox, System.Windows.Forms.ComboBox comboBoxProject, System.Windows.Forms.ComboBox comboBoxProjectSize, System.Windows.Forms.ComboBox comboBoxProjectRating)
         {
-            bool result = true;
-
-            return result;
+            return true;
         }
 
         public virtual bool Save(string projectName, decimal amount, string projectSizeName, string ratingName, int mylistid, string description, System.Windows.Forms.CheckedListBox categoryItemsCheckedListBox, System.Windows.Forms.CheckedListBox keywordCheckedListBox, System.Windows.Forms.ComboBox comboBoxProject, System.Windows.Forms.ComboBox comboBoxProjectSize, System.Windows.Forms.ComboBox comboBoxProjectRating)
         {
-            bool result = true;
-
-            return result;
+            return true;
         }
         #endregion
 
@@ -1270,9 +1255,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
         #region Delete
         public virtual string GetDeleteMessage(string projectName)
         {
-            string result = "";
-
-            return result;
+            return "";
         }
         #endregion
 
@@ -1301,9 +1284,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
         public DialogResult DisplayMessage(string message, MessageBoxButtons messageBoxButtons)
         {
             string caption = "";
-            DialogResult results = DisplayMessage(message, caption, messageBoxButtons);
-
-            return results;
+            return DisplayMessage(message, caption, messageBoxButtons);
         }
 
         public DialogResult DisplayMessage(string message, string caption, MessageBoxButtons messageBoxButtons)

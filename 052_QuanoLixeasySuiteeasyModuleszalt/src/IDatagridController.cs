@@ -938,20 +938,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 
         public string getDataFromRow(DataRowView dataRowView)
         {
-            string value = getDataFromRow(dataRowView.Row);
-            return value;
+            return getDataFromRow(dataRowView.Row);
         }
 
         public string getDataFromRowWithoutRowIndex(DataRow dataRow)
         {
-            string value = getDataFromRow(dataRow);
-            return value;
+            return getDataFromRow(dataRow);
         }
 
         public string getDataFromRowWithoutRowIndex(DataRowView dataRowView)
         {
-            string value = getDataFromRow(dataRowView);
-            return value;
+            return getDataFromRow(dataRowView);
         }
 
         /// <summary>
@@ -1792,9 +1789,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 
         public virtual DataRow Find(int lineID, string projectName)
         {
-            DataRow dataRow = null;
-
-            return dataRow;
+            return null;
         }
 
         /// <summary>
@@ -2079,9 +2074,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 
         public virtual int GetMaxColumnTextWidth(int columnIndex, GridColumnStylesCollection gridColumnStyles, ChartTypes currentChartType, DataView dataView, System.Drawing.Graphics graphics)
         {
-            int returnValue = 0;
-
-            return returnValue;
+            return 0;
         }
 
         public virtual void SetCurrentY()
@@ -2129,9 +2122,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 
         public virtual System.Drawing.Image GetDecodedImage(string resource)
         {
-            Bitmap returnValue = null;
-
-            return returnValue;
+            return null;
         }
 
         public virtual void PrintHeaderInfo(GridColumnStylesCollection gridColumnStyles, string embeddedImage, System.Drawing.Image currentImage, object sender, PrintPageEventArgs e)
@@ -2197,9 +2188,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.DatagridController
 
         public virtual string GetDeleteMessage()
         {
-            string returnValue = "";
-
-            return returnValue;
+            return "";
         }
 
         #region StatusBar

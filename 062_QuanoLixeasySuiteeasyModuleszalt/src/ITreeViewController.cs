@@ -753,15 +753,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
 
         public string getDataFromRowWithoutRowIndex(DataRow dataRow)
         {
-            string finalString = this.getDataFromRow(dataRow);
-            return finalString;
+            return this.getDataFromRow(dataRow);
         }
 
         public string getDataFromRowWithoutRowIndex(DataRowView dataRowView)
         {
-            string finalString = this.getDataFromRow(dataRowView);
-
-            return finalString;
+            return this.getDataFromRow(dataRowView);
         }
 
         /// <summary>
@@ -1425,8 +1422,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
 
         public virtual string GetDeleteMessage()
         {
-            string message = "";
-            return message;
+            return "";
         }
 
         #region CategoryItem

@@ -2273,9 +2273,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 			x = Control.MousePosition.X;
 			y = Control.MousePosition.Y;
 
-			Point point = this.PointToClient(new Point(x, y));
-
-			return point;
+			return this.PointToClient(new Point(x, y));
 		}
 
 		/// <summary>
@@ -3478,9 +3476,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		{
 			int columnNum = 0;
 
-			System.Drawing.Brush b = getBackBrush(columnNum, rowNum);
-
-			return b;
+			return getBackBrush(columnNum, rowNum);
 		}
 
 		/// <summary>
@@ -3779,9 +3775,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		/// </summary>
 		public virtual string GetDeleteMessage()
 		{
-			string deleteMessage = "";
-
-			return deleteMessage;
+			return "";
 		}
 
 		/// <summary>

@@ -55,8 +55,7 @@ const string MODULENAME = "AvailableProjectsPanelController.cs";
         public override bool setInfoData()
         {
 const string METHODNAME = "AvailableProjectsPanelController.setInfoData()";
-            bool retVal = true;
-            return retVal;
+            return true;
         }
 
         public override bool setData()
