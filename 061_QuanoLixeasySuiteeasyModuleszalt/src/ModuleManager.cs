@@ -1722,7 +1722,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
                         projects = null;
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItemsChart:
                         CategoryItems qpCategoryItems = new CategoryItems();
                         dataRow = qpCategoryItems.Find(id);
                         tableName = qpCategoryItems.TABLE_NAME;
@@ -1797,7 +1797,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
                         projects = null;
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItemsChart:
                         CategoryItems qpCategoryItems = new CategoryItems();
                         tableName = qpCategoryItems.TABLE_NAME;
 
@@ -1918,7 +1918,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
                     projects = null;
                     break;
-                case 9:
+                case (int)IChartView.ChartTypes.CategoryItemsChart:
                     CategoryItems qpCategoryItems = new CategoryItems();
                     dataRow = qpCategoryItems.Find(id);
 
@@ -2006,7 +2006,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                             moduleItemCategoryItems = null;
                         }
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItemsChart:
                         if (dataRow != null)
                         {
                             CategoryItems qpCategoryItems = new CategoryItems();
