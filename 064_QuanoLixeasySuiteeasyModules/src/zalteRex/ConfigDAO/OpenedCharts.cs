@@ -351,16 +351,16 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
             // the ID to 8 for the deleted flag. Rows.Add maps them by position.
             object[] aNewUser = new object[9];
             // Each call takes a new ID from GetNextID, whether or not the row is then added.
-            aNewUser[0] = (GetNextID()).ToString();
-            aNewUser[1] = (moduleid).ToString();
-            aNewUser[2] = (charttypeid).ToString();
-            aNewUser[3] = filepath;
-            aNewUser[4] = location;
-            aNewUser[5] = size;
-            aNewUser[6] = windowstate;
-            aNewUser[7] = (sessionid).ToString();
+            aNewUser[this.OPENEDCHARTID_INDEX] = (GetNextID()).ToString();
+            aNewUser[this.OPENEDCHARTMODULEID_INDEX] = (moduleid).ToString();
+            aNewUser[this.OPENEDCHARTCHARTTYPEID_INDEX] = (charttypeid).ToString();
+            aNewUser[this.OPENEDCHARTFILEPATH_INDEX] = filepath;
+            aNewUser[this.OPENEDCHARTLOCATION_INDEX] = location;
+            aNewUser[this.OPENEDCHARTSIZE_INDEX] = size;
+            aNewUser[this.OPENEDCHARTWINDOWSTATE_INDEX] = windowstate;
+            aNewUser[this.OPENEDCHARTSESSIONID_INDEX] = (sessionid).ToString();
             // New rows always start out not deleted.
-            aNewUser[8] = 0;
+            aNewUser[this.OPENEDCHARTISDELETED_INDEX] = 0;
 
             try
             {
