@@ -349,18 +349,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
 
             // The values must follow the column order given by the *_INDEX constants, from 0 for
             // the ID to 8 for the deleted flag. Rows.Add maps them by position.
-            object[] aNewUser = new object[9];
+            object[] aNewRow = new object[9];
             // Each call takes a new ID from GetNextID, whether or not the row is then added.
-            aNewUser[this.OPENEDCHARTID_INDEX] = (GetNextID()).ToString();
-            aNewUser[this.OPENEDCHARTMODULEID_INDEX] = (moduleid).ToString();
-            aNewUser[this.OPENEDCHARTCHARTTYPEID_INDEX] = (charttypeid).ToString();
-            aNewUser[this.OPENEDCHARTFILEPATH_INDEX] = filepath;
-            aNewUser[this.OPENEDCHARTLOCATION_INDEX] = location;
-            aNewUser[this.OPENEDCHARTSIZE_INDEX] = size;
-            aNewUser[this.OPENEDCHARTWINDOWSTATE_INDEX] = windowstate;
-            aNewUser[this.OPENEDCHARTSESSIONID_INDEX] = (sessionid).ToString();
+            aNewRow[this.OPENEDCHARTID_INDEX] = (GetNextID()).ToString();
+            aNewRow[this.OPENEDCHARTMODULEID_INDEX] = (moduleid).ToString();
+            aNewRow[this.OPENEDCHARTCHARTTYPEID_INDEX] = (charttypeid).ToString();
+            aNewRow[this.OPENEDCHARTFILEPATH_INDEX] = filepath;
+            aNewRow[this.OPENEDCHARTLOCATION_INDEX] = location;
+            aNewRow[this.OPENEDCHARTSIZE_INDEX] = size;
+            aNewRow[this.OPENEDCHARTWINDOWSTATE_INDEX] = windowstate;
+            aNewRow[this.OPENEDCHARTSESSIONID_INDEX] = (sessionid).ToString();
             // New rows always start out not deleted.
-            aNewUser[this.OPENEDCHARTISDELETED_INDEX] = 0;
+            aNewRow[this.OPENEDCHARTISDELETED_INDEX] = 0;
 
             try
             {
@@ -368,7 +368,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO
                 // attempted here.
                 if (this.currentDataTable != null)
                 {
-                    this.currentDataTable.Rows.Add(aNewUser);
+                    this.currentDataTable.Rows.Add(aNewRow);
                     isSuccess = true;
                 }
             }
