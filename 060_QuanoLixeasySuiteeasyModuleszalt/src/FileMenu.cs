@@ -726,7 +726,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
                                         if (this.currentModule.systemPreference.Landscape.ToString() != Convert.ToString(this.pageSetupDialog.PageSettings.Landscape))
                                         {
                                             needSavePrefs = true;
-                                            this.currentModule.systemPreference.Landscape = Convert.ToBoolean(this.pageSetupDialog.PageSettings.Landscape);
+                                            this.currentModule.systemPreference.Landscape = this.pageSetupDialog.PageSettings.Landscape;
                                         }
 
                                         if (needSavePrefs == true)
@@ -980,8 +980,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
             {
                 if (this.currentModule.systemPreference != null)
                 {
-                    bool landscapeVal = this.currentModule.systemPreference.Landscape;
-                    this.pageSetupDialog.PageSettings.Landscape = Convert.ToBoolean(landscapeVal);
+                    this.pageSetupDialog.PageSettings.Landscape = this.currentModule.systemPreference.Landscape;
                 }
             }
         }
