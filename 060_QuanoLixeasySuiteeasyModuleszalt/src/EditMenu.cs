@@ -729,7 +729,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility
 
         #region private methods
         /// <summary>
-        /// Finds the available-patterns info panel inside the "IPanel" control of the main window's
+        /// Finds the available-projects info panel inside the "IPanel" control of the main window's
         /// "panelOptions" panel. The match is by full type name string, so renaming or moving that
         /// class stops it being found. Returns null when any step is missing, and returns the first
         /// match when there are several.

@@ -11,7 +11,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.PanelController
 {
     /// <summary>
-    /// Controller for the available-patterns panel. Apart from construction, its only override with
+    /// Controller for the available-projects panel. Apart from construction, its only override with
     /// real behaviour is the name of the row-ID column.
     /// </summary>
     public class AvailableProjectsPanelController : IPanelController
