@@ -72,9 +72,9 @@ const string METHODNAME = "AvailableProjectsPanelController.setData()";
         {
 const string METHODNAME = "AvailableProjectsPanelController.getRowIDColumnName(int panelIndex)";
             string retVal = "";
-            Projects f = new Projects();
-            retVal = f.FIELD_PROJECTID;
-            f = null;
+            Projects projects = new Projects();
+            retVal = projects.FIELD_PROJECTID;
+            projects = null;
             return retVal;
         }
         #endregion Data Handling Methods
