@@ -398,10 +398,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
 		/// you want to delete the Summer Dress project?
 		/// </summary>
 		public override String GetDeleteMessage(
-			String sewingPatternName
+			String projectName
 		) {
 			string rtnStr = ("Are you sure you want to delete the "
-					+ sewingPatternName
+					+ projectName
 					+ " project?"
 				);
 			return rtnStr;
