@@ -6,8 +6,8 @@ using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 
 namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController {
 	/// <summary>
-	/// Controller for the project add/edit form. A currentID of 0 means a new pattern; any
-	/// other value is the stored pattern being edited.
+	/// Controller for the project add/edit form. A currentID of 0 means a new project; any
+	/// other value is the stored project being edited.
 	/// </summary>
 	public class ProjectAddEditFormController : QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController.IAddEditFormController {
 
@@ -86,7 +86,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
 		} // public void LoadProjectCategoryItemsListBox()
 
 		/// <summary>
-		/// Ticks the categories already linked to this pattern. Each link is matched to a list
+		/// Ticks the categories already linked to this project. Each link is matched to a list
 		/// entry by its display name, and only the first entry with that name is ticked.
 		/// </summary>
 		public override void SetCategoryItemsData(
@@ -165,7 +165,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
 		} // public void LoadProjectKeywordsListBox()
 
 		/// <summary>
-		/// Ticks the keywords linked to this pattern, matched by name in the same way as the
+		/// Ticks the keywords linked to this project, matched by name in the same way as the
 		/// categories.
 		/// </summary>
 		public override void SetKeywordsData(
@@ -394,7 +394,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormControl
 		} //public Boolean Save()
 
 		/// <summary>
-		/// Builds the confirmation text. For a pattern named "Summer Dress" it reads: Are you sure
+		/// Builds the confirmation text. For a project named "Summer Dress" it reads: Are you sure
 		/// you want to delete the Summer Dress project?
 		/// </summary>
 		public override String GetDeleteMessage(
