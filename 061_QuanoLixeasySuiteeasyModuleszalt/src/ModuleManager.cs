@@ -1193,7 +1193,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
                             if (dataRow.Table != null)
                             {
                                 // The selected tree node's tag is the data row. A row from the
-                                // "PROJECT" table, in any case, enables pattern editing; any
+                                // "PROJECT" table, in any case, enables project editing; any
                                 // other table enables category editing.
                                 if (dataRow.Table.TableName.ToUpper() == "PROJECT")
                                 {
@@ -1584,7 +1584,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
 
         #region Panel Methods
         /// <summary>
-        /// Pattern charts reload their category and keyword lists, links charts apply their filter
+        /// Project charts reload their category and keyword lists, links charts apply their filter
         /// again, and the Projects table takes in the projects stored. The result is true when at
         /// least one chart was refreshed.
         /// </summary>
@@ -1644,7 +1644,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
         }
 
         /// <summary>
-        /// Closes every pattern chart showing the deleted pattern, filters every links chart again
+        /// Closes every project chart showing the deleted project, filters every links chart again
         /// and has the Projects table take in the delete. The result is always false.
         /// </summary>
         public bool CloseDeletedCharts(int projectID)
@@ -1748,7 +1748,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
             return blnReturnValue;
         }
         /// <summary>
-        /// One node is added for each category the pattern belongs to. The result is true when at
+        /// One node is added for each category the project belongs to. The result is true when at
         /// least one node was added.
         /// </summary>
         public bool AddToAvailablePanel(DataRow dataRow, int chartTypeID, int id)
@@ -1929,7 +1929,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
         }
 
         /// <summary>
-        /// For a pattern, each category link either removes the matching node when the link is
+        /// For a project, each category link either removes the matching node when the link is
         /// marked deleted, or rewrites the node at the first node's index.
         /// </summary>
         public bool UpdateAvailablePanel(DataRow dataRow, int chartTypeID, int id)
@@ -2294,7 +2294,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.ModuleController
             this.ReloadCategoryItemsInOpenCharts(null);
         }
         /// <summary>
-        /// A null view makes each pattern chart reload its categories itself; otherwise all charts
+        /// A null view makes each project chart reload its categories itself; otherwise all charts
         /// share the given view's table.
         /// </summary>
         public void ReloadCategoryItemsInOpenCharts(DataView currentDataView)

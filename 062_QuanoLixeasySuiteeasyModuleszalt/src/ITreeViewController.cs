@@ -762,7 +762,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
         }
 
         /// <summary>
-        /// Looks up a non-deleted pattern row by name using DataTable.Select wildcards. The user's
+        /// Looks up a non-deleted project row by name using DataTable.Select wildcards. The user's
         /// "?" becomes "_" and "*" becomes "%", and single quotes are dropped so the text cannot
         /// end the literal early. A trailing "%" is added for a prefix search, so "Log*Cab" becomes
         /// LIKE 'Log%Cab%'.
@@ -1065,7 +1065,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
         }
 
         /// <summary>
-        /// Reads the category item from the user's inventory patterns. It shares the
+        /// Reads the category item from the user's inventory projects. It shares the
         /// projectsDataTable cache with GetProjectName, which fills it from a different
         /// DAO, so whichever method runs first decides which table both of them search.
         /// </summary>
@@ -1137,7 +1137,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
         }
 
         /// <summary>
-        /// Returns "" for id 0 or when no row matches. The pattern table is loaded once and not
+        /// Returns "" for id 0 or when no row matches. The project table is loaded once and not
         /// reloaded on a miss.
         /// </summary>
         public string GetProjectName(int projectID)
@@ -1165,7 +1165,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
         }
 
         /// <summary>
-        /// Returns 0 when the row is null or its table has no pattern id column, so rows from other
+        /// Returns 0 when the row is null or its table has no project id column, so rows from other
         /// tables can be passed safely. A non-numeric value in that column throws.
         /// </summary>
         public int GetProjectID(System.Data.DataRow dataRow)
@@ -1268,7 +1268,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
 
         /// <summary>
         /// A rowLimit of 0 disables the check. The limit only applies in trial mode and only to the
-        /// single-pattern chart. Because the test is Count &gt; rowLimit, a limit of 10 blocks once
+        /// single-project chart. Because the test is Count &gt; rowLimit, a limit of 10 blocks once
         /// the table holds 11 rows.
         /// </summary>
         public bool IsAddRowPermitted(int rowLimit)
@@ -1522,7 +1522,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
 
         #region FindTreeNode Methods
 
-        //return first instance of TreeNode with quiltpatternid
+        //return first instance of TreeNode with the project id
         public TreeNode FindTreeNode(TreeNodeCollection nodes, int parentid)
         {
             TreeNode currentTreeNode = null;
@@ -1546,7 +1546,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
             return currentTreeNode;
         }
         /// <summary>
-        /// Returns every node in the tree for the given pattern id, compacted without nulls. If
+        /// Returns every node in the tree for the given project id, compacted without nulls. If
         /// nothing is found the result is null, not an empty array, because CleanTreeNode returns
         /// null when the count is zero.
         /// </summary>
@@ -1586,8 +1586,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
         }
 
         /// <summary>
-        /// Finds the node for pattern id under category parentid. A PROJECT match needs both
-        /// the pattern id and the row's module-item category-item id to equal the arguments,
+        /// Finds the node for project id under category parentid. A PROJECT match needs both
+        /// the project id and the row's module-item category-item id to equal the arguments,
         /// because the same pattern can appear under several categories. Nodes from other tables
         /// are not compared but are descended into. Nodes with a null Tag are skipped entirely,
         /// including their children.
@@ -1815,7 +1815,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
         }
 
         /// <summary>
-        /// Depth-first search by exact, case-sensitive node text. A node whose pattern has a
+        /// Depth-first search by exact, case-sensitive node text. A node whose project has a
         /// matching keyword counts as a hit too. The first hit in tree order is returned.
         /// </summary>
         public TreeNode FindTreeNode(TreeNodeCollection nodes, string parentName)
@@ -1974,7 +1974,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
 
         /// <summary>
         /// Finds the next node after currentTreeNode whose text contains nextNodeName
-        /// (case-insensitive) or whose pattern carries a matching keyword. Every node it returns is
+        /// (case-insensitive) or whose project carries a matching keyword. Every node it returns is
         /// recorded in foundTreeNodeNames, wrapped in delimiters, so repeated calls move forward
         /// through the matches instead of returning the same node again. A null currentTreeNode
         /// means the search starts from the first root node.
@@ -2087,9 +2087,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
 
         #region Private Methods and Functions
         /// <summary>
-        /// Matches by the node's own table: a PROJECT node compares its pattern id and a
+        /// Matches by the node's own table: a PROJECT node compares its project id and a
         /// CATEGORYITEM node compares its category item id, both against parentid. So the same
-        /// number can match a pattern or a category, whichever comes first in the tree. Nodes from
+        /// number can match a project or a category, whichever comes first in the tree. Nodes from
         /// any other table, or with a null Tag, stop the descent below them.
         /// </summary>
         private TreeNode findTreeNode(TreeNode node, int parentid)
@@ -2300,7 +2300,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
         }
 
         /// <summary>
-        /// True when the node's pattern is linked to any keyword whose text matches parentName,
+        /// True when the node's project is linked to any keyword whose text matches parentName,
         /// using the keyword DAO's FindLike. Both the module keyword links and the keyword list are
         /// loaded once and cached in fields, so keywords added later are not seen until those
         /// fields are cleared. A null node or an empty search text returns false without touching
@@ -2322,7 +2322,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.TreeViewController
                 }
 
                 int id;
-                // Nodes whose row has no pattern id column give 0 here, and that id is then looked
+                // Nodes whose row has no project id column give 0 here, and that id is then looked
                 // up like any other.
                 id = GetProjectID((DataRow)treeNode.Tag);
 

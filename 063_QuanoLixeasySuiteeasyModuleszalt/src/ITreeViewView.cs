@@ -23,8 +23,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 	using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
 
 	/// <summary>
-	/// Tree panel for the sewing-pattern catalogue. Root and nested nodes are categories, and their
-	/// children are patterns. Each node's Tag holds the DataRow it was built from, and most of the
+	/// Tree panel for the project catalogue. Root and nested nodes are categories, and their
+	/// children are projects. Each node's Tag holds the DataRow it was built from, and most of the
 	/// class (type detection, IDs, undo data, images) reads that Tag. Nodes created here always
 	/// carry a DataRow Tag.
 	/// </summary>
@@ -65,7 +65,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 
         /// <summary>
-        /// Generic aliases that let shared code address the pattern table without knowing its real
+        /// Generic aliases that let shared code address the project table without knowing its real
         /// column names.
         /// </summary>
         public string COLUMNNAME_ID = "PROJECTID";                
@@ -939,8 +939,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
         }
 
 		/// <summary>
-		/// Builds the category level and its patterns. Categories are sorted by name, using the
-		/// DAO's name field as the sort expression. The image list is reset first, because pattern
+		/// Builds the category level and its projects. Categories are sorted by name, using the
+		/// DAO's name field as the sort expression. The image list is reset first, because project
 		/// images are appended to it with indices that count from the built-in images. Any
 		/// exception ends the load quietly, with whatever nodes were added so far.
 		/// </summary>
@@ -982,7 +982,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		}
 	
 		/// <summary>
-		/// Adds one category node, its pattern children, and under it any parent category it needs.
+		/// Adds one category node, its project children, and under it any parent category it needs.
 		/// A row flagged as deleted is skipped but still reported as added. A category whose parent
 		/// ID is 0 goes to the root. Otherwise it is attached below its parent node.
 		/// </summary>
@@ -1051,7 +1051,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 						if (!isExistingTreeNode)
 						{
 							TreeNode treeNodeCategoryItem = CreateTreeNode(categoryItemDataRow, categoryItemName, categoryItemDescription, categoryItemEmbeddedImage, categoryItemImageFileName, true);
-                            // The pattern children are built before the node is placed in the
+                            // The project children are built before the node is placed in the
                             // tree. A null result simply means no children.
                             TreeNode[] treeNodeProjects = GetProjectsTreeNodeByCategoryItem(System.Convert.ToInt32(categoryItemDataRow[categoryItems.FIELD_CATEGORYITEMID].ToString()));
 								try
@@ -1194,7 +1194,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Returns the non-deleted patterns linked to one category through the module-item link
+		/// Returns the non-deleted projects linked to one category through the module-item link
 		/// table, or null when there are none or on any error. Both tables are loaded once and
 		/// cached. Reload nulls them to force a refresh.
 		/// </summary>
@@ -1235,8 +1235,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 				if (moduleItemCategoryItemDataRows != null && moduleItemCategoryItemDataRows.Length > 0)
 				{
 					// The array is sized by the number of link rows. Slots stay null for deleted
-					// or missing patterns and for duplicate names, and cleanTreeNode removes those
-					// slots afterwards. For example, 5 links with 1 deleted pattern leaves 4
+					// or missing projects and for duplicate names, and cleanTreeNode removes those
+					// slots afterwards. For example, 5 links with 1 deleted project leaves 4
 					// filled slots and 1 null.
 					treeNodes = new TreeNode[moduleItemCategoryItemDataRows.Length];
 
@@ -1271,7 +1271,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 								TreeNode treeNode = CreateTreeNode(projectDataRow, text, toolTipText, embeddedImage, imageFileName, false);
 
-								// A pattern linked to the same category twice is listed only once,
+								// A project linked to the same category twice is listed only once,
 								// matched by display name.
 								TreeNode existingtreeNode = treeViewController.FindTreeNode(treeNodes, text);
 								if (existingtreeNode == null)
@@ -1497,7 +1497,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 		/// <summary>
 		/// Indices refer to the order set by ResetImageList: 0 is the clear pixel, 1 and 2 are the
-		/// closed and open folder (categories), and 3 and 4 are the pattern icon (patterns).
+		/// closed and open folder (categories), and 3 and 4 are the project icon (projects).
 		/// Category nodes show an open folder while selected.
 		/// </summary>
 		public virtual TreeNode SetDefaultTreeNodeImage(TreeNode treeNode, Boolean useDefaultImage)
@@ -2317,7 +2317,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Builds a node for a pattern or category row and places it under the root node whose
+		/// Builds a node for a project or category row and places it under the root node whose
 		/// category ID matches categoryItemID, or at the root when there is none. Any other table
 		/// name produces a node with empty text.
 		/// </summary>
@@ -2432,7 +2432,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Same as UpdateRow, but the node is found by pattern ID, so it still works after a
+		/// Same as UpdateRow, but the node is found by project ID, so it still works after a
 		/// rename.
 		/// </summary>
 		public virtual void UpdateTreeNode(int rowIndex, int projectid, int categoryItemid, 
@@ -2666,7 +2666,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Finds a pattern row through the controller and selects its node by name. If nothing is
+		/// Finds a project row through the controller and selects its node by name. If nothing is
 		/// found, the previous selection is restored. Any lookup error shows a "not valid value"
 		/// message and is logged.
 		/// </summary>
@@ -2911,7 +2911,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 		/// <summary>
 		/// Returns the root index that holds the row, either as the root itself or as one of its
-		/// direct children. A pattern under the third category therefore gives 2. Returns 0 when
+		/// direct children. A project under the third category therefore gives 2. Returns 0 when
 		/// the row is not found, which cannot be told apart from the first root.
 		/// </summary>
 		public int getRowIndex(DataRow dataRow)
@@ -3163,7 +3163,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 
 		/// <summary>
 		/// Loads the images of child nodes once the parent is expanded, and frees them again on
-		/// collapse. This keeps the image list limited to visible patterns.
+		/// collapse. This keeps the image list limited to visible projects.
 		/// </summary>
 		private void treeView_DrawNode(System.Object sender, System.Windows.Forms.DrawTreeNodeEventArgs e)
 		{
@@ -3228,7 +3228,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.TreeViewView
 		}
 
 		/// <summary>
-		/// Frees the loaded images of collapsed children and falls back to the pattern icon.
+		/// Frees the loaded images of collapsed children and falls back to the project icon.
 		/// Because removal shifts later indices down, nodes that still point at later images may
 		/// end up showing a different image.
 		/// </summary>

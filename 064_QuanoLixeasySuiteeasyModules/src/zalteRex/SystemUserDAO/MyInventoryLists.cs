@@ -30,8 +30,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		/// </summary>
 		public DataTable currentDataTable;
         /// <summary>
-        /// Table of the patterns filed in the lists. It is only set by Remove(DataTable, DataTable,
-        /// int); other Remove calls pass whatever was last stored here to the pattern removal.
+        /// Table of the projects filed in the lists. It is only set by Remove(DataTable, DataTable,
+        /// int); other Remove calls pass whatever was last stored here to the project removal.
         /// </summary>
         public DataTable childDataTable;
 
@@ -404,7 +404,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		
 		/// <summary>
 		/// Soft delete: it sets the deleted flag instead of removing the row, then removes the
-		/// patterns filed in this list. The result reflects only the pattern removal; the outcome
+		/// projects filed in this list. The result reflects only the project removal; the outcome
 		/// of setting the flag is overwritten.
 		/// </summary>
 		public bool Remove(int id)
@@ -416,7 +416,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 			{
 				zalteRexSystemUserDAO_Handler uHandler = new zalteRexSystemUserDAO_Handler();
 				// The id is read from the row, so the value that was found is the one used for the
-				// pattern removal.
+				// project removal.
 				int myinventorylistid = Convert.ToInt32(dr[FIELD_MYINVENTORYLISTID].ToString());
 				result = uHandler.SetField(currentDataTable, dr, FIELD_MYINVENTORYLISTISDELETED, true);
                 result = removeMyInventoryListProjects(myinventorylistid);
@@ -458,7 +458,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		}
 
 		/// <summary>
-		/// Removes the patterns filed in this list from childDataTable, which may be null or left
+		/// Removes the projects filed in this list from childDataTable, which may be null or left
 		/// over from an earlier call.
 		/// </summary>
 		private bool removeMyInventoryListProjects(int myInventoryListid)

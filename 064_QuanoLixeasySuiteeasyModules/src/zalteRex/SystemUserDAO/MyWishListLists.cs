@@ -30,7 +30,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         /// </summary>
         public DataTable currentDataTable;
         /// <summary>
-        /// Table of the patterns filed in the wish lists. It is only set by Remove(DataTable,
+        /// Table of the projects filed in the wish lists. It is only set by Remove(DataTable,
         /// DataTable, int); other Remove calls pass whatever was last stored here.
         /// </summary>
         public DataTable childDataTable;
@@ -403,8 +403,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         }
 		
         /// <summary>
-        /// Soft delete: it sets the deleted flag, then removes the list's patterns. The result
-        /// reflects only the pattern removal.
+        /// Soft delete: it sets the deleted flag, then removes the list's projects. The result
+        /// reflects only the project removal.
         /// </summary>
         public bool Remove(int id)
         {
@@ -455,7 +455,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         }
 
         /// <summary>
-        /// Removes the patterns of this list from childDataTable, which may be null or left over
+        /// Removes the projects of this list from childDataTable, which may be null or left over
         /// from an earlier call.
         /// </summary>
         private bool removeMyWishListListProjects(int myWishListListid)

@@ -8,7 +8,7 @@ using QuanoLix.easySuite.Controllers.CommonFunctions;
 namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 {
 	/// <summary>
-	/// Data access for a quilter's own inventory lists. It reads and writes the user database only
+	/// Data access for the user's own inventory lists. It reads and writes the user database only
 	/// through the stored procedures named below. Rows from the shipped catalogue are merged with
 	/// the user's rows, and the RowState of each catalogue row decides whether it is inserted,
 	/// updated or deleted.
@@ -418,7 +418,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             else
             {
                 // A row that exists and is now flagged as deleted is removed, together with its
-                // pattern entries.
+                // project entries.
                 if(isDeleted)
                 {
                     userDataTable = Delete(userDataTable, systemDataRow);
@@ -499,7 +499,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 userDataTable=Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
 
-            // The list's pattern entries are removed first. The list itself is deleted only if
+            // The list's project entries are removed first. The list itself is deleted only if
             // that step returns true. If it fails, the list row stays in the user database, so no
             // list is left half-removed with dangling entries.
             bool result = deleteMyInventoryListProjects(id);
@@ -520,14 +520,14 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
 
         /// <summary>
-        /// Deletes MyInventoryListPatterns with matching id.
+        /// Deletes MyInventoryListProjects with matching id.
         /// Returns true on success and false if failure.
         /// </summary>
         /// <param lastupdate="int">myInventoryListid</param> id of MyInventoryList where id to delete.
         /// <returns>bool</returns>
         private bool deleteMyInventoryListProjects(int myInventoryListid)
         {
-            // Removing the pattern entries is delegated to UserMyInventoryProjects. Its
+            // Removing the project entries is delegated to UserMyInventoryProjects. Its
             // return value decides whether the list row is then deleted.
             UserMyInventoryProjects myInventoryPattern = new UserMyInventoryProjects();
 

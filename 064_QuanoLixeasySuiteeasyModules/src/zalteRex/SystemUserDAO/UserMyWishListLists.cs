@@ -398,7 +398,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         }
 
         /// <summary>
-        /// Flags the row as deleted, removes the list's quilt patterns, and then removes the list
+        /// Flags the row as deleted, removes the list's projects, and then removes the list
         /// itself.
         /// </summary>
         private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
@@ -419,7 +419,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
 
-            // The list row is removed only when removing its patterns reports success. If that
+            // The list row is removed only when removing its projects reports success. If that
             // fails, the list stays stored.
             bool deleteDetail = deleteMyWishListListProjects(id);
 
@@ -438,7 +438,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         }
 
         /// <summary>
-        /// Removes every pattern entry that belongs to the list with this id.
+        /// Removes every project entry that belongs to the list with this id.
         /// </summary>
         private bool deleteMyWishListListProjects(int myWishListListid)
         {

@@ -278,7 +278,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             return (systemDataTable);
         }
         /// <summary>
-        /// A user row must match both the ID and the pattern ID to be applied. Both columns must be
+        /// A user row must match both the ID and the project ID to be applied. Both columns must be
         /// integers in every row whose ID is read.
         /// </summary>
         public DataTable LoadUserData(DataTable systemDataTable, DataTable userDataTable, string idFieldName, string isDeletedFieldName, string projectIDFieldName, int id, int projectid)
@@ -1036,7 +1036,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         {
             AddDataTable_Project(dataTable);
             string relationName = AddRelation_Project(dataTable, childIDFieldName);
-            // The child name column is also used as the parent column name, so the pattern table
+            // The child name column is also used as the parent column name, so the project table
             // must have a column with that same name.
             SetExpression_Project(dataTable, childNameFieldName, childNameFieldName, relationName);
         }
@@ -1051,7 +1051,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                 {
                     if (!dataTable.DataSet.Tables.Contains(projects.TABLE_NAME))
                     {
-                        // Only Load_Domestic rows are linked, so a child pointing to a pattern
+                        // Only Load_Domestic rows are linked, so a child pointing to a project
                         // outside that set shows no name.
                         DataTable projectsTable = projects.Load_Domestic();
                         if (projectsTable != null)
@@ -1186,7 +1186,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
         /// <summary>
         /// Same as the overload above, but the parent column to show is passed in instead of the
-        /// pattern name field.
+        /// project name field.
         /// </summary>
         public void SetExpression_Project(DataTable dataTable, string childNameFieldName, string parentNameFieldName, string relationName)
         {
