@@ -10,7 +10,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 	/// Provides access to all ZALMEREX data (MS Access data);
 	/// 
 	/// This class is used to manage the list of keywords
-	/// available to the modules managed by easyWebsites
+	/// available to the modules managed by zalteRex
 	/// 
 	/// </summary>
 	public class Keywords

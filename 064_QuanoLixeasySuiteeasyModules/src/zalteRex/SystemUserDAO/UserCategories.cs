@@ -1,4 +1,4 @@
-///	easyWebsites_UserCategories_DAO.cs
+///	UserCategories.cs
 ///		DAOs for User Defined Data for QuanoLix.easySuite.Controllers.CommonFunctions
 ///
 
