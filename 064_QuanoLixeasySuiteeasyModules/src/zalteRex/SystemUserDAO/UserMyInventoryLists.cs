@@ -529,11 +529,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
         {
             // Removing the project entries is delegated to UserMyInventoryProjects. Its
             // return value decides whether the list row is then deleted.
-            UserMyInventoryProjects myInventoryPattern = new UserMyInventoryProjects();
+            UserMyInventoryProjects myInventoryListProjects = new UserMyInventoryProjects();
 
-            bool result = myInventoryPattern.DeleteByMyInventoryList(myInventoryListid);
+            bool result = myInventoryListProjects.DeleteByMyInventoryList(myInventoryListid);
 
-            myInventoryPattern = null;
+            myInventoryListProjects = null;
 
             return result;
         }
