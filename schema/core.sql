@@ -33,7 +33,8 @@
 
 -- ------------------------------------------------------------------------------------------------------------------
 -- CONFIG: the suite's settings as KEYNAME/KEYVALUE rows; MODULEID 0 is the suite itself, the other ids a module's
--- own (Configs 044/121/162, Config_System 121, Config_Module 044).
+-- own (the Configs of easyModules' ConfigDAO, the UpdateDAO and easyThreads' ConfigDAO, the UpdateDAO's
+-- Config_System, easyModules' Config_Module).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE CONFIG (KEYID LONG PRIMARY KEY, MODULEID LONG NOT NULL, KEYNAME TEXT(255) NOT NULL, KEYVALUE MEMO);
 
@@ -91,7 +92,8 @@ INSERT INTO CONFIG VALUES (46, 0, 'WEBSITE_WELCOME', 'http://127.0.0.1:8790/welc
 INSERT INTO CONFIG VALUES (47, 0, 'DEFAULTIMAGE', 'noimage.png');
 
 -- ------------------------------------------------------------------------------------------------------------------
--- MODULE: the seven modules, with the ids ModulePicker (045) opens them by (Modules 121/124).
+-- MODULE: the seven modules, with the ids ModulePicker opens them by (Modules of the UpdateDAO and the suite's
+-- ConfigDAO).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE MODULE (MODULEID LONG PRIMARY KEY, MODULENAME TEXT(255) NOT NULL, MODULEDESCRIPTION MEMO, MODULEIMAGEINDEXVALUE LONG,
   MODULESHORTCUT TEXT(50), MODULECOMPONENTNAME TEXT(255), MODULESEQUENCE LONG, MODULETRIALFILENAME TEXT(255), MODULEVERSION TEXT(50),
@@ -110,7 +112,8 @@ INSERT INTO MODULE VALUES (7, 'easyWebsites', 'Websites.', 7, 'Alt7', 'easyWebsi
 INSERT INTO MODULE VALUES (19, 'easySewingPatterns', 'Sewing patterns.', 19, 'Alt9', 'easySewingPatterns', 7, 'easySewingPatterns.trl', '5.0', '5000', true, true);
 
 -- ------------------------------------------------------------------------------------------------------------------
--- BUNDLEPACK: packs of modules sold together, with the formats of their keys (BundlePacks 121/124).
+-- BUNDLEPACK: packs of modules sold together, with the formats of their keys (BundlePacks of the UpdateDAO and the
+-- suite's ConfigDAO).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE BUNDLEPACK (BUNDLEPACKID LONG PRIMARY KEY, BUNDLEPACKNAME TEXT(255) NOT NULL, BUNDLEPACKIMAGEINDEXVALUE LONG, BUNDLEPACKSHORTCUT TEXT(50),
   BUNDLEPACKISINCLUDED YESNO, BUNDLEPACKISACTIVE YESNO, BUNDLEPACKLICENSEFORMAT_STANDARD TEXT(255), BUNDLEPACKLICENSEFORMAT_EDITIONUPGRADE TEXT(255),
@@ -128,7 +131,7 @@ INSERT INTO BUNDLEPACK VALUES (1, 'Easy Organizer Suite', 0, 'Alt0', true, true,
 -- ACTIVATIONKEYFORMAT: the shape of each kind of activation key and confirmation code, per module (PACKTYPEID 1)
 -- or bundle pack (PACKTYPEID 2). KEYTYPEID follows ActivationManager.KeyType: 1 StandardEdition, 2 ProEdition,
 -- 3 ProEditionUpgrade, 4 Gold, 5 Silver, 6 BronzeServiceAgreement. In a format "?" is any letter, the field before
--- the last starts with the number of fields and the key type (ActivationKeyManager 091).
+-- the last starts with the number of fields and the key type (ActivationKeyManager).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE ACTIVATIONKEYFORMAT (ACTIVATIONKEYFORMATID LONG PRIMARY KEY, ACTIVATIONKEYFORMATPACKTYPEID LONG NOT NULL, ACTIVATIONKEYFORMATPACKID LONG NOT NULL,
   ACTIVATIONKEYFORMATKEYTYPEID LONG NOT NULL, ACTIVATIONKEYFORMATACTIVATIONKEY TEXT(255), ACTIVATIONKEYFORMATCONFIRMATIONCODE TEXT(255));
@@ -154,7 +157,8 @@ INSERT INTO ACTIVATIONKEYFORMAT VALUES (12, 2, 1, 5, '?????-?????-?????-?????-65
 INSERT INTO ACTIVATIONKEYFORMAT VALUES (13, 2, 1, 6, '?????-?????-?????-?????-66???-?????', '?????-?????-?????-?????-66???-?????');
 
 -- ------------------------------------------------------------------------------------------------------------------
--- FILENAME, WEBSITEURL: named files and web pages (FileNames, WebsiteURLs 121/124).
+-- FILENAME, WEBSITEURL: named files and web pages (FileNames, WebsiteURLs of the UpdateDAO and the suite's
+-- ConfigDAO).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE FILENAME (FILENAMEID LONG PRIMARY KEY, NAME TEXT(255) NOT NULL, [VALUE] TEXT(255));
 
@@ -166,7 +170,8 @@ INSERT INTO FILENAME VALUES (1, 'SYSTEMDB', 'EOSSystem.accdb');
 INSERT INTO FILENAME VALUES (2, 'USERDB', 'EOSUser.accdb');
 INSERT INTO FILENAME VALUES (3, 'HELP', 'easySuite.chm');
 INSERT INTO FILENAME VALUES (4, 'ERRORLOG', 'ErrorLog.txt');
--- The update program Check For Updates (097) runs: the update zip (WEBSITE_DOWNLOADUPDATE) holds it under the zip's name.
+-- The update program Check For Updates (CheckForUpdatesWizardForm) runs: the update zip (WEBSITE_DOWNLOADUPDATE)
+-- holds it under the zip's name.
 INSERT INTO FILENAME VALUES (5, 'Update', 'EOSUpdate.exe');
 
 CREATE TABLE WEBSITEURL (WEBSITEURLID LONG PRIMARY KEY, WEBSITEURLNAME TEXT(255) NOT NULL, WEBSITEURLVALUE TEXT(255));
@@ -183,7 +188,8 @@ INSERT INTO WEBSITEURL VALUES (5, 'PURCHASE', 'http://127.0.0.1:8790/purchase');
 INSERT INTO WEBSITEURL VALUES (6, 'REGISTER', 'http://127.0.0.1:8790/register');
 
 -- ------------------------------------------------------------------------------------------------------------------
--- COUNTRY, STATE, PURCHASEDFROM: the lists of the registration form (Countries, States, PurchasedFroms 124).
+-- COUNTRY, STATE, PURCHASEDFROM: the lists of the registration form (the suite's ConfigDAO's Countries, States,
+-- PurchasedFroms).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE COUNTRY (COUNTRYID COUNTER PRIMARY KEY, COUNTRYNAME TEXT(255) NOT NULL);
 
@@ -283,7 +289,7 @@ INSERT INTO PURCHASEDFROM (PURCHASEDFROMNAME) VALUES ('Other');
 
 -- ------------------------------------------------------------------------------------------------------------------
 -- LICENSE (system): the licence rows the program ships; none, so every module runs as a trial until activated
--- (Licenses, NewLicenses 121).
+-- (the UpdateDAO's Licenses, NewLicenses).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE PROCEDURE LICENSE_SELECT_ALL AS SELECT * FROM LICENSE ORDER BY LICENSEID;
 CREATE PROCEDURE LICENSE_SELECT (@LicenseID LONG) AS SELECT * FROM LICENSE WHERE LICENSEID = @LicenseID;
@@ -291,8 +297,9 @@ CREATE PROCEDURE LICENSE_SELECT_BYMODULE (@LicenseModuleID LONG) AS SELECT * FRO
 
 -- ------------------------------------------------------------------------------------------------------------------
 -- CHARTTYPE: the kinds of chart (data grid) the modules open, with the ids their ChartTypes enumerations give
--- them (134 IDatagridController, 020/087 ITreeView*); a module's schema file adds its own (ChartTypes 121/162).
--- FILETYPE: the kinds of file a chart is saved in (FileTypes 162).
+-- them (easyThreads' IDatagridController, easyEmbFile's and easySewingPatterns' ITreeView*); a module's schema file
+-- adds its own (ChartTypes of the UpdateDAO and easyThreads' ConfigDAO).
+-- FILETYPE: the kinds of file a chart is saved in (easyThreads' FileTypes).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE CHARTTYPE (CHARTTYPEID LONG PRIMARY KEY, CHARTTYPENAME TEXT(255) NOT NULL, CHARTTYPEDESCRIPTION MEMO);
 
@@ -356,7 +363,8 @@ CREATE TABLE LICENSE (LICENSEID LONG PRIMARY KEY, MODULEID LONG NOT NULL, PRODUC
   SERVICEAGREEMENTPACKAGE TEXT(255), SERVICEAGREEMENTACTIVATIONKEY TEXT(255), SERVICEAGREEMENTCONFIRMATIONCODE TEXT(255), SERVICEAGREEMENTACTIVATIONDATE TEXT(50),
   SPECIALEDITIONNAME TEXT(255), SPECIALEDITIONIDLIST TEXT(255), LICENSEISDELETED YESNO, CHANGECODE TEXT(50));
 
--- ASSOCIATION: links between an item of one module and an item of another (Associations, UserAssociations 124).
+-- ASSOCIATION: links between an item of one module and an item of another (the suite's ConfigDAO's Associations,
+-- UserAssociations).
 CREATE TABLE ASSOCIATION (ASSOCIATIONID LONG PRIMARY KEY, ASSOCIATIONPARENTMODULEID LONG NOT NULL, ASSOCIATIONPARENTMODULEITEMID LONG NOT NULL,
   ASSOCIATIONCHILDMODULEID LONG NOT NULL, ASSOCIATIONCHILDMODULEITEMID LONG NOT NULL, ASSOCIATIONLASTUPDATED DATETIME, ASSOCIATIONISDELETED YESNO,
   CHANGECODE TEXT(50));
@@ -381,8 +389,8 @@ CREATE PROCEDURE ASSOCIATION_DELETE (@AssociationID LONG) AS DELETE FROM ASSOCIA
 -- ------------------------------------------------------------------------------------------------------------------
 -- @database user
 
--- PREFERENCE: KEYNAME/KEYVALUE rows per module; MODULEID 0 is the suite (Preference, Preferences, UserPreferences
--- 044/121/124).
+-- PREFERENCE: KEYNAME/KEYVALUE rows per module; MODULEID 0 is the suite (Preference, Preferences, UserPreferences of
+-- easyModules' ConfigDAO, the UpdateDAO and the suite's ConfigDAO).
 CREATE TABLE PREFERENCE (KEYID LONG PRIMARY KEY, MODULEID LONG NOT NULL, KEYNAME TEXT(255) NOT NULL, KEYVALUE MEMO, KEYISDELETED YESNO, CHANGECODE TEXT(50));
 
 CREATE PROCEDURE PREFERENCE_SELECT_ALL AS SELECT * FROM PREFERENCE ORDER BY KEYID;
@@ -433,8 +441,8 @@ INSERT INTO PREFERENCE VALUES (36, 0, 'AUTOBACKUPDAYS', '7', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (37, 0, 'AUTOBACKUP_DIRECTORY', '/My Documents/My Easy Organizer Suite Backups', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (38, 0, 'AUTOBACKUPLASTCHECKED', '1/1/2026', false, 'ADD');
 
--- TRIAL: one row per module once its trial has started (Trials, UserTrials 121/124; the period is CONFIG
--- TRIALPERIODDAYS). None ship: the program makes them.
+-- TRIAL: one row per module once its trial has started (Trials, UserTrials of the UpdateDAO and the suite's
+-- ConfigDAO; the period is CONFIG TRIALPERIODDAYS). None ship: the program makes them.
 CREATE TABLE TRIAL (TRIALID LONG PRIMARY KEY, TRIALMODULEID LONG NOT NULL, TRIALDAYSLEFT LONG, TRIALISEXPIRED YESNO, TRIALFILENAME TEXT(255),
   TRIALEXTENDED YESNO, TRIALISDELETED YESNO, CHANGECODE TEXT(50));
 
@@ -446,7 +454,7 @@ CREATE PROCEDURE TRIAL_INSERT (@TrialID LONG, @TrialModuleID LONG, @TrialIsExpir
 CREATE PROCEDURE TRIAL_UPDATE (@TrialModuleID LONG, @TrialIsExpired YESNO, @TrialDaysLeft LONG, @TrialFileName TEXT(255), @TrialIsDeleted YESNO, @TrialExtended YESNO, @TrialID LONG) AS UPDATE TRIAL SET TRIALMODULEID = @TrialModuleID, TRIALISEXPIRED = @TrialIsExpired, TRIALDAYSLEFT = @TrialDaysLeft, TRIALFILENAME = @TrialFileName, TRIALISDELETED = @TrialIsDeleted, TRIALEXTENDED = @TrialExtended, CHANGECODE = 'CHANGE' WHERE TRIALID = @TrialID;
 CREATE PROCEDURE TRIAL_DELETE (@TrialID LONG) AS DELETE FROM TRIAL WHERE TRIALID = @TrialID;
 
--- USER: the registered user (Users, UserUsers 121/124).
+-- USER: the registered user (Users, UserUsers of the UpdateDAO and the suite's ConfigDAO).
 CREATE TABLE [USER] (USERID LONG PRIMARY KEY, USERNAME TEXT(255), USEREMAIL TEXT(255), USERCOMPANY TEXT(255), USERADDRESS TEXT(255), USERCITY TEXT(255),
   USERSTATE TEXT(255), USERZIP TEXT(50), USERCOUNTRY TEXT(255), USERPHONE TEXT(50), USERPURCHASEDFROM TEXT(255), USERCOMPUTERNAME TEXT(255),
   USERISDELETED YESNO, CHANGECODE TEXT(50));
@@ -459,7 +467,7 @@ CREATE PROCEDURE USER_INSERT (@UserID LONG, @UserName TEXT(255), @UserEmail TEXT
 CREATE PROCEDURE USER_UPDATE (@UserName TEXT(255), @UserEmail TEXT(255), @UserCompany TEXT(255), @UserAddress TEXT(255), @UserCity TEXT(255), @UserState TEXT(255), @UserZip TEXT(50), @UserCountry TEXT(255), @UserPhone TEXT(50), @UserPurchasedFrom TEXT(255), @UserComputerName TEXT(255), @UserID LONG) AS UPDATE [USER] SET USERNAME = @UserName, USEREMAIL = @UserEmail, USERCOMPANY = @UserCompany, USERADDRESS = @UserAddress, USERCITY = @UserCity, USERSTATE = @UserState, USERZIP = @UserZip, USERCOUNTRY = @UserCountry, USERPHONE = @UserPhone, USERPURCHASEDFROM = @UserPurchasedFrom, USERCOMPUTERNAME = @UserComputerName, CHANGECODE = 'CHANGE' WHERE USERID = @UserID;
 CREATE PROCEDURE USER_DELETE (@UserID LONG) AS DELETE FROM [USER] WHERE USERID = @UserID;
 
--- CONVERTOPTIONSELECTION: the easyThreads converter's last choices (ConvertOptionSelection(s) 162).
+-- CONVERTOPTIONSELECTION: the easyThreads converter's last choices (easyThreads' ConvertOptionSelection(s)).
 CREATE TABLE CONVERTOPTIONSELECTION (KEYID LONG PRIMARY KEY, KEYNAME TEXT(255) NOT NULL, KEYVALUE MEMO);
 
 CREATE PROCEDURE CONVERTOPTIONSELECTION_SELECT_ALL AS SELECT * FROM CONVERTOPTIONSELECTION ORDER BY KEYID;

@@ -1,14 +1,14 @@
 -- ==================================================================================================================
--- schema/easyEmbFile.sql: the easyEmbFile module (module 2, the embroidery designs catalogue; 022 SystemUserDAO,
--- 018 ConfigDAO). Format: see the top of schema/core.sql.
+-- schema/easyEmbFile.sql: the easyEmbFile module (module 2, the embroidery designs catalogue; its SystemUserDAO and
+-- ConfigDAO). Format: see the top of schema/core.sql.
 --
 -- Its own table is DESIGN (the designs). Its design, keyword, rating and column lists are kept in the tables the
 -- modules' SystemUserDAO classes share (KEYWORD, MODULEKEYWORD, MODULEITEMKEYWORD, RATING, MODULERATING,
 -- MODULEITEMCATEGORYITEM, COLUMN; the module ids tell the rows apart). This file is the first module file the
 -- install step reads, so those shared tables and their saved queries are made here; a later module file adds rows
 -- to them but does not make them again (a second CREATE of a table or saved query stops the install). Their
--- saved queries take their parameters in the order of 022's classes, which easyWebsites' (176) and easyThreads'
--- Columns (163) fill alike.
+-- saved queries take their parameters in the order of easyEmbFile's SystemUserDAO classes, which easyWebsites'
+-- SystemUserDAO classes and easyThreads' Columns fill alike.
 -- CATEGORY and CATEGORYITEM (the design categories) come from schema/easyThreads.sql, as do their saved queries.
 --
 -- Parameters are declared in the order the DAO class fills its OleDbParameter array (its *_INDEX slots).
@@ -17,7 +17,7 @@
 -- @database both
 
 -- ------------------------------------------------------------------------------------------------------------------
--- DESIGN: one embroidery design (Designs, UserDesigns 022). The design queries return the design with the
+-- DESIGN: one embroidery design (Designs, UserDesigns). The design queries return the design with the
 -- category item it is filed under in this module (MODULEITEMCATEGORYITEM, module 2; DESIGNCATEGORYITEMID is 0 for a
 -- design filed nowhere), that item's name and the design's rating.
 -- ------------------------------------------------------------------------------------------------------------------
@@ -45,8 +45,8 @@ CREATE PROCEDURE DESIGN_UPDATE (@DesignName TEXT(255), @DesignFileLocation MEMO,
 CREATE PROCEDURE DESIGN_DELETE (@DesignID LONG) AS DELETE FROM DESIGN WHERE DESIGNID = @DesignID;
 
 -- ------------------------------------------------------------------------------------------------------------------
--- MODULEITEMCATEGORYITEM: an item of a module filed under a category item (ModuleItemCategoryItems,
--- UserModuleItemCategoryItems 022; the other modules' copies alike).
+-- MODULEITEMCATEGORYITEM: an item of a module filed under a category item (easyEmbFile's ModuleItemCategoryItems,
+-- UserModuleItemCategoryItems; the other modules' copies alike).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE MODULEITEMCATEGORYITEM (MODULEITEMCATEGORYITEMID LONG PRIMARY KEY, MODULEITEMCATEGORYITEMMODULEID LONG NOT NULL,
   MODULEITEMCATEGORYITEMMODULEITEMID LONG NOT NULL, MODULEITEMCATEGORYITEMCATEGORYITEMID LONG NOT NULL, MODULEITEMCATEGORYITEMLASTUPDATED DATETIME,
@@ -64,7 +64,8 @@ CREATE PROCEDURE MODULEITEMCATEGORYITEM_DELETE (@ModuleItemCategoryItemID LONG) 
 
 -- ------------------------------------------------------------------------------------------------------------------
 -- KEYWORD: the keywords items are tagged with; MODULEKEYWORD: which module's list a keyword is on; MODULEITEMKEYWORD:
--- an item of a module tagged with a keyword (Keywords, ModuleKeywords, ModuleItemKeywords and their User* 022).
+-- an item of a module tagged with a keyword (easyEmbFile's Keywords, ModuleKeywords, ModuleItemKeywords and their
+-- User*).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE KEYWORD (KEYWORDID LONG PRIMARY KEY, KEYWORDNAME TEXT(255) NOT NULL, KEYWORDLASTUPDATED DATETIME, KEYWORDISDELETED YESNO, CHANGECODE TEXT(50));
 
@@ -110,7 +111,7 @@ CREATE PROCEDURE MODULEITEMKEYWORD_DELETE (@ModuleItemKeywordID LONG) AS DELETE 
 
 -- ------------------------------------------------------------------------------------------------------------------
 -- RATING: the ratings an item is given, with their picture; MODULERATING: which module's list a rating is on
--- (Ratings, UserRatings 022).
+-- (easyEmbFile's Ratings, UserRatings).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE RATING (RATINGID LONG PRIMARY KEY, RATINGNAME TEXT(255) NOT NULL, RATINGVALUE LONG, RATINGIMAGEFILENAME TEXT(255),
   RATINGEMBEDDEDIMAGE MEMO, RATINGLASTUPDATED DATETIME, RATINGISDELETED YESNO, CHANGECODE TEXT(50));
@@ -136,7 +137,7 @@ CREATE PROCEDURE RATING_UPDATE (@RatingName TEXT(255), @RatingValue LONG, @Ratin
 CREATE PROCEDURE RATING_DELETE (@RatingID LONG) AS DELETE FROM RATING WHERE RATINGID = @RatingID;
 
 -- ------------------------------------------------------------------------------------------------------------------
--- COLUMN: the columns a chart type's grid shows (Columns, UserColumns 022 and 163).
+-- COLUMN: the columns a chart type's grid shows (easyEmbFile's and easyThreads' Columns, UserColumns).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE [COLUMN] (COLUMNID LONG PRIMARY KEY, COLUMNCHARTTYPEID LONG NOT NULL, COLUMNMAPPINGNAME TEXT(255), COLUMNNAME TEXT(255),
   COLUMNWIDTH LONG, COLUMNALIGNMENT TEXT(50), COLUMNISDELETED YESNO, CHANGECODE TEXT(50));
@@ -196,9 +197,9 @@ INSERT INTO PREFERENCE VALUES (204, 2, 'NEWCHART_WINDOW_WINDOWSTATE', 'Normal', 
 INSERT INTO PREFERENCE VALUES (205, 2, 'NEWCHARTONSTARTUP', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (206, 2, 'TITLE_DEFAULTCHART', 'Untitled Design', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (207, 2, 'MEASUREMENT', 'English', false, 'ADD');
--- The rest of the module's preferences (Preference 044, module 2): the default charts folder, the find/replace texts,
--- the last folders and sort, and the image sizes of the tree and the links (the preferences dialog reads and saves them;
--- a preference saves only where its row is there).
+-- The rest of the module's preferences (easyModules' Preference, module 2): the default charts folder, the
+-- find/replace texts, the last folders and sort, and the image sizes of the tree and the links (the preferences
+-- dialog reads and saves them; a preference saves only where its row is there).
 INSERT INTO PREFERENCE VALUES (208, 2, 'DIRECTORY_DEFAULTTHREADCHARTS', '/My Documents/My Easy Organizer Suite Backups', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (209, 2, 'SEARCHTEXT', '', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (210, 2, 'REPLACETEXT', '', false, 'ADD');

@@ -1,8 +1,8 @@
 -- ==================================================================================================================
 -- schema/easyFabrics.sql: the easyFabrics module (module 5: fabrics, the lines they belong to, and the user's fabric
--- inventory and wish lists), worked out from its data classes: 041 SystemUserDAO (Fabrics/UserFabrics,
+-- inventory and wish lists), worked out from its data classes: its SystemUserDAO (Fabrics/UserFabrics,
 -- Lines/UserLines, MyInventoryFabrics/UserMyInventoryFabrics, MyWishListFabrics/UserMyWishListFabrics, and the shared
--- tables' classes) and 023 ConfigDAO (Config_Module_easyFabrics, OpenedCharts, MRUs). Format: see the top of
+-- tables' classes) and ConfigDAO (Config_Module_easyFabrics, OpenedCharts, MRUs). Format: see the top of
 -- schema/core.sql.
 --
 -- Its own tables are FABRIC and LINE (system and user databases: the user's rows carry CHANGECODE and are merged over
@@ -54,7 +54,7 @@ CREATE PROCEDURE FABRIC_UPDATE (@FabricLineID LONG, @FabricName TEXT(255), @Fabr
 CREATE PROCEDURE FABRIC_DELETE (@FabricID LONG) AS UPDATE FABRIC SET FABRICISDELETED = true, CHANGECODE = 'DELETE' WHERE FABRICID = @FabricID;
 
 -- ------------------------------------------------------------------------------------------------------------------
--- LINE: the fabric lines of the manufacturers (Lines, UserLines 041); a line may sit under another line of the
+-- LINE: the fabric lines of the manufacturers (Lines, UserLines); a line may sit under another line of the
 -- same maker (LINEPARENTID). The maker's name comes with each row.
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE LINE (LINEID LONG PRIMARY KEY, LINEMANUFACTURERID LONG, LINENAME TEXT(255) NOT NULL, LINEDESCRIPTION MEMO,
@@ -73,8 +73,8 @@ CREATE PROCEDURE LINE_DELETE (@LineID LONG) AS UPDATE LINE SET LINEISDELETED = t
 
 -- ------------------------------------------------------------------------------------------------------------------
 -- MODULERATING (made by schema/easyEmbFile.sql; INSERT and SELECT_MAXID by schema/easySewingPatterns.sql): the
--- lookups and the update ModuleRatings and UserModuleRatings (041) call, as schema/zalteRex.sql wrote them out for the
--- file that is to make them. The update takes module, rating, deleted flag, and the id last.
+-- lookups and the update easyFabrics' ModuleRatings and UserModuleRatings call, as schema/zalteRex.sql wrote them
+-- out for the file that is to make them. The update takes module, rating, deleted flag, and the id last.
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE PROCEDURE MODULERATING_SELECT_ALL AS SELECT * FROM MODULERATING ORDER BY MODULERATINGID;
 CREATE PROCEDURE MODULERATING_SELECT (@ModuleRatingID LONG) AS SELECT * FROM MODULERATING WHERE MODULERATINGID = @ModuleRatingID;
@@ -86,11 +86,11 @@ CREATE PROCEDURE MODULERATING_DELETE (@ModuleRatingID LONG) AS UPDATE MODULERATI
 -- @database system
 
 -- ------------------------------------------------------------------------------------------------------------------
--- What the program ships for the module: its chart types (IChartView.ChartTypes 029; 22 and 23 are in core.sql),
--- its settings (CONFIG, Config_Module_easyFabrics 023), its categories (Fabrics: the folders of the fabrics tree;
--- MEASUREMENTS and PRECUTS: what an inventory or wish list entry is counted in; RATINGS: the grades those entries are
--- given; and easyThreads' ColorFamily for a fabric's colour family), its ratings, two makers with a line each, and two
--- fabrics filed under Cottons. The grids' columns of the Fabrics (23) and Lines (27) charts.
+-- What the program ships for the module: its chart types (easyFabrics' IChartView.ChartTypes; 22 and 23 are in
+-- core.sql), its settings (CONFIG, Config_Module_easyFabrics), its categories (Fabrics: the folders of the fabrics
+-- tree; MEASUREMENTS and PRECUTS: what an inventory or wish list entry is counted in; RATINGS: the grades those
+-- entries are given; and easyThreads' ColorFamily for a fabric's colour family), its ratings, two makers with a line
+-- each, and two fabrics filed under Cottons. The grids' columns of the Fabrics (23) and Lines (27) charts.
 -- ------------------------------------------------------------------------------------------------------------------
 INSERT INTO CHARTTYPE VALUES (24, 'AvailableFabrics', 'Available fabrics');
 INSERT INTO CHARTTYPE VALUES (25, 'CategoryItemFabricsChart', 'Fabrics of a category item');
@@ -228,10 +228,10 @@ INSERT INTO PREFERENCE VALUES (504, 5, 'NEWCHART_WINDOW_WINDOWSTATE', 'Normal', 
 INSERT INTO PREFERENCE VALUES (505, 5, 'NEWCHARTONSTARTUP', 'false', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (506, 5, 'TITLE_DEFAULTCHART', 'Untitled Fabric', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (507, 5, 'MEASUREMENT', 'English', false, 'ADD');
--- The rest of the module's preferences (Preference 044, module 5): the default charts folder (the system default until
--- the first start makes it real: ModuleManager compares it with CONFIG DIRECTORY_DEFAULT_BACKUP), the find/replace
--- texts, the last folders and sort, and the image sizes of the tree and the links. A preference saves only where its
--- row is there.
+-- The rest of the module's preferences (easyModules' Preference, module 5): the default charts folder (the system
+-- default until the first start makes it real: ModuleManager compares it with CONFIG DIRECTORY_DEFAULT_BACKUP), the
+-- find/replace texts, the last folders and sort, and the image sizes of the tree and the links. A preference saves
+-- only where its row is there.
 INSERT INTO PREFERENCE VALUES (508, 5, 'DIRECTORY_DEFAULTTHREADCHARTS', '/My Documents/My Easy Organizer Suite Backups', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (509, 5, 'SEARCHTEXT', '', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (510, 5, 'REPLACETEXT', '', false, 'ADD');
@@ -283,6 +283,6 @@ CREATE PROCEDURE FABRIC_SELECT_BYKEYWORDANDISDELETED (@KeywordID LONG, @FabricIs
 
 -- ------------------------------------------------------------------------------------------------------------------
 -- [COLUMN] (user): the deleted flag of a column of the Columns chart, which COLUMN_INSERT and COLUMN_UPDATE
--- (schema/easyEmbFile.sql) do not write; UserColumns (041) writes it after them.
+-- (schema/easyEmbFile.sql) do not write; easyFabrics' UserColumns writes it after them.
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE PROCEDURE COLUMN_UPDATE_ISDELETED (@ColumnIsDeleted YESNO, @ColumnID LONG) AS UPDATE [COLUMN] SET COLUMNISDELETED = @ColumnIsDeleted WHERE COLUMNID = @ColumnID;

@@ -1,6 +1,6 @@
 -- ==================================================================================================================
 -- schema/easyQuiltPatterns.sql: the tables and saved queries of easyQuiltPatterns (module 6), worked out from its data
--- classes (073 SystemUserDAO: QuiltPatterns/UserQuiltPatterns, MyInventoryQuiltPatterns/UserMyInventoryQuiltPatterns,
+-- classes (its SystemUserDAO: QuiltPatterns/UserQuiltPatterns, MyInventoryQuiltPatterns/UserMyInventoryQuiltPatterns,
 -- MyWishListQuiltPatterns/UserMyWishListQuiltPatterns), with the module's chart types and settings.
 -- Format: see the top of schema/core.sql.
 --
@@ -9,8 +9,9 @@
 -- so a query compares them as (flag <> 0).
 --
 -- Held elsewhere and only read here: the category links MODULEITEMCATEGORYITEM and the keyword links
--- MODULEITEMKEYWORD (easyWebsites 176), the inventory and wish lists MYINVENTORYLIST and MYWISHLISTLIST (shared with
--- easyFabrics 041 and zalteRex 064), CATEGORY/CATEGORYITEM and MANUFACTURER (easyThreads), RATING and KEYWORD (176).
+-- MODULEITEMKEYWORD (easyWebsites' SystemUserDAO), the inventory and wish lists MYINVENTORYLIST and MYWISHLISTLIST
+-- (shared with easyFabrics' and zalteRex's SystemUserDAO), CATEGORY/CATEGORYITEM and MANUFACTURER (easyThreads),
+-- RATING and KEYWORD (easyWebsites' SystemUserDAO).
 -- Not written: QUILTPATTERN_SELECT_TOP, MYINVENTORYQUILTPATTERN_SELECT_TOP, MYWISHLISTQUILTPATTERN_SELECT_TOP
 -- (Access takes no parameter in TOP) and the *_SELECT_BYMYINVENTORYLISTS / *_SELECT_BYMYWISHLISTLISTS queries (a list
 -- of ids in one text parameter); no caller of the module reaches them.
@@ -50,8 +51,8 @@ INSERT INTO QUILTPATTERN (QUILTPATTERNID, QUILTPATTERNMANUFACTURERID, QUILTPATTE
 INSERT INTO QUILTPATTERN (QUILTPATTERNID, QUILTPATTERNMANUFACTURERID, QUILTPATTERNNAME, QUILTPATTERNURL, QUILTPATTERNDESCRIPTION, QUILTPATTERNRATINGID, QUILTPATTERNISDELETED) VALUES (2, 601, 'Nine Patch', 'http://127.0.0.1:8790/quiltpatterns/nine-patch', 'Three rows of three squares', 603, false);
 
 -- ------------------------------------------------------------------------------------------------------------------
--- CHARTTYPE: the module's own charts (IChartView.ChartTypes 071; 30 QuiltPattern and 31 QuiltPatterns are in
--- core.sql). CONFIG: the module's settings (Config_Module_easyQuiltPatterns 070), ids 601-.
+-- CHARTTYPE: the module's own charts (easyQuiltPatterns' IChartView.ChartTypes; 30 QuiltPattern and 31 QuiltPatterns
+-- are in core.sql). CONFIG: the module's settings (Config_Module_easyQuiltPatterns), ids 601-.
 -- ------------------------------------------------------------------------------------------------------------------
 INSERT INTO CHARTTYPE VALUES (32, 'AvailableQuiltPatterns', 'Available quilt patterns');
 INSERT INTO CHARTTYPE VALUES (33, 'CategoryItemQuiltPatternsChart', 'Quilt patterns of a category item');
@@ -104,7 +105,7 @@ CREATE PROCEDURE MYWISHLISTQUILTPATTERN_DELETE (@MyWishListQuiltPatternID LONG) 
 CREATE PROCEDURE MYWISHLISTQUILTPATTERN_DELETE_BYMYWISHLISTLIST (@MyWishListQuiltPatternMyWishListListID LONG) AS UPDATE MYWISHLISTQUILTPATTERN SET MYWISHLISTQUILTPATTERNISDELETED = true, CHANGECODE = 'DELETE' WHERE MYWISHLISTQUILTPATTERNMYWISHLISTLISTID = @MyWishListQuiltPatternMyWishListListID;
 
 -- ------------------------------------------------------------------------------------------------------------------
--- The module's preferences (Preference 070 ConfigDAO, module 6; PREFERENCE is made by schema/core.sql): its new
+-- The module's preferences (its ConfigDAO's Preference, module 6; PREFERENCE is made by schema/core.sql): its new
 -- chart window, what it opens at start, the default charts folder (the system default until the first start makes
 -- it real: ModuleManager.CheckUserDirectories compares it with CONFIG DIRECTORY_DEFAULT_BACKUP), the last folders
 -- and sort. A preference saves only where its row is there.

@@ -1,8 +1,8 @@
 -- ==================================================================================================================
 -- schema/easySewingPatterns.sql: the easySewingPatterns module (module 19, the sewing patterns catalogue), worked out
--- from its data classes: 088 SystemUserDAO (SewingPatterns/UserSewingPatterns, ModuleItemImages/UserModuleItemImages,
+-- from its data classes: its SystemUserDAO (SewingPatterns/UserSewingPatterns, ModuleItemImages/UserModuleItemImages,
 -- MyInventorySewingPatterns/UserMyInventorySewingPatterns, MyWishListSewingPatterns/UserMyWishListSewingPatterns,
--- MyInventoryLists/UserMyInventoryLists, MyWishListLists/UserMyWishListLists) and 088 ConfigDAO. Format: see the top
+-- MyInventoryLists/UserMyInventoryLists, MyWishListLists/UserMyWishListLists) and its ConfigDAO. Format: see the top
 -- of schema/core.sql.
 --
 -- Its own tables are SEWINGPATTERN, MODULEITEMIMAGE (the pictures of the module's items), MYINVENTORYSEWINGPATTERN
@@ -63,7 +63,7 @@ CREATE PROCEDURE SEWINGPATTERN_UPDATE (@SewingPatternManufacturerID LONG, @Sewin
 CREATE PROCEDURE SEWINGPATTERN_DELETE (@SewingPatternID LONG) AS UPDATE SEWINGPATTERN SET SEWINGPATTERNISDELETED = true, CHANGECODE = 'DELETE' WHERE SEWINGPATTERNID = @SewingPatternID;
 
 -- ------------------------------------------------------------------------------------------------------------------
--- MODULEITEMIMAGE: the pictures of a module's items, several per item (ModuleItemImages, UserModuleItemImages 088).
+-- MODULEITEMIMAGE: the pictures of a module's items, several per item (ModuleItemImages, UserModuleItemImages).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE MODULEITEMIMAGE (MODULEITEMIMAGEID LONG PRIMARY KEY, MODULEITEMIMAGEMODULEID LONG NOT NULL, MODULEITEMIMAGEMODULEITEMID LONG NOT NULL,
   MODULEITEMIMAGEIMAGEFILENAME TEXT(255), MODULEITEMIMAGEEMBEDDEDIMAGE MEMO, MODULEITEMIMAGELASTUPDATED DATETIME, MODULEITEMIMAGEISDELETED YESNO,
@@ -85,7 +85,7 @@ CREATE PROCEDURE MODULEITEMIMAGE_DELETE (@ModuleItemImageID LONG) AS UPDATE MODU
 -- ------------------------------------------------------------------------------------------------------------------
 -- MYINVENTORYSEWINGPATTERN and MYWISHLISTSEWINGPATTERN: the sewing patterns on the user's inventory and wish lists
 -- (MYINVENTORYLIST, MYWISHLISTLIST), with amount, size (a SEWINGPATTERNSIZES category item) and rating; read from the
--- user database (UserMyInventorySewingPatterns, UserMyWishListSewingPatterns 088). The selects also return the size's,
+-- user database (UserMyInventorySewingPatterns, UserMyWishListSewingPatterns). The selects also return the size's,
 -- pattern's, picture's and rating's columns that the lists show, which SetForeignKeys turns into lookups.
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE MYINVENTORYSEWINGPATTERN (MYINVENTORYSEWINGPATTERNID LONG PRIMARY KEY, MYINVENTORYSEWINGPATTERNSEWINGPATTERNID LONG NOT NULL,
@@ -128,7 +128,7 @@ CREATE PROCEDURE MYWISHLISTSEWINGPATTERN_DELETE_BYMYWISHLISTLIST (@MyWishListSew
 -- ------------------------------------------------------------------------------------------------------------------
 -- MYINVENTORYLIST and MYWISHLISTLIST: the user's inventory and wish lists of every module (the list's module id tells
 -- them apart). Made here, the first file read that needs them, as schema/zalteRex.sql wrote them out; the sewing
--- patterns module's classes (MyInventoryLists, UserMyInventoryLists ... 088) fill the parameters alike.
+-- patterns module's classes (MyInventoryLists, UserMyInventoryLists ...) fill the parameters alike.
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE MYINVENTORYLIST (MYINVENTORYLISTID LONG PRIMARY KEY, MYINVENTORYLISTNAME TEXT(255) NOT NULL, MYINVENTORYLISTMODULEID LONG NOT NULL,
   MYINVENTORYLISTIMAGEFILENAME TEXT(255), MYINVENTORYLISTEMBEDDEDIMAGE MEMO, MYINVENTORYLISTLASTUPDATED DATETIME, MYINVENTORYLISTNOTES MEMO,
@@ -156,12 +156,12 @@ CREATE PROCEDURE MYWISHLISTLIST_INSERT (@MyWishListListID LONG, @MyWishListListN
 CREATE PROCEDURE MYWISHLISTLIST_UPDATE (@MyWishListListName TEXT(255), @MyWishListListModuleID LONG, @MyWishListListImageFileName TEXT(255), @MyWishListListEmbeddedImage MEMO, @MyWishListListLastUpdated DATETIME, @MyWishListListNotes MEMO, @MyWishListListSort LONG, @MyWishListListID LONG) AS UPDATE MYWISHLISTLIST SET MYWISHLISTLISTNAME = @MyWishListListName, MYWISHLISTLISTMODULEID = @MyWishListListModuleID, MYWISHLISTLISTIMAGEFILENAME = @MyWishListListImageFileName, MYWISHLISTLISTEMBEDDEDIMAGE = @MyWishListListEmbeddedImage, MYWISHLISTLISTLASTUPDATED = @MyWishListListLastUpdated, MYWISHLISTLISTNOTES = @MyWishListListNotes, MYWISHLISTLISTSORT = @MyWishListListSort, CHANGECODE = 'CHANGE' WHERE MYWISHLISTLISTID = @MyWishListListID;
 CREATE PROCEDURE MYWISHLISTLIST_DELETE (@MyWishListListID LONG) AS DELETE FROM MYWISHLISTLIST WHERE MYWISHLISTLISTID = @MyWishListListID;
 
--- The links of new ratings to their module (UserRatings 088 writes one for each rating it adds); MODULERATING itself
--- is made by schema/easyEmbFile.sql.
+-- The links of new ratings to their module (easySewingPatterns' UserRatings writes one for each rating it adds);
+-- MODULERATING itself is made by schema/easyEmbFile.sql.
 CREATE PROCEDURE MODULERATING_SELECT_MAXID AS SELECT MAX(MODULERATINGID) AS MAXID FROM MODULERATING;
 CREATE PROCEDURE MODULERATING_INSERT (@ModuleRatingID LONG, @ModuleRatingModuleID LONG, @ModuleRatingRatingID LONG) AS INSERT INTO MODULERATING (MODULERATINGID, MODULERATINGMODULEID, MODULERATINGRATINGID, MODULERATINGISDELETED, CHANGECODE) VALUES (@ModuleRatingID, @ModuleRatingModuleID, @ModuleRatingRatingID, false, 'ADD');
 
--- The module's own preferences (Preference 088 ConfigDAO, module id 19; PREFERENCE is made by schema/core.sql).
+-- The module's own preferences (its ConfigDAO's Preference, module id 19; PREFERENCE is made by schema/core.sql).
 INSERT INTO PREFERENCE VALUES (1901, 19, 'REMEMBEROPENEDCHARTSANDWINDOWPLACEMENT', 'true', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (1902, 19, 'NEWCHART_WINDOW_SIZE', '{Width=640, Height=480}', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (1903, 19, 'NEWCHART_WINDOW_LOCATION', '{X=0,Y=0}', false, 'ADD');
@@ -177,8 +177,7 @@ INSERT INTO PREFERENCE VALUES (1912, 19, 'LINKPANELIMAGESIZETYPE', 'Small', fals
 
 -- @database system
 
--- The module's own settings (Config_Module_easySewingPatterns 088 ConfigDAO, module id 19; CONFIG is made by
--- schema/core.sql).
+-- The module's own settings (Config_Module_easySewingPatterns, module id 19; CONFIG is made by schema/core.sql).
 INSERT INTO CONFIG VALUES (1901, 19, 'PROGRAMNAME', 'easySewingPatterns(TM)');
 INSERT INTO CONFIG VALUES (1902, 19, 'DIRECTORY_DATA', 'Data/');
 INSERT INTO CONFIG VALUES (1903, 19, 'FILE_HELP', 'Help/easySewingPatterns.chm');

@@ -1,7 +1,7 @@
 -- ==================================================================================================================
 -- schema/easyThreads.sql: the easyThreads module's tables, saved queries and shipped rows (module 1), worked out from
--- its data classes: 163 SystemUserDAO (system + user tables) and 162 ConfigDAO (MRU, OPENEDCHART, the converter's
--- choices). The core's UpdateDAO (121) reads MANUFACTURER, BRAND, THREAD, CATEGORY and CATEGORYITEM too. Format: see
+-- its data classes: its SystemUserDAO (system + user tables) and ConfigDAO (MRU, OPENEDCHART, the converter's
+-- choices). The core's UpdateDAO reads MANUFACTURER, BRAND, THREAD, CATEGORY and CATEGORYITEM too. Format: see
 -- the top of schema/core.sql.
 --   * The system tables are kept in both databases: the shipped rows in EOSSystem, the user's own rows in EOSUser with
 --     CHANGECODE ADD/CHANGE/DELETE, which the SystemUserDAO handler merges over the system rows (LoadUserData). So an
@@ -18,14 +18,15 @@
 --     its queries come from schema/easyEmbFile.sql (this file adds its rows); the tables the other modules share with
 --     easyThreads are made here: MANUFACTURER, MODULEMANUFACTURER, CATEGORY, MODULECATEGORY, CATEGORYITEM, MRU and
 --     OPENEDCHART. The CATEGORY and CATEGORYITEM queries take their parameters in the order of the modules' common
---     classes (022, 176, and 163's UserCategories and UserCategoryItems fill theirs alike); the other modules'
---     classes also call CATEGORY_SELECT_BYNAME and CATEGORYITEM_SELECT_BYNAME, _BYCATEGORYANDNAME and _BYMODULE.
+--     classes (easyEmbFile's and easyWebsites' SystemUserDAO classes, and easyThreads' UserCategories and
+--     UserCategoryItems fill theirs alike); the other modules' classes also call CATEGORY_SELECT_BYNAME and
+--     CATEGORYITEM_SELECT_BYNAME, _BYCATEGORYANDNAME and _BYMODULE.
 -- ==================================================================================================================
 
 -- @database both
 
 -- ------------------------------------------------------------------------------------------------------------------
--- MANUFACTURER: makers of thread (Manufacturers, UserManufacturers 163; Manufacturers 121).
+-- MANUFACTURER: makers of thread (easyThreads' Manufacturers, UserManufacturers; the UpdateDAO's Manufacturers).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE MANUFACTURER (MANUFACTURERID LONG PRIMARY KEY, MANUFACTURERNAME TEXT(255) NOT NULL, MANUFACTURERDESCRIPTION MEMO,
   MANUFACTURERWEBSITEURL TEXT(255), MANUFACTURERISDELETED YESNO, CHANGECODE TEXT(50));
@@ -51,7 +52,7 @@ CREATE PROCEDURE MANUFACTURER_INSERT (@ManufacturerID LONG, @ManufacturerName TE
 CREATE PROCEDURE MANUFACTURER_UPDATE (@ManufacturerName TEXT(255), @ManufacturerDescription MEMO, @ManufacturerWebsiteUrl TEXT(255), @ManufacturerIsDeleted YESNO, @ManufacturerID LONG) AS UPDATE MANUFACTURER SET MANUFACTURERNAME = @ManufacturerName, MANUFACTURERDESCRIPTION = @ManufacturerDescription, MANUFACTURERWEBSITEURL = @ManufacturerWebsiteUrl, MANUFACTURERISDELETED = @ManufacturerIsDeleted, CHANGECODE = 'CHANGE' WHERE MANUFACTURERID = @ManufacturerID;
 CREATE PROCEDURE MANUFACTURER_DELETE (@ManufacturerID LONG) AS UPDATE MANUFACTURER SET MANUFACTURERISDELETED = true, CHANGECODE = 'DELETE' WHERE MANUFACTURERID = @ManufacturerID;
 
--- MODULEMANUFACTURER: which manufacturers a module shows (ModuleManufacturer, UserModuleManufacturers 163).
+-- MODULEMANUFACTURER: which manufacturers a module shows (easyThreads' ModuleManufacturer, UserModuleManufacturers).
 CREATE TABLE MODULEMANUFACTURER (MODULEMANUFACTURERID LONG PRIMARY KEY, MODULEMANUFACTURERMODULEID LONG NOT NULL,
   MODULEMANUFACTURERMANUFACTURERID LONG NOT NULL, MODULEMANUFACTURERLASTUPDATED DATETIME, MODULEMANUFACTURERISDELETED YESNO, CHANGECODE TEXT(50));
 
@@ -67,7 +68,8 @@ CREATE PROCEDURE MODULEMANUFACTURER_DELETE (@ModuleManufacturerID LONG) AS UPDAT
 -- ------------------------------------------------------------------------------------------------------------------
 -- CATEGORY, CATEGORYITEM: the lists threads and brands are sorted by. The categories are looked up by name
 -- (ColorFamily, ThreadType, ThreadWeight, ThreadSpool) and by id (1 to 4, IUnsavedDataManager): the items of 1 are the
--- colour families, 2 the brand types, 3 the weights, 4 the spools (Categories, CategoryItems 163 and 121).
+-- colour families, 2 the brand types, 3 the weights, 4 the spools (easyThreads' Categories and CategoryItems, and
+-- the UpdateDAO's).
 -- MODULECATEGORY says which categories a module uses (CATEGORY_SELECT_BYMODULE).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE CATEGORY (CATEGORYID LONG PRIMARY KEY, CATEGORYPARENTID LONG, CATEGORYNAME TEXT(255) NOT NULL, CATEGORYDESCRIPTION MEMO,
@@ -101,7 +103,8 @@ CREATE PROCEDURE CATEGORYITEM_UPDATE (@CategoryItemCategoryID LONG, @CategoryIte
 CREATE PROCEDURE CATEGORYITEM_DELETE (@CategoryItemID LONG) AS UPDATE CATEGORYITEM SET CATEGORYITEMISDELETED = true, CHANGECODE = 'DELETE' WHERE CATEGORYITEMID = @CategoryItemID;
 
 -- ------------------------------------------------------------------------------------------------------------------
--- BRAND: a manufacturer's thread lines; only included brands take part in matching (Brands, UserBrands 163 and 121).
+-- BRAND: a manufacturer's thread lines; only included brands take part in matching (easyThreads' Brands and
+-- UserBrands, and the UpdateDAO's).
 -- The queries add the manufacturer's name and the names of the brand's type, weight and spool.
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE BRAND (BRANDID LONG PRIMARY KEY, BRANDMANUFACTURERID LONG NOT NULL, BRANDNAME TEXT(255) NOT NULL, BRANDFILENAME TEXT(255),
@@ -119,10 +122,11 @@ CREATE PROCEDURE BRAND_UPDATE (@BrandManufacturerID LONG, @BrandName TEXT(255), 
 CREATE PROCEDURE BRAND_DELETE (@BrandID LONG) AS UPDATE BRAND SET BRANDISDELETED = true, CHANGECODE = 'DELETE' WHERE BRANDID = @BrandID;
 
 -- ------------------------------------------------------------------------------------------------------------------
--- THREAD: one colour of a brand, with its red/green/blue values and swatch (Threads, UserThreads 163 and 121).
+-- THREAD: one colour of a brand, with its red/green/blue values and swatch (easyThreads' Threads and UserThreads,
+-- and the UpdateDAO's).
 -- The queries add the brand's manufacturer and display name and the colour family's name; the inventory and
 -- percentage columns are filled by the DAO classes (SetInventoryForeignValues, the matcher).
--- MATCHINGTHREAD_SELECT_BYRGB gives the threads whose colour lies in a red/green/blue box (UserMatchingThreads 163).
+-- MATCHINGTHREAD_SELECT_BYRGB gives the threads whose colour lies in a red/green/blue box (UserMatchingThreads).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE THREAD (THREADID LONG PRIMARY KEY, THREADBRANDID LONG NOT NULL, COLORFAMILYID LONG, THREADNAME TEXT(255), THREADCOLOR TEXT(50),
   RED LONG, GREEN LONG, BLUE LONG, ISVARIEGATED YESNO, THREADSWATCH TEXT(50), ISDELETED YESNO, CHANGECODE TEXT(50));
@@ -141,7 +145,7 @@ CREATE PROCEDURE THREAD_UPDATE (@ThreadBrandID LONG, @ThreadColorFamilyID LONG, 
 CREATE PROCEDURE THREAD_DELETE (@ThreadID LONG) AS UPDATE THREAD SET ISDELETED = true, CHANGECODE = 'DELETE' WHERE THREADID = @ThreadID;
 CREATE PROCEDURE MATCHINGTHREAD_SELECT_BYRGB (@RedMin LONG, @RedMax LONG, @GreenMin LONG, @GreenMax LONG, @BlueMin LONG, @BlueMax LONG) AS SELECT THREAD.THREADID, THREAD.THREADBRANDID, BRAND.BRANDDISPLAYNAME, THREAD.THREADSWATCH, THREAD.THREADCOLOR, THREAD.THREADNAME, THREAD.COLORFAMILYID, COLORFAMILY_CATEGORYITEM.CATEGORYITEMNAME AS COLORFAMILYDISPLAYNAME, THREAD.RED, THREAD.GREEN, THREAD.BLUE, false AS ISININVENTORY, '' AS INVENTORYAMOUNT, '' AS INVENTORYLOCATION, '' AS INVENTORYNOTES, 0.0 AS PERCENTAGEMATCH, THREAD.ISDELETED AS THREADISDELETED, THREAD.CHANGECODE FROM ((THREAD LEFT JOIN BRAND ON THREAD.THREADBRANDID = BRAND.BRANDID) LEFT JOIN MANUFACTURER ON BRAND.BRANDMANUFACTURERID = MANUFACTURER.MANUFACTURERID) LEFT JOIN CATEGORYITEM AS COLORFAMILY_CATEGORYITEM ON THREAD.COLORFAMILYID = COLORFAMILY_CATEGORYITEM.CATEGORYITEMID WHERE THREAD.RED BETWEEN @RedMin AND @RedMax AND THREAD.GREEN BETWEEN @GreenMin AND @GreenMax AND THREAD.BLUE BETWEEN @BlueMin AND @BlueMax ORDER BY THREAD.THREADID;
 
--- VARIEGATED: the colour stops of a variegated thread (Variegateds, UserVariegateds 163).
+-- VARIEGATED: the colour stops of a variegated thread (Variegateds, UserVariegateds).
 CREATE TABLE VARIEGATED (COLORID LONG PRIMARY KEY, COLORTHREADID LONG NOT NULL, COLORFAMILYID LONG, COLORRED LONG, COLORGREEN LONG, COLORBLUE LONG,
   COLORSWATCH TEXT(50), COLORISDELETED YESNO, CHANGECODE TEXT(50));
 
@@ -156,7 +160,7 @@ CREATE PROCEDURE VARIEGATED_DELETE (@ColorID LONG) AS UPDATE VARIEGATED SET COLO
 
 -- ------------------------------------------------------------------------------------------------------------------
 -- THREADSET, THREADSETTHREAD: named sets of a brand's threads, with the amount and place of each (ThreadSets,
--- ThreadSetThreads, UserThreadSets, UserThreadSetThreads 163).
+-- ThreadSetThreads, UserThreadSets, UserThreadSetThreads).
 -- ------------------------------------------------------------------------------------------------------------------
 CREATE TABLE THREADSET (THREADSETID LONG PRIMARY KEY, THREADSETBRANDID LONG NOT NULL, THREADSETNAME TEXT(255) NOT NULL, THREADSETDISPLAYNAME TEXT(255),
   THREADSETFILENAME TEXT(255), THREADSETDESCRIPTION MEMO, THREADSETISDELETED YESNO, CHANGECODE TEXT(50));
@@ -188,12 +192,13 @@ CREATE PROCEDURE THREADSETTHREAD_DELETE (@ThreadSetThreadID LONG) AS UPDATE THRE
 -- @database user
 
 -- DESIGNCHART, DESIGNCHARTTHREAD: a design's thread chart (title, design, picture, file) and its rows: a thread and
--- the thread it is matched with (DesignCharts, DesignChartThreads, UserDesignCharts, UserDesignChartThreads 163).
+-- the thread it is matched with (easyThreads' DesignCharts, DesignChartThreads, UserDesignCharts,
+-- UserDesignChartThreads).
 -- A row of a chart that has no chart id yet (a master chart or shopping list just made) is saved with none, so the
 -- chart id column takes an empty value (UserDesignChartThreads.Create retries a failed insert without end).
--- The row selects list their columns in the order of DesignChartThreads' own select (121): Edit > Undo of a deleted
--- row reads its values by place (UndoHandler.AddRow_ThreadChart 158: the thread at 5, the match at 15, the swatch
--- "r,g,b" counting as three values).
+-- The row selects list their columns in the order of the UpdateDAO's DesignChartThreads' own select: Edit > Undo of
+-- a deleted row reads its values by place (easyThreads' UndoHandler.AddRow_ThreadChart: the thread at 5, the match
+-- at 15, the swatch "r,g,b" counting as three values).
 CREATE TABLE DESIGNCHART (CHARTID LONG PRIMARY KEY, CHARTNAME TEXT(255), PATTERNNAME TEXT(255), DESIGNEDBY TEXT(255), COMPANY TEXT(255),
   COPYRIGHT TEXT(255), IMAGEFILENAME TEXT(255), EMBEDDEDIMAGE MEMO, LASTUPDATED TEXT(50), NOTES MEMO, SORT TEXT(255), ISDELETED YESNO,
   FILEPATH TEXT(255), CHANGECODE TEXT(50));
@@ -217,7 +222,8 @@ CREATE PROCEDURE DESIGNCHARTTHREAD_INSERT (@DesignChartThreadID LONG, @DesignCha
 CREATE PROCEDURE DESIGNCHARTTHREAD_UPDATE (@DesignChartThreadDesignChartID LONG, @ThreadTypeID LONG, @ThreadID LONG, @MatchThreadTypeID LONG, @MatchThreadID LONG, @DesignChartThreadIsDeleted YESNO, @DesignChartThreadID LONG) AS UPDATE DESIGNCHARTTHREAD SET DESIGNCHARTTHREADDESIGNCHARTID = @DesignChartThreadDesignChartID, THREADTYPEID = @ThreadTypeID, THREADID = @ThreadID, MATCHTHREADTYPEID = @MatchThreadTypeID, MATCHTHREADID = @MatchThreadID, DESIGNCHARTTHREADISDELETED = @DesignChartThreadIsDeleted, CHANGECODE = 'CHANGE' WHERE DESIGNCHARTTHREADID = @DesignChartThreadID;
 CREATE PROCEDURE DESIGNCHARTTHREAD_DELETE (@DesignChartThreadID LONG) AS DELETE FROM DESIGNCHARTTHREAD WHERE DESIGNCHARTTHREADID = @DesignChartThreadID;
 
--- DESIGNCHARTCOLUMN: a design chart's own grid column settings, by the chart's index (UserDesignChartColumns 163).
+-- DESIGNCHARTCOLUMN: a design chart's own grid column settings, by the chart's index (easyThreads'
+-- UserDesignChartColumns).
 CREATE TABLE DESIGNCHARTCOLUMN (COLUMNCHARTINDEX LONG NOT NULL, COLUMNID LONG NOT NULL, COLUMNCHARTTYPEID LONG, COLUMNMAPPINGNAME TEXT(255),
   COLUMNNAME TEXT(255), COLUMNWIDTH LONG, COLUMNALIGNMENT TEXT(50));
 
@@ -228,7 +234,7 @@ CREATE PROCEDURE DESIGNCHARTCOLUMN_UPDATE (@ColumnChartTypeID LONG, @ColumnMappi
 CREATE PROCEDURE DESIGNCHARTCOLUMN_DELETE (@ColumnChartIndex LONG, @ColumnID LONG) AS DELETE FROM DESIGNCHARTCOLUMN WHERE COLUMNCHARTINDEX = @ColumnChartIndex AND COLUMNID = @ColumnID;
 
 -- INVENTORY, INVENTORYTHREAD: the user's thread inventories and the threads in them, with amount, place and notes
--- (Inventories, InventoryThreads, UserInventories, UserInventoryThreads 163).
+-- (easyThreads' Inventories, InventoryThreads, UserInventories, UserInventoryThreads).
 CREATE TABLE INVENTORY (INVENTORYID LONG PRIMARY KEY, INVENTORYNAME TEXT(255) NOT NULL, INVENTORYIMAGEFILENAME TEXT(255), INVENTORYEMBEDDEDIMAGE MEMO,
   INVENTORYLASTUPDATED TEXT(50), INVENTORYNOTES MEMO, INVENTORYSORT TEXT(255), INVENTORYISDELETED YESNO, CHANGECODE TEXT(50));
 
@@ -250,8 +256,8 @@ CREATE PROCEDURE INVENTORYTHREAD_SELECT_BYINVENTORY (@InventoryThreadInventoryID
 CREATE PROCEDURE INVENTORYTHREAD_SELECT_BYTHREAD (@InventoryThreadThreadID LONG) AS SELECT INVENTORYTHREAD.ITID, INVENTORYTHREAD.INVENTORYTHREADROWNUMBER, INVENTORYTHREAD.INVENTORYTHREADINVENTORYID, INVENTORY.INVENTORYNAME, INVENTORYTHREAD.INVENTORYTHREADBRANDID, '' AS BRANDDISPLAYNAME, INVENTORYTHREAD.INVENTORYTHREADTHREADID, '' AS THREADSWATCH, '' AS THREADCOLOR, '' AS THREADNAME, 0 AS COLORFAMILYID, '' AS COLORFAMILYDISPLAYNAME, INVENTORYTHREAD.INVENTORYTHREADAMOUNT, INVENTORYTHREAD.INVENTORYTHREADLOCATION, INVENTORYTHREAD.INVENTORYTHREADNOTES, INVENTORYTHREAD.INVENTORYTHREADISDELETED, INVENTORYTHREAD.CHANGECODE FROM INVENTORYTHREAD LEFT JOIN INVENTORY ON INVENTORYTHREAD.INVENTORYTHREADINVENTORYID = INVENTORY.INVENTORYID WHERE INVENTORYTHREAD.INVENTORYTHREADTHREADID = @InventoryThreadThreadID ORDER BY INVENTORYTHREAD.INVENTORYTHREADINVENTORYID, INVENTORYTHREAD.INVENTORYTHREADROWNUMBER;
 CREATE PROCEDURE INVENTORYTHREAD_SELECT_BYINVENTORYS (@InventoryThreadInventoryID MEMO) AS SELECT INVENTORYTHREAD.ITID, INVENTORYTHREAD.INVENTORYTHREADROWNUMBER, INVENTORYTHREAD.INVENTORYTHREADINVENTORYID, INVENTORY.INVENTORYNAME, INVENTORYTHREAD.INVENTORYTHREADBRANDID, '' AS BRANDDISPLAYNAME, INVENTORYTHREAD.INVENTORYTHREADTHREADID, '' AS THREADSWATCH, '' AS THREADCOLOR, '' AS THREADNAME, 0 AS COLORFAMILYID, '' AS COLORFAMILYDISPLAYNAME, INVENTORYTHREAD.INVENTORYTHREADAMOUNT, INVENTORYTHREAD.INVENTORYTHREADLOCATION, INVENTORYTHREAD.INVENTORYTHREADNOTES, INVENTORYTHREAD.INVENTORYTHREADISDELETED, INVENTORYTHREAD.CHANGECODE FROM INVENTORYTHREAD LEFT JOIN INVENTORY ON INVENTORYTHREAD.INVENTORYTHREADINVENTORYID = INVENTORY.INVENTORYID WHERE InStr(',' & @InventoryThreadInventoryID & ',', ',' & INVENTORYTHREAD.INVENTORYTHREADINVENTORYID & ',') > 0 ORDER BY INVENTORYTHREAD.INVENTORYTHREADINVENTORYID, INVENTORYTHREAD.INVENTORYTHREADROWNUMBER;
 -- One row a thread over all inventories (or those listed): its first row, with the thread's amounts summed as a
--- number; the threads' "in inventory" columns are reckoned from these (InventoryThreads.LoadWithoutDuplicates,
--- SetForeignKeys_Inventory 163).
+-- number; the threads' "in inventory" columns are reckoned from these (easyThreads'
+-- InventoryThreads.LoadWithoutDuplicates, SetForeignKeys_Inventory).
 CREATE PROCEDURE INVENTORYTHREAD_SELECT_NODUPS AS SELECT INVENTORYTHREAD.ITID, INVENTORYTHREAD.INVENTORYTHREADROWNUMBER, INVENTORYTHREAD.INVENTORYTHREADINVENTORYID, INVENTORYTHREAD.INVENTORYTHREADBRANDID, INVENTORYTHREAD.INVENTORYTHREADTHREADID, CDbl((SELECT Sum(IIF(ISNULL(SAMETHREAD.INVENTORYTHREADAMOUNT), 0, SAMETHREAD.INVENTORYTHREADAMOUNT)) FROM INVENTORYTHREAD AS SAMETHREAD WHERE SAMETHREAD.INVENTORYTHREADTHREADID = INVENTORYTHREAD.INVENTORYTHREADTHREADID)) AS INVENTORYTHREADAMOUNT, INVENTORYTHREAD.INVENTORYTHREADLOCATION, INVENTORYTHREAD.INVENTORYTHREADNOTES FROM INVENTORYTHREAD WHERE INVENTORYTHREAD.ITID = (SELECT Min(FIRSTROW.ITID) FROM INVENTORYTHREAD AS FIRSTROW WHERE FIRSTROW.INVENTORYTHREADTHREADID = INVENTORYTHREAD.INVENTORYTHREADTHREADID) ORDER BY INVENTORYTHREAD.INVENTORYTHREADTHREADID;
 CREATE PROCEDURE INVENTORYTHREAD_SELECT_BYINVENTORIES_NODUPS (@InventoryIDList MEMO) AS SELECT INVENTORYTHREAD.ITID, INVENTORYTHREAD.INVENTORYTHREADROWNUMBER, INVENTORYTHREAD.INVENTORYTHREADINVENTORYID, INVENTORYTHREAD.INVENTORYTHREADBRANDID, INVENTORYTHREAD.INVENTORYTHREADTHREADID, CDbl((SELECT Sum(IIF(ISNULL(SAMETHREAD.INVENTORYTHREADAMOUNT), 0, SAMETHREAD.INVENTORYTHREADAMOUNT)) FROM INVENTORYTHREAD AS SAMETHREAD WHERE SAMETHREAD.INVENTORYTHREADTHREADID = INVENTORYTHREAD.INVENTORYTHREADTHREADID AND InStr(',' & @InventoryIDList & ',', ',' & SAMETHREAD.INVENTORYTHREADINVENTORYID & ',') > 0)) AS INVENTORYTHREADAMOUNT, INVENTORYTHREAD.INVENTORYTHREADLOCATION, INVENTORYTHREAD.INVENTORYTHREADNOTES FROM INVENTORYTHREAD WHERE InStr(',' & @InventoryIDList & ',', ',' & INVENTORYTHREAD.INVENTORYTHREADINVENTORYID & ',') > 0 AND INVENTORYTHREAD.ITID = (SELECT Min(FIRSTROW.ITID) FROM INVENTORYTHREAD AS FIRSTROW WHERE FIRSTROW.INVENTORYTHREADTHREADID = INVENTORYTHREAD.INVENTORYTHREADTHREADID AND InStr(',' & @InventoryIDList & ',', ',' & FIRSTROW.INVENTORYTHREADINVENTORYID & ',') > 0) ORDER BY INVENTORYTHREAD.INVENTORYTHREADTHREADID;
 CREATE PROCEDURE INVENTORYTHREAD_SELECT_MAXID AS SELECT MAX(ITID) AS MAXID FROM INVENTORYTHREAD;
@@ -261,7 +267,7 @@ CREATE PROCEDURE INVENTORYTHREAD_DELETE (@ITID LONG) AS DELETE FROM INVENTORYTHR
 CREATE PROCEDURE INVENTORYTHREAD_DELETE_BYINVENTORY (@InventoryThreadInventoryID LONG) AS DELETE FROM INVENTORYTHREAD WHERE INVENTORYTHREADINVENTORYID = @InventoryThreadInventoryID;
 
 -- FAVORITE, FAVORITETHREAD: the user's lists of favourite threads, each thread with the thread it is matched with
--- (Favorites, FavoriteThreads, UserFavorites, UserFavoriteThreads 163).
+-- (easyThreads' Favorites, FavoriteThreads, UserFavorites, UserFavoriteThreads).
 CREATE TABLE FAVORITE (FAVORITEID LONG PRIMARY KEY, FAVORITENAME TEXT(255) NOT NULL, FAVORITEIMAGEFILENAME TEXT(255), FAVORITEEMBEDDEDIMAGE MEMO,
   FAVORITELASTUPDATED TEXT(50), FAVORITENOTES MEMO, FAVORITESORT TEXT(255), FAVORITEISDELETED YESNO, CHANGECODE TEXT(50));
 
@@ -288,7 +294,7 @@ CREATE PROCEDURE FAVORITETHREAD_UPDATE (@FavoriteThreadRowNumber LONG, @Favorite
 CREATE PROCEDURE FAVORITETHREAD_DELETE (@FavoriteThreadID LONG) AS DELETE FROM FAVORITETHREAD WHERE FTID = @FavoriteThreadID;
 CREATE PROCEDURE FAVORITETHREAD_DELETE_BYFAVORITE (@FavoriteThreadFavoriteID LONG) AS DELETE FROM FAVORITETHREAD WHERE FAVORITETHREADFAVORITEID = @FavoriteThreadFavoriteID;
 
--- MRU: the File menu's most recently used charts, numbered from 1 (MRUs 162).
+-- MRU: the File menu's most recently used charts, numbered from 1 (easyThreads' MRUs).
 CREATE TABLE MRU (MRUNUMBER LONG PRIMARY KEY, MRUFILENAME TEXT(255), MRUMENUNAME TEXT(255), MRUCHARTTYPEID LONG, MRUISDELETED YESNO);
 
 CREATE PROCEDURE MRU_SELECT_ALL AS SELECT MRU.* FROM MRU ORDER BY MRUNUMBER;
@@ -296,7 +302,8 @@ CREATE PROCEDURE MRU_INSERT (@MruNumber LONG, @MruFileName TEXT(255), @MruMenuNa
 CREATE PROCEDURE MRU_UPDATE (@MruNumber LONG, @MruFileName TEXT(255), @MruMenuName TEXT(255), @MruChartTypeID LONG) AS UPDATE MRU SET MRUFILENAME = @MruFileName, MRUMENUNAME = @MruMenuName, MRUCHARTTYPEID = @MruChartTypeID WHERE MRUNUMBER = @MruNumber;
 CREATE PROCEDURE MRU_DELETE (@MruNumber LONG) AS DELETE FROM MRU WHERE MRUNUMBER = @MruNumber;
 
--- OPENEDCHART: the charts open when a module last closed, with their place, size and state (OpenedCharts 162).
+-- OPENEDCHART: the charts open when a module last closed, with their place, size and state (easyThreads'
+-- OpenedCharts).
 CREATE TABLE OPENEDCHART (OPENEDCHARTID LONG PRIMARY KEY, MODULEID LONG NOT NULL, CHARTTYPEID LONG, FILEPATH TEXT(255), LOCATION TEXT(50),
   SIZE TEXT(50), WINDOWSTATE TEXT(50), SESSIONID LONG, ISDELETED YESNO);
 
@@ -305,7 +312,8 @@ CREATE PROCEDURE OPENEDCHART_SELECT_BYMODULE (@OpenedChartModuleID LONG) AS SELE
 CREATE PROCEDURE OPENEDCHART_INSERT (@OpenedChartID LONG, @OpenedChartModuleID LONG, @OpenedChartChartTypeID LONG, @OpenedChartFilePath TEXT(255), @OpenedChartLocation TEXT(50), @OpenedChartSize TEXT(50), @OpenedChartWindowState TEXT(50), @OpenedChartSessionID LONG) AS INSERT INTO OPENEDCHART (OPENEDCHARTID, MODULEID, CHARTTYPEID, FILEPATH, LOCATION, SIZE, WINDOWSTATE, SESSIONID, ISDELETED) VALUES (@OpenedChartID, @OpenedChartModuleID, @OpenedChartChartTypeID, @OpenedChartFilePath, @OpenedChartLocation, @OpenedChartSize, @OpenedChartWindowState, @OpenedChartSessionID, false);
 CREATE PROCEDURE OPENEDCHART_DELETE (@OpenedChartID LONG) AS DELETE FROM OPENEDCHART WHERE OPENEDCHARTID = @OpenedChartID;
 
--- The converter's choices (UserConvertOptionSelections 162); the table and its selects are in schema/core.sql.
+-- The converter's choices (easyThreads' UserConvertOptionSelections); the table and its selects are in
+-- schema/core.sql.
 CREATE PROCEDURE CONVERTOPTIONSELECTION_INSERT (@KeyID LONG, @KeyName TEXT(255), @KeyValue MEMO) AS INSERT INTO CONVERTOPTIONSELECTION (KEYID, KEYNAME, KEYVALUE) VALUES (@KeyID, @KeyName, @KeyValue);
 CREATE PROCEDURE CONVERTOPTIONSELECTION_UPDATE (@KeyName TEXT(255), @KeyValue MEMO, @KeyID LONG) AS UPDATE CONVERTOPTIONSELECTION SET KEYNAME = @KeyName, KEYVALUE = @KeyValue WHERE KEYID = @KeyID;
 CREATE PROCEDURE CONVERTOPTIONSELECTION_DELETE (@KeyID LONG) AS DELETE FROM CONVERTOPTIONSELECTION WHERE KEYID = @KeyID;
@@ -434,7 +442,7 @@ INSERT INTO [COLUMN] VALUES (164, 12, 'THREADCOLOR', 'Color #', 60, 'Left', fals
 INSERT INTO [COLUMN] VALUES (165, 12, 'THREADNAME', 'Name', 150, 'Left', false, NULL);
 INSERT INTO [COLUMN] VALUES (166, 12, 'ISININVENTORY', 'Inventory', 60, 'Center', false, NULL);
 
--- The module's settings (CONFIG, module 1; Config_Module_easyThreads 162): its name, where thread charts are kept
+-- The module's settings (CONFIG, module 1; Config_Module_easyThreads): its name, where thread charts are kept
 -- ("/My Documents/..." is made the user's own documents folder at start, ModuleManager.CheckUserDirectories), the
 -- thread-chart file extension, the names the system-table charts go by in the MRU list, and the trial's row limits.
 INSERT INTO CONFIG VALUES (101, 1, 'PROGRAMNAME', 'easyThreads(TM)');
@@ -459,10 +467,10 @@ INSERT INTO CONFIG VALUES (119, 1, 'ROWLIMIT_TRIAL_FAVORITES', '25');
 INSERT INTO CONFIG VALUES (120, 1, 'ROWLIMIT_MESSAGE', 'The trial edition keeps at most {0} threads in a chart.');
 INSERT INTO CONFIG VALUES (121, 1, 'DEFAULTIMAGE', '');
 
--- The module's preferences in the user database (PREFERENCE, module 1; Preference 044/162): its new chart window,
--- what it opens at start, the default thread-chart folder (the system default until the first start makes it real),
--- the default brand of the available-threads panel, chart titles, find/replace texts, the last folders and the
--- picture sizes of the tree and links panels (the preferences form shows them).
+-- The module's preferences in the user database (PREFERENCE, module 1; Preference of easyModules' and easyThreads'
+-- ConfigDAO): its new chart window, what it opens at start, the default thread-chart folder (the system default
+-- until the first start makes it real), the default brand of the available-threads panel, chart titles, find/replace
+-- texts, the last folders and the picture sizes of the tree and links panels (the preferences form shows them).
 -- @database user
 
 INSERT INTO PREFERENCE VALUES (101, 1, 'REMEMBEROPENEDCHARTSANDWINDOWPLACEMENT', 'true', false, 'ADD');
@@ -489,7 +497,7 @@ INSERT INTO PREFERENCE VALUES (121, 1, 'ALTERIMAGECOLORS', 'true', false, 'ADD')
 INSERT INTO PREFERENCE VALUES (122, 1, 'TREEIMAGESIZETYPE', 'SMALL', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (123, 1, 'LINKPANELIMAGESIZETYPE', 'SMALL', false, 'ADD');
 
--- [COLUMN] rows carry the index of the design chart they belong to as well (DesignChartColumns 163 reads a chart's
+-- [COLUMN] rows carry the index of the design chart they belong to as well (DesignChartColumns reads a chart's
 -- columns by COLUMNCHARTINDEX and falls back to the chart type's rows, which have none): the column is added here,
 -- after every file's positional [COLUMN] rows are in.
 -- @database both
@@ -497,9 +505,9 @@ INSERT INTO PREFERENCE VALUES (123, 1, 'LINKPANELIMAGESIZETYPE', 'SMALL', false,
 ALTER TABLE [COLUMN] ADD COLUMN COLUMNCHARTINDEX LONG;
 
 -- ------------------------------------------------------------------------------------------------------------------
--- CONVERTOPTIONSELECTION rows (table: schema/core.sql): ConvertOptionSelection.Save (162) only writes keys that have a
+-- CONVERTOPTIONSELECTION rows (table: schema/core.sql): ConvertOptionSelection.Save only writes keys that have a
 -- row, so every key the converter reads ships with its first value (no brand, type, weight, spool or colour family
--- chosen: 0; matching percentage and maximum matches as the Convert dialog (131) first shows them).
+-- chosen: 0; matching percentage and maximum matches as the Convert dialog (ConvertOptionsView) first shows them).
 -- ------------------------------------------------------------------------------------------------------------------
 -- @database user
 

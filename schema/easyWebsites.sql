@@ -1,16 +1,17 @@
 -- ==================================================================================================================
--- schema/easyWebsites.sql: the easyWebsites module (module 7, the user's favourite websites; 176 SystemUserDAO,
--- 194 ConfigDAO). Format: see the top of schema/core.sql.
+-- schema/easyWebsites.sql: the easyWebsites module (module 7, the user's favourite websites; its SystemUserDAO and
+-- ConfigDAO). Format: see the top of schema/core.sql.
 --
 -- Its own table is WEBSITE (the websites). Its category items, keywords, ratings and columns are kept in the tables
 -- the modules' SystemUserDAO classes share (CATEGORY, MODULECATEGORY, CATEGORYITEM from schema/easyThreads.sql;
 -- KEYWORD, MODULEKEYWORD, MODULEITEMKEYWORD, RATING, MODULERATING, MODULEITEMCATEGORYITEM, COLUMN from
 -- schema/easyEmbFile.sql; the module ids tell the rows apart): this file adds the module's rows to them but makes
--- neither those tables nor their saved queries again (a second CREATE of either stops the install). 176's classes for
--- them fill their parameters in the same order as 022's, for which those queries are written.
--- The chart types: IChartView.ChartTypes (174) gives the websites' charts the ids 14-20, which CHARTTYPE already has
--- under the embroidery designs' names (core.sql, easyEmbFile.sql), so this file adds no CHARTTYPE rows: the module's
--- ChartTypes (194) finds a name of its own chart types by the id that enumeration gives it.
+-- neither those tables nor their saved queries again (a second CREATE of either stops the install). Its
+-- SystemUserDAO classes for them fill their parameters in the same order as easyEmbFile's, for which those queries
+-- are written.
+-- The chart types: easyWebsites' IChartView.ChartTypes gives the websites' charts the ids 14-20, which CHARTTYPE
+-- already has under the embroidery designs' names (core.sql, easyEmbFile.sql), so this file adds no CHARTTYPE rows:
+-- the module's ConfigDAO's ChartTypes finds a name of its own chart types by the id that enumeration gives it.
 --
 -- Parameters are declared in the order the DAO class fills its OleDbParameter array (its *_INDEX slots).
 -- ==================================================================================================================
@@ -18,7 +19,7 @@
 -- @database both
 
 -- ------------------------------------------------------------------------------------------------------------------
--- WEBSITE: one website (Websites, UserWebsites 176). The website queries return the website with the category item
+-- WEBSITE: one website (Websites, UserWebsites). The website queries return the website with the category item
 -- it is filed under in this module (MODULEITEMCATEGORYITEM, module 7), that item's name and the website's rating; the
 -- keyword queries return the keyword instead of the category item. For a website filed nowhere MODULEITEMCATEGORYITEMID,
 -- WEBSITECATEGORYITEMID and CATEGORYITEMID are 0, not empty: UserWebsites merges the user's rows over the system's by
@@ -141,11 +142,12 @@ INSERT INTO PREFERENCE VALUES (708, 7, 'LINKPANELIMAGESIZETYPE', 'SMALL', false,
 
 -- The saved queries this module's classes call on the tables other files make (MRU_*, CONVERTOPTIONSELECTION_SELECT_MAXID)
 -- are in schema/shared.sql. Not reached by any caller of the module (left out): the CONFIG, CHARTTYPE and FILETYPE
--- writes (Configs, ChartTypes, FileTypes 194) and THIRDPARTYPROGRAM (ThirdPartyPrograms 194; no schema file makes that
--- table).
+-- writes (its ConfigDAO's Configs, ChartTypes, FileTypes) and THIRDPARTYPROGRAM (ThirdPartyPrograms; no schema file
+-- makes that table).
 
--- MODULERATING rows carry the time they were last changed as well: ModuleRatings (176) stamps MODULERATINGLASTUPDATED
--- on the row it adds when a rating is added to the Ratings table (or a deleted one is brought back by Undo).
+-- MODULERATING rows carry the time they were last changed as well: easyWebsites' ModuleRatings stamps
+-- MODULERATINGLASTUPDATED on the row it adds when a rating is added to the Ratings table (or a deleted one is
+-- brought back by Undo).
 -- @database both
 
 ALTER TABLE MODULERATING ADD COLUMN MODULERATINGLASTUPDATED DATETIME;

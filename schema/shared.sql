@@ -6,7 +6,7 @@
 -- @database user
 
 -- OPENEDCHART (made by schema/easyThreads.sql): one opened chart by id or by file path, the opened charts of a chart
--- type, the highest id (the next id is one more), and a change to one (zalteRex's UserOpenedCharts 064 fills the
+-- type, the highest id (the next id is one more), and a change to one (zalteRex's UserOpenedCharts fills the
 -- parameters of OPENEDCHART_UPDATE in this order).
 CREATE PROCEDURE OPENEDCHART_SELECT (@OpenedChartID LONG) AS SELECT * FROM OPENEDCHART WHERE OPENEDCHARTID = @OpenedChartID;
 CREATE PROCEDURE OPENEDCHART_SELECT_BYNAME (@OpenedChartFilePath TEXT(255)) AS SELECT * FROM OPENEDCHART WHERE FILEPATH = @OpenedChartFilePath;
@@ -22,7 +22,7 @@ CREATE PROCEDURE OPENEDCHART_UPDATE (@OpenedChartID LONG, @OpenedChartModuleID L
 
 -- TRIAL (made by schema/core.sql): one row a module, as the program ships them: the trial of each module starts
 -- with the full period and not expired, its trial file (the module's MODULETRIALFILENAME) in the user's documents
--- folder. TrialManager (091) finds the row by the module's id, so TRIALID is the module's id.
+-- folder. TrialManager finds the row by the module's id, so TRIALID is the module's id.
 INSERT INTO TRIAL VALUES (1, 1, 30, false, 'easyThreads.trl', false, false, 'ADD');
 INSERT INTO TRIAL VALUES (2, 2, 30, false, 'easyEmbFile.trl', false, false, 'ADD');
 INSERT INTO TRIAL VALUES (3, 3, 30, false, 'zalteRex.trl', false, false, 'ADD');
@@ -34,18 +34,18 @@ INSERT INTO TRIAL VALUES (19, 19, 30, false, 'easySewingPatterns.trl', false, fa
 -- @database user
 
 -- MRU (made by schema/easyThreads.sql): the recently used list's lookups and its highest number (the next number is
--- one more; an empty list gives 0), as easyWebsites' MRU (194) calls them.
+-- one more; an empty list gives 0), as easyWebsites' MRU calls them.
 CREATE PROCEDURE MRU_SELECT (@MruNumber LONG) AS SELECT MRU.* FROM MRU WHERE MRUNUMBER = @MruNumber;
 CREATE PROCEDURE MRU_SELECT_BYNAME (@MruFileName TEXT(255)) AS SELECT MRU.* FROM MRU WHERE MRUFILENAME = @MruFileName ORDER BY MRUNUMBER;
 CREATE PROCEDURE MRU_SELECT_BYCHARTTYPE (@MruChartTypeID LONG) AS SELECT MRU.* FROM MRU WHERE MRUCHARTTYPEID = @MruChartTypeID ORDER BY MRUNUMBER;
 CREATE PROCEDURE MRU_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(MRUNUMBER)), 0, MAX(MRUNUMBER)) AS MAXID FROM MRU;
--- CONVERTOPTIONSELECTION (made by schema/core.sql): the highest id (easyWebsites' UserConvertOptionSelections 194).
+-- CONVERTOPTIONSELECTION (made by schema/core.sql): the highest id (easyWebsites' UserConvertOptionSelections).
 CREATE PROCEDURE CONVERTOPTIONSELECTION_SELECT_MAXID AS SELECT IIF(ISNULL(MAX(KEYID)), 0, MAX(KEYID)) AS MAXID FROM CONVERTOPTIONSELECTION;
 
 -- @database system
 
--- FILENAME (made by schema/core.sql): the programs the update wizard (179) and check for updates (097) start by name:
--- the unzip program beside them, and the setup program of the upgrade package (the package the web server's
--- stand-in serves holds Setup.sh).
+-- FILENAME (made by schema/core.sql): the programs the update wizard (UpdateWizardForm) and check for updates
+-- (CheckForUpdatesWizardForm) start by name: the unzip program beside them, and the setup program of the upgrade
+-- package (the package the web server's stand-in serves holds Setup.sh).
 INSERT INTO FILENAME VALUES (11, 'Unzip', 'unzip.exe');
 INSERT INTO FILENAME VALUES (12, 'Upgrade', 'Setup.sh');

@@ -1,7 +1,7 @@
 -- ==================================================================================================================
--- schema/zalteRex.sql: the zalteRex (projects) module, module id 3 (parts 047-064, 189, 190, 193): its projects, the
--- My Inventory and My Wish List lists of projects, and the saved queries its data classes call (064 SystemUserDAO,
--- ConfigDAO). Format: see the top of schema/core.sql.
+-- schema/zalteRex.sql: the zalteRex (projects) module, module id 3 (namespace easyModules.zalteRex): its projects,
+-- the My Inventory and My Wish List lists of projects, and the saved queries its data classes call (its
+-- SystemUserDAO, ConfigDAO). Format: see the top of schema/core.sql.
 --
 -- Worked out from the module's DAO classes: the table and field constants give the columns, the SP_* constants the
 -- saved queries' names, and the order in which each class fills its OleDbParameter array (its *_INDEX slots) the
@@ -9,10 +9,10 @@
 -- GetNextID reads that column). The data classes put the names of ratings, category items and projects into the
 -- rows themselves (SetForeignKeys_*), so most queries return the table's own columns.
 --
--- SHARED TABLES. The module's data classes are copies of easyWebsites' (176) and easyQuiltPatterns' (073) and also
--- use the tables and saved queries all modules share. A table or saved query is made by one file only (a second
--- CREATE in the same install stops it), the first file read that needs it, so this file (read last) makes only the
--- module's own tables and adds its rows to shared tables made before it:
+-- SHARED TABLES. The module's data classes are copies of easyWebsites' and easyQuiltPatterns' SystemUserDAO classes
+-- and also use the tables and saved queries all modules share. A table or saved query is made by one file only (a
+-- second CREATE in the same install stops it), the first file read that needs it, so this file (read last) makes
+-- only the module's own tables and adds its rows to shared tables made before it:
 --   made by schema/core.sql: CONFIG, PREFERENCE, CHARTTYPE (rows added here);
 --   made by schema/easyEmbFile.sql: KEYWORD, MODULEKEYWORD, MODULEITEMKEYWORD, RATING, MODULERATING,
 --     MODULEITEMCATEGORYITEM, [COLUMN] and their queries (rows added here);
@@ -30,7 +30,7 @@
 -- @database both
 
 -- ------------------------------------------------------------------------------------------------------------------
--- PROJECT: the projects (Projects 064 zalteRexSystemUserDAO_Projects.cs from the system database, UserProjects from
+-- PROJECT: the projects (Projects zalteRexSystemUserDAO_Projects.cs from the system database, UserProjects from
 -- the user database, merged by CHANGECODE). Linked to category items through MODULEITEMCATEGORYITEM and to keywords
 -- through MODULEITEMKEYWORD, with MODULEID 3.
 -- ------------------------------------------------------------------------------------------------------------------
@@ -153,7 +153,7 @@ CREATE PROCEDURE MYWISHLISTPROJECT_DELETE (@MyWishListProjectID LONG) AS DELETE 
 CREATE PROCEDURE MYWISHLISTPROJECT_DELETE_BYMYWISHLISTLIST (@MyWishListProjectMyWishListListID LONG) AS
   DELETE FROM MYWISHLISTPROJECT WHERE MYWISHLISTPROJECTMYWISHLISTLISTID = @MyWishListProjectMyWishListListID;
 
--- The module's own preferences (Preference 064 ConfigDAO, module id 3; PREFERENCE is made by schema/core.sql).
+-- The module's own preferences (its ConfigDAO's Preference, module id 3; PREFERENCE is made by schema/core.sql).
 INSERT INTO PREFERENCE VALUES (301, 3, 'REMEMBEROPENEDCHARTSANDWINDOWPLACEMENT', 'true', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (302, 3, 'NEWCHART_WINDOW_SIZE', '{Width=640, Height=480}', false, 'ADD');
 INSERT INTO PREFERENCE VALUES (303, 3, 'NEWCHART_WINDOW_LOCATION', '{X=0,Y=0}', false, 'ADD');
@@ -177,7 +177,7 @@ INSERT INTO MODULECATEGORY (MODULECATEGORYID, MODULECATEGORYMODULEID, MODULECATE
 
 -- @database system
 
--- The module's own settings (Config_Module_zalteRex 064 ConfigDAO, module id 3; CONFIG is made by schema/core.sql).
+-- The module's own settings (Config_Module_zalteRex, module id 3; CONFIG is made by schema/core.sql).
 INSERT INTO CONFIG VALUES (301, 3, 'PROGRAMNAME', 'zalteRex(TM) Projects');
 INSERT INTO CONFIG VALUES (302, 3, 'DIRECTORY_DATA', 'Data/');
 INSERT INTO CONFIG VALUES (303, 3, 'FILE_HELP', 'Help/zalteRex.chm');
