@@ -1,5 +1,5 @@
 // Stand-in for Access DAO's DBEngine (Microsoft.Office.Interop.Access.Dao, the ACE DAO COM library), of which the
-// suite calls CompactDatabase (100 DALManager.CompactDatabase). The databases are SQLite files here (see
+// suite calls CompactDatabase (DALManager.CompactDatabase). The databases are SQLite files here (see
 // stubs/OleDb/OleDbConnection.cs), so compacting writes a packed copy of the source with SQLite's VACUUM INTO,
 // which keeps every table, saved query and row. As with DAO, the copy must not exist yet and the source must.
 using System;

@@ -3,7 +3,7 @@
 // Here it is a plain WinForms control: ShowDesign reads the design file given (through
 // StitchDesign: PES, PEC, DST, EXP), after which the control reports the design's stitch count,
 // size and thread colours and draws it. Its mouse and key input reaches handlers the way the
-// control's events did, through AxData7EmbThumbnailEventMulticaster (part 001).
+// control's events did, through AxData7EmbThumbnailEventMulticaster.
 using System;
 using System.ComponentModel;
 using System.Drawing;
