@@ -16,7 +16,7 @@ using Designs = QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.Designs
 namespace QuanoLix.easySuite.Tests.Programs
 {
 	/// <summary>
-	/// The Auto Importer (095) through AutoImportManager, as AutoImportForm joins it to the easyThreads module it makes:
+	/// The Auto Importer through AutoImportManager, as AutoImportForm joins it to the easyThreads module it makes:
 	/// the files found in the watched folder are sorted by extension, and a design is imported into easyThreads (its
 	/// thread colours matched to the default brand's threads, as a favourites list named after it) and into easyEmbFile
 	/// (the design); the licence rule the form checks first: the trial is not the Pro edition.

@@ -8,8 +8,8 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.Programs
 {
 	/// <summary>
-	/// unzip.exe (187): the zip named first on its command line is extracted into the folder named second, through the
-	/// Shell's folder objects (stubs/Shell32), as the update wizard runs it: paths written the Windows way, files
+	/// unzip.exe (Unzipper): the zip named first on its command line is extracted into the folder named second, through
+	/// the Shell's folder objects (stubs/Shell32), as the update wizard runs it: paths written the Windows way, files
 	/// already there replaced, and the Unix mode the zip records kept.
 	/// </summary>
 	public class UnzipTests : IDisposable

@@ -14,10 +14,10 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.Programs
 {
 	/// <summary>
-	/// The update wizard (Update.exe, 179) against the web server's stand-in (stubs/servers/webserver.py) that the test
-	/// starts on a port of its own, the website settings in the test's CONFIG pointed at it: a newer version takes the
-	/// wizard to its download step, which fetches the upgrade package; the backup step copies the user database into
-	/// the backup folder; without a server the wizard shows its problem page.
+	/// The update wizard (Update.exe, UpdateWizardForm) against the web server's stand-in (stubs/servers/webserver.py)
+	/// that the test starts on a port of its own, the website settings in the test's CONFIG pointed at it: a newer
+	/// version takes the wizard to its download step, which fetches the upgrade package; the backup step copies the user
+	/// database into the backup folder; without a server the wizard shows its problem page.
 	/// </summary>
 	[Collection("Database")]
 	public class UpdateWizardTests : IDisposable
@@ -179,7 +179,7 @@ namespace QuanoLix.easySuite.Tests.Programs
 		[Fact]
 		public void RemovedPreferenceIsDeletedFromTheUserDatabase()
 		{
-			// The update step's data classes (UpdateDAO, 121): a preference removed from the loaded table is deleted
+			// The update step's data classes (UpdateDAO): a preference removed from the loaded table is deleted
 			// from the user database when the table is saved.
 			fixture.RunOnUserDatabase("INSERT INTO PREFERENCE (KEYID, MODULEID, KEYNAME, KEYVALUE) VALUES (9178, 0, 'UPDATEWIZARD_TEST', 'x')");
 			try

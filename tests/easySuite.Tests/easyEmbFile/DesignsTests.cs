@@ -7,7 +7,7 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easyEmbFile
 {
 	/// <summary>
-	/// easyEmbFile's designs through the module's own DAO class (022 Designs), on databases made from schema/*.sql: a
+	/// easyEmbFile's designs through the module's own DAO class (Designs), on databases made from schema/*.sql: a
 	/// design added and saved is read back by its id, and, filed under a category item, with that item's designs.
 	/// </summary>
 	[Collection("Database")]

@@ -7,7 +7,7 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easyFabrics
 {
 	/// <summary>
-	/// easyFabrics' data through its own DAO classes (041 Fabrics, Lines, MyInventoryFabrics), on databases made from
+	/// easyFabrics' data through its own DAO classes (Fabrics, Lines, MyInventoryFabrics), on databases made from
 	/// schema/*.sql: a fabric the user adds is saved to the user database and read back, merged with the shipped
 	/// fabrics and with its line's maker; a change to it and its removal are saved and read back the same way; a line
 	/// the user adds is kept and found under its maker; a fabric put on an inventory or a wish list is saved with its

@@ -7,7 +7,7 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 {
 	/// <summary>
-	/// easyQuiltPatterns' data through its own DAO class (073 QuiltPatterns), on databases made from schema/*.sql: a
+	/// easyQuiltPatterns' data through its own DAO class (QuiltPatterns), on databases made from schema/*.sql: a
 	/// pattern the user adds is saved to the user database and read back, merged with the shipped patterns; a change
 	/// to it and its removal are saved and read back the same way; a change to a shipped pattern is kept in the user
 	/// database and shows over the shipped row.

@@ -16,7 +16,7 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easySewingPatterns
 {
 	/// <summary>
-	/// easySewingPatterns' data through its own DAO class (088 SewingPatterns), on databases made from schema/*.sql: a
+	/// easySewingPatterns' data through its own DAO class (SewingPatterns), on databases made from schema/*.sql: a
 	/// pattern the user adds is saved to the user database and read back, merged with the shipped pattern; a change to
 	/// it and its removal are saved and read back the same way.
 	/// </summary>

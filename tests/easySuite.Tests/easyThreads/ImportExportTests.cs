@@ -12,9 +12,9 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easyThreads
 {
 	/// <summary>
-	/// The import and export wizards' work through their managers (136, 142): a thread chart exported to a csv file
-	/// lists its threads and matches (T7); a thread list the test writes is read into thread pairs and brought into an
-	/// inventory list and a favourites list (T6); a file of no thread of the suite is refused.
+	/// The import and export wizards' work through their managers (ExportManager, ImportManager): a thread chart
+	/// exported to a csv file lists its threads and matches (T7); a thread list the test writes is read into thread
+	/// pairs and brought into an inventory list and a favourites list (T6); a file of no thread of the suite is refused.
 	/// </summary>
 	[Collection("Database")]
 	public class ImportExportTests

@@ -15,7 +15,7 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easyThreads
 {
 	/// <summary>
-	/// easyThreads' data through its own DAO class (163 Manufacturers, saved by UserManufacturers), on databases made
+	/// easyThreads' data through its own DAO class (Manufacturers, saved by UserManufacturers), on databases made
 	/// from schema/*.sql: a manufacturer the user adds is saved to the user database and read back, merged with the
 	/// shipped manufacturers and listed with the module's own (T30); a change to it is saved and read back the same way, and once removed it is left out.
 	/// </summary>

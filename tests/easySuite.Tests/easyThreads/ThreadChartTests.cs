@@ -18,9 +18,9 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easyThreads
 {
 	/// <summary>
-	/// Thread charts through the grids the chart windows show (135) and the chart file they save (163): threads
-	/// added to a new chart and saved are in its .etc file when it is opened again (T3, T4, T12, T22); a system
-	/// table's grid shows the rows of the brand its info panel chose (T32, T34).
+	/// Thread charts through the grids the chart windows show (the DatagridView classes) and the chart file they save
+	/// (DesignCharts): threads added to a new chart and saved are in its .etc file when it is opened again (T3, T4, T12,
+	/// T22); a system table's grid shows the rows of the brand its info panel chose (T32, T34).
 	/// </summary>
 	[Collection("Database")]
 	public class ThreadChartTests

@@ -15,9 +15,9 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easyThreads
 {
 	/// <summary>
-	/// The data the easyThreads jobs rest on, through the module's own DAO classes (162, 163) on databases made from
-	/// schema/*.sql: the module's settings the start reads (T1), the available threads of one or more brands with
-	/// their inventory marks (T2, T15), and the closest threads of other brands (T19, T20).
+	/// The data the easyThreads jobs rest on, through the module's own DAO classes (ConfigDAO, SystemUserDAO) on
+	/// databases made from schema/*.sql: the module's settings the start reads (T1), the available threads of one or
+	/// more brands with their inventory marks (T2, T15), and the closest threads of other brands (T19, T20).
 	/// </summary>
 	[Collection("Database")]
 	public class ThreadDataTests

@@ -10,7 +10,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 {
 	/// <summary>
 	/// The system tables' data as their charts save it (T31, T33), and the matches the converter puts into a
-	/// chart's rows (T19), through the module's DAO classes (163) and match manager (148).
+	/// chart's rows (T19), through the module's DAO classes (SystemUserDAO) and match manager (MatchManager).
 	/// </summary>
 	[Collection("Database")]
 	public class ThreadTablesTests

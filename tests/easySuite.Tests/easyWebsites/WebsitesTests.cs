@@ -7,7 +7,7 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.easyWebsites
 {
 	/// <summary>
-	/// easyWebsites' websites through the module's own DAO class (176 Websites), on databases made from schema/*.sql:
+	/// easyWebsites' websites through the module's own DAO class (Websites), on databases made from schema/*.sql:
 	/// a website added and saved the way the add form saves it is read back by its id, filed under a folder, changed
 	/// and read back again; the website the program ships is found under its folder.
 	/// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace QuanoLix.easySuite.Tests.zalteRex
 {
 	/// <summary>
-	/// zalteRex's data through its own DAO class (064 Projects), on databases made from schema/*.sql: a project the
+	/// zalteRex's data through its own DAO class (Projects), on databases made from schema/*.sql: a project the
 	/// user adds is saved to the user database and read back, merged with the shipped projects; a change to it and
 	/// its removal are saved and read back the same way; the projects filed under a category item are read with it.
 	/// </summary>
