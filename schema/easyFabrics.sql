@@ -1,6 +1,6 @@
 -- ==================================================================================================================
 -- schema/easyFabrics.sql: the easyFabrics module (module 5: fabrics, the lines they belong to, and the user's fabric
--- inventory and wish lists), worked out from its data classes: its SystemUserDAO (Fabrics/UserFabrics,
+-- inventory and wish lists), worked out from its data classes: the SystemUserDAO (Fabrics/UserFabrics,
 -- Lines/UserLines, MyInventoryFabrics/UserMyInventoryFabrics, MyWishListFabrics/UserMyWishListFabrics, and the shared
 -- tables' classes) and ConfigDAO (Config_Module_easyFabrics, OpenedCharts, MRUs). Format: see the top of
 -- schema/core.sql.

@@ -1,6 +1,6 @@
 -- ==================================================================================================================
 -- schema/easyQuiltPatterns.sql: the tables and saved queries of easyQuiltPatterns (module 6), worked out from its data
--- classes (its SystemUserDAO: QuiltPatterns/UserQuiltPatterns, MyInventoryQuiltPatterns/UserMyInventoryQuiltPatterns,
+-- classes (the SystemUserDAO: QuiltPatterns/UserQuiltPatterns, MyInventoryQuiltPatterns/UserMyInventoryQuiltPatterns,
 -- MyWishListQuiltPatterns/UserMyWishListQuiltPatterns), with the module's chart types and settings.
 -- Format: see the top of schema/core.sql.
 --

@@ -1,8 +1,8 @@
 -- ==================================================================================================================
 -- schema/easySewingPatterns.sql: the easySewingPatterns module (module 19, the sewing patterns catalogue), worked out
--- from its data classes: its SystemUserDAO (SewingPatterns/UserSewingPatterns, ModuleItemImages/UserModuleItemImages,
+-- from its data classes: the SystemUserDAO (SewingPatterns/UserSewingPatterns, ModuleItemImages/UserModuleItemImages,
 -- MyInventorySewingPatterns/UserMyInventorySewingPatterns, MyWishListSewingPatterns/UserMyWishListSewingPatterns,
--- MyInventoryLists/UserMyInventoryLists, MyWishListLists/UserMyWishListLists) and its ConfigDAO. Format: see the top
+-- MyInventoryLists/UserMyInventoryLists, MyWishListLists/UserMyWishListLists) and the ConfigDAO. Format: see the top
 -- of schema/core.sql.
 --
 -- Its own tables are SEWINGPATTERN, MODULEITEMIMAGE (the pictures of the module's items), MYINVENTORYSEWINGPATTERN

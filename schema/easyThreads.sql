@@ -1,6 +1,6 @@
 -- ==================================================================================================================
 -- schema/easyThreads.sql: the easyThreads module's tables, saved queries and shipped rows (module 1), worked out from
--- its data classes: its SystemUserDAO (system + user tables) and ConfigDAO (MRU, OPENEDCHART, the converter's
+-- its data classes: the SystemUserDAO (system + user tables) and ConfigDAO (MRU, OPENEDCHART, the converter's
 -- choices). The core's UpdateDAO reads MANUFACTURER, BRAND, THREAD, CATEGORY and CATEGORYITEM too. Format: see
 -- the top of schema/core.sql.
 --   * The system tables are kept in both databases: the shipped rows in EOSSystem, the user's own rows in EOSUser with
