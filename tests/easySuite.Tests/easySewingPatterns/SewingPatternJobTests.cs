@@ -1834,7 +1834,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
 				IChartView chart = systemTable(module, tools.menuItemToolsSystemTablesManufacturers);
 				IDatagridView grid = chart.currentGrid;
-				// Three makers last in the grid, as Birch Lane, Independent Designer and Maple Row are in the issue.
+				// Three makers, named to come last in the grid.
 				foreach (string name in new[] { "Zz Birch ", "Zz Indigo ", "Zz Maple " })
 				{
 					driver.On<ManufacturerAddEditItemView>(v => { v.textBoxName.Text = name + unique; DialogDriver.Press(v, "OK"); });
