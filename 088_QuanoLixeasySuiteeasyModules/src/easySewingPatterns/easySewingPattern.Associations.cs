@@ -8,8 +8,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns
 {
     /// <summary>
     /// The sewing patterns module's part that reaches the suite's associations panel
-    /// (AvailableAssociationsPanelView, part of the shell's top). It joins the build with the
-    /// issue "The suite starts", together with ModuleManager.Associations.cs.
+    /// (AvailableAssociationsPanelView). It joins the build with the shell's top, which brings
+    /// that panel, together with ModuleManager.Associations.cs.
     /// </summary>
     public partial class easySewingPattern
     {

@@ -5,7 +5,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 {
     /// <summary>
     /// The module manager's part that reaches the suite's associations panel. It joins the build
-    /// with the shell's top (issue "The suite starts"), which brings AvailableAssociationsPanelView.
+    /// with the shell's top, which brings AvailableAssociationsPanelView.
     /// </summary>
     public partial class ModuleManager
     {
