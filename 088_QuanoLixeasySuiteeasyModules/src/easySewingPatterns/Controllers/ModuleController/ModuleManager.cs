@@ -2045,7 +2045,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
                         sewingPatterns = null;
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItem:
                         CategoryItems qpCategoryItems = new CategoryItems();
                         dataRow = qpCategoryItems.Find(id);
                         tableName = qpCategoryItems.TABLE_NAME;
@@ -2120,7 +2120,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
                         sewingPatterns = null;
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItem:
                         CategoryItems qpCategoryItems = new CategoryItems();
                         tableName = qpCategoryItems.TABLE_NAME;
 
@@ -2240,7 +2240,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
 
                     sewingPatterns = null;
                     break;
-                case 9:
+                case (int)IChartView.ChartTypes.CategoryItem:
                     CategoryItems qpCategoryItems = new CategoryItems();
                     dataRow = qpCategoryItems.Find(id);
 
@@ -2329,7 +2329,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                             moduleItemCategoryItems = null;
                         }
                         break;
-                    case 9:
+                    case (int)IChartView.ChartTypes.CategoryItem:
                         if (dataRow != null)
                         {
                             CategoryItems qpCategoryItems = new CategoryItems();
