@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using QuanoLix.easySuite.Controllers.CommonFunctions;
 using QuanoLix.easySuite.Views.StatusBarView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.DatagridView;
 
 namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
@@ -23,7 +24,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.InfoPanelView
         /// <summary>
         /// The chart the buttons open: the chart of a single quilt pattern.
         /// </summary>
-        private int quiltPatternChartTypeID = 30;
+        private int quiltPatternChartTypeID = (int)IChartView.ChartTypes.QuiltPattern;
 
         public CategoryItemQuiltPatternsInfoPanelView(SuiteStatusBar suitestatusbar, IDatagridView currentdatagrid, easyModule currentmodule)
             : base(suitestatusbar, currentdatagrid, currentmodule)
