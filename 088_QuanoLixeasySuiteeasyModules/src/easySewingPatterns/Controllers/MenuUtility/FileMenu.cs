@@ -1540,8 +1540,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             {
                 if (this.currentModule.systemPreference != null)
                 {
-                    bool landscapeVal = this.currentModule.systemPreference.Landscape;
-                    this.pageSetupDialog.PageSettings.Landscape = Convert.ToBoolean(landscapeVal);
+                    this.pageSetupDialog.PageSettings.Landscape = this.currentModule.systemPreference.Landscape;
                 }
             }
         }
