@@ -1256,8 +1256,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 		{
 			int mouseX = System.Windows.Forms.Control.MousePosition.X;
 			int mouseY = System.Windows.Forms.Control.MousePosition.Y;
-			System.Drawing.Point clientPoint = this.PointToClient(new System.Drawing.Point(mouseX, mouseY));
-			return clientPoint;
+			return this.PointToClient(new System.Drawing.Point(mouseX, mouseY));
 		}
 
 		/// <summary>
@@ -1312,8 +1311,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 		
 		public string getDataFromPanel()
 		{
-			string undoData = getDataFromPanel(CurrentSelectedLinkPanel);
-			return undoData;
+			return getDataFromPanel(CurrentSelectedLinkPanel);
 		}
 		
 		/// <summary>
@@ -1767,8 +1765,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			string imageFileName,
 			string embeddedImage)
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 		
 		public virtual bool Add(		 
@@ -1778,14 +1775,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 			int ratingid,
 			string description)
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 		
 		public virtual bool Add(int sewingPatternID)
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 		
 		/// <summary>
@@ -1847,8 +1842,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 		 int ratingid,
 			string description)
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 				
 		/// <summary>
@@ -1909,8 +1903,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 		
 		public virtual string GetDeleteMessage()
 		{
-			string result = "";
-			return result;
+			return "";
 		}
 
 		public void setCursor(System.Windows.Forms.Cursor cursor)
