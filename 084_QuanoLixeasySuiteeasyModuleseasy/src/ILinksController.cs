@@ -735,8 +735,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
         {
             // The undo header is three fields, each ended by undoRedoDelimiter, for example
             // "1;Associations;0;".
-            string undoMetaData = "1" + undoRedoDelimiter + "Associations" + undoRedoDelimiter + "0" + undoRedoDelimiter;
-            return undoMetaData;
+            return "1" + undoRedoDelimiter + "Associations" + undoRedoDelimiter + "0" + undoRedoDelimiter;
         }
 
         /// <summary>
@@ -1008,8 +1007,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 
         public virtual bool Save(DataTable datatable)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         /// <summary>
@@ -1076,32 +1074,27 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 
         public virtual bool Add(string name, string description, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Add(int categoryID, string name, string description, int parentID, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Add(DataTable dataTable, string name, string description, int ratingID, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Add(DataTable dataTable, int sewingPatternID, decimal amount, int sewingSizeid, int ratingid, string description)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Add(DataTable dataTable, int manufacturerID, string name, string url, string description, int ratingID)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool AddModuleItemCategoryItem(int categoryItemID, int sewingPatternID)
@@ -1118,51 +1111,43 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 
         public virtual bool Edit(int id, string name, string description, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Edit(int id, string name, int ratingID, string imageFileName, string embeddedImage, string description)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Edit(int categoryItemID, int categoryID, string name, string description, int parentID, string imageFileName, string embeddedImage)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Edit(DataTable dataTable, int id, int sewingPatternID, decimal amount, int sewingSizeid, int ratingid, string description)
         {
             
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Delete()
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Delete(DataTable dataTable, int sewingPatternID)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Delete(int sewingPatternID)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
 
         public virtual bool Delete(int categoryItemID,int sewingPatternID)
         {
-            bool Success = false;
-            return Success;
+            return false;
         }
         #endregion ADD, EDIT, DELETE
 
@@ -1170,8 +1155,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
 
         public virtual string GetDeleteMessage(string linkName)
         {
-            string message = "";            
-            return message;
+            return "";
         }        
         #endregion BATCH PROCESS FUNCTIONS
 
