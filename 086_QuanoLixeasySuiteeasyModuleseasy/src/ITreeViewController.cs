@@ -759,8 +759,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.TreeView
 
         public string getDataFromRowWithoutRowIndex(DataRow dataRow)
         {
-            string finalString = this.getDataFromRow(dataRow);
-            return finalString;
+            return this.getDataFromRow(dataRow);
         }
 
         public string getDataFromRowWithoutRowIndex(DataRowView dataRowView)
@@ -1446,8 +1445,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.TreeView
 
         public virtual string GetDeleteMessage()
         {
-            string message = "";
-            return message;
+            return "";
         }
 
         #region CategoryItem
