@@ -3705,8 +3705,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			{
 				columnNum					= datagridController.GetColumnNumberAtRow(mappingName);
 			}
-			System.Drawing.Brush	capBrush				= getBackBrush(columnNum, rowNum);
-			return capBrush;
+			return getBackBrush(columnNum, rowNum);
 		}
 		
 		/// <summary>
