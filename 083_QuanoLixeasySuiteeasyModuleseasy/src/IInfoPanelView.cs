@@ -1010,8 +1010,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
 
         public virtual bool Save()
         {
-            bool success = true;
-            return success;
+            return true;
         }
 
         public virtual void SetDirtyFlags(bool isdirty)
