@@ -2046,16 +2046,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         sewingPatterns = null;
                         break;
                     case (int)IChartView.ChartTypes.CategoryItem:
-                        CategoryItems qpCategoryItems = new CategoryItems();
-                        dataRow = qpCategoryItems.Find(id);
-                        tableName = qpCategoryItems.TABLE_NAME;
+                        CategoryItems oCategoryItems = new CategoryItems();
+                        dataRow = oCategoryItems.Find(id);
+                        tableName = oCategoryItems.TABLE_NAME;
 
                         categoryItems = new int[1];
                         // A category item is placed under its parent, so the row must have a
                         // parent id; a missing row throws here.
-                        categoryItems[0] = Convert.ToInt32(dataRow[qpCategoryItems.FIELD_CATEGORYITEMPARENTID].ToString());
+                        categoryItems[0] = Convert.ToInt32(dataRow[oCategoryItems.FIELD_CATEGORYITEMPARENTID].ToString());
 
-                        qpCategoryItems = null;
+                        oCategoryItems = null;
                         break;
                 }
 
@@ -2121,16 +2121,16 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                         sewingPatterns = null;
                         break;
                     case (int)IChartView.ChartTypes.CategoryItem:
-                        CategoryItems qpCategoryItems = new CategoryItems();
-                        tableName = qpCategoryItems.TABLE_NAME;
+                        CategoryItems oCategoryItems = new CategoryItems();
+                        tableName = oCategoryItems.TABLE_NAME;
 
                         if (dataRow != null)
                         {
                             categoryItems = new int[1];
-                            categoryItems[0] = Convert.ToInt32(dataRow[qpCategoryItems.FIELD_CATEGORYITEMPARENTID].ToString());
+                            categoryItems[0] = Convert.ToInt32(dataRow[oCategoryItems.FIELD_CATEGORYITEMPARENTID].ToString());
                         }
 
-                        qpCategoryItems = null;
+                        oCategoryItems = null;
                         break;
                 }
 
@@ -2241,10 +2241,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                     sewingPatterns = null;
                     break;
                 case (int)IChartView.ChartTypes.CategoryItem:
-                    CategoryItems qpCategoryItems = new CategoryItems();
-                    dataRow = qpCategoryItems.Find(id);
+                    CategoryItems oCategoryItems = new CategoryItems();
+                    dataRow = oCategoryItems.Find(id);
 
-                    qpCategoryItems = null;
+                    oCategoryItems = null;
                     break;
             }
             return dataRow;
@@ -2332,12 +2332,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                     case (int)IChartView.ChartTypes.CategoryItem:
                         if (dataRow != null)
                         {
-                            CategoryItems qpCategoryItems = new CategoryItems();
-                            name = dataRow[qpCategoryItems.FIELD_CATEGORYITEMNAME].ToString();
+                            CategoryItems oCategoryItems = new CategoryItems();
+                            name = dataRow[oCategoryItems.FIELD_CATEGORYITEMNAME].ToString();
                             // The category name is also passed as the description.
-                            string description2 = dataRow[qpCategoryItems.FIELD_CATEGORYITEMNAME].ToString();
-                            embeddedImage = dataRow[qpCategoryItems.FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString();
-                            imageFileName = dataRow[qpCategoryItems.FIELD_CATEGORYITEMIMAGEFILENAME].ToString();
+                            string description2 = dataRow[oCategoryItems.FIELD_CATEGORYITEMNAME].ToString();
+                            embeddedImage = dataRow[oCategoryItems.FIELD_CATEGORYITEMEMBEDDEDIMAGE].ToString();
+                            imageFileName = dataRow[oCategoryItems.FIELD_CATEGORYITEMIMAGEFILENAME].ToString();
 
                             if (this.availableSewingPatternsPanelView != null)
                             {
@@ -2347,7 +2347,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
                                 }
                             }
 
-                            qpCategoryItems = null;
+                            oCategoryItems = null;
                         }
                         break;
                 }
