@@ -1200,9 +1200,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.TreeView
 
             if (dataRow != null)
             {
-                foreach (object cloumn in dataRow.Table.Columns)
+                foreach (object columnObject in dataRow.Table.Columns)
                 {
-                    column = (DataColumn)cloumn;
+                    column = (DataColumn)columnObject;
                     if (column.ColumnName == sewingPatterns.FIELD_SEWINGPATTERNID)
                     {
                         result = System.Convert.ToInt32(dataRow[sewingPatterns.FIELD_SEWINGPATTERNID].ToString());
@@ -1226,9 +1226,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.TreeView
 
             if (dataRow != null)
             {
-                foreach (object cloumn in dataRow.Table.Columns)
+                foreach (object columnObject in dataRow.Table.Columns)
                 {
-                    column = (DataColumn)cloumn;
+                    column = (DataColumn)columnObject;
                     if (column.ColumnName == mySewingPatterns.FIELD_MYINVENTORYSEWINGPATTERNCATEGORYITEMID)
                     {
                         result = System.Convert.ToInt32(dataRow[mySewingPatterns.FIELD_MYINVENTORYSEWINGPATTERNCATEGORYITEMID].ToString());
