@@ -3055,12 +3055,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.ModuleCo
         /// The result holds one category id per link row, in table order, and is empty when the
         /// item has no links.
         /// </summary>
-        private int[] getCategoryItems(int mdouleItemID)
+        private int[] getCategoryItems(int moduleItemID)
         {
             int[] returnValue = new int[0];
 
             ModuleItemCategoryItems moduleItemCategoryItems = new ModuleItemCategoryItems();
-            DataTable dataTable = moduleItemCategoryItems.LoadByModuleItem(this.currentModuleID, mdouleItemID);
+            DataTable dataTable = moduleItemCategoryItems.LoadByModuleItem(this.currentModuleID, moduleItemID);
 
             returnValue = new int[dataTable.Rows.Count];
 
