@@ -314,12 +314,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.MenuUtil
             {
                 // currentModule must be set here. Its selected record in the available panel
                 // decides which chart opens.
-                int initialiRecordID = this.currentModule.GetAvailablePanelSelectedID();
+                int initialRecordID = this.currentModule.GetAvailablePanelSelectedID();
                 int chartTypeID = (int)Enum.Parse(typeof(IChartView.ChartTypes), ((int)IChartView.ChartTypes.SewingPatternChart).ToString());
 
                 if (this.openChartsManager != null)
                 {
-                    this.openChartsManager.OpenChart(chartTypeID, initialiRecordID, this.defaultWindowLocation, this.defaultWindowSize, this.defaultWindowState);
+                    this.openChartsManager.OpenChart(chartTypeID, initialRecordID, this.defaultWindowLocation, this.defaultWindowSize, this.defaultWindowState);
                 }
 
                 this.moduleEnableMenuItems();
