@@ -2866,11 +2866,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 					{
 						for (int i = 0; i < currentDataView.Count; i++)
 						{
-							System.Data.DataRow				foobar			= currentDataView[i].Row;
+							System.Data.DataRow				viewRow			= currentDataView[i].Row;
 							string							data2			= "";
 							if (this.datagridController != null)
 							{
-								data2						= this.datagridController.getDataFromRow(foobar);
+								data2						= this.datagridController.getDataFromRow(viewRow);
 							}
 
 							if (data == data2)
@@ -2905,12 +2905,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
 			{
 				for(int i=0; i < CurrentDataView.Count; i++)
 				{
-					System.Data.DataRowView		foobar		= CurrentDataView[i];
+					System.Data.DataRowView		viewRow		= CurrentDataView[i];
 					string						data2		= "";
 
 					if (this.datagridController != null)
 					{
-						data2							= this.datagridController.getDataFromRowWithoutRowIndex(foobar);
+						data2							= this.datagridController.getDataFromRowWithoutRowIndex(viewRow);
 					}
 
 					if (data == data2)
