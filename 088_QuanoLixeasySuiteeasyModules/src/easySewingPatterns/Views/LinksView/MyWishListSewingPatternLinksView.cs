@@ -269,7 +269,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                 foreach (DataRowView rowview in CurrentDataView)
                 {
                     DataRow currentdatarow = rowview.Row;
-                    String embededimage = "";
+                    String embeddedimage = "";
                     String imagefilename = "";
 
                     // Load the image stream
@@ -278,10 +278,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                     if (currentsewingPattern != null)
                     {
                         imagefilename = currentdatarow[mywishlistsewingPattern.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString();
-                        embededimage = currentdatarow[mywishlistsewingPattern.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
+                        embeddedimage = currentdatarow[mywishlistsewingPattern.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
                     }
 
-                    Panel newpanel = CreatePanel(Convert.ToInt32(currentdatarow[mywishlistsewingPattern.FIELD_MYWISHLISTSEWINGPATTERNID].ToString()), Convert.ToInt32(currentdatarow[mywishlistsewingPattern.FIELD_MYWISHLISTSEWINGPATTERNSEWINGPATTERNID].ToString()), imagefilename, embededimage, currentdatarow[mywishlistsewingPattern.FIELD_SEWINGPATTERNNAME].ToString());
+                    Panel newpanel = CreatePanel(Convert.ToInt32(currentdatarow[mywishlistsewingPattern.FIELD_MYWISHLISTSEWINGPATTERNID].ToString()), Convert.ToInt32(currentdatarow[mywishlistsewingPattern.FIELD_MYWISHLISTSEWINGPATTERNSEWINGPATTERNID].ToString()), imagefilename, embeddedimage, currentdatarow[mywishlistsewingPattern.FIELD_SEWINGPATTERNNAME].ToString());
                     if (newpanel != null)
                     {
                         // Panels are centred horizontally, with offset keeping them clear of the
