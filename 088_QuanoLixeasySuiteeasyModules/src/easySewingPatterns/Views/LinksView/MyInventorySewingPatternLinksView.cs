@@ -637,13 +637,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
 
                 if (addEditItem.ShowDialog(this) == DialogResult.OK)
                 {
-                    int sewingPatternid2 = 0;
+                    int selectedSewingPatternID = 0;
 
                     if (addEditItem.comboBoxSewingPattern.SelectedItem != null)
                     {
                         if (linksController != null)
                         {
-                            sewingPatternid2 = linksController.GetSewingPatternID(addEditItem.comboBoxSewingPattern.SelectedItem.ToString());
+                            selectedSewingPatternID = linksController.GetSewingPatternID(addEditItem.comboBoxSewingPattern.SelectedItem.ToString());
                         }
                     }
 
@@ -672,12 +672,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.LinksView
                     if (CurrentID == 0)
                     {
                         // Add
-                        savedSuccessfully = Add(sewingPatternid2, amount, sewingPatternSizeid, ratingid, description);
+                        savedSuccessfully = Add(selectedSewingPatternID, amount, sewingPatternSizeid, ratingid, description);
                     }
                     else
                     {
                         // Edit
-                        savedSuccessfully = Edit(CurrentID, sewingPatternid2, amount, sewingPatternSizeid, ratingid, description);
+                        savedSuccessfully = Edit(CurrentID, selectedSewingPatternID, amount, sewingPatternSizeid, ratingid, description);
                     }
 
                     if (savedSuccessfully)
