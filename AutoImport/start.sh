@@ -3,7 +3,7 @@
 # installer's work for that folder (install/install.sh), then runs it under Mono. The Auto Importer is offered in the
 # Pro edition only: in the trial it says so and closes. It lets one copy of itself run, counting the processes of its
 # own name, so Mono runs it under a copy of itself named after the program.
-#   bash 095_QuanoLixeasySuiteViewsAutoImport/start.sh
+#   bash AutoImport/start.sh
 set -e
 cd "$(dirname "$0")"
 dotnet build AutoImport.csproj -nologo -v q

@@ -5,7 +5,7 @@
 # --latest-version 6.0 offers an upgrade to download; the same version with a later --latest-build is an update, which
 # the wizard does in place), then runs Update.exe under Mono. The wizard lets one copy of itself run, counting the
 # processes of its own name, so Mono runs it under a copy of itself named after the program.
-#   bash 179_QuanoLixeasySuiteViewsUpdateWiza/start.sh [webserver.py options]
+#   bash UpdateWizard/start.sh [webserver.py options]
 set -e
 cd "$(dirname "$0")"
 dotnet build UpdateWizard.csproj -nologo -v q
