@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
 using Xunit;
@@ -8,7 +9,8 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 {
 	/// <summary>
 	/// easyEmbFile's designs through the module's own DAO class (Designs), on databases made from schema/*.sql: a
-	/// design added and saved is read back by its id, and, filed under a category item, with that item's designs.
+	/// design added and saved is read back by its id, and, filed under a category item, with that item's designs; one
+	/// deleted from its table is gone after the save.
 	/// </summary>
 	[Collection("Database")]
 	public class DesignsTests
@@ -46,6 +48,23 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			DataTable flowers = new Designs().LoadByCategoryItem(2002, false);
 			Assert.Single(flowers.Select(designs.FIELD_DESIGNID + " = " + id));
 			Assert.Empty(new Designs().LoadByCategoryItem(2001, false).Select(designs.FIELD_DESIGNID + " = " + id));
+		}
+
+		[Fact]
+		public void DesignDeletedFromItsTableIsRemovedBySave()
+		{
+			Designs designs = new Designs();
+			DataTable table = designs.Load();
+			Assert.True(designs.Add(table, "Tulip Border", "/designs/tulip-border.pes", 4321, 2m, 1m, "inches",
+				"", "", 203, "", "", false));
+			int id = Convert.ToInt32(table.Rows[table.Rows.Count - 1][designs.FIELD_DESIGNID]);
+			Assert.True(designs.Save(table));
+
+			table = new Designs().Load();
+			table.Select(designs.FIELD_DESIGNID + " = " + id).Single().Delete();
+			Assert.True(new Designs().Save(table));
+
+			Assert.Empty(new Designs().Load().Select(designs.FIELD_DESIGNID + " = " + id));
 		}
 	}
 }

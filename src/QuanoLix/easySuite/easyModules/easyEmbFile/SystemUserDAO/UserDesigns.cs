@@ -482,7 +482,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
                             // Rows come from the copy, so their RowState picks Create, Update or
                             // Delete.
                             returnValue = SaveData(systemDataTable, dataRow);
-                            dataRow[FIELD_DESIGNID] = dataRow[FIELD_DESIGNID];
+                            if (dataRow.RowState != DataRowState.Deleted)
+                                dataRow[FIELD_DESIGNID] = dataRow[FIELD_DESIGNID];
                             updated = true;
                         }
 
@@ -892,8 +893,15 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
             easyEmbFileSystemUserDAO_Handler controller = new easyEmbFileSystemUserDAO_Handler();
             string currentChangeCodeText = System.Enum.GetName(typeof(easyEmbFileSystemUserDAO_Handler.ChangeCode), easyEmbFileSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
             int id = 0;
-            // Values of a row in Deleted state cannot be read, so such a row is not sent and the
-            // result stays false.
+            // Values of a row in Deleted state cannot be read, so such a row is first copied from
+            // its original values into a detached row.
+            if (systemDataRow.RowState == DataRowState.Deleted)
+            {
+                DataRow originalRow = systemDataRow.Table.NewRow();
+                foreach (DataColumn column in systemDataRow.Table.Columns)
+                    originalRow[column] = systemDataRow[column, DataRowVersion.Original];
+                systemDataRow = originalRow;
+            }
             if (systemDataRow.RowState != DataRowState.Deleted)
             {
                 id = Convert.ToInt32(systemDataRow[FIELD_DESIGNID].ToString());
