@@ -155,9 +155,6 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
             // which takes the module ID first.
             result = detail.Add(currentDataTable, categoryItemID, currentModuleID, embroideryDesignID);
             detail = null;
-            // This overwrites the DAO result, so Add always reports true even when the link was
-            // not added.
-            result = true;
 
             return result;
         }

@@ -145,7 +145,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.LinksController
 
             InitializeDataTable();
             QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords detail = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords();
-            // Unlike the category item controller, the DAO result is returned unchanged, so a
+            // As in the category item controller, the DAO result is returned unchanged, so a
             // failed add reports false.
             result = detail.Add(currentDataTable, categoryItemID, currentModuleID, embroideryDesignID);
             detail = null;
