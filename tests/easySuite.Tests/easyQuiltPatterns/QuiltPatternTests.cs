@@ -72,6 +72,28 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void InventoryAndWishListEntriesDeletedFromTheirTablesAreSavedAsDeleted()
+		{
+			MyInventoryQuiltPatterns inventory = new MyInventoryQuiltPatterns();
+			DataTable entries = inventory.Load();
+			Assert.True(inventory.Add(entries, 1, 1, 605, 603, 0, "Shelf") && inventory.Save(entries));
+			DataRow entry = entries.Rows[entries.Rows.Count - 1];
+			int id = Convert.ToInt32(entry[inventory.FIELD_MYINVENTORYQUILTPATTERNID]);
+			entry.Delete();
+			Assert.True(inventory.Save(entries));
+			Assert.True(Convert.ToBoolean(new UserMyInventoryQuiltPatterns().Find(id)[0][inventory.FIELD_MYINVENTORYQUILTPATTERNISDELETED]));
+
+			MyWishListQuiltPatterns wishList = new MyWishListQuiltPatterns();
+			entries = wishList.Load();
+			Assert.True(wishList.Add(entries, 1, 1, 605, 603, 0, "Wanted") && wishList.Save(entries));
+			entry = entries.Rows[entries.Rows.Count - 1];
+			id = Convert.ToInt32(entry[wishList.FIELD_MYWISHLISTQUILTPATTERNID]);
+			entry.Delete();
+			Assert.True(wishList.Save(entries));
+			Assert.True(Convert.ToBoolean(new UserMyWishListQuiltPatterns().Find(id)[0][wishList.FIELD_MYWISHLISTQUILTPATTERNISDELETED]));
+		}
+
+		[Fact]
 		public void ShippedQuiltPatternFiledByTheUserUnderACategoryItemIsFoundThere()
 		{
 			// Log Cabin (1) ships in Traditional Blocks; the user files it under My Quilt Patterns (601) too.

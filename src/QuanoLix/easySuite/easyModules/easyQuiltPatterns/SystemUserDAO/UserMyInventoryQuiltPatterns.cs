@@ -543,17 +543,21 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             String currentChangeCodeText = Enum.GetName(typeof(easyQuiltPatternsSystemUserDAO_Handler.ChangeCode), easyQuiltPatternsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            int currentMyInventoryQuiltPatternID = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYQUILTPATTERNID].ToString());
-            systemDataRow[FIELD_MYINVENTORYQUILTPATTERNISDELETED] = true;
+            bool isRowDeleted = systemDataRow.RowState == DataRowState.Deleted;
+            int currentMyInventoryQuiltPatternID = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYQUILTPATTERNID, isRowDeleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
+            if (!isRowDeleted)
+            {
+                systemDataRow[FIELD_MYINVENTORYQUILTPATTERNISDELETED] = true;
+            }
 
             bool exists = Exists(currentMyInventoryQuiltPatternID);
-            if (!exists)
+            if (!exists && !isRowDeleted)
             {
                 flag = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
 
             OleDbParameter[] aParms = new OleDbParameter[1];
-            OleDbParameter aParm = new OleDbParameter(this.MYINVENTORYQUILTPATTERNID_PARAMETERNAME, systemDataRow[FIELD_MYINVENTORYQUILTPATTERNID]);
+            OleDbParameter aParm = new OleDbParameter(this.MYINVENTORYQUILTPATTERNID_PARAMETERNAME, currentMyInventoryQuiltPatternID);
             aParms[MYINVENTORYQUILTPATTERNID_INDEX] = aParm;
 
             flag = userDAOHandler.ExecuteSproc(SP_DELETE, aParms, userDAOHandler.UserConnectionString);

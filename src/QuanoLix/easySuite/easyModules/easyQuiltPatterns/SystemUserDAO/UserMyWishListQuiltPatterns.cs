@@ -588,8 +588,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
         }
 
         /// <summary>
-        /// Runs the delete query by ID. If the row was never stored, it is first created with the
-        /// delete change code.
+        /// Runs the delete query by ID. If the row was never stored and is not a removed (Deleted)
+        /// row, it is first created with the delete change code.
         /// </summary>
         private bool Delete(DataTable userDataTable, DataRow systemDataRow)
         {
@@ -599,12 +599,16 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             string currentChangeCodeText = easyQuiltPatternsSystemUserDAO_Handler.ChangeCode.DELETE.ToString().ToUpper();
 
-            int id = System.Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTQUILTPATTERNID].ToString());
+            bool isRowDeleted = systemDataRow.RowState == DataRowState.Deleted;
+            int id = System.Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTQUILTPATTERNID, isRowDeleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
 
-            systemDataRow[FIELD_MYWISHLISTQUILTPATTERNISDELETED] = true;
+            if (!isRowDeleted)
+            {
+                systemDataRow[FIELD_MYWISHLISTQUILTPATTERNISDELETED] = true;
+            }
 
             bool exists = Exists(id);
-            if (exists == false)
+            if (exists == false && !isRowDeleted)
             {
                 success = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
@@ -614,7 +618,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
             OleDbParameter[] spParm = new OleDbParameter[1];
             OleDbParameter parm;
 
-            parm = new OleDbParameter(MYWISHLISTQUILTPATTERNID_PARAMETERNAME, systemDataRow[FIELD_MYWISHLISTQUILTPATTERNID]);
+            parm = new OleDbParameter(MYWISHLISTQUILTPATTERNID_PARAMETERNAME, id);
             spParm[MYWISHLISTQUILTPATTERNID_INDEX] = parm;
 
             success = dataController.ExecuteSproc(SP_DELETE, spParm, dataController.UserConnectionString);
