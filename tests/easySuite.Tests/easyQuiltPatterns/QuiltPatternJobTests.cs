@@ -1142,6 +1142,29 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void FileCloseOfTheOnlyOrTheLowestChartLeavesNoClosedChartCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers);
+				click(module.fileMenuUtility.menuItemFileClose);
+				Assert.Null(module.openChartsManager.currentChart);
+				Assert.False(module.fileMenuUtility.menuItemFileClose.Enabled);
+
+				// Manufacturers, brought in front of Keywords opened after it, is closed: Keywords is current.
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesManufacturers);
+				IChartView manufacturers = module.openChartsManager.currentChart;
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesKeywords);
+				IChartView keywords = module.openChartsManager.currentChart;
+				manufacturers.Activate();
+				Application.DoEvents();
+				Assert.Same(manufacturers, module.openChartsManager.currentChart);
+				click(module.fileMenuUtility.menuItemFileClose);
+				Assert.Same(keywords, module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
 		public void TheCategoryChartShowsWhatPatternFormsStoredAndItsSaveStoresItsOwnEditBesideIt()
 		{
 			run((suite, module, driver) =>

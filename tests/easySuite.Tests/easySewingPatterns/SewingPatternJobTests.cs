@@ -1398,6 +1398,17 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void FileCloseOfTheOnlyTableLeavesNoClosedChartCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers);
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Null(module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
 		public void MakerDeletedAfterAnAddOnTheManufacturersGridLeavesItAndTheGridTakesAClick()
 		{
 			run((suite, module, driver) =>

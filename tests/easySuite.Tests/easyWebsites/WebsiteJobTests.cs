@@ -1111,6 +1111,17 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void FileCloseOfTheOnlyTableLeavesNoClosedChartCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Null(module.openChartsManager.currentChart);
+			});
+		}
+
+		[Fact]
 		public void RowsOfATableAreSortedDeletedUndoneAndItsColumnsCustomized()
 		{
 			run((suite, module, driver) =>

@@ -395,12 +395,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
                 }
 
                 // Falls back to the lowest open slot when none is found below. The closed slot is
-                // still filled at this point, so it can be chosen here.
+                // still filled at this point, so it is skipped here.
                 if (currentChart == null)
                 {
                     for (chartCount = 0; chartCount < openedCharts.Length; chartCount++)
                     {
-                        if (openedCharts[chartCount] != null)
+                        if (chartCount != chartIndex && openedCharts[chartCount] != null)
                         {
                             SetCurrentChart(chartCount);
                             break;

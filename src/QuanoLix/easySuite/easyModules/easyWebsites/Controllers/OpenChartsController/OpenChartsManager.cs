@@ -346,8 +346,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsCont
 					//loop through each window slot
 					for(int i = 0; i < openedCharts.Length; i++)
 					{
-						//if a window exists here
-						if(openedCharts[i] != null)
+						//if a window exists here, other than the one closed
+						if(i != chartIndex && openedCharts[i] != null)
 						{
 							this.SetCurrentChart(i);
 							break;
