@@ -111,6 +111,19 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void LineRowDeletedFromTheTableIsSavedAsDeleted()
+		{
+			Lines lines = new Lines();
+			DataTable table = lines.Load();
+			Assert.True(lines.Add(table, 502, "Island Stripes", "Woven stripes", 0) && lines.Save(table));
+			int id = Convert.ToInt32(table.Rows[table.Rows.Count - 1][lines.FIELD_LINEID]);
+
+			lines.Find(table, id).Delete();
+			Assert.True(lines.Save(table));
+			Assert.True(Convert.ToBoolean(new Lines().Find(id)[lines.FIELD_LINEISDELETED]));
+		}
+
+		[Fact]
 		public void InventoryFabricIsSavedAndReadBack()
 		{
 			MyInventoryFabrics inventory = new MyInventoryFabrics();

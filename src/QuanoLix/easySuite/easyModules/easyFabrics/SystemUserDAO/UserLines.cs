@@ -379,6 +379,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
             int id = 0;
 
+            // A deleted row has no current values, so its original values are restored while
+            // the flag is set and the delete is sent, and the row is deleted again afterwards.
+            bool wasDeleted = systemDataRow.RowState == DataRowState.Deleted;
+            if (wasDeleted)
+            {
+                systemDataRow.RejectChanges();
+            }
+
             // Field values of a row in the Deleted state cannot be read through the default
             // version. The id is therefore only read when the row is not in that state.
             if (systemDataRow.RowState != DataRowState.Deleted)
@@ -401,7 +409,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
                 bool result = easyFabricsSystemUserDAO_Handler_.ExecuteSproc(SP_DELETE, sqlParameters, easyFabricsSystemUserDAO_Handler_.UserConnectionString);
             }
-
+            if (wasDeleted)
+            {
+                systemDataRow.Delete();
+            }
 
             easyFabricsSystemUserDAO_Handler_ = null;
 
