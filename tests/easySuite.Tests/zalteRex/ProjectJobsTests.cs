@@ -7,6 +7,7 @@ using QuanoLix.easySuite.easyModules;
 using QuanoLix.easySuite.easyModules.zalteRex;
 using QuanoLix.easySuite.easyModules.zalteRex.ConfigDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditFormController;
+using QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ExportController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.zalteRex.Controllers.MenuUtility;
@@ -267,6 +268,28 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			Assert.Equal("Rex kw ash,Rex kw elm", string.Join(",", new Keywords().LoadByModule(3).Select("KEYWORDNAME LIKE 'Rex kw *' AND KEYWORDISDELETED = false", "KEYWORDNAME").Select(r => r["KEYWORDNAME"])));
 		}
 
+		[Fact]
+		public void NewListEntriesSavedThroughTheirControllersAreFiledUnderTheCheckedCategoryByTheirOwnIDs()
+		{
+			int listID = AddInventory("Rex attic", 304, "");
+			int wishListID = AddWishList("Rex attic wishes");
+			IAddEditItemController[] adds = { new MyInventoryProjectAddEditItemController(0, null, Module()), new MyWishListProjectAddEditItemController(0, null, Module()) };
+			int[] listIDs = { listID, wishListID };
+			for (int i = 0; i < adds.Length; i++)
+			{
+				CheckedListBox categories = new CheckedListBox();
+				adds[i].LoadProjectCategoryItemsListBox(categories);
+				categories.SetItemChecked(categories.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "My Projects"), true);
+				ComboBox project = new ComboBox();
+				project.Items.Add("Sample project");
+				project.SelectedIndex = 0;
+				Assert.True(adds[i].Save("", 1, "", "", listIDs[i], "Rex attic kit", categories, new CheckedListBox(), project, null, null));
+				DataRow entry = i == 0 ? new MyInventoryProjects().Find(adds[i].currentID) : new MyWishListProjects().Find(adds[i].currentID);
+				Assert.Equal(listIDs[i].ToString(), entry[i == 0 ? "MYINVENTORYPROJECTMYINVENTORYLISTID" : "MYWISHLISTPROJECTMYWISHLISTLISTID"].ToString());
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(3, adds[i].currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 301"));
+			}
+		}
+
 		private static int AddInventory(string listName, int sizeID, string description)
 		{
 			MyInventoryLists lists = new MyInventoryLists();
@@ -281,6 +304,14 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			Assert.True(entries.Add(entryTable, 301, 2, sizeID, 303, listID, description));
 			Assert.True(entries.Save(entryTable));
 			return listID;
+		}
+
+		private static int AddWishList(string listName)
+		{
+			MyWishListLists lists = new MyWishListLists();
+			DataTable listTable = lists.Load();
+			Assert.True(lists.Add(listTable, listName, 3, "", "", DateTime.Now, "", "") && lists.Save(listTable));
+			return Convert.ToInt32(lists.Find(new MyWishListLists().Load(), listName)[lists.FIELD_MYWISHLISTLISTID]);
 		}
 	}
 }

@@ -427,9 +427,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
             // get currentid
             if (_saved == true)
             {
-                // After the save, the id is read back from the row found for currentID. Later
-                // saves use it to link category items and keywords.
-                DataRow row = _myinventoryprojects.Find(currentID);
+                // After the save, the id is read back from the new entry, the last row added to the
+                // table, or from the row found for currentID. Later saves use it to link category
+                // items and keywords.
+                DataRow row = (currentID == 0)
+                    ? _myinventoryprojects.currentDataTable.Rows[_myinventoryprojects.currentDataTable.Rows.Count - 1]
+                    : _myinventoryprojects.Find(currentID);
                 if (row != null)
                 {
                     currentID = System.Convert.ToInt32(row[_myinventoryprojects.FIELD_MYINVENTORYPROJECTID].ToString());

@@ -401,9 +401,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
 
       if (success == true)
       {
-        // The saved row is searched for by the old currentID. After an Add that id is still 0, so
-        // the row may not be found and currentID then stays 0.
-        DataRow currentDataRow = tmpMyWishListProjects.Find(this.currentID);
+        // A new entry is the last row added to the table; an existing one is found by its
+        // currentID.
+        DataRow currentDataRow = (this.currentID == 0)
+          ? tmpMyWishListProjects.currentDataTable.Rows[tmpMyWishListProjects.currentDataTable.Rows.Count - 1]
+          : tmpMyWishListProjects.Find(this.currentID);
         if (currentDataRow != null)
         {
           currentID = Convert.ToInt32(currentDataRow[tmpMyWishListProjects.FIELD_MYWISHLISTPROJECTID].ToString());
