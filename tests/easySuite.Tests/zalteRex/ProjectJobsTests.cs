@@ -290,6 +290,27 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			}
 		}
 
+		[Fact]
+		public void ListEntriesSavedByTheirFormsSaveAreStoredInTheListTheFormsOpenedOnUnderTheirOwnIDs()
+		{
+			int porchID = AddInventory("Rex porch", 304, "");
+			int porchWishesID = AddWishList("Rex porch wishes");
+			ModuleJobs.Run<easyProject>(fixture, 3, (suite, module, driver) =>
+			{
+				// With the Projects table open, a Save that also updates the tree and the open charts reports success.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
+				IAddEditItemView[] forms = { new MyInventoryProjectAddEditItemView(0, porchID, suite, module, null), new MyWishListProjectAddEditItemView(0, porchWishesID, suite, module, null) };
+				foreach (IAddEditItemView form in forms)
+				{
+					form.comboBoxProject.Items.Add("Sample project");
+					form.comboBoxProject.SelectedIndex = 0;
+					Assert.True(form.Save());
+				}
+				Assert.Equal(porchID.ToString(), new MyInventoryProjects().Find(forms[0].currentID)["MYINVENTORYPROJECTMYINVENTORYLISTID"].ToString());
+				Assert.Equal(porchWishesID.ToString(), new MyWishListProjects().Find(forms[1].currentID)["MYWISHLISTPROJECTMYWISHLISTLISTID"].ToString());
+			});
+		}
+
 		private static int AddInventory(string listName, int sizeID, string description)
 		{
 			MyInventoryLists lists = new MyInventoryLists();

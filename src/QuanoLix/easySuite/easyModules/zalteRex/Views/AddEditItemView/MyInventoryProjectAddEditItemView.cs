@@ -887,7 +887,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
                 //Save
                 if (addEditItemController != null)
                 {
-                    rtnValue = addEditItemController.Save(currentProject, currentAmount, currentProjectSize, currentRating, currentNotes, this.checkedListBoxProjectCategoryItems, this.checkedListBoxProjectKeywords, this.comboBoxProject, this.comboBoxProjectSize, this.comboBoxProjectRating);
+                    rtnValue = addEditItemController.Save(currentProject, currentAmount, currentProjectSize, currentRating, currentParentID, currentNotes, this.checkedListBoxProjectCategoryItems, this.checkedListBoxProjectKeywords, this.comboBoxProject, this.comboBoxProjectSize, this.comboBoxProjectRating);
                 }
 
                 // The panels and charts are only updated after the controller reports a successful
@@ -896,14 +896,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
                 {
 
                     //Get the current ID from the table
-                    SystemUserDAO.MyWishListProjects projectdao = new MyWishListProjects();
-                    System.Data.DataRow dr = projectdao.Find(currentProjectID);
+                    SystemUserDAO.MyInventoryProjects projectdao = new MyInventoryProjects();
+                    System.Data.DataRow dr = projectdao.Find(addEditItemController.currentID);
                     if (dr != null)
                     {
                         // currentID and the last-updated text are only refreshed when Find returns
-                        // a row; otherwise they keep their old values.
-                        currentID = Convert.ToInt32(dr[projectdao.FIELD_MYWISHLISTPROJECTID].ToString());
-                        this.textBoxLastUpdated.Text = dr[projectdao.FIELD_MYWISHLISTPROJECTLASTUPDATED].ToString();
+                        // a row; otherwise they keep their old values. This form makes no
+                        // last-updated box of its own.
+                        currentID = Convert.ToInt32(dr[projectdao.FIELD_MYINVENTORYPROJECTID].ToString());
+                        if (this.textBoxLastUpdated != null)
+                        {
+                            this.textBoxLastUpdated.Text = dr[projectdao.FIELD_MYINVENTORYPROJECTLASTUPDATED].ToString();
+                        }
                     }
 
                     //Get the chart type id
@@ -918,13 +922,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
                     //Set the chart type id from the controller for adds and updates
                     if (add == true)
                     {
-                        // A new entry is added to the available panels, while an existing one is
-                        // updated in place, both under the same chart type.
-                        rtnValue = currentModule.AddToAvailablePanel(charttype, currentID);
+                        // The project of a new entry is added to the available panels, while that of
+                        // an existing one is updated in place, both under the same chart type.
+                        rtnValue = currentModule.AddToAvailablePanel(charttype, currentProjectID);
                     }
                     else
                     {
-                        rtnValue = currentModule.UpdateAvailablePanel(charttype, currentID);
+                        rtnValue = currentModule.UpdateAvailablePanel(charttype, currentProjectID);
                     }
 
                     //update the other controls - include a methodolgy for open charts in other views

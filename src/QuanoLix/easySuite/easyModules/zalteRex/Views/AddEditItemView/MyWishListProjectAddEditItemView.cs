@@ -759,7 +759,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 
 				if (addEditItemController != null)
 				{
-					success = addEditItemController.Save(currentProjectName, amount, currentProjectSize, currentRating, notes,
+					success = addEditItemController.Save(currentProjectName, amount, currentProjectSize, currentRating, currentParentID, notes,
 						checkedListBoxProjectCategoryItems, checkedListBoxProjectKeywords,
 						comboBoxProject, comboBoxProjectSize, comboBoxProjectRating);
 				}
@@ -768,14 +768,17 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 				{
 					//Retrieve the record so we have a currentID
 					MyWishListProjects myWishListProjects = new MyWishListProjects();
-					// The saved row is looked up by the selected project ID to get back the
-					// entry's own ID. A zero project ID or a missing row leaves currentID
-					// unchanged.
-					DataRow currentDataRow = myWishListProjects.Find(currentProjectID);
+					// The saved row is looked up by the ID the controller saved it under to get
+					// back the entry's own ID. A missing row leaves currentID unchanged. This form
+					// makes no last-updated box of its own.
+					DataRow currentDataRow = myWishListProjects.Find(addEditItemController.currentID);
 					if (currentDataRow != null)
 					{
 						currentID = Convert.ToInt32(currentDataRow[myWishListProjects.FIELD_MYWISHLISTPROJECTID].ToString());
-						this.textBoxLastUpdated.Text = currentDataRow[myWishListProjects.FIELD_MYWISHLISTPROJECTLASTUPDATED].ToString();
+						if (this.textBoxLastUpdated != null)
+						{
+							this.textBoxLastUpdated.Text = currentDataRow[myWishListProjects.FIELD_MYWISHLISTPROJECTLASTUPDATED].ToString();
+						}
 					}
 
 					//Update the AvailablePanel
@@ -788,11 +791,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 
 					if (setAdd)
 					{
-						success = currentModule.AddToAvailablePanel(chartTypeID, currentID);
+						success = currentModule.AddToAvailablePanel(chartTypeID, currentProjectID);
 					}
 					else
 					{
-						success = currentModule.UpdateAvailablePanel(chartTypeID, currentID);
+						success = currentModule.UpdateAvailablePanel(chartTypeID, currentProjectID);
 					}
 
 					// Open charts are refreshed only if the panel update succeeded. The method's
