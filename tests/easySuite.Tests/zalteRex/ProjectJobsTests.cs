@@ -311,6 +311,17 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			});
 		}
 
+		[Fact]
+		public void AnInventoryEntryDeletedFromItsTableIsDeletedAtSave()
+		{
+			int listID = AddInventory("Rex cellar", 304, "");
+			MyInventoryProjects entries = new MyInventoryProjects();
+			DataTable table = entries.Load();
+			table.Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + listID).Single().Delete();
+			Assert.True(entries.Save(table));
+			Assert.Empty(new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + listID));
+		}
+
 		private static int AddInventory(string listName, int sizeID, string description)
 		{
 			MyInventoryLists lists = new MyInventoryLists();

@@ -520,18 +520,22 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             zalteRexSystemUserDAO_Handler userData = new zalteRexSystemUserDAO_Handler();
 
             string currentChangeCodeText = Enum.GetName(typeof(zalteRexSystemUserDAO_Handler.ChangeCode), zalteRexSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-			int id = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYPROJECTID].ToString());
+			// A deleted row gives its values only as they were before the delete.
+			int id = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYPROJECTID, DataRowVersion.Original].ToString());
 
-			// This assignment must come before Create, which reads the row's columns.
+			// The row is brought back to its original values and flagged before Create, which
+			// reads the row's columns, and is deleted again after it.
+			systemDataRow.RejectChanges();
 			systemDataRow[FIELD_MYINVENTORYPROJECTISDELETED] = true;
 
 			if (Exists(id) == false)
 			{
 				saved = Create(userDataTable, systemDataRow, currentChangeCodeText);
 			}
+			systemDataRow.Delete();
 
             OleDbParameter[] parameters = new OleDbParameter[1];
-            OleDbParameter idParameter = new OleDbParameter(MYINVENTORYPROJECTID_PARAMETERNAME, systemDataRow[FIELD_MYINVENTORYPROJECTID]);
+            OleDbParameter idParameter = new OleDbParameter(MYINVENTORYPROJECTID_PARAMETERNAME, id);
             parameters[MYINVENTORYPROJECTID_INDEX] = idParameter;
 
 		    // The delete procedure runs on every path. Its result replaces the result of any
