@@ -1105,9 +1105,6 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.LinksController
             ModuleItemCategoryItems oModuleItemCategoryItems = new ModuleItemCategoryItems();
             Success = oModuleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, sewingPatternID); 
             oModuleItemCategoryItems = null;
-            // Success is set to true whatever the Add call returned, so callers of this method
-            // always see true.
-            Success = true;
             return Success;
         }
 
