@@ -82,6 +82,23 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void AFolderImportedAgainAddsNoSecondDesignOfAFileItHoldsAlready()
+		{
+			string folder = DesignFolder();
+			run((suite, module, driver) =>
+			{
+				pro(module);
+				ImportFolder(module, driver, folder);
+				ImportFolder(module, driver, folder);
+				DataTable designs = new Designs().Load();
+				foreach (string name in new[] { "rose" + unique, "tulip" + unique })
+				{
+					Assert.Single(designs.Select("DESIGNNAME = '" + name + "'").Select(r => r["DESIGNID"]).Distinct());
+				}
+			});
+		}
+
+		[Fact]
 		public void CategoryIsAddedRenamedGivenAPictureAndDeletedFromTheToolsMenu()
 		{
 			run((suite, module, driver) =>
@@ -1265,6 +1282,22 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 				w.radioButtonSourceType_FromFile.Checked = true;
 				w.buttonNext.PerformClick();
 				w.textBoxFileName.Text = list;
+				w.buttonNext.PerformClick();
+				w.BeginInvoke((Action)w.buttonNext.PerformClick);
+			});
+			module.fileMenuUtility.menuItemFileImport.PerformClick();
+			Assert.Equal(0, driver.Pending);
+		}
+
+		/// <summary>File > Import (in the Pro edition) of the folder given, with the formats the wizard offers.</summary>
+		private static void ImportFolder(EmbFileModule module, DialogDriver driver, string folder)
+		{
+			driver.On<ImportWizardForm>(w =>
+			{
+				w.radioButtonSourceType_FromFolder.Checked = true;
+				w.buttonNext.PerformClick();
+				w.textBoxFolderName.Text = folder;
+				w.buttonNext.PerformClick();
 				w.buttonNext.PerformClick();
 				w.BeginInvoke((Action)w.buttonNext.PerformClick);
 			});

@@ -1301,8 +1301,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 		}
 
 		/// <summary>
-		/// Loads the category items of the designs category and the module's item-to-category
-		/// links. These tables are handed to importManager so its lookups and adds share them.
+		/// Loads the designs, the category items of the designs category and the module's
+		/// item-to-category links. These tables are handed to importManager so its lookups and adds
+		/// share them.
 		/// </summary>
 		private bool setDataTables()
 		{
@@ -1313,6 +1314,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 			currentCategoryID					= importManager.GetCategoryID("DESIGNS");
 			categoryItemsDataTable			= categoryItems.LoadByCategory(currentCategoryID);
 			moduleItemCategoryItemsDataTable	= moduleItemCategories.LoadByModule(currentModuleID);
+			designsDataTable					= embroideryDesigns.Load();
 			if(!(importManager == null))
 			{
 				importManager.categoryItemsDataTable	= categoryItemsDataTable;
