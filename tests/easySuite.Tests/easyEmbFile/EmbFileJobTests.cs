@@ -82,14 +82,25 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
-		public void AFolderImportedAgainAddsNoSecondDesignOfAFileItHoldsAlready()
+		public void DesignFilesImportedAgainByTheirFolderOrAsAListAddNoSecondDesign()
 		{
 			string folder = DesignFolder();
+			string blooms = Path.Combine(folder, "Blooms" + unique);
 			run((suite, module, driver) =>
 			{
 				pro(module);
 				ImportFolder(module, driver, folder);
 				ImportFolder(module, driver, folder);
+				driver.On<ImportWizardForm>(w =>
+				{
+					w.radioButtonSourceType_FromFile.Checked = true;
+					w.buttonNext.PerformClick();
+					w.textBoxFileName.Text = Path.Combine(blooms, "rose" + unique + ".pes") + "," + Path.Combine(blooms, "tulip" + unique + ".pes");
+					w.buttonNext.PerformClick();
+					w.BeginInvoke((Action)w.buttonNext.PerformClick);
+				});
+				module.fileMenuUtility.menuItemFileImport.PerformClick();
+				Assert.Equal(0, driver.Pending);
 				DataTable designs = new Designs().Load();
 				foreach (string name in new[] { "rose" + unique, "tulip" + unique })
 				{

@@ -1180,6 +1180,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard
 			bool passed						= false;
 			if(!(fileNamesList == null))
 			{
+				passed							= setDataTables();
 				foreach(String filePath in arrFileNames)
 				{
 					passed						= ImportEmbroideryDesign_FromFile(filePath);
