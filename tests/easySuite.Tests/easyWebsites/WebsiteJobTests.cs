@@ -1411,6 +1411,24 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void EditOfTheCategoriesTablesFirstRowKeepsThatRowCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				// Categories: the first row clicked, the panel's Edit, a new description, OK: the edited row stays current.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				chart.currentGrid.SetCurrentRow(0);
+				object id = chart.currentGrid.CurrentDataRow["CATEGORYITEMID"];
+				driver.On<CategoryItemAddEditItemView>(d => { d.textBoxDescription.Text = "Edited " + unique; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonEdit.PerformClick();
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal(0, chart.currentGrid.CurrentRowIndex);
+				Assert.Equal(id, chart.currentGrid.CurrentDataRow["CATEGORYITEMID"]);
+			});
+		}
+
+		[Fact]
 		public void AWebsiteSaveLeavesAnotherOpenWebsitesUnsavedFolderTickForItsOwnSave()
 		{
 			run((suite, module, driver) =>

@@ -448,7 +448,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                         {
                             if (this.currentDatagridView.CurrentDataView != null)
                             {
-                                this.currentDatagridView.UpdateRow(this.currentDatagridView.CurrentDataView.Count - 1,
+                                this.currentDatagridView.UpdateRow(this.currentDatagridView.CurrentRowIndex,
                                 objID, istID, objName, objDescription, objParentID, objImageFileName, objImageFilePath);
                             }
                         }

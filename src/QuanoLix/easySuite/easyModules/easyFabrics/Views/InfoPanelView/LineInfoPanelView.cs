@@ -407,7 +407,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.InfoPanelView
                         {
                             if (currentDatagridView.CurrentDataView != null)
                             {
-                                currentDatagridView.UpdateRow(currentDatagridView.CurrentDataView.Count - 1, intID, intFabricManufacturerID, strName, strDescription, intParentID);
+                                currentDatagridView.UpdateRow(currentDatagridView.CurrentRowIndex, intID, intFabricManufacturerID, strName, strDescription, intParentID);
                             }
                         }
                         SetChartInformationData();
