@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyFabrics;
 using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ExportController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
@@ -3357,6 +3358,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(new[] { "Ash", "Ash", "Birch", "Birch", "Cedar" }, names);
 				Assert.Equal(5, grid.CurrentDataView.Cast<DataRowView>().Select(r => r["FABRICID"]).Distinct().Count());
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void AnInventoryOrWishListEntryAddedThroughItsItemControllerIsFiledUnderTheCategoryTickedForIt()
+		{
+			run((suite, module, driver) =>
+			{
+				// A new entry (id 0) saved with Cottons ticked: the link is stored for the entry's new id.
+				CheckedListBox categories = new CheckedListBox();
+				categories.Items.Add("Cottons", true);
+				MyWishListFabricAddEditItemController wish = new MyWishListFabricAddEditItemController(0, suite, module);
+				Assert.True(wish.Save("", 1, "", "", "", 0, "Wish " + unique, categories, null, null, null, null, null));
+				int wishID = Convert.ToInt32(new MyWishListFabrics().Load().Select("MYWISHLISTFABRICDESCRIPTION = 'Wish " + unique + "'").Single()["MYWISHLISTFABRICID"]);
+				Assert.Contains(new ModuleItemCategoryItems().LoadByModuleItem(module.currentModuleID, wishID).Select(), r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"].ToString() == "5002");
+				MyInventoryFabricAddEditItemController stock = new MyInventoryFabricAddEditItemController(0, suite, module);
+				Assert.True(stock.Save("", 1, "", "", "", 0, "Stock " + unique, categories, null, null, null, null, null));
+				int stockID = Convert.ToInt32(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICDESCRIPTION = 'Stock " + unique + "'").Single()["MYINVENTORYFABRICID"]);
+				Assert.Contains(new ModuleItemCategoryItems().LoadByModuleItem(module.currentModuleID, stockID).Select(), r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"].ToString() == "5002");
 			});
 		}
 	}

@@ -404,9 +404,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
 
             if (result == true)
             {
-                // After an add, this looks up currentID, which is still 0, and replaces it with
-                // the stored id whenever a row comes back.
-                DataRow savedRow = myInventoryFabrics.Find(currentID);
+                // After an add, the new entry is the last row added; otherwise the row is found by
+                // currentID. currentID takes the stored id whenever a row comes back.
+                DataRow savedRow = (currentID == 0)
+                    ? myInventoryFabrics.currentDataTable.Rows[myInventoryFabrics.currentDataTable.Rows.Count - 1]
+                    : myInventoryFabrics.Find(currentID);
                 if (savedRow != null)
                     currentID = Convert.ToInt32(savedRow[myInventoryFabrics.FIELD_MYINVENTORYFABRICID].ToString());
             

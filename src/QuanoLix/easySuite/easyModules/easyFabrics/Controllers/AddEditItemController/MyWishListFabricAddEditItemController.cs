@@ -387,9 +387,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemCont
 
             if (result == true)
             {
-                // The id is read back from the saved row so that the category items and keywords
-                // below are linked to it.
-                DataRow savedRow = myWishListFabrics.Find(currentID);
+                // The id is read back from the saved row (a new entry is the last row added) so that
+                // the category items and keywords below are linked to it.
+                DataRow savedRow = (currentID == 0)
+                    ? myWishListFabrics.currentDataTable.Rows[myWishListFabrics.currentDataTable.Rows.Count - 1]
+                    : myWishListFabrics.Find(currentID);
                 if (savedRow != null)
                     currentID = Convert.ToInt32(savedRow[myWishListFabrics.FIELD_MYWISHLISTFABRICID].ToString());
             
