@@ -381,7 +381,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.DatagridView
 
             DataRow row = lines.Find(dataTable, manufacturerid, name);
             bool success;
-            if (row != null)
+            if (row != null && currentModule != null)
             {
                 success = currentModule.UpdateAvailablePanel(row, CurrentChartTypeID, Convert.ToInt32(lineID));
             }
