@@ -9,6 +9,7 @@ using QuanoLix.easySuite.easyModules.easyFabrics.ConfigDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ExportController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.ImportController;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView;
@@ -3378,6 +3379,17 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				int stockID = Convert.ToInt32(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICDESCRIPTION = 'Stock " + unique + "'").Single()["MYINVENTORYFABRICID"]);
 				Assert.Contains(new ModuleItemCategoryItems().LoadByModuleItem(module.currentModuleID, stockID).Select(), r => r["MODULEITEMCATEGORYITEMCATEGORYITEMID"].ToString() == "5002");
 			});
+		}
+
+		[Fact]
+		public void FabricsAddedOnTheFabricsPanelControllerAreStoredByItsSave()
+		{
+			FabricsInfoPanelController panel = new FabricsInfoPanelController(null);
+			panel.LoadComboBox(new ComboBox());
+			panel.currentDataTable = new Fabrics().LoadByLine(1);
+			Assert.True(panel.Add(1, "Dune " + unique, "", "", 0, 0, "", ""));
+			Assert.True(panel.Save());
+			Assert.Single(new Fabrics().Load().Select("FABRICNAME = 'Dune " + unique + "'"));
 		}
 	}
 }

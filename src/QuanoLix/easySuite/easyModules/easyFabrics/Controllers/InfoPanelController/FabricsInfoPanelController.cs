@@ -145,15 +145,16 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
 
 
         /// <summary>
-        /// Save all changed made to the in-memory parent/master dataTable
+        /// Save all changed made to the in-memory parent/master dataTable and to the fabric dataTable
         /// </summary>
         /// <returns></returns>
         public override Boolean Save()
         {
             easyFabrics.SystemUserDAO.Lines lines = new easyFabrics.SystemUserDAO.Lines ();
-            // Save writes the parent line table, not the fabric table changed by Add, Edit and
+            // Save writes the parent line table, then the fabric table changed by Add, Edit and
             // Delete.
             Boolean isSuccess = lines.Save (parentDataTable);
+            isSuccess = new easyFabrics.SystemUserDAO.Fabrics ().Save (currentDataTable) && isSuccess;
             lines = null;
 
             return isSuccess;
