@@ -3391,5 +3391,17 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			Assert.True(panel.Save());
 			Assert.Single(new Fabrics().Load().Select("FABRICNAME = 'Dune " + unique + "'"));
 		}
+
+		[Fact]
+		public void FileCloseOfTheOnlyTableLeavesNoClosedChartCurrent()
+		{
+			run((suite, module, driver) =>
+			{
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+				Assert.Null(module.openChartsManager.currentChart);
+				Assert.False(module.fileMenuUtility.menuItemFileClose.Enabled);
+			});
+		}
 	}
 }

@@ -399,12 +399,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 				}
 
 				// if we still did not find one, lets loop through the whole thing
-				//  and set the first one that is not null as the current chart
+				//  and set the first one that is not null, other than the one closed, as the current chart
 				if(currentChart == null)
 				{
 					for (int i = 0; i < openedCharts.Length; i++)
 					{
-						if(openedCharts[i] != null)
+						if(i != chartIndex && openedCharts[i] != null)
 						{
 							SetCurrentChart(i);
 							break;
