@@ -293,9 +293,6 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.LinksController
             ModuleItemCategoryItems oModuleItemCategoryItems = new ModuleItemCategoryItems();
             Success = oModuleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, fabricID); 
             oModuleItemCategoryItems = null;
-            // Success is set to true whatever the Add call returned, so callers of this method
-            // always see true.
-            Success = true;
             return Success;
         }
 

@@ -1103,9 +1103,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.LinksCon
             ModuleItemCategoryItems oModuleItemCategoryItems = new ModuleItemCategoryItems();
             Success = oModuleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, sewingPatternID); 
             oModuleItemCategoryItems = null;
-            // Success is set to true whatever the Add call returned, so callers of this method
-            // always see true.
-            Success = true;
             return Success;
         }
 

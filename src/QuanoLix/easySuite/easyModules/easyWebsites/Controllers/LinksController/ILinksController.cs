@@ -1094,9 +1094,6 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.LinksControlle
             ModuleItemCategoryItems oModuleItemCategoryItems = new ModuleItemCategoryItems();
             Success = oModuleItemCategoryItems.Add(currentDataTable, categoryItemID, currentModuleID, websiteID); 
             oModuleItemCategoryItems = null;
-            // Success is set to true whatever the Add call returned, so callers of this method
-            // always see true.
-            Success = true;
             return Success;
         }
 
