@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns;
+using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditItemController;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditFormView;
 using QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView;
@@ -2069,6 +2070,27 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 				Assert.Equal(Convert.ToInt32(pattern["QUILTPATTERNID"]), Convert.ToInt32(entry["MYINVENTORYQUILTPATTERNQUILTPATTERNID"]));
 				Assert.Equal("Blue, white", entry["MYINVENTORYQUILTPATTERNDESCRIPTION"].ToString());
 			});
+		}
+
+		[Fact]
+		public void NewListEntriesSavedThroughTheirControllersAreFiledUnderTheCheckedCategoryByTheirOwnIDs()
+		{
+			QuanoLix.easySuite.easyModules.easyModule module = new QuanoLix.easySuite.easyModules.easyModule();
+			module.currentModuleID = 6;
+			IAddEditItemController[] adds = { new MyInventoryQuiltPatternAddEditItemController(0, null, module), new MyWishListQuiltPatternAddEditItemController(0, null, module) };
+			foreach (IAddEditItemController add in adds)
+			{
+				CheckedListBox categories = new CheckedListBox();
+				add.LoadQuiltPatternCategoryItemsListBox(categories);
+				categories.SetItemChecked(categories.Items.IndexOf("My Quilt Patterns"), true);
+				ComboBox pattern = new ComboBox();
+				pattern.Items.Add("Nine Patch");
+				pattern.SelectedIndex = 0;
+				Assert.True(add.Save("", 1, "", "", 0, unique, categories, new CheckedListBox(), pattern, null, null));
+				Assert.Single(new ModuleItemCategoryItems().LoadByModuleItem(6, add.currentID).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = 601"));
+			}
+			Assert.Equal(unique, new MyInventoryQuiltPatterns().Find(adds[0].currentID)["MYINVENTORYQUILTPATTERNDESCRIPTION"].ToString());
+			Assert.Equal(unique, new MyWishListQuiltPatterns().Find(adds[1].currentID)["MYWISHLISTQUILTPATTERNDESCRIPTION"].ToString());
 		}
 	}
 }

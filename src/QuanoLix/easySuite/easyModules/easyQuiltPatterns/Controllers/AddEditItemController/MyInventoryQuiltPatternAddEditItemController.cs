@@ -607,9 +607,12 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditIt
 
             if (isSaved)
             {
-                // On an add, currentID is still 0 at this lookup. When a row is found, currentID
-                // takes its id column, and the category and keyword links below use that value.
-                DataRow updateMyInventoryQuiltPatternsDataRow = myinventoryquiltpatterns.Find(this.currentID);
+                // A new entry is the last row added to the table; an existing one is found by its
+                // currentID. currentID takes the row's id column, and the category and keyword links
+                // below use that value.
+                DataRow updateMyInventoryQuiltPatternsDataRow = (this.currentID == 0)
+                    ? myinventoryquiltpatterns.currentDataTable.Rows[myinventoryquiltpatterns.currentDataTable.Rows.Count - 1]
+                    : myinventoryquiltpatterns.Find(this.currentID);
                 if ((updateMyInventoryQuiltPatternsDataRow != null))
                 {
                     this.currentID = Convert.ToInt32(updateMyInventoryQuiltPatternsDataRow[myinventoryquiltpatterns.FIELD_MYINVENTORYQUILTPATTERNID].ToString());
@@ -1242,9 +1245,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.AddEditIt
 
             if (isSaved)
             {
-                // On an add, currentID is still 0 at this lookup. A found row supplies the id that
-                // the link saves below use.
-                DataRow updateMyWishListQuiltPatternsDataRow = mywishlistquiltpatterns.Find(this.currentID);
+                // A new entry is the last row added to the table; an existing one is found by its
+                // currentID. The row supplies the id that the link saves below use.
+                DataRow updateMyWishListQuiltPatternsDataRow = (this.currentID == 0)
+                    ? mywishlistquiltpatterns.currentDataTable.Rows[mywishlistquiltpatterns.currentDataTable.Rows.Count - 1]
+                    : mywishlistquiltpatterns.Find(this.currentID);
                 if ((updateMyWishListQuiltPatternsDataRow != null))
                 {
                     this.currentID = Convert.ToInt32(updateMyWishListQuiltPatternsDataRow[mywishlistquiltpatterns.FIELD_MYWISHLISTQUILTPATTERNID].ToString());
