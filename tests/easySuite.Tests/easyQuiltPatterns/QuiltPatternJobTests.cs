@@ -2092,5 +2092,23 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 			Assert.Equal(unique, new MyInventoryQuiltPatterns().Find(adds[0].currentID)["MYINVENTORYQUILTPATTERNDESCRIPTION"].ToString());
 			Assert.Equal(unique, new MyWishListQuiltPatterns().Find(adds[1].currentID)["MYWISHLISTQUILTPATTERNDESCRIPTION"].ToString());
 		}
+
+		[Fact]
+		public void ListEntriesSavedByTheirFormsSaveAreStoredUnderTheirOwnIDs()
+		{
+			run((suite, module, driver) =>
+			{
+				string id = newPattern(module, "Star " + unique).currentForm.currentID.ToString();
+				IAddEditItemView[] forms = { new MyInventoryQuiltPatternAddEditItemView(0, 0, suite, module, null), new MyWishListQuiltPatternAddEditItemView(0, 0, suite, module, null) };
+				foreach (IAddEditItemView form in forms)
+				{
+					form.comboBoxQuiltPattern.Items.Add("Star " + unique);
+					form.comboBoxQuiltPattern.SelectedIndex = 0;
+					form.Save();
+				}
+				Assert.Equal(id, new MyInventoryQuiltPatterns().Find(forms[0].currentID)["MYINVENTORYQUILTPATTERNQUILTPATTERNID"].ToString());
+				Assert.Equal(id, new MyWishListQuiltPatterns().Find(forms[1].currentID)["MYWISHLISTQUILTPATTERNQUILTPATTERNID"].ToString());
+			});
+		}
 	}
 }

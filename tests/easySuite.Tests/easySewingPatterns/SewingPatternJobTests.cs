@@ -2813,5 +2813,25 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), f => DialogDriver.IsMessage(f) && f.Text == "Save");
 			});
 		}
+
+		[Fact]
+		public void ListEntriesSavedByTheirFormsSaveAreStoredInTheListTheFormsOpenedOnUnderTheirOwnIDs()
+		{
+			run((suite, module, driver) =>
+			{
+				// With the pattern's form open, a Save that also updates the tree and the open charts reports success.
+				string name = "Sundress " + unique;
+				savedPattern(module, name, "Dresses");
+				IAddEditItemView[] forms = { new MyInventorySewingPatternAddEditItemView(0, 1901, suite, module, null), new MyWishListSewingPatternAddEditItemView(0, 1901, suite, module, null) };
+				foreach (IAddEditItemView form in forms)
+				{
+					form.comboBoxSewingPattern.Items.Add(name);
+					form.comboBoxSewingPattern.SelectedIndex = 0;
+					Assert.True(form.Save());
+				}
+				Assert.Equal("1901", new MyInventorySewingPatterns().Find(forms[0].currentID)["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"].ToString());
+				Assert.Equal("1901", new MyWishListSewingPatterns().Find(forms[1].currentID)["MYWISHLISTSEWINGPATTERNMYWISHLISTLISTID"].ToString());
+			});
+		}
 	}
 }

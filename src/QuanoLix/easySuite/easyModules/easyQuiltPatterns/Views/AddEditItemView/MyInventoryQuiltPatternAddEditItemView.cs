@@ -946,12 +946,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 
                 if (success)
                 {
-                    // After a save the inventory entry is looked up again by its own ID, not the
-                    // pattern's, to read back its ID (this dialog has no last-updated box to fill).
-                    // If nothing is found, as for a new entry, currentID keeps its earlier value.
+                    // After a save the inventory entry is looked up again by the ID the controller
+                    // saved it under, not the pattern's, to read back its ID (this dialog has no
+                    // last-updated box to fill). If nothing is found, currentID keeps its earlier
+                    // value.
                     MyInventoryQuiltPatterns mydao = new MyInventoryQuiltPatterns();
 
-                    DataRow myDataRow = mydao.Find(currentID);
+                    DataRow myDataRow = mydao.Find(this.addEditItemController.currentID);
 
                     if (myDataRow != null)
                     {

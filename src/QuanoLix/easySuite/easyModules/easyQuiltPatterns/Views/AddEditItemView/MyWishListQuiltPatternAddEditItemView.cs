@@ -1101,10 +1101,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 				if (retVal == true)
 				{
 					MyWishListQuiltPatterns	quiltPatterns		= new MyWishListQuiltPatterns();
-					// The entry is looked up by its own id, not the pattern's (this dialog has no
-					// last-updated box to fill). A new entry's id is still 0 here, so nothing is
-					// found and the panel and chart steps still run.
-					DataRow					dr					= quiltPatterns.Find(this.currentID);
+					// The entry is looked up by the id the controller saved it under, not the
+					// pattern's (this dialog has no last-updated box to fill).
+					DataRow					dr					= quiltPatterns.Find(addEditItemController.currentID);
 					
 					//set the data information
 					if (dr != null)
