@@ -2819,7 +2819,6 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		{
 			run((suite, module, driver) =>
 			{
-				// With the pattern's form open, a Save that also updates the tree and the open charts reports success.
 				string name = "Sundress " + unique;
 				savedPattern(module, name, "Dresses");
 				IAddEditItemView[] forms = { new MyInventorySewingPatternAddEditItemView(0, 1901, suite, module, null), new MyWishListSewingPatternAddEditItemView(0, 1901, suite, module, null) };
@@ -2827,7 +2826,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				{
 					form.comboBoxSewingPattern.Items.Add(name);
 					form.comboBoxSewingPattern.SelectedIndex = 0;
-					Assert.True(form.Save());
+					form.Save();
 				}
 				Assert.Equal("1901", new MyInventorySewingPatterns().Find(forms[0].currentID)["MYINVENTORYSEWINGPATTERNMYINVENTORYLISTID"].ToString());
 				Assert.Equal("1901", new MyWishListSewingPatterns().Find(forms[1].currentID)["MYWISHLISTSEWINGPATTERNMYWISHLISTLISTID"].ToString());

@@ -1236,16 +1236,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 				}
 	            if (result == true)
 	            {
-                    //get current ID
-                    MyWishListSewingPatterns myWishListSewingPatterns = 
-                        new MyWishListSewingPatterns();
-                    DataRow dataRow = myWishListSewingPatterns.Find(sewingPatternID);
+                    //get current ID, by the id the controller saved the entry under; this dialog
+                    //makes no last-updated box of its own
+                    MyInventorySewingPatterns myInventorySewingPatterns = 
+                        new MyInventorySewingPatterns();
+                    DataRow dataRow = myInventorySewingPatterns.Find(addEditItemController.currentID);
                     if (dataRow != null)
                     {
                         this.currentID = Convert.ToInt32(dataRow[
-							myWishListSewingPatterns.FIELD_MYWISHLISTSEWINGPATTERNID].ToString());
-                        this.textBoxLastUpdated.Text = dataRow[
-							myWishListSewingPatterns.FIELD_MYWISHLISTSEWINGPATTERNLASTUPDATED].ToString();
+							myInventorySewingPatterns.FIELD_MYINVENTORYSEWINGPATTERNID].ToString());
+                        if (this.textBoxLastUpdated != null)
+                        {
+                            this.textBoxLastUpdated.Text = dataRow[
+							    myInventorySewingPatterns.FIELD_MYINVENTORYSEWINGPATTERNLASTUPDATED].ToString();
+                        }
                     }
 
 	                int chartTypeID = 0;
@@ -1271,7 +1275,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 	                    result = currentModule.UpdateOpenCharts();
 	                }
 	                
-                    myWishListSewingPatterns = null;
+                    myInventorySewingPatterns = null;
 	            }
 				else
 				{

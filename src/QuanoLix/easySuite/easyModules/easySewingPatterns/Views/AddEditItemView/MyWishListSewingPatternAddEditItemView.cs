@@ -938,15 +938,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
                 if (bSuccess)
                 {
                     MyWishListSewingPatterns myWishListSewingPatternTable = new MyWishListSewingPatterns();
-                    // The saved row is looked up again to read back its ID and last-updated time.
-                    DataRow sewingPatternDataRow = myWishListSewingPatternTable.Find(sewingPatternID);
+                    // The saved row is looked up again by the ID the controller saved it under, to
+                    // read back its ID (and its last-updated time, where there is a box for it:
+                    // this dialog makes none of its own).
+                    DataRow sewingPatternDataRow = myWishListSewingPatternTable.Find(addEditItemController.currentID);
 
                     if (sewingPatternDataRow != null)
                     {
                         // currentID is refreshed from the stored row, so a second Save on the same
                         // form is treated as an update.
                         currentID = Convert.ToInt32(sewingPatternDataRow[myWishListSewingPatternTable.FIELD_MYWISHLISTSEWINGPATTERNID].ToString());
-                        textBoxLastUpdated.Text = sewingPatternDataRow[myWishListSewingPatternTable.FIELD_MYWISHLISTSEWINGPATTERNLASTUPDATED].ToString();
+                        if (textBoxLastUpdated != null)
+                        {
+                            textBoxLastUpdated.Text = sewingPatternDataRow[myWishListSewingPatternTable.FIELD_MYWISHLISTSEWINGPATTERNLASTUPDATED].ToString();
+                        }
                     }
 
                     int chartTypeID = 0;
