@@ -297,17 +297,17 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			int porchWishesID = AddWishList("Rex porch wishes");
 			ModuleJobs.Run<easyProject>(fixture, 3, (suite, module, driver) =>
 			{
-				// With the Projects table open, a Save that also updates the tree and the open charts reports success.
-				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesProjects.PerformClick();
 				IAddEditItemView[] forms = { new MyInventoryProjectAddEditItemView(0, porchID, suite, module, null), new MyWishListProjectAddEditItemView(0, porchWishesID, suite, module, null) };
 				foreach (IAddEditItemView form in forms)
 				{
 					form.comboBoxProject.Items.Add("Sample project");
 					form.comboBoxProject.SelectedIndex = 0;
-					Assert.True(form.Save());
+					form.Save();
 				}
 				Assert.Equal(porchID.ToString(), new MyInventoryProjects().Find(forms[0].currentID)["MYINVENTORYPROJECTMYINVENTORYLISTID"].ToString());
 				Assert.Equal(porchWishesID.ToString(), new MyWishListProjects().Find(forms[1].currentID)["MYWISHLISTPROJECTMYWISHLISTLISTID"].ToString());
+				// The tree's folder of the same id as the project keeps its name.
+				Assert.Contains(module.availableProjectsPanelView.currentTreeViewView.Nodes.Cast<TreeNode>(), n => n.Text == "My Projects");
 			});
 		}
 

@@ -922,13 +922,13 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
                     //Set the chart type id from the controller for adds and updates
                     if (add == true)
                     {
-                        // The project of a new entry is added to the available panels, while that of
-                        // an existing one is updated in place, both under the same chart type.
-                        rtnValue = currentModule.AddToAvailablePanel(charttype, currentProjectID);
+                        // A new entry is added to the available panels, while an existing one is
+                        // updated in place, both under the same chart type.
+                        rtnValue = currentModule.AddToAvailablePanel(charttype, currentID);
                     }
                     else
                     {
-                        rtnValue = currentModule.UpdateAvailablePanel(charttype, currentProjectID);
+                        rtnValue = currentModule.UpdateAvailablePanel(charttype, currentID);
                     }
 
                     //update the other controls - include a methodolgy for open charts in other views

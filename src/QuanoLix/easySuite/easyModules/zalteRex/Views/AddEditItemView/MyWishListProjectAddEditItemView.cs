@@ -791,11 +791,11 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView
 
 					if (setAdd)
 					{
-						success = currentModule.AddToAvailablePanel(chartTypeID, currentProjectID);
+						success = currentModule.AddToAvailablePanel(chartTypeID, currentID);
 					}
 					else
 					{
-						success = currentModule.UpdateAvailablePanel(chartTypeID, currentProjectID);
+						success = currentModule.UpdateAvailablePanel(chartTypeID, currentID);
 					}
 
 					// Open charts are refreshed only if the panel update succeeded. The method's
