@@ -3403,5 +3403,21 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.False(module.fileMenuUtility.menuItemFileClose.Enabled);
 			});
 		}
+
+		[Fact]
+		public void ListEntriesSavedByTheirFormsSaveTakeBackTheirOwnIDs()
+		{
+			run((suite, module, driver) =>
+			{
+				MyInventoryFabricAddEditItemView stock = new MyInventoryFabricAddEditItemView(0, 0, suite, module, null);
+				MyWishListFabricAddEditItemView wish = new MyWishListFabricAddEditItemView(0, 0, suite, module, null);
+				stock.textBoxNotes.Text = "Stock " + unique;
+				wish.textBoxNotes.Text = "Wish " + unique;
+				stock.Save();
+				wish.Save();
+				Assert.Equal("Stock " + unique, new MyInventoryFabrics().Find(stock.currentID)["MYINVENTORYFABRICDESCRIPTION"].ToString());
+				Assert.Equal("Wish " + unique, new MyWishListFabrics().Find(wish.currentID)["MYWISHLISTFABRICDESCRIPTION"].ToString());
+			});
+		}
 	}
 }

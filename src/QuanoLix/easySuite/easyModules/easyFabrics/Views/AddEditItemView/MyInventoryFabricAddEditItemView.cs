@@ -1000,8 +1000,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
                     if (comboBoxFabric.SelectedItem != null)
                     {
                         fabricName = comboBoxFabric.SelectedItem.ToString();
-                        // The id is taken before saving and is used afterwards to find the stored
-                        // row.
+                        // The id is taken before saving.
                         fabricID = Convert.ToInt32(addEditItemController.GetFabricID(comboBoxFabric.SelectedItem.ToString()));
                     }
                 }
@@ -1046,15 +1045,20 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 
                 if (retVal)
                 {
-                    MyFabrics myFabrics = new MyFabrics();
+                    MyInventoryFabrics myFabrics = new MyInventoryFabrics();
 
-                    // If no row is found, currentID and the last-updated text stay as they were,
-                    // but the panels are still updated with the old currentID.
-                    DataRow updatedDataRow = myFabrics.Find(fabricID);
+                    // The entry is looked up by the id the controller saved it under. If no row is
+                    // found, currentID and the last-updated text stay as they were, but the panels
+                    // are still updated with the old currentID. This form makes no last-updated box
+                    // of its own.
+                    DataRow updatedDataRow = myFabrics.Find(addEditItemController.currentID);
                     if (updatedDataRow != null)
                     {
-                        base.currentID = Convert.ToInt32(updatedDataRow[myFabrics.FIELD_MYFABRICID].ToString());
-                        this.textBoxLastUpdated.Text = updatedDataRow[myFabrics.FIELD_MYFABRICLASTUPDATED].ToString();
+                        base.currentID = Convert.ToInt32(updatedDataRow[myFabrics.FIELD_MYINVENTORYFABRICID].ToString());
+                        if (this.textBoxLastUpdated != null)
+                        {
+                            this.textBoxLastUpdated.Text = updatedDataRow[myFabrics.FIELD_MYINVENTORYFABRICLASTUPDATED].ToString();
+                        }
                     }
 
                     int chartTypeID = 0;

@@ -1091,16 +1091,20 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditItemView
 				if (status)
 				{
 					// If the record was inserted, retrieve the ID which was assigned to the record.
-					MyFabrics fabricFields = new MyFabrics();
-					// After a successful save, the row is read back so currentID and the
-					// last-updated time match what is stored.
-					DataRow currentRow = fabricFields.Find(fabricID);
+					MyWishListFabrics fabricFields = new MyWishListFabrics();
+					// After a successful save, the row is read back by the id the controller saved
+					// it under, so currentID and the last-updated time match what is stored.
+					DataRow currentRow = fabricFields.Find(addEditItemController.currentID);
 					if (currentRow != null)
 					{
-						currentID = Convert.ToInt32(currentRow[fabricFields.FIELD_MYFABRICID].ToString());
+						currentID = Convert.ToInt32(currentRow[fabricFields.FIELD_MYWISHLISTFABRICID].ToString());
 
-						// Force the display of the updated last update time.
-						this.textBoxLastUpdated.Text = currentRow[fabricFields.FIELD_MYFABRICLASTUPDATED].ToString();
+						// Force the display of the updated last update time, where there is a box
+						// for it: this form makes none of its own.
+						if (this.textBoxLastUpdated != null)
+						{
+							this.textBoxLastUpdated.Text = currentRow[fabricFields.FIELD_MYWISHLISTFABRICLASTUPDATED].ToString();
+						}
 					}
 
 					int chartTypeID = 0;
