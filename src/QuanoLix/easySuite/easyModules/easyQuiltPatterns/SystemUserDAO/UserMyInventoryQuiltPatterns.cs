@@ -543,18 +543,18 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             String currentChangeCodeText = Enum.GetName(typeof(easyQuiltPatternsSystemUserDAO_Handler.ChangeCode), easyQuiltPatternsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            bool isRowDeleted = systemDataRow.RowState == DataRowState.Deleted;
-            int currentMyInventoryQuiltPatternID = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYQUILTPATTERNID, isRowDeleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
-            if (!isRowDeleted)
-            {
-                systemDataRow[FIELD_MYINVENTORYQUILTPATTERNISDELETED] = true;
-            }
+            // A deleted row gives its values only as they were before the delete. It is brought
+            // back and flagged before Create, which reads its columns, and is deleted again after.
+            int currentMyInventoryQuiltPatternID = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYQUILTPATTERNID, DataRowVersion.Original].ToString());
+            systemDataRow.RejectChanges();
+            systemDataRow[FIELD_MYINVENTORYQUILTPATTERNISDELETED] = true;
 
             bool exists = Exists(currentMyInventoryQuiltPatternID);
-            if (!exists && !isRowDeleted)
+            if (!exists)
             {
                 flag = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            systemDataRow.Delete();
 
             OleDbParameter[] aParms = new OleDbParameter[1];
             OleDbParameter aParm = new OleDbParameter(this.MYINVENTORYQUILTPATTERNID_PARAMETERNAME, currentMyInventoryQuiltPatternID);

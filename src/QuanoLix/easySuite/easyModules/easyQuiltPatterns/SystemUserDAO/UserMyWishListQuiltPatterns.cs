@@ -588,8 +588,8 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
         }
 
         /// <summary>
-        /// Runs the delete query by ID. If the row was never stored and is not a removed (Deleted)
-        /// row, it is first created with the delete change code.
+        /// Runs the delete query by ID. If the row was never stored, it is first created with the
+        /// delete change code.
         /// </summary>
         private bool Delete(DataTable userDataTable, DataRow systemDataRow)
         {
@@ -599,19 +599,18 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             string currentChangeCodeText = easyQuiltPatternsSystemUserDAO_Handler.ChangeCode.DELETE.ToString().ToUpper();
 
-            bool isRowDeleted = systemDataRow.RowState == DataRowState.Deleted;
-            int id = System.Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTQUILTPATTERNID, isRowDeleted ? DataRowVersion.Original : DataRowVersion.Default].ToString());
-
-            if (!isRowDeleted)
-            {
-                systemDataRow[FIELD_MYWISHLISTQUILTPATTERNISDELETED] = true;
-            }
+            // A deleted row gives its values only as they were before the delete. It is brought
+            // back and flagged before Create, which reads its columns, and is deleted again after.
+            int id = System.Convert.ToInt32(systemDataRow[FIELD_MYWISHLISTQUILTPATTERNID, DataRowVersion.Original].ToString());
+            systemDataRow.RejectChanges();
+            systemDataRow[FIELD_MYWISHLISTQUILTPATTERNISDELETED] = true;
 
             bool exists = Exists(id);
-            if (exists == false && !isRowDeleted)
+            if (exists == false)
             {
                 success = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            systemDataRow.Delete();
 
             // The delete query runs whether or not the Create above succeeded. Only its result is
             // returned.
