@@ -2832,5 +2832,24 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal("1901", new MyWishListSewingPatterns().Find(forms[1].currentID)["MYWISHLISTSEWINGPATTERNMYWISHLISTLISTID"].ToString());
 			});
 		}
+
+		[Fact]
+		public void APatternStoredWithNoRatingShowsItsDescriptionInTheTablesEditAndKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Smock " + unique;
+				int id = savedPattern(module, name, "Dresses").currentForm.currentID;
+				fixture.RunOnUserDatabase("UPDATE SEWINGPATTERN SET SEWINGPATTERNRATINGID = NULL, SEWINGPATTERNDESCRIPTION = 'Yoked' WHERE SEWINGPATTERNID = " + id);
+				IChartView table = systemTable(module, ((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns);
+				table.currentGrid.CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["SEWINGPATTERNNAME"].ToString() == name);
+				string shown = null;
+				driver.On<SewingPatternAddEditItemView>(v => { shown = v.textBoxDescription.Text; DialogDriver.Press(v, "OK"); });
+				table.currentInfoPanelView.buttonEdit_Click(this, EventArgs.Empty);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal("Yoked", shown);
+				Assert.Equal("Yoked", new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString());
+			});
+		}
 	}
 }

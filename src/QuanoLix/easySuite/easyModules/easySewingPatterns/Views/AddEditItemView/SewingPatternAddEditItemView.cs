@@ -546,8 +546,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.AddEditItemVie
 				textBoxNumber.Text = formatObject.FormatStringForDisplay(currentDataRow[displayFields.FIELD_SEWINGPATTERNNUMBER].ToString());
 				textBoxName.Text = formatObject.FormatStringForDisplay(currentDataRow[displayFields.FIELD_SEWINGPATTERNNAME].ToString());
 				// Selection only works if LoadSewingPatternRatingComboBox has already filled the
-				// list; a non-numeric rating ID throws here.
-				comboBoxSewingPatternRating.SelectedItem = addEditItemController.GetRatingName(Convert.ToInt32(currentDataRow[displayFields.FIELD_SEWINGPATTERNRATINGID].ToString()));
+				// list; an empty or non-numeric rating ID leaves the rating selection as loaded.
+				if (isNumber(currentDataRow[displayFields.FIELD_SEWINGPATTERNRATINGID].ToString()))
+				{
+					comboBoxSewingPatternRating.SelectedItem = addEditItemController.GetRatingName(Convert.ToInt32(currentDataRow[displayFields.FIELD_SEWINGPATTERNRATINGID].ToString()));
+				}
 				textBoxDescription.Text = formatObject.FormatStringForDisplay(currentDataRow[displayFields.FIELD_SEWINGPATTERNDESCRIPTION].ToString());
 				labelImageFileName.Text = formatObject.FormatStringForDisplay(currentDataRow[displayFields.FIELD_MODULEITEMIMAGEIMAGEFILENAME].ToString());
 				labelEmbeddedImage.Text = currentDataRow[displayFields.FIELD_MODULEITEMIMAGEEMBEDDEDIMAGE].ToString();
