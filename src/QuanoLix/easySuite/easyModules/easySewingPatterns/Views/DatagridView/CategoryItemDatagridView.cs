@@ -310,9 +310,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView
             this.AddToUndoRedoList(undoRedo_ActionIndex_UpdateRow, beforeImage, afterImage);
 
             DataRow dataRowInDataTable = categoryItems.Find(dataTable, categoryid, name);
-            if (dataRowInDataTable != null)
+            if (dataRowInDataTable != null && currentModule != null)
             {
-                // Unlike AddRow, this line uses currentModule before the null check that follows.
                 bool panelUpdated = currentModule.UpdateAvailablePanel(dataRowInDataTable, CurrentChartTypeID, System.Convert.ToInt32(categoryItemID));
             }
             if (this.currentModule != null)
