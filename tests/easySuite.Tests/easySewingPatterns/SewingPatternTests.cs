@@ -76,6 +76,27 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void InventoryAndWishListEntriesDeletedFromTheirTablesAreDeletedAtSave()
+		{
+			string description = "Gone " + Guid.NewGuid().ToString("N").Substring(0, 6);
+			MyInventorySewingPatterns inventory = new MyInventorySewingPatterns();
+			DataTable table = inventory.Load();
+			Assert.True(inventory.Add(table, 1901, 1, 0, 0, 1901, description) && inventory.Save(table));
+			table = inventory.Load();
+			table.Select("MYINVENTORYSEWINGPATTERNDESCRIPTION = '" + description + "'").Single().Delete();
+			Assert.True(inventory.Save(table));
+			Assert.True(Convert.ToBoolean(new MyInventorySewingPatterns().Load().Select("MYINVENTORYSEWINGPATTERNDESCRIPTION = '" + description + "'").Single()["MYINVENTORYSEWINGPATTERNISDELETED"]));
+
+			MyWishListSewingPatterns wishList = new MyWishListSewingPatterns();
+			table = wishList.Load();
+			Assert.True(wishList.Add(table, 1901, 1, 0, 0, 1901, description) && wishList.Save(table));
+			table = wishList.Load();
+			table.Select("MYWISHLISTSEWINGPATTERNDESCRIPTION = '" + description + "'").Single().Delete();
+			Assert.True(wishList.Save(table));
+			Assert.True(Convert.ToBoolean(new MyWishListSewingPatterns().Load().Select("MYWISHLISTSEWINGPATTERNDESCRIPTION = '" + description + "'").Single()["MYWISHLISTSEWINGPATTERNISDELETED"]));
+		}
+
+		[Fact]
 		public void BrowseCancelledInThePictureFormKeepsThePatternsPicture()
 		{
 			string unique = Guid.NewGuid().ToString("N").Substring(0, 6);

@@ -520,9 +520,11 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
                 = Enum.GetName(typeof(easySewingPatternsSystemUserDAO_Handler.ChangeCode),
                 easySewingPatternsSystemUserDAO_Handler.ChangeCode.DELETE)
                 .ToString().ToUpper();
-            int searchInt = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYSEWINGPATTERNID].ToString());
-            // The flag is set before anything else, so it is already set on the row if the row has
-            // to be inserted first below.
+            // A deleted row gives its values only as they were before the delete.
+            int searchInt = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYSEWINGPATTERNID, DataRowVersion.Original].ToString());
+            // The row is brought back and flagged before anything else, so the flag is already set
+            // on the row if the row has to be inserted first below; it is deleted again after.
+            systemDataRow.RejectChanges();
             systemDataRow[FIELD_MYINVENTORYSEWINGPATTERNISDELETED] = true;
             bool retSearch = Exists(searchInt);
             // A row that was never stored is inserted first, so the delete procedure always has a
@@ -531,12 +533,13 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             {
                 retVal = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            systemDataRow.Delete();
 
             // The delete procedure runs whether or not the insert above succeeded. Only its result
             // is returned.
             OleDbParameter[] oleDbParameters = new OleDbParameter[1];
             OleDbParameter oleDbParameter = new OleDbParameter(MYINVENTORYSEWINGPATTERNID_PARAMETERNAME,
-                systemDataRow[FIELD_MYINVENTORYSEWINGPATTERNID]);
+                searchInt);
             oleDbParameters[MYINVENTORYSEWINGPATTERNID_INDEX] = oleDbParameter;
 
             retVal = easySewingPatternsSystemUserDAO_Handler.ExecuteSproc(

@@ -455,20 +455,21 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 			bool result = false;
 			easySewingPatternsSystemUserDAO_Handler dbHandler = new easySewingPatternsSystemUserDAO_Handler();
 			String changeCodeText = System.Enum.GetName(typeof(easySewingPatternsSystemUserDAO_Handler.ChangeCode), easySewingPatternsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-			// This reads the id from a row in the Deleted state. It depends on the handler's row
-			// access working on such rows.
-			Int32 id = System.Convert.ToInt32(systemDataRow[this.FIELD_MYWISHLISTSEWINGPATTERNID].ToString());
-			// The row is marked deleted before the existence check. If the entry is not yet in the
-			// user database, the create branch therefore writes it with the flag already set, and
-			// the delete procedure runs afterwards either way.
+			// A row in the Deleted state gives its values only as they were before the delete.
+			Int32 id = System.Convert.ToInt32(systemDataRow[this.FIELD_MYWISHLISTSEWINGPATTERNID, DataRowVersion.Original].ToString());
+			// The row is brought back and marked deleted before the existence check. If the entry
+			// is not yet in the user database, the create branch therefore writes it with the flag
+			// already set; the row is deleted again after, and the delete procedure runs either way.
+			systemDataRow.RejectChanges();
 			systemDataRow[this.FIELD_MYWISHLISTSEWINGPATTERNISDELETED] = true;
 			bool myWishListSewingPatternExists = this.Exists(id);
 			if (!myWishListSewingPatternExists)
 			{
 				result = this.Create(userDataTable, systemDataRow, changeCodeText);
 			}
+			systemDataRow.Delete();
 			OleDbParameter[] parameter = new OleDbParameter[1];
-			OleDbParameter parameterItem = new OleDbParameter(this.MYWISHLISTSEWINGPATTERNID_PARAMETERNAME, systemDataRow[this.FIELD_MYWISHLISTSEWINGPATTERNID]);
+			OleDbParameter parameterItem = new OleDbParameter(this.MYWISHLISTSEWINGPATTERNID_PARAMETERNAME, id);
 			parameter[MYWISHLISTSEWINGPATTERNID_INDEX] = parameterItem;
 			// This result replaces any result from the create call above, so only the delete
 			// procedure's outcome is returned.
