@@ -124,6 +124,20 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void InventoryFabricRowDeletedFromTheTableIsSavedAsDeleted()
+		{
+			MyInventoryFabrics inventory = new MyInventoryFabrics();
+			DataTable table = inventory.Load();
+			Assert.True(inventory.Add(table, 2, 1m, 5011, 0, 5033, 1, "Offcut") && inventory.Save(table));
+			int id = Convert.ToInt32(table.Rows[table.Rows.Count - 1][inventory.FIELD_MYINVENTORYFABRICID]);
+
+			table = inventory.Load();
+			inventory.Find(table, id).Delete();
+			Assert.True(inventory.Save(table));
+			Assert.True(Convert.ToBoolean(new MyInventoryFabrics().Find(id)[inventory.FIELD_MYINVENTORYFABRICISDELETED]));
+		}
+
+		[Fact]
 		public void InventoryFabricIsSavedAndReadBack()
 		{
 			MyInventoryFabrics inventory = new MyInventoryFabrics();

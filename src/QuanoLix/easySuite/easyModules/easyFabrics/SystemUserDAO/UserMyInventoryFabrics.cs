@@ -530,9 +530,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             bool isDeleted = false;
             easyFabricsSystemUserDAO_Handler userProjects = new easyFabricsSystemUserDAO_Handler();
             string currentChangeCodeText = System.Enum.GetName(typeof(easyFabricsSystemUserDAO_Handler.ChangeCode), easyFabricsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-            int id = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYFABRICID].ToString());
-            // The row is marked deleted before anything is written, so a row that Create inserts
-            // here is stored already flagged as deleted.
+            // A deleted row gives its values only as they were before the delete.
+            int id = Convert.ToInt32(systemDataRow[FIELD_MYINVENTORYFABRICID, DataRowVersion.Original].ToString());
+            // The row is brought back and marked deleted before anything is written, so a row that
+            // Create inserts here is stored already flagged as deleted; it is deleted again after.
+            systemDataRow.RejectChanges();
             systemDataRow[FIELD_MYINVENTORYFABRICISDELETED] = true;
             bool exists = Exists(id);
             // A row the user database has never held is inserted first with the DELETE change
@@ -542,9 +544,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             {
                 isDeleted = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            systemDataRow.Delete();
             OleDbParameter[] myParams = new OleDbParameter[1];
             OleDbParameter userProjectsTask_Param;
-            userProjectsTask_Param = new OleDbParameter(MYINVENTORYFABRICID_PARAMETERNAME, systemDataRow[FIELD_MYINVENTORYFABRICID]);
+            userProjectsTask_Param = new OleDbParameter(MYINVENTORYFABRICID_PARAMETERNAME, id);
             myParams[MYINVENTORYFABRICID_INDEX] = userProjectsTask_Param;
             
             isDeleted = userProjects.ExecuteSproc(SP_DELETE, myParams, userProjects.UserConnectionString);
