@@ -265,5 +265,28 @@ namespace QuanoLix.easySuite.Tests.Database
 				fixture.RunOnUserDatabase("DELETE FROM [COLUMN] WHERE COLUMNID = @id", "@id", id);
 			}
 		}
+
+		[Fact]
+		public void ThreadDeletedFromItsTableIsStoredAsDeleted()
+		{
+			// A shipped thread (9, Sulky Red) deleted from its table is saved to the user database flagged deleted.
+			const int id = 9;
+			QuanoLix.easySuite.UpdateDAO.UserThreads userThreads = new QuanoLix.easySuite.UpdateDAO.UserThreads();
+			try
+			{
+				Threads threads = new Threads();
+				DataTable table = threads.Load(id);
+				table.Rows[0].Delete();
+				Assert.True(threads.Save(table));
+
+				DataRow[] stored = userThreads.Find(id);
+				Assert.Single(stored);
+				Assert.True(Convert.ToBoolean(stored[0][userThreads.FIELD_THREADISDELETED]));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM THREAD WHERE THREADID = @id", "@id", id);
+			}
+		}
 	}
 }

@@ -519,7 +519,8 @@ namespace QuanoLix.easySuite.UpdateDAO
 		private DataTable Delete(DataTable userDataTable, DataRow systemDataRow)
 		{
 			string currentChangeCodeText = System.Enum.GetName (typeof(easySuiteUpdateDAO_Handler.ChangeCode), easySuiteUpdateDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
-			int id =  System.Convert.ToInt32 (systemDataRow[FIELD_THREADID].ToString());
+			int id =  System.Convert.ToInt32 (systemDataRow[FIELD_THREADID, DataRowVersion.Original].ToString());
+			systemDataRow.RejectChanges();
 			systemDataRow[FIELD_THREADISDELETED] = true;
 			bool exists = Exists(id);
 			
@@ -531,6 +532,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 			{
 				userDataTable = Update (userDataTable, systemDataRow, currentChangeCodeText);
 			}
+			systemDataRow.Delete();
 			return userDataTable;
 		}
 		#endregion
