@@ -288,5 +288,22 @@ namespace QuanoLix.easySuite.Tests.Database
 				fixture.RunOnUserDatabase("DELETE FROM THREAD WHERE THREADID = @id", "@id", id);
 			}
 		}
+
+		[Fact]
+		public void DesignChartThreadRemovedFromOneChartIsFlaggedOnlyInThatChart()
+		{
+			// Rows of charts 10 and 20 sharing the id 1: Remove for chart 20 flags only chart 20's row.
+			QuanoLix.easySuite.UpdateDAO.DesignChartThreads designChartThreads = new QuanoLix.easySuite.UpdateDAO.DesignChartThreads();
+			DataTable table = new DataTable(designChartThreads.TABLE_NAME);
+			table.Columns.Add(designChartThreads.FIELD_DESIGNCHARTTHREADID, typeof(int));
+			table.Columns.Add(designChartThreads.FIELD_DESIGNCHARTTHREADDESIGNCHARTID, typeof(int));
+			table.Columns.Add(designChartThreads.FIELD_DESIGNCHARTTHREADISDELETED, typeof(bool));
+			table.Rows.Add(1, 10, false);
+			table.Rows.Add(1, 20, false);
+
+			Assert.True(designChartThreads.Remove(table, 1, 20));
+			Assert.False((bool)table.Rows[0][designChartThreads.FIELD_DESIGNCHARTTHREADISDELETED]);
+			Assert.True((bool)table.Rows[1][designChartThreads.FIELD_DESIGNCHARTTHREADISDELETED]);
+		}
 	}
 }

@@ -1030,7 +1030,7 @@ namespace QuanoLix . easySuite . UpdateDAO
 
 			this . currentDataTable				= dataTable ; 
             
-			returnSuccess						= this . Remove (id) ;
+			returnSuccess						= this . Remove (id, designChartid) ;
             
             return returnSuccess ;			
 		}
@@ -1069,7 +1069,7 @@ namespace QuanoLix . easySuite . UpdateDAO
                             true
                             ) ;
                         
-                        designchartrelationshipid			= Convert . ToInt32 ( dataRow [this.FIELD_DESIGNCHARTID] . ToString () ) ;                        
+                        designchartrelationshipid			= Convert . ToInt32 ( dataRow [this.FIELD_DESIGNCHARTTHREADDESIGNCHARTID] . ToString () ) ;                        
                     }
                 }
             }
