@@ -305,5 +305,21 @@ namespace QuanoLix.easySuite.Tests.Database
 			Assert.False((bool)table.Rows[0][designChartThreads.FIELD_DESIGNCHARTTHREADISDELETED]);
 			Assert.True((bool)table.Rows[1][designChartThreads.FIELD_DESIGNCHARTTHREADISDELETED]);
 		}
+
+		[Fact]
+		public void AssociationLinkPanelSelectedGivesItsModuleAndItemIDs()
+		{
+			// An association's link panel is tagged "associationID,moduleID,moduleItemID"; item 15 of module 1 was current.
+			QuanoLix.easySuite.Controllers.LinkController.AssociationsLinkController controller =
+				new QuanoLix.easySuite.Controllers.LinkController.AssociationsLinkController(null, null);
+			controller.CurrentModuleID = 1;
+			controller.CurrentModuleItemID = 15;
+
+			controller.SetCurrentPanel(new System.Windows.Forms.Panel { Tag = "7,2,40" });
+
+			Assert.Equal(7, controller.currentAssociationID);
+			Assert.Equal(2, controller.CurrentModuleID);
+			Assert.Equal(40, controller.CurrentModuleItemID);
+		}
 	}
 }

@@ -707,9 +707,8 @@ namespace QuanoLix.easySuite.Controllers.LinkController
 				{
 					string tempString = CurrentSelectedLinkPanel.Tag.ToString();
 					// Two-part tags are "moduleID,moduleItemID". Three-part tags are
-					// "associationID,moduleID,moduleItemID"; in that case the module item ID is
-					// left unchanged. Any other count leaves all IDs as they are but still updates
-					// the status bar.
+					// "associationID,moduleID,moduleItemID". Any other count leaves all IDs as they
+					// are but still updates the status bar.
 					string[] ids = tempString.Split(charCommaDelimiter);
 
 					if (ids.Length == 2)
@@ -722,6 +721,7 @@ namespace QuanoLix.easySuite.Controllers.LinkController
 					{
 						currentAssociationID = Convert.ToInt32(ids[0]);
 						currentModuleID = Convert.ToInt32(ids[1]);
+						currentModuleItemID = Convert.ToInt32(ids[2]);
 					}
 
 					// update current panel name and parent name
