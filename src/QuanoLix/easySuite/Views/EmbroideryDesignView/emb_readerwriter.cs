@@ -21,8 +21,8 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
 
         /// <summary>
         /// Returns null for a null or empty name and for any extension not listed below, and logs
-        /// both cases first. The format's read and write calls run here, during the lookup, not
-        /// later through the returned model.
+        /// both cases first. The format's read and write methods are handed back in the model and
+        /// none of them runs during the lookup.
         /// </summary>
         public EmbReaderWriterModel[] embReaderWriter_getByFileName(EmbPatternModel[] embPattern, string fileName)
         {
@@ -57,11 +57,10 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
             else if (0 == ext.ToString().CompareTo(".100")) ;
             else if (0 == ext.ToString().CompareTo(".art"))
             {
-                // The reader is assigned before the writer, and both receive the same pattern
-                // array and file name.
+                // The reader is assigned before the writer.
                 format_art art = new format_art();
-                rw[0].reader = art.readArt(embPattern, fileName);
-                rw[0].writer = art.writeArt(embPattern, fileName);
+                rw[0].reader = art.readArt;
+                rw[0].writer = art.writeArt;
             }
             else if (0 == ext.ToString().CompareTo(".bmc")) ;
             else if (0 == ext.ToString().CompareTo(".bro")) ;
@@ -88,7 +87,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
             {
                 // Only a reader is assigned for this format, so writer keeps its default value.
                 format_hus hus = new format_hus();
-                rw[0].reader = hus.readHus(embPattern, fileName);
+                rw[0].reader = hus.readHus;
             }
             else if (0 == ext.ToString().CompareTo(".inb")) ;
             else if (0 == ext.ToString().CompareTo(".inf")) ;
@@ -104,14 +103,14 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
             else if (0 == ext.ToString().CompareTo(".pcs"))
             {
                 format_pcs pcs = new format_pcs();
-                rw[0].reader = pcs.readPcs(embPattern, fileName);
-                rw[0].writer = pcs.writePcs(embPattern, fileName);
+                rw[0].reader = pcs.readPcs;
+                rw[0].writer = pcs.writePcs;
             }
             else if (0 == ext.ToString().CompareTo(".pec"))
             {
                 format_pec pec = new format_pec();
-                rw[0].reader = pec.readPec(embPattern, fileName);
-                rw[0].writer = pec.writePec(embPattern, fileName);
+                rw[0].reader = pec.readPec;
+                rw[0].writer = pec.writePec;
             }
             else if (0 == ext.ToString().CompareTo(".pel")) ;
             else if (0 == ext.ToString().CompareTo(".pem")) ;
@@ -119,7 +118,7 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
             {
                 // Only a reader is assigned for this format, so writer keeps its default value.
                 format_pes pes = new format_pes();
-                rw[0].reader = pes.readPes(embPattern, fileName);
+                rw[0].reader = pes.readPes;
             }
             else if (0 == ext.ToString().CompareTo(".phb")) ;
             else if (0 == ext.ToString().CompareTo(".phc")) ;
@@ -139,14 +138,14 @@ namespace QuanoLix.easySuite.Views.EmbroideryDesignView
             else if (0 == ext.ToString().CompareTo(".vip"))
             {
                 format_vip vip = new format_vip();
-                rw[0].reader = vip.readVip(embPattern, fileName);
-                rw[0].writer = vip.writeVip(embPattern, fileName);
+                rw[0].reader = vip.readVip;
+                rw[0].writer = vip.writeVip;
             }
             else if (0 == ext.ToString().CompareTo(".vp3"))
             {
                 format_vp3 vp3 = new format_vp3();
-                rw[0].reader = vp3.readVp3(embPattern, fileName);
-                rw[0].writer = vp3.writeVp3(embPattern, fileName);
+                rw[0].reader = vp3.readVp3;
+                rw[0].writer = vp3.writeVp3;
             }
             else if (0 == ext.ToString().CompareTo(".xxx")) ;
             else if (0 == ext.ToString().CompareTo(".zsk")) ;
