@@ -120,6 +120,31 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Equal(replaced, string.Join(",", new Threads().LoadByBrand(brandID).Rows.Cast<DataRow>().Select(r => r["THREADNAME"].ToString())));
 			});
 		}
+		[Fact]
+		public void PrintOfASelectionPrintsEachRowSelectedWhereTheRowsBetweenFillMoreThanAPage()
+		{
+			brandOfThreads("Zz Print 80", new[] { "Pick First" }.Concat(Enumerable.Range(1, 80).Select(n => "Zz " + n)).Concat(new[] { "Pick Last" }).ToArray());
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Print 80; the first and the last row highlighted, File > Print, Selection, OK.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				IChartView chart = module.openChartsManager.currentChartView;
+				chart.currentInfoPanelView.comboBox.SelectedItem = "Zz Print 80";
+				DataGrid grid = (DataGrid)chart.currentDatagridView;
+				grid.Select(0);
+				grid.Select(chart.currentDatagridView.CurrentDataView.Count - 1);
+				DateTime printed = DateTime.Now;
+				driver.On<Form>(f =>
+				{
+					StartTests.Find<RadioButton>(f).Single(r => r.Text.Replace("&", "") == "Selection").Checked = true;
+					DialogDriver.Press(f, "OK");
+				}, f => f.Text == "Print");
+				module.fileMenuUtility.menuItemFilePrint.PerformClick();
+				// Both rows on one page, where the 80 rows between pushed the last onto a page of its own.
+				string pages = QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Pick First");
+				Assert.Contains("Pick Last", pages.Split('\f')[0]);
+			});
+		}
 
 		[Fact]
 		public void ReplaceAllInTheThreadsTableCountsWhatItReplacedHandsItToThePanelAndTheTablesCloseOffersToStoreIt()

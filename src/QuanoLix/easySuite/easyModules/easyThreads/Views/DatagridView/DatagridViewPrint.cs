@@ -341,8 +341,8 @@ this.printFont = datagridController.SetPrintFont(fontName, fontSize );
 if(sourceDataView != null)
 {
 
-// A page resumes at nextRow. In selection mode, unselected rows are not drawn, but
-// IncrementCurrentY still runs for them, so they use up vertical space.
+// A page resumes at nextRow. In selection mode, unselected rows are not drawn and take no
+// vertical space, as initializeFirstRowOfPages counts them.
 for(i=nextRow; i < sourceDataView.Count; i++)
 {
 printThisRow = true;
@@ -365,10 +365,8 @@ if(printThisRow)
 j = (int)this.leftMargin;
 dataRowView = sourceDataView[i];
 PrintRow(dataRowView, lastColumnIndexOfPage, e);
-
-}
-
 IncrementCurrentY();
+}
 
 // When the next line would not fit above the page bottom, the footer is written, the page number
 // moves on, and the loop stops at the break. nextRow then points to the row after the last one
