@@ -1680,6 +1680,46 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AKeywordOfAWebsiteDeletedInTheKeywordsTableAndSavedTakesTheWebsitesLinkToItAlong()
+		{
+			run((suite, module, driver) =>
+			{
+				// Keywords: Add, File > Save; File > New, a website filed in Shopping and given that keyword, File > Save, File > Close.
+				string keyword = "Smocking " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				chart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileNew.PerformClick();
+				IChartView form = module.openChartsManager.currentChart;
+				form.currentForm.textBoxName.Text = "Pleats " + unique;
+				form.currentForm.textBoxUrl.Text = "http://127.0.0.1:8790/pleats";
+				form.currentForm.checkedListBoxWebsiteCategoryItems.SetItemChecked(form.currentForm.checkedListBoxWebsiteCategoryItems.Items.IndexOf("Shopping"), true);
+				form.currentForm.checkedListBoxWebsiteKeywords.SetItemChecked(form.currentForm.checkedListBoxWebsiteKeywords.Items.IndexOf(keyword), true);
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+
+				// The keyword clicked, Tools > Delete Row, Yes, Edit > Undo, File > Save: the website keeps its link to it;
+				// Edit > Redo, File > Save: the link is stored deleted.
+				module.openChartsManager.SetCurrentChart(chart.currentChartIndex);
+				DataRowView row = chart.currentGrid.CurrentDataView.Cast<DataRowView>().Single(r => r["KEYWORDNAME"].ToString() == keyword);
+				int id = Convert.ToInt32(row["KEYWORDID"]);
+				chart.currentGrid.SetCurrentRow(chart.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().IndexOf(row));
+				driver.On<Form>(f => DialogDriver.Press(f, "Yes"), DialogDriver.IsMessage);
+				module.moduleToolsMenuUtility.menuItemToolsDeleteRow.PerformClick();
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				ModuleItemKeywords links = new ModuleItemKeywords();
+				Func<bool[]> stored = () => links.Load().Select(links.FIELD_MODULEITEMKEYWORDKEYWORDID + " = " + id).Select(l => Convert.ToBoolean(l[links.FIELD_MODULEITEMKEYWORDISDELETED])).ToArray();
+				Assert.Equal(new[] { false }, stored());
+				module.moduleEditMenuUtility.menuItemEditRedo.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				Assert.Equal(new[] { true }, stored());
+			});
+		}
+
+		[Fact]
 		public void AWebsitePutBackIntoAFolderOrAKeywordOnItsChartLeavesItAtTheChartsNextDelete()
 		{
 			run((suite, module, driver) =>
