@@ -478,7 +478,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView
 				textBoxDisplayName.Text = currentDataRow[viewcategory.FIELD_WEBSITEURL].ToString(); 
 				// The rating id is read as a string and then parsed, so an empty or non-numeric
 				// value throws here. No try block is shown around this call.
-				comboBoxWebsiteRating.SelectedItem = addEditItemController.GetCategoryItemName(
+				comboBoxWebsiteRating.SelectedItem = addEditItemController.GetRatingName(
 					System.Convert.ToInt32(currentDataRow[viewcategory.FIELD_WEBSITERATINGID].ToString())); 
 				textBoxDescription.Text = currentDataRow[viewcategory.FIELD_WEBSITEDESCRIPTION].ToString(); 
 
