@@ -131,6 +131,25 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AModuleKeywordLinkDeletedFromItsTableIsDeletedAtSave()
+		{
+			// A keyword link of a module id no module uses is added and saved, then deleted from a fresh table and saved.
+			const int moduleID = 97;
+			int keywordID = 900000 + new Random().Next(99999);
+			ModuleKeywords adding = new ModuleKeywords();
+			Assert.True(adding.Add(adding.Load(), moduleID, keywordID));
+			Assert.True(adding.Save());
+			Func<DataRow[]> stored = () => new ModuleKeywords().Load().Select("MODULEKEYWORDMODULEID = " + moduleID + " AND MODULEKEYWORDKEYWORDID = " + keywordID);
+			Assert.Single(stored());
+
+			ModuleKeywords deleting = new ModuleKeywords();
+			DataTable links = deleting.Load();
+			deleting.Find(links, moduleID, keywordID).Delete();
+			Assert.True(deleting.Save(links));
+			Assert.Empty(stored());
+		}
+
+		[Fact]
 		public void EditUndoOfAFolderEditWithAWebsitesFormInFrontLeavesTheFolderAndTheProgramGoesOn()
 		{
 			Shell.ModuleJobs.Run<easySuite.easyModules.easyWebsites.easyWebsite>(fixture, 7, (suite, module, driver) =>

@@ -485,6 +485,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             string currentChangeCodeText = ((easyWebsitesSystemUserDAO_Handler.ChangeCode)(
                 easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE)).ToString().ToUpper();
 
+            // A row in the Deleted state cannot be read or written by its current values, so it is
+            // brought back to its original values first and deleted again after the procedure runs.
+            systemDataRow.RejectChanges();
             int id = Convert.ToInt32(systemDataRow[FIELD_MODULEKEYWORDID].ToString());
 
             systemDataRow[this.FIELD_MODULEKEYWORDISDELETED] = true;
@@ -509,6 +512,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 
             bool result =
                 handler.ExecuteSproc(this.SP_DELETE, oleDbParameters, handler.UserConnectionString);
+            systemDataRow.Delete();
             handler = null;
 
             return userDataTable;

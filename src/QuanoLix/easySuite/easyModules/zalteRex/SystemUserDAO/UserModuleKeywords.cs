@@ -481,6 +481,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             zalteRexSystemUserDAO_Handler handler = new zalteRexSystemUserDAO_Handler();
             string currentChangeCodeText = zalteRexSystemUserDAO_Handler.ChangeCode.DELETE.ToString().ToUpper();
 
+            // A row in the Deleted state cannot be read or written by its current values, so it is
+            // brought back to its original values first and deleted again after the procedure runs.
+            systemDataRow.RejectChanges();
             int id = Convert.ToInt32(systemDataRow[FIELD_MODULEKEYWORDID].ToString());
 
             systemDataRow[this.FIELD_MODULEKEYWORDISDELETED] = true;
@@ -505,6 +508,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
             bool result =
                 handler.ExecuteSproc(this.SP_DELETE, oleDbParameters, handler.UserConnectionString);
+            systemDataRow.Delete();
             handler = null;
 
             return userDataTable;
