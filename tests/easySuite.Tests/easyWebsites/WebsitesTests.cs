@@ -150,6 +150,20 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AModuleKeywordLinkIsFoundByItsModuleAnItemOfTheModuleAndItsKeyword()
+		{
+			// The module keeps its keyword links by module alone: the link added is found for its website 701.
+			const int moduleID = 7;
+			int keywordID = 900000 + new Random().Next(99999);
+			ModuleKeywords links = new ModuleKeywords();
+			DataTable table = links.Load();
+			Assert.True(links.Add(table, moduleID, keywordID));
+			DataRow found = new ModuleKeywords().Find(table, moduleID, 701, keywordID);
+			Assert.NotNull(found);
+			Assert.Equal(keywordID, Convert.ToInt32(found[links.FIELD_MODULEKEYWORDKEYWORDID]));
+		}
+
+		[Fact]
 		public void EditUndoOfAFolderEditWithAWebsitesFormInFrontLeavesTheFolderAndTheProgramGoesOn()
 		{
 			Shell.ModuleJobs.Run<easySuite.easyModules.easyWebsites.easyWebsite>(fixture, 7, (suite, module, driver) =>

@@ -434,11 +434,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 			}
 
 			if (currentDataTable.Columns.Contains(FIELD_MODULEKEYWORDMODULEID)) { 
-				// The module ID column is compared to both moduleid and moduleitemid, so a row can
-				// match only when the two values are equal.
+				// The table holds no module item column: a module's keyword link serves each item of
+				// the module, so the link is matched on the module ID and the keyword ID.
 				dataRowArray = currentDataTable.Select("Convert(" + FIELD_MODULEKEYWORDMODULEID + ", 'System.Int32') = " + 
-					moduleid + " and Convert(" + FIELD_MODULEKEYWORDMODULEID + ", 'System.Int32') = " + 
-					moduleitemid + " and Convert(" + FIELD_MODULEKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordid);
+					moduleid + " and Convert(" + FIELD_MODULEKEYWORDKEYWORDID + ", 'System.Int32') = " + keywordid);
 				
 				if (dataRowArray != null) { 
 					if (dataRowArray.Length > 0) {
