@@ -137,7 +137,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsCont
 				success = this.loadChart(chartType, location, size, windowState, id);
 			}
 
-			if(success)
+			if(currentChart != null)
 				success = this.switchToChart(chartType, location, size, windowState, success);
 
 			this.enableMenuItems();
@@ -224,7 +224,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsCont
 				success = this.loadChart(chartType, location, size, windowState, 0);
 			}
 
-			if(success)
+			if(currentChart != null)
 				success = this.switchToChart(chartType, location, size, windowState, success);
 
 			this.enableMenuItems();
@@ -1820,14 +1820,17 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsCont
 		private bool switchToChart(IChartView.ChartTypes chartType, string location, string size, string windowState, bool previousMethodSuccess)
 		{
 			bool switchToChartSuccess = false;
-			// On failure the counter goes back to the previous slot and that chart is shown again.
-			// This counts as success so that window-state handling still runs.
+			// On failure the failed chart's slot is emptied, the last open chart is made current and
+			// the counter goes back to the previous slot; false is returned.
 			if(previousMethodSuccess == false || currentChart == null)
 			{
 				//SWITCH TO LAST CHART
+				this.openedCharts[this.nextOpenedChartIndex] = null;
+				this.currentChart = null;
+				this.SetNextChart(0);
 				this.nextOpenedChartIndex--;
 				this.SwitchToChart(this.nextOpenedChartIndex);
-				switchToChartSuccess = true;
+				switchToChartSuccess = false;
 			}
 			else
 			{
