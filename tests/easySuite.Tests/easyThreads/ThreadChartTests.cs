@@ -225,6 +225,26 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AChartThatDoesNotLoadGivesBackItsSlotAndTheChartBeforeItStaysCurrent()
+		{
+			// File > New, then a thread chart window that cannot load (one without the controller that reads its data;
+			// an unnamed type opens the window it is given): the open fails, the new chart stays current and the failed
+			// window holds no slot, so a later open of its type builds a new window instead of switching to it.
+			ModuleJobs.Run<easyThread>(fixture, 1, (suite, module, driver) =>
+			{
+				module.fileMenuUtility.menuItemFileNew.PerformClick();
+				OpenChartsManager charts = module.openChartsManager;
+				IChartView opened = charts.currentChartView;
+				IChartView failed = new DesignChartChartView(0, null, suite, module) { chartController = null };
+				charts.currentChartView = failed;
+				Assert.False(charts.OpenChart((int)IChartView.ChartTypes.Unknown, "", "", "", ""));
+				Assert.Same(opened, charts.currentChartView);
+				Assert.DoesNotContain(failed, charts.openedCharts);
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void MoveThreadsToolbarButtonOpensTheMoveThreadsWindow()
 		{
 			// The toolbar's Move Threads button on a chart's row opens the Move Threads window, as Tools > Move

@@ -161,7 +161,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 				success			= loadChart(chartType, location, size, windowState, id);
 			}
 
-			if (success)
+			if (currentChart != null)
 			{
 				// Makes the new chart current, or falls back to the previous slot when loading
 				// failed. It also records the chart in the MRU list and in the saved opened-charts
@@ -270,7 +270,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 				success			= loadChart(chartType, location, size, windowState, 0);
 			}
 
-			if (success)
+			if (currentChart != null)
 			{
 				success			= switchToChart(chartType, location, size, windowState, success);
 			}
@@ -2139,8 +2139,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 		}
 
 		/// <summary>
-		/// When loading failed, the slot counter is moved back one and that slot is made current,
-		/// so the next chart opened reuses the failed chart's slot.
+		/// When loading failed, the failed chart's slot is emptied, the last open chart is made
+		/// current and the slot counter is moved back one, so the next chart opened reuses the
+		/// failed chart's slot; false is returned.
 		/// </summary>
 		private bool switchToChart(IChartView.ChartTypes chartType, string location, string size, string windowState, bool previousMethodSuccess)
 		{
@@ -2149,9 +2150,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 			if(!previousMethodSuccess || (currentChart == null))
 			{
 				// loading chart failed, make previous opened chart active again
+				openedCharts[nextOpenedChartIndex]		= null;
+				currentChart							= null;
+				SetNextChart(0);
 				nextOpenedChartIndex--;
 				SwitchToChart(nextOpenedChartIndex);			
-				success									= true;
+				success									= false;
 			}
 			else
 			{

@@ -153,10 +153,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
                 success = loadChart(chartType, location, size, windowState, id);
             }
 
-            if (success)
+            if (currentChart != null)
             {
-                // On failure this does not run, and the reserved slot stays occupied by the chart
-                // that failed to load.
+                // On failure this gives the reserved slot back and makes an open chart current
+                // again.
                 success = switchToChart(chartType, location, size, windowState, success);
             }
 
@@ -266,7 +266,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
                 success = loadChart(chartType, location, size, windowState, id);
             }
 
-            if (success)
+            if (currentChart != null)
             {
                 success = switchToChart(chartType, location, size, windowState, success);
             }
@@ -2084,14 +2084,17 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
         {
             bool success = false;
 
-            // On failure the reserved index is handed back and the previous slot is shown. The
-            // failed chart stays in its slot, and SwitchToChart does nothing if that slot is empty
-            // or no chart is current.
+            // On failure the failed chart's slot is emptied and the reserved index is handed
+            // back, the last open chart is made current and the previous slot is shown, and false
+            // is returned.
             if ((previousMethodSuccess == false) || (this.currentChart == null))
             {
+                this.openedCharts[this.nextOpenedChartIndex] = null;
+                this.currentChart = null;
+                this.SetNextChart(0);
                 this.nextOpenedChartIndex = this.nextOpenedChartIndex - 1;
                 this.SwitchToChart(this.nextOpenedChartIndex);
-                success = true;
+                success = false;
             }
             else
             {

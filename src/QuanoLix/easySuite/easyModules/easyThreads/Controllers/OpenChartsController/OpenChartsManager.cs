@@ -110,8 +110,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
                 returnValue = loadChart(chartType, fileName, location, size, windowState);
             }
 
-            //Switch/insert to the chart
-            if (returnValue) { returnValue = switchToChart(chartType, fileName, location, size, windowState, returnValue); }
+            //Switch/insert to the chart, or give back the slot of a chart that did not load
+            if (currentChartView != null) { returnValue = switchToChart(chartType, fileName, location, size, windowState, returnValue); }
 
             // Runs on both the success and failure paths, so the module menus reflect whatever
             // chart ended up current.
@@ -2653,10 +2653,13 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
             //If the chart was not successfully initialized, then use the previous chart...
             if (previousMethodSuccess == false || currentChartView == null)
             {
+                if (nextOpenedChartIndex < openedCharts.Length) { openedCharts[nextOpenedChartIndex] = null; }
+                currentChartView = null;
+                setPreviousChart(nextOpenedChartIndex);
                 nextOpenedChartIndex--;
                 SwitchToChart(nextOpenedChartIndex);
                 setWindow(location, size, windowState);
-                returnValue = true;
+                returnValue = false;
             }
             else
             {

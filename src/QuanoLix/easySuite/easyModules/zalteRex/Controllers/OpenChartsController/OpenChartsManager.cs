@@ -127,10 +127,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 				success = this.loadChart(chartType, location, size, windowState, id);
 			}
 
-			if (success)
+			if (currentChart != null)
 			{
-				// When loading failed, switchToChart is not called, so the slot filled by
-				// initializeChart keeps the chart that failed to load.
+				// On failure this gives the reserved slot back and makes an open chart current
+				// again.
 				success = this.switchToChart(chartType, location, size, windowState, success);
 			}
 			this.enableMenuItems();
@@ -224,7 +224,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 				success = this.loadChart(chartType, location, size, windowState, 0);
 			}
 
-			if (success)
+			if (currentChart != null)
 			{
 				success = this.switchToChart(chartType, location, size, windowState, success);
 			}
@@ -1895,9 +1895,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 		}
 
 		/// <summary>
-		/// After a failed load, the index steps back one and the chart in the previous slot is
-		/// shown. The failed chart stays in its slot. On success, the result of the opened charts
-		/// store replaces the MRU result.
+		/// After a failed load, the failed chart's slot is emptied, the last open chart is made
+		/// current, the index steps back one and the chart in the previous slot is shown; false is
+		/// returned. On success, the result of the opened charts store replaces the MRU result.
 		/// </summary>
 		private bool switchToChart(IChartView.ChartTypes chartType, string location, string size, string windowState, 
 								   bool previousMethodSuccess)
@@ -1906,9 +1906,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 
 			if (!previousMethodSuccess || (this.currentChart == null))
 			{
+				this.openedCharts[this.nextOpenedChartIndex] = null;
+				this.currentChart = null;
+				this.SetNextChart(0);
 				this.nextOpenedChartIndex--;
 				this.SwitchToChart(this.nextOpenedChartIndex);
-				success = true;
+				success = false;
 			}
 			else
 			{
