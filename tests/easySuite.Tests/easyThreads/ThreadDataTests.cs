@@ -88,12 +88,11 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		public void ClosestThreadsOfIncludedBrandsComeFirstWithTheirMatchPercentage()
 		{
 			// Red (200, 10, 30) of Madeira: Poppy and Cherry of Robison-Anton are closest; the thread itself is
-			// left out and Sulky's brand is not included.
+			// left out, Sulky's brand is not included and the threads more than 10% off in a colour are left out.
 			Threads threads = new Threads();
-			DataTable matches = threads.Load(1, "200,10,30", 0.5m, 0, false, 1);
+			DataTable matches = threads.Load(1, "200,10,30", 10m, 0, false, 1);
 			int[] ids = Ids(matches, threads.FIELD_THREADID);
-			Assert.DoesNotContain(1, ids);
-			Assert.DoesNotContain(9, ids);
+			Assert.Equal(new[] { 5, 6 }, ids.OrderBy(id => id));
 			DataRow closest = matches.Select("", threads.FIELD_THREADPERCENTAGEMATCH + " DESC")[0];
 			Assert.Equal(6, Convert.ToInt32(closest[threads.FIELD_THREADID]));
 			Assert.InRange(Convert.ToDouble(closest[threads.FIELD_THREADPERCENTAGEMATCH]), 0.98, 0.99);

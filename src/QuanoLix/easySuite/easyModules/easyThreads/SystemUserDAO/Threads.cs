@@ -934,6 +934,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
             if (result != null)
             {
+                // The threads outside the colour limits are dropped.
+                foreach (DataRow dataRow in result.Select(FIELD_RED + " < " + redMin + " OR " + FIELD_RED + " > " + redMax + " OR " + FIELD_GREEN + " < " + greenMin + " OR " + FIELD_GREEN + " > " + greenMax + " OR " + FIELD_BLUE + " < " + blueMin + " OR " + FIELD_BLUE + " > " + blueMax))
+                {
+                    dataRow.Delete();
+                }
+
                 // The table is renamed so that later code can rely on the THREAD table name.
                 result.TableName = TABLE_NAME;
 
