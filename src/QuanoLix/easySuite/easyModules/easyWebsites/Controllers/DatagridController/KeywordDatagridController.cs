@@ -263,21 +263,18 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.DatagridContro
 				isSuccessful = moduleKeywords.Save(this.moduleKeywordsDataTable);
 			}
 
-			if(isSuccessful)
+			if(isSuccessful && this.moduleItemKeywordsDataTable != null)
 			{
 				// The links Delete removed between the keywords and the module's websites: those of a
 				// keyword whose Delete was undone take back the flag they were loaded with (Undo brings
 				// back the keyword and its module link only).
 				ModuleItemKeywords moduleItemKeywords = new ModuleItemKeywords();
-				if(this.moduleItemKeywordsDataTable != null)
+				foreach(DataRow link in this.moduleItemKeywordsDataTable.Select("", "", DataViewRowState.ModifiedCurrent))
 				{
-					foreach(DataRow link in this.moduleItemKeywordsDataTable.Select("", "", DataViewRowState.ModifiedCurrent))
+					DataRow keyword = keywords.Find(this.dataTable, Convert.ToInt32(link[moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString()));
+					if(keyword != null && !Convert.ToBoolean(keyword[keywords.FIELD_KEYWORDISDELETED]))
 					{
-						DataRow keyword = keywords.Find(this.dataTable, Convert.ToInt32(link[moduleItemKeywords.FIELD_MODULEITEMKEYWORDKEYWORDID].ToString()));
-						if(keyword != null && !Convert.ToBoolean(keyword[keywords.FIELD_KEYWORDISDELETED]))
-						{
-							link[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED] = link[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED, DataRowVersion.Original];
-						}
+						link[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED] = link[moduleItemKeywords.FIELD_MODULEITEMKEYWORDISDELETED, DataRowVersion.Original];
 					}
 				}
 				isSuccessful = moduleItemKeywords.Save(this.moduleItemKeywordsDataTable);
