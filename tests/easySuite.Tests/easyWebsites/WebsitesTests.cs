@@ -72,6 +72,22 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AWebsiteDeletedFromItsTableIsStoredDeletedAtSave()
+		{
+			// A website added and saved, then deleted from a fresh table of it and saved.
+			Websites websites = new Websites();
+			DataTable top = websites.LoadTop(1);
+			Assert.True(websites.Add(top, "Gone " + Guid.NewGuid().ToString("N").Substring(0, 6), "http://127.0.0.1:8790/gone", 704, "", "", ""));
+			int id = Convert.ToInt32(top.Rows[top.Rows.Count - 1][websites.FIELD_WEBSITEID]);
+			Assert.True(websites.Save());
+
+			DataTable table = new Websites().Load(id);
+			table.Rows[0].Delete();
+			Assert.True(new Websites().Save(table));
+			Assert.True(Convert.ToBoolean(new Websites().Find(id)[websites.FIELD_WEBSITEISDELETED]));
+		}
+
+		[Fact]
 		public void ShippedWebsiteIsFoundUnderItsFolder()
 		{
 			Websites websites = new Websites();

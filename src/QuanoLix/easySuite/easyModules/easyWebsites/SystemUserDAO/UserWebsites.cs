@@ -828,8 +828,11 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
 
             string currentChangeCodeText = Enum.GetName(typeof(easyWebsitesSystemUserDAO_Handler.ChangeCode), easyWebsitesSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            int id = Convert.ToInt32(systemDataRow[FIELD_WEBSITEID].ToString());
+            // A deleted row gives its values only as they were before the delete.
+            int id = Convert.ToInt32(systemDataRow[FIELD_WEBSITEID, System.Data.DataRowVersion.Original].ToString());
 
+            // The row is brought back to be flagged, and created if it isn't stored, then deleted again.
+            systemDataRow.RejectChanges();
             systemDataRow[FIELD_WEBSITEISDELETED] = true;
 
             exists = Exists(id);
@@ -838,11 +841,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             {
                 exists = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            systemDataRow.Delete();
 
             System.Data.OleDb.OleDbParameter[] arrayOfOleDbParameters = new System.Data.OleDb.OleDbParameter[1];
             System.Data.OleDb.OleDbParameter oleDbParameter;
 
-            oleDbParameter = new System.Data.OleDb.OleDbParameter(WEBSITEID_PARAMETERNAME, systemDataRow[FIELD_WEBSITEID]);
+            oleDbParameter = new System.Data.OleDb.OleDbParameter(WEBSITEID_PARAMETERNAME, id);
 
             arrayOfOleDbParameters[WEBSITEID_INDEX] = oleDbParameter;
 
