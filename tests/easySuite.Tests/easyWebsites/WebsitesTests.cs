@@ -88,6 +88,17 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void TheWebsitesListForKeywordsHoldsTheShippedWebsite()
+		{
+			// The list FindByKeyword searches holds every website, with its keywords where it has any.
+			Websites websites = new Websites();
+			DataTable all = websites.LoadForKeyword();
+			Assert.NotNull(all);
+			Assert.Single(all.Select(websites.FIELD_WEBSITEID + " = 701"));
+			Assert.Empty(new Websites().FindByKeyword("no such keyword"));
+		}
+
+		[Fact]
 		public void ShippedWebsiteIsFoundUnderItsFolder()
 		{
 			Websites websites = new Websites();

@@ -23,6 +23,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
         public readonly string WEBSITE_TABLE_NAME = "WEBSITE";
         public readonly string KEYWORD_TABLE_NAME = "KEYWORD";
         public readonly string MODULEITEMKEYWORD_TABLE_NAME = "MODULEITEMKEYWORD";
+        public readonly string RATING_TABLE_NAME = "RATING";
 
         /// <summary>
         /// This is the working table that Find, Add, Change, Remove and Save operate on.
@@ -338,8 +339,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
         /// <summary>
         /// Builds the website list with its category. WEBSITE is left-joined to the link table and
         /// then to CATEGORYITEM, so sites without a category still appear with null category
-        /// columns. The inner join back to WEBSITE on the rating id keeps only rows whose rating id
-        /// matches a website id.
+        /// columns, and then to RATING on the rating id, so sites without a rating appear too.
         /// </summary>
         private string getMainSelectScript()
         {
@@ -364,7 +364,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
                 "((((" + TABLE_NAME + " " +
                 sudh.SQLSCRIPT_LEFTOUTERJOIN + MODULEITEMCATEGORYITEM_TABLE_NAME + sudh.SQLSCRIPT_ON + "(" + TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_WEBSITEID + sudh.SQLSCRIPT_EQUALS + MODULEITEMCATEGORYITEM_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_MODULEITEMCATEGORYITEMMODULEITEMID + ")) " +
                 sudh.SQLSCRIPT_LEFTOUTERJOIN + CATEGORYITEM_TABLE_NAME + sudh.SQLSCRIPT_ON + "(" + MODULEITEMCATEGORYITEM_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_MODULEITEMCATEGORYITEMCATEGORYITEMID + sudh.SQLSCRIPT_EQUALS + CATEGORYITEM_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_CATEGORYITEMID + ")) " +
-                sudh.SQLSCRIPT_INNERJOIN + WEBSITE_TABLE_NAME + sudh.SQLSCRIPT_ON + "(" + TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_WEBSITERATINGID + sudh.SQLSCRIPT_EQUALS + WEBSITE_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_WEBSITEID + "))) ";
+                sudh.SQLSCRIPT_LEFTOUTERJOIN + RATING_TABLE_NAME + sudh.SQLSCRIPT_ON + "(" + TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_WEBSITERATINGID + sudh.SQLSCRIPT_EQUALS + RATING_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_RATINGID + "))) ";
 			sudh = null;
             return sqlScript;
         }
@@ -396,7 +396,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
                 "((((" + TABLE_NAME + " " +
                 sudh.SQLSCRIPT_LEFTOUTERJOIN + MODULEITEMKEYWORD_TABLE_NAME + sudh.SQLSCRIPT_ON + "(" + TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_WEBSITEID + sudh.SQLSCRIPT_EQUALS + MODULEITEMKEYWORD_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_MODULEITEMKEYWORDMODULEITEMID + ")) " +
                 sudh.SQLSCRIPT_LEFTOUTERJOIN + KEYWORD_TABLE_NAME + sudh.SQLSCRIPT_ON + "(" + MODULEITEMKEYWORD_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_MODULEITEMKEYWORDKEYWORDID + sudh.SQLSCRIPT_EQUALS + KEYWORD_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_KEYWORDID + ")) " +
-                sudh.SQLSCRIPT_INNERJOIN + WEBSITE_TABLE_NAME + sudh.SQLSCRIPT_ON + "(" + TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_WEBSITERATINGID + sudh.SQLSCRIPT_EQUALS + WEBSITE_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_WEBSITEID + "))) ";
+                sudh.SQLSCRIPT_LEFTOUTERJOIN + RATING_TABLE_NAME + sudh.SQLSCRIPT_ON + "(" + TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_WEBSITERATINGID + sudh.SQLSCRIPT_EQUALS + RATING_TABLE_NAME + sudh.SQLSCRIPT_TABLEDELIMITER + FIELD_RATINGID + "))) ";
 			sudh = null;
             return sqlScript;
         }
