@@ -504,6 +504,25 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 		}
 
 		[Fact]
+		public void TheDesignDialogsEditOfARatedDesignShowsItsRating()
+		{
+			run((suite, module, driver) =>
+			{
+				IChartView kite = SavedDesign(module, "Kite " + unique);
+				Rate(kite, "Very Good");
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				int id = kite.currentForm.currentID;
+
+				// The Designs table's Edit dialog, on the design's row.
+				using (EmbroideryDesignAddEditItemView edit = new EmbroideryDesignAddEditItemView(new Designs().Find(id), "Edit", id, suite, module))
+				{
+					edit.AddEditItemView_Load(edit, EventArgs.Empty);
+					Assert.Equal("Very Good", edit.comboBoxEmbroideryDesignRating.SelectedItem);
+				}
+			});
+		}
+
+		[Fact]
 		public void DesignAddedOnTheKeywordChartIsStoredByFileSave()
 		{
 			run((suite, module, driver) =>

@@ -342,6 +342,28 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.AddEditItemCont
 		}
 
 		/// <summary>
+		/// The display name of the rating of the given id; "" when there is none.
+		/// </summary>
+		public string GetRatingName(int ratingID)
+		{
+			string ratingName = "";
+
+			Ratings ratings = new Ratings();
+			if (ratingsDataTable == null)
+			{
+				ratingsDataTable = ratings.Load();
+			}
+			DataRow ratingDataRow = ratings.Find(ratingsDataTable, ratingID);
+			if (ratingDataRow != null)
+			{
+				ratingName = FormatStringForDisplay(ratingDataRow[ratings.FIELD_RATINGNAME].ToString());
+			}
+			ratings = null;
+
+			return ratingName;
+		}
+
+		/// <summary>
 		/// "add" in any letter case gives Add; any other text gives Edit.
 		/// </summary>
 		public Mode GetMode(string modeName)

@@ -490,7 +490,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView
                 // Selection matches by item value, so if the name returned is not among the loaded
                 // items the combo box stays unselected; a null rating cell fails the Int32
                 // conversion.
-                comboBoxEmbroideryDesignRating.SelectedItem = addEditItemController.GetCategoryItemName(Convert.ToInt32(currentDataRow[designs.FIELD_DESIGNRATINGID].ToString()));
+                comboBoxEmbroideryDesignRating.SelectedItem = addEditItemController.GetRatingName(Convert.ToInt32(currentDataRow[designs.FIELD_DESIGNRATINGID].ToString()));
                 textBoxDescription.Text = currentDataRow[designs.FIELD_DESIGNDESCRIPTION].ToString();
             }
 
