@@ -1219,6 +1219,40 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
+		[Fact]
+		public void TheEditOfTheCategoryAndKeywordChartsOpensTheFormOfTheDesignPickedThere()
+		{
+			run((suite, module, driver) =>
+			{
+				string keyword = "Wing " + unique, owl = "Owl " + unique;
+				IChartView design = SavedDesign(module, owl);
+				driver.On<KeywordAddEditItemView>(v => { v.textBoxName.Text = keyword; DialogDriver.Press(v, "OK"); });
+				design.currentForm.linkLabelEmbroideryDesignKeywords_Click(this, EventArgs.Empty);
+				CheckedListBox keywords = design.currentForm.checkedListBoxEmbroideryDesignKeywords;
+				keywords.SetItemChecked(keywords.Items.IndexOf(keyword), true);
+				int id = FiledDesign(module, design, "Flowers");
+				module.fileMenuUtility.menuItemFileClose.PerformClick();
+
+				IChartView byCategory = CategoryChart(module, "Flowers");
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsViewKeywordDesigns.PerformClick();
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = keyword;
+
+				// The design's tile picked on each chart, as a click picks it, and the chart's Edit.
+				foreach (IChartView chart in new[] { byKeyword, byCategory })
+				{
+					chart.Activate();
+					chart.currentLinksView.SetCurrentPanel(chart.currentLinksView.Controls.OfType<Panel>().Single(p => p.Name.StartsWith("linkPanel_") && p.Text == owl));
+					Assert.True(chart.currentInfoPanelView.buttonEdit.Enabled);
+					chart.currentInfoPanelView.buttonEdit.PerformClick();
+					Assert.Equal(id, module.openChartsManager.currentChart?.currentForm?.currentID);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				// The two charts, which ask to be saved when the suite closes, are not saved.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
 		/// <summary>
 		/// The text (pdftotext) of the newest PDF that the PDF printer (cups-pdf) has written since the time given into the
 		/// printing user's PDF folder (in the passwd home, whatever HOME says) and that holds the text given; waits for it.
