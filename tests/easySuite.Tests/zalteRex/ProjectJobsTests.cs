@@ -322,6 +322,18 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			Assert.Empty(new MyInventoryProjects().Load().Select("MYINVENTORYPROJECTMYINVENTORYLISTID = " + listID));
 		}
 
+		[Fact]
+		public void ListsEditedUnderTheirOwnNamesAreNoDuplicatesOfThemselves()
+		{
+			int listID = AddInventory("Rex loft", 304, "");
+			int wishListID = AddWishList("Rex loft wishes");
+			Assert.False(new MyInventoryListAddEditItemController(new MyInventoryLists().Find(listID), "Edit", null, Module()).IsDuplicateName("Rex loft"));
+			Assert.False(new MyWishListListAddEditItemController(new MyWishListLists().Find(wishListID), "Edit", null, Module()).IsDuplicateName("Rex loft wishes"));
+			// A new list under either name is still a duplicate.
+			Assert.True(new MyInventoryListAddEditItemController(null, "Add", null, Module()).IsDuplicateName("Rex loft"));
+			Assert.True(new MyWishListListAddEditItemController(null, "Add", null, Module()).IsDuplicateName("Rex loft wishes"));
+		}
+
 		private static int AddInventory(string listName, int sizeID, string description)
 		{
 			MyInventoryLists lists = new MyInventoryLists();

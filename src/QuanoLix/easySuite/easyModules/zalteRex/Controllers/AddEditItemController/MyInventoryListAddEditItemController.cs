@@ -64,11 +64,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
       //********************************************************************************************
       bool result = false;
 
-      // Any row found with this name counts as a duplicate, including the row being edited, so
-      // renaming a list to its own name reports true.
+      // A row found with this name counts as a duplicate unless it is the row being edited.
       MyInventoryLists MyInventoryLists = new MyInventoryLists();
       DataRow currentDataRow = MyInventoryLists.Find(newName);
-      if(currentDataRow != null)
+      if(currentDataRow != null && (this.currentDataRow == null || currentDataRow[MyInventoryLists.FIELD_MYINVENTORYLISTID].ToString() != this.currentDataRow[MyInventoryLists.FIELD_MYINVENTORYLISTID].ToString()))
       {
         result = true;
       }

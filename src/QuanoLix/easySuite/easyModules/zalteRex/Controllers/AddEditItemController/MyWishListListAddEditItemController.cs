@@ -65,11 +65,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.AddEditItemControl
       //********************************************************************************************
       bool result = false;
 
-      // Any row found with this name counts as a duplicate, including the row being edited, so
-      // renaming a list to its own name reports true.
+      // A row found with this name counts as a duplicate unless it is the row being edited.
       MyWishListLists MyWishListLists = new MyWishListLists();
       DataRow currentDataRow = MyWishListLists.Find(newName);
-      if(currentDataRow != null)
+      if(currentDataRow != null && (this.currentDataRow == null || currentDataRow[MyWishListLists.FIELD_MYWISHLISTLISTID].ToString() != this.currentDataRow[MyWishListLists.FIELD_MYWISHLISTLISTID].ToString()))
       {
         result = true;
       }
