@@ -2051,6 +2051,19 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			});
 		}
 
+		[Fact]
+		public void APatternPanelGivenADefaultNameOverAnEmptyTableTakesTheRowItAdds()
+		{
+			run((suite, module, driver) =>
+			{
+				SewingPatternInfoPanelView panel = new SewingPatternInfoPanelView(0, null, null, 0, module);
+				panel.currentDataTable = new SewingPatterns().Load(0);
+				panel.InitializeCurrentDataRow("Tunic " + unique);
+				Assert.Same(panel.currentDataTable.Rows[0], panel.currentDataRow);
+				Assert.Equal(Convert.ToInt32(panel.currentDataRow["SEWINGPATTERNID"]), panel.currentID);
+			});
+		}
+
 		private void run(Action<FormeasySuite, easySewingPattern, DialogDriver> job)
 		{
 			ModuleJobs.Run(fixture, 19, job);

@@ -349,9 +349,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
             if (currentDataTable != null)
             {
                 #region Add if Item Doesn't Exist
-                // When no row exists, a record is added with defaultName, an empty description and
-                // zero flags. currentDataTable is not reloaded, though, so Rows[0] below still
-                // needs the table to have gained a row.
+                // When no row exists, a record is added to the loaded table, so Rows[0] below is
+                // that record.
                 if (currentDataTable.Rows.Count == 0)
                 {
                     SewingPatterns system = new SewingPatterns();
@@ -360,7 +359,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
                     int undeleted = 0;
                     int system_sws = 0;
                     string enteredby = "";
-                    system.Add(system_sws, defaultName, description, enteredby, undeleted);
+                    system.Add(currentDataTable, system_sws, defaultName, description, enteredby, undeleted);
                     system = null;
                 } // End of if no rows
                 #endregion
