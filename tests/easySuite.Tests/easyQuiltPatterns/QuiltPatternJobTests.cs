@@ -507,6 +507,27 @@ namespace QuanoLix.easySuite.Tests.easyQuiltPatterns
 		}
 
 		[Fact]
+		public void APatternStoredWithNoRatingShowsItsDescriptionInTheTablesEditAndKeepsIt()
+		{
+			run((suite, module, driver) =>
+			{
+				string name = "Smock " + unique;
+				int id = newPattern(module, name).currentForm.currentID;
+				fixture.RunOnUserDatabase("UPDATE QUILTPATTERN SET QUILTPATTERNRATINGID = NULL, QUILTPATTERNDESCRIPTION = 'Yoked' WHERE QUILTPATTERNID = " + id);
+				click(module.toolsMenuUtility.menuItemToolsSystemTablesQuiltPatterns);
+				IChartView table = module.openChartsManager.currentChart;
+				((DataGrid)table.currentGrid).CurrentRowIndex = table.currentGrid.CurrentDataView.Cast<DataRowView>().ToList().FindIndex(r => r["QUILTPATTERNNAME"].ToString() == name);
+				string shown = null;
+				driver.On<QuiltPatternAddEditItemView>(d => { shown = d.textBoxDescription.Text; DialogDriver.Press(d, "OK"); });
+				table.currentInfoPanelView.buttonEdit.PerformClick();
+				click(module.fileMenuUtility.menuItemFileSave);
+				Assert.Equal(0, driver.Pending);
+				Assert.Equal("Yoked", shown);
+				Assert.Equal("Yoked", new QuiltPatterns().Find(id)["QUILTPATTERNDESCRIPTION"].ToString());
+			});
+		}
+
+		[Fact]
 		public void AnOpenPatternFormShowsWhatTheTableAndTheCategoryChartStoredAndItsSaveKeepsIt()
 		{
 			run((suite, module, driver) =>

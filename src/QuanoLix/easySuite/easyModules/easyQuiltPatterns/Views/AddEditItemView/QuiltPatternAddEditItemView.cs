@@ -473,9 +473,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Views.AddEditItemView
 				textBoxName.Text = formatfunctions.FormatStringForDisplay( currentDataRow[ tableobj.FIELD_QUILTPATTERNNAME ].ToString() );
 				textBoxUrl.Text = formatfunctions.FormatStringForDisplay( currentDataRow[ tableobj.FIELD_QUILTPATTERNURL ].ToString() );
 
-				// Convert.ToInt32 throws on an empty or non-numeric rating id. When this runs from
-				// Load, the exception is caught and logged there.
-				comboBoxQuiltPatternRating.SelectedItem = addEditItemController.GetRatingName( Convert.ToInt32( currentDataRow[ tableobj.FIELD_QUILTPATTERNRATINGID ].ToString() ) );
+				// An empty or non-numeric rating id leaves the rating selection as loaded.
+				if ( isNumber( currentDataRow[ tableobj.FIELD_QUILTPATTERNRATINGID ].ToString() ) )
+				{
+					comboBoxQuiltPatternRating.SelectedItem = addEditItemController.GetRatingName( Convert.ToInt32( currentDataRow[ tableobj.FIELD_QUILTPATTERNRATINGID ].ToString() ) );
+				}
 
 				textBoxDescription.Text = formatfunctions.FormatStringForDisplay( currentDataRow[ tableobj.FIELD_QUILTPATTERNDESCRIPTION ].ToString() );
 
