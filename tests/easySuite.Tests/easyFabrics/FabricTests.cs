@@ -1,7 +1,12 @@
 using System;
 using System.Data;
+using System.Windows.Forms;
+using QuanoLix.easySuite.easyModules.easyFabrics;
+using QuanoLix.easySuite.easyModules.easyFabrics.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO;
+using QuanoLix.easySuite.easyModules.easyFabrics.Views.ChartView;
 using QuanoLix.easySuite.Tests.Database;
+using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
 
 namespace QuanoLix.easySuite.Tests.easyFabrics
@@ -162,6 +167,24 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			DataRow wish = new MyWishListFabrics().Find(wishID);
 			Assert.NotNull(wish);
 			Assert.Equal("5021", wish[wishList.FIELD_MYWISHLISTFABRICPRECUTID].ToString());
+		}
+
+		[Fact]
+		public void ASystemTableWhoseWindowWasDisposedOpensAgainInANewWindow()
+		{
+			ModuleJobs.Run<easyFabric>(fixture, 5, (suite, module, driver) =>
+			{
+				// Makers, then Lines in front; the Makers window is disposed with its slot still holding it.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesManufacturers.PerformClick();
+				IChartView disposed = module.openChartsManager.currentChart;
+				tools.menuItemToolsSystemTablesLines.PerformClick();
+				((Form)disposed).Dispose();
+				Assert.True(module.openChartsManager.OpenChart((int)IChartView.ChartTypes.Manufacturers, 0, tools.defaultWindowLocation, tools.defaultWindowSize, tools.defaultWindowState));
+				Assert.IsType<ManufacturerChartView>(module.openChartsManager.currentChart);
+				Assert.False(module.openChartsManager.currentChart.IsDisposed);
+				Assert.DoesNotContain(disposed, module.openChartsManager.openedCharts);
+			});
 		}
 	}
 }

@@ -333,6 +333,24 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		}
 
 		[Fact]
+		public void ASystemTableWhoseWindowWasDisposedOpensAgainInANewWindow()
+		{
+			run((suite, module, driver) =>
+			{
+				// Ratings, then Keywords in front; the Ratings window is disposed with its slot still holding it.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				tools.menuItemToolsSystemTablesRatings.PerformClick();
+				IChartView disposed = module.openChartsManager.currentChart;
+				tools.menuItemToolsSystemTablesKeywords.PerformClick();
+				((Form)disposed).Dispose();
+				Assert.True(module.openChartsManager.OpenChart((int)IChartView.ChartTypes.RatingsChart, "", tools.defaultWindowLocation, tools.defaultWindowSize, tools.defaultWindowState));
+				Assert.IsType<RatingChartView>(module.openChartsManager.currentChart);
+				Assert.False(module.openChartsManager.currentChart.IsDisposed);
+				Assert.DoesNotContain(disposed, module.openChartsManager.openedCharts);
+			});
+		}
+
+		[Fact]
 		public void InventoryAndWishListEntriesAreAddedAndProjectsShownByCategoryAndKeyword()
 		{
 			run((suite, module, driver) =>

@@ -2100,7 +2100,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 					SwitchToChart(index);
 					if(currentChart != null)
 					{
-						if(currentChart.IsDisposed)
+						if(openedCharts[index].IsDisposed)
 						{
 							openedCharts[index]	= null;
 							success				= false;

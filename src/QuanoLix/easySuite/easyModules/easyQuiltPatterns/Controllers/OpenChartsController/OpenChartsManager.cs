@@ -2035,7 +2035,7 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.Controllers.OpenChart
                     {
                         // A form disposed outside this class still holds its slot. The slot is
                         // cleared and false is returned so that the caller opens a new one.
-                        if(currentChart.IsDisposed == true)
+                        if(openedCharts[index].IsDisposed == true)
                         {
                             openedCharts[index] = null;
                             switched = false;

@@ -1855,7 +1855,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 					this.SwitchToChart(chartIndex);
 					if (this.currentChart != null)
 					{
-						if (this.currentChart.IsDisposed)
+						if (this.openedCharts[chartIndex].IsDisposed)
 						{
 							this.openedCharts[chartIndex] = null;
 							success = false;
