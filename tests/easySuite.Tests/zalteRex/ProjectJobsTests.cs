@@ -15,6 +15,7 @@ using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.ChartView;
 using QuanoLix.easySuite.easyModules.zalteRex.Views.DatagridView;
+using QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
 using Xunit;
@@ -332,6 +333,16 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 			// A new list under either name is still a duplicate.
 			Assert.True(new MyInventoryListAddEditItemController(null, "Add", null, Module()).IsDuplicateName("Rex loft"));
 			Assert.True(new MyWishListListAddEditItemController(null, "Add", null, Module()).IsDuplicateName("Rex loft wishes"));
+		}
+
+		[Fact]
+		public void AProjectPanelGivenADefaultNameOverAnEmptyTableTakesTheRowItAdds()
+		{
+			ProjectInfoPanelView panel = new ProjectInfoPanelView(0, null, null, 0, Module());
+			panel.currentDataTable = new Projects().Load(0);
+			panel.InitializeCurrentDataRow("Rex den");
+			Assert.Same(panel.currentDataTable.Rows[0], panel.currentDataRow);
+			Assert.Equal("Rex den", panel.currentDataRow["PROJECTNAME"]);
 		}
 
 		private static int AddInventory(string listName, int sizeID, string description)

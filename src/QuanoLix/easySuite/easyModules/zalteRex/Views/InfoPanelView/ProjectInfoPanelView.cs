@@ -503,10 +503,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
         {
             if (currentDataTable != null)
             {
-                // When the table is empty, a project is added with the given default name and
-                // blank image, description and file name. Rows[0] is still read from the table
-                // that was already loaded, so the table must have a row by this point or this
-                // throws.
+                // When the table is empty, a project is added to the loaded table with the given
+                // default name and blank image, description and file name, so Rows[0] below is
+                // that project.
                 if (currentDataTable.Rows.Count == 0)
                 {
                     Projects theoccupationstable = new Projects();
@@ -515,7 +514,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Views.InfoPanelView
                     string strEmbeddedImageFile = "";
                     string strImageFilename = "";
 
-                    theoccupationstable.Add(defaultName, strEmbeddedImageFile, intObsessionID, strDescription, strImageFilename);
+                    theoccupationstable.Add(currentDataTable, defaultName, strEmbeddedImageFile, intObsessionID, strDescription, strImageFilename);
                     theoccupationstable = null;
                 }
 
