@@ -14,6 +14,7 @@ using QuanoLix.easySuite.easyModules.easyEmbFile.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ChartView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ExportWizard;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.ImportWizard;
+using QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView;
 using QuanoLix.easySuite.easyModules.easyEmbFile.Views.PictureView;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.Tests.Shell;
@@ -727,6 +728,19 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 					module.availableDesignsPanelView.currentInfoPanelView.buttonEdit.PerformClick();
 					Assert.Equal(ids[k], module.openChartsManager.currentChart?.currentForm?.currentID);
 				}
+			});
+		}
+
+		[Fact]
+		public void ADesignPanelGivenADefaultNameOverAnEmptyTableTakesTheRowItAdds()
+		{
+			run((suite, module, driver) =>
+			{
+				EmbroideryDesignInfoPanelView panel = new EmbroideryDesignInfoPanelView(0, null, null, 0, module);
+				panel.currentDataTable = new Designs().Load(0);
+				panel.InitializeCurrentDataRow("Fern " + unique);
+				Assert.Same(panel.currentDataTable.Rows[0], panel.currentDataRow);
+				Assert.Equal("Fern " + unique, panel.currentDataRow["DESIGNNAME"]);
 			});
 		}
 

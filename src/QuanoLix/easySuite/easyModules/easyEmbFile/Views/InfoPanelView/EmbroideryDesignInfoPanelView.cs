@@ -470,9 +470,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
         {
             if (currentDataTable != null)
             {
-                // When no design exists yet, a record is added with the given name and blank or
-                // zero fields. The unit of measure is taken, in lower case, from the module
-                // preference.
+                // When no design exists yet, a record is added to the loaded table with the given
+                // name and blank or zero fields. The unit of measure is taken, in lower case, from
+                // the module preference.
                 if (currentDataTable.Rows.Count == 0)
                 {
                     SystemUserDAO.Designs designDAO = new SystemUserDAO.Designs();
@@ -500,7 +500,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Views.InfoPanelView
                         }
                     }
 
-                    designDAO.Add(defaultName, rootEmbFileName, chartIndex,
+                    designDAO.Add(currentDataTable, defaultName, rootEmbFileName, chartIndex,
                        decStitchWidth,
                         decStitchHeight, measurement, threadSpecs,
                         embeddedImage, defaultNumberOfColors,
