@@ -2061,6 +2061,7 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				panel.InitializeCurrentDataRow("Tunic " + unique);
 				Assert.Same(panel.currentDataTable.Rows[0], panel.currentDataRow);
 				Assert.Equal(Convert.ToInt32(panel.currentDataRow["SEWINGPATTERNID"]), panel.currentID);
+				Assert.Equal("Tunic " + unique, panel.currentDataRow["SEWINGPATTERNNAME"]);
 			});
 		}
 

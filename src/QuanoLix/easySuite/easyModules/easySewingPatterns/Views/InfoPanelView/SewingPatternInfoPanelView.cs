@@ -359,7 +359,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.InfoPanelView
                     int undeleted = 0;
                     int system_sws = 0;
                     string enteredby = "";
-                    system.Add(currentDataTable, system_sws, defaultName, description, enteredby, undeleted);
+                    system.Add(currentDataTable, system_sws, description, defaultName, enteredby, undeleted);
                     system = null;
                 } // End of if no rows
                 #endregion
