@@ -3405,6 +3405,30 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void TheListEntryFormsOfferTheFabricsAndSaveTheOnePicked()
+		{
+			Fabrics fabrics = new Fabrics();
+			DataTable table = fabrics.Load();
+			Assert.True(fabrics.Add(table, 1, "Picked " + unique, "", "", 0, 0, "", "") && fabrics.Save(table));
+			run((suite, module, driver) =>
+			{
+				// The inventory and wish-list entry forms open to an Add with the fabrics to pick from, and Save stores the one picked.
+				var stock = new QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView.MyInventoryFabricAddEditFormView(0, suite, module);
+				var wish = new QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView.MyWishListFabricAddEditFormView(0, suite, module);
+				stock.Load();
+				wish.Load();
+				stock.comboBoxFabric.SelectedItem = wish.comboBoxFabric.SelectedItem = "Picked " + unique;
+				stock.textBoxDescription.Text = "Stock " + unique;
+				wish.textBoxDescription.Text = "Wish " + unique;
+				stock.Save();
+				wish.Save();
+				Func<object, string> name = id => new Fabrics().Find(Convert.ToInt32(id))?["FABRICNAME"].ToString();
+				Assert.Equal("Picked " + unique, name(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICDESCRIPTION = 'Stock " + unique + "'").Single()["MYINVENTORYFABRICFABRICID"]));
+				Assert.Equal("Picked " + unique, name(new MyWishListFabrics().Load().Select("MYWISHLISTFABRICDESCRIPTION = 'Wish " + unique + "'").Single()["MYWISHLISTFABRICFABRICID"]));
+			});
+		}
+
+		[Fact]
 		public void ListEntriesSavedByTheirFormsSaveTakeBackTheirOwnIDs()
 		{
 			run((suite, module, driver) =>

@@ -459,7 +459,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                     // Load the current Fabric
                     isSuccess = addEditFormController.LoadFabricData(currentID);
 
-                    // Load the comboBoxes.
+                    // Load the comboBoxes: the fabrics not deleted, by name, to pick the entry's one from
+                    Fabrics fabrics = new Fabrics();
+                    addEditFormController.LoadComboBox(comboBoxFabric, new DataView(fabrics.Load(), "Convert(" + fabrics.FIELD_FABRICISDELETED + ", 'System.Boolean') = false", fabrics.FIELD_FABRICNAME, DataViewRowState.CurrentRows), fabrics.FIELD_FABRICNAME);
                     LoadMeasurementComboBox();
                     LoadFabricPreCutComboBox();
                     LoadFabricRatingComboBox();

@@ -438,7 +438,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                     // call the data access class (Controller) to retrieve the data
                     blnDataSet = addEditFormController.LoadFabricData(currentID);
                          
-                    // Load Comboboxes
+                    // Load Comboboxes: the fabrics not deleted, by name, to pick the entry's one from
+                    Fabrics fabrics = new Fabrics();
+                    addEditFormController.LoadComboBox(comboBoxFabric, new DataView(fabrics.Load(), "Convert(" + fabrics.FIELD_FABRICISDELETED + ", 'System.Boolean') = false", fabrics.FIELD_FABRICNAME, DataViewRowState.CurrentRows), fabrics.FIELD_FABRICNAME);
                     LoadMeasurementComboBox();
                     // The combo boxes and checked lists must be filled before SetData. SetData
                     // selects items by their display text, so a name that is not yet in Items is
