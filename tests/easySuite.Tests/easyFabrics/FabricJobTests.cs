@@ -202,6 +202,44 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AnInventoryEntryAddedWhereAnotherEntrysIDIsItsFabricsIsTheOneToolsEditOpens()
+		{
+			run((suite, module, driver) =>
+			{
+				// View > My Inventory Fabrics and a new list; on it entries of 2 added, and fabrics, till an entry's id is a
+				// fabric's (the ids of both count up from 500001).
+				((ViewMenu)module.viewMenuUtility).menuItemViewMyInventoryFabric.PerformClick();
+				IChartView chart = module.openChartsManager.currentChart;
+				driver.On<MyInventoryListAddEditItemView>(v => { v.textBoxName.Text = "Bin " + unique; DialogDriver.Press(v, "OK"); });
+				chart.currentInfoPanelView.buttonAdd_Click(this, EventArgs.Empty);
+				Fabrics fabrics = new Fabrics();
+				DataTable table = fabrics.Load();
+				int fabric = -1, entry = 0;
+				while (fabric != entry)
+				{
+					if (fabric < entry)
+					{
+						Assert.True(fabrics.Add(table, 1, "Twin " + unique + table.Rows.Count, "", "", 0, 0, "", "") && fabrics.Save(table));
+						fabric = Convert.ToInt32(table.Rows[table.Rows.Count - 1]["FABRICID"]);
+					}
+					else
+					{
+						Assert.True(chart.currentLinksView.Add(1, 2, 0, 0, 0, ""));
+						entry = chart.currentLinksView.CurrentID;
+					}
+				}
+
+				// An entry of 3 of that fabric added: Tools > Edit Fabric opens it, not the entry whose id is the fabric's.
+				chart.currentLinksView.Add(fabric, 3, 0, 0, 0, "");
+				string shown = "";
+				driver.On<MyInventoryFabricAddEditItemView>(v => { shown = v.numericUpDownAmount.Value.ToString(); DialogDriver.Press(v, "OK"); });
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsEditFabric.PerformClick();
+				Assert.Equal("3", shown);
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+			});
+		}
+
+		[Fact]
 		public void ThePanelsDeleteAfterASaveThatReloadsTheTreeTakesNoFabricNotShownPicked()
 		{
 			run((suite, module, driver) =>

@@ -350,7 +350,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.LinksView
 			}
 
 			this.Reload();
-			Panel newPanel = this.FindPanel(fabricID);
+			Panel newPanel = this.FindPanel(this.CurrentID);
 			this.SetCurrentPanel(newPanel);
 
 			return returnFlag;
