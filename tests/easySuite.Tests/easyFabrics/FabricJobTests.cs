@@ -3461,8 +3461,22 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				stock.Save();
 				wish.Save();
 				Func<object, string> name = id => new Fabrics().Find(Convert.ToInt32(id))?["FABRICNAME"].ToString();
-				Assert.Equal("Picked " + unique, name(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICDESCRIPTION = 'Stock " + unique + "'").Single()["MYINVENTORYFABRICFABRICID"]));
-				Assert.Equal("Picked " + unique, name(new MyWishListFabrics().Load().Select("MYWISHLISTFABRICDESCRIPTION = 'Wish " + unique + "'").Single()["MYWISHLISTFABRICFABRICID"]));
+				int stockID = Convert.ToInt32(new MyInventoryFabrics().Load().Select("MYINVENTORYFABRICDESCRIPTION = 'Stock " + unique + "'").Single()["MYINVENTORYFABRICID"]);
+				int wishID = Convert.ToInt32(new MyWishListFabrics().Load().Select("MYWISHLISTFABRICDESCRIPTION = 'Wish " + unique + "'").Single()["MYWISHLISTFABRICID"]);
+				Assert.Equal("Picked " + unique, name(new MyInventoryFabrics().Find(stockID)["MYINVENTORYFABRICFABRICID"]));
+				Assert.Equal("Picked " + unique, name(new MyWishListFabrics().Find(wishID)["MYWISHLISTFABRICFABRICID"]));
+
+				// Opened on the stored entries (Edit), the forms show the fabric picked, and their Save keeps it.
+				stock = new QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView.MyInventoryFabricAddEditFormView(stockID, suite, module);
+				wish = new QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView.MyWishListFabricAddEditFormView(wishID, suite, module);
+				stock.Load();
+				wish.Load();
+				Assert.Equal(new object[] { "Picked " + unique, "Stock " + unique }, new[] { stock.comboBoxFabric.SelectedItem, stock.textBoxDescription.Text });
+				Assert.Equal(new object[] { "Picked " + unique, "Wish " + unique }, new[] { wish.comboBoxFabric.SelectedItem, wish.textBoxDescription.Text });
+				stock.Save();
+				wish.Save();
+				Assert.Equal("Picked " + unique, name(new MyInventoryFabrics().Find(stockID)["MYINVENTORYFABRICFABRICID"]));
+				Assert.Equal("Picked " + unique, name(new MyWishListFabrics().Find(wishID)["MYWISHLISTFABRICFABRICID"]));
 			});
 		}
 

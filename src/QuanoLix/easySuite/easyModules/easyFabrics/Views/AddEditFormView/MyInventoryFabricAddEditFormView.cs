@@ -709,7 +709,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             Boolean isSuccess = true;
 
             CommonFormatFunctions cff = new CommonFormatFunctions();
-            MyFabrics dao = new MyFabrics();
+            MyInventoryFabrics dao = new MyInventoryFabrics();
 
             String fabricName = "";
             Int32 fabricAmount = 0;
@@ -726,23 +726,23 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                     // Edit mode reads every id column from the current row; Convert.ToInt32 on the
                     // text of each column throws if a column holds an empty or non-numeric value.
                     fabricName = addEditFormController.GetFabricName(
-                        Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYFABRICID].ToString()));
+                        Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICFABRICID].ToString()));
 
-                    fabricAmount = Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYFABRICAMOUNT].ToString());
+                    fabricAmount = Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICAMOUNT].ToString());
 
                     amountMeasurement = addEditFormController.GetCategoryItemName(
-                        Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYFABRICMEASUREMENTID].ToString()));
+                        Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICMEASUREMENTID].ToString()));
 
                     cutSize = addEditFormController.GetCategoryItemName(
-                        Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYFABRICPRECUTID].ToString()));
+                        Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICPRECUTID].ToString()));
 
                     fabricRating = addEditFormController.GetCategoryItemName(
-                        Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYFABRICRATINGID].ToString()));
+                        Convert.ToInt32(addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICRATINGID].ToString()));
 
                     fabricDescription = cff.FormatStringForDisplay(
-                        addEditFormController.currentDataRow[dao.FIELD_MYFABRICDESCRIPTION].ToString());
+                        addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICDESCRIPTION].ToString());
 
-                    lastUpdated = addEditFormController.currentDataRow[dao.FIELD_MYFABRICLASTUPDATED].ToString();
+                    lastUpdated = addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICLASTUPDATED].ToString();
 
                     // SelectedItem is set by name, so each name must match an item already loaded
                     // into its combo box or the selection is left unchanged; the combo boxes are
@@ -802,9 +802,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                 fabricRatingID = 0;
                 if (addEditFormController.currentDataRow != null)
                 {
-                    MyFabrics dao = new MyFabrics();
+                    MyInventoryFabrics dao = new MyInventoryFabrics();
                     fabricRatingID = Convert.ToInt32(
-                        addEditFormController.currentDataRow[dao.FIELD_MYFABRICRATINGID].ToString());
+                        addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICRATINGID].ToString());
                     dao = null;
 
                 }
@@ -834,9 +834,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                 fabricMeasurement = "";
                 if (addEditFormController.currentDataRow != null)
                 {
-                    MyFabrics dao = new MyFabrics();
+                    MyInventoryFabrics dao = new MyInventoryFabrics();
                     measurementID = Convert.ToInt32(
-                        addEditFormController.currentDataRow[dao.FIELD_MYFABRICMEASUREMENTID].ToString());
+                        addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICMEASUREMENTID].ToString());
                     // An id of zero means no measurement is stored, so nothing is selected and
                     // currentMeasurementID keeps its previous value.
                     if (measurementID != 0)
@@ -874,9 +874,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                 fabricPreCut = "";
                 if (addEditFormController.currentDataRow != null)
                 {
-                    MyFabrics dao = new MyFabrics();
+                    MyInventoryFabrics dao = new MyInventoryFabrics();
                     preCutID = Convert.ToInt32(
-                        addEditFormController.currentDataRow[dao.FIELD_MYFABRICPRECUTID].ToString());
+                        addEditFormController.currentDataRow[dao.FIELD_MYINVENTORYFABRICPRECUTID].ToString());
                     // A pre-cut id of zero leaves the name empty, and SetSelectedItem then leaves
                     // the box with no selection.
                     if (preCutID != 0)

@@ -690,7 +690,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             
             CommonFormatFunctions cff = new CommonFormatFunctions();
             
-            SystemUserDAO.MyFabrics myFabrics = new SystemUserDAO.MyFabrics();
+            SystemUserDAO.MyWishListFabrics myFabrics = new SystemUserDAO.MyWishListFabrics();
             
             string strFabricName = "";
             int intAmount = 0;
@@ -707,15 +707,15 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                 {
                     // Every stored ID goes through ToString and Convert.ToInt32, so a DBNull value
                     // throws FormatException.
-                    strFabricName = addEditFormController.GetFabricName(Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICID].ToString()));
-                    intAmount = Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICAMOUNT].ToString());
+                    strFabricName = addEditFormController.GetFabricName(Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICFABRICID].ToString()));
+                    intAmount = Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICAMOUNT].ToString());
                     // Measurement is looked up here with GetCategoryItemName, while
                     // LoadMeasurementComboBox uses GetMeasurementName for the same field.
-                    strMeasurementName = addEditFormController.GetCategoryItemName(Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICMEASUREMENTID].ToString()));
-                    strPreCutName = addEditFormController.GetCategoryItemName(Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICPRECUTID].ToString()));
-                    strFabricRating = addEditFormController.GetCategoryItemName(Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICRATINGID].ToString()));
-                    strDescription = cff.FormatStringForDisplay(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICDESCRIPTION].ToString());
-                    strLastUpdated = addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICLASTUPDATED].ToString();
+                    strMeasurementName = addEditFormController.GetCategoryItemName(Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICMEASUREMENTID].ToString()));
+                    strPreCutName = addEditFormController.GetCategoryItemName(Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICPRECUTID].ToString()));
+                    strFabricRating = addEditFormController.GetCategoryItemName(Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICRATINGID].ToString()));
+                    strDescription = cff.FormatStringForDisplay(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICDESCRIPTION].ToString());
+                    strLastUpdated = addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICLASTUPDATED].ToString();
                                        
                     // SelectedItem only takes effect when the string equals an entry in Items.
                     // Otherwise the combo selection is left unchanged.
@@ -762,7 +762,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
         public override void LoadFabricRatingComboBox()
         {
             int intFabricRatingID = 0;
-            SystemUserDAO.MyFabrics myFabrics;
+            SystemUserDAO.MyWishListFabrics myFabrics;
 
             if (addEditFormController != null)
             {
@@ -770,8 +770,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 
                 if (addEditFormController.currentDataRow != null)
                 {
-                    myFabrics = new MyFabrics();
-                    intFabricRatingID = Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICRATINGID].ToString());
+                    myFabrics = new MyWishListFabrics();
+                    intFabricRatingID = Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICRATINGID].ToString());
                     myFabrics = null;
                 }
 
@@ -789,7 +789,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             
              int intMeasurementID = 0;
              string strMeasurementName = "";
-             SystemUserDAO.MyFabrics myFabrics;
+             SystemUserDAO.MyWishListFabrics myFabrics;
 
             if (addEditFormController != null)
             {
@@ -800,8 +800,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 
                 if (addEditFormController.currentDataRow != null)
                 {
-                    myFabrics = new MyFabrics();
-                    intMeasurementID = Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICMEASUREMENTID].ToString());
+                    myFabrics = new MyWishListFabrics();
+                    intMeasurementID = Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICMEASUREMENTID].ToString());
 
                     if (intMeasurementID != 0)
                     {
@@ -827,7 +827,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
            
             int intPreCutID = 0;
             string strPreCutName = "";
-            SystemUserDAO.MyFabrics myFabrics;
+            SystemUserDAO.MyWishListFabrics myFabrics;
 
             if (addEditFormController != null)
             {
@@ -836,8 +836,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 
                 if (addEditFormController.currentDataRow != null)
                 {
-                    myFabrics = new MyFabrics();
-                    intPreCutID = Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYFABRICPRECUTID].ToString());
+                    myFabrics = new MyWishListFabrics();
+                    intPreCutID = Convert.ToInt32(addEditFormController.currentDataRow[myFabrics.FIELD_MYWISHLISTFABRICPRECUTID].ToString());
                     if (intPreCutID != 0)
                     {
                         strPreCutName = addEditFormController.GetCategoryItemName(intPreCutID);
