@@ -3448,6 +3448,15 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 			Fabrics fabrics = new Fabrics();
 			DataTable table = fabrics.Load();
 			Assert.True(fabrics.Add(table, 1, "Picked " + unique, "", "", 0, 0, "", "") && fabrics.Save(table));
+			int picked = Convert.ToInt32(table.Select("FABRICNAME = 'Picked " + unique + "'").Single()["FABRICID"]);
+			// Entries of it on both lists till one of each has the fabric's id (the ids of both count up from 500001).
+			MyInventoryFabrics stocks = new MyInventoryFabrics();
+			MyWishListFabrics wishes = new MyWishListFabrics();
+			DataTable stockTable = stocks.Load(), wishTable = wishes.Load();
+			while (stockTable.Select("MYINVENTORYFABRICID >= " + picked).Length == 0)
+				Assert.True(stocks.Add(stockTable, picked, 1, 0, 0, 0, 0, "") && stocks.Save());
+			while (wishTable.Select("MYWISHLISTFABRICID >= " + picked).Length == 0)
+				Assert.True(wishes.Add(wishTable, picked, 1, 0, 0, 0, 0, "") && wishes.Save());
 			run((suite, module, driver) =>
 			{
 				// The inventory and wish-list entry forms open to an Add with the fabrics to pick from, and Save stores the one picked.
@@ -3466,7 +3475,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal("Picked " + unique, name(new MyInventoryFabrics().Find(stockID)["MYINVENTORYFABRICFABRICID"]));
 				Assert.Equal("Picked " + unique, name(new MyWishListFabrics().Find(wishID)["MYWISHLISTFABRICFABRICID"]));
 
-				// Opened on the stored entries (Edit), the forms show the fabric picked, and their Save keeps it.
+				// Opened on the stored entries (Edit), the forms show the fabric picked, and their Save keeps it and the entry's id.
 				stock = new QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView.MyInventoryFabricAddEditFormView(stockID, suite, module);
 				wish = new QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView.MyWishListFabricAddEditFormView(wishID, suite, module);
 				stock.Load();
@@ -3477,6 +3486,7 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				wish.Save();
 				Assert.Equal("Picked " + unique, name(new MyInventoryFabrics().Find(stockID)["MYINVENTORYFABRICFABRICID"]));
 				Assert.Equal("Picked " + unique, name(new MyWishListFabrics().Find(wishID)["MYWISHLISTFABRICFABRICID"]));
+				Assert.Equal(new[] { stockID, wishID }, new[] { stock.currentID, wish.currentID });
 			});
 		}
 

@@ -1154,10 +1154,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
                 if (isSuccess == true)
                 {
                     MyInventoryFabrics dao = new MyInventoryFabrics();
-                    // The saved inventory row is looked up by the fabric id chosen in the combo
-                    // box; when it is found its id replaces currentID so later saves take the edit
-                    // path.
-                    DataRow myInventoryFabricRow = dao.Find(selectedMyFabricID);
+                    // The saved inventory row is looked up by its own id; a new record's id is not
+                    // given back by the controller, so currentID stays 0 and no row is found.
+                    DataRow myInventoryFabricRow = dao.Find(this.currentID);
                     if (myInventoryFabricRow != null)
                     {
                         this.currentID = Convert.ToInt32(myInventoryFabricRow[dao.FIELD_MYINVENTORYFABRICID].ToString());

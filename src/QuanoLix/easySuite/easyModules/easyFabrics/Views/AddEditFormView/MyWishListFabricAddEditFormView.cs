@@ -1029,8 +1029,8 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
             if (comboBoxFabric != null &&
                 comboBoxFabric.SelectedItem != null)
             {
-                // The fabric ID is taken before the save and is used afterwards to find the
-                // wish-list row.
+                // The fabric ID is taken before the save and is used afterwards to find a new
+                // record's wish-list row.
                 intFabricID = System.Convert.ToInt32(this.addEditFormController.GetFabricID(this.comboBoxFabric.SelectedItem.ToString()));
             }
 
@@ -1086,7 +1086,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Views.AddEditFormView
 
                 if (currentID != 0)
                 {
-                    myWishListFabricsRow = myWishListFabrics.Find(intFabricID);
+                    myWishListFabricsRow = myWishListFabrics.Find(currentID);
                 }
                 else if (intFabricID != 0)
                 {
