@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SQLite;
 using System.Linq;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO;
@@ -10,7 +11,7 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 	/// <summary>
 	/// easyEmbFile's designs through the module's own DAO class (Designs), on databases made from schema/*.sql: a
 	/// design added and saved is read back by its id, and, filed under a category item, with that item's designs; one
-	/// deleted from its table is gone after the save.
+	/// deleted from its table is gone after the save; the list searched by keyword holds a shipped design.
 	/// </summary>
 	[Collection("Database")]
 	public class DesignsTests
@@ -48,6 +49,30 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			DataTable flowers = new Designs().LoadByCategoryItem(2002, false);
 			Assert.Single(flowers.Select(designs.FIELD_DESIGNID + " = " + id));
 			Assert.Empty(new Designs().LoadByCategoryItem(2001, false).Select(designs.FIELD_DESIGNID + " = " + id));
+		}
+
+		[Fact]
+		public void TheDesignsListForKeywordsHoldsAShippedDesign()
+		{
+			// A design shipped in the system database, rated, with no keyword: the list FindByKeyword searches holds every
+			// design, with its keywords where it has any.
+			Designs designs = new Designs();
+			int id = designs.GetMaxID() + 100;
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.SystemDatabase))
+			{
+				connection.Open();
+				using (SQLiteCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "INSERT INTO DESIGN (DESIGNID, DESIGNNAME, DESIGNRATINGID, DESIGNISDELETED) VALUES (@id, 'Shipped Daisy', 203, 0)";
+					command.Parameters.AddWithValue("@id", id);
+					command.ExecuteNonQuery();
+				}
+			}
+
+			DataTable all = designs.LoadForKeyword();
+			Assert.NotNull(all);
+			Assert.Single(all.Select(designs.FIELD_DESIGNID + " = " + id));
+			Assert.Empty(new Designs().FindByKeyword("no such keyword"));
 		}
 
 		[Fact]
