@@ -433,6 +433,46 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void TheEditOfTheCategoryAndKeywordChartsOpensTheFormOfTheFabricPickedThere()
+		{
+			run((suite, module, driver) =>
+			{
+				// View Fabrics By Category of a category added and View Fabrics By Keyword (Floral), on each Add, a fabric
+				// picked, OK, File > Save; its tile clicked, the panel's Edit: the fabric's form opens.
+				ToolsMenu tools = (ToolsMenu)module.toolsMenuUtility;
+				string category = "Lawns " + unique;
+				driver.On<CategoryItemAddEditItemView>(v => { v.textBoxName.Text = category; DialogDriver.Press(v, "OK"); });
+				tools.menuItemToolsAddCategory.PerformClick();
+				TreeView tree = module.availableFabricsPanelView.currentTreeViewView;
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == category);
+				tools.menuItemToolsViewCategoryItemFabrics_Click(this, EventArgs.Empty);
+				IChartView byCategory = module.openChartsManager.currentChart;
+				int categoryFabricID = 0, keywordFabricID = 0;
+				driver.On<CategoryItemFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedIndex = 0; categoryFabricID = v.currentID; DialogDriver.Press(v, "OK"); });
+				byCategory.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+				tools.menuItemToolsViewKeywordFabrics_Click(this, EventArgs.Empty);
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				driver.On<KeywordFabricAddEditItemView>(v => { v.listBoxFabrics.SelectedIndex = 1; keywordFabricID = v.currentID; DialogDriver.Press(v, "OK"); });
+				byKeyword.currentInfoPanelView.buttonAdd.PerformClick();
+				module.fileMenuUtility.menuItemFileSave.PerformClick();
+
+				foreach (Tuple<IChartView, int> picked in new[] { Tuple.Create(byKeyword, keywordFabricID), Tuple.Create(byCategory, categoryFabricID) })
+				{
+					IChartView chart = picked.Item1;
+					chart.Activate();
+					chart.currentLinksView.linkPanel_Click(chart.currentLinksView.FindPanel(picked.Item2), EventArgs.Empty);
+					Assert.True(chart.currentInfoPanelView.buttonEdit.Enabled);
+					chart.currentInfoPanelView.buttonEdit.PerformClick();
+					Assert.Equal(picked.Item2, module.openChartsManager.currentChart?.currentForm?.currentID);
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				// The two charts, which ask to be saved when the suite closes, are not saved.
+				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage).On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
 		public void InventoryListAndFabricAreAddedSavedExportedAndImportedBack()
 		{
 			run((suite, module, driver) =>
