@@ -1095,6 +1095,41 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void TheEditOfTheFolderAndKeywordChartsOpensTheFormOfTheWebsitePickedThere()
+		{
+			run((suite, module, driver) =>
+			{
+				// A keyword made in the Keywords table; View Websites By Keyword > the keyword: Add Easy Organizer Suite, File >
+				// Save. Its tile picked there and on View Websites By Category > My Websites, the chart's Edit: its form opens.
+				string keyword = "Reefs " + unique;
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesKeywords.PerformClick();
+				driver.On<KeywordAddEditItemView>(d => { d.textBoxName.Text = keyword; d.buttonOK.PerformClick(); });
+				module.openChartsManager.currentChart.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				module.moduleToolsMenuUtility.menuItemToolsViewKeywordWebsites.PerformClick();
+				IChartView byKeyword = module.openChartsManager.currentChart;
+				byKeyword.currentInfoPanelView.comboBox.SelectedItem = keyword;
+				driver.On<KeywordWebsiteAddEditItemView>(d => { d.listBoxWebsites.SelectedItem = "Easy Organizer Suite"; d.buttonOK.PerformClick(); });
+				byKeyword.currentInfoPanelView.buttonAdd.PerformClick();
+				module.moduleFileMenuUtility.menuItemFileSave.PerformClick();
+				ITreeViewView tree = module.availableWebsitesPanelView.currentTreeViewView;
+				click(tree, node(tree.Nodes, "My Websites"));
+				module.moduleToolsMenuUtility.menuItemToolsViewCategoryItemWebsites.PerformClick();
+				IChartView byFolder = module.openChartsManager.currentChart;
+
+				foreach (IChartView chart in new[] { byKeyword, byFolder })
+				{
+					chart.Activate();
+					chart.currentLinksView.SelectPanel(701);
+					Assert.True(chart.currentInfoPanelView.buttonEdit.Enabled);
+					chart.currentInfoPanelView.buttonEdit.PerformClick();
+					Assert.Equal(701, module.openChartsManager.currentChart?.currentForm?.currentID);
+					module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				}
+			});
+		}
+
+		[Fact]
 		public void SaveAllStoresAWebsitePutIntoAFolderOnItsChart()
 		{
 			run((suite, module, driver) =>

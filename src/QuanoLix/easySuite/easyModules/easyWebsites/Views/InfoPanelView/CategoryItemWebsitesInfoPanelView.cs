@@ -48,6 +48,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
             this.currentLinksView = currentlinkview;
             this.currentModule = currentmodule;
             this.currentID = currentid;
+            this.websiteChartTypeID = websitecharttypeid;
 
             this.infoPanelController = new CategoryItemWebsitesInfoPanelController(
                 suitestatusbar, currentmodule, websitecharttypeid, currentid);        
@@ -65,6 +66,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
             this.currentLinksView = currentlinkview;
             this.currentModule = currentmodule;
             this.currentID = currentid;
+            this.websiteChartTypeID = websitecharttypeid;
             this.panelToolBarPanel = paneltoolbarpanel;
 
             this.infoPanelController = new CategoryItemWebsitesInfoPanelController(suitestatusbar, currentmodule, websitecharttypeid, currentid);
@@ -742,8 +744,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
 
         public override void enableEditButtons()
         {
-            // Add is always enabled and Edit always disabled here. Delete is enabled only when the
-            // links view has controls and one link panel is selected.
+            // Add is always enabled. Edit and Delete are enabled only when the links view has
+            // controls and one link panel is selected.
             this.buttonAdd.Enabled = true;
             this.buttonEdit.Enabled = false;
             if (this.currentLinksView != null)
@@ -761,6 +763,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
                             }
                             else
                             {
+                                this.buttonEdit.Enabled = true;
                                 this.buttonDelete.Enabled = true;
                             }
                         }

@@ -66,11 +66,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
             InitializeComponent();
             //
             suiteStatusBar = suitestatusbar;
-            // Unlike the other constructors, this one and the next also keep the module and id,
-            // and build the controller with the chart type.
+            // Unlike the other constructors, this one and the next also keep the module, id and
+            // chart type, and build the controller with the chart type.
             currentLinksView = currentlinkview;
             currentModule = currentmodule;
             currentID = currentid;
+            websiteChartTypeID = websitecharttypeid;
             //
             infoPanelController = new KeywordWebsitesInfoPanelController(suitestatusbar, currentmodule, websitecharttypeid, currentid);
         }
@@ -99,6 +100,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
             currentLinksView = currentlinkview;
             currentModule = currentmodule;
             currentID = currentid;
+            websiteChartTypeID = websitecharttypeid;
             // The toolbar panel is only stored here and is not used by the methods of this class.
             panelToolBarPanel = paneltoolbarpanel;
             //
@@ -818,14 +820,15 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Views.InfoPanelView
                     {
                         if (currentLinksView.Controls.Count > 0)
                         {
-                            // Delete is enabled only when the links view has child controls and a
-                            // link panel is selected.
+                            // Edit and Delete are enabled only when the links view has child
+                            // controls and a link panel is selected.
                             if (currentLinksView.CurrentSelectedLinkPanel == null)
                             {
                                 buttonDelete.Enabled = false;
                             }
                             else
                             {
+                                buttonEdit.Enabled = true;
                                 buttonDelete.Enabled = true;
                             }
                         }
