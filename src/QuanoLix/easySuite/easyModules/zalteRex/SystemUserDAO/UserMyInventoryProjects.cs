@@ -215,7 +215,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 		#region "Save"
         /// <summary>
         /// Writes every row of the system table whose state is not Unchanged, stopping at the first
-        /// one that fails. If no row had a change, the result is true. A null table gives false.
+        /// one that fails. Each row written is accepted; the row that failed and the rows after it
+        /// keep their changes for a later Save. If no row had a change, the result is true. A null
+        /// table gives false.
         /// </summary>
         public bool Save(DataTable systemDataTable)
 		{
@@ -226,19 +228,18 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 
             if (systemDataTable != null)
 			{
-				foreach (DataRow systemDataRow in systemDataTable.Rows)
+				// The rows are read into an array first, as accepting a Deleted row removes it from
+				// the table.
+				foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != DataRowState.Unchanged)
                     {
                         hasChange = true;
                         saved = SaveData(userDataTable, systemDataRow);
                         if (saved == false) break;
+                        systemDataRow.AcceptChanges();
                     }
 				}
-				// This runs after the loop, so Added rows become Unchanged and Deleted rows are
-				// removed from the system table. A later Save call therefore sees nothing left to
-				// write for them.
-				systemDataTable.AcceptChanges();
                 // With no changed rows, saved would still be false from its initial value. Nothing
                 // failing counts as success here.
                 if (hasChange == false)

@@ -254,8 +254,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
             if (systemDataTable != null)
             {
 
-                // Save any pending transactions;
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // Save any pending transactions; each row saved is accepted, so a later Save sends
+                // only the row that failed and the rows after it. The rows are read into an array
+                // first, as accepting a Deleted row removes it from the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != DataRowState.Unchanged)
                     {
@@ -266,14 +268,8 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
                         {
                             break;
                         }
+                        systemDataRow.AcceptChanges();
                     }
-                }
-
-                // This runs only when every pending row was saved. Otherwise the rows keep their
-                // states, so a later Save retries rows that were not saved here.
-                if (saveSucceeded || !hasChanges)
-                {
-                    systemDataTable.AcceptChanges();
                 }
 
                 // If no row was pending, the call counts as a success. A null table skips this
