@@ -223,21 +223,21 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
             // A null system table skips all work and returns false.
             if (systemDataTable != null)
             {
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     // Only added, modified or deleted rows reach SaveData. The loop stops at the
-                    // first row that fails, and any rows after it are not sent.
+                    // first row that fails, and any rows after it are not sent. Each row saved is
+                    // accepted, so a second Save sends only the failed row and the rows after it.
                     if (systemDataRow.RowState != DataRowState.Unchanged)
                     {
                         saveFlag = true;
                         flag = SaveData(userDataTable, systemDataRow);
                         if (!flag) { break; }
+                        systemDataRow.AcceptChanges();
                     }
                 }
-
-                // This resets every row to Unchanged, including rows after a failed one, so a
-                // second Save will not resend them.
-                systemDataTable.AcceptChanges();
 
                 // When nothing had changed, the save counts as a success rather than returning the
                 // initial false.

@@ -244,8 +244,11 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
             // Make sure the systemDataTable is not null, then check the RowState of each systemDataRow, and execute the approriate method
             if (systemDataTable != null)
             {
-                // The loop stops at the first row that fails. Rows after it are not attempted.
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // The loop stops at the first row that fails. Rows after it are not attempted. Each
+                // row written is accepted, so the failed row and the rows after it stay pending for
+                // a later Save. The rows are read into an array first, as accepting a Deleted row
+                // removes it from the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != DataRowState.Unchanged)
                     {
@@ -255,12 +258,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                         {
                             break;
                         }
+                        systemDataRow.AcceptChanges();
                     }
                 }
-
-                // This runs even after a failure. Any rows that were not written are then no
-                // longer flagged as pending in the system table.
-                systemDataTable.AcceptChanges();
 
                 // With no pending rows, success would still be false from its start value, so an
                 // empty save is reported as a success here.
