@@ -97,6 +97,40 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		}
 
 		[Fact]
+		public void AListEntryTheDatabaseRefusesKeepsItsAddAndTheEntriesAfterItForTheNextSave()
+		{
+			MyInventorySewingPatterns inventory = new MyInventorySewingPatterns();
+			EntryRefusedAtSave("MYINVENTORYSEWINGPATTERN", inventory.Load, (t, amount) => inventory.Add(t, 1901, amount, 0, 0, 1901, "Kept"), inventory.Save);
+			MyWishListSewingPatterns wishList = new MyWishListSewingPatterns();
+			EntryRefusedAtSave("MYWISHLISTSEWINGPATTERN", wishList.Load, (t, amount) => wishList.Add(t, 1901, amount, 0, 0, 1901, "Kept"), wishList.Save);
+		}
+
+		/// <summary>Three entries added to a list's table, the second with an amount the user database refuses (13, by a
+		/// rule put on the table for the test): the Save reports false, the first is stored and not sent again, the
+		/// second and the one after it keep their adds; with the amount put right the next Save stores both.</summary>
+		private void EntryRefusedAtSave(string table, Func<DataTable> load, Func<DataTable, decimal, bool> add, Func<DataTable, bool> save)
+		{
+			fixture.RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON " + table + " WHEN NEW." + table + "AMOUNT = 13 BEGIN SELECT RAISE(ABORT, 'refused'); END");
+			try
+			{
+				DataTable entries = load();
+				Assert.True(add(entries, 1) && add(entries, 13) && add(entries, 2));
+				DataRow[] added = entries.Rows.Cast<DataRow>().Skip(entries.Rows.Count - 3).ToArray();
+				Assert.False(save(entries));
+				Assert.Equal(new[] { DataRowState.Unchanged, DataRowState.Added, DataRowState.Added }, added.Select(r => r.RowState).ToArray());
+				added[1][table + "AMOUNT"] = 3;
+				Assert.True(save(entries));
+				Assert.All(added, r => Assert.Equal(DataRowState.Unchanged, r.RowState));
+				DataTable stored = load();
+				Assert.Equal(new decimal[] { 1, 3, 2 }, added.Select(r => Convert.ToDecimal(stored.Select(table + "ID = " + r[table + "ID"]).Single()[table + "AMOUNT"])));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DROP TRIGGER TESTS_REFUSED");
+			}
+		}
+
+		[Fact]
 		public void BrowseCancelledInThePictureFormKeepsThePatternsPicture()
 		{
 			string unique = Guid.NewGuid().ToString("N").Substring(0, 6);

@@ -200,13 +200,18 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
                 {
                     // A table with no row changed counts as saved (an import of entries the lists hold).
                     retVal = true;
-                    foreach (DataRow systemDataRow in systemDataTable.Rows)
+                    // The rows are read into an array first, as accepting a Deleted row removes it
+                    // from the table.
+                    foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                     {
-                        // Unchanged rows are skipped. retVal ends up holding only the result of
-                        // the last row saved, not a combined result.
+                        // Unchanged rows are skipped. The first row that fails stops the loop, and
+                        // it and the rows after it keep their changes for a later Save; each row
+                        // saved is accepted, so it is not sent again.
                         if (systemDataRow.RowState != DataRowState.Unchanged)
                         {
                             retVal = SaveData(userDataTable, systemDataRow);
+                            if (!retVal) break;
+                            systemDataRow.AcceptChanges();
                         }
                     }
                 }
@@ -220,12 +225,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
             {
                 // A null table also counts as success.
                 retVal = true;
-            }
-            if (systemDataTable != null)
-            {
-                // Changes are accepted whatever the save returned. Rows become Unchanged and will
-                // not be sent again on the next Save.
-                systemDataTable.AcceptChanges();
             }
             easySewingPatternsSystemUserDAO_Handler = null;
             userDataTable = null;

@@ -185,13 +185,18 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 				{
 					// A table with no row changed counts as saved (an import of entries the lists hold).
 					result = true;
-					foreach (DataRow systemDataRow in systemDataTable.Rows)
+					// The rows are read into an array first, as accepting a Deleted row removes it
+					// from the table.
+					foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
 					{
-						// Unchanged rows are skipped. The result reflects only the last saved row,
-						// so an earlier failure can be hidden by a later success.
+						// Unchanged rows are skipped. The first row that fails stops the loop, and
+						// it and the rows after it keep their changes for a later Save; each row
+						// saved is accepted, so it is not written twice.
 						if (systemDataRow.RowState != DataRowState.Unchanged)
 						{
 							result = this.SaveData(userDataTable, systemDataRow);
+							if (!result) break;
+							systemDataRow.AcceptChanges();
 						}
 					}
 				}
@@ -204,13 +209,6 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 			else
 			{
 				result = true;
-			}
-			if (systemDataTable != null)
-			{
-				// Accepting changes resets every row to Unchanged, so the same edits are not
-				// written twice. Deleted rows are removed from the table here, even when their
-				// save failed.
-				systemDataTable.AcceptChanges();
 			}
 			dbHandler = null;
 			userDataTable = null;
