@@ -166,7 +166,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             if (systemDataTable != null)
             {
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     // Unchanged rows are skipped, so only rows added, modified or deleted since
                     // the last AcceptChanges reach the database.
@@ -179,13 +181,13 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                         //------------------------------------//
 
                         result = !saveFailed;
+                        // The first row that fails stops the loop; it and the rows after it keep
+                        // their changes for a later Save. A row saved is accepted, so a second
+                        // Save with no edits in between writes nothing.
+                        if (!result) break;
+                        systemDataRow.AcceptChanges();
                     }
                 }
-
-                // This resets every RowState to Unchanged, so a second Save with no edits in
-                // between writes nothing. Rows marked Deleted are removed from the table at this
-                // point.
-                systemDataTable.AcceptChanges();
 
                 // An empty table, or one with no pending changes, counts as success.
                 if (!hasChanges)

@@ -124,9 +124,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
         }
 
         /// <summary>
-        /// Writes every added, modified or deleted row to the user database, then accepts changes
-        /// on the table. Unchanged rows are never sent. The result is true when a row was written,
-        /// when no row had changed, and when the table is null.
+        /// Writes every added, modified or deleted row to the user database, accepting each row
+        /// written; the first row that fails stops the loop, and it and the rows after it keep
+        /// their changes. Unchanged rows are never sent. The result is true when every row was written, when no
+        /// row had changed, and when the table is null.
         /// </summary>
         public bool Save(DataTable systemDataTable)
         {
@@ -139,7 +140,9 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
 
             if (systemDataTable != null)
             {
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     // Deleted rows take this path too, so SaveData can still reach them before
                     // AcceptChanges removes them.
@@ -150,12 +153,10 @@ namespace QuanoLix.easySuite.easyModules.easyQuiltPatterns.SystemUserDAO
                         userDataTable = SaveData(userDataTable, systemDataRow);
 
                         result = !saveFailed;
+                        if (!result) break;
+                        systemDataRow.AcceptChanges();
                     }
                 }
-
-                // AcceptChanges runs after the loop so each row's RowState is still available when
-                // SaveData reads it.
-                systemDataTable.AcceptChanges();
 
                 if (!isChanged)
                 {
