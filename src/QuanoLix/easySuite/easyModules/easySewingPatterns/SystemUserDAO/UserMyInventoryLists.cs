@@ -136,8 +136,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
         #region Save
 
         /// <summary>
-        /// Writes every row that is not Unchanged to the user database, then accepts the changes.
-        /// Returns false when a write fails; a null table counts as saved.
+        /// Writes every row that is not Unchanged to the user database, accepting each row written.
+        /// Returns false when a write fails; that row and the rows after it keep their changes for a
+        /// later Save. A null table counts as saved.
         /// </summary>
         public bool Save(DataTable systemDataTable)
         {
@@ -145,17 +146,20 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 
             if (systemDataTable != null)
             {
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != DataRowState.Unchanged)
                     {
                         if (!SaveData(systemDataRow))
                         {
                             success = false;
+                            break;
                         }
+                        systemDataRow.AcceptChanges();
                     }
                 }
-                systemDataTable.AcceptChanges();
             }
 
             return success;
