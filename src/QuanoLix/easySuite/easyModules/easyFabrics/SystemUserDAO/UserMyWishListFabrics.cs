@@ -281,7 +281,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
             if (systemDataTable != null)
             {
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     // Only Added, Modified and Deleted rows reach SaveData. Detached rows are not
                     // Unchanged either, but SaveData has no case for them and returns false.
@@ -292,16 +294,13 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                         if (!returnValue)
                         {
                             // The first failed row stops the loop, so the rows after it are not
-                            // sent to the database.
+                            // sent to the database; they and the failed row keep their changes
+                            // for a later Save call.
                             break;
                         }
+                        // A row saved is accepted, so a later Save does not send it again.
+                        systemDataRow.AcceptChanges();
                     }
-                }
-                // This runs only when every changed row was saved, so rows left unsaved after a
-                // failure are still picked up by a later Save call.
-                if (returnValue || anyStateChanged == false)
-                {
-                    systemDataTable.AcceptChanges();
                 }
 
                 // An empty or untouched table counts as success.
