@@ -446,8 +446,9 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO
 				{
 					isChanged = true;
 				}
-				// When the stored row matches the system row, no call is made and the result stays
-				// false.
+				// When the stored row matches the system row, there is nothing to write: no call is
+				// made and the row counts as saved.
+				saved = !isChanged;
 				if (isChanged == true)
 				{
 					OleDbParameter[] parameters = new OleDbParameter[8];
