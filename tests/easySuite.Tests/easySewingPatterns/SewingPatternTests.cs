@@ -115,7 +115,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		/// <summary>Three rows added to a list's table or a list's entries' table, the second with a value (values[1]) of
 		/// the column the user database refuses (by a rule put on the table for the test): the Save reports false, the
 		/// first is stored and not sent again, the second and the one after it keep their adds; with the value put
-		/// right (values[3]) the next Save stores both.</summary>
+		/// right (values[3]) the next Save stores both. A stored row set to its own value then saves with nothing
+		/// written.</summary>
 		private void EntryRefusedAtSave(string table, string column, object[] values, Func<DataTable> load, Func<DataTable, object, bool> add, Func<DataTable, bool> save)
 		{
 			column = table + column;
@@ -134,6 +135,11 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.All(added, r => Assert.Equal(DataRowState.Unchanged, r.RowState));
 				DataTable stored = load();
 				Assert.Equal(new[] { values[0], values[3], values[2] }.Select(v => v.ToString()), added.Select(r => stored.Select(table + "ID = " + r[table + "ID"]).Single()[column].ToString()));
+				// A stored row set to the value it holds (an edit put back) has nothing to write: the Save counts it saved.
+				DataRow same = stored.Select(table + "ID = " + added[0][table + "ID"]).Single();
+				same[column] = same[column];
+				Assert.True(save(stored));
+				Assert.Equal(DataRowState.Unchanged, same.RowState);
 			}
 			finally
 			{

@@ -432,8 +432,9 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
                     isChanged = true;
                 }
 
-                // When nothing differs from the stored copy, no procedure runs and the method
-                // returns false.
+                // When nothing differs from the stored copy, there is nothing to write: no
+                // procedure runs and the row counts as saved.
+                retVal = !isChanged;
                 if (isChanged)
                 {
                     // The update array has eight slots, one more than insert, because it also

@@ -382,6 +382,8 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.SystemUserDAO
 					// against, so the row is always written.
 					changedDataTable = true;
 				}
+				// A row that matches its stored copy has nothing to write and counts as saved.
+				result = !changedDataTable;
 				if (changedDataTable)
 				{
 					// Eight parameters, one more than the insert, because the update also carries
