@@ -199,8 +199,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         }
 
         /// <summary>
-        /// Saves every row whose state is not Unchanged and stops at the first failure; a null
-        /// table returns false.
+        /// Saves every row whose state is not Unchanged and stops at the first failure; each row
+        /// saved is accepted, and the failed row and the rows after it keep their changes for a
+        /// later Save. A null table returns false.
         /// </summary>
         public bool Save(DataTable systemDataTable)
         {
@@ -211,7 +212,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
             if (systemDataTable != null)
             {
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != DataRowState.Unchanged)
                     {
@@ -221,11 +224,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                         {
                             break;
                         }
+                        systemDataRow.AcceptChanges();
                     }
                 }
-                // Changes are accepted even after a failed row, so rows that were never saved
-                // become Unchanged and will not be retried by a later Save.
-                systemDataTable.AcceptChanges();
                 // A table with no pending changes counts as saved.
                 if (!rowsChanged)
                 {
