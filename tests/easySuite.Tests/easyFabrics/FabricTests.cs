@@ -154,7 +154,8 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 
 		/// <summary>Three entries added to a list's table, the second with an amount the user database refuses (13, by a
 		/// rule put on the table for the test): the Save reports false, the first is stored and not sent again, the
-		/// second and the one after it keep their adds; with the amount put right the next Save stores both.</summary>
+		/// second and the one after it keep their adds; with the amount put right the next Save stores both. A stored
+		/// entry set to its own amount then saves with nothing written.</summary>
 		private void EntryRefusedAtSave(string table, Func<DataTable> load, Func<DataTable, decimal, bool> add, Func<DataTable, bool> save)
 		{
 			fixture.RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON " + table + " WHEN NEW." + table + "AMOUNT = 13 BEGIN SELECT RAISE(ABORT, 'refused'); END");
@@ -171,6 +172,11 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.All(added, r => Assert.Equal(DataRowState.Unchanged, r.RowState));
 				DataTable stored = load();
 				Assert.Equal(new decimal[] { 1, 3, 2 }, added.Select(r => Convert.ToDecimal(stored.Select(table + "ID = " + r[table + "ID"]).Single()[table + "AMOUNT"])));
+				// An entry set to the amount it holds (an edit put back) has nothing to write: the Save counts it saved.
+				DataRow same = stored.Select(table + "ID = " + added[0][table + "ID"]).Single();
+				same[table + "AMOUNT"] = same[table + "AMOUNT"];
+				Assert.True(save(stored));
+				Assert.Equal(DataRowState.Unchanged, same.RowState);
 			}
 			finally
 			{

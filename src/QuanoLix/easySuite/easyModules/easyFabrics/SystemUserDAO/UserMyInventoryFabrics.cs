@@ -441,8 +441,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                     dataChanged = true;
                 }
 
-                // The update procedure runs only when dataChanged is true; otherwise nothing is
-                // sent and false is returned.
+                // The update procedure runs only when dataChanged is true; otherwise there is
+                // nothing to write, nothing is sent and the row counts as saved.
+                isUpdated = !dataChanged;
                 if (dataChanged)
                 {
                     // Nine slots are allocated for the update call, and each parameter is placed

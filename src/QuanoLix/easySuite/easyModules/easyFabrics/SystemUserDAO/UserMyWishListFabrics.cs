@@ -572,7 +572,9 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                     rowIsChanged = true;
                 }
 
-                // When nothing differs, no procedure runs and the method returns false.
+                // When nothing differs, there is nothing to write: no procedure runs and the row
+                // counts as saved.
+                returnValue = !rowIsChanged;
                 if (rowIsChanged)
                 {
                     // Nine slots are filled here, adding the deleted flag to the fields that
