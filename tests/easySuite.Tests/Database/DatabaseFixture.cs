@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
+using Xunit;
 
 namespace QuanoLix.easySuite.Tests.Database
 {
@@ -64,6 +67,49 @@ namespace QuanoLix.easySuite.Tests.Database
 		public string UserDatabase
 		{
 			get { return UserDirectory + "Data/EOSUser.accdb"; }
+		}
+
+		public static readonly object[] RefusedAmounts = { 1m, 13m, 2m, 3m };
+		public static readonly object[] RefusedNames = { "Shelf", "Refused", "Box", "Drawer" };
+
+		/// <summary>Three rows added to a list's table or a list's entries' table, the second with a value (values[1]) of
+		/// the column the user database refuses (by a rule put on the table for the test): the Save reports false, the
+		/// first is stored and not sent again, the second and the one after it keep their adds; with the value put
+		/// right (values[3]) the next Save stores both. A stored row set to its own value then saves with nothing
+		/// written.</summary>
+		public void EntryRefusedAtSave(string table, string column, object[] values, Func<DataTable> load, Func<DataTable, object, bool> add, Func<DataTable, bool> save)
+		{
+			column = table + column;
+			string refused = values[1] is string ? "'" + values[1] + "'" : values[1].ToString();
+			RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON " + table + " WHEN NEW." + column + " = " + refused + " BEGIN SELECT RAISE(ABORT, 'refused'); END");
+			DataRow[] added = null;
+			try
+			{
+				DataTable entries = load();
+				Assert.True(add(entries, values[0]) && add(entries, values[1]) && add(entries, values[2]));
+				added = entries.Rows.Cast<DataRow>().Skip(entries.Rows.Count - 3).ToArray();
+				Assert.False(save(entries));
+				Assert.Equal(new[] { DataRowState.Unchanged, DataRowState.Added, DataRowState.Added }, added.Select(r => r.RowState).ToArray());
+				added[1][column] = values[3];
+				Assert.True(save(entries));
+				Assert.All(added, r => Assert.Equal(DataRowState.Unchanged, r.RowState));
+				DataTable stored = load();
+				Assert.Equal(new[] { values[0], values[3], values[2] }.Select(v => v.ToString()), added.Select(r => stored.Select(table + "ID = " + r[table + "ID"]).Single()[column].ToString()));
+				// A stored row set to the value it holds (an edit put back) has nothing to write: the Save counts it saved.
+				DataRow same = stored.Select(table + "ID = " + added[0][table + "ID"]).Single();
+				same[column] = same[column];
+				Assert.True(save(stored));
+				Assert.Equal(DataRowState.Unchanged, same.RowState);
+			}
+			finally
+			{
+				RunOnUserDatabase("DROP TRIGGER TESTS_REFUSED");
+				// The rows go again, for the other jobs (an export writes every entry and list there is).
+				if (added != null)
+				{
+					RunOnUserDatabase("DELETE FROM " + table + " WHERE " + table + "ID IN (" + string.Join(", ", added.Select(r => r[table + "ID"])) + ")");
+				}
+			}
 		}
 
 		/// <summary>Runs statements on the user database, with one parameter where a name is given (a job putting back

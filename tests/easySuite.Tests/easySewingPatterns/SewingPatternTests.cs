@@ -100,56 +100,13 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 		public void AListEntryTheDatabaseRefusesKeepsItsAddAndTheEntriesAfterItForTheNextSave()
 		{
 			MyInventorySewingPatterns inventory = new MyInventorySewingPatterns();
-			EntryRefusedAtSave("MYINVENTORYSEWINGPATTERN", "AMOUNT", Amounts, inventory.Load, (t, amount) => inventory.Add(t, 1901, (decimal)amount, 0, 0, 1901, "Kept"), inventory.Save);
+			fixture.EntryRefusedAtSave("MYINVENTORYSEWINGPATTERN", "AMOUNT", DatabaseFixture.RefusedAmounts, inventory.Load, (t, amount) => inventory.Add(t, 1901, (decimal)amount, 0, 0, 1901, "Kept"), inventory.Save);
 			MyWishListSewingPatterns wishList = new MyWishListSewingPatterns();
-			EntryRefusedAtSave("MYWISHLISTSEWINGPATTERN", "AMOUNT", Amounts, wishList.Load, (t, amount) => wishList.Add(t, 1901, (decimal)amount, 0, 0, 1901, "Kept"), wishList.Save);
+			fixture.EntryRefusedAtSave("MYWISHLISTSEWINGPATTERN", "AMOUNT", DatabaseFixture.RefusedAmounts, wishList.Load, (t, amount) => wishList.Add(t, 1901, (decimal)amount, 0, 0, 1901, "Kept"), wishList.Save);
 			MyInventoryLists inventoryLists = new MyInventoryLists();
-			EntryRefusedAtSave("MYINVENTORYLIST", "NAME", Names, inventoryLists.Load, (t, name) => inventoryLists.Add(t, (string)name, 19, "", "", DateTime.Now, "", ""), inventoryLists.Save);
+			fixture.EntryRefusedAtSave("MYINVENTORYLIST", "NAME", DatabaseFixture.RefusedNames, inventoryLists.Load, (t, name) => inventoryLists.Add(t, (string)name, 19, "", "", DateTime.Now, "", ""), inventoryLists.Save);
 			MyWishListLists wishListLists = new MyWishListLists();
-			EntryRefusedAtSave("MYWISHLISTLIST", "NAME", Names, wishListLists.Load, (t, name) => wishListLists.Add(t, (string)name, 19, "", "", DateTime.Now, "", ""), wishListLists.Save);
-		}
-
-		private static readonly object[] Amounts = { 1m, 13m, 2m, 3m };
-		private static readonly object[] Names = { "Shelf", "Refused", "Box", "Drawer" };
-
-		/// <summary>Three rows added to a list's table or a list's entries' table, the second with a value (values[1]) of
-		/// the column the user database refuses (by a rule put on the table for the test): the Save reports false, the
-		/// first is stored and not sent again, the second and the one after it keep their adds; with the value put
-		/// right (values[3]) the next Save stores both. A stored row set to its own value then saves with nothing
-		/// written.</summary>
-		private void EntryRefusedAtSave(string table, string column, object[] values, Func<DataTable> load, Func<DataTable, object, bool> add, Func<DataTable, bool> save)
-		{
-			column = table + column;
-			string refused = values[1] is string ? "'" + values[1] + "'" : values[1].ToString();
-			fixture.RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON " + table + " WHEN NEW." + column + " = " + refused + " BEGIN SELECT RAISE(ABORT, 'refused'); END");
-			DataRow[] added = null;
-			try
-			{
-				DataTable entries = load();
-				Assert.True(add(entries, values[0]) && add(entries, values[1]) && add(entries, values[2]));
-				added = entries.Rows.Cast<DataRow>().Skip(entries.Rows.Count - 3).ToArray();
-				Assert.False(save(entries));
-				Assert.Equal(new[] { DataRowState.Unchanged, DataRowState.Added, DataRowState.Added }, added.Select(r => r.RowState).ToArray());
-				added[1][column] = values[3];
-				Assert.True(save(entries));
-				Assert.All(added, r => Assert.Equal(DataRowState.Unchanged, r.RowState));
-				DataTable stored = load();
-				Assert.Equal(new[] { values[0], values[3], values[2] }.Select(v => v.ToString()), added.Select(r => stored.Select(table + "ID = " + r[table + "ID"]).Single()[column].ToString()));
-				// A stored row set to the value it holds (an edit put back) has nothing to write: the Save counts it saved.
-				DataRow same = stored.Select(table + "ID = " + added[0][table + "ID"]).Single();
-				same[column] = same[column];
-				Assert.True(save(stored));
-				Assert.Equal(DataRowState.Unchanged, same.RowState);
-			}
-			finally
-			{
-				fixture.RunOnUserDatabase("DROP TRIGGER TESTS_REFUSED");
-				// The rows go again, for the other jobs (an export writes every entry and list there is).
-				if (added != null)
-				{
-					fixture.RunOnUserDatabase("DELETE FROM " + table + " WHERE " + table + "ID IN (" + string.Join(", ", added.Select(r => r[table + "ID"])) + ")");
-				}
-			}
+			fixture.EntryRefusedAtSave("MYWISHLISTLIST", "NAME", DatabaseFixture.RefusedNames, wishListLists.Load, (t, name) => wishListLists.Add(t, (string)name, 19, "", "", DateTime.Now, "", ""), wishListLists.Save);
 		}
 
 		[Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Linq;
 using QuanoLix.easySuite.easyModules.zalteRex.SystemUserDAO;
 using QuanoLix.easySuite.Tests.Database;
 using Xunit;
@@ -88,46 +87,9 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 		public void AListEntryTheDatabaseRefusesKeepsItsAddAndTheEntriesAfterItForTheNextSave()
 		{
 			MyInventoryProjects inventory = new MyInventoryProjects();
-			EntryRefusedAtSave("MYINVENTORYPROJECT", inventory.Load, (t, amount) => inventory.Add(t, 301, amount, 0, 0, 0, "Kept"), inventory.Save);
+			fixture.EntryRefusedAtSave("MYINVENTORYPROJECT", "AMOUNT", DatabaseFixture.RefusedAmounts, inventory.Load, (t, amount) => inventory.Add(t, 301, (decimal)amount, 0, 0, 0, "Kept"), inventory.Save);
 			MyWishListProjects wishList = new MyWishListProjects();
-			EntryRefusedAtSave("MYWISHLISTPROJECT", wishList.Load, (t, amount) => wishList.Add(t, 301, amount, 0, 0, 0, "Kept"), wishList.Save);
-		}
-
-		/// <summary>Three entries added to a list's table, the second with an amount the user database refuses (13, by a
-		/// rule put on the table for the test): the Save reports false, the first is stored and not sent again, the
-		/// second and the one after it keep their adds; with the amount put right the next Save stores both. A stored
-		/// entry set to its own amount then saves with nothing written.</summary>
-		private void EntryRefusedAtSave(string table, Func<DataTable> load, Func<DataTable, decimal, bool> add, Func<DataTable, bool> save)
-		{
-			fixture.RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON " + table + " WHEN NEW." + table + "AMOUNT = 13 BEGIN SELECT RAISE(ABORT, 'refused'); END");
-			DataRow[] added = null;
-			try
-			{
-				DataTable entries = load();
-				Assert.True(add(entries, 1) && add(entries, 13) && add(entries, 2));
-				added = entries.Rows.Cast<DataRow>().Skip(entries.Rows.Count - 3).ToArray();
-				Assert.False(save(entries));
-				Assert.Equal(new[] { DataRowState.Unchanged, DataRowState.Added, DataRowState.Added }, added.Select(r => r.RowState).ToArray());
-				added[1][table + "AMOUNT"] = 3;
-				Assert.True(save(entries));
-				Assert.All(added, r => Assert.Equal(DataRowState.Unchanged, r.RowState));
-				DataTable stored = load();
-				Assert.Equal(new decimal[] { 1, 3, 2 }, added.Select(r => Convert.ToDecimal(stored.Select(table + "ID = " + r[table + "ID"]).Single()[table + "AMOUNT"])));
-				// An entry set to the amount it holds (an edit put back) has nothing to write: the Save counts it saved.
-				DataRow same = stored.Select(table + "ID = " + added[0][table + "ID"]).Single();
-				same[table + "AMOUNT"] = same[table + "AMOUNT"];
-				Assert.True(save(stored));
-				Assert.Equal(DataRowState.Unchanged, same.RowState);
-			}
-			finally
-			{
-				fixture.RunOnUserDatabase("DROP TRIGGER TESTS_REFUSED");
-				// The rows go again, for the other jobs (an export writes every entry and list there is).
-				if (added != null)
-				{
-					fixture.RunOnUserDatabase("DELETE FROM " + table + " WHERE " + table + "ID IN (" + string.Join(", ", added.Select(r => r[table + "ID"])) + ")");
-				}
-			}
+			fixture.EntryRefusedAtSave("MYWISHLISTPROJECT", "AMOUNT", DatabaseFixture.RefusedAmounts, wishList.Load, (t, amount) => wishList.Add(t, 301, (decimal)amount, 0, 0, 0, "Kept"), wishList.Save);
 		}
 	}
 }
