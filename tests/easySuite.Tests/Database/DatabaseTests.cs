@@ -321,5 +321,37 @@ namespace QuanoLix.easySuite.Tests.Database
 			Assert.Equal(2, controller.CurrentModuleID);
 			Assert.Equal(40, controller.CurrentModuleItemID);
 		}
+
+		[Fact]
+		public void ChartFileWithoutAnImageFileNameGetsTheChartsImageFileNameWhenSaved()
+		{
+			// A chart file of an older version: its CHART element has no IMAGEFILENAME (nor EMBEDDEDIMAGE, SORT or
+			// FILEPATH). The image file name set on the loaded chart is saved on the CHART element, through the update
+			// step's DesignCharts; the threads module's saves the sort of a file that has no SORT the same way.
+			const string older = "<CHARTS><CHART CHARTNAME='Older' PATTERNNAME='' DESIGNEDBY='' COMPANY='' COPYRIGHT='' NOTES='' /></CHARTS>";
+			string path = System.IO.Path.Combine(fixture.Root, "older-" + Guid.NewGuid().ToString("N") + ".etc");
+			QuanoLix.easySuite.UpdateDAO.easySuiteUpdateDAO_Handler handler = new QuanoLix.easySuite.UpdateDAO.easySuiteUpdateDAO_Handler();
+			Assert.True(handler.SaveFile(path, older));
+			QuanoLix.easySuite.UpdateDAO.DesignCharts designCharts = new QuanoLix.easySuite.UpdateDAO.DesignCharts();
+			designCharts.Load(0, path).Rows[0][designCharts.FIELD_DESIGNCHARTIMAGEFILENAME] = "older.jpg";
+			Assert.True(designCharts.SaveFile());
+
+			System.Xml.XmlDocument saved = new System.Xml.XmlDocument();
+			saved.LoadXml(handler.GetChartXML(path));
+			Assert.Equal("older.jpg", saved.SelectSingleNode("//CHART").Attributes["IMAGEFILENAME"]?.Value);
+			Assert.Null(saved.DocumentElement.Attributes["IMAGEFILENAME"]);
+			Assert.Equal("older.jpg", new QuanoLix.easySuite.UpdateDAO.DesignCharts().Load(0, path).Rows[0][designCharts.FIELD_DESIGNCHARTIMAGEFILENAME].ToString());
+
+			QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.easyThreadsSystemUserDAO_Handler threadsHandler = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.easyThreadsSystemUserDAO_Handler();
+			Assert.True(threadsHandler.SaveFile(path, "<CHARTS><CHART CHARTNAME='Older' PATTERNNAME='' DESIGNEDBY='' COMPANY='' COPYRIGHT='' NOTES='' IMAGEFILENAME='' EMBEDDEDIMAGE='' FILEPATH='' /></CHARTS>"));
+			QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts threadCharts = new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts();
+			threadCharts.Load(0, path).Rows[0][threadCharts.FIELD_DESIGNCHARTSORT] = "3";
+			Assert.True(threadCharts.SaveFile());
+
+			saved.LoadXml(threadsHandler.GetChartXML(path));
+			Assert.Equal("3", saved.SelectSingleNode("//CHART").Attributes["SORT"]?.Value);
+			Assert.Null(saved.DocumentElement.Attributes["SORT"]);
+			Assert.Equal("3", new QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO.DesignCharts().Load(0, path).Rows[0][threadCharts.FIELD_DESIGNCHARTSORT].ToString());
+		}
 	}
 }

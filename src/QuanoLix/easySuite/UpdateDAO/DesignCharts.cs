@@ -678,28 +678,28 @@ namespace QuanoLix.easySuite.UpdateDAO
 		///					1)	Tell XmlNode Instance to Attributes[FIELD_DESIGNCHARTIMAGEFILENAME].Value
 		///						Tell CommonFormatFunctions Instance to FormatStringForSave(DataRow [FIELD_DESIGNCHARTIMAGEFILENAME])
 		///				B)	if else
-		///					1)	XmlNodeList	Tell Object to appendAttribute(XmlDocument,XmlNode,FIELD_DESIGNCHARTIMAGEFILENAME,"")
+		///					1)	XmlNodeList	Tell Object to appendAttribute(XmlDocument,XmlNodeList,FIELD_DESIGNCHARTIMAGEFILENAME,Tell CommonFormatFunctions Instance to FormatStringForSave(DataRow [FIELD_DESIGNCHARTIMAGEFILENAME]))
 		///			9)	Nothing	Tell XmlNode Instance to Attributes[FIELD_DESIGNCHARTEMBEDDEDIMAGE]
 		///				Dependant on 
 		///				A)	if than
 		///					1)	Tell XmlNode Instance to Attributes[FIELD_DESIGNCHARTEMBEDDEDIMAGE].Value
 		///						DataRow [FIELD_DESIGNCHARTEMBEDDEDIMAGE]
 		///				B)	if else
-		///					1)	XmlNodeList	Tell Object to appendAttribute(XmlDocument,XmlNode,FIELD_DESIGNCHARTEMBEDDEDIMAGE,"")
+		///					1)	XmlNodeList	Tell Object to appendAttribute(XmlDocument,XmlNodeList,FIELD_DESIGNCHARTEMBEDDEDIMAGE,DataRow [FIELD_DESIGNCHARTEMBEDDEDIMAGE])
 		///			10)	Nothing	Tell XmlNode Instance to Attributes[FIELD_DESIGNCHARTSORT]
 		///				Dependant on 
 		///				A)	if than
 		///					1)	Tell XmlNode Instance to Attributes[FIELD_DESIGNCHARTSORT].Value
 		///						DataRow [FIELD_DESIGNCHARTSORT]
 		///				B)	if else
-		///					1)	XmlNodeList	Tell Object to appendAttribute(XmlDocument,XmlNode,FIELD_DESIGNCHARTSORT,"")
+		///					1)	XmlNodeList	Tell Object to appendAttribute(XmlDocument,XmlNodeList,FIELD_DESIGNCHARTSORT,DataRow [FIELD_DESIGNCHARTSORT])
 		///			11)	Nothing	Tell XmlNode Instance to Attributes[FIELD_DESIGNCHARTFILEPATH]
 		///				Dependant on 
 		///				A)	if than
 		///					1)	Tell XmlNode Instance to Attributes[FIELD_DESIGNCHARTFILEPATH].Value
 		///						Tell CommonFormatFunctions Instance to FormatStringForSave(DataRow [FIELD_DESIGNCHARTFILEPATH])
 		///				B)	if else
-		///					1)	XmlNodeList	Tell Object to appendAttribute(XmlDocument,XmlNode,FIELD_DESIGNCHARTFILEPATH,"")
+		///					1)	XmlNodeList	Tell Object to appendAttribute(XmlDocument,XmlNodeList,FIELD_DESIGNCHARTFILEPATH,Tell CommonFormatFunctions Instance to FormatStringForSave(DataRow [FIELD_DESIGNCHARTFILEPATH]))
 		///		6)	Instance	Nothing
 		///		7)	Instance	Nothing
 		///	B)	if than
@@ -777,11 +777,11 @@ namespace QuanoLix.easySuite.UpdateDAO
 						rootNode.Attributes[FIELD_DESIGNCHARTCOPYRIGHT].Value = commonFormatFunctions.FormatStringForSave(dataRow[FIELD_DESIGNCHARTCOPYRIGHT].ToString());
 						rootNode.Attributes[FIELD_DESIGNCHARTNOTES].Value = commonFormatFunctions.FormatStringForSave(dataRow[FIELD_DESIGNCHARTNOTES].ToString());
 						// A missing optional attribute is added rather than set. appendAttribute
-						// puts it on the document root with an empty value, so this save does not
-						// write the row's value for it.
+						// puts it, with the row's value, on the chart nodes that lack it; a later
+						// node takes its own row's value when its turn comes.
 						if (rootNode.Attributes[FIELD_DESIGNCHARTIMAGEFILENAME] == null)
 						{
-							nodes = appendAttribute(doc, nodes, FIELD_DESIGNCHARTIMAGEFILENAME, "");
+							nodes = appendAttribute(doc, nodes, FIELD_DESIGNCHARTIMAGEFILENAME, commonFormatFunctions.FormatStringForSave(dataRow[FIELD_DESIGNCHARTIMAGEFILENAME].ToString()));
 						}
 						else
 						{
@@ -789,7 +789,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 						}
 						if (rootNode.Attributes[FIELD_DESIGNCHARTEMBEDDEDIMAGE] == null)
 						{
-							nodes = appendAttribute(doc, nodes, FIELD_DESIGNCHARTEMBEDDEDIMAGE, "");
+							nodes = appendAttribute(doc, nodes, FIELD_DESIGNCHARTEMBEDDEDIMAGE, dataRow[FIELD_DESIGNCHARTEMBEDDEDIMAGE].ToString());
 						}
 						else
 						{
@@ -799,7 +799,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 						}
 						if (rootNode.Attributes[FIELD_DESIGNCHARTSORT] == null)
 						{
-							nodes = appendAttribute(doc, nodes, FIELD_DESIGNCHARTSORT, "");
+							nodes = appendAttribute(doc, nodes, FIELD_DESIGNCHARTSORT, dataRow[FIELD_DESIGNCHARTSORT].ToString());
 						}
 						else
 						{
@@ -807,7 +807,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 						}
 						if (rootNode.Attributes[FIELD_DESIGNCHARTFILEPATH] == null)
 						{
-							nodes = appendAttribute(doc, nodes, FIELD_DESIGNCHARTFILEPATH, "");
+							nodes = appendAttribute(doc, nodes, FIELD_DESIGNCHARTFILEPATH, commonFormatFunctions.FormatStringForSave(dataRow[FIELD_DESIGNCHARTFILEPATH].ToString()));
 						}
 						else
 						{
@@ -964,7 +964,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 		/// </Title>
 		/// <Description>
 		/// Returns a nodeList appending the attribute name/value pair passed
-		/// in the function signature if the node does not exist.
+		/// in the function signature to each node where the attribute does not exist.
 		/// </Description>
 		/// <Return>
 		/// XmlNodeList
@@ -977,11 +977,10 @@ namespace QuanoLix.easySuite.UpdateDAO
 		/// 1)	Set System.Xml.XmlAttribute DataControl to it's value
 		/// 2)	Dependant on Doc Object Is Not Equal To Nothing
 		/// A)	if than
-		///		1)	Dependant on Doc.DocumentElement Object Is Not Equal To Nothing
-		///	1)	if than
-		///		1)	System.Xml.XmlAttributeCollection DataControl Object Is Equal To Nothing
-		///		2)	Doc.DocumentElement.Attributes()
-		///		3)	System.Xml.XmlAttributeCollection DataControl.Append(DataControl)
+		///		1)	Iterate through each XmlNode of the nodeList
+		///	1)	Dependant on XmlNode.Attributes(strAttributeName) Object Is Equal To Nothing
+		///		1)	XmlNode.Attributes()
+		///		2)	System.Xml.XmlAttributeCollection.Append(DataControl.Clone())
 		/// </para>
 		/// </Script>
 		/// </Doc>
@@ -993,12 +992,14 @@ namespace QuanoLix.easySuite.UpdateDAO
 
 			if (doc != null)
 			{
-				if (doc.DocumentElement != null)
+				foreach (XmlNode node in nodeList)
 				{
-					// The attribute goes on the document element, the CHARTS root, not on any node
-					// in nodeList. The list is returned unchanged.
-					XmlAttributeCollection attributeCollection = doc.DocumentElement.Attributes;
-					attributeCollection.Append(itmAttribute);
+					// The attribute goes on each node in nodeList that lacks it, not on the
+					// CHARTS root. The list is returned with those nodes changed.
+					if (node.Attributes[strAttributeName] == null)
+					{
+						node.Attributes.Append((XmlAttribute)itmAttribute.Clone());
+					}
 				}
 			}
 

@@ -501,11 +501,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 								chartXmlNode.Attributes[FIELD_DESIGNCHARTNOTES].Value = commonFormatFunctions.FormatStringForSave(dataRow[FIELD_DESIGNCHARTNOTES].ToString());
 								if(chartXmlNode.Attributes[FIELD_DESIGNCHARTIMAGEFILENAME] == null)
 								{
-									// appendAttribute places the new attribute on the document's
-									// root element, not on this chart node. The node therefore
-									// still lacks the attribute on the next save, and its value is
-									// not written during this pass.
-									chartNodeList = appendAttribute(chartDocument, chartNodeList, FIELD_DESIGNCHARTIMAGEFILENAME, "");
+									// appendAttribute places the new attribute, with the row's
+									// value, on the chart nodes that lack it; a later node takes
+									// its own row's value when its turn comes.
+									chartNodeList = appendAttribute(chartDocument, chartNodeList, FIELD_DESIGNCHARTIMAGEFILENAME, commonFormatFunctions.FormatStringForSave(dataRow[FIELD_DESIGNCHARTIMAGEFILENAME].ToString()));
 								}
 								else
 								{
@@ -513,7 +512,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 								}
 								if(chartXmlNode.Attributes[FIELD_DESIGNCHARTEMBEDDEDIMAGE] == null)
 								{
-									chartNodeList = appendAttribute(chartDocument, chartNodeList, FIELD_DESIGNCHARTEMBEDDEDIMAGE, "");
+									chartNodeList = appendAttribute(chartDocument, chartNodeList, FIELD_DESIGNCHARTEMBEDDEDIMAGE, dataRow[FIELD_DESIGNCHARTEMBEDDEDIMAGE].ToString());
 								}
 								else
 								{
@@ -524,7 +523,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 						
 								if(chartXmlNode.Attributes[FIELD_DESIGNCHARTSORT] == null)
 								{
-									chartNodeList = appendAttribute(chartDocument, chartNodeList, FIELD_DESIGNCHARTSORT, "");
+									chartNodeList = appendAttribute(chartDocument, chartNodeList, FIELD_DESIGNCHARTSORT, dataRow[FIELD_DESIGNCHARTSORT].ToString());
 								}
 								else
 								{
@@ -533,7 +532,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
 								if(chartXmlNode.Attributes[FIELD_DESIGNCHARTFILEPATH] == null)
 								{
-									chartNodeList = appendAttribute(chartDocument, chartNodeList, FIELD_DESIGNCHARTFILEPATH, "");
+									chartNodeList = appendAttribute(chartDocument, chartNodeList, FIELD_DESIGNCHARTFILEPATH, commonFormatFunctions.FormatStringForSave(dataRow[FIELD_DESIGNCHARTFILEPATH].ToString()));
 								}
 								else
 								{
@@ -660,7 +659,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 		}
 
 		/// <summary>
-		/// Appends an attribute value to a node.
+		/// Appends an attribute value to each node of the list that lacks it.
 		/// </summary>
 		/// <param name="doc"></param>
 		/// <param name="nodeList"></param>
@@ -676,12 +675,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 				if (xmlAttribute != null)
 				{
 					xmlAttribute.Value = strValue;
-					if (doc.DocumentElement != null)
+					foreach (XmlNode xmlNode in nodeList)
 					{
-						XmlAttributeCollection xmlAttributeCollection = doc.DocumentElement.Attributes;
-						if (xmlAttributeCollection != null)
+						XmlAttributeCollection xmlAttributeCollection = xmlNode.Attributes;
+						if (xmlAttributeCollection != null && xmlAttributeCollection[strAttributeName] == null)
 						{
-							xmlAttributeCollection.Append(xmlAttribute);
+							xmlAttributeCollection.Append((XmlAttribute)xmlAttribute.Clone());
 						}
 					}
 				}
