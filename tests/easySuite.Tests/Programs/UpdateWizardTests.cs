@@ -254,5 +254,38 @@ namespace QuanoLix.easySuite.Tests.Programs
 				Assert.IsType<UpdateWizard_Problem>(form.updateWizard);
 			}
 		}
+
+		[Fact]
+		public void ThreadChangedWhileSavingSystemThreadsIsStoredInTheSystemDatabase()
+		{
+			// The update step's Threads with saveSystemThreads set writes the threads to the system database: thread 9
+			// (Sulky Red), which the user database holds too, renamed and saved.
+			const int id = 9;
+			fixture.RunOnUserDatabase("INSERT INTO THREAD VALUES (@id, 3, 1, 'Sulky Red', '1039', 201, 11, 29, false, '201,11,29', false, 'CHANGE')", "@id", id);
+			try
+			{
+				QuanoLix.easySuite.UpdateDAO.Threads threads = new QuanoLix.easySuite.UpdateDAO.Threads();
+				threads.saveSystemThreads = true;
+				System.Data.DataTable table = threads.Load(id);
+				table.Rows[0][threads.FIELD_THREADNAME] = "Sulky Scarlet";
+				Assert.True(threads.Save(table));
+				Assert.Equal("Sulky Scarlet", RunOnSystemDatabase("SELECT THREADNAME FROM THREAD WHERE THREADID = 9"));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM THREAD WHERE THREADID = @id", "@id", id);
+				RunOnSystemDatabase("UPDATE THREAD SET THREADNAME = 'Sulky Red' WHERE THREADID = 9");
+			}
+		}
+
+		private object RunOnSystemDatabase(string sql)
+		{
+			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.SystemDatabase))
+			{
+				connection.Open();
+				SQLiteCommand command = new SQLiteCommand(sql, connection);
+				return command.ExecuteScalar();
+			}
+		}
 	}
 }

@@ -486,7 +486,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 								+ " " + FIELD_GREEN + " = " + systemDataRow[FIELD_GREEN].ToString() + threadsDao.SQLSCRIPT_FIELDDELIMITER 
 								+ " " + FIELD_BLUE + " = " + systemDataRow[FIELD_BLUE].ToString() + threadsDao.SQLSCRIPT_FIELDDELIMITER 
 								+ " " + FIELD_THREADISVARIEGATED + " = " + strThreadisvariegated + threadsDao.SQLSCRIPT_FIELDDELIMITER 
-								+ " " + FIELD_THREADSWATCH + " = '" + systemDataRow[FIELD_THREADSWATCH].ToString().Replace("'", "''") + "'" + threadsDao.SQLSCRIPT_FIELDDELIMITER 
+								+ " " + FIELD_THREADSWATCH + " = '" + systemDataRow[FIELD_THREADSWATCH].ToString().Replace("'", "''") + "'" 
 								+ " " 
 							+ threadsDao.SQLSCRIPT_WHERE + FIELD_THREADID + " = " + id + threadsDao.SQLSCRIPT_END;
 				}
