@@ -148,6 +148,30 @@ namespace QuanoLix.easySuite.Tests.ModuleAssociations
 			return table.Select("Convert(" + dao.FIELD_ASSOCIATIONISDELETED + ", 'System.Boolean') = false");
 		}
 
+		[Fact]
+		public void LinksLoadedByParentModuleAreTheLinksWhoseParentIsThatModule()
+		{
+			// Two links the user made: a quilt pattern's link to the sample project (zalteRex the child) and the
+			// sample project's link to a quilt pattern (zalteRex the parent). By parent module zalteRex gives the
+			// second only; by child module, the first only.
+			fixture.RunOnUserDatabase("INSERT INTO ASSOCIATION VALUES (@id, 6, 1, 3, 301, NULL, false, 'ADD')", "@id", 900801);
+			fixture.RunOnUserDatabase("INSERT INTO ASSOCIATION VALUES (@id, 3, 301, 6, 2, NULL, false, 'ADD')", "@id", 900802);
+			try
+			{
+				AssociationsDAO dao = new AssociationsDAO();
+				int[] byParent = dao.LoadByParentModule(PROJECTS).Rows.Cast<DataRow>().Select(row => Convert.ToInt32(row[dao.FIELD_ASSOCIATIONID])).ToArray();
+				Assert.Contains(900802, byParent);
+				Assert.DoesNotContain(900801, byParent);
+				int[] byChild = dao.LoadByChildModule(PROJECTS).Rows.Cast<DataRow>().Select(row => Convert.ToInt32(row[dao.FIELD_ASSOCIATIONID])).ToArray();
+				Assert.Contains(900801, byChild);
+				Assert.DoesNotContain(900802, byChild);
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM ASSOCIATION WHERE ASSOCIATIONID IN (900801, 900802)");
+			}
+		}
+
 		private static Panel FindLinkPanel(AssociationsLinkView linkView, int associationID)
 		{
 			foreach (Control control in linkView.Controls)

@@ -201,19 +201,18 @@ namespace QuanoLix.easySuite.ConfigDAO
 
 
          /// <summary>
-         /// Uses the module procedure, which is not limited to parents, and merges the result by
-         /// number.
+         /// Merges the links whose parent module matches.
          /// </summary>
          public DataTable LoadByParentModule(DataTable systemDataTable, int moduleid)
          {
              easySuiteConfigDAO_Handler handler = new easySuiteConfigDAO_Handler();
 
              OleDbParameter[] parameters = new OleDbParameter[1];
-             OleDbParameter moduleIDParameter = new OleDbParameter(ASSOCIATIONMODULEID_PARAMETERNAME, moduleid);
+             OleDbParameter moduleIDParameter = new OleDbParameter(ASSOCIATIONPARENTMODULEID_PARAMETERNAME, moduleid);
              parameters[ASSOCIATIONID_INDEX] = moduleIDParameter;
 
-             DataTable userDataTable = handler.GetUserDataTable(SP_SELECT_BYMODULE, parameters, TABLE_NAME);
-             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONID, FIELD_ASSOCIATIONISDELETED, moduleid);
+             DataTable userDataTable = handler.GetUserDataTable(SP_SELECT_BYPARENTMODULE, parameters, TABLE_NAME);
+             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONID, FIELD_ASSOCIATIONISDELETED, FIELD_ASSOCIATIONPARENTMODULEID, moduleid);
 
              handler = null;
              userDataTable = null;
@@ -244,7 +243,7 @@ namespace QuanoLix.easySuite.ConfigDAO
          }
 
          /// <summary>
-         /// Merges the links for the child module by number.
+         /// Merges the links whose child module matches.
          /// </summary>
          public DataTable LoadByChildModule(DataTable systemDataTable, int moduleid)
          {
@@ -255,7 +254,7 @@ namespace QuanoLix.easySuite.ConfigDAO
              parameters[ASSOCIATIONID_INDEX] = moduleIDParameter;
 
              DataTable userDataTable = handler.GetUserDataTable(SP_SELECT_BYCHILDMODULE, parameters, TABLE_NAME);
-             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONID, FIELD_ASSOCIATIONISDELETED, moduleid);
+             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONID, FIELD_ASSOCIATIONISDELETED, FIELD_ASSOCIATIONCHILDMODULEID, moduleid);
 
              handler = null;
              userDataTable = null;
