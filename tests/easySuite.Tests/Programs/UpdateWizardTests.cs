@@ -278,6 +278,33 @@ namespace QuanoLix.easySuite.Tests.Programs
 			}
 		}
 
+		[Fact]
+		public void InventoryTheUserDatabaseRefusesIsReportedNotSavedAndKeptForTheNextSave()
+		{
+			// The update step's Inventories: the user database refuses an inventory named "Refused" (a rule put on the
+			// table for the test), then takes it once the rule is gone.
+			fixture.RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON INVENTORY WHEN NEW.INVENTORYNAME = 'Refused' BEGIN SELECT RAISE(ABORT, 'refused'); END");
+			System.Data.DataRow added = null;
+			try
+			{
+				QuanoLix.easySuite.UpdateDAO.Inventories inventories = new QuanoLix.easySuite.UpdateDAO.Inventories();
+				System.Data.DataTable table = inventories.Load();
+				Assert.True(inventories.Add(table, "Refused", "", "", DateTime.Now, "", ""));
+				added = table.Rows[table.Rows.Count - 1];
+				Assert.False(inventories.Save(table));
+				Assert.Equal(System.Data.DataRowState.Added, added.RowState);
+
+				fixture.RunOnUserDatabase("DROP TRIGGER TESTS_REFUSED");
+				Assert.True(inventories.Save(table));
+				Assert.Equal(1L, CountUserRows("SELECT COUNT(*) FROM INVENTORY WHERE INVENTORYNAME = 'Refused'"));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DROP TRIGGER IF EXISTS TESTS_REFUSED");
+				fixture.RunOnUserDatabase("DELETE FROM INVENTORY WHERE INVENTORYNAME = 'Refused'");
+			}
+		}
+
 		private object RunOnSystemDatabase(string sql)
 		{
 			using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + fixture.SystemDatabase))

@@ -129,7 +129,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             }
             
             myUpdateDAOHandler = null;
-            return true;
+            return systemDataTable != null;
         }
         public DataTable Save(DataTable systemDataTable, int id)
         {

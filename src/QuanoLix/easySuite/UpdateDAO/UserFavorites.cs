@@ -144,7 +144,7 @@ namespace QuanoLix.easySuite.UpdateDAO
 
         /// <summary>
         /// Bulk save. SaveTable picks the insert, update or delete command for each row from its
-        /// RowState. The shown code always returns true.
+        /// RowState. Returns false when SaveTable gives back null (the save failed).
         /// </summary>
         public bool Save(DataTable systemDataTable)
         {
@@ -166,7 +166,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                 systemDataTable.AcceptChanges();
             }
             handler = null;
-            return true;
+            return systemDataTable != null;
         }
 
         /// <summary>

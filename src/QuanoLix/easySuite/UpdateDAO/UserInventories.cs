@@ -93,7 +93,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                 systemDataTable.AcceptChanges();
             }
             dao = null; 
-            return true;
+            return systemDataTable != null;
         }
 
         public DataTable Save(DataTable systemDataTable, int id)

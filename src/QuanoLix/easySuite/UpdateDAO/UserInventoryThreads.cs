@@ -161,7 +161,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             }
 
             updateDAOHandler = null;
-            return true;
+            return systemDataTable != null;
         }
 
         /// <summary>

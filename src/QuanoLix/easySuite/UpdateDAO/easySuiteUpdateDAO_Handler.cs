@@ -1292,12 +1292,13 @@ namespace QuanoLix.easySuite.UpdateDAO
         }
 
         /// <summary>
-        /// Returns the data table updated in the database.
+        /// Returns the data table updated in the database, or null when the save failed.
         /// </summary>
         public DataTable SaveTable(DataTable dataTable, string connectionString, OleDbCommand insertCommand, OleDbCommand updateCommand, OleDbCommand deleteCommand)
         {
             // Rows go to the insert, update or delete command by their RowState. Errors are
-            // swallowed, and the same table instance is returned.
+            // swallowed and null is returned; rows written before the error are accepted, and the
+            // row that failed and the rows after it keep their RowState in the caller's table.
             try
             {
                 using (OleDbConnection oleDbConnection = new OleDbConnection(connectionString))
@@ -1322,6 +1323,7 @@ namespace QuanoLix.easySuite.UpdateDAO
                     {
                         string strErrorMessage = ex.Message;
                         string strStackMessage = ex.StackTrace;
+                        dataTable = null;
                     }
                     oleDbDataAdapter = null;
                     oleDbConnection.Close();
@@ -1330,6 +1332,7 @@ namespace QuanoLix.easySuite.UpdateDAO
             catch (Exception)
             {
                 bool blnSuccess = false;
+                dataTable = null;
             }
             return dataTable;
         }
