@@ -172,6 +172,28 @@ namespace QuanoLix.easySuite.Tests.ModuleAssociations
 			}
 		}
 
+		[Fact]
+		public void LinksLoadedByItemAreEachLinkOfThatItemOnceAnEditedOneIsAmongThem()
+		{
+			// The sample project's two links to quilt patterns, the second edited since (its change code CHANGE): by
+			// parent item, by child module and item, and by item, each of them is there.
+			fixture.RunOnUserDatabase("INSERT INTO ASSOCIATION VALUES (@id, 3, 301, 6, 1, NULL, false, 'ADD')", "@id", 900811);
+			fixture.RunOnUserDatabase("INSERT INTO ASSOCIATION VALUES (@id, 3, 301, 6, 2, NULL, false, 'CHANGE')", "@id", 900812);
+			fixture.RunOnUserDatabase("INSERT INTO ASSOCIATION VALUES (@id, 6, 2, 3, 301, NULL, false, 'CHANGE')", "@id", 900813);
+			try
+			{
+				AssociationsDAO dao = new AssociationsDAO();
+				Func<DataTable, int[]> ids = table => table.Rows.Cast<DataRow>().Select(row => Convert.ToInt32(row[dao.FIELD_ASSOCIATIONID])).OrderBy(id => id).ToArray();
+				Assert.Equal(new[] { 900811, 900812 }, ids(dao.LoadByParentModuleItem(PROJECTS, SAMPLEPROJECT)));
+				Assert.Equal(new[] { 900811, 900813 }, ids(dao.LoadByChildModuleItem(QUILTPATTERNS, 1)).Concat(ids(dao.LoadByChildModuleItem(PROJECTS, SAMPLEPROJECT))).ToArray());
+				Assert.Equal(new[] { 900811, 900812, 900813 }, ids(dao.LoadByModuleItem(SAMPLEPROJECT)));
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DELETE FROM ASSOCIATION WHERE ASSOCIATIONID IN (900811, 900812, 900813)");
+			}
+		}
+
 		private static Panel FindLinkPanel(AssociationsLinkView linkView, int associationID)
 		{
 			foreach (Control control in linkView.Controls)

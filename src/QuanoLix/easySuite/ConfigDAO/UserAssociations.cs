@@ -166,8 +166,8 @@ namespace QuanoLix.easySuite.ConfigDAO
              parameters[ASSOCIATIONID_INDEX] = moduleitemIDParameter;
 
              DataTable userDataTable = handler.GetUserDataTable(SP_SELECT_BYMODULEITEM, parameters, TABLE_NAME);
-             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONPARENTMODULEITEMID, FIELD_ASSOCIATIONISDELETED, moduleitemid);
-             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONCHILDMODULEITEMID, FIELD_ASSOCIATIONISDELETED, moduleitemid);
+             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONID, FIELD_ASSOCIATIONISDELETED, FIELD_ASSOCIATIONPARENTMODULEITEMID, moduleitemid);
+             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONID, FIELD_ASSOCIATIONISDELETED, FIELD_ASSOCIATIONCHILDMODULEITEMID, moduleitemid);
 
              handler = null;
              userDataTable = null;
@@ -234,7 +234,7 @@ namespace QuanoLix.easySuite.ConfigDAO
              parameters[ASSOCIATIONPARENTMODULEID_INDEX] = moduleitemIDParameter;
 
              DataTable userDataTable = handler.GetUserDataTable(SP_SELECT_BYPARENTMODULEITEM, parameters, TABLE_NAME);
-             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONPARENTMODULEID, FIELD_ASSOCIATIONISDELETED, FIELD_ASSOCIATIONPARENTMODULEITEMID, moduleid, moduleitemid);
+             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONID, FIELD_ASSOCIATIONISDELETED, FIELD_ASSOCIATIONPARENTMODULEID, FIELD_ASSOCIATIONPARENTMODULEITEMID, moduleid, moduleitemid);
 
              handler = null;
              userDataTable = null;
@@ -276,7 +276,7 @@ namespace QuanoLix.easySuite.ConfigDAO
              parameters[ASSOCIATIONPARENTMODULEID_INDEX] = moduleitemIDParameter;
 
              DataTable userDataTable = handler.GetUserDataTable(SP_SELECT_BYCHILDMODULEITEM, parameters, TABLE_NAME);
-             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONCHILDMODULEID, FIELD_ASSOCIATIONISDELETED, FIELD_ASSOCIATIONCHILDMODULEITEMID, moduleid, moduleitemid);
+             systemDataTable = handler.LoadUserData(systemDataTable, userDataTable, FIELD_ASSOCIATIONID, FIELD_ASSOCIATIONISDELETED, FIELD_ASSOCIATIONCHILDMODULEID, FIELD_ASSOCIATIONCHILDMODULEITEMID, moduleid, moduleitemid);
 
              handler = null;
              userDataTable = null;
