@@ -88,6 +88,13 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void AWebsiteTheDatabaseRefusesKeepsItsAddAndTheWebsitesAfterItForTheNextSave()
+		{
+			Websites websites = new Websites();
+			fixture.EntryRefusedAtSave("WEBSITE", "NAME", DatabaseFixture.RefusedNames, websites.Load, (t, name) => websites.Add(t, (string)name, "http://127.0.0.1:8790/" + name, 704, "", "", ""), websites.Save);
+		}
+
+		[Fact]
 		public void TheWebsitesListForKeywordsHoldsTheShippedWebsite()
 		{
 			// The list FindByKeyword searches holds every website, with its keywords where it has any.

@@ -446,8 +446,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
         }
 
         /// <summary>
-        /// Writes every added, modified or deleted row. Returns false on an empty or null table,
-        /// because exists starts false and no save runs.
+        /// Writes every added, modified or deleted row. Each row written is accepted; the row that
+        /// failed and the rows after it keep their changes for a later Save. Returns false on an
+        /// empty or null table, because exists starts false and no save runs.
         /// </summary>
         public bool Save(System.Data.DataTable systemDataTable)                       // Save DataTable
         {
@@ -462,7 +463,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
             if (systemDataTable != null)
             {
 
-                foreach (System.Data.DataRow systemDataRow in systemDataTable.Rows)
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (System.Data.DataRow systemDataRow in systemDataTable.Select("", "", System.Data.DataViewRowState.CurrentRows | System.Data.DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != System.Data.DataRowState.Unchanged)
                     {
@@ -474,13 +477,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO
                         {
                             break;
                         }
+                        systemDataRow.AcceptChanges();
                     }
                 }
-
-                // This runs even after an early stop. Every row is then marked Unchanged,
-                // including rows that were not written, and rows in the Deleted state are removed
-                // from the table.
-                systemDataTable.AcceptChanges();
             }
 
             userDAOHandler = null;
