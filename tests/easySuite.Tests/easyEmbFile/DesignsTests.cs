@@ -91,5 +91,12 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 
 			Assert.Empty(new Designs().Load().Select(designs.FIELD_DESIGNID + " = " + id));
 		}
+
+		[Fact]
+		public void ADesignTheDatabaseRefusesKeepsItsAddAndTheDesignsAfterItForTheNextSave()
+		{
+			Designs designs = new Designs();
+			fixture.EntryRefusedAtSave("DESIGN", "NAME", DatabaseFixture.RefusedNames, designs.Load, (t, name) => designs.Add(t, (string)name, "/designs/" + name + ".pes", 100, 1m, 1m, "inches", "", "", 203, "", "", false), designs.Save);
+		}
 	}
 }

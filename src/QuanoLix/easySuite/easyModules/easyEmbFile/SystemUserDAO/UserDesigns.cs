@@ -452,8 +452,9 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
         }
 
         /// <summary>
-        /// Pushes every pending row of systemDataTable to the user database, then accepts the
-        /// changes.
+        /// Pushes every pending row of systemDataTable to the user database, accepting each row as
+        /// it is written; the row that failed and the rows after it keep their changes for a later
+        /// Save.
         /// </summary>
         public bool Save(DataTable systemDataTable, DataTable userdatatable)
         {
@@ -475,12 +476,13 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
                 DataTable tempDataTable = systemDataTable.GetChanges();
                 if (tempDataTable != null)
                 {
-                    foreach (DataRow dataRow in tempDataTable.Rows)
+                    // The same rows are read from the table itself into an array, so each can be
+                    // accepted once written (accepting a Deleted row removes it from the table).
+                    foreach (DataRow dataRow in systemDataTable.Select("", "", DataViewRowState.Added | DataViewRowState.ModifiedCurrent | DataViewRowState.Deleted))
                     {
                         if (dataRow != null)
                         {
-                            // Rows come from the copy, so their RowState picks Create, Update or
-                            // Delete.
+                            // The row's RowState picks Create, Update or Delete.
                             returnValue = SaveData(systemDataTable, dataRow);
                             if (dataRow.RowState != DataRowState.Deleted)
                                 dataRow[FIELD_DESIGNID] = dataRow[FIELD_DESIGNID];
@@ -491,15 +493,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO
                         // sent.
                         if (!returnValue)
                             break;
+                        dataRow.AcceptChanges();
                     }
                 }
 
-                if (systemDataTable != null)
-                {
-                    // Runs whatever the save result, which clears every pending row state in the
-                    // caller's table.
-                    systemDataTable.AcceptChanges();
-                }
                 currentDataTable = systemDataTable;
             }
 
