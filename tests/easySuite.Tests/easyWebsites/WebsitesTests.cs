@@ -137,6 +137,21 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ASecondSettingLookedUpOnTheSameConfigsIsFoundByItsIdNameOrModule()
+		{
+			// Each lookup is made twice on one instance, the second for another setting, as Find loads on the first.
+			easySuite.easyModules.easyWebsites.ConfigDAO.Configs byID = new easySuite.easyModules.easyWebsites.ConfigDAO.Configs();
+			Assert.Equal("COMPANYNAME", byID.Find(1)["KEYNAME"].ToString());
+			Assert.Equal("PROGRAMNAME", byID.Find(2)["KEYNAME"].ToString());
+			easySuite.easyModules.easyWebsites.ConfigDAO.Configs byName = new easySuite.easyModules.easyWebsites.ConfigDAO.Configs();
+			Assert.Equal(1, Convert.ToInt32(byName.Find("COMPANYNAME")["KEYID"]));
+			Assert.Equal(3, Convert.ToInt32(byName.Find("COPYRIGHT")["KEYID"]));
+			easySuite.easyModules.easyWebsites.ConfigDAO.Configs byModule = new easySuite.easyModules.easyWebsites.ConfigDAO.Configs();
+			Assert.NotEmpty(byModule.FindByModuleID(0));
+			Assert.Contains(byModule.FindByModuleID(1), r => r["KEYNAME"].ToString() == "PROGRAMNAME");
+		}
+
+		[Fact]
 		public void TwoOpenChartsChangedOnAFreshListAreEachStoredOnceWithTheirChange()
 		{
 			// Two charts left open (of a module id no module uses) are stored, then both are changed on a fresh list.

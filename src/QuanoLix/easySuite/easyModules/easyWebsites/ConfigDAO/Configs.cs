@@ -296,9 +296,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 			System.Data.DataRow returnDataRow = null;
 			System.Data.DataRow[] results;
 
-			// initialize dataset if we have too
+			// initialize dataset if we have too: the whole table, so a later Find for another
+			// setting searches every row
 			if ( ! ( null != this.currentDataTable && ("" != this.currentDataTable.TableName || 0 != this.currentDataTable.Rows.Count ) ) )
-				this.currentDataTable = this.Load ( id );
+				this.currentDataTable = this.Load ( );
 
 			// Unlike ChartTypes there is no column check, so a table without KEYID throws from
 			// Select; a match for id 3 uses "Convert(KEYID, 'System.Int32') = 3".
@@ -355,9 +356,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 			string sqlStringChar;
 			System.Data.DataRow[] results;
 
-			// initialize dataset if we have too
+			// initialize dataset if we have too: the whole table, so a later Find for another
+			// setting searches every row
 			if ( ! ( null != this.currentDataTable && ("" != this.currentDataTable.TableName || 0 != this.currentDataTable.Rows.Count ) ) )
-				this.currentDataTable = this.Load ( name );
+				this.currentDataTable = this.Load ( );
 	
 			// add delimiters around strings
 			sqlStringChar = "'";
@@ -423,9 +425,10 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 			// match.
 			System.Data.DataRow[] results;
 
-			// initialize dataset if we have too
+			// initialize dataset if we have too: the whole table, so a later call for another
+			// module searches every row
 			if ( ! ( null != this.currentDataTable && ("" != this.currentDataTable.TableName || 0 != this.currentDataTable.Rows.Count ) ) )
-				this.currentDataTable = this.LoadByModule ( id );
+				this.currentDataTable = this.Load ( );
 			
 			// The module id filter matches every row of that module after converting the column to
 			// Int32.
