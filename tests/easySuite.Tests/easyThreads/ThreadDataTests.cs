@@ -132,5 +132,20 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
 			});
 		}
+
+		[Fact]
+		public void ASecondSettingLookedUpOnTheSameConfigsIsFoundByItsIdNameOrModule()
+		{
+			// Each lookup is made twice on one instance, the second for another setting, as Find loads on the first.
+			Configs byID = new Configs();
+			Assert.Equal("COMPANYNAME", byID.Find(1)["KEYNAME"].ToString());
+			Assert.Equal("PROGRAMNAME", byID.Find(2)["KEYNAME"].ToString());
+			Configs byName = new Configs();
+			Assert.Equal(1, Convert.ToInt32(byName.Find("COMPANYNAME")["KEYID"]));
+			Assert.Equal(3, Convert.ToInt32(byName.Find("COPYRIGHT")["KEYID"]));
+			Configs byModule = new Configs();
+			Assert.NotEmpty(byModule.FindByModuleID(0));
+			Assert.Contains(byModule.FindByModuleID(1), r => r["KEYNAME"].ToString() == "PROGRAMNAME");
+		}
 	}
 }

@@ -166,10 +166,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
             DataRow dataRow = null;
 
             // Unlike ChartTypes, the reload test here is no columns and no rows, so any table that
-            // has a schema is searched as it is, even when empty.
+            // has a schema is searched as it is, even when empty. The whole table is loaded, so a
+            // later Find for another setting searches every row.
             if (this.currentDataTable == null || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
             {
-                this.currentDataTable = Load(id);
+                this.currentDataTable = Load();
             }
 
             // There is no column check here, so Select throws if the table lacks KEYID; Convert
@@ -200,9 +201,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
         {
             DataRow dataRow = null;
 
+            // The whole table is loaded, so a later Find for another setting searches every row.
             if (this.currentDataTable == null || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
             {
-                this.currentDataTable = Load(name);
+                this.currentDataTable = Load();
             }
 
             // Quotes in the name are doubled for the filter; a null name searches for an empty key
@@ -235,9 +237,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO
         /// </summary>
         public DataRow[] FindByModuleID(int id)
         {
+            // The whole table is loaded, so a later call for another module searches every row.
             if (this.currentDataTable == null || (this.currentDataTable.Columns.Count == 0 && this.currentDataTable.Rows.Count == 0))
             {
-                this.currentDataTable = LoadByModule(id);
+                this.currentDataTable = Load();
             }
 
             // With a table that was already loaded, the rows are filtered locally and the database
