@@ -152,6 +152,24 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void ARecentlyUsedEntryRemovedAndSavedIsGoneFromTheList()
+		{
+			// An entry is added and saved, then removed by its number on a fresh list and saved, as File menu's
+			// RemoveFromMRU does.
+			string file = "/charts/" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".dat";
+			Func<DataRow[]> stored = () => new easySuite.easyModules.easyWebsites.ConfigDAO.MRUs().Load().Select("MRUFILENAME = '" + file + "'");
+			easySuite.easyModules.easyWebsites.ConfigDAO.MRUs adding = new easySuite.easyModules.easyWebsites.ConfigDAO.MRUs();
+			Assert.True(adding.Add(12, file, file));
+			Assert.True(adding.Save(adding.currentDataTable));
+			int number = Convert.ToInt32(Assert.Single(stored())["MRUNUMBER"]);
+
+			easySuite.easyModules.easyWebsites.ConfigDAO.MRUs removing = new easySuite.easyModules.easyWebsites.ConfigDAO.MRUs();
+			Assert.True(removing.Remove(number));
+			Assert.True(removing.Save(removing.currentDataTable));
+			Assert.Empty(stored());
+		}
+
+		[Fact]
 		public void TwoOpenChartsChangedOnAFreshListAreEachStoredOnceWithTheirChange()
 		{
 			// Two charts left open (of a module id no module uses) are stored, then both are changed on a fresh list.

@@ -615,8 +615,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
         }
 
         /// <summary>
-        /// Soft delete: the row is flagged with MRUISDELETED and so stays Modified rather than
-        /// Deleted. Save then sends an update for it, not a delete.
+        /// Marks the entry deleted; Save then sends a delete for it (MRU_UPDATE stores no deleted
+        /// flag, and no load leaves flagged entries out).
         /// </summary>
         public bool Remove(int id)
         {
@@ -626,11 +626,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 
             if (dataRow != null)
             {
-                easyWebsitesConfigDAO_Handler easyWebsitesConfigDAO_Handler = new easyWebsitesConfigDAO_Handler();
-
-                result = easyWebsitesConfigDAO_Handler.SetField(currentDataTable, dataRow, FIELD_MRUISDELETED, true);
-
-                easyWebsitesConfigDAO_Handler = null;
+                dataRow.Delete();
+                result = true;
             }
 
             return result;
@@ -647,7 +644,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
         }
 
         /// <summary>
-        /// Finds the entry by menu name, then flags it as deleted.
+        /// Finds the entry by menu name, then marks it deleted, as Remove(int) does.
         /// </summary>
         public bool Remove(string name)
         {
@@ -657,11 +654,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 
             if (dataRow != null)
             {
-                easyWebsitesConfigDAO_Handler easyWebsitesConfigDAO_Handler = new easyWebsitesConfigDAO_Handler();
-
-                result = easyWebsitesConfigDAO_Handler.SetField(currentDataTable, dataRow, FIELD_MRUISDELETED, true);
-
-                easyWebsitesConfigDAO_Handler = null;
+                dataRow.Delete();
+                result = true;
             }
 
             return result;
