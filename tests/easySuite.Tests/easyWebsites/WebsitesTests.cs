@@ -170,6 +170,23 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 		}
 
 		[Fact]
+		public void TwoRecentlyUsedEntriesAreFoundByTheirNumbersOnTheSameList()
+		{
+			string file = "/charts/" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			easySuite.easyModules.easyWebsites.ConfigDAO.MRUs adding = new easySuite.easyModules.easyWebsites.ConfigDAO.MRUs();
+			Assert.True(adding.Add(12, file + "a", file + "a") && adding.Add(12, file + "b", file + "b"));
+			Assert.True(adding.Save(adding.currentDataTable));
+			DataRow[] rows = new easySuite.easyModules.easyWebsites.ConfigDAO.MRUs().Load().Select("MRUFILENAME LIKE '" + file + "*'", "MRUNUMBER");
+			Assert.Equal(2, rows.Length);
+
+			// The second Find on the list looks for another number than the first.
+			easySuite.easyModules.easyWebsites.ConfigDAO.MRUs finding = new easySuite.easyModules.easyWebsites.ConfigDAO.MRUs();
+			Assert.Equal(file + "a", finding.Find(Convert.ToInt32(rows[0]["MRUNUMBER"]))["MRUFILENAME"].ToString());
+			Assert.Equal(file + "b", finding.Find(Convert.ToInt32(rows[1]["MRUNUMBER"]))["MRUFILENAME"].ToString());
+			fixture.RunOnUserDatabase("DELETE FROM MRU WHERE MRUFILENAME LIKE @file", "@file", file + "%");
+		}
+
+		[Fact]
 		public void TwoOpenChartsChangedOnAFreshListAreEachStoredOnceWithTheirChange()
 		{
 			// Two charts left open (of a module id no module uses) are stored, then both are changed on a fresh list.

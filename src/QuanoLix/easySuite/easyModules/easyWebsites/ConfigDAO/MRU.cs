@@ -410,8 +410,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
         }
 
         /// <summary>
-        /// Looks up an entry by MRU number in the current table, loading that single entry when no
-        /// table is current.
+        /// Looks up an entry by MRU number in the current table, loading the whole list when no
+        /// table is current, so a later Find for another number searches every entry.
         /// </summary>
         public DataRow Find(int id)
         {
@@ -421,7 +421,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.ConfigDAO
 
             if ((currentDataTable == null) || ((currentDataTable.TableName == "") && (currentDataTable.Rows.Count == 0)))
             {
-                currentDataTable = this.Load(id);
+                currentDataTable = this.Load();
             }
 
             if (currentDataTable.Columns.Contains(FIELD_MRUNUMBER))
