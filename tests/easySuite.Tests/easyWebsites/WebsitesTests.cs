@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using QuanoLix.easySuite.Tests.Database;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 using Xunit;
@@ -245,6 +246,27 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			DataRow found = new ModuleKeywords().Find(table, moduleID, 701, keywordID);
 			Assert.NotNull(found);
 			Assert.Equal(keywordID, Convert.ToInt32(found[links.FIELD_MODULEKEYWORDKEYWORDID]));
+		}
+
+		[Fact]
+		public void EditUndoOfAClearedFoldersTableBringsBackEachFolderOnce()
+		{
+			Shell.ModuleJobs.Run<easySuite.easyModules.easyWebsites.easyWebsite>(fixture, 7, (suite, module, driver) =>
+			{
+				// Tools > System Tables > Folders shows the shipped folders; the grid is cleared (as Edit > Redo of a
+				// clear does) and Edit > Undo picked.
+				module.moduleToolsMenuUtility.menuItemToolsSystemTablesCategoryItems.PerformClick();
+				easySuite.easyModules.easyWebsites.Views.DatagridView.IDatagridView grid = module.openChartsManager.currentChart.currentGrid;
+				Func<string[]> names = () => grid.CurrentDataView.Cast<DataRowView>().Select(r => r["CATEGORYITEMNAME"].ToString()).OrderBy(n => n).ToArray();
+				string[] folders = names();
+				Assert.True(folders.Length > 2);
+				grid.ClearRows();
+				Assert.Empty(names());
+				module.moduleEditMenuUtility.menuItemEditUndo.PerformClick();
+				Assert.Equal(folders, names());
+				// The chart is closed unsaved.
+				driver.On<System.Windows.Forms.Form>(f => Shell.DialogDriver.Press(f, "No"), Shell.DialogDriver.IsMessage);
+			});
 		}
 
 		[Fact]

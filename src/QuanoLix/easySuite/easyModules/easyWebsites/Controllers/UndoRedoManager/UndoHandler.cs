@@ -451,8 +451,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
         }
 
         /// <summary>
-        /// Detail for a cleared list: [0] is a count used as the loop bound, [1] is the chart type,
-        /// and entries from index 2 each hold one row.
+        /// Detail for a cleared list, as a Delete records it: [0] is the row count, [1] the chart
+        /// type, [2] the chart index, and entries from index 3 each hold one row.
         /// </summary>
         private void Undo_ClearRows(String[] currentUndoArrayListDetail)
         {
@@ -461,29 +461,27 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
                 //-> delete 1..count
             String groupCount = currentUndoArrayListDetail[1];
 
-            // Starts at 2 because [0] and [1] are the header. The bound is the value of [0], not
-            // the array length.
-            for (int i = 2; i < Convert.ToInt32(currentUndoArrayListDetail[0]); i++)
+            // Starts at 3 because [0] to [2] are the header; each row entry is brought back once.
+            for (int i = 3; i < currentUndoArrayListDetail.Length; i++)
             {
-                for (int ii = 0; ii < currentUndoArrayListDetail.Length; ii++)
+                // The entry is kept whole, as Undo_DeleteRow splits each row itself.
+                String[] temp = { currentUndoArrayListDetail[i] };
+                // Builds a single-row detail for Undo_DeleteRow. For the entry "a|b|7" of a clear
+                // in chart 0, the result is ["1", groupCount, "0", "a|b|7"].
+                String[] data = new String[temp.Length + 3];
+
+                data[0] = "1";
+                data[1] = groupCount;
+                data[2] = currentUndoArrayListDetail[2];
+
+                for (int j = 0; j < temp.Length; j++)
                 {
-                    String[] temp = currentUndoArrayListDetail[i].Split(moduleUndoRedoHandler.charParameterDelimiter);
-                    // Builds a single-row detail for Undo_DeleteRow. For an entry "a;b;7" split on
-                    // the parameter delimiter, the result is ["1", groupCount, "a", "b", "7"].
-                    String[] data = new String[temp.Length + 2];
-
-                    data[0] = "1";
-                    data[1] = groupCount;
-
-                    for (int j = 0; j < temp.Length; j++)
-                    {
-                        data[j + 2] = temp[j];
-                    }
-
-                    temp = data;
-
-                    Undo_DeleteRow(temp);
+                    data[j + 3] = temp[j];
                 }
+
+                temp = data;
+
+                Undo_DeleteRow(temp);
             }
         }
 
