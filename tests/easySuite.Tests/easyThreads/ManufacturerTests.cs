@@ -85,6 +85,21 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AManufacturerDeletedFromItsTableIsStoredDeletedAtSave()
+		{
+			// A manufacturer added and saved, then deleted from a fresh table of the manufacturers and saved.
+			Manufacturers manufacturers = new Manufacturers();
+			DataTable table = manufacturers.Load();
+			Assert.True(manufacturers.Add(table, "Gone Threads", "http://127.0.0.1:8790/manufacturers/gone", "Left") && manufacturers.Save(table));
+			int id = Convert.ToInt32(table.Rows[table.Rows.Count - 1][manufacturers.FIELD_MANUFACTURERID]);
+
+			table = new Manufacturers().Load();
+			manufacturers.Find(table, id).Delete();
+			Assert.True(new Manufacturers().Save(table));
+			Assert.True(Convert.ToBoolean(new UserManufacturers().Find(id)[0][manufacturers.FIELD_MANUFACTURERISDELETED]));
+		}
+
+		[Fact]
 		public void ViewSwatchesShowsTheMatchPercentageAsTheUsersCultureWritesIt()
 		{
 			// A chart's Red row (200,10,30) with Poppy (205,12,28) as its match, and Tools > View Swatches on it, for a
