@@ -129,6 +129,20 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void ManufacturerRowDeletedFromTheTableIsSavedAsDeleted()
+		{
+			Manufacturers manufacturers = new Manufacturers();
+			DataTable table = manufacturers.Load();
+			Assert.True(manufacturers.Add(table, "Gone Mills", "http://127.0.0.1:8790/manufacturers/gonemills", "Left") && manufacturers.Save(table));
+			int id = Convert.ToInt32(table.Rows[table.Rows.Count - 1][manufacturers.FIELD_MANUFACTURERID]);
+
+			table = new Manufacturers().Load();
+			manufacturers.Find(table, id).Delete();
+			Assert.True(new Manufacturers().Save(table));
+			Assert.True(Convert.ToBoolean(new UserManufacturers().Find(id)[0][manufacturers.FIELD_MANUFACTURERISDELETED]));
+		}
+
+		[Fact]
 		public void InventoryFabricRowDeletedFromTheTableIsSavedAsDeleted()
 		{
 			MyInventoryFabrics inventory = new MyInventoryFabrics();

@@ -481,7 +481,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             // it is deleted.
             string currentChangeCodeText = Enum.GetName(typeof(easyFabricsSystemUserDAO_Handler.ChangeCode), easyFabricsSystemUserDAO_Handler.ChangeCode.DELETE).ToString().ToUpper();
 
-            int id = Convert.ToInt32(systemDataRow[FIELD_MANUFACTURERID].ToString());
+            // A row deleted from the table gives its values only as they were before the delete;
+            // it is brought back to be flagged, and created if it isn't stored, then deleted again.
+            bool isRemovedRow = systemDataRow.RowState == DataRowState.Deleted;
+            int id = Convert.ToInt32(systemDataRow[FIELD_MANUFACTURERID, isRemovedRow ? DataRowVersion.Original : DataRowVersion.Default].ToString());
+            if (isRemovedRow)
+            {
+                systemDataRow.RejectChanges();
+            }
             // The flag is set on the system row before Create runs, so a record first inserted
             // here already carries the deleted state.
             systemDataRow[FIELD_MANUFACTURERISDELETED] = true;
@@ -493,10 +500,14 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             {
                 userDataTable = Create(userDataTable, systemDataRow, currentChangeCodeText);
             }
+            if (isRemovedRow)
+            {
+                systemDataRow.Delete();
+            }
 
             //Delete
             OleDbParameter[] parameters = new OleDbParameter[1];
-            OleDbParameter parameter = new OleDbParameter(MANUFACTURERID_PARAMETERNAME, systemDataRow[FIELD_MANUFACTURERID]);
+            OleDbParameter parameter = new OleDbParameter(MANUFACTURERID_PARAMETERNAME, id);
             parameters[MANUFACTURERID_INDEX] = parameter;
             // The delete procedure is keyed on the id alone.
             bool deleteUserrDataRow = userDataClass.ExecuteSproc(SP_DELETE, parameters, userDataClass.UserConnectionString);
