@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyThreads.Views.ConvertView;
@@ -96,6 +97,21 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			DataRow closest = matches.Select("", threads.FIELD_THREADPERCENTAGEMATCH + " DESC")[0];
 			Assert.Equal(6, Convert.ToInt32(closest[threads.FIELD_THREADID]));
 			Assert.InRange(Convert.ToDouble(closest[threads.FIELD_THREADPERCENTAGEMATCH]), 0.98, 0.99);
+		}
+
+		[Fact]
+		public void TheColourFilterOfAMatchKeepsOnlyThreadsWithinTheLimitsInEveryColour()
+		{
+			// Red (200, 10, 30) at the shipped 90% match: Dark Red (150, 20, 30) is within the limits in green and blue
+			// but not in red, and Green (20, 150, 40) only in blue, so both are left out.
+			FilterManager filter = new FilterManager("200,10,30");
+			Threads threads = new Threads();
+			int[] ids = threads.LoadByBrands("1,2,3").Select(filter.ColorFilter).Select(r => Convert.ToInt32(r[threads.FIELD_THREADID])).ToArray();
+			Assert.Contains(1, ids);
+			Assert.Contains(6, ids);
+			Assert.Contains(9, ids);
+			Assert.DoesNotContain(2, ids);
+			Assert.DoesNotContain(3, ids);
 		}
 
 		private static int[] Ids(DataTable table, string column)

@@ -133,17 +133,17 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController
 
 				colorFilter = "(";
 
-				// The channel ranges are joined with " or ", so a thread passes when any one of
-				// red, green or blue falls inside its range, not all three.
+				// The channel ranges are joined with " and ", so a thread passes only when red,
+				// green and blue all fall inside their ranges.
 				colorFilter = colorFilter 
 					+ "((Convert(" + threads.FIELD_RED + ", 'System.Int32') >= " + redMinValue + ")"
 					+ filterDelimiter_And + "(Convert(" + threads.FIELD_RED + ", 'System.Int32') <= " + redMaxValue + "))" 
-					+ filterDelimiter_Or;
+					+ filterDelimiter_And;
 
 				colorFilter = colorFilter 
 					+ "((Convert(" + threads.FIELD_GREEN + ", 'System.Int32') >= " + greenMinValue + ")"
 					+ filterDelimiter_And + "(Convert(" + threads.FIELD_GREEN + ", 'System.Int32') <= " + greenMaxValue + "))" 
-					+ filterDelimiter_Or;
+					+ filterDelimiter_And;
 
 				colorFilter = colorFilter 
 					+ "((Convert(" + threads.FIELD_BLUE + ", 'System.Int32') >= " + blueMinValue + ")"
