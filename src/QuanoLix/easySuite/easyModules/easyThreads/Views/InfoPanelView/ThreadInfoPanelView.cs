@@ -503,7 +503,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Views.InfoPanelView {
               currentDatagridView.IsDirty       = true;
               currentDatagridView.UnselectAllRows();
               if (currentDatagridView.CurrentDataView != null) {
-                currentDatagridView.SetCurrentRow(currentDatagridView.CurrentDataView.Count - 1);
+                currentChildDatagridView.SetCurrentRow(currentChildDatagridView.CurrentDataView.Count - 1);
                 // Selection and scrolling move to the last row of the parts grid, where the new
                 // part is expected.
                 currentChildDatagridView.Select(currentChildDatagridView.CurrentDataView.Count - 1);
