@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyThreads;
 using QuanoLix.easySuite.easyModules.easyThreads.ConfigDAO;
+using QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MatchController;
 using QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility;
 using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
@@ -83,6 +84,24 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.True(Convert.ToBoolean(green[threads.FIELD_ISININVENTORY]));
 			Assert.Equal("5", green[threads.FIELD_INVENTORYAMOUNT].ToString());
 			Assert.False(Convert.ToBoolean(threads.Find(available, 4)[threads.FIELD_ISININVENTORY]));
+		}
+
+		[Fact]
+		public void AnInventoryListTheDatabaseRefusesIsReportedNotSaved()
+		{
+			// An inventory list added in the My Inventory panel, which the user database refuses (by a rule put on the
+			// table for the test), then saved (T15).
+			fixture.RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON INVENTORY WHEN NEW.INVENTORYNAME = 'Drawer Refused' BEGIN SELECT RAISE(ABORT, 'refused'); END");
+			try
+			{
+				InventoryInfoPanelController panel = new InventoryInfoPanelController(null, null, null);
+				Assert.True(panel.Add("Drawer Refused", "", "", "", ""));
+				Assert.False(panel.Save());
+			}
+			finally
+			{
+				fixture.RunOnUserDatabase("DROP TRIGGER TESTS_REFUSED");
+			}
 		}
 
 		[Fact]

@@ -58,6 +58,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         /// </summary>
         private int nextID = 0;
 
+        /// <summary>
+        /// Set when a stored procedure or thread removal reports failure during a save.
+        /// </summary>
+        private bool saveFailed = false;
+
         public UserInventories()
         {
 
@@ -131,7 +136,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         /// Writes every changed row of systemDataTable back to the user store. It then calls
         /// AcceptChanges, which resets each row to Unchanged and removes rows marked Deleted, so a
         /// second call sends nothing. A null table is treated as nothing to save and still returns
-        /// true. The result does not depend on whether the individual procedure calls succeed.
+        /// true. A procedure call that fails makes the result false.
         /// </summary>
         public bool Save(System.Data.DataTable systemDataTable)
         {
@@ -143,6 +148,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
             if (systemDataTable != null)
             {
+                saveFailed = false;
                 foreach (System.Data.DataRow systemDataRow in systemDataTable.Rows)
                 {
                     if (systemDataRow.RowState != System.Data.DataRowState.Unchanged)
@@ -156,7 +162,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                 // AcceptChanges must come after the loop. The loop chooses Create, Update or
                 // Delete from each row's RowState, and AcceptChanges resets that state.
                 systemDataTable.AcceptChanges();
-                saveSuccesfull = true;
+                saveSuccesfull = (saveFailed == false);
             }
             else { saveSuccesfull = true; }
 
@@ -316,6 +322,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     oleDbParameters[INVENTORYISDELETED_INDEX] = oleDbParameter;
 
                     Boolean submitSuccess = systemUserDAO_Handler.ExecuteSproc(SP_INSERT, oleDbParameters, systemUserDAO_Handler.UserConnectionString);
+                    if (submitSuccess == false) { saveFailed = true; }
                 }
             }
 
@@ -404,6 +411,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     oleDbParameters[this.INVENTORYNOTES_INDEX] = oleDbParameter;
 
                     Boolean submitSuccess = systemUserDAO_Handler.ExecuteSproc(SP_UPDATE, oleDbParameters, systemUserDAO_Handler.UserConnectionString);
+                    if (submitSuccess == false) { saveFailed = true; }
                 }
             }
 
@@ -447,6 +455,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
 
                 deleteSuccess = systemUserDAO_Handler.ExecuteSproc(SP_DELETE, oleDbParameters, systemUserDAO_Handler.UserConnectionString);
             }
+            if (deleteSuccess == false) { saveFailed = true; }
 
             systemUserDAO_Handler = null;
 

@@ -133,8 +133,6 @@ namespace  QuanoLix.easySuite.easyModules.easyThreads.Controllers.InfoPanelContr
             ResetLastUpdated();
             isSaved = inventories.Save(currentDataTable);
             inventories = null;
-            // The result of Save is overwritten, so this method always returns true.
-            isSaved = true;
             return isSaved;
         }
 
