@@ -105,6 +105,14 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AnInventoryListTheDatabaseRefusesKeepsItsAddAndTheListsAfterItForTheNextSave()
+		{
+			Inventories inventories = new Inventories();
+			fixture.EntryRefusedAtSave("INVENTORY", "NAME", new object[] { "Drawer K1", "Drawer K2", "Drawer K3", "Drawer K4" }, () => new Inventories().Load(),
+				(t, name) => inventories.Add(t, (string)name, "", "", DateTime.Now, "", ""), t => new Inventories().Save(t));
+		}
+
+		[Fact]
 		public void ClosestThreadsOfIncludedBrandsComeFirstWithTheirMatchPercentage()
 		{
 			// Red (200, 10, 30) of Madeira: Poppy and Cherry of Robison-Anton are closest; the thread itself is

@@ -133,10 +133,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         }
 
         /// <summary>
-        /// Writes every changed row of systemDataTable back to the user store. It then calls
-        /// AcceptChanges, which resets each row to Unchanged and removes rows marked Deleted, so a
-        /// second call sends nothing. A null table is treated as nothing to save and still returns
-        /// true. A procedure call that fails makes the result false.
+        /// Writes every changed row of systemDataTable back to the user store. Each row written is
+        /// accepted, which resets it to Unchanged or removes it when marked Deleted, so a second
+        /// call does not send it again. A null table is treated as nothing to save and still
+        /// returns true. A procedure call that fails stops the save and makes the result false;
+        /// that row and the rows after it keep their changes.
         /// </summary>
         public bool Save(System.Data.DataTable systemDataTable)
         {
@@ -149,19 +150,26 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             if (systemDataTable != null)
             {
                 saveFailed = false;
-                foreach (System.Data.DataRow systemDataRow in systemDataTable.Rows)
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (System.Data.DataRow systemDataRow in systemDataTable.Select("", "", System.Data.DataViewRowState.CurrentRows | System.Data.DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != System.Data.DataRowState.Unchanged)
                     {
                         if (systemDataRow.RowState != System.Data.DataRowState.Unchanged)
                         {
                             userDataTable = this.SaveData(userDataTable, systemDataRow);
+                            // A failed row and the rows after it keep their changes for a later
+                            // Save. AcceptChanges comes after SaveData, which chooses Create,
+                            // Update or Delete from the row's RowState.
+                            if (saveFailed)
+                            {
+                                break;
+                            }
+                            systemDataRow.AcceptChanges();
                         }
                     }
                 }
-                // AcceptChanges must come after the loop. The loop chooses Create, Update or
-                // Delete from each row's RowState, and AcceptChanges resets that state.
-                systemDataTable.AcceptChanges();
                 saveSuccesfull = (saveFailed == false);
             }
             else { saveSuccesfull = true; }
