@@ -100,6 +100,14 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		}
 
 		[Fact]
+		public void AManufacturerTheDatabaseRefusesKeepsItsAddAndTheManufacturersAfterItForTheNextSave()
+		{
+			Manufacturers manufacturers = new Manufacturers();
+			fixture.EntryRefusedAtSave("MANUFACTURER", "NAME", new object[] { "Kept Mill 1", "Kept Mill 2", "Kept Mill 3", "Kept Mill 4" }, () => new Manufacturers().Load(),
+				(t, name) => manufacturers.Add(t, (string)name, "", ""), t => new Manufacturers().Save(t));
+		}
+
+		[Fact]
 		public void ViewSwatchesShowsTheMatchPercentageAsTheUsersCultureWritesIt()
 		{
 			// A chart's Red row (200,10,30) with Poppy (205,12,28) as its match, and Tools > View Swatches on it, for a
