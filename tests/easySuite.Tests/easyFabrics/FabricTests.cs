@@ -143,6 +143,14 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 		}
 
 		[Fact]
+		public void AManufacturerTheDatabaseRefusesKeepsItsAddAndTheManufacturersAfterItForTheNextSave()
+		{
+			Manufacturers manufacturers = new Manufacturers();
+			fixture.EntryRefusedAtSave("MANUFACTURER", "NAME", new object[] { "Kept Looms 1", "Kept Looms 2", "Kept Looms 3", "Kept Looms 4" }, () => new Manufacturers().Load(),
+				(t, name) => manufacturers.Add(t, (string)name, "", ""), t => new Manufacturers().Save(t));
+		}
+
+		[Fact]
 		public void InventoryFabricRowDeletedFromTheTableIsSavedAsDeleted()
 		{
 			MyInventoryFabrics inventory = new MyInventoryFabrics();

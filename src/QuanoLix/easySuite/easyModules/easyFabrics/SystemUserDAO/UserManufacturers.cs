@@ -68,6 +68,11 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
         /// </summary>
         private int nextID = 0;
 
+        /// <summary>
+        /// Set when a stored procedure reports failure during a save.
+        /// </summary>
+        private bool saveFailed = false;
+
         public UserManufacturers()
         { 
         
@@ -189,26 +194,31 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             // check in Update compares against the database state as it was when Save started.
             DataTable userDataTable = userDataClass.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
 
+            saveFailed = false;
             if (systemDataTable != null)
             {
                 // Only rows whose RowState is Added, Modified or Deleted reach SaveData; unchanged
-                // rows cost no database call.
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                // rows cost no database call. The rows are read into an array first, as accepting
+                // a Deleted row removes it from the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != DataRowState.Unchanged)
                     {
                         userDataTable = SaveData(userDataTable, systemDataRow);
+                        // Each row is accepted once written, after SaveData has read its state; a
+                        // failed row and the rows after it keep their changes for a later Save.
+                        if (saveFailed)
+                        {
+                            break;
+                        }
+                        systemDataRow.AcceptChanges();
                     }
                 }
-                // AcceptChanges runs after every row has been written, so the row states stay
-                // available to SaveData during the loop and are all reset to Unchanged afterwards,
-                // with deleted rows dropped from the table.
-                systemDataTable.AcceptChanges();
             }
 
             userDataClass = null;
             userDataTable = null;
-            return true;
+            return (saveFailed == false);
         }
 
         /// <summary>
@@ -373,6 +383,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
 
                 // The procedure runs on the user connection string held by the handler.
                 bool boolCreate = userDataClass.ExecuteSproc(SP_INSERT, parameters, userDataClass.UserConnectionString);
+                if (boolCreate == false) { saveFailed = true; }
             }
 
             userDataClass = null;
@@ -459,6 +470,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
                     parameters[MANUFACTURERWEBSITEURL_INDEX] = parameter;
 
                     bool boolUpdate = userDataClass.ExecuteSproc(SP_UPDATE, parameters, userDataClass.UserConnectionString);
+                    if (boolUpdate == false) { saveFailed = true; }
                 }
             }
 
@@ -511,6 +523,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.SystemUserDAO
             parameters[MANUFACTURERID_INDEX] = parameter;
             // The delete procedure is keyed on the id alone.
             bool deleteUserrDataRow = userDataClass.ExecuteSproc(SP_DELETE, parameters, userDataClass.UserConnectionString);
+            if (deleteUserrDataRow == false) { saveFailed = true; }
 
             userDataClass = null;
             return userDataTable;
