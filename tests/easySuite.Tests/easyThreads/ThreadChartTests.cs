@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.Controllers.UndoRedoManager;
 using QuanoLix.easySuite.easyModules.easyThreads;
@@ -241,6 +242,52 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.Same(opened, charts.currentChartView);
 				Assert.DoesNotContain(failed, charts.openedCharts);
 				driver.On<Form>(f => DialogDriver.Press(f, "No"), DialogDriver.IsMessage);
+			});
+		}
+
+		[Fact]
+		public void PrintOfPagesFromTwoOrThreeHoldsTheRowThePrintOfAllPagesStartsThatPageWith()
+		{
+			// A brand of 150 threads Zz Row 001 to Zz Row 150 (more than three pages).
+			Brands brandsData = new Brands();
+			DataTable brands = brandsData.Load();
+			Assert.True(brandsData.Add(brands, 2, "Zz Rows 150", "Zz Rows 150", 6, 7, 8, "", true));
+			Assert.True(brandsData.Save(brands));
+			int brandID = Convert.ToInt32(brands.Rows[brands.Rows.Count - 1][brandsData.FIELD_BRANDID]);
+			Threads threadsData = new Threads();
+			DataTable threads = threadsData.LoadByBrand(brandID);
+			for (int n = 1; n <= 150; n++)
+			{
+				Assert.True(threadsData.Add(threads, brandID, 1, "Zz Row " + n.ToString("000"), "1", 1, 2, 3, false, "1,2,3"));
+			}
+			Assert.True(threadsData.Save(threads));
+			ModuleJobs.Run<easyThread>(fixture, 1, (suite, module, driver) =>
+			{
+				// Tools > System Tables > Threads, Zz Rows 150; File > Print, All, OK (three pages of rows, the columns that do
+				// not fit on pages after them); then File > Print, Pages from 2 to 2, OK, and from 3 to 3.
+				((QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility.ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
+				module.openChartsManager.currentChartView.currentInfoPanelView.comboBox.SelectedItem = "Zz Rows 150";
+				Func<string, string> print = page =>
+				{
+					// (A second apart from the PDF before, which the printer's folder is searched past.)
+					System.Threading.Thread.Sleep(1500);
+					DateTime printed = DateTime.Now;
+					driver.On<Form>(f =>
+					{
+						StartTests.Find<RadioButton>(f).Single(r => r.Text.Replace("&", "") == (page == null ? "All" : "Pages")).Checked = true;
+						foreach (Control box in StartTests.Find<NumericUpDown>(f).Cast<Control>().Concat(StartTests.Find<TextBox>(f)).Where(b => page != null && b.Enabled))
+						{
+							box.Text = page;
+						}
+						DialogDriver.Press(f, "OK");
+					}, f => f.Text == "Print");
+					module.fileMenuUtility.menuItemFilePrint.PerformClick();
+					return QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Zz Row");
+				};
+				Func<string, string> firstRow = page => System.Text.RegularExpressions.Regex.Match(page, @"Zz Row \d{3}").Value;
+				string[] all = print(null).Split('\f');
+				Assert.Contains(firstRow(all[1]), print("2"));
+				Assert.Contains(firstRow(all[2]), print("3"));
 			});
 		}
 

@@ -202,20 +202,20 @@ else
 //width printing ended.
 if(this.arrFirstRowOfPage != null)
 {
-// For a page number below the number of row pages, tempMod is currentPage + 1, so the row taken
-// below is arrFirstRowOfPage[currentPage].
+// For a page number below the number of row pages, tempMod is currentPage, so the row taken
+// below is arrFirstRowOfPage[currentPage - 1], the first row of that page.
 if(currentPage < arrFirstRowOfPage.Length)
 {
-tempMod = currentPage + 1;
+tempMod = currentPage;
 }
 else
 {	
 if(this.currentPage != 0)
 {
 // DivRem keeps the remainder in tempMod and drops the quotient. For example, 5 row pages and page
-// 3 give 5 = 1 * 3 + 2, so tempMod is 2 and the row is arrFirstRowOfPage[1]. A remainder of 0
-// fails the range check and falls back to the last row page.
-tempPagesPrinted = System.Math.DivRem(this.arrFirstRowOfPage.Length, currentPage, out tempMod);
+// 8 give 8 = 1 * 5 + 3, so tempMod is 3 and the row is arrFirstRowOfPage[2]. A remainder of 0
+// (the last row page of a column page) fails the range check and falls back to the last row page.
+tempPagesPrinted = System.Math.DivRem(currentPage, this.arrFirstRowOfPage.Length, out tempMod);
 if(!(tempMod - 1 >= 0 && tempMod - 1 < arrFirstRowOfPage.Length))
 {
 tempMod = arrFirstRowOfPage.Length;
@@ -233,10 +233,10 @@ if(this.currentPage != 0) //ie not the first page
 {
 	if(this.arrFirstColumnOfPage != null)
 	{
-		// The column page comes from the remainder of the column page count divided by the current
-		// page. For example, 3 column pages and page 2 give tempMod 1. If the remainder is out of
+		// The column page is the number of pages before the current page, divided by the
+		// row page count. For example, 4 row pages and page 6 give tempMod 1. If it is out of
 		// range, the last column page is used.
-		tempPagesPrinted = System.Math.DivRem(this.arrFirstColumnOfPage.Length, currentPage, out tempMod);
+		tempMod = System.Math.DivRem(currentPage - 1, this.arrFirstRowOfPage.Length, out tempPagesPrinted);
 		if(!(tempMod >= 0 && tempMod < arrFirstColumnOfPage.Length))
 		{
 			tempMod = arrFirstColumnOfPage.Length - 1;
