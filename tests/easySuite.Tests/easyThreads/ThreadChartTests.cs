@@ -248,10 +248,34 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		[Fact]
 		public void PrintOfPagesFromTwoOrThreeHoldsTheRowThePrintOfAllPagesStartsThatPageWith()
 		{
-			// A brand of 150 threads Zz Row 001 to Zz Row 150 (more than three pages).
+			// File > Print, All, OK (three pages of rows, the columns that do not fit on pages after them); then File >
+			// Print, Pages from 2 to 2, OK, and from 3 to 3.
+			string[] printed = PrintedThreadsTable("Zz Rows 150", null, "2", "3");
+			Func<string, string> firstRow = page => System.Text.RegularExpressions.Regex.Match(page, @"Zz Row \d{3}").Value;
+			string[] all = printed[0].Split('\f');
+			Assert.Contains(firstRow(all[1]), printed[1]);
+			Assert.Contains(firstRow(all[2]), printed[2]);
+		}
+
+		[Fact]
+		public void PrintOfAllPagesOfATableTwoPagesWidePrintsTheColumnsThatDoNotFitForEveryRow()
+		{
+			// File > Print, All, OK: three pages of rows, then three of the same rows with the columns that do not fit,
+			// where the second strip began at the third page's first row.
+			string[] all = PrintedThreadsTable("Zz Strips 150", new string[] { null })[0].Split('\f');
+			Assert.Equal(7, all.Length);
+			Assert.Equal(new[] { "Variegated", "Variegated", "Variegated" }, all.Skip(3).Take(3).Select(page => page.Contains("Variegated") ? "Variegated" : page));
+		}
+
+		/// <summary>
+		/// A brand of 150 threads Zz Row 001 to Zz Row 150 (more than three pages), shown by Tools > System Tables >
+		/// Threads and printed by File > Print with the pages given (from and to; null for All): the text of each print.
+		/// </summary>
+		private string[] PrintedThreadsTable(string brand, params string[] pages)
+		{
 			Brands brandsData = new Brands();
 			DataTable brands = brandsData.Load();
-			Assert.True(brandsData.Add(brands, 2, "Zz Rows 150", "Zz Rows 150", 6, 7, 8, "", true));
+			Assert.True(brandsData.Add(brands, 2, brand, brand, 6, 7, 8, "", true));
 			Assert.True(brandsData.Save(brands));
 			int brandID = Convert.ToInt32(brands.Rows[brands.Rows.Count - 1][brandsData.FIELD_BRANDID]);
 			Threads threadsData = new Threads();
@@ -261,13 +285,12 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				Assert.True(threadsData.Add(threads, brandID, 1, "Zz Row " + n.ToString("000"), "1", 1, 2, 3, false, "1,2,3"));
 			}
 			Assert.True(threadsData.Save(threads));
+			List<string> texts = new List<string>();
 			ModuleJobs.Run<easyThread>(fixture, 1, (suite, module, driver) =>
 			{
-				// Tools > System Tables > Threads, Zz Rows 150; File > Print, All, OK (three pages of rows, the columns that do
-				// not fit on pages after them); then File > Print, Pages from 2 to 2, OK, and from 3 to 3.
 				((QuanoLix.easySuite.easyModules.easyThreads.Controllers.MenuUtility.ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesThreads.PerformClick();
-				module.openChartsManager.currentChartView.currentInfoPanelView.comboBox.SelectedItem = "Zz Rows 150";
-				Func<string, string> print = page =>
+				module.openChartsManager.currentChartView.currentInfoPanelView.comboBox.SelectedItem = brand;
+				foreach (string page in pages)
 				{
 					// (A second apart from the PDF before, which the printer's folder is searched past.)
 					System.Threading.Thread.Sleep(1500);
@@ -282,13 +305,10 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 						DialogDriver.Press(f, "OK");
 					}, f => f.Text == "Print");
 					module.fileMenuUtility.menuItemFilePrint.PerformClick();
-					return QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Zz Row");
-				};
-				Func<string, string> firstRow = page => System.Text.RegularExpressions.Regex.Match(page, @"Zz Row \d{3}").Value;
-				string[] all = print(null).Split('\f');
-				Assert.Contains(firstRow(all[1]), print("2"));
-				Assert.Contains(firstRow(all[2]), print("3"));
+					texts.Add(QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(printed, "Zz Row"));
+				}
 			});
+			return texts.ToArray();
 		}
 
 		[Fact]

@@ -431,7 +431,7 @@ if(arrFirstColumnOfPage != null)
 {
 // All rows have printed for this column page, but more column pages remain. The page closes with a
 // footer, and the next page either starts a new width from column page 0 or moves one column page
-// to the right.
+// to the right, from the first row.
 if(i >= sourceDataView.Count && currentPageWide < arrFirstColumnOfPage.Length)
 {
 //print footer first
@@ -453,7 +453,7 @@ if(datagridController != null)
 datagridController.hasMorePages = true;
 }
 //if the next print page coincides with a width page, set the columnIndex
-//else increment currentpagewide by 1
+//else increment currentpagewide by 1 and start again from the first row
 if(firstPages.IndexOf(this.delimiter+currentPage.ToString()+this.delimiter) != -1)
 {
 nextRow = 0;
@@ -466,9 +466,11 @@ datagridController.currentPageWide = 0;
 }
 else
 {
+nextRow = 0;
 currentPageWide += 1;
 if(datagridController != null)
 {
+datagridController.nextRow = 0;
 datagridController.currentPageWide += 1;
 }
 }
