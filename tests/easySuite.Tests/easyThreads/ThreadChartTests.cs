@@ -298,7 +298,7 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 					driver.On<Form>(f =>
 					{
 						StartTests.Find<RadioButton>(f).Single(r => r.Text.Replace("&", "") == (page == null ? "All" : "Pages")).Checked = true;
-						foreach (Control box in StartTests.Find<NumericUpDown>(f).Cast<Control>().Concat(StartTests.Find<TextBox>(f)).Where(b => page != null && b.Enabled))
+						foreach (TextBox box in StartTests.Find<TextBox>(f).Where(b => page != null && b.Parent.Text == "Print range"))
 						{
 							box.Text = page;
 						}
