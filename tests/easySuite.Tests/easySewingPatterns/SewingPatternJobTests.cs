@@ -2865,5 +2865,44 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Equal("Yoked", new SewingPatterns().Find(id)["SEWINGPATTERNDESCRIPTION"].ToString());
 			});
 		}
+
+		[Fact]
+		public void PrintOfPagesFromThreeHoldsTheRowsThePrintOfAllPagesHoldsOnItsThirdPage()
+		{
+			// 150 patterns Zz Pat 001 to Zz Pat 150 more (over three pages of rows; the grid is two pages wide).
+			SewingPatterns added = new SewingPatterns();
+			DataTable table = added.Load();
+			for (int n = 1; n <= 150; n++)
+			{
+				Assert.True(added.Add(table, 1901, "Z-" + n + unique, "Zz Pat " + n.ToString("000") + " " + unique, "", 1903));
+			}
+			Assert.True(added.Save(table));
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Sewing Patterns; File > Print, All, OK; then File > Print, Pages from 3 to 3, OK.
+				((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesSewingPatterns.PerformClick();
+				List<string> printed = new List<string>();
+				foreach (string page in new[] { null, "3" })
+				{
+					// (A second apart from the PDF before, which the printer's folder is searched past.)
+					System.Threading.Thread.Sleep(1500);
+					DateTime since = DateTime.Now;
+					driver.On<Form>(f =>
+					{
+						StartTests.Find<RadioButton>(f).Single(r => r.Text.Replace("&", "") == (page == null ? "All" : "Pages")).Checked = true;
+						foreach (TextBox box in StartTests.Find<TextBox>(f).Where(b => page != null && b.Parent.Text == "Print range"))
+						{
+							box.Text = page;
+						}
+						DialogDriver.Press(f, "OK");
+					}, f => f.Text == "Print");
+					module.fileMenuUtility.menuItemFilePrint.PerformClick();
+					printed.Add(QuanoLix.easySuite.Tests.easyEmbFile.EmbFileJobTests.PrintedPage(since, unique));
+				}
+				string third = System.Text.RegularExpressions.Regex.Match(printed[0].Split('\f')[2], @"Zz Pat \d{3}").Value;
+				Assert.NotEqual("", third);
+				Assert.Contains(third, printed[1]);
+			});
+		}
 	}
 }

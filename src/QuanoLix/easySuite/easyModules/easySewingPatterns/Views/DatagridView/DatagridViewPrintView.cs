@@ -292,10 +292,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 								}
 								else {
 									if (this.currentPage != 0) {
-										// Math.DivRem returns the remainder and puts the quotient
-										// in dividend; for 6 row pages and page 8 the quotient is
-										// 0, so it falls back to the last row page.
-										remainder = Math.DivRem(this.arrFirstRowOfPage.Length, this.currentPage, out dividend);
+										// Math.DivRem puts the remainder of the page by the row
+										// page count in dividend; for 6 row pages and page 8 it
+										// is 2, the second row page, and a remainder of 0 (the
+										// last row page of a column slice) falls back to the last
+										// row page.
+										remainder = Math.DivRem(this.currentPage, this.arrFirstRowOfPage.Length, out dividend);
 										if ((dividend - 1 < 0)
 												|| (dividend - 1 >= this.arrFirstRowOfPage.Length)) {
 											dividend = this.arrFirstRowOfPage.Length;
@@ -309,10 +311,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Views.DatagridView {
 							
 							if (this.currentPage != 0) {
 								if (this.arrFirstColumnOfPage != null) {
-									// The column slice comes from the column-page count divided by
-									// the page number, clamped to the last slice; e.g. 3 column
-									// pages and page 1 gives quotient 3, clamped to 2.
-									remainder = Math.DivRem(this.arrFirstColumnOfPage.Length, this.currentPage, out dividend);
+									// The column slice is the number of pages before this one
+									// divided by the row-page count, clamped to the last slice;
+									// e.g. 4 row pages and page 6 give slice 1.
+									dividend = Math.DivRem(this.currentPage - 1, this.arrFirstRowOfPage.Length, out remainder);
 									if ((dividend < 0)
 											|| (dividend >= this.arrFirstColumnOfPage.Length)) {
 										dividend = this.arrFirstColumnOfPage.Length - 1;
