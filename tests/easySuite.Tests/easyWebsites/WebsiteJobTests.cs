@@ -2420,6 +2420,25 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void ATableOpenedAndClosedAHundredTimesInOneSessionStillOpens()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings, File > Close, over and over: each opening shows the table.
+				int shown = 0;
+				for (int i = 0; i < 110; i++)
+				{
+					module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+					if (module.openChartsManager.currentChart != null && module.openChartsManager.currentChart.Visible)
+					{
+						shown++;
+					}
+					module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				Assert.Equal(110, shown);
+			});
+		}
 
 	}
 }

@@ -1705,6 +1705,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.OpenChartsCont
 				currentChart.Visible = false;
 				currentChart.MdiParent = mdiParent;
 				this.GetNextOpenedChartIndex();
+				// Closed charts' slots are not handed out again, so the array grows when the
+				// counter reaches its end.
+				if(this.nextOpenedChartIndex >= openedCharts.Length)
+				{
+					Array.Resize(ref openedCharts, openedCharts.Length * 2);
+				}
 				// The slot is taken even if loading fails later. switchToChart then steps the
 				// counter back by one.
 				openedCharts[this.nextOpenedChartIndex] = currentChart;
