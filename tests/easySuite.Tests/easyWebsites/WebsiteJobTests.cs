@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using QuanoLix.easySuite.easyModules.easyWebsites;
+using QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelController;
 using QuanoLix.easySuite.easyModules.easyWebsites.SystemUserDAO;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.AddEditItemView;
 using QuanoLix.easySuite.easyModules.easyWebsites.Views.ChartView;
@@ -2440,5 +2441,32 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			});
 		}
 
+		[Fact]
+		public void LinksTheFolderAndKeywordPanelsControllersAddAndTakeAwayAreStoredAtTheirSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// The controllers of View Websites By Category and By Keyword, made as their panels make them, link the
+				// shipped website 701 to a folder and to a keyword of ids no other link has, Save; then take the links away, Save.
+				int folder = 900000 + new Random().Next(99999);
+				int keyword = folder + 1;
+				CategoryItemWebsitesInfoPanelController folders = new CategoryItemWebsitesInfoPanelController(null, module, 0, 0);
+				KeywordWebsitesInfoPanelController keywords = new KeywordWebsitesInfoPanelController(null, module, 0, 0);
+				folders.LoadComboBox(new ComboBox());
+				keywords.LoadComboBox(new ComboBox());
+				Func<string> stored = () => new ModuleItemCategoryItems().LoadByModuleItem(7, 701).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + folder + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(7, 701).Select("MODULEITEMKEYWORDKEYWORDID = " + keyword + " AND MODULEITEMKEYWORDISDELETED = false").Length + " ";
+				string seen = "";
+				foreach (bool adding in new[] { true, false })
+				{
+					folders.currentDataTable = new ModuleItemCategoryItems().LoadByModuleItem(7, 701);
+					keywords.currentDataTable = new ModuleItemKeywords().LoadByModuleItem(7, 701);
+					seen += (adding ? folders.Add(folder, 701) && keywords.Add(keyword, 701) : folders.Delete(folder, 701) && keywords.Delete(keyword, 701)) + ",";
+					seen += (folders.Save() && keywords.Save()) + ",";
+					seen += stored();
+				}
+				Assert.Equal("True,True,1,1 True,True,0,0 ", seen);
+			});
+		}
 	}
 }

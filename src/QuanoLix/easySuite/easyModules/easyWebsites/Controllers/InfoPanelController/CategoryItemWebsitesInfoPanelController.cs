@@ -105,6 +105,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
                 saved = itemsDAO.Save(parentDataTable);
             }
 
+            // The links Add and Delete made or took away in currentDataTable are saved after the category items.
+            if (saved && currentDataTable != null)
+            {
+                saved = new ModuleItemCategoryItems().Save(currentDataTable);
+            }
+
             itemsDAO = null;
 
             return saved;

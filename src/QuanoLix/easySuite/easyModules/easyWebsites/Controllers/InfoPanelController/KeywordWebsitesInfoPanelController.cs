@@ -92,6 +92,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
                 saved = itemsDAO.Save(parentDataTable);
             }
 
+            // The links Add and Delete made or took away in currentDataTable are saved after the keywords.
+            if (saved && currentDataTable != null)
+            {
+                saved = new ModuleItemKeywords().Save(currentDataTable);
+            }
+
             itemsDAO = null;
 
             return saved;
