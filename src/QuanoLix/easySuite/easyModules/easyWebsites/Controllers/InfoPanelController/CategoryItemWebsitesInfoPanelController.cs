@@ -31,6 +31,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
         {
             suiteStatusBar = suitestatusbar;
             currentModule = currentmodule;
+            // Add and Delete file the links under this module.
+            if (currentmodule != null) currentModuleID = currentmodule.currentModuleID;
             websiteChartTypeID = websitecharttypeid;
             currentID = currentid;
         }
@@ -118,7 +120,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
 
         /// <summary>
         /// Links a category item to a website in currentDataTable, using currentModuleID, which
-        /// none of this class's constructors set.
+        /// the constructor takes from currentModule.
         /// </summary>
         public override bool Add(int categoryItemID, int websiteID)
         {
@@ -140,7 +142,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
 
             ModuleItemCategoryItems itemsDAO = new ModuleItemCategoryItems();
 
-            removed = itemsDAO.Remove(currentDataTable, categoryItemID, currentModuleID, websiteID);
+            removed = itemsDAO.Remove(currentDataTable, currentModuleID, websiteID, categoryItemID);
 
             itemsDAO = null;
 

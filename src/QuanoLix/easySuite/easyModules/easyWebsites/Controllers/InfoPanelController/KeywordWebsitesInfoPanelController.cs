@@ -32,6 +32,8 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
         {
             suiteStatusBar = suitestatusbar;
             currentModule = currentmodule;
+            // Add and Delete file the links under this module.
+            if (currentmodule != null) currentModuleID = currentmodule.currentModuleID;
             websiteChartTypeID = websitecharttypeid;
             currentID = currentid;
         }
@@ -127,7 +129,7 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
 
             ModuleItemKeywords itemsDAO = new ModuleItemKeywords();
 
-            removed = itemsDAO.Remove(currentDataTable, keywordID, currentModuleID, websiteID);
+            removed = itemsDAO.Remove(currentDataTable, currentModuleID, websiteID, keywordID);
 
             itemsDAO = null;
 
