@@ -3545,5 +3545,25 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal("Wish " + unique, new MyWishListFabrics().Find(wish.currentID)["MYWISHLISTFABRICDESCRIPTION"].ToString());
 			});
 		}
+
+		[Fact]
+		public void ATableOpenedAndClosedAHundredTimesInOneSessionStillOpens()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings, File > Close, over and over: each opening shows the table.
+				int shown = 0;
+				for (int i = 0; i < 110; i++)
+				{
+					module.toolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+					if (module.openChartsManager.currentChart != null && module.openChartsManager.currentChart.Visible)
+					{
+						shown++;
+					}
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				Assert.Equal(110, shown);
+			});
+		}
 	}
 }

@@ -2904,5 +2904,25 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 				Assert.Contains(third, printed[1]);
 			});
 		}
+
+		[Fact]
+		public void ATableOpenedAndClosedAHundredTimesInOneSessionStillOpens()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings, File > Close, over and over: each opening shows the table.
+				int shown = 0;
+				for (int i = 0; i < 110; i++)
+				{
+					module.toolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+					if (module.openChartsManager.currentChart != null && module.openChartsManager.currentChart.Visible)
+					{
+						shown++;
+					}
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				Assert.Equal(110, shown);
+			});
+		}
 	}
 }

@@ -2803,5 +2803,25 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(1, pages);
 			});
 		}
+
+		[Fact]
+		public void ATableOpenedAndClosedAHundredTimesInOneSessionStillOpens()
+		{
+			run((suite, module, driver) =>
+			{
+				// Tools > System Tables > Ratings, File > Close, over and over: each opening shows the table.
+				int shown = 0;
+				for (int i = 0; i < 110; i++)
+				{
+					module.toolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
+					if (module.openChartsManager.currentChart != null && module.openChartsManager.currentChart.Visible)
+					{
+						shown++;
+					}
+					module.fileMenuUtility.menuItemFileClose.PerformClick();
+				}
+				Assert.Equal(110, shown);
+			});
+		}
 	}
 }

@@ -2036,6 +2036,12 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.OpenChartsContr
 				// The slot counter is advanced before the chart is stored, so nextOpenedChartIndex
 				// always names the newest chart's slot.
 				GetNextOpenedChartIndex();
+				// Closed charts' slots are not handed out again, so the array grows when the
+				// counter reaches its end.
+				if(nextOpenedChartIndex >= openedCharts.Length)
+				{
+					Array.Resize(ref openedCharts, openedCharts.Length * 2);
+				}
 				openedCharts[nextOpenedChartIndex]		= currentChart;
 			}
 

@@ -17,7 +17,7 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
 {
     /// <summary>
     /// Tracks the chart windows open in the MDI parent, which one is current, and the window
-    /// preferences saved for new charts. Charts sit in a fixed array of slots, and the slot number
+    /// preferences saved for new charts. Charts sit in an array of slots, and the slot number
     /// doubles as the chart's opened-chart index.
     /// </summary>
     public class OpenChartsManager
@@ -28,10 +28,10 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
 
         public IChartView currentChart;
         /// <summary>
-        /// Holds at most 100 slots. initializeChart increments nextOpenedChartIndex before storing,
-        /// so the first chart goes into slot 1 and slot 0 is never filled by it. Closed slots are
-        /// set back to null and are not reused, because the counter only goes down when an open
-        /// fails.
+        /// Starts with 100 slots and is doubled by initializeChart when the counter reaches its
+        /// end. initializeChart increments nextOpenedChartIndex before storing, so the first chart
+        /// goes into slot 1 and slot 0 is never filled by it. Closed slots are set back to null and
+        /// are not reused, because the counter only goes down when an open fails.
         /// </summary>
         public IChartView[] openedCharts = new IChartView[100];
 
@@ -1774,7 +1774,12 @@ namespace QuanoLix.easySuite.easyModules.easySewingPatterns.Controllers.OpenChar
 
                 this.GetNextOpenedChartIndex();
 
-                // No bound check is made here. The slot index comes straight from the counter.
+                // Closed charts' slots are not handed out again, so the array grows when the
+                // counter reaches its end.
+                if (this.nextOpenedChartIndex >= this.openedCharts.Length)
+                {
+                    Array.Resize(ref this.openedCharts, this.openedCharts.Length * 2);
+                }
                 this.openedCharts[this.nextOpenedChartIndex] = this.currentChart;
             }
 

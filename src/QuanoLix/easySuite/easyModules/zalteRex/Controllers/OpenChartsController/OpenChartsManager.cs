@@ -20,9 +20,10 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 		public ErrorLogger errorLogger = new ErrorLogger();
 		public IChartView currentChart;
 		/// <summary>
-		/// Fixed pool of 100 slots. Charts are stored at the slot given by nextOpenedChartIndex,
-		/// which is always incremented before use, so slot 0 is never filled by opening a chart.
-		/// Closed slots are set to null and are not reused by later opens.
+		/// Pool of 100 slots at first, doubled by initializeChart when the counter reaches its end.
+		/// Charts are stored at the slot given by nextOpenedChartIndex, which is always incremented
+		/// before use, so slot 0 is never filled by opening a chart. Closed slots are set to null
+		/// and are not reused by later opens.
 		/// </summary>
 		public IChartView[] openedCharts = new IChartView[100];
 		public Form mdiParent;
@@ -466,7 +467,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 
 		/// <summary>
 		/// Does nothing when no chart is current, even if the target slot is occupied. The index is
-		/// not range checked, so a value of 100 or more throws.
+		/// not range checked, so a value past the array's end throws.
 		/// </summary>
 		public void SwitchToChart(int index)
 		{
@@ -517,7 +518,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 		}
 
 		/// <summary>
-		/// Clears currentChart when the slot is null. An index of 100 or more leaves currentChart
+		/// Clears currentChart when the slot is null. An index past the array's end leaves currentChart
 		/// unchanged, but the panels, menus and buttons are still refreshed.
 		/// </summary>
 		public void SetCurrentChart(int index)
@@ -1794,6 +1795,12 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.OpenChartsControll
 				this.currentChart.Visible = false;
 				this.currentChart.MdiParent = this.mdiParent;
 				this.GetNextOpenedChartIndex();
+				// Closed charts' slots are not handed out again, so the array grows when the
+				// counter reaches its end.
+				if (this.nextOpenedChartIndex >= this.openedCharts.Length)
+				{
+					Array.Resize(ref this.openedCharts, this.openedCharts.Length * 2);
+				}
 				this.openedCharts[this.nextOpenedChartIndex] = this.currentChart;
 			}
 
