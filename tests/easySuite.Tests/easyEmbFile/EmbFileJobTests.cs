@@ -1533,6 +1533,32 @@ namespace QuanoLix.easySuite.Tests.easyEmbFile
 			});
 		}
 
-
+		[Fact]
+		public void LinksTheFolderAndKeywordPanelsControllersAddAndTakeAwayAreStoredAtTheirSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// The controllers of the designs by category item and by keyword charts, made as their panels make them, link
+				// design 1 to a category item and to a keyword of ids no other link has, Save; then take the links away, Save.
+				int folder = 900000 + new Random().Next(99999);
+				int keyword = folder + 1;
+				var folders = new QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController.CategoryItemDesignsInfoPanelController(null, module, 0, 0);
+				var keywords = new QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelController.KeywordDesignsInfoPanelController(null, module, 0, 0);
+				folders.LoadComboBox(new System.Windows.Forms.ComboBox());
+				keywords.LoadComboBox(new System.Windows.Forms.ComboBox());
+				Func<string> stored = () => new ModuleItemCategoryItems().LoadByModuleItem(2, 1).Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + folder + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length + ","
+					+ new ModuleItemKeywords().LoadByModuleItem(2, 1).Select("MODULEITEMKEYWORDKEYWORDID = " + keyword + " AND MODULEITEMKEYWORDISDELETED = false").Length + " ";
+				string seen = "";
+				foreach (bool adding in new[] { true, false })
+				{
+					folders.currentDataTable = new ModuleItemCategoryItems().LoadByModuleItem(2, 1);
+					keywords.currentDataTable = new ModuleItemKeywords().LoadByModuleItem(2, 1);
+					seen += (adding ? folders.Add(folder, 1) && keywords.Add(keyword, 1) : folders.Delete(folder, 1) && keywords.Delete(keyword, 1)) + ",";
+					seen += (folders.Save() && keywords.Save()) + ",";
+					seen += stored();
+				}
+				Assert.Equal("True,True,1,1 True,True,0,0 ", seen);
+			});
+		}
 	}
 }

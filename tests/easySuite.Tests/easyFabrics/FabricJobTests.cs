@@ -3565,5 +3565,28 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 				Assert.Equal(110, shown);
 			});
 		}
+
+		[Fact]
+		public void LinksTheKeywordPanelsControllerAddsAndTakesAwayAreStoredAtItsSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// The controller of the fabrics by keyword chart, made as its panel makes it, links fabric 1 to a keyword of
+				// an id no other link has, Save; then takes the link away, Save.
+				int keyword = 900000 + new Random().Next(99999);
+				var keywords = new QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelController.KeywordFabricsInfoPanelController(null, module, 0, 0);
+				keywords.currentModuleID = 5;
+				keywords.LoadComboBox(new System.Windows.Forms.ComboBox());
+				string seen = "";
+				foreach (bool adding in new[] { true, false })
+				{
+					keywords.currentDataTable = new ModuleItemKeywords().LoadByModuleItem(5, 1);
+					seen += (adding ? keywords.Add(keyword, 1) : keywords.Delete(keyword, 1)) + ",";
+					seen += keywords.Save() + ",";
+					seen += new ModuleItemKeywords().LoadByModuleItem(5, 1).Select("MODULEITEMKEYWORDKEYWORDID = " + keyword + " AND MODULEITEMKEYWORDISDELETED = false").Length + " ";
+				}
+				Assert.Equal("True,True,1 True,True,0 ", seen);
+			});
+		}
 	}
 }

@@ -2823,5 +2823,28 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 				Assert.Equal(110, shown);
 			});
 		}
+
+		[Fact]
+		public void LinksTheKeywordPanelsControllerAddsAndTakesAwayAreStoredAtItsSave()
+		{
+			run((suite, module, driver) =>
+			{
+				// The controller of the projects by keyword chart, made as its panel makes it, links project 1 to a keyword of
+				// an id no other link has, Save; then takes the link away, Save.
+				int keyword = 900000 + new Random().Next(99999);
+				var keywords = new QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelController.KeywordProjectsInfoPanelController(null, module, 0, 0);
+				keywords.currentModuleID = 3;
+				keywords.LoadComboBox(new System.Windows.Forms.ComboBox());
+				string seen = "";
+				foreach (bool adding in new[] { true, false })
+				{
+					keywords.currentDataTable = new ModuleItemKeywords().LoadByModuleItem(3, 1);
+					seen += (adding ? keywords.Add(keyword, 1) : keywords.Delete(keyword, 1)) + ",";
+					seen += keywords.Save() + ",";
+					seen += new ModuleItemKeywords().LoadByModuleItem(3, 1).Select("MODULEITEMKEYWORDKEYWORDID = " + keyword + " AND MODULEITEMKEYWORDISDELETED = false").Length + " ";
+				}
+				Assert.Equal("True,True,1 True,True,0 ", seen);
+			});
+		}
 	}
 }

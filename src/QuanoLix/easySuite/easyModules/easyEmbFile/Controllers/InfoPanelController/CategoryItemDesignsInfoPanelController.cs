@@ -89,7 +89,8 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
 		}
 
 		/// <summary>
-		/// Writes the category items' changes; false when none are loaded.
+		/// Writes the category items' changes, then the links Add and Delete made or took away;
+		/// false when none are loaded.
 		/// </summary>
 		public override bool Save()
 		{
@@ -100,6 +101,10 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
 				QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.CategoryItems categoryItemsObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.CategoryItems();
 				returnFlag = categoryItemsObject.Save(this.parentDataTable);
 				categoryItemsObject = null;
+			}
+			if (returnFlag && this.currentDataTable != null)
+			{
+				returnFlag = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems().Save(this.currentDataTable);
 			}
 
 			return returnFlag;

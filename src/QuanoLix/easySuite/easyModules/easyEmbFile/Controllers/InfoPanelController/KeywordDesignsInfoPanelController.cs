@@ -119,6 +119,11 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
             {
                 returnFlag = keywordsObject.Save(this.parentDataTable);
             }
+            // The links Add and Delete made or took away in currentDataTable are saved after the keywords.
+            if (returnFlag && this.currentDataTable != null)
+            {
+                returnFlag = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemKeywords().Save(this.currentDataTable);
+            }
 
             keywordsObject = null;
 

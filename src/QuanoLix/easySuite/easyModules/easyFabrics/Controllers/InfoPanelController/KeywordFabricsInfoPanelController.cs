@@ -79,7 +79,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
         }
 
         /// <summary>
-        /// Saves the keyword table only; link rows changed by Add and Delete are not written here.
+        /// Saves the keyword table, then the link rows changed by Add and Delete.
         /// </summary>
         public override bool Save()
         {
@@ -89,6 +89,10 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             if (parentDataTable != null)
             {
                 ret = keywords.Save(parentDataTable);
+            }
+            if (ret && currentDataTable != null)
+            {
+                ret = new ModuleItemKeywords().Save(currentDataTable);
             }
             keywords = null;
 

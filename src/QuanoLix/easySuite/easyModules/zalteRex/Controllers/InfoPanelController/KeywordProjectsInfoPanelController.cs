@@ -111,11 +111,15 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelControlle
             //Initialize objects.
             Keywords keywords = new Keywords();
 
-            // Save writes the keyword table, parentDataTable, not the link table that Add and
+            // Save writes the keyword table, parentDataTable, then the link table that Add and
             // Delete change.
             if (parentDataTable != null)
             {
                 returnObj = keywords.Save(parentDataTable);
+            }
+            if (returnObj && currentDataTable != null)
+            {
+                returnObj = new ModuleItemKeywords().Save(currentDataTable);
             }
 
             keywords = null;
