@@ -127,7 +127,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
 		public override bool Delete(int categoryItemID, int embroideryDesignID)
 		{
 			QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems mICIObject = new QuanoLix.easySuite.easyModules.easyEmbFile.SystemUserDAO.ModuleItemCategoryItems();
-			bool returnFlag = mICIObject.Remove(this.currentDataTable, categoryItemID, this.currentModuleID, embroideryDesignID);
+			bool returnFlag = mICIObject.Remove(this.currentDataTable, this.currentModuleID, embroideryDesignID, categoryItemID);
 			mICIObject = null;
 			return returnFlag;
 		}

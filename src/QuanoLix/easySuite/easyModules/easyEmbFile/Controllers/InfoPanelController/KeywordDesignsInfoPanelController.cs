@@ -170,7 +170,7 @@ namespace QuanoLix.easySuite.easyModules.easyEmbFile.Controllers.InfoPanelContro
 
             // The same keyword, module and design triple used by Add identifies the link to
             // remove.
-            returnFlag = mIKObject.Remove(this.currentDataTable, keywordID, this.currentModuleID, embroideryDesignID);
+            returnFlag = mIKObject.Remove(this.currentDataTable, this.currentModuleID, embroideryDesignID, keywordID);
 
             mIKObject = null;
 

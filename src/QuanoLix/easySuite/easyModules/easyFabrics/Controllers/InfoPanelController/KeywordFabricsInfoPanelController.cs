@@ -118,7 +118,7 @@ namespace QuanoLix.easySuite.easyModules.easyFabrics.Controllers.InfoPanelContro
             bool ret = false;
 
             ModuleItemKeywords moduleitemkeywords = new ModuleItemKeywords();
-            ret = moduleitemkeywords.Remove(currentDataTable, keywordID, currentModuleID, fabricID);
+            ret = moduleitemkeywords.Remove(currentDataTable, currentModuleID, fabricID, keywordID);
             moduleitemkeywords = null;
 
             return ret;

@@ -141,7 +141,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelControlle
             ModuleItemKeywords moduleitemkeywords = new ModuleItemKeywords();
 
             // The link is keyed by keyword, module and project, and Delete must pass the same
-            // three values to find it.
+            // three values to find it, in the order Remove takes them.
             returnObj = moduleitemkeywords.Add(currentDataTable, keywordID, currentModuleID, projectID );
 
             moduleitemkeywords = null;
@@ -166,7 +166,7 @@ namespace QuanoLix.easySuite.easyModules.zalteRex.Controllers.InfoPanelControlle
             //Initialize objects.
             ModuleItemKeywords moduleitemkeywords = new ModuleItemKeywords();
 
-            returnObj = moduleitemkeywords.Remove(currentDataTable, keywordID, currentModuleID, projectID);
+            returnObj = moduleitemkeywords.Remove(currentDataTable, currentModuleID, projectID, keywordID);
 
             moduleitemkeywords = null;
 
