@@ -21,7 +21,7 @@ using QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO;
 namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsController
 {
     /// <summary>
-    /// Tracks every open chart window in a fixed array, keeps one of them current, and keeps the
+    /// Tracks every open chart window in an array, keeps one of them current, and keeps the
     /// File, Edit and Tools menus and the options panel buttons in step with whichever chart is
     /// current.
     /// </summary>
@@ -37,9 +37,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
         public easyModule currentModule;
         public ErrorLogger errorLogger = new ErrorLogger();
         /// <summary>
-        /// Holds at most 100 charts. Slot 0 is never filled by initializeChart, because
-        /// nextOpenedChartIndex is incremented before it is used, so the first chart lands in slot
-        /// 1. Empty slots stay null, and every loop in this class skips them.
+        /// Starts with 100 slots and is doubled by initializeChart when the counter reaches its
+        /// end. Slot 0 is never filled by initializeChart, because nextOpenedChartIndex is
+        /// incremented before it is used, so the first chart lands in slot 1. Empty slots stay
+        /// null, and every loop in this class skips them.
         /// </summary>
         public IChartView[] openedCharts = new IChartView[100];
         /// <summary>
@@ -2533,6 +2534,12 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.Controllers.OpenChartsContr
             //Add the current chart to the gloabl array of openedcharts...
             if (openedCharts != null)
             {
+                // Closed charts' slots are not handed out again, so the array grows when the
+                // counter reaches its end.
+                if (nextOpenedChartIndex >= openedCharts.Length)
+                {
+                    Array.Resize(ref openedCharts, openedCharts.Length * 2);
+                }
                 if (nextOpenedChartIndex < openedCharts.Length)
                 {
                     openedCharts[nextOpenedChartIndex] = currentChartView;
