@@ -190,5 +190,13 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			Assert.NotEmpty(byModule.FindByModuleID(0));
 			Assert.Contains(byModule.FindByModuleID(1), r => r["KEYNAME"].ToString() == "PROGRAMNAME");
 		}
+
+		[Fact]
+		public void AFavoritesListTheDatabaseRefusesKeepsItsAddAndTheListsAfterItForTheNextSave()
+		{
+			Favorites favorites = new Favorites();
+			fixture.EntryRefusedAtSave("FAVORITE", "NAME", new object[] { "Liked K1", "Liked K2", "Liked K3", "Liked K4" }, () => new Favorites().Load(),
+				(t, name) => favorites.Add(t, (string)name, "", "", DateTime.Now, "", ""), t => new Favorites().Save(t));
+		}
 	}
 }

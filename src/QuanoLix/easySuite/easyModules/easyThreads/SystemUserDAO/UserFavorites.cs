@@ -152,22 +152,28 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                         {
 		                saveFailed      = false;
 
-		                // Only rows that are added, modified or deleted reach SaveData.
-		                foreach ( DataRow systemDataRow in systemDataTable.Rows )
+		                // Only rows that are added, modified or deleted reach SaveData. The rows are
+		                // read into an array first, as accepting a Deleted row removes it from the
+		                // table.
+		                foreach ( DataRow systemDataRow in systemDataTable.Select( "", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted ) )
 		                {
 		                        if ( systemDataRow.RowState != DataRowState.Unchanged )
 		                        {
 		                                if ( systemDataRow.RowState != DataRowState.Unchanged )
 		                                {
 		                                        SaveData( userDataTable, systemDataRow );
+		                                        // A failed row and the rows after it keep their changes
+		                                        // for a later Save. The row is accepted after SaveData,
+		                                        // which chooses Create, Update or Delete from its state.
+		                                        if ( saveFailed )
+		                                        {
+		                                                break;
+		                                        }
+		                                        systemDataRow.AcceptChanges();
 		                                }
 		                        }
 		                }
 
-		                // Changes are accepted only after every row has been handled, so the row
-		                // states stay readable during the loop. Afterwards all rows read as
-		                // unchanged.
-		                systemDataTable.AcceptChanges();
 		                saveSuccess     = ( saveFailed == false );
 		        }
 		        else
