@@ -2468,5 +2468,18 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 				Assert.Equal("True,True,1,1 True,True,0,0 ", seen);
 			});
 		}
+
+		[Fact]
+		public void AFolderLinkTheWebsitesPanelsControllerAddsIsTakenAwayByItsDelete()
+		{
+			// The shipped website 701 is linked to a folder of an id no other link has, and taken out of it again.
+			int folder = 900000 + new Random().Next(99999);
+			WebsitesInfoPanelController links = new WebsitesInfoPanelController(null);
+			links.currentModuleID = 7;
+			links.currentDataTable = new ModuleItemCategoryItems().LoadByModuleItem(7, 701);
+			string seen = links.Add(folder, 701) + "," + links.Delete(folder, 701) + ",";
+			seen += links.currentDataTable.Select("MODULEITEMCATEGORYITEMCATEGORYITEMID = " + folder + " AND MODULEITEMCATEGORYITEMISDELETED = false").Length;
+			Assert.Equal("True,True,0", seen);
+		}
 	}
 }

@@ -149,9 +149,9 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.InfoPanelContr
             ModuleItemCategoryItems _moduleItemCategoryItems = new ModuleItemCategoryItems();
 
             // Removal needs the same category, module and website triple that was used when the
-            // link was added.
+            // link was added, in the order Remove takes them.
             successFlag = _moduleItemCategoryItems.Remove(this.currentDataTable
-                    , categoryItemID, this.currentModuleID, websiteID);
+                    , this.currentModuleID, websiteID, categoryItemID);
             
             _moduleItemCategoryItems = null;
             return successFlag;
