@@ -69,6 +69,11 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         /// GetNextID overloads.
         /// </summary>
         private int nextID = 0;
+
+        /// <summary>
+        /// Set when an insert, update or delete procedure reports failure during a save.
+        /// </summary>
+        private bool saveFailed = false;
         
         #endregion
         #region constructors
@@ -113,9 +118,10 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
         #endregion
         #region Save Functions
         /// <summary>
-        /// Writes every row whose state is not Unchanged, then calls AcceptChanges. AcceptChanges
-        /// clears the row states and drops rows marked Deleted, so a second Save writes nothing. A
-        /// null table counts as success.
+        /// Writes every row whose state is not Unchanged. Each row written is accepted, which clears
+        /// its state or drops it when marked Deleted, so a second Save does not write it again. A
+        /// null table counts as success. A procedure call that fails stops the save and makes the
+        /// result false; that row and the rows after it keep their changes.
         /// </summary>
         public bool Save(DataTable systemDataTable)
         {
@@ -127,20 +133,28 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             DataTable userDataTable = dao.GetUserDataTable(SP_SELECT_ALL, null, TABLE_NAME);
             if (systemDataTable != null)
             {
-                foreach (DataRow systemDataRow in systemDataTable.Rows)
+                saveFailed = false;
+                // The rows are read into an array first, as accepting a Deleted row removes it from
+                // the table.
+                foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
                 {
                     if (systemDataRow.RowState != System.Data.DataRowState.Unchanged)
                     {
                         if (systemDataRow.RowState != System.Data.DataRowState.Unchanged)
                         {
                             userDataTable = SaveData(userDataTable, systemDataRow);
+                            // A failed row and the rows after it keep their changes for a later
+                            // Save. AcceptChanges comes after SaveData, which chooses Create,
+                            // Update or Delete from the row's RowState.
+                            if (saveFailed)
+                            {
+                                break;
+                            }
+                            systemDataRow.AcceptChanges();
                         }
                     }
                 }
-                // This runs even if some procedure calls failed, because their results are not
-                // checked.
-                systemDataTable.AcceptChanges();
-                success = true;
+                success = (saveFailed == false);
             }
             else
             {
@@ -254,9 +268,8 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     sqlparam = new OleDbParameter(INVENTORYTHREADNOTES_PARAMETERNAME, comfn.FormatStringForSave(systemDataRow[FIELD_INVENTORYTHREADNOTES].ToString()));
                     sqlparams[INVENTORYTHREADNOTES_INDEX] = sqlparam;
 
-                    // The result of the procedure is not checked, so a failed insert still lets
-                    // Save report success.
                     bool response = dao.ExecuteSproc(SP_INSERT, sqlparams, dao.UserConnectionString);
+                    if (response == false) { saveFailed = true; }
                 }
             }
 
@@ -335,6 +348,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                         sqlparams[INVENTORYTHREADLOCATION_INDEX] = sqlparam;
 
                         bool response = dao.ExecuteSproc(SP_UPDATE, sqlparams, dao.UserConnectionString);
+                        if (response == false) { saveFailed = true; }
                     }                    
                 }
             }
@@ -368,6 +382,7 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
                     sqlparams[INVENTORYTHREADID_INDEX] = sqlparam;
 
                     bool response = dao.ExecuteSproc(SP_DELETE, sqlparams, dao.UserConnectionString);
+                    if (response == false) { saveFailed = true; }
                 }
                 dao = null;
             }
