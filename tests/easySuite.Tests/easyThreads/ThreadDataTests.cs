@@ -208,6 +208,15 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 				(t, amount) => inventoryThreads.Add(t, 900, 1, 3, (string)amount, "Kept", ""), t => new InventoryThreads().Save(t));
 		}
 
+		[Fact]
+		public void AFavoriteThreadTheDatabaseRefusesKeepsItsAddAndTheThreadsAfterItForTheNextSave()
+		{
+			// The threads added to a list in My Favorites (list 900), the second a thread the user database refuses.
+			FavoriteThreads favoriteThreads = new FavoriteThreads();
+			EntryOfAListRefusedAtSave("FAVORITETHREAD", "FTID", "THREADID", new object[] { 2, 4, 5, 6 }, () => new FavoriteThreads().Load(),
+				(t, thread) => favoriteThreads.Add(t, 900, 1, (int)thread, 0, 0), t => new FavoriteThreads().Save(t));
+		}
+
 		/// <summary>DatabaseFixture.EntryRefusedAtSave for the threads of a list, whose id column (ITID, FTID) is not the
 		/// table's name and ID.</summary>
 		private void EntryOfAListRefusedAtSave(string table, string id, string column, object[] values, Func<DataTable> load, Func<DataTable, object, bool> add, Func<DataTable, bool> save)

@@ -141,7 +141,9 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
       // A null table counts as a successful save with nothing written.
       if (systemDataTable != null)
       {
-        foreach (DataRow systemDataRow in systemDataTable.Rows)
+        // The rows are read into an array first, as accepting a Deleted row removes it from the
+        // table.
+        foreach (DataRow systemDataRow in systemDataTable.Select("", "", DataViewRowState.CurrentRows | DataViewRowState.Deleted))
         {
           // Unchanged rows are skipped, so only rows the grid edited, added or deleted cause
           // database calls.
@@ -150,13 +152,18 @@ namespace QuanoLix.easySuite.easyModules.easyThreads.SystemUserDAO
             if (systemDataRow.RowState != DataRowState.Unchanged)
             {
               SaveData(userDataTable, systemDataRow);
+              // A failed row and the rows after it keep their changes for a later Save. Each row
+              // saved is accepted, which resets it to Unchanged so the next Save does not send it
+              // again, or removes it when Deleted; this comes after SaveData, which chooses Create,
+              // Update or Delete from its state.
+              if (saveFailed)
+              {
+                break;
+              }
+              systemDataRow.AcceptChanges();
             }
           }
         }
-
-        // Accepting changes resets every row to Unchanged, so the next Save does not send the same
-        // rows again. Deleted rows are removed from the table at this point.
-        systemDataTable.AcceptChanges();
 
         success = !saveFailed;
       }
