@@ -76,10 +76,11 @@ namespace QuanoLix.easySuite.Tests.Database
 		/// the column the user database refuses (by a rule put on the table for the test): the Save reports false, the
 		/// first is stored and not sent again, the second and the one after it keep their adds; with the value put
 		/// right (values[3]) the next Save stores both. A stored row set to its own value then saves with nothing
-		/// written.</summary>
-		public void EntryRefusedAtSave(string table, string column, object[] values, Func<DataTable> load, Func<DataTable, object, bool> add, Func<DataTable, bool> save)
+		/// written. The rows are told apart by the id column, TABLEID unless another is given.</summary>
+		public void EntryRefusedAtSave(string table, string column, object[] values, Func<DataTable> load, Func<DataTable, object, bool> add, Func<DataTable, bool> save, string id = null)
 		{
 			column = table + column;
+			id = id ?? table + "ID";
 			string refused = values[1] is string ? "'" + values[1] + "'" : values[1].ToString();
 			RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON " + table + " WHEN NEW." + column + " = " + refused + " BEGIN SELECT RAISE(ABORT, 'refused'); END");
 			DataRow[] added = null;
@@ -94,9 +95,9 @@ namespace QuanoLix.easySuite.Tests.Database
 				Assert.True(save(entries));
 				Assert.All(added, r => Assert.Equal(DataRowState.Unchanged, r.RowState));
 				DataTable stored = load();
-				Assert.Equal(new[] { values[0], values[3], values[2] }.Select(v => v.ToString()), added.Select(r => stored.Select(table + "ID = " + r[table + "ID"]).Single()[column].ToString()));
+				Assert.Equal(new[] { values[0], values[3], values[2] }.Select(v => v.ToString()), added.Select(r => stored.Select(id + " = " + r[id]).Single()[column].ToString()));
 				// A stored row set to the value it holds (an edit put back) has nothing to write: the Save counts it saved.
-				DataRow same = stored.Select(table + "ID = " + added[0][table + "ID"]).Single();
+				DataRow same = stored.Select(id + " = " + added[0][id]).Single();
 				same[column] = same[column];
 				Assert.True(save(stored));
 				Assert.Equal(DataRowState.Unchanged, same.RowState);
@@ -107,7 +108,7 @@ namespace QuanoLix.easySuite.Tests.Database
 				// The rows go again, for the other jobs (an export writes every entry and list there is).
 				if (added != null)
 				{
-					RunOnUserDatabase("DELETE FROM " + table + " WHERE " + table + "ID IN (" + string.Join(", ", added.Select(r => r[table + "ID"])) + ")");
+					RunOnUserDatabase("DELETE FROM " + table + " WHERE " + id + " IN (" + string.Join(", ", added.Select(r => r[id])) + ")");
 				}
 			}
 		}

@@ -204,8 +204,8 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		{
 			// The threads added to a list in My Inventory (list 900), the second with an amount the user database refuses.
 			InventoryThreads inventoryThreads = new InventoryThreads();
-			EntryOfAListRefusedAtSave("INVENTORYTHREAD", "ITID", "AMOUNT", new object[] { "41", "42", "43", "44" }, () => new InventoryThreads().Load(),
-				(t, amount) => inventoryThreads.Add(t, 900, 1, 3, (string)amount, "Kept", ""), t => new InventoryThreads().Save(t));
+			fixture.EntryRefusedAtSave("INVENTORYTHREAD", "AMOUNT", new object[] { "41", "42", "43", "44" }, () => new InventoryThreads().Load(),
+				(t, amount) => inventoryThreads.Add(t, 900, 1, 3, (string)amount, "Kept", ""), t => new InventoryThreads().Save(t), "ITID");
 		}
 
 		[Fact]
@@ -213,43 +213,9 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 		{
 			// The threads added to a list in My Favorites (list 900), the second a thread the user database refuses.
 			FavoriteThreads favoriteThreads = new FavoriteThreads();
-			EntryOfAListRefusedAtSave("FAVORITETHREAD", "FTID", "THREADID", new object[] { 2, 4, 5, 6 }, () => new FavoriteThreads().Load(),
-				(t, thread) => favoriteThreads.Add(t, 900, 1, (int)thread, 0, 0), t => new FavoriteThreads().Save(t));
+			fixture.EntryRefusedAtSave("FAVORITETHREAD", "THREADID", new object[] { 2, 4, 5, 6 }, () => new FavoriteThreads().Load(),
+				(t, thread) => favoriteThreads.Add(t, 900, 1, (int)thread, 0, 0), t => new FavoriteThreads().Save(t), "FTID");
 		}
 
-		/// <summary>DatabaseFixture.EntryRefusedAtSave for the threads of a list, whose id column (ITID, FTID) is not the
-		/// table's name and ID.</summary>
-		private void EntryOfAListRefusedAtSave(string table, string id, string column, object[] values, Func<DataTable> load, Func<DataTable, object, bool> add, Func<DataTable, bool> save)
-		{
-			column = table + column;
-			string refused = values[1] is string ? "'" + values[1] + "'" : values[1].ToString();
-			fixture.RunOnUserDatabase("CREATE TRIGGER TESTS_REFUSED BEFORE INSERT ON " + table + " WHEN NEW." + column + " = " + refused + " BEGIN SELECT RAISE(ABORT, 'refused'); END");
-			DataRow[] added = null;
-			try
-			{
-				DataTable entries = load();
-				Assert.True(add(entries, values[0]) && add(entries, values[1]) && add(entries, values[2]));
-				added = entries.Rows.Cast<DataRow>().Skip(entries.Rows.Count - 3).ToArray();
-				Assert.False(save(entries));
-				Assert.Equal(new[] { DataRowState.Unchanged, DataRowState.Added, DataRowState.Added }, added.Select(r => r.RowState).ToArray());
-				added[1][column] = values[3];
-				Assert.True(save(entries));
-				Assert.All(added, r => Assert.Equal(DataRowState.Unchanged, r.RowState));
-				DataTable stored = load();
-				Assert.Equal(new[] { values[0], values[3], values[2] }.Select(v => v.ToString()), added.Select(r => stored.Select(id + " = " + r[id]).Single()[column].ToString()));
-				DataRow same = stored.Select(id + " = " + added[0][id]).Single();
-				same[column] = same[column];
-				Assert.True(save(stored));
-				Assert.Equal(DataRowState.Unchanged, same.RowState);
-			}
-			finally
-			{
-				fixture.RunOnUserDatabase("DROP TRIGGER TESTS_REFUSED");
-				if (added != null)
-				{
-					fixture.RunOnUserDatabase("DELETE FROM " + table + " WHERE " + id + " IN (" + string.Join(", ", added.Select(r => r[id])) + ")");
-				}
-			}
-		}
 	}
 }
