@@ -3585,6 +3585,8 @@ namespace QuanoLix.easySuite.Tests.easyFabrics
 					seen += keywords.Save() + ",";
 					seen += new ModuleItemKeywords().LoadByModuleItem(5, 1).Select("MODULEITEMKEYWORDKEYWORDID = " + keyword + " AND MODULEITEMKEYWORDISDELETED = false").Length + " ";
 				}
+				// The link goes again, for the other jobs: its keyword is stored nowhere.
+				fixture.RunOnUserDatabase("DELETE FROM MODULEITEMKEYWORD WHERE MODULEITEMKEYWORDKEYWORDID = @id", "@id", keyword);
 				Assert.Equal("True,True,1 True,True,0 ", seen);
 			});
 		}

@@ -2465,6 +2465,9 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 					seen += (folders.Save() && keywords.Save()) + ",";
 					seen += stored();
 				}
+				// The links go again, for the other jobs: their folder and keyword are stored nowhere.
+				fixture.RunOnUserDatabase("DELETE FROM MODULEITEMCATEGORYITEM WHERE MODULEITEMCATEGORYITEMCATEGORYITEMID = @id", "@id", folder);
+				fixture.RunOnUserDatabase("DELETE FROM MODULEITEMKEYWORD WHERE MODULEITEMKEYWORDKEYWORDID = @id", "@id", keyword);
 				Assert.Equal("True,True,1,1 True,True,0,0 ", seen);
 			});
 		}

@@ -2843,6 +2843,8 @@ namespace QuanoLix.easySuite.Tests.zalteRex
 					seen += keywords.Save() + ",";
 					seen += new ModuleItemKeywords().LoadByModuleItem(3, 1).Select("MODULEITEMKEYWORDKEYWORDID = " + keyword + " AND MODULEITEMKEYWORDISDELETED = false").Length + " ";
 				}
+				// The link goes again, for the other jobs: its keyword is stored nowhere.
+				fixture.RunOnUserDatabase("DELETE FROM MODULEITEMKEYWORD WHERE MODULEITEMKEYWORDKEYWORDID = @id", "@id", keyword);
 				Assert.Equal("True,True,1 True,True,0 ", seen);
 			});
 		}
