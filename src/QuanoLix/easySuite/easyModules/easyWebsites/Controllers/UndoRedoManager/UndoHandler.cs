@@ -464,24 +464,12 @@ namespace QuanoLix.easySuite.easyModules.easyWebsites.Controllers.UndoRedoManage
             // Starts at 3 because [0] to [2] are the header; each row entry is brought back once.
             for (int i = 3; i < currentUndoArrayListDetail.Length; i++)
             {
-                // The entry is kept whole, as Undo_DeleteRow splits each row itself.
-                String[] temp = { currentUndoArrayListDetail[i] };
-                // Builds a single-row detail for Undo_DeleteRow. For the entry "a|b|7" of a clear
-                // in chart 0, the result is ["1", groupCount, "0", "a|b|7"].
-                String[] data = new String[temp.Length + 3];
+                // Builds a single-row detail for Undo_DeleteRow, the entry kept whole, as
+                // Undo_DeleteRow splits each row itself. For the entry "a|b|7" of a clear in chart
+                // 0, the result is ["1", groupCount, "0", "a|b|7"].
+                String[] data = { "1", groupCount, currentUndoArrayListDetail[2], currentUndoArrayListDetail[i] };
 
-                data[0] = "1";
-                data[1] = groupCount;
-                data[2] = currentUndoArrayListDetail[2];
-
-                for (int j = 0; j < temp.Length; j++)
-                {
-                    data[j + 3] = temp[j];
-                }
-
-                temp = data;
-
-                Undo_DeleteRow(temp);
+                Undo_DeleteRow(data);
             }
         }
 
