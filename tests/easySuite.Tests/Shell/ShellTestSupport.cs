@@ -294,5 +294,22 @@ namespace QuanoLix.easySuite.Tests.Shell
 				throw new Xunit.Sdk.XunitException("Dialogs seen: " + string.Join("; ", seen ?? new List<string>()) + "\n" + failure);
 			}
 		}
+
+		/// <summary>A table opened by its menu item and closed by File > Close 110 times in one session (past the first
+		/// hundred open charts): how many of the openings showed it.</summary>
+		public static int TimesShownOfAHundredAndTen(MenuItem open, MenuItem close, Func<bool> shown)
+		{
+			int times = 0;
+			for (int i = 0; i < 110; i++)
+			{
+				open.PerformClick();
+				if (shown())
+				{
+					times++;
+				}
+				close.PerformClick();
+			}
+			return times;
+		}
 	}
 }

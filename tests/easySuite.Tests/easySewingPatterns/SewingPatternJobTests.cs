@@ -2911,17 +2911,8 @@ namespace QuanoLix.easySuite.Tests.easySewingPatterns
 			run((suite, module, driver) =>
 			{
 				// Tools > System Tables > Ratings, File > Close, over and over: each opening shows the table.
-				int shown = 0;
-				for (int i = 0; i < 110; i++)
-				{
-					module.toolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
-					if (module.openChartsManager.currentChart != null && module.openChartsManager.currentChart.Visible)
-					{
-						shown++;
-					}
-					module.fileMenuUtility.menuItemFileClose.PerformClick();
-				}
-				Assert.Equal(110, shown);
+				Assert.Equal(110, ModuleJobs.TimesShownOfAHundredAndTen(module.toolsMenuUtility.menuItemToolsSystemTablesRatings, module.fileMenuUtility.menuItemFileClose,
+					() => module.openChartsManager.currentChart != null && module.openChartsManager.currentChart.Visible));
 			});
 		}
 	}

@@ -2308,18 +2308,9 @@ namespace QuanoLix.easySuite.Tests.easyThreads
 			{
 				// Tools > System Tables > Manufacturers, File > Close, over and over: each opening shows the table, and it is
 				// among the open charts, which the Window menu lists.
-				int shown = 0;
-				for (int i = 0; i < 110; i++)
-				{
-					((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers.PerformClick();
-					if (module.openChartsManager.currentChartView != null && module.openChartsManager.currentChartView.Visible
-						&& module.openChartsManager.openedCharts.Contains(module.openChartsManager.currentChartView))
-					{
-						shown++;
-					}
-					module.fileMenuUtility.menuItemFileClose.PerformClick();
-				}
-				Assert.Equal(110, shown);
+				Assert.Equal(110, ModuleJobs.TimesShownOfAHundredAndTen(((ToolsMenu)module.toolsMenuUtility).menuItemToolsSystemTablesManufacturers, module.fileMenuUtility.menuItemFileClose,
+					() => module.openChartsManager.currentChartView != null && module.openChartsManager.currentChartView.Visible
+					&& module.openChartsManager.openedCharts.Contains(module.openChartsManager.currentChartView)));
 			});
 		}
 	}

@@ -2427,17 +2427,8 @@ namespace QuanoLix.easySuite.Tests.easyWebsites
 			run((suite, module, driver) =>
 			{
 				// Tools > System Tables > Ratings, File > Close, over and over: each opening shows the table.
-				int shown = 0;
-				for (int i = 0; i < 110; i++)
-				{
-					module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings.PerformClick();
-					if (module.openChartsManager.currentChart != null && module.openChartsManager.currentChart.Visible)
-					{
-						shown++;
-					}
-					module.moduleFileMenuUtility.menuItemFileClose.PerformClick();
-				}
-				Assert.Equal(110, shown);
+				Assert.Equal(110, ModuleJobs.TimesShownOfAHundredAndTen(module.moduleToolsMenuUtility.menuItemToolsSystemTablesRatings, module.moduleFileMenuUtility.menuItemFileClose,
+					() => module.openChartsManager.currentChart != null && module.openChartsManager.currentChart.Visible));
 			});
 		}
 
